@@ -1,0 +1,19 @@
+using com.daltedor.utils;
+using com.daltedor.contentlibrary;
+using com.daltedor.contentlibrary.api.file;
+using com.daltedor.contentlibrary.configuration;
+using com.daltedor.contentlibrary.metadata;
+using com.daltedor.contentlibrary.parameters.clientparams;
+using com.daltedor.sharepoint.services.social;
+
+namespace com.daltedor.social
+{
+	public class IconLookup
+	{
+		/// <summary>
+		/// Key names for looking up icon URLs, one by list id and one by descriptor id.
+		/// </summary>
+		public const string ICON_URL_BY_LIST_ID = "iconUrlByListId";
+		public const string ICON_URL_BY_DESCRIPTOR_ID = "iconUrlByDescriptorId";
+	}
+}

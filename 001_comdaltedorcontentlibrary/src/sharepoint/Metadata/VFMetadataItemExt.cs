@@ -1,0 +1,39 @@
+using System;
+using com.daltedor.contentlibrary.metadata;
+using System.Web.Services.Protocols;
+using com.daltedor.contentlibrary.utils;
+using com.daltedor.contentlibrary.sharepoint.Utils;
+using com.daltedor.contentlibrary.sharepoint.Exceptions;
+using com.daltedor.contentlibrary.Properties;
+using com.daltedor.contentlibrary.sharepoint.Services;
+using com.daltedor.contentlibrary.sharepoint.ext;
+
+namespace com.daltedor.contentlibrary.sharepoint.Metadata {
+    static class VFMetadataItemExt
+    {
+         
+      
+        /// <summary>
+        /// Method which gets a formatted string value of the 
+        /// given metadata.  Returns non-null.
+        /// </summary>            
+        public static string getStringValue(this VFMetadataItem item, string name) {            
+            string result = null;
+
+            // When the item has no library, the lookup is done across all content types.
+            FieldValue field = item.getFieldValue(name, item.getLibrary() == null);
+
+            if (field is SPValue) {
+                result = ((SPValue)field).getStringValue();
+
+            } else {
+                object value = item.getValue(name);
+                result = value != null ? value.ToString() : String.Empty;
+
+            }
+                                                               
+
+            return (String) result;
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using com.daltedor.common;
+using com.daltedor.contentlibrary;
+using com.daltedor.common.messages;
+
+namespace com.daltedor.sharepoint.cookieshelper
+{
+    public partial class BrowserCookies
+    {
+        /// <summary>
+        /// Receives cookies and credentials sent as direct messages. It registers itself with the
+        /// global listener under "BrowserCookiesMessageHandler". If no global listener exists yet,
+        /// it logs the problem and stays unregistered.
+        /// </summary>
+        public class BrowserCookiesMessageHandler : java.lang.Object, JDirectMessage.DirectMessageListener
+        {
+            internal BrowserCookies bc;
+
+            public BrowserCookiesMessageHandler(BrowserCookies bc)
+            {
+                this.bc = bc;
+                BrowserCookies.BrowserCookiesMessageHandler cookiesMessageHandler = this;
+                ICommonMessageListener globalApplicationMessageListener = JDirectMessage.getGlobalApplicationMessageListener();
+                if (globalApplicationMessageListener == null)
+                    BrowserCookies.LOG.severe("BrowserCookies.BrowserCookiesMessageHandler: global listener not initialized");
+                else
+                    globalApplicationMessageListener.getProperties().setProperty("BrowserCookiesMessageHandler", (object)cookiesMessageHandler);
+            }
+
+            /// <summary>
+            /// StoreCookie takes the cookie string in [0] and the site url in [1]. StorePostData
+            /// takes the user in [1], the password in [2] and the site url in [3], with an empty
+            /// domain. Urls must match a registry key exactly, with no parent walk. An unknown url
+            /// is logged, not thrown.
+            /// </summary>
+            public virtual void command(string commandName, string[] commandArgs)
+            {
+                if ("StoreCookie".Equals(commandName))
+                {
+                    string str1 = commandArgs[1];
+                    BrowserCookies.HostInfo cachedHostInfo = this.bc.getCachedHostInfo(str1);
+                    if (cachedHostInfo != null)
+                        cachedHostInfo.setCookies(JWebUtil.parseCookies(commandArgs[0]));
+                    else
+                        BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StoreCookie: host info for {0} not found", new object[1]
+            {
+              (object) str1
+            }));
+                }
+                if (!"StorePostData".Equals(commandName))
+                    return;
+                string str2 = commandArgs[0];
+                string str3 = commandArgs[1];
+                string str4 = commandArgs[2];
+                string str5 = commandArgs[3];
+                BrowserCookies.HostInfo cachedHostInfo1 = this.bc.getCachedHostInfo(str5);
+                if (cachedHostInfo1 != null)
+                    cachedHostInfo1.setNetworkCredentials(new SiteNetworkCredential(str3, str4, ""));
+                else
+                    BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StorePostData: host info for {0} not found", new object[1]
+            {
+              (object) str5
+            }));
+            }
+        }
+    }
+}

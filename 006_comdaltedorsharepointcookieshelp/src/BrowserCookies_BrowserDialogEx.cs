@@ -1,0 +1,91 @@
+using System;
+using com.daltedor.common;
+using com.daltedor.utils;
+using org.eclipse.swt.browser;
+using org.eclipse.swt.layout;
+using org.eclipse.swt.widgets;
+
+namespace com.daltedor.sharepoint.cookieshelper
+{
+    public partial class BrowserCookies
+    {
+        public partial class BrowserDialogEx : BrowserDialog
+        {
+            private string _lastLocation;
+            private readonly JWebUtil.LocationHandler _locHandler;
+            private readonly BrowserCookies.HostInfo _hInfo;
+            private bool _anotherUserCleaned;
+            internal BrowserCookies bc;
+
+            /// <summary>
+            /// Reads the WinInet cookies when the dialog closes. The OPTIONS check only logs its
+            /// result and never stops the close. The browser is released before the base close.
+            /// </summary>
+            public override bool close()
+            {
+                BrowserCookies.LOG.fine("BrowserCookies.BrowserDialog: getting cookies after browser is done.");
+                java.util.List cookies = OAuthHelper.getWinInetCookies(this._hInfo.getUrl());
+                if (this.bc._useOfficeFormsAuth && this.bc._verifyCookiesBeforeClose)
+                {
+                    OfficeFormsResult officeFormsResult = this._locHandler.fetchOfficeFormsResult(JWebUtil.getCookiesArray(cookies));
+                    if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
+                        BrowserCookies.LOG.log(java.util.logging.Level.FINE, JTextUtil.format("BrowserCookies.BrowserDialog: result of OPTIONS after getting cookies {0}, {1}", new object[2]
+              {
+                (object) java.lang.Integer.valueOf(officeFormsResult.httpStatus),
+                (object) JTextUtil.join(",", (object[])officeFormsResult.data)
+              }));
+                }
+                this.closeBrowser(this.bc._closeBrowser);
+                return base.close();
+            }
+
+            /// <summary>
+            /// All dialogs share one SWT Browser by moving it into each dialog's area. A new one is
+            /// created only when none exists or it was disposed. The listener added here is removed
+            /// in closeBrowser, so each dialog has only its own.
+            /// </summary>
+            protected internal override void createBrowser(Composite area)
+            {
+                if (this.bc._liveBrowser == null || this.bc._liveBrowser.isDisposed())
+                {
+                    this.bc._liveBrowser = new Browser(area, 0);
+                    this.bc._liveBrowser.setLayoutData((object)new GridData(4, 4, true, true));
+                }
+                else
+                {
+                    this.bc._liveBrowser.setParent(area);
+                }
+                this._locListener = new BrowserCookies.BrowserDialogEx.DialogLocationListener(this, area);
+                this.bc._liveBrowser.addLocationListener(this._locListener);
+                this.bc._liveBrowser.setUrl(this._locHandler.getStartUrl());
+            }
+
+            /// <summary>
+            /// When the browser is kept, it moves to a hidden Shell so it survives the dialog's
+            /// disposal. Its page is blanked unless keep-browser-last-location is set.
+            /// </summary>
+            private void closeBrowser(bool closeBrowser)
+            {
+                int num = closeBrowser ? 1 : 0;
+                if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
+                    BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.BrowserDialog.close browser: {0}", new object[1]
+            {
+              (object) java.lang.Boolean.valueOf(num != 0)
+            }));
+                this.bc._liveBrowser.removeLocationListener(this._locListener);
+                if (num != 0)
+                {
+                    this.bc._liveBrowser.dispose();
+                    this.bc._liveBrowser = (Browser)null;
+                }
+                else
+                {
+                    this.bc._liveBrowser.setParent((Composite)new Shell());
+                    if (this.bc._keepBrowserLastLocation)
+                        return;
+                    this.bc._liveBrowser.setText("");
+                }
+            }
+        }
+    }
+}

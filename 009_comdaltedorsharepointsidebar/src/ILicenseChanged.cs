@@ -1,0 +1,10 @@
+namespace com.daltedor.sharepoint.sidebar
+{
+	/// <summary>
+	/// Called when the license state changes.
+	/// </summary>
+	public interface ILicenseChanged
+	{
+		void licenseChanged();
+	}
+}

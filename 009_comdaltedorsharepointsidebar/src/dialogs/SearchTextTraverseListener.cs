@@ -1,0 +1,25 @@
+using System;
+
+namespace com.daltedor.sharepoint.sidebar.dialogs
+{
+	internal class SearchTextTraverseListener : java.lang.Object, org.eclipse.swt.events.TraverseListener, org.eclipse.swt.@internal.SWTEventListener, java.util.EventListener
+	{
+		internal ShareDialogBase owner;
+
+		internal SearchTextTraverseListener(ShareDialogBase owner)
+		{
+			this.owner = owner;
+		}
+
+		/// <summary>
+		/// Lets the listed traversal key pass through the search box instead of being consumed.
+		/// </summary>
+		public virtual void keyTraversed(org.eclipse.swt.events.TraverseEvent e)
+		{
+			if (e.detail == 2)
+			{
+				e.doit = true;
+			}
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using com.daltedor.sharepoint.sidebar.actions;
+using com.daltedor.common;
+using com.daltedor.sharepoint.view;
+
+namespace com.daltedor.sharepoint.sidebar.@internal.actions
+{
+    [ActionInformation(type = ActionInformation.ActionType.Read)]
+    public class VersionHistoryAction : SidebarItemAction
+    {
+        private static readonly java.util.logging.Logger Log;
+
+        static VersionHistoryAction()
+        {
+            Log = java.util.logging.Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(CopyAddressAction).TypeHandle).getName());
+        }
+
+        /// <summary>
+        /// The item must be a BaseViewItem, or the constructor throws InvalidCastException.
+        /// </summary>
+        public VersionHistoryAction(SideBarViewPart sidebar, ViewItem item)
+            : base(sidebar, SideBarMessages.MenuVersionHistory, "versionhistory", (BaseViewItem)item)
+        {
+            setImageDescriptor(FabricImages.HISTORY.getDescriptor(ImgType.IMG_16x16));
+        }
+
+        protected internal override bool isSingleHandled()
+        {
+            // The DocumentItem check keeps the cast in doRun valid, and because && short-circuits,
+            // canVersionHistory is only asked of document items.
+            return getViewItem() is DocumentItem && getViewItem().canVersionHistory();
+        }
+
+        protected internal override void doRun()
+        {
+            documentHandler.versionHistory((DocumentItem)getViewItem());
+        }
+    }
+}

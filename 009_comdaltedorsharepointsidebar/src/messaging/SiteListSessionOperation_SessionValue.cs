@@ -1,0 +1,21 @@
+using System;
+
+namespace com.daltedor.sharepoint.sidebar.messaging
+{
+	
+	public partial class SiteListSessionOperation
+	{
+		
+		internal partial class SessionValue : java.lang.Object
+		{
+			
+			public SessionValue(java.util.ArrayList list)
+			{
+				this.list = list;
+				// Snapshot of the list at session start, passed to the provider alongside the
+				// edited list on commit.
+				this.initialList = (java.util.ArrayList) list.clone();
+			}
+		}
+	}
+}

@@ -1,0 +1,110 @@
+namespace com.daltedor.sharepoint.sidebar.operations
+{
+	using actions = com.daltedor.sharepoint.sidebar.actions;
+	using ActionInformation = com.daltedor.sharepoint.sidebar.actions.ActionInformation;
+	using JUIUtil = com.daltedor.common.JUIUtil;
+	using OperationBase = com.daltedor.common.OperationBase;
+	using JTextUtil = com.daltedor.common.JTextUtil;
+	using BaseConfigurationElement = com.daltedor.configurations.BaseConfigurationElement;
+	using K2Configuration = com.daltedor.configurations.K2Configuration;
+	using ContextMenuAction = com.daltedor.sharepoint.sidebar.actions.ContextMenuAction;
+	using BaseNavigateOperation = com.daltedor.sharepoint.sidebar.operations.navigation.BaseNavigateOperation;
+	using INavigationData = com.daltedor.sharepoint.sidebar.model.INavigationData;
+	using ViewItem = com.daltedor.sharepoint.view.ViewItem;
+	using K2ClientAPI = com.daltedor.sharepoint.services.K2ClientAPI;
+	using IListEntry = com.daltedor.social.IListEntry;
+	using SWT = org.eclipse.swt.SWT;
+	using Shell = org.eclipse.swt.widgets.Shell;
+
+	/// <summary>
+	/// Refreshes the navigation view; only the default-query refresh level also reloads content
+	/// types, clears cached workflow lists and chains a sync operation.
+	/// </summary>
+	[ActionInformation(name = ActionInformation.ActionNames.RefreshItem, type = ActionInformation.ActionType.Read)] public class RefreshOperation : BaseNavigateOperation, OperationMenuAction.ContextMenuOperation
+	{
+		private RefreshLevel _refreshLevel;
+		public RefreshOperation(SideBarViewPart sidebar, RefreshLevel refreshLevel) : base(SideBarMessages.RefreshingView, sidebar, getOperationType(sidebar, refreshLevel))
+		{
+			this._refreshLevel = refreshLevel;
+		}
+		public virtual ContextMenuAction createAction()
+		{
+			return (new OperationMenuAction(this, "connect", SideBarMessages.MenuRefresh)).trackItem(this.HostView.NavigationContent.BaseLocation);
+		}
+		/// <summary>
+		/// Returns 4 only for a default-query refresh of a library whose current view has a query
+		/// different from its base view; every other case, including no library or no view, returns
+		/// 0.
+		/// </summary>
+		private static int getOperationType(SideBarViewPart sidebar, RefreshLevel refreshLevel)
+		{
+			if (!refreshLevel.Equals(RefreshLevel.KEEP_SELECTION_WITH_DEFAULT_QUERY))
+			{
+				return 0;
+			}
+			INavigationData data = sidebar.NavigationContent.NavigationData;
+			if (data.Library == null)
+			{
+				return 0;
+			}
+			if ((data.View == null) || data.View.hasSameQuery(data.BaseView, false))
+			{
+				return 0;
+			}
+			return 4;
+		}
+		private void clearK2Cache(ViewItem currentLocation)
+		{
+			// Skips the cache clear when the K2 integration setting is off, there is no current
+			// location, or the location has no library id.
+			if (((BaseConfigurationElement) K2Configuration.K2Integration).isTrue() && (currentLocation != null) && JTextUtil.notEmpty(currentLocation.LibraryId))
+			{
+				// The true argument is passed on each refresh so this location's cached workflow
+				// list is not kept.
+				K2ClientAPI.Instance.getWorkflows(currentLocation.SiteUrl, currentLocation.LibraryId, true);
+			}
+		}
+		public virtual bool isEnabled()
+		{
+			return true;
+		}
+		protected internal override bool allowDisposedSidebar()
+		{
+			// A disposed sidebar is tolerated only when the host view is not an explorer view.
+			return !this.HostView.Explorer;
+		}
+		protected internal override void onUIError(Exception e)
+		{
+			this.HostView.showError(e, e.Message);
+			SiteHelper.editProvisionedSiteIfNeeded(this.NavigationContent.SiteConfiguration, this.DialogsShell);
+		}
+		protected internal override bool onUIStart()
+		{
+			// If the base start check fails, nothing is reloaded and the operation does not start.
+			if (!base.onUIStart())
+			{
+				return false;
+			}
+			if (this._refreshLevel == RefreshLevel.KEEP_SELECTION_WITH_DEFAULT_QUERY)
+			{
+				this.HostView.initContentTypes();
+				this.clearK2Cache(this.HostView.CurrentLocation);
+			}
+			return true;
+		}
+		protected internal override void run()
+		{
+			// Base work runs first so the navigation refresh uses the monitor it set up.
+			base.run();
+			this.NavigationContent.refresh(this._refreshLevel, base.Monitor);
+		}
+		protected internal override OperationBase onGetNextOperation()
+		{
+			if (this._refreshLevel == RefreshLevel.KEEP_SELECTION_WITH_DEFAULT_QUERY)
+			{
+				return new SyncWithSocialServerOperation(69904, true);
+			}
+			return base.onGetNextOperation();
+		}
+	}
+}

@@ -1,0 +1,98 @@
+using System;
+using com.daltedor.common;
+using com.daltedor.utils.validation;
+using java.text;
+using java.util;
+using org.eclipse.swt.layout;
+using org.eclipse.swt.widgets;
+using Exception = java.lang.Exception;
+
+namespace com.daltedor.sharepoint.sidebar.properties
+{
+	public class DateTimeDialog : DateDialog
+	{
+		internal Calendar _calendar;
+
+		internal TimePartCombo _minCombo;
+
+		internal TimePartCombo _hourCombo;
+
+		public DateTimeDialog(Shell parent, String value, String name, IValidator validator) : base(parent, value, name, validator)
+		{
+			SetTime();
+		}
+
+		/// <summary>
+		/// Parse failures are swallowed, so on an unparsable value the calendar keeps the current
+		/// time from getInstance.
+		/// </summary>
+		private void SetTime()
+		{
+			try
+			{
+				_calendar = Calendar.getInstance(new Locale(""));
+				java.util.Date date = GetFormatter().parse(_value);
+				_calendar.setTime(date);
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		protected internal override DateFormat GetFormatter()
+		{
+			return JTextUtil.getRegionalDateTimeFormat(3, 3);
+		}
+
+		/// <summary>
+		/// Treats the locale as 24-hour when the calendar's maximum for field 10 exceeds 13.
+		/// </summary>
+		private bool is24hours()
+		{
+			DateFormat regionalDateFormat = JTextUtil.getRegionalDateFormat(1);
+			if (regionalDateFormat.getCalendar().getMaximum(10) > 13)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		protected internal override void renderPanelContents(Composite panel)
+		{
+			Composite composite = new Composite(panel, 0);
+			GridLayout layout = new GridLayout(3, false);
+			composite.setLayout(layout);
+			composite.setLayoutData(new GridData(4, 4, true, false));
+			// The base date controls take the first of the three grid columns, followed by the
+			// hour and minute combos.
+			base.renderPanelContents(composite);
+			if (is24hours())
+			{
+				_hourCombo = new Hour24Combo(composite, 2048, _calendar.get(11));
+			}
+			else
+			{
+				_hourCombo = new Hour12Combo(composite, 2048, _calendar.get(11));
+			}
+			_minCombo = new MinuteCombo(composite, 2048, _calendar.get(12));
+		}
+
+		/// <summary>
+		/// A null date clears the stored value to an empty string instead of formatting it.
+		/// </summary>
+		protected internal override void SetResultValue(java.util.Date dt)
+		{
+			if (dt == null)
+			{
+				_value = "";
+				return;
+			}
+			_calendar.setTime(dt);
+			// Field 10 is set here while the combo was seeded from field 11, so the combo value is
+			// applied as field 10.
+			_calendar.set(10, _hourCombo.getValue().intValue());
+			_calendar.set(12, _minCombo.getValue().intValue());
+			_value = GetFormatter().format(_calendar.getTime());
+		}
+	}
+}

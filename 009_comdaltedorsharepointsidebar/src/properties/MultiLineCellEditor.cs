@@ -1,0 +1,144 @@
+using com.daltedor.common;
+using IKVM.Attributes;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
+
+namespace com.daltedor.sharepoint.sidebar.properties
+{
+	/// <summary>
+	/// Cell editor that edits multi-line values in a dialog, as rich text or plain text, optionally
+	/// appending instead of replacing.
+	/// </summary>
+	public class MultiLineCellEditor : BaseDialogEditor
+	{
+		internal string _propertyName;
+
+		internal bool _isRichText;
+
+		internal bool _isEnhancedRichText;
+
+		internal bool _isAppendMode;
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			135,
+			161,
+			74,
+			108,
+			105,
+			104,
+			104,
+			104
+		})]
+		public MultiLineCellEditor(BasePropertyUIItem owner, Composite parent, int style, string displayName, bool isRichText, bool isEnhancedRichText, bool isAppendMode) : base(owner, parent, style)
+		{
+			bool flag = isRichText;
+			bool flag2 = isEnhancedRichText;
+			bool flag3 = isAppendMode;
+			this._propertyName = displayName;
+			this._isRichText = flag;
+			this._isEnhancedRichText = flag2;
+			this._isAppendMode = flag3;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			132,
+			66,
+			104,
+			100,
+			105,
+			148,
+			148
+		})]
+		protected internal override void doSetValue(object value)
+		{
+			base.doSetValue(value);
+			if (value != null)
+			{
+				if (this._isRichText)
+				{
+					// Rich text values are shown as plain text converted from HTML; other values
+					// are escaped for display.
+					this.updateContents(JTextUtil.htmlToText(java.lang.Object.instancehelper_toString(value)));
+				}
+				else
+				{
+					this.updateContents(JTextUtil.escapeUI(java.lang.Object.instancehelper_toString(value)));
+				}
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			130,
+			162,
+			99,
+			99,
+			114,
+			159,
+			8,
+			108,
+			127,
+			53,
+			106,
+			117,
+			195,
+			100,
+			127,
+			22,
+			208,
+			127,
+			3,
+			99
+		})]
+		protected internal override object openDialogBox(Control cellEditorWindow)
+		{
+			int flag = 0;
+			string text = null;
+			string text2 = (string)((object)this.getValue());
+			text2 = JTextUtil.nullToEmpty(text2);
+			// Image paths in the current value are resolved against the root site access URL,
+			// without its trailing slash, before the rich text editor sees them.
+			string path = JWebUtil.fixImagePath(text2, JFileUtil.removeTrailingSlash(this.getOwner().getItem().getSite().getRootSite().getAccessUrl()));
+			if (this._isRichText)
+			{
+				// Append mode opens the editor empty so the user types only the text to add.
+				CkEditorDialog ckEditorDialog = new CkEditorDialog(this._owner.getSideBarViewPart(), this._owner.getSideBarViewPart().getDialogsShell(), this._propertyName, (!this._isAppendMode) ? path : "", this._isEnhancedRichText, this.getOwner().getItem().getSite());
+				// If the rich text editor is not supported, flag stays 0 and the plain text dialog
+				// below is used instead.
+				if (ckEditorDialog.isSupported())
+				{
+					// A return code of 0 means the user confirmed; any other code gives null,
+					// meaning no change.
+					text = ((ckEditorDialog.open() == 0) ? ckEditorDialog.getOutput() : null);
+					flag = 1;
+				}
+			}
+			if (flag == 0)
+			{
+				MultiLineDialog multiLineDialog = new MultiLineDialog(this.getShellForEditorDialog(cellEditorWindow), this._propertyName, (!this._isAppendMode) ? text2 : "", this.getOwner().getValidator());
+				text = (string)base.getValue(multiLineDialog, null);
+			}
+			if (text != null)
+			{
+				// In append mode an empty entry means nothing to add, so null is returned and no
+				// change is made.
+				if (this._isAppendMode && java.lang.String.instancehelper_isEmpty(text))
+				{
+					return null;
+				}
+				// Output equal to the text the editor opened with counts as unchanged and returns
+				// null.
+				if (java.lang.String.instancehelper_equals(JTextUtil.nullToEmpty(path), text))
+				{
+					return null;
+				}
+			}
+			return text;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.daltedor.sharepoint.sidebar.search.editor {
+
+	public interface ISearchPossibleValues {
+		IPossibleValue[] getValues();
+	}
+}

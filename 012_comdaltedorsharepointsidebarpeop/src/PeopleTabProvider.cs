@@ -1,0 +1,80 @@
+using System.Runtime.CompilerServices;
+
+using java.lang;
+
+using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar.adapters;
+using com.daltedor.sharepoint.sidebar.extensions.impl;
+using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.sidebar.peopletab.views.impl.lurker;
+using com.daltedor.sharepoint.sidebar.peopletab.views.impl;
+using com.daltedor.sharepoint.social.profile.sidebar.activities;
+using org.eclipse.swt.widgets;
+
+namespace com.daltedor.sharepoint.sidebar.peopletab
+{
+	using IKVM.Attributes;
+	using Runtime = global::java.lang.Runtime;
+
+	public class PeopleTabProvider : Object, IPeopleTabProvider {
+		[LineNumberTable(16)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public PeopleTabProvider()
+		{
+		}
+
+		[LineNumberTable(new byte[] {
+			159, 135, 66, 127, 20, 115, 149, 109,
+			115, 151
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void registerServices(SideBarViewPart sidebar)
+		{
+			if (SocialConfiguration.EnablePeopleViews.isTrue())
+			{
+				BrandingProvider instance = BrandingProvider.instance;
+				object[] array = new object[1];
+				int num = 0;
+				bool flag = sidebar.isExplorer();
+				object[] array2 = array;
+				int num2 = num;
+				Boolean value;
+				if (!flag)
+				{
+					value = Boolean.valueOf(true);
+				}
+				else
+				{
+					value = Boolean.valueOf(false);
+				}
+				array2[num2] = value;
+				if (instance.isFalse(array) && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, true) == null)
+				{
+					IServiceRegistry.instance.installGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, new ColleaguesEventDispatcher());
+				}
+			}
+			if (SocialConfiguration.EnableSocialTab.isTrue() && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<com.daltedor.sharepoint.social.profile.sidebar.activities.ActivityManager>.Value, true) == null)
+			{
+				IServiceRegistry.instance.installGlobalService(ikvm.@internal.ClassLiteral<com.daltedor.sharepoint.social.profile.sidebar.activities.ActivityManager>.Value, new UpdatesActivityManager());
+			}
+		}
+
+		/// <summary>Creates the people tab.</summary>
+		/// <param name="sidebar">the sidebar</param>
+		/// <param name="parent">the parent composite.</param>
+		/// <param name="key">Need to div List and Table</param>
+		/// <returns>the people tab, or null when the branding hides it.</returns>
+		[LineNumberTable(new byte[] { 159, 137, 130, 103 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual IPeopleTab createPeopleTab(SideBarViewPart sidebar, Composite parent, int style, object key)
+		{
+			registerServices(sidebar);
+			BrandingProvider instance = BrandingProvider.instance;
+			object[] array = new object[1];
+			array[0] = Boolean.valueOf(!sidebar.isExplorer());
+			return !instance.isTrue(array) ? new PeopleTab(sidebar, parent, style, key) : null;
+		}
+
+		static bool _servicesInstalled = false;
+	}
+}

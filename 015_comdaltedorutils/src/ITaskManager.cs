@@ -1,0 +1,12 @@
+namespace com.daltedor.utils{
+	public interface ITaskManager{
+		void submit(ITask task);
+	}
+
+	/// <summary>
+	/// ITaskManager instances are obtained only through createTaskManager.
+	/// </summary>
+	public interface ITaskManagerFactory{
+		ITaskManager createTaskManager();
+	}
+}

@@ -1,0 +1,419 @@
+using System;
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using ikvm.@internal;
+using ikvm.runtime;
+using java.io;
+using java.lang;
+using java.lang.reflect;
+using java.util;
+using org.eclipse.core.net;
+using org.eclipse.core.runtime;
+using org.eclipse.core.runtime.preferences;
+using org.eclipse.jface.action;
+using org.eclipse.jface.dialogs;
+using org.eclipse.jface.operation;
+using org.eclipse.jface.preference;
+using org.eclipse.jface.resource;
+using org.eclipse.swt;
+using org.eclipse.swt.accessibility;
+using org.eclipse.swt.custom;
+using org.eclipse.swt.events;
+using org.eclipse.swt.graphics;
+using org.eclipse.swt.layout;
+using org.eclipse.swt.widgets;
+using org.eclipse.ui;
+using org.eclipse.ui.@internal;
+using org.eclipse.ui.@internal.handlers;
+using org.eclipse.ui.dialogs;
+using org.eclipse.ui.forms;
+using org.eclipse.ui.handlers;
+using org.eclipse.ui.part;
+using com.daltedor.common.controls;
+using com.daltedor.utils;
+using java.util.zip;
+
+namespace com.daltedor.common
+{
+	public partial class JUIUtil : global::java.lang.Object
+	{
+		internal partial class dm : SRunnable
+		{
+			internal partial class dn : global::java.lang.Object, IRunnableWithProgress
+			{
+				/// <summary>
+				/// Progress callback for a modal run; passes the sub-monitor straight to the
+				/// wrapped operation, which reports progress and cancellation through it.
+				/// </summary>
+				public virtual void run(IProgressMonitor subMonitor)
+				{
+					bar.run(subMonitor);
+				}
+			}
+
+			internal class dp : SRunnable
+			{
+				internal JUIUtil.dm owner;
+
+				private IRunnableWithProgress runnable;
+
+				internal dp(JUIUtil.dm owner, IRunnableWithProgress runnable)
+				{
+					this.owner = owner;
+					this.runnable = runnable;
+				}
+
+				public override void unsafeRun()
+				{
+					// The second argument forks the operation onto a separate thread while the
+					// modal context keeps the default display's event loop running, so the UI
+					// stays responsive. Progress goes to a NullProgressMonitor and is discarded
+					// here.
+					ModalContext.run(runnable, true, new NullProgressMonitor(), Display.getDefault());
+				}
+			}
+		}
+
+		internal class dq : ImageDescriptor
+		{
+			private ImageDescriptor descriptor;
+
+			internal dq(ImageDescriptor descriptor)
+			{
+				this.descriptor = descriptor;
+			}
+
+			/// <summary>
+			/// Scaling happens each time image data is requested, so every image created from this
+			/// descriptor gets freshly scaled data and nothing is cached.
+			/// </summary>
+			public override ImageData getImageData()
+			{
+				ImageData imageData = descriptor.getImageData();
+				ImageData result = JUIUtil.createScaledImageData(imageData);
+				return result;
+			}
+		}
+
+		internal class du : ImageDescriptor
+		{
+			private ImageDescriptor descriptor;
+
+			private double scale;
+
+			internal du(ImageDescriptor descriptor, double scale)
+			{
+				this.descriptor = descriptor;
+				this.scale = scale;
+			}
+
+			/// <summary>
+			/// Applies the fixed factor given at construction to the wrapped descriptor's data on
+			/// every request, for example a factor of 2.0 for a double-size variant.
+			/// </summary>
+			public override ImageData getImageData()
+			{
+				ImageData imageData = descriptor.getImageData();
+				ImageData result = JUIUtil.createScaledImageData(imageData, scale);
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// Ties the resource's lifetime to a widget: the resource is released when the widget is
+		/// disposed.
+		/// </summary>
+		internal class dv : global::java.lang.Object, DisposeListener
+		{
+			private Resource resource;
+
+			internal dv(Resource resource)
+			{
+				this.resource = resource;
+			}
+
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				JUIUtil.safeDispose(resource);
+			}
+		}
+
+		internal class dw : global::java.lang.Object, Runnable
+		{
+			private Widget widget;
+
+			internal dw(Widget widget)
+			{
+				this.widget = widget;
+			}
+
+			public virtual void run()
+			{
+				JUIUtil.safeDispose(widget);
+			}
+		}
+
+		internal class dx : global::java.lang.Object, DisposeListener
+		{
+			private ControlEditor editor;
+
+			internal dx(ControlEditor editor)
+			{
+				this.editor = editor;
+			}
+
+			/// <summary>
+			/// The editor is disposed together with its host widget so it does not keep a reference
+			/// to a destroyed control.
+			/// </summary>
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				editor.dispose();
+			}
+		}
+
+		internal class dy : global::java.lang.Object, DisposeListener
+		{
+			private IContributionItem item;
+
+			internal dy(IContributionItem item)
+			{
+				this.item = item;
+			}
+
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				item.dispose();
+			}
+		}
+
+		internal class dz : global::java.lang.Object, DisposeListener
+		{
+			private Widget widget;
+
+			internal dz(Widget widget)
+			{
+				this.widget = widget;
+			}
+
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				JUIUtil.safeDispose(widget);
+			}
+		}
+
+		internal class ea : global::java.lang.Object, DisposeListener
+		{
+			private global::org.eclipse.ui.services.IDisposable disposable;
+
+			internal ea(global::org.eclipse.ui.services.IDisposable disposable)
+			{
+				this.disposable = disposable;
+			}
+
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				disposable.dispose();
+			}
+		}
+
+		internal class eb : global::java.lang.Object, DisposeListener
+		{
+			private Disposable disposable;
+
+			internal eb(Disposable disposable)
+			{
+				this.disposable = disposable;
+			}
+
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				disposable.dispose();
+			}
+		}
+
+		internal class ed : global::java.lang.Object, DisposeListener
+		{
+			private ToolBarManager toolBarManager;
+
+			internal ed(ToolBarManager toolBarManager)
+			{
+				this.toolBarManager = toolBarManager;
+			}
+
+			/// <summary>
+			/// Disposes the toolbar manager when its widget goes away, which also releases the
+			/// items it contributed.
+			/// </summary>
+			public virtual void widgetDisposed(DisposeEvent e)
+			{
+				toolBarManager.dispose();
+			}
+		}
+
+		internal class ee : JUIUtil.FontHandler
+		{
+			private bool underline;
+
+			private bool bold;
+
+			private bool italic;
+
+			internal ee(bool underline, bool bold, bool italic)
+			{
+				this.underline = underline;
+				this.bold = bold;
+				this.italic = italic;
+			}
+
+			public override void changeFont(FontData fontData)
+			{
+				// The underline flag is written directly into the native LOGFONT structure,
+				// because SWT's FontData has no portable underline setter. This only works where
+				// FontData exposes that structure.
+				fontData.data.lfUnderline = (byte)(underline ? 1 : 0);
+				// Replaces the entire style: 1 is bold and 2 is italic, so bold and italic
+				// together give 3, and passing false for both gives a normal font.
+				fontData.setStyle((bold ? 1 : 0) | (italic ? 2 : 0));
+			}
+		}
+
+		/// <summary>
+		/// Swaps the control's font while the pointer is over it. Both fonts belong to the caller
+		/// and must stay undisposed while the listener is attached.
+		/// </summary>
+		internal class ef : MouseTrackAdapter
+		{
+			private Font hoverFont;
+
+			private Font normalFont;
+
+			internal ef(Font hoverFont, Font normalFont)
+			{
+				this.hoverFont = hoverFont;
+				this.normalFont = normalFont;
+			}
+
+			/// <summary>
+			/// Assumes the event source is a Control; attaching this listener to any other widget
+			/// fails on this cast.
+			/// </summary>
+			public override void mouseEnter(MouseEvent e)
+			{
+				((Control)((TypedEvent)e).widget).setFont(hoverFont);
+			}
+
+			public override void mouseExit(MouseEvent e)
+			{
+				((Control)((TypedEvent)e).widget).setFont(normalFont);
+			}
+		}
+
+		internal class eg : MouseAdapter
+		{
+			private Runnable action;
+
+			internal eg(Runnable action)
+			{
+				this.action = action;
+			}
+
+			/// <summary>
+			/// Runs the action only for button 1, the primary button, so right or middle clicks do
+			/// not trigger the link.
+			/// </summary>
+			public override void mouseDown(MouseEvent e)
+			{
+				if (e.button == 1)
+				{
+					action.run();
+				}
+			}
+		}
+
+		internal class eh : AccessibleAdapter
+		{
+			private StyledLabel label;
+
+			internal eh(StyledLabel label)
+			{
+				this.label = label;
+			}
+
+			/// <summary>
+			/// Gives screen readers the label's current text as the accessible name, read at query
+			/// time so later text changes are reflected.
+			/// </summary>
+			public override void getName(AccessibleEvent e)
+			{
+				e.result = label.getText();
+			}
+		}
+
+		internal class ei : JUIUtil.FontHandler
+		{
+			internal ei()
+			{
+			}
+
+			public override void changeFont(FontData fontData)
+			{
+				// Adds bold with a bitwise OR and keeps any italic already set; unlike the handler
+				// above, underline is left unchanged.
+				fontData.setStyle(fontData.getStyle() | 1);
+			}
+		}
+
+		internal class ej : MouseTrackAdapter
+		{
+			private Font hoverFont;
+
+			private Font normalFont;
+
+			internal ej(Font hoverFont, Font normalFont)
+			{
+				this.hoverFont = hoverFont;
+				this.normalFont = normalFont;
+			}
+
+			public override void mouseEnter(MouseEvent e)
+			{
+				((Control)((TypedEvent)e).widget).setFont(hoverFont);
+			}
+
+			public override void mouseExit(MouseEvent e)
+			{
+				((Control)((TypedEvent)e).widget).setFont(normalFont);
+			}
+		}
+
+		internal class ek : MouseAdapter
+		{
+			private Runnable action;
+
+			internal ek(Runnable action)
+			{
+				this.action = action;
+			}
+
+			public override void mouseDown(MouseEvent e)
+			{
+				if (e.button == 1)
+				{
+					action.run();
+				}
+			}
+		}
+
+		internal partial class el : AccessibleAdapter
+		{
+			private Text bbr;
+
+			internal el(Text text)
+			{
+				bbr = text;
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace com.daltedor.common.controls
+{
+    /// <summary>
+    /// Notified when changes are applied.
+    /// </summary>
+    public interface IApplyListener
+    {
+        void onApply();
+    }
+}

@@ -1,0 +1,105 @@
+using global::java.lang;
+using global::com.daltedor.common;
+using global::com.daltedor.common.controls;
+using global::org.eclipse.swt.widgets;
+using global::org.eclipse.swt.graphics;
+
+namespace com.daltedor.common.controls
+{
+	public abstract class TreeCellLinkProvider : MouseTreeCellAdapter
+	{
+		public TreeCellLinkProvider(Tree tree) : base(tree)
+		{
+			this.underlineFont = JUIUtil.createFont(tree, false, true);
+			long nextOwnerId = TreeCellLinkProvider.NextOwnerId;
+
+			TreeCellLinkProvider.NextOwnerId = nextOwnerId + 1L;
+			this._ownerId = nextOwnerId;
+		}
+
+		private bool isCursorOwner()
+		{
+			object data = this.tree.getData("TreeCellLinkProvider.CursorOwner");
+
+			bool flag = data != null && this._ownerId != ((java.lang.Long)data).longValue();
+
+			return !flag;
+		}
+
+		private void setCursorOwner()
+		{
+			this.tree.setData("TreeCellLinkProvider.CursorOwner", java.lang.Long.valueOf(this._ownerId));
+		}
+
+		private void clearCursorOwner()
+		{
+			this.tree.setData("TreeCellLinkProvider.CursorOwner", null);
+		}
+
+		protected internal override void mouseMove(MouseTreeCellAdapter.TreeCellLocation cell)
+		{
+			bool flag = JUIUtil.isDisposedOrNull(this.tree);
+			if (!flag)
+			{
+				bool flag2 = cell != null && this.isEnabled(cell);
+				bool flag3 = this.isCursorOwner() && !JTextUtil.nullEquals(cell, this.lastCell) && (this.lastCell != null || flag2);
+				if (flag3)
+				{
+					bool flag4 = this.lastCell != null && JUIUtil.notDisposed(this.lastCell.tree);
+					if (flag4)
+					{
+						this.lastCell.tree.setFont(this.lastCell.cellIndex, this.tree.getFont());
+					}
+
+					if (flag2)
+					{
+						cell.tree.setFont(cell.cellIndex, this.underlineFont);
+						this.lastCell = cell;
+						this.setCursorOwner();
+						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(21));
+					}
+					else
+					{
+						this.lastCell = null;
+						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(0));
+						this.clearCursorOwner();
+					}
+				}
+			}
+		}
+
+		protected internal override void leftClick(MouseTreeCellAdapter.TreeCellLocation cell)
+		{
+			bool flag = this.isEnabled(cell);
+			if (flag)
+			{
+				this.onLeftClick(cell);
+			}
+		}
+
+		protected internal override void disposeInternal()
+		{
+			bool flag = JUIUtil.notDisposed(this.tree);
+			if (flag)
+			{
+				this.mouseMove(null);
+			}
+
+			base.disposeInternal();
+		}
+
+		public abstract bool isEnabled(MouseTreeCellAdapter.TreeCellLocation cell);
+
+		protected internal abstract void onLeftClick(MouseTreeCellAdapter.TreeCellLocation cell);
+
+		private const string CursorOwner = "TreeCellLinkProvider.CursorOwner";
+
+		private static long NextOwnerId;
+
+		private Font underlineFont;
+
+		private long _ownerId;
+
+		private MouseTreeCellAdapter.TreeCellLocation lastCell;
+	}
+}
