@@ -1,0 +1,8 @@
+using Xunit;
+
+namespace Harmony.Tests
+{
+    public class TextUtilTests
+    {
+    }
+}
