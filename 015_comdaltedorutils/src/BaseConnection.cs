@@ -252,6 +252,10 @@ namespace com.daltedor.utils
             {
                 return _credentials;
             }
+            set
+            {
+                _credentials = value;
+            }
         }
 
         /// <summary>

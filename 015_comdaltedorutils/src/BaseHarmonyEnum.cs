@@ -42,6 +42,8 @@ namespace com.daltedor.utils
             _index = index;
         }
 
+        protected BaseHarmonyEnum(string name, int index) : this(name, null, index) { }
+
         #endregion
 
 

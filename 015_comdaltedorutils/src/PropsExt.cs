@@ -1,4 +1,3 @@
-using com.daltedor.web.utils;
 
 namespace com.daltedor.utils
 {

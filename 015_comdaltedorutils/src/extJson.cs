@@ -3,11 +3,9 @@ using System.Collections.Generic;
 
 using Daltedor.Web.Script.Serialization;
 
-using com.daltedor.web.utils;
 
 using com.daltedor.utils.log;
 
-using IKVM.Extensions;
 
 namespace com.daltedor.utils
 {

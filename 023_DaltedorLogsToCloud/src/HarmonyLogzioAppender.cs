@@ -60,7 +60,7 @@ namespace Daltedor.LogsToCloud
 		{
             // Email is added only when an encoded value exists; otherwise the key is left out.
             if (IHarmonyConfiguration.HarmonyEncodedEmail.notEmpty())
-                values["Email"] = Utils.DecodedEmail(IHarmonyConfiguration.HarmonyEncodedEmail.getValue());
+                values["Email"] = com.daltedor.utils.Utils.DecodedEmail(IHarmonyConfiguration.HarmonyEncodedEmail.getValue());
             values["OfficeBitness"] = OfficeBitness;
             values["OsVersion"] = OsVersion;
             values["DotNetVersion"] = DotNetVersion;

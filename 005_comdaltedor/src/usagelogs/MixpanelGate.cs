@@ -12,7 +12,7 @@ namespace com.daltedor.usagelogs
     /// Static entry point for analytics. Each call is queued on the background scheduler, so
     /// callers never wait on the network.
     /// </summary>
-    public static class MixpanelGate
+    public static partial class MixpanelGate
     {
         private delegate void MixPanelTask(IMixpanelClient client);
 

@@ -1,0 +1,46 @@
+// Stand-in for java.lang.Runtime (the Java class library, served by IKVM in the product).
+namespace java.lang
+{
+    public class Runtime : Object
+    {
+        private static readonly Runtime _runtime = new Runtime();
+        private Runtime() { }
+
+        public static Runtime getRuntime() => _runtime;
+
+        public Process exec(string command)
+        {
+            var tokens = new java.util.StringTokenizer(command);
+            var parts = new string[tokens.countTokens()];
+            for (int i = 0; i < parts.Length; i++) parts[i] = tokens.nextToken();
+            return exec(parts);
+        }
+
+        public Process exec(string[] cmdarray)
+        {
+            if (cmdarray == null || cmdarray.Length == 0) throw new IllegalArgumentException("Empty command");
+            var psi = new global::System.Diagnostics.ProcessStartInfo(cmdarray[0])
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            var args = new global::System.Text.StringBuilder();
+            for (int i = 1; i < cmdarray.Length; i++)
+            {
+                if (i > 1) args.Append(' ');
+                args.Append(quote(cmdarray[i]));
+            }
+            psi.Arguments = args.ToString();
+            try { return new Process(global::System.Diagnostics.Process.Start(psi)); }
+            catch (global::System.ComponentModel.Win32Exception e) { throw new java.io.IOException("Cannot run program \"" + cmdarray[0] + "\": " + e.Message, e); }
+        }
+
+        private static string quote(string arg) =>
+            arg.Length > 0 && arg.IndexOfAny(new[] { ' ', '\t', '"' }) < 0 ? arg : "\"" + arg.Replace("\"", "\\\"") + "\"";
+
+        public void gc() => global::System.GC.Collect();
+        public void exit(int status) => global::System.Environment.Exit(status);
+    }
+}

@@ -1,8 +1,0 @@
-using Xunit;
-
-namespace Harmony.Tests
-{
-    public class TextUtilTests
-    {
-    }
-}
