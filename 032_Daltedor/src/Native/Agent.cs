@@ -16,7 +16,7 @@ namespace Daltedor.Native
 	{
 		private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-		private readonly IList<WeakReference> _attachedWindows
+		private readonly List<WeakReference> _attachedWindows
 			= new List<WeakReference>();
 		private readonly object _lockObject = new object();
 		private bool _disposed;

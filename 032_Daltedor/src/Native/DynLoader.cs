@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Daltedor.Default;
 using com.daltedor.configurations;
 using log4net;
 

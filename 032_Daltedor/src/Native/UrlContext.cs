@@ -1,0 +1,10 @@
+namespace Daltedor.Native
+{
+	/// <summary>
+	/// Where a navigation comes from.
+	/// </summary>
+	public enum UrlContext
+	{
+		Browser
+	}
+}

@@ -1,0 +1,16 @@
+using com.daltedor.utils.ui;
+using Xunit;
+
+namespace Harmony.Tests.Forms
+{
+    public class FileTypeProviderTests
+    {
+        [Fact]
+        public void FileNamesMapToIconCategories()
+        {
+            Assert.Equal("accdb", FileTypeProvider.getFabricFileExtension("Report.MDB"));
+            Assert.Equal("spo", FileTypeProvider.getFabricFileExtension("Home.aspx"));
+            Assert.Equal("genericfile", FileTypeProvider.getFabricFileExtension("data.unknownext"));
+        }
+    }
+}

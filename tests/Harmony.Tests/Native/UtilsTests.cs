@@ -1,0 +1,45 @@
+using System.Linq;
+using Daltedor.Utils;
+using Xunit;
+
+namespace Harmony.Tests.Native
+{
+    public class UtilsTests
+    {
+        [Fact]
+        public void IsBaseUrlOfMatchesWholePathSegmentsIgnoringQueryCaseAndEscapes()
+        {
+            Assert.True("https://h/sites/a/".IsBaseUrlOf("https://h/sites/a/doc.docx?web=1"));
+            Assert.True("https://h/sites/a%20b".IsBaseUrlOf("https://h/Sites/A B"));
+            Assert.False("https://h/sites/a".IsBaseUrlOf("https://h/sites/ab"));
+        }
+
+        [Fact]
+        public void LimitedSizeDictionaryEvictsTheOldestKey()
+        {
+            var items = new LimitedSizeDictionary<string, int>(2);
+            items.Add("a", 1);
+            items.Add("b", 2);
+            items.Add("c", 3);
+            Assert.Equal(new[] { "b", "c" }, items.Keys.OrderBy(k => k));
+        }
+
+        [Fact]
+        public void DisposeReleasesManagedAndNativeOnce()
+        {
+            var resource = new CountingResource();
+            resource.Dispose();
+            resource.Dispose();
+            Assert.True(resource.IsDisposed);
+            Assert.Equal(1, resource.Managed);
+            Assert.Equal(1, resource.Native);
+        }
+
+        private class CountingResource : DisposableBase
+        {
+            public int Managed, Native;
+            protected override void DisposeManaged() { Managed++; }
+            protected override void DisposeNative() { Native++; }
+        }
+    }
+}
