@@ -1,0 +1,10 @@
+// Stand-in for Microsoft.Office.Core.CommandBarButton (the Office shared object model; Office is the host program).
+// The stand-in host has ribbons only and creates no command bar buttons.
+namespace Microsoft.Office.Core
+{
+    public interface CommandBarButton
+    {
+        MsoButtonState State { get; set; }
+        void Delete(object Temporary = null);
+    }
+}

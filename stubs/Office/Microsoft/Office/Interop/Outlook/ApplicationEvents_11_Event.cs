@@ -1,0 +1,8 @@
+// Stand-in for Microsoft.Office.Interop.Outlook.ApplicationEvents_11_Event (the Outlook object model; Outlook is the host program).
+namespace Microsoft.Office.Interop.Outlook
+{
+    public interface ApplicationEvents_11_Event
+    {
+        event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+    }
+}
