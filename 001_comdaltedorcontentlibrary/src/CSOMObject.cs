@@ -1,8 +1,6 @@
 using ikvm.extensions;
 using System.Xml.Serialization;
 using System.Xml;
-using com.daltedor.sharepoint.utilities;
-using com.daltedor.bridge;
 using System.ComponentModel;
 
 namespace com.daltedor.contentlibrary {

@@ -4,7 +4,6 @@ using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.search;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.utils;
-using com.daltedor.utils.exceptions;
 
 namespace com.daltedor.contentlibrary
 {

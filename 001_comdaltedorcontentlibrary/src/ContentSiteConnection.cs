@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using com.daltedor.obvaro.bridge.utils.localization;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
-using com.daltedor.utils.xml;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
 using DisplayStrings = com.daltedor.contentlibrary.Properties.DisplayStrings;

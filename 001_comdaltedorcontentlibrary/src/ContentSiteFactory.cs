@@ -1,4 +1,3 @@
-using com.daltedor.harmonyFramework;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
 

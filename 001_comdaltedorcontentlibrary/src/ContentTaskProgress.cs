@@ -19,7 +19,7 @@ public static class ContentTaskProgressExt {
     /// </summary>
     public static void testCanceled(this ContentTaskProgress mon) {
         if(mon != null && mon.isCanceled())
-            throw new com.daltedor.contentlibrary.utils.JobCanceledException();
+            throw new JobCanceledException();
     }
 }
 }

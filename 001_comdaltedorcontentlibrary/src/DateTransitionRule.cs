@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using com.cytavo.ews.msg;
 using com.daltedor.utils;
 
 namespace com.daltedor.contentlibrary

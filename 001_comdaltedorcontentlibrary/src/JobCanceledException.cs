@@ -1,5 +1,4 @@
 using com.daltedor.utils;
-using com.daltedor.contentlibrary.logLocalization;
 using com.daltedor.contentlibrary.Properties;
 
 namespace com.daltedor.contentlibrary

@@ -1,4 +1,4 @@
-using com.daltedor.common;
+using com.daltedor.social;
 using com.daltedor.configurations;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.services;

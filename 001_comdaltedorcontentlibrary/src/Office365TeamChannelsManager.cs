@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.daltedor.utils;
+using com.daltedor.social;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.services.microsoftgraph;
 using System.Web;

@@ -73,7 +73,7 @@ namespace com.daltedor.sharepoint.services {
                             {
                                 ID = int.Parse(getNodeAttributeValue(node, "ID", 0.ToString())),
                                 Name = getNodeAttributeValue(node, "Name", string.Empty),
-                                StartDate = Utils.parseDateTime(getNodeAttributeValue(node, "StartDate", DateTime.MinValue.ToString())),
+                                StartDate = (DateTime)Utils.parseDateTime(getNodeAttributeValue(node, "StartDate", DateTime.MinValue.ToString())),
                                 Priority = int.Parse(getNodeAttributeValue(node, "Priority", 0.ToString())),
                                 ExpectedDuration = int.Parse(getNodeAttributeValue(node, "ExpectedDuration", 0.ToString())),
                                 ProcInstID = int.Parse(getNodeAttributeValue(node, "ProcInstID", 0.ToString())),

@@ -1,5 +1,4 @@
 using System.Web.Services.Protocols;
-using com.daltedor.Settings;
 using com.daltedor.settings;
 using System;
 using System.Collections.Concurrent;

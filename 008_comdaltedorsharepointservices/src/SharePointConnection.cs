@@ -13,7 +13,6 @@ using System.Web;
 // ReSharper restore RedundantUsingDirective
 using System.Web.Services;
 using System.Web.Services.Protocols;
-using System.Web.Configuration;
 using System.Reflection;
 
 using System.Net;
@@ -25,7 +24,6 @@ using System.IO;
 using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.obvaro.data;
-using com.daltedor.obvaro.exceptions;
 using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.services.frontpage;
 using com.daltedor.sharepoint.services.People;
@@ -1071,9 +1069,9 @@ namespace com.daltedor.sharepoint.services
                 {
                     throw new SharePointException("GetSPUrlParts2 Unexpected: Even the top level site doesn't contain the give url" + url,5);
                 }
-                // Normalizing keeps a trailing '/', so the last segment of the web compares equal
-                // to the matching folder segment in the URL.
-                uriSubSite = new Uri(WebHelpers.normalizeUrl(strSubSite, false));// "/" at the end are needed!
+                // A trailing '/' is added, so the last segment of the web compares equal to the
+                // matching folder segment in the URL.
+                uriSubSite = new Uri(WebHelpers.normalizeUrl(strSubSite, false).TrimEnd('/') + "/");// "/" at the end are needed!
 
                 //Verify the beginning of the strings match: uriUrlPath, uriSubSite
                 //URI return segments keeping the '/', remember

@@ -12,6 +12,7 @@ namespace com.daltedor.sharepoint.services
 
         public const int ThresholdError = -2147024860;
         public const int ParseSPUrlError = 5;
+        public const int E_ACCESS_DENIED = -2147024891;
         private readonly int errorcode;
 
         public int ErrorCode
@@ -66,7 +67,7 @@ namespace com.daltedor.sharepoint.services
             // When neither path yields text, the fault Message is wrapped in the details format;
             // if that is empty too, the error keeps an empty message.
             if (String.IsNullOrEmpty(message) && ex.Message.NotEmpty())
-                message = String.Format(Messages.MoreDetailsFormat, ex.Message);
+                message = String.Format(Messages.MoreDetailsFormat, Messages.GeneralFailure, ex.Message);
             return new SharePointException(message, ex, err);
         }
 

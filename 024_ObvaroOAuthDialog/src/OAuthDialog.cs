@@ -326,8 +326,8 @@ namespace Obvaro.OAuthDialog
 
 		public OAuthDialog(AuthenticationContext args, IWebFactory webFactory)
 		{
-			promptLogin = string.Format("{0}={1}", UriQueryBuilder.QPprompt, UriQueryBuilder.QPlogin);
-			promptNone = string.Format("{0}={1}", UriQueryBuilder.QPprompt, UriQueryBuilder.QPnone);
+			promptLogin = string.Format("{0}={1}", MicrosoftGraphAuthentication.OAuthParams.Prompt, MicrosoftGraphAuthentication.OAuthParams.PromptLogin);
+			promptNone = string.Format("{0}={1}", MicrosoftGraphAuthentication.OAuthParams.Prompt, MicrosoftGraphAuthentication.OAuthParams.PromptNone);
 
 			_webFactory = webFactory;
 			_args = args;

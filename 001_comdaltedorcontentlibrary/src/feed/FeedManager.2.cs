@@ -2,7 +2,6 @@ using System;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.obvaro.bridge;
-using com.daltedor.utils.exceptions;
 using com.daltedor.obvaro.data;
 
 namespace com.daltedor.contentlibrary.feed

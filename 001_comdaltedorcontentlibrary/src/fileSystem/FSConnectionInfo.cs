@@ -5,11 +5,13 @@ namespace com.daltedor.contentlibrary.fileSystem
     partial class FsConnectionInfo : ConnectionInfoEx
     {
         private readonly UserInfo _userInfo;
+        private readonly ContentSite _site;
         /// <summary>
         /// The user is taken from the Windows login of the running process.
         /// </summary>
         internal FsConnectionInfo(ContentSite site)
         {
+            _site = site;
             _userInfo = new FsUserInfo(site, Environment.UserName);
         }
 
@@ -26,6 +28,24 @@ namespace com.daltedor.contentlibrary.fileSystem
         public String getServerType()
         {
             return ContentSiteConnection.FileSystemBase;
+        }
+
+        /// <summary>
+        /// Local folders need no password or cookies.
+        /// </summary>
+        public String getPassword()
+        {
+            return null;
+        }
+
+        public String getUrl()
+        {
+            return _site.getUrl();
+        }
+
+        public String getCookies()
+        {
+            return null;
         }
     }
 }

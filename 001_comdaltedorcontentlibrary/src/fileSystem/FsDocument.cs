@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.Remoting.Channels;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.sharepoint;
-using com.daltedor.contentlibrary.sharepoint.triggers;
 using com.daltedor.contentlibrary.visitors;
 using com.daltedor.utils;
 
@@ -113,6 +112,48 @@ namespace com.daltedor.contentlibrary.fileSystem
 
 		public override void accept(ContentNodeVisitor visitor) {
 			visitor.visitDocument(this);
+		}
+
+		// A file on disk has no check-in, publishing, approval, versions or web viewer; the
+		// document.NoCheckInOut, document.NoPublish and node.NoVersionHistory flags say so.
+		public void checkInFile(String comment, String checkInType)
+		{
+		}
+
+		public void checkOutFile(bool toLocal)
+		{
+		}
+
+		public void undoCheckOut()
+		{
+		}
+
+		public void publishToMajor(String comment)
+		{
+		}
+
+		public bool approveReject(ApprovalStatus approveStatus, String comment)
+		{
+			return false;
+		}
+
+		public VersionInfo[] getVersions()
+		{
+			return new VersionInfo[0];
+		}
+
+		public void restoreVersion(String version)
+		{
+		}
+
+		public VersionInfo[] deleteVersion(String version, bool deleteAllEarlierVersions)
+		{
+			return new VersionInfo[0];
+		}
+
+		public String getWopiFrameURL(bool previewMode)
+		{
+			return null;
 		}
 
 		public override string getString(string propName)

@@ -111,7 +111,7 @@ namespace com.daltedor.contentlibrary.fileSystem
 		}
 		public ContentNode[] getContentNodes(String fileName, Boolean checkUploadConflicts) {
 			// Upload conflicts are not checked; the result holds the single node found by name.
-			return this.getContentNode(fileName).toArray();
+			return FolderHelper.toArray(this.getContentNode(fileName));
 		}
 
 		public ContentType[] getAllowedContentTypes(ContentTaskProgress monitor) {
@@ -152,6 +152,40 @@ namespace com.daltedor.contentlibrary.fileSystem
         public override void accept(ContentNodeVisitor visitor)
 		{
 			visitor.visitFolder(this);
+		}
+
+		/// <summary>
+		/// Documents written within rangeInDays (no limit when zero or less), newest first, at most
+		/// maxNum. Disk folders keep no change token, so each call lists from scratch.
+		/// </summary>
+		public ListModifications getLastModifications(int maxNum, string token, int rangeInDays, bool recursive) {
+			var since = rangeInDays > 0 ? DateTime.Now.AddDays(-rangeInDays) : DateTime.MinValue;
+			var changes = new List<DocumentChange>();
+			collectModifications(since, recursive, changes);
+			changes.Sort((a, b) => ((DateTime)b.getChangeDate()).CompareTo((DateTime)a.getChangeDate()));
+			if (changes.Count > maxNum)
+				changes.RemoveRange(maxNum, changes.Count - maxNum);
+			return new ListModifications(changes.ToArray(), null, rangeInDays);
+		}
+
+		private void collectModifications(DateTime since, bool recursive, List<DocumentChange> changes) {
+			foreach (var file in new DirectoryInfo(_path.PathWithoutSchema).GetFiles())
+				if (isVisible(file) && file.LastWriteTime >= since)
+					changes.Add(new DocumentChange(new FsDocument(file.FullName, this, _library), DocumentChangeType.Modified, file.LastWriteTime));
+			if (recursive)
+				foreach (FsFolder folder in getFolders())
+					folder.collectModifications(since, true, changes);
+		}
+
+		/// <summary>
+		/// Disk folders have no approval or document links.
+		/// </summary>
+		public bool approveReject(ApprovalStatus approveStatus, string comment) {
+			return false;
+		}
+
+		public Document createDocumentLink(string docLinkName, string linkDescription, string linkUrl, string parentPath, ContentType contentType) {
+			throw new NotSupportedException("FsFolder.createDocumentLink");
 		}
 
 	}

@@ -650,6 +650,32 @@ namespace com.daltedor.contentlibrary.fileSystem
             return _libAsFolder.approveReject(approveStatus, comment);
         }
 
+        public Document createDocumentLink(string docLinkName, string linkDescription, string linkUrl, string parentPath, ContentType contentType)
+        {
+            return _libAsFolder.createDocumentLink(docLinkName, linkDescription, linkUrl, parentPath, contentType);
+        }
+
+        // A disk library has no feed, record center or retention labels.
+        public String getFeedUrl()
+        {
+            return String.Empty;
+        }
+
+        public com.daltedor.contentlibrary.feed.IFeedItem[] getLibraryFeed()
+        {
+            return new com.daltedor.contentlibrary.feed.IFeedItem[0];
+        }
+
+        public String sendToRecordCenter(Document doc)
+        {
+            throw new NotSupportedException("FsLibrary.sendToRecordCenter");
+        }
+
+        public void setLabel(ContentNode node, ILabel label)
+        {
+            throw new NotSupportedException("FsLibrary.setLabel");
+        }
+
         public RatedSocialData getRatedSocialData()
         {
             return _libAsFolder.getRatedSocialData();
@@ -779,9 +805,9 @@ namespace com.daltedor.contentlibrary.fileSystem
         void CreateStandardFieldDefinitions(List<FieldDefinition> list)
         {
             list.Add(new FieldDefinitionAdapter("DocIcon", "Type", true, true, false, true, FieldTypeEnum.SingleString, null, true));
-            list.Add(new FieldDefinitionAdapter("LinkFilename", "Name", true, true, false, true, FieldTypeEnum.SingleString));
-            list.Add(new FieldDefinitionAdapter("Title", "Title", true, true, false, true, FieldTypeEnum.SingleString));
-            list.Add(new DateTimeFieldDefinitionAdapter("Modified", "Modified", true, true, false, true));
+            list.Add(new FieldDefinitionAdapter("LinkFilename", "Name", true, true, false, true, FieldTypeEnum.SingleString, null));
+            list.Add(new FieldDefinitionAdapter("Title", "Title", true, true, false, true, FieldTypeEnum.SingleString, null));
+            list.Add(new DateTimeFieldDefinitionAdapter("Modified", "Modified", true, true, false, true, null));
             list.Add(new FieldDefinitionAdapter("FileSizeDisplay", "FileSizeDisplay", true, true, false, false, FieldTypeEnum.SingleString, null, true));
         }
 

@@ -210,7 +210,7 @@ namespace com.daltedor.contentlibrary.fileSystem
         {
             // Reports itself as the 2013 major version, so callers that branch on server version
             // treat this site like a server of that release.
-            return SharePointMajorVersions.v2013_15 + ".0.0.0";
+            return (int)SharePointMajorVersions.SP2013 + ".0.0.0";
         }
         public string getName()
         {

@@ -2,7 +2,6 @@ using System;
 
 using com.daltedor.utils;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.utils.exceptions;
 using com.daltedor.contentlibrary.sharepoint;
 
 namespace com.daltedor.contentlibrary.metadata

@@ -37,7 +37,7 @@ namespace com.daltedor.contentlibrary.proxy
 		#region ContentSite Members
 
 		/// <inheritdoc/>
-		public virtual com.daltedor.settings.ConnectionInfoEx getConnectionInfo()
+		public virtual ConnectionInfoEx getConnectionInfo()
 		{
 			return RealSite.getConnectionInfo();
 		}

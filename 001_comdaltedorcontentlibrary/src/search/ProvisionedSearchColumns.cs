@@ -41,7 +41,7 @@ public class ProvisionedSearchColumns : com.daltedor.settings.ProvisionedList {
         return allFields;
     }
 
-    protected override com.daltedor.settings.ProvisionedListItem CreateNewItem(com.daltedor.settings.ISettingsProvider settings , String path) {
+    protected internal override com.daltedor.settings.ProvisionedListItem CreateNewItem(com.daltedor.settings.ISettingsProvider settings , String path) {
         return new ProvisionedSearchColumn(settings , path);
     }
 }

@@ -1,7 +1,6 @@
 using com.daltedor.utils;
 using com.daltedor.contentlibrary.visitors;
 using com.daltedor.social;
-using SpecialCharsHandler = com.daltedor.contentlibrary.specialCharsHandler.SpecialCharsHandler;
 using SLog = com.daltedor.utils.log.Logger;
 using com.daltedor.contentlibrary.proxy;
 

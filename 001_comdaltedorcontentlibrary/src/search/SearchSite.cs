@@ -1,7 +1,6 @@
 using com.daltedor.contentlibrary.visitors;
 using com.daltedor.settings;
 using com.daltedor.utils;
-using com.daltedor.utils.IO;
 
 namespace com.daltedor.contentlibrary.search
 {

@@ -144,7 +144,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 					// A colon at position 0 or no colon means no name, so the line is skipped.
 					if ( semiColonPos <= 0 )
 						continue;
-					string name = Utils.EncodeMetadataItem(fieldName.Substring(0, semiColonPos));
+					string name = com.daltedor.utils.Utils.EncodeMetadataItem(fieldName.Substring(0, semiColonPos));
 					if(string.IsNullOrEmpty(fieldValue) || IgnoredVtiFields.ContainsKey(name))
 						//skip hidden unvisible vti fields
 						// we will get only user vti in both sharepoint and divine,

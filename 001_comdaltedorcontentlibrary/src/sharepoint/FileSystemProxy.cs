@@ -10,16 +10,11 @@ using com.daltedor.contentlibrary.search;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
-using com.daltedor.utils.exceptions;
 using com.daltedor.utils;
-using com.daltedor.utils.json;
 using com.daltedor.utils.validation;
 
 using com.daltedor.sharepoint.services;
-using com.daltedor.sharepoint.rest;
-using com.daltedor.wordflow;
 using com.daltedor.social;
-using com.daltedor.threading;
 
 namespace com.daltedor.contentlibrary.sharepoint
 {

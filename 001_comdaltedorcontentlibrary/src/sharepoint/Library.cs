@@ -3,21 +3,16 @@ using System.Collections.Generic;
 using System.Xml;
 
 using com.daltedor.utils;
-using com.daltedor.utils.exceptions;
 using com.daltedor.utils.validation;
-using com.daltedor.utils.json;
 
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.settings;
-using com.daltedor.threading;
-using com.daltedor.wordflow;
 
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.search;
 using com.daltedor.contentlibrary.utils;
-using com.daltedor.contentlibrary.ui;
 using com.daltedor.social;
 
 using com.daltedor.sharepoint.services;

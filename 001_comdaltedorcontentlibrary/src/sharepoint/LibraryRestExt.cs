@@ -7,7 +7,7 @@ namespace com.daltedor.contentlibrary.sharepoint
     {
         public static System.Collections.Generic.IDictionary<string, object> sendJsonPost(this SPLibrary library, UriQueryBuilder endpoint)
         {
-            return ((SPSite)library.getSite()).sendJsonPost(endpoint);
+            return ((SPSite)library.getSite()).sendJsonPost(endpoint, null, null);
         }
 
         /// <summary>

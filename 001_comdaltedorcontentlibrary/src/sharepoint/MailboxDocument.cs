@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.visitors;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
-using com.daltedor.contentlibrary.sharepoint.Social;
 using com.daltedor.sharepoint.services.EWS;
 using EWSID = com.daltedor.sharepoint.services.EWS.ExchangeWebServices.EWSID;
 using com.daltedor.social;
@@ -203,6 +202,10 @@ namespace com.daltedor.contentlibrary.sharepoint
 		public bool approveReject(ApprovalStatus approveStatus, String comment)
 		{
 			return true;
+		}
+		public String getWopiFrameURL(bool previewMode)
+		{
+			return null;
 		}
 		//versions
 		public VersionInfo[] getVersions()

@@ -1,6 +1,7 @@
 using System;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.sharepoint.services;
+using com.daltedor.utils;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml;
@@ -15,7 +16,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         private readonly SharePointListSchemaTable _schema;
         private readonly bool _isEmpty;
 
-        public OfflineFieldsSchema(VFContentLibrary lib, FieldDefinition[] fields, SharePointListSchemaTable schema)
+        public OfflineFieldsSchema(VFContentLibrary lib, FieldDefinition[] fields, SharePointListSchemaTable schema = null)
             : base(StringComparer.OrdinalIgnoreCase, fields, fd => fd.getID())
         {
             // With no schema an empty table is substituted so getSchema never returns null.

@@ -2,7 +2,6 @@ using System;
 using com.daltedor.contentlibrary.sharepoint.calendar;
 using com.daltedor.utils;
 using System.Web;
-using com.obvaro.calendar.webservice.outlook;
 
 namespace com.daltedor.contentlibrary.sharepoint
 {

@@ -207,7 +207,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
             // Optimistic check. If the server copy was modified after the local item, the update
             // is refused rather than overwriting newer data.
-            if (item.getModified() < serverCopy.getModified()) throw new ContentLibraryException(Properties.ErrorMessages.ConflictingUpdate);
+            if ((DateTime)item.getModified() < (DateTime)serverCopy.getModified()) throw new ContentLibraryException(Properties.ErrorMessages.ConflictingUpdate);
 
             com.daltedor.utils.log.Logger.Debug("SPCalendraLibrary.updateDocMetadata({0})", item.getId());
             // The ID is required so the CAML update query targets the existing item. Add throws if
@@ -267,7 +267,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             if (originalCalendarItem.getRecurrentData() != null || rData != null)
             {
                 newItemData.Add(SPCalendarItem.RECURRENCE_KEY, rData != null ? "-1" : "0");
-                newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, (rData != null ? CalendarItem.RECURRING : CalendarItem.SINGLE).ToString());
+                newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, (rData != null ? ((int)EventType.RECURRING) : ((int)EventType.REGULAR)).ToString());
                 if (rData != null)
                     UpdateRecurrentItemFields(rData, newItemData, null);
             }
@@ -296,7 +296,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             }
             // An exception instance is a new item tied to its master through the master series ID,
             // the recurrence ID (the original occurrence start) and the master's UID.
-            newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, CalendarItem.RECURRING_EXCEPTION.ToString());
+            newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, ((int)EventType.RECURRING_EXCEPTION).ToString());
             newItemData.Add(SPCalendarItem.MASTER_SERIES_KEY, id);
             newItemData.Add(SPCalendarItem.RECURRENCE_ID_KEY, originalDate);
             newItemData.Add(SPCalendarItem.RECURRENCE_KEY, "-1");
@@ -342,7 +342,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             }
             if (rData != null)
             {
-                newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, (CalendarItem.RECURRING).ToString());
+                newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, (((int)EventType.RECURRING)).ToString());
                 // With no rule given, a rule is formatted from SPTimeZoneRule so the server can
                 // expand the series.
                 if (timeZoneRuleXML == null) timeZoneRuleXML = SPTimeZoneRule.formatXML();
@@ -376,7 +376,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             // hiding that date. Other items are deleted outright.
             if (calendarItem.getMasterItem() != null)
             {
-                newItetData.Add(SPCalendarItem.EVENT_TYPE_KEY, CalendarItem.RECURRING_DELETED.ToString());
+                newItetData.Add(SPCalendarItem.EVENT_TYPE_KEY, ((int)EventType.RECURRING_DELETED).ToString());
                 resp = UpdateCalendarItemInternal(newItetData, false /*as update*/, false);
             }
             else
@@ -402,7 +402,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             newItemData.Add(SPCalendarItem.RECURRENCE_ID_KEY, originalDate);
             newItemData.Add(SPCalendarItem.EVENT_DATE_KEY, originalDate);
             newItemData.Add(SPCalendarItem.END_DATE_KEY, originalDate);
-            newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, CalendarItem.RECURRING_DELETED.ToString());
+            newItemData.Add(SPCalendarItem.EVENT_TYPE_KEY, ((int)EventType.RECURRING_DELETED).ToString());
             newItemData.Add(SPCalendarItem.MASTER_SERIES_KEY, id);
             // The same UID as the parent is reused for the deleted event. Throws if the parent has
             // no recurrence data or UID.

@@ -8,7 +8,6 @@ using com.daltedor.utils;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.utils;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
-using com.daltedor.contentlibrary.utils.schema;
 using com.daltedor.sharepoint.services;
 using com.daltedor.utils.log;
 
@@ -47,7 +46,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         public SPContentType(VFContentLibrary library, XmlNode ctNode, string id, string name, bool isDefault, string description)
         {
             // The schema table is parsed once and used for both the field list and processFields.
-            SharePointListSchemaTable listSchemaTable = new SharePointListSchema(ctNode).GetSharePointListSchemaTable();
+            SharePointListSchemaTable listSchemaTable = new SharePointListSchema(ctNode, null).GetSharePointListSchemaTable();
 
             _library = library;
             _id = id;
@@ -312,7 +311,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
         public bool isTrue(string propertyName)
         {
-            return Utils.IsTrue(getString(propertyName));
+            return com.daltedor.utils.Utils.IsTrue(getString(propertyName));
         }
 
         #endregion

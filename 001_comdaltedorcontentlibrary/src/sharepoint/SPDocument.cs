@@ -13,7 +13,6 @@ using com.daltedor.contentlibrary.visitors;
 using com.daltedor.sharepoint.services;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
-using FieldUpdateValue = com.daltedor.contentlibrary.sharepoint.Metadata.FieldUpdateValue;
 
 namespace com.daltedor.contentlibrary.sharepoint
 {
@@ -602,7 +601,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             // Rating is only offered when the content type has an average rating field.
             if (ct == null || ct.getFieldDefinition("AverageRating") == null)
                 return null;
-            SocialData socialData = _library.getConnection(true).SocialData;
+            var socialData = _library.getConnection(true).SocialData;
             return new RatedSocialDataItem(socialData, getAccessUrl(), _rating);
         }
 

@@ -29,7 +29,7 @@ namespace com.daltedor.contentlibrary.sharepoint
      */
     override public ContentType[] getAllowedContentTypes(ContentTaskProgress monitor)
     {
-        string ctorder = VFMetadataItemExt.getStringValue(getMetadata(), "vti_contenttypeorder");
+        string ctorder = VFMetadataItemExt.getStringValue((VFMetadataItem)getMetadata(), "vti_contenttypeorder");
         List<string> orderedTypesIds;
         // An empty order value means no restriction, so every library content type is returned.
         if (ctorder == string.Empty)

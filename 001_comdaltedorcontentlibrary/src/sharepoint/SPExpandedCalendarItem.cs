@@ -1,6 +1,6 @@
 using System;
+using com.daltedor.contentlibrary.sharepoint.calendar;
 using com.daltedor.contentlibrary.proxy;
-using com.obvaro.calendar.webservice.outlook;
 using com.daltedor.utils;
 
 namespace com.daltedor.contentlibrary.sharepoint

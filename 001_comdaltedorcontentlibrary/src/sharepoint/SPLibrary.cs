@@ -25,7 +25,6 @@ using com.daltedor.contentlibrary.sharepoint.Metadata;
 using com.daltedor.contentlibrary.sharepoint.providers;
 using com.daltedor.contentlibrary.sharepoint.Utils;
 using com.daltedor.contentlibrary.utils;
-using com.daltedor.contentlibrary.offline;
 using com.daltedor.contentlibrary.visitors;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
@@ -889,6 +888,19 @@ namespace com.daltedor.contentlibrary.sharepoint
 	    public virtual bool approveReject (ApprovalStatus approveStatus, String comment)
 	    {
 		    return this.approveReject ((ContentNode)this, approveStatus, comment);
+	    }
+
+	    /// <summary>
+	    /// The library root carries no moderation state of its own.
+	    /// </summary>
+	    public ApprovalStatus getApprovalStatus ()
+	    {
+		    return null;
+	    }
+
+	    public string getApprovalComments ()
+	    {
+		    return string.Empty;
 	    }
 
 	    internal bool approveReject (ContentNode node, ApprovalStatus approveStatus, String comment)

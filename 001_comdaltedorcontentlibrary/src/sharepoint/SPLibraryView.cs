@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.search;
-using com.daltedor.obvaro.sharepoint;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
 using com.daltedor.contentlibrary.Properties;
 using com.daltedor.sharepoint.services;
@@ -519,7 +518,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                         continue;
 
                     // A missing Ascending attribute defaults to ascending.
-                    ascending = Utils.IsTrue(SPXmlUtils.GetAttributeValue(node, "Ascending"), true);
+                    ascending = com.daltedor.utils.Utils.IsTrue(SPXmlUtils.GetAttributeValue(node, "Ascending"), true);
                     sortFieldPair.Add(new KeyValuePair<string, bool>(node.Attributes["Name"].Value, ascending));
                 }
 
@@ -1293,6 +1292,23 @@ namespace com.daltedor.contentlibrary.sharepoint
             public override bool Equals(Object view)
             {
                 return base.Equals(view) && ArrayEquals(_visibleFields, ((VisibleFieldsView)view)._visibleFields);
+            }
+
+            /// <summary>
+            /// Same length and equal items in the same order; two nulls are equal.
+            /// </summary>
+            private static bool ArrayEquals(object[] a, object[] b)
+            {
+                if (a == null || b == null)
+                    return a == b;
+                if (a.Length != b.Length)
+                    return false;
+                for (int i = 0; i < a.Length; i++)
+                {
+                    if (!Equals(a[i], b[i]))
+                        return false;
+                }
+                return true;
             }
         }
 

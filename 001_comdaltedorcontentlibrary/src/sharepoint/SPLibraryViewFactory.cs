@@ -299,7 +299,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
     public LibraryView combineViews(LibraryView overridingView, LibraryView baseView, CamlLogicalOperator predicate)
     {
-      return combineViews(overridingView, baseView, predicate == CamlLogicalOperator.And ? SPLibraryView.ViewCombinations.And : SPLibraryView.ViewCombinations.Override);
+      return combineViews(overridingView, baseView, predicate == CamlLogicalOperator.And ? SPLibraryView.ViewCombinations.Conjunction : SPLibraryView.ViewCombinations.Override);
     }
 
     LibraryView combineViews(LibraryView overridingView, LibraryView baseView, SPLibraryView.ViewCombinations vPred)

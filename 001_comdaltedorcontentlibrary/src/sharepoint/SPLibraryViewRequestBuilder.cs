@@ -1,10 +1,8 @@
 using System;
 using com.daltedor.utils;
 using System.Linq;
-using com.daltedor.obvaro.bridge.modules.Release_1_0.ContentLibraryBrigde;
 using com.daltedor.contentlibrary.metadata;
 using System.Xml;
-using com.daltedor.presentation;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.services;
 

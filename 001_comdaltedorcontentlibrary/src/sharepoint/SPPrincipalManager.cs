@@ -4,7 +4,6 @@ using com.daltedor.sharepoint.services;
 using com.daltedor.utils;
 using System.Linq;
 using System.Text;
-using com.daltedor.presentation;
 using com.daltedor.contentlibrary;
 using com.daltedor.social;
 
@@ -71,9 +70,9 @@ namespace com.daltedor.contentlibrary.sharepoint
             switch (contentType)
             {
                 case "Person":
-                    return (int)SPType.User;
+                    return PrincipalType.User;
                 default:
-                    return (int)SPType.Group;
+                    return PrincipalType.Group;
             }
         }
 

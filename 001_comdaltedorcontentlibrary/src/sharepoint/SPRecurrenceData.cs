@@ -303,21 +303,21 @@ namespace com.daltedor.contentlibrary.sharepoint
         private bool containsDay(string day, XmlElement rule)
         {
             XmlAttribute toCheck = rule.Attributes[day];
-            return toCheck != null && Utils.IsTrue(toCheck.Value);
+            return toCheck != null && com.daltedor.utils.Utils.IsTrue(toCheck.Value);
          }
 
         private void parseEveryWeekDay(XmlElement rule)
         {
            XmlAttribute weekday = rule.Attributes["weekday"];
            if (weekday != null)
-               _weekDay = Utils.IsTrue(weekday.Value);
+               _weekDay = com.daltedor.utils.Utils.IsTrue(weekday.Value);
         }
 
         private void parseEveryWeekend(XmlElement rule)
         {
             XmlAttribute weekendDay = rule.Attributes["weekend_day"];
             if (weekendDay != null)
-                _weekendDay = Utils.IsTrue(weekendDay.Value);
+                _weekendDay = com.daltedor.utils.Utils.IsTrue(weekendDay.Value);
         }
 
         private void parseNthPattern(XmlElement rule)
@@ -335,7 +335,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                 // In ByDay rules "day" is a true/false flag for "any day". Otherwise it is the
                 // numeric day of the month, e.g. day="15" gives 15.
                 if (rule.Name == "monthlyByDay" || rule.Name == "yearlyByDay")
-                    _everyDay = Utils.IsTrue(day.Value);
+                    _everyDay = com.daltedor.utils.Utils.IsTrue(day.Value);
                 else
                     _dayInMonth = CultureUtils.InvParseInt(day.Value);
            }

@@ -171,6 +171,13 @@ namespace com.daltedor.contentlibrary.sharepoint {
             return getProperty(name, null);
         }
 
+        /// <summary>
+        /// The entry's address is the profile page.
+        /// </summary>
+        public string getUrl() {
+            return getProfileURL();
+        }
+
         public string getProfileURL() {
             return getURL(getPropertyInternal("PATH"));
         }

@@ -467,6 +467,24 @@ namespace com.daltedor.contentlibrary.sharepoint
                 return -1;
         }
 
+        /// <summary>
+        /// Any http or https address may be a SharePoint site.
+        /// </summary>
+        public override bool matchSiteUrl(string siteUrl, SiteWebProxyData proxy, IProperties siteProperties)
+        {
+            Uri uri;
+            return Uri.TryCreate(siteUrl, UriKind.Absolute, out uri) &&
+                   (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
+
+        /// <summary>
+        /// No cloud address is derived from a user name for SharePoint servers.
+        /// </summary>
+        public override string getCloudUrl(string userName, SiteWebProxyData proxy, IProperties siteProperties)
+        {
+            return null;
+        }
+
         public override SiteNetworkCredential createNetworkCredential(string srcUsername, string password, string authType)
         {
             if (CultureUtils.EqualsIgnoreCase(authType, "ntlm") || CultureUtils.EqualsIgnoreCase(authType, "negotiate"))

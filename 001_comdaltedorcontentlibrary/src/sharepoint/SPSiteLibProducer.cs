@@ -4,13 +4,12 @@ using System.Collections;
 using System.Xml;
 
 using com.daltedor.contentlibrary.Properties;
-using com.daltedor.contentlibrary.metadata.calendar;
 using com.daltedor.configurations;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
 
 using com.daltedor.sharepoint.services;
-using com.daltedor.sharepoint.services.templates;
+using com.daltedor.contentlibrary.sharepoint.Utils;
 
 
 namespace com.daltedor.contentlibrary.sharepoint

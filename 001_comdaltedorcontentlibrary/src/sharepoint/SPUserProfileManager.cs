@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.services.Profile;
-using com.daltedor.sharepoint.utils;
 using com.daltedor.social;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
@@ -111,7 +110,7 @@ namespace com.daltedor.contentlibrary.sharepoint {
 
             foreach(var p in arrPropsData) {
                 props.Add(p.Name,
-                          p.Values.ConvertAll<object>(pv => pv.Value).toArray()
+                          p.Values.ConvertAll<ValueData, object>(pv => pv.Value).toArray()
                           );
             }
             return props;
@@ -242,6 +241,21 @@ namespace com.daltedor.contentlibrary.sharepoint {
         public UserProperties addColleague(string colleagueAccountName, string group, int privacy, bool isInWorkGroup) {
             var data = _profileService.AddColleague(getCurrentUserSPAccountName(), colleagueAccountName, group, (Privacy)privacy, isInWorkGroup);
             return new ColleagueUserProps(_site, data);
+        }
+
+        /// <summary>
+        /// SharePoint sends no invitations: the person joins the current user's colleagues at once,
+        /// public, in the default group and outside the work group; the message is not delivered.
+        /// </summary>
+        public UserProperties inviteColleague(UserProfile2 profile, string inviteMessage) {
+            return addColleague(profile.getAccountName(), null, (int)Privacy.Public, false);
+        }
+
+        /// <summary>
+        /// Colleagues need no acceptance on SharePoint, so the entry stays as it is.
+        /// </summary>
+        public UserProperties acceptInvitation(UserProperties colleague) {
+            return colleague;
         }
 
         public void removeColleague(UserProperties colleague) {

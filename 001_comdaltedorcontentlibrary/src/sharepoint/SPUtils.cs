@@ -7,11 +7,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.utils.xml;
 using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.services.Authentication;
 using com.daltedor.sharepoint.services.frontpage;
-using com.daltedor.sharepoint.services.Lists;
 using com.daltedor.sharepoint.services.People;
 using com.daltedor.utils;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
@@ -19,21 +17,17 @@ using com.daltedor.contentlibrary.Properties;
 using com.daltedor.utils.log;
 
 using ContentLibrary = com.daltedor.contentlibrary.ContentLibrary;
-using IniFile = com.daltedor.contentlibrary.utils.IniFile;
 using System.Collections.Generic;
 using System.Net;
-using com.daltedor.sharepoint.services.CoreVersion;
 using System.Security;
 
 using com.daltedor.contentlibrary.utils;
 using com.daltedor.configurations;
-using com.daltedor.utils.ext;
 using IKVM.Attributes;
 using System.Net.Mail;
 using System.IO;
 using java.io;
 using HttpWebRequest = System.Net.HttpWebRequest;
-using com.daltedor.contentlibrary.token;
 
 namespace com.daltedor.contentlibrary.sharepoint
 {
@@ -470,14 +464,14 @@ namespace com.daltedor.contentlibrary.sharepoint
         private static bool matchesFolder(ContentNode n, Folder parent, XmlNode options)
         {
             string scope = SPXmlUtils.GetAttributeValue(SPXmlUtils.GetElementValue(options, "ViewAttributes"), "Scope");
-            string path = Utils.removeTrailingSlash(n.getPath());
+            string path = com.daltedor.utils.Utils.removeTrailingSlash(n.getPath());
             if (String.IsNullOrEmpty(path) || parent == null)
                 return true;
             if (scope.StartsWithIgnoreCase("Recursive"))
                 return WebHelpers.urlStartsWith(path, parent.getPath());
             // we do not want to use n.getParent().getPath() below because it uses lazy folder
             // we are trying to prevent the creation of a new Folder here
-            return Utils.removeTrailingSlash(parent.getPath()).EqualsIgnoreCase(
+            return com.daltedor.utils.Utils.removeTrailingSlash(parent.getPath()).EqualsIgnoreCase(
                 path.Substring(0, Math.Max(path.LastIndexOf('/'), 0))
             );
         }
@@ -1020,7 +1014,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                 return false;
             }
 
-            string ext = Utils.GetExtension(templateDocumentPath);
+            string ext = com.daltedor.utils.Utils.GetExtension(templateDocumentPath);
             // The comparison is case-sensitive, so only lower-case ".xls" and ".doc" pass.
             if (ext == null || !ext.Equals(".xls") && !ext.Equals(".doc"))
             {

@@ -4,8 +4,6 @@ using System.Xml;
 using com.daltedor.utils;
 using System.Security.Cryptography;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.contentlibrary.sharepoint.SharepointServices;
-using com.daltedor.obvaro.bridge.log;
 using System.Xml.XPath;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.utils.log;

@@ -10,7 +10,6 @@ using com.daltedor.settings;
 using com.daltedor.contentlibrary.Properties;
 using System.Text;
 using com.daltedor.sharepoint;
-using com.daltedor.utils.database;
 
 
 namespace com.daltedor.contentlibrary.sharepoint

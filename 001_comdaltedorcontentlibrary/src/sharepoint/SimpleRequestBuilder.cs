@@ -1,7 +1,6 @@
 using System.Xml;
 
 using com.daltedor.utils;
-using com.daltedor.contentlibrary.sharepoint.soap;
 
 namespace com.daltedor.contentlibrary.sharepoint
 {

@@ -1,4 +1,5 @@
 using com.daltedor.contentlibrary.sharepoint;
+using com.daltedor.sharepoint.services.People;
 
 namespace com.daltedor.contentlibrary.sharepoint
 {
@@ -33,6 +34,24 @@ namespace com.daltedor.contentlibrary.sharepoint
             this.userIndex = userIndex;
             this.infoType = infoType;
             this.resolved = resolved;
+        }
+
+        /// <summary>
+        /// For principals from the people service, whose kinds are mapped flag by flag.
+        /// </summary>
+        public UserInfoData(string username, string propertyBag, string displayName, string jobTitle, string email, string sipAddress, string department, long userIndex, SPPrincipalType principalType, bool resolved)
+            : this(username, propertyBag, displayName, jobTitle, email, sipAddress, department, userIndex, toInfoType(principalType), resolved)
+        {
+        }
+
+        private static SPUserInfoType toInfoType(SPPrincipalType principalType)
+        {
+            SPUserInfoType res = 0;
+            if ((principalType & SPPrincipalType.User) != 0) res |= SPUserInfoType.Person;
+            if ((principalType & SPPrincipalType.DistributionList) != 0) res |= SPUserInfoType.DistributionList;
+            if ((principalType & SPPrincipalType.SecurityGroup) != 0) res |= SPUserInfoType.SecurityGroup;
+            if ((principalType & SPPrincipalType.SharePointGroup) != 0) res |= SPUserInfoType.SharePointGroup;
+            return res == 0 ? SPUserInfoType.None : res;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             // The pattern strips a trailing /Forms/<page>.aspx segment, so
             // ".../Docs/Forms/AllItems.aspx" becomes ".../Docs". Any query string after .aspx
             // keeps the pattern from matching.
-            this.EncodedAbsUrl = Utils.removePattern(encodedAbsUrl, @"(\/Forms\/.*\.aspx)$");
+            this.EncodedAbsUrl = com.daltedor.utils.Utils.removePattern(encodedAbsUrl, @"(\/Forms\/.*\.aspx)$");
             this.Description = description;
             this.HitHighlightedSummary = FormatHitHighlightedSummary(hitHighlightedSummary);
             this.Rank = rank;
@@ -163,7 +163,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         /// Drive items carry no search data, so DocId is -1, Rank is 1 and both summaries are null.
         /// Anything that is not a file counts as a folder.
         /// </summary>
-        internal ExtSearchItem(social.MSDriveItem item)
+        internal ExtSearchItem(com.daltedor.social.MSDriveItem item)
             : base(
            item.getCretaedBy()
            , -1
@@ -173,7 +173,7 @@ namespace com.daltedor.contentlibrary.sharepoint
            , null
            , 1d
            , item.getSize()
-           , Utils.GetExtension(item.getName()).TrimStart(new char[] { '.' })
+           , com.daltedor.utils.Utils.GetExtension(item.getName()).TrimStart(new char[] { '.' })
            , (DateTime)item.getLastModified()
            , item.isFile()
            , false
@@ -207,7 +207,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             // The sort form is ISO 8601 so that text comparison follows date order, while the
             // display form is only for showing.
             if (CultureUtils.EqualsIgnoreCase(key, "SharedDate")) return forSort ?
-               Utils.formatDateTimeInISO8601(Item.SharedDate) : Utils.formatDateTimeString(Item.SharedDate);
+               com.daltedor.utils.Utils.formatDateTimeInISO8601(Item.SharedDate) : com.daltedor.utils.Utils.formatDateTimeString(Item.SharedDate, false);
             return base.getFieldValue(key, forSort);
         }
 
@@ -245,7 +245,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             if (CultureUtils.EqualsIgnoreCase(key, "SharedBy")) return Item.SharedBy;
             // Same rule as for documents: ISO 8601 when sorting, formatted text when displaying.
             if (CultureUtils.EqualsIgnoreCase(key, "SharedDate")) return forSort ?
-               Utils.formatDateTimeInISO8601(Item.SharedDate) : Utils.formatDateTimeString(Item.SharedDate);
+               com.daltedor.utils.Utils.formatDateTimeInISO8601(Item.SharedDate) : com.daltedor.utils.Utils.formatDateTimeString(Item.SharedDate, false);
             return base.getFieldValue(key, forSort);
         }
 

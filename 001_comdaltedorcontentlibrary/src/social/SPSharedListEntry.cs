@@ -1,9 +1,7 @@
 using com.daltedor.utils;
 using com.daltedor.contentlibrary.sharepoint;
-using com.daltedor.sharepoint.client;
 using com.daltedor.contentlibrary.social;
 using com.daltedor.social;
-using com.daltedor.obvaro.bridge.services;
 using com.daltedor.sharepoint.services;
 
 namespace com.daltedor.contentlibrary.social

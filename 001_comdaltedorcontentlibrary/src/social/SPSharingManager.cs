@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Web;
 
-using com.daltedor.obvaro.bridge.services;
-using com.daltedor.sharepoint.client;
 using com.daltedor.sharepoint.services;
 using com.daltedor.social;
 using com.daltedor.utils;

@@ -139,7 +139,7 @@ namespace com.daltedor.contentlibrary.social
             case "DL":
                 return (int)PrincipalType.Group;
             default:
-                return IsExternal(user) ? (int)PrincipalType.ExternalUser : (int)PrincipalType.User;
+                return IsExternal(user) ? (int)PrincipalType.External : (int)PrincipalType.User;
         }
     }
 

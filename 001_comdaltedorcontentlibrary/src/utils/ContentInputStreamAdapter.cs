@@ -1,7 +1,6 @@
 using System.IO;
 using System.Net;
 
-using com.daltedor.contentlibrary.client;
 
 
 namespace com.daltedor.contentlibrary.utils

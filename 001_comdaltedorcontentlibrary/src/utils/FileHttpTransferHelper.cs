@@ -4,7 +4,6 @@ using System.IO;
 using System.Web;
 
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.client;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using com.daltedor.utils;
-using com.daltedor.utils.exceptions;
 using com.daltedor.obvaro.bridge;
 
 namespace com.daltedor.contentlibrary.utils

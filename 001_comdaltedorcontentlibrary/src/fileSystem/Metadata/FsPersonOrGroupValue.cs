@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.sharepoint;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
+using VFMetadataItem = com.daltedor.contentlibrary.sharepoint.Metadata.VFMetadataItem;
 using com.daltedor.contentlibrary.syncOffline.storage;
 
 namespace com.daltedor.contentlibrary.fileSystem.Metadata

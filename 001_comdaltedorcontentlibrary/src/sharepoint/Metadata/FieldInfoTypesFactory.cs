@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using com.daltedor.sharepoint.services;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.contentlibrary.sharepoint.Setup;
 
 namespace com.daltedor.contentlibrary.sharepoint.Metadata
 {

@@ -1,5 +1,4 @@
 using com.daltedor.utils;
-using com.daltedor.utils.exceptions;
 using com.daltedor.contentlibrary.utils;
 using com.daltedor.contentlibrary.metadata;
 using ObvaroData = com.daltedor.obvaro.data;

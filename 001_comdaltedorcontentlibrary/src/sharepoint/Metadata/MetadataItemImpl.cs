@@ -218,7 +218,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 			if ( val == null )
 				return null;
 			if ( val is DateTime )
-				return Utils.formatDateTimeInISO8601( val );
+				return com.daltedor.utils.Utils.formatDateTimeInISO8601( val );
 			if (val is string)
 				return (string)val;
 			// The null marker formats as an empty string, so setting a value to null is sent as a
@@ -285,8 +285,8 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 				Folder parent = (Folder) _contentNode.getParent();
 				SPUtils.RenameItem(parent, oldName, newName);
 				// The old extension is kept when the rename changes it, compared without case.
-				if (!CultureUtils.EqualsIgnoreCase(Utils.GetExtension(oldName), Utils.GetExtension(newName)))
-					PreviousExtension = Utils.GetExtension(oldName);
+				if (!CultureUtils.EqualsIgnoreCase(com.daltedor.utils.Utils.GetExtension(oldName), com.daltedor.utils.Utils.GetExtension(newName)))
+					PreviousExtension = com.daltedor.utils.Utils.GetExtension(oldName);
 			}
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
-using com.daltedor.obvaro.nativeservices.objectmodel.Metadata;
 using com.daltedor.utils;
 using com.daltedor.contentlibrary.metadata;
 

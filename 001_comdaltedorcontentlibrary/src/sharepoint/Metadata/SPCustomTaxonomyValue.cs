@@ -54,7 +54,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
             {
                 // Try to parse it from the 2nd segment (the pseudo)
                 ITerm[] m = pseudos.Length == 2 && CultureUtils.NotEmpty(pseudos[1])
-                    ? ts.getTermsByLabel(pseudos[1], MatchOptions.ExactMatch, LCID.Bogus)
+                    ? ts.getTermsByLabel(pseudos[1], MatchOptions.ExactMatch, int.MaxValue)
                     : null;
                 // No terms, or more than 1 => we're not sure enough
                 return (Coll.notEmpty(m) && m.Length == 1)
@@ -95,7 +95,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
                     {
                         // We always fallback on label matching
                         Logger.Debug(e, "Failed to parse '{0}|{1}' for terms. Using fallback", vals[0], vals[1]);
-                        ITerm[] m = ts.getTermsByLabel(vals[0], MatchOptions.ExactMatch, LCID.Bogus);
+                        ITerm[] m = ts.getTermsByLabel(vals[0], MatchOptions.ExactMatch, int.MaxValue);
                         // Only a single exact label match is accepted, so the result may hold
                         // fewer terms than there are hidden entries.
                         if (m != null && m.Length == 1) list.Add((ICustomTerm)m[0]);

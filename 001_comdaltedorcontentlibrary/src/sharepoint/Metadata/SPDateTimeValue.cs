@@ -105,9 +105,9 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
                     // day; with no DST and an offset of -60 the result is 00:00 of the original
                     // day.
                     var diffOfTwoTimeZones = (temp - TimeZone.CurrentTimeZone.GetUtcOffset(temp)) + new TimeSpan(0, (isDst ? 60 : 0) - _impl.getLibrary().getUtcOffset(), 0);
-                    return Utils.getDateOnly(diffOfTwoTimeZones, ViewConfiguration.DateOnlyUseUtcMidday.isTrue());
+                    return com.daltedor.utils.Utils.getDateOnly(diffOfTwoTimeZones, ViewConfiguration.DateOnlyUseUtcMidday.isTrue());
                 }
-                return Utils.getDateOnly(temp, ViewConfiguration.DateOnlyUseUtcMidday.isTrue());
+                return com.daltedor.utils.Utils.getDateOnly(temp, ViewConfiguration.DateOnlyUseUtcMidday.isTrue());
             }
             else
             {

@@ -4,14 +4,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Xml;
 using com.daltedor.configurations;
-using com.daltedor.contentlibrary.collaboration;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.Properties;
 using com.daltedor.contentlibrary.sharepoint.Metadata;
 using com.daltedor.sharepoint.services;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
-using com.daltedor.utils.serialization;using com.daltedor.utils.validation;
+using com.daltedor.utils.validation;
 using com.daltedor.obvaro.bridge;
 
 namespace com.daltedor.contentlibrary.sharepoint.Metadata {

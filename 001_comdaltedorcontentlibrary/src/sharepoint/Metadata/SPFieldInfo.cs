@@ -33,7 +33,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
             setValue(dateKey, DateTime.Now);
             // The editor value is built from the user of the library site's connection, not from
             // the item's owner.
-            setValue(userKey, SPPersonOrGroupValue.BuildServerValue(new com.daltedor.contentlibrary.sharepoint.Metadata.UserInfo[] {_library.getSite().getConnectionInfo().getUserInfo()}));
+            setValue(userKey, SPPersonOrGroupValue.BuildServerValue(new com.daltedor.contentlibrary.UserInfo[] {_library.getSite().getConnectionInfo().getUserInfo()}));
         }
 
         public override bool submit()

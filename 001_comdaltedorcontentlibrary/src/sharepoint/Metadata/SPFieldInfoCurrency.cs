@@ -29,7 +29,7 @@ internal class SPFieldInfoCurrency : SPFieldInfoNumber, CurrencyFieldDefinition
 
     protected override NumberFormatInfo getFormatInfo() 
     {
-        return Utils.createWithNewCurrency(getLCID());
+        return com.daltedor.utils.Utils.createWithNewCurrency(getLCID());
     }
 
     public int getLCID()

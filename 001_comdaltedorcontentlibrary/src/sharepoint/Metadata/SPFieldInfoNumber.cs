@@ -159,7 +159,7 @@ internal class SPFieldInfoNumber : SPFieldDefinition, NumberFieldDefinition
                 // A percent sign is removed first so text like "50%" parses against bounds already
                 // scaled by 100.
                 if(_fieldInfoNumber.getShowPercentage())
-                    val = Utils.removePercentSymbol(val);
+                    val = com.daltedor.utils.Utils.removePercentSymbol(val);
                 parse = double.TryParse(val, NumberStyles.Any, _fieldInfoNumber.getFormatInfo(), out dvalue);
             } catch {}
             if (!parse)

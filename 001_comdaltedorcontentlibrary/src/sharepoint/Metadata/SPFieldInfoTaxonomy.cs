@@ -513,7 +513,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
         {
             // The all-zero id means no specific term set, so null is passed to search every
             // keyword term set.
-            ITermData[] terms = TaxonomyService.GetTermsByLabel(_termSet, startString, matchOptions == MatchOptions.StartsWith ? StringMatchOption.StartsWith : StringMatchOption.Exact, limit, "00000000-0000-0000-0000-000000000000".Equals(_termSetId) ? null : _termSetId, false);
+            ITermData[] terms = TaxonomyService.GetTermsByLabel(_termSet, startString, matchOptions == MatchOptions.StartsWith ? StringMatchOption.StartsWith : StringMatchOption.ExactMatch, limit, "00000000-0000-0000-0000-000000000000".Equals(_termSetId) ? null : _termSetId, false);
             return _termSet.GetTerms(terms);
         }
 
@@ -567,7 +567,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
         
         protected override ITermData[] protectedAddTerms(string parentId, string label)
         {
-            return TaxonomyService.AddTerm(GetTermSetData(), _termStoreId, label, parentId);                
+            return TaxonomyService.AddTerm((ICustomTermSetData)GetTermSetData(), _termStoreId, label, parentId);                
         }
 
         private string getExternalKeyForDB()

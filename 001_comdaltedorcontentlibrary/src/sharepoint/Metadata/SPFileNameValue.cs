@@ -45,7 +45,7 @@ internal class SPFileNameValue : SPStringValue, FileValue
 
     public string getExtension()
     {
-        return Utils.GetExtension(getValue()) ?? String.Empty;
+        return com.daltedor.utils.Utils.GetExtension(getValue()) ?? String.Empty;
     }
 }
 }

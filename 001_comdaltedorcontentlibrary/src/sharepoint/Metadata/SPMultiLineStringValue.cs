@@ -1,4 +1,3 @@
-using com.daltedor.obvaro.nativeservices.objectmodel.Metadata;
 using com.daltedor.contentlibrary.metadata;
 
 namespace com.daltedor.contentlibrary.sharepoint.Metadata

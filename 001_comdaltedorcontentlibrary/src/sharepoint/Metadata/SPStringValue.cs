@@ -1,5 +1,4 @@
 using System;
-using com.daltedor.obvaro.nativeservices.objectmodel.Metadata;
 using com.daltedor.utils;
 using com.daltedor.contentlibrary.metadata;
 

@@ -14,7 +14,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 	/// In-memory term store indexed by id, by lower-cased label or synonym, and by colon-containing
 	/// path.
 	/// </summary>
-	public class SPTermSet : ISPTermSet
+	public class SPTermSet : ISPTermSet, ITermSetData
 	{
 		public static String[] Empty = new String[0];
 		protected static Predicate<ITerm> AllTerms = t => true;
@@ -149,7 +149,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 			if (SidebarConfiguration.MinimizeFootprint.isTrue())
 			{
 				GC.Collect(2);
-				Utils.MinimizeFootprint();
+				com.daltedor.utils.Utils.MinimizeFootprint();
 			}
 		}
 
@@ -163,7 +163,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 			if (SidebarConfiguration.MinimizeFootprint.isTrue())
 			{
 				GC.Collect(2);
-				Utils.MinimizeFootprint();
+				com.daltedor.utils.Utils.MinimizeFootprint();
 			}
 		}
 

@@ -1,6 +1,6 @@
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.obvaro.data;
-using com.daltedor.sharepoint.services.SharePointConnection;
+using static com.daltedor.sharepoint.services.SharePointConnection;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
 using System;

@@ -10,7 +10,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
     /// Base for typed field values; holds the owning item and reads and writes its raw value
     /// through it by field name.
     /// </summary>
-    abstract class SPValue : VFFieldValue // Field 
+    abstract class SPValue : VFFieldValue, Field
     {
         /// <summary>
         /// Delimiter used in multi-value server strings, e.g. "7;#Ann;#9;#Bob".
@@ -75,6 +75,15 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
         public virtual object getQueryValue()
         {
             return getNodeValue();
+        }
+
+        /// <summary>
+        /// The raw value as text; an empty string when there is none.
+        /// </summary>
+        public string getStringValue()
+        {
+            object value = getNodeValue();
+            return value != null ? value.ToString() : string.Empty;
         }
 
         protected void setNodeValue(object value)

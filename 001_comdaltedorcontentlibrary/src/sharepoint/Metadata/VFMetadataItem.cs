@@ -7,7 +7,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
     /// Contract for metadata items that read and write raw values by field name and expose typed
     /// field values.
     /// </summary>
-    interface VFMetadataItem: MetadataItem
+    interface VFMetadataItem: MetadataItem, com.daltedor.contentlibrary.sharepoint.VFMetadataItem
     {                
         void setItemName(string itemNameKey, string newName, bool validate);
         bool submit();

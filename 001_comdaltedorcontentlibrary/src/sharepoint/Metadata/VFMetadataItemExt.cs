@@ -3,10 +3,7 @@ using com.daltedor.contentlibrary.metadata;
 using System.Web.Services.Protocols;
 using com.daltedor.contentlibrary.utils;
 using com.daltedor.contentlibrary.sharepoint.Utils;
-using com.daltedor.contentlibrary.sharepoint.Exceptions;
 using com.daltedor.contentlibrary.Properties;
-using com.daltedor.contentlibrary.sharepoint.Services;
-using com.daltedor.contentlibrary.sharepoint.ext;
 
 namespace com.daltedor.contentlibrary.sharepoint.Metadata {
     static class VFMetadataItemExt

@@ -1,7 +1,6 @@
 using System;
 
 using com.daltedor.utils;
-using com.daltedor.utils.exceptions;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.search;
@@ -9,13 +8,7 @@ using com.daltedor.contentlibrary.utils;
 using ObvaroBridge = com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 using SPServices = com.daltedor.sharepoint.services;
-using com.daltedor.wordflow;
-using com.daltedor.sharepoint.rest;
-using com.daltedor.threading;
 using System.Web;
-using com.daltedor.obvaro.data.metadata;
-using com.daltedor.contentlibrary.metadata_old;
-using com.daltedor.contentlibrary.ui;
 
 namespace com.daltedor.contentlibrary.sharepoint.Metadata {
     /// <summary>

@@ -4,9 +4,6 @@ using ObvaroBridge = com.daltedor.obvaro.bridge;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.search;
 using com.daltedor.sharepoint.services;
-using com.daltedor.contentlibrary.metadata_old;
-using com.daltedor.utils.exceptions;
-using com.daltedor.contentlibrary.ui;
 using com.daltedor.utils;
 
 

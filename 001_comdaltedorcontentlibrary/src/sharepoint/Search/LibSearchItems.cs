@@ -40,7 +40,7 @@ internal class LibSearchItems
         string path = Format(item.EncodedAbsUrl);
         string libAccessUrl = Format(_library.getAccessUrl());
 
-        if (!Utils.StartWithEnsureTrailingSlash(path, libAccessUrl))
+        if (!com.daltedor.utils.Utils.StartWithEnsureTrailingSlash(path, libAccessUrl))
         {
             Logger.Debug("LibSearchItems.AddSearchItem item: {0}, lib: {1}", item.LinkFileName, _library.getPath());
         }

@@ -113,8 +113,8 @@ namespace com.daltedor.contentlibrary.sharepoint.Search
 
         public virtual string getPath()
         {
-            string path = getAccessUrl().EscapeUriString();
-            string siteUrl = getSiteUrl().EscapeUriString();
+            string path = SPUtils.EscapeUriString(getAccessUrl());
+            string siteUrl = SPUtils.EscapeUriString(getSiteUrl());
             string relPath = path.Remove(0, siteUrl.Length);
 
             if (Regex.Match(relPath, PATTERN_FORMS_ASPX).Success)
@@ -136,7 +136,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search
 
         public string getAccessUrl()
         {
-            return Item.getSearchAccessUrl().EscapeUriString(allowSpecialCharacters: ContentNodePathHelper.allowSpecialCharacters(_lib.getSite()));
+            return SPUtils.EscapeUriString(Item.getSearchAccessUrl(), ContentNodePathHelper.allowSpecialCharacters(_lib.getSite()));
         }
 
         public MetadataItem getMetadata()

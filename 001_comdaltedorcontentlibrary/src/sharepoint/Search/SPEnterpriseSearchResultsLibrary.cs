@@ -131,7 +131,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search
 
         private void CreateExtendedFieldDefinitions(List<FieldDefinition> list)
         {
-            ContentNodeQueryManager qm = _site.getQueryManager();
+            QueryManager qm = _site.getQueryManager();
             SearchMetadata[] searchMetadata = qm.getSearchMetadata(true);
             for (int i = 0; i < searchMetadata.Length; ++i)
             {

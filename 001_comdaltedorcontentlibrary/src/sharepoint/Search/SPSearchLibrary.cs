@@ -1,6 +1,5 @@
 using com.daltedor.contentlibrary.sharepoint;
 using com.daltedor.contentlibrary.search;
-using alien.utils;
 using java.net;
 using System;
 

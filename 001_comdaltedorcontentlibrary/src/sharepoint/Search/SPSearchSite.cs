@@ -1,7 +1,6 @@
 using System;
 using com.daltedor.contentlibrary.search;
 using com.daltedor.contentlibrary.sharepoint;
-using alien.utils;
 
 namespace com.daltedor.contentlibrary.sharepoint.Search
 {

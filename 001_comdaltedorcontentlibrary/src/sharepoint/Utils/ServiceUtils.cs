@@ -1,7 +1,5 @@
 using System;
-using com.daltedor.sharepoint.rest;
 using com.daltedor.utils;
-using com.daltedor.threading;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 
@@ -43,6 +41,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
         /// <summary>
         /// Numeric template ids of custom lists the client recognizes.
         /// </summary>
+        None = 0,
         STS_List_544 = 544,
         STS_List_850 = 850
     }
@@ -57,6 +56,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
         /// Template ids as in SPListTemplateType, written in hexadecimal or decimal, since only the
         /// numbers are compared.
         /// </summary>
+        STS_List_DocumentLibrary = 101,
         STS_List_Announcements = 0x68,
         STS_List_Contacts = 0x69,
         STS_List_GenericList = 100,
@@ -85,6 +85,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
     /// Template ids of later list types, compared as numbers.
     /// </summary>
     internal enum SPListTemplateType2013 {
+        None = 0,
         DesignCatalog = 124,
         AppDataCatalog = 125,
         HelpLibrary = 151,

@@ -381,7 +381,7 @@ namespace com.daltedor.contentlibrary.sharepoint.calendar
 			{//StopRecurrentMethod.END_TIME
 				endPattern = doc.CreateElement("windowEnd");
 				// The end date is written in ISO 8601 form.
-				endPattern.InnerText = Utils.formatDateTimeInISO8601(_recData.getEndDate());
+				endPattern.InnerText = com.daltedor.utils.Utils.formatDateTimeInISO8601(_recData.getEndDate());
 			}
 			return endPattern;
 		}

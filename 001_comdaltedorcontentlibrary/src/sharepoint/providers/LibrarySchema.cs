@@ -1,7 +1,6 @@
 using System;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.sharepoint.services;
-using com.daltedor.threading;
 using com.daltedor.utils;
 
 

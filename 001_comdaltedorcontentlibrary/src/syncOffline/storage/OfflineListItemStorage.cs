@@ -225,7 +225,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
 
         private static void updateListToken(Connection conn, string listID, string token)
         {
-            conn.executeUpdate("UPDATE LIST_INFO SET TOKEN=? WHERE LIST_ID=?", token.encode(), listID);
+            conn.executeUpdate("UPDATE LIST_INFO SET TOKEN=? WHERE LIST_ID=?", Ext.encode(token), listID);
         }
 
         private static string generateListTableName(string tableName, SchemaSQLHelper.TableSuffix suffix)
@@ -467,9 +467,9 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
                     var schemaOldFields = helperNew.getSchemaFields(oldSchema);
                     var schemaNewFields = helperNew.getSchemaFields(schema);
 
-                    var newFields = schemaNewFields.Keys.difference(schemaOldFields.Keys);
-                    var oldFields = schemaOldFields.Keys.difference(schemaNewFields.Keys);
-                    var newColumns = schemaNewFields.Values.difference(schemaOldFields.Values);
+                    var newFields = Coll.difference(schemaNewFields.Keys, schemaOldFields.Keys);
+                    var oldFields = Coll.difference(schemaOldFields.Keys, schemaNewFields.Keys);
+                    var newColumns = Coll.difference(schemaNewFields.Values, schemaOldFields.Values);
                     if (oldFields.Length == 0 && newColumns.Length == 0 && newFields.Length == 0)
                         return;//all schema fields are in place old table can be used as is
 
@@ -477,7 +477,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
                     //old schema has everything deleted so all we need to do is to copy old data and add new fields dropping old
                     sql.Add(helperNew.generateDropTableQuery());
                     sql.Add(helperNew.generateCreateListTableQuery());
-                    sql.Add("INSERT INTO \"{0}_TEMP\" ({1}) SELECT {1} FROM \"{0}\"".format(table, schemaNewFields.Keys.intersect(schemaOldFields.Keys).join(",")));
+                    sql.Add("INSERT INTO \"{0}_TEMP\" ({1}) SELECT {1} FROM \"{0}\"".format(table, Coll.intersect(schemaNewFields.Keys, schemaOldFields.Keys).join(",")));
                     sql.Add("DROP TABLE IF EXISTS \"{0}\"".format(table));
                     sql.Add("ALTER TABLE \"{0}_TEMP\" RENAME TO \"{0}\"".format(table));
                 });

@@ -304,7 +304,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
                 if (fldRefNode.Attributes["Name"] != null) {
                     string fldName = SPXmlUtils.GetAttributeValue(fldRefNode, "Name");
                     FieldDefinition fld = _lib.getFieldDefinition(fldName);
-                    if (fld != null && fld is VFQueryFieldDefinition) fldName = fld.getQueryColumnName();
+                    if (fld != null && fld is VFQueryFieldDefinition) fldName = SchemaSQLHelper.getQueryColumnName(fld);
                     sb.AppendFormat("{0}", fldName);
                 }
                 // Only the exact text "FALSE" gives DESC. Any other value, including "false",
@@ -331,7 +331,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
         private Dictionary<ParseValueRetvalOptions, object> parseValue(XmlNode valueNode, string fldName, CamlOperator op) {
             // The column name is turned back into a field name before the field definition is
             // looked up.
-            FieldDefinition fld = _lib.getFieldDefinition(fldName.getFieldNameFromColumnName());
+            FieldDefinition fld = _lib.getFieldDefinition(SchemaSQLHelper.getFieldNameFromColumnName(fldName));
             return parseValue(valueNode, fldName, fld, op);
         }
 
@@ -394,7 +394,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
                 }
                 return parseGenericValue(val);
             }
-            string currLibUUID = _lib.getListUUID().formatGuidForSQL();
+            string currLibUUID = OfflineListItemStorage.formatGuidForSQL(_lib.getListUUID());
             return new Dictionary<ParseValueRetvalOptions, object>()
                        {
                            {ParseValueRetvalOptions.RightOperand, currLibUUID},
@@ -414,7 +414,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
         /// </summary>
         private static Dictionary<ParseValueRetvalOptions, object> parseTaxonomyValue(string val, FieldDefinition fld, CamlOperator op) {
             if (fld is TaxonomyFieldDefinition && !(fld as TaxonomyFieldDefinition).isPathRendered() && (op == CamlOperator.Lt || op == CamlOperator.Leq || op == CamlOperator.Geq || op == CamlOperator.Gt)) val = val.Substring(val.LastIndexOf(':') + 1);
-            string opLeftExpr = (Utils.isGuid(val)) ? fld.getName() : fld.getQueryColumnName();
+            string opLeftExpr = (Utils.isGuid(val)) ? fld.getName() : SchemaSQLHelper.getQueryColumnName(fld);
             return
                 !(op == CamlOperator.BeginsWith || op == CamlOperator.Contains)
                     ? new Dictionary<ParseValueRetvalOptions, object>()
@@ -457,7 +457,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
                 // empty.
                 if (fld is LookupFieldDefinition && (fld as LookupFieldDefinition).getValuesDefinition() != null)
                 {
-                    string leftOpValueExpr = fld.getQueryColumnName();
+                    string leftOpValueExpr = SchemaSQLHelper.getQueryColumnName(fld);
                     FieldDefinition valFld = (fld as LookupFieldDefinition).getValuesDefinition();
                     FieldTypeEnum valType = valFld.getFieldType();
                     string sqlType = string.Empty;

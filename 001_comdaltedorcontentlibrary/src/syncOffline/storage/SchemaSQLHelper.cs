@@ -239,7 +239,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
         public static String getQueryColumnName(FieldDefinition field)
         {
             if (field is VFQueryFieldDefinition)
-                return field.getName().getPropertyValueName();
+                return PropertyUtils.getPropertyValueName(field.getName());
 
             return field.getName();
         }

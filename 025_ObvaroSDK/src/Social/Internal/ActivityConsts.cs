@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using com.daltedor.utils;
 using com.daltedor.social;
-using Obvaro.SDK.Social.PersonModel;
 
 namespace Obvaro.SDK.Social.Internal
 {

@@ -3,16 +3,8 @@ using System.Collections.Generic;
 
 using com.daltedor.utils;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.api.file;
-using com.daltedor.contentlibrary.configuration;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.utils.log;
-using db = com.daltedor.utils.DbWrapper;
-using nodes = com.daltedor.contentlibrary.sharepoint.nodeutils;
-using StatusCodes = com.daltedor.utils.HttpStatusSafeCodes;
-using com.daltedor.contentlibrary.metadata.infrastructure;
-using com.daltedor.contentlibrary.parameters.clientparams;
-using com.daltedor.contentlibrary.utils.async;
 
 namespace com.daltedor.social
 {

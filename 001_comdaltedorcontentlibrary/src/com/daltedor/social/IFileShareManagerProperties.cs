@@ -1,11 +1,6 @@
 using com.daltedor.utils;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.api.file;
-using com.daltedor.contentlibrary.configuration;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.contentlibrary.parameters.clientparams;
-using com.daltedor.contentlibrary.utils.async;
-using com.daltedor.contentlibrary.client;
 
 
 namespace com.daltedor.social

@@ -1,10 +1,6 @@
 using com.daltedor.utils;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.api.file;
-using com.daltedor.contentlibrary.configuration;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.contentlibrary.parameters.clientparams;
-using com.daltedor.sharepoint.services.social;
 
 namespace com.daltedor.social
 {

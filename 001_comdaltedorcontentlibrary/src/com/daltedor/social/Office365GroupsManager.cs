@@ -89,7 +89,7 @@ namespace com.daltedor.social
                     data2 = jgroups.FindAll(g => g.getUrl() == null).ToArray();
 
                     Connectivity.runBatchRequests(ClientId, data2, group => "/groups/{0}/drive".format(group.getId()), (group, resp) => group.setUrl(ExtJson.getString(resp, "webUrl")));
-                    jgroups.RemoveAll(group => group.getUrl().isNullOrEmpty());
+                    jgroups.RemoveAll(group => group.getUrl().isEmpty());
                 }
                 catch (Exception ex)
                 {

@@ -145,11 +145,11 @@ namespace com.daltedor.social
             {
                 // A channel whose URL lies under the team site shares the team's document library,
                 // so nothing needs to be looked up or cached for it.
-                if (!_team.getUrl().isNullOrEmpty() && getUrl().urlStartsWith(_team.getUrl()))
+                if (!_team.getUrl().isEmpty() && getUrl().urlStartsWith(_team.getUrl()))
                     return _team.getLibId();
 
                 var res = _groupsInfo.getChannelLibraryId(_team.getId(), _id, _displayName);
-                if (!resolve || res.NotEmpty() || getUrl().isNullOrEmpty())
+                if (!resolve || res.NotEmpty() || getUrl().isEmpty())
                     return res;
 
                 try

@@ -7,7 +7,6 @@ using com.daltedor.obvaro.data;
 using com.daltedor.sharepoint.services;
 using com.daltedor.utils;
 using com.daltedor.utils.log;
-using com.daltedor.utils.serialization;
 using com.daltedor.obvaro.bridge;
 
 namespace com.daltedor.contentlibrary.sharepoint.Metadata.Public {
@@ -135,7 +134,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata.Public {
         /// View of a term set limited to the subtree under one anchor term, re-fetching the
         /// underlying set through the refresher.
         /// </summary>
-        public class Anchored : ICustomTermSet {
+        public class Anchored : ICustomTermSet, ISPTermSet {
             private readonly TermSetRefresher _termSetRefresher;
             private readonly String _anchorId;
             private long _lastTermSetRefresh;

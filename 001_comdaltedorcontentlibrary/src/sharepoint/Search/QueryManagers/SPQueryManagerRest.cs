@@ -7,9 +7,8 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QueryManagers
     using System.Xml;
     using com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder;
     using com.daltedor.contentlibrary.search;
-    using com.daltedor.obvaro.userinterface.view.content;
     using com.daltedor.sharepoint.services;
-    using com.daltedor.sharepoint.services.SharePointConnection;
+    using static com.daltedor.sharepoint.services.SharePointConnection;
     using com.daltedor.utils;
     using com.daltedor.utils.log;
     using com.daltedor.configurations;

@@ -1,0 +1,61 @@
+namespace com.daltedor.contentlibrary.sharepoint.Utils
+{
+    /// <summary>
+    /// Server template ids of the SharePoint list types known before 2013 (later ones are in
+    /// SPListTemplateType2013). None stands for an id that is not listed here.
+    /// </summary>
+    internal enum SPListTemplateType
+    {
+        None = 0,
+        GenericList = 100,
+        DocumentLibrary = 101,
+        Survey = 102,
+        Links = 103,
+        Announcements = 104,
+        Contacts = 105,
+        Events = 106,
+        Tasks = 107,
+        DiscussionBoard = 108,
+        PictureLibrary = 109,
+        DataSources = 110,
+        WebTemplateCatalog = 111,
+        UserInformation = 112,
+        WebPartCatalog = 113,
+        ListTemplateCatalog = 114,
+        XMLForm = 115,
+        MasterPageCatalog = 116,
+        NoCodeWorkflows = 117,
+        WorkflowProcess = 118,
+        WebPageLibrary = 119,
+        CustomGrid = 120,
+        SolutionCatalog = 121,
+        NoCodePublic = 122,
+        ThemeCatalog = 123,
+        DataConnectionLibrary = 130,
+        WorkflowHistory = 140,
+        GanttTasks = 150,
+        Meetings = 200,
+        Agenda = 201,
+        MeetingUser = 202,
+        Decision = 204,
+        MeetingObjective = 207,
+        TextBox = 210,
+        ThingsToBring = 211,
+        HomePageLibrary = 212,
+        Posts = 301,
+        Comments = 302,
+        Categories = 303,
+        Facility = 402,
+        Whereabouts = 403,
+        CallTrack = 404,
+        Circulation = 405,
+        Timecard = 420,
+        Holidays = 421,
+        IMEDic = 499,
+        ExternalList = 600,
+        IssueTracking = 1100,
+        AdminTasks = 1200,
+        HealthRules = 1220,
+        HealthReports = 1221
+    }
+}

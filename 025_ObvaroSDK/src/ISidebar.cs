@@ -1,0 +1,10 @@
+namespace Obvaro.SDK
+{
+    /// <summary>
+    /// The sidebar as upload handlers see it.
+    /// </summary>
+    public interface ISidebar
+    {
+        void ShowErrorMessageBox(string msg);
+    }
+}
