@@ -120,7 +120,7 @@ namespace Daltedor.WebView
 
         public bool isTrue(string propertyName)
         {
-            return Utils.IsTrue(getString(propertyName));
+            return com.daltedor.utils.Utils.IsTrue(getString(propertyName));
         }
     }
 }

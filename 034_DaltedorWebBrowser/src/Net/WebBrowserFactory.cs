@@ -99,7 +99,7 @@ namespace Daltedor.WebBrowser.Net
 
         public bool isTrue(string propertyName)
         {
-            return Utils.IsTrue(getString(propertyName));
+            return com.daltedor.utils.Utils.IsTrue(getString(propertyName));
         }
     }
 }

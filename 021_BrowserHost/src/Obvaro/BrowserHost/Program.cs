@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Daltedor.Harmony.Config;
 using Daltedor.Native;
 using Daltedor.Utils;
-using com.daltedor.sharepoint.services;
 using System.Linq;
 using log4net;
 using log4net.Appender;

@@ -1,0 +1,9 @@
+namespace Obvaro.BrowserHost {
+
+	/// <summary>
+	/// The plugin for "--plugin DrillDown".
+	/// </summary>
+	public class DrillDownPlugin : BasePlugin {
+	}
+
+}

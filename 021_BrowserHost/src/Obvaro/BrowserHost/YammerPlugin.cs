@@ -1,0 +1,9 @@
+namespace Obvaro.BrowserHost {
+
+	/// <summary>
+	/// The plugin for "--plugin Yammer".
+	/// </summary>
+	public class YammerPlugin : BasePlugin {
+	}
+
+}

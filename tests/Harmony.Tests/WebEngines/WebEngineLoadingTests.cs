@@ -1,0 +1,36 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Daltedor.Native;
+using Xunit;
+
+namespace Harmony.Tests.WebEngines
+{
+    /// <summary>
+    /// The engines are found by assembly name, as the program finds them. On this machine there is
+    /// no WebView2 runtime; Mono's WinForms supplies the WebBrowser class the IE engine is built on.
+    /// </summary>
+    public class WebEngineLoadingTests
+    {
+        [Fact]
+        public void WebView2RefusesWithoutItsRuntime_TheLoaderFallsBackToTheIEEngine()
+        {
+            Type marked = Assembly.Load("Daltedor.WebView2").GetTypes()
+                .Single(t => t.IsDefined(typeof(WebFactoryAttribute), true));
+            using (var webView2 = (IWebFactory)Activator.CreateInstance(marked))
+            {
+                Assert.False(webView2.Initialize(new WebOptions()));
+                Assert.True(webView2.isTrue("IAuthenticationDialogBridge.Supports365Preview"));
+            }
+            Assert.Null(DynLoader.GetWebFactory("Daltedor.WebView2", new WebOptions()));
+
+            using (IWebFactory engine = DynLoader.GetWebFactory(new WebOptions()))
+            {
+                Assert.Equal("IE", engine.getString("IAuthenticationDialogBridge.BrowserType"));
+                Assert.True(engine.isTrue("IAuthenticationDialogBridge.LoginSupports365Only"));
+                Assert.False(engine.isTrue("IAuthenticationDialogBridge.Supports365Preview"));
+                Assert.NotNull(engine.WebErrorHandler);
+            }
+        }
+    }
+}
