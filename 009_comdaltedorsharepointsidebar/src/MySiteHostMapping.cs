@@ -52,9 +52,9 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 				}
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				Log.log(Level.SEVERE, "Could not load MySiteHosts properties", ex2);
 			}
 		}

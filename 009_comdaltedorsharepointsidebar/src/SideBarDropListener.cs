@@ -140,7 +140,7 @@ namespace com.daltedor.sharepoint.sidebar
                 // Any failure in the plugin chain counts as not an Outlook item.
                 return (extensions.ExtensionsHelper.getSidebarPluginsChain().getEventsHandler().isOutlookItem(@event));
             }
-            catch (System.Exception exception)
+            catch (global::System.Exception exception)
             {
                 Log.log(Level.SEVERE, "Checking Outlook item caused an exception.", exception);
                 return false;
@@ -243,7 +243,7 @@ namespace com.daltedor.sharepoint.sidebar
                 // A single Outlook folder is pasted by a background job 50 ms later, unless the
                 // location disallows folder creation. Copy is reported at once, before the job
                 // runs.
-                if (JColl.hasSingleElement(dnDFolderNames) && ((string)dnDFolderNames.get(0)).StartsWith("Outlook:\\", System.StringComparison.Ordinal) && JTextUtil.isFalse(currLoc, "folder.NoFolderCreation"))
+                if (JColl.hasSingleElement(dnDFolderNames) && ((string)dnDFolderNames.get(0)).StartsWith("Outlook:\\", global::System.StringComparison.Ordinal) && JTextUtil.isFalse(currLoc, "folder.NoFolderCreation"))
                 {
                     PasteFolderJob job = new PasteFolderJob(this, true, currLoc, dnDFolderNames, suppressNavigationOnDND);
                     job.schedule(50L);
@@ -305,7 +305,7 @@ namespace com.daltedor.sharepoint.sidebar
                 // Unsupported sources are only logged. The user sees no dialog and detail stays 0.
                 Log.log(Level.WARNING, "Unsupported drop source: " + exception.getMessage());
             }
-            catch (System.Exception exception2)
+            catch (global::System.Exception exception2)
             {
                 Log.log(Level.SEVERE, "Drop failed", exception2);
                 string message = java.lang.Throwable.instancehelper_getMessage(exception2);

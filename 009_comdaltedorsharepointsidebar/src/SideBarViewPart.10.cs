@@ -17,7 +17,6 @@ using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 using org.eclipse.ui;
-using org.eclipse.ui.menus;
 using org.eclipse.ui.part;
 using org.eclipse.ui.progress;
 using com.daltedor.configurations;

@@ -3,6 +3,7 @@ namespace com.daltedor.sharepoint.sidebar
 	using System;
 	using IKVM.Attributes;
 	using IKVM.Runtime;
+	using java.util.concurrent.atomic;
 	using com.daltedor.common;
 	using com.daltedor.common.controls;
 	using com.daltedor.common.icons;

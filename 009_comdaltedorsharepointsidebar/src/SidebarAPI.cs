@@ -272,21 +272,21 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// Only enabled and visible items are collected. For actions, the display text is added
 			// next to the id, so callers can match either one. The set removes duplicates.
-			if (ctrbItem.Enabled && ctrbItem.Visible)
+			if (ctrbItem.isEnabled() && ctrbItem.isVisible())
 			{
-				setIds.add(ctrbItem.Id);
+				setIds.add(ctrbItem.getId());
 
 				if (ctrbItem is ActionContributionItem)
 				{
-					setIds.add(((ActionContributionItem)ctrbItem).Action.Text);
+					setIds.add(((ActionContributionItem)ctrbItem).getAction().getText());
 				}
-				setIds.add(ctrbItem.Id);
+				setIds.add(ctrbItem.getId());
 			}
 		}
 
 		private void addIdsOfMenuManager(MenuManager mgr, java.util.Set setIds)
 		{
-			foreach (IContributionItem item in mgr.Items)
+			foreach (IContributionItem item in mgr.getItems())
 			{
 				addIdOfContribItem(item, setIds);
 			}

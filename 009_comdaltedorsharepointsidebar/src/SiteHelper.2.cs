@@ -11,6 +11,7 @@ using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.utils;
 using org.eclipse.swt.widgets;
 using java.util;
+using List = java.util.List;
 using java.util.logging;
 using java.util.regex;
 using java.net;

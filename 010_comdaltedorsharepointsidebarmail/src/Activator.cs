@@ -14,7 +14,6 @@ using org.eclipse.core.@internal.utils_Renamed;
 using org.eclipse.core.resources;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.resource;
-using org.eclipse.jface.wizard;
 using org.eclipse.ui.plugin;
 using org.osgi.framework;
 

@@ -14,7 +14,7 @@ namespace com.daltedor.common
 	/// This enum includes the references to the fabric icons. 
 	/// <br>FabricImages are organized under FabricImageType groups and the FabricImages with the same FabricImageType will point to same content folder.</br>
 	/// </summary>
-	[System.Serializable]sealed public class FabricImages : java.lang.Enum, ImageKey
+	[global::System.Serializable]sealed public class FabricImages : java.lang.Enum, ImageKey
 	{
 		/// <summary>
 		/// Each constant is a single instance created in the static constructor. These fields are
@@ -2723,7 +2723,7 @@ namespace com.daltedor.common
 				// "add" does not; "arrow" and "searchWhite" must be given in lower case.
 				return (FabricImages)java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<FabricImages>.Value, name);
 			}
-			catch (System.Exception e)
+			catch (global::System.Exception e)
 			{
 				// An unknown name and a null name both end here. The failure is logged at SEVERE
 				// and null is returned, so callers of the string overloads must check for null
@@ -3204,7 +3204,7 @@ namespace com.daltedor.common
 			// A fresh array is returned on each call, so callers may change it without altering
 			// allValues.
 			FabricImages[] array = ( FabricImages[])FabricImages.allValues.Clone();
-			System.Array.Copy(FabricImages.allValues,0, array, 0, array.Length);
+			global::System.Array.Copy(FabricImages.allValues,0, array, 0, array.Length);
 			return array;
 		}
 
@@ -3215,7 +3215,7 @@ namespace com.daltedor.common
 			return (FabricImages)java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<FabricImages>.Value, str);
 		}
 
-		[System.Serializable ]
+		[global::System.Serializable ]
 		public abstract class FabricImageType : java.lang.Enum
 		{
 			private static FabricImages.FabricImageType _icon;
@@ -3336,7 +3336,7 @@ namespace com.daltedor.common
 				// A fresh array is returned on each call, so callers may change it without
 				// altering allTypes.
 				FabricImages.FabricImageType[] array = ( FabricImages.FabricImageType[])FabricImages.FabricImageType.allTypes.Clone();
-				System.Array.Copy(FabricImages.FabricImageType.allTypes,0, array, 0, array.Length);
+				global::System.Array.Copy(FabricImages.FabricImageType.allTypes,0, array, 0, array.Length);
 				return array;
 			}
 
@@ -3346,7 +3346,7 @@ namespace com.daltedor.common
 				return (FabricImages.FabricImageType)java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<FabricImages.FabricImageType>.Value, str);
 			}
 
-			[System.Serializable ]
+			[global::System.Serializable ]
 			internal class IconImageType : FabricImages.FabricImageType
 			{
 				internal IconImageType(string name, int ordinal) : base(name, ordinal)
@@ -3404,7 +3404,7 @@ namespace com.daltedor.common
 				}
 			}
 
-			[System.Serializable ]
+			[global::System.Serializable ]
 			internal class FiletypeImageType : FabricImages.FabricImageType
 			{
 				internal FiletypeImageType(string name, int ordinal) : base(name, ordinal)
@@ -3460,7 +3460,7 @@ namespace com.daltedor.common
 				}
 			}
 
-			[System.Serializable ]
+			[global::System.Serializable ]
 			internal class InternalImageType : FabricImages.FabricImageType
 			{
 				internal InternalImageType(string name, int ordinal) : base(name, ordinal)

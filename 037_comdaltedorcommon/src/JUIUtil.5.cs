@@ -25,7 +25,6 @@ using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 using org.eclipse.ui;
 using org.eclipse.ui.@internal;
-using org.eclipse.ui.@internal.handlers;
 using org.eclipse.ui.dialogs;
 using org.eclipse.ui.forms;
 using org.eclipse.ui.handlers;

@@ -396,13 +396,13 @@ namespace com.daltedor.common
             {
             }
 
-            protected override void setShellStyle(int style)
+            protected internal override void setShellStyle(int style)
             {
                 // Ignores the requested style and always applies this fixed style.
                 base.setShellStyle(67680);
             }
 
-            protected override void configureShell(Shell newShell)
+            protected internal override void configureShell(Shell newShell)
             {
                 base.configureShell(newShell);
                 newShell.setText(_title);
@@ -410,7 +410,7 @@ namespace com.daltedor.common
                 newShell.setImage(_image);
             }
 
-            protected override Control createDialogArea(Composite parent)
+            protected internal override Control createDialogArea(Composite parent)
             {
                 Composite composite = (Composite)base.createDialogArea(parent);
                 // With a validator, the error text area stays, because it can show validation

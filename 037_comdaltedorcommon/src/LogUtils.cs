@@ -4,6 +4,7 @@ using org.osgi.framework;
 using java.util.logging;
 using java.lang.reflect;
 using com.daltedor.utils.log;
+using Logger = java.util.logging.Logger;
 
 
 namespace com.daltedor.common

@@ -7,6 +7,7 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.jface.window;
 using org.eclipse.swt.widgets;
 namespace com.daltedor.common

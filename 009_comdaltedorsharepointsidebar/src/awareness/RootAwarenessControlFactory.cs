@@ -90,9 +90,9 @@ namespace com.daltedor.sharepoint.sidebar.awareness
 						{
 						}
 					}
-					catch (System.Exception ex)
+					catch (global::System.Exception ex)
 					{
-						System.Exception x = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+						global::System.Exception x = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 						Log.log(Level.WARNING, "Error adding resolver extension", x);
 						continue;
 					}
@@ -102,9 +102,9 @@ namespace com.daltedor.sharepoint.sidebar.awareness
 						// only this extension is skipped.
 						this._factories.add(new RootAwarenessControlFactory.FactoryAndPriority(priority, (global::com.daltedor.sharepoint.sidebar.awareness.IAwarenessControlFactory)configurationElement.createExecutableExtension("class")));
 					}
-					catch (System.Exception ex2)
+					catch (global::System.Exception ex2)
 					{
-						System.Exception x2 = ByteCodeHelper.MapException<System.Exception>(ex2, ByteCodeHelper.MapFlags.None);
+						global::System.Exception x2 = ByteCodeHelper.MapException<global::System.Exception>(ex2, ByteCodeHelper.MapFlags.None);
 						Log.log(Level.WARNING, "Error adding resolver extension", x2);
 					}
 				}

@@ -7,6 +7,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
     using global::org.eclipse.swt.events;
     using global::org.eclipse.jface.action;
     using global::java.util;
+    using List = global::java.util.List;
     using global::org.eclipse.swt.graphics;
     using global::org.eclipse.ui.services;
     

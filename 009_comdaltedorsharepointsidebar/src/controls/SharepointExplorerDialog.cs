@@ -1,4 +1,5 @@
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt.widgets;
 using org.eclipse.jface.viewers;
 using com.daltedor.sharepoint.sidebar.model;

@@ -6,6 +6,7 @@ using com.daltedor.sharepoint.sidebar.operations.navigation;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.view;
 using java.util;
+using List = java.util.List;
 using org.eclipse.jface.action;
 using org.eclipse.jface.resource;
 using org.eclipse.swt.accessibility;

@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.extensions;
 
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;

@@ -43,14 +43,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             _config = config;
         }
 
-        protected override void configureShell(Shell newShell)
+        protected internal override void configureShell(Shell newShell)
         {
             base.configureShell(newShell);
             newShell.setText(DialogMessages.AddSiteCollectionsDialogTitle);
             newShell.setImage(null);
         }
 
-        protected override Control createDialogArea(Composite parent)
+        protected internal override Control createDialogArea(Composite parent)
         {
             Composite composite = (Composite)base.createDialogArea(parent);
             // Two columns: the table on the left and the stack of arrow buttons on the right.
@@ -219,7 +219,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             }
         }
 
-        protected override Button createButton(Composite parent, int id, String label, bool defaultButton)
+        protected internal override Button createButton(Composite parent, int id, String label, bool defaultButton)
         {
             // OK and Cancel have consecutive ids 0 and 1, so arrow keys move focus between them;
             // ids -1 and 2 find no button, and the key does nothing there.
@@ -232,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             return newButton;
         }
 
-        protected override void createButtonsForButtonBar(Composite parent)
+        protected internal override void createButtonsForButtonBar(Composite parent)
         {
             _okButton = createButton(parent, OK, _mnemonicsManager.assign(DialogMessages.AddSiteCollectionsDialogButtonOk), false);
             _cancelButton = createButton(parent, CANCEL, _mnemonicsManager.assign(DialogMessages.AddSiteCollectionsDialogButtonCancel), true);
@@ -274,7 +274,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             refresh(-1, selectedSite);
         }
 
-        protected override void buttonPressed(int buttonId)
+        protected internal override void buttonPressed(int buttonId)
         {
             switch (buttonId) {
                 // OK is ignored and the dialog stays open; only Cancel sets a return code and

@@ -200,7 +200,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return false;
 		}
 
-		protected override void configureShell(Shell newShell)
+		protected internal override void configureShell(Shell newShell)
 		{
 			base.configureShell(newShell);
 			string text = _mode == FavoriteDialogMode.Edit ? DialogMessages.EditFavoritesDialogTitle : DialogMessages.AddToFavoritesDialogTitle;
@@ -208,7 +208,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			newShell.setImage(null);
 		}
 
-		protected override void setShellStyle(int style)
+		protected internal override void setShellStyle(int style)
 		{
 			// The requested style is ignored; 67680 is SWT.APPLICATION_MODAL | SWT.BORDER |
 			// SWT.CLOSE | SWT.TITLE, so the dialog is modal, has no resize frame and has no
@@ -216,7 +216,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			base.setShellStyle(67680);
 		}
 
-		protected override Control createDialogArea(Composite parent)
+		protected internal override Control createDialogArea(Composite parent)
 		{
 			Composite composite = (Composite)base.createDialogArea(parent);
 			composite.setLayout(new org.eclipse.swt.layout.GridLayout(2, false));
@@ -277,7 +277,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return composite;
 		}
 
-		protected override Control createButtonBar(Composite parent)
+		protected internal override Control createButtonBar(Composite parent)
 		{
 			// JFace builds the dialog area before the button bar, so the OK button does not exist
 			// while the rules UI is first built. The enable state is therefore computed again
@@ -903,7 +903,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return result;
 		}
 
-		protected override void buttonPressed(int buttonId)
+		protected internal override void buttonPressed(int buttonId)
 		{
 			// Id 0 is the OK button; any other button goes straight to the base handling.
 			if (buttonId == 0)

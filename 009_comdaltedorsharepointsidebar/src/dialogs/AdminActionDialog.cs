@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         }
 
         [LineNumberTable(60)]
-        protected override Control createButtonBar(Composite parent)
+        protected internal override Control createButtonBar(Composite parent)
         {
             // Returning null leaves the dialog without OK or Cancel buttons; the page's close
             // command closes it from inside.
@@ -162,7 +162,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
              159, 125, 162, 142, 105, 136, 107, 123, 123, 136,
              136
         })]
-        protected override Control createDialogArea(Composite parent)
+        protected internal override Control createDialogArea(Composite parent)
         {
             Composite a = (Composite)(object)base.createDialogArea(parent);
             GridLayout b = new GridLayout(1, false);
@@ -182,7 +182,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
              159, 108, 66, 105, 104, 237, 69, 110, 114, 104,
              191, 20
         })]
-        protected override Control createContents(Composite parent)
+        protected internal override Control createContents(Composite parent)
         {
             Control a = base.createContents(parent);
             Shell b = getShell();
@@ -205,7 +205,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
              159, 104, 130, 104, 110
         })]
-        protected override void configureShell(Shell shell)
+        protected internal override void configureShell(Shell shell)
         {
             base.configureShell(shell);
             ((Decorations)(object)shell).setText(SideBarMessages.welcomeTitle);
@@ -215,7 +215,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
              159, 102, 66, 110
         })]
-        protected override void setShellStyle(int style)
+        protected internal override void setShellStyle(int style)
         {
             // The requested style is ignored and a fixed style is always used.
             base.setShellStyle(67680);

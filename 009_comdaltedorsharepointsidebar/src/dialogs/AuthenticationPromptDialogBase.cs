@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
              159, 133, 66, 104, 109, 106
         })]
-        protected override void configureShell(Shell newShell)
+        protected internal override void configureShell(Shell newShell)
         {
             base.configureShell(newShell);
             ((Decorations)(object)newShell).setText(getTitle());
@@ -121,7 +121,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
              20, 119, 119, 110, 142, 108, 110, 140, 242, 70,
              242, 70
         })]
-        protected override Control createDialogArea(Composite parent)
+        protected internal override Control createDialogArea(Composite parent)
         {
             Composite a = (Composite)(object)base.createDialogArea(parent);
             GridLayout b = (GridLayout)(object)(a.getLayout());
@@ -170,7 +170,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
              159, 123, 162, 105, 103
         })]
-        protected override Control createContents(Composite parent)
+        protected internal override Control createContents(Composite parent)
         {
             Control a = base.createContents(parent);
             // Must follow base.createContents, which creates the OK button that enableOk looks up.
@@ -189,7 +189,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
              159, 116, 162, 115, 38, 136, 103, 137
         })]
-        protected sealed override void okPressed()
+        protected internal sealed override void okPressed()
         {
             // Sealed so subclasses hook in through validate and acceptInput rather than skipping
             // the copy step.

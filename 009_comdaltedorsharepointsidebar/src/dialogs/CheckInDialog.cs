@@ -132,7 +132,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             caption.setLayoutData((new GridData(4, 4, true, true)));
         }
         
-        protected override void  configureShell(Shell newShell)
+        protected internal override void  configureShell(Shell newShell)
         {
             base.configureShell(newShell);
             // A dialog type other than 0, 1 or 2 leaves the shell title as the base class set it.
@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         /// <summary>
         /// The style requested by the base class is ignored and this fixed style is always used.
         /// </summary>
-        protected override void  setShellStyle(int style)
+        protected internal override void  setShellStyle(int style)
         {
             base.setShellStyle(67680);
         }
@@ -171,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             return base.open();
         }
         
-        protected override Control  createDialogArea(Composite parent)
+        protected internal override Control  createDialogArea(Composite parent)
         {
             Composite parentComposite = (Composite) base.createDialogArea(parent);
             MnemonicsManager mnemonisManager = new MnemonicsManager(Log);
@@ -206,7 +206,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         /// fields. In publish mode only the comment is read, so the keep flag stays false and the
         /// check-in type stays MinorCheckIn.
         /// </summary>
-        protected override void  buttonPressed(int buttonId)
+        protected internal override void  buttonPressed(int buttonId)
         {
             if (buttonId == 0)
             {

@@ -13,18 +13,18 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal abstract void addListener(Button b);
 
-		protected override void setShellStyle(int style)
+		protected internal override void setShellStyle(int style)
 		{
 			base.setShellStyle(SWT.APPLICATION_MODAL | SWT.DIALOG_TRIM);
 		}
 
-		protected override void configureShell(Shell newShell)
+		protected internal override void configureShell(Shell newShell)
 		{
 			base.configureShell(newShell);
 			newShell.setImage(null);
 		}
 
-		protected override Control createCustomArea(Composite parent)
+		protected internal override Control createCustomArea(Composite parent)
 		{
 			new Label(parent, 4);
 			Button button = new Button(parent, 32);
@@ -37,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return button;
 		}
 
-		protected override void handleShellCloseEvent()
+		protected internal override void handleShellCloseEvent()
 		{
 			base.handleShellCloseEvent();
 			setReturnCode(_closeIndex);

@@ -4,6 +4,7 @@ using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.view;
 using java.net;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt;
 using org.eclipse.swt.browser;
 using org.eclipse.swt.layout;

@@ -1,6 +1,7 @@
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.extensions;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;

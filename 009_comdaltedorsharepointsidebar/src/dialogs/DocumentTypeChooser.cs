@@ -65,19 +65,19 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_contentTypes = filterOutContentTypes(folder.getAllowedContentTypes(null));
 		}
 
-		protected override void configureShell(Shell newShell)
+		protected internal override void configureShell(Shell newShell)
 		{
 			base.configureShell(newShell);
 			newShell.setText(DialogMessages.DocumentTypeChooserDialogTitle);
 			newShell.setImage(null);
 		}
 
-		protected override void setShellStyle(int style)
+		protected internal override void setShellStyle(int style)
 		{
 			base.setShellStyle(SWT.APPLICATION_MODAL | SWT.DIALOG_TRIM);
 		}
 
-		protected override Control createDialogArea(Composite parent)
+		protected internal override Control createDialogArea(Composite parent)
 		{
 			Composite composite = (Composite)base.createDialogArea(parent);
 			GridLayout gridLayout = new GridLayout();
@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return _contentType;
 		}
 
-		protected override Point getInitialLocation(Point dialogSize)
+		protected internal override Point getInitialLocation(Point dialogSize)
 		{
 			return JUIUtil.getCenterDialogLocation(dialogSize, base.getShell());
 		}
@@ -144,7 +144,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return open(false);
 		}
 
-		protected override void buttonPressed(int buttonId)
+		protected internal override void buttonPressed(int buttonId)
 		{
 			if (buttonId == 0 && _contentTypes != null)
 			{

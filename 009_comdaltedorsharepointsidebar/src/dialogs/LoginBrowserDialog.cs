@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
         }
 
-        protected override Control createButtonBar(Composite parent)
+        protected internal override Control createButtonBar(Composite parent)
         {
             // No JFace buttons; the page has its own controls and closes through
             // ON_BOARDING_CLOSE_DIALOG.
@@ -135,7 +135,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             return false;
         }
 
-        protected override Control createDialogArea(Composite parent)
+        protected internal override Control createDialogArea(Composite parent)
         {
             Composite comp = (Composite)base.createDialogArea(parent);
             comp.setLayout(new GridLayout(1, false));
@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             return comp;
         }
 
-        protected override Control createContents(Composite parent)
+        protected internal override Control createContents(Composite parent)
         {
             Control control = base.createContents(parent);
             Shell shell = getShell();
@@ -168,13 +168,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             return control;
         }
 
-        protected override void configureShell(Shell shell)
+        protected internal override void configureShell(Shell shell)
         {
             base.configureShell(shell);
             shell.setText(_title);
         }
 
-        protected override void setShellStyle(int style)
+        protected internal override void setShellStyle(int style)
         {
             // The requested style is ignored; the shell is always closable, titled, bordered and
             // application modal, with no resize.

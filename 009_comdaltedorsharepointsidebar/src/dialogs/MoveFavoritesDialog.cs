@@ -6,6 +6,7 @@ using ikvm.@internal;
 using java.util;
 using java.util.logging;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.jface.viewers;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;

@@ -3,6 +3,7 @@ using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt.widgets;
 
 namespace com.daltedor.sharepoint.sidebar.dialogs

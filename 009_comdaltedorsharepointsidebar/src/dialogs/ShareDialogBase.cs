@@ -540,14 +540,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			suggestedLabelsProvider = new SuggestedPeopleOfGroupProvider(new SearchViewModelAdapter(this, viewModel), searchScope);
 		}
 
-		protected override void configureShell(org.eclipse.swt.widgets.Shell newShell)
+		protected internal override void configureShell(org.eclipse.swt.widgets.Shell newShell)
 		{
 			base.configureShell(newShell);
 			newShell.setText(((ShareDialogBaseViewModel)viewModel).getDialogTitle());
 			newShell.setImage((global::org.eclipse.swt.graphics.Image)null);
 		}
 
-		protected override org.eclipse.swt.widgets.Control createDialogArea(org.eclipse.swt.widgets.Composite parent)
+		protected internal override org.eclipse.swt.widgets.Control createDialogArea(org.eclipse.swt.widgets.Composite parent)
 		{
 			dialogAreaControl = (org.eclipse.swt.widgets.Composite)base.createDialogArea(parent);
 			org.eclipse.swt.layout.GridData gridData = (org.eclipse.swt.layout.GridData)dialogAreaControl.getLayoutData();
@@ -562,7 +562,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// The UI stays disabled until initialization finishes. If the view model needs setup, that
 		/// runs in a background job; otherwise the dialog enables itself right away.
 		/// </summary>
-		protected override org.eclipse.swt.widgets.Control createContents(org.eclipse.swt.widgets.Composite parent)
+		protected internal override org.eclipse.swt.widgets.Control createContents(org.eclipse.swt.widgets.Composite parent)
 		{
 			contentControl = base.createContents(parent);
 			disableUI();
@@ -586,7 +586,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// length, then confirming public sharing. Any failure or declined prompt returns without
 		/// closing the dialog.
 		/// </summary>
-		protected override void okPressed()
+		protected internal override void okPressed()
 		{
 			if (2 == ((ShareDialogBaseModel)getModel()).getShareOption())
 			{
@@ -624,7 +624,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			base.okPressed();
 		}
 
-		protected override void createButtonsForButtonBar(org.eclipse.swt.widgets.Composite parent)
+		protected internal override void createButtonsForButtonBar(org.eclipse.swt.widgets.Composite parent)
 		{
 			shareButton = createButton(parent, 0, ((ShareDialogBaseViewModel)viewModel).getShareButtonText(), true);
 			cancelButton = createButton(parent, 1, org.eclipse.jface.dialogs.IDialogConstants.__Fields.CANCEL_LABEL, false);

@@ -16,6 +16,7 @@ using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 using java.lang;
 using java.util;
+using List = java.util.List;
 using Exception = System.Exception;
 using Logger = java.util.logging.Logger;
 

@@ -27,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         [Modifiers(Modifiers.Private | Modifiers.Final)]
         private SideBarViewPart _sidebar;
 
-        [Modifiers(Modifiers.Public), JSignature("(Lcom/daltedor/sharepoint/sidebar/SideBarViewPart;)V"), LineNumberTable(new byte[]
+        [Modifiers(Modifiers.Public), Signature("(Lcom/daltedor/sharepoint/sidebar/SideBarViewPart;)V"), LineNumberTable(new byte[]
 {
     159, 137, 162, 137, 104
 })]

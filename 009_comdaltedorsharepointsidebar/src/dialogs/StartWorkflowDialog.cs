@@ -61,19 +61,19 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			setAddCancelButton(true);
 		}
 
-		protected override Point getInitialSize()
+		protected internal override Point getInitialSize()
 		{
 			Point initialSize = base.getInitialSize();
 			// The default width is reduced by 50 pixels, e.g. 450 becomes 400; the height is kept.
 			return new Point(initialSize.x - 50, initialSize.y);
 		}
 
-		protected override bool isResizable()
+		protected internal override bool isResizable()
 		{
 			return false;
 		}
 
-		protected override Control createButtonBar(Composite parent)
+		protected internal override Control createButtonBar(Composite parent)
 		{
 			Control control = base.createButtonBar(parent);
 			Button okButton = getOkButton();
@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return control;
 		}
 
-		protected override Control createDialogArea(Composite container)
+		protected internal override Control createDialogArea(Composite container)
 		{
 			Composite composite = (Composite)base.createDialogArea(container);
 			// The reference part is created after the base area, so it sits below the workflow
@@ -104,7 +104,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			return base.open();
 		}
 
-		protected override void okPressed()
+		protected internal override void okPressed()
 		{
 			// The button state is checked again here so that an OK reached while the button is
 			// disabled does nothing, and the view model is never given a null workflow or empty

@@ -1,6 +1,7 @@
 using org.eclipse.ui.views.markers;
 using com.daltedor.common;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt.widgets;
 using org.eclipse.swt.layout;
 using com.daltedor.common.controls;
@@ -28,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         /// <summary>
         ///  {@inheritDoc}
         /// </summary>
-        protected override void configureShell(Shell newShell)
+        protected internal override void configureShell(Shell newShell)
         {
             Shell shell = newShell;
             base.configureShell(shell);
@@ -40,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         /// <summary>
         ///  {@inheritDoc}
         /// </summary>
-        protected override void setShellStyle(int style)
+        protected internal override void setShellStyle(int style)
         {
             // The style passed in is ignored, so this dialog always uses this fixed style.
             int newShellStyle = 67680;
@@ -50,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         /// <summary>
         ///  {@inheritDoc}
         /// </summary>
-        protected override Control createDialogArea(Composite parent)
+        protected internal override Control createDialogArea(Composite parent)
         {
             // JFace builds the area as a Composite, which the cast relies on.
             Composite container = (Composite)base.createDialogArea(parent);
@@ -81,7 +82,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         /// <summary>
         ///  {@inheritDoc}
         /// </summary>
-        protected override void buttonPressed(int buttonId)
+        protected internal override void buttonPressed(int buttonId)
         {
             // Only this button id applies the two settings. Any other id goes straight to the base
             // handler and applies nothing.

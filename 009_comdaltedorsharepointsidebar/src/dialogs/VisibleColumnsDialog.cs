@@ -238,7 +238,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		}
 		
 		
-		protected override void  configureShell(org.eclipse.swt.widgets.Shell newShell)
+		protected internal override void  configureShell(org.eclipse.swt.widgets.Shell newShell)
 		{
 			base.configureShell(newShell);
 			
@@ -250,12 +250,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// The requested style is ignored: the shell always gets dialog trim and is
 		/// application-modal.
 		/// </summary>
-		protected override void  setShellStyle(int style)
+		protected internal override void  setShellStyle(int style)
 		{
 			base.setShellStyle(org.eclipse.swt.SWT.DIALOG_TRIM | org.eclipse.swt.SWT.APPLICATION_MODAL);
 		}
 		
-		protected override org.eclipse.swt.widgets.Control createDialogArea(org.eclipse.swt.widgets.Composite parent)
+		protected internal override org.eclipse.swt.widgets.Control createDialogArea(org.eclipse.swt.widgets.Composite parent)
 		{
 			org.eclipse.swt.widgets.Composite root = (org.eclipse.swt.widgets.Composite) base.createDialogArea(parent);
 			
@@ -410,12 +410,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// OK and Cancel are created inside the dialog area instead, so no separate button bar is
 		/// built.
 		/// </summary>
-		protected override org.eclipse.swt.widgets.Control createButtonBar(org.eclipse.swt.widgets.Composite arg0)
+		protected internal override org.eclipse.swt.widgets.Control createButtonBar(org.eclipse.swt.widgets.Composite arg0)
 		{
 			return null;
 		}
 		
-		protected override void  okPressed()
+		protected internal override void  okPressed()
 		{
 			
 			// Without this, a width typed for the selected row and never followed by a selection

@@ -1,6 +1,7 @@
 using System;
 using java.lang;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;

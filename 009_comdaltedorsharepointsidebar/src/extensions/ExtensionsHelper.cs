@@ -278,7 +278,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                         ((List)filenames).add((object)filename);
                 }
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 // Filenames collected before the failure are still returned.
                 Log.log(Level.SEVERE, "Failed getting of metadata .NET modules filenames", ex);
@@ -311,7 +311,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                     }
                 }
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 Log.log(Level.SEVERE, "Could not load configuration provider", ex);
             }

@@ -20,6 +20,7 @@ using Obvaro.SDK;
 using ikvm.@internal;
 using java.io;
 using java.util;
+using List = java.util.List;
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.resource;
 using org.eclipse.swt.custom;
@@ -72,7 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
 		IResourceProvider.UserInfoProvider getUserProvider(TableVisibleColumn tvc);
 
-		List getNewSiteValidator(List l);
+		IInputValidator getNewSiteValidator(List l);
 
 		bool supportsFollowing(IFavorite @if);
 

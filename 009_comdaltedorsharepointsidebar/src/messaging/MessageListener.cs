@@ -314,7 +314,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
                     // If start returns false and nothing has replied yet, respond is called so the
                     // sender still gets an answer.
                     if (!((OperationBase) messageOperation).start() && !this._message.isReplied())
-                        messageOperation.respond((Hashtable) null, false);
+                        messageOperation.respond(null, false);
                 }
             }
         }

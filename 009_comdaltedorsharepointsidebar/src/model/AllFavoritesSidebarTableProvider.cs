@@ -36,6 +36,7 @@ using org.eclipse.ui.plugin;
 using System;
 using System.Runtime.CompilerServices;
 using java.util;
+using List = java.util.List;
 using java.util.logging;
 
 namespace com.daltedor.sharepoint.sidebar.model

@@ -295,7 +295,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					else if (this.getUploadContent() != null)
 						this.getUploadContent()._cachedChildren = this._children;
 				}
-				catch (System.Exception exception)
+				catch (global::System.Exception exception)
 				{
 					NavigationContent.getLogger().log(Level.SEVERE, "Exception in fetchChildren", exception);
 					Utils.rethrow(exception);
@@ -531,7 +531,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 						{
 							viewLocation.getLibrary().refreshLookupValues();
 						}
-						catch (System.Exception exception)
+						catch (global::System.Exception exception)
 						{
 							NavigationContent.getLogger().log(Level.SEVERE, "Refresh lookup vaules failed.", exception);
 						}

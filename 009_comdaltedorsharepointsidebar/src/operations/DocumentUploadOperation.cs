@@ -20,6 +20,7 @@ using Obvaro.SDK;
 using IKVM.Runtime;
 using java.lang;
 using java.util;
+using List = java.util.List;
 using java.util.logging;
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.window;

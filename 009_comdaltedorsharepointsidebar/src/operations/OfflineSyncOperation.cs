@@ -24,6 +24,7 @@ using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.utils;
 using java.util.logging;
 using java.lang;
+using String = System.String;
 using O = com.daltedor.sharepoint.sidebar.SideBarMessages_DoNotTranslate;
 using OperationMenuAction = com.daltedor.sharepoint.sidebar.operations.OperationMenuAction;
 
@@ -36,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
         private bool _isOffice365;
         private ViewItem _item;
         private static java.lang.Boolean _isPersonalOneDriveInstalled = null;
-        private static Logger Log = Logger.getLogger(typeof(OfflineSyncOperation).getName());
+        private static Logger Log = Logger.getLogger(ikvm.@internal.ClassLiteral<OfflineSyncOperation>.Value.getName());
 
         public static bool isEnabled(ViewItem item)
         {

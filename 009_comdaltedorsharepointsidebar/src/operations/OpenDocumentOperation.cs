@@ -23,7 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
     public class OpenDocumentOperation : SidebarItemsOperation
     {
         private IDownloadableItem _item;
-        private static Logger Log = Logger.getLogger(typeof(OpenDocumentOperation).getName());
+        private static Logger Log = Logger.getLogger(ikvm.@internal.ClassLiteral<OpenDocumentOperation>.Value.getName());
         
         public OpenDocumentOperation(SideBarViewPart sidebar, IDownloadableItem item) 
             : base(JTextUtil.format(SideBarMessages.OpeningDocument, item.getName()), sidebar)
@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
         public static void openFileSystemLocation(BaseViewItem item)
         {
-            String fileName = ViewItem.getOfflineItemLocalPath(item);
+            string fileName = ViewItem.getOfflineItemLocalPath(item);
 
             // An offline item without a local path fails here instead of launching an empty
             // command.

@@ -14,6 +14,7 @@ using com.daltedor.social;
 using com.daltedor.utils;
 using IKVM.Attributes;
 using java.util;
+using List = java.util.List;
 using org.eclipse.swt.widgets;
 
 namespace com.daltedor.sharepoint.sidebar.operations

@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			return getConfigurationProvider().getSiteConfigurations(9);
 		}
 
-		protected internal override void onError(System.Exception e)
+		protected internal override void onError(global::System.Exception e)
 		{
 			Log.log(Level.SEVERE, "SyncSitesOperation failed.", e);
 		}

@@ -254,7 +254,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 		}
 
-		protected internal override void onError(System.Exception e)
+		protected internal override void onError(global::System.Exception e)
 		{
 			SyncWithSocialServerOperation.Log.log(Level.SEVERE, "SyncWithSocialServerOperation : failed.", e);
 		}
@@ -298,7 +298,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					{
 						new SyncWithSocialServerOperation(level, false).start(mode);
 					}
-					catch (System.Exception exception)
+					catch (global::System.Exception exception)
 					{
 						// A start failure is logged and not rethrown, so listener callbacks never
 						// throw from here.
@@ -415,7 +415,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// Returns a copy so callers cannot replace the single stored constant.
 				SyncWithSocialServerOperation.SocialSyncManager[] array = SyncWithSocialServerOperation.SocialSyncManager._values;
 				SyncWithSocialServerOperation.SocialSyncManager[] copy = new SyncWithSocialServerOperation.SocialSyncManager[array.Length];
-				System.Array.Copy(array, 0, copy, 0, array.Length);
+				global::System.Array.Copy(array, 0, copy, 0, array.Length);
 				return copy;
 			}
 

@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             shell.setText(JTextUtil.format(PropertyMessages.PropertiesFormEditTooltip, this._propertyName));
         }
 
-        public override void okPressed()
+        protected internal override void okPressed()
         {
             Log.log(Level.FINE, "CkEditorDialog. okPressed - before JS_FUNC_GET_DATA");
             // Does not close the dialog. The page answers with _getData_RESPONSE, which stores

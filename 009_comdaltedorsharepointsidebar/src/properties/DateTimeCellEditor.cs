@@ -246,13 +246,13 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			DateTimeCellEditor.Log = java.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<DialogCellEditor>.Value.getName());
 		}
 
-		protected override Control createControl(Composite parent)
+		protected internal override Control createControl(Composite parent)
 		{
 			this._container = new TightContainer(parent, 0);
 			return this._container;
 		}
 
-		protected override object doGetValue()
+		protected internal override object doGetValue()
 		{
 			string text = this.internalGetValue();
 			if (!java.lang.String.instancehelper_equalsIgnoreCase(text, JTextUtil.nullToEmpty(this._initialValue)))
@@ -262,12 +262,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			return text;
 		}
 
-		protected override void doSetFocus()
+		protected internal override void doSetFocus()
 		{
 			this._calendarCombo.setFocus();
 		}
 
-		protected override void doSetValue(object value)
+		protected internal override void doSetValue(object value)
 		{
 			if (value != null && !JTextUtil.IsNullOrEmpty(java.lang.Object.instancehelper_toString(value)))
 			{

@@ -1,6 +1,7 @@
 using com.daltedor.contentlibrary.metadata;
 using java.util.logging;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.jface.viewers;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
@@ -28,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// returns the current status's display string. If anything throws, it logs and returns
 		/// null.
 		/// </summary>
-		protected override object openDialogBox(Control cellEditorWindow)
+		protected internal override object openDialogBox(Control cellEditorWindow)
 		{
 			Shell shell = getShellForEditorDialog(cellEditorWindow);
 			try {

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
         159, 136, 66, 110, 108})]
-        protected override global::org.eclipse.swt.widgets.Control createControl(global::org.eclipse.swt.widgets.Composite parent) {
+        protected internal override global::org.eclipse.swt.widgets.Control createControl(global::org.eclipse.swt.widgets.Composite parent) {
             global::com.daltedor.sharepoint.sidebar.toolkit.BaseRatingControl control = global::com.daltedor.sharepoint.sidebar.toolkit.BaseRatingControl.getRatingControl(this._ratingProvider, parent);
             ((global::org.eclipse.swt.widgets.Control)(control)).setBackground(global::com.daltedor.common.JUIUtil.getAppBackground());
             return ((global::org.eclipse.swt.widgets.Control)(control));
@@ -44,12 +44,12 @@ namespace com.daltedor.sharepoint.sidebar.properties {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(31)]
-        protected override object doGetValue() {
+        protected internal override object doGetValue() {
             return global::java.lang.Double.valueOf(this._ratingProvider.getAverageRating());
         }
         
         [global::IKVM.Attributes.LineNumberTable(34)]
-        protected override void doSetFocus() {
+        protected internal override void doSetFocus() {
         }
         
         /// <summary>
@@ -67,7 +67,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
         }
         
         [global::IKVM.Attributes.LineNumberTable(47)]
-        protected override void doSetValue(object value) {
+        protected internal override void doSetValue(object value) {
         }
     }
 }

@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 					ContentIOException ex5 = ByteCodeHelper.MapException<ContentIOException>(
 						t3, (ByteCodeHelper.MapFlags)1);
 					ContentIOException ex6 = ex5;
-					Log.log(Level.INFO, "Unable to get default content type", (Throwable)
+					Log.log(Level.INFO, "Unable to get default content type",
 						ex6);
 				}
 			}

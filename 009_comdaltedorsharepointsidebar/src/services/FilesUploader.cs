@@ -690,12 +690,12 @@ namespace com.daltedor.sharepoint.sidebar.services
 			{
 				// An empty library message is replaced by the incomplete-upload text with the file
 				// name.
-				string message = !JTextUtil.notEmpty(((Throwable)ex).getMessage()) ? JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
+				string message = !JTextUtil.notEmpty(Throwable.instancehelper_getMessage(ex)) ? JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
 				{
 					(object)fileProvider.fileName
-				}) : ((Throwable)ex).getMessage();
+				}) : Throwable.instancehelper_getMessage(ex);
 				string fileName = fileProvider.fileName;
-				throw new UploadOperationFailedException(message, fileName, (Exception)ex);
+				throw new UploadOperationFailedException(message, fileName, ex);
 			}
 			catch (System.Exception ex)
 			{
@@ -790,7 +790,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				});
 				string fileName = localPath.fileName;
 				ContentIOException cause = ioException;
-				throw new UploadOperationFailedException(local1, fileName, (Exception)cause);
+				throw new UploadOperationFailedException(local1, fileName, cause);
 			}
 			catch (DnDFileProviderException ex)
 			{

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using java.io;
 using java.lang;
 using java.util;
+using List = java.util.List;
 using java.util.logging;
 using com.daltedor.common;
 using com.daltedor.configurations;

@@ -43,7 +43,6 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
     using org.eclipse.jface.action;
     using org.eclipse.jface.dialogs;
     using org.eclipse.jface.viewers;
-    using org.eclipse.nebula.jface.gridviewer;
     using org.eclipse.nebula.widgets.grid;
     using org.eclipse.swt;
     using org.eclipse.swt.dnd;

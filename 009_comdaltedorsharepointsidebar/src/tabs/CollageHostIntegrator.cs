@@ -6,7 +6,6 @@ using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.operations;
 using com.daltedor.sharepoint.view;
-using Ikvm.Extensions;
 using java.util.logging;
 using org.eclipse.swt.program;
 using Level = java.util.logging.Level;
@@ -98,6 +97,6 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 
 
 		private SideBarViewPart _sidebar;
-		private static readonly Logger Log = Logger.getLogger(Ikvm.Extensions.ClassExtensions.getName(typeof(CollageHostIntegrator)));
+		private static readonly Logger Log = Logger.getLogger(ikvm.@internal.ClassLiteral<CollageHostIntegrator>.Value.getName());
 	}
 }

@@ -8,6 +8,7 @@ using ikvm.runtime;
 using IKVM.Attributes;
 using java.lang;
 using java.util;
+using List = java.util.List;
 using java.util.logging;
 using org.eclipse.jface.resource;
 using org.eclipse.jface.viewers;

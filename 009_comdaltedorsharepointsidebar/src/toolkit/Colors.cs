@@ -17,7 +17,6 @@ using com.daltedor.sharepoint.sidebar.toolkit;
 using Obvaro.Diagnostics;
 using Obvaro.Diagnostics.Workbench.Extensions;
 using java.awt;
-using java.awt.datatransfer;
 using java.awt.image;
 using java.io;
 using java.lang;

@@ -1,6 +1,5 @@
 using com.daltedor.common;
 using org.eclipse.core.runtime;
-using org.eclipse.jface.text;
 using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.dnd;

@@ -5,6 +5,7 @@ using com.daltedor.settings;
 using java.lang;
 using java.text;
 using java.util;
+using List = java.util.List;
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.window;
 using org.eclipse.swt;

@@ -140,7 +140,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			}
 		}
 
-		protected override Control createCustomArea(Composite parent)
+		protected internal override Control createCustomArea(Composite parent)
 		{
 			MnemonicsManager mnemonicsManager = new MnemonicsManager(Log);
 			createSharingControls(parent, mnemonicsManager);
@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			return parent;
 		}
 
-		protected override void buttonPressed(int buttonId)
+		protected internal override void buttonPressed(int buttonId)
 		{
 			if (buttonId == Buttons.YES.ordinal())
 			{

@@ -75,11 +75,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             private void turnOnWaitDialog()
             {
                 this._waitDialog = new WaitMessageDialog(SideBarMessages.adHocShareWaitingMessageHeader, SideBarMessages.adHocShareWaitingMessageText, this.getDialogsShell(), false);
-                JUIUtil.syncExec(delegate
+                JUIUtil.syncExec(ikvm.runtime.Delegates.toRunnable(delegate
                 {
                     _waitDialog.setBlockOnOpen(false);
                     _waitDialog.open();
-                });
+                }));
             }
 
             private ContentSite getSite(ContentSite rootSite, string link, ISiteConfiguration config)
@@ -193,11 +193,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             {
                 if (_waitDialog != null)
                 {
-                    JUIUtil.syncExec(delegate
+                    JUIUtil.syncExec(ikvm.runtime.Delegates.toRunnable(delegate
                     {
                         _waitDialog.close();
                         _waitDialog = null;
-                    });
+                    }));
                 }
             }
 
@@ -207,7 +207,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                 // A one-element array lets the delegate hand its result back. syncExec blocks
                 // until the dialog closes on the UI thread, and on Cancel the slot stays null.
                 AccessLevel[] res = new AccessLevel[1];
-                JUIUtil.syncExec(delegate
+                JUIUtil.syncExec(ikvm.runtime.Delegates.toRunnable(delegate
                 {
                     String siteNum = "";
                     if (_unresolvedNamesList.size() > 0)
@@ -244,7 +244,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                         }
                         res[0] = chosenPermission;
                     }
-                });
+                }));
                 return res[0];
             }
 

@@ -16,6 +16,7 @@ using java.io;
 using java.lang;
 using java.util.logging;
 using org.eclipse.jface.dialogs;
+using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.swt.@internal;
 using org.eclipse.swt.widgets;
 

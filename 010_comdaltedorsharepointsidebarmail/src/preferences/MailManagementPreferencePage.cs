@@ -96,7 +96,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 		}
 
 		[LineNumberTable(new byte[] {159, 123, 98, 105, 103, 104, 104, 116, 113, 109, 104, 106, 106, 104, 137, 104, 157, 99, 151})]
-		protected override Control createContents(Composite composite)
+		protected internal override Control createContents(Composite composite)
 		{
 			try
 			{

@@ -21,6 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 
     using java.util;
     using java.util.logging;
+    using ikvm.extensions;
 
     #endregion
 

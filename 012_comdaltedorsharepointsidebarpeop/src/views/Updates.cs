@@ -3,7 +3,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 	using System;
 	using System.Runtime.CompilerServices;
 
-	using ClassLiteral = ikvm.@internal.ClassLiteral;
+	using ikvm.@internal;
 	using BaseToolBar = com.daltedor.sharepoint.sidebar.externaltabs.views.BaseToolBar;
 	using FeedChoice = com.daltedor.sharepoint.sidebar.externaltabs.views.FeedChoice;
 	using IView = com.daltedor.sharepoint.sidebar.externaltabs.views.IView;

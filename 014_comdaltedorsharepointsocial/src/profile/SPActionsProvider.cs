@@ -10,6 +10,7 @@ using com.daltedor.sharepoint.sidebar.social.actions;
 using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
 using Obvaro.SDK.Social.Internal;
 using java.util;
+using List = java.util.List;
 using org.eclipse.swt.widgets;
 
 namespace com.daltedor.sharepoint.social.profile

@@ -1112,6 +1112,13 @@ public partial class JColl : Object
 		[MethodImpl(MethodImplOptions.NoInlining)] internal ArrayToStringComparator() : base()
 		{
 		}
+		public virtual global::java.util.Comparator reversed() => global::java.util.Comparator.__DefaultMethods.reversed(this);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a, global::java.util.Comparator b) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a, b);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
+		public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingInt(this, a);
+		public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingLong(this, a);
+		public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingDouble(this, a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)] public static void sort(object[] array)
@@ -1130,6 +1137,13 @@ public partial class JColl : Object
 		[MethodImpl(MethodImplOptions.NoInlining)] internal ListToStringComparator() : base()
 		{
 		}
+		public virtual global::java.util.Comparator reversed() => global::java.util.Comparator.__DefaultMethods.reversed(this);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a, global::java.util.Comparator b) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a, b);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
+		public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingInt(this, a);
+		public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingLong(this, a);
+		public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingDouble(this, a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)] public static void sort(List list)
@@ -1159,6 +1173,13 @@ public partial class JColl : Object
 		[MethodImpl(MethodImplOptions.NoInlining)] internal ContentTypeNameComparator() : base()
 		{
 		}
+		public virtual global::java.util.Comparator reversed() => global::java.util.Comparator.__DefaultMethods.reversed(this);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a, global::java.util.Comparator b) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a, b);
+		public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
+		public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingInt(this, a);
+		public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingLong(this, a);
+		public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingDouble(this, a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)] public static void sort(ContentType[] array)

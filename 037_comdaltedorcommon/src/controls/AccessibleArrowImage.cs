@@ -61,7 +61,7 @@ namespace com.daltedor.common.controls
 			102, 102, 63, 3, 45, 241, 70, 111, 159, 3,
 			105
 		})]
-		protected override void drawCompositeImage(int width, int height)
+		protected internal override void drawCompositeImage(int width, int height)
 		{
 			Image image = new Image(display, ARROW_SIZE, ARROW_SIZE * 2);
 			GC gC = new GC(image);
@@ -115,7 +115,7 @@ namespace com.daltedor.common.controls
 		}
 
 		[LineNumberTable(99)]
-		protected override Point getSize()
+		protected internal override Point getSize()
 		{
 			return new Point(JUIUtil.scale(10), JUIUtil.scale(16));
 		}

@@ -8,6 +8,7 @@ namespace com.daltedor.common.patterns
     using global::ikvm.@internal;
 
     using java.util;
+    using List = java.util.List;
     using java.lang;
     using os = global::System;
 

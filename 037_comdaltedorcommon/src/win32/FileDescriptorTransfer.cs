@@ -1725,7 +1725,7 @@ namespace com.daltedor.common.win32
             {
                 // The publisher is a proxy over all ItemPasteToNativeListener instances, and it
                 // receives onCreation as soon as the content exists.
-                Object key = ClassLiteral<ItemPasteToNativeListener>.Value;
+                java.lang.Class key = ClassLiteral<ItemPasteToNativeListener>.Value;
                 _publisher = (ItemPasteToNativeListener)ExtensionPointInstantiator.createProxyForInstancesOf(key, FileDescriptorTransfer.Log);
                 _descs = descs;
                 _publisher.onCreation(owner, _descs);

@@ -13,6 +13,7 @@ using com.daltedor.sharepoint.sidebar.social;
 using ikvm.@internal;
 using java.lang;
 using java.util;
+using List = java.util.List;
 using org.eclipse.jface.action;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;

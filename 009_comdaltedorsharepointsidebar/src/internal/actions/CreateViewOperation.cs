@@ -12,6 +12,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
     using com.daltedor.utils;
     using ikvm.@internal;
     using org.eclipse.jface.dialogs;
+    using Dialog = org.eclipse.jface.dialogs.Dialog;
     using org.eclipse.jface.viewers;
     using org.eclipse.swt;
     using org.eclipse.swt.events;

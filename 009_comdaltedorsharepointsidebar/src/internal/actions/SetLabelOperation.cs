@@ -2,7 +2,6 @@ using System;
 using ikvm.lang;
 using ikvm.@internal;
 using java.lang;
-using java.lang.invoke;
 using java.lang.reflect;
 using System.Runtime.CompilerServices;
 using java.text;

@@ -6,6 +6,7 @@ using IKVM.Runtime;
 using ikvm.@internal;
 using java.lang;
 using java.util;
+using List = java.util.List;
 using java.util.function;
 using java.util.logging;
 using com.daltedor.sharepoint.sidebar.controls;

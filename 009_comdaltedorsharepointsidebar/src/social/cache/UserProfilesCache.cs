@@ -8,7 +8,6 @@ using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using java.lang;
-using java.lang.@ref;
 using java.util;
 using java.util.concurrent;
 using java.util.logging;

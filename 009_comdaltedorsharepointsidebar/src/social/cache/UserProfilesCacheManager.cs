@@ -202,7 +202,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 					queryManagerEx.setPeopleQueryManager(this._peopleSearchManagerOverride);
 				}
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
 				Logger log = UserProfilesCacheManager.Log;
 				Level level = Level.SEVERE;
@@ -292,7 +292,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 					UserProfilesCache result = new UserProfilesCache(site);
 					return result;
 				}
-				catch (System.Exception ex)
+				catch (global::System.Exception ex)
 				{
 					UserProfilesCacheManager.Log.log(Level.SEVERE, JTextUtil.format("Connecting to site '{0}' failed.", new object[]
 					{

@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 	/// Builds the sidebar's selection panels. The people panel is always created, while the
 	/// workflow and topics panels depend on configuration settings read at each call.
 	/// </summary>
-	public class SelectionUIProvider : Object, ISelectionUIProvider
+	public class SelectionUIProvider : java.lang.Object, ISelectionUIProvider
 	{
 		[LineNumberTable(new byte[] { 159, 138, 65, 68 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -92,7 +92,7 @@ namespace com.daltedor.common.ui.widgets {
 		///
 		/// <param name="buttonId"> The button ide. </param>
 
-		protected override void buttonPressed(int buttonId) {
+		protected internal override void buttonPressed(int buttonId) {
 			if (buttonId == IDialogConstants.OK_ID) {
 				// The text is read here because the widgets are disposed once the dialog closes,
 				// after which only the stored value is left.
@@ -108,7 +108,7 @@ namespace com.daltedor.common.ui.widgets {
 		///
 		/// <param name="shell">    The shell. </param>
 
-		protected override void configureShell(Shell shell) {
+		protected internal override void configureShell(Shell shell) {
 			base.configureShell(shell);
 			if (_title != null) {
 				shell.setText(_title);
@@ -118,7 +118,7 @@ namespace com.daltedor.common.ui.widgets {
 			}
 		}
 
-		protected override void setShellStyle(int style) {
+		protected internal override void setShellStyle(int style) {
 			// The style passed in is ignored; the shell is always a modal dialog with trim.
 			base.setShellStyle(SWT.DIALOG_TRIM | SWT.APPLICATION_MODAL);
 		}
@@ -127,7 +127,7 @@ namespace com.daltedor.common.ui.widgets {
 		///
 		/// <param name="parent">   The parent. </param>
 
-		protected override void createButtonsForButtonBar(Composite parent)
+		protected internal override void createButtonsForButtonBar(Composite parent)
 	 {
 			_ok = createButton(parent,IDialogConstants.OK_ID,_okText,true);
 			_cancel = createButton(parent,IDialogConstants.CANCEL_ID,_cancelText,false);
@@ -146,7 +146,7 @@ namespace com.daltedor.common.ui.widgets {
 		///
 		/// <returns>   The new dialog area. </returns>
 
-		protected override Control createDialogArea(Composite parent) {
+		protected internal override Control createDialogArea(Composite parent) {
 			Composite composite = (Composite)base.createDialogArea(parent);
 			GridLayout gridLayout = new GridLayout(2,false);
 			gridLayout.marginWidth = convertHorizontalDLUsToPixels(20);

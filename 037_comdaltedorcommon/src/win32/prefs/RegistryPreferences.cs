@@ -240,9 +240,9 @@ namespace com.daltedor.common.win32.prefs
             {
                 return (value == null ? def : ((java.lang.Integer)value.getData()).intValue());
             }
-            catch (System.Exception exception)
+            catch (global::System.Exception exception)
             {
-                global::IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+                global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(exception, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
             }
             return def;
         }

@@ -6,7 +6,7 @@ namespace IKVM.Attributes
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Struct | AttributeTargets.Enum)]
     public sealed class ImplementsAttribute : Attribute
     {
-        public ImplementsAttribute(string[] interfaces) { Interfaces = interfaces; }
+        public ImplementsAttribute(params string[] interfaces) { Interfaces = interfaces; }
         public string[] Interfaces { get; }
     }
 }

@@ -31,6 +31,12 @@ namespace ikvm.@internal
             return def == null ? null : decode(def.DefaultValue);
         }
 
+        protected bool getBooleanValue(string name)
+        {
+            object value = getValue(name);
+            return value is java.lang.Boolean b ? b.booleanValue() : value is bool x && x;
+        }
+
         /// <summary>Decodes a value as the compiler encodes it: 'e' enum constants, '[' arrays, 'c' classes; other
         /// values stand for themselves.</summary>
         internal static object decode(object encoded)

@@ -7,5 +7,6 @@ namespace java.io
         public IOException(string message) : base(message) { }
         public IOException(string message, System.Exception cause) : base(message, cause) { }
         public IOException(System.Exception cause) : base(cause) { }
+        protected IOException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
     }
 }

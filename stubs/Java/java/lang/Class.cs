@@ -120,6 +120,7 @@ namespace java.lang
             if (f == null) throw new NoSuchFieldException(name);
             return new reflect.Field(f);
         }
+        public reflect.Field getField(string name, ikvm.@internal.CallerID callerID) => getField(name);
         public reflect.Field getDeclaredField(string name, ikvm.@internal.CallerID callerID) => getDeclaredField(name);
         public reflect.Field[] getFields() =>
             _type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy).Select(f => new reflect.Field(f)).ToArray();

@@ -37,6 +37,8 @@ namespace java.lang
         }
 
         public static readonly java.io.InputStream @in = new ikvm.io.InputStreamWrapper(global::System.Console.OpenStandardInput());
+        public static readonly java.io.PrintStream @out = new java.io.PrintStream(new ikvm.io.OutputStreamWrapper(global::System.Console.OpenStandardOutput()));
+        public static readonly java.io.PrintStream err = new java.io.PrintStream(new ikvm.io.OutputStreamWrapper(global::System.Console.OpenStandardError()));
 
         public static long currentTimeMillis() => (long)(global::System.DateTime.UtcNow - Epoch).TotalMilliseconds;
 

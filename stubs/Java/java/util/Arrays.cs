@@ -19,6 +19,15 @@ namespace java.util
             System.Array.Copy(sorted, a, a.Length);
         }
 
+        /// <summary>Stable sort of a[fromIndex..toIndex).</summary>
+        public static void sort(object[] a, int fromIndex, int toIndex, Comparator c)
+        {
+            if (fromIndex > toIndex) throw new java.lang.IllegalArgumentException("fromIndex(" + fromIndex + ") > toIndex(" + toIndex + ")");
+            if (fromIndex < 0 || toIndex > a.Length) throw new java.lang.ArrayIndexOutOfBoundsException();
+            object[] sorted = a.Skip(fromIndex).Take(toIndex - fromIndex).OrderBy(x => x, new Comparators.Dotnet(c)).ToArray();
+            System.Array.Copy(sorted, 0, a, fromIndex, sorted.Length);
+        }
+
         public static void sort(int[] a) => System.Array.Sort(a);
         public static void sort(long[] a) => System.Array.Sort(a);
         public static void sort(char[] a) => System.Array.Sort(a);

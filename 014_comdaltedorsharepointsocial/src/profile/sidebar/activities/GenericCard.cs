@@ -9,6 +9,7 @@ using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
 using com.daltedor.utils;
 using Obvaro.SDK.Social.Internal;
 using java.util;
+using List = java.util.List;
 using java.util.logging;
 using org.eclipse.swt;
 using org.eclipse.swt.events;

@@ -4,14 +4,14 @@ using Obvaro.SDK.Social.Internal;
 using com.daltedor.common;
 using java.lang;
 using java.util;
-using stab;
+using IKVM.Attributes;
 using Enum = java.lang.Enum;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public class ActivityParamsBuilder : Object
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(20)]
 		public ActivityParamsBuilder()
 		{
@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			this.@params = new ArrayList();
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(28)]
 		public virtual void append(IActivityParam param)
 		{
@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			this.@params.add((object)param);
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(39)]
 		public virtual void append(string text)
 		{
@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			template = new StringBuilder(String.valueOf((object)current)).append(text).toString();
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(48)]
 		public virtual void appendNewLine(IActivityParam param)
 		{
@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			return template;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(42)]
 		public virtual IActivityParam[] getParams()
 		{

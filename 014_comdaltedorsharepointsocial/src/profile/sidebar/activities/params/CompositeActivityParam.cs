@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using Obvaro.SDK.Social.Internal;
 using ikvm.runtime;
 using java.lang;
-using stab;
+using IKVM.Attributes;
 using Enum = java.lang.Enum;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
@@ -10,7 +10,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 	[Implements("Obvaro.SDK.Social.Internal.IActivityParam", "Obvaro.SDK.Social.Internal.IActivityParamsProvider")]
 	public class CompositeActivityParam : Object, IActivityParam, IActivityParamsProvider
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(24)]
 		public CompositeActivityParam(string template, IActivityParam[] @params, string target)
 		{

@@ -3,7 +3,8 @@ using ikvm.runtime;
 using ikvm.@internal;
 using IKVM.Runtime;
 using java.lang;
-using stab;
+using IKVM.Attributes;
+using System.Runtime.CompilerServices;
 using Enum = java.lang.Enum;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
@@ -38,7 +39,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			return copy;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(1)]
 		public static CompositeActivityParamTarget valueOf(string str)
 		{

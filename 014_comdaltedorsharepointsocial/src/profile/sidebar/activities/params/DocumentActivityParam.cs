@@ -1,14 +1,15 @@
 using com.daltedor.sharepoint.sidebar.favorites;
 using ikvm.runtime;
 using java.lang;
-using stab;
+using IKVM.Attributes;
+using System.Runtime.CompilerServices;
 using Enum = java.lang.Enum;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public partial class DocumentActivityParam : ActivityParam
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 					 {
 					161, 138, 143, 130, 109
@@ -18,7 +19,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 		{
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 					 {
 					161, 131, 195, 151, 67, 133, 250, 181, 99, 110,
@@ -34,7 +35,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			return title;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 					 {
 					161, 139, 131, 109
@@ -44,7 +45,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 		{
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 					 {
 					161, 137, 155, 117

@@ -1,14 +1,14 @@
 using System.Runtime.CompilerServices;
 using java.lang;
 using org.eclipse.swt.graphics;
-using stab;
+using IKVM.Attributes;
 
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public class ImageActivityParam : ActivityParam
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 140, 163, 110, 104, 104

@@ -1,13 +1,13 @@
 using System.Runtime.CompilerServices;
 using java.lang;
-using stab;
+using IKVM.Attributes;
 using Enum = java.lang.Enum;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public class LinkActivityParam : ActivityParam
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 138, 131, 68, 138, 104, 104, 104, 104
@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			this._runnable = runnable;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 140, 163, 109

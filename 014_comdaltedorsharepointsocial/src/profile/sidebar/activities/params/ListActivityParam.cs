@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using stab;
+using IKVM.Attributes;
 using java.util;
 using ikvm.runtime;
 using java.lang;
@@ -8,7 +8,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public class ListActivityParam : ActivityParam
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 139, 131, 106, 108
@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			this._params = (List)new ArrayList();
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 138, 195, 110
@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			return _params;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 135, 131, 103, 155, 105, 159, 67, 103, 111

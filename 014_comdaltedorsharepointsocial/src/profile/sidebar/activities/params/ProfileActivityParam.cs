@@ -1,5 +1,6 @@
 using java.lang;
-using stab;
+using IKVM.Attributes;
+using System.Runtime.CompilerServices;
 using Enum = java.lang.Enum;
 
 using ContentSite = com.daltedor.contentlibrary.ContentSite;
@@ -8,7 +9,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public partial class ProfileActivityParam : ActivityParam
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 136, 131, 68, 138, 104, 104, 105, 104
@@ -22,7 +23,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			this.bold = bold;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 139, 163, 109

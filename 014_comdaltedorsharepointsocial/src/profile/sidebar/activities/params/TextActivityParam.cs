@@ -1,13 +1,13 @@
 using System.Runtime.CompilerServices;
 using java.lang;
-using stab;
+using IKVM.Attributes;
 using Enum = java.lang.Enum;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 {
 	public partial class TextActivityParam : ActivityParam
 	{
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 137, 163, 109, 110
@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 			this.fontRelativeSize = fontRelativeSize;
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 141, 163, 107

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Obvaro.SDK.Social.Internal;
 using java.lang;
-using stab;
+using IKVM.Attributes;
 using Enum = java.lang.Enum;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
 	{
 		public abstract void click(Shell s, IActionsControl iac);
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Signature("(ITT;)V")]
 		[LineNumberTable(new byte[]
 						 {
@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
 
 		}
 
-		[NoInlining]
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 						 {
 					161, 137, 163, 103, 103, 106, 104

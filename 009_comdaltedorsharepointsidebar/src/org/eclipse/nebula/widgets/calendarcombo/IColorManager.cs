@@ -1,5 +1,6 @@
 using ikvm.@internal;
 using ikvm.runtime;
+using IKVM.Attributes;
 using org.eclipse.swt.graphics;
 
 namespace org.eclipse.nebula.widgets.calendarcombo
