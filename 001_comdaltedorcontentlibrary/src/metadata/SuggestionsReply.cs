@@ -1,3 +1,5 @@
+using com.daltedor.contentlibrary.sharepoint.Metadata;
+
 namespace com.daltedor.contentlibrary.metadata {
     /// <summary>
     /// Reply of the taxonomy service's GetSuggestions call: groups of suggested terms under "d".

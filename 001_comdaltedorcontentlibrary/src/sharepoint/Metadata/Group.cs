@@ -1,4 +1,6 @@
-namespace com.daltedor.contentlibrary.metadata {
+using com.daltedor.contentlibrary.metadata;
+
+namespace com.daltedor.contentlibrary.sharepoint.Metadata {
     /// <summary>
     /// One group of suggested terms in a GetSuggestions reply.
     /// </summary>

@@ -1,4 +1,6 @@
-namespace com.daltedor.contentlibrary.metadata {
+using com.daltedor.contentlibrary.metadata;
+
+namespace com.daltedor.contentlibrary.sharepoint.Metadata {
     /// <summary>
     /// A suggested term in a GetSuggestions reply. Id may carry a prefix before a '|', Paths hold
     /// the term's ";ancestors:label;" paths and Synonyms is ';'-separated.
