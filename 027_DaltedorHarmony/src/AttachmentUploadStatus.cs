@@ -8,6 +8,10 @@ namespace Daltedor.Harmony
     {
         OK,
         Skiped,
-        Failed
+        Failed,
+
+        // Other names the callers use.
+        Completed = OK,
+        Canceled = Skiped
     }
 }

@@ -7,7 +7,11 @@ namespace Daltedor.Harmony
     {
         Unknown,
         Item,
-        UI
+        UI,
+
+        // Other names the callers use.
+        OutlookItemSharing = Item,
+        UploadingAttachments = UI
     }
 
     /// <summary>

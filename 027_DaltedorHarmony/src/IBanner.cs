@@ -6,7 +6,8 @@ namespace Daltedor.Harmony
     public enum BannerPosition
     {
         Top,
-        Bottom
+        Bottom,
+        Station
     }
 
     /// <summary>

@@ -9,7 +9,16 @@ namespace Daltedor.Harmony
     public enum UploadableType
     {
         Attachment,
-        Msg
+        Msg,
+        Rule,
+
+        // Other names the callers use.
+        Documents = Attachment,
+        UPLOAD_FILE = Attachment,
+        eUploadableType_File = Attachment,
+        Message = Msg,
+        Mail = Msg,
+        UPLOAD_MESSAGE = Msg
     }
 
     /// <summary>

@@ -6,7 +6,9 @@ namespace Daltedor.Harmony
 	{
 		Default,
 		Attachments,
-		EMailMessage
+		EMailMessage,
+		TaxonomyContextNoFolder,
+		BeforeClose
     }
     
     /// <summary>
@@ -16,7 +18,26 @@ namespace Daltedor.Harmony
     {
         Closed,
         Normal,
-        Collapsed
+        Collapsed,
+        /// <summary>
+        /// Not a sidebar state: marks that no mode was recorded.
+        /// </summary>
+        Modern,
+
+        // Other names the callers use for the same three states.
+        HIDDEN = Closed,
+        Restoring = Closed,
+        Open = Normal,
+        Opened = Normal,
+        Expanded = Normal,
+        NormalMode = Normal,
+        VISIBLE = Normal,
+        Default = Normal,
+        External = Normal,
+        UploadAs = Normal,
+        COLLAPSED = Collapsed,
+        TaskPane = Collapsed,
+        MINIMIZED = Collapsed
     }
 
 	public interface IWidgetHost : IMainWindowAccess, IEventsProvider

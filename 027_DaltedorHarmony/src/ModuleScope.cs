@@ -7,6 +7,10 @@ namespace Daltedor.Harmony
     {
         File,
         Machine,
-        User
+        User,
+
+        // Other names the callers use.
+        Unknown = File,
+        Global = Machine
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using com.daltedor.settings;
 using Daltedor.Utils;
-using office;
 using Microsoft.Office.Interop.Outlook;
 using Daltedor.Harmony.Properties;
 

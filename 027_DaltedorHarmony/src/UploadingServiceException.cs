@@ -1,6 +1,5 @@
 using System;
 using com.daltedor.utils;
-using com.daltedor.utils.gracefullTask;
 
 namespace Daltedor.Harmony
 {

@@ -47,5 +47,13 @@ namespace Daltedor.Utils
             Close();
             return true;
         }
+
+        /// <summary>
+        /// 1 for left-to-right and -1 for right-to-left, to flip the sign of horizontal offsets.
+        /// </summary>
+        public static int Direction
+        {
+            get { return IsRightToLeft ? -1 : 1; }
+        }
     }
 }

@@ -10,7 +10,7 @@ using log4net;
 
 namespace Daltedor.Utils
 {
-    public class UIUtil
+    public static class UIUtil
     {
         private static readonly ILog Log = LogManager.GetLogger(typeof (UIUtil));
         /// <summary>
@@ -86,7 +86,7 @@ namespace Daltedor.Utils
         }
 
 
-        public static int scale(int sz) { return scale(sz, DpiScalingFactor); }
+        public static int scale(this int sz) { return scale(sz, DpiScalingFactor); }
         public static int scaleRaw(int sz) { return scale(sz, DpiScalingRawFactor); }
         public static int unscale(int sz) { return scale(sz, 1/DpiScalingFactor); }
         /// <summary>

@@ -3,8 +3,6 @@ using System.Drawing;
 using com.daltedor.settings;
 using com.daltedor.configurations;
 using com.daltedor.utils.ui;
-using RegistryPaths = Daltedor.Harmony.Native.RegistryPaths;
-using Daltedor.Harmony.Native;
 
 namespace Daltedor.Harmony.Preferences
 {

@@ -7,6 +7,13 @@ namespace Daltedor.Harmony.Preferences
     {
         UseIESettings,
         Direct,
-        UseManual
+        UseManual,
+
+        // Other names the callers use.
+        Default = UseIESettings,
+        OSProxyConfig = UseIESettings,
+        DirectConnection = Direct,
+        Fix = UseManual,
+        ManualProxyConfig = UseManual
     }
 }

@@ -7,6 +7,9 @@ namespace Daltedor.Harmony.SaveAttachments
     {
         Success,
         Failed,
-        Canceled
+        Canceled,
+
+        // Other name the callers use.
+        Ok = Success
     }
 }

@@ -1,9 +1,6 @@
-using Daltedor.Harmony.Native;
 using Microsoft.Office.Interop.Outlook;
 using Daltedor.Harmony.Utils;
 using Microsoft.Office.Core;
-using Daltedor.Harmony.Utils.Extensions;
-using MoreStringUtils = com.daltedor.utils.MoreStringUtils;
 using Daltedor.Harmony.Preferences;
 using System.Reflection;
 using log4net;
@@ -35,10 +32,10 @@ namespace Daltedor.Harmony.SaveAttachments
             // instance shares it for the rest of the process.
             if (_outboxId == null)
                 using (var session = _harmony.Application.Session.RefDisposer())
-                    _outboxId = session.RefSave(session.Item.GetDefaultFolder(OlDefaultFolders.olFolderOutbox), session).EntryID;
+                    _outboxId = session.Item.GetDefaultFolder(OlDefaultFolders.olFolderOutbox).RefSave(session).EntryID;
 
             using (var explorer = GetExplorerFromControl(control))
-                return explorer.Item != null && explorer.RefSave(explorer.Item.CurrentFolder, explorer).EntryID == _outboxId;
+                return explorer.Item != null && explorer.Item.CurrentFolder.RefSave(explorer).EntryID == _outboxId;
         }
 
         private static string _outboxId;

@@ -5,7 +5,6 @@ using log4net;
 using Microsoft.Office.Core;
 using Daltedor.Native;
 using Daltedor.Utils;
-using Daltedor.Harmony.Windows.Native.Outlook;
 
 namespace Daltedor.Harmony.SaveAttachments
 {

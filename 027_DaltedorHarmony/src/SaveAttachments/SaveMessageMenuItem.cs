@@ -110,13 +110,12 @@ namespace Daltedor.Harmony.SaveAttachments
         }
 
         /// <summary>
-        /// Always false when restricted items may be uploaded; otherwise only the first selected
-        /// item decides.
+        /// Only the first selected item decides: a mail, not restricted unless restricted items may
+        /// be uploaded.
         /// </summary>
         private bool isSelectedItemUploadable(IRibbonControl control)
         {
             //check for uploadable selection
-            if (!_econf.UploadRestrictedItems)
             {
                 using (var selection = getMailSelection(control))
                 {
@@ -125,7 +124,7 @@ namespace Daltedor.Harmony.SaveAttachments
                         foreach (object o in selection.Item.SafeEnum())
                         {
                             // With declare-record enabled, drafts are excluded.
-                            return o is MailItem && !isMailItemRestricted(o as MailItem) && (Configurations.SidebarConfiguration.EnableDeclareRecordAction.isFalse() || !Utils.MailUtils.isDraftMail(this._harmony, o as MailItem));
+                            return o is MailItem && (_econf.UploadRestrictedItems || !isMailItemRestricted(o as MailItem)) && (Configurations.SidebarConfiguration.EnableDeclareRecordAction.isFalse() || !Utils.MailUtils.isDraftMail(this._harmony, o as MailItem));
                         }
                     }
                 }

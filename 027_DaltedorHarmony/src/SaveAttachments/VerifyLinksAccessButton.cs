@@ -1,4 +1,3 @@
-using Daltedor.Harmony.Utils.Extensions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using log4net;

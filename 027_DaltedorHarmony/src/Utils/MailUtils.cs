@@ -26,7 +26,6 @@ using Application = Microsoft.Office.Interop.Outlook.Application;
 using Exception = System.Exception;
 using MAPIFolder = Microsoft.Office.Interop.Outlook.MAPIFolder;
 using Recipient = Microsoft.Office.Interop.Outlook.Recipient;
-using RecipientType = Microsoft.Office.Interop.Outlook.RecipientType;
 using Selection = Microsoft.Office.Interop.Outlook.Selection;
 using UserProperty = Microsoft.Office.Interop.Outlook.UserProperty;
 
@@ -103,7 +102,7 @@ namespace Daltedor.Harmony.Utils
 
 		public const string DefaultLogsArchiveFileName = "obvaro.logs.zip";
 
-		public static T GetProperty<T>(PropertyAccessor propAccessor, string schemaName)
+		public static T GetProperty<T>(this PropertyAccessor propAccessor, string schemaName)
 		{
 		    // A null accessor gives default(T), just as a failed read does.
 		    if (propAccessor == null) return default(T);
@@ -298,7 +297,7 @@ namespace Daltedor.Harmony.Utils
 			catch (Exception ex) {
 				// An error result is built only when no fields were collected yet, so a late
 				// failure in SaveAs keeps the partial results.
-				if (results.IsEmpty()) {
+				if (results.isEmptyOrNull()) {
 					// Only the text after this token is returned to the caller, as the second
 					// element after the error marker.
 					var token = "FormatMessage = "; // Should end with "FormatMessage = "S_OK""
@@ -1061,7 +1060,7 @@ namespace Daltedor.Harmony.Utils
 
 	    [SuppressMessage("Microsoft.Globalization", "CA1307:SpecifyStringComparison", MessageId = "System.String.IndexOf(System.String)")]
 		[SuppressMessage("Microsoft.Globalization", "CA1307:SpecifyStringComparison", MessageId = "System.String.IndexOf(System.String,System.StringComparison)")]
-	    public static Dictionary<string, List<string>> GetItemLinks(IOutlookItem item, Regex linkPattern) {
+	    public static Dictionary<string, List<string>> GetItemLinks(this IOutlookItem item, Regex linkPattern) {
 			Dictionary<string, List<string>> links = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
 
 			if(item != null) {
@@ -1319,7 +1318,7 @@ namespace Daltedor.Harmony.Utils
 		    return loc == null ? null : loc.BreadCrumb;
 		}
 
-		public static RDOSession CreateRdoSession(Application application) {
+		public static RDOSession CreateRdoSession(this Application application) {
 		    try {
 		        RDOSession session = new RDOSessionClass();
 		        using (var comSession = application.Session.RefDisposer()) {
@@ -1828,7 +1827,7 @@ namespace Daltedor.Harmony.Utils
 
 		private static readonly MailAddressCache _addressCache = MailAddressCache.Instance;
 
-		public static string GetSMTPAddress(Recipient r)
+		public static string GetSMTPAddress(this Recipient r)
 		{
 			return _addressCache.GetSMTPInfo(r).SMTPAddress;
 		}
@@ -1899,7 +1898,7 @@ namespace Daltedor.Harmony.Utils
         {
             return _addressCache.GetCurrentUserSMTPAddress(application, type);
         }
-        public static string GetCurrentUserSMTPAddress(Application application)
+        public static string GetCurrentUserSMTPAddress(this Application application)
         {
             return GetCurrentUserSMTPAddress(application, rdoAccountType.atExchange);
         }
@@ -1961,7 +1960,7 @@ namespace Daltedor.Harmony.Utils
 		}
 
 
-		public static AttachmentSelection GetAttachmentSelection(Explorer explorer)
+		public static AttachmentSelection GetAttachmentSelection(this Explorer explorer)
 		{
 		    // The property is found by reflection, so an interop without it yields null instead of
 		    // failing.

@@ -11,6 +11,14 @@ namespace Daltedor.Harmony.Utils
         DeclareRecordFwd = 277,
         OutlookRulesInfo = 324,
         OutlookRulesError = 325,
-        SaveItem = 514
+        SaveItem = 514,
+
+        // Other names the callers use.
+        DeclaredRecord = DeclareRecord,
+        DeclaredRepliedTo = DeclareRecordReply,
+        DeclaredForwarded = DeclareRecordFwd,
+        Notify1 = OutlookRulesInfo,
+        Notify2 = OutlookRulesError,
+        SavedMail = SaveItem
     }
 }

@@ -13,6 +13,10 @@ namespace Daltedor.Harmony.Utils
         Mark = 1,
         MarkParent = 2,
         Delete = 4,
-        All = Mark | Delete
+        All = Mark | Delete,
+        /// <summary>
+        /// The action used when none could be read: mark the saved items.
+        /// </summary>
+        SaveToObvaro = Mark
     }
 }

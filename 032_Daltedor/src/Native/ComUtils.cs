@@ -82,7 +82,8 @@ namespace Daltedor.Native
 			if (o == null) return 0;
 			// A negative count is logged as an error with a stack trace and skips the debug caller
 			// log.
-			int result = NoRelease ? 17 : Marshal.ReleaseComObject(o);
+			// Only COM objects are reference-counted; a managed object has nothing to release.
+			int result = NoRelease ? 17 : Marshal.IsComObject(o) ? Marshal.ReleaseComObject(o) : 0;
 			if(result < 0)
 			{
 				StackTrace st = new StackTrace();

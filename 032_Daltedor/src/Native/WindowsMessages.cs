@@ -20,6 +20,7 @@ namespace Daltedor.Native
 		WM_KEYDOWN = 0x0100,
 		WM_CHAR = 0x0102,
 		WM_SYSKEYDOWN = 0x0104,
-		WM_SYSCHAR = 0x0106
+		WM_SYSCHAR = 0x0106,
+		WM_KILLFOCUS = 0x0008
 	}
 }

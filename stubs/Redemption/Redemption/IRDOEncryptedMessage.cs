@@ -4,5 +4,6 @@ namespace Redemption
 {
     public interface IRDOEncryptedMessage : IRDOMail
     {
+        RDOMail GetDecryptedMessage();
     }
 }

@@ -1,0 +1,6 @@
+namespace Daltedor.Harmony
+{
+    public interface INoSidebarModule
+    {
+    }
+}

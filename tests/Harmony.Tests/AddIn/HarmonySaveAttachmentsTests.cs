@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using com.daltedor.configurations;
+using com.daltedor.settings;
+using Daltedor.Harmony;
+using Daltedor.Harmony.SaveAttachments;
+using Daltedor.Harmony.Utils;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Outlook;
+using Xunit;
+
+namespace Harmony.Tests.AddIn
+{
+    /// <summary>
+    /// The save-attachments ribbon buttons of the shared add-in library, in the Outlook stand-in,
+    /// with the add-in (IHarmony) and its window/invoker played by recording fakes.
+    /// </summary>
+    public class HarmonySaveAttachmentsTests
+    {
+        static HarmonySaveAttachmentsTests()
+        {
+            // Keep the configuration (and the usage counters) off the real registry.
+            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
+        }
+
+        [Fact]
+        public void SaveAttachmentsButton_AsksTheWindowsInvokerToPromptWithAllAttachments()
+        {
+            var explorer = new ApplicationClass().OpenExplorer();
+            var prompts = new List<object[]>();
+            object askedFor = null;
+            var invoker = Fake<ISaveAttachmentsInvoker>(("PromptAndConvert", a => { prompts.Add(a); return DialogResult.OK; }));
+            var harmony = Harmony(explorer,
+                ("GetSaveAttachmentsInvoker", a => { askedFor = a[0]; return invoker; }));
+            var button = new SaveAttachmentsButton(harmony, new SaveAttachmentsSupport(harmony, UploadableType.Documents));
+
+            var control = new Control("SaveAttachmentsButton_Explorer", explorer);
+            button.OnAction(control, false);
+
+            Assert.Equal("SaveAttachmentsButton", button.Id);
+            Assert.Equal("Save Attachments", button.GetLabel(control));
+            Assert.NotNull(button.GetImage(control));
+            Assert.Same(explorer, askedFor);
+            // select all attachments, not the message, nothing forced, invoker's link choice, no location
+            Assert.Equal(new object[] { true, false, false, false, null }, prompts.Single());
+        }
+
+        [Fact]
+        public void SaveAttachmentsButton_IsDisabledForProtectedMailAndWhenTheAddInIsBlocked()
+        {
+            var app = new ApplicationClass();
+            var explorer = (ExplorerClass)app.OpenExplorer();
+            var blocked = false;
+            var harmony = Harmony(explorer, ("get_IsBlocked", a => blocked));
+            var button = new SaveAttachmentsButton(harmony, new SaveAttachmentsSupport(harmony, UploadableType.Documents));
+            var control = new Control("SaveAttachmentsButton_Explorer", explorer);
+
+            var plain = Mail(app, "report.txt");
+            explorer.Select(plain);
+            Assert.True(button.GetEnabled(control));
+
+            var doNotForward = Mail(app, "report.txt");
+            doNotForward.Permission = OlPermission.olDoNotForward;
+            explorer.Select(doNotForward);
+            Assert.False(button.GetEnabled(control));
+
+            // rights-protected content arrives as a single message.rpmsg attachment
+            var protectedMail = Mail(app, "message.rpmsg");
+            protectedMail.Attachments[1].PropertyAccessor.SetProperty(
+                "http://schemas.microsoft.com/mapi/proptag/0x370E001E", "application/x-microsoft-rpmsg-message");
+            explorer.Select(protectedMail);
+            Assert.False(button.GetEnabled(control));
+
+            explorer.Select(plain);
+            blocked = true;
+            Assert.False(button.GetEnabled(control));
+        }
+
+        [Fact]
+        public void CurrentUserAddressIsTheSmtpAddressOfTheExchangeAccount()
+        {
+            var app = new ApplicationClass("Dana Levi", "dana.levi@contoso.test", true);
+            // A fresh cache: the shared one keeps the first user it sees for the whole process.
+            var cache = (MailAddressCache)Activator.CreateInstance(typeof(MailAddressCache), true);
+
+            Assert.Equal("dana.levi@contoso.test", cache.GetCurrentUserSMTPAddress(app, Redemption.rdoAccountType.atExchange));
+            Assert.Equal("Dana Levi", cache.GetCurrentUserName(app));
+        }
+
+        [Fact]
+        public void UploadedAttachmentLinksAreReadFromTheSidebarsHtml()
+        {
+            // The fragment the sidebar writes for an uploaded attachment.
+            const string html = "<a href=\"https://srv/Docs/a%20b.docx?x=1&amp;y=2\"><img style='vertical-align:middle' " +
+                                "src=\"file:///tmp/temp-1.jpg\" alt=\"a b.docx\"/></a>(<a href=\"https://srv/wopi?d=1\">Open in Office Online</a>)";
+            var uploadable = Fake<IUploadable>(("get_Index", a => 3), ("get_FileName", a => "a b.docx"));
+
+            var withIcon = new AttachmentReplacementContext(uploadable, html, "/tmp/icon.png", true, false);
+            Assert.Equal(AttachmentUploadStatus.Completed, withIcon.Status);
+            Assert.Equal(3, withIcon.Index);
+            Assert.Equal("https://srv/Docs/a%20b.docx?x=1&y=2", withIcon.TextLink);
+            Assert.Equal("https://srv/wopi?d=1", withIcon.OWATextLink);
+            Assert.Equal("Open in Office Online", withIcon.OWATextTitle);
+            Assert.Equal("(<a href=\"https://srv/wopi?d=1\">Open in Office Online</a>)", withIcon.OWALink);
+            Assert.Equal("/tmp/icon.png", withIcon.LinkFilePath);
+            Assert.NotEmpty(withIcon.CID);
+            Assert.Contains("src=\"cid:" + withIcon.CID + "\"", withIcon.HtmlLink);
+            Assert.DoesNotContain("file:", withIcon.HtmlLink);
+
+            var noIcons = new AttachmentReplacementContext(uploadable, html, "/tmp/icon.png", true, true);
+            Assert.Equal("", noIcons.LinkFilePath);
+            Assert.Equal("", noIcons.HtmlLink);
+            Assert.Equal("https://srv/Docs/a%20b.docx?x=1&y=2", noIcons.TextLink);
+
+            var failed = new AttachmentReplacementContext(AttachmentUploadStatus.Failed);
+            Assert.NotEqual(AttachmentUploadStatus.OK, failed.Status);
+            Assert.Equal(-1, failed.Index);
+        }
+
+        private static MailItem Mail(Microsoft.Office.Interop.Outlook.Application app, string attachment)
+        {
+            var mail = (MailItem)app.CreateItem(OlItemType.olMailItem);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(path);
+            path = System.IO.Path.Combine(path, attachment);
+            System.IO.File.WriteAllText(path, "x");
+            mail.Attachments.Add(path);
+            return mail;
+        }
+
+        /// <summary>
+        /// An add-in whose only window is the explorer; it has something to save there.
+        /// </summary>
+        private static IHarmony Harmony(Explorer explorer, params (string, Func<object[], object>)[] calls)
+        {
+            var settings = new EmptySettings();
+            var configuration = Fake<Daltedor.Harmony.Preferences.IConfigurationProvider>(
+                ("get_BrandingConfiguration", a => new Daltedor.Harmony.Preferences.BrandingConfiguration(settings, false)),
+                ("get_EmailConfiguration", a => new Daltedor.Harmony.Preferences.EmailConfiguration(settings)));
+            var window = Fake<IOutlookWindow>(("get_OutlookObj", a => explorer), ("get_IsExplorer", a => true));
+            return Fake<IHarmony>(calls.Concat(new (string, Func<object[], object>)[]
+            {
+                ("get_ConfigurationProvider", a => configuration),
+                ("GetOutlookWindow", a => a[0] == explorer ? window : null),
+                ("HasSupportedAttachments", a => true),
+            }).ToArray());
+        }
+
+        /// <summary>
+        /// An object of interface T answering the named methods (property getters as get_X) and
+        /// returning defaults for the rest; the first answer given for a name wins.
+        /// </summary>
+        internal static T Fake<T>(params (string, Func<object[], object>)[] calls) where T : class
+        {
+            return (T)new FakeProxy(typeof(T), calls).GetTransparentProxy();
+        }
+
+        private class FakeProxy : RealProxy
+        {
+            private readonly (string, Func<object[], object>)[] _calls;
+
+            public FakeProxy(Type type, (string, Func<object[], object>)[] calls) : base(type)
+            {
+                _calls = calls;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var answer = _calls.FirstOrDefault(c => c.Item1 == call.MethodName).Item2;
+                var type = ((MethodInfo)call.MethodBase).ReturnType;
+                var result = answer != null ? answer(call.Args)
+                    : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private class Control : IRibbonControl
+        {
+            public Control(string id, object context)
+            {
+                Id = id;
+                Context = context;
+            }
+
+            public string Id { get; }
+            public object Context { get; }
+            public string Tag => null;
+        }
+    }
+}
