@@ -1,0 +1,50 @@
+// Stand-in for org.eclipse.core.internal.net.ProxyData (Eclipse networking): proxy settings of one type.
+using org.eclipse.core.net.proxy;
+
+namespace org.eclipse.core.@internal.net
+{
+    public class ProxyData : java.lang.Object, IProxyData
+    {
+        private readonly string _type;
+        private string _host;
+        private int _port;
+        private string _user;
+        private string _password;
+        private bool _requiresAuthentication;
+        private readonly string _source;
+
+        public ProxyData(string type, string host, int port, bool requiresAuthentication, string source)
+        {
+            _type = type;
+            _host = host;
+            _port = port;
+            _requiresAuthentication = requiresAuthentication;
+            _source = source;
+        }
+
+        public ProxyData(string type) : this(type, null, -1, false, null) { }
+
+        public virtual string getType() => _type;
+        public virtual string getHost() => _host;
+        public virtual int getPort() => _port;
+        public virtual string getUserId() => _user;
+        public virtual string getPassword() => _password;
+        public virtual bool isRequiresAuthentication() => _requiresAuthentication;
+        public virtual string getSource() => _source;
+        public virtual void setHost(string host) { _host = host; }
+        public virtual void setPort(int port) { _port = port; }
+        public virtual void setUserid(string userid) { _user = userid; _requiresAuthentication = userid != null; }
+        public virtual void setPassword(string password) { _password = password; }
+
+        public virtual void disable()
+        {
+            _host = null;
+            _port = -1;
+            _user = null;
+            _password = null;
+            _requiresAuthentication = false;
+        }
+
+        public override string toString() => _type + " " + _host + ":" + _port + (_requiresAuthentication ? " (" + _user + ")" : "");
+    }
+}

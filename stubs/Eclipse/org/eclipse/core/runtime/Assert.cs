@@ -1,0 +1,24 @@
+// Stand-in for org.eclipse.core.runtime.Assert (Eclipse runtime): argument and state checks that throw
+// AssertionFailedException.
+namespace org.eclipse.core.runtime
+{
+    public sealed class Assert
+    {
+        private Assert() { }
+
+        public static bool isTrue(bool expression) => isTrue(expression, "");
+
+        public static bool isTrue(bool expression, string message)
+        {
+            if (!expression) throw new AssertionFailedException("assertion failed: " + message);
+            return true;
+        }
+
+        public static void isNotNull(object obj) => isNotNull(obj, "");
+
+        public static void isNotNull(object obj, string message)
+        {
+            if (obj == null) throw new AssertionFailedException("null argument:" + message);
+        }
+    }
+}

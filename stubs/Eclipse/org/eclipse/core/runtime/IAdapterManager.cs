@@ -1,0 +1,10 @@
+// Stand-in for org.eclipse.core.runtime.IAdapterManager (Eclipse runtime): the registry of adapter factories.
+namespace org.eclipse.core.runtime
+{
+    public interface IAdapterManager
+    {
+        object getAdapter(object adaptable, java.lang.Class adapterType);
+        void registerAdapters(IAdapterFactory factory, java.lang.Class adaptable);
+        void unregisterAdapters(IAdapterFactory factory, java.lang.Class adaptable);
+    }
+}

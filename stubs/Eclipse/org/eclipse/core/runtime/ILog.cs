@@ -1,0 +1,9 @@
+// Stand-in for org.eclipse.core.runtime.ILog (Eclipse runtime): the log of one plug-in.
+namespace org.eclipse.core.runtime
+{
+    public interface ILog
+    {
+        org.osgi.framework.Bundle getBundle();
+        void log(IStatus status);
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for org.eclipse.help.IContextProvider (the Eclipse workbench): gives the help context for a target
+
+namespace org.eclipse.help
+{
+    public interface IContextProvider
+    {
+        public const int NONE = 0;
+        public const int SELECTION = 1;
+
+        IContext getContext(object target);
+        int getContextChangeMask();
+        string getSearchExpression(object target);
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for org.eclipse.jface.preference.IPreferencePageContainer (JFace): the dialog that holds preference pages
+
+namespace org.eclipse.jface.preference
+{
+    public interface IPreferencePageContainer
+    {
+        IPreferenceStore getPreferenceStore();
+        void updateButtons();
+        void updateMessage();
+        void updateTitle();
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for org.eclipse.jface.viewers.ViewerSorter (JFace): the older name of ViewerComparator
+
+namespace org.eclipse.jface.viewers
+{
+    public class ViewerSorter : ViewerComparator
+    {
+        public ViewerSorter() { }
+
+        public ViewerSorter(java.util.Comparator comparator) : base(comparator) { }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for org.eclipse.osgi.framework.adaptor.BundleData (Equinox adaptor API): what the framework knows of an
+// installed bundle.
+namespace org.eclipse.osgi.framework.adaptor
+{
+    public interface BundleData
+    {
+        public const int BUNDLE_STARTED = 1;
+        public const int BUNDLE_LAZY_START = 2;
+
+        long getBundleID();
+        java.net.URL getEntry(string path);
+        string getLocation();
+        int getStartLevel();
+        int getStatus();
+        string getSymbolicName();
+    }
+}

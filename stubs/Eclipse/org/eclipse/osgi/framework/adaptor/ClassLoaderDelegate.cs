@@ -1,0 +1,10 @@
+// Stand-in for org.eclipse.osgi.framework.adaptor.ClassLoaderDelegate (Equinox adaptor API): the framework side
+// a bundle class loader delegates to.
+namespace org.eclipse.osgi.framework.adaptor
+{
+    public interface ClassLoaderDelegate
+    {
+        java.lang.Class findClass(string classname);
+        java.net.URL findResource(string resource);
+    }
+}

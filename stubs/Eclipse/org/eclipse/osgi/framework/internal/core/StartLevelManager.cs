@@ -1,0 +1,17 @@
+// Stand-in for org.eclipse.osgi.framework.internal.core.StartLevelManager (Equinox): the start level service.
+using org.osgi.framework;
+using org.osgi.service.startlevel;
+
+namespace org.eclipse.osgi.framework.@internal.core
+{
+    public class StartLevelManager : java.lang.Object, StartLevel
+    {
+        private volatile int _startLevel;
+
+        public int getStartLevel() => _startLevel;
+        internal void setStartLevel(int level) { _startLevel = level; }
+
+        public int getBundleStartLevel(Bundle bundle) =>
+            bundle is AbstractBundle b ? b.getBundleData().getStartLevel() : 0;
+    }
+}

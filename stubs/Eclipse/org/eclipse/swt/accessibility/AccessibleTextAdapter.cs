@@ -1,0 +1,9 @@
+// Stand-in for org.eclipse.swt.accessibility.AccessibleTextAdapter (empty AccessibleTextListener).
+namespace org.eclipse.swt.accessibility
+{
+    public abstract class AccessibleTextAdapter : java.lang.Object, AccessibleTextListener
+    {
+        public virtual void getCaretOffset(AccessibleTextEvent e) { }
+        public virtual void getSelectionRange(AccessibleTextEvent e) { }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for org.eclipse.swt.accessibility.AccessibleTextListener.
+namespace org.eclipse.swt.accessibility
+{
+    public interface AccessibleTextListener : org.eclipse.swt.@internal.SWTEventListener
+    {
+        void getCaretOffset(AccessibleTextEvent e);
+        void getSelectionRange(AccessibleTextEvent e);
+    }
+}

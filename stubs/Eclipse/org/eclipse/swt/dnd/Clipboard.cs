@@ -1,0 +1,88 @@
+// Stand-in for org.eclipse.swt.dnd.Clipboard (the clipboard of this process: keeps the values set with their transfers).
+using System.Collections.Generic;
+using org.eclipse.swt.widgets;
+
+namespace org.eclipse.swt.dnd
+{
+    public class Clipboard : java.lang.Object
+    {
+        private static readonly List<TransferData> contents = new List<TransferData>();
+        private readonly Display display;
+        private bool disposed;
+
+        public Clipboard(Display display)
+        {
+            if (display == null) display = Display.getCurrent() ?? Display.getDefault();
+            this.display = display;
+        }
+
+        private void checkWidget()
+        {
+            if (disposed) SWT.error(SWT.ERROR_WIDGET_DISPOSED);
+        }
+
+        public virtual void setContents(object[] data, Transfer[] dataTypes) => setContents(data, dataTypes, DND.CLIPBOARD);
+
+        public virtual void setContents(object[] data, Transfer[] dataTypes, int clipboards)
+        {
+            checkWidget();
+            if (data == null || dataTypes == null || data.Length != dataTypes.Length || data.Length == 0) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
+            for (int i = 0; i < data.Length; i++)
+                if (data[i] == null || dataTypes[i] == null || !dataTypes[i].validate(data[i])) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
+            var items = new List<TransferData>();
+            for (int i = 0; i < data.Length; i++)
+            {
+                var td = dataTypes[i].getSupportedTypes()[0];
+                dataTypes[i].javaToNative(data[i], td);
+                foreach (var other in dataTypes[i].getSupportedTypes())
+                {
+                    other.value = td.value;
+                    other.result = td.result;
+                    items.Add(other);
+                }
+            }
+            lock (contents)
+            {
+                contents.Clear();
+                contents.AddRange(items);
+            }
+        }
+
+        public virtual object getContents(Transfer transfer) => getContents(transfer, DND.CLIPBOARD);
+
+        public virtual object getContents(Transfer transfer, int clipboards)
+        {
+            checkWidget();
+            if (transfer == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
+            lock (contents)
+                foreach (var td in contents)
+                    if (transfer.isSupportedType(td)) return transfer.nativeToJava(td);
+            return null;
+        }
+
+        public virtual TransferData[] getAvailableTypes() => getAvailableTypes(DND.CLIPBOARD);
+
+        public virtual TransferData[] getAvailableTypes(int clipboards)
+        {
+            checkWidget();
+            lock (contents) return contents.ToArray();
+        }
+
+        public virtual string[] getAvailableTypeNames()
+        {
+            checkWidget();
+            lock (contents) return contents.ConvertAll(t => "format " + t.type).ToArray();
+        }
+
+        public virtual void clearContents() => clearContents(DND.CLIPBOARD);
+
+        public virtual void clearContents(int clipboards)
+        {
+            checkWidget();
+            lock (contents) contents.Clear();
+        }
+
+        public virtual void dispose() { disposed = true; }
+        public virtual bool isDisposed() => disposed;
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for org.eclipse.swt.graphics.DeviceData (creation options of a Device).
+namespace org.eclipse.swt.graphics
+{
+    public class DeviceData : java.lang.Object
+    {
+        public bool debug, tracking;
+        public System.Exception[] errors;
+        public object[] objects;
+    }
+}

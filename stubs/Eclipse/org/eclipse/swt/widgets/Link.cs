@@ -1,0 +1,36 @@
+// Stand-in for org.eclipse.swt.widgets.Link (text with <a> links; a clicked link is raised as Selection with its href).
+using org.eclipse.swt.events;
+using org.eclipse.swt.graphics;
+
+namespace org.eclipse.swt.widgets
+{
+    public class Link : Control
+    {
+        private string text = "";
+        private Color linkForeground;
+
+        public Link(Composite parent, int style) : base(parent, style) { }
+
+        public virtual string getText() { checkWidget(); return text; }
+
+        public virtual void setText(string @string)
+        {
+            checkWidget();
+            if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
+            text = @string;
+        }
+
+        public virtual Color getLinkForeground() { checkWidget(); return linkForeground ?? display.getSystemColor(SWT.COLOR_LINK_FOREGROUND); }
+        public virtual void setLinkForeground(Color color) { checkWidget(); linkForeground = color; }
+
+        /// <summary>The text without the anchor tags, as it shows.</summary>
+        internal string displayText() => System.Text.RegularExpressions.Regex.Replace(text, "</?[aA]\\b[^>]*>", "");
+
+        internal override Point preferredSize(int wHint, int hHint) => textSize(displayText(), wHint);
+
+        public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
+        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
+
+        internal override string getNameText() => text;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for org.eclipse.ui.application.IWorkbenchConfigurer (the Eclipse workbench): what a workbench advisor may set on the workbench
+
+namespace org.eclipse.ui.application
+{
+    public interface IWorkbenchConfigurer
+    {
+        bool getExitOnLastWindowClose();
+        IWorkbench getWorkbench();
+        void setExitOnLastWindowClose(bool enabled);
+        void setSaveAndRestore(bool enabled);
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for org.eclipse.ui.help.IWorkbenchHelpSystem (the Eclipse workbench): the workbench's help: context ids on controls and the help window
+using org.eclipse.swt.widgets;
+
+namespace org.eclipse.ui.help
+{
+    public interface IWorkbenchHelpSystem
+    {
+        void displayHelp();
+        void displayHelp(string contextId);
+        void setHelp(Control control, string contextId);
+    }
+}

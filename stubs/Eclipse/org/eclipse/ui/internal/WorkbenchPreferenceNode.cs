@@ -1,0 +1,29 @@
+// Stand-in for org.eclipse.ui.internal.WorkbenchPreferenceNode (the Eclipse workbench): a preference node for a page contributed in plugin.xml; makes the page when first shown
+using org.eclipse.core.runtime;
+using org.eclipse.jface.preference;
+
+namespace org.eclipse.ui.@internal
+{
+    public sealed class WorkbenchPreferenceNode : PreferenceNode
+    {
+        private readonly IConfigurationElement element;
+        private readonly IWorkbench workbench;
+
+        internal WorkbenchPreferenceNode(IConfigurationElement element, IWorkbench workbench) : base(element.getAttribute("id"), element.getAttribute("name"), null)
+        {
+            this.element = element;
+            this.workbench = workbench;
+        }
+
+        /// <summary>The plugin.xml element the node was made from.</summary>
+        private IConfigurationElement getConfigurationElement() => element;
+
+        public override void createPage()
+        {
+            var page = (IPreferencePage)element.createExecutableExtension("class");
+            (page as IWorkbenchPreferencePage)?.init(workbench);
+            if (page.getTitle() == null || page.getTitle().Length == 0) page.setTitle(element.getAttribute("name"));
+            setPage(page);
+        }
+    }
+}

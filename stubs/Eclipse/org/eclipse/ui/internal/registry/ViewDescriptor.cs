@@ -1,0 +1,22 @@
+// Stand-in for org.eclipse.ui.internal.registry.ViewDescriptor (the Eclipse workbench): a view read from an org.eclipse.ui.views element
+using org.eclipse.core.runtime;
+using org.eclipse.ui.views;
+
+namespace org.eclipse.ui.@internal.registry
+{
+    public sealed class ViewDescriptor : java.lang.Object, IViewDescriptor
+    {
+        private readonly IConfigurationElement configElement;
+
+        internal ViewDescriptor(IConfigurationElement element) { configElement = element; }
+
+        /// <summary>The plugin.xml element the descriptor was made from.</summary>
+        private IConfigurationElement getConfigurationElement() => configElement;
+
+        public IViewPart createView() => (IViewPart)configElement.createExecutableExtension("class");
+
+        public string getId() => configElement.getAttribute("id");
+
+        public string getLabel() => configElement.getAttribute("name");
+    }
+}

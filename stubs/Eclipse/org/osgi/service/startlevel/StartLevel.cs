@@ -1,0 +1,9 @@
+// Stand-in for org.osgi.service.startlevel.StartLevel (OSGi start level service).
+namespace org.osgi.service.startlevel
+{
+    public interface StartLevel
+    {
+        int getBundleStartLevel(org.osgi.framework.Bundle bundle);
+        int getStartLevel();
+    }
+}
