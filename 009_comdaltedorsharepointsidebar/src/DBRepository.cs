@@ -14,6 +14,7 @@ using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.providers.mail;
 using com.daltedor.utils;
 using org.eclipse.core.runtime;
+using Platform = org.eclipse.core.runtime.Platform;
 
 namespace com.daltedor.sharepoint.sidebar
 {

@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar
 			protected internal override org.eclipse.swt.widgets.Control createDialogArea(org.eclipse.swt.widgets.Composite parent)
 			{
 				org.eclipse.swt.widgets.Composite composite = (org.eclipse.swt.widgets.Composite)base.createDialogArea(parent);
-				((org.eclipse.swt.widgets.Control)composite).setLayout((org.eclipse.swt.widgets.Layout)new org.eclipse.swt.layout.GridLayout());
+				composite.setLayout((org.eclipse.swt.widgets.Layout)new org.eclipse.swt.layout.GridLayout());
 				TightContainer tightContainer = new TightContainer((org.eclipse.swt.widgets.Composite)(object)composite, 0, 2, false, 0, 0);
 				((org.eclipse.swt.widgets.Control)tightContainer).setLayoutData((object)new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
 				// The tight container's own layout is changed here, so it must be a GridLayout or

@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.sidebar
 	using org.eclipse.swt;
 	using org.eclipse.swt.@internal.win32;
 	using org.eclipse.swt.custom;
-	using org.eclipse.swt.@event;
+	using org.eclipse.swt.events;
 	using org.eclipse.swt.graphics;
 	using org.eclipse.swt.layout;
 	using org.eclipse.swt.widgets;

@@ -326,22 +326,22 @@ namespace com.daltedor.sharepoint.sidebar
 
 			mainMenu.notifyListeners(SWT.Hide, eventHide);
 
-			for (int i = 0; i<mainMenu.ItemCount; ++i)
+			for (int i = 0; i<mainMenu.getItemCount(); ++i)
 			{
 				MenuItem item = mainMenu.getItem(i);
 				// An item's Data is either a submenu's MenuManager, whose items are added one
 				// level deep, or a single contribution item. Items with any other Data are
 				// ignored.
-				if (item.Data is MenuManager)
+				if (item.getData() is MenuManager)
 				{
-					MenuManager mgr = (MenuManager)item.Data;
+					MenuManager mgr = (MenuManager)item.getData();
 					addIdsOfMenuManager(mgr, setIds);
 				}
 				else
 				{
-					if (item.Data is IContributionItem)
+					if (item.getData() is IContributionItem)
 					{
-						IContributionItem ctrbItem = (IContributionItem)item.Data;
+						IContributionItem ctrbItem = (IContributionItem)item.getData();
 						addIdOfContribItem(ctrbItem, setIds);
 					}
 				}

@@ -10,8 +10,6 @@ using ikvm.lang;
 using java.io;
 using java.lang;
 using java.util;
-using org.eclipse.core.@internal.utils_Renamed;
-using org.eclipse.core.resources;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.resource;
 using org.eclipse.ui.plugin;

@@ -4,6 +4,7 @@ using java.util.logging;
 using org.eclipse.core.runtime;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
+using org.eclipse.swt.tools.@internal;
 using org.eclipse.ui;
 
 using IPlatformRunnable = org.eclipse.core.runtime.IPlatformRunnable;

@@ -24,7 +24,7 @@ namespace Daltedor.Harmony.AddIn
     /// Wraps one Outlook explorer window: keeps the sidebar in step with the selected item, tracks
     /// inline replies and can block the window from closing.
     /// </summary>
-    internal class ExplorerInterceptor : InterceptorBase<Explorer>
+    internal partial class ExplorerInterceptor : InterceptorBase<Explorer>
     {
         private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         private static Image harmonyIcon;
@@ -213,7 +213,7 @@ namespace Daltedor.Harmony.AddIn
                     Log.DebugFormat("ExplorerInterceptor.CreateFromSelection: selection {0}", selection);
                     // Outlook collections are 1-based; only the first selected item is used, and
                     // an empty selection gives null.
-                    return selection != null && selection.Count > 0 ? OutlookItem.Create(selection[1].RefSave(activeFolderDisposer), Addin) : null;
+                    return selection != null && selection.Count > 0 ? Conversion.OutlookItem.Create(selection[1].RefSave(activeFolderDisposer), Addin) : null;
                 }
             }
             catch (Exception e)

@@ -57,7 +57,7 @@ namespace Daltedor.Harmony.AddIn
             return Interceptors.FirstOrDefault(
                 e =>
                     {
-                        using ( var item = RefDisposer.From( e.InlineResponseItem ) )
+                        using ( var item = e.InlineResponseItem.RefDisposer() )
                         {
                             var outlookItem = OutlookItem.Create( item.Item, AddIn );
                             try

@@ -269,7 +269,7 @@ namespace Daltedor.Harmony.AddIn
             get
             {
                 // An 8-byte pointer means a 64-bit process.
-                return IntPtr.Size == 8 ? Bitness.x64 : Bitness.x86;
+                return IntPtr.Size == 8 ? Bitness.X64 : Bitness.X86;
             }
         }
 
@@ -738,11 +738,11 @@ namespace Daltedor.Harmony.AddIn
         {
             Log.DebugFormat("Trying to resolve {0}.", args.Name);
             // Requests for this type name load the utils assembly from the add-in folder when it
-            // exists, and otherwise use the assembly that holds ConditionalTraceListener2.
+            // exists, and otherwise use the assembly that holds ConditionalTraceListener.
             if (args.Name == "com.daltedor.utils.ConditionalTraceListener")
             {
                 string path = Path.Combine(AssemblyFolder, JavaUtils);
-                return (File.Exists(path) ? Assembly.LoadFrom(path) : typeof(ConditionalTraceListener2).Assembly);
+                return (File.Exists(path) ? Assembly.LoadFrom(path) : typeof(com.daltedor.utils.log.ConditionalTraceListener).Assembly);
             }
 
             // Any version of the System assembly is bound to the one already loaded.
@@ -883,7 +883,7 @@ namespace Daltedor.Harmony.AddIn
                     filename = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
 
                 // Try to delete the corrupted file if required.
-                filename.SafeDelete(Log);
+                PathMethods.SafeDelete(filename, Log);
 
                 ShowRestartOutlookMessage();
             }
@@ -922,7 +922,7 @@ namespace Daltedor.Harmony.AddIn
                         return;
                     }
 
-                    string domain = MailUtils.GetCurrentUserSMTPAddress(Application).GetDomainFromEmail();
+                    string domain = com.daltedor.utils.Utils.GetDomainFromEmail(MailUtils.GetCurrentUserSMTPAddress(Application));
                     Log.Debug("Updating configuration based on domain " + domain);
                     if (domain.NotEmpty())
                     {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Daltedor.Windows.Forms.Outlook;
 using Microsoft.Office.Interop.Outlook;
 using Application = Microsoft.Office.Interop.Outlook.Application;
 

@@ -4,8 +4,6 @@ using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using log4net;
-using Daltedor.Seal.Security.Rights;
-using Daltedor.Harmony.EntityModel;
 using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Native;
 using Daltedor.Harmony.Utils;
@@ -59,7 +57,7 @@ namespace Daltedor.Harmony.AddIn
             // OutlookItem is kept.
             using (var co = intercepted.CurrentItem.RefDisposer())
             {
-                OutlookItem = OutlookItem.Create(co.Item, addin);
+                OutlookItem = Conversion.OutlookItem.Create(co.Item, addin);
                 IsReplyOrForward = OutlookItem.ConversationIndex != null;
 
                 _manager = mgr;
@@ -145,7 +143,7 @@ namespace Daltedor.Harmony.AddIn
         {
             if (_manager.ParentObject != null && IsReplyOrForward && !OutlookItem.Sent && !OutlookItem.IsFromObvaro)
             {
-                OutlookItem.ParentItem = OutlookItem.Create(_manager.ParentObject, Addin);
+                OutlookItem.ParentItem = Conversion.OutlookItem.Create(_manager.ParentObject, Addin);
 
                 // A reply inherits the parent's storage location only when the configuration asks
                 // to keep conversations together.
@@ -176,7 +174,7 @@ namespace Daltedor.Harmony.AddIn
 
         public override IOutlookItem CreateFromSelection()
         {
-            return OutlookItem.Create(OutlookItem.NativeItem, Addin);
+            return Conversion.OutlookItem.Create(OutlookItem.NativeItem, Addin);
         }
 
         public override IOutlookItem CreateFromSelection(Selection selection)
@@ -274,7 +272,7 @@ namespace Daltedor.Harmony.AddIn
             {
                 try
                 {
-                    using (var item = OutlookItem.Create(inspector.CurrentItem.RefSave(inspectors), Addin))
+                    using (var item = Conversion.OutlookItem.Create(inspector.CurrentItem.RefSave(inspectors), Addin))
                     {
                         if (item != null && item.EntryId == entryId)
                             return inspector.RefAdd();
@@ -436,7 +434,7 @@ namespace Daltedor.Harmony.AddIn
             try
             {
                 if (_inspectorCloseHandler != null)
-                    Intercepted.Close -= _inspectorCloseHandler;
+                    ((InspectorEvents_Event)Intercepted).Close -= _inspectorCloseHandler;
             }
             catch (Exception ex)
             {
@@ -559,7 +557,7 @@ namespace Daltedor.Harmony.AddIn
                 if (attachment.Type == OlAttachmentType.olOLE)
                     return;
 
-                CurrentSession.RestoreSettings();
+                CurrentSession.RestoreSettings(false);
                 Addin.Invalidate();
             }
             

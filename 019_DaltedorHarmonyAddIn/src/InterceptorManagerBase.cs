@@ -7,7 +7,6 @@ using System.Collections;
 using Microsoft.Office.Interop.Outlook;
 using log4net;
 
-using com.daltedor.harmony.outlook.interop.helpers.eventargs;
 using com.daltedor.utils;
 using Marshal = System.Runtime.InteropServices.Marshal;
 using Daltedor.Native;
@@ -16,7 +15,6 @@ using System.ComponentModel;
 using Microsoft.Office.Interop.Word;
 using Application = Microsoft.Office.Interop.Outlook.Application;
 
-using com.daltedor.harmony.outlook.interop.helpers;
 
 namespace Daltedor.Harmony.AddIn
 {

@@ -67,7 +67,7 @@ namespace Daltedor.Harmony.AddIn
         internal string Serialized
         {
             // Location must be non-null here, because its Serialize member is read directly.
-            get { return Utils.MailUtils.SerializeLocationData(ModuleName, User, Location.Serialize); }
+            get { return Daltedor.Harmony.Utils.MailUtils.SerializeLocationData(ModuleName, User, Location.Serialize); }
         }
 
         /// <summary>

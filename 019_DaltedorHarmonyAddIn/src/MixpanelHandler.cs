@@ -8,6 +8,7 @@ using com.daltedor.settings;
 using com.daltedor.usagelogs;
 using com.daltedor.utils;
 using Daltedor.Harmony.AddIn;
+using Daltedor.Harmony.Utils;
 using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Utils;
 using System;
@@ -193,14 +194,14 @@ namespace Daltedor.Harmony.AddIn
             try
             {
                 var trackProperties = new Dictionary<string, object>();
-                // HIDDEN settings are never sent, and BLACK settings send only "Used" in place of
-                // the value.
-                var ctm = elem is BaseConfigurationElement ? (elem as BaseConfigurationElement).trackingMode : ConfigurationTrackingMode.NORMAL;
-                if (ctm == ConfigurationTrackingMode.HIDDEN)
+                // NotAllowed settings are never sent, and UsageOnly settings send only "Used" in
+                // place of the value.
+                var ctm = elem is BaseConfigurationElement ? (elem as BaseConfigurationElement).trackingMode : ConfigurationTrackingMode.Allow;
+                if (ctm == ConfigurationTrackingMode.NotAllowed)
                     return; // skip tracking
 
                 var val =
-                    ctm == ConfigurationTrackingMode.BLACK ? "Used" :
+                    ctm == ConfigurationTrackingMode.UsageOnly ? "Used" :
                     elem.getValue();
 
                 // Values that start with http are reported as "Provisioned Url" in place of the

@@ -6,7 +6,6 @@ using com.daltedor.configurations;
 using com.daltedor.utils;
 using com.daltedor.utils.ui;
 using log4net;
-using com.daltedor.exceptions;
 using Daltedor.Native;
 using Daltedor.Windows.Forms;
 using Daltedor.Utils;
@@ -17,6 +16,7 @@ using Daltedor.Harmony.SaveAttachments;
 using Daltedor.Harmony.Utils;
 using Microsoft.Office.Interop.Outlook;
 using Daltedor.Harmony.AddIn.Properties;
+using Application = Microsoft.Office.Interop.Outlook.Application;
 
 namespace Daltedor.Harmony.AddIn
 {
@@ -190,7 +190,7 @@ namespace Daltedor.Harmony.AddIn
                     // A leading "/" marks an Exchange legacy DN rather than SMTP. Two fallbacks
                     // try to turn it into an SMTP address before the domain is taken.
                     if (emailAddress.StartsWith("/"))
-                        emailAddress = Utils.MailUtils.GetSMTPAddress(item);
+                        emailAddress = MailUtils.GetSMTPAddress(item);
 
                     //try to convert with redemption - if that suceeds, we use redemption email address
                     if (emailAddress.StartsWith("/"))
@@ -204,7 +204,7 @@ namespace Daltedor.Harmony.AddIn
                                 {
                                     if (rec.Resolve())
                                     {
-                                        Redemption.RDOSession sess = Utils.MailUtils.CreateRdoSession(application);
+                                        Redemption.RDOSession sess = MailUtils.CreateRdoSession(application);
                                         Redemption.RDOAddressEntry ae = sess.GetAddressEntryFromID(item.EntryID, 16);
                                         if (ae != null)
                                             emailAddress = ae.SMTPAddress;
@@ -357,7 +357,7 @@ namespace Daltedor.Harmony.AddIn
             var intSession3 = session as IAttachmentsProcessingSession3;
 		    // The message is mandatory only when its location comes from item sharing and forced
 		    // saving is on. Then the user gets OK only and the send is always cancelled.
-		    bool isMandatory = (intSession3 != null && intSession3.LocationSource == LocationSource.OutlookItemSharing && intSession3.SaveMessageForcefully);		    
+		    bool isMandatory = (intSession3 != null && intSession3.LocationSource == LocationSource.Item && intSession3.SaveMessageForcefully);		    
 
             var dialogResult = BiDiMessageBox.Show(new Win32WindowWrapper(session.MainWindow.MainWindow),
 				message + (isMandatory ? Environment.NewLine +
@@ -634,7 +634,7 @@ namespace Daltedor.Harmony.AddIn
                             // With sharing as the source, the target becomes the item's stored
                             // location. With uploads as the source, the target is written back
                             // into the item so later replies can reuse it.
-                            if (session3.LocationSource == LocationSource.OutlookItemSharing && sharingLocation.NotEmpty())
+                            if (session3.LocationSource == LocationSource.Item && sharingLocation.NotEmpty())
                             {
                                 var loc = session3.CreateLocation(outlookItem.SharePointLocation);
                                 if (loc != null)
@@ -642,7 +642,7 @@ namespace Daltedor.Harmony.AddIn
                                     currentSession.TargetLocation = loc;
                                 }
                             }
-                            if (session3.LocationSource == LocationSource.UploadingAttachments && currentSession.TargetLocation != null)
+                            if (session3.LocationSource == LocationSource.UI && currentSession.TargetLocation != null)
                             {
                                 outlookItem.SharePointLocation =
                                     MailUtils.SerializeLocationData(currentSession.TargetLocation);
@@ -721,7 +721,7 @@ namespace Daltedor.Harmony.AddIn
 				Log.Debug("Saving the message now");
 				var targetLocation = currentSession.TargetLocation;
 				var result = service.UploadMessage(targetLocation, msgUploadable, true,
-				                              openApplicationPage);
+				                              openApplicationPage, null);
 				if (String.IsNullOrEmpty(result))
 				{
 					Log.Debug("Cancel after uploading message because msgId is empty.");

@@ -6,7 +6,6 @@ using com.daltedor.configurations;
 using com.daltedor.utils;
 using Daltedor.Harmony.Utils;
 using Daltedor.Native;
-using Image = Microsoft.Office.Interop.Outlook.Image;
 
 namespace Daltedor.Harmony.AddIn
 {

@@ -1,7 +1,6 @@
 using System;
 using Daltedor.Harmony;
 using com.daltedor.configurations;
-using com.daltedor.tracer.trace_events;
 using Microsoft.Office.Core;
 using Daltedor.Harmony.AddIn.Properties;
 
@@ -41,8 +40,8 @@ namespace Daltedor.Harmony.AddIn
             // otherwise.
             return base.GetScreentip(control) + " (Ctrl+Alt+" +
                    (GetPressed(control)
-                       ? SidebarConfiguration.SidebarHotkeysClose.Value
-                       : SidebarConfiguration.SidebarHotkeysFocus.Value) + ")";
+                       ? SidebarConfiguration.SidebarHotkeysClose.getValue()
+                       : SidebarConfiguration.SidebarHotkeysFocus.getValue()) + ")";
         }
 
         public override string GetSupertip(IRibbonControl control)

@@ -1,5 +1,4 @@
 using Daltedor.Harmony;
-using com.daltedor.tracer.trace_events;
 using Microsoft.Office.Core;
 
 namespace Daltedor.Harmony.AddIn

@@ -23,9 +23,17 @@ namespace Daltedor.Harmony.AddIn
                 if (!_isCOMRegistered)
                 {
                     var regServices = new RegistrationServices();
-                    regServices.RegisterTypeForComClients(typeof(TaskPaneSidebarAx), RegistrationClassContext.InProcessServer,
-                                                          RegistrationConnectionType.MultipleUse);
-                    _isCOMRegistered = true;
+                    try
+                    {
+                        regServices.RegisterTypeForComClients(typeof(TaskPaneSidebarAx), RegistrationClassContext.InProcessServer,
+                                                              RegistrationConnectionType.MultipleUse);
+                        _isCOMRegistered = true;
+                    }
+                    catch (System.NotImplementedException)
+                    {
+                        // Runtimes without COM (Mono) cannot register the class; the CTP factory
+                        // then has to find the control by its ProgId itself.
+                    }
                 }
             }));
         }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using com.daltedor.utils.ui;
 using Daltedor.Harmony.Config;
 using Daltedor.Harmony.UI;
-using Daltedor.Harmony.UI.WinForms;
 using Daltedor.Utils;
 using Daltedor.Windows.Forms;
 
@@ -57,7 +56,7 @@ namespace Daltedor.Harmony.OutlookSidebar
 			// 255-wide panel gives 0.5.
 			float per = (float)pblImage.Size.Width / resourceDialog.Width;
 			float per2 = (float)pblImage.Size.Height / resourceDialog.Height;
-			pblImage.BackgroundImage = Utils.UIUtil.scaleImage(pblImage, resourceDialog, per, per2);
+			pblImage.BackgroundImage = Daltedor.Utils.UIUtil.scaleImage(pblImage, resourceDialog, per, per2);
 			// A height of 0 means no height limit. Width is capped so the version text wraps
 			// inside the scaled image.
 			lblVersion.MaximumSize = new System.Drawing.Size(pblImage.BackgroundImage.Width - lblVersion.Left, 0);

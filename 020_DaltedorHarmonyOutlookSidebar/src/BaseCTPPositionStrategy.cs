@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using log4net;
 using Daltedor.Native;
-using Daltedor.UI;
 using Daltedor.Windows.Forms;
 using Microsoft.Office.Core;
 using Application = Microsoft.Office.Interop.Outlook.Application;

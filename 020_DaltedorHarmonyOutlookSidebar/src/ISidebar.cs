@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Daltedor.Harmony.OutlookSidebar.Theme;
-using Daltedor.Harmony.OutlookSidebar.UI;
-using Daltedor.Harmony.OutlookSidebar.Widget;
-
 namespace Daltedor.Harmony.OutlookSidebar {
     
     /// <summary>

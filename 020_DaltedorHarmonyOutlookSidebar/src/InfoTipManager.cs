@@ -9,6 +9,7 @@ using Daltedor.Native;
 using Daltedor.Utils;
 using System.Drawing;
 using Daltedor.Harmony.Properties;
+using DisplayStrings = Daltedor.Harmony.OutlookSidebar.Properties.DisplayStrings;
 using Microsoft.Office.Interop.Outlook;
 
 namespace Daltedor.Harmony.OutlookSidebar {

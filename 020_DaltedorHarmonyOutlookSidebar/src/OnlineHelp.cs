@@ -14,7 +14,7 @@ namespace Daltedor.Harmony.OutlookSidebar
     /// <summary>
     /// Docked help pane. It disposes itself when the Outlook window it was built for closes.
     /// </summary>
-    public sealed class OnlineHelp
+    public sealed partial class OnlineHelp
     {
         private readonly IWidgetHost _widgetHost;
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Daltedor.Harmony.OutlookSidebar.Config;
 
 namespace Daltedor.Harmony.OutlookSidebar {
     /// <summary>

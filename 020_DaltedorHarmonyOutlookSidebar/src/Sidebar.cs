@@ -21,7 +21,6 @@ using Daltedor.Harmony.UI;
 using Daltedor.Harmony.OutlookSidebar.Controls;
 using Daltedor.Harmony.OutlookSidebar.Properties;
 using Daltedor.Native;
-using Daltedor.Native.OutlookInterop;
 using Daltedor.Utils;
 using Daltedor.Windows.Forms;
 using Exception = System.Exception;
@@ -103,14 +102,14 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
 		{
 			switch(harmony.OfficeType)
 			{
-			case OfficeVersionEnum.Office_2007:
+			case OfficeVersionEnum.Office2007:
 				_themeSupport = new O2K7ThemeSupport(harmony);
 				break;
-			case OfficeVersionEnum.Office_2010:
+			case OfficeVersionEnum.Office2010:
 				_themeSupport = new O2K10ThemeSupport(harmony);
 				break;
-			case OfficeVersionEnum.Office_2013:
-			case OfficeVersionEnum.Office_365:
+			case OfficeVersionEnum.Office2013:
+			case OfficeVersionEnum.Office2016OrLater:
 				_themeSupport = new O2K13ThemeSupport(harmony);
 				break;
 			default:
@@ -546,7 +545,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
                 mode = (SidebarMode)Enum.Parse(typeof(SidebarMode), propertyStr, true);
         }
         catch (Exception x) {
-            Log.Warn(x, "Failed reading sidebar mode from value '{0}'".format(propertyStr));
+            Log.Warn("Failed reading sidebar mode from value '{0}'".format(propertyStr), x);
         }
 
         // A message window that was stored as NormalMode but is not opened fully starts collapsed.
@@ -664,7 +663,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
                 // The branding bitmap is only tested for null and then disposed. When branding
                 // supplies one, the item image is left out.
                 using (Bitmap branding69x210 = _sidebar.Addin.ConfigurationProvider.BrandingConfiguration.SidebarUpper69x210)
-                    if (branding69x210 == null && img != null) _content.Add(img, 0);
+                    if (branding69x210 == null && img != null) _content.Add(img, 0, false);
 				if (theme.BottomCollapseImage == null)
 				{
 					_content.Add(theme.TeamsLogoImage, -1, true);
@@ -704,7 +703,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
                 return;
 
             base.WndProc(ref m);
-            if (m.Msg == (int) WindowsMsgs.WM_SHOWWINDOW)
+            if (m.Msg == (int) WindowsMessages.WM_SHOWWINDOW)
                 _sidebar.Addin.FireEvent(new ShownArgs(_sidebar));
 
         }
@@ -1607,7 +1606,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == (int)WindowsMsgs.WM_KILLFOCUS && m.WParam != m.HWnd)
+            if (m.Msg == (int)WindowsMessages.WM_KILLFOCUS && m.WParam != m.HWnd)
             {
                 if (!IsDisposed && OwnerItem != null && OwnerItem.Owner != null)
                     OwnerItem.Owner.Focus();

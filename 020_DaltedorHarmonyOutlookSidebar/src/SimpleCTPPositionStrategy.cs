@@ -1,6 +1,5 @@
 using System.Reflection;
 using log4net;
-using Daltedor.UI;
 using Microsoft.Office.Core;
 
 namespace Daltedor.Harmony.OutlookSidebar

@@ -1,13 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using com.daltedor.exports;
 using com.daltedor.obvaro.data;
 using com.daltedor.settings;
 using com.daltedor.utils;
 using com.daltedor.utils.ui;
 using log4net;
-using Daltedor.Harmony.Extensions;
 using Daltedor.Harmony.Preferences;
 using Daltedor.Utils;
 #pragma warning disable 618

@@ -9,10 +9,8 @@ using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.SpinMoudle;
 using Daltedor.Harmony.SpinMoudle.Properties;
 using Daltedor.Harmony.Utils;
-using Daltedor.Harmony.Utils.Configuration;
 using Daltedor.Native;
 using Daltedor.Utils;
-using Daltedor.Utils.InfoTip;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Interop.Word;
 using com.daltedor.configurations;
@@ -259,6 +257,68 @@ namespace Daltedor.Harmony.SpinMoudle
             var newArgs = new string[message.Length - 1];
             Array.Copy(message, 1, newArgs, 0, newArgs.Length);
             OnMessage(message[0], newArgs);
+        }
+
+        /// <summary>
+        /// Runs one engine command. "MessageWithResult" carries the command name, the reply
+        /// message name and the engine listener id before the command's own arguments; its result
+        /// is sent back under the reply name. Names without a case here are answered by
+        /// OnMessageWithResult, with the result dropped.
+        /// </summary>
+        protected virtual void OnMessage(string name, string[] args)
+        {
+            Log.DebugFormat("OnMessage {0}", name);
+            switch (name)
+            {
+                case "MessageWithResult":
+                    var rest = new string[args.Length - 3];
+                    Array.Copy(args, 3, rest, 0, rest.Length);
+                    string result = OnMessageWithResult(args[0], rest);
+                    MSGWrapper.SafeSendToSidebar(new IntPtr(CultureUtils.InvParseLong(args[2])), args[1], result);
+                    break;
+                case "StartDnDToObvaro":
+                    InternalStartDnDToObvaro(_harmony, args[0], com.daltedor.utils.Utils.IsTrue(args[1]));
+                    break;
+                case "FinishDnDToObvaro":
+                    InternalFinishDnDToObvaro(args[0]);
+                    break;
+                case "ProcessItemsAfterDnDToObvaro":
+                    InternalProcessItemsAfterDnDToObvaro(args[0], args[1], args[2], com.daltedor.utils.Utils.IsTrue(args[3]));
+                    break;
+                case "UpdateGraphData":
+                    UpdateGraphData(_harmony, _module, args[0], args[1]);
+                    break;
+                case "OpenFromSharePoint":
+                    OpenFromObvaro(_application, args[0]);
+                    break;
+                case "AddCategoryById":
+                    MailUtils.AddCategoryById(_harmony, args[0], args[1]);
+                    break;
+                case "SaveMessageToFile":
+                    MailUtils.SaveMessageToFile(_application, args[0], args[1], args[2]);
+                    break;
+                case "SaveFileToFile":
+                    MailUtils.SaveFileToFile(_application, args[0], args[1], args[2]);
+                    break;
+                case "GetOutlookFolderContent":
+                    MailUtils.GetOutlookFolderContent(_application, args[0], args[1], args[2], SidebarConfiguration.UseExchangeSynchonizer.isTrue());
+                    break;
+                case "UploadutlookRulesFolderNow":
+                    _module.FolderTracker.RunNow(args[0], CultureUtils.InvParseInt(args[1]));
+                    break;
+                case "OpenMessage":
+                case "SendMessage":
+                    // subject, recipient, file to attach, HTML body, attachment name
+                    var mail = MailUtils.InterceptCommand((MailItem)_application.CreateItem(OlItemType.olMailItem), args[0], args[1], args[2], args[3], args[4]);
+                    if (name == "OpenMessage")
+                        MailUtils.OpenMessage(mail);
+                    else
+                        MailUtils.SafeSend(mail);
+                    break;
+                default:
+                    OnMessageWithResult(name, args);
+                    break;
+            }
         }
 
 

@@ -7,7 +7,6 @@ using com.daltedor.utils.ui;
 using Daltedor.Utils;
 using Daltedor.Harmony.Preferences;
 using Daltedor.Harmony.SpinMoudle.Properties;
-using com.daltedor.Logger;
 
 
 namespace Daltedor.Harmony.SpinMoudle

@@ -9,7 +9,6 @@ using Daltedor.Harmony.Utils;
 using Daltedor.Utils;
 using Daltedor.Windows.Forms;
 using System.Linq;
-using Daltedor.SP.WebServices.MSGWrapper;
 
 namespace Daltedor.Harmony.SpinMoudle
 {
@@ -373,7 +372,7 @@ namespace Daltedor.Harmony.SpinMoudle
 
             window.OutlookWindow.DisableWindow();
 
-            "Auto Link Sharing".StartThread(() =>
+            Localize.StartThread("Auto Link Sharing", () =>
             {
                 try
                 {

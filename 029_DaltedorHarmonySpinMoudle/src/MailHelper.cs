@@ -625,7 +625,7 @@ namespace Daltedor.Harmony.SpinMoudle
             }
             catch (Exception e)
             {
-                Log.Error(e, "Failed invoking {0}", msgName);
+                LogMethods.Error(Log, e, "Failed invoking {0}", msgName);
                 strRes = String.Empty;
             }
 

@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using com.daltedor.obvaro.bridge;
-using com.daltedor.obvaro.mwa;
 using log4net;
-using Daltedor.Harmony.Native;
 
 namespace Daltedor.Harmony.SpinMoudle
 {

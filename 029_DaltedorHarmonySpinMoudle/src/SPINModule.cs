@@ -13,6 +13,7 @@ using Daltedor.Native;
 using Daltedor.Utils;
 using Microsoft.Office.Interop.Word;
 using com.daltedor.configurations;
+using com.daltedor.obvaro.bridge;
 using com.daltedor.usagelogs;
 using com.daltedor.utils;
 using com.daltedor.utils.ui;

@@ -1,6 +1,5 @@
 using com.daltedor.obvaro.bridge;
 using com.daltedor.utils;
-using Daltedor.Harmony.Native;
 
 namespace Daltedor.Harmony.SpinMoudle
 {

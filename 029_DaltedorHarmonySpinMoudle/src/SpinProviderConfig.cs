@@ -1,9 +1,6 @@
 using System.Drawing;
-using Daltedor.Harmony.SpinMoudle.ChoiceRichTree;
-using Daltedor.Harmony.SpinMoudle.MasterList;
 using Daltedor.Harmony.SpinMoudle.Properties;
 using com.daltedor.configurations;
-using com.daltedor.Logger;
 using Daltedor.Utils;
 
 namespace Daltedor.Harmony.SpinMoudle

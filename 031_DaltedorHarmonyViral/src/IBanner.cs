@@ -5,7 +5,7 @@ namespace Daltedor.Harmony.Viral
     /// <summary>
     /// A control hosted as a banner together with where it is placed.
     /// </summary>
-    public interface IBanner
+    public interface IBanner : Daltedor.Harmony.IBanner
     {
         Control Control { get; }
         BannerPosition Position { get; }

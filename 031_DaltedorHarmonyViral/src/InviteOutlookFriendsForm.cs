@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using com.daltedor.core.util;
 using DevComponents.DotNetBar;
 using Microsoft.Office.Interop.Outlook;
 using Outlook = Microsoft.Office.Interop.Outlook;
@@ -119,7 +118,7 @@ namespace Daltedor.Harmony.Viral {
 			listViewEx1.EndUpdate();
 			listViewEx1.ItemChecked += listViewEx1_ItemChecked;
 
-			ListViewSortIcon.Set(listViewEx1, _columnSorter.SortColumn, _columnSorter.SortAscending ? ListViewSortIcon.IconType.Up : ListViewSortIcon.IconType.Down);
+			ListViewSortIcon.Set(listViewEx1, _columnSorter.SortColumn, _columnSorter.SortAscending ? ListViewSortIcon.IconType.Ascending : ListViewSortIcon.IconType.Descending);
 
 			UpdateCheckDependentControls();
 		}
@@ -204,7 +203,7 @@ namespace Daltedor.Harmony.Viral {
 				_columnSorter.SortColumn = e.Column;				
 			}
 			listViewEx1.Sort();
-			ListViewSortIcon.Set(listViewEx1, _columnSorter.SortColumn, _columnSorter.SortAscending ? ListViewSortIcon.IconType.Up : ListViewSortIcon.IconType.Down);
+			ListViewSortIcon.Set(listViewEx1, _columnSorter.SortColumn, _columnSorter.SortAscending ? ListViewSortIcon.IconType.Ascending : ListViewSortIcon.IconType.Descending);
 		}
 
 
@@ -267,7 +266,7 @@ namespace Daltedor.Harmony.Viral {
 			// Friends are sorted by email so BinarySearch can find duplicates; a recipient whose
 			// email is already listed is not added again.
 			Comparison<FriendInfo> comparison = (l, r) => l.Friend.Email.CompareTo(r.Friend.Email);
-			var comparer = new ComparisonComparer<FriendInfo>(comparison);
+			var comparer = Comparer<FriendInfo>.Create(comparison);
 			_model.FriendInfos.Sort(comparer);
 
 			foreach (Outlook.Recipient recipient in sndi.Recipients) {

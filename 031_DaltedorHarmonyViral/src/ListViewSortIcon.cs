@@ -69,5 +69,13 @@ namespace Daltedor.Harmony.Viral
             Ascending = 1,
             Descending = 2
         }
+
+        /// <summary>
+        /// SortOrder has the same values as IconType.
+        /// </summary>
+        public static void SetSortIcon(this ListView listView, int columnIndex, SortOrder order)
+        {
+            Set(listView, columnIndex, (IconType)order);
+        }
     }
 }

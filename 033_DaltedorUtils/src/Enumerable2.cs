@@ -33,17 +33,5 @@ namespace Daltedor.Utils
             set.AddAll(keys);
             return set;
         }
-
-        public static int IndexOf<T>(this IEnumerable<T> source, T value)
-        {
-            int index = 0;
-            foreach (T item in source)
-            {
-                if (EqualityComparer<T>.Default.Equals(item, value))
-                    return index;
-                index++;
-            }
-            return -1;
-        }
     }
 }

@@ -17,6 +17,7 @@ using org.eclipse.ui.contexts;
 using com.daltedor.common.controls;
 using com.daltedor.configurations;
 using com.daltedor.utils;
+using Resource = org.eclipse.swt.graphics.Resource;
 
 namespace com.daltedor.common
 {

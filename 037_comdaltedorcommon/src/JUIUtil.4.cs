@@ -50,6 +50,8 @@ using org.eclipse.ui.forms.widgets;
 using org.osgi.framework;
 using GC = org.eclipse.swt.graphics.GC;
 using Rectangle = org.eclipse.swt.graphics.Rectangle;
+using Resource = org.eclipse.swt.graphics.Resource;
+using RECT = org.eclipse.swt.@internal.win32.RECT;
 
 namespace com.daltedor.common
 {

@@ -32,6 +32,7 @@ using org.eclipse.ui.part;
 using com.daltedor.common.controls;
 using com.daltedor.utils;
 using java.util.zip;
+using Resource = org.eclipse.swt.graphics.Resource;
 
 namespace com.daltedor.common
 {

@@ -4,6 +4,7 @@ using com.daltedor.common.collections;
 using com.daltedor.common.jface.viewers;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.dialogs;
+using org.eclipse.jface.viewers;
 using org.eclipse.swt.accessibility;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;

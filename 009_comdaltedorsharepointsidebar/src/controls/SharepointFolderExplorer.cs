@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				this.outerInstance = outerInstance;
 			}
 
-			protected override string getText(TreeItem item)
+			protected internal override string getText(TreeItem item)
 			{
 				// Nodes that carry no BaseViewItem are read out as an empty string.
 				if (!(item.getData() is BaseViewItem))

@@ -416,7 +416,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			/// The override is empty so SWT allows this Tree subclass; the base check rejects
 			/// subclasses outside SWT.
 			/// </summary>
-			protected override void checkSubclass()
+			protected internal override void checkSubclass()
 			{
 			}
 

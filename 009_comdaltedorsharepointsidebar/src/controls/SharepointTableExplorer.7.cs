@@ -231,7 +231,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
             private ColumnMenuGroup(string str, int i) : base(str, i)
             {
-                GC.KeepAlive(this);
+                System.GC.KeepAlive(this);
             }
         }
 

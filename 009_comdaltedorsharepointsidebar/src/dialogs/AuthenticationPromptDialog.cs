@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				// Style 0 is a plain label; the error colour comes from the display the shell
 				// belongs to.
 				Label label = new Label(dialogArea, 0);
-				((Control)label).setText(JTextUtil.format(DialogMessages.AuthenticationPromptDialogFailedToConnectTo, new object[1] { this._url }));
+				label.setText(JTextUtil.format(DialogMessages.AuthenticationPromptDialogFailedToConnectTo, new object[1] { this._url }));
 				((Control)label).setForeground(JFaceColors.getErrorText(((Widget)this.getShell()).getDisplay()));
 				GridData gridData = new GridData();
 				// Indents the line by 4 pixels from the column edge.

@@ -23,7 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		
 		[global::IKVM.Attributes.ThrowsAttribute(new string[] { "java.lang.Throwable" })]
 		protected internal abstract void fillItems(global::com.daltedor.sharepoint.sidebar.dialogs.FilteredItemsMultiSelectionDialog.AbstractContentProvider fimsdacp
-												   , global::org.eclipse.ui.dialogs.FilteredItemsSelectionDialog.ItemsFilter @if);
+												   , ItemsFilter @if);
 		
 		protected internal abstract string getDescription();
 		
@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		}
 		
 		[LineNumberTable(33), MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual global::org.eclipse.ui.dialogs.FilteredItemsSelectionDialog.ItemsFilter getFilter()
+		public virtual ItemsFilter getFilter()
 		{
 			FavoritePickerProvider.WordStartsWithPattern result;
 			FavoritePickerProvider.WordStartsWithPattern wordStartsWithPattern = result = new FavoritePickerProvider.WordStartsWithPattern(this, this._parent);
@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		
 		// Keeps items where some word of the name begins with the typed text, not only where the
 		// whole name does.
-		public class WordStartsWithPattern : global::org.eclipse.ui.dialogs.FilteredItemsSelectionDialog.ItemsFilter
+		public class WordStartsWithPattern : ItemsFilter
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal FavoritePickerProvider outerProvider;

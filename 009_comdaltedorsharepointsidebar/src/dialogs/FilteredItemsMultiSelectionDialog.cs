@@ -10,7 +10,6 @@ using com.daltedor.Log;
 using com.daltedor.utils;
 using Eclipse2Win.SWT;
 using org.eclipse.core.commands;
-using org.eclipse.core.expressions;
 using org.eclipse.core.net.proxy;
 using org.eclipse.core.runtime;
 using org.eclipse.core.runtime.jobs;

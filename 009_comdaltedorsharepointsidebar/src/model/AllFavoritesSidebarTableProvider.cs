@@ -24,7 +24,6 @@ using org.eclipse.swt;
 using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.sidebar.services;
 using org.eclipse.core.runtime;
-using org.eclipse.core.runtime.content;
 using org.eclipse.swt.browser;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;

@@ -75,7 +75,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			this.createCaption(this._panel, this._groupName);
 			Label label = new Label(this._panel, 64);
-			((Widget)label).setText(PropertyMessages.ModerationStatusStatusDesc);
+			label.setText(PropertyMessages.ModerationStatusStatusDesc);
 			this.createChoise(this._panel);
 		}
 
@@ -99,7 +99,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			this.createCaption(this._panel, PropertyMessages.ModerationStatusComments);
 			Label label = new Label(this._panel, 0);
-			((Widget)label).setText(PropertyMessages.ModerationStatusCommentsDesc);
+			label.setText(PropertyMessages.ModerationStatusCommentsDesc);
 			GridData layoutData = new GridData(4, 4, true, false);
 			((Control)label).setLayoutData((object)layoutData);
 			// Comments field text comes from the constructor; it fills the remaining space with a
@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			GridData layoutData2 = new GridData(4, 4, true, true);
 			layoutData2.heightHint = 100;
 			((Control)this._txtComments).setLayoutData((object) layoutData2);
-			((Widget)this._txtComments).setText(this._comments);
+			this._txtComments.setText(this._comments);
 		}
 
 		[LineNumberTable(new byte[]
@@ -125,7 +125,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void createCaption(Composite parent, string text)
 		{
 			Label label = (Label)((object)JUIUtil.setBoldFont((Control)((object) new Label(parent, 0))));
-			((Widget)label).setText(text);
+			label.setText(text);
 			GridData layoutData = new GridData(4, 4, true, true);
 			// Keeps captions at least 15 pixels tall.
 			layoutData.minimumHeight = 15;
@@ -206,7 +206,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			// Preselects the button matching the status passed to the constructor; at most one of
 			// the three matches.
 			button.setSelection(btnStatus == this._status);
-			((Widget)button).setText(btnText);
+			button.setText(btnText);
 			((Control)button).setToolTipText(btnTooltipText);
 			return button;
 		}
@@ -220,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		private void calculateComments()
 		{
-			this._comments = ((Widget)this._txtComments).getText();
+			this._comments = this._txtComments.getText();
 		}
 
 		[LineNumberTable(new byte[]

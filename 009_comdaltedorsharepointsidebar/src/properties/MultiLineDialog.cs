@@ -67,7 +67,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			// A null value leaves the text field empty.
 			if (this._value != null)
 			{
-				((Widget)this._text).setText(this._value);
+				this._text.setText(this._value);
 			}
 			// Size hints are set after the layout data is attached; the GridData object is shared,
 			// so the layout still sees them.

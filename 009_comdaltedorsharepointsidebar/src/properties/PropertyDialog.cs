@@ -121,7 +121,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			// before scaling.
 			var txPreferredWidth = JUIUtil.scale(500);
 			var txMaxWidth = JUIUtil.scale(650);
-			((Control)composite).setLayout((Layout)new GridLayout(1, false)
+			composite.setLayout((Layout)new GridLayout(1, false)
 			{
 				marginLeft = JUIUtil.scale(5),
 				marginRight = JUIUtil.scale(5)

@@ -8,6 +8,7 @@ using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 using com.daltedor.common;
 using System.Threading;
+using Monitor = System.Threading.Monitor;
 
 namespace com.daltedor.sharepoint.sidebar.toolkit
 {

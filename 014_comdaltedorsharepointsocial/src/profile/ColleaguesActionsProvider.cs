@@ -134,8 +134,8 @@ namespace com.daltedor.sharepoint.social.profile
 		   /// </summary>
 		   private Point getLocation(Composite item)
 		   {
-			Rectangle bounds = item.Bounds;
-			Composite parent = item.Parent == null ? item : item.Parent;
+			Rectangle bounds = item.getBounds();
+			Composite parent = item.getParent() == null ? item : item.getParent();
 			return parent.toDisplay(bounds.x,bounds.y+bounds.height);
 		   }
 

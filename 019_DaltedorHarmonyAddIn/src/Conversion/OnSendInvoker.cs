@@ -3,12 +3,9 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Daltedor.Harmony.Constants;
 using Daltedor.Harmony.SaveAttachments;
-using Daltedor.Harmony.SaveAttachments.Helpers;
 using Daltedor.Harmony.Utils;
 using log4net;
-using Daltedor.Harmony.UI.EventArguments;
 using Outlook = Microsoft.Office.Interop.Outlook;
 namespace Daltedor.Harmony.AddIn.Conversion
 {

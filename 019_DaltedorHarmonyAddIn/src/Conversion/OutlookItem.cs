@@ -676,7 +676,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
                     // A visible inspector is returned directly. Otherwise the add-in searches for
                     // the interceptor that holds the associated appointment, and null is returned
                     // when none matches.
-                    if (ComUtils.GetHwnd(i).IsVisible()) return i;
+                    if (Win32.IsWindowVisible(ComUtils.GetHwnd(i))) return i;
                     using (var associatedApp = i.RefDisposer())
                     {
                         var app = _item.GetAssociatedAppointment(false).RefSave(associatedApp);
@@ -1316,7 +1316,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
 
         private static bool IsJalvezoLink(Attachment attachemnt)
         {
-            return attachemnt.DisplayName.NotEmpty() && attachemnt.DisplayName.EndsWith(HTMLMailConverter.JALVEZO_LINK_MARKER);
+            return attachemnt.DisplayName.NotEmpty() && attachemnt.DisplayName.EndsWith(HTMLMailConverter.MSOFT_LINK_MARKER);
         }
 
         private bool IsEmbeddedImageLink(Attachment attachemnt)

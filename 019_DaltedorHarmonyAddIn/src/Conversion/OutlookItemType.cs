@@ -3,9 +3,7 @@ using com.daltedor.utils;
 
 using log4net;
 using Daltedor.Utils;
-using Daltedor.Windows.Forms.Conversion;
 
-using IOutlookWindow=Daltedor.Harmony.OutlookSidebar.IOutlookWindow;
 
 namespace Daltedor.Harmony.AddIn.Conversion
 {

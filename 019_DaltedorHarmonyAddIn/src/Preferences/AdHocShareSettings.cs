@@ -4,19 +4,16 @@ using com.daltedor.configurations;
 using com.daltedor.utils;
 using com.daltedor.utils.ui;
 using log4net;
-using Daltedor.Harmony.AddIn.FolderVeryfication;
-using Daltedor.Harmony.AddIn.Preferences.PreferencesDeclarationApi;
-using Daltedor.Harmony.AddIn.Preferences.TemplatingApi;
 using Daltedor.Harmony.AddIn.Properties;
 using Daltedor.Harmony.Config;
 using Daltedor.Harmony.Preferences;
 using Daltedor.Native;
 using Daltedor.Utils;
-using Daltedor.Utils.Preferences;
 using Daltedor.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
 using Attachment = Microsoft.Office.Interop.Outlook.Attachment;
-using Folder = com.daltedor.configurations.Folder;
+using BrandingConfiguration = Daltedor.Harmony.Preferences.BrandingConfiguration;
+using EmailConfiguration = Daltedor.Harmony.Preferences.EmailConfiguration;
 
 namespace Daltedor.Harmony.AddIn.Preferences
 {

@@ -8,7 +8,6 @@ using Daltedor.Harmony.Preferences;
 using Daltedor.Harmony.Utils;
 using Daltedor.Utils;
 using com.daltedor.utils;
-using Daltedor.Windows.Forms.AutoUpdate;
 
 
 namespace Daltedor.Harmony.AddIn.Preferences

@@ -15,12 +15,12 @@ using com.daltedor.utils;
 using com.daltedor.utils.ui;
 
 using Daltedor.Harmony.Preferences;
-using Daltedor.Harmony.UI.SelectFolderDialog;
+using Daltedor.Harmony.UI;
+using static Daltedor.Harmony.UI.SelectFolderDialog;
 using Daltedor.Harmony.AddIn.Properties;
 
 using DisplayStrings = Daltedor.Harmony.AddIn.Properties.DisplayStrings;
 
-using com.daltedor.utils.extension;
 using Daltedor.Harmony.Utils;
 
 namespace Daltedor.Harmony.AddIn.SaveAttachments

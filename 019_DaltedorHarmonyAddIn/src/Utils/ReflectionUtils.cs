@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using com.daltedor.tracer;
 
 namespace Daltedor.Harmony.AddIn.Utils
 {

@@ -19,8 +19,6 @@ using Microsoft.Office.Interop.Outlook;
 using log4net;
 
 using Microsoft.Win32;
-using Daltedor.Harmony.SpinMoudle.model;
-using Daltedor.Harmony.SpinMoudle.ui;
 
 
 using com.daltedor.configurations;
@@ -34,7 +32,7 @@ using Exception = System.Exception;
 
 namespace Daltedor.Harmony.SpinMoudle.Bridge
 {
-    public class OutlookBridge : DisposableBase, IMailBridge
+    public partial class OutlookBridge : DisposableBase, IMailBridge
     {
         public delegate void InvokeDelegate(object o);
 

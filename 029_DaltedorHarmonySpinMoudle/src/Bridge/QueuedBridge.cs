@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using com.daltedor.obvaro.bridge;
-using com.daltedor.obvaro.core.interfaces;
 using com.daltedor.obvaro.data;
 using com.daltedor.utils;
-using com.daltedor.utils.net;
 using Daltedor.Windows.Forms;
 // ReSharper disable once CheckNamespace
 namespace Daltedor.Harmony.SpinMoudle.Bridge {

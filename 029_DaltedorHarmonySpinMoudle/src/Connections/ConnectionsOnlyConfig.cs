@@ -2,7 +2,6 @@ using com.daltedor.settings;
 using Daltedor.Native;
 using System.Drawing;
 using com.daltedor.obvaro.bridge;
-using com.daltedor.obvaro.bridge.outlook.core.baseclasses;
 using Daltedor.Harmony;
 
 namespace Daltedor.Harmony.SpinMoudle.Connections
@@ -22,7 +21,7 @@ namespace Daltedor.Harmony.SpinMoudle.Connections
 	        BridgeContainer.Register("SSLCallback", new SslCallback(module));
 
             // This is set on the static Preferences object rather than on harmony's configuration.
-            Preferences.EmailConfiguration.HideAddNewVersion = true;
+            Daltedor.Harmony.Preferences.EmailConfiguration.HideAddNewVersion = true;
             harmony.ConfigurationProvider.BrandingConfiguration.DisableRenameAttachment = true;
             // The documents tab is hidden if either setting is true. A missing setting counts as
             // false, so the tab stays visible by default.

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Daltedor.Harmony.SpinMoudle.Properties;
 using Daltedor.Windows.Forms;
+using Daltedor.Harmony.Viral;
 using log4net;
 using Daltedor.Harmony.Preferences;
 using Daltedor.Utils;

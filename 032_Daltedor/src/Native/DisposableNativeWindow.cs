@@ -64,7 +64,8 @@ namespace Daltedor.Native
 		}
 		protected void DestroyHandle()
 		{
-			_agent.DestroyHandle();
+			// No Agent when the window was never created (CreateHandle threw).
+			if (_agent != null) _agent.DestroyHandle();
 		}
 		protected override void DisposeNative()
 		{

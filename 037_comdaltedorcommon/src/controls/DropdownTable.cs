@@ -236,7 +236,7 @@ namespace com.daltedor.common.controls
 		}
 
 		[LineNumberTable(32)]
-		protected override void checkSubclass()
+		protected internal override void checkSubclass()
 		{
 		}
 

@@ -82,7 +82,7 @@ namespace com.daltedor.common.controls
 			bool flag = JUIUtil.notDisposed(this.tree);
 			if (flag)
 			{
-				this.mouseMove(null);
+				this.mouseMove((TreeCellLocation)null);
 			}
 
 			base.disposeInternal();

@@ -122,7 +122,7 @@ namespace com.daltedor.common.win32
             dfp.fileName = filedesc.sFileName;
         }
 
-        protected override int[] getTypeIds()
+        protected internal override int[] getTypeIds()
         {
             // The index order must match getTypeTymed and getTypeNames: entry i of each array
             // describes the same format.
@@ -440,7 +440,7 @@ namespace com.daltedor.common.win32
             return array3;
         }
 
-        protected override string[] getTypeNames()
+        protected internal override string[] getTypeNames()
         {
             return new[]
             {

@@ -131,7 +131,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
         /// Left empty so that SWT allows this Table subclass, because its default check rejects
         /// subclasses.
         /// </summary>
-        protected override void checkSubclass()
+        protected internal override void checkSubclass()
         {
         }
         

@@ -1421,7 +1421,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             /// <summary>
             /// Left empty because SWT's checkSubclass otherwise rejects subclasses of Label.
             /// </summary>
-            protected override void checkSubclass()
+            protected internal override void checkSubclass()
             {
             }
         }

@@ -11,6 +11,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
     using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
     using com.daltedor.utils;
     using org.eclipse.core.runtime;
+    using Platform = org.eclipse.core.runtime.Platform;
 
     public class ProfileActionsManager : com.daltedor.sharepoint.sidebar.social.actions.CardActionsProvider
     {

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using log4net;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 
 namespace Daltedor.Utils
 {
@@ -23,9 +22,9 @@ namespace Daltedor.Utils
             try
             {
                 // When the culture reports OEM code page 1, entry names are encoded with code page
-                // 850. ZipConstants.DefaultCodePage is static, so this stays in effect for later
+                // 850. ZipStrings.CodePage is static, so this stays in effect for later
                 // archives in the process.
-                if (Thread.CurrentThread.CurrentCulture.TextInfo.OEMCodePage == 1) ZipConstants.DefaultCodePage = 850;
+                if (Thread.CurrentThread.CurrentCulture.TextInfo.OEMCodePage == 1) ZipStrings.CodePage = 850;
                 using (ZipOutputStream zipOutputStream = new ZipOutputStream(File.Create(zipfile)))
                 {
 // setting a comression level

@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace Daltedor.Utils
 {
-    public class TextUtil
+    public static class TextUtil
     {
         /// <summary>
         /// Extra entropy passed to DPAPI; data protected with it can only be unprotected with the
@@ -36,7 +36,7 @@ namespace Daltedor.Utils
             return sb.ToString();
         }
 
-        public static string DoubleAmpersand(string str)
+        public static string DoubleAmpersand(this string str)
         {
             // WinForms captions treat a single & as a mnemonic marker, so it is doubled to show
             // literally.
@@ -95,7 +95,7 @@ namespace Daltedor.Utils
             return Convert.ToBase64String(encryptedData);
         }
 
-        public static void WrapCtrlTextToPreferredSize(Control ctrl)
+        public static void WrapCtrlTextToPreferredSize(this Control ctrl)
         {
             var splitors = new[] { ' ', '\t', ',', '.', ';' };
             string allText = ctrl.Text;

@@ -26,7 +26,6 @@ using org.eclipse.core.runtime;
 using org.eclipse.core.runtime.jobs;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.graphics;
-using org.eclipse.swt.printing;
 using org.eclipse.swt.widgets;
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 {

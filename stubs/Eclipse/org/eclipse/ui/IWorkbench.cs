@@ -22,7 +22,7 @@ namespace org.eclipse.ui
         int getWorkbenchWindowCount();
         IWorkbenchWindow[] getWorkbenchWindows();
         bool isClosing();
-        IWorkbenchWindow openWorkbenchWindow(object input);
-        IWorkbenchWindow openWorkbenchWindow(string perspectiveId, object input);
+        IWorkbenchWindow openWorkbenchWindow(org.eclipse.core.runtime.IAdaptable input);
+        IWorkbenchWindow openWorkbenchWindow(string perspectiveId, org.eclipse.core.runtime.IAdaptable input);
     }
 }

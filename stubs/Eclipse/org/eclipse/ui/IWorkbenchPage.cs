@@ -16,7 +16,7 @@ namespace org.eclipse.ui
 
         void activate(IWorkbenchPart part);
         IViewPart findView(string viewId);
-        object getInput();
+        org.eclipse.core.runtime.IAdaptable getInput();
         IViewPart[] getViews();
         IWorkbenchWindow getWorkbenchWindow();
         void hideView(IViewPart view);

@@ -4,5 +4,6 @@ namespace Microsoft.Office.Core
 {
     public interface CommandBar
     {
+        CommandBarControls Controls { get; }
     }
 }

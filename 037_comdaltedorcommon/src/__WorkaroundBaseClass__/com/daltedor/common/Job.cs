@@ -19,7 +19,7 @@ namespace __WorkaroundBaseClass__.com.daltedor.common
         }
         
         [global::IKVM.Attributes.HideFromJava]
-        protected override IStatus run(IProgressMonitor monitor)
+        public override IStatus run(IProgressMonitor monitor)
         {
             throw new global::java.lang.AbstractMethodError();
         }

@@ -12,7 +12,7 @@ namespace org.eclipse.swt.custom
         private readonly Content content = new Content();
         private readonly List<StyleRange> styles = new List<StyleRange>();
         private int caretOffset, selStart, selEnd, topIndex, leftMargin, rightMargin, topMargin, bottomMargin, lineSpacing,
-            indent, wrapIndent, alignment = SWT.LEFT, tabs = 8, textLimit = -1;
+            indent, wrapIndent, alignment = SWT.LEFT, tabs = 8, textLimit = -1, horizontalIndex;
         private bool editable = true, wordWrap, doubleClickEnabled = true, justify;
         private Color selectionForeground, selectionBackground, marginColor;
 
@@ -251,7 +251,7 @@ namespace org.eclipse.swt.custom
             if (offset < 0 || offset > content.text.Length) SWT.error(SWT.ERROR_INVALID_RANGE);
             int line = content.getLineAtOffset(offset), col = offset - content.getOffsetAtLine(line);
             int cw = new FontMetrics(getFont()).getAverageCharWidth();
-            return new Point(leftMargin + col * cw, topMargin + (line - topIndex) * getLineHeight());
+            return new Point(leftMargin + (col - horizontalIndex) * cw, topMargin + (line - topIndex) * getLineHeight());
         }
 
         public virtual int getOffsetAtLocation(Point point)
@@ -260,7 +260,7 @@ namespace org.eclipse.swt.custom
             if (point == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             int line = (point.y - topMargin) / System.Math.Max(1, getLineHeight()) + topIndex;
             if (point.y < topMargin || line >= content.getLineCount()) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            int cw = System.Math.Max(1, new FontMetrics(getFont()).getAverageCharWidth()), col = (point.x - leftMargin) / cw;
+            int cw = System.Math.Max(1, new FontMetrics(getFont()).getAverageCharWidth()), col = (point.x - leftMargin) / cw + horizontalIndex;
             if (point.x < leftMargin || col >= content.getLine(line).Length) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
             return content.getOffsetAtLine(line) + col;
         }
@@ -294,6 +294,8 @@ namespace org.eclipse.swt.custom
         public virtual void setTopIndex(int index) { checkWidget(); topIndex = System.Math.Max(0, System.Math.Min(index, content.getLineCount() - 1)); }
         public virtual int getTopPixel() { checkWidget(); return topIndex * getLineHeight(); }
         public virtual void setTopPixel(int pixel) { checkWidget(); setTopIndex(pixel / System.Math.Max(1, getLineHeight())); }
+        /// <summary>Scrolls so the line text starts this many (average) characters to the left; none while words wrap.</summary>
+        public virtual void setHorizontalIndex(int offset) { checkWidget(); horizontalIndex = wordWrap ? 0 : System.Math.Max(0, offset); }
         public virtual int getLeftMargin() { checkWidget(); return leftMargin; }
         public virtual void setLeftMargin(int m) { checkWidget(); leftMargin = System.Math.Max(0, m); }
         public virtual int getRightMargin() { checkWidget(); return rightMargin; }

@@ -6,6 +6,7 @@ namespace org.eclipse.swt.graphics
         public static bool DEBUG;
         private volatile bool disposed;
         protected bool tracking;
+        private readonly System.Collections.Generic.List<Resource> tracked = new System.Collections.Generic.List<Resource>();
         private Font systemFont;
         private readonly System.Collections.Generic.Dictionary<int, Color> systemColors = new System.Collections.Generic.Dictionary<int, Color>();
 
@@ -36,7 +37,23 @@ namespace org.eclipse.swt.graphics
 
         public virtual Point getDPI() => new Point(96, 96);
 
-        public virtual DeviceData getDeviceData() => new DeviceData { tracking = tracking };
+        public virtual DeviceData getDeviceData()
+        {
+            var data = new DeviceData { tracking = tracking };
+            if (tracking)
+                lock (tracked)
+                {
+                    tracked.RemoveAll(r => r.isDisposed());
+                    data.objects = tracked.ToArray();
+                }
+            return data;
+        }
+
+        /// <summary>Notes a new resource while the device was made with tracking on (read back by getDeviceData).</summary>
+        internal void track(Resource resource)
+        {
+            if (tracking) lock (tracked) tracked.Add(resource);
+        }
 
         public virtual FontData[] getFontList(string faceName, bool scalable) =>
             new[] { new FontData(faceName ?? "Segoe UI", 9, SWT.NORMAL) };

@@ -11,6 +11,7 @@ namespace org.eclipse.swt.graphics
         {
             this.device = device ?? Device.getDeviceOrDefault();
             if (this.device == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
+            this.device.track(this);
         }
 
         public virtual Device getDevice()

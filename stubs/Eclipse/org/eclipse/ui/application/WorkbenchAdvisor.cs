@@ -32,7 +32,7 @@ namespace org.eclipse.ui.application
 
         public abstract string getInitialWindowPerspectiveId();
 
-        public virtual object getDefaultPageInput() => null;
+        public virtual org.eclipse.core.runtime.IAdaptable getDefaultPageInput() => null;
 
         /// <summary>Opens the first window on the initial perspective; false would end the workbench.</summary>
         public virtual bool openWindows()

@@ -122,10 +122,10 @@ namespace org.eclipse.ui.@internal
 
         public int getWorkbenchWindowCount() => windows.Count;
 
-        public IWorkbenchWindow openWorkbenchWindow(object input) => openWorkbenchWindow(advisor.getInitialWindowPerspectiveId(), input);
+        public IWorkbenchWindow openWorkbenchWindow(org.eclipse.core.runtime.IAdaptable input) => openWorkbenchWindow(advisor.getInitialWindowPerspectiveId(), input);
 
         /// <summary>Creates a window (through the window advisor), gives it a page on the perspective and opens it.</summary>
-        public IWorkbenchWindow openWorkbenchWindow(string perspectiveId, object input)
+        public IWorkbenchWindow openWorkbenchWindow(string perspectiveId, org.eclipse.core.runtime.IAdaptable input)
         {
             var window = new WorkbenchWindow(this, windows.Count + 1);
             windows.Add(window);

@@ -11,7 +11,7 @@ namespace org.eclipse.ui.@internal
     public class WorkbenchPage : java.lang.Object, IWorkbenchPage
     {
         private readonly WorkbenchWindow window;
-        private readonly object input;
+        private readonly org.eclipse.core.runtime.IAdaptable input;
         private readonly Composite composite;
         private readonly PerspectiveDescriptor perspective;
         private readonly List<IViewPart> parts = new List<IViewPart>();
@@ -19,7 +19,7 @@ namespace org.eclipse.ui.@internal
         private readonly ListenerList partListeners = new ListenerList();
         private IWorkbenchPart activePart;
 
-        internal WorkbenchPage(WorkbenchWindow window, string perspectiveId, object input, Composite composite)
+        internal WorkbenchPage(WorkbenchWindow window, string perspectiveId, org.eclipse.core.runtime.IAdaptable input, Composite composite)
         {
             this.window = window;
             this.input = input;
@@ -47,7 +47,7 @@ namespace org.eclipse.ui.@internal
             if (activePart == null && parts.Count > 0) activate(parts[0]);
         }
 
-        public object getInput() => input;
+        public org.eclipse.core.runtime.IAdaptable getInput() => input;
 
         public IWorkbenchWindow getWorkbenchWindow() => window;
 

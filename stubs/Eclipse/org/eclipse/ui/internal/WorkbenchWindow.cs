@@ -53,7 +53,7 @@ namespace org.eclipse.ui.@internal
         }
 
         /// <summary>The window advisor's pre-open step, the shell, the action bars, the contents and the page.</summary>
-        internal void create(string perspectiveId, object input)
+        internal void create(string perspectiveId, org.eclipse.core.runtime.IAdaptable input)
         {
             windowAdvisor = workbench.getAdvisor().createWorkbenchWindowAdvisor(windowConfigurer);
             windowAdvisor.preWindowOpen();

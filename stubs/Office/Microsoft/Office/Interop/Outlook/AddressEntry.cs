@@ -4,6 +4,7 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public interface AddressEntry
     {
+        string ID { get; }
         string Name { get; }
         string Address { get; }
         string Type { get; }

@@ -20,6 +20,8 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly LanguageSettingsClass _language = new LanguageSettingsClass();
 
         public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+        public event ApplicationEvents_11_AttachmentContextMenuDisplayEventHandler AttachmentContextMenuDisplay;
+        public event ApplicationEvents_11_ItemContextMenuDisplayEventHandler ItemContextMenuDisplay;
 
         /// <summary>Starts Outlook on a fresh mailbox of the given user (by default the logged-on user), kept on Exchange or not.</summary>
         public ApplicationClass(string userName = null, string smtpAddress = null, bool exchange = false)

@@ -4,5 +4,7 @@ namespace Microsoft.Office.Interop.Outlook
     public interface ApplicationEvents_11_Event
     {
         event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+        event ApplicationEvents_11_AttachmentContextMenuDisplayEventHandler AttachmentContextMenuDisplay;
+        event ApplicationEvents_11_ItemContextMenuDisplayEventHandler ItemContextMenuDisplay;
     }
 }

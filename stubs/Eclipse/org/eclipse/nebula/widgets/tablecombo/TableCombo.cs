@@ -81,6 +81,10 @@ namespace org.eclipse.nebula.widgets.tablecombo
 
         public virtual Text getTextControl() => text;
 
+        public virtual string getText() => text.getText();
+
+        public virtual void setText(string @string) => text.setText(@string);
+
         public virtual int getItemCount() => table.getItemCount();
 
         public virtual int getSelectionIndex() => table.getSelectionIndex();

@@ -1,0 +1,5 @@
+// Stand-in for Microsoft.Office.Interop.Outlook.ApplicationEvents_11_ItemContextMenuDisplayEventHandler (the Outlook object model; Outlook is the host program).
+namespace Microsoft.Office.Interop.Outlook
+{
+    public delegate void ApplicationEvents_11_ItemContextMenuDisplayEventHandler(Microsoft.Office.Core.CommandBar CommandBar, Selection Selection);
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.daltedor.configurations;
+using Daltedor.Harmony;
+using Daltedor.Harmony.AddIn;
+using Daltedor.Harmony.AddIn.Utils;
+using Extensibility;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Outlook;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Harmony.Tests.AddIn
+{
+    /// <summary>
+    /// The COM add-in as the Outlook stand-in starts it, its ribbon, and the module list it loads
+    /// from Modules.xml and the Addins registry key. The add-in keeps its settings in the user's
+    /// registry under Software\Daltedor, which is removed afterwards when a test made it. (Init
+    /// itself is not reached: its first steps call the Windows user32 library, which Mono lacks.)
+    /// </summary>
+    public class AddInStartTests : IDisposable
+    {
+        private const string SharePointGuid = "{AE725767-D442-496E-867D-4650BD155BF5}";
+        private const string GoogleDocsGuid = "{6B4F2C2A-5D0B-4C43-9E0E-2F4D8E5C1A77}";
+        private const string AddinsKey = @"Software\Daltedor\Harmony\Addins";
+        private readonly bool _hadDaltedorKey = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor") != null;
+        private readonly List<string> _registered = new List<string>();
+        private readonly ApplicationClass _outlook = new ApplicationClass();
+
+        public void Dispose()
+        {
+            _outlook.Quit();
+            foreach (var name in _registered)
+                Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + @"\" + name, false);
+            BaseConfigurationElement.InitializeSettingsProvider(new com.daltedor.settings.EmptySettings(), false);
+            if (!_hadDaltedorKey)
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor", false);
+        }
+
+        /// <summary>An entry under the Addins key, as a module installer writes it.</summary>
+        private void RegisterModule(string name, string version, string guid, string friendlyName = null)
+        {
+            _registered.Add(name);
+            using (var key = Registry.CurrentUser.CreateSubKey(AddinsKey + @"\" + name))
+            {
+                key.SetValue("Assembly", "TestModules");
+                key.SetValue("FriendlyName", friendlyName ?? name);
+                key.SetValue("Path", @"C:\Modules\TestModules.dll");
+                key.SetValue("Type", "Test.Module");
+                key.SetValue("Version", version);
+                key.SetValue("Guid", guid);
+            }
+        }
+
+        private class OtherAddIn : IDTExtensibility2
+        {
+            public void OnConnection(object application, ext_ConnectMode mode, object addIn, ref Array custom) { }
+            public void OnDisconnection(ext_DisconnectMode mode, ref Array custom) { }
+            public void OnAddInsUpdate(ref Array custom) { }
+            public void OnStartupComplete(ref Array custom) { }
+            public void OnBeginShutdown(ref Array custom) { }
+        }
+
+        private class Entry : COMAddIn
+        {
+            public string ProgId { get { return "Daltedor.HarmonyAddIn"; } }
+            public string Guid { get { return SharePointGuid; } }
+            public bool Connect { get; set; }
+        }
+
+        private class Ribbon : IRibbonUI
+        {
+            public int Invalidated;
+            public void Invalidate() { Invalidated++; }
+        }
+
+        private class Control : IRibbonControl
+        {
+            public Control(string id) { Id = id; }
+            public string Id { get; private set; }
+            public object Context { get { return null; } }
+            public string Tag { get { return null; } }
+        }
+
+        private class Item : RibbonButtonBase
+        {
+            public readonly List<string> Actions = new List<string>();
+            public Item(IHarmony harmony, string id) : base(harmony, id) { }
+            public override void OnAction(IRibbonControl control, bool pressed) { Actions.Add(control.Id); }
+            public override UsageInfo GetUsageInfoVisibility() { return null; }
+        }
+
+        [Fact]
+        public void WithTheOtherPackageAddInConnected_TheOneOfTheNewestModuleRuns_AndThisOneStaysIdle()
+        {
+            RegisterModule("SharePoint", "1.0", SharePointGuid);
+            RegisterModule("GoogleDocs", "2.0", GoogleDocsGuid);
+            _outlook.OpenExplorer();
+            _outlook.ConnectAddIn(new OtherAddIn(), "Daltedor.GoogleDocsAddIn", GoogleDocsGuid);
+            var addin = new HarmonyAddIn();
+
+            var entry = _outlook.ConnectAddIn(addin, "Daltedor.HarmonyAddIn", SharePointGuid);
+
+            Assert.True(entry.Connect);
+            Assert.False(addin.ShouldBeLoaded);
+            Assert.Null(addin.Modules);
+            Assert.False(addin.HarmonyGroup_Visible(new Control("HarmonyGroup")));
+        }
+
+        [Fact]
+        public void Ribbon_IsServedPerWindowKindWithTheProductName_AndControlsReachTheItemOfTheirId()
+        {
+            var addin = new HarmonyAddIn();
+            Array custom = new object[0];
+            addin.OnConnection(_outlook, ext_ConnectMode.ext_cm_Startup, new Entry(), ref custom);
+            var ribbon = new Ribbon();
+            addin.Ribbon_Load(ribbon);
+
+            var productName = addin.ConfigurationProvider.BrandingConfiguration.ProductName;
+            var explorerUi = addin.GetCustomUI("Microsoft.Outlook.Explorer");
+            Assert.Contains("label=\"" + productName + "\"", explorerUi);
+            Assert.Contains("id=\"SaveMessageMenu\"", explorerUi);
+            Assert.Contains("id=\"CheckSaveMessageButton_NewMail__btn\"", addin.GetCustomUI("Microsoft.Outlook.Mail.Compose"));
+            Assert.Equal(string.Empty, addin.GetCustomUI("Microsoft.Outlook.Contact"));
+
+            var menuButton = new Item(addin, "SaveMessageMenuButton");
+            var menu = new Item(addin, "SaveMessageMenu");
+            addin.RegisterRibbonItem(menuButton);
+            addin.RegisterRibbonItem(menu);
+            addin.RegisterRibbonItem(new ShowHarmonyButton(addin));
+            addin.Button_Action(new Control("SaveMessageMenuButton_Recent_0d2c_Folder"));
+            addin.Button_Action(new Control("SaveMessageMenu"));
+            addin.Button_Action(new Control("SaveMessageMenuX"));
+            addin.Invalidate();
+
+            Assert.Equal(new[] { "SaveMessageMenuButton_Recent_0d2c_Folder" }, menuButton.Actions);
+            Assert.Equal(new[] { "SaveMessageMenu" }, menu.Actions);
+            Assert.Equal("Show Sidebar", addin.Button_Label(new Control("ShowHarmony")));
+            Assert.Same(menu, addin.GetRibbonItemById("SaveMessageMenu"));
+            Assert.Equal(1, ribbon.Invalidated);
+        }
+
+        [Fact]
+        public void ModuleInfos_AreSortedByVersion_SameModuleOnceUnlessNamesAreMangled_AndModulesXmlNamesTheSpinModule()
+        {
+            var xml = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(xml, "<Modules>" +
+                "<ModuleInfo Assembly='A' Type='T.One' FriendlyName='One' Version='2.5' Guid='" + SharePointGuid + "'/>" +
+                "<ModuleInfo Assembly='A' Type='T.Two' FriendlyName='Two' Version='no version'/></Modules>");
+            RegisterModule("TestOne", "1.0", GoogleDocsGuid, "Docs");
+            RegisterModule("TestTwo", "1", GoogleDocsGuid, "Docs");
+            try
+            {
+                var infos = ModuleInfoLoader.GetModuleInfos(xml, true, false).Where(i => i.Assembly == "A" || i.Assembly == "TestModules").ToList();
+                Assert.Equal(new[] { "Two", "Docs", "One" }, infos.Select(i => i.FriendlyName));
+                Assert.Equal(new Version(0, 0), infos[0].ModuleVersion);
+                Assert.Equal(ModuleScope.User, infos[1].Scope);
+                Assert.Equal(@"C:\Modules", infos[1].Path.Replace('/', '\\'));
+
+                var mangled = ModuleInfoLoader.GetModuleInfos(xml, true, true).Where(i => i.Assembly == "TestModules").ToList();
+                Assert.Equal(2, mangled.Count);
+                Assert.Equal(2, mangled.Select(i => i.FriendlyName).Distinct().Count());
+            }
+            finally
+            {
+                File.Delete(xml);
+            }
+
+            var shipped = Path.Combine(Path.GetDirectoryName(typeof(HarmonyAddIn).Assembly.Location), "Resources", "Modules.xml");
+            var spin = ModuleInfoLoader.GetModuleInfos(shipped, true, false).Single(i => i.Assembly == "Harmony");
+            var type = System.Reflection.Assembly.Load(spin.Assembly).GetType(spin.Type, true);
+            Assert.True(typeof(IModule).IsAssignableFrom(type));
+        }
+    }
+}

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
+using com.daltedor.configurations;
+using com.daltedor.obvaro.bridge.outlook;
+using com.daltedor.settings;
+using Daltedor.Harmony;
+using Daltedor.Harmony.SpinMoudle;
+using BrandingConfiguration = Daltedor.Harmony.Preferences.BrandingConfiguration;
+using Module = Daltedor.Harmony.SpinMoudle.Module;
+using IConfigurationProvider = Daltedor.Harmony.Preferences.IConfigurationProvider;
+using Microsoft.Office.Interop.Outlook;
+using Xunit;
+
+namespace Harmony.Tests.AddIn
+{
+    /// <summary>
+    /// The SharePoint module talking to the sidebar engine without the engine: the engine's
+    /// listeners are played by handlers registered in the bridge the way the engine registers
+    /// them (slot 0 for its main listener, a window listener id for each sidebar).
+    /// </summary>
+    [Collection("SidebarMessageBridge")]
+    public class SpinModuleTests : IDisposable
+    {
+        private readonly Dictionary<long, Engine> _listeners = new Dictionary<long, Engine>();
+
+        static SpinModuleTests()
+        {
+            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
+        }
+
+        public void Dispose()
+        {
+            foreach (long owner in _listeners.Keys)
+                SidebarMessageBridge.RemoveHandler(owner);
+        }
+
+        [Fact]
+        public void LinkValidation_AsksTheEngineWhetherItKnowsTheLink()
+        {
+            var engine = Listen(0, ("ISKNOWNLINK", p => p[0].Contains("/sites/team") ? "1" : "0"));
+            var validator = new SPLinkValidator();
+
+            Assert.True(validator.LinkValid("https://contoso.example/sites/team/doc.docx"));
+            Assert.False(validator.LinkValid("https://elsewhere.example/doc.docx"));
+            Assert.False(validator.LinkValid(""));
+            Assert.Equal(2, engine.Calls.Count);
+            Assert.Equal(new[] { "https://contoso.example/sites/team/doc.docx" }, engine.Calls[0].Item2);
+        }
+
+        [Fact]
+        public void LicenseInformation_TrialExpiredGraceAndAboutBoxRules()
+        {
+            var harmony = Harmony(new ApplicationClass());
+            string product = harmony.ConfigurationProvider.BrandingConfiguration.ProductName;
+            string edition = BrandingConfiguration.Edition;
+            var manager = (ILicenseManager)Activator.CreateInstance(typeof(Module).Assembly.GetType("Daltedor.Harmony.SpinMoudle.LicenseManager"),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { harmony, null, "SharePoint" }, null);
+
+            // Without the engine there is no licence source: the module counts as disabled.
+            Assert.True(manager.ShouldBeDisabled());
+            Assert.Equal("", manager.GetLicenseInformation(false));
+            Assert.Equal(edition, manager.GetLicenseInformation(true));
+
+            // The engine answers "licensed,daysToExpire,evaluation,downgraded".
+            string reply = null;
+            Listen(0, ("GETPRODUCTLICENSEINFORMATION", p => reply));
+            Func<string, bool, string> info = (r, aboutBox) => { reply = r; return manager.GetLicenseInformation(aboutBox); };
+
+            string trial = info("True,10,True,False", false);
+            string registered = info("True,10,False,False", false);
+            Assert.Contains(product, trial);
+            Assert.NotEqual(trial, registered);
+            string expiredTrial = info("False,10,True,False", false);
+            Assert.Contains(trial, expiredTrial);
+            Assert.NotEqual(trial, expiredTrial);
+            string expiredSubscription = info("False,10,False,True", false);
+            Assert.DoesNotContain(trial, expiredSubscription);
+            Assert.Equal(expiredSubscription, info("False,-3,True,False", false)); // past the date: not registered
+
+            Assert.Contains(DateTime.Now.AddDays(10).ToShortDateString(), info("True,10,True,False", true));
+            Assert.Equal(edition, info("True,10,False,False", true));
+            Assert.NotEqual(edition, info("False,10,True,False", true));
+
+            reply = "False,-40,False,True"; // downgraded subscription past its 30-day grace
+            Assert.True(manager.ShouldBeDisabled());
+            reply = "False,-20,False,True";
+            Assert.False(manager.ShouldBeDisabled());
+        }
+
+        [Fact]
+        public void EngineCommand_WithResultIsAnsweredToTheAskingListener()
+        {
+            var app = new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true);
+            var module = new Module();
+            GC.SuppressFinalize(module);
+            var listener = (InboundMessageListener)FormatterServices.GetUninitializedObject(typeof(InboundMessageListener));
+            GC.SuppressFinalize(listener);
+            Set(listener, "_module", module);
+            Set(listener, "_harmony", Harmony(app));
+            Set(listener, "_application", app);
+            var window = Listen(42, ("MessageWithResult-7", p => ""), ("MessageWithResult-8", p => ""));
+
+            Receive(listener, "MessageWithResult", "GetCurrentUserEmailAddress", "MessageWithResult-7", "42");
+            Receive(listener, "MessageWithResult", "NoSuchCommand", "MessageWithResult-8", "42", "x");
+
+            Assert.Equal(new[] { "dana@contoso.example" }, window.Calls[0].Item2);
+            Assert.Equal("MessageWithResult-8", window.Calls[1].Item1);
+            Assert.Equal(new[] { "" }, window.Calls[1].Item2);
+        }
+
+        [Fact]
+        public void UsageReport_PostsTheUsersUsageAndKeepsTheStatusTheServerReturns()
+        {
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/status/";
+            port.Stop();
+            Daltedor.Harmony.Config.HarmonyConfig.EntRestServiceURlDefault = url;
+            string request = null;
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add(url);
+                server.Start();
+                var answered = server.GetContextAsync().ContinueWith(t =>
+                {
+                    using (var body = new System.IO.StreamReader(t.Result.Request.InputStream))
+                        request = body.ReadToEnd();
+                    byte[] reply = System.Text.Encoding.UTF8.GetBytes("{\"status\":\"disabled\"}");
+                    t.Result.Response.OutputStream.Write(reply, 0, reply.Length);
+                    t.Result.Response.Close();
+                });
+                var registration = Proxy<IRegistrationManager>(new Dictionary<string, object> { { "InstallGuid", "guid-1" } });
+
+                new UsageReporter(Harmony(new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true)), registration);
+
+                Assert.True(answered.Wait(20000));
+                for (int i = 0; i < 100 && Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus != "disabled"; i++)
+                    System.Threading.Thread.Sleep(50);
+            }
+            try
+            {
+                Assert.Contains("\"dana@contoso.example\"", request);
+                Assert.Contains("\"guid-1\"", request);
+                Assert.Equal("disabled", Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus);
+            }
+            finally
+            {
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony", true))
+                    if (key != null)
+                        key.DeleteValue("IP Server Status", false);
+            }
+        }
+
+        private static void Receive(InboundMessageListener listener, params string[] message)
+        {
+            typeof(InboundMessageListener).GetMethod("OnMessage", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null)
+                .Invoke(listener, new object[] { string.Join("\uFFF1", message) });
+        }
+
+        private static void Set(object target, string field, object value)
+        {
+            typeof(InboundMessageListener).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        private Engine Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
+        {
+            var engine = new Engine();
+            foreach (var a in answers)
+                engine.Answers[a.Name] = a.Answer;
+            SidebarMessageBridge.SetHandler(owner, engine);
+            _listeners[owner] = engine;
+            return engine;
+        }
+
+        private static IHarmony Harmony(Application app)
+        {
+            ISettingsProvider settings = new EmptySettings();
+            var config = Proxy<IConfigurationProvider>(new Dictionary<string, object> {
+                { "BrandingConfiguration", new BrandingConfiguration(settings, false) }, { "Settings", settings } });
+            return Proxy<IHarmony>(new Dictionary<string, object> { { "Application", app }, { "ConfigurationProvider", config } });
+        }
+
+        private static T Proxy<T>(IDictionary<string, object> values)
+        {
+            return (T)new Answering(typeof(T), values).GetTransparentProxy();
+        }
+
+        /// <summary>
+        /// An engine listener: answers the messages it knows and records every call.
+        /// </summary>
+        private class Engine : ISidebarMessageBridge
+        {
+            public readonly Dictionary<string, Func<string[], string>> Answers = new Dictionary<string, Func<string[], string>>();
+            public readonly List<Tuple<string, string[]>> Calls = new List<Tuple<string, string[]>>();
+
+            public IDirectMessage GetDirectMessageHandler(string msgName)
+            {
+                return Answers.ContainsKey(msgName) ? new Message(this, msgName) : null;
+            }
+
+            private class Message : IDirectMessage
+            {
+                private readonly Engine _engine;
+                private readonly string _name;
+
+                public Message(Engine engine, string name)
+                {
+                    _engine = engine;
+                    _name = name;
+                }
+
+                public string Handle(string[] msgsParams)
+                {
+                    _engine.Calls.Add(Tuple.Create(_name, msgsParams));
+                    return _engine.Answers[_name](msgsParams);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Answers the named properties with the given values and other members with defaults.
+        /// </summary>
+        private class Answering : RealProxy
+        {
+            private readonly IDictionary<string, object> _values;
+
+            public Answering(Type type, IDictionary<string, object> values) : base(type) { _values = values; }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                string name = call.MethodName.StartsWith("get_") ? call.MethodName.Substring(4) : call.MethodName;
+                Type type = ((MethodInfo)call.MethodBase).ReturnType;
+                object value;
+                if (!_values.TryGetValue(name, out value) && type.IsValueType && type != typeof(void))
+                    value = Activator.CreateInstance(type);
+                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
