@@ -49,7 +49,7 @@ namespace com.daltedor.common
 		public static bool supportsWebDav(string customerVersion)
 		{
 			global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
-			global::com.daltedor.common.win32.prefs.IPreferences[] array = global::com.daltedor.common.win32.prefs.RegistryPreferences.cft;
+			global::com.daltedor.common.win32.prefs.IPreferences[] array = global::com.daltedor.common.win32.prefs.RegistryPreferences.acrobatRoot;
 			global::com.daltedor.common.win32.prefs.IPreferences[] array2 = array;
 			int num = array2.Length;
 			for (int i = 0; i < num; i++)

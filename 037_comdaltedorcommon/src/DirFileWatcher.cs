@@ -65,6 +65,11 @@ namespace com.daltedor.common {
 
             private string[] _changes;
 
+            internal RunListenersJob(DirFileWatcher watcher, bool noThrow, string[] changes) : base(noThrow){
+                this._watcher = watcher;
+                this._changes = changes;
+            }
+
             protected internal override void run(){
                 this._watcher.runListeners(this._changes);
             }

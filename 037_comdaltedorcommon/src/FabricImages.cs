@@ -2504,15 +2504,15 @@ namespace com.daltedor.common
 		{
 			FabricImages fabricImages = this;
 			// The key keeps the requested size, and zero or below still falls back to 16 when the
-			// key is used. Sized keys always use ImgType.Normal, so a menu or toolbar variant at a
+			// key is used. Sized keys always use ImgType.General, so a menu or toolbar variant at a
 			// custom size cannot be reached through this key.
 			return new FabricImages.SizedImageKey(this, fabricImages, size);
 		}
 
 		public ImageKey forMenu(bool isCtxMenu)
 		{
-			// With false the constant itself is returned, so the image comes out as ImgType.Normal
-			// and not ImgType.Menu.
+			// With false the constant itself is returned, so the image comes out as ImgType.General
+			// and not ImgType.CtxMenu.
 			return isCtxMenu ? this.forMenu() : this;
 		}
 
@@ -2547,7 +2547,7 @@ namespace com.daltedor.common
 			});
 			// The provider recolours this constant's default-size, Normal, enabled image. A
 			// coloured icon therefore always has the size and type that getImage() gives.
-			return ImgCache.getInstance().getImage(imageKey, 1.0, false, ImgType.Normal, true, new FabricImages.ColoredImageProvider(this, color));
+			return ImgCache.getInstance().getImage(imageKey, 1.0, false, ImgType.General, true, new FabricImages.ColoredImageProvider(this, color));
 		}
 
 		public Image getImage()
@@ -2558,7 +2558,7 @@ namespace com.daltedor.common
 
 		public Image getImage(int initialSize)
 		{
-			return this.getImage(initialSize, ImgType.Normal);
+			return this.getImage(initialSize, ImgType.General);
 		}
 
 		public Image getImage(int initialSize, ImgType type)
@@ -2597,7 +2597,7 @@ namespace com.daltedor.common
 		{
 			// Looks up by exact constant name and loads the default size, Normal type, enabled.
 			// Returns null for an unknown name.
-			return FabricImages.getImage(imageKey, -1, ImgType.Normal, true);
+			return FabricImages.getImage(imageKey, -1, ImgType.General, true);
 		}
 
 		public Image getDisabledImage()
@@ -2608,7 +2608,7 @@ namespace com.daltedor.common
 
 		public Image getDisabledImage(int initialSize)
 		{
-			return this.getDisabledImage(initialSize, ImgType.Normal);
+			return this.getDisabledImage(initialSize, ImgType.General);
 		}
 
 		public Image getDisabledImage(int initialSize, ImgType type)
@@ -2622,7 +2622,7 @@ namespace com.daltedor.common
 		{
 			// Looks up by exact constant name and loads the default-size, Normal, disabled
 			// variant. Returns null for an unknown name.
-			return FabricImages.getImage(imageKey, -1, ImgType.Normal, false);
+			return FabricImages.getImage(imageKey, -1, ImgType.General, false);
 		}
 
 		public ImageDescriptor getDescriptor()
@@ -2633,7 +2633,7 @@ namespace com.daltedor.common
 
 		public ImageDescriptor getDescriptor(int initialSize)
 		{
-			return this.getDescriptor(initialSize, ImgType.Normal);
+			return this.getDescriptor(initialSize, ImgType.General);
 		}
 
 		public ImageDescriptor getDescriptor(ImgType type)
@@ -2650,8 +2650,8 @@ namespace com.daltedor.common
 		private ImageDescriptor getDescriptor(int initialSize, ImgType type, bool isEnabled)
 		{
 			// Same size rule as getImage: zero or below becomes the constant's default of 16.
-			// Example: getDescriptor(32, ImgType.Menu, true) asks for 32, and getDescriptor(-1,
-			// ImgType.Menu, true) asks for 16.
+			// Example: getDescriptor(32, ImgType.CtxMenu, true) asks for 32, and getDescriptor(-1,
+			// ImgType.CtxMenu, true) asks for 16.
 			return this._type.getDescriptor(base.toString(), (initialSize > 0) ? initialSize : this._size, type, isEnabled);
 		}
 
@@ -2659,7 +2659,7 @@ namespace com.daltedor.common
 		{
 			// Looks up by exact constant name with the default size, enabled. Returns null for an
 			// unknown name.
-			return FabricImages.getDescriptor(imageKey, ImgType.Normal);
+			return FabricImages.getDescriptor(imageKey, ImgType.General);
 		}
 
 		public static ImageDescriptor getDescriptor(string imageKey, ImgType type)
@@ -2682,21 +2682,21 @@ namespace com.daltedor.common
 
 		public ImageDescriptor getDisabledDescriptor()
 		{
-			// Chain: getDisabledDescriptor(ImgType.Normal), then getDisabledDescriptor(-1,
+			// Chain: getDisabledDescriptor(ImgType.General), then getDisabledDescriptor(-1,
 			// Normal), then getDescriptor(-1, Normal, false). So the default size applies.
-			return this.getDisabledDescriptor(ImgType.Normal);
+			return this.getDisabledDescriptor(ImgType.General);
 		}
 
 		public ImageDescriptor getDisabledDescriptor(int initialSize)
 		{
-			return this.getDisabledDescriptor(initialSize, ImgType.Normal);
+			return this.getDisabledDescriptor(initialSize, ImgType.General);
 		}
 
 		public static ImageDescriptor getDisabledDescriptor(string imageKey)
 		{
 			// Looks up by exact constant name and builds the default-size, Normal, disabled
 			// descriptor. Returns null for an unknown name.
-			return FabricImages.getDescriptor(imageKey, -1, ImgType.Normal, false);
+			return FabricImages.getDescriptor(imageKey, -1, ImgType.General, false);
 		}
 
 		public ImageDescriptor getDisabledDescriptor(ImgType type)
@@ -3263,7 +3263,7 @@ namespace com.daltedor.common
 
 			public virtual Image getImage(string name, int size)
 			{
-				return this.getImage(name, size, ImgType.Normal);
+				return this.getImage(name, size, ImgType.General);
 			}
 
 			public virtual Image getImage(string name, ImgType type)
@@ -3293,7 +3293,7 @@ namespace com.daltedor.common
 
 			public virtual ImageKey getImageKey(string name, int size)
 			{
-				return this.getImageKey(name, size, ImgType.Normal);
+				return this.getImageKey(name, size, ImgType.General);
 			}
 
 			public virtual ImageKey getImageKey(string name, int size, ImgType type)
@@ -3606,7 +3606,7 @@ namespace com.daltedor.common
 			}
 		}
 		/// <summary>
-		/// Key for toolbar use. It always asks for ImgType.Toolbar at the constant's default size,
+		/// Key for toolbar use. It always asks for ImgType.ToolBar at the constant's default size,
 		/// since every call passes -1 or nothing.
 		/// </summary>
 		internal class ToolbarImageKey :  ImageKey
@@ -3616,23 +3616,23 @@ namespace com.daltedor.common
 			/// </summary>
 			public virtual Image getImage()
 			{
-				return this.image.getImage(ImgType.Toolbar);
+				return this.image.getImage(ImgType.ToolBar);
 			}
 
 			public virtual ImageDescriptor getDescriptor()
 			{
-				return this.image.getDescriptor(ImgType.Toolbar);
+				return this.image.getDescriptor(ImgType.ToolBar);
 			}
 
 			public virtual Image getDisabledImage()
 			{
 				// -1 selects the default size; only the enabled flag differs from getImage.
-				return this.image.getDisabledImage(-1, ImgType.Toolbar);
+				return this.image.getDisabledImage(-1, ImgType.ToolBar);
 			}
 
 			public virtual ImageDescriptor getDisabledDescriptor()
 			{
-				return this.image.getDisabledDescriptor(-1, ImgType.Toolbar);
+				return this.image.getDisabledDescriptor(-1, ImgType.ToolBar);
 			}
 
 			/// <summary>
@@ -3649,7 +3649,7 @@ namespace com.daltedor.common
 			private FabricImages image;
 		}
 		/// <summary>
-		/// Key for menu use. It always asks for ImgType.Menu at the constant's default size, since
+		/// Key for menu use. It always asks for ImgType.CtxMenu at the constant's default size, since
 		/// every call passes -1 or nothing.
 		/// </summary>
 		internal class MenuImageKey :  ImageKey
@@ -3659,23 +3659,23 @@ namespace com.daltedor.common
 			/// </summary>
 			public virtual Image getImage()
 			{
-				return this.image.getImage(ImgType.Menu);
+				return this.image.getImage(ImgType.CtxMenu);
 			}
 
 			public virtual ImageDescriptor getDescriptor()
 			{
-				return this.image.getDescriptor(ImgType.Menu);
+				return this.image.getDescriptor(ImgType.CtxMenu);
 			}
 
 			public virtual Image getDisabledImage()
 			{
 				// -1 selects the default size; only the enabled flag differs from getImage.
-				return this.image.getDisabledImage(-1, ImgType.Menu);
+				return this.image.getDisabledImage(-1, ImgType.CtxMenu);
 			}
 
 			public virtual ImageDescriptor getDisabledDescriptor()
 			{
-				return this.image.getDisabledDescriptor(-1, ImgType.Menu);
+				return this.image.getDisabledDescriptor(-1, ImgType.CtxMenu);
 			}
 
 			/// <summary>
@@ -3717,7 +3717,7 @@ namespace com.daltedor.common
 			private Color color;
 		}
 		/// <summary>
-		/// Key for a fixed size. It always uses ImgType.Normal, and zero or below falls back to the
+		/// Key for a fixed size. It always uses ImgType.General, and zero or below falls back to the
 		/// default of 16.
 		/// </summary>
 		internal class SizedImageKey : java.lang.Object ,  ImageKey

@@ -11,11 +11,11 @@ namespace com.daltedor.common
         /// </summary>
         public const char Separator = (char)65521;
         
-        public static readonly string SeparatorStr;
+        public static readonly string SeparatorStr = "\uFFF1";
 
         public const char StringArraySeparator = (char)65520;
 
-        public static readonly string StringArraySeparatorStr;
+        public static readonly string StringArraySeparatorStr = "\uFFF0";
 
         string getCommandName();
         

@@ -199,7 +199,7 @@ namespace com.daltedor.common
                     image2.dispose();
                 }
             }
-            if (type == ImgType.inDark && image != null)
+            if (type == ImgType.CtxMenu && image != null)
             {
                 // The palette masks hold red in bits 8-15, green in bits 16-23 and blue in bits
                 // 24-31. A Windows COLORREF (0x00BBGGRR) shifted left by 8 therefore becomes a
@@ -243,7 +243,7 @@ namespace com.daltedor.common
             // High-resolution resources are drawn at double size, so the factor is halved. At 200%
             // DPI it becomes 1.0 and no scaling is done.
             double scaleFactor = !isHighRes ? JUIUtil.getDPIScaleFactor() : JUIUtil.getDPIScaleFactor()/2.0;
-            return getImage(FormatKey(clazz, resourceName), scaleFactor, false, ImgType.inLight, true,
+            return getImage(FormatKey(clazz, resourceName), scaleFactor, false, ImgType.General, true,
                 new ResourceStreamProvider(resourceName, clazz, resourceName));
         }
 

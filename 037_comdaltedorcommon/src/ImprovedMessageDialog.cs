@@ -25,6 +25,11 @@ namespace com.daltedor.common
 	{
 		private static IDialogMessageHook dialogHook;
 
+		/// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
+		public static void axd()
+		{
+		}
+
 		/// <summary>
 		/// A label starting with this prefix becomes a checkbox captioned with the rest, e.g.
 		/// "ImprovedMessageDialog.CheckBox:Remember" shows "Remember".
@@ -441,7 +446,7 @@ namespace com.daltedor.common
 					string text3 = hyperLinks[j];
 					// Each link is followed by a line break, and all of them go into one Hyperlink
 					// widget.
-					text2 = new StringBuilder().append(text2).append(text3).append(JTextUtil.NL).toString();
+					text2 = new StringBuilder().append(text2).append(text3).append(JTextUtil.NewLine).toString();
 				}
 				hyperlink.setText(text2);
 				hyperlink.setForeground(Display.getDefault().getSystemColor(9));

@@ -47,7 +47,7 @@ namespace com.daltedor.common
         /// <seealso cref="FontHandler"/>
         public static Font createBoldFont(Font font)
         {
-            return changeFont(font, new FontHandlerBold());
+            return changeFont(font, new ei());
         }
 
         public static Control resizeFont(Control ctrl, int shift, int style)
@@ -58,12 +58,12 @@ namespace com.daltedor.common
 
         public static Font resizeFont(Font font, int shift, int style)
         {
-            return changeFont(font, new FontHandlerResizeToNameAndStyle(shift, style));
+            return changeFont(font, new FontResize(shift, style));
         }
 
         public static Font scaleFont(Font font)
         {
-            return changeFont(font, new FontHandlerScaleFont());
+            return changeFont(font, new FontScaler());
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace com.daltedor.common
             var display = Display.getCurrent() == null ? Display.getDefault() : Display.getCurrent();
             if (display != null && !display.isDisposed())
             {
-                display.asyncExec(new DisplayExecRunnable(logger, task));
+                display.asyncExec(new dj(logger, task));
             }
         }
 
@@ -131,7 +131,7 @@ namespace com.daltedor.common
         {
             // The delayed variant goes through a job instead of the display, so it is scheduled
             // even when no display is current.
-            new DelayedExecJob(true, logger, task).schedule(delay);
+            new dk(true, logger, task).schedule(delay);
         }
 
         private static void setupJobFromExec(SecondJob job)
@@ -420,7 +420,7 @@ namespace com.daltedor.common
             }
             else
             {
-                c.addDisposeListener(new CustomDisposeListener(d));
+                c.addDisposeListener(new eb(d));
             }
         }
 
@@ -432,7 +432,7 @@ namespace com.daltedor.common
         /// <seealso cref="FontHandler"/>
         public static Font createFont(Control baseControl, bool bold, bool uline, bool italic)
         {
-            return changeFont(baseControl.getFont(), new FontHandlerStyle(uline, bold, italic));
+            return changeFont(baseControl.getFont(), new ee(uline, bold, italic));
         }
 
         /// <seealso cref="OS.COLOR_HOTLIGHT">OS.COLOR_HOTLIGHT</seealso>
@@ -480,15 +480,15 @@ namespace com.daltedor.common
                 // back to it on exit.
                 var underlineFont = createFont(sl, false, true);
 
-                sl.addMouseTrackListener(new StyledLinkMouseTrackListener(underlineFont, normalFont));
+                sl.addMouseTrackListener(new ef(underlineFont, normalFont));
             }
-            sl.addMouseListener(new StyledLinkMouseListener(listener));
+            sl.addMouseListener(new eg(listener));
 
             // Space as well as the activation keys of the listener triggers the link.
             addKeyboardActivation(sl, true, listener);
 
             setAccessibleRole(sl, ACC.ROLE_LINK);
-            sl.getAccessible().addAccessibleListener(new StyledLinkAccessibleListener(sl));
+            sl.getAccessible().addAccessibleListener(new eh(sl));
 
             return sl;
         }
@@ -512,7 +512,7 @@ namespace com.daltedor.common
         public static void setAccessibleRole(Control c, int role)
         {
             // The role is given through an accessible control listener on the control.
-            c.getAccessible().addAccessibleControlListener(new ControlClass(role));
+            c.getAccessible().addAccessibleControlListener(new AccessibleRoleAdapter(role));
         }
 
         /// <returns> Hyperlink control which doesn't have over nor active border. The mouse cursor will be set to hand</returns>
@@ -550,14 +550,14 @@ namespace com.daltedor.common
                 // enters.
                 var underlineFont = createFont(body, useBoldFont, true);
 
-                body.addMouseTrackListener(new CustomMouseTrackListener(underlineFont, normalFont));
+                body.addMouseTrackListener(new ej(underlineFont, normalFont));
             }
-            body.addMouseListener(new CustomMouseListener(listener));
+            body.addMouseListener(new ek(listener));
 
             addKeyboardActivation(body, true, listener);
 
             setAccessibleRole(body, ACC.ROLE_LINK);
-            body.getAccessible().addAccessibleListener(new CustomAccessibleListener(body));
+            body.getAccessible().addAccessibleListener(new el(body));
 
             return body;
         }
@@ -565,7 +565,7 @@ namespace com.daltedor.common
         /// <seealso cref="org.eclipse.swt.events.PaintListener.paintControl(org.eclipse.swt.events.PaintEvent)"></seealso>
         public static void setFrame(Control c, Color color, int shiftX, int shiftY)
         {
-            c.addPaintListener(new CustomPaintListener(color, shiftX, shiftY));
+            c.addPaintListener(new FramePainter(color, shiftX, shiftY));
         }
     }
 }

@@ -407,7 +407,7 @@ namespace com.daltedor.common {
         public static void setAccessibleInfo(global::org.eclipse.swt.widgets.Control c, global::System.String name, global::System.String desc) {
             // Adds a listener each time it is called. Calling it twice on one control registers
             // two listeners.
-            c.getAccessible().addAccessibleListener((global::org.eclipse.swt.accessibility.AccessibleListener)new global::com.daltedor.common.JUIUtil.eo(name, desc, c));
+            c.getAccessible().addAccessibleListener((global::org.eclipse.swt.accessibility.AccessibleListener)new global::com.daltedor.common.JUIUtil.AccessibleInfoAdapter(name, desc, c));
         }
         
         /// <summary>

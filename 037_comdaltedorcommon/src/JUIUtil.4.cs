@@ -1,31 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using com.daltedor.common;
-using com.daltedor.common.configuration;
-using com.daltedor.common.constants;
 using com.daltedor.common.controls;
-using com.daltedor.common.extensions;
-using com.daltedor.common.interfaces;
 using com.daltedor.common.jface;
-using com.daltedor.common.operation;
 using com.daltedor.common.ui;
-using com.daltedor.common.ui.trim;
-using com.daltedor.common.ui.trim.widgets;
-using com.daltedor.common.ui.utils;
-using com.daltedor.commonnative;
 using com.daltedor.configurations;
-using com.daltedor.contentlibrary.workspacecommituploader;
-using com.daltedor.contentlibrary.workspacecommituploader.wri;
 using com.daltedor.obvaro.bridge;
-using com.daltedor.obvaro.bridge.helpers;
-using com.daltedor.obvaro.bridge.multimail.managers;
 using com.daltedor.obvaro.bridge.outlook;
-using com.daltedor.obvaro.brigde.datamodel;
-using com.daltedor.obvaro.dataservice;
-using com.daltedor.settings.util;
-using com.daltedor.ua;
-using com.daltedor.ua.callback;
-using com.daltedor.ua.interfaces;
 using com.daltedor.utils;
 using com.daltedor.utils.ui;
 using ikvm.extensions;
@@ -115,7 +96,7 @@ namespace com.daltedor.common
 			// absent scroll bar is harmless.
 			if (JUIUtil.notDisposed(scroll))
 			{
-				scroll.addSelectionListener(new JUIUtil.es(ctl));
+				scroll.addSelectionListener(new JUIUtil.ScrollRedrawListener(ctl));
 			}
 		}
 
@@ -371,8 +352,8 @@ namespace com.daltedor.common
 		internal static CallerID GetCallerID()
 		{
 			// Created once on first call and reused afterwards.
-			if (JUIUtil.azp == null) JUIUtil.azp = new JUIUtil.nq();
-			return JUIUtil.azp;
+			if (JUIUtil._callerID == null) JUIUtil._callerID = new JUIUtil.CallerIdImpl();
+			return JUIUtil._callerID;
 		}
 
 		/// <summary>
@@ -380,27 +361,27 @@ namespace com.daltedor.common
 		/// into the returned array changes it for every caller.
 		/// </summary>
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static bool Is32Bit { [HideFromJava] get => JUIUtil.aze; }
+		public static bool Is32Bit { [HideFromJava] get => JUIUtil._internalFlag; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] YesNoStrings { [HideFromJava] get => JUIUtil.azf; }
+		public static string[] YesNoStrings { [HideFromJava] get => JUIUtil._yesNoLabels; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] YesAllYesNoStrings { [HideFromJava] get => JUIUtil.azg; }
+		public static string[] YesAllYesNoStrings { [HideFromJava] get => JUIUtil._buttonLabels2; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] YesAllYesNoCancelStrings { [HideFromJava] get => JUIUtil.azh; }
+		public static string[] YesAllYesNoCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels3; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] YesNoCancelStrings { [HideFromJava] get => JUIUtil.azi; }
+		public static string[] YesNoCancelStrings { [HideFromJava] get => JUIUtil._yesNoCancelLabels; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] OkStrings { [HideFromJava] get => JUIUtil.azj; }
+		public static string[] OkStrings { [HideFromJava] get => JUIUtil._buttonLabels5; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] OkCancelStrings { [HideFromJava] get => JUIUtil.azk; }
+		public static string[] OkCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels6; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] OkOkToAllCancelStrings { [HideFromJava] get => JUIUtil.azl; }
+		public static string[] OkOkToAllCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels7; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] OkSkipStrings { [HideFromJava] get => JUIUtil.azm; }
+		public static string[] OkSkipStrings { [HideFromJava] get => JUIUtil._buttonLabels8; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] OkSkipCancelStrings { [HideFromJava] get => JUIUtil.azn; }
+		public static string[] OkSkipCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels9; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		public static string[] OkOkToAllSkipCancelStrings { [HideFromJava] get => JUIUtil.azo; }
+		public static string[] OkOkToAllSkipCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels10; }
 
 
 		/// <summary>
@@ -655,6 +636,12 @@ namespace com.daltedor.common
 
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private java.lang.Runnable runnable;
+
+			internal dk(bool noThrow, java.util.logging.Logger logger, java.lang.Runnable runnable) : base(noThrow)
+			{
+				this.logger = logger;
+				this.runnable = runnable;
+			}
 
 			/// <summary>
 			/// When the job fires, the runnable is only posted to the UI thread through asyncExec,

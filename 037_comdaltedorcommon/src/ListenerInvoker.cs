@@ -309,6 +309,17 @@ namespace com.daltedor.common
 						SecondJob.bel();
 					}
 
+					internal AsyncCallJob(global::com.daltedor.common.patterns.ListenerInvoker.AsyncInvoker owner, bool noThrow, global::com.daltedor.common.patterns.ListenerInvoker next, global::java.util.logging.Logger logger, object listener, global::java.lang.reflect.Method method, object[] args)
+						: base(noThrow)
+					{
+						this.owner = owner;
+						this.next = next;
+						this.logger = logger;
+						this.listener = listener;
+						this.method = method;
+						this.args = args;
+					}
+
 					[MethodImpl(MethodImplOptions.NoInlining)]
 					[SpecialName]
 					public static void initializeClass()

@@ -91,7 +91,7 @@ namespace com.daltedor.common
                         stackTraceElement.getMethodName(),
                         java.lang.Integer.valueOf(stackTraceElement.getLineNumber())
                     }));
-                    stringBuilder.append(JTextUtil.EOL);
+                    stringBuilder.append(JTextUtil.NewLine);
                 }
                 log.log(level, stringBuilder.toString());
             }

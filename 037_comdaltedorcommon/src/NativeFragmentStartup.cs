@@ -31,8 +31,8 @@ namespace com.daltedor.common
         public static bool getRegBoolValue(string valueName, bool defaultVal)
         {
             var defaultFlag = defaultVal ? 1 : 0;
-            // The first value found wins: cfr, then cfs, then defaultVal.
-            var value = RegistryPreferences.cfr.getBoolean(valueName, RegistryPreferences.cfs.getBoolean(valueName, defaultFlag != 0));
+            // The first value found wins: the user node, then the system node, then defaultVal.
+            var value = RegistryPreferences.userRoot.getBoolean(valueName, RegistryPreferences.systemRoot.getBoolean(valueName, defaultFlag != 0));
             return value;
         }
 
@@ -44,8 +44,8 @@ namespace com.daltedor.common
             var registryPreferences = num == 0 ? null : new ProvisionedRegistrySettings();
             var mergedSettings = new MergedSettings(new UserRegistrySettings(), registryPreferences);
             Activator.setSettingsProvider(mergedSettings, num != 0);
-            RegistrySettings.cab();
-            Activator.setRegistryHKLM(new RegistrySettings(RootKey.__n342a65885e25447c31c7b416, ""));
+            com.daltedor.common.settings.RegistrySettings.cab();
+            Activator.setRegistryHKLM(new com.daltedor.common.settings.RegistrySettings(RootKey.__n342a65885e25447c31c7b416, ""));
             JUIUtil.LCID = CultureUtils.getCurrentThreadLCID();
             var lcid = JUIUtil.LCID;
             // Under IKVM the thread LCID stands; otherwise the Shell32 user LCID is used, or 0 if

@@ -58,7 +58,7 @@ namespace com.daltedor.common
 				while (iterator.hasNext())
 				{
 					global::com.daltedor.contentlibrary.KeyValue keyValue = (global::com.daltedor.contentlibrary.KeyValue)(object)iterator.next();
-					stringBuilder.append(JTextUtil.ayw);
+					stringBuilder.append(JTextUtil.NewLine);
 					stringBuilder.append(keyValue.key);
 				}
 				LOG.fine(stringBuilder.toString());
@@ -73,7 +73,7 @@ namespace com.daltedor.common
 				while (iterator.hasNext())
 				{
 					global::com.daltedor.contentlibrary.KeyValue keyValue = (global::com.daltedor.contentlibrary.KeyValue)(object)iterator.next();
-					stringBuilder.append(JTextUtil.ayw);
+					stringBuilder.append(JTextUtil.NewLine);
 					stringBuilder.append(keyValue.key);
 				}
 				LOG.fine(stringBuilder.toString());
@@ -636,14 +636,14 @@ namespace com.daltedor.common
 			// logs.
 			LOG = global::java.util.logging.Logger.getLogger(ClassLiteral<OAuthHelper>.Value.getName());
 			_postponeKMSI = new ArrayList();
-			_runningBrowser = new kj();
+			_runningBrowser = new BrowserDialogManager();
 			// SSO features are on unless both Graph info and Teams support are enabled.
 			_ssoFeaturesEnabled = (!(((BaseConfigurationElement)Office365Configuration.Office365GraphInfoEnabled).isTrue() && ((BaseConfigurationElement)Office365Configuration.SupportMicrosoftTeams).isTrue())) ? true : false;
-			if (JTextUtil.isTrue(BrowserConfiguration.akv.getProperty(RemoveLoginCookiesOnFirstRun, (global::System.String)null), true))
+			if (JTextUtil.isTrue(BrowserConfiguration.config.getProperty(RemoveLoginCookiesOnFirstRun, (global::System.String)null), true))
 			{
 				// The flag is written before the removal starts, so the removal runs at most once,
 				// even if it throws part way through.
-				BrowserConfiguration.akv.setProperty(RemoveLoginCookiesOnFirstRun, (global::System.String)null, "false");
+				BrowserConfiguration.config.setProperty(RemoveLoginCookiesOnFirstRun, (global::System.String)null, "false");
 				AzureApplicationInfo[] array = AzureApplicationInfo.getAzureApplicatios();
 				foreach (AzureApplicationInfo azureApplicationInfo in array)
 				{
@@ -676,6 +676,11 @@ namespace com.daltedor.common
 
 		internal class BrowserDialogEx : BrowserDialog
 		{
+			/// <summary>Only makes sure the class is initialized before a dialog is built.</summary>
+			internal static void prepare()
+			{
+			}
+
 			internal global::System.String _targetUrl;
 
 			internal global::System.String _cookiesUrl;

@@ -122,7 +122,7 @@ namespace com.daltedor.common
 		private void  addEffectiveTLDEntry(SubdomainNode node, System.String line)
 		{
 			// Only the text before the first split match is kept as the entry.
-			System.String tld  = JTextUtil.ayz.split((java.lang.CharSequence)line, 2)[0];
+			System.String tld  = JTextUtil.WHITESPACE_RE.split((java.lang.CharSequence)line, 2)[0];
 			for (
 				// Each entry will have all its components processed, from the end going 
 				// toward the beginning, creating additional SubdomainNode children as 

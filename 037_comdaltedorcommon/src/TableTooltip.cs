@@ -7,6 +7,7 @@ using org.eclipse.swt.@internal;
 using org.eclipse.swt.@internal.win32;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
+using com.daltedor.common.jface;
 
 
 namespace com.daltedor.common

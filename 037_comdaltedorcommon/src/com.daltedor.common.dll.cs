@@ -18,7 +18,7 @@ namespace com.daltedor.common
 
 		public static org.eclipse.swt.@internal.LONG findPreviewWindow()
 		{
-			string handleText = com.daltedor.common.win32.prefs.RegistryPreferences.INSTANCE.@get(PreviewWindowHandle, "0");
+			string handleText = com.daltedor.common.win32.prefs.RegistryPreferences.userRoot.@get(PreviewWindowHandle, "0");
 			org.eclipse.swt.@internal.LONG handle = new ExtLONG(0L);
 			try
 			{
@@ -62,7 +62,7 @@ namespace com.daltedor.common
 		public static bool previewWindowIsModal()
 		{
 			// A missing registry value reads as "false", meaning not modal.
-			return JTextUtil.isTrue(com.daltedor.common.win32.prefs.RegistryPreferences.INSTANCE.@get(PreviewWindowIsModal, "false"));
+			return JTextUtil.isTrue(com.daltedor.common.win32.prefs.RegistryPreferences.userRoot.@get(PreviewWindowIsModal, "false"));
 		}
 
 		public static void syncClose()

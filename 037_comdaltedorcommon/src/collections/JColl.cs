@@ -1,7 +1,7 @@
 using java.lang;
 using java.util;
 using System.Runtime.CompilerServices;
-using com.daltedor.common.text;
+
 using com.daltedor.contentlibrary;
 namespace com.daltedor.common.collections
 {

@@ -42,6 +42,10 @@ namespace com.daltedor.common.controls
 		{
 		}
 
+		public TightContainer(Composite parent, int style, int numColumns, bool makeColumnsEqualWidth, int verticalMargin, int horizontalMargin) : this(parent, style, numColumns, makeColumnsEqualWidth, verticalMargin, verticalMargin, horizontalMargin, horizontalMargin)
+		{
+		}
+
 		public TightContainer(Composite parent, int style) : this(parent, style, 1, 0, 0)
 		{
 		}

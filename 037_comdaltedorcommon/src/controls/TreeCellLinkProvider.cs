@@ -45,15 +45,15 @@ namespace com.daltedor.common.controls
 				bool flag3 = this.isCursorOwner() && !JTextUtil.nullEquals(cell, this.lastCell) && (this.lastCell != null || flag2);
 				if (flag3)
 				{
-					bool flag4 = this.lastCell != null && JUIUtil.notDisposed(this.lastCell.tree);
+					bool flag4 = this.lastCell != null && JUIUtil.notDisposed(this.lastCell.treeItem);
 					if (flag4)
 					{
-						this.lastCell.tree.setFont(this.lastCell.cellIndex, this.tree.getFont());
+						this.lastCell.treeItem.setFont(this.lastCell.column, this.tree.getFont());
 					}
 
 					if (flag2)
 					{
-						cell.tree.setFont(cell.cellIndex, this.underlineFont);
+						cell.treeItem.setFont(cell.column, this.underlineFont);
 						this.lastCell = cell;
 						this.setCursorOwner();
 						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(21));

@@ -111,7 +111,7 @@ namespace com.daltedor.common.dnd
 			try
 			{
 				Event swtEvent = (Event)DNDEventCtor.newInstance(new object[0]);
-				global::com.daltedor.utils.ui.JUIUtil.copyBaseEvent(@event, swtEvent);
+				global::com.daltedor.common.JUIUtil.copyBaseEvent(@event, swtEvent);
 				DNDEvent_dataType.set(swtEvent, @event.dataType);
 				DNDEvent_dataTypes.set(swtEvent, @event.dataTypes);
 				// Field.set takes an object, so int fields are boxed here and unboxed again in
@@ -132,7 +132,7 @@ namespace com.daltedor.common.dnd
 		{
 			try
 			{
-				global::com.daltedor.utils.ui.JUIUtil.copyBaseEvent(swtDNDEvent, @event);
+				global::com.daltedor.common.JUIUtil.copyBaseEvent(swtDNDEvent, @event);
 				@event.dataType = (TransferData)DNDEvent_dataType.get(swtDNDEvent);
 				@event.dataTypes = (TransferData[])DNDEvent_dataTypes.get(swtDNDEvent);
 				@event.operations = ((java.lang.Integer)DNDEvent_operations.get(swtDNDEvent)).intValue();

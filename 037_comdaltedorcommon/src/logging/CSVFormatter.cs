@@ -23,7 +23,7 @@ namespace com.daltedor.common.logging
             var logDate = new java.util.Date();
             logDate.setTime(record.getMillis());
 
-            sb.append(JTextUtil.RecordPrefix);
+            sb.append(JTextUtil.NewLine);
             // Commas in the localized date/time text become spaces, so the timestamp stays a
             // single column.
             sb.append(java.lang.String.instancehelper_replace((java.text.DateFormat.getDateTimeInstance().format(logDate)), separator, (char)" ".ToCharArray().GetValue(0)));

@@ -21,7 +21,7 @@ namespace com.daltedor.common.patterns
     public class AskContinueDialog : java.lang.Object
     {
         /// <summary>
-        /// Starts as bqe; open() sets it to bqd after a "to all" answer or to bqf after a cancel,
+        /// Starts as Continue; open() sets it to AlwaysContinue after a "to all" answer or to Break after a cancel,
         /// and nothing shown resets it.
         /// </summary>
         internal ApplyForAll.OnErrorBehaviour state;
@@ -92,11 +92,11 @@ namespace com.daltedor.common.patterns
         public virtual ApplyForAll.OnErrorBehaviour open(string caption, string message, Shell sh, ButtonsInfo buttonsInfo)
         {
             ApplyForAll.OnErrorBehaviour onErrorBehaviour = state;
-            // Once a "to all" answer is stored, every later call returns bqe at once without
+            // Once a "to all" answer is stored, every later call returns Continue at once without
             // showing a dialog.
-            if (onErrorBehaviour == ApplyForAll.OnErrorBehaviour.bqd)
+            if (onErrorBehaviour == ApplyForAll.OnErrorBehaviour.AlwaysContinue)
             {
-                return ApplyForAll.OnErrorBehaviour.bqe;
+                return ApplyForAll.OnErrorBehaviour.Continue;
             }
             // One-element array so the runnable on the UI thread can hand the chosen button id
             // back to this thread.
@@ -106,43 +106,43 @@ namespace com.daltedor.common.patterns
             JUIUtil.syncExec(new AskContinueDialog.OpenDialogRunnable(this, array, sh, caption, message, buttonsInfo));
             // Button ids are the ordinals of OnErrorBehaviour, so the answer maps straight back to
             // an enum value.
-            if (array[0] == ApplyForAll.OnErrorBehaviour.bqe.ordinal())
+            if (array[0] == ApplyForAll.OnErrorBehaviour.Continue.ordinal())
             {
-                onErrorBehaviour = ApplyForAll.OnErrorBehaviour.bqe;
+                onErrorBehaviour = ApplyForAll.OnErrorBehaviour.Continue;
             }
-            else if (array[0] == ApplyForAll.OnErrorBehaviour.bqd.ordinal())
+            else if (array[0] == ApplyForAll.OnErrorBehaviour.AlwaysContinue.ordinal())
             {
-                // The "to all" answer is remembered in state but returns bqe, so callers only ever
-                // get bqe, bqf or bqg from this method.
-                state = ApplyForAll.OnErrorBehaviour.bqd;
-                onErrorBehaviour = ApplyForAll.OnErrorBehaviour.bqe;
+                // The "to all" answer is remembered in state but returns Continue, so callers only ever
+                // get Continue, Break or Skip from this method.
+                state = ApplyForAll.OnErrorBehaviour.AlwaysContinue;
+                onErrorBehaviour = ApplyForAll.OnErrorBehaviour.Continue;
             }
             else
             {
 
-                if (array[0] == ApplyForAll.OnErrorBehaviour.bqf.ordinal())
+                if (array[0] == ApplyForAll.OnErrorBehaviour.Break.ordinal())
                 {
                     // Cancel is stored in state, but a later open() still shows the dialog,
-                    // because only bqd short-circuits.
-                    state = ApplyForAll.OnErrorBehaviour.bqf;
-                    onErrorBehaviour = ApplyForAll.OnErrorBehaviour.bqf;
+                    // because only AlwaysContinue short-circuits.
+                    state = ApplyForAll.OnErrorBehaviour.Break;
+                    onErrorBehaviour = ApplyForAll.OnErrorBehaviour.Break;
                     if (_throwOnCancel)
                     {
                         string message2 = CommonMessages.CanceledByUser;
                         java.lang.Throwable.__n350b49d78442d68bfb57f494();
-                        // State is set before the throw, so getState() reports bqf even when the
+                        // State is set before the throw, so getState() reports Break even when the
                         // cancel escapes as an exception.
                         throw new org.eclipse.core.runtime.OperationCanceledException(message2);
                     }
                 }
-                else if (array[0] == ApplyForAll.OnErrorBehaviour.bqg.ordinal())
+                else if (array[0] == ApplyForAll.OnErrorBehaviour.Skip.ordinal())
                 {
-                    onErrorBehaviour = ApplyForAll.OnErrorBehaviour.bqg;
+                    onErrorBehaviour = ApplyForAll.OnErrorBehaviour.Skip;
                     if (_throwContinueOnSkip)
                     {
-                        ApplyForAll.OnErrorBehaviour newState = ApplyForAll.OnErrorBehaviour.bqe;
+                        ApplyForAll.OnErrorBehaviour newState = ApplyForAll.OnErrorBehaviour.Continue;
                         java.lang.Throwable.__n350b49d78442d68bfb57f494();
-                        // The exception carries bqe as the new state, so the thrower takes a skip
+                        // The exception carries Continue as the new state, so the thrower takes a skip
                         // to mean "continue", not "stop".
                         throw new ApplyForAll.ChangeApplyState(newState);
                     }
@@ -172,32 +172,32 @@ namespace com.daltedor.common.patterns
 				IDialogConstants.CANCEL_LABEL
 			}, new int[]
 			{
-				ApplyForAll.OnErrorBehaviour.bqe.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqd.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqg.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqf.ordinal()
+				ApplyForAll.OnErrorBehaviour.Continue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.AlwaysContinue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.Skip.ordinal(),
+				ApplyForAll.OnErrorBehaviour.Break.ordinal()
 			});
-            // Only two buttons here, so the last id is bqg: closing the dialog counts as a skip,
+            // Only two buttons here, so the last id is Skip: closing the dialog counts as a skip,
             // not a cancel.
-            _yesNo = new ButtonsInfo(JUIUtil.azf, new int[]
+            _yesNo = new ButtonsInfo(JUIUtil.YesNoStrings, new int[]
 			{
-				ApplyForAll.OnErrorBehaviour.bqe.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqg.ordinal()
+				ApplyForAll.OnErrorBehaviour.Continue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.Skip.ordinal()
 			});
-            _okOkToAllSkipCancel = new ButtonsInfo(JUIUtil.azo, new int[]
+            _okOkToAllSkipCancel = new ButtonsInfo(JUIUtil.OkOkToAllSkipCancelStrings, new int[]
 			{
-				ApplyForAll.OnErrorBehaviour.bqe.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqd.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqg.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqf.ordinal()
+				ApplyForAll.OnErrorBehaviour.Continue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.AlwaysContinue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.Skip.ordinal(),
+				ApplyForAll.OnErrorBehaviour.Break.ordinal()
 			});
-            // No skip entry, so with this set the bqg branch in open() can't be reached by
+            // No skip entry, so with this set the Skip branch in open() can't be reached by
             // pressing a button.
-            _okOkToAllCancel = new ButtonsInfo(JUIUtil.azl, new int[]
+            _okOkToAllCancel = new ButtonsInfo(JUIUtil.OkOkToAllCancelStrings, new int[]
 			{
-				ApplyForAll.OnErrorBehaviour.bqe.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqd.ordinal(),
-				ApplyForAll.OnErrorBehaviour.bqf.ordinal()
+				ApplyForAll.OnErrorBehaviour.Continue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.AlwaysContinue.ordinal(),
+				ApplyForAll.OnErrorBehaviour.Break.ordinal()
 			});
         }
 
@@ -213,7 +213,7 @@ namespace com.daltedor.common.patterns
             int num2 = throwContinueOnSkip ? 1 : 0;
             // A new dialog starts with no sticky choice, so the first error always shows the
             // dialog.
-            state = ApplyForAll.OnErrorBehaviour.bqe;
+            state = ApplyForAll.OnErrorBehaviour.Continue;
             _throwOnCancel = (0 != num);
             _throwContinueOnSkip = (0 != num2);
         }
@@ -236,7 +236,7 @@ namespace com.daltedor.common.patterns
         public virtual ApplyForAll.OnErrorBehaviour open(string caption, string message, Shell sh, bool displaySkip)
         {
             int num = displaySkip ? 1 : 0;
-            // displaySkip picks between the two OK sets; both end in cancel (bqf), so closing the
+            // displaySkip picks between the two OK sets; both end in cancel (Break), so closing the
             // window cancels.
             ButtonsInfo buttonsInfo = (0 == num) ? _okOkToAllCancel : _okOkToAllSkipCancel;
             return open(caption, message, sh, buttonsInfo);
@@ -247,7 +247,7 @@ namespace com.daltedor.common.patterns
         public virtual bool alwaysContinue()
         {
             // True only after the user picked the "to all" button.
-            return state == ApplyForAll.OnErrorBehaviour.bqd;
+            return state == ApplyForAll.OnErrorBehaviour.AlwaysContinue;
         }
 
         [EnclosingMethod(null, "open", "(Ljava.lang.String;Ljava.lang.String;Lorg.eclipse.swt.widgets.Shell;Lcom.daltedor.common.patterns.ButtonsInfo;)Lcom.daltedor.common.patterns.ApplyForAll$OnErrorBehaviour;")]

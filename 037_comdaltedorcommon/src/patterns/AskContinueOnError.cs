@@ -122,20 +122,20 @@ namespace com.daltedor.common.patterns
             this.setErrorOccurred();
             string errorMessage = this.getErrorMessage(item, t);
             // With Never, and with ExceptLast on the last item, it only shows the error and
-            // returns bqf, since there is no next item to continue to.
+            // returns Break, since there is no next item to continue to.
             if (this._askContinue == AskContinueOnError.AskContinue._never || (0 != num && this._askContinue == AskContinueOnError.AskContinue._exceptLast))
             {
                 JUIUtil.openErrorMessageBox(this.getCaption(), errorMessage, this.getDialogsShell());
-                return ApplyForAll.OnErrorBehaviour.bqf;
+                return ApplyForAll.OnErrorBehaviour.Break;
             }
             // The error message and the continue question go into one dialog text, joined by the
-            // separator JTextUtil.ayw.
-            string text = new java.lang.StringBuilder(java.lang.String.valueOf(errorMessage)).append(JTextUtil.ayw).append(this.getContinueQuestion()).toString();
+            // separator JTextUtil.NewLine.
+            string text = new java.lang.StringBuilder(java.lang.String.valueOf(errorMessage)).append(JTextUtil.NewLine).append(this.getContinueQuestion()).toString();
             int[] array = new int[1];
             JUIUtil.syncExec(new AskContinueOnError.AskContinueRunnable(this, 0 != num, array, text));
-            // With the last-item shift in AskContinueRunnable, index 0 means bqd, 1 means bqe and
-            // anything else means bqf.
-            return (array[0] == 0) ? ApplyForAll.OnErrorBehaviour.bqd : ((array[0] == 1) ? ApplyForAll.OnErrorBehaviour.bqe : ApplyForAll.OnErrorBehaviour.bqf);
+            // With the last-item shift in AskContinueRunnable, index 0 means AlwaysContinue, 1 means Continue and
+            // anything else means Break.
+            return (array[0] == 0) ? ApplyForAll.OnErrorBehaviour.AlwaysContinue : ((array[0] == 1) ? ApplyForAll.OnErrorBehaviour.Continue : ApplyForAll.OnErrorBehaviour.Break);
         }
 
         // Modifiers: public
@@ -228,9 +228,9 @@ namespace com.daltedor.common.patterns
 			})]
             public virtual void run()
             {
-                // The last item gets a shorter button set (JUIUtil.azf) that has no index 0
+                // The last item gets a shorter button set (JUIUtil.YesNoStrings) that has no index 0
                 // choice.
-                string[] buttons = (!this._isLastItem) ? JUIUtil.azg : JUIUtil.azf;
+                string[] buttons = (!this._isLastItem) ? JUIUtil.YesAllYesNoStrings : JUIUtil.YesNoStrings;
                 // The default/cancel index differs between the two sets, 2 normally and 1 for the
                 // last item.
                 int buttonId = (!this._isLastItem) ? 2 : 1;
@@ -242,7 +242,7 @@ namespace com.daltedor.common.patterns
                     int[] array3 = array;
                     int num2 = num;
                     // Shift the last-item answer by one so it lines up with the full set: index 0
-                    // becomes 1 (bqe) and 1 becomes 2 (bqf).
+                    // becomes 1 (Continue) and 1 becomes 2 (Break).
                     array3[num2] = array3[num2] + 1;
                 }
             }

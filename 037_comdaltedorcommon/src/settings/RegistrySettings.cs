@@ -11,6 +11,11 @@ namespace com.daltedor.common.settings
 		: Object,
 		  ISettingsProvider
 	{
+		/// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
+		public static void cab()
+		{
+		}
+
 		public RegistrySettings(RootKey root, string path)
 		{
 			_root = root;

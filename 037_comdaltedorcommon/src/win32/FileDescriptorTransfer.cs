@@ -208,9 +208,9 @@ namespace com.daltedor.common.win32
                     stgmedium.tymed = 4;
                     int[] array;
                     // Both tables go to the COMObject base as argCounts for the IStream methods.
-                    // JUIUtil.aze also decides whether method5 and method7 take 64-bit offsets as
+                    // JUIUtil.Is32Bit also decides whether method5 and method7 take 64-bit offsets as
                     // one argument or as low/high halves.
-                    if (!JUIUtil.aze)
+                    if (!JUIUtil.Is32Bit)
                     {
                         array = new[]
                         {
@@ -670,9 +670,9 @@ namespace com.daltedor.common.win32
 
             public override long method5(long[] args)
             {
-                // With JUIUtil.aze set, the offset arrives as two ints (low, high), so every later
+                // With JUIUtil.Is32Bit set, the offset arrives as two ints (low, high), so every later
                 // argument shifts one slot to the right.
-                return !JUIUtil.aze ? Seek(args[0], (int)args[1], args[2]) : Seek(toLong((int)args[0], (int)args[1]), (int)args[2], args[3]);
+                return !JUIUtil.Is32Bit ? Seek(args[0], (int)args[1], args[2]) : Seek(toLong((int)args[0], (int)args[1]), (int)args[2], args[3]);
             }
 
             public override long method6(long[] args)
@@ -687,7 +687,7 @@ namespace com.daltedor.common.win32
                 {
                     return -2147024809L;
                 }
-                return !JUIUtil.aze ? CopyTo(new IStream(args[0]), args[1], args[2], args[3]) : CopyTo(new IStream(args[0]), toLong((int)args[1], (int)args[2]), args[3], args[4]);
+                return !JUIUtil.Is32Bit ? CopyTo(new IStream(args[0]), args[1], args[2], args[3]) : CopyTo(new IStream(args[0]), toLong((int)args[1], (int)args[2]), args[3], args[4]);
             }
 
             public override long method8(long[] args)

@@ -2,7 +2,6 @@ namespace com.daltedor.common.win32
 {
     using System;
     using ca.beq.util.win32.registry;
-    using com.daltedor.sharepoint.util;
     using IKVM.Attributes;
     using java.util.logging;
     using Level = java.util.logging.Level;

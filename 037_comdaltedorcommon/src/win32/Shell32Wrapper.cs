@@ -1,7 +1,6 @@
 namespace com.daltedor.common.win32
 {
     using System;
-    using com.daltedor.sharepoint.util;
     using IKVM.Attributes;
     using java.util.logging;
     using Level = java.util.logging.Level;
@@ -10,7 +9,7 @@ namespace com.daltedor.common.win32
     /// Gives access to the native shell helper through one shared instance. That instance can exist
     /// only if the library loaded during class setup.
     /// </summary>
-    public class Shell32Wrapper : java.lang.Object
+    public partial class Shell32Wrapper : java.lang.Object
     {
         
         public const int SW_SHOW = 5;

@@ -3,7 +3,7 @@ namespace com.daltedor.common.win32 {
     using global::java.util.logging;
     
     
-    public class Win32APIWrapper : global::java.lang.Object {
+    public partial class Win32APIWrapper : global::java.lang.Object {
         
         internal static global::java.util.logging.Logger _LOG;
         

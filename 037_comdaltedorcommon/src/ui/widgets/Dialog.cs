@@ -16,6 +16,17 @@ namespace com.daltedor.common.ui.widgets
             this.viewModel = viewModel;
         }
 
+        /// <summary>A dialog without a view model.</summary>
+        public Dialog(Shell parentShell)
+            : this(parentShell, null)
+        {
+        }
+
+        /// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
+        public static void bsv()
+        {
+        }
+
         /// <summary>
         /// This makes the protected base method public by hiding it rather than overriding it.
         /// </summary>

@@ -71,7 +71,7 @@ namespace com.daltedor.common.ui.widgets
 			textLabel = new Label(this, 0);
 			// The delete button always shows this fixed image; only the leading icon can be
 			// changed through setImage.
-			Image image = FabricImages.amw.getImage();
+			Image image = FabricImages.Cancel.getImage();
 			// Style 4 adds a border to the delete label.
 			deleteLabel = new Label(this, 4);
 			deleteLabel.setImage(image);

@@ -58,7 +58,7 @@ namespace com.daltedor.common.win32.mapi {
                 base(storage) {
         }
         
-        public override void loadStorage(global::org.eclipse.swt.@internal.ole.win32.IStorage storage) {
+        protected internal override void loadStorage(global::org.eclipse.swt.@internal.ole.win32.IStorage storage) {
             LOG.fine("Reading attachment");
             base.loadStorage(storage);
         }
@@ -102,7 +102,7 @@ namespace com.daltedor.common.win32.mapi {
                     if ((data is global::org.eclipse.swt.@internal.ole.win32.IStorage)) {
                         fileRef = global::java.io.File.createTempFile("spexport", ".msg");
                         // A return of 0 from saveStorageToFile counts as success.
-                        retVal = (global::com.daltedor.common.win32.mapi.FileDescriptorTransfer.saveStorageToFile(((global::org.eclipse.swt.@internal.ole.win32.IStorage)(data)), fileRef) == 0) ? 1 : 0;
+                        retVal = (global::com.daltedor.common.win32.FileDescriptorTransfer.saveStorageToFile(((global::org.eclipse.swt.@internal.ole.win32.IStorage)(data)), fileRef) == 0) ? 1 : 0;
                     }
                     else {
                         fileRef = global::java.io.File.createTempFile("spexport", ".file");

@@ -295,7 +295,7 @@ namespace com.daltedor.common.win32.mapi
         {
             _storageFilePath = storageFilePath;
         }
-        public override void loadStorage(IStorage storage)
+        protected internal override void loadStorage(IStorage storage)
         {
             Log.fine("Reading message");
             base.loadStorage(storage);
@@ -307,7 +307,7 @@ namespace com.daltedor.common.win32.mapi
             HashMap attachments = new HashMap();
             HashMap recipients = new HashMap();
 
-            for (Iterator itStgs = ces.iterator(); itStgs.hasNext(); )
+            for (Iterator itStgs = _subStorages.iterator(); itStgs.hasNext(); )
             {
                 string stgId = (string)itStgs.next();
 
@@ -489,7 +489,7 @@ namespace com.daltedor.common.win32.mapi
         /// <returns>A list of the message recipients (the ones with a type of "to").</returns>
         public virtual string getTo()
         {
-            return getRecipientsEmails(RecipientType.TO);
+            return getRecipientsEmails(RecipientType.To);
         }
 
         /// <summary>

@@ -30,33 +30,33 @@ namespace com.daltedor.common.win32.mapi
             int kind = buffer.getInt();
             if (kind == 0)
             {
-                _kind = com.daltedor.common.win32.mapi.PropertyNameKind.MAPI_NAMED_KIND_ID;
+                _kind = com.daltedor.common.win32.mapi.PropertyNameKind.LID;
             }
             else
             {
                 if (kind == 1)
                 {
-                    _kind = com.daltedor.common.win32.mapi.PropertyNameKind.MAPI_NAMED_KIND_STRING;
+                    _kind = com.daltedor.common.win32.mapi.PropertyNameKind.Name;
                 }
                 else
                 {
                     // Any other kind leaves _kind null, so neither _lid nor _name gets set.
                     if (kind == unchecked((int)(0xff)))
                     {
-                        _kind = com.daltedor.common.win32.mapi.PropertyNameKind.MAPI_NAMED_KIND_NULL;
+                        _kind = com.daltedor.common.win32.mapi.PropertyNameKind.None;
                     }
                 }
             }
             // Sixteen bytes from offset 1; shorter input leaves the tail zero-filled.
             _guid = copyOfRange(data, 1, 17);
             buffer.position(17);
-            if ((object)_kind == (object)com.daltedor.common.win32.mapi.PropertyNameKind.MAPI_NAMED_KIND_ID)
+            if ((object)_kind == (object)com.daltedor.common.win32.mapi.PropertyNameKind.LID)
             {
                 _lid = buffer.getInt();
             }
             else
             {
-                if ((object)_kind == (object)com.daltedor.common.win32.mapi.PropertyNameKind.MAPI_NAMED_KIND_STRING)
+                if ((object)_kind == (object)com.daltedor.common.win32.mapi.PropertyNameKind.Name)
                 {
                     // get returns a signed byte, so a size above 127 comes out negative and
                     // copyOfRange rejects it.

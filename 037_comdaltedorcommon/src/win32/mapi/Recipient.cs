@@ -81,7 +81,7 @@ namespace com.daltedor.common.win32.mapi
 			switch (getMapiPropertyInt32(PR_RECIPIENT_TYPE)) {
 			case 1:
 				{
-					return global::com.daltedor.common.win32.mapi.RecipientType.TO;
+					return global::com.daltedor.common.win32.mapi.RecipientType.To;
 				}
 
 			case 2:
@@ -96,7 +96,7 @@ namespace com.daltedor.common.win32.mapi
 
 			default:
 				{
-					return global::com.daltedor.common.win32.mapi.RecipientType.UNKNOWN;
+					return global::com.daltedor.common.win32.mapi.RecipientType.None;
 				}
 			}
 		}

@@ -1,0 +1,264 @@
+using java.util.logging;
+using org.eclipse.core.runtime;
+using Level = java.util.logging.Level;
+
+namespace com.daltedor.common
+{
+    /// <summary>
+    /// A step of work run by an owner job. start asks onStart, then runs run() (on the caller's thread in Sync mode,
+    /// otherwise as a scheduled job). After each step the next one is asked for, first from the event handler chain,
+    /// then from onGetNextOperation; it runs in the same job with this step as its previous operation and inherits
+    /// the handlers. Errors and cancels go first to the handlers; when none claims them, to onError/onCancel.
+    /// onFinally and the handlers' onEnd close every step.
+    /// </summary>
+    public abstract class OperationBase : java.lang.Object
+    {
+        public enum ExecuteMode
+        {
+            Async,
+            Sync,
+            Background,
+            FORCE
+        }
+
+        protected static readonly Logger Log = Logger.getLogger("com.daltedor.common.OperationBase");
+
+        private readonly string _name;
+        private readonly OperationJob _ownerJob;
+        private IProgressMonitor _monitor;
+        private OperationBase _prevOperation;
+        private OperationBase _nextOperation;
+        private OperationEventHandler _handler;
+        private bool _success;
+        private bool _canceled;
+
+        protected OperationBase(string name)
+        {
+            _name = name ?? "";
+            _ownerJob = new OperationJob(this, _name);
+        }
+
+        /// <summary>Only makes sure the class is initialized (IKVM emits the call from subclasses' initializers).</summary>
+        public static void __n3f1040d18b54b1c2cd1e4b5e() { }
+
+        public static void bdd() { }
+
+        protected internal abstract void run();
+
+        protected internal virtual bool onStart()
+        {
+            return true;
+        }
+
+        protected internal virtual void onError(System.Exception e)
+        {
+            Log.log(Level.SEVERE, "Operation failed: " + _name, e);
+        }
+
+        protected internal virtual void onCancel(OperationCanceledException e)
+        {
+        }
+
+        protected internal virtual void onFinally()
+        {
+        }
+
+        protected internal virtual OperationBase onGetNextOperation()
+        {
+            return null;
+        }
+
+        public virtual string getName() => _name;
+
+        public virtual IProgressMonitor getMonitor() => _monitor;
+
+        public virtual org.eclipse.core.runtime.jobs.Job getOwnerJob() => _ownerJob;
+
+        public virtual OperationBase getPrevOperation() => _prevOperation;
+
+        /// <summary>The step chosen to follow this one (set once this one has run).</summary>
+        public virtual OperationBase getNextOperation() => _nextOperation;
+
+        public virtual bool isSuccess() => _success;
+
+        public virtual bool isCanceled() => _canceled;
+
+        /// <summary>Puts the handler in front of the handler chain.</summary>
+        public virtual void setOperationHandler(OperationEventHandler handler)
+        {
+            if (handler == null || handler == _handler) return;
+            if (handler.getNext() == null) handler.setNext(_handler);
+            _handler = handler;
+        }
+
+        public virtual OperationEventHandler getOperationHandler() => _handler;
+
+        public virtual void removeOperationHandler(OperationEventHandler handler)
+        {
+            if (_handler == null || handler == null) return;
+            if (_handler == handler)
+            {
+                _handler = handler.getNext();
+                return;
+            }
+            for (OperationEventHandler h = _handler; h.getNext() != null; h = h.getNext())
+            {
+                if (h.getNext() == handler)
+                {
+                    h.setNext(handler.getNext());
+                    return;
+                }
+            }
+        }
+
+        public virtual bool start()
+        {
+            return start(ExecuteMode.Async);
+        }
+
+        /// <summary>
+        /// Starts the operation: false when onStart refuses it. Sync runs the whole chain before returning;
+        /// Background schedules a system job; Async and FORCE a user job.
+        /// </summary>
+        public virtual bool start(ExecuteMode mode)
+        {
+            if (!runOnStart(this)) return false;
+            if (mode == ExecuteMode.Sync)
+            {
+                _ownerJob.run(new NullProgressMonitor());
+                return true;
+            }
+            _ownerJob.setSystem(mode == ExecuteMode.Background);
+            _ownerJob.schedule();
+            return true;
+        }
+
+        /// <summary>Tells the handlers the operation starts, then asks its onStart.</summary>
+        public static bool runOnStart(OperationBase op)
+        {
+            if (op._handler != null) op._handler.onStart(op);
+            return op.onStart();
+        }
+
+        public static OperationBase invokeOnGetNextOperation(OperationBase op)
+        {
+            return op.onGetNextOperation();
+        }
+
+        /// <summary>Throws OperationCanceledException when the monitor was canceled.</summary>
+        public static void testCanceled(IProgressMonitor monitor)
+        {
+            if (monitor != null && monitor.isCanceled()) throw new OperationCanceledException();
+        }
+
+        /// <summary>Runs this step and then the steps that follow it, on the current thread.</summary>
+        internal void runChain(IProgressMonitor monitor)
+        {
+            OperationBase op = this;
+            while (op != null)
+            {
+                op._monitor = monitor;
+                op.runStep();
+                OperationBase next = null;
+                if (op._success)
+                {
+                    try
+                    {
+                        if (op._handler != null) next = op._handler.onGetNextOperation(op);
+                        if (next == null) next = op.onGetNextOperation();
+                    }
+                    catch (System.Exception e)
+                    {
+                        Log.log(Level.SEVERE, "Cannot get the next operation of " + op._name, e);
+                    }
+                }
+                if (next != null)
+                {
+                    next._prevOperation = op;
+                    next.inheritHandlers(op._handler);
+                }
+                op._nextOperation = next;
+                if (op._handler != null) op._handler.onEnd(op);
+                if (next != null && !runOnStart(next)) next = null;
+                op = next;
+            }
+        }
+
+        private void runStep()
+        {
+            try
+            {
+                testCanceled(_monitor);
+                run();
+                _success = true;
+            }
+            catch (OperationCanceledException e)
+            {
+                _canceled = true;
+                try
+                {
+                    if (_handler == null || !_handler.onCancel(this, e)) onCancel(e);
+                }
+                catch (System.Exception e2)
+                {
+                    Log.log(Level.SEVERE, "Cancel handling failed: " + _name, e2);
+                }
+            }
+            catch (System.Exception e)
+            {
+                try
+                {
+                    if (_handler == null || !_handler.onError(this, e)) onError(e);
+                }
+                catch (System.Exception e2)
+                {
+                    Log.log(Level.SEVERE, "Error handling failed: " + _name, e2);
+                }
+            }
+            finally
+            {
+                try
+                {
+                    onFinally();
+                }
+                catch (System.Exception e)
+                {
+                    Log.log(Level.SEVERE, "Operation cleanup failed: " + _name, e);
+                }
+            }
+        }
+
+        private void inheritHandlers(OperationEventHandler chain)
+        {
+            if (chain == null) return;
+            if (_handler == null)
+            {
+                _handler = chain;
+                return;
+            }
+            OperationEventHandler last = _handler;
+            while (last.getNext() != null)
+            {
+                if (last == chain) return;
+                last = last.getNext();
+            }
+            if (last != chain) last.setNext(chain);
+        }
+
+        private sealed class OperationJob : org.eclipse.core.runtime.jobs.Job
+        {
+            private readonly OperationBase _operation;
+
+            internal OperationJob(OperationBase operation, string name) : base(name)
+            {
+                _operation = operation;
+            }
+
+            public override IStatus run(IProgressMonitor monitor)
+            {
+                _operation.runChain(monitor ?? new NullProgressMonitor());
+                return Status.OK_STATUS;
+            }
+        }
+    }
+}

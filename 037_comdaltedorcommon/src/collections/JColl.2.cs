@@ -1,0 +1,59 @@
+using java.lang;
+using java.util;
+using com.daltedor.common.collections.multimap;
+
+namespace com.daltedor.common.collections
+{
+    public partial class JColl
+    {
+        /// <summary>
+        /// Groups the items by the key getKey gives each. An item with a null key (or a null item) throws when
+        /// assertNulls is true and is left out otherwise.
+        /// </summary>
+        public static MultiMap split(Iterable items, bool assertNulls, Transformer getKey)
+        {
+            MultiMap result = new MultiHashMap();
+            if (items == null) return result;
+            for (Iterator it = items.iterator(); it.hasNext();)
+            {
+                object item = it.next();
+                object key = item == null ? null : getKey.transform(item);
+                if (key == null)
+                {
+                    assertArgument(assertNulls, "An item has no key");
+                    continue;
+                }
+                result.put(key, item);
+            }
+            return result;
+        }
+
+        /// <summary>Whether the predicate holds for every item; true for null or empty input.</summary>
+        public static bool areAll(Iterable items, Predicate predicate)
+        {
+            if (items == null || predicate == null) return true;
+            for (Iterator it = items.iterator(); it.hasNext();)
+            {
+                if (!predicate.evaluate(it.next())) return false;
+            }
+            return true;
+        }
+
+        /// <summary>A new list with the items in the opposite order; the input stays unchanged.</summary>
+        public static List reverse(List list)
+        {
+            ArrayList result = new ArrayList();
+            if (list == null) return result;
+            for (int i = list.size() - 1; i >= 0; i--)
+                result.add(list.get(i));
+            return result;
+        }
+
+        /// <summary>The first item in iteration order, or defaultObj when the collection is null or empty.</summary>
+        public static object firstOrDefault(Collection objects, object defaultObj)
+        {
+            if (isNullOrEmpty(objects)) return defaultObj;
+            return objects.iterator().next();
+        }
+    }
+}
