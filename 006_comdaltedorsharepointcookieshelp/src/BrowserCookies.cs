@@ -211,7 +211,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         private static string getAttributeValue(IConfigurationElement elem, string attrName, string propName)
         {
-            String text = com.daltedor.common.BrowserConfiguration.GetProvisionedItem().getProperty(attrName, propName);
+            String text = com.daltedor.common.BrowserConfiguration.config.getProperty(attrName, propName);
             if (text == null && attrName != null)
                 text = Activator.getEclipsePreferences().get(attrName, (string)null);
             if (text != null)

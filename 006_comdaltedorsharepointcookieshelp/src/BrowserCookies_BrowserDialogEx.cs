@@ -18,6 +18,16 @@ namespace com.daltedor.sharepoint.cookieshelper
             internal BrowserCookies bc;
 
             /// <summary>
+            /// The dialog is titled after the host it signs in to.
+            /// </summary>
+            internal BrowserDialogEx(BrowserCookies bc, JWebUtil.LocationHandler locHandler, BrowserCookies.HostInfo hInfo, Shell shell) : base(shell, hInfo.getTitle())
+            {
+                this.bc = bc;
+                this._locHandler = locHandler;
+                this._hInfo = hInfo;
+            }
+
+            /// <summary>
             /// Reads the WinInet cookies when the dialog closes. The OPTIONS check only logs its
             /// result and never stops the close. The browser is released before the base close.
             /// </summary>

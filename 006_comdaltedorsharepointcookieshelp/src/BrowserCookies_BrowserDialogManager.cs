@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 this.bc = bc;
             }
 
-            protected internal virtual BrowserCookies.BrowserDialogEx createDialog(params object[] dlgParams)
+            protected internal override SingletonDialogManager.DialogEx createDialog(params object[] dlgParams)
             {
                 return new BrowserCookies.BrowserDialogEx(this.bc, (JWebUtil.LocationHandler)dlgParams[0], (BrowserCookies.HostInfo)dlgParams[1], (Shell)dlgParams[2]);
             }

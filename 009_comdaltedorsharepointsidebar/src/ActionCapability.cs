@@ -16,7 +16,7 @@ using SidebarResources = com.daltedor.sharepoint.sidebar.extensions.IResourcePro
 
 namespace com.daltedor.sharepoint.sidebar
 {
-    public class ActionCapability : NObject
+    public class ActionCapability : java.lang.Object
     {
 
         #region consts
@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar
 
         #endregion
 
-        private static readonly NLogger Log = NLogger.getLogger<com.daltedor.sharepoint.sidebar.ActionCapability>();
+        private static readonly java.util.logging.Logger Log = java.util.logging.Logger.getLogger(typeof(com.daltedor.sharepoint.sidebar.ActionCapability).FullName);
         
         ViewItem[] _items;
         IStructuredSelection _selection;

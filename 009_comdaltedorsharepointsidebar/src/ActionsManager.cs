@@ -609,13 +609,26 @@ namespace com.daltedor.sharepoint.sidebar
     /// <summary>
     /// Always performs a full refresh. Its enabled state is managed from outside this class.
     /// </summary>
-    internal class RefreshAction : org.eclipse.jface.action.Action
+    public class RefreshAction : org.eclipse.jface.action.Action
     {
         private readonly ActionsManager _manager;
 
         internal RefreshAction(ActionsManager am)
         {
             this._manager = am;
+        }
+
+        /// <summary>
+        /// A tab started loading: no refresh until it ends.
+        /// </summary>
+        public virtual void startOperation()
+        {
+            setEnabled(false);
+        }
+
+        public virtual void setRefreshEnabled(bool enabled)
+        {
+            setEnabled(enabled);
         }
         
         public override void run()

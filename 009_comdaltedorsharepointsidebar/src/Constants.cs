@@ -48,6 +48,17 @@ namespace com.daltedor.sharepoint.sidebar
         
         public static readonly Cursor APPSTARTING_CURSOR;
 
+        // The cursors under the other names callers use.
+        public static Cursor HAND => HAND_CURSOR;
+        public static Cursor HandCursor => HAND_CURSOR;
+        public static Cursor handCursor => HAND_CURSOR;
+        public static Cursor PointerCursor => HAND_CURSOR;
+        public static Cursor bqb => HAND_CURSOR;
+        public static Cursor ArrowCursor => ARROW_CURSOR;
+        public static Cursor bqc => ARROW_CURSOR;
+        public static Cursor CURSOR_WAIT => WAIT_CURSOR;
+        public static Cursor bqd => WAIT_CURSOR;
+
         public static readonly ImageDescriptor MISSING_IMAGE_DESCRIPTOR;
         
         public const string ICONS_ROOT = "/icons/";

@@ -28,6 +28,13 @@ namespace com.daltedor.sharepoint.sidebar
     {
         internal static new java.util.logging.Logger Log;
 
+        private Image _img;
+        private Image _imgNoAttachmentsEnabled;
+        // The document the attachment tooltip is shown for, and whether the next document hovered
+        // long enough gets the tooltip.
+        private com.daltedor.contentlibrary.Document _existingItem;
+        private bool _newItemChosen = true;
+
         static CustomListDropListener()
         {
             Log = java.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<CustomListDropListener>.Value.getName());
@@ -82,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar
             @event.detail = DND.DROP_NONE;
             Log.finer("CustomListListener starting drop");
 
-            ViewItem targetItem = getTargetItem(@event);
+            ViewItem targetItem = (ViewItem)getTargetItem(@event);
             if (targetItem == null)
             {
                 return;
@@ -151,7 +158,7 @@ namespace com.daltedor.sharepoint.sidebar
             }
         }
 
-        protected internal virtual com.daltedor.sharepoint.view.ViewItem getTargetItem(org.eclipse.swt.dnd.DropTargetEvent @event)
+        protected internal override BaseViewItem getTargetItem(org.eclipse.swt.dnd.DropTargetEvent @event)
         {
             // determine new TreeItem target for drop
             TreeItem targetTreeItem = getTargetTreeItem(@event);

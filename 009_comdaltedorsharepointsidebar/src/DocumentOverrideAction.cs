@@ -52,7 +52,7 @@ namespace com.daltedor.sharepoint.sidebar
   public virtual bool shouldAppear(DropTargetEvent @event)
   {
     string[] fileExtension = new string[1];
-    int num = ExtensionsHelper.getSidebarPluginsChain().getEventsHandler().getDraggedItemsCountAndExtension(@event, (BaseViewItem) this._contextItem, this._sidebar, fileExtension);
+    int num = ExtensionsHelper.getSidebarPluginsChain().getEventsHandler().getDraggedItemsCountAndExtension(@event, this._contextItem, this._sidebar, fileExtension);
     return num == 1 && JTextUtil.notEmpty(fileExtension[0]) && (this._contextItem != null && isNewVersionAllowed(JFileUtil.getFileExtension(((ContentNode) this._contextItem.getDocument()).getAccessUrl()), fileExtension[0], this._uploadConfig.getAllowExtensionOverride()) && (!this._addNewItemForcefully && PasteDocumentsAction.canUpload(this._contextItem.getParentItem(), this._contextItem.getDocument())));
   }
 

@@ -223,6 +223,14 @@ namespace com.daltedor.sharepoint.sidebar
         }
         
         [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Final)]
+        /// <summary>
+        /// Whether the entry is a search (its results stay within the search scope).
+        /// </summary>
+        public bool isSearchScope
+        {
+            get { return _isSearchQuery; }
+        }
+
         public bool isHomeLocation
         {
             [HideFromJava]

@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// Captures the social server that is active when the entry is created, so that revisiting
 		/// the entry can switch back to it.
 		/// </summary>
-		public abstract class Adapter : object, IHistoryItem, IPropertiesBase
+		public abstract class Adapter : java.lang.Object, IHistoryItem, IPropertiesBase
 		{
 			protected internal string socialServer;
 

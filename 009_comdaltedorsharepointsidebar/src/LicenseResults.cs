@@ -53,6 +53,23 @@ namespace com.daltedor.sharepoint.sidebar
         {
         }
 
+        /// <summary>
+        /// An evaluation licence file within its period: the check succeeds and has not expired;
+        /// evaluation tells whether it is an evaluation of the enterprise edition.
+        /// </summary>
+        public LicenseResults(int daysToExpire, bool evaluation)
+            : this(daysToExpire, false, "", evaluation, false, true, "", 0)
+        {
+        }
+
+        /// <summary>
+        /// A licence past its expiry date: the check fails with the given message.
+        /// </summary>
+        public LicenseResults(int daysToExpire, string errorMessage, bool evaluation)
+            : this(daysToExpire, true, errorMessage, evaluation, false, false, "", 0)
+        {
+        }
+
         public virtual bool enableEnterpriseContent()
         {
             Log.fine(JTextUtil.format("Succes: {0}, Permanent: {1}, Evaluation: {2}, Expired {3}", new object[] { java.lang.Boolean.valueOf(this._success), java.lang.Boolean.valueOf(this._permenent), java.lang.Boolean.valueOf(this._evaluation), java.lang.Boolean.valueOf(this._expired) }));

@@ -59,6 +59,7 @@ public class Promise : java.lang.Object
   {
     Sync = 0,
     Async = 1,
+    ASYNC = Async,
     NewJob = 2,
   }
   

@@ -57,6 +57,14 @@ namespace com.daltedor.sharepoint.sidebar
 			get { return _people; }
 		}
 
+		/// <summary>
+		/// The people context, under the name the people search history is kept by.
+		/// </summary>
+		public static SearchContext PEOPLE_SEARCH_HISTORY {
+			[HideFromJava]
+			get { return _people; }
+		}
+
 		[LineNumberTable(new byte[] {
 			159, 141, 98, 113, 113, 241, 60
 		})]

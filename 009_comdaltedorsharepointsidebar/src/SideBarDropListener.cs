@@ -374,7 +374,7 @@ namespace com.daltedor.sharepoint.sidebar
                 this.suppressNavigationOnDND = suppressNavigationOnDND;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 // The secondary-action state is read from the listener when the job runs, not when
                 // it was scheduled.

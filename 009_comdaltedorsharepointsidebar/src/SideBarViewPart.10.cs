@@ -20,47 +20,24 @@ using org.eclipse.ui;
 using org.eclipse.ui.part;
 using org.eclipse.ui.progress;
 using com.daltedor.configurations;
-using com.daltedor.configurations.dynamic;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.visitors;
 using com.daltedor.common;
 using com.daltedor.contentlibrary.search;
-using com.daltedor.logging;
-using com.daltedor.pniagent;
-using com.daltedor.pniagent.web;
-using com.daltedor.sharepoint.aspxservice;
 using com.daltedor.sharepoint.services;
-using com.daltedor.sharepoint.services.search;
-using com.daltedor.common.nativeclipboard;
 using com.daltedor.sharepoint.sidebar.controls;
-using com.daltedor.sharepoint.sidebar.exceptions;
 using com.daltedor.common.win32;
-using com.daltedor.sharepoint.tags;
-using com.daltedor.tags;
-using com.daltedor.sharepoint.sidebar.model.iteminfo;
 using com.daltedor.sharepoint.sidebar.tabs;
-using com.daltedor.sharepoint.sidebar.dnd;
-using com.daltedor.sharepoint.sidebar.dnd.pc;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
-using com.daltedor.sharepoint.sidebar.filebasedlog;
-using com.daltedor.sharepoint.sidebar.filebasedlog.exceptions;
-using com.daltedor.sharepoint.sidebar.img;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.operations;
 using com.daltedor.sharepoint.sidebar.operations.navigation;
-using com.daltedor.sharepoint.sidebar.operations.undo;
 using com.daltedor.sharepoint.sidebar.plugins;
 using com.daltedor.sharepoint.sidebar.properties;
 using com.daltedor.sharepoint.sidebar.properties.form;
-using com.daltedor.sharepoint.sidebar.setting;
-using com.daltedor.sharepoint.sidebar.setting.changers;
 using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.sidebar.tag;
-using com.daltedor.sharepoint.sidebar.util;
-using com.daltedor.sharepoint.version;
 using com.daltedor.sharepoint.view;
-using com.daltedor.sharepoint.sidebar.Workbench.commands;
 
 namespace com.daltedor.sharepoint.sidebar
 {
@@ -255,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar
 							// For an unauthorized error with social hidden from navigation, the
 							// credentials dialog opens synchronously, before the error is
 							// rethrown.
-							if (SideBarViewPart.isUnauthorizedEx(error) && SocialConfiguration.HideSocialFromNavigation.isTrue())
+							if (SideBarViewPart.isUnauthorizedEx(error) && com.daltedor.configurations.SocialConfiguration.HideSocialFromNavigation.isTrue())
 							{
 								JUIUtil.syncExec(new SideBarViewPart.fw.fx.fz(this, siteToConnect));
 							}
@@ -286,7 +263,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 						// Collage view is turned on only when topics are enabled in the social
 						// configuration.
-						if (SocialConfiguration.TopicsEnabled.isTrue())
+						if (com.daltedor.configurations.SocialConfiguration.TopicsEnabled.isTrue())
 						{
 							SideBarViewPart.fw.accessSideBar(SideBarViewPart.fw.fx.accessNavigation(job)).onCollageEnable();
 						}

@@ -28,10 +28,10 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			internal gi(SideBarViewPart view, string fileName, long fileSize, string fileType, ViewItem viewItem, IDownloadableItem item, IDownloadableItem[] items) : base(fileName, fileSize, fileType)
 			{
-				cej = view;
-				cek = viewItem;
-				cel = item;
-				cem = items;
+				sideBar = view;
+				this.viewItem = viewItem;
+				downloadableItem = item;
+				downloadableItems = items;
 			}
 
 			private ContentInputStream getDownloadStream(string path)
@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// A one-element array carries the stream out of the job, since the job cannot
 					// return a value; if the job does not set it, null is returned.
 					ContentInputStream[] result = new ContentInputStream[1];
-					JUIUtil.execJob(new DownloadStreamJob(this, result, cem, path));
+					JUIUtil.execJob(new DownloadStreamJob(this, result, downloadableItems, path));
 					return result[0];
 				}
 				catch (System.Exception ex)
@@ -54,26 +54,26 @@ namespace com.daltedor.sharepoint.sidebar
 
 			public override ContentInputStream open()
 			{
-				return new TrackedDownloadStream(this, cel, cem);
+				return new TrackedDownloadStream(this, downloadableItem, downloadableItems);
 			}
 
 			public override long getActualFileSize()
 			{
-				ContentLibrary library = cek.getLibrary();
+				ContentLibrary library = viewItem.getLibrary();
 				// Search-result documents are resolved to their real folder before sizing; all
 				// other items are refreshed in place, keeping the old item when no refreshed one
 				// is returned.
-				if (((IPropertiesBase)library).isTrue("library.IsSearchResultsLibrary") && cel is DocumentItem)
+				if (((IPropertiesBase)library).isTrue("library.IsSearchResultsLibrary") && downloadableItem is DocumentItem)
 				{
-					JUIUtil.execJob(new gl(this, true, cem));
+					JUIUtil.execJob(new gl(this, true, downloadableItems));
 				}
 				else
 				{
-					JUIUtil.execJob(new gm(this, true, cem));
+					JUIUtil.execJob(new gm(this, true, downloadableItems));
 				}
-				// The refresh job may replace cem[0], so the size is read only after it ran; for
+				// The refresh job may replace downloadableItems[0], so the size is read only after it ran; for
 				// example a size of -1 falls back to the configured attachment size.
-				long size = cem[0].getSize();
+				long size = downloadableItems[0].getSize();
 				return (size >= 0L) ? size : ((BaseConfigurationElement)DNDConfiguration.AttachmentsFakeSize).getLong();
 			}
 
@@ -140,7 +140,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// bytes can keep the total from matching.
 					if (num != 0 && _sizeRead == items[0].getSize())
 					{
-						owner.cej.usageLogActivity(UsageInfo.DocumentDownload, items[0].getName(), null);
+						owner.sideBar.usageLogActivity(UsageInfo.DocumentDownload, items[0].getName(), null);
 					}
 					return num;
 				}
@@ -176,9 +176,15 @@ namespace com.daltedor.sharepoint.sidebar
 
 				private IDownloadableItem[] cey;
 
+				internal gl(gi owner, bool noThrow, IDownloadableItem[] items) : base(noThrow)
+				{
+					cex = owner;
+					cey = items;
+				}
+
 				protected internal override void run()
 				{
-					FolderItem enterpriseSearchItemFolder = cex.cej.getEnterpriseSearchItemFolder(((DocumentItem)cey[0]).getContentNode());
+					FolderItem enterpriseSearchItemFolder = cex.sideBar.getEnterpriseSearchItemFolder(((DocumentItem)cey[0]).getContentNode());
 					if (enterpriseSearchItemFolder != null)
 					{
 						// The search hit is swapped for the item of the same name in its real
@@ -193,6 +199,12 @@ namespace com.daltedor.sharepoint.sidebar
 				internal gi cfa;
 
 				private IDownloadableItem[] cfb;
+
+				internal gm(gi owner, bool noThrow, IDownloadableItem[] items) : base(noThrow)
+				{
+					cfa = owner;
+					cfb = items;
+				}
 
 				protected internal override void run()
 				{

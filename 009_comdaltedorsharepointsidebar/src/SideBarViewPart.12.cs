@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar
 	// Class com.daltedor.sharepoint.sidebar.SideBarViewPart
     public partial class SideBarViewPart : ViewPart, SidebarPluginContext, SidebarModelChangedListener, JobProgressUI.ProgressUIProvider, Disposable, org.eclipse.ui.services.IDisposable, PropertiesTabContainer.PropertiesTabListener, PropertyChangedListener, PropertiesHolderViewPart, ILicenseChanged, ISizeProvider, IUIWidgetsHandler, FocusHandler
     {
-        internal partial class gt : object, Runnable
+        internal partial class gt : java.lang.Object, Runnable
         {
             public virtual void run()
             {
@@ -433,13 +433,13 @@ namespace com.daltedor.sharepoint.sidebar
 
             protected internal override DropMenuSingleButtonActionBase.IActionsProvider createActionsProvider()
             {
-                return cot.getNewItemsActionsProvider();
+                return this.sideBarPart.getNewItemsActionsProvider();
             }
             
             internal SideBarViewPart sideBarPart;
         }
 
-        public partial class DocumentPreviewHandler : object, SendCommandOperation.Listener
+        public partial class DocumentPreviewHandler : java.lang.Object, SendCommandOperation.Listener
         {
             /// <summary>
             /// The handler registers itself in both property stores under one key, the same way the

@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			[LineNumberTable(3489)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private EmptyWindowsMessageListener()
+			internal EmptyWindowsMessageListener()
 			{
 			}
 
@@ -752,7 +752,6 @@ namespace com.daltedor.sharepoint.sidebar
 							if (flag7)
 							{
 								ArrayList arrayList4 = arrayList;
-								DeleteFavoritesAction.cnl();
 								arrayList4.@add((object)new DeleteFavoritesAction(_owner, favorite));
 							}
 						}
@@ -762,7 +761,6 @@ namespace com.daltedor.sharepoint.sidebar
 					bool flag8 = favorite != null;
 					if (flag8)
 					{
-						FavoriteRunOutlookDropFolderNow.coq();
 						FavoriteRunOutlookDropFolderNow favoriteRunOutlookDropFolderNow = new FavoriteRunOutlookDropFolderNow(_owner, new FavoriteViewItem(favorite));
 						bool flag9 = favoriteRunOutlookDropFolderNow.isEnabled();
 						if (flag9)

@@ -26,6 +26,13 @@ namespace com.daltedor.sharepoint.sidebar
 	{
 		public partial class SidebarArguments : java.lang.Object, IAdaptable
 		{
+			private readonly java.util.Map _args = new java.util.HashMap();
+
+			public virtual object getArgument(System.String argName)
+			{
+				return _args.get(argName);
+			}
+
 			public virtual void setArgument(System.String argName, System.Object val)
 			{
 				_args.put(argName, val);
@@ -97,7 +104,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// Only a non-system job with a non-empty name whose SidebarProperty points to
 					// this very sidebar instance is accepted, so jobs from other sidebars or
 					// system jobs never show in this progress UI.
-					if (object_ is Job && object.ReferenceEquals(((Job)object_).getProperty(SidebarOperation.SidebarProperty), this._owner) && !((Job)object_).isSystem() && JTextUtil.notEmpty(((Job)object_).getName()))
+					if (object_ is org.eclipse.core.runtime.jobs.Job && object.ReferenceEquals(((org.eclipse.core.runtime.jobs.Job)object_).getProperty(SidebarOperation.SidebarProperty), this._owner) && !((org.eclipse.core.runtime.jobs.Job)object_).isSystem() && JTextUtil.notEmpty(((org.eclipse.core.runtime.jobs.Job)object_).getName()))
 					{
 						return true;
 					}
@@ -126,7 +133,21 @@ namespace com.daltedor.sharepoint.sidebar
 			public static readonly UploadMode DeletedEmail;
 			public static readonly UploadMode SentEmail;
 			public static readonly UploadMode Close;
+			/// <summary>
+			/// The uploaded items are only selected again (no properties form, no tooltip).
+			/// </summary>
+			public static readonly UploadMode Reselect;
+			/// <summary>
+			/// The upload is followed without asking for properties.
+			/// </summary>
+			public static readonly UploadMode Silent;
 			private static UploadMode[] _values;
+
+			// The modes under the names the properties form uses.
+			internal static UploadMode cif => Default;
+			internal static UploadMode cig => DefaultNoNavigation;
+			internal static UploadMode cih => DeletedEmail;
+			internal static UploadMode cii => SentEmail;
 
 			static UploadMode()
 			{
@@ -137,6 +158,8 @@ namespace com.daltedor.sharepoint.sidebar
 				DeletedEmail = new UploadMode("DeletedEmail", 4);
 				SentEmail = new UploadMode("SentEmail", 5);
 				Close = new UploadMode("Close", 6);
+				Reselect = new UploadMode("Reselect", 7);
+				Silent = new UploadMode("Silent", 8);
 				// Order here must match the ordinals passed to the constructors, 0 through 6,
 				// since values() returns this array as is.
 				_values = new UploadMode[]
@@ -147,7 +170,9 @@ namespace com.daltedor.sharepoint.sidebar
 					UploadMode.DefaultNoNavigation, 
 					UploadMode.DeletedEmail, 
 					UploadMode.SentEmail, 
-					UploadMode.Close
+					UploadMode.Close,
+					UploadMode.Reselect,
+					UploadMode.Silent
 				};
 			}
 
@@ -192,7 +217,7 @@ namespace com.daltedor.sharepoint.sidebar
 					{
 						// The tab is brought to front first so the full-screen view opens on a
 						// visible tab.
-						this.this_0.selectTab(viewsTab, selectOperation: false);
+						this.this_0.selectTab(viewsTab, false);
 						viewsTab.showFullScreen(new ViewFullScreenSource(viewsTab, fsType, props), deleteAssociatedAction: false, deleteCauseAction: false);
 					}
 				}
@@ -350,6 +375,13 @@ namespace com.daltedor.sharepoint.sidebar
 			private DocumentItem _item;
 			private VersionHistoryControl _vhc;
 			internal SideBarViewPart this_0;
+
+			internal VersionHistoryDialog(SideBarViewPart owner, DocumentItem item)
+				: base(owner.getDialogsShell())
+			{
+				this_0 = owner;
+				_item = item;
+			}
 		}
 	}
 }

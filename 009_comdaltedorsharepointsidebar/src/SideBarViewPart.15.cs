@@ -26,7 +26,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// The owner's reference to this dialog is cleared before the shell closes, so the
 				// owner does not keep a dialog that has been closed.
-				cim._versionhistoryDialog = null;
+				this_0._versionHistoryDialog = null;
 				return base.close();
 			}
 
@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar
 			protected internal override void configureShell(org.eclipse.swt.widgets.Shell shell)
 			{
 				base.configureShell(shell);
-				((org.eclipse.swt.widgets.Widget)shell).setData(ikvm.@internal.ClassLiteral<SideBarViewPart>.Value.getName(), (object)cim);
+				((org.eclipse.swt.widgets.Widget)shell).setData(ikvm.@internal.ClassLiteral<SideBarViewPart>.Value.getName(), (object)this_0);
 				((org.eclipse.swt.widgets.Decorations)shell).setText(SideBarMessages.VersionHistory);
 				((org.eclipse.swt.widgets.Decorations)shell).setImage(com.daltedor.common.FabricImages.NewVersion.getImage());
 				// Sizing is posted to run after the current UI work, so it is applied after the
@@ -75,7 +75,7 @@ namespace com.daltedor.sharepoint.sidebar
 				((org.eclipse.swt.widgets.Composite)tightContainer2).setLayout((org.eclipse.swt.widgets.Layout)new org.eclipse.swt.layout.FillLayout());
 				// The version list fills the lower container; updateVersions calls it, so it must
 				// be created before any refresh.
-				_vhc = new VersionHistoryControl((org.eclipse.swt.widgets.Composite)(object)tightContainer2, _item, cim);
+				_vhc = new VersionHistoryControl((org.eclipse.swt.widgets.Composite)(object)tightContainer2, _item, this_0);
 				return (org.eclipse.swt.widgets.Control)(object)composite;
 			}
 

@@ -211,8 +211,8 @@ namespace com.daltedor.sharepoint.sidebar {
 		/// </summary>
 		private void registerExitHandler() {
 			var workbench = this.getSite().getWorkbenchWindow().getWorkbench();
-			var pl = new PartListenerImpl_2(this, workbench);
-			var wl = new WorkbenchListener_1(this);
+			var pl = new ha(this, workbench);
+			var wl = new hb(this);
 			this.getSite().getPage().addPartListener(pl);
 			workbench.addWorkbenchListener(wl);
 			addDisposeListener(new ExitDisposeListener(this, pl, workbench, wl));
@@ -413,11 +413,11 @@ namespace com.daltedor.sharepoint.sidebar {
 
 		private sealed class ExitDisposeListener : org.eclipse.swt.events.DisposeListener {
 			private readonly SideBarViewPart _part;
-			private readonly PartListenerImpl_2 _partListener;
+			private readonly ha _partListener;
 			private readonly org.eclipse.ui.IWorkbench _workbench;
-			private readonly WorkbenchListener_1 _workbenchListener;
+			private readonly hb _workbenchListener;
 
-			public ExitDisposeListener(SideBarViewPart part, PartListenerImpl_2 partListener, org.eclipse.ui.IWorkbench workbench, WorkbenchListener_1 workbenchListener) {
+			public ExitDisposeListener(SideBarViewPart part, ha partListener, org.eclipse.ui.IWorkbench workbench, hb workbenchListener) {
 				_part = part;
 				_partListener = partListener;
 				_workbench = workbench;

@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar{
 				_tagsFilter.createPanelPart(filterArea, _cursor);
 				_documentsListPlaceHolder = new com.daltedor.common.controls.StackLayoutContainer(contentArea, SWT.NONE);
 				_documentsListPlaceHolder.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
-				_documentsListPlaceHolder.getAccessible().addAccessibleListener(new DocumentsListAccessibleListener(this));
+				_documentsListPlaceHolder.getAccessible().addAccessibleListener(new fk(this));
 				createTableAndViewer(_documentsListPlaceHolder);
 				registerErroHandlers();
 				initOnBoardingIfEnabled();
@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		}
 		
 		private void registerErroHandlers(){
-			addErroHandler(new LoginErroHandler(this));
+			addErroHandler(new fl(this));
 			new ThresholdErrorPanel(_documentsListPlaceHolder, this);
 			_interactiveErrorPanel = new InteractiveErrorPanel(_documentsListPlaceHolder, this);
 			addErroHandler(_statusPanel);
@@ -182,8 +182,8 @@ namespace com.daltedor.sharepoint.sidebar{
 			_topmostContainer.setTopControl(_onBoardContainer);
 			// Both listener handles are tied to the onboarding container, so they are released
 			// when that container is disposed.
-			ensureDisposed(_onBoardContainer, _model.addListener(new OnBoardingModelListener(this)));
-			ensureDisposed(_onBoardContainer, (com.daltedor.common.Disposable)_onBoardingDisposeListeners.addListener(new OnBoardingDisposeListener(this)));
+			ensureDisposed(_onBoardContainer, _model.addListener(new fm(this)));
+			ensureDisposed(_onBoardContainer, (com.daltedor.common.Disposable)_onBoardingDisposeListeners.addListener(new fo(this)));
 		}
 		
 		private void makeActions(){
@@ -205,7 +205,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		}
 
 		private void registerForDsiplaySettingsChange(){
-			_displaySettingsListener = new DisplaySettingsListener(this);
+			_displaySettingsListener = new ga(this);
 			getDisplay().addListener(SWT.Settings, _displaySettingsListener);
 		}
 
@@ -243,7 +243,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		public virtual com.daltedor.sharepoint.sidebar.operations.SidebarOperation initialNavigate(bool resetAuthentication){
 			// A model with a parent model always opens the documents view and skips site checks.
 			if(getModel().hasParentModel())
-				return new OperationMyDocuments(this, this);
+				return new fv(this, this);
 			// Shows the not-configured page and returns null when onboarding applies or no site is
 			// configured at all, so callers must allow a null operation.
 			if(shouldShowOnBoarding() || _configProvider.getSiteConfigurations(1).isEmpty())
@@ -263,7 +263,7 @@ namespace com.daltedor.sharepoint.sidebar{
 			// The same configuration object is passed twice to the navigate operation.
 			var mmsTempConfig = (notCarriedConfig);
 			var socialConfig = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerConfiguration();
-			return new OperationNavigateConfig(this, this, notCarriedConfig, mmsTempConfig, socialConfig, siteConfig, favorite);
+			return new fw(this, this, notCarriedConfig, mmsTempConfig, socialConfig, siteConfig, favorite);
 		}
 		///@since 3.0.0
 		///@since 5.0.0 visibility changed from public to protected
@@ -273,7 +273,7 @@ namespace com.daltedor.sharepoint.sidebar{
 
 		private void showSiteIsNotConfiguredPage(bool resetAuthentication){
 			// Runs synchronously on the UI thread, since initialNavigate is called off it.
-			syncExec(new SiteNotConfiguredPageRunnable(this, resetAuthentication));
+			syncExec(new gp(this, resetAuthentication));
 		}
 
 		private void setInitialized(){

@@ -161,14 +161,14 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			int doRefresh = ( refresh ? 1 : 0 );
 
-			if( JTextUtil.notEmpty( UploadConfiguration.getUploadConfiguration().getPropertyEditorUrl() ) )
+			if( JTextUtil.notEmpty( com.daltedor.sharepoint.sidebar.extensions.UploadConfiguration.getUploadConfiguration().getPropertyEditorUrl() ) )
 			{
 				getSharepointExplorer().select( viewItems, /* isKeepAnchorOfSameViewItemTree = */false );
 				if( JColl.hasElements( viewItems ) )
 				{
 					// The editor URL loses its trailing slash and the first item's access URL is
 					// appended, so only viewItems[0] is edited.
-					string url = JTextUtil.format( "{0}{1}", new object[] { JFileUtil.removeTrailingSlash( UploadConfiguration.getUploadConfiguration().getPropertyEditorUrl() ), viewItems[ 0 ].getAccessUrl() } );
+					string url = JTextUtil.format( "{0}{1}", new object[] { JFileUtil.removeTrailingSlash( com.daltedor.sharepoint.sidebar.extensions.UploadConfiguration.getUploadConfiguration().getPropertyEditorUrl() ), viewItems[ 0 ].getAccessUrl() } );
 					WebUtils.browseTo( url, "", Logger.getLogger( "CustomPropertyBrowser" ) , false );
 
 					if( doRefresh != 0 )
@@ -305,7 +305,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			string extension = ct.getFileExtension();
 
-			int allowCreateDocumentLink = ( ct.isTrue( "com.daltedor.contentlibrary.ContentType.IsDocumentLink" ) && ! GlobalSitesConfiguration.AllowCreateLinkToDocument.isFalse() ) ? 1 : 0;
+			int allowCreateDocumentLink = ( ct.isTrue( "com.daltedor.contentlibrary.ContentType.IsDocumentLink" ) && ! com.daltedor.configurations.GlobalSitesConfiguration.AllowCreateLinkToDocument.isFalse() ) ? 1 : 0;
 
 			if( ( isBeldadexETMContentType( ct.getDocumentUrl() ) && ! ExtensionsHelper.getConfigurationProvider().getGlobalSitesConfiguration().supportBeldadexTemplateManager() ) ||
 				( allowCreateDocumentLink == 0 && extension.Equals( "aspx", StringComparison.OrdinalIgnoreCase ) ) ||
@@ -399,26 +399,9 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		/// <summary>
-		/// A null input gives null, and null entries stay null in the result.
-		/// </summary>
 		public virtual object[] getItems4CopyPresentation( IAccessibleItem[] items )
 		{
-			object[] its = null;
-
-			if( items != null )
-			{
-				its = new object[ items.Length ];
-				for( int i = 0; i < items.Length; ++i )
-				{
-					if( items[ i ] != null )
-					{
-						its[ i ] = items[ i ].getAccessUrl( true );
-					}
-				}
-			}
-
-			return its;
+			return ViewItem.getItems4CopyPresentation( items );
 		}
 
 		/// <summary>
@@ -479,7 +462,7 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 
 					// A size of -1 marks the length as not known up front.
-					SharepointFileDescriptorProvider fileProvider= new SharepointFileDescriptorProvider( this, tempFileName, -1L, "", owner, docItem, downloadableItems );
+					gi fileProvider= new gi( this, tempFileName, -1L, "", owner, docItem, downloadableItems );
 					fileProvider.isFolder= isFolder;
 					fileProvider.progressUIIsShown= true;
 
@@ -497,7 +480,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual InternalFileTransfer getInternalFileTransfer()
 		{
-			return _sharepointTableExplorer.getInternalFileTrnasfer();
+			return InternalFileTransfer.getInstance();
 		}
 
 		/// <summary>

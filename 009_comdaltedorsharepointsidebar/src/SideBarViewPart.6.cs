@@ -75,7 +75,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// Library and folder items are swapped for the current view's address so the link
 				// opens with that view, but not in personal views, not for offline items, and not
 				// for document sets when document IDs are preferred.
-				if ((accessibleItem is LibraryItem || accessibleItem is FolderItem) && currentLibraryView != null && num4 == 0 && JTextUtil.isFalse(currentLibraryView, "library.view.IsPersonalView") && (!(accessibleItem is DocumentSetItem) || !UploadConfiguration.PreferDocumentIDs.isTrue()) && ViewConfiguration.DragAndDropFolderWithViews.isTrue())
+				if ((accessibleItem is LibraryItem || accessibleItem is FolderItem) && currentLibraryView != null && num4 == 0 && JTextUtil.isFalse(currentLibraryView, "library.view.IsPersonalView") && (!(accessibleItem is DocumentSetItem) || !com.daltedor.configurations.UploadConfiguration.PreferDocumentIDs.isTrue()) && ViewConfiguration.DragAndDropFolderWithViews.isTrue())
 				{
 					text2 = currentLibraryView.getAccessUrl((Folder)((ViewItem)accessibleItem).getContentNode());
 				}
@@ -254,7 +254,7 @@ namespace com.daltedor.sharepoint.sidebar
 			// A site-level default page takes precedence; the global default is used only when the
 			// site has none or no site configuration is found.
 			ISiteConfiguration isiteConfiguration = SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)item).getSite()).getUrl(), 1);
-			string text = JTextUtil.valOrDefault((isiteConfiguration != null) ? isiteConfiguration.getDefaultApplicationPage() : "", GlobalSitesConfiguration.DefaultApplicationPage.getValue());
+			string text = JTextUtil.valOrDefault((isiteConfiguration != null) ? isiteConfiguration.getDefaultApplicationPage() : "", com.daltedor.configurations.GlobalSitesConfiguration.DefaultApplicationPage.getValue());
 			if (JTextUtil.notEmpty(text))
 			{
 				string text2 = JTextUtil.formatUrl(text, this.generateUrlParams(item));
@@ -389,7 +389,6 @@ namespace com.daltedor.sharepoint.sidebar
 						SideBarViewPart.Log.fine("Openning properties form for edit");
 						if (num2 != 0)
 						{
-							OpenItemFullPropertiesOperation.prepare();
 							num3 = (new OpenItemFullPropertiesOperation(this, PropertiesTabContainer.PropertiesMode.Upload, editedItems).start() ? 1 : 0);
 						}
 						else

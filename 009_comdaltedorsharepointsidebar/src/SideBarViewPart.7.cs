@@ -6,29 +6,18 @@ namespace com.daltedor.sharepoint.sidebar
 	using java.util.concurrent.atomic;
 	using com.daltedor.common;
 	using com.daltedor.common.controls;
-	using com.daltedor.common.icons;
 	using com.daltedor.common.patterns;
 	using com.daltedor.configurations;
 	using com.daltedor.contentlibrary;
 	using com.daltedor.obvaro.bridge;
 	using com.daltedor.obvaro.bridge.outlook;
-	using com.daltedor.interfaces;
 	using com.daltedor.license;
 	using com.daltedor.settings;
 	using com.daltedor.sharepoint;
-	using com.daltedor.sharepoint.crypto;
-	using com.daltedor.sharepoint.editor;
-	using com.daltedor.sharepoint.extension;
-	using com.daltedor.sharepoint.k2;
-	using com.daltedor.sharepoint.license;
 	using com.daltedor.sharepoint.services;
-	using com.daltedor.sharepoint.sidebar.audit;
-	using com.daltedor.sharepoint.sidebar.check;
 	using com.daltedor.sharepoint.sidebar.controls;
-	using com.daltedor.sharepoint.sidebar.customizations;
 	using com.daltedor.sharepoint.sidebar.extensions;
 	using com.daltedor.sharepoint.sidebar.favorites;
-	using com.daltedor.sharepoint.sidebar.gis;
 	using com.daltedor.sharepoint.sidebar.hooks;
 	using com.daltedor.sharepoint.sidebar.model;
 	using com.daltedor.sharepoint.sidebar.operations;
@@ -36,10 +25,7 @@ namespace com.daltedor.sharepoint.sidebar
 	using com.daltedor.sharepoint.sidebar.properties;
 	using com.daltedor.sharepoint.sidebar.properties.form;
 	using com.daltedor.sharepoint.sidebar.search;
-	using com.daltedor.sharepoint.sidebar.search.hit;
-	using com.daltedor.sharepoint.sidebar.search.impl.google;
 	using com.daltedor.sharepoint.sidebar.services;
-	using com.daltedor.sharepoint.sidebar.serviceui;
 	using com.daltedor.sharepoint.sidebar.social;
 	using com.daltedor.sharepoint.sidebar.tabs;
 	using com.daltedor.sharepoint.sidebar.toolkit;
@@ -112,14 +98,14 @@ namespace com.daltedor.sharepoint.sidebar
 			_welcomeScreenClosed = false;
 			_savedFocus = null;
 			_disabledFocus = null;
-			_isidebarImpl = new SidebarScrollerAPI(this);
+			_isidebarImpl = new SidebarScrollerAPI(this, this);
 			_configProvider = ExtensionsHelper.getConfigurationProvider();
 			// Favorites are taken from the configuration provider before the status panel is
 			// created, because the panel is built with this list.
 			_favoriteList = _configProvider.getFavoriteList();
 			_favoriteRoot = _configProvider.getFavoritesRoot();
 			_userOperations = new SidebarUserOperations(this);
-			SyncWithSocialServerOperation.SocialSyncManager.INSTANCE.forInit();
+			SyncWithSocialServerOperation.SocialSyncManager._instance.forInit();
 			// Only the first instance starts authentication and the collector thread. When the
 			// default display is disposed, the handler is given the runnable so the thread can be
 			// stopped.
@@ -128,7 +114,7 @@ namespace com.daltedor.sharepoint.sidebar
 				MicrosoftGraphServicesHelper.initAuthentication();
 				CollectorRunnable runnable = new CollectorRunnable();
 				(new java.lang.Thread(runnable, "Collector thread")).start();
-				Display.getDefault().addListener(SWT.Dispose, new EventHandler(this, runnable));
+				Display.getDefault().addListener(SWT.Dispose, new DisplayDisposeHandler(runnable));
 			}
 			IViewDescriptor desc = WorkbenchPlugin.getDefault().getViewRegistry().find(VIEW_ID);
 			String sidebarName = _configProvider.getBrandingConfiguration().getShortProductName();
@@ -163,12 +149,12 @@ namespace com.daltedor.sharepoint.sidebar
 				details = (SidebarArguments) ownerSite.getPage().getInput().getAdapter(typeof(SidebarArguments));
 			}
 			init(details);
-			_viewConfigurationSettingsChangedListener = new SideBarViewPart.FileStoreCacheSettingsChangedListener(this);
+			_viewConfigurationSettingsChangedListener = new SideBarViewPart.fn(this);
 			ViewConfiguration.addHandler(_viewConfigurationSettingsChangedListener);
 			// This listener and the sites-configuration listener are disposed together with the
 			// part, so they do not outlive it.
-			addDisposeListener(new SideBarViewPart.DisposeListenerImpl(this));
-			addDisposeListener(ContentLinksConfiguration.addListener(new SideBarViewPart.SitesConfigurationChangedListener(this)));
+			addDisposeListener(new SideBarViewPart.gg(this));
+			addDisposeListener(ContentLinksConfiguration.addListener(new SideBarViewPart.gw(this)));
 			_aUthDlgHandler = new AuthenticationDialogHandler(this);
 			_docPreviewHandler = new DocumentPreviewHandler(this);
 			_notificationsManager = new SidebarNotificationsManager(this);
@@ -303,7 +289,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[LineNumberTable(new byte[]{158, 71, 98, 103, 104})]
 		public static void addSharepointOnlineSite()
 		{
-			new SideBarViewPart.AddSharepointOnlineJob(true).schedule();
+			new SideBarViewPart.hd().schedule();
 		}
 		
 		[LineNumberTable(new byte[]{158, 36, 162, 127, 0, 109, 103, 127, 5})]

@@ -29,14 +29,14 @@ namespace com.daltedor.sharepoint.sidebar
                 _initializingSideBarViewPart = this;
                 ((org.eclipse.swt.widgets.Widget)((org.eclipse.ui.IWorkbenchSite)getViewSite()).getPage().getWorkbenchWindow().getShell()).setData(ClassLiteral<SideBarViewPart>.Value.getName(), this);
                 _topmostContainer = new com.daltedor.common.controls.StackLayoutContainer(viewParent, 0);
-                _topmostContainer.addControlListener(new SideBarViewPart.SideBarViewPart_ControlListener_fb(this));
+                _topmostContainer.addControlListener(new SideBarViewPart.fb(this));
                 this._wrap = new com.daltedor.common.controls.RedrawComposite(_topmostContainer, 0);
                 _wrap.setRedrawOnLayout(com.daltedor.configurations.SidebarConfiguration.UseFullRedrawMode.isTrue());
-                _wrap.addDisposeListener(_disposedListeners.getPublisher());
+                _wrap.addDisposeListener((org.eclipse.swt.events.DisposeListener)_disposedListeners.getPublisher());
                 // The wrapper is the normal top control. onPropertiesTabOpen swaps in a properties
                 // container and onPropertiesTabClose swaps the wrapper back.
                 _topmostContainer.setTopControl(_wrap, false);
-                _tabListener = new SideBarViewPart.TabListener(this, null);
+                _tabListener = new SideBarViewPart.TabListener(this);
                 this._tabControl = new com.daltedor.sharepoint.sidebar.tabs.TabControl(_wrap, false, 0);
                 // Here 4 is SWT.FILL. The tab strip fills horizontally but does not grab extra
                 // vertical space, which is left to the tab container below.
@@ -122,7 +122,7 @@ namespace com.daltedor.sharepoint.sidebar
                 }
                 // The listener is tied to the wrapper's lifetime, so it is removed when the
                 // wrapper is disposed.
-                com.daltedor.common.JUIUtil.ensureDisposed(_wrap, com.daltedor.sharepoint.sidebar.social.SocialServerTracker.addListener(new SideBarViewPart.SideBarViewPart_SocialServerListener_fh(this)));
+                com.daltedor.common.JUIUtil.ensureDisposed(_wrap, com.daltedor.sharepoint.sidebar.social.SocialServerTracker.addListener(new SideBarViewPart.fh(this)));
                 _menuExtender = new com.daltedor.sharepoint.sidebar.toolkit.MenuExtender(this);
                 _cursor = new com.daltedor.sharepoint.sidebar.controls.CursorSuspender();
                 com.daltedor.sharepoint.sidebar.extensions.ISelectionUIProvider selectionUIProvider = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getSelectionUIProvider();
@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     Log.fine("Create part control WITHOUT people");
                     _wrap.setLayout(new org.eclipse.swt.layout.FillLayout());
-                    createPartControl1(_documentsTab.getControl());
+                    createPartControl1((org.eclipse.swt.widgets.Composite)_documentsTab.getControl());
                     fetchSites();
                 }
                 else
@@ -208,7 +208,7 @@ namespace com.daltedor.sharepoint.sidebar
             // Events are turned on first so the dispose notification reaches listeners even after
             // they were disabled with enableOnBoardingEvents(false).
             _onBoardingDisposeListeners.setEventsEnabled(true);
-            _onBoardingDisposeListeners.getPublisher().dispose();
+            ((org.eclipse.ui.services.IDisposable)_onBoardingDisposeListeners.getPublisher()).dispose();
         }
 
         [LineNumberTable(new byte[]
@@ -233,7 +233,7 @@ namespace com.daltedor.sharepoint.sidebar
             _topmostContainer.layout(true, true);
             // Listeners hear about the open only after the view has switched to the properties
             // container.
-            _propsTabListener.getPublisher().onPropertiesTabOpen(propertiesContainer, form);
+            ((com.daltedor.sharepoint.sidebar.properties.form.PropertiesTabContainer.PropertiesTabListener)_propsTabListener.getPublisher()).onPropertiesTabOpen(propertiesContainer, form);
         }
 
         [LineNumberTable(new byte[]
@@ -249,9 +249,9 @@ namespace com.daltedor.sharepoint.sidebar
             _cursor.remove(propertiesContainer);
             _topmostContainer.setTopControl(_wrap, false);
             _searchControl.setIsFullPropertiesMode(false);
-            com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.SideBarViewPart_Runnable_fp(this));
+            com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.fp(this));
             _topmostContainer.layout(true, true);
-            _propsTabListener.getPublisher().onPropertiesTabClose(propertiesContainer, form, afterClose);
+            ((com.daltedor.sharepoint.sidebar.properties.form.PropertiesTabContainer.PropertiesTabListener)_propsTabListener.getPublisher()).onPropertiesTabClose(propertiesContainer, form, afterClose);
         }
 
         [LineNumberTable(new byte[]
@@ -266,7 +266,7 @@ namespace com.daltedor.sharepoint.sidebar
             // off the UI thread.
             if (_peopleTab != null)
             {
-                com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.SideBarViewPart_Runnable_fq(this));
+                com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.fq(this));
             }
             // In an embedded window the UI widgets are not re-enabled and the synchronous refresh
             // is skipped. Only the people tab update above still runs.
@@ -276,7 +276,7 @@ namespace com.daltedor.sharepoint.sidebar
             }
             enableUIWidgets(true);
             // This blocks until the UI thread has run the refresh.
-            com.daltedor.common.JUIUtil.syncExec(new SideBarViewPart.SideBarViewPart_Runnable_fr(this));
+            com.daltedor.common.JUIUtil.syncExec(new SideBarViewPart.fr(this));
         }
 
         [LineNumberTable(new byte[]
@@ -480,7 +480,7 @@ namespace com.daltedor.sharepoint.sidebar
             // This does nothing when no version history dialog is open.
             if (_versionHistoryDialog != null)
             {
-                SideBarViewPart.VersionHistoryDialog.cip(_versionHistoryDialog);
+                SideBarViewPart.VersionHistoryDialog.callUpdateVersions(_versionHistoryDialog);
             }
         }
 

@@ -370,7 +370,7 @@ return evaluate((global::System.String) obj);
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 175, 162, 121, 125, 113, 115, 115, 38, 190, 98, 135 })]
-			protected internal override void safeOnChange(global::com.daltedor.settings.ISettingsEnum elem)
+			protected override void safeOnChange(global::com.daltedor.settings.ISettingsEnum elem)
 {
  		try
 		        {

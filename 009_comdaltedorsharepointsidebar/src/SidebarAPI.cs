@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.sidebar
 		public static void tryStartRunner(SideBarViewPart sidebar, bool silent)
 		{
 			int silent__1 = silent ? 1 : 0;
-			Runnable runner = ExtensionsHelper.TestRunner;
+			Runnable runner = ExtensionsHelper.getTestRunner();
 			try
 			{
 				if (runner != null)
@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// SILENT_TEST_RUN flag. Other runners are scheduled without them.
 					if (runner is com.daltedor.utils.IProperties)
 					{
-						((com.daltedor.utils.IProperties)runner).setProperty("com.daltedor.sharepoint.sidebar.rcphost.sidebarContext", sidebar.ISidebarImpl).setProperty(SILENT_TEST_RUN, java.lang.Boolean.valueOf(silent__1!=0));
+						((com.daltedor.utils.IProperties)runner).setProperty("com.daltedor.sharepoint.sidebar.rcphost.sidebarContext", sidebar.getISidebarImpl()).setProperty(SILENT_TEST_RUN, java.lang.Boolean.valueOf(silent__1!=0));
 					}
 					// The runner is scheduled as a job, so exceptions thrown inside its run are
 					// not caught by the handler below. That handler covers only lookup, property
@@ -128,21 +128,35 @@ namespace com.daltedor.sharepoint.sidebar
 				else
 				{
 					Log.severe("No TestRunner found. Do you have the com.daltedor.test plugin?.");
-					JUIUtil.openInformationMessageBox("Tests", "No TestRunner found. Do you have the com.daltedor.test plugin?.", sidebar.DialogsShell);
+					JUIUtil.openInformationMessageBox("Tests", "No TestRunner found. Do you have the com.daltedor.test plugin?.", sidebar.getDialogsShell());
 				}
 			}
 			catch (Exception t)
 			{
 				Log.log(Level.SEVERE, "Failed to run tests.", t);
-				JUIUtil.openErrorMessageBox("Tests", JTextUtil.getMoreDetails(t, "Failed to run tests."), sidebar.DialogsShell);
+				JUIUtil.openErrorMessageBox("Tests", JTextUtil.getMoreDetails(t, "Failed to run tests."), sidebar.getDialogsShell());
 			}
 		}
+
+		public virtual Shell getShell() => Shell;
+
+		public virtual SideBarViewPart getViewPart() => ViewPart;
+
+		public virtual string getCurrentLocationUrl() => CurrentLocationUrl;
+
+		public virtual LibraryViewFactory getViewsFactory() => ViewsFactory;
+
+		public virtual java.util.Collection getContextMenuIds() => ContextMenuIds;
+
+		public virtual ViewItem[] getSelectedItems() => SelectedItems;
+
+		public virtual ViewItem[] getViewItems() => ViewItems;
 
 		public virtual Shell Shell
 		{
 			get
 			{
-				return _sidebar.DialogsShell;
+				return _sidebar.getDialogsShell();
 			}
 		}
 
@@ -183,7 +197,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// A cached location whose configuration has since been removed is not used. The
 				// code falls through to a full resolve, and the resolved location then overwrites
 				// the stale entry.
-				if (location!=null && configExists(location.Configuration))
+				if (location!=null && configExists(location.getConfiguration()))
 				{
 					navigateTo(location);
 					return;
@@ -195,14 +209,14 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 			NavigateToUrl nodeToUrlOp = new NavigateToUrl(_sidebar, url);
 			executeOperationSync(nodeToUrlOp);
-			if (useCache__1 !=0 && _sidebar.CurrentLocation!=null)
+			if (useCache__1 !=0 && _sidebar.getCurrentLocation()!=null)
 			{
 				lock (_locationCache)
 				{
 					// The key stored is the resolved location's FullUrl, not the URL the caller
 					// passed. A request URL that resolves to a different FullUrl will miss the
 					// cache and resolve again on every call.
-					_locationCache.put(WebHelpers.normalizeUrl(_sidebar.CurrentLocation.FullUrl, false, true, true), _sidebar.CurrentLocation);
+					_locationCache.put(WebHelpers.normalizeUrl(_sidebar.getCurrentLocation().getFullUrl(), false, true, true), _sidebar.getCurrentLocation());
 				}
 			}
 		}
@@ -210,7 +224,7 @@ namespace com.daltedor.sharepoint.sidebar
 		private bool configExists(ISiteConfiguration conf)
 		{
 			// Offline, plain-site and include-rule configurations all count as existing.
-			return ExtensionsHelper.ConfigurationProvider.getSiteConfigurations(SiteConfigType.PlainSite | SiteConfigType.IncludeRule | SiteConfigType.Offline).contains(conf);
+			return ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(SiteConfigType.PlainSite | SiteConfigType.IncludeRule | SiteConfigType.Offline).contains(conf);
 		}
 
 		/// <summary>
@@ -227,16 +241,16 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			bool retval = false;
 			BlockingOperationsEventHandler eventHandler = new BlockingOperationsEventHandler();
-			op.OperationHandler = eventHandler;
+			op.setOperationHandler(eventHandler);
 			// The handler must be attached before start, or errors raised during the synchronous
 			// run are lost. start must return a boxed bool; any other result makes this cast
 			// throw.
 			retval = (bool)op.start(OperationBase.ExecuteMode.Sync);
-			if (eventHandler.Error != null)
+			if (eventHandler.getError() != null)
 			{
 				// Errors recorded by the handler are rethrown on the calling thread after start
 				// returns. A failed operation therefore throws instead of just returning false.
-				Utils.rethrow(eventHandler.Error);
+				Utils.rethrow(eventHandler.getError());
 			}
 
 			return retval;
@@ -306,7 +320,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// Select all the context menu contrib items id's and returns them in setIds </summary>
 		private java.util.Set fillContextMenuImpl(java.util.Set setIds)
 		{
-			Menu mainMenu = _sidebar.SharepointExplorer.Viewer.Control.Menu;
+			Menu mainMenu = _sidebar.getSharepointExplorer().getViewer().getControl().getMenu();
 			mainMenu.addListener(SWT.Show, new AnonymousListener(this, mainMenu));
 			mainMenu.addListener(SWT.Hide, new AnonymousListener2(this, mainMenu));
 
@@ -355,7 +369,7 @@ namespace com.daltedor.sharepoint.sidebar
 			get
 			{
 				// The native SWT handle is widened to long for callers outside SWT.
-				return (long)_sidebar.DialogsShell.handle;
+				return (long)_sidebar.getDialogsShell().handle;
 			}
 		}
 
@@ -370,7 +384,7 @@ namespace com.daltedor.sharepoint.sidebar
 		}
 		public virtual void ShowErrorMessageBox(string msg)
 		{
-			JUIUtil.openErrorMessageBox(SideBarMessages.UploadDocumentsTitle, msg, _sidebar.DialogsShell);
+			JUIUtil.openErrorMessageBox(SideBarMessages.UploadDocumentsTitle, msg, _sidebar.getDialogsShell());
 		}
 
 		public virtual SideBarViewPart ViewPart
@@ -400,9 +414,9 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			get
 			{
-				ViewItem curLoc = _sidebar.CurrentLocation;
+				ViewItem curLoc = _sidebar.getCurrentLocation();
 				// Returns an empty string, never null, when there is no current location.
-				return curLoc!=null ? curLoc.AccessUrl : "";
+				return curLoc!=null ? curLoc.getAccessUrl() : "";
 			}
 		}
 
@@ -431,16 +445,16 @@ namespace com.daltedor.sharepoint.sidebar
 		/// Refresh current location synchronously. </summary>
 		public virtual void refresh()
 		{
-			RefreshOperation r = _sidebar.UserOperations.getRefreshOperation(RefreshLevel.Refresh);
+			RefreshOperation r = _sidebar.getUserOperations().getRefreshOperation(RefreshLevel.ItemsRefresh);
 			executeOperationSync(r);
 		}
 
 		public virtual void navigateToFavoriteOffline(FavoriteViewItem item)
 		{
-			java.util.List OfflineConfigurations = ExtensionsHelper.ConfigurationProvider.getSiteConfigurations(SiteConfigType.Offline);
+			java.util.List OfflineConfigurations = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(SiteConfigType.Offline);
 			// At least one offline configuration must exist; the first one in the list is used,
 			// and an empty list throws.
-			executeOperationSync(new NavigateToFavorite(_sidebar, item.Favorite, (ISiteConfiguration)OfflineConfigurations.get(0)));
+			executeOperationSync(new NavigateToFavorite(_sidebar, item.getFavorite(), (ISiteConfiguration)OfflineConfigurations.get(0)));
 		}
 
 		public virtual void navigateTo(IFavorite fav)
@@ -477,7 +491,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		public virtual void navigateToAllFavorites()
 		{
-			navigateTo(AllFavoritesViewItem.Instance);
+			navigateTo(AllFavoritesViewItem.instance);
 		}
 
 		/// <summary>
@@ -486,7 +500,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// The history cursor is shifted by one without a bounds check here. Going back from
 			// the first entry, or forward from the last, is left to NavigateToHistory.
-			NavigateToHistory navigateToHistory = new NavigateToHistory(_sidebar, _sidebar.Model.NavigationHistory.Cursor - 1);
+			NavigateToHistory navigateToHistory = new NavigateToHistory(_sidebar, _sidebar.getModel().getNavigationHistory().getCursor() - 1);
 			executeOperationSync(navigateToHistory);
 		}
 
@@ -494,7 +508,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// This method performs navigate forward UI operation. </summary>
 		public virtual void navigateForward()
 		{
-			NavigateToHistory navigateToHistory = new NavigateToHistory(_sidebar, _sidebar.Model.NavigationHistory.Cursor + 1);
+			NavigateToHistory navigateToHistory = new NavigateToHistory(_sidebar, _sidebar.getModel().getNavigationHistory().getCursor() + 1);
 			executeOperationSync(navigateToHistory);
 		}
 
@@ -502,7 +516,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// This method performs navigate up UI operation. </summary>
 		public virtual void navigateUp()
 		{
-			var bu = _sidebar.NavigationContent.BackLink;
+			var bu = _sidebar.getNavigationContent().getBackLink();
 			// Without a back link, navigateUp does nothing. A back link with no view item sends
 			// the sidebar to the home folder.
 			if (bu == null)
@@ -528,7 +542,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			get
 			{
-				return _sidebar.Model.NavigationContent.CurrentDocumentLibrary.ViewFactory;
+				return _sidebar.getModel().getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
 			}
 		}
 
@@ -538,7 +552,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <param name="view"> the view to change to. This can be a view that was created or a view from the view factory. </param>
 		public virtual bool changeView(LibraryView view)
 		{
-			NavigateToView toViewOp = _sidebar.UserOperations.getChangeViewOperation(view);
+			NavigateToView toViewOp = _sidebar.getUserOperations().getChangeViewOperation(view);
 			return executeOperationSync(toViewOp);
 		}
 
@@ -549,7 +563,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// The first folder content type of the sidebar is always used, so that list must not
 			// be empty.
-			CreateFolderOperation op = _sidebar.UserOperations.getCreateFolderOperation(_sidebar.CurrentLocation, _sidebar.FolderContentTypesList[0], folderName);
+			CreateFolderOperation op = _sidebar.getUserOperations().getCreateFolderOperation(_sidebar.getCurrentLocation(), _sidebar.getFolderContentTypesList()[0], folderName);
 			executeOperationSync(op);
 		}
 
@@ -560,7 +574,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			try
 			{
-				DeleteItemsOperation op = _sidebar.UserOperations.getDeleteOperation(items, askUser);
+				DeleteItemsOperation op = _sidebar.getUserOperations().getDeleteOperation(items, askUser);
 				executeOperationSync(op);
 			}
 			catch (ServiceOperationFailedException e)
@@ -578,10 +592,10 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <exception cref="Exception"> </exception>
 		public virtual java.util.List upload(params string[] selectedFiles)
 		{
-			DocumentUploadOperation documentUploadOperation = _sidebar.UserOperations.getDocumentUploadOperation(_sidebar.CurrentLocation);
-			documentUploadOperation.SelectedFiles = selectedFiles;
+			DocumentUploadOperation documentUploadOperation = _sidebar.getUserOperations().getDocumentUploadOperation(_sidebar.getCurrentLocation());
+			documentUploadOperation.setSelectedFiles(selectedFiles);
 			// Returns null, not an empty list, when the operation reports false.
-			return (bool)executeOperationSync(documentUploadOperation) ? documentUploadOperation.UploadData : null;
+			return (bool)executeOperationSync(documentUploadOperation) ? documentUploadOperation.getUploadData() : null;
 		}
 
 		/// <summary>
@@ -590,10 +604,10 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <returns> All items upload succeeded </returns>
 		public virtual Obvaro.SDK.IUploadItemData[] uploadFiles(params string[] selectedFiles)
 		{
-			DocumentUploadOperation documentUploadOperation = _sidebar.UserOperations.getDocumentUploadOperation(_sidebar.CurrentLocation);
-			documentUploadOperation.SelectedFiles = selectedFiles;
+			DocumentUploadOperation documentUploadOperation = _sidebar.getUserOperations().getDocumentUploadOperation(_sidebar.getCurrentLocation());
+			documentUploadOperation.setSelectedFiles(selectedFiles);
 			// Returns null, not an empty array, when the operation reports false.
-			return (bool)executeOperationSync(documentUploadOperation) ? documentUploadOperation.FilesUploaded : null;
+			return (bool)executeOperationSync(documentUploadOperation) ? documentUploadOperation.getFilesUploaded() : null;
 		}
 
 		/// <summary>
@@ -705,7 +719,7 @@ namespace com.daltedor.sharepoint.sidebar
 		public virtual bool checkOut(params ViewItem[] items)
 		{
 			// Whether a preview window is open is sampled once, before the check-out runs.
-			var checkOutOp = new CheckOutOperation(_sidebar, _sidebar.CurrentLocation, items, isPreviewOpen());
+			var checkOutOp = new CheckOutOperation(_sidebar, _sidebar.getCurrentLocation(), items, isPreviewOpen());
 			return executeOperationSync(checkOutOp);
 		}
 
@@ -714,7 +728,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <param name="items"> Optional - If not empty the operation will apply the given list of items. If empty, the operation commits its action on the current selected item(s). </param>
 		public virtual void discardCheckOut(params ViewItem[] items)
 		{
-			var op = new DiscardCheckoutOperation(_sidebar, _sidebar.CurrentLocation, items);
+			var op = new DiscardCheckoutOperation(_sidebar, _sidebar.getCurrentLocation(), items);
 			executeOperationSync(op);
 		}
 
@@ -724,7 +738,7 @@ namespace com.daltedor.sharepoint.sidebar
 		public virtual void checkIn(params ViewItem[] items)
 		{
 			// The items are converted to documents before check-in.
-			var checkInOp = new CheckInOperation(_sidebar, _sidebar.CurrentLocation, ViewItem.toDocuments(items));
+			var checkInOp = new CheckInOperation(_sidebar, _sidebar.getCurrentLocation(), ViewItem.toDocuments(items));
 			executeOperationSync(checkInOp);
 		}
 
@@ -744,7 +758,7 @@ namespace com.daltedor.sharepoint.sidebar
 			// another pair: "a:1,id:42,id:7".
 			string extraArgs = docItem.getData("extraArgs")==null ? "" : ((string)(docItem.getData("extraArgs"))) + ",";
 			docItem.setData("extraArgs",extraArgs + "id:" + id);
-			_sidebar.UserOperations.showPreview(docItem);
+			_sidebar.getUserOperations().showPreview(docItem);
 			return id.ToString();
 		}
 
@@ -781,7 +795,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				try
 				{
-					RegistryPreferences.Instance.remove("previewResponse" + previewId);
+					RegistryPreferences.getInstance().remove("previewResponse" + previewId);
 				}
 				catch (Exception)
 				{}
@@ -824,7 +838,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// All items are refreshed through the first item's library, and new view items are
 			// built from that first item. The array must not be empty.
-			return items[0].createViewItems(items[0].Library.getRefreshedContentNodes(ViewItem.toContentNodes(items)));
+			return items[0].createViewItems(items[0].getLibrary().getRefreshedContentNodes(ViewItem.toContentNodes(items)));
 		}
 
 		/// <summary>
@@ -832,7 +846,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <returns> The selected ViewItem or null </returns>
 		public virtual ViewItem getViewItemByName(string itemName)
 		{
-			return _sidebar.NavigationContent.ViewItems.getViewItemByName(itemName);
+			return _sidebar.getNavigationContent().getViewItems().getViewItemByName(itemName);
 		}
 
 		/// <summary>
@@ -841,7 +855,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			get
 			{
-				return _sidebar.NavigationContent.ViewItems.Items;
+				return _sidebar.getNavigationContent().getViewItems().getItems();
 			}
 		}
 
@@ -851,15 +865,15 @@ namespace com.daltedor.sharepoint.sidebar
 		public virtual void documentSearch(string term, bool allowEnterprize)
 		{
 			SearchNavigateOperation op;
-			if (_sidebar.CurrentDocumentLibrary != null)
+			if (_sidebar.getCurrentDocumentLibrary() != null)
 			{
-				op = new SearchNavigateOperation(_sidebar, _sidebar.CurrentDocumentLibrary, term, "");
+				op = new SearchNavigateOperation(_sidebar, _sidebar.getCurrentDocumentLibrary(), term, "");
 			}
 			else
 			{
 				// With no open library, the search is scoped to the current site, so
 				// CurrentLocation must not be null. allowEnterprize is used only on this path.
-				op = new SearchNavigateOperation(_sidebar, _sidebar.CurrentLocation.Site, term, null, allowEnterprize);
+				op = new SearchNavigateOperation(_sidebar, _sidebar.getCurrentLocation().getSite(), term, null, allowEnterprize);
 			}
 			executeOperationSync(op);
 		}
@@ -879,14 +893,14 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					// The drag folder name stays empty when the original item is not an
 					// UploadFileData, or when its file provider fails.
-					dragFolderName = ((UploadFileData)originalItem).getFileProvider(null).DragFolderName;
+					dragFolderName = ((UploadFileData)originalItem).getFileProvider(null).getDragFolderName();
 				}
 				catch (FileProviderFailedException)
 				{
 				}
 			}
 			var fp = DnDFileProvider.createFromFile(localFilePath, originalItem.DestinationName, dragFolderName, true);
-			java.util.List data = UploadFileData.createUploadFileData(fp, originalItem.OverwriteAction, _sidebar.CurrentLocation, originalItem.UploadMethod);
+			java.util.List data = UploadFileData.createUploadFileData(fp, originalItem.OverwriteAction, _sidebar.getCurrentLocation(), originalItem.UploadMethod);
 			// Only the first created entry is returned, and it carries the original item's
 			// destination folder. The method returns null when nothing was created or the first
 			// entry is not an IUploadFileData.
@@ -911,7 +925,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			PropertyBag propBag = new PropertyBag();
 			propBag.setProperty("PARAM_RUN_EVENT_DIRECTLY","true");
-			ExtensionsHelper.ConfigurationProvider.setSocialServer(serverUrl, false, propBag);
+			ExtensionsHelper.getConfigurationProvider().setSocialServer(serverUrl, false, propBag);
 		}
 		/// <summary>
 		/// Adds a new favorite (item/location) to the favorites list.
@@ -926,7 +940,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// Silent mode adds the favorite directly, with no dialog and without switching to
 				// the UI thread.
-				return ExtensionsHelper.ConfigurationProvider.FavoriteList.addNewFavorite(favorite);
+				return ExtensionsHelper.getConfigurationProvider().getFavoriteList().addNewFavorite(favorite);
 			}
 			else
 			{
@@ -938,7 +952,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void deleteFavorite(params IFavorite[] favorites)
 		{
-			var list = ExtensionsHelper.ConfigurationProvider.FavoriteList;
+			var list = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
 			foreach (var f in favorites)
 			{
 				list.removeFavorite(f);
@@ -951,16 +965,16 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <returns> null if the name is not match to any of the content types in current location </returns>
 		public virtual ContentType getCurrentLocationContentTypeByName(string name)
 		{
-			if (_sidebar.CurrentDocumentLibrary == null || _sidebar.CurrentDocumentLibrary.ContentTypes == null)
+			if (_sidebar.getCurrentDocumentLibrary() == null || _sidebar.getCurrentDocumentLibrary().getContentTypes() == null)
 			{
 				return null;
 			}
 
-			ContentType[] cTypes = _sidebar.CurrentDocumentLibrary.ContentTypes;
+			ContentType[] cTypes = _sidebar.getCurrentDocumentLibrary().getContentTypes();
 			foreach (ContentType type in cTypes)
 			{
 				// The comparison is ordinal and case-insensitive, and the first match wins.
-				if (string.Equals(type.Name, name, StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(type.getName(), name, StringComparison.OrdinalIgnoreCase))
 				{
 					return type;
 				}
@@ -1064,7 +1078,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// The registry value is read again on every poll, and an empty default is used
 				// when the key is missing.
-				response[0] = RegistryPreferences.Instance.get("previewResponse" + previewId, "");
+				response[0] = RegistryPreferences.getInstance().get("previewResponse" + previewId, "");
 				if (JTextUtil.notEmpty(response[0]))
 				{
 					// With no expected text, any non-empty response ends the wait. Otherwise the
@@ -1093,7 +1107,7 @@ namespace com.daltedor.sharepoint.sidebar
 			public virtual void run()
 			{
 				// Selection is read on the UI thread, and the array is filled for the caller.
-				retVal[0] = outerInstance._sidebar.SharepointExplorer.SelectedItems;
+				retVal[0] = outerInstance._sidebar.getSharepointExplorer().getSelectedItems();
 			}
 		}
 
@@ -1112,7 +1126,7 @@ namespace com.daltedor.sharepoint.sidebar
 			public virtual void run()
 			{
 				// Selection is changed on the UI thread.
-				outerInstance._sidebar.SharepointExplorer.select(items, false);
+				outerInstance._sidebar.getSharepointExplorer().select(items, false);
 			}
 		}
 
@@ -1297,7 +1311,7 @@ namespace com.daltedor.sharepoint.sidebar
 			public virtual object run()
 			{
 				// Runs on the UI thread, and its result may be null.
-				return outerInstance._sidebar.getPasteOperation(outerInstance._sidebar.CurrentLocation, false);
+				return outerInstance._sidebar.getPasteOperation(outerInstance._sidebar.getCurrentLocation(), false);
 			}
 		}
 	}

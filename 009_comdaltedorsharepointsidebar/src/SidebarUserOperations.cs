@@ -1,13 +1,11 @@
 using System;
 using com.daltedor.common;
-using com.daltedor.common.action;
 using com.daltedor.common.collections;
 using com.daltedor.configurations;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.sharepoint.sidebar.@internal.actions;
-using com.daltedor.sharepoint.sidebar.@internal.dnd.datatypes;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
@@ -20,7 +18,6 @@ using com.daltedor.sharepoint.sidebar.properties.form;
 using com.daltedor.sharepoint.sidebar.search;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.view;
-using com.daltedor.sharepoint.view.document;
 using com.daltedor.social;
 using com.daltedor.utils;
 using Obvaro.SDK;
@@ -727,7 +724,7 @@ namespace com.daltedor.sharepoint.sidebar
 		        this.clivi = clivi;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 // Reads the URL from a refreshed copy of the item, because the cached metadata had
                 // none. Unlike open(), only known links stay in the sidebar. With still no URL,

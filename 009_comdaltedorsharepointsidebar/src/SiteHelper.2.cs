@@ -38,10 +38,10 @@ namespace com.daltedor.sharepoint.sidebar
 				if (socialSite != null && socialSite.getFollowManager() != null)
 				{
 					var unfilteredList = getUnfilteredFollowedSites(socialSite, refresh);
-					var collections = JColl.collect(unfilteredList, new TransformerAnonymousInnerClassHelper());
+					var collections = JColl.collect(unfilteredList, new FollowedSiteTransformer());
 					if (SocialConfiguration.HideSocialFromNavigation.isTrue())
 					{
-						JColl.filter(collections, new PredicateAnonymousInnerClassHelper());
+						JColl.filter(collections, new NonSocialServerPredicate());
 					}
 					return collections;
 				}
@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar
 						{
 							config.initPropertiesFromSite(siteForConfig, true);
 						}
-						if (UserProfileHelper.getCacheForServer(config, UserProfileHelper.CacheRefreshLevel.NoRefresh) == null)
+						if (UserProfileHelper.getCacheForServer(config, UserProfileHelper.CacheRefreshLevel.OnlyCached) == null)
 						{
 							UserProfileHelper.setCacheForServer(config, siteForConfig);
 						}
@@ -139,7 +139,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ContentSite getRelatedSiteForConfig(ISiteConfiguration config)
 		{
-			return ISiteConfiguration.Properties.ContainsMultipleSiteCollections.isTrue(config) ? UserProfileHelper.getSiteForConfig(config, UserProfileHelper.CacheRefreshLevel.RefreshIfNeeded, false) : UserProfileHelper.getSiteForConfig(config);
+			return ISiteConfiguration.Properties.ContainsMultipleSiteCollections.isTrue(config) ? UserProfileHelper.getSiteForConfig(config, UserProfileHelper.CacheRefreshLevel.RefreshOnError, false) : UserProfileHelper.getSiteForConfig(config);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -156,7 +156,7 @@ namespace com.daltedor.sharepoint.sidebar
 				Log.severe(JTextUtil.format("SiteHelper.getCredentials throws CannotLoginWithoutPassword exception for site {0}. Custom auth: {1}, Offline: {2}", !(config is ISiteConfiguration) ? "unknown" : ((ISiteConfiguration)config).getSiteUrl(), java.lang.Boolean.valueOf(config.isCustomAuthentication()), java.lang.Boolean.valueOf(isOffline(serverType))));
 				throw new java.lang.RuntimeException(SideBarMessages.CannotLoginWithoutPassword);
 			}
-			return new SiteCredentialsAnonymousInnerClassHelper(config, serverType);
+			return new AuthenticationCredentials(config, serverType);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -171,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			try
 			{
-				return (ContentSite) WebProxySettings.retryWithProxy(proxySettings, silent, getParentShell(parent), new RunnableWithResultAnonymousInnerClassHelper(auth, siteUrl, userMsg, serverType, creds, proxySettings));
+				return (ContentSite) WebProxySettings.retryWithProxy(proxySettings, silent, getParentShell(parent), new ConnectToSiteRunnable(auth, siteUrl, userMsg, serverType, creds, proxySettings));
 			}
 			catch (Exception ex)
 			{
@@ -221,7 +221,7 @@ namespace com.daltedor.sharepoint.sidebar
 					bag.setProperty("site.AllowShareExternalUsers", actualSocialConfiguration.getAllowShareWithExternalUsers());
 				}
 				// Add a callback that will be called in a case of 401 in order to allow updating the users credentials
-				bag.setProperty("config.site.AuthenticationFailsHandler", new AuthenticationFailHandlerAnonymousInnerClassHelper());
+				bag.setProperty("config.site.AuthenticationFailsHandler", new AuthenticationFailedHandler());
 
 				ContentSiteConnection.getProperties().addPropertySource(bag);
 				_globalConfigurationRegistered = true;
@@ -275,7 +275,7 @@ namespace com.daltedor.sharepoint.sidebar
 			string serverType = Preferences.getServerType();
 			if (JTextUtil.IsNullOrEmpty(serverType))
 			{
-  				return (string) WebProxySettings.retryWithProxy(proxyServer, silent, getParentShell(parent), new DetectServerTypeCallable(urlSiteToTest, proxyServer));
+  				return (string) WebProxySettings.retryWithProxy(proxyServer, silent, getParentShell(parent), new ServerTypeRunnable(urlSiteToTest, proxyServer));
 			}
 			return serverType;
 		}

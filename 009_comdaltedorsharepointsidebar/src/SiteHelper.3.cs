@@ -14,7 +14,7 @@ using global::com.daltedor.sharepoint.sidebar.social;
 using global::com.daltedor.sharepoint.sidebar.social.cache;
 namespace com.daltedor.sharepoint.sidebar
 {
-	public partial class SiteHelper : object
+	public partial class SiteHelper : java.lang.Object
 	{
 		[global::System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] {
@@ -240,7 +240,7 @@ namespace com.daltedor.sharepoint.sidebar
 			int hasReqFldsAdded = (((global::com.daltedor.utils.IPropertiesBase) current).isTrue("library.HasCommitRequiredFields") ? 1 : 0);
 			int needCheckout = (LibraryItem.requiresCheckout(current) ? 1 : 0);
 			IConfigurationProvider configurationProvider = ExtensionsHelper.getConfigurationProvider();
-			UploadConfiguration uploadConfiguration = configurationProvider.getUploadConfiguration();
+			global::com.daltedor.sharepoint.sidebar.extensions.UploadConfiguration uploadConfiguration = configurationProvider.getUploadConfiguration();
 			int askForCheckIn = uploadConfiguration.getAskForCheckIn();
 			int dontCheckout = ((askForCheckIn != 0) ? 0 : 1);
 			if (hasReqFldsAdded == 0)
@@ -489,7 +489,7 @@ namespace com.daltedor.sharepoint.sidebar
 		})]
 		public static ISiteConfiguration getDefaultSearchScopeSiteConfiguration()
 		{
-			if (!GlobalSitesConfiguration.EnableGlobalSearch.isTrue()) return null;
+			if (!com.daltedor.configurations.GlobalSitesConfiguration.EnableGlobalSearch.isTrue()) return null;
 			return (ISiteConfiguration)JTextUtil.valOrDefault((object)ExtensionsHelper.getConfigurationProvider().getProvisionedDefaultSearchSite(), (object)UserProfileHelper.getSocialServerConfiguration());
 		}
 

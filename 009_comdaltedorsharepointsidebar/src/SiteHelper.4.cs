@@ -69,11 +69,17 @@ namespace com.daltedor.sharepoint.sidebar
 
                 private IConfigurationProvider configurationProvider;
 
+                internal SiteConfigurationsJob(SitesChangeListener scl, bool noThrow, IConfigurationProvider icp) : base(noThrow)
+                {
+                    listener = scl;
+                    configurationProvider = icp;
+                }
+
                 protected internal override void run()
                 {
                     // The list is read from the global configuration provider. It is then handed
                     // to the provider this listener was created with.
-                    SiteHelper.initSiteConfigurations(configurationProvider, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1));
+                    SiteHelper.civ(configurationProvider, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1));
                 }
             }
 
@@ -114,7 +120,7 @@ namespace com.daltedor.sharepoint.sidebar
                 // && binds tighter than ||. Custom authentication therefore always uses explicit
                 // credentials. Browser authentication uses them only when Windows credentials are
                 // turned off for it.
-                if (authentication.isCustomAuthentication() || authentication.isBrowserAuthentication() && GlobalSitesConfiguration.UseWindowsCredentialsForBrowserAuthentication.isFalse())
+                if (authentication.isCustomAuthentication() || authentication.isBrowserAuthentication() && com.daltedor.configurations.GlobalSitesConfiguration.UseWindowsCredentialsForBrowserAuthentication.isFalse())
                 {
                     // With an empty site URL no explicit credential is built, and null is
                     // returned.

@@ -253,6 +253,15 @@ namespace com.daltedor.sharepoint.sidebar
             /// Returns null when there are no patterns at all, letting callers skip a matcher that
             /// could only answer "allowed".
             /// </summary>
+            /// <summary>
+            /// Reads the patterns from a setting: its value, its "Exceptions" property, and whether it is a
+            /// deny list ("IsDenyList", formerly "BlackList"), in which case sites are allowed by default.
+            /// </summary>
+            public SiteMultiPatternMatcher(com.daltedor.configurations.BaseConfigurationElement setting, bool matchPrefix)
+                : this(matchPrefix, setting.getValue(), setting.getProperty(ExceptionsProperty), java.lang.Boolean.parseBoolean(setting.getProperty(IsDenyListProperty)) || java.lang.Boolean.parseBoolean(setting.getProperty(BlackListProperty)))
+            {
+            }
+
             public virtual SiteHelper.ISitePatternMatcher test()
             {
                 return !JColl.hasElements(this._siteRegistrationPatterns) ? null : this;

@@ -181,7 +181,7 @@ namespace com.daltedor.sharepoint.sidebar
 			siteConfig.setAskForPassword(false);
 			try
 			{
-				return (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)com.daltedor.common.JUIUtil.syncExec(new com.daltedor.sharepoint.sidebar.SiteHelper.hq(shell, siteConfig));
+				return (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)com.daltedor.common.JUIUtil.syncExec(new com.daltedor.sharepoint.sidebar.SiteHelper.EditSiteRunnable(shell, siteConfig));
 			}
 			finally
 			{
@@ -290,7 +290,7 @@ namespace com.daltedor.sharepoint.sidebar
 						return;
 					}
 				}
-				((com.daltedor.sharepoint.sidebar.extensions.RegisteredSitesListener)com.daltedor.sharepoint.sidebar.extensions.RegisteredSitesTracker.addRegisteredSitesListener(new com.daltedor.sharepoint.sidebar.SiteHelper.hm(provider)).getListener()).onSitesChnage(true);
+				((com.daltedor.sharepoint.sidebar.extensions.RegisteredSitesListener)com.daltedor.sharepoint.sidebar.extensions.RegisteredSitesTracker.addRegisteredSitesListener(new com.daltedor.sharepoint.sidebar.SiteHelper.SitesChangeListener(provider)).getListener()).onSitesChnage(true);
 				com.daltedor.contentlibrary.ContentSiteConnectionContext context = com.daltedor.contentlibrary.ContentSiteConnection.getContext();
 				context.setProductName(com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getBrandingConfiguration().getShortProductName());
 				// A failure while building the blocked list or the registration patterns is logged

@@ -1,9 +1,7 @@
 using com.daltedor.common;
 using com.daltedor.common.logging;
 using com.daltedor.configurations;
-using com.daltedor.sharepoint.config;
 using com.daltedor.sharepoint.sidebar.dialogs;
-using com.daltedor.sharepoint.sidebar.server;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.view;
 using com.daltedor.utils.ui;

@@ -36,8 +36,8 @@ namespace com.daltedor.sharepoint.sidebar
 						,false)
 			{
 				_desc = description;
-				// The incoming value is cast to ITerm[] only when the owner is single-valued.
-				_terms = (!owner.isMultiValue()) ? ((ITerm[]) value) : ((ITerm[]) ManagedMetadataUIItem.hiy.arr);
+				// A single-valued owner passes the terms; a multi-valued one passes them wrapped.
+				_terms = (!owner.isMultiValue()) ? ((ITerm[]) value) : ((ITerm[]) ((com.daltedor.common.ArrayWrapper) value).arr);
 			}
 
 			private void createNewTermButton([In] Composite parent)

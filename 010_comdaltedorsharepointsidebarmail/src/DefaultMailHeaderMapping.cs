@@ -125,6 +125,11 @@ namespace com.daltedor.sharepoint.sidebar.mail
             DefaultMailHeaderMapping.UpgradePatterns = array;
         }
 
+        /// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
+        internal static void bu()
+        {
+        }
+
         [LineNumberTable(122)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Modifiers(Modifiers.Private | Modifiers.Static)]

@@ -116,7 +116,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
         {
             // Only "Yes", in any case, counts as set; anything else, including a missing value,
             // gives NOTSET.
-            String pref = Activator.getStoreProperty(AttachmentsActionKey);
+            String pref = com.daltedor.sharepoint.sidebar.Activator.getStoreProperty(AttachmentsActionKey);
             if (!java.lang.String.instancehelper_equalsIgnoreCase("Yes", pref))
                 return -1;
 
@@ -185,7 +185,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
         /// </summary>
         private static Object loadObject(String key)
         {
-            String s = Activator.getStoreProperty(key);
+            String s = com.daltedor.sharepoint.sidebar.Activator.getStoreProperty(key);
             if (com.daltedor.common.JTextUtil.IsNullOrEmpty(s))
             {
                 return null;
@@ -344,7 +344,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
                 throw new RuntimeException("Serialization failed", ex);
             }
             var bytes = buff.toByteArray();
-            Activator.saveStoreProperty(key, toBase64String(bytes));
+            com.daltedor.sharepoint.sidebar.Activator.saveStoreProperty(key, toBase64String(bytes));
         }
 
         private void fireConfigChanged()

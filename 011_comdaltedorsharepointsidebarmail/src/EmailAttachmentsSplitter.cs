@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			// Id and name pairs are flattened into one string. For example, documents 5 "a.pdf"
 			// and 7 "b.pdf" give "5;#a.pdf;#7;#b.pdf".
 			string fields = global::com.daltedor.common.JTextUtil.join(";#", arrayList);
-			((global::System.Collections.IDictionary)msg.get_Fields())[MappedAttachmentsColumn] = new global::Obvaro.SDK.MetaDataValue(fields);
+			((global::System.Collections.IDictionary)msg.Fields)[MappedAttachmentsColumn] = new global::Obvaro.SDK.MetaDataValue(fields);
 		}
 
 		static EmailAttachmentsSplitter()
@@ -68,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 					// The copy with attachments replaced becomes the file that is uploaded. Its
 					// path is kept so onAfterUpload can remove it.
 					this._replacedMsgPath = prop.Value;
-					msg.LocalPath = this._replacedMsgPath;
+					msg.set_LocalPath(this._replacedMsgPath);
 					this.saveAttachmentNames(msg, rInfo);
 				}
 			}
@@ -120,7 +120,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
 			public virtual global::com.daltedor.contentlibrary.Document transform(global::com.daltedor.sharepoint.sidebar.mail.outlook.TeamChannelEmailUpload.ReplacementInfo val)
 			{
-				return global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDocument((global::Obvaro.SDK.IUploadItemData)val.di);
+				return global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDocument((global::Obvaro.SDK.IUploadItemData)val.att);
 			}
 
 			public virtual object transform(object obj)

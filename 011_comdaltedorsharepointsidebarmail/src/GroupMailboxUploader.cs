@@ -136,13 +136,20 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
 			private global::System.String _entryId;
 
+			internal SaveToGroupMailboxOperation(global::com.daltedor.sharepoint.sidebar.mail.outlook.GroupMailboxUploader uploader, string name, global::com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, string targetFolderId, global::com.daltedor.social.IOffice365Group team, global::com.daltedor.social.MailDocument[] items, bool move, string entryId)
+				: base(name, sidebar, targetFolderId, team, items, move)
+			{
+				this._uploader = uploader;
+				this._entryId = entryId;
+			}
+
 			/// <summary>
 			/// Order matters here. Until base.run returns, the ids to delete are those of the
 			/// copies and the type is SoftDelete, so the copies are soft-deleted if the run throws.
 			/// After success the list switches to the queued originals, which are moved to Deleted
 			/// Items.
 			/// </summary>
-			protected override void run()
+			protected internal override void run()
 			{
 				global::java.util.List ewsId2Delete = global::com.daltedor.common.collections.JColl.collect((global::java.lang.Iterable)this._uploader._copiedMails, new global::com.daltedor.sharepoint.sidebar.mail.outlook.GroupMailboxUploader.SaveToGroupMailboxOperation.EwsIdTransformer(this));
 				global::com.daltedor.obvaro.data.DeleteType deleteType = global::com.daltedor.obvaro.data.DeleteType.SoftDelete;

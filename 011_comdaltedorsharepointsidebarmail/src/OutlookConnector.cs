@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
         private string[] populateMessageFieldsFromOutlook(string srcPath, string destPath, int fields)
         {
             var result = sendToOutlook("PopulateMessageFields", srcPath, destPath, Integer.valueOf(fields));
-            return JTextUtil.split(result, new[] { messaging.IMessage.StringArraySeparatorStr }, false);
+            return JTextUtil.split(result, new[] { global::com.daltedor.common.IMessage.StringArraySeparatorStr }, false);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
             // An empty reply gives null. Otherwise the reply may hold several names joined by the
             // message separator.
             if (!JTextUtil.notEmpty(folderName)) return null;
-            var folders = JTextUtil.split(folderName, new[] { messaging.IMessage.StringArraySeparatorStr }, false);
+            var folders = JTextUtil.split(folderName, new[] { global::com.daltedor.common.IMessage.StringArraySeparatorStr }, false);
             return folders;
         }
 
@@ -342,7 +342,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
         {
             var folderId = sendToOutlook("GetOutlookRuleFolderEntryIdForUrl", url);
             if (!JTextUtil.notEmpty(folderId)) return null;
-            var outputArr = JTextUtil.split(folderId, new[] { messaging.IMessage.StringArraySeparatorStr }, false);
+            var outputArr = JTextUtil.split(folderId, new[] { global::com.daltedor.common.IMessage.StringArraySeparatorStr }, false);
             return outputArr;
         }
 

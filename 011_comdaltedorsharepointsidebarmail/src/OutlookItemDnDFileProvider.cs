@@ -20,6 +20,17 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
 		private com.daltedor.contentlibrary.ContentInputStream _stream;
 
+		/// <summary>
+		/// An Outlook item found by its entry id; a message is exported as .msg, any other item as
+		/// its file. The drag folder chain is decoded and cleaned of backslashes per folder.
+		/// </summary>
+		public OutlookItemDnDFileProvider(string entryID, bool isMessage, string fileName, string dragFolder)
+			: base(fileName, -1L, getFixedDragFolderChain(dragFolder))
+		{
+			_entryID = entryID;
+			_isMessage = isMessage;
+		}
+
 		private static string getFixedDragFolderChain(string path)
 		{
 			string[] array = java.lang.String.instancehelper_split(path, "\\\\");

@@ -216,7 +216,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
         protected internal virtual void createPostToChannel(UploadMsgData message, Document item)
         {
-            string unqiueId = message.get_UniqueID();
+            string unqiueId = message.UniqueID;
             Document document = UploadFilesAdapter.getDocument((IUploadItemData)message);
             // The recipient list is split on ';' or ','. The preview is the HTML body as text,
             // shortened to 180 characters with newlines removed.
@@ -271,6 +271,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
             internal TeamChannelEmailUpload owner;
             private Document document;
             private string messageId;
+
+            internal ChannelEmailDetails(TeamChannelEmailUpload owner, string subject, string createdAt, string from, string to, string bodySnippet, bool hasAttachments, ISharingAssignment[] mentioned, AttachmentLink[] attachments, Document document, string messageId)
+                : base(subject, createdAt, from, to, bodySnippet, hasAttachments, mentioned, attachments)
+            {
+                this.owner = owner;
+                this.document = document;
+                this.messageId = messageId;
+            }
 
             public override string getWebLink()
             {

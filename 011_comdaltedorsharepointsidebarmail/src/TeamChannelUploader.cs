@@ -16,6 +16,7 @@ using com.daltedor.social;
 using com.daltedor.utils;
 
 using Obvaro.SDK;
+using Document = com.daltedor.contentlibrary.Document;
 
 namespace com.daltedor.sharepoint.sidebar.mail.outlook
 {

@@ -1,6 +1,5 @@
 using com.daltedor.common;
 using com.daltedor.configurations;
-using com.daltedor.obvaro.bridge.portal;
 using com.daltedor.sharepoint.sidebar.tabs;
 using com.daltedor.utils;
 using Obvaro.SDK;

@@ -4,10 +4,7 @@ using java.lang;
 
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar.adapters;
-using com.daltedor.sharepoint.sidebar.extensions.impl;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.peopletab.views.impl.lurker;
-using com.daltedor.sharepoint.sidebar.peopletab.views.impl;
 using com.daltedor.sharepoint.social.profile.sidebar.activities;
 using org.eclipse.swt.widgets;
 
@@ -30,9 +27,9 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void registerServices(SideBarViewPart sidebar)
 		{
-			if (SocialConfiguration.EnablePeopleViews.isTrue())
+			if (com.daltedor.configurations.SocialConfiguration.EnablePeopleViews.isTrue())
 			{
-				BrandingProvider instance = BrandingProvider.instance;
+				BrandingProvider instance = BrandingProvider.HideProfilesTab;
 				object[] array = new object[1];
 				int num = 0;
 				bool flag = sidebar.isExplorer();
@@ -53,7 +50,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 					IServiceRegistry.instance.installGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, new ColleaguesEventDispatcher());
 				}
 			}
-			if (SocialConfiguration.EnableSocialTab.isTrue() && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<com.daltedor.sharepoint.social.profile.sidebar.activities.ActivityManager>.Value, true) == null)
+			if (com.daltedor.configurations.SocialConfiguration.EnableSocialTab.isTrue() && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<com.daltedor.sharepoint.social.profile.sidebar.activities.ActivityManager>.Value, true) == null)
 			{
 				IServiceRegistry.instance.installGlobalService(ikvm.@internal.ClassLiteral<com.daltedor.sharepoint.social.profile.sidebar.activities.ActivityManager>.Value, new UpdatesActivityManager());
 			}
@@ -69,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 		public virtual IPeopleTab createPeopleTab(SideBarViewPart sidebar, Composite parent, int style, object key)
 		{
 			registerServices(sidebar);
-			BrandingProvider instance = BrandingProvider.instance;
+			BrandingProvider instance = BrandingProvider.HideProfilesTab;
 			object[] array = new object[1];
 			array[0] = Boolean.valueOf(!sidebar.isExplorer());
 			return !instance.isTrue(array) ? new PeopleTab(sidebar, parent, style, key) : null;

@@ -741,8 +741,8 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
         {
             ActionFactory.IWorkbenchAction action = ActionFactory.FIND.create(window);
             action.setText(SideBarMessages.SearchButtonTitle);
-		    action.setImageDescriptor(FabricImages.getDescriptor(FabricImages.ICON_SEARCH));
-		    action.setDisabledImageDescriptor(FabricImages.getDisabledDescriptor(FabricImages.ICON_SEARCH));
+		    action.setImageDescriptor(FabricImages.ICON_SEARCH.getDescriptor());
+		    action.setDisabledImageDescriptor(FabricImages.ICON_SEARCH.getDisabledDescriptor());
 		    
 		    return action;
         }

@@ -576,7 +576,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 			public virtual void run()
 			{
 				global::com.daltedor.common.win32.Shell32Wrapper.getInstance();
-				long parentProcessHandler = global::com.daltedor.common.win32.Shell32Wrapper.OpenProcess(_parentProcessID);
+				long parentProcessHandler = global::com.daltedor.common.win32.Shell32Wrapper.OpenProcess((int)_parentProcessID);
 				global::com.daltedor.common.win32.Shell32Wrapper.getInstance().WaitForHandle(parentProcessHandler);
 				// As in the other log calls, the exception carries the stack trace only.
 				global::com.daltedor.sharepoint.sidebar.rcphost.ApplicationWorkbenchWindowAdvisor._log.log(global::java.util.logging.Level.FINE, "Watchdog calling shutdown.", new global::java.lang.Exception("Stack"));

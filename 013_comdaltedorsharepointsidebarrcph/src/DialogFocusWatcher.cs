@@ -90,6 +90,13 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
             com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher.SPIN_DLG_DESTROYED_KEY = global::org.eclipse.swt.@internal.win32.OS.GlobalAddAtom(new global::org.eclipse.swt.@internal.win32.TCHAR(0, "SPIN_DLG_DESTROYED_KEY", true));
         }
         
+        /// <summary>
+        /// Called before the first watcher is made: the call alone runs the static initializer, so
+        /// both window-property atoms exist before the hook is installed.
+        /// </summary>
+        internal static void ei() {
+        }
+        
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
                 159, 127, 130, 103, 125, 100, 127, 3})]
@@ -178,7 +185,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
                 global::org.eclipse.swt.widgets.Shell s = ((global::org.eclipse.swt.widgets.Shell)((global::org.eclipse.swt.widgets.Event)@event).widget);
                 // Only dialogs parented to an EmbeddedShell need their hosting window brought
                 // forward.
-                if (s.getParent() != null && s.getParent() is global::com.daltedor.sharepoint.sidebar.rcphost.EmbeddedShell) {
+                if (s.getParent() != null && s.getParent() is global::com.daltedor.sharepoint.sidebar.EmbeddedShell) {
                     java.lang.Boolean activated = ((java.lang.Boolean)(com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher.getActivationMap().get(new global::com.daltedor.common.ExtLONG(s.handle))));
                     // Acts only on dialogs recorded by onCreateDialog whose flag is still false.
                     // Untracked shells get null and are ignored. The flag is then set to true, so
@@ -232,7 +239,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
                 else {
                     // Fallback: the EmbeddedShell registered for the dialog's top-level window
                     // takes default focus. If none is registered, focus is left alone.
-                    com.daltedor.sharepoint.sidebar.rcphost.EmbeddedShell eb = global::com.daltedor.sharepoint.sidebar.rcphost.EmbeddedShell.getRegisteredEmbeddedShell(global::com.daltedor.common.JUIUtil.getTopLevelWindow(((global::org.eclipse.swt.@internal.LONG)(this.dialogHandle))));
+                    global::com.daltedor.sharepoint.sidebar.EmbeddedShell eb = global::com.daltedor.sharepoint.sidebar.EmbeddedShell.getRegisteredEmbeddedShell(global::com.daltedor.common.JUIUtil.getTopLevelWindow(((global::org.eclipse.swt.@internal.LONG)(this.dialogHandle))));
                     if (eb != null) {
                         eb.focusDefault();
                     }

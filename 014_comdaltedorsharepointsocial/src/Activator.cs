@@ -42,6 +42,11 @@ namespace com.daltedor.sharepoint.social {
             return plugin;
         }
 
+        /// <summary>The SharePoint resources of this plug-in serve while the plug-in is started.</summary>
+        public static bool isSharePointEnabled() {
+            return plugin != null;
+        }
+
         protected internal override void initializeImageRegistry(ImageRegistry reg) {
             // Fabric images are initialized before the local keys are declared, since SocialImages
             // falls back to them for keys not registered here.

@@ -617,6 +617,12 @@ namespace com.daltedor.sharepoint.social
         {
             internal SPResourceProvider _owner;
 
+            internal SPOverrideBehaviorDialogViewModel(SPResourceProvider owner, bool multiFile, bool versionedLib, bool overwrite, IUploadItemData file, ISiteConfiguration config)
+                : base(multiFile, versionedLib, overwrite, file, config)
+            {
+                _owner = owner;
+            }
+
             /// <summary>
             /// The change comment is hidden on this server type, so it has no title and a maximum
             /// length of zero.
@@ -647,7 +653,7 @@ namespace com.daltedor.sharepoint.social
             {
             }
 
-            protected override void onInit()
+            protected internal override void onInit()
             {
                 if (!JPlatformUtil.hasBinFolder())
                 {
@@ -675,7 +681,7 @@ namespace com.daltedor.sharepoint.social
                 // setting.
                 if (prop == BrandingProvider.UploadEmptyFolders || prop == BrandingProvider.CreateEmptyFolders)
                 {
-                    return UploadConfiguration.UploadEmptyFolders.getValue();
+                    return com.daltedor.configurations.UploadConfiguration.UploadEmptyFolders.getValue();
                 }
                 if (prop == BrandingProvider.YammerEnabled)
                 {
@@ -1120,7 +1126,7 @@ namespace com.daltedor.sharepoint.social
 
             public virtual ISearchOperator[] getPeopleSearchOperators()
             {
-                return SearchEditorParser.PEOPLE_OPERATORS;
+                return SearchEditorParser.COLON_OPERATOR;
             }
 
             public virtual CardOperation getAddColleagueOperation(BaseProfileCard bizCard, Point location, Shell shell)

@@ -20,6 +20,9 @@ namespace com.daltedor.common
         internal static global::com.daltedor.common.FabricColors graySearch;
         [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Enum)]
         internal static global::com.daltedor.common.FabricColors yellowHighlight;
+        internal static global::com.daltedor.common.FabricColors splitter_;
+        internal static global::com.daltedor.common.FabricColors scrollHeader;
+        internal static global::com.daltedor.common.FabricColors schemeBlue;
         internal global::org.eclipse.swt.graphics.RGB _rgb;
         internal global::org.eclipse.swt.graphics.RGB _highContrastRgb;
         internal global::org.eclipse.swt.graphics.Color _color;
@@ -59,13 +62,19 @@ namespace com.daltedor.common
             search = new global::com.daltedor.common.FabricColors("Search", 2, 15, 109, 190);
             graySearch = new global::com.daltedor.common.FabricColors("GraySearch", 3, 202, 198, 196);
             yellowHighlight = new global::com.daltedor.common.FabricColors("YellowHighlight", 4, 48, 48, 0, 255, 247, 208);
-            allValues = new global::com.daltedor.common.FabricColors[5]
+            splitter_ = new global::com.daltedor.common.FabricColors("splitter", 5, 200, 198, 196);
+            scrollHeader = new global::com.daltedor.common.FabricColors("SCROLL_HADER", 6, 243, 242, 241);
+            schemeBlue = new global::com.daltedor.common.FabricColors("_FabricColorSchemeBlue", 7, 0, 32, 80, 222, 236, 249);
+            allValues = new global::com.daltedor.common.FabricColors[8]
             {
                 success, 
                 severWarning, 
                 search, 
                 graySearch, 
-                yellowHighlight
+                yellowHighlight,
+                splitter_,
+                scrollHeader,
+                schemeBlue
             };
         }
         
@@ -153,6 +162,24 @@ namespace com.daltedor.common
         
         
         
+        /// <summary>Separator lines (neutral gray).</summary>
+        public static global::com.daltedor.common.FabricColors splitter => splitter_;
+        /// <summary>Background of scroll headers (light neutral).</summary>
+        public static global::com.daltedor.common.FabricColors SCROLL_HADER => scrollHeader;
+        /// <summary>Background of blue information banners.</summary>
+        public static global::com.daltedor.common.FabricColors _FabricColorSchemeBlue => schemeBlue;
+
+        // Other names callers use for the colours above.
+        public static global::com.daltedor.common.FabricColors ERROR => severWarning;
+        public static global::com.daltedor.common.FabricColors FABRIC_RED => severWarning;
+        public static global::com.daltedor.common.FabricColors FABRIC_GREEN => success;
+        public static global::com.daltedor.common.FabricColors SUCCESS_BACKGROUND => success;
+        public static global::com.daltedor.common.FabricColors __n7c5ad45851a8288434cf2a46 => success;
+        public static global::com.daltedor.common.FabricColors FABRIC_YELLOW => yellowHighlight;
+        public static global::com.daltedor.common.FabricColors NotificationBackground => yellowHighlight;
+        public static global::com.daltedor.common.FabricColors __nd4caa5223f415a22532c63dd => yellowHighlight;
+        public static global::com.daltedor.common.FabricColors __nab8de1fbf4ac7e4ae1054484 => search;
+
         [Serializable]
         [global::IKVM.Attributes.HideFromJava]
         public enum __Enum
@@ -170,7 +197,10 @@ namespace com.daltedor.common
             GraySearch, 
             
             
-            YellowHighlight
+            YellowHighlight,
+            splitter,
+            SCROLL_HADER,
+            _FabricColorSchemeBlue
         }
     }
 }

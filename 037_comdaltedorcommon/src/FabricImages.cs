@@ -14,7 +14,7 @@ namespace com.daltedor.common
 	/// This enum includes the references to the fabric icons. 
 	/// <br>FabricImages are organized under FabricImageType groups and the FabricImages with the same FabricImageType will point to same content folder.</br>
 	/// </summary>
-	[global::System.Serializable]sealed public class FabricImages : java.lang.Enum, ImageKey
+	[global::System.Serializable]sealed public partial class FabricImages : java.lang.Enum, ImageKey
 	{
 		/// <summary>
 		/// Each constant is a single instance created in the static constructor. These fields are
@@ -3191,6 +3191,8 @@ namespace com.daltedor.common
 				FabricImages.arrow,
 				FabricImages.searchWhite
 			};
+			// The constants of FabricImages.2.cs follow, in their ordinal order.
+			FabricImages.allValues = FabricImages.withMoreValues(FabricImages.allValues);
 			// Log is assigned last, so it is still null while the constants above are being built.
 			// Nothing reached from the constructors may log.
 			FabricImages.Log = java.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<FabricImages>.Value.getName());
@@ -3250,6 +3252,12 @@ namespace com.daltedor.common
 					return FabricImages.FabricImageType._internal;
 				}
 			}
+
+			/// <summary>Other names callers use: a document's file icon and a content type's file icon come
+			/// from the Filetype group, a content type's list icon from the Internal group.</summary>
+			public static FabricImageType File => FabricImages.FabricImageType._filetype;
+			public static FabricImageType FileIconFont => FabricImages.FabricImageType._filetype;
+			public static FabricImageType ListIconFont => FabricImages.FabricImageType._internal;
 
 			/// <summary>
 			/// The overloads without a size use 16 no matter what default a constant carries.

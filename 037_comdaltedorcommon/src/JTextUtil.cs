@@ -58,6 +58,8 @@ namespace com.daltedor.common
         public const string Https = "https";
         public const string ProtocolSeparator = "://";
         public const string HtmlSpace = "&nbsp;";
+        /// <summary>What a line break or a paragraph of HTML text becomes in one-block plain text.</summary>
+        public const string DIV_BLANK_SPACE = " ";
         public const string HtmlNewLine = "<br>";
         public const string HtmlParagraph = "<p/>";
         public const string Plus = "+";
@@ -107,6 +109,24 @@ namespace com.daltedor.common
         {
             get { return newLine; }
         }
+
+        /// <summary>The line separator, under the short name the forms models read.</summary>
+        public static string ln => newLine;
+
+        /// <summary>The line separator, under the other names callers read.</summary>
+        public static string NEW_LINE => newLine;
+        public static string LINE_SEPARATOR => newLine;
+        public static string __ne927154e8974b299aebf8d7c => newLine;
+
+        public const string CRLF = "\r\n";
+
+        /// <summary>What a "\n" in plain text becomes in a multi-line text control, and back.</summary>
+        public const string NEW_LINE_REPLACE = CRLF;
+
+        /// <summary>Regular expression for one line break of any style.</summary>
+        public const string LINE_BREAK_PATTERN = "\r\n|\r|\n";
+        /// <summary>The empty string, under the name the retention label field reads.</summary>
+        public static string __n428b741bc83a852b296f645f => Empty;
 
         public static string UINone
         {

@@ -44,6 +44,12 @@ namespace com.daltedor.common
             return rawGetFontFromCache(font.getDevice(), fontData);
         }
 
+        /// <summary>The font made bold and/or italic as asked, its height moved by heightDelta points.</summary>
+        public static Font changeFont(Font font, bool bold, bool italic, int heightDelta)
+        {
+            return changeFont(font, new dd(heightDelta, bold, italic));
+        }
+
         /// <seealso cref="FontHandler"/>
         public static Font createBoldFont(Font font)
         {
@@ -114,6 +120,12 @@ namespace com.daltedor.common
                     new[]{
                         new FontData(name, (int) systemFont.getFontData()[0].height + shift, style)
                     });
+        }
+
+        /// <summary>The named font at the system font's height.</summary>
+        public static Font getFontFromCache(string name, int style)
+        {
+            return getFontFromCache(name, 0, style);
         }
 
         public static void asyncExec(Logger logger, Runnable task)

@@ -24,6 +24,11 @@ namespace com.daltedor.common
             LogUtils.LogMethod(log, java.util.logging.Level.SEVERE, methodName, "failed", methodArguments);
         }
 
+        public static void WarnMethod(Logger log, string methodName, params object[] methodArguments)
+        {
+            LogUtils.LogMethod(log, java.util.logging.Level.WARNING, methodName, "", methodArguments);
+        }
+
         public static void LogMethodInfo(Logger log, string methodName, params object[] methodArguments)
         {
             LogUtils.LogMethod(log, java.util.logging.Level.FINE, methodName, "", methodArguments);

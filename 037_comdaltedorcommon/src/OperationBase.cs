@@ -23,7 +23,7 @@ namespace com.daltedor.common
 
         protected static readonly Logger Log = Logger.getLogger("com.daltedor.common.OperationBase");
 
-        private readonly string _name;
+        private string _name;
         private readonly OperationJob _ownerJob;
         private IProgressMonitor _monitor;
         private OperationBase _prevOperation;
@@ -31,6 +31,9 @@ namespace com.daltedor.common
         private OperationEventHandler _handler;
         private bool _success;
         private bool _canceled;
+        private bool _errorOccurred;
+        private volatile bool _finished;
+        private bool _systemJob;
 
         protected OperationBase(string name)
         {
@@ -63,12 +66,24 @@ namespace com.daltedor.common
         {
         }
 
+        /// <summary>Called on every step once the whole chain it belongs to has run.</summary>
+        protected internal virtual void onChainFinally()
+        {
+        }
+
         protected internal virtual OperationBase onGetNextOperation()
         {
             return null;
         }
 
         public virtual string getName() => _name;
+
+        /// <summary>Renames the step (and its job, whose name the progress UI shows).</summary>
+        public virtual void setName(string name)
+        {
+            _name = name ?? "";
+            _ownerJob.setName(_name);
+        }
 
         public virtual IProgressMonitor getMonitor() => _monitor;
 
@@ -79,9 +94,41 @@ namespace com.daltedor.common
         /// <summary>The step chosen to follow this one (set once this one has run).</summary>
         public virtual OperationBase getNextOperation() => _nextOperation;
 
-        public virtual bool isSuccess() => _success;
+        /// <summary>False when the step failed, was canceled or had an error marked by setErrorOccurred.</summary>
+        public virtual bool isSuccess() => _success && !_errorOccurred;
+
+        /// <summary>True when the step failed or had an error marked by setErrorOccurred (a cancel is no error).</summary>
+        public virtual bool hasErrorOccurred() => _errorOccurred;
+
+        /// <summary>Marks the step as failed although it ran to its end (e.g. an item failed and the user went on).</summary>
+        protected internal virtual void setErrorOccurred()
+        {
+            _errorOccurred = true;
+        }
+
+        /// <summary>Lets the step report progress and cancels through another monitor (e.g. one shared by a batch).</summary>
+        protected internal virtual void setMonitor(IProgressMonitor monitor)
+        {
+            _monitor = monitor;
+        }
+
+        /// <summary>Runs the step's job as a system job (no progress shown) whatever mode it is started in.</summary>
+        protected internal virtual void setSystemJob(bool system)
+        {
+            _systemJob = system;
+        }
+
+        /// <summary>Cancels the step: its monitor is marked canceled and its job is canceled.</summary>
+        public virtual void cancel()
+        {
+            if (_monitor != null) _monitor.setCanceled(true);
+            _ownerJob.cancel();
+        }
 
         public virtual bool isCanceled() => _canceled;
+
+        /// <summary>True once the whole chain this step belongs to has run (whatever its outcome).</summary>
+        public virtual bool isFinished() => _finished;
 
         /// <summary>Puts the handler in front of the handler chain.</summary>
         public virtual void setOperationHandler(OperationEventHandler handler)
@@ -128,7 +175,7 @@ namespace com.daltedor.common
                 _ownerJob.run(new NullProgressMonitor());
                 return true;
             }
-            _ownerJob.setSystem(mode == ExecuteMode.Background);
+            _ownerJob.setSystem(_systemJob || mode == ExecuteMode.Background);
             _ownerJob.schedule();
             return true;
         }
@@ -151,26 +198,33 @@ namespace com.daltedor.common
             if (monitor != null && monitor.isCanceled()) throw new OperationCanceledException();
         }
 
+        /// <summary>Throws OperationCanceledException when this step's monitor was canceled.</summary>
+        public void testCanceled()
+        {
+            testCanceled(_monitor);
+        }
+
         /// <summary>Runs this step and then the steps that follow it, on the current thread.</summary>
         internal void runChain(IProgressMonitor monitor)
         {
+            java.util.ArrayList chain = new java.util.ArrayList();
             OperationBase op = this;
             while (op != null)
             {
+                chain.add(op);
                 op._monitor = monitor;
                 op.runStep();
                 OperationBase next = null;
-                if (op._success)
+                // Asked after failures and cancels too: steps choose their follow-up (e.g. a refresh) from
+                // isSuccess, isCanceled and hasErrorOccurred.
+                try
                 {
-                    try
-                    {
-                        if (op._handler != null) next = op._handler.onGetNextOperation(op);
-                        if (next == null) next = op.onGetNextOperation();
-                    }
-                    catch (System.Exception e)
-                    {
-                        Log.log(Level.SEVERE, "Cannot get the next operation of " + op._name, e);
-                    }
+                    if (op._handler != null) next = op._handler.onGetNextOperation(op);
+                    if (next == null) next = op.onGetNextOperation();
+                }
+                catch (System.Exception e)
+                {
+                    Log.log(Level.SEVERE, "Cannot get the next operation of " + op._name, e);
                 }
                 if (next != null)
                 {
@@ -181,6 +235,22 @@ namespace com.daltedor.common
                 if (op._handler != null) op._handler.onEnd(op);
                 if (next != null && !runOnStart(next)) next = null;
                 op = next;
+            }
+            for (int i = 0; i < chain.size(); i++)
+            {
+                OperationBase done = (OperationBase)chain.get(i);
+                try
+                {
+                    done.onChainFinally();
+                }
+                catch (System.Exception e)
+                {
+                    Log.log(Level.SEVERE, "Chain cleanup failed: " + done._name, e);
+                }
+            }
+            for (int i = 0; i < chain.size(); i++)
+            {
+                ((OperationBase)chain.get(i))._finished = true;
             }
         }
 
@@ -206,6 +276,7 @@ namespace com.daltedor.common
             }
             catch (System.Exception e)
             {
+                _errorOccurred = true;
                 try
                 {
                     if (_handler == null || !_handler.onError(this, e)) onError(e);

@@ -24,6 +24,7 @@ using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.social;
 
 using SocialConfiguration = com.daltedor.configurations.SocialConfiguration;
+using GlobalSitesConfiguration = com.daltedor.sharepoint.sidebar.GlobalSitesConfiguration;
 
 namespace com.daltedor.sharepoint.preferences.preferences
 {

@@ -146,6 +146,30 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			{
 				global::System.GC.KeepAlive(this);
 			}
+
+			// Further constants named by the usage trackers, after the declared ones.
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute OFFLINE_ITEM = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("OFFLINE_ITEM", 13);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute OpenChannel = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("OpenChannel", 14);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute OpenInBrowser = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("OpenInBrowser", 15);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute OpenLocalFileSystem = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("OpenLocalFileSystem", 16);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute TableTooltip = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("TableTooltip", 17);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute UPDATE = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("UPDATE", 18);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute ViewFormSelected = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("ViewFormSelected", 19);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute cjx = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("cjx", 20);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute ckd = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("ckd", 21);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute ckg = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute("ckg", 22);
+			// The annotation default, under the name the trackers use for "not set".
+			public static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute GENERAL => none;
+
+			private static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute[] withExtraConstants(global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute[] declared)
+			{
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute[] extra = { OFFLINE_ITEM, OpenChannel, OpenInBrowser, OpenLocalFileSystem, TableTooltip, UPDATE, ViewFormSelected, cjx, ckd, ckg };
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute[] all = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute[declared.Length + extra.Length];
+				declared.CopyTo(all, 0);
+				extra.CopyTo(all, declared.Length);
+				return all;
+			}
+
 			
 			/// <summary>
 			/// Constants are built in ordinal order, and allValues is filled last. The name string
@@ -178,6 +202,8 @@ namespace com.daltedor.sharepoint.sidebar.actions
 				// 12.
 				allValues = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionAttribute[] {
                     none, tooltip, breadcrumbs, documentId, offline, toolbar, deepLink, gotoLocation, officeApp, properties, userSetting, teams, browser };
+				// Further constants the trackers name; appended after the ordinals above.
+				allValues = withExtraConstants(allValues);
 			}
 			
 			/// <summary>
@@ -478,6 +504,34 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			{
 				global::System.GC.KeepAlive(this);
 			}
+
+			// Further constants named by the usage trackers, after the declared ones.
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames OpenInBrowser = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("OpenInBrowser", 25);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames Preview = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("Preview", 26);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames SHOW_RECENTLY_POPUP = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("SHOW_RECENTLY_POPUP", 27);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames ckn = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("ckn", 28);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames cko = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("cko", 29);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames ckr = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("ckr", 30);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames cks = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("cks", 31);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames cku = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("cku", 32);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames ckw = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("ckw", 33);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames clc = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("clc", 34);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames cld = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("cld", 35);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames cle = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("cle", 36);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames clg = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("clg", 37);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames clk = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames("clk", 38);
+			// The annotation default, under the name the trackers use for "not set".
+			public static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames NONE => useClassName;
+
+			private static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames[] withExtraConstants(global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames[] declared)
+			{
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames[] extra = { OpenInBrowser, Preview, SHOW_RECENTLY_POPUP, ckn, cko, ckr, cks, cku, ckw, clc, cld, cle, clg, clk };
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames[] all = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames[declared.Length + extra.Length];
+				declared.CopyTo(all, 0);
+				extra.CopyTo(all, declared.Length);
+				return all;
+			}
+
 			
 			/// <summary>
 			/// The order of construction fixes the ordinals. Inserting a constant in the middle
@@ -549,6 +603,8 @@ namespace com.daltedor.sharepoint.sidebar.actions
 						sortAscending,
 						sortDescending,
 						licenseGenerated};
+				// Further constants the trackers name; appended after the ordinals above.
+				allValues = withExtraConstants(allValues);
 			}
 			
 			/// <summary>
@@ -892,6 +948,24 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			{
 				global::System.GC.KeepAlive(this);
 			}
+
+			// Further constants named by the usage trackers, after the declared ones.
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType ACTION_PERFORMED = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType("ACTION_PERFORMED", 4);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType ContextMenu = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType("ContextMenu", 5);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType Open = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType("Open", 6);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType cln = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType("cln", 7);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType clo = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType("clo", 8);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType clq = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType("clq", 9);
+
+			private static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType[] withExtraConstants(global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType[] declared)
+			{
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType[] extra = { ACTION_PERFORMED, ContextMenu, Open, cln, clo, clq };
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType[] all = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType[declared.Length + extra.Length];
+				declared.CopyTo(all, 0);
+				extra.CopyTo(all, declared.Length);
+				return all;
+			}
+
 			
 			/// <summary>
 			/// The ordinals follow construction order, not the usual create, read, update, delete
@@ -909,6 +983,8 @@ namespace com.daltedor.sharepoint.sidebar.actions
 						read,
 						delete,
 						update};
+				// Further constants the trackers name; appended after the ordinals above.
+				allValues = withExtraConstants(allValues);
 			}
 			
 			/// <summary>
@@ -1009,6 +1085,21 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			{
 				global::System.GC.KeepAlive(this);
 			}
+
+			// Further constants named by the usage trackers, after the declared ones.
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName clu = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName("clu", 2);
+			// The annotation default, under the name the trackers use for "not set".
+			public static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName NONE => none;
+
+			private static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName[] withExtraConstants(global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName[] declared)
+			{
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName[] extra = { clu };
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName[] all = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName[declared.Length + extra.Length];
+				declared.CopyTo(all, 0);
+				extra.CopyTo(all, declared.Length);
+				return all;
+			}
+
 			
 			/// <summary>
 			/// Only two constants exist. allValues must list None first, so it stays ordinal 0.
@@ -1026,6 +1117,8 @@ namespace com.daltedor.sharepoint.sidebar.actions
 				allValues = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName[] {
 						global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName.none,
 						complexDocumentAction};
+				// Further constants the trackers name; appended after the ordinals above.
+				allValues = withExtraConstants(allValues);
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -1205,6 +1298,56 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			{
 				global::System.GC.KeepAlive(this);
 			}
+
+			// Further constants named by the usage trackers, after the declared ones.
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType BOOKMARK = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("BOOKMARK", 32);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType File = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("File", 33);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType Workspace = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("Workspace", 34);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cly = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cly", 35);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cmg = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cmg", 36);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cmh = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cmh", 37);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cml = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cml", 38);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cmn = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cmn", 39);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cms = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cms", 40);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cmv = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cmv", 41);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cnc = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cnc", 42);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType cnf = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("cnf", 43);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType SITE = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("SITE", 44);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType LIST = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("LIST", 45);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType LIBRARY = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("LIBRARY", 46);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType DOCUMENT_SET = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("DOCUMENT_SET", 47);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType FOLDER = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("FOLDER", 48);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType LIST_ELEMENT = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("LIST_ELEMENT", 49);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType UNKNOWN_CONTENT_NODE = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("UNKNOWN_CONTENT_NODE", 50);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType VIRTUAL_SHARED_DOCUMENTS_TEAM_CHANNEL_OR_GROUP = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("VIRTUAL_SHARED_DOCUMENTS_TEAM_CHANNEL_OR_GROUP", 51);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType VIRTUAL = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("VIRTUAL", 52);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType TEAMS_PRIVATE_CHANNEL = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("TEAMS_PRIVATE_CHANNEL", 53);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType TEAMS_SHARED_CHANNEL = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("TEAMS_SHARED_CHANNEL", 54);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType TEAMS_CHANNEL = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("TEAMS_CHANNEL", 55);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType TEAMS = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("TEAMS", 56);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType GROUP = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("GROUP", 57);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType SITE_CONFIG = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("SITE_CONFIG", 58);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType FAVORITE_FOLDER = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("FAVORITE_FOLDER", 59);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType FAVORITE = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("FAVORITE", 60);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType ALL_FAVORITES = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("ALL_FAVORITES", 61);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType ALL_FAVORITES_ROOT = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("ALL_FAVORITES_ROOT", 62);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType FAVORITES_FOLDER = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("FAVORITES_FOLDER", 63);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType ALL_SHAREPOINT_SITES = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("ALL_SHAREPOINT_SITES", 64);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType ALL_OFFICE_365_TEAMS = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("ALL_OFFICE_365_TEAMS", 65);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType RECENT_LOCATIONS = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("RECENT_LOCATIONS", 66);
+			public static readonly global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType UNKNOWN_BASE_VIEW_ITEM = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType("UNKNOWN_BASE_VIEW_ITEM", 67);
+			// The annotation default, under the name the trackers use for "not set".
+			public static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType ACTION => none;
+
+			private static global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType[] withExtraConstants(global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType[] declared)
+			{
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType[] extra = { BOOKMARK, File, Workspace, cly, cmg, cmh, cml, cmn, cms, cmv, cnc, cnf, SITE, LIST, LIBRARY, DOCUMENT_SET, FOLDER, LIST_ELEMENT, UNKNOWN_CONTENT_NODE, VIRTUAL_SHARED_DOCUMENTS_TEAM_CHANNEL_OR_GROUP, VIRTUAL, TEAMS_PRIVATE_CHANNEL, TEAMS_SHARED_CHANNEL, TEAMS_CHANNEL, TEAMS, GROUP, SITE_CONFIG, FAVORITE_FOLDER, FAVORITE, ALL_FAVORITES, ALL_FAVORITES_ROOT, FAVORITES_FOLDER, ALL_SHAREPOINT_SITES, ALL_OFFICE_365_TEAMS, RECENT_LOCATIONS, UNKNOWN_BASE_VIEW_ITEM };
+				global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType[] all = new global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType[declared.Length + extra.Length];
+				declared.CopyTo(all, 0);
+				extra.CopyTo(all, declared.Length);
+				return all;
+			}
+
 			
 			/// <summary>
 			/// Construction order fixes the ordinals. A new constant belongs at the end, unless
@@ -1293,6 +1436,8 @@ namespace com.daltedor.sharepoint.sidebar.actions
 						peopleTab,
 						favoritesFolder,
 						licenseFile};
+				// Further constants the trackers name; appended after the ordinals above.
+				allValues = withExtraConstants(allValues);
 			}
 			
 			/// <summary>

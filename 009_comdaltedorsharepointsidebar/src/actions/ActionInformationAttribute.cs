@@ -19,17 +19,56 @@ namespace com.daltedor.sharepoint.sidebar.actions
 	public sealed class ActionInformationAttribute : AnnotationAttributeBase, ActionInformation
 	{
 		// Fills every member at once from a definition array; it is hidden from editors and meant
-		// for the runtime, not for hand calls.
+		// for the runtime, not for hand calls. Besides the compiler's layout (tag 64 first), the
+		// array may list members as pairs (member name or its enum class, then the value or the
+		// constant's name) or as bare __Enum values and a bare marketing flag.
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public ActionInformationAttribute(object[] definition)
+		public ActionInformationAttribute(params object[] definition)
 			: this()
 		{
-			setDefinition(definition);
+			if (definition.Length > 0 && definition[0] is byte)
+			{
+				setDefinition(definition);
+				return;
+			}
+			for (int i = 0; i < definition.Length; i++)
+			{
+				object item = definition[i];
+				if (item is global::System.Type enumClass && i + 1 < definition.Length)
+				{
+					object constant = global::java.lang.Enum.valueOf(global::java.lang.Class.forType(enumClass), (string)definition[++i]);
+					setValue(memberOf(enumClass), constant);
+				}
+				else if (item is string member && i + 1 < definition.Length)
+				{
+					setValue(member, definition[++i]);
+				}
+				else if (item is global::System.Enum)
+				{
+					setValue(memberOf(item.GetType().DeclaringType), item);
+				}
+				else if (item is bool)
+				{
+					setValue("marketing", item);
+				}
+			}
 		}
 
-		private ActionInformationAttribute()
+		public ActionInformationAttribute()
 			: base(ClassLiteral<ActionInformation>.Value)
 		{
+		}
+
+		/// <summary>
+		/// The annotation member whose type is the given Java enum class.
+		/// </summary>
+		private static string memberOf(global::System.Type enumClass)
+		{
+			if (enumClass == typeof(ActionInformation.ActionNames)) return "name";
+			if (enumClass == typeof(ActionInformation.ItemType)) return "item";
+			if (enumClass == typeof(ActionInformation.ActionAttribute)) return "attribute";
+			if (enumClass == typeof(ActionInformation.ComplexName)) return "complextName";
+			return "type";
 		}
 
 		// Only "type" is set here; the other members stay unset until their setters run.
@@ -46,6 +85,21 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			return (ActionInformation.ActionType)getValue("type");
 		}
 
+		[HideFromJava]
+		public ActionInformation.ActionType.__Enum type
+		{
+			[HideFromJava]
+			get
+			{
+				return (ActionInformation.ActionType.__Enum)((ActionInformation)this).type().ordinal();
+			}
+			[HideFromJava]
+			set
+			{
+				setValue("type", (object)value);
+			}
+		}
+
 		ActionInformation.ItemType ActionInformation.item()
 		{
 			return (ActionInformation.ItemType)getValue("item");
@@ -54,6 +108,11 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		[HideFromJava]
 		public ActionInformation.ItemType.__Enum item
 		{
+			[HideFromJava]
+			get
+			{
+				return (ActionInformation.ItemType.__Enum)((ActionInformation)this).item().ordinal();
+			}
 			[HideFromJava]
 			set
 			{
@@ -70,6 +129,11 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		public ActionInformation.ActionNames.__Enum name
 		{
 			[HideFromJava]
+			get
+			{
+				return (ActionInformation.ActionNames.__Enum)((ActionInformation)this).name().ordinal();
+			}
+			[HideFromJava]
 			set
 			{
 				setValue("name", (object)value);
@@ -84,6 +148,11 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		[HideFromJava]
 		public ActionInformation.ActionAttribute.__Enum attribute
 		{
+			[HideFromJava]
+			get
+			{
+				return (ActionInformation.ActionAttribute.__Enum)((ActionInformation)this).attribute().ordinal();
+			}
 			[HideFromJava]
 			set
 			{
@@ -102,6 +171,11 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		public ActionInformation.ComplexName.__Enum complextName
 		{
 			[HideFromJava]
+			get
+			{
+				return (ActionInformation.ComplexName.__Enum)((ActionInformation)this).complextName().ordinal();
+			}
+			[HideFromJava]
 			set
 			{
 				setValue("complextName", (object)value);
@@ -117,6 +191,11 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		[HideFromJava]
 		public bool marketing
 		{
+			[HideFromJava]
+			get
+			{
+				return getBooleanValue("marketing");
+			}
 			[HideFromJava]
 			set
 			{

@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
     
 
 
-	[ActionInformation(name:ActionInformation.ActionNames.DeleteItems, type:ActionType.Delete, marketing:true)]
+	[ActionInformation(name = ActionInformation.ActionNames.__Enum.DeleteItems, type = ActionInformation.ActionType.__Enum.Delete, marketing = true)]
 	public class DeleteFavoritesAction : SidebarItemsAction
 	{
 		[Modifiers(Modifiers.Static | Modifiers.Private | Modifiers.Final)]
@@ -37,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 
 		public DeleteFavoritesAction(SideBarViewPart sidebar, params BaseViewItem[] items) : base(sidebar, SideBarMessages.DeleteFavorite, "favorites", items)
 		{
-			setImageDescriptor(FabricImages.Instance.getDescriptor(ImgType.FAVORITES_REMOVE_16));
+			setImageDescriptor(FabricImages.Unfavorite.getDescriptor(ImgType.FAVORITES_REMOVE_16));
 			_configProvider = ExtensionsHelper.getConfigurationProvider();
 			// The favorite list is fetched once here and reused by doRun.
 			_favoriteList = _configProvider.getFavoriteList();

@@ -47,5 +47,12 @@ namespace com.daltedor.sharepoint.sidebar.actions
 				base.runWithEvent(@event);
 			}
 		}
+
+		/// <summary>
+		/// Makes sure the class is initialized.
+		/// </summary>
+		internal static void cnn()
+		{
+		}
 	}
 }

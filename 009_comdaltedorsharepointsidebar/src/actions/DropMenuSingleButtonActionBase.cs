@@ -278,6 +278,15 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			}
 		}
 
+		// The menu style again; check (32) and radio (16) menus need the extra image column.
+		protected internal int cns
+		{
+			get
+			{
+				return currentMenuStyle;
+			}
+		}
+
 		protected internal virtual void disposeInternal()
 		{
 		}

@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
       // The width is applied only to the last column created, which is the text column.
       if (this._useParentWidth)
         tableColumn.setWidth((parent is Composite ? parent : parent.getParent()).getSize().x);
-      this.initMenu((DropMenuSingleButtonActionBase.ExtendedControl) this._dropdown);
+      this.initMenu((DropMenuSingleButtonActionBase.ExtendedWidget) this._dropdown);
       // Selection is set only after initMenu has added the rows.
       table.setSelection(0);
       return (DropMenuSingleButtonActionBase.ExtendedWidget) this._dropdown;

@@ -7,7 +7,6 @@ using org.eclipse.ui.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
 using org.eclipse.swt.widgets;
-using com.daltedor.sharepoint.utils;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.view;
 using java.util;

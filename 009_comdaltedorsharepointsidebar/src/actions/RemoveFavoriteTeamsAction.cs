@@ -102,10 +102,10 @@ namespace com.daltedor.sharepoint.sidebar.actions
 				string id = baseViewItem.getId();
 				// The cast relies on isEnabled having checked every item; calling doRun without
 				// that check can throw for non-team items.
-				FavoriteTeamsAndChannelsHelper.updateFavoriteTeamsCache((Office365TeamViewItem)baseViewItem, id, null, isToRemove: true);
+				FavoriteTeamsAndChannelsHelper.updateFavoriteTeamsCache((Office365TeamViewItem)baseViewItem, id, null, true);
 				arrayList.add(id);
 			}
-			FavoriteTeamsAndChannelsHelper.sendFavoriteTeamssEvent((string[])arrayList.toArray(new string[0]), new string[0], isToRemove: true);
+			FavoriteTeamsAndChannelsHelper.sendFavoriteTeamssEvent((string[])arrayList.toArray(new string[0]), new string[0], true);
 		}
 	}
 }

@@ -22,6 +22,13 @@ namespace com.daltedor.sharepoint.sidebar.actions
         /// from the ActionInformation annotation, so keep these defaults in step across all four
         /// constructors.
         /// </summary>
+        /// <summary>
+        /// Makes sure the class is initialised before a subclass is.
+        /// </summary>
+        public static void cpa()
+        {
+        }
+
         public TrackableAction() {
             _trackedName = null;
             _trackedItem = ActionInformation.ItemType.ACTION;
@@ -515,6 +522,18 @@ namespace com.daltedor.sharepoint.sidebar.actions
             /// sets it after construction.
             /// </summary>
             public ActionInformation.ComplexName complexName;
+
+            // The same values under the names the usage trackers read.
+            public ActionInformation.ItemType itemType => item;
+
+            public ActionInformation.ActionType actionType => type;
+
+            public ActionInformation.ActionAttribute actionAttribute => attribute;
+
+            public bool marketingEvent => marketing;
+
+            // The item type the info names.
+            public ActionInformation.ItemType cpe => item;
 
 
             internal bool marketing_1;

@@ -13,7 +13,7 @@ namespace com
 				/// configuration it was loaded with. It is also the workbench adapter that gives
 				/// labels and images.
 				/// </summary>
-				public abstract class ViewItem : com.daltedor.sharepoint.view.BaseViewItem, org.eclipse.ui.model.IWorkbenchAdapter
+				public abstract class ViewItem : com.daltedor.sharepoint.view.BaseViewItem, org.eclipse.ui.model.IWorkbenchAdapter, com.daltedor.sharepoint.view.SharepointViewItemContext
 				{
 					private static readonly java.util.logging.Logger Log = java.util.logging.Logger.getLogger(typeof(com.daltedor.sharepoint.view.ViewItem).FullName);
 					/// <summary>
@@ -82,6 +82,13 @@ namespace com
 					/// The loop passes trivially on an empty array, so the final hasElements check
 					/// is what makes an empty selection give false.
 					/// </summary>
+					/// <summary>
+					/// Makes sure the class is initialized.
+					/// </summary>
+					internal static void jur()
+					{
+					}
+
 					public static bool canCheckInOut(com.daltedor.sharepoint.view.ViewItem[] items)
 					{
 						foreach (com.daltedor.sharepoint.view.ViewItem element in items)
@@ -356,6 +363,27 @@ namespace com
 						return false;
 					}
 					
+					/// <summary>
+					/// The items' access URLs, for logging. A null input gives null, and null
+					/// entries stay null in the result.
+					/// </summary>
+					public static object[] getItems4CopyPresentation(com.daltedor.sharepoint.view.IAccessibleItem[] items)
+					{
+						object[] its = null;
+						if (items != null)
+						{
+							its = new object[items.Length];
+							for (int i = 0; i < items.Length; ++i)
+							{
+								if (items[i] != null)
+								{
+									its[i] = items[i].getAccessUrl(true);
+								}
+							}
+						}
+						return its;
+					}
+
 					public virtual System.String getParentUrl()
 					{
 						// An explicit node.ParentUrl property wins over the parent node's access
@@ -614,7 +642,7 @@ namespace com
 							// segment is a container and is shown.
 							isDocument = false;
 						}
-						return com.daltedor.common.JTextUtil.join(com.daltedor.sharepoint.sidebar.favorites.Favorite.splitter(), (java.util.Collection) com.daltedor.common.collections.JColl.reverse((java.util.Collection) crumbs));
+						return com.daltedor.common.JTextUtil.join(com.daltedor.sharepoint.sidebar.favorites.Favorite.splitter(), (java.util.Collection) com.daltedor.common.collections.JColl.reverse((java.util.List) crumbs));
 					}
 					
 					public virtual System.String getCheckedOutUser()
@@ -688,7 +716,7 @@ namespace com
 					public override System.Object getAdapter(java.lang.Class adapter)
 					{
 						if (adapter == ikvm.runtime.Util.getClassFromTypeHandle(typeof(com.daltedor.sharepoint.sidebar.properties.IViewItemReadonlyFields).TypeHandle))
-						    return com.daltedor.sharepoint.view.ViewItemReadonlyFields.createInstance(this);
+						    return com.daltedor.sharepoint.sidebar.properties.ViewItemReadonlyFields.createInstance(this);
 						return base.getAdapter(adapter);
 					}
 					
@@ -717,7 +745,7 @@ namespace com
 							com.daltedor.sharepoint.sidebar.model.content.ContentDataKey key = new com.daltedor.sharepoint.sidebar.model.content.ContentDataKey(_configuration, nd, view);
 							
 							com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem cachedItems = com.daltedor.sharepoint.sidebar.model.NavigationContent.getContentCache().getCachedItemList(key);
-							com.daltedor.sharepoint.sidebar.model.content.ViewItemsList children = (!refresh && cachedItems != null) ? cachedItems.gmd : null;
+							com.daltedor.sharepoint.sidebar.model.content.ViewItemsList children = (!refresh && cachedItems != null) ? cachedItems.itemsList : null;
 							
 							if (children == null)
 							{
@@ -1254,7 +1282,7 @@ namespace com
 							_node = node;
 						}
 
-						protected override void run()
+						protected internal override void run()
 						{
 							_result[0] = ViewItem.getString(_node, "node.SiteUrl");
 						}
@@ -1271,7 +1299,7 @@ namespace com
 							_result = result;
 						}
 
-						protected override void run()
+						protected internal override void run()
 						{
 							_result[0] = _item.createViewItem(((com.daltedor.contentlibrary.search.SearchNode) _item._contentNode).getUnderlyingNode());
 						}

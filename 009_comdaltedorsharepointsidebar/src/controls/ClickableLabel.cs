@@ -43,6 +43,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
         {
         }
 
+        public ClickableLabel(Composite parent, int style, int ancestryClickLevel, bool isTabStop)
+            : this(parent, style, ancestryClickLevel, isTabStop, -1)
+        {
+        }
+
         // Listens on the label plus ancestryClickLevel parents, so a press on nearby parent area
         // also counts; a negative level is treated as zero, which means the label alone.
         [LineNumberTable(new byte[]

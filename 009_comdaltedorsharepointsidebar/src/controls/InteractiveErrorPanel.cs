@@ -11,6 +11,9 @@ namespace com.daltedor.sharepoint.sidebar.controls {
     /// </summary>
     [Implements("com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler")]
     public class InteractiveErrorPanel : TopmostErrorPanel, com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler {
+        /// <summary>The sidebar this panel belongs to.</summary>
+        protected internal SideBarViewPart dmn => _sidebarField;
+
         private com.daltedor.common.controls.TightContainer _commOfflinePanel;
         private org.eclipse.swt.widgets.Label _updateCredentialsSeparator;
         private org.eclipse.swt.widgets.Label _updateCredentialsLabel;

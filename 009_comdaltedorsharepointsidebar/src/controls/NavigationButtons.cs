@@ -42,6 +42,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			return enabled;
 		}
 		
+		public static global::com.daltedor.sharepoint.sidebar.controls.NavigationButtons BACKWARD => navigateBack;
+
+		public static global::com.daltedor.sharepoint.sidebar.controls.NavigationButtons FORWARD => navigateForward;
+
+		public static global::com.daltedor.sharepoint.sidebar.controls.NavigationButtons HISTORY => navigateHistory;
+
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(15)]
 		private NavigationButtons(string name, int index) : base(name, index)

@@ -42,7 +42,12 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
             internal ActivityUpdateListener _listener;
             private com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEvent _event;
 
-            protected override void run() {
+            internal StatusSyncJob(ActivityUpdateListener listener, bool noThrow, com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEvent e) : base(noThrow) {
+                _listener = listener;
+                _event = e;
+            }
+
+            protected internal override void run() {
                 // An euq event re-enables nothing and does not reload the profile. Any other type
                 // reloads the profile and status, and re-enables the action unless the blogger
                 // info asks to keep it disabled.
@@ -268,7 +273,11 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
         internal partial class ProfileJob : com.daltedor.common.SecondJob {
             internal PersonalControl _control;
 
-            protected override void run() {
+            internal ProfileJob(PersonalControl control, bool noThrow) : base(noThrow) {
+                _control = control;
+            }
+
+            protected internal override void run() {
                 // Runs off the UI thread. The profile lookup may block, so only the assignment
                 // happens here.
                 _control._userProfile = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getProfileByUserName(null);
@@ -297,7 +306,7 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
                 _control = pc;
             }
 
-            protected override void onUISuccess() {
+            protected internal override void onUISuccess() {
                 base.onUISuccess();
                 // The control may have been disposed while the operation ran. In that case no
                 // listener is attached, so nothing has to be removed later.

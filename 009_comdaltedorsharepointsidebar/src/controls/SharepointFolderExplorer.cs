@@ -34,6 +34,10 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 	public class SharepointFolderExplorer : SharepointExplorer
 	{
+		private readonly SidebarTreeContentProvider _provider;
+		internal TreeViewer m_sidebarTreeViewer;
+		internal Tree _documentsTreeList;
+
 		private void registerMouseListener()
 		{
 			// Add double click support

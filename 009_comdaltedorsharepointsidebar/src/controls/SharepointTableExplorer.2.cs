@@ -6,7 +6,6 @@ using com.daltedor.contentlibrary.metadata;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.model;
-using com.daltedor.sharepoint.sidebar.view;
 using com.daltedor.sharepoint.view;
 using com.daltedor.utils;
 using org.eclipse.jface.viewers;
@@ -14,7 +13,6 @@ using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 using BrowseUpItem = com.daltedor.sharepoint.view.BrowseUpItem;
-using Log = com.daltedor.sharepoint.utils.Log;
 
 namespace com.daltedor.sharepoint.sidebar.controls
 {
@@ -24,8 +22,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		private void  registerAccessibilityListener()
 		{
-		    new AccessibilityHelper(this, _documentsCtrl);
-			_documentsCtrl.addFocusListener(new TabOutFocusListener(this));
+		    new pk(this, _documentsCtrl);
+			_documentsCtrl.addFocusListener(new SelectFirstItemOnFocus(this));
 			_documentsCtrl.setTabList(new Control[0]);
 			return ;
 		}
@@ -36,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				return ;
 			}
-			_documentsCtrl.addListener(SWT.PaintItem, new OfflinePaintListener(this));
+			_documentsCtrl.addListener(SWT.PaintItem, new pj());
 			return ;
 		}
 		
@@ -122,12 +120,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		
 		protected internal virtual ViewerSorter getSorter(bool compareItemTypes)
 		{
-			return new ItemsSorter(this, compareItemTypes);
+			return new SortListener2(this, compareItemTypes);
 		}
 		
 		protected internal virtual ViewerSorter getSiteSorter(SharepointTableExplorer tree)
 		{
-			return new SitesSorter(this);
+			return new SortListener1(this);
 		}
 		
 		protected internal virtual object[] getPathKeys(TreePath[] paths)
@@ -212,7 +210,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 			
 			hrrCol.setData(column);
-			hrrCol.addSelectionListener(new ColumnSelectionListener(this));
+			hrrCol.addSelectionListener(new ColumnSelectionHandler(this));
 			hrrCol.addListener(SWT.Resize, new ColumnResizeListener(this, hrrCol));
 			return hrrCol;
 		}
@@ -352,7 +350,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				return ;
 			}
 			getTree().setData(RatingEditorKey, java.lang.Boolean.valueOf(true));
-			_documentsCtrl.addListener(SWT.EraseItem, new RatingEraseListener(this));
+			_documentsCtrl.addListener(SWT.EraseItem, new RatingBackgroundListener(this));
 			return ;
 		}
 		
@@ -501,7 +499,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		protected internal virtual void  rebuildControl(INavigationData newCtx)
 		{
             Log.fine("rebuildControl");
-			JUIUtil.singleRedraw(_documentsCtrl.getParent(), new RebuildRedraw(this, newCtx));
+			JUIUtil.singleRedraw(_documentsCtrl.getParent(), new RebuildControlRedraw(this, newCtx));
 			return ;
 		}
 	}

@@ -10,7 +10,6 @@ using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.model.content;
-using com.daltedor.sharepoint.sidebar.model.search;
 using com.daltedor.sharepoint.view;
 using java.util.logging;
 using org.eclipse.jface.resource;
@@ -193,7 +192,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             foreach (ViewItem item in items)
             {
                 java.util.List val = java.util.Arrays.asList(item.getComparableValuesForColumn(lc));
-                if (JColl.isNullOrEmpty(val) || JColl.areAll(val, notNull => notNull is Undefined))
+                if (JColl.isNullOrEmpty(val) || JColl.areAll(val, new EmptyTextPredicate(this)))
                 {
                     hasUndefined = true;
                 }
@@ -314,7 +313,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         public virtual void filter(string text)
         {
             clearFilters();
-            addFilter(new TableNameFilter(text), getColumn("Name"));
+            addFilter(new WordPrefixFilter(this, text), getColumn("Name"));
         }
 
         public virtual void selectOnlyUI(ISelection sel)

@@ -1,4 +1,5 @@
 using com.daltedor.common;
+using com.daltedor.common.jface;
 using com.daltedor.common.collections;
 using com.daltedor.common.controls;
 using com.daltedor.common.ui.widgets;
@@ -32,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.controls{
 			List viewItems;
             // If any selected item passes the predicate, those items are expanded one level and
             // only the first is tracked. Otherwise the whole selection is collapsed one level.
-            viewItems = JColl.collect((object[])selectedItems, (com.daltedor.common.collections.Predicate)new oo(this));
+            viewItems = JColl.collect((object[])selectedItems, (com.daltedor.common.collections.Predicate)new CollapsedItemPredicate(this));
 			
 			if (JColl.hasElements((Collection)viewItems))
 			{
@@ -192,7 +193,7 @@ namespace com.daltedor.sharepoint.sidebar.controls{
 				if (JUIUtil.notDisposed(_documentsCtrl) && oldAwarenessState == _awarenessState && updateMatchesLastLocation(newCtx, reason))
 				{
 					Log.finer("syncNavigationContextChanged doing a refresh without disposing");
-					JUIUtil.singleRedraw(_documentsCtrl, new ov(this, newCtx, reason));
+					JUIUtil.singleRedraw(_documentsCtrl, new TableSetupRedraw(this, newCtx, reason));
 					return;
 				}
 				
@@ -224,12 +225,12 @@ namespace com.daltedor.sharepoint.sidebar.controls{
 			
 			// Only reached after a rebuild. The in-place refresh path returns inside the try and
 			// never queues this.
-			JUIUtil.asyncExec(new ow(this, topSelectionItemIndex, reason, newCtx));
+			JUIUtil.asyncExec(new SyncNavigationRunnable(this, topSelectionItemIndex, reason, newCtx));
 		}
 		
 		public virtual void navigationContextChanged(INavigationData newCtx, NavigationContent.NavigationContextChangeReason reason)
 		{
-			JUIUtil.syncExec( new oy( this, Log, newCtx, reason) );
+			JUIUtil.syncExec( new NavigationContextChangedRunnable(this, Log, newCtx, reason) );
             JUIUtil.runAsyncExecs();
 		}
 		
@@ -361,7 +362,7 @@ namespace com.daltedor.sharepoint.sidebar.controls{
 			}
 		}
 		
-		internal class ExplorerTableTooltip : TableTooltip
+		internal partial class ExplorerTableTooltip : TableTooltip
 		{
 			private readonly SharepointTableExplorer _explorer;
 			

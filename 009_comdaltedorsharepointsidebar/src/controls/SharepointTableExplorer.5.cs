@@ -421,7 +421,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				BaseViewItem baseViewItem = (BaseViewItem)item.getData();
 				// Selection proceeds only if the controller allows the operation to start;
 				// otherwise the keyboard move is ignored.
-				if (!ste.controller.onOperationStart(2, new BaseViewItem[] { baseViewItem }, DialogHandler.INSTANCE))
+				if (!ste.controller.onOperationStart(2, new BaseViewItem[] { baseViewItem }, DialogHandler.Default))
 				{
 					return;
 				}

@@ -1,13 +1,10 @@
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.common.ui.layout;
 using com.daltedor.common.ui.widgets;
-using com.daltedor.sharepoint.services.metadata;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.preferences;
 using com.daltedor.sharepoint.sidebar.toolkit;
-using com.daltedor.sharepoint.sidebar.view;
 using com.daltedor.sharepoint.view;
 using java.lang;
 using java.text;
@@ -99,15 +96,15 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					// Setting the width here fires this same resize listener again, so column
 					// listening is switched off around the write to keep the handler from running
 					// on its own change.
-					explorer.disableColumnListener(val: true);
+					explorer.disableColumnListener(true);
 					column.setWidth(width);
-					explorer.disableColumnListener(val: false);
+					explorer.disableColumnListener(false);
 				}
 				// The capped width reaches the table model only when model updates are allowed, so
 				// widths applied while the model is being restored are not written back into it.
 				if (!explorer.dontUpdateTableModel())
 				{
-					tableVisibleColumn.setWidth(width, useless: true);
+					tableVisibleColumn.setWidth(width, true);
 				}
 			}
 		}
@@ -204,8 +201,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				// Any reason other than REFRESH is passed as true to setupTable; a plain refresh
 				// passes false.
 				explorer.setupTable(navigationData, reason != NavigationContent.NavigationContextChangeReason.REFRESH);
-				explorer.onAfterTableRendered(stateChanged: true);
-				explorer.select(selection, fromFilter: false);
+				explorer.onAfterTableRendered(true);
+				explorer.select(selection, false);
 				explorer.getViewer().setFilteredItemsCount(explorer.getNavigationContent());
 				explorer.showItemsIndicator(navigationData);
 			}
@@ -231,7 +228,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				public virtual void onSetRedraw(Tree tree)
 				{
 					long start = java.lang.System.currentTimeMillis();
-					outer.explorer.onAfterTableRendered(stateChanged: false);
+					outer.explorer.onAfterTableRendered(false);
 					logger.fine(new StringBuilder().append("timing onAfterTableRendered=").append(java.lang.System.currentTimeMillis() - start).toString());
 					// The saved top row is applied only when one was recorded, the tree has rows
 					// and nothing is selected, so a selection keeps its own scroll position. The
@@ -289,7 +286,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				logger.finer("syncNavigationContextChanged mark busy");
 				// The busy flag is cleared in finally, so it is never left set, even when the tree
 				// is already disposed and the method returns early.
-				explorer.markBusyState(busy: true);
+				explorer.markBusyState(true);
 				try
 				{
 					if (JUIUtil.isDisposedOrNull(explorer._tree))
@@ -304,7 +301,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				finally
 				{
 					logger.finer("syncNavigationContextChanged clear busy");
-					explorer.markBusyState(busy: false);
+					explorer.markBusyState(false);
 				}
 			}
 		}

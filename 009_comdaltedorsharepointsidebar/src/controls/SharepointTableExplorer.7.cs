@@ -221,11 +221,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 _sort = new SharepointTableExplorer.ColumnMenuGroup("Sort", 0);
                 _filter = new SharepointTableExplorer.ColumnMenuGroup("Filter", 1);
                 _visibleColumns = new SharepointTableExplorer.ColumnMenuGroup("VisibleColumns", 2);
-                _values = new SharepointTableExplorer.ColumnMenuGroup[3]
+                _dgj = new SharepointTableExplorer.ColumnMenuGroup("dgj", 3);
+                _values = new SharepointTableExplorer.ColumnMenuGroup[4]
                 {
                     _sort,
                     _filter,
-                    _visibleColumns
+                    _visibleColumns,
+                    _dgj
                 };
             }
 
@@ -265,7 +267,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             {
             }
 
-            private HScrollFixer(SharepointTableExplorer ste)
+            internal HScrollFixer(SharepointTableExplorer ste)
             {
                 this._explorer = ste;
                 // -1 marks that no scroll position was captured; notInit relies on this value.

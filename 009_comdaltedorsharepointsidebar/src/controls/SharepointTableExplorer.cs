@@ -144,7 +144,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 
 			// The new filter list is applied inside a single redraw of the tree.
-			JUIUtil.singleRedraw(getTree(), new OnSingleRedrawAnonymousInnerClassHelper(this, filters));
+			JUIUtil.singleRedraw(getTree(), new ApplyFiltersOnRedraw(this, filters));
 		}
 
 		private FieldDefinition getFieldDefinition(TreeColumn tc)
@@ -176,7 +176,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		/// <returns> list of filter-able columns for this viewer </returns>
 		protected internal virtual java.util.List getFilterableColumns()
 		{
-			return JColl.collect(_documentsCtrl.getColumns(), new PredicateAnonymousInnerClassHelper(this));
+			return JColl.collect(_documentsCtrl.getColumns(), new FilterableColumnPredicate(this));
 		}
 
 		/// <summary>
@@ -185,7 +185,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		/// <returns> the columns on which the filter is working currently. </returns>
 		protected internal virtual java.util.List getFilteredColumns()
 		{
-			return JColl.collect(getFilterableColumns(), new PredicateAnonymousInnerClassHelper2(this));
+			return JColl.collect(getFilterableColumns(), new FilteredColumnPredicate(this));
 		}
 
 		/// <summary>
@@ -440,7 +440,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		private void createDocumentsViewer()
 		{
-			_sidebarDocumentsViewer = new TableExplorerTreeViewerAnonymousInnerClassHelper(this, _documentsCtrl);
+			_sidebarDocumentsViewer = new DocumentsViewer_1(this, _documentsCtrl);
 			_sidebarDocumentsViewer.setData(TableExplorerKey, this);
 			_sidebarDocumentsViewer.setUseHashlookup(true);
 			// The items provider and columns are set up before the label provider, which is built
@@ -484,29 +484,29 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				// After navigation, follow-up work is queued to run after the current UI event
 				// rather than during viewer creation.
-				JUIUtil.asyncExec(new RunnableAnonymousInnerClassHelper(this));
+				JUIUtil.asyncExec(new AnonymousDisplayRunnable(this));
 			}
 
-			_sidebarDocumentsViewer.addTreeListener(new ITreeViewerListenerAnonymousInnerClassHelper(this));
+			_sidebarDocumentsViewer.addTreeListener(new TreeViewerListener(this));
 		}
 
 		private void addTooltips()
 		{
-			_ttAdapter = new TooltipAdapterAnonymousInnerClassHelper(this, _documentsCtrl);
-			_tableTooltip = new TableTooltipAnonymousInnerClassHelper(this, _ttAdapter);
+			_ttAdapter = new TreeTooltipAdapter(this, _documentsCtrl);
+			_tableTooltip = new TableTooltip_1(this, _ttAdapter);
 		}
 
 		private void registerMouseListener()
 		{
 			bool emulateDoubleClick = NavigationConfiguration.EmulateDoubleClick.isTrue();
-			Listener doubleClickListener = new EmulatedDoubleClickListenerProxyAnonymousInnerClassHelper(this, emulateDoubleClick);
+			Listener doubleClickListener = new MouseListener2(this, emulateDoubleClick);
 
 			// The same listener handles both real double-clicks and mouse-down, so double-clicks
 			// can be emulated from mouse-downs when EmulateDoubleClick is set.
 			_documentsCtrl.addListener(SWT.MouseDoubleClick, doubleClickListener);
 			_documentsCtrl.addListener(SWT.MouseDown, doubleClickListener);
 
-			_documentsCtrl.addListener(SWT.EraseItem, new ListenerAnonymousInnerClassHelper(this));
+			_documentsCtrl.addListener(SWT.EraseItem, new MouseListener1(this));
 		}
 	}
 

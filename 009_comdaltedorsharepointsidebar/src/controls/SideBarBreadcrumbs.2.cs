@@ -16,7 +16,7 @@ using org.eclipse.swt.widgets;
 
 namespace com.daltedor.sharepoint.sidebar.controls
 {
-    [ActionInformation(name = ActionInformation.ActionNames.Navigate, type = ActionInformation.ActionType.Read, attribute = ActionInformation.ActionAttribute.Breadcrumbs, marketing = true)]
+    [ActionInformation(name = ActionInformation.ActionNames.__Enum.Navigate, type = ActionInformation.ActionType.__Enum.Read, attribute = ActionInformation.ActionAttribute.__Enum.Breadcrumbs, marketing = true)]
     public partial class ViewItemAction:TrackableAction
     {
 		private bool _preferRefresh;
@@ -28,6 +28,14 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		public ViewItemAction(object model, ViewItem viewItem, bool preferRefresh, string text)
 			: this((SideBarBreadcrumbs.ViewItemsCrumbsModel)model, viewItem, preferRefresh, text)
 		{
+		}
+
+		public ViewItemAction(SideBarBreadcrumbs.ViewItemsCrumbsModel model, ViewItem viewItem, bool preferRefresh, string text)
+			: base(text)
+		{
+			_model = model;
+			_vi = viewItem;
+			_preferRefresh = preferRefresh;
 		}
 
 		public virtual ViewItem getViewItem()

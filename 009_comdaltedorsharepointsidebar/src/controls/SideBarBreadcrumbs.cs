@@ -35,6 +35,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
         private SideBarViewPart _sidebar;
         private BreadcrumbsBar _bar;
+
+        /// <summary>Accessor for the sidebar, used by the crumb actions.</summary>
+        internal static SideBarViewPart dhc(SideBarBreadcrumbs breadcrumbs) => breadcrumbs._sidebar;
         private BreadcrumbsBar.CrumbActionInfo _homeAction;
 
         public virtual void setSimpleCrumbsModel(string title, params string[] crumbTitle)
@@ -50,6 +53,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
         public virtual void updateBreadCrumbs(bool refreshLast, ViewItem[] breadCrumbs)
         {
             updateBreadCrumbs(_sidebar.getCurrentLocation(), refreshLast, breadCrumbs);
+        }
+
+        /// <summary>Rebuilds the crumbs of the current navigation context (as a context change does).</summary>
+        public virtual void updateBreadCrumbs(bool refreshLast)
+        {
+            updateBreadCrumbs(refreshLast, _sidebar.getNavigationContent().getNavigationData().getBreadCrumbs());
         }
 
         public virtual BreadcrumbsBar getControl()
@@ -114,6 +123,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
         private IAction createHomeAction()
         {
             return BrandingProvider.breadCrumbsActions.isTrue() ? new SideBarBreadcrumbs.NavigateHome(_sidebar, false) : null;
+        }
+
+        public virtual void updateBreadCrumbs(BaseViewItem curLoc, bool refreshLast, java.util.List breadCrumbs)
+        {
+            updateBreadCrumbs(curLoc, refreshLast, breadCrumbs == null ? new ViewItem[0] : (ViewItem[]) breadCrumbs.toArray(new ViewItem[0]));
         }
 
         public virtual void updateBreadCrumbs(BaseViewItem curLoc, bool refreshLast, ViewItem[] breadCrumbs)
@@ -213,7 +227,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 }
                 else if (item != null && JTextUtil.notEmpty(item.getAccessUrl()))
                 {
-                    updateBreadCrumbs(item, true, null);
+                    updateBreadCrumbs(item, true, (ViewItem[]) null);
                 }
                 else
                 {
@@ -294,6 +308,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
             private SideBarViewPart _sidebar;
             private bool _isToolbarAction;
 
+            public NavigateHome(SideBarViewPart sidebar, bool isToolbarAction)
+            {
+                _sidebar = sidebar;
+                _isToolbarAction = isToolbarAction;
+            }
+
             public override ImageDescriptor getImageDescriptor()
             {
                 var image = FabricImages.Home;
@@ -337,6 +357,37 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 return _owner._sidebar.getBreadCrumbsImage();
             }
 
+            /// <summary>
+            /// Adds a navigate action per site configuration in items (actions are added as they
+            /// are). When singleActionIndex is given and the group added something, the index of
+            /// the group's last entry is recorded there, which puts a separator after the group.
+            /// </summary>
+            protected internal virtual void addActionGroup(java.util.List target, java.util.List singleActionIndex, java.util.List items)
+            {
+                if (items == null)
+                {
+                    return;
+                }
+                int before = target.size();
+                java.util.Iterator it = items.iterator();
+                while (it.hasNext())
+                {
+                    object item = it.next();
+                    if (item is IAction)
+                    {
+                        target.add(item);
+                    }
+                    else if (item is ISiteConfiguration)
+                    {
+                        target.add(Utils.createNavigateAction((ISiteConfiguration)item, _owner._sidebar));
+                    }
+                }
+                if (singleActionIndex != null && target.size() > before)
+                {
+                    singleActionIndex.add(java.lang.Integer.valueOf(target.size() - 1));
+                }
+            }
+
             public virtual int getHomeMenuStyle()
             {
                 return 0;
@@ -362,7 +413,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 addActionGroup(actionsComparator, null, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(17));
 
                 //Add sites favorites 
-                addActionGroup(actionsComparator, null, SiteHelper.getFilteredFollowedSites());
+                addActionGroup(actionsComparator, null, SiteHelper.getFilteredFollowedSites(false, false));
 
                 ActionComparator comparator = new ActionComparator(_owner, ViewConfiguration.SharePointSitesViewOrder.getInt());
                 Collections.sort(actionsComparator, comparator);
@@ -385,7 +436,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                     additionalActions.add(new SiteItemsActions.AddNewSite(_owner._sidebar, AllSharePointSitesViewItem.INSTANCE).trackAttribute(ActionInformation.ActionAttribute.Breadcrumbs));
                 }
 
-                return new DropMenuSingleButtonActionBase.IActionsProvider[] {new DropMenuSingleButtonActionBase.ActionsProviderAdapter(singleActionIndex, additionalActions)};
+                return new DropMenuSingleButtonActionBase.IActionsProvider[] {new DropMenuSingleButtonActionBase.ActionsProviderAdapter((java.lang.Integer[])singleActionIndex.toArray(new java.lang.Integer[0]), (IAction[])additionalActions.toArray(new IAction[0]))};
             }
         }
         
@@ -490,6 +541,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
             private ViewItem[] _crumbs;
             private bool _refreshLast;
 
+            /// <summary>Accessor for the breadcrumbs owning the model, used by the crumb actions.</summary>
+            internal static SideBarBreadcrumbs din(ViewItemsCrumbsModel model) => model._owner;
+
             public ViewItemsCrumbsModel(SideBarBreadcrumbs sbb, BaseViewItem curLoc, ViewItem[] crumbs, bool refreshLast) : base(sbb, curLoc)
             {
                 _crumbs = crumbs;
@@ -553,6 +607,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
             {
                 internal ViewItemsCrumbsModel _model;
                 private ViewItem _item;
+
+                internal ViewItemCrumbInfo(ViewItemsCrumbsModel model, IAction action, bool isClickable, ViewItem item) : base(action, isClickable)
+                {
+                    _model = model;
+                    _item = item;
+                }
 
                 public override void onActionCreated(Control c)
                 {
@@ -672,6 +732,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
             internal BreadcrumbsBar.CrumbActionInfo[] _head;
             internal BreadcrumbsBar.CrumbActionInfo[] _tail;
 
+            internal ExtendableViewItemsCrumbsModel(SideBarBreadcrumbs sbb, BaseViewItem curLoc, ViewItem[] crumbs, bool refreshLast, BreadcrumbsBar.CrumbActionInfo[] head, BreadcrumbsBar.CrumbActionInfo[] tail)
+                : base(sbb, curLoc, crumbs, refreshLast)
+            {
+                _head = head;
+                _tail = tail;
+            }
+
             public override BreadcrumbsBar.CrumbActionInfo[] getCrumbActions()
             {
                 java.util.ArrayList actions = new java.util.ArrayList();
@@ -725,8 +792,10 @@ namespace com.daltedor.sharepoint.sidebar.controls
         
         internal partial class Office365GroupCrumbsModel : ExtendableViewItemsCrumbsModel
         {
-            internal BreadcrumbsBar.CrumbActionInfo[] _head;
-            internal BreadcrumbsBar.CrumbActionInfo[] _tail;
+            internal Office365GroupCrumbsModel(SideBarBreadcrumbs sbb, BaseViewItem curLoc, ViewItem[] crumbs, bool refreshLast, BreadcrumbsBar.CrumbActionInfo[] head)
+                : base(sbb, curLoc, crumbs, refreshLast, head, null)
+            {
+            }
 
             public override BreadcrumbsBar.CrumbActionInfo[] getCrumbActions()
             {
@@ -826,6 +895,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
             internal SideBarBreadcrumbs.UrlCrumbsModel _model;
             private string _url;
             private String _title;
+
+            internal UrlCrumbInfo(SideBarBreadcrumbs.UrlCrumbsModel model, IAction action, bool isClickable, string url, string title) : base(action, isClickable)
+            {
+                _model = model;
+                _url = url;
+                _title = title;
+            }
 
             public override void onActionCreated(Control c)
             {

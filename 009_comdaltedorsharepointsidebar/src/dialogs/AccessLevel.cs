@@ -65,6 +65,16 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			get { return _doNothing; }
 		}
 
+		// The levels under the names the sharing dialog and the link operations use.
+		public static AccessLevel Edit => _edit;
+		public static AccessLevel Editable => _edit;
+		public static AccessLevel Read => _read;
+		public static AccessLevel Readonly => _read;
+		public static AccessLevel View => _read;
+		public static AccessLevel Public => _makePublic;
+		public static AccessLevel DontShare => _doNothing;
+		public static AccessLevel Unknown => _doNothing;
+
 		/// <summary>
 		/// Any code other than 1, 2 or 3, including 0 and negative values, maps to DO_NOTHING.
 		/// </summary>

@@ -47,7 +47,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			Add,
 			AddFromOffline,
 			Edit,
-			Resolve
+			Resolve,
+			AddFromLink,
+			ResolveMyLink,
+			dwq,
+			dwr
 		}
 
 		private static readonly Logger Log;
@@ -175,7 +179,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			IConfigurationProvider configurationProvider = ExtensionsHelper.getConfigurationProvider();
 			ProvisionedFavoriteList favoriteList = configurationProvider.getFavoriteList();
-			SocialConfiguration socialConfiguration = configurationProvider.getSocialConfiguration();
+			com.daltedor.sharepoint.sidebar.extensions.SocialConfiguration socialConfiguration = configurationProvider.getSocialConfiguration();
 			int followCount = 0;
 			Iterator iterator = favoriteList.getFavorites().iterator();
 			while (iterator.hasNext())
@@ -1113,7 +1117,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				_dialog = dialog;
 			}
 
-			protected override void run()
+			protected internal override void run()
 			{
 				// Runs off the UI thread; widgets are touched only through syncExec.
 				try

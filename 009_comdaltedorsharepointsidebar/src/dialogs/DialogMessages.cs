@@ -342,6 +342,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		public static string OverrideBehaviorDialog_UploadNewFile;
 
+		public static string CollageInviteDialogTitle;
+
+		public static string CollageInviteDialogMessage;
+
+		public static string CollageInviteDialogLearnMore;
+
 		static DialogMessages()
 		{
 			// NLS fills every public static string field below whose name matches a key in the

@@ -9,7 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 	/// Base for a modal dialog that edits the filter on one table column. Subclasses build the
 	/// controls and set _newFilter.
 	/// </summary>
-	public abstract class FilterColumnDialog : global::org.eclipse.jface.dialogs.Dialog
+	public abstract partial class FilterColumnDialog : global::org.eclipse.jface.dialogs.Dialog
 	{
 		protected internal global::com.daltedor.sharepoint.view.TableVisibleColumn _column;
 		

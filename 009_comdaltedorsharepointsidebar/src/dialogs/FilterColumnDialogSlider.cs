@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 	using org.eclipse.swt.layout;
 	using org.eclipse.swt.widgets;
 
-	public class FilterColumnDialogSlider : dialogs.FilterColumnDialog
+	public partial class FilterColumnDialogSlider : dialogs.FilterColumnDialog
 	{
 		[Modifiers(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
 		private int FACTOR;

@@ -1,14 +1,7 @@
 using System.Collections;
 using System.IO;
-using ca.beq.util.win32.registry;
 using com.daltedor.common;
-using com.daltedor.obvaro.bridge.entities;
-using com.daltedor.obvaro.bridge.utils;
-using com.daltedor.settings.Settings;
-using com.daltedor.sharepoint.bridge;
-using com.daltedor.Log;
 using com.daltedor.utils;
-using Eclipse2Win.SWT;
 using org.eclipse.core.commands;
 using org.eclipse.core.net.proxy;
 using org.eclipse.core.runtime;
@@ -35,19 +28,16 @@ using java.util;
 using List = java.util.List;
 using java.util.concurrent;
 using StackTrace = System.Diagnostics.StackTrace;
+using Job = org.eclipse.core.runtime.jobs.Job;
 using System.Diagnostics;
-using Adapters.Sharepoint;
 using com.daltedor.obvaro.bridge;
 using org.eclipse.ui.handlers;
 using com.daltedor.common.ui.widgets;
 using com.daltedor.sharepoint.sidebar.toolkit;
-using Daltedor.Marketing.Product.Update;
-using com.daltedor.common.image;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using com.daltedor.sharepoint.sidebar.controls;
 using org.eclipse.swt.browser;
-using obvaro.sdk;
 using org.eclipse.jface.window;
 
 namespace com.daltedor.sharepoint.sidebar.dialogs

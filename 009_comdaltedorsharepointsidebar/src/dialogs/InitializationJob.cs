@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// the dialog can be used before postInit ends. Any failure is reported and the dialog
 		/// closes with return code 1 (cancel).
 		/// </summary>
-		protected override void run()
+		protected internal override void run()
 		{
 			try
 			{

@@ -100,7 +100,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			((global::org.eclipse.swt.widgets.Control) _textToPost).setFont(global::com.daltedor.common.JUIUtil.getItalicFont());
 			// With no old status the label shows the prompt followed by "...", otherwise the old
 			// status itself.
-			_textToPost.setFullText(!hadStatus() ? new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object) global::com.daltedor.sharepoint.sidebar.dialogs.SideBarMessages.UpdateYourStatus)).append("..."
+			_textToPost.setFullText(!hadStatus() ? new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object) global::com.daltedor.sharepoint.sidebar.SideBarMessages.UpdateYourStatus)).append("..."
 				).toString() : _oldStatus);
 		}
 		

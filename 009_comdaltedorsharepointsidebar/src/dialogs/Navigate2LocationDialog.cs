@@ -10,7 +10,6 @@ using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 using com.daltedor.common;
-using com.daltedor.contentlibrary.swing.filebrowser;
 using com.daltedor.license;
 using com.daltedor.settings;
 using com.daltedor.sharepoint.sidebar;
@@ -24,8 +23,6 @@ using com.daltedor.sharepoint.sidebar.dialogs;
 namespace com.daltedor.sharepoint.sidebar.dialogs
 {
     using BaseViewItem = com.daltedor.sharepoint.view.BaseViewItem;
-    using DirModel = com.daltedor.sharepoint.view.DirModel;
-    using SiteModel = com.daltedor.sharepoint.view.SiteModel;
     using java.util.logging;
 
     /// <summary>

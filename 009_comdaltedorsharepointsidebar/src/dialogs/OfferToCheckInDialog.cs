@@ -122,7 +122,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                         !_showCancel ? NO : CANCEL, _isUserWantToSaveTheAnswer);
 
                 // Falls back to DialogHandler.DEFAULT when the caller passes no handler.
-                _dialogAnswer = ((IDialogHandler) JTextUtil.valOrDefault(_dialogHandler, DialogHandler.DEFAULT))
+                _dialogAnswer = ((IDialogHandler) JTextUtil.valOrDefault(_dialogHandler, DialogHandler.Default))
                     .showDialog(doNotAskMeDialog);
             }
         }

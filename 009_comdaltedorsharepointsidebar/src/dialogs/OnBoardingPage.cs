@@ -73,7 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// Every condition must hold, or the page is not shown.
 			if (isIE11.booleanValue() && SidebarConfiguration.NewOnBoardingeExperience.isTrue()
 					&& Office365Configuration.Office365GraphInfoEnabled.isTrue() && !SiteHelper.isSitePatternEnabled()
-					&& GlobalSitesConfiguration.SitesBlockedForRegistration.isEmpty())
+					&& com.daltedor.configurations.GlobalSitesConfiguration.SitesBlockedForRegistration.isEmpty())
 			{
 				return true;
 			}

@@ -5,7 +5,6 @@ using com.daltedor.common.collections;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.services;
-using com.daltedor.sharepoint.sidebar.util;
 using com.daltedor.sharepoint.view;
 using com.daltedor.utils;
 using ikvm.@internal;

@@ -1,6 +1,5 @@
 using org.eclipse.swt.widgets;
 
-using com.daltedor.obvaro.bridge.types;
 
 
 namespace com.daltedor.sharepoint.sidebar.dialogs

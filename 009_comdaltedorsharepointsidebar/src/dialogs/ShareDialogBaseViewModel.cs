@@ -159,6 +159,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             public static readonly ShareDialogBaseViewModel.ShareWithScope Communities;
 
             public static readonly ShareDialogBaseViewModel.ShareWithScope All;
+            // Further scopes the share views name, after the declared ones.
+            public static readonly ShareDialogBaseViewModel.ShareWithScope TENANT = new ShareDialogBaseViewModel.ShareWithScope("TENANT", 4);
+            public static readonly ShareDialogBaseViewModel.ShareWithScope EXTERNAL = new ShareDialogBaseViewModel.ShareWithScope("EXTERNAL", 5);
+            public static readonly ShareDialogBaseViewModel.ShareWithScope TEAM = new ShareDialogBaseViewModel.ShareWithScope("TEAM", 6);
+            public static readonly ShareDialogBaseViewModel.ShareWithScope DIRECTORY_CENTER = new ShareDialogBaseViewModel.ShareWithScope("DIRECTORY_CENTER", 7);
+            public static readonly ShareDialogBaseViewModel.ShareWithScope EveryoneExceptExternalUsers = new ShareDialogBaseViewModel.ShareWithScope("EveryoneExceptExternalUsers", 8);
 
             private static readonly ShareDialogBaseViewModel.ShareWithScope[] ENUM_VALUES;
 
@@ -226,12 +232,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 ShareDialogBaseViewModel.ShareWithScope.Communities = new ShareDialogBaseViewModel.ShareWithScope("Communities", 2);
                 ShareDialogBaseViewModel.ShareWithScope.All = new ShareDialogBaseViewModel.ShareWithScope("All", 3);
                 // Must be filled after the four constants are created, or it would hold nulls.
-                ShareDialogBaseViewModel.ShareWithScope.ENUM_VALUES = new ShareDialogBaseViewModel.ShareWithScope[4]
+                ShareDialogBaseViewModel.ShareWithScope.ENUM_VALUES = new ShareDialogBaseViewModel.ShareWithScope[9]
                     {
                         ShareDialogBaseViewModel.ShareWithScope.People,
                         ShareDialogBaseViewModel.ShareWithScope.Groups,
                         ShareDialogBaseViewModel.ShareWithScope.Communities,
-                        ShareDialogBaseViewModel.ShareWithScope.All
+                        ShareDialogBaseViewModel.ShareWithScope.All,
+                        TENANT, EXTERNAL, TEAM, DIRECTORY_CENTER, EveryoneExceptExternalUsers
                     };
             }
 

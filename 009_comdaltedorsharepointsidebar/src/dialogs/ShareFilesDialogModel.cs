@@ -1,6 +1,5 @@
 using IKVM.Attributes;
 
-using Daltedor.ContentLibrary.SDK.Sharing;
 
 using com.daltedor.sharepoint.sidebar.extensions;
 

@@ -700,7 +700,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			com.daltedor.common.controls.TightContainer tightContainer3 = new com.daltedor.common.controls.TightContainer((org.eclipse.swt.widgets.Composite)tightContainer, 0, 1, false, 1, 1, com.daltedor.common.JUIUtil.scale(3) + 1, 1);
 			((org.eclipse.swt.widgets.Control)tightContainer3).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
 			((org.eclipse.swt.widgets.Control)tightContainer3).setBackground(com.daltedor.common.JUIUtil.getAppBackground());
-			_searchControl = new com.daltedor.sharepoint.sidebar.controls.NavigationSearchControl(SideBarViewPart.getActiveSideBarViewPart(), (org.eclipse.swt.widgets.Composite)tightContainer3, true, 0);
+			_searchControl = new com.daltedor.sharepoint.sidebar.controls.NavigationSearchControl(SideBarViewPart.getActiveSideBarViewPart(), null, (org.eclipse.swt.widgets.Composite)tightContainer3, true, 0);
 			// The breadcrumb has no home crumb, and the controller supplies its items.
 			_searchControl.removeHomeCrumb();
 			_searchControl.getBreadcrumbs().getControl().setOverrideProvider(_controller);

@@ -12,7 +12,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
     using Iterator = java.util.Iterator;
     using RunnableWithArgument = com.daltedor.common.RunnableWithArgument;
     using SideBarViewPart = com.daltedor.sharepoint.sidebar.SideBarViewPart;
-    using SideBarMessages = com.daltedor.sharepoint.sidebar.helper.SideBarMessages;
+    using SideBarMessages = com.daltedor.sharepoint.sidebar.SideBarMessages;
     using JTextUtil = com.daltedor.common.JTextUtil;
     using UploadConfiguration = com.daltedor.configurations.UploadConfiguration;
     using BaseConfigurationElement = com.daltedor.configurations.BaseConfigurationElement;
@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
     using QuerySiteItem = com.daltedor.sharepoint.view.QuerySiteItem;
     using SearchNavigateOperation = com.daltedor.sharepoint.sidebar.search.SearchNavigateOperation;
     using SideBarBreadcrumbs = com.daltedor.sharepoint.sidebar.controls.SideBarBreadcrumbs;
-    using SiteHelper = com.daltedor.sharepoint.util.SiteHelper;
+    using SiteHelper = com.daltedor.sharepoint.sidebar.SiteHelper;
     using UserProfileHelper = com.daltedor.sharepoint.sidebar.social.UserProfileHelper;
     using SiteItem = com.daltedor.sharepoint.view.SiteItem;
     using ResourceProvider = com.daltedor.sharepoint.sidebar.extensions.ResourceProvider;
@@ -387,7 +387,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             internal SharepointLocationPicker _picker;
         }
         
-        internal class SiteActionDecorator : SideBarBreadcrumbs.NavigateAction {
+        internal partial class SiteActionDecorator : SideBarBreadcrumbs.NavigateAction {
             protected internal override void trackedRun() {
                 _picker._config = _action.getSiteConfiguration();
                 // The configuration is cast to IAuthentication, so it must implement it. An

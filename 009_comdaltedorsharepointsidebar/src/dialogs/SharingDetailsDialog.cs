@@ -768,7 +768,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				base.onUIFinally();
 				this._enclosing._viewModel.onShareRemoved();
 				this._enclosing.fillTable(true);
-				foreach (ViewItem item in this.items)
+				foreach (ViewItem item in this._items)
 				{
 					if (item.isTrue("folder.IsFoldersOnly"))
 					{

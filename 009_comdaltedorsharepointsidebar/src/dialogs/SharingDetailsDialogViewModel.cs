@@ -322,7 +322,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 		}
 		
-		public virtual object __n1d0d8de92d91bc7dbb527636()
+		public override object __n1d0d8de92d91bc7dbb527636()
 		{
 			return this.getFeedData();
 		}

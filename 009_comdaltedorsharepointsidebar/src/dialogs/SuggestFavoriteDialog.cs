@@ -8,6 +8,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private bool _isOfflineLocation;
 
+		/// <summary>Only makes sure the class is initialized (the compiled Java calls it before first use).</summary>
+		public static void ensureClassInitialized()
+		{
+		}
+
 		public SuggestFavoriteDialog(global::org.eclipse.swt.widgets.Shell shell, string name, bool isOfflineLocation)
 			: base(shell)
 		{

@@ -13,7 +13,6 @@ using Object = java.lang.Object;
 using String = System.String;
 using com.daltedor.common;
 using com.daltedor.common.win32;
-using SEx = com.daltedor.sharepoint.exceptions.ServerException;
 
 namespace com.daltedor.sharepoint.sidebar.dialogs
 {

@@ -35,6 +35,13 @@ public class Event : java.lang.Object {
         return _data;
     }
 
+    /// <summary>
+    /// The type and data in property form.
+    /// </summary>
+    public object Type => getType();
+
+    public object Data => getData();
+
     
     [Signature("(TType;Ljava/lang/Object;)V")]
     [LineNumberTable(new byte[] {

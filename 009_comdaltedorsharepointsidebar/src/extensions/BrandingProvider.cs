@@ -144,9 +144,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             enableMultiSites = new BrandingProvider("EnableMultiSites", 20, true);
             enableMultiSocialServer = new BrandingProvider("EnableMultiSocialServer", 21);
             // This default is computed once, while the class initializes. It copies
-            // SocialConfiguration.EnablePeopleViews as it stands at that moment. Later changes to
+            // com.daltedor.configurations.SocialConfiguration.EnablePeopleViews as it stands at that moment. Later changes to
             // that setting do not change this default, though a branding override still can.
-            enableEmailFeatures = new BrandingProvider("EnableEmailFeatures", 22, ((BaseConfigurationElement)SocialConfiguration.EnablePeopleViews).isTrue());
+            enableEmailFeatures = new BrandingProvider("EnableEmailFeatures", 22, ((BaseConfigurationElement)com.daltedor.configurations.SocialConfiguration.EnablePeopleViews).isTrue());
             enableConnectToOutlook = new BrandingProvider("EnableConnectToOutlook", 23, true);
             enablePublicCommunities = new BrandingProvider("EnablePublicCommunities", 24);
             enableYammerIntegration = new BrandingProvider("EnableYammerIntegration", 25);
@@ -189,6 +189,14 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 keepParseEvents, fetchActivitesOnSourceAdded, refreshColleaguesOnPeopleSearchRefresh,
                 translateBooleanValues, addRecentPeopleInShareDialog, supportRecursiveView, handleBidiStrings
             };
+            // The further switches, without a built-in default, after the ones above.
+            BrandingProvider[] all = new BrandingProvider[allValues.Length + extraKeys.Length];
+            global::System.Array.Copy(allValues, all, allValues.Length);
+            for (int k = 0; k < extraKeys.Length; k++)
+            {
+                all[allValues.Length + k] = new BrandingProvider(extraKeys[k], allValues.Length + k);
+            }
+            allValues = all;
         }
 
         /// <summary>
@@ -552,6 +560,147 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         {
             [HideFromJava] get => handleBidiStrings;
         }
+
+        private static readonly string[] extraKeys = new string[] { "ewj", "DontHaveSiteHomeSite", "breadCrumbsActions", "evv", "socialOnlyMode", "evu", "euz", "SHOW_RECENT_PEOPLE", "SHOW_BRANDING_IN_HEADER_BANNER", "IsBranded", "showToolbarLinks", "showNewsFeedToolbar", "legacyMode", "keepSearchPanelClosed", "hideCopyCommandContextMenu", "ewu", "ewt", "ewl", "ewe", "ewb", "evz", "evx", "evs", "evj", "eva", "breadCrumbsPreviousSiteName", "__n8a7fad81ceaa400fca1fd952", "YammerNetwork", "YammerEnabled", "SupportsSharing", "SupportsPeopleSearch", "SupportsFollowing", "SocialToolBarEnabled", "SocialTabContentsEnabled", "SocialServerUrl", "SitesConfigurable", "Shown", "ShowFavorites", "ShowColleaguesTabs", "ShowBreadcrumbs", "SPConnectWidgetEnabled", "SECOND_FALSE", "SC_SP_ENHANCED_CREDENTIALS_SUPPORT_VISIBLE", "SC_ENABLE_FRIENDLY_CREDENTIALS", "PrivateLabelingEnabled", "NavigationHomeLocation", "IsRtlVersion", "IsRightToLeft", "HideGoUpLinkAtUppestLocation", "FolderUploadEnabled", "FALSE", "FABRIC_ICONS", "EnableSocialTab", "EnableSaveEmailSimplifySelections", "EnableSaveAsForFolders", "EnableActivityStream", "DynamicSidebarWidgetEnabled", "BRANDING", "BrandCondition", "AlwaysRestoreBreadcrumbs", "AllowUnlimitedSites", "AUTO_REFRESH_COLLEAGUES" };
+
+        private static BrandingProvider extra(string name)
+        {
+            return valueOf(name);
+        }
+
+        public static BrandingProvider ewj => extra("ewj");
+
+        public static BrandingProvider DontHaveSiteHomeSite => extra("DontHaveSiteHomeSite");
+
+        public static BrandingProvider breadCrumbsActions => extra("breadCrumbsActions");
+
+        public static BrandingProvider evv => extra("evv");
+
+        public static BrandingProvider socialOnlyMode => extra("socialOnlyMode");
+
+        public static BrandingProvider evu => extra("evu");
+
+        public static BrandingProvider euz => extra("euz");
+
+        public static BrandingProvider SHOW_RECENT_PEOPLE => extra("SHOW_RECENT_PEOPLE");
+
+        public static BrandingProvider SHOW_BRANDING_IN_HEADER_BANNER => extra("SHOW_BRANDING_IN_HEADER_BANNER");
+
+        public static BrandingProvider IsBranded => extra("IsBranded");
+
+        public static BrandingProvider showToolbarLinks => extra("showToolbarLinks");
+
+        public static BrandingProvider showNewsFeedToolbar => extra("showNewsFeedToolbar");
+
+        public static BrandingProvider legacyMode => extra("legacyMode");
+
+        public static BrandingProvider keepSearchPanelClosed => extra("keepSearchPanelClosed");
+
+        public static BrandingProvider hideCopyCommandContextMenu => extra("hideCopyCommandContextMenu");
+
+        public static BrandingProvider ewu => extra("ewu");
+
+        public static BrandingProvider ewt => extra("ewt");
+
+        public static BrandingProvider ewl => extra("ewl");
+
+        public static BrandingProvider ewe => extra("ewe");
+
+        public static BrandingProvider ewb => extra("ewb");
+
+        public static BrandingProvider evz => extra("evz");
+
+        public static BrandingProvider evx => extra("evx");
+
+        public static BrandingProvider evs => extra("evs");
+
+        public static BrandingProvider evj => extra("evj");
+
+        public static BrandingProvider eva => extra("eva");
+
+        public static BrandingProvider breadCrumbsPreviousSiteName => extra("breadCrumbsPreviousSiteName");
+
+        public static BrandingProvider __n8a7fad81ceaa400fca1fd952 => extra("__n8a7fad81ceaa400fca1fd952");
+
+        public static BrandingProvider YammerNetwork => extra("YammerNetwork");
+
+        public static BrandingProvider YammerEnabled => extra("YammerEnabled");
+
+        public static BrandingProvider SupportsSharing => extra("SupportsSharing");
+
+        public static BrandingProvider SupportsPeopleSearch => extra("SupportsPeopleSearch");
+
+        public static BrandingProvider SupportsFollowing => extra("SupportsFollowing");
+
+        public static BrandingProvider SocialToolBarEnabled => extra("SocialToolBarEnabled");
+
+        public static BrandingProvider SocialTabContentsEnabled => extra("SocialTabContentsEnabled");
+
+        public static BrandingProvider SocialServerUrl => extra("SocialServerUrl");
+
+        public static BrandingProvider SitesConfigurable => extra("SitesConfigurable");
+
+        public static BrandingProvider Shown => extra("Shown");
+
+        public static BrandingProvider ShowFavorites => extra("ShowFavorites");
+
+        public static BrandingProvider ShowColleaguesTabs => extra("ShowColleaguesTabs");
+
+        public static BrandingProvider ShowBreadcrumbs => extra("ShowBreadcrumbs");
+
+        public static BrandingProvider SPConnectWidgetEnabled => extra("SPConnectWidgetEnabled");
+
+        public static BrandingProvider SECOND_FALSE => extra("SECOND_FALSE");
+
+        public static BrandingProvider SC_SP_ENHANCED_CREDENTIALS_SUPPORT_VISIBLE => extra("SC_SP_ENHANCED_CREDENTIALS_SUPPORT_VISIBLE");
+
+        public static BrandingProvider SC_ENABLE_FRIENDLY_CREDENTIALS => extra("SC_ENABLE_FRIENDLY_CREDENTIALS");
+
+        public static BrandingProvider PrivateLabelingEnabled => extra("PrivateLabelingEnabled");
+
+        public static BrandingProvider NavigationHomeLocation => extra("NavigationHomeLocation");
+
+        public static BrandingProvider IsRtlVersion => extra("IsRtlVersion");
+
+        public static BrandingProvider IsRightToLeft => extra("IsRightToLeft");
+
+        public static BrandingProvider HideGoUpLinkAtUppestLocation => extra("HideGoUpLinkAtUppestLocation");
+
+        public static BrandingProvider FolderUploadEnabled => extra("FolderUploadEnabled");
+
+        public static BrandingProvider FALSE => extra("FALSE");
+
+        public static BrandingProvider FABRIC_ICONS => extra("FABRIC_ICONS");
+
+        public static BrandingProvider EnableSocialTab => extra("EnableSocialTab");
+
+        public static BrandingProvider EnableSaveEmailSimplifySelections => extra("EnableSaveEmailSimplifySelections");
+
+        public static BrandingProvider EnableSaveAsForFolders => extra("EnableSaveAsForFolders");
+
+        public static BrandingProvider EnableActivityStream => extra("EnableActivityStream");
+
+        public static BrandingProvider DynamicSidebarWidgetEnabled => extra("DynamicSidebarWidgetEnabled");
+
+        public static BrandingProvider BRANDING => extra("BRANDING");
+
+        public static BrandingProvider BrandCondition => extra("BrandCondition");
+
+        public static BrandingProvider AlwaysRestoreBreadcrumbs => extra("AlwaysRestoreBreadcrumbs");
+
+        public static BrandingProvider AllowUnlimitedSites => extra("AllowUnlimitedSites");
+
+        public static BrandingProvider AUTO_REFRESH_COLLEAGUES => extra("AUTO_REFRESH_COLLEAGUES");
+
+        // Other names the callers use for switches above.
+        public static BrandingProvider newMode => useNewOverrideBehaviorDialog;
+        public static BrandingProvider EditUserNameEnabled => defaultEditUserNameEnabled;
+        public static BrandingProvider CreateEmptyFolders => uploadEmptyFolders;
+        public static BrandingProvider ShowColleagueGroupsFilter => supportsColleaguesGroupsFilter;
+        public static BrandingProvider ForceHttps => onlyHttpsProtocol;
+        public static BrandingProvider SC_DISABLE_CLIENT_CERTIFICATE_FOR_SHAREPOINT_ON_PREMISE => disableClientCertificateAuthentication;
+        public static BrandingProvider LinkStyling => useLinkStyleCrumbs;
+        public static BrandingProvider BrandingExensions => useMenuStyleTabs;
 
         /// <summary>
         /// Mirrors the constants by name and position for .NET use, so member order must follow the

@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             // which reads _sitesConfiguration, so the loaded sites must be installed first and the
             // merged result installed again here.
             _sitesConfiguration = createSitesConfiguration(mergeProvisionedSites(provisionedSites, null));
-            SocialConfiguration.addHandler(new ShowMySiteListener(this));
+            com.daltedor.configurations.SocialConfiguration.addHandler(new ShowMySiteListener(this));
         }
 
         #region ConfigurationProvider
@@ -257,7 +257,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                 // Site and the offline site are rebuilt.
                 _sitesConfiguration = createSitesConfiguration(getSiteConfigurations(41));
                 _sitesConfiguration.removeHiddenConfigurations();
-                _sitesConfiguration.resetSpecialSites(getSocialServer(), SocialConfiguration.ShowMySite.isTrue());
+                _sitesConfiguration.resetSpecialSites(getSocialServer(), com.daltedor.configurations.SocialConfiguration.ShowMySite.isTrue());
             }
         }
 
@@ -308,7 +308,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             _sitesConfiguration.sortSites(getSiteOrder());
             SaveSPConfiguration();
             resetDefaultSocialServerIfNeeded();
-            setSocialServerToConfigs(getSocialServer(), SocialConfiguration.ShowMySite.isTrue());
+            setSocialServerToConfigs(getSocialServer(), com.daltedor.configurations.SocialConfiguration.ShowMySite.isTrue());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -412,7 +412,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
             base.setSocialServer(server);
             SiteHelper.registerAuthentication(getSelectedSocialSite(false, false), true);
-            setSocialServerToConfigs(server, SocialConfiguration.ShowMySite.isTrue());
+            setSocialServerToConfigs(server, com.daltedor.configurations.SocialConfiguration.ShowMySite.isTrue());
 
             // The asynchronous path raises the event later from a SocialNetworkingChangeJob. The
             // one-argument overload always takes it.
@@ -489,7 +489,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             if (includeNonTransiant) {
                 // The provisioned name is used only when automatic name updates are off, so the
                 // server name is not overwritten.
-                if (GlobalSitesConfiguration.AutomaticSiteNameUpdate.isFalse())
+                if (com.daltedor.configurations.GlobalSitesConfiguration.AutomaticSiteNameUpdate.isFalse())
                     userSite.setFriendlyName(provSite.getFriendlyName());
 
                 // the only time it could be false is if we don't know this is an i.s site.
@@ -656,7 +656,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                 return true;
             }
 
-            if (config.isAnyOneDriveSite() || GlobalSitesConfiguration.AutomaticSiteNameUpdate.isFalse()) {
+            if (config.isAnyOneDriveSite() || com.daltedor.configurations.GlobalSitesConfiguration.AutomaticSiteNameUpdate.isFalse()) {
                 return false;
             }
 
@@ -681,20 +681,20 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         private void printSiteConfiguration(ISiteConfiguration s)
         {
             java.lang.StringBuilder toPrint = new java.lang.StringBuilder();
-            toPrint.append(JTextUtil.LINE_SEPARATOR);
-            toPrint.append("Name: " + JTextUtil.nullToEmpty(s.getFriendlyName()) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("URL : " + JTextUtil.nullToEmpty(s.getSiteUrl()) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("Orig: " + JTextUtil.nullToEmpty(s.getOriginalUrl()) + JTextUtil.LINE_SEPARATOR);
+            toPrint.append(JTextUtil.NewLine);
+            toPrint.append("Name: " + JTextUtil.nullToEmpty(s.getFriendlyName()) + JTextUtil.NewLine);
+            toPrint.append("URL : " + JTextUtil.nullToEmpty(s.getSiteUrl()) + JTextUtil.NewLine);
+            toPrint.append("Orig: " + JTextUtil.nullToEmpty(s.getOriginalUrl()) + JTextUtil.NewLine);
 
-            toPrint.append("ID  : " + JTextUtil.nullToEmpty(s.getUniqueIdentifier()) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("Sync: " + JTextUtil.nullToEmpty(syncOriginToString(s.getSyncOrigin())) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("User: " + JTextUtil.nullToEmpty(s.getUsername()) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("Auth: " + JTextUtil.nullToEmpty((object)s.getAuthenticationType()) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("Hidden: " + JTextUtil.nullToEmpty((object)java.lang.Boolean.valueOf(s.isHidden())) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("ForceRemove: " + JTextUtil.nullToEmpty((object)java.lang.Boolean.valueOf(s.isForceRemoved())) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("Prov key: " + JTextUtil.nullToEmpty(ISiteConfiguration.Properties.SHAREPOINT_PROVISIONED.getString(s)) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("IsProvisionedAccount: " + java.lang.Boolean.toString(s.isProvisionedAccount()) + JTextUtil.LINE_SEPARATOR);
-            toPrint.append("========================" + JTextUtil.LINE_SEPARATOR);
+            toPrint.append("ID  : " + JTextUtil.nullToEmpty(s.getUniqueIdentifier()) + JTextUtil.NewLine);
+            toPrint.append("Sync: " + JTextUtil.nullToEmpty(syncOriginToString(s.getSyncOrigin())) + JTextUtil.NewLine);
+            toPrint.append("User: " + JTextUtil.nullToEmpty(s.getUsername()) + JTextUtil.NewLine);
+            toPrint.append("Auth: " + JTextUtil.nullToEmpty((object)s.getAuthenticationType()) + JTextUtil.NewLine);
+            toPrint.append("Hidden: " + JTextUtil.nullToEmpty((object)java.lang.Boolean.valueOf(s.isHidden())) + JTextUtil.NewLine);
+            toPrint.append("ForceRemove: " + JTextUtil.nullToEmpty((object)java.lang.Boolean.valueOf(s.isForceRemoved())) + JTextUtil.NewLine);
+            toPrint.append("Prov key: " + JTextUtil.nullToEmpty(ISiteConfiguration.Properties.SHAREPOINT_PROVISIONED.getString(s)) + JTextUtil.NewLine);
+            toPrint.append("IsProvisionedAccount: " + java.lang.Boolean.toString(s.isProvisionedAccount()) + JTextUtil.NewLine);
+            toPrint.append("========================" + JTextUtil.NewLine);
 
             Log.log(_logLevelForSaveAndLoad, toPrint.ToString());
         }
@@ -1104,8 +1104,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void OnChange(ISettingsEnum setting) {
-                if (object.ReferenceEquals(setting, SocialConfiguration.ShowMySite))
-                    _provider.onShowMySiteChanged(SocialConfiguration.ShowMySite.isTrue());
+                if (object.ReferenceEquals(setting, com.daltedor.configurations.SocialConfiguration.ShowMySite))
+                    _provider.onShowMySiteChanged(com.daltedor.configurations.SocialConfiguration.ShowMySite.isTrue());
             }
         }
 
@@ -1121,7 +1121,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected override void run() {
+            protected internal override void run() {
                 _provider.raiseSocialNetworkingChangeEvent(_properties);
             }
         }
@@ -1159,7 +1159,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                     return false;
                 }
 
-                if ((_includeFlag & 16) != 0 && SocialConfiguration.HideSocialFromNavigation.isTrue()
+                if ((_includeFlag & 16) != 0 && com.daltedor.configurations.SocialConfiguration.HideSocialFromNavigation.isTrue()
                         && item.Equals(_provider.getSelectedSocialSite(true, false))) {
                     return false;
                 }

@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             _changes = new java.beans.PropertyChangeSupport(this);
             _changeEventsEnabled = true;
             _accumulatedEvents = new java.util.ArrayList();
-            _settings = com.daltedor.common.Activator.getSettingsProvider();
+            _settings = (com.daltedor.settings.IMergedSettingsProvider)com.daltedor.common.Activator.getSettingsProvider();
             // _settings must be assigned before this call because the registry store reads it.
             // This virtual call, and the others below, run an override before the derived
             // constructor body.
@@ -651,6 +651,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             return java.lang.Boolean.parseBoolean(loadString(key));
         }
 
+        /// <summary>The stored flag, or defaultValue when none is stored.</summary>
+        protected internal virtual bool loadBoolean(string key, bool defaultValue)
+        {
+            string value = loadString(key);
+            return JTextUtil.IsNullOrEmpty(value) ? defaultValue : java.lang.Boolean.parseBoolean(value);
+        }
+
         protected internal virtual void saveBoolean(string key, bool value)
         {
             saveString(key, java.lang.String.valueOf(value));
@@ -993,9 +1000,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             StartPageEnum sp = StartPageEnum.FromSettings();
             // With the AllSites start page the saved location is ignored.
             if (sp == StartPageEnum.AllSites)
-                return Favorite.create(AllFavoritesViewItem.Instance);
+                return Favorite.create(AllFavoritesViewItem.instance);
             IFavorite fav = (IFavorite)loadObject("Sidebar.StoredLocation");
-            IFavorite result = (fav == null) ? Favorite.create(AllFavoritesViewItem.Instance) : fav;
+            IFavorite result = (fav == null) ? Favorite.create(AllFavoritesViewItem.instance) : fav;
             return result as IFavorite;
         }
 

@@ -33,6 +33,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			}
 		}
 
+		// Other names the callers use for the one setting.
+		public static ContentLinksConfiguration IntegratesSharePointHostSites => contentLinksFlag;
+
+		public static ContentLinksConfiguration eyb => contentLinksFlag;
+
 		public static void upgrade(java.lang.Boolean useDefaultView)
 		{
 			// A read-only setting, or a null argument, leaves the view option as it is; the stored

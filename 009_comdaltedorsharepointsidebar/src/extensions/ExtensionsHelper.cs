@@ -186,7 +186,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             // The social setting is checked only while nothing is cached. A provider created while
             // the tab was enabled is still returned after the setting is turned off. While the tab
             // is disabled and nothing is cached, this returns null.
-            if (_peopleTabProvider == null && ((BaseConfigurationElement)SocialConfiguration.EnableSocialTab).isTrue())
+            if (_peopleTabProvider == null && ((BaseConfigurationElement)com.daltedor.configurations.SocialConfiguration.EnableSocialTab).isTrue())
                 _peopleTabProvider = (IPeopleTabProvider)(object)ExtensionPointInstantiator.getSingleInstance(ClassLiteral<IPeopleTabProvider>.Value);
             return _peopleTabProvider;
         }
@@ -267,7 +267,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 // Each sub-item under this key holds one module filename. Its full path is the
                 // key, a backslash, then the sub-item name.
                 string registryKey = Obvaro.SDK.Internal.NetPlugins.RegistryKey;
-                IMergedSettingsProvider settingsProvider = Activator.getSettingsProvider();
+                IMergedSettingsProvider settingsProvider = (IMergedSettingsProvider)Activator.getSettingsProvider();
                 string[] subItems = ((ISettingsProvider)settingsProvider).getSubItems(registryKey);
                 for (int index = 0; index < subItems.Length; index++)
                 {
@@ -290,6 +290,36 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         /// A new list is built on every call. Handlers from the extension point come first, and the
         /// .NET module handlers follow them.
         /// </summary>
+        /// <summary>
+        /// New instances of the activity providers contributed for the given kind of feed (the
+        /// elements whose type attribute names it, or that name none).
+        /// </summary>
+        public static List createActivitiesProviders(string type)
+        {
+            ArrayList providers = new ArrayList();
+            org.eclipse.core.runtime.IExtensionPoint point = org.eclipse.core.runtime.Platform.getExtensionRegistry().getExtensionPoint("com.obvaro.sdk.activitiesProvider");
+            if (point == null)
+                return providers;
+            foreach (org.eclipse.core.runtime.IExtension extension in point.getExtensions())
+            {
+                foreach (org.eclipse.core.runtime.IConfigurationElement element in extension.getConfigurationElements())
+                {
+                    string elementType = element.getAttribute("type");
+                    if (JTextUtil.notEmpty(elementType) && !elementType.Equals(type))
+                        continue;
+                    try
+                    {
+                        providers.add((Obvaro.SDK.Social.Internal.IActivitiesProvider)element.createExecutableExtension("class"));
+                    }
+                    catch (global::System.Exception ex)
+                    {
+                        Log.log(Level.SEVERE, "Creating an activities provider failed", ex);
+                    }
+                }
+            }
+            return providers;
+        }
+
         public static List createUploadOperationHandlers()
         {
             ArrayList handlers = new ArrayList();

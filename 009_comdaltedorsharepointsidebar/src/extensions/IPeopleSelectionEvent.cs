@@ -179,6 +179,23 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				}
 			}
 
+			// Further places a selection comes from: the sidebar's table explorer, the people
+			// views, a discussion's content, and an unknown place.
+			private static readonly SelectionSource explorerSource = new SelectionSource("Explorer", 5);
+			private static readonly SelectionSource peopleSource = new SelectionSource("People", 6);
+			private static readonly SelectionSource discussionContentSource = new SelectionSource("DiscussionContent", 7);
+			private static readonly SelectionSource unknownSource = new SelectionSource("Unknown", 8);
+
+			public static SelectionSource Explorer => explorerSource;
+			public static SelectionSource People => peopleSource;
+			public static SelectionSource DISCUSSION_CONTENT => discussionContentSource;
+			public static SelectionSource UNKNOWN => unknownSource;
+
+			// Other names the callers use for the places above.
+			public static SelectionSource TABLE_EXPLORER => explorerSource;
+			public static SelectionSource VIEW => peopleSource;
+			public static SelectionSource Documents => documentsTabSource;
+
 			/// <summary>
 			/// A .NET enum that mirrors the Java constants for .NET callers. Its member values 0 to
 			/// 4 follow the declaration order and line up with the ordinals passed in the static

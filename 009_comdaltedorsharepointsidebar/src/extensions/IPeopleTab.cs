@@ -11,5 +11,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         // Takes two flags; the updates mode itself can be read back through isUpdateMode.
         void setUpdatesMode(bool arg0, bool arg1);
         bool isUpdateMode();
+        // Refreshes the personal control shown in the tab (SidebarTab does it for every tab).
+        void refreshPersonalControl();
     }
 }

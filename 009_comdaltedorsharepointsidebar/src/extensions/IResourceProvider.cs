@@ -620,7 +620,103 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 						stopExternalSharingFoldersText,
 						stopExternalSharingBalloonTitle
 					};
+					// The further keys, after the ones above.
+					IResourceProvider.ISharingProvider.Resources[] all = new IResourceProvider.ISharingProvider.Resources[allValues.Length + extraKeys.Length];
+					System.Array.Copy(allValues, all, allValues.Length);
+					for (int k = 0; k < extraKeys.Length; k++)
+					{
+						all[allValues.Length + k] = new IResourceProvider.ISharingProvider.Resources(extraKeys[k], allValues.Length + k);
+					}
+					allValues = all;
 				}
+
+				private static readonly string[] extraKeys = new string[] { "ShareProgress", "ShareProgressDoc", "ShareSuccess", "ShareSuccessDoc", "ShareError", "ShareErrorDoc", "OperationCanceled", "OperationCanceledDoc", "DoYouWantShareAnyway", "DoYouWantContinueAndShare", "Share_Confirmation_Title_Files", "Share_Confirmation_Title_Folders", "DIALOG_TITLE", "REMOVE_SHARING_TITLE", "REMOVE_SHARING_FORMAT", "REMOVE_SHARING_FORMAT_CANCEL", "REMOVE_SHARING_FORMAT_FILE", "REMOVE_SHARING_FORMAT_FOLDER", "REMOVE_SHARING_QUESTION_MULTY", "REMOVE_SHARING_QUESTION_MULTY_FOLDER", "REMOVE_SHARING_QUESTION_SINGLE", "REMOVE_SHARING_QUESTION_SINGLE_FOLDER", "REMOVE_SHARING_SUCCESS_MULTY", "REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE", "REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE_FOLDER", "REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE", "REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE_FOLDER", "REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE", "REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE_FOLDER", "REMOVE_SHARING_SUCCESS_SINGLE", "REMOVE_SHARING_SUCCESS_SINGLE_FOLDER" };
+
+				private static IResourceProvider.ISharingProvider.Resources extra(string name)
+				{
+					return valueOf(name);
+				}
+
+				public static IResourceProvider.ISharingProvider.Resources ShareProgress => extra("ShareProgress");
+
+				public static IResourceProvider.ISharingProvider.Resources ShareProgressDoc => extra("ShareProgressDoc");
+
+				public static IResourceProvider.ISharingProvider.Resources ShareSuccess => extra("ShareSuccess");
+
+				public static IResourceProvider.ISharingProvider.Resources ShareSuccessDoc => extra("ShareSuccessDoc");
+
+				public static IResourceProvider.ISharingProvider.Resources ShareError => extra("ShareError");
+
+				public static IResourceProvider.ISharingProvider.Resources ShareErrorDoc => extra("ShareErrorDoc");
+
+				public static IResourceProvider.ISharingProvider.Resources OperationCanceled => extra("OperationCanceled");
+
+				public static IResourceProvider.ISharingProvider.Resources OperationCanceledDoc => extra("OperationCanceledDoc");
+
+				public static IResourceProvider.ISharingProvider.Resources DoYouWantShareAnyway => extra("DoYouWantShareAnyway");
+
+				public static IResourceProvider.ISharingProvider.Resources DoYouWantContinueAndShare => extra("DoYouWantContinueAndShare");
+
+				public static IResourceProvider.ISharingProvider.Resources Share_Confirmation_Title_Files => extra("Share_Confirmation_Title_Files");
+
+				public static IResourceProvider.ISharingProvider.Resources Share_Confirmation_Title_Folders => extra("Share_Confirmation_Title_Folders");
+
+				public static IResourceProvider.ISharingProvider.Resources DIALOG_TITLE => extra("DIALOG_TITLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_TITLE => extra("REMOVE_SHARING_TITLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_FORMAT => extra("REMOVE_SHARING_FORMAT");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_FORMAT_CANCEL => extra("REMOVE_SHARING_FORMAT_CANCEL");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_FORMAT_FILE => extra("REMOVE_SHARING_FORMAT_FILE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_FORMAT_FOLDER => extra("REMOVE_SHARING_FORMAT_FOLDER");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_QUESTION_MULTY => extra("REMOVE_SHARING_QUESTION_MULTY");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_QUESTION_MULTY_FOLDER => extra("REMOVE_SHARING_QUESTION_MULTY_FOLDER");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_QUESTION_SINGLE => extra("REMOVE_SHARING_QUESTION_SINGLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_QUESTION_SINGLE_FOLDER => extra("REMOVE_SHARING_QUESTION_SINGLE_FOLDER");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY => extra("REMOVE_SHARING_SUCCESS_MULTY");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE => extra("REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE_FOLDER => extra("REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE_FOLDER");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE => extra("REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE_FOLDER => extra("REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE_FOLDER");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE => extra("REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE_FOLDER => extra("REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE_FOLDER");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_SINGLE => extra("REMOVE_SHARING_SUCCESS_SINGLE");
+
+				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_SINGLE_FOLDER => extra("REMOVE_SHARING_SUCCESS_SINGLE_FOLDER");
+
+				// Other names the callers use for keys above.
+				public static IResourceProvider.ISharingProvider.Resources Share => shareMenu;
+				public static IResourceProvider.ISharingProvider.Resources ShareMenu => shareMenu;
+				public static IResourceProvider.ISharingProvider.Resources SharingDetails => sharingDetailsMenu;
+				public static IResourceProvider.ISharingProvider.Resources SharingDetailsMenu => sharingDetailsMenu;
+				public static IResourceProvider.ISharingProvider.Resources StopSharing => stopSharingMenu;
+				public static IResourceProvider.ISharingProvider.Resources StopExternalSharing => stopExternalSharingMenu;
+				public static IResourceProvider.ISharingProvider.Resources SharingDocumentTitle => shareFileRunTitle;
+				public static IResourceProvider.ISharingProvider.Resources ShareFolderRunTitle => shareFolderRunTitle;
+				public static IResourceProvider.ISharingProvider.Resources ContinueAndShareQuestion => shareFileRunContinue;
+				public static IResourceProvider.ISharingProvider.Resources FailedToShare => shareRunFailed;
+				public static IResourceProvider.ISharingProvider.Resources ezj => stopSharingRunTitle;
+				public static IResourceProvider.ISharingProvider.Resources ezk => stopSharingRunContinue;
+				public static IResourceProvider.ISharingProvider.Resources ezl => stopSharingRunFailed;
+				public static IResourceProvider.ISharingProvider.Resources ezm => stopSharingRunSingleItemSuccess;
+				public static IResourceProvider.ISharingProvider.Resources ezn => stopSharingRunAllItems;
+				public static IResourceProvider.ISharingProvider.Resources ezo => stopSharingRunNoItems;
+				public static IResourceProvider.ISharingProvider.Resources ezp => stopSharingRunSomeItems;
 
 				/// <summary>
 				/// Returns a fresh copy each call, so callers may change the array without touching

@@ -228,6 +228,19 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 [HideFromJava]
                 get => defaultValue;
             }
+
+            // Other names the callers use for the states above.
+            public static ePreviewStatus fal => notSupported;
+            public static ePreviewStatus Unknown => defaultValue;
+            public static ePreviewStatus UNKNOWN => defaultValue;
+            public static ePreviewStatus NOT_SET => defaultValue;
+            public static ePreviewStatus fao => defaultValue;
+            public static ePreviewStatus SUPPORTED => userEnabled;
+            public static ePreviewStatus Yes => userEnabled;
+            public static ePreviewStatus fan => userEnabled;
+            public static ePreviewStatus No => userDisabled;
+            public static ePreviewStatus NOT_SUPPORTED => notSupported;
+            public static ePreviewStatus BUG_62606 => notSupported;
             
             [HideFromJava]
             [Serializable]
@@ -395,14 +408,14 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                     {
                         // OneDrive sites read a shared key, e.g. MySite\SupportsSSO for the
                         // SupportsSSO constant.
-                        result = global::com.daltedor.sharepoint.sidebar.extensions.GlobalSitesConfiguration.getGlobalSitesConfiguration().getValue(new global::java.lang.StringBuilder("MySite\\").append(base.toString()).toString());
+                        result = global::com.daltedor.sharepoint.sidebar.GlobalSitesConfiguration.getGlobalSitesConfiguration().getValue(new global::java.lang.StringBuilder("MySite\\").append(base.toString()).toString());
                     }
                     // An empty OneDrive value counts as missing here, so a provisioned account can
                     // still supply <site key>\SupportsSSO. When that fallback does not apply, the
                     // empty string is returned as it is.
                     if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(result) && config.isProvisionedAccount())
                     {
-                        result = global::com.daltedor.sharepoint.sidebar.extensions.GlobalSitesConfiguration.getGlobalSitesConfiguration().getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)config.getProvisionedSiteKey())).append("\\").append(base.toString()).toString());
+                        result = global::com.daltedor.sharepoint.sidebar.GlobalSitesConfiguration.getGlobalSitesConfiguration().getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)config.getProvisionedSiteKey())).append("\\").append(base.toString()).toString());
                     }
                 }
                 return result;
@@ -469,6 +482,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                     isOffice365,
                     isSkyDrive
                 };
+                // Keys added after the first 24, in the order of extraKeys.
+                global::System.Collections.Generic.List<Properties> all = new global::System.Collections.Generic.List<Properties>(allValues);
+                for (int k = 0; k < extraKeys.Length; k++)
+                {
+                    all.Add(new Properties(extraKeys[k], allValues.Length + k));
+                }
+                allValues = all.ToArray();
             }
             
             /// <summary>
@@ -490,7 +510,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 // value is found.
                 global::System.String text = null;
                 global::System.String result = null;
-                global::java.util.Iterator iterator = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(true).iterator();
+                global::java.util.Iterator iterator = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.VisibleSites).iterator();
                 while (iterator.hasNext())
                 {
                     global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration siteConfiguration = (global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)iterator.next();
@@ -739,6 +759,112 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				[HideFromJava]
 				get => isSkyDrive;
 			}
+
+			// Site keys beyond the first 24. Each one is a key of its own in the local and central
+			// settings, like the constants above.
+			private static readonly string[] extraKeys = new string[] { "ParentUniqueID", "IsValidEmailAccessServer", "PropIsOffice365_SSO", "IsPersonalDocumentsSite", "EscapeUrlCharacters", "XPRESS", "SHAREPOINT_PROVISIONED", "PROP_MY_SITE", "PROP_IS_SOCIAL_SERVER", "PROP_CUSTOM_BRANDING", "IS_ADD_CLOUD_SITE", "NEVER_REMEMBER", "FEDERATED_LOGIN", "ContainsMultipleSiteCollections", "showConfigurationAfterPageLoad", "UseSiteUrlInErrors", "DoNotUseProperSiteName", "OfficeOnline", "SupportsSharing", "inviteExternalUsersEnabled", "far", "fat", "faw", "faz", "fbb", "fbc", "fbh", "fbi", "fbj", "fbk", "fbn", "fbo", "fbp", "__n7d29ba537b145b07fbf5cccd" };
+
+			private static Properties extra(string name)
+			{
+				return (Properties)global::java.lang.Enum.valueOf(global::ikvm.@internal.ClassLiteral<Properties>.Value, name);
+			}
+
+			public static Properties ParentUniqueID => extra("ParentUniqueID");
+
+			public static Properties IsValidEmailAccessServer => extra("IsValidEmailAccessServer");
+
+			public static Properties PropIsOffice365_SSO => extra("PropIsOffice365_SSO");
+
+			public static Properties IsPersonalDocumentsSite => extra("IsPersonalDocumentsSite");
+
+			public static Properties EscapeUrlCharacters => extra("EscapeUrlCharacters");
+
+			public static Properties XPRESS => extra("XPRESS");
+
+			public static Properties SHAREPOINT_PROVISIONED => extra("SHAREPOINT_PROVISIONED");
+
+			public static Properties PROP_MY_SITE => extra("PROP_MY_SITE");
+
+			public static Properties PROP_IS_SOCIAL_SERVER => extra("PROP_IS_SOCIAL_SERVER");
+
+			public static Properties PROP_CUSTOM_BRANDING => extra("PROP_CUSTOM_BRANDING");
+
+			public static Properties IS_ADD_CLOUD_SITE => extra("IS_ADD_CLOUD_SITE");
+
+			public static Properties NEVER_REMEMBER => extra("NEVER_REMEMBER");
+
+			public static Properties FEDERATED_LOGIN => extra("FEDERATED_LOGIN");
+
+			public static Properties ContainsMultipleSiteCollections => extra("ContainsMultipleSiteCollections");
+
+			public static Properties showConfigurationAfterPageLoad => extra("showConfigurationAfterPageLoad");
+
+			public static Properties UseSiteUrlInErrors => extra("UseSiteUrlInErrors");
+
+			public static Properties DoNotUseProperSiteName => extra("DoNotUseProperSiteName");
+
+			public static Properties OfficeOnline => extra("OfficeOnline");
+
+			public static Properties SupportsSharing => extra("SupportsSharing");
+
+			public static Properties inviteExternalUsersEnabled => extra("inviteExternalUsersEnabled");
+
+			public static Properties far => extra("far");
+
+			public static Properties fat => extra("fat");
+
+			public static Properties faw => extra("faw");
+
+			public static Properties faz => extra("faz");
+
+			public static Properties fbb => extra("fbb");
+
+			public static Properties fbc => extra("fbc");
+
+			public static Properties fbh => extra("fbh");
+
+			public static Properties fbi => extra("fbi");
+
+			public static Properties fbj => extra("fbj");
+
+			public static Properties fbk => extra("fbk");
+
+			public static Properties fbn => extra("fbn");
+
+			public static Properties fbo => extra("fbo");
+
+			public static Properties fbp => extra("fbp");
+
+			public static Properties __n7d29ba537b145b07fbf5cccd => extra("__n7d29ba537b145b07fbf5cccd");
+
+			// Other names the callers use for the constants above.
+			public static Properties ActualUsername => actualUserName;
+			public static Properties SupportsSpecialChars => allowSpecialCharactersInFileFolderNames;
+			public static Properties SupportsFullVersion => fullVersion;
+			public static Properties IsExtendedSocialServer => supportsExtendedSocialServer;
+			public static Properties SupportsFollowingPeople => supportsFollowing;
+			public static Properties PropIsOffice365 => isOffice365;
+			public static Properties IsOnline => isOffice365;
+			public static Properties PropIsCloud => isCloudDomain;
+			public static Properties IS_CLOUD => isCloudDomain;
+			public static Properties IS_CLOUD_SITE => isCloudDomain;
+			public static Properties PROP_IS_MY_SITE => isMySite;
+			public static Properties Source => siteSource;
+			public static Properties SOURCE => siteSource;
+			public static Properties ORIGIN => siteSource;
+			public static Properties fbl => siteSource;
+			public static Properties SkyDriveSupporting => supportsSkyDrive;
+			public static Properties SkyDriveEnabled => supportsSkyDrive;
+			public static Properties SkyDrivePro => isSkyDrive;
+			public static Properties BUSINESS_ONEDRIVE => isSkyDrive;
+			public static Properties PropIsSSO => supportsSSO;
+			public static Properties OfflineSyncEnabled => supportsOfflineSync;
+			public static Properties Office365TeamsEnabled => supportsOffice365Groups;
+			public static Properties TopicsEnabled => supportsObvaroTopics;
+			public static Properties TopicsTabEnabled => supportsObvaroTopics;
+			public static Properties isVerifyAccessEnabled => canVerifyAccess;
+			public static Properties VerifyRecipientsAccess => canVerifyAccess;
+			public static Properties IsTempMarker => isTemporaryConfiguration;
 			
 			[Serializable]
 			[SpecialName]
@@ -997,6 +1123,19 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				[HideFromJava]
 				get => unspecified;
 			}
+
+			// Further origins the callers record, each with its own identity, and other names for
+			// the origins above.
+			private static readonly Source fbvValue = new Source("fbv", 7);
+			private static readonly Source fbwValue = new Source("fbw", 8);
+			private static readonly Source fbyValue = new Source("fby", 9);
+			public static Source fbv => fbvValue;
+			public static Source fbw => fbwValue;
+			public static Source fby => fbyValue;
+			public static Source PROVISIONING => provisioned;
+			public static Source ONBOARDING => onBoarding;
+			public static Source USER => manual;
+			public static Source Discovered => discover;
 			
 			[HideFromJava]
             [Serializable]

@@ -87,6 +87,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			    [HideFromJava] get => OverrideBehavior.DialogChoice.skipValue;
 			}
 
+			// Other names the callers use for the three choices.
+			public static DialogChoice Ok => okValue;
+			public static DialogChoice Cancel => cancelValue;
+			public static DialogChoice Skip => skipValue;
+
 			[LineNumberTable(1)]
 			public static DialogChoice[] values()
 			{
@@ -130,6 +135,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			this.choice = choice;
 			this.overwriteValue = overwrite;
 			this.destinationNameValue = destinationName;
+		}
+
+		/// <summary>A decision that also says whether it covers the remaining files.</summary>
+		public OverrideBehavior(OverrideBehavior.DialogChoice choice, bool overwrite, string destinationName, bool applyForAll)
+			: this(choice, overwrite, destinationName)
+		{
+			this.applyForAll = applyForAll;
 		}
 
 		public bool applyForAll;

@@ -70,7 +70,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         })]
         static ProvisioningConfiguration()
         {
-            ProvisioningConfiguration.config = new ProvisioningConfiguration(com.daltedor.common.Activator.getSettingsProvider());
+            ProvisioningConfiguration.config = new ProvisioningConfiguration((com.daltedor.settings.IMergedSettingsProvider)com.daltedor.common.Activator.getSettingsProvider());
         }
         
         [LineNumberTable(new byte[]

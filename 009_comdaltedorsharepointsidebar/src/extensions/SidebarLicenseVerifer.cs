@@ -68,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		public override bool verifyLicense()
 		{
 		    // Each call fetches a fresh licence result, so nothing is cached between decisions.
-		    LicenseResults v0_0 = com.daltedor.common.LicenseVerification.verifyLicense();
+		    LicenseResults v0_0 = com.daltedor.sharepoint.sidebar.LicenseVerification.verifyLicense();
 			return enableEnterpriseContent(v0_0);
 		}
 

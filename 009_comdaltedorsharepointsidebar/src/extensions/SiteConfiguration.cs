@@ -2,22 +2,18 @@ using System;
 using System.Linq;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.sharepoint.offline;
-using com.daltedor.obvaro.bridge.content;
 using com.daltedor.sharepoint.sidebar.provisioning;
 using com.daltedor.common;
 using java.io;
 using java.util.logging;
 using java.net;
-using com.daltedor.context;
 using com.daltedor.utils;
 using com.daltedor.settings;
-using com.daltedor.security;
 using java.lang;
 using com.daltedor.sharepoint.sidebar.operations;
 using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.services;
-using com.daltedor.sharepoint.sidebar.configuration;
 using com.daltedor.configurations;
 using String = System.String;
 
@@ -920,7 +916,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         /// </summary>
         public static ISiteConfiguration createSyncedSiteConfiguration(String friendlyName, String siteUrl, bool openInWebApps, ISiteConfiguration.ePreviewStatus supportsPreview, bool hideSubSites, SyncOrigin syncOrigin, bool provisioned, bool integratedSecurity)
         {
-            return new SiteConfiguration(friendlyName, siteUrl, openInWebApps, supportsPreview, hideSubSites, syncOrigin, provisioned, integratedSecurity);
+            return new SiteConfiguration(friendlyName, siteUrl, openInWebApps, supportsPreview, hideSubSites, syncOrigin, provisioned, integratedSecurity, siteUrl);
         }
 
         #endregion
@@ -1211,7 +1207,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             ISiteConfiguration.Properties.SupportsGettingSiteCollections.setProperty(this, site.getString("site.SupportsGettingSiteCollections"));
 
             // detect Office365 SSO connections: Office365&&BROWSER_AUTH and modern authentication enabled
-            string use_modern = ((ProvisionedItem)BrowserConfiguration.Instance).getProperty("use-modern-authentication", null);
+            string use_modern = ((ProvisionedItem)BrowserConfiguration.config).getProperty("use-modern-authentication", null);
             bool modern = use_modern == null || java.lang.Boolean.parseBoolean(use_modern.Trim());
             bool brw = this.isBrowserAuthentication();
             bool ssoFlag = OAuthHelper.ssoFeaturesEnabled();

@@ -14,14 +14,14 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             // A set, so a build number shared by several sites is recorded once; element order in
             // the stored text is not fixed.
             var sb = new java.util.HashSet();
-            java.util.Collection configurations = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(ISiteConfiguration.Types.Office365.Code);
+            java.util.Collection configurations = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites);
             var it = configurations.iterator();
             while (it.hasNext())
             {
                 var siteConfiguration = (ISiteConfiguration)it.next();
                 // Only resolved sites count; unresolved or missing build numbers are skipped, so
                 // no sites yield an empty-set string rather than null.
-                if (siteConfiguration.isResolved())
+                if (((ISyncedItem)siteConfiguration).isResolved() && ISiteConfiguration.Properties.IsOffice365.isTrue(siteConfiguration))
                 {
                     string s = ISiteConfiguration.Properties.fbk.getString(siteConfiguration);
                     if (s != null)

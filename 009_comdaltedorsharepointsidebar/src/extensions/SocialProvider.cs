@@ -403,7 +403,76 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				_supportsShareLocations,
 				_noVisibleColumnsMessage
 			};
+			// The further settings, without a built-in default, after the ones above.
+			SocialProvider[] all = new SocialProvider[_values.Length + extraKeys.Length];
+			System.Array.Copy(_values, all, _values.Length);
+			for (int k = 0; k < extraKeys.Length; k++)
+			{
+				all[_values.Length + k] = new SocialProvider(extraKeys[k], _values.Length + k);
+			}
+			_values = all;
 		}
+
+		private static readonly string[] extraKeys = new string[] { "fet", "TEST", "Enabled", "feb", "fea", "__n6ff4d4e5856501f7da05075a", "SupportsActivityStream", "SocialMySiteAddToNetworkAction", "SOCIAL_ACTIONS", "SHOW_REPORTTOS", "NotifyColleagues", "HideFilterIcons", "GlobalFlag_bPD_SPSocialSharedObjectsAreAdded", "FollowingTitle", "FollowUser", "FollowActionTitle", "EnableNewsFeed", "EnableMicroBlogging", "ECO_FEATURES", "Default", "ActivityLocalTimezone" };
+
+		private static SocialProvider extra(string name)
+		{
+			return valueOf(name);
+		}
+
+		public static SocialProvider fet => extra("fet");
+
+		public static SocialProvider TEST => extra("TEST");
+
+		public static SocialProvider Enabled => extra("Enabled");
+
+		public static SocialProvider feb => extra("feb");
+
+		public static SocialProvider fea => extra("fea");
+
+		public static SocialProvider __n6ff4d4e5856501f7da05075a => extra("__n6ff4d4e5856501f7da05075a");
+
+		public static SocialProvider SupportsActivityStream => extra("SupportsActivityStream");
+
+		public static SocialProvider SocialMySiteAddToNetworkAction => extra("SocialMySiteAddToNetworkAction");
+
+		public static SocialProvider SOCIAL_ACTIONS => extra("SOCIAL_ACTIONS");
+
+		public static SocialProvider SHOW_REPORTTOS => extra("SHOW_REPORTTOS");
+
+		public static SocialProvider NotifyColleagues => extra("NotifyColleagues");
+
+		public static SocialProvider HideFilterIcons => extra("HideFilterIcons");
+
+		public static SocialProvider GlobalFlag_bPD_SPSocialSharedObjectsAreAdded => extra("GlobalFlag_bPD_SPSocialSharedObjectsAreAdded");
+
+		public static SocialProvider FollowingTitle => extra("FollowingTitle");
+
+		public static SocialProvider FollowUser => extra("FollowUser");
+
+		public static SocialProvider FollowActionTitle => extra("FollowActionTitle");
+
+		public static SocialProvider EnableNewsFeed => extra("EnableNewsFeed");
+
+		public static SocialProvider EnableMicroBlogging => extra("EnableMicroBlogging");
+
+		public static SocialProvider ECO_FEATURES => extra("ECO_FEATURES");
+
+		public static SocialProvider Default => extra("Default");
+
+		/// <summary>True when the provider gives activity dates in local time instead of UTC.</summary>
+		public static SocialProvider ActivityLocalTimezone => extra("ActivityLocalTimezone");
+
+		// Other names the callers use for settings above.
+		public static SocialProvider fem => _defaultMaxNumberOfActivities;
+		public static SocialProvider fen => _defaultMaxNumberOfFullBusinessCardActivities;
+		public static SocialProvider few => _defaultFlagTextMaxLength;
+		public static SocialProvider fex => _defaultPostTextMaxLength;
+		public static SocialProvider ffa => _noVisibleColumnsMessage;
+		public static SocialProvider MyNetworkName => _myNetworkTitle;
+		public static SocialProvider ColleaguesImageText => _colleaguesViewImageText;
+		public static SocialProvider USE_ALTERNATIVE_LAYOUT => _useAlternativeProfileLayout;
+		public static SocialProvider compressSearchTokens => _areSearchTokensCompressed;
 
 		/// <summary>
 		/// Constant with a text default; no constant created in the static constructor uses this

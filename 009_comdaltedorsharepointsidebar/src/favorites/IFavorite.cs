@@ -143,6 +143,9 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 
             public static IFavorite.CollageSyncStatus NotSupported { get { return notSupported; } }
 
+            // The name the compiled callers use for Sync.
+            public static IFavorite.CollageSyncStatus fmw { get { return sync; } }
+
             private CollageSyncStatus(string str, int i)
                     : base(str, i)
             {
@@ -313,6 +316,36 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             public static IFavorite.FavoriteType AllFavorites { get { return allFavorites; } }
 
             public static IFavorite.FavoriteType AllOffice365Groups { get { return allOffice365Groups; } }
+
+            // Names the compiled callers use for the group, team and channel types and for Library.
+            public static IFavorite.FavoriteType fng { get { return office365Group; } }
+            public static IFavorite.FavoriteType fnh { get { return office365Team; } }
+            public static IFavorite.FavoriteType fni { get { return office365TeamChannel; } }
+            public static IFavorite.FavoriteType fnj { get { return office365PrivateTeamChannel; } }
+            public static IFavorite.FavoriteType fnk { get { return office365SharedTeamChannel; } }
+            public static IFavorite.FavoriteType fnp { get { return library; } }
+            public static IFavorite.FavoriteType fnf { get { return followedSite; } }
+            public static IFavorite.FavoriteType fnt { get { return allFavorites; } }
+            public static IFavorite.FavoriteType fnu { get { return allOffice365Groups; } }
+            public static IFavorite.FavoriteType SITE { get { return site; } }
+            public static IFavorite.FavoriteType FOLDER { get { return folder; } }
+            public static IFavorite.FavoriteType DocumentLibrary { get { return library; } }
+            public static IFavorite.FavoriteType Office365PrivateChannel { get { return office365PrivateTeamChannel; } }
+            public static IFavorite.FavoriteType Favorites { get { return allFavorites; } }
+
+            // Further kinds of location: a person, an Outlook folder, My Site, and the virtual
+            // all-sites and recent-locations lists.
+            private static readonly IFavorite.FavoriteType person = new IFavorite.FavoriteType("Person", 18);
+            private static readonly IFavorite.FavoriteType outlookFolder = new IFavorite.FavoriteType("OutlookFolder", 19);
+            private static readonly IFavorite.FavoriteType mySite = new IFavorite.FavoriteType("MySite", 20);
+            private static readonly IFavorite.FavoriteType sharePointSites = new IFavorite.FavoriteType("SharePointSites", 21, true);
+            private static readonly IFavorite.FavoriteType recentLocations = new IFavorite.FavoriteType("RecentLocations", 22, true);
+            public static IFavorite.FavoriteType Person { get { return person; } }
+            public static IFavorite.FavoriteType PERSON { get { return person; } }
+            public static IFavorite.FavoriteType OutlookFolder { get { return outlookFolder; } }
+            public static IFavorite.FavoriteType MY_SITE { get { return mySite; } }
+            public static IFavorite.FavoriteType SharePointSites { get { return sharePointSites; } }
+            public static IFavorite.FavoriteType RECENT_LOCATIONS { get { return recentLocations; } }
 
             /// <summary>
             /// Group, team and channel kinds can always take uploads, whatever the list type of the

@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             }
         }
 
-        protected override com.daltedor.settings.ProvisionedListItem CreateNewItem(com.daltedor.settings.ISettingsProvider settings, string path)
+        protected internal override com.daltedor.settings.ProvisionedListItem CreateNewItem(com.daltedor.settings.ISettingsProvider settings, string path)
         {
             ProvisionedFavorite favorite = new ProvisionedFavorite(settings, path);
             favorite.addPropertyChangeListener(this);

@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
 		{
 			// The single shared instance is built once, when the type is first used, from the
 			// settings provider available at that moment.
-			config = new global::com.daltedor.sharepoint.sidebar.logging.AnalyticsConfiguration(global::com.daltedor.common.Activator.getSettingsProvider());
+			config = new global::com.daltedor.sharepoint.sidebar.logging.AnalyticsConfiguration((global::com.daltedor.settings.IMergedSettingsProvider)global::com.daltedor.common.Activator.getSettingsProvider());
 		}
 		
 		[global::IKVM.Attributes.LineNumberTableAttribute(new byte[]
@@ -93,8 +93,8 @@ namespace com.daltedor.sharepoint.sidebar.logging
 			}
 			if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(str))
 			{
-				com.daltedor.sharepoint.sidebar.logging.LicenseResults licenseResults =
-					com.daltedor.sharepoint.sidebar.logging.LicenseVerification.verifyLicense();
+				com.daltedor.sharepoint.sidebar.LicenseResults licenseResults =
+					com.daltedor.sharepoint.sidebar.LicenseVerification.verifyLicense();
 				if ((object)licenseResults != null)
 				{
 					str = licenseResults.getUsageLogRecipientEmail();
@@ -126,8 +126,8 @@ namespace com.daltedor.sharepoint.sidebar.logging
 			{
 				if (num <= 0)
 				{
-					com.daltedor.sharepoint.sidebar.logging.LicenseResults licenseResults =
-						com.daltedor.sharepoint.sidebar.logging.LicenseVerification.verifyLicense();
+					com.daltedor.sharepoint.sidebar.LicenseResults licenseResults =
+						com.daltedor.sharepoint.sidebar.LicenseVerification.verifyLicense();
 					if ((object)licenseResults != null)
 					{
 						num = licenseResults.getUsageLogSendingInterval();

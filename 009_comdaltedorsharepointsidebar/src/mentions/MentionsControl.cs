@@ -6,7 +6,6 @@ using com.daltedor.social;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.jface.util;
-using com.daltedor.sharepoint.sidebar.utils;
 using org.eclipse.swt;
 
 namespace com.daltedor.sharepoint.sidebar.mentions

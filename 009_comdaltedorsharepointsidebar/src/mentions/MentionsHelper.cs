@@ -257,9 +257,9 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 
 			internal class StyledTextWithPopupMenuApply : StyledTextWithPopupMenu
 			{
-				internal Style mh;
+				internal MentionsHelper.Style mh;
 
-				internal StyledTextWithPopupMenuApply(Style mh, Composite a, int b) : base(a, b)
+				internal StyledTextWithPopupMenuApply(MentionsHelper.Style mh, Composite a, int b) : base(a, b)
 				{
 					this.mh = mh;
 				}

@@ -23,6 +23,11 @@ namespace com.daltedor.sharepoint.sidebar.messaging
         private static readonly Logger Log = Logger.getLogger(typeof(DirectMessage).FullName);
 
         protected internal SideBarViewPart _sidebar;
+
+        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+        internal static void __n3f1040d18b54b1c2cd1e4b5e()
+        {
+        }
                       
 
 
@@ -54,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
         /// </summary>
         public static string[] toStringArray(string str)
         {
-            return !(str.notEmpty()) ? new string[0] : str.split(IMessage.StringArraySeparatorStr, -1);
+            return !JTextUtil.notEmpty(str) ? new string[0] : java.lang.String.instancehelper_split(str, IMessage.StringArraySeparatorStr, -1);
         }
 
 
@@ -225,6 +230,11 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             }
 
             protected internal abstract void aUIHandle(string[] strarr);
+
+            [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+            internal static void fyw()
+            {
+            }
         }
 
         public abstract class DialogAsync : UIAsync

@@ -28,11 +28,11 @@ namespace com.daltedor.sharepoint.sidebar.messaging
         private IDialogHandler _dialogHandler;
 
         /// <summary>
-        /// The eaa handler never shows properties. A refused 4096 start keeps the window open.
+        /// The default handler never shows properties. A refused 4096 start keeps the window open.
         /// </summary>
         private bool shouldShowProperties()
         {
-            if (_dialogHandler == DialogHandler.eaa)
+            if (_dialogHandler == DialogHandler.Default)
             {
                 return false;
             }
@@ -54,27 +54,27 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 
         /// <summary>
         /// Parameters are the completed flag, the dialog handler code and the
-        /// try-close-full-properties flag. Any code other than "1" or "2" maps to eaa.
+        /// try-close-full-properties flag. Any code other than "1" or "2" maps to the default handler.
         /// </summary>
         public HideWindowMessageOperation(SideBarViewPart sidebar, IMessage message)
             : base(sidebar, message, 3, 0)
         {
-            _completed = this.getParam(0).isTrue();
+            _completed = JTextUtil.isTrue(this.getParam(0));
             string str = this.getParam(1);
-            _tryCloseFullProperties = this.getParam(2).isTrue();
+            _tryCloseFullProperties = JTextUtil.isTrue(this.getParam(2));
             if (str.Equals("1"))
             {
-                _dialogHandler = DialogHandler.eab;
+                _dialogHandler = DialogHandler.Attachments;
             }
             else
             {
                 if (str.Equals("2"))
                 {
-                    _dialogHandler = DialogHandler.eac;
+                    _dialogHandler = DialogHandler.EMailMessage;
                 }
                 else
                 {
-                    _dialogHandler = DialogHandler.eaa;
+                    _dialogHandler = DialogHandler.Default;
                 }
             }
             _sidebar = sidebar;

@@ -43,6 +43,12 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		{
 		}
 
+		public K2SelectionEvent(string conversationIndex, string messageId, string subject, bool isDraftMail, int selectionCount, string outlookItemType, string serialNumber)
+			: base(conversationIndex, messageId, subject, isDraftMail, selectionCount, outlookItemType)
+		{
+			_serialNumber = serialNumber;
+		}
+
 		public virtual string getSerialNumber()
 		{
 			return _serialNumber;

@@ -19,6 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
         public abstract void startListening();
         public abstract void startMainListener();
         public abstract string getListenerId();
+        public abstract string sendToOutlook(string msg, params object[] arguments);
 
         public virtual void setSidebar(SideBarViewPart sidebar) {
             _sidebar = sidebar;
@@ -261,7 +262,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
         public class DirectMessageInstanceHandler : DirectMessageHandlerBase {
             private readonly IDirectMessage _theMessage;
 
-            public DirectMessageInstanceHandler(WindowsMessageListener msgListener, string messageName, IDirectMessage theMessage)
+            public DirectMessageInstanceHandler(MessageListener msgListener, string messageName, IDirectMessage theMessage)
               : base(messageName, msgListener) {
                 this._theMessage = theMessage;
                 // Registers itself on construction, replacing any handler already registered under
@@ -321,6 +322,12 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
 
         public interface NamedMessageHandler : MessageHandler {
             string getMessageName();
+        }
+
+        /// <summary>
+        /// Marks a direct message class whose messages are handled in a background job.
+        /// </summary>
+        public interface AsyncOnMessage : java.lang.annotation.Annotation {
         }
     }
 }

@@ -43,6 +43,27 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 
         protected internal MessageOperation(SideBarViewPart sidebar, IMessage message, int paramsNum, int operationType) : this("", sidebar, message, paramsNum, operationType, false) { }
 
+        protected internal MessageOperation(SideBarViewPart sidebar, IMessage message, int paramsNum) : this(sidebar, message, paramsNum, 0) { }
+
+        /// <summary>
+        /// paramsNum is the number of parameters the command carries; getParam tolerates fewer.
+        /// </summary>
+        protected internal MessageOperation(string name, SideBarViewPart sidebar, IMessage message, int paramsNum, int operationType, bool disableUI) : base(name, sidebar, operationType, disableUI)
+        {
+            _message = message;
+            setOperationHandler(createEventHandler());
+        }
+
+        public virtual IMessage getMessage()
+        {
+            return _message;
+        }
+
+        [Modifiers(Modifiers.Static | Modifiers.Synthetic)]
+        internal static void gaj()
+        {
+        }
+
         protected internal virtual OperationEventHandler createEventHandler()
         {
             return new MessageOperationEventHandler(this, _message);
@@ -144,7 +165,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             {
                 // Embedded windows keep the default dialog handling; otherwise dialogs are
                 // reparented to the sidebar's dialogs shell.
-                if (JUIUtil.EMBEDDED_WINDOW) return DialogHandler.DEFAULT;
+                if (JUIUtil.EMBEDDED_WINDOW) return DialogHandler.Default;
                 return new ReparentDialogHandler(_msg, _msgOp.getSidebar().getDialogsShell());
             }
 

@@ -23,7 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 				Shell shell = MessageOperation.createEmbeddedShell(this.getParam(1));
 				try
 				{
-					AddSiteDialog dialog = new AddSiteDialog(shell, config, (!this._isNewSite) ? AddSiteDialog.Mode.EDIT_SITE : AddSiteDialog.Mode.ADD_SITE, SiteListSessionOperation.getList(this.message));
+					AddSiteDialog dialog = new AddSiteDialog(shell, config, (!this._isNewSite) ? AddSiteDialog.Mode.EDIT_SITE : AddSiteDialog.Mode.ADD_SITE, SiteListSessionOperation.getList(this._message));
 					// Any result other than 0 counts as cancelled: reply success with no site info
 					// and leave the list unchanged.
 					if (dialog.open() != 0)
@@ -41,15 +41,19 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 				{
 					// Only a new site is appended; an edited one is already in the list and was
 					// changed in place.
-					SiteListSessionOperation.getList(this.message).add(config);
+					SiteListSessionOperation.getList(this._message).add(config);
 				}
-				SiteListSessionOperation.replySiteInfo(this.message, config);
+				SiteListSessionOperation.replySiteInfo(this._message, config);
 			}
 			
 			protected internal BaseEditSiteOperation(SideBarViewPart sidebar, com.daltedor.common.IMessage message, int paramsNum, bool isNewSite) : base(sidebar, message, paramsNum)
 			{
 				this._isNewSite = isNewSite;
 			}
+
+			private readonly bool _isNewSite;
+
+			protected internal abstract ISiteConfiguration createConfig();
 		}
 	}
 }

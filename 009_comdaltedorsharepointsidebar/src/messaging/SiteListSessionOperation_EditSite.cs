@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			{
 				// Returns the list element itself, so the dialog edits the session's copy
 				// directly.
-				return (ISiteConfiguration) SiteListSessionOperation.getList(this.message).get(global::java.lang.Integer.parseInt(this.getParam(2)));
+				return (ISiteConfiguration) SiteListSessionOperation.getList(this._message).get(global::java.lang.Integer.parseInt(this.getParam(2)));
 			}
 		}
 	}

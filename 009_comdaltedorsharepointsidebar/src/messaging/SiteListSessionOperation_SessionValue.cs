@@ -8,6 +8,10 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		
 		internal partial class SessionValue : java.lang.Object
 		{
+			internal java.util.ArrayList list;
+
+			internal java.util.ArrayList initialList;
+
 			
 			public SessionValue(java.util.ArrayList list)
 			{

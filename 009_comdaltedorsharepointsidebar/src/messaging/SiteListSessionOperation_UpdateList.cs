@@ -23,7 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 				// Only the lookup is locked; the list itself is cloned outside the lock.
 				lock (SiteListSessionOperation.getSessions())
 				{
-					val = (SiteListSessionOperation.SessionValue) SiteListSessionOperation.getSessions().get(SiteListSessionOperation.getKey(this.message.getParams()));
+					val = (SiteListSessionOperation.SessionValue) SiteListSessionOperation.getSessions().get(SiteListSessionOperation.getKey(this._message.getParams()));
 				}
 				// An unknown key commits nothing and is not treated as an error.
 				if (val != null)

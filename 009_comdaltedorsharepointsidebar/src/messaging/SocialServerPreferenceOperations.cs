@@ -75,7 +75,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			protected internal override string handle(string[] msg)
 			{
 				global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(1000);
-				global::java.util.List sitesConfigurationList = global::com.daltedor.sharepoint.sidebar.messaging.SiteHelper.getSitesConfigurationList();
+				global::java.util.List sitesConfigurationList = global::com.daltedor.sharepoint.sidebar.SiteHelper.getSitesConfigurationList();
 				global::java.util.HashSet hashSet = new global::java.util.HashSet();
 				global::java.util.Iterator iterator = sitesConfigurationList.iterator();
 				while (iterator.hasNext())
@@ -162,7 +162,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			{
 				// Reads the "config.site.SupportsMySite" flag from the site's factory, which must
 				// be a PropertyBag or the cast throws.
-				return global::java.lang.Boolean.valueOf(((global::com.daltedor.utils.PropertyBag)global::com.daltedor.sharepoint.sidebar.messaging.SiteHelper.getFactory(config)).isTrue("config.site.SupportsMySite"));
+				return global::java.lang.Boolean.valueOf(((global::com.daltedor.utils.PropertyBag)global::com.daltedor.sharepoint.sidebar.SiteHelper.getFactory(config)).isTrue("config.site.SupportsMySite"));
 			}
 		}
 
@@ -235,7 +235,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override bool bHandle(string[] msg)
 			{
-				global::java.util.Iterator iterator = global::com.daltedor.sharepoint.sidebar.messaging.SiteHelper.getSitesConfigurationList().iterator();
+				global::java.util.Iterator iterator = global::com.daltedor.sharepoint.sidebar.SiteHelper.getSitesConfigurationList().iterator();
 				while (iterator.hasNext())
 				{
 					global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration current = (global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)iterator.next();

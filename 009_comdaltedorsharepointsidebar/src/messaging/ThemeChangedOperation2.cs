@@ -3,7 +3,6 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 	using System.Runtime.CompilerServices;
 	using com.daltedor.common;
 	using com.daltedor.sharepoint.sidebar;
-	using DirectMessage;
 	using IKVM.Attributes;
 	using IKVM.Runtime;
 	using ikvm.@internal;
@@ -20,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 	/// preferences. It expects msg[0] to hold a Theme constant name and msg[1] to hold the Outlook
 	/// 2007 flag as text.
 	/// </summary>
-	public class ThemeChangedOperation2 : UIAsync
+	public class ThemeChangedOperation2 : DirectMessage.UIAsync
 	{
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
 		private static Logger Log;
@@ -189,7 +188,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		})]
 		static ThemeChangedOperation2()
 		{
-			UIAsync.fyw();
+			DirectMessage.UIAsync.fyw();
 
 			// The logger is named after SideBarViewPart, so this class logs under the sidebar's
 			// name.
@@ -232,7 +231,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			int[] table = new int[Theme.values().Length];
 			try
 			{
-				table[Theme.BLACK.ordinal()] = 1;
+				table[Theme.Black.ordinal()] = 1;
 			}
 			catch (global::System.Exception ex)
 			{
@@ -245,7 +244,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			}
 			try
 			{
-				table[Theme.BLUE.ordinal()] = 3;
+				table[Theme.Blue.ordinal()] = 3;
 			}
 			catch (global::System.Exception ex)
 			{
@@ -256,7 +255,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			}
 			try
 			{
-				table[Theme.SILVER.ordinal()] = 2;
+				table[Theme.Silver.ordinal()] = 2;
 			}
 			catch (global::System.Exception ex)
 			{
@@ -267,18 +266,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			}
 			try
 			{
-				table[Theme.WHITE.ordinal()] = 5;
-			}
-			catch (global::System.Exception ex)
-			{
-				if (ByteCodeHelper.MapException<NoSuchFieldError>(ex, ByteCodeHelper.MapFlags.Unused) == null)
-				{
-					throw;
-				}
-			}
-			try
-			{
-				table[Theme.WINDOWS_XP.ordinal()] = 4;
+				table[Theme.White.ordinal()] = 5;
 			}
 			catch (global::System.Exception ex)
 			{

@@ -535,7 +535,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
         /// handler is then unregistered. tempResult[0] stays null if no reply reached
         /// ResultReceiver in that time.
         /// </summary>
-        public virtual string sendToOutlook(string msg, params object[] arguments)
+        public override string sendToOutlook(string msg, params object[] arguments)
         {
             string[] tempResult = new string[1];
             MessageListener.DirectMessageInstanceHandler resultHandler = new MessageListener.DirectMessageInstanceHandler(this, "MessageWithResult-" + allocateUniqueId(), new ResultReceiver(this, tempResult));

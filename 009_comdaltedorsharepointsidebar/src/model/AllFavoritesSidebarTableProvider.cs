@@ -9,7 +9,6 @@ using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.messageBroker;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.preferences;
 using com.daltedor.sharepoint.sidebar.social;
@@ -75,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			forDisposal(pff.addListener(ListenerInvoker.UISyncInvoke, this));
 			forDisposal(SocialServerTracker.addListener(ListenerInvoker.UISyncInvoke, new AllFavoritesSidebarTableProvider.SocialServerChangeListener(this)));
 			forDisposal(RegisteredSitesTracker.addRegisteredSitesListener(ListenerInvoker.UISyncInvoke, new AllFavoritesSidebarTableProvider.RegisteredSitesChangeListener(this)));
-			((DocumentsViewer)gkw).addListener(new AllFavoritesSidebarTableProvider.Listener(this, pff));
+			((DocumentsViewer)viewer).addListener(new AllFavoritesSidebarTableProvider.Listener(this, pff));
 		}
 
 		/// <summary>
@@ -118,19 +117,19 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			if (java.lang.String.instancehelper_equals("/favorites", key))
 			{
-				return AllFavoritesRootItem.ROOT;
+				return AllFavoritesRootItem.instance;
 			}
 			else if (java.lang.String.instancehelper_equals("/teams", key))
 			{
-				return AllOffice365TeamsViewItem.OFFICE365_ROOT;
+				return AllOffice365TeamsViewItem.instance;
 			}
 			else if (java.lang.String.instancehelper_equals("/sharepoint", key))
 			{
-				return AllSharePointSitesViewItem.ALL_SHARE_POINT_SITES_ITEM;
+				return AllSharePointSitesViewItem.instance;
 			}
 			else if (java.lang.String.instancehelper_equals("/recent", key))
 			{
-				return RecentLocationsViewItem.recentSitesItem;
+				return RecentLocationsViewItem.instance;
 			}
 			else if (java.lang.String.instancehelper_equals("/onedrive", key) && SiteHelper.getMySiteConfiguration() != null)
 			{
@@ -142,7 +141,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 		protected internal override void refreshTeams()
 		{
-			((DocumentsViewer)gkw).refresh(AllOffice365TeamsViewItem.OFFICE365_ROOT, false);
+			((DocumentsViewer)viewer).refresh(AllOffice365TeamsViewItem.instance, false);
 		}
 
 		/// <summary>
@@ -165,12 +164,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 		/// </summary>
 		private void addRootItems(List res)
 		{
-			res.add(RecentLocationsViewItem.recentSitesItem);
-			res.add(AllFavoritesRootItem.ROOT);
-			res.add(AllSharePointSitesViewItem.ALL_SHARE_POINT_SITES_ITEM);
+			res.add(RecentLocationsViewItem.instance);
+			res.add(AllFavoritesRootItem.instance);
+			res.add(AllSharePointSitesViewItem.instance);
 			if (Office365TeamViewItem.canShowTeams())
 			{
-				res.add(AllOffice365TeamsViewItem.OFFICE365_ROOT);
+				res.add(AllOffice365TeamsViewItem.instance);
 			}
 			if (SiteHelper.getMySiteConfiguration() != null)
 			{
@@ -185,7 +184,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			if (folder.equals(ExtensionsHelper.getConfigurationProvider().getFavoritesRoot()))
 			{
 				_children = ExtensionsHelper.getConfigurationProvider().getFavoritesRoot().getViewChildren();
-				return AllFavoritesRootItem.ROOT;
+				return AllFavoritesRootItem.instance;
 			}
 			// Depth-first search by folder name, ignoring case. The first folder with that name
 			// wins, even if another branch holds one too. Returns null when none is found.
@@ -221,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			if (JUIUtil.notDisposed(this))
 			{
 				_children = ExtensionsHelper.getConfigurationProvider().getFavoritesRoot().getViewChildren();
-				((DocumentsViewer)gkw).refresh(element, false);
+				((DocumentsViewer)viewer).refresh(element, false);
 			}
 		}
 
@@ -257,7 +256,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		private void decorateList()
 		{
 
-			JUIUtil.singleRedraw(gki, new AllFavoritesSidebarTableProvider.MoreActionsDecorator(this));
+			JUIUtil.singleRedraw(tree, new AllFavoritesSidebarTableProvider.MoreActionsDecorator(this));
 		}
 
 		class MoreActionsDecorator : java.lang.Object, IOnSingleRedraw
@@ -273,18 +272,18 @@ namespace com.daltedor.sharepoint.sidebar.model
 				bool requiredLayout = false;
 				// Only top-level rows get the actions button. Rows that already hold an editor are
 				// skipped, so each row gets one button.
-				foreach(org.eclipse.swt.widgets.TreeItem item in this.owner.gki.getItems())
+				foreach(org.eclipse.swt.widgets.TreeItem item in this.owner.tree.getItems())
 				{
 					if (item.getData(AllFavoritesSidebarTableProvider.EditorKey) != null)
 					{
 						continue;
 					}
 					requiredLayout = true;
-					TreeEditor editor = new TreeEditor(this.owner.gki);
+					TreeEditor editor = new TreeEditor(this.owner.tree);
 					// The editor and the label are disposed together with their row.
 					JUIUtil.ensureDisposed(item, editor);
 					item.setData(AllFavoritesSidebarTableProvider.EditorKey, editor);
-					ClickableLabel label = new ClickableLabel(this.owner.gki, 16777216, 0, false);
+					ClickableLabel label = new ClickableLabel(this.owner.tree, 16777216, 0, false);
 					JUIUtil.setCssClassName(label, "Tree");
 					label.setImage(FabricImages.more.getImage());
 					label.setToolTipText(SideBarMessages.HomeTreeViewClickForMoreActions);
@@ -350,9 +349,9 @@ namespace com.daltedor.sharepoint.sidebar.model
 			public override void onSocialServerChange(IProperties prms)
 			{
 				// Tree changes can arrive after the tree is disposed.
-				if (JUIUtil.notDisposed(this.owner.gkw.getTree()))
+				if (JUIUtil.notDisposed(this.owner.viewer.getTree()))
 				{
-					this.owner.gkw.refresh();
+					this.owner.viewer.refresh();
 				}
 			}
 
@@ -370,9 +369,9 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void onSitesChnage(bool allowSync)
 			{
-				if (JUIUtil.notDisposed(this.owner.gkw.getTree()))
+				if (JUIUtil.notDisposed(this.owner.viewer.getTree()))
 				{
-					((DocumentsViewer)this.owner.gkw).refresh(AllSharePointSitesViewItem.ALL_SHARE_POINT_SITES_ITEM, false);
+					((DocumentsViewer)this.owner.viewer).refresh(AllSharePointSitesViewItem.instance, false);
 				}
 			}
 
@@ -405,7 +404,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 							{
 								// Only one level is opened here. Deeper saved nodes open when
 								// their own rows arrive and raise this event again.
-								this.owner.gkw.rawExpandToLevel(addedItem, 1);
+								this.owner.viewer.rawExpandToLevel(addedItem, 1);
 							}
 						}
 					}
@@ -447,7 +446,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// A team's path is always directly under the Teams root.
 				return new TreePath(new Object[]
 				{
-                AllOffice365TeamsViewItem.OFFICE365_ROOT,
+                AllOffice365TeamsViewItem.instance,
 				baseViewItem
 				});
 			}
@@ -484,7 +483,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			// Root items appear only while at least one site configuration exists. Otherwise the
 			// root has no children.
-			if (isRootLocation(element) && JColl.hasElements(this.gkh.getModel().getSiteConfigurations()))
+			if (isRootLocation(element) && JColl.hasElements(this.navContent.getModel().getSiteConfigurations()))
 			{
 				addRootItems(res);
 			}
@@ -525,12 +524,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 		public virtual void modified(ProvisionedFavoriteFolder parent, IFavorite favorite, String changeType)
 		{
 			// Only the row label is updated. Children are not reloaded.
-			if(!isDisposed())((DocumentsViewer)gkw).update(new FavoriteViewItem(favorite), null);
+			if(!isDisposed())((DocumentsViewer)viewer).update(new FavoriteViewItem(favorite), null);
 		}
 
 		public virtual void modified(ProvisionedFavoriteFolder parent, ProvisionedFavoriteFolder child, String changeType)
 		{
-			if(!isDisposed())((DocumentsViewer)gkw).update(getFolderViewItem(null, child), null);
+			if(!isDisposed())((DocumentsViewer)viewer).update(getFolderViewItem(null, child), null);
 		}
 
 		public virtual void added(ProvisionedFavoriteFolder parent, IFavorite favorite)
@@ -543,7 +542,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			BaseViewItem fvi = getFolderViewItem(null, parent);
 			if (fvi != null)
 			{
-				((DocumentsViewer)gkw).add(fvi, new FavoriteViewItem(favorite));
+				((DocumentsViewer)viewer).add(fvi, new FavoriteViewItem(favorite));
 				refreshFavorites(fvi);
 			}
 		}
@@ -558,7 +557,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			
 			if (parentItem != null)
 			{
-				((DocumentsViewer)gkw).add(parentItem, new FavoritesFolderViewItem(child));
+				((DocumentsViewer)viewer).add(parentItem, new FavoritesFolderViewItem(child));
 				refreshFavorites(parentItem);
 			}
 		}
@@ -566,7 +565,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		public virtual void removed(ProvisionedFavoriteFolder parent, IFavorite favorite, bool isLast)
 		{
 			if(isDisposed())return;
-			((DocumentsViewer)gkw).remove(new FavoriteViewItem(favorite));
+			((DocumentsViewer)viewer).remove(new FavoriteViewItem(favorite));
 			refreshFavorites(new FavoritesFolderViewItem(parent));
 		}
 
@@ -574,7 +573,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			if(isDisposed())return;
 			FavoritesFolderViewItem toRemove = new FavoritesFolderViewItem(folder);
-			((DocumentsViewer)gkw).remove(toRemove);
+			((DocumentsViewer)viewer).remove(toRemove);
 			// The parent is looked up again because the tree holds the items built for it, not the
 			// folder itself.
 			refreshFavorites(getFolderViewItem(null, parent));
@@ -582,7 +581,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 		public virtual  void orderChanged(ProvisionedFavoriteFolder fold)
 		{
-			((TreeViewer) gkw).refresh(getFolderViewItem(null, fold), false);
+			((TreeViewer) viewer).refresh(getFolderViewItem(null, fold), false);
 			return;
 		}
 
@@ -636,7 +635,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					ContentSite site = ((SiteItem)viewItem).getSite();
 					// The rename is queued, not done here. It is sent at the end only if nothing
 					// threw before that point.
-					if (GlobalSitesConfiguration.AutomaticSiteNameUpdate.isTrue() && JTextUtil.notEquals(curr, site.getName()))
+					if (com.daltedor.configurations.GlobalSitesConfiguration.AutomaticSiteNameUpdate.isTrue() && JTextUtil.notEquals(curr, site.getName()))
 					{
 						siteNameUpdater = new AllFavoritesSidebarTableProvider.SiteNameUpdater(this, cs, site);
 					}
@@ -750,7 +749,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			decorateList();
 			if (JUIUtil.notDisposed(this))
 			{
-				foreach(TreeItem item in this.gki.getItems())
+				foreach(TreeItem item in this.tree.getItems())
 				{
 					TreeEditor editor = (TreeEditor)item.getData(EditorKey);
 					if (editor != null && JUIUtil.notDisposed(editor.getEditor()))
@@ -784,19 +783,19 @@ namespace com.daltedor.sharepoint.sidebar.model
 		/// </summary>
 		public override Object getPathKey(BaseViewItem item)
 		{
-			if (AllFavoritesRootItem.ROOT == item)
+			if (AllFavoritesRootItem.instance == item)
 			{
 				return "/favorites";
 			}
-			else if (AllOffice365TeamsViewItem.OFFICE365_ROOT == item)
+			else if (AllOffice365TeamsViewItem.instance == item)
 			{
 				return "/teams";
 			}
-			else if (AllSharePointSitesViewItem.ALL_SHARE_POINT_SITES_ITEM == item)
+			else if (AllSharePointSitesViewItem.instance == item)
 			{
 				return "/sharepoint";
 			}
-			else if (RecentLocationsViewItem.recentSitesItem == item)
+			else if (RecentLocationsViewItem.instance == item)
 			{
 				return "/recent";
 			}
@@ -809,7 +808,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 		public override int getItemsCount()
 		{
-			return gki.getItemCount();
+			return tree.getItemCount();
 		}
 
 		public virtual void updateElement(Object parent, int index)
@@ -836,7 +835,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual object run()
 			{
-				SideBarViewPart sidebar = !this.owner.isDisposed() ? SideBarViewPart.getSidebarForShell(this.owner.gki.getShell()) : null;
+				SideBarViewPart sidebar = !this.owner.isDisposed() ? SideBarViewPart.getSidebarForShell(this.owner.tree.getShell()) : null;
 				if (sidebar != null && sidebar.addSiteIfNeeded(JFileUtil.normalizeUrl(this.favorite.getFullUrl(), false), this.favorite.getType()))
 				{
 					return java.lang.Boolean.valueOf(true);
@@ -864,7 +863,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				if (!this.owner.isDisposed())
 				{
 					// Collapses every level under the element.
-					this.owner.gkw.collapseToLevel(this.element, -1);
+					this.owner.viewer.collapseToLevel(this.element, -1);
 				}
 			}
 
@@ -889,7 +888,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				ExtensionsHelper.getConfigurationProvider().autoUpdateFriendlyName(this.siteConfigItem.getConfiguration(), this.site, false);
 				if (!this.owner.isDisposed())
 				{
-					this.owner.gkw.update(this.siteConfigItem, null);
+					this.owner.viewer.update(this.siteConfigItem, null);
 				}
 			}
 

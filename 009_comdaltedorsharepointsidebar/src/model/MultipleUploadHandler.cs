@@ -4,12 +4,10 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using com.daltedor.common;
 using com.daltedor.contentlibrary;
-using com.daltedor.obvaro.bridge.actions;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.model.content;
 using com.daltedor.sharepoint.sidebar.taxonomy;
-using com.daltedor.sharepoint.sidebar.ui;
 using com.daltedor.sharepoint.view;
 using java.lang;
 using java.util;
@@ -196,7 +194,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool leaveRequiredBeforeOperation(IDialogHandler dialogHandler)
 		{
-			return showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.ReturnCheckedOutDocuments, JUIUtil.EDITOR_UPLOAD, 1, dialogHandler);
+			return showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocuments, JUIUtil.EDITOR_UPLOAD, 1, dialogHandler);
 		}
 		
 		[LineNumberTable(new byte[]
@@ -244,7 +242,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			// After a check-in the dialog only informs the user. The operation has already
 			// happened, so its answer is ignored and true is returned.
-			showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.ContinueCheckout, JUIUtil.CHECK_IN, 0, dialogHandler);
+			showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.DocumentsNeedCheckIn, JUIUtil.CHECK_IN, 0, dialogHandler);
 			return true;
 		}
 		

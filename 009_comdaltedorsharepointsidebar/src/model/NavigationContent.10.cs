@@ -16,16 +16,16 @@ namespace com.daltedor.sharepoint.sidebar.model
     {
         internal partial class NavigationView
         {
-            internal partial class aht : Predicate
+            internal partial class DocumentFieldPredicate : Predicate
             {
                 /// <summary>
-                /// Matches a field only if at least one non-folder content type of gji defines a
+                /// Matches a field only if at least one non-folder content type of _library defines a
                 /// field with the same name; the null argument is passed to getContentTypes as it
                 /// stands.
                 /// </summary>
                 public virtual bool evaluate(FieldDefinition def)
                 {
-                    return JColl.isAny(gji.getContentTypes(null), new FieldInContentTypePredicate(def));
+                    return JColl.isAny(_library.getContentTypes(null), new FieldInContentTypePredicate(def));
                 }
 
                 /// <summary>

@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             // class.
             if (!(node is com.daltedor.contentlibrary.ContentSite) && !(node is com.daltedor.contentlibrary.Folder))
             {
-                string s = com.daltedor.common.JTextUtil.format("Item type must be folder or site. Actual type is {0}.", node.getClass().getName());
+                string s = com.daltedor.common.JTextUtil.format("Item type must be folder or site. Actual type is {0}.", java.lang.Object.instancehelper_getClass(node).getName());
                 throw new IllegalArgumentException(s);
             }
         }
@@ -200,10 +200,10 @@ namespace com.daltedor.sharepoint.sidebar.model
         {
             bool useView = useViewScope;
 
-            // Only fields accepted by AllowedFieldPredicate can be used as tag filter columns.
-            var allowedColumnNames = com.daltedor.common.collections.JColl.collect(lib.getFieldsDefinition(), new AllowedFieldPredicate());
+            // Only fields accepted by TaxonomyFieldFilter can be used as tag filter columns.
+            var allowedColumnNames = com.daltedor.common.collections.JColl.collect(lib.getFieldsDefinition(), new TaxonomyFieldFilter());
 
-            com.daltedor.contentlibrary.LibraryView tagsView = combineViews(viewFact, tags, pred, new TagViewFactory(lib, allowedColumnNames, viewFact));
+            com.daltedor.contentlibrary.LibraryView tagsView = combineViews(viewFact, tags, pred, new TermViewTransformer(lib, allowedColumnNames, viewFact));
 
             // Without view scope the tag filter is ANDed with a recursive view from the library
             // root, so matching items are found in every folder.
@@ -233,7 +233,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             /// Writes its result to parent[0], so the caller must pass an array of at least one
             /// element and read it after the job has run.
             /// </summary>
-            protected override void run()
+            protected internal override void run()
             {
                 // Offline handling applies only when both the favorite and the site are marked
                 // offline.
@@ -296,7 +296,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             /// <summary>
             /// Writes the site view item to parent[0]; the caller passes a one-element array.
             /// </summary>
-            protected override void run()
+            protected internal override void run()
             {
                 global::com.daltedor.sharepoint.sidebar.social.cache.UserProfilesCache cacheForServer = global::com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getCacheForServer(this.siteConfiguration, this.refreshLevel);
                 global::com.daltedor.contentlibrary.ContentSite contentSite;
@@ -312,7 +312,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                     {
                         // A missing credentials error is reported separately so the user can be
                         // asked to sign in rather than being told the location is unreachable.
-                        if (cacheForServer.getConnectionException() is global::com.daltedor.sharepoint.sidebar.model.NoBrowserCredentialsException)
+                        if (cacheForServer.getConnectionException() is global::com.daltedor.sharepoint.sidebar.NoBrowserCredentialsException)
                         {
                             NavigationContent.throwNoBrowserCredentials(this.favorite);
                         }

@@ -28,7 +28,6 @@ namespace com.daltedor.sharepoint.sidebar.model {
             }
 
             public virtual java.lang.Integer run() {
-                AuthenticationPromptDialog.dwx();
                 // The site URL comes from the same configuration passed to the dialog, so the
                 // prompt always targets that site.
                 return java.lang.Integer.valueOf(new AuthenticationPromptDialog(JUIUtil.getActiveShell(), this.siteConfiguration, this.siteConfiguration.getSiteUrl(), true).open());
@@ -39,37 +38,37 @@ namespace com.daltedor.sharepoint.sidebar.model {
             }
         }
 
-        internal partial class ahg : SecondJob {
-            protected override void run() {
-                if (this.ggs is ContentSite) {
-                    ContentSite site = (ContentSite) this.ggs;
+        internal partial class GetChildrenJob : SecondJob {
+            protected internal override void run() {
+                if (this.node is ContentSite) {
+                    ContentSite site = (ContentSite) this.node;
                     // A null ggt is replaced by empty arguments so the extra argument below always
                     // has an object to attach to.
-                    QueryArguments arguments = (QueryArguments) JTextUtil.valOrDefault(this.ggt, new QueryArguments(null, null));
-                    arguments.setExtraArgs("site.IsCurrentUserPersonalSite", ISiteConfiguration.Properties.fbc.getString(this.ggu));
+                    QueryArguments arguments = (QueryArguments) JTextUtil.valOrDefault(this.queryArguments, new QueryArguments(null, null));
+                    arguments.setExtraArgs("site.IsCurrentUserPersonalSite", ISiteConfiguration.Properties.fbc.getString(this.siteConfiguration));
                     // When subsites are hidden, only libraries are listed. A QuerySite is excluded
                     // from this and still goes through getChildren.
-                    if (this.ggu.getSubSitesHidden() && !(this.ggs is QuerySite)) {
-                        this.ggv[0] = new AllChildren(site.getLibraries(arguments));
+                    if (this.siteConfiguration.getSubSitesHidden() && !(this.node is QuerySite)) {
+                        this.result[0] = new AllChildren(site.getLibraries(arguments));
                     } else {
-                        this.ggv[0] = site.getChildren(arguments, this.ggw.getChangeRefreshType(), new ProgressMonitorAdapter(new SubProgressMonitor(this.getMonitor(), -1)));
+                        this.result[0] = site.getChildren(arguments, this.refreshLevel.getChangeRefreshType(), new ProgressMonitorAdapter(new SubProgressMonitor(this.getMonitor(), -1)));
                     }
-                } else if ((this.ggx != null) && !(this.ggs is ContentQueryNode)) {
-                    this.ggv[0] = this.ggx.getChanges((Folder) this.ggs, this.ggy, this.ggz, this.ggw.getChangeRefreshType(), this.ggt);
-                } else if (this.ggs is Folder) {
-                    this.ggv[0] = ((Folder) this.ggs).getChildren(this.ggt, this.ggw.getChangeRefreshType(), new ProgressMonitorAdapter(new SubProgressMonitor(this.getMonitor(), -1)));
+                } else if ((this.view != null) && !(this.node is ContentQueryNode)) {
+                    this.result[0] = this.view.getChanges((Folder) this.node, this.query, this.fields, this.refreshLevel.getChangeRefreshType(), this.queryArguments);
+                } else if (this.node is Folder) {
+                    this.result[0] = ((Folder) this.node).getChildren(this.queryArguments, this.refreshLevel.getChangeRefreshType(), new ProgressMonitorAdapter(new SubProgressMonitor(this.getMonitor(), -1)));
                 }
                 // Compliance labels are fetched only for sites whose
                 // "site.SupportsOffice365Groups" property is true. This runs after the children
                 // are loaded, whichever branch loaded them.
-                if ((this.ggs != null) && ((com.daltedor.utils.IPropertiesBase) this.ggs.getSite()).isTrue("site.SupportsOffice365Groups")) {
-                    this.ggs.getSite().GetComplianceLabels();
+                if ((this.node != null) && ((com.daltedor.utils.IPropertiesBase) this.node.getSite()).isTrue("site.SupportsOffice365Groups")) {
+                    this.node.getSite().GetComplianceLabels();
                 }
-                if (this.ggs is ContentQueryNode) {
+                if (this.node is ContentQueryNode) {
                     // For searches, the logged count is the number of updated nodes returned.
-                    NavigationContent.ggc().log(java.util.logging.Level.INFO, JTextUtil.format("Search returned {0} results.", new object[] { java.lang.Integer.valueOf(this.ggv[0].getUpdatedNodes().Length) }));
+                    NavigationContent.getLogger().log(java.util.logging.Level.INFO, JTextUtil.format("Search returned {0} results.", new object[] { java.lang.Integer.valueOf(this.result[0].getUpdatedNodes().Length) }));
                 }
-                ContentNode[] updatedNodes = this.ggv[0].getUpdatedNodes();
+                ContentNode[] updatedNodes = this.result[0].getUpdatedNodes();
                 try {
                     ContentNode[] nodeArray2 = updatedNodes;
                     int index = 0;
@@ -81,13 +80,13 @@ namespace com.daltedor.sharepoint.sidebar.model {
                             // covers every node. The loop only looks for the first node with both
                             // metadata and a library to supply that library, then returns so users
                             // are resolved once, not once per node.
-                            node.getLibrary().resolveUsersInfos(updatedNodes, this.ggx);
+                            node.getLibrary().resolveUsersInfos(updatedNodes, this.view);
                             return;
                         }
                         index++;
                     }
                 } catch (Exception exception) {
-                    NavigationContent.ggc().severe("Resolving users failed with ex: " + exception.Message);
+                    NavigationContent.getLogger().severe("Resolving users failed with ex: " + exception.Message);
                 }
             }
         }

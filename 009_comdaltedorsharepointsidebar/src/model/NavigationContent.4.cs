@@ -1,7 +1,6 @@
 using System;
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.common.log;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.contentlibrary.search;
@@ -85,7 +84,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 setSiteConfiguration(siteConfig);
                 // A null result is reported through siteNavigationFailed, yet execution goes on to
                 // the default library lookup with that value.
-                ViewItem rootSite = createViewItemForSite(Favorite.createFromSiteUrl(siteConfig), siteConfig, UserProfileHelper.CacheRefreshLevel.STANDART, monitor);
+                ViewItem rootSite = createViewItemForSite(Favorite.createFromSiteUrl(siteConfig), siteConfig, UserProfileHelper.CacheRefreshLevel.RefreshOnError, monitor);
                 if (rootSite == null)
                 {
                     siteNavigationFailed(siteConfig.getSiteUrl());
@@ -127,7 +126,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 _children = ViewItemsList.Empty;
                 _navigationView.useDefaultView();
                 ExtensionsHelper.getConfigurationProvider().reloadSitesList();
-                gotoVirtualItem(AllFavoritesViewItem.INSTANCE, monitor);
+                gotoVirtualItem(AllFavoritesViewItem.instance, monitor);
             }
 
             /// <summary>
@@ -339,7 +338,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                         DocumentsHistoryItem documentHistoryItem = (DocumentsHistoryItem)hi;
 
                         // Search tab item, we went out from scope btw
-                        BaseViewItem item = ((DocumentsHistoryItem)hi).location;
+                        BaseViewItem item = ((DocumentsHistoryItem)hi).viewItem;
 
                         // Virtual items count as a search scope only when a default search scope
                         // site exists, so with none configured they are passed over.
@@ -363,7 +362,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             {
                 if (JColl.hasElements(_breadCrumbs))
                 {
-                    return NavigationContent.toViewItemArray(_breadCrumbs);
+                    return NavigationContent.toArray(_breadCrumbs);
                 }
                 else
                 {
@@ -432,7 +431,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
                         if (hi is DocumentsHistoryItem)
                         {
-                            BaseViewItem vi = ((DocumentsHistoryItem)hi).location;
+                            BaseViewItem vi = ((DocumentsHistoryItem)hi).viewItem;
 
                             // Non-ViewItem locations (virtual items such as the favorites list)
                             // are not tied to one site, so they always survive this clean-up.

@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					ArrayList columns = new ArrayList();
 					// Custom lists always show Title first. If the view lists Title itself, the
 					// extra leading column is removed at that point so Title is not shown twice.
-					FieldDefinition titleField = library is CustomList ? library.getFieldDefinition(ListVisibleColumns.Title, true) : null;
+					FieldDefinition titleField = library is CustomList ? library.getFieldDefinition(ListVisibleColumns.TitleFieldName, true) : null;
 					if (titleField != null)
 						columns.add(new TableVisibleColumn(titleField, library, view.getId()));
 					foreach (FieldDefinition field in visibleFields)
@@ -82,7 +82,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 						if (field != null && !field.isHidden())
 						{
 							columns.add(new TableVisibleColumn(field, library, view.getId(), this.getQuerySite() != null));
-							if (String.instancehelper_equals(field.getName(), ListVisibleColumns.Title) && titleField != null)
+							if (String.instancehelper_equals(field.getName(), ListVisibleColumns.TitleFieldName) && titleField != null)
 							{
 								// Index 0 is still the extra Title column here, because it was
 								// added before any field from the view.
@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(1174)]
-			private bool isHomeLocation() => this._curVirtualLoc == AllFavoritesViewItem.Instance || this._curVirtualLoc == null && !this._navigationFailed && (this._siteConfiguration == null && BrandingProvider.NavigationHomeLocation.isTrue());
+			internal bool isHomeLocation() => this._curVirtualLoc == AllFavoritesViewItem.instance || this._curVirtualLoc == null && !this._navigationFailed && (this._siteConfiguration == null && BrandingProvider.NavigationHomeLocation.isTrue());
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[]
@@ -130,13 +130,13 @@ namespace com.daltedor.sharepoint.sidebar.model
 			private NavigationContent.UploadNavigationContent getUploadContent() => this._navigationView.getUploadContent();
 
 			[LineNumberTable(1416)]
-			public virtual Document getDocument() => this._targetDoc;
+			public virtual com.daltedor.contentlibrary.Document getDocument() => this._targetDoc;
 
 			[LineNumberTable(new byte[]
 			{
 				158, 43, 98, 104
 			})]
-			public virtual void setDocument(Document doc)
+			public virtual void setDocument(com.daltedor.contentlibrary.Document doc)
 			{
 				this._targetDoc = doc;
 			}
@@ -214,7 +214,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					{
 						contentDataKey = new ContentDataKey(this._siteConfiguration, node, view);
 						IContentCache.CacheItem cachedItemList = NavigationContent.getContentCache().getCachedItemList(contentDataKey);
-						sourceList = cachedItemList == null ? null : cachedItemList.data;
+						sourceList = cachedItemList == null ? null : cachedItemList.itemsList;
 						invalidatedIds = cachedItemList == null ? null : cachedItemList.getInvalidatedIds();
 					}
 					else if (this.getUploadContent() != null && this.getUploadContent().getBaseUploadView() != null)
@@ -226,7 +226,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 							IContentCache.CacheItem cachedItemList = NavigationContent.getContentCache().getCachedItemList(contentDataKey);
 							if (cachedItemList != null)
 							{
-								sourceList = cachedItemList.data;
+								sourceList = cachedItemList.itemsList;
 								invalidatedIds = cachedItemList.getInvalidatedIds();
 								// Records the token of the list taken from the shared cache, so
 								// the upload content knows which base version its children were
@@ -256,7 +256,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					if ((this.getDocument() != null || this.hasModifiedViewQuery()) && NavigationContent.isThresholdException(sharePointException))
 					{
 						this._navigationView.clearItemsAddedToView();
-						this.setDocument((Document)null);
+						this.setDocument((com.daltedor.contentlibrary.Document)null);
 						changes = NavigationContent.getChildren(this._siteConfiguration, node, 0, this.getBaseView(), str1, invalidatedIds, refreshLevel, null, monitor);
 					}
 					else
@@ -316,7 +316,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					this.resolveVisibleFields();
 				// Any earlier resolving operation is cancelled, so only one runs at a time.
 				if (this._resolvingOperation != null)
-					this._resolvingOperation.cancel();
+					this._resolvingOperation.getOwnerJob().cancel();
 				this._resolvingOperation = new ResolvingOperation(this);
 				this._resolvingOperation.start();
 			}
@@ -427,7 +427,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// The target document is kept only while staying in the same folder.
 				this._exitingCurrentFolder = this.getFolder() != null && (folder == null || !Object.instancehelper_equals((object)this.getFolder(), (object)folder));
 				if (this._exitingCurrentFolder)
-					this.setDocument((Document)null);
+					this.setDocument((com.daltedor.contentlibrary.Document)null);
 				if (folder == null || folder != null && !Object.instancehelper_equals((object)folder, (object)this.getNewTopLevelFolder()))
 					this.setNewTopLevelFolder((Folder)null);
 				this._curLoc = loc;
@@ -469,13 +469,13 @@ namespace com.daltedor.sharepoint.sidebar.model
 				113, 105, 106, 105, 110
 			})]
 			[Throws(new string[] {"com.daltedor.sharepoint.sidebar.model.NavigationFailedException"})]
-			private void refresh(RefreshLevel refreshLevel, ISettingsEnum configurationChange, IProgressMonitor monitor)
+			internal void refresh(RefreshLevel refreshLevel, ISettingsEnum configurationChange, IProgressMonitor monitor)
 			{
 				this._configurationChange = configurationChange;
 				// A plain Refresh does nothing unless it is a default-view change. The one
 				// exception is the home location when the host-site integration setting changes,
 				// which goes to All Sites and then continues below.
-				if (refreshLevel == RefreshLevel.Refresh && configurationChange != ViewConfiguration.UseDefaultView)
+				if (refreshLevel == RefreshLevel.ConfigurationChange && configurationChange != ViewConfiguration.UseDefaultView)
 				{
 					if (this.isHomeLocation() && configurationChange == ContentLinksConfiguration.IntegratesSharePointHostSites)
 						this.gotoAllSites(monitor);
@@ -511,7 +511,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				{
 					SiteConfigurationFavorite siteConfigurationFavorite = Favorite.createFromSiteUrl(this.getSiteConfiguration());
 					ISiteConfiguration siteConfiguration = this.getSiteConfiguration();
-					UserProfileHelper.CacheRefreshLevel refreshLevel1 = refreshLevel != RefreshLevel.Full ? UserProfileHelper.CacheRefreshLevel.IfNecessary : UserProfileHelper.CacheRefreshLevel.Force;
+					UserProfileHelper.CacheRefreshLevel refreshLevel1 = refreshLevel != RefreshLevel.Full ? UserProfileHelper.CacheRefreshLevel.RefreshOnError : UserProfileHelper.CacheRefreshLevel.UserRefresh;
 					IProgressMonitor monitor1 = monitor;
 					viewLocation = NavigationContent.createViewItemForSite((IFavorite)siteConfigurationFavorite, siteConfiguration, refreshLevel1, monitor1);
 				}
@@ -554,7 +554,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				// Drops the cached list only when its contents can go stale without the change
 				// token noticing, such as item counter fields or refreshable fields.
-				if (ViewConfiguration.ShowItemCounterFields.isTrue() && ViewHelper.ContainsItemCounterField(this.getView()) || this.getView() != null && JColl.isAny((object[])this.getView().getVisibleFields(), (Predicate)new NavigationContent.NavigationContentData.RefreshableFieldPredicate(this)))
+				if (ViewConfiguration.ShowItemCounterFields.isTrue() && ViewHelper.ContainsItemCounterField(this.getView()) || this.getView() != null && JColl.isAny((object[])this.getView().getVisibleFields(), (Predicate)new NavigationContent.NavigationContentData.ComplianceTagPredicate(this)))
 					NavigationContent.getContentCache().setCachedItemList(new ContentDataKey(this._siteConfiguration, this.getFolder(), this.getView()), (ViewItemsList)null);
 			}
 
@@ -564,7 +564,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				157, 206, 130, 104, 104, 105, 108, 105, 108
 			})]
 			[Throws(new string[] {"com.daltedor.sharepoint.sidebar.model.NavigationFailedException"})]
-			private void gotoItem(ViewItem item, IProgressMonitor monitor, RefreshLevel refreshLevel)
+			internal void gotoItem(ViewItem item, IProgressMonitor monitor, RefreshLevel refreshLevel)
 			{
 				ContentNode contentNode = item.getContentNode();
 				this.testNavigationArgument(contentNode);

@@ -6,25 +6,13 @@ using com;
 using com.daltedor;
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.common.dialogs;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.library.connection;
-using com.daltedor.contentlibrary.license;
-using com.daltedor.contentlibrary.remote;
 using com.daltedor.contentlibrary.search;
-using com.daltedor.exceptions;
-using com.daltedor.obvaro.ui;
-using com.daltedor.obvaro.ui.wfc.navigation;
-using com.daltedor.obvaro.ui.wfc.nl;
-using com.daltedor.sharepoint.compatibility;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.ssom;
-using com.daltedor.sharepoint.utils;
 using com.daltedor.sharepoint.view;
-using com.daltedor.sharepoint.wizards;
 using com.daltedor.utils;
 using org.eclipse.core.runtime;
 using org.eclipse.swt.widgets;
@@ -35,7 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.model
     {
         public partial class NavigationContentData : java.lang.Object, INavigationData,IPropertiesBase 
         {
-            private void gotoFavorite(IFavorite fav, ISiteConfiguration conf, IProgressMonitor monitor) 
+            internal void gotoFavorite(IFavorite fav, ISiteConfiguration conf, IProgressMonitor monitor) 
             {
                 if (fav == null || this.gotoVirtualFavorite(fav.getType(), monitor)) 
                 {
@@ -103,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                          }), -1);
                 }
                 this.assertNotUIThread();
-                ViewItem viewItem = NavigationContent.createViewItemForSite(fav, siteConfiguration, UserProfileHelper.CacheRefreshLevel.Default, monitor);
+                ViewItem viewItem = NavigationContent.createViewItemForSite(fav, siteConfiguration, UserProfileHelper.CacheRefreshLevel.RefreshOnError, monitor);
                 ContentSite contentSite = (ContentSite)viewItem.getContentNode();
                 if (contentSite != null) 
                 {
@@ -293,7 +281,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                         if (com.daltedor.sharepoint.sidebar.social.Office365GroupsHelper.isOffice365Group(contentNode.getAccessUrl())) 
                         {
                             BrowseUpItem.isOverrideAtSearchResult();
-                            backLink = new BrowseUpItem((BaseViewItem.VirtualBaseViewItem)AllFavoritesViewItem.Instance);
+                            backLink = new BrowseUpItem((BaseViewItem.VirtualBaseViewItem)AllFavoritesViewItem.instance);
                         }
                         else 
                         {
@@ -325,7 +313,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 }
                 if (contentNode.getLibrary() != null) 
                 {
-                    JUIUtil.execChildJob(monitor, new NavigationContent.NavigationContentData.LibraryLoadJob(this, contentNode));
+                    JUIUtil.execChildJob(monitor, new NavigationContent.NavigationContentData.ContentTypesJob(this, contentNode));
                 }
                 this.initVisibleColumns();
                 this.setSearchEnabled(monitor);

@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 			internal class ContentTypesJob : SecondJob
 			{
-				protected override void run()
+				protected internal override void run()
 				{
 					_contentNode.getLibrary().getContentTypes((ContentTaskProgress)new ProgressMonitorAdapter(getMonitor()));
 				}
@@ -97,7 +97,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				BaseViewItem.VirtualBaseViewItem virtualBaseViewItem = null;
 				if (favType == IFavorite.FavoriteType.fnt)
 				{
-					virtualBaseViewItem = AllFavoritesViewItem.jol;
+					virtualBaseViewItem = AllFavoritesViewItem.instance;
 				}
 				else if (favType == IFavorite.FavoriteType.fnu)
 				{
@@ -120,7 +120,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				{
 					return null;
 				}
-				JUIUtil.execChildJob(monitor, new NavigationContent.NavigationContentData.ahp(this, terms, viewFact, tagIDs));
+				JUIUtil.execChildJob(monitor, new NavigationContent.NavigationContentData.ResolveTagsJob(this, terms, viewFact, tagIDs));
 
 				var result = terms[0];
 
@@ -182,7 +182,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				return _navigationView.getBaseUploadView();
 			}
 
-			private NavigationView getNavigationView()
+			internal NavigationView getNavigationView()
 			{
 				return _navigationView;
 			}
@@ -191,7 +191,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			/// Copying from itself is skipped. With no source the children are cleared first, so
 			/// the view is empty until the fetch for the current location fills it.
 			/// </summary>
-			private void refreshItself(INavigationData sourceData, IProgressMonitor monitor)
+			internal void refreshItself(INavigationData sourceData, IProgressMonitor monitor)
 			{
 				if (this == sourceData)
 				{
@@ -211,11 +211,11 @@ namespace com.daltedor.sharepoint.sidebar.model
 				}
 			}
 
-			private void gotoItem(ViewItem item, IProgressMonitor monitor)
+			internal void gotoItem(ViewItem item, IProgressMonitor monitor)
 			{
 				// A parent marked invalidated gets the other refresh level, so cached content
 				// under it is not reused.
-				gotoItem(item, monitor, !NavigationContent.ggb().isInvalidatedParent(item.getAccessUrl()) ? RefreshLevel.bta : RefreshLevel.bte);
+				gotoItem(item, monitor, !NavigationContent.getContentCache().isInvalidatedParent(item.getAccessUrl()) ? RefreshLevel.bta : RefreshLevel.bte);
 			}
 
 			public virtual bool isTrue(string prop)
@@ -276,22 +276,22 @@ namespace com.daltedor.sharepoint.sidebar.model
 			/// </summary>
 			public virtual bool matchesPreviousLocation(INavigationData otherData, NavigationContextChangeReason reason)
 			{
-				NavigationContent.ggc().finer(JTextUtil.format("matchesPreviousLocation started. Reason {0}", new object[]{reason}));
+				NavigationContent.getLogger().finer(JTextUtil.format("matchesPreviousLocation started. Reason {0}", new object[]{reason}));
 				ViewItem obj = otherData == null ? null : otherData.getLocation();
 				ViewItem location = getLocation();
-				NavigationContent.ggc().finer("matchesPreviousLocation test no locations");
+				NavigationContent.getLogger().finer("matchesPreviousLocation test no locations");
 				if (isNavigationFailed() || obj == null || location == null || !obj.Equals(location))
 				{
 					return false;
 				}
-				NavigationContent.ggc().finer("matchesPreviousLocation test sort");
+				NavigationContent.getLogger().finer("matchesPreviousLocation test sort");
 				// For this reason a match needs only a non-empty continuation token on the current
 				// items; the upload views and token chain are not compared.
 				if (reason == NavigationContextChangeReason.gir)
 				{
 					return JTextUtil.notEmpty(getViewItems().getToken());
 				}
-				NavigationContent.ggc().finer("matchesPreviousLocation test no refresh");
+				NavigationContent.getLogger().finer("matchesPreviousLocation test no refresh");
 				// Only these two reasons go on to the token comparison below; any other reason
 				// forces a fresh listing.
 				if (reason != NavigationContextChangeReason.giq && reason != NavigationContextChangeReason.gip)
@@ -312,7 +312,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// upload view on both sides, and, when there is one, the same visible fields in
 				// the same order. A missing token on either side gives false.
 				bool flag = text != null && fromToken != null && text.Equals(fromToken) && JTextUtil.nullEquals(baseUploadView, baseUploadView2) && (baseUploadView == null || JColl.equalsWithOrder(baseUploadView.getVisibleFields(), baseUploadView2.getVisibleFields()));
-				NavigationContent.ggc().finer(JTextUtil.format("matchesPreviousLocation={0}", new object[]{Boolean.valueOf(flag)}));
+				NavigationContent.getLogger().finer(JTextUtil.format("matchesPreviousLocation={0}", new object[]{Boolean.valueOf(flag)}));
 				return flag;
 			}
 			

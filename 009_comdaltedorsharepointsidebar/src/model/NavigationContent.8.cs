@@ -36,6 +36,26 @@ namespace com.daltedor.sharepoint.sidebar.model
 			public static readonly NavigationContextChangeReason SortNavigationLocation;
 			
 			private static NavigationContextChangeReason[] _values;
+
+			// Other names the callers use for the same reasons.
+			public static NavigationContextChangeReason gin => NavigateToAnyLocation;
+			public static NavigationContextChangeReason Search => NavigateToAnyLocation;
+			public static NavigationContextChangeReason gio => NavigateToAnotherLocation;
+			public static NavigationContextChangeReason LOCATION_CHANGED => NavigateToAnotherLocation;
+			public static NavigationContextChangeReason NAVIGATION => NavigateToAnotherLocation;
+			public static NavigationContextChangeReason gip => NavigateToSameLocation;
+			public static NavigationContextChangeReason giq => RefreshNavigationLocation;
+			public static NavigationContextChangeReason RefreshItself => RefreshNavigationLocation;
+			public static NavigationContextChangeReason REFRESH => RefreshNavigationLocation;
+			public static NavigationContextChangeReason gir => SortNavigationLocation;
+			public static NavigationContextChangeReason ViewChanged => NavigationSetView;
+			public static NavigationContextChangeReason UI_REFRESH => ChangeVisibleColumns;
+
+			/// <summary>
+			/// Change after the user signed in again.
+			/// </summary>
+			public static readonly NavigationContextChangeReason Login = new NavigationContextChangeReason("Login", 8);
+
 			
 			public static NavigationContextChangeReason[] values()
 			{
@@ -111,7 +131,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				
 				public virtual bool isOfflineSite()
 				{
-					if (NavigationContent.NavigationContentData.ghl(this._owner) != null && NavigationContent.NavigationContentData.ghl(this._owner).getContentNode() != null && ((com.daltedor.utils.IPropertiesBase) NavigationContent.NavigationContentData.ghl(this._owner).getContentNode()).isTrue("site.IsOffline"))
+					if (this._owner._curLoc != null && this._owner._curLoc.getContentNode() != null && ((com.daltedor.utils.IPropertiesBase) this._owner._curLoc.getContentNode()).isTrue("site.IsOffline"))
 					{
 						return true;
 					}
@@ -131,7 +151,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
                     // Hidden columns, columns incompatible with the owner's view and unnamed
                     // columns are rejected before any name-specific rule is checked.
-                    if (!col.getVisible() || !col.isCompatibleWith(NavigationContent.NavigationContentData.ghv(this._owner)) || JTextUtil.IsNullOrEmpty(col.getName()))
+                    if (!col.getVisible() || !col.isCompatibleWith(this._owner._siteConfiguration) || JTextUtil.IsNullOrEmpty(col.getName()))
 					{
 						return false;
 					}
@@ -140,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// Names matching either check are always shown; "Path" only makes sense when
 					// results can come from different folders, so it is limited to queries and
 					// recursive views.
-					if (NavigationContent.gfz(value) || NavigationContent.gga(value))
+					if (NavigationContent.isNameColumn(value) || NavigationContent.isTypeIconColumn(value))
 					{
 						num = 1;
 					}
@@ -167,7 +187,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					{
 						// The favorite URL column is shown only for the all-favorites view item;
 						// this comparison is case-sensitive, unlike the ones above.
-						num = ((!(NavigationContent.NavigationContentData.ghm(this._owner) is AllFavoritesViewItem)) ? 0 : 1);
+						num = ((!(this._owner._curVirtualLoc is AllFavoritesViewItem)) ? 0 : 1);
 					}
 					// A column name is accepted at most once per filter instance; a later column
 					// with the same name is rejected even if it otherwise qualifies, because the
@@ -182,11 +202,11 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			
 			
-			internal partial class aho : com.daltedor.common.SecondJob
+			internal partial class SearchEnabledJob : com.daltedor.common.SecondJob
 			{
-				protected override void run()
+				protected internal override void run()
 				{
-					NavigationContent.NavigationContentData.ghw(gic, (gic.getSite().getQueryManager() == null ? 0 : 1) != 0);
+					_owner._isSearchEnabled = _owner.getSite().getQueryManager() != null;
 				}
 			}
 			
@@ -210,7 +230,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					this._termIds = termIds;
 				}
 				
-				protected override void run()
+				protected internal override void run()
 				{
 					// The resolved terms are written into the first slot of the caller's array so
 					// the caller can read them after the job finishes.

@@ -273,7 +273,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 // Start from the base view so that every later step layers onto it; when there is
                 // no usable library the result is just the base view, which may be null.
                 this._combinedView = this._baseView;
-			    ContentNode target2 = (target is Document) ? (ContentNode)((Document)target).getParent() : target;
+			    ContentNode target2 = (target is com.daltedor.contentlibrary.Document) ? (ContentNode)((com.daltedor.contentlibrary.Document)target).getParent() : target;
                 var contentLibrary = (target as ContentLibrary) ?? target?.getLibrary();
 				// Query results may not belong to a library, so they fall back to the shared
 				// search-results library.
@@ -348,7 +348,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				{
 					this._uploadNavigationContent = null;
 				}
-				if (target is Document)
+				if (target is com.daltedor.contentlibrary.Document)
 				{
                     // A selected document is OR-ed into its parent folder's view so it stays
                     // listed even when the other filters would exclude it.
@@ -405,8 +405,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// When the display-name field is hidden, it is replaced in the list by the name
 				// field; if the name field is already listed, the display-name entry is removed
 				// instead, so the column never appears twice.
-				FieldDefinition fieldDefinition = lib.getFieldDefinition(ListVisibleColumns.SharePoint_SPS_Name_DisplayName, true);
-				FieldDefinition fieldDefinition2 = lib.getFieldDefinition(ListVisibleColumns.SharePoint_SPS_Name_Name, true);
+				FieldDefinition fieldDefinition = lib.getFieldDefinition(ListVisibleColumns.NameFieldName, true);
+				FieldDefinition fieldDefinition2 = lib.getFieldDefinition(ListVisibleColumns.SPAlternateNameFieldName, true);
 				if (fieldDefinition2 == null || fieldDefinition == null || !fieldDefinition.isHidden())
 				{
 					return;

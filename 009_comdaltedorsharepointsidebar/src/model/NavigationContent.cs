@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			string subSitePath = global::com.daltedor.common.JFileUtil.getSubSitePath(config.getSiteUrl(), fav.getSiteUrl());
 			global::com.daltedor.sharepoint.view.ViewItem[] holder = new global::com.daltedor.sharepoint.view.ViewItem[1];
-			global::com.daltedor.common.JUIUtil.execChildJob(monitor, new ahf(config, refreshLevel, subSitePath, fav, holder));
+			global::com.daltedor.common.JUIUtil.execChildJob(monitor, new CreateSiteViewItemJob(config, refreshLevel, subSitePath, fav, holder));
 			return holder[0];
 		}
 
@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		public static global::com.daltedor.contentlibrary.Folder fetchFolder(global::com.daltedor.sharepoint.sidebar.favorites.IFavorite fav, global::com.daltedor.contentlibrary.ContentSite rootSite, global::org.eclipse.core.runtime.IProgressMonitor monitor)
 		{
 			global::com.daltedor.contentlibrary.Folder[] holder = new global::com.daltedor.contentlibrary.Folder[1];
-			global::com.daltedor.common.JUIUtil.execChildJob(monitor, new ahe(fav, rootSite, holder));
+			global::com.daltedor.common.JUIUtil.execChildJob(monitor, new FetchFolderJob(fav, rootSite, holder));
 			return holder[0];
 		}
 
@@ -287,7 +287,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			"com.daltedor.sharepoint.sidebar.model.NavigationFailedException"
 		})]
-		public static global::com.daltedor.contentlibrary.ContentChanges getChildren(global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, global::com.daltedor.contentlibrary.ContentNode node, int promptCredentialsCounter, global::com.daltedor.contentlibrary.LibraryView view, string token, string[] invalidatedIds, global::com.daltedor.sharepoint.sidebar.model.RefreshLevel refreshLevel, global::com.daltedor.social.QueryArguments extraArgs, global::org.eclipse.core.runtime.IProgressMonitor monitor)
+		public static global::com.daltedor.contentlibrary.ContentChanges getChildren(global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, global::com.daltedor.contentlibrary.ContentNode node, int promptCredentialsCounter, global::com.daltedor.contentlibrary.LibraryView view, string token, string[] invalidatedIds, global::com.daltedor.sharepoint.sidebar.RefreshLevel refreshLevel, global::com.daltedor.social.QueryArguments extraArgs, global::org.eclipse.core.runtime.IProgressMonitor monitor)
 		{
 			long startTime = j.lang.System.currentTimeMillis();
 			global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider configurationProvider = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider();
@@ -311,7 +311,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				global::com.daltedor.contentlibrary.ContentChanges[] holder = new global::com.daltedor.contentlibrary.ContentChanges[1];
 				// The child job writes its result into the one-element holder. holder[0] stays
 				// null if the job ends without setting it, so callers must accept a null result.
-				global::com.daltedor.common.JUIUtil.execChildJob(monitor, new ahg(node, extraArgs, config, holder, refreshLevel, view, token, invalidatedIds));
+				global::com.daltedor.common.JUIUtil.execChildJob(monitor, new GetChildrenJob(node, extraArgs, config, holder, refreshLevel, view, token, invalidatedIds));
 				return holder[0];
 			}
 			catch (global::com.daltedor.contentlibrary.ContentLibraryException ex)
@@ -329,7 +329,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 						// The prompt runs through syncExec so the dialog is shown on the UI thread
 						// while this call waits for the answer; a result of 0 is the only value
 						// that retries.
-						int result = ((j.lang.Integer)global::com.daltedor.common.JUIUtil.syncExec(new ahh(config))).intValue();
+						int result = ((j.lang.Integer)global::com.daltedor.common.JUIUtil.syncExec(new AuthenticationPromptRunnable(config))).intValue();
 						if (result == 0)
 						{
 							// The retry drops extraArgs by passing null and wraps the monitor in a
@@ -420,7 +420,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		[LineNumberTable((ushort)303)]
 		public virtual global::com.daltedor.contentlibrary.SortingField[] getOrderByFlds(global::com.daltedor.sharepoint.view.BaseViewItem item)
 		{
-			return NavigationContentData.ghn(_navigationData).getOrderByFields(item);
+			return _navigationData.getNavigationView().getOrderByFields(item);
 		}
 
 		[LineNumberTable(new byte[]
@@ -464,7 +464,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			// A failed navigation adds an error entry to the history of the new data, unless that
 			// data already marks the failure through ght.
-			if (newData.isNavigationFailed() && !NavigationContentData.ght(newData))
+			if (newData.isNavigationFailed() && !newData.isHistoryItemAdded())
 			{
 				newData.getNavigationHistory().addErrorItem();
 			}
@@ -555,7 +555,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			"com.daltedor.sharepoint.sidebar.model.NavigationFailedException"
 		})]
-		public virtual void refresh(global::com.daltedor.sharepoint.sidebar.model.RefreshLevel refreshLevel, global::com.daltedor.settings.ISettingsEnum configurationChange, global::org.eclipse.core.runtime.IProgressMonitor monitor)
+		public virtual void refresh(global::com.daltedor.sharepoint.sidebar.RefreshLevel refreshLevel, global::com.daltedor.settings.ISettingsEnum configurationChange, global::org.eclipse.core.runtime.IProgressMonitor monitor)
 		{
 			refresh(refreshLevel, configurationChange, true, monitor);
 		}

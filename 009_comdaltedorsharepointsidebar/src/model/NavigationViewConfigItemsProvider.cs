@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.daltedor.common.repository;
-using com.daltedor.contentlibrary.repository;
-using com.daltedor.utils.browser;
 using com.daltedor.sharepoint.sidebar.extensions;
 
 namespace com.daltedor.sharepoint.sidebar.model

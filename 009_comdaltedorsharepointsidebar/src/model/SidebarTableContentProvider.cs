@@ -2020,7 +2020,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// exists. Content links and followed sites always come after it.
 				if (JColl.hasElements(children) && BrandingProvider.showNewsFeedToolbar.isTrue())
 				{
-					children.add(AllFavoritesViewItem.INSTANCE);
+					children.add(AllFavoritesViewItem.instance);
 				}
 				children.addAll(SiteHelper.getFilteredContentLinks());
 				children.addAll(SiteHelper.getFilteredFollowedSites());

@@ -187,7 +187,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					{
 						// Columns the library does not define come back as null and are removed,
 						// so the view holds only existing fields.
-						java.util.List columns = JColl.removeNulls(JColl.collect(new string[] { ListVisibleColumns.ContentTypeId, "FileLeafRef", "LinkFilenameNoMenu", "NameOrTitle" }, new com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.FieldDefinitionTransformer(cl)));
+						java.util.List columns = JColl.removeNulls(JColl.collect(new string[] { "ContentTypeId", "FileLeafRef", "LinkFilenameNoMenu", "NameOrTitle" }, new com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.FieldDefinitionTransformer(cl)));
 						LibraryView firstView = viewFactory.createVisibleFieldsView((FieldDefinition[])columns.toArray(new FieldDefinition[0]));
 						// The visible-field view is ANDed with a query on FSObjType equal to 1.
 						return viewFactory.combineViews(firstView, viewFactory.createQueryView("", SidebarTreeContentProvider.ONLY_FOLDERS_QUERY), global::com.daltedor.contentlibrary.CamlLogicalOperator.And);
@@ -582,7 +582,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			global::com.daltedor.social.IOffice365Group group = com.daltedor.sharepoint.sidebar.social.Office365GroupsHelper.getOffice365Group(this._initialSiteUrl);
 			if (withTeams && group != null && group.isTeam())
 			{
-				return (!tempOnly) ? global::com.daltedor.sharepoint.view.AllOffice365TeamsViewItem.joo : null;
+				return (!tempOnly) ? global::com.daltedor.sharepoint.view.AllOffice365TeamsViewItem.instance : null;
 			}
 			FavoriteViewItem followedSite = this.getFollowedSite(this._initialSiteUrl);
 			if (followedSite != null)
@@ -663,7 +663,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					collector.@add(SiteHelper.getFilteredFollowedSites().toArray(), new org.eclipse.core.runtime.SubProgressMonitor(monitor, 10));
 					if (global::com.daltedor.sharepoint.view.Office365TeamViewItem.canShowTeams())
 					{
-						collector.@add(new object[] { global::com.daltedor.sharepoint.view.AllOffice365TeamsViewItem.joo }, new org.eclipse.core.runtime.SubProgressMonitor(monitor, 10));
+						collector.@add(new object[] { global::com.daltedor.sharepoint.view.AllOffice365TeamsViewItem.instance }, new org.eclipse.core.runtime.SubProgressMonitor(monitor, 10));
 					}
 					java.util.List configs = SiteHelper.getSitesConfigurationList(2);
 					// Entries of this list are added only when it holds exactly one configuration.
@@ -950,7 +950,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		
 		protected internal QueryArguments createContribAccess()
 		{
-			return new QueryArguments(null, null, null, "contributor", "search.access");
+			return new QueryArguments(null, null, null, new string[] { "contributor" }, new string[] { "search.access" });
 		}
 		
 		public static bool isCalendar(BaseViewItem item)

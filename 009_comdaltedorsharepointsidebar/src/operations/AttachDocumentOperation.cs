@@ -12,7 +12,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	/// Context-menu operation that downloads each selected document to a temporary file and adds
 	/// that file to the mail being composed.
 	/// </summary>
-	[ActionInformation(type = ActionInformation.ActionType.Read, item = ActionInformation.ItemType.Document, marketing = true)]
+	[ActionInformation(type = ActionInformation.ActionType.__Enum.Read, item = ActionInformation.ItemType.__Enum.Document, marketing = true)]
 	public class AttachDocumentOperation : BaseAttachOperation
 	{
 		public AttachDocumentOperation(SideBarViewPart sidebar, params ViewItem[] items)
@@ -22,13 +22,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public override ContextMenuAction createAction()
 		{
-			return new OperationMenuAction(this, "copy", SideBarMessages.AddAsAttachmentContextMenu, com.daltedor.common.FabricImages.ARROW_RIGHT);
+			return new OperationMenuAction(this, "copy", SideBarMessages.AddAsAttachmentContextMenu, com.daltedor.common.FabricImages.Attach);
 		}
 
 		protected internal override void run()
 		{
 			base.run();
-			applyForAll(items, new AnonymousAskContinueOnErrorImplementation1(this, this, sidebar.getDocumentsDialogTitle(), SideBarMessages.DoYouWantToContinue, SideBarMessages.FailedToAddAttachment));
+			applyForAll(_items, new AnonymousAskContinueOnErrorImplementation1(this, this, _sidebar.getDocumentsDialogTitle(), SideBarMessages.DoYouWantToContinue, SideBarMessages.FailedToAddAttachment));
 		}
 
 		internal class AnonymousAskContinueOnErrorImplementation1 : SidebarItemsOperation.OnErrorMoreDetailsAdapter
@@ -45,10 +45,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// The download is written to a temporary file named after the item, because the
 				// Outlook side is handed a file path and not a stream.
 				string path = JFileUtil.getTempFileName(item.getName());
-				JFileUtil.writeAndCloseStreamToFile(new File(path), item.getLibrary().getDownloadStream(item.getAccessUrl(false)));
+				JFileUtil.writeAndCloseStreamToFile(new File(path), new ContentStreamToInputStreamAdapter(item.getLibrary().getDownloadStream(item.getAccessUrl(false))));
 				// The reply is split on IMessage.SeparatorStr; when the first part is false, the
 				// second part holds the error text.
-				string[] returnVal = Strings.split(outerInstance.sidebar.getMessageListener().sendToOutlook("AddAttachment", path, JFileUtil.getFileNameWithoutExtension(item.getName())), IMessage.SeparatorStr);
+				string[] returnVal = java.lang.String.instancehelper_split(outerInstance._sidebar.getMessageListener().sendToOutlook("AddAttachment", path, JFileUtil.getFileNameWithoutExtension(item.getName())), IMessage.SeparatorStr, -1);
 				if (JTextUtil.isFalse(returnVal[0]))
 				{
 					string returnValMessage = returnVal[1];

@@ -11,7 +11,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	/// Context-menu operation that adds a link to each selected document to the mail being
 	/// composed, without downloading the document.
 	/// </summary>
-	[ActionInformation(type = ActionInformation.ActionType.Read)]
+	[ActionInformation(type = ActionInformation.ActionType.__Enum.Read)]
 	public class AttachLinkOperation : BaseAttachOperation
 	{
 		public AttachLinkOperation(SideBarViewPart sidebar, params ViewItem[] items)
@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public override ContextMenuAction createAction()
 		{
-			return new OperationMenuAction.Sub(this, "copy", getName(), SideBarMessages.Attach, com.daltedor.common.FabricImages.LINK).trackItem((BaseViewItem[])items);
+			return new OperationMenuAction.Sub(this, "copy", getName(), SideBarMessages.Attach, com.daltedor.common.FabricImages.Link).trackItem((BaseViewItem[])_items);
 		}
 
 		/// <summary>
@@ -29,13 +29,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// </summary>
 		protected internal override bool areItemsAllowed()
 		{
-			return ViewItem.itemsHaveOnlineAccessUrl(items);
+			return ViewItem.itemsHaveOnlineAccessUrl(_items);
 		}
 
 		protected internal override void run()
 		{
 			base.run();
-			applyForAll(items, new AnonymousAskContinueOnErrorImplementation1(this, this, sidebar.getDocumentsDialogTitle(), SideBarMessages.DoYouWantToContinue, SideBarMessages.FailedToDownload));
+			applyForAll(_items, new AnonymousAskContinueOnErrorImplementation1(this, this, _sidebar.getDocumentsDialogTitle(), SideBarMessages.DoYouWantToContinue, SideBarMessages.FailedToDownload));
 		}
 
 		internal class AnonymousAskContinueOnErrorImplementation1 : SidebarItemsOperation.OnErrorMoreDetailsAdapter
@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				string url = JTextUtil.valOrDefault(item.getString("node.OnlineAccessUrl"), item.getAccessUrl(true));
 				// Besides the URL and the display name, the formatted item URL is sent, and it
 				// follows the PreferDocumentIDs upload setting.
-				WindowsMessageListener.sendMessageToOutlookApp("AddLinkAttachment", url, JFileUtil.getFileNameWithoutExtension(item.getName()), outerInstance.sidebar.formatItemURLs((IAccessibleItem[])item.asArray(), true, ((BaseConfigurationElement)UploadConfiguration.PreferDocumentIDs).isTrue(), true));
+				WindowsMessageListener.sendMessageToOutlookApp("AddLinkAttachment", url, JFileUtil.getFileNameWithoutExtension(item.getName()), outerInstance._sidebar.formatItemURLs((IAccessibleItem[])item.asArray(), true, ((BaseConfigurationElement)UploadConfiguration.PreferDocumentIDs).isTrue(), true));
 			}
 
 			protected internal override void run(object obj)

@@ -25,16 +25,16 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// </summary>
 		public override bool isEnabled()
 		{
-			if (com.daltedor.sharepoint.view.ViewItem.itemsAreDocs(items) && areItemsAllowed())
+			if (com.daltedor.sharepoint.view.ViewItem.itemsAreDocs(_items) && areItemsAllowed())
 			{
-				if (sidebar.isExplorer())
+				if (_sidebar.isExplorer())
 				{
 					if (com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector().isExplorerInComposeMode())
 					{
 						return true;
 					}
 				}
-				else if (sidebar.isCompose())
+				else if (_sidebar.isCompose())
 				{
 					return true;
 				}
@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// </summary>
 		protected internal override void onUIError(global::System.Exception e)
 		{
-			sidebar.informOnFailure(e, Messages.AttachOperationFailure);
+			_sidebar.informOnFailure(e, Messages.AttachOperationFailure);
 		}
 	}
 }

@@ -42,6 +42,29 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		private volatile bool _itemSelected;
 		private ViewItem[] _origSelectedItems;
 
+		/// <summary>
+		/// A background upload runs without disabling the sidebar or showing progress, and never
+		/// moves the sidebar to the uploaded files.
+		/// </summary>
+		protected internal BaseFilesUploadOperation(SideBarViewPart sidebar, ViewItem targetLocation, java.util.List files, bool isBackgroundUpload)
+			: this(sidebar, targetLocation, files, isBackgroundUpload, false, false, null)
+		{
+		}
+
+		/// <summary>
+		/// outlookContext names the Outlook items moved into this upload, if any.
+		/// </summary>
+		protected internal BaseFilesUploadOperation(SideBarViewPart sidebar, ViewItem targetLocation, java.util.List files, bool isBackgroundUpload, bool tryToRecoverFromFailures, bool suppressNavigationOnUpload, string outlookContext)
+			: base(getTaskName(files.size(), targetLocation, isDragDropToChannel(files)), sidebar, 64, !isBackgroundUpload, !isBackgroundUpload)
+		{
+			_targetLocation = targetLocation;
+			_isBackgroundUpload = isBackgroundUpload;
+			_tryToRecoverFromFailures = tryToRecoverFromFailures;
+			_suppressNavigationOnUpload = suppressNavigationOnUpload;
+			_outlookContext = outlookContext;
+			_listener = new BaseFilesUploadOperation.UploadSelectionListener(this);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual bool ignoreSelection(ViewItem[] items)
 		{
@@ -53,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// getFilesToUpload is called here for the count and again in run for the list, so an
 			// override must return the same files both times.
-			return new FilesUploader(_sidebarViewPart.getUIOperationCtx(), getTargetLocation(), ((Collection)getFilesToUpload()).size(), _tryToRecoverFromFailures);
+			return new FilesUploader(_sidebar.getUIOperationCtx(), getTargetLocation(), ((Collection)getFilesToUpload()).size(), _tryToRecoverFromFailures);
 		}
 
 		protected internal virtual void onUploaderCreated(FilesUploader uploader)
@@ -76,7 +99,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual SideBarViewPart.UploadMode uploadMode()
 		{
-			return !_suppressNavigationOnUpload ? SideBarViewPart.UploadMode.cif : SideBarViewPart.UploadMode.cig;
+			return !_suppressNavigationOnUpload ? SideBarViewPart.UploadMode.Default : SideBarViewPart.UploadMode.DefaultNoNavigation;
 		}
 
 		private bool _suppressNavigationOnUpload;
@@ -196,17 +219,17 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				if (isCanceled())
 				{
-					return new RefreshOperation(_sidebarViewPart, RefreshLevel.bta);
+					return new RefreshOperation(_sidebar, RefreshLevel.bta);
 				}
 				// A non-null value means the uploader reported on approval, whether the report is
 				// true or false.
 				if (hasErrorOccurred() || hasFilesPendingForApproval != null)
 				{
-					return new RefreshOperation(_sidebarViewPart, RefreshLevel.bte);
+					return new RefreshOperation(_sidebar, RefreshLevel.bte);
 				}
 				return null;
 			}
-			return new BaseFilesUploadOperation.UploadedItemsNavigateOperation(this, _sidebarViewPart, getTargetLocation(), uploadMode(), _uploadedItemsData);
+			return new BaseFilesUploadOperation.UploadedItemsNavigateOperation(this, _sidebar, getTargetLocation(), uploadMode(), _uploadedItemsData);
 		}
 
 		protected internal virtual bool getSuppressNavigationOnUpload()
@@ -224,10 +247,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			if (_listener != null)
 			{
-				_sidebarViewPart.getSelectionProvider().addSelectionChangedListener(_listener);
+				_sidebar.getSelectionProvider().addSelectionChangedListener(_listener);
 				// Taken right after the listener is added; this snapshot is the baseline that
 				// ignoreSelection compares against.
-				_origSelectedItems = _sidebarViewPart.getSharepointExplorer().getSelectedItems();
+				_origSelectedItems = _sidebar.getSharepointExplorer().getSelectedItems();
 			}
 
 			return true;
@@ -254,7 +277,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					text = JTextUtil.getMoreDetails(errorMessage, text);
 					error = null;
 				}
-				_sidebarViewPart.informOnFailure(error, text);
+				_sidebar.informOnFailure(error, text);
 			}
 			else if (error is PluginOperationFailedException)
 			{
@@ -262,19 +285,19 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				pluginName = ((PluginOperationFailedException)error).getPluginName();
 				string text2;
 				text2 = JTextUtil.format("Invocation of plugin {0} failed.", new object[] { pluginName });
-				_sidebarViewPart.informOnFailure(error, text2);
+				_sidebar.informOnFailure(error, text2);
 			}
 			else if (error is MoveOperationFailedException)
 			{
-				_sidebarViewPart.informOnFailure(error, "");
+				_sidebar.informOnFailure(error, "");
 			}
 			else if (error is EWSException)
 			{
-				_sidebarViewPart.informOnFailure(error, "Failed to copy email to the selected location", true);
+				_sidebar.informOnFailure(error, "Failed to copy email to the selected location", true);
 			}
 			else if (error is ContentLibraryException)
 			{
-				_sidebarViewPart.informOnItemFailure(error, SideBarMessages.FailedToUploadSelectedFiles, null);
+				_sidebar.informOnItemFailure(error, SideBarMessages.FailedToUploadSelectedFiles, null);
 			}
 			else
 			{
@@ -282,7 +305,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				JUIUtil.openErrorMessageBox(getDocumentsDialogTitle(), SideBarMessages.InternalError, getDialogsShell());
 			}
 
-			((SidebarUploadListener)_sidebarViewPart.getUploadListener().getPublisher()).onUploadError(_sidebarViewPart, _uploadedItemsData, this);
+			((SidebarUploadListener)_sidebar.getUploadListener().getPublisher()).onUploadError(_sidebar, _uploadedItemsData, this);
 			return;
 		}
 
@@ -291,7 +314,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			if (_listener != null)
 			{
-				_sidebarViewPart.getSelectionProvider().removeSelectionChangedListener(_listener);
+				_sidebar.getSelectionProvider().removeSelectionChangedListener(_listener);
 			}
 
 			// Null shows nothing. False shows only the pending-approval text, and true also
@@ -500,7 +523,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// Navigation happens only for a foreground upload, only if the user has not picked
 				// other items since the UI start, and only while this operation's model job tag
 				// still equals the job manager's current tag.
-				if (!this.@this._isBackgroundUpload && !this.@this._itemSelected && getModelJobTag() == _sidebarViewPart.getModel().getJobManager().getJobTag())
+				if (!this.@this._isBackgroundUpload && !this.@this._itemSelected && getModelJobTag() == _sidebar.getModel().getJobManager().getJobTag())
 				{
 					base.run();
 				}
@@ -545,7 +568,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void run()
 			{
-				this.@this._sidebarViewPart.setFocus(true);
+				this.@this._sidebar.setFocus(true);
 				return;
 			}
 

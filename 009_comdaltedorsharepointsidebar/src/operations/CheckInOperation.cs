@@ -6,21 +6,18 @@ using com.daltedor.common.collections;
 using com.daltedor.common.patterns;
 using com.daltedor.common.ui;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.services.action;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.services;
-using com.daltedor.sharepoint.sidebar.services.errors;
 using com.daltedor.sharepoint.sidebar.taxonomy;
 using com.daltedor.sharepoint.view;
-using com.daltedor.sharepoint.view.search;
 using ikvm.@internal;
 using java.util.logging;
 
 
 namespace com.daltedor.sharepoint.sidebar.operations {
-  [ActionInformation(complextName  =  ActionInformation.ComplexName.ComplexDocumentAction, type  =  ActionInformation.ActionType.Update, item  =  ActionInformation.ItemType.Document, marketing  =  true)]
+  [ActionInformation(complextName  =  ActionInformation.ComplexName.__Enum.ComplexDocumentAction, type  =  ActionInformation.ActionType.__Enum.Update, item  =  ActionInformation.ItemType.__Enum.Document, marketing  =  true)]
   public class CheckInOperation : SidebarItemsOperation, OperationMenuAction.ContextMenuOperation {
 
     private static readonly Logger Log = Logger.getLogger(ClassLiteral<CheckInOperation>.Value.getName());
@@ -41,6 +38,13 @@ namespace com.daltedor.sharepoint.sidebar.operations {
         : this(sidebar, targetLocation, convertAndFilter(sidebar, targetLocation, documents), confirmCheckIn) {
     }
 
+    public CheckInOperation(SideBarViewPart sidebar, ViewItem targetLocation, Document[] documents,
+                            bool silentCheckin, string versionComments)
+        : this(sidebar, targetLocation, documents, CheckinDialogBehavior.ConfirmCheckIn) {
+      _silentCheckin = silentCheckin;
+      _versionComments = versionComments;
+    }
+
     public CheckInOperation(SideBarViewPart sidebar, ViewItem targetLocation, ViewItem[] documents,
                             CheckinDialogBehavior confirmCheckIn)
         : base(documents.Length <= 1 ? SideBarMessages.CheckInDocument : SideBarMessages.CheckInMultipleDocuments,
@@ -57,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
     }
 
     public virtual ContextMenuAction createAction() {
-      return new OperationMenuAction(this, "checkIn", SideBarMessages.MenuCheckIn, FabricImages.BLIGHT_UPLOAD_24);
+      return new OperationMenuAction(this, "checkIn", SideBarMessages.MenuCheckIn, FabricImages.Upload);
     }
 
     /// <summary>
@@ -83,7 +87,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
     /// </summary>
     public static bool canCheckin(bool filterFoldersAndCheckedIn, params ViewItem[] items) {
       if (filterFoldersAndCheckedIn) {
-        items = JColl.collect(items, new ViewItem.PredIsCheckedOut()).toArray(new ViewItem[0]);
+        items = (ViewItem[]) JColl.collect(items, new ViewItem.PredIsCheckedOut()).toArray(new ViewItem[0]);
       }
       if (DocumentItem.itemsAreDocuments(items) && canCheckin(ViewItem.toDocuments(items))) {
         return true;
@@ -101,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
       }
       // Only checked-out items are kept. The result may be empty, in which case the singular title
       // is chosen, since the count is at most 1.
-      return JColl.collect(targetLocation.createViewItems(documents),
+      return (ViewItem[]) JColl.collect(targetLocation.createViewItems(documents),
                            new ViewItem.PredIsCheckedOut()).toArray(new ViewItem[0]);
     }
 
@@ -274,6 +278,9 @@ namespace com.daltedor.sharepoint.sidebar.operations {
           new CheckinDialogBehavior("ShowComments", 1);
       public static readonly CheckinDialogBehavior AlwaysShowComments =
           new CheckinDialogBehavior("AlwaysShowComments", 2);
+      internal static CheckinDialogBehavior gnu => ShowComments;
+      internal static CheckinDialogBehavior gnv => AlwaysShowComments;
+      public static CheckinDialogBehavior JUST_CHECKIN => ShowComments;
       private static CheckinDialogBehavior[] EnumValues = new CheckinDialogBehavior[] {
         ConfirmCheckIn,
         ShowComments,

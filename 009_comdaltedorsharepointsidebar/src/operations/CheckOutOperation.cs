@@ -32,6 +32,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private bool _refresh;
 
+		public CheckOutOperation(SideBarViewPart sidebar, ViewItem targetLocation, ViewItem[] documents, bool refresh)
+			: base((documents == null || documents.Length <= 1) ? SideBarMessages.CheckOutDocument : SideBarMessages.CheckOutDocuments, sidebar, 0)
+		{
+			this.targetLocation = targetLocation;
+			_documents = documents;
+			_refresh = refresh;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(87)]
 		public virtual ContextMenuAction createAction()

@@ -80,13 +80,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
             _templateUrl = JTextUtil.valOrDefault(templateUrl, _contentType.getDocumentUrl());
         }
 
-        protected override Boolean onUIStart()
+        protected internal override Boolean onUIStart()
         {
             ((SharepointTableExplorer)_sidebar.getSharepointExplorer()).forceFocus();
             return base.onUIStart();
         }
 
-        protected override void run()
+        protected internal override void run()
         {
             // Base work runs first. The target's content node is then cast to Folder, so the
             // target must be a folder or library.
@@ -104,10 +104,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
             /// </summary>
             public static Boolean isEnabled(ContentType contentType)
             {
-                String allow = GlobalSitesConfiguration.AllowCreateLinkToDocument.getValue();
+                String allow = global::com.daltedor.configurations.GlobalSitesConfiguration.AllowCreateLinkToDocument.getValue();
                 if (contentType.isTrue("com.daltedor.contentlibrary.ContentType.IsDocumentLink"))
                 {
-                    if (JTextUtil.isTrue(allow) || JSString.equals("advanced", allow))
+                    if (JTextUtil.isTrue(allow) || JTextUtil.nullEquals("advanced", allow))
                         return true;
                 }
                 return false;
@@ -121,14 +121,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 : base(sidebar, target, contentType, templateUrl)
             { }
 
-            protected override Boolean onUIStart()
+            protected internal override Boolean onUIStart()
             {
-                String allow = GlobalSitesConfiguration.AllowCreateLinkToDocument.getValue();
+                String allow = global::com.daltedor.configurations.GlobalSitesConfiguration.AllowCreateLinkToDocument.getValue();
 
                 // In "advanced" mode the link is created here from the URL and name the user
                 // types. Otherwise a server page URL is built and opened in the browser during
                 // run.
-                if (JSString.equals("advanced", allow))
+                if (JTextUtil.nullEquals("advanced", allow))
                 {
                     URLInputDialog dialog = new URLInputDialog(
                         getDialogsShell(),
@@ -176,8 +176,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
             protected override void run(Folder current)
             {
-                if (JSString.equals(
-                    GlobalSitesConfiguration.AllowCreateLinkToDocument.ToString(),
+                if (JTextUtil.nullEquals(
+                    global::com.daltedor.configurations.GlobalSitesConfiguration.AllowCreateLinkToDocument.getValue(),
                     "advanced"))
                 {
                     _newDoc = ((Folder)current.getLibrary()).createDocumentLink(
@@ -269,7 +269,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             return newDocUrl;
         }
 
-        protected override void onUIError(Exception e)
+        protected internal override void onUIError(Exception e)
         {
             _sidebar.informOnFailure(e, SideBarMessages.FailedToCreateNewDocument);
         }
@@ -369,7 +369,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                         : JFileUtil.getFileExtension(templateUrl);
                 // A Word template (.dotx) produces a .docx document. Every other extension is kept
                 // unchanged.
-                _fileExtension = !JSString.equals("dotx", templateExtension)
+                _fileExtension = !JTextUtil.nullEquals("dotx", templateExtension)
                     ? templateExtension
                     : "docx";
             }
@@ -395,7 +395,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                     }
 
                     String userInput = dialog.getValue();
-                    if (userInput == null || JSString.equals(JSString.trim(userInput), ""))
+                    if (userInput == null || JTextUtil.nullEquals(userInput?.Trim(), ""))
                     {
                         return null;
                     }
@@ -414,7 +414,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 // For example, "Report" with "docx" becomes "Report.docx", and "Report.docx" is
                 // unchanged. With no template extension the name is kept as typed. A different
                 // extension gets the template one appended: "a.txt" becomes "a.txt.docx".
-                if (JSString.equals(JSString.trim(extension), JSString.trim(templateExtension))
+                if (JTextUtil.nullEquals(extension?.Trim(), templateExtension?.Trim())
                         || JTextUtil.IsNullOrEmpty(templateExtension))
                 {
                     return name;
@@ -480,7 +480,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 return 0 == JUIUtil.getYesNoMsgDialog(title, msg, 1, getDialogsShell(), 2).open();
             }
 
-            protected override Boolean onUIStart()
+            protected internal override Boolean onUIStart()
             {
                 Boolean[] shouldOverwrite = new Boolean[1];
                 _docName = getDocNameFromUser(_fileExtension, shouldOverwrite);
@@ -539,7 +539,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                     _fileName = fileName;
                 }
 
-                protected override void run()
+                protected internal override void run()
                 {
                     // Looks the name up in the navigation's current documents folder, which may
                     // differ from _target.
@@ -548,7 +548,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             }
         }
 
-        protected override OperationBase onGetNextOperation()
+        protected internal override OperationBase onGetNextOperation()
         {
             // _newDoc is null for browser, external editor and Beldadex paths, and for simple
             // creation on content types that open in the browser.

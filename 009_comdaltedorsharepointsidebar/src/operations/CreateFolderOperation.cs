@@ -102,6 +102,17 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 
 		/// <summary>
+		/// The flag says whether the UI is disabled while the folder is created; a group target is
+		/// turned into a full view item first.
+		/// </summary>
+		protected internal CreateFolderOperation(SideBarViewPart sidebar, BaseViewItem target, ContentType contentType, bool disableUI, string folderName) : base(SideBarMessages.CreateNew, sidebar, 8, disableUI)
+		{
+			_target = target == null ? null : toViewItem(target);
+			_folderContentType = contentType;
+			_folderName = folderName;
+		}
+
+		/// <summary>
 		/// Use for group files.
 		/// Creates view item as contain in the group we need library and site properties,for group file
 		/// we have just group view item which doesn't contain those properties.

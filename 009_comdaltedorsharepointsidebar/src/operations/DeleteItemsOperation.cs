@@ -21,6 +21,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
         {
         }
         
+        public DeleteItemsOperation(SideBarViewPart sidebar, ViewItem[] items, bool askUser) : base(SideBarMessages.Delete, sidebar, 32)
+        {
+            _items = items;
+            _askUser = askUser;
+        }
+
         protected internal override bool onUIStart()
         {
             // The guard avoids building the item presentation when FINE logging is off.

@@ -3,14 +3,13 @@ using System;
 using com.daltedor.common;
 using com.daltedor.common.collections;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.messages;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.view;
 
 
 namespace com.daltedor.sharepoint.sidebar.operations
 {
-	[global::com.daltedor.sharepoint.sidebar.actions.ActionInformationAttribute(complextName = global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName.ComplexDocumentAction, type = global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType.Update, item = global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.Document, marketing = true)]
+	[global::com.daltedor.sharepoint.sidebar.actions.ActionInformationAttribute(complextName = global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ComplexName.__Enum.ComplexDocumentAction, type = global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType.__Enum.Update, item = global::com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.__Enum.Document, marketing = true)]
 	public class DiscardCheckoutOperation : global::com.daltedor.sharepoint.sidebar.operations.SidebarItemsOperation, global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction.ContextMenuOperation
 	{
 		private global::com.daltedor.sharepoint.view.ViewItem[] _items;
@@ -47,7 +46,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		public virtual global::com.daltedor.sharepoint.sidebar.actions.ContextMenuAction createAction()
 		{
 			global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction.gse();
-			return new global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction(this, "checkIn", SideBarMessages.MenuDiscardCheckOut, global::com.daltedor.common.FabricImages.undo);
+			return new global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction(this, "checkIn", SideBarMessages.MenuDiscardCheckOut, global::com.daltedor.common.FabricImages.Cancel);
 		}
 
 		protected internal override bool onUIStart()

@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	/// </summary>
 	public class DocumentUploadOperation : SidebarOperation
 	{
-		[ActionInformation(type = ActionInformation.ActionType.Update, item = ActionInformation.ItemType.Document)]
+		[ActionInformation(type = ActionInformation.ActionType.__Enum.Update, item = ActionInformation.ItemType.__Enum.Document)]
 		public class NewVersion : DocumentUploadOperation, OperationMenuAction.ContextMenuOperation
 		{
 			/// <summary>
@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					((SharepointTableExplorer) sidebar.getSharepointExplorer()).refresh();
 					sidebar.getSharepointExplorer().setFocusOnCtrl();
 					ImprovedMessageDialog md = JUIUtil.getMsgDialog(sidebar.getDocumentsDialogTitle(), msg,
-						MessageDialog.WARNING, JUIUtil.OK_CANCEL_BUTTONS, 1, sidebar.getDialogsShell());
+						MessageDialog.WARNING, JUIUtil.OkCancelStrings, 1, sidebar.getDialogsShell());
 				  // The shell exists only after create(), so it must run before the handle is made
 				  // always-on-top.
 				  md.create();

@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// </summary>
 		protected internal override void onUIError(Exception ez)
 		{
-			sidebar.informOnFailure(ez, JTextUtil.getMoreDetails(ez, SideBarMessages.FailedToMoveItemToGroupMailbox));
+			_sidebar.informOnFailure(ez, JTextUtil.getMoreDetails(ez, SideBarMessages.FailedToMoveItemToGroupMailbox));
 		}
 
 		/// <summary>

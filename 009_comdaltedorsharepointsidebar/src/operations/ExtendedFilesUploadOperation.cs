@@ -17,6 +17,17 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		private BaseViewItem _originalTargetItem;
 
+		/// <summary>
+		/// The paste and drop upload: the Outlook context numbers the Outlook items being moved
+		/// (0 for none) and originalTarget is selected again once the upload is done.
+		/// </summary>
+		public ExtendedFilesUploadOperation(SideBarViewPart sidebar, ViewItem targetLocation, List filesToUpload, bool isBackgroundUpload, bool tryToRecoverFromFailures, bool startsInBackground, bool suppressNavigationOnUpload, long outlookContext, BaseViewItem originalTarget)
+			: base(sidebar, targetLocation, filesToUpload, isBackgroundUpload || startsInBackground, tryToRecoverFromFailures, suppressNavigationOnUpload, outlookContext == 0L ? null : java.lang.Long.toString(outlookContext))
+		{
+			_filesToUpload = filesToUpload;
+			_originalTargetItem = originalTarget;
+		}
+
 		protected internal override List getFilesToUpload()
 		{
 			return _filesToUpload;
@@ -62,18 +73,18 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			base.onUISuccess();
 			// Restores the selection to the original target unless the user cancelled, since the
 			// upload may have moved the selection.
-			if (!_isCancelled && _originalTargetItem != null)
+			if (!isCanceled() && _originalTargetItem != null)
 			{
-				sidebar.getSharepointExplorer().select(new BaseViewItem[]
+				_sidebar.getSharepointExplorer().select(new BaseViewItem[]
 				{
 					_originalTargetItem
 				}, true);
 			}
 			// The item page opens only for exactly one uploaded item landing in a folder, and only
 			// when the drag-drop setting is on.
-			if (JColl.hasSingleElement(_uploadedItems) && getTargetLocation().getContentNode() is Folder && ((BaseConfigurationElement)GlobalSitesConfiguration.UseOpenApplicationPageOnDragDrop).isTrue())
+			if (JColl.hasSingleElement(_uploadedItems) && getTargetLocation().getContentNode() is Folder && ((BaseConfigurationElement)global::com.daltedor.configurations.GlobalSitesConfiguration.UseOpenApplicationPageOnDragDrop).isTrue())
 			{
-				sidebar.openApplicationPage(_uploadedItems[0]);
+				_sidebar.openApplicationPage(_uploadedItems[0]);
 			}
 		}
 	}

@@ -8,6 +8,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 {
 	public abstract class FileDownloadBaseOperation : SidebarOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void gpv()
+		{
+		}
+
 		protected internal IDownloadableItem _item;
 
 		private string _targetPath;
@@ -38,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal override void onUIError(Exception e)
 		{
-			sidebar.informOnItemFailure(e, SideBarMessages.FailedToDownload, _item.getName());
+			_sidebar.informOnItemFailure(e, SideBarMessages.FailedToDownload, _item.getName());
 		}
 
 		protected internal override void run()
@@ -56,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// reloaded.
 			if (hasErrorOccurred())
 			{
-				return new RefreshOperation(sidebar, RefreshLevel.UpdateParents_Current);
+				return new RefreshOperation(_sidebar, RefreshLevel.UpdateParents_Current);
 			}
 			return base.onGetNextOperation();
 		}

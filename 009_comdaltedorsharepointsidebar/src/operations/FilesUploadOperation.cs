@@ -8,6 +8,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	{
 		private List _filesToUpload;
 
+		public FilesUploadOperation(SideBarViewPart sidebar, ViewItem targetLocation, List filesToUpload, bool isBackgroundUpload)
+			: base(sidebar, targetLocation, filesToUpload, isBackgroundUpload)
+		{
+			_filesToUpload = filesToUpload;
+		}
+
 		protected internal override List getFilesToUpload()
 		{
 			return _filesToUpload;

@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void run()
 		{
 			base.run();
-			com.daltedor.contentlibrary.metadata.Field field = _targetItem.getMetadata().getField(ListVisibleColumns.Attachments);
+			com.daltedor.contentlibrary.metadata.Field field = _targetItem.getMetadata().getField(ListVisibleColumns.ATTACHMENTS_COLUMN);
 			Iterator iterator = _originalUrls.iterator();
 			while (iterator.hasNext())
 			{

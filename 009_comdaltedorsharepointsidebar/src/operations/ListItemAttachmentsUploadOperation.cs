@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					msg = global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.SideBarMessages.MultiAttachmentsUploadedPartially, new object[]{(global::java.lang.Integer) global::java.lang.Integer.valueOf(this._uploadedCount), (global::java.lang.Integer) global::java.lang.Integer.valueOf(this._filesToUpload.size()), (System.Object) shortenedDestinationName});
 				}
 			}
-			global::com.daltedor.sharepoint.sidebar.SidebarMessageUtil.showToolbarMessage(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this).sidebar, msg, this.TOOLTIP_DELAY_TIMEOUT, global::com.daltedor.common.FabricColors.SUCCESS_BACKGROUND);
+			global::com.daltedor.sharepoint.sidebar.SidebarMessageUtil.showToolbarMessage(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this)._sidebar, msg, this.TOOLTIP_DELAY_TIMEOUT, global::com.daltedor.common.FabricColors.SUCCESS_BACKGROUND);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -107,10 +107,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			base.run();
 			// A missing Attachments field fails the whole operation before any file is read.
-			global::com.daltedor.contentlibrary.metadata.Field field = this._targetItem.getMetadata().getField(global::com.daltedor.sharepoint.view.ListVisibleColumns.ATTACHMENTS);
+			global::com.daltedor.contentlibrary.metadata.Field field = this._targetItem.getMetadata().getField(global::com.daltedor.sharepoint.view.ListVisibleColumns.ATTACHMENTS_COLUMN);
 			if (field == null)
 			{
-				System.String msg = global::com.daltedor.common.JTextUtil.format("Field {0} is not found in the metadata of item {1}", new object[]{(System.Object) global::com.daltedor.sharepoint.view.ListVisibleColumns.ATTACHMENTS, (System.Object) ((global::com.daltedor.sharepoint.view.ViewItem)this._targetItem).getName()});
+				System.String msg = global::com.daltedor.common.JTextUtil.format("Field {0} is not found in the metadata of item {1}", new object[]{(System.Object) global::com.daltedor.sharepoint.view.ListVisibleColumns.ATTACHMENTS_COLUMN, (System.Object) ((global::com.daltedor.sharepoint.view.ViewItem)this._targetItem).getName()});
 				throw new global::com.daltedor.sharepoint.sidebar.services.UploadOperationFailedException(global::com.daltedor.sharepoint.sidebar.SideBarMessages.FailedToAddAttachmentGeneric, msg);
 			}
 			global::java.util.Iterator @that = this._filesToUpload.iterator();
@@ -220,15 +220,15 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// only the message.
 				if (global::com.daltedor.utils.ExceptionUtils.getStatusCode(error) != -1)
 				{
-					System.String erorMessage = global::com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance((global::com.daltedor.sharepoint.view.ViewItem) this._targetItem).getErrorMessage(error, (global::System.Exception) null, new object[0]);
+					System.String erorMessage = global::com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance((global::com.daltedor.sharepoint.view.ViewItem) this._targetItem).getErrorMessage(error, (System.String) null, new object[0]);
 					message = global::com.daltedor.common.JTextUtil.getMoreDetails(erorMessage, message);
 					error = null;
 				}
-				((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation) this).sidebar.informOnFailure(error, message);
+				((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation) this)._sidebar.informOnFailure(error, message);
 			}
 			else
 			{
-				((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation) this).sidebar.informOnFailure(error, global::java.lang.String.valueOf((System.Object) global::com.daltedor.sharepoint.sidebar.SideBarMessages.FailedToAddAttachmentGeneric) + " " + global::com.daltedor.common.JTextUtil.getReadableMessage((global::System.Exception) error));
+				((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation) this)._sidebar.informOnFailure(error, global::java.lang.String.valueOf((System.Object) global::com.daltedor.sharepoint.sidebar.SideBarMessages.FailedToAddAttachmentGeneric) + " " + global::com.daltedor.common.JTextUtil.getReadableMessage((global::System.Exception) error));
 			}
 		}
 		
@@ -251,7 +251,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// A refresh always follows. A failed upload reloads contents with sorting, and a
 			// successful one keeps the current order.
-			return new global::com.daltedor.sharepoint.sidebar.operations.RefreshOperation(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this).sidebar, ((!((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this).isSuccess())?global::com.daltedor.sharepoint.sidebar.operations.RefreshLevel.ReloadContents:global::com.daltedor.sharepoint.sidebar.operations.RefreshLevel.ReloadContentsWithoutSort));
+			return new global::com.daltedor.sharepoint.sidebar.operations.RefreshOperation(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this)._sidebar, ((!((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this).isSuccess())?global::com.daltedor.sharepoint.sidebar.RefreshLevel.ReloadContents:global::com.daltedor.sharepoint.sidebar.RefreshLevel.ReloadContentsWithoutSort));
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -287,7 +287,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// The result of open() is handed back unchanged. The caller uploads only when it
 				// is 0.
-				return global::java.lang.Integer.valueOf(global::com.daltedor.common.JUIUtil.getYesNoMsgDialog(global::com.daltedor.sharepoint.sidebar.SideBarMessages.UploadDocumentsTitle, this.msg, 1, this.outer.sidebar.getDialogsShell()).open());
+				return global::java.lang.Integer.valueOf(global::com.daltedor.common.JUIUtil.getYesNoMsgDialog(global::com.daltedor.sharepoint.sidebar.SideBarMessages.UploadDocumentsTitle, this.msg, 1, this.outer._sidebar.getDialogsShell()).open());
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -31,6 +31,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private bool _copy;
 
+		public LocallyMoveFilesOperation(SideBarViewPart sidebar, com.daltedor.sharepoint.view.ViewItem target, global::java.util.List fileList, bool copy)
+			: base(SideBarMessages.UploadDocuments, sidebar, 64, true)
+		{
+			_target = target;
+			_fileList = fileList;
+			_copy = copy;
+		}
+
 		[LineNumberTable(new byte[] { 159, 129, 161, 68, 100, 131, 108, 106, 239, 75 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int mayUpload(com.daltedor.contentlibrary.Folder folder, string name, int prevCanUpload, bool showForAll)
@@ -87,7 +95,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					}
 					catch (com.daltedor.contentlibrary.ContentLibraryException cle)
 					{
-						string message = cle.getMessage();
+						string message = global::java.lang.Throwable.instancehelper_getMessage(cle);
 						ContentLibraryException targetException = cle;
 						// Wrapping it lets onUIError report a move failure instead of logging an
 						// internal error. The throw ends the loop, so files moved before it are

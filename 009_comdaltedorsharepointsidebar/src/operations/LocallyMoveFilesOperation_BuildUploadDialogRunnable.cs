@@ -46,7 +46,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			string text = JTextUtil.format(SideBarMessages.ExistingDocumentLocal, new object[]{path});
 			// Several dropped files get the button set with "yes to all". A single file gets plain
 			// yes/no.
-			string[] buttonLabels = (!multiSelect ? JUIUtil.YES_NO_DIALOG_BUTTONS : JUIUtil.YES_TO_ALL_DIALOG_BUTTONS);
+			string[] buttonLabels = (!multiSelect ? JUIUtil.YesNoStrings : JUIUtil.YesAllYesNoStrings);
 			global::org.eclipse.jface.dialogs.MessageDialog msgDialog = (global::org.eclipse.jface.dialogs.MessageDialog)JUIUtil.getMsgDialog(SideBarMessages.UploadDocumentsTitle, text, buttonLabels, 1, _enclosing.getDialogsShell());
 			response[0] = msgDialog.open();
 			// A two-button answer is shifted up by one, so it can never be 0. mayUpload treats 0

@@ -44,7 +44,6 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 base.fireEvent(new OperationEvent(eventType, this.owner));
             }
 
-            [SourceFile("NotifyingOperation.java")]
             [LineNumberTable(25)]
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal OperationDispatcher(NotifyingOperation operation)
@@ -183,7 +182,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             // If onUIStart never ran and initSidebarShell was not called, the shell passed here is
             // null.
             openFailureDialog(getFailureDialogTitle(), message, _shell);
-            fireEvent(OperationEventType.FAILED);
+            fireEvent(OperationEventType.OperationFailed);
         }
 
         [LineNumberTable(new byte[]

@@ -13,6 +13,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
     [SourceFile("OfflineRefreshOperation.java")]
     public class OfflineRefreshOperation : BaseNavigateOperation
     {
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void grs()
+		{
+		}
+
         [LineNumberTable(new byte[]
         {
             159,

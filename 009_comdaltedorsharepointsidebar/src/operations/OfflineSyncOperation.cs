@@ -1,20 +1,17 @@
 using System;
 using java.io;
 using com.daltedor.obvaro.bridge;
-using com.daltedor.sharepoint.exceptions;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.utils;
 using com.daltedor.sharepoint.sidebar.operations.navigation;
-using com.daltedor.contentlibrary.ContentLibrary.nav;
-using com.daltedor.sharepoint.sidebar.mediators.offline;
+
 using com.daltedor.common.win32;
 using com.daltedor.common;
 using com.daltedor.common.settings;
 using ca.beq.util.win32.registry;
 using com.daltedor.contentlibrary.sharepoint.offline;
 using com.daltedor.contentlibrary.syncOffline;
-using common_api;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar.providers;
 using com.daltedor.sharepoint.sidebar.providers.offline;
@@ -31,7 +28,7 @@ using OperationMenuAction = com.daltedor.sharepoint.sidebar.operations.Operation
 
 namespace com.daltedor.sharepoint.sidebar.operations
 {
-    [ActionInformation(Type = ActionInformation.ActionType.Update, Item = ActionInformation.ItemType.UserSetting)]
+    [ActionInformation(type = ActionInformation.ActionType.__Enum.Update, item = ActionInformation.ItemType.__Enum.UserSetting)]
     public class OfflineSyncOperation : BaseNavigateOperation, OperationMenuAction.ContextMenuOperation
     {
         private bool _isOffice365;
@@ -61,7 +58,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
         public virtual ContextMenuAction createAction()
         {
-            return new OperationMenuAction(this, "open", SideBarMessages.SyncToOffline, com.daltedor.common.FabricImages.ic_fluent_arrow_download_16_regular);
+            return new OperationMenuAction(this, "open", SideBarMessages.SyncToOffline, com.daltedor.common.FabricImages.SyncToPC);
         }
 
         public static bool isOneDriveClientInstalled()
@@ -115,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
         }
 
 
-        override protected bool onStart()
+        protected internal override bool onStart()
         {
             // The item's enablement is checked before base.onStart, so a disabled item never
             // starts the base operation.
@@ -128,7 +125,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
         const string onPremisesParam = "onPrem";
         const string userSIDParam = "userId";
         
-        override protected void run()
+        protected internal override void run()
         {
             base.run();
 
@@ -148,7 +145,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 OfflineSyncManager.getInstance().onNewLocation(_item.createViewItem(library));
             }
 
-            SideBarFactory.suggestOfflineFavorite(_item);
+            _sidebar.suggestOfflineFavorite(_item);
 
             // In metadata-only mode no external client is started.
             if (OfflineSyncConfiguration.SyncOfflineMetadataOnly.isFalse())

@@ -1,11 +1,7 @@
 using System;
 
-using common_api;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.exceptions;
-using com.daltedor.utils.exceptions;
 using com.daltedor.contentlibrary.utils;
-using com.daltedor.sharepoint.exceptions;
 using com.daltedor.contentlibrary.search;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.view;
@@ -26,12 +22,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
         private static Logger Log = Logger.getLogger(ikvm.@internal.ClassLiteral<OpenDocumentOperation>.Value.getName());
         
         public OpenDocumentOperation(SideBarViewPart sidebar, IDownloadableItem item) 
-            : base(JTextUtil.format(SideBarMessages.OpeningDocument, item.getName()), sidebar)
+            : base(JTextUtil.format(SideBarMessages.OpeningDocument, item.getName()), sidebar, 0)
         {
             this._item = item;
         }
 
-        protected override void run()
+        protected internal override void run()
         {
             base.run();
             Log.log(Level.FINE, JTextUtil.format("Opening document {0}.", _item.getAccessUrl(true)));
@@ -44,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             else
             {
                 SidebarPluginViewItemHandler itemHandler = ExtensionsHelper.getSidebarPluginsChain().getViewItemHandler();
-                itemHandler.openDocumentItem(_item, false, getMonitor(), SideBarFactory.getUIOperationCtx());
+                itemHandler.openDocumentItem(_item, false, getMonitor(), _sidebar.getUIOperationCtx());
             }
 
             // Only reached when opening did not throw, so failed opens are not logged as usage.
@@ -75,12 +71,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 
 
-        protected override void onUIError(System.Exception e)
+        protected internal override void onUIError(System.Exception e)
         {
-            SideBarFactory.informOnItemFailure(e, SideBarMessages.OpenDocError, _item.getName());
+            _sidebar.informOnItemFailure(e, SideBarMessages.OpenDocError, _item.getName());
         }
 
-        protected override bool refreshIsNeeded()
+        protected internal override bool refreshIsNeeded()
         {
             // The view refreshes only after a failed open.
             return base.hasErrorOccurred();

@@ -39,8 +39,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			public ViewPropertiesAction(SideBarViewPart sidebar, BaseViewItem[] items) : base(sidebar, SideBarMessages.ViewProperties, "properties", items)
 			{
-				setImageDescriptor(FabricImages.Properties.getDescriptor(ImgType.Normal));
-				setDisabledImageDescriptor(FabricImages.Properties.getDisabledDescriptor());
+				setImageDescriptor(FabricImages.EntryView.getDescriptor(ImgType.General));
+				setDisabledImageDescriptor(FabricImages.EntryView.getDisabledDescriptor());
 			}
 
 			public override bool isEnabled()
@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				{
 					if (AnalyticsConfiguration.getConfiguration().getSwtSpyEnabled())
 					{
-						sidebar.getViewSite().getPage().showView("org.eclipse.swt.tools.views.SpyView", null, org.eclipse.ui.IWorkbenchPage.__Fields.VIEW_VISIBLE);
+						_sidebar.getViewSite().getPage().showView("org.eclipse.swt.tools.views.SpyView", null, org.eclipse.ui.IWorkbenchPage.__Fields.VIEW_VISIBLE);
 					}
 				}
 				catch (org.eclipse.ui.PartInitException e)
@@ -64,9 +64,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 				// The web editor is preferred. The in-app form opens in View mode only when the
 				// web editor reports it did not open.
-				if (!sidebar.openPropertyEditorOnWeb(getViewItems(), true))
+				if (!_sidebar.openPropertyEditorOnWeb(getViewItems(), true))
 				{
-					(new OpenItemFullPropertiesOperation(sidebar, PropertiesTabContainer.PropertiesMode.View, getViewItems())).start();
+					(new OpenItemFullPropertiesOperation(_sidebar, PropertiesTabContainer.PropertiesMode.View, getViewItems())).start();
 				}
 			}
 		}
@@ -160,12 +160,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void onUISuccess()
 		{
 			base.onUISuccess();
-			sidebar.openPropertiesForm(_mode, _items, new object[0]);
+			_sidebar.openPropertiesForm(_mode, _items, new object[0]);
 		}
 
 		protected internal override void onUIError(System.Exception e)
 		{
-			sidebar.informOnFailure(e, SideBarMessages.OpenItemOperationErrorMessage, _items[0]);
+			_sidebar.informOnFailure(e, SideBarMessages.OpenItemOperationErrorMessage, _items[0]);
 		}
 
 		protected internal override bool refreshIsNeeded()

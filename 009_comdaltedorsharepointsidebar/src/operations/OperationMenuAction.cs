@@ -18,6 +18,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	[Implements(new string[]{"com.daltedor.sharepoint.sidebar.actions.ContextMenuAction$FromOperation", "com.daltedor.sharepoint.sidebar.actions.ContextMenuAction$WithFabricImage"})]
 	public class OperationMenuAction : TrackableAction, ContextMenuAction.FromOperation, ContextMenuAction.WithFabricImage
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void ClassInit()
+		{
+		}
+
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private OperationMenuAction.ContextMenuOperation _operation;
 		private FabricImages _fabricImage;

@@ -10,16 +10,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	using GridLayout = org.eclipse.swt.layout.GridLayout;
 	using GridData = org.eclipse.swt.layout.GridData;
 	using Label = org.eclipse.swt.widgets.Label;
-	using IStatusPanel = com.daltedor.sharepoint.sidebar.statuspanel.IStatusPanel;
-	using ConfigurationException = com.daltedor.sharepoint.exception.ConfigurationException;
-	using Progress = com.daltedor.sharepoint.utils.Progress;
 	using FileTypeProvider = com.daltedor.utils.ui.FileTypeProvider;
 	using UsageConfiguration = com.daltedor.configurations.UsageConfiguration;
 	using UsageInfo = com.daltedor.configurations.UsageInfo;
 	using JUIUtil = com.daltedor.common.JUIUtil;
 	using IOffice365Group = com.daltedor.social.IOffice365Group;
 	using IOffice365TeamChannel = com.daltedor.social.IOffice365TeamChannel;
-	using Office365Channel = com.daltedor.social.Office365Channel;
 	using FabricImages = com.daltedor.common.FabricImages;
 	using Utils = com.daltedor.utils.Utils;
 	using JTextUtil = com.daltedor.common.JTextUtil;
@@ -204,7 +200,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			cl.setLayoutData(gridData);
 			cl.setBackground(blue);
 			cl.setForeground(JUIUtil.getAppBackground());
-			cl.setImage(FabricImages.icons_16_logo_teams_white.getImage());
+			cl.setImage(FabricImages.TeamsWhite.getImage());
 			cl.setText(SideBarMessages.ContinueInTeams);
 			cl.setAlignment(SWT.CENTER);
 			cl.setCursor(org.eclipse.swt.widgets.Display.getCurrent().getSystemCursor(SWT.CURSOR_HAND));
@@ -213,10 +209,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 
 		/// <summary>
-		/// Returns the animated label rather than the composite. The label is started here, so it
-		/// animates as soon as it is shown.
+		/// The animated label is started here, so it animates as soon as the composite is shown.
 		/// </summary>
-		private CursorLoadingLabel createLoadingComposite()
+		private Composite createLoadingComposite()
 		{
 			Composite loadingComposite = new Composite(gwn.getStatusPanel().geUserPromptPanel(), SWT.NONE);
 			loadingComposite.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
@@ -237,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			GridData gridData = new GridData(SWT.LEFT, SWT.CENTER, true, true);
 			gridData.horizontalIndent = JUIUtil.scale(5);
 			label.setLayoutData(gridData);
-			return cursorLoadingLabel;
+			return loadingComposite;
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			_syncOperation = syncOperation;
 		}
 
-		protected override void run()
+		protected internal override void run()
 		{
 			SocialProvisioningStore provisioningStore = new SocialProvisioningStore(UserProfileHelper.getSocialSite(), UserProfileHelper.getSocialServerUrl());
 			ExtensionsHelper.getConfigurationProvider().addProvisionedSites(provisioningStore.getProvisionedSites(), provisioningStore);
@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// base class picks the next step; otherwise the step comes from the sync operation's
 		/// nextOperation().
 		/// </summary>
-		protected sealed override OperationBase onGetNextOperation()
+		protected internal sealed override OperationBase onGetNextOperation()
 		{
 			return (_syncOperation == null) ? base.onGetNextOperation() : _syncOperation.nextOperation();
 		}
@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// <summary>
 		/// This override only logs at SEVERE and does not rethrow.
 		/// </summary>
-		protected override void onError(Exception e)
+		protected internal override void onError(Exception e)
 		{
 			Log.log(java.util.logging.Level.SEVERE, 
 					"ProvideSitesFromSocialServerOperation: Provide sites from social server failed.", 

@@ -6,7 +6,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	using com.daltedor.sharepoint.sidebar.dialogs;
 	using com.daltedor.sharepoint.view;
 
-	[ActionInformation(complextName = ActionInformation.ComplexName.ComplexDocumentAction, type = ActionInformation.ActionType.Update, item = ActionInformation.ItemType.Document, marketing = true)]
+	[ActionInformation(complextName = ActionInformation.ComplexName.__Enum.ComplexDocumentAction, type = ActionInformation.ActionType.__Enum.Update, item = ActionInformation.ItemType.__Enum.Document, marketing = true)]
 	public class PublishToMajorOperation : SidebarItemsOperation, OperationMenuAction.ContextMenuOperation
 	{
 		private ViewItem[] _items;
@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public virtual ContextMenuAction createAction()
 		{
-			return new OperationMenuAction(this, ActionProvider.CheckInAction, SideBarMessages.MenuPublishMajorVersion,com.daltedor.common.FabricImages.iconAction20ChekInAdd.getImage());
+			return new OperationMenuAction(this, "checkIn", SideBarMessages.MenuPublishMajorVersion,com.daltedor.common.FabricImages.PageCheckedin);
 		}
 
 		public PublishToMajorOperation(SideBarViewPart sidebar, ViewItem[] items, string publishComments) : base(SideBarMessages.PublishToMajorDocument, sidebar, 256)
@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// Comments are asked for only when none were passed in. Cancelling the dialog
 				// stops the operation before any document changes.
-				CheckInDialog dialog = new CheckInDialog(2, false, false, "", "", "", getDialogsShell());
+				CheckInDialog dialog = new CheckInDialog(2, false, false, "", "", "", "", getDialogsShell());
 				if (DialogHelper.openReparentedDialog(dialog, null,getDialogsShell()) == org.eclipse.jface.window.Window.CANCEL)
 					return false;
 				_publishComments = dialog.getVersionComments();
@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Whether the menu action is enabled depends only on whether the sidebar allows major
 			// publishing for these items.
-			return gwn.canPublishMajor(_items);
+			return new ActionCapability(gwn, _items).canPublishMajor();
 		}
 	}
 }

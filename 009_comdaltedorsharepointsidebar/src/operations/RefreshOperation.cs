@@ -20,8 +20,18 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	/// Refreshes the navigation view; only the default-query refresh level also reloads content
 	/// types, clears cached workflow lists and chains a sync operation.
 	/// </summary>
-	[ActionInformation(name = ActionInformation.ActionNames.RefreshItem, type = ActionInformation.ActionType.Read)] public class RefreshOperation : BaseNavigateOperation, OperationMenuAction.ContextMenuOperation
+	[actions.ActionInformationAttribute(name = ActionInformation.ActionNames.__Enum.RefreshItem, type = ActionInformation.ActionType.__Enum.Read)] public class RefreshOperation : BaseNavigateOperation, OperationMenuAction.ContextMenuOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void prepare()
+		{
+		}
+
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void gss()
+		{
+		}
+
 		private RefreshLevel _refreshLevel;
 		public RefreshOperation(SideBarViewPart sidebar, RefreshLevel refreshLevel) : base(SideBarMessages.RefreshingView, sidebar, getOperationType(sidebar, refreshLevel))
 		{
@@ -29,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 		public virtual ContextMenuAction createAction()
 		{
-			return (new OperationMenuAction(this, "connect", SideBarMessages.MenuRefresh)).trackItem(this.HostView.NavigationContent.BaseLocation);
+			return (new OperationMenuAction(this, "connect", SideBarMessages.MenuRefresh)).trackItem(this._sidebar.getNavigationContent().getBaseLocation());
 		}
 		/// <summary>
 		/// Returns 4 only for a default-query refresh of a library whose current view has a query
@@ -42,12 +52,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				return 0;
 			}
-			INavigationData data = sidebar.NavigationContent.NavigationData;
-			if (data.Library == null)
+			INavigationData data = sidebar.getNavigationContent().getNavigationData();
+			if (data.getLibrary() == null)
 			{
 				return 0;
 			}
-			if ((data.View == null) || data.View.hasSameQuery(data.BaseView, false))
+			if ((data.getView() == null) || data.getView().hasSameQuery(data.getBaseView(), false))
 			{
 				return 0;
 			}
@@ -57,11 +67,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Skips the cache clear when the K2 integration setting is off, there is no current
 			// location, or the location has no library id.
-			if (((BaseConfigurationElement) K2Configuration.K2Integration).isTrue() && (currentLocation != null) && JTextUtil.notEmpty(currentLocation.LibraryId))
+			if (((BaseConfigurationElement) K2Configuration.K2Integration).isTrue() && (currentLocation != null) && JTextUtil.notEmpty(currentLocation.getLibraryId()))
 			{
 				// The true argument is passed on each refresh so this location's cached workflow
 				// list is not kept.
-				K2ClientAPI.Instance.getWorkflows(currentLocation.SiteUrl, currentLocation.LibraryId, true);
+				K2ClientAPI.Instance.getWorkflows(currentLocation.getSiteUrl(), currentLocation.getLibraryId(), true);
 			}
 		}
 		public virtual bool isEnabled()
@@ -71,12 +81,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override bool allowDisposedSidebar()
 		{
 			// A disposed sidebar is tolerated only when the host view is not an explorer view.
-			return !this.HostView.Explorer;
+			return !this._sidebar.isExplorer();
 		}
-		protected internal override void onUIError(Exception e)
+		protected internal override void onUIError(System.Exception e)
 		{
-			this.HostView.showError(e, e.Message);
-			SiteHelper.editProvisionedSiteIfNeeded(this.NavigationContent.SiteConfiguration, this.DialogsShell);
+			this._sidebar.showError(e, e.Message);
+			SiteHelper.editProvisionedSiteIfNeeded(this.getNavigationContent().getSiteConfiguration(), this.getDialogsShell());
 		}
 		protected internal override bool onUIStart()
 		{
@@ -87,8 +97,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			if (this._refreshLevel == RefreshLevel.KEEP_SELECTION_WITH_DEFAULT_QUERY)
 			{
-				this.HostView.initContentTypes();
-				this.clearK2Cache(this.HostView.CurrentLocation);
+				this._sidebar.initContentTypes();
+				this.clearK2Cache(this._sidebar.getCurrentLocation());
 			}
 			return true;
 		}
@@ -96,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Base work runs first so the navigation refresh uses the monitor it set up.
 			base.run();
-			this.NavigationContent.refresh(this._refreshLevel, base.Monitor);
+			this.getNavigationContent().refresh(this._refreshLevel, base.getMonitor());
 		}
 		protected internal override OperationBase onGetNextOperation()
 		{

@@ -14,41 +14,27 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	{
 		private bool _itemsAreFiles;
 
+		public RemoveExternalShareOperation(SideBarViewPart sidebar, ViewItem[] items, bool syncUI)
+			: base(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.RemoveExternalSharingOperation, sidebar, items, syncUI)
+		{
+			_itemsAreFiles = ViewItem.itemsAreDocs(items);
+		}
+
 		private IResourceProvider.ISharingProvider.Resources BalloonMsg
 		{
 			get
 			{
 				// A file and a folder selection use separate notice texts for each outcome.
-				if (_itemsAreFiles)
+				SidebarItemsOperation.ItemsRunStatus status = this.getLastHandlerStatus(_items.Length);
+				if (status == SidebarItemsOperation.ItemsRunStatus.SingleItemSuccess)
 				{
-					switch (this.getLastHandlerStatus(this.itemsToShare.Length))
-					{
-					case SidebarItemsOperation.ItemsRunStatus.Done:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_SINGLE;
-					case SidebarItemsOperation.ItemsRunStatus.Canceled:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE;
-					case SidebarItemsOperation.ItemsRunStatus.Failed:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE;
-					case SidebarItemsOperation.ItemsRunStatus.SkippedAuto:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE;
-					}
+					return _itemsAreFiles ? IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_SINGLE : IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_SINGLE_FOLDER;
 				}
-				else
+				if (status == SidebarItemsOperation.ItemsRunStatus.SingleItemError || status == SidebarItemsOperation.ItemsRunStatus.NoItems)
 				{
-					switch (this.getLastHandlerStatus(this.itemsToShare.Length))
-					{
-					case SidebarItemsOperation.ItemsRunStatus.Done:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_SINGLE_FOLDER;
-					case SidebarItemsOperation.ItemsRunStatus.Canceled:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_CANCELED_SINGLE_FOLDER;
-					case SidebarItemsOperation.ItemsRunStatus.Failed:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE_FOLDER;
-					case SidebarItemsOperation.ItemsRunStatus.SkippedAuto:
-						return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_SKIPPED__SINGLE_FOLDER;
-					}
+					return _itemsAreFiles ? IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE : IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY_FAILURE_SINGLE_FOLDER;
 				}
-				// Any status not matched above, on either branch, falls back to the multi-item
-				// success text.
+				// Any other status falls back to the multi-item success text.
 				return IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_SUCCESS_MULTY;
 			}
 		}
@@ -58,19 +44,19 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			// One item gets a fixed question; several get a question formatted with the count,
 			// e.g. 3 selected items put 3 into the text.
-			if (this.itemsToShare.Length == 1)
+			if (_items.Length == 1)
 			{
 				message = (_itemsAreFiles ? IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_QUESTION_SINGLE : IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_QUESTION_SINGLE_FOLDER).getString(this);
 
 			}
 			else
 			{
-				message = JTextUtil.format((_itemsAreFiles ? IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_QUESTION_MULTY : IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_QUESTION_MULTY_FOLDER).getString(this), new object[] {java.lang.Integer.valueOf(this.itemsToShare.Length)});
+				message = JTextUtil.format((_itemsAreFiles ? IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_QUESTION_MULTY : IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_QUESTION_MULTY_FOLDER).getString(this), new object[] {java.lang.Integer.valueOf(_items.Length)});
 
 			}
 			// The operation proceeds only when the dialog returns 0; any other result, including
 			// closing the dialog, cancels it.
-			if (JUIUtil.getMsgDialog(IResourceProvider.ISharingProvider.Resources.DIALOG_TITLE.getString(this), message, 4, JUIUtil.OkCancelButtons, 0, this.DialogsShell, 1).open() == 0)
+			if (JUIUtil.getMsgDialog(IResourceProvider.ISharingProvider.Resources.DIALOG_TITLE.getString(this), message, 4, JUIUtil.OkCancelStrings, 0, getDialogsShell(), 1).open() == 0)
 			{
 				return true;
 			}
@@ -86,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			// Per-item errors and cancellation are reported through the adapter using the action,
 			// error and cancel texts built above.
-			applyForAll(itemsToShare, new OnErrorMoreDetailsAdapter(this, this, externalActionName, actionError, actionCanceled));
+			applyForAll(_items, new OnErrorMoreDetailsAdapter(this, this, externalActionName, actionError, actionCanceled));
 		}
 		private class OnErrorMoreDetailsAdapter : SidebarItemsOperation.OnErrorMoreDetailsAdapter
 		{
@@ -101,7 +87,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// Sharing is removed from the full entry looked up for the item's content node,
 				// not from the view item itself.
-				outerInstance.HostView.removeExternalShare(outerInstance.HostView.getFullEntry(item.ContentNode, false));
+				outerInstance._fileShareManager.removeExternalShare(outerInstance._fileShareManager.getFullEntry(item.getContentNode(), false));
+			}
+
+			protected internal override void run(object obj)
+			{
+				run((ViewItem)obj);
 			}
 		}
 		protected internal override void onUIFinally()
@@ -114,12 +105,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				this.showRunBalloonTip(IResourceProvider.ISharingProvider.Resources.REMOVE_SHARING_TITLE.getString(this), this.BalloonMsg.getString(this));
 			}
 		}
-		protected internal override RefreshLevel RefreshLevel
+		protected internal override RefreshLevel getRefreshLevel()
 		{
-			get
-			{
-				return RefreshLevel.GO;
-			}
+			return RefreshLevel.GO;
 		}
 	}
 }

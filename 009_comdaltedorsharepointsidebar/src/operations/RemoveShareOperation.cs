@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// nothing, and an exception stops the remaining removals.
 			for (int i = 0; i < _sharings.Length; ++i)
 			{
-				this.HostView.removeShare(this._listEntry, this._sharings[i]);
+				this._fileShareManager.removeShare(this._listEntry, this._sharings[i]);
 			}
 		}
 	}

@@ -9,11 +9,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
     using Log = java.util.logging.Logger;
     using InputDialog = org.eclipse.jface.dialogs.InputDialog;
     using Window = org.eclipse.jface.window.Window;
-    using ItemsRefreshOperation = com.daltedor.sharepoint.sidebar.operations.ItemsRefreshOperation;
     using ContextMenuAction = com.daltedor.sharepoint.sidebar.actions.ContextMenuAction;
     using CutDocumentsAction = com.daltedor.sharepoint.sidebar.@internal.actions.CutDocumentsAction;
     using ViewItem = com.daltedor.sharepoint.view.ViewItem;
-    using OperationMenuAction = com.daltedor.sharepoint.sidebar.operations.OperationMenuAction;
     using FabricImages = com.daltedor.common.FabricImages;
     using JFileUtil = com.daltedor.common.JFileUtil;
     using JTextUtil = com.daltedor.common.JTextUtil;
@@ -141,7 +139,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// can retype instead of the operation failing.
 				if (e.getErrorCode() == ContentLibraryError.InvalidPath)
 				{
-					JUIUtil.openErrorMessageBox(SideBarMessages.@Rename, e.getMessage(), getDialogsShell());
+					JUIUtil.openErrorMessageBox(SideBarMessages.@Rename, java.lang.Throwable.instancehelper_getMessage(e), getDialogsShell());
 					return true;
 				}
 				else
@@ -189,7 +187,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				this.fileName = fileName;
 			}
 
-			protected override void run()
+			protected internal override void run()
 			{
 				// The check runs against the folder currently shown in the navigation, not
 				// necessarily the item's parent node, and writes its answer into the shared

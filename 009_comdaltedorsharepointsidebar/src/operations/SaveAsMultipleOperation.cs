@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using com.daltedor.common;
 using com.daltedor.common.patterns;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.exceptions;
 using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.controls;
@@ -256,7 +255,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 						for (int i = 0; i < num; i++)
 						{
 							ContentNode n = updatedNodes[i];
-							ViewItem value = baseViewItem.createViewItem(n);
+							ViewItem value = ((ViewItem)baseViewItem).createViewItem(n);
 							value.setData("TreeRoot", baseViewItem);
 							this._viewItems.add(value);
 						}
@@ -322,7 +321,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					this._rootItem = rootItem;
 				}
 
-				protected override void run()
+				protected internal override void run()
 				{
 					try
 					{

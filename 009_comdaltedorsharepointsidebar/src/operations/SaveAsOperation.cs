@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using com.daltedor.common;
-using com.daltedor.sharepoint.exceptions;
 using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.controls;

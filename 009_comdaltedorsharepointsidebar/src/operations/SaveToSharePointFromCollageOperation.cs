@@ -55,7 +55,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[LineNumberTable(new byte[] { 159, 117, 130, 124, 121, 98, 127, 5 })]
 		private void setTopicsAsMetadata(Obvaro.SDK.IUploadItemData data)
 		{
-			FieldDefinition fieldDefinitionForColumn = SharepointServices.getFieldDefinitionForColumn(_targetLocation, _column);
+			FieldDefinition fieldDefinitionForColumn = SharepointServices.getFieldDefinitionForColumn(_targetLocation, new string[] { _column });
 			// Topics are written only when the column is a multi-value taxonomy field; any other
 			// or unknown column is skipped without error.
 			if (fieldDefinitionForColumn != null && fieldDefinitionForColumn is TaxonomyFieldDefinition && ((TaxonomyFieldDefinition)fieldDefinitionForColumn).isMulti())

@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// The system browser is used when the configuration asks for it or when no
 			// authentication dialog bridge exists. Otherwise an embedded window reuses the site's
 			// cookies.
-			if (SocialConfiguration.Open365ShareInBrowser.isTrue() || OAuthHelper.getAuthenticationDialogBridge() == null)
+			if (com.daltedor.configurations.SocialConfiguration.Open365ShareInBrowser.isTrue() || OAuthHelper.getAuthenticationDialogBridge() == null)
 			{
 				WebUtils.browseTo(fullUrl, title);
 			}
@@ -66,7 +66,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 		}
 
-		public ShareOperation()
+		public ShareOperation(string name, SideBarViewPart sidebar, com.daltedor.sharepoint.view.ViewItem[] items, bool syncUI)
+			: base(name, sidebar, items, syncUI)
 		{
 		}
 
@@ -79,11 +80,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			if (itemsRunStatusSwitchMap == null)
 			{
 				int[] map = new int[SidebarItemsOperation.ItemsRunStatus.values().Length];
-				map[SidebarItemsOperation.ItemsRunStatus.Failed.ordinal()] = 5;
-				map[SidebarItemsOperation.ItemsRunStatus.Success.ordinal()] = 3;
-				map[SidebarItemsOperation.ItemsRunStatus.SuccessWithErrors.ordinal()] = 2;
-				map[SidebarItemsOperation.ItemsRunStatus.Cancelled.ordinal()] = 1;
-				map[SidebarItemsOperation.ItemsRunStatus.Progress.ordinal()] = 4;
+				map[SidebarItemsOperation.ItemsRunStatus.NoItems.ordinal()] = 5;
+				map[SidebarItemsOperation.ItemsRunStatus.SingleItemError.ordinal()] = 5;
+				map[SidebarItemsOperation.ItemsRunStatus.AllItems.ordinal()] = 3;
+				map[SidebarItemsOperation.ItemsRunStatus.SingleItemSuccess.ordinal()] = 3;
+				map[SidebarItemsOperation.ItemsRunStatus.SomeItems.ordinal()] = 4;
 				itemsRunStatusSwitchMap = map;
 			}
 			return itemsRunStatusSwitchMap;
@@ -103,7 +104,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// applied on this path.
 			if (model.getShareOption() == 3 && !model.isEveryoneCanContribute())
 			{
-				this.sharingService.changeVisibility(listEntry, "public");
+				this._fileShareManager.changeVisibility(listEntry, "public");
 			}
 			else
 			{
@@ -132,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				try
 				{
 					JContentLibraryUtils.throwsContentLibraryException();
-					this.sharingService.share(listEntry, (ISharingAssignment[])shareWithList.toArray(new ISharingAssignment[0]), isPublic, model.getSharingNotes());
+					this._fileShareManager.share(listEntry, (ISharingAssignment[])shareWithList.toArray(new ISharingAssignment[0]), isPublic, model.getSharingNotes());
 				}
 				catch (ContentLibraryException ex)
 				{
@@ -146,7 +147,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				}
 				if (updateAllowOthersToShareChanged)
 				{
-					this.sharingService.setAllowOthersToShare(listEntry, model.isAllowOthersToShare());
+					this._fileShareManager.setAllowOthersToShare(listEntry, model.isAllowOthersToShare());
 				}
 			}
 		}
@@ -168,11 +169,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		})]
 		protected internal virtual string getBalloonMsg()
 		{
-			if (DocumentItem.itemsAreDocuments(this.viewItems))
+			if (DocumentItem.itemsAreDocuments(this._items))
 			{
 				// Document items and folder items get different message sets. SuccessWithErrors
 				// maps to 2, which has no case, so it returns null like any unlisted status.
-				switch (ShareOperation.getItemsRunStatusSwitchMap()[this.getLastHandlerStatus(this.viewItems.Length).ordinal()])
+				switch (ShareOperation.getItemsRunStatusSwitchMap()[this.getLastHandlerStatus(this._items.Length).ordinal()])
 				{
 				case 1:
 					return IResourceProvider.ISharingProvider.Resources.OperationCanceled.getString(this);
@@ -185,7 +186,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				}
 				return null;
 			}
-			switch (ShareOperation.getItemsRunStatusSwitchMap()[this.getLastHandlerStatus(this.viewItems.Length).ordinal()])
+			switch (ShareOperation.getItemsRunStatusSwitchMap()[this.getLastHandlerStatus(this._items.Length).ordinal()])
 			{
 			case 1:
 				return IResourceProvider.ISharingProvider.Resources.OperationCanceledDoc.getString(this);
@@ -207,7 +208,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		})]
 		protected internal override bool onUIStart()
 		{
-			ShareDialogBase shareDialog = this._resourceProvider.getSharingProvider().createShareDialog(this.getDialogsShell(), this.viewItems, this.sharingService);
+			ShareDialogBase shareDialog = this._resourceProvider.getSharingProvider().createShareDialog(this.getDialogsShell(), this._items, this._fileShareManager);
 			this.viewModel = (ShareDialogBaseViewModel)shareDialog.getViewModel();
 			this.onViewModelCreated(this.viewModel);
 			UsageConfiguration.Increment(UsageInfo.ShareDialogAppearance);
@@ -247,7 +248,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			string title;
 			string message;
-			if (DocumentItem.itemsAreDocuments(this.viewItems))
+			if (DocumentItem.itemsAreDocuments(this._items))
 			{
 				title = IResourceProvider.ISharingProvider.Resources.Share_Confirmation_Title_Files.getString(this);
 				message = IResourceProvider.ISharingProvider.Resources.DoYouWantContinueAndShare.getString(this);
@@ -257,7 +258,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				title = IResourceProvider.ISharingProvider.Resources.Share_Confirmation_Title_Folders.getString(this);
 				message = ShareDialogMessages.ShareOperation_DoYouWantContinueAndShareFolders;
 			}
-			this.applyForAll(this.viewItems, new ShareOperation.ShareItemsHandler(this, this, title, message, IResourceProvider.ISharingProvider.Resources.DoYouWantShareAnyway.getString(this)));
+			this.applyForAll(this._items, new ShareOperation.ShareItemsHandler(this, this, title, message, IResourceProvider.ISharingProvider.Resources.DoYouWantShareAnyway.getString(this)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
@@ -270,7 +271,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			base.onUIFinally();
 			base.showRunBalloonTip(base.getName(), this.getBalloonMsg());
-			ViewItem[] items = this.viewItems;
+			ViewItem[] items = this._items;
 			int num = items.Length;
 			for (int i = 0; i < num; i++)
 			{
@@ -313,7 +314,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				IListEntry listEntry = this.shareOperation.viewModel.getCachedListEntry(item);
 				if (listEntry == null)
 				{
-					listEntry = this.shareOperation.sharingService.getFullEntry(item.getContentNode(), false);
+					listEntry = this.shareOperation._fileShareManager.getFullEntry(item.getContentNode(), false);
 				}
 				this.shareOperation.applySharings(listEntry, this.shareOperation.model, this.shareOperation.updateAllowOthersToShareChanged);
 			}

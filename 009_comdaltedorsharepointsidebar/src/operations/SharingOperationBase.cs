@@ -21,11 +21,34 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			Log = Logger.getLogger(ClassLiteral<SharingOperationBase>.Value.getName());
 		}
+
+		/// <summary>
+		/// The items share one site, whose file share manager and resource provider serve them all.
+		/// With syncUI the view is refreshed after the operation.
+		/// </summary>
+		protected internal SharingOperationBase(string name, SideBarViewPart sidebar, com.daltedor.sharepoint.view.ViewItem[] items, bool syncUI)
+			: base(name, sidebar, 0)
+		{
+			_items = items;
+			_synUI = syncUI;
+			_resourceProvider = ResourceProvider.instance(items[0]);
+			_fileShareManager = SiteHelper.getFileShareManager(items[0].getSite());
+		}
+
+		internal IFileShareManager gvf
+		{
+			get { return _fileShareManager; }
+		}
+
+		internal com.daltedor.sharepoint.view.ViewItem[] gvg
+		{
+			get { return _items; }
+		}
 		protected internal override void onUIError(Exception e)
 		{
 			// The generic sharing-failed text is passed as the fallback message.
 			string displayedMessage = _resourceProvider.getErrorMessage(e, _resourceProvider.getString(ResourceProvider.ERROR_SHARING_FAILED), new object[0]);
-			sidebar.informOnFailure(e, getName(), displayedMessage, false);
+			_sidebar.informOnFailure(e, getName(), displayedMessage, false);
 		}
 		protected internal override com.daltedor.sharepoint.view.ViewItem[] getInvalidatedItems()
 		{
@@ -59,7 +82,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// 5; a single-item message is shown unformatted.
 				msg = com.daltedor.common.JTextUtil.format(msg, new object[]{ Integer.valueOf(handledItemsCount), Integer.valueOf(_items.Length) });
 			}
-			sidebar.showBalloonTip(caption, msg, icon);
+			_sidebar.showBalloonTip(caption, msg, icon);
 		}
 		public virtual IResourceProvider.ISharingProvider getSharingProvider()
 		{
@@ -107,7 +130,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			if (this._item.isTrue("node.UseGoToLocation"))
 			{
-				ISiteConfiguration config = sidebar.getOrCreateConfigurationFromContentNode(this._item.getContentNode());
+				ISiteConfiguration config = _sidebar.getOrCreateConfigurationFromContentNode(this._item.getContentNode());
 				this._item = SiteHelper.createViewItemFromUrl(config, this._item.getAccessUrl());
 			}
 			if (SidebarConfiguration.ShowRelatedItems.isTrue())
@@ -171,7 +194,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			if (this._item.isTrue("node.UseGoToLocation"))
 			{
-				ISiteConfiguration config = sidebar.getOrCreateConfigurationFromContentNode(this._item.getContentNode());
+				ISiteConfiguration config = _sidebar.getOrCreateConfigurationFromContentNode(this._item.getContentNode());
 				this._item = SiteHelper.createViewItemFromUrl(config, this._item.getAccessUrl());
 			}
 			FieldDefinition fieldDef = this._item.getLibrary().getFieldDefinition(this._relatedFieldName, true);
@@ -197,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 		public virtual ContextMenuAction createAction()
 		{
-			OperationMenuAction action = new OperationMenuAction(this, "top", getOpName(), FabricImages.IMG_Common_Open_32x32);
+			OperationMenuAction action = new OperationMenuAction(this, "top", getOpName(), FabricImages.Share);
 			action.trackItem(this._item);
 			action.trackMarketing(true);
 			return action;
@@ -217,7 +240,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// Without a built view, the base class decides the next operation.
 			if (this._view != null)
 			{
-				nextOp = new NavigateToView(this.sidebar, this._view, filterItem);
+				nextOp = new NavigateToView(this._sidebar, this._view, filterItem);
 			}
 			else
 			{

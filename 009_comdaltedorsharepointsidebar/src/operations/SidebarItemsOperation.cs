@@ -19,10 +19,20 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 	public abstract partial class SidebarItemsOperation : SidebarOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void gvo()
+		{
+		}
+
 		protected internal AskContinueOnError _lastItemHandler;
 
 		public SidebarItemsOperation(string name, SideBarViewPart sidebar, int opType)
 			: this(name, sidebar, opType, true)
+		{
+		}
+
+		public SidebarItemsOperation(string name, SideBarViewPart sidebar, int opType, bool disableUI)
+			: base(name, sidebar, opType, disableUI)
 		{
 		}
 
@@ -55,12 +65,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// There is no refresh without a sidebar. Otherwise the flag comes from the current
 			// navigation content's properties.
-			return sideBar != null && JTextUtil.isTrue((IPropertiesBase)sideBar.getNavigationContent(), "LocationHasRefresh");
+			return _sidebar != null && JTextUtil.isTrue((IPropertiesBase)_sidebar.getNavigationContent(), "LocationHasRefresh");
 		}
 
-		protected internal virtual SidebarOperation.RefreshLevel getRefreshLevel()
+		protected internal virtual RefreshLevel getRefreshLevel()
 		{
-			return SidebarOperation.RefreshLevel.SelectionAndParent;
+			return RefreshLevel.ItemsRefresh;
 		}
 
 		protected internal virtual bool applyForAll(Iterator items, AskContinueOnError handler, int itemsCount)
@@ -105,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal virtual void informOnFailure(Exception e, string txt)
 		{
-			sideBar.informOnFailure(e, txt, true);
+			_sidebar.informOnFailure(e, txt, true);
 		}
 
 		protected internal override void onFinally()
@@ -121,13 +131,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal virtual bool isVisibleInCurrentLocation(ViewItem targetLocation)
 		{
-			ViewItem currentLocation = sideBar.getCurrentLocation();
+			ViewItem currentLocation = _sidebar.getCurrentLocation();
 			// With no current or target location, the item is treated as not visible.
 			if (currentLocation == null || targetLocation == null)
 			{
 				return false;
 			}
-			bool isRecursiveView = JTextUtil.isTrue((IPropertiesBase)sideBar.getNavigationContent().getCurrentLibraryView(), "library.view.IsRecursiveView");
+			bool isRecursiveView = JTextUtil.isTrue((IPropertiesBase)_sidebar.getNavigationContent().getCurrentLibraryView(), "library.view.IsRecursiveView");
 			// Locations are matched by access URL, ignoring case. A target in a different location
 			// counts as visible only in a recursive library view whose full URL contains the
 			// target's URL as a prefix.
@@ -147,7 +157,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// the navigation content reports LocationHasRefresh.
 			if (refreshIsNeeded() || !isSuccess())
 			{
-				return new RefreshOperation(sideBar, isSuccess() ? getRefreshLevel() : SidebarOperation.RefreshLevel.All);
+				return new RefreshOperation(_sidebar, isSuccess() ? getRefreshLevel() : RefreshLevel.All);
 			}
 			return null;
 		}
@@ -209,7 +219,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				_SOFactory = sio;
 			}
 
-			protected override Shell getDialogsShell()
+			protected internal override Shell getDialogsShell()
 			{
 				return _SOFactory.getDialogsShell();
 			}
@@ -226,6 +236,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public abstract partial class ContextMenu : SidebarItemsOperation, OperationMenuAction.ContextMenuOperation
 		{
+			[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+			internal static void gvs()
+			{
+			}
+
 			internal ViewItem[] selectedItems;
 
 			public abstract ContextMenuAction createAction();
@@ -235,6 +250,17 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			public ContextMenu(string name, SideBarViewPart sidebar, int opType, params ViewItem[] items)
 				: this(name, sidebar, opType, true, items)
 			{
+			}
+
+			public ContextMenu(string name, SideBarViewPart sidebar, int opType, bool disableUI, params ViewItem[] items)
+				: base(name, sidebar, opType, disableUI)
+			{
+				selectedItems = items;
+			}
+
+			internal ViewItem[] gvr
+			{
+				get { return selectedItems; }
 			}
 
 			protected internal override bool onStart()
@@ -367,7 +393,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 			}
 
-			protected override string getErrorMessage(object item, Exception t)
+			protected internal override string getErrorMessage(object item, Exception t)
 			{
 				return getErrorMessage((ViewItem)item, t);
 			}

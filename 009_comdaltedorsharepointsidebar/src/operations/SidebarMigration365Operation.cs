@@ -248,7 +248,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				BrandingConfigurationProvisioned brandingConfiguration = ExtensionsHelper.getConfigurationProvider().getBrandingConfiguration();
 				// The message can use {0} for the short product name.
-				SidebarMessageUtil.showToolbarMessage(this.smo._toolbar, JTextUtil.format(this.message, new object[] { brandingConfiguration.getShortProductName() }), this.timeout, this.color);
+				SidebarMessageUtil.showToolbarMessage(this.smo._sidebar, JTextUtil.format(this.message, new object[] { brandingConfiguration.getShortProductName() }), this.timeout, this.color);
 			}
 		}
 		
@@ -288,6 +288,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
 		private static Logger Log = Logger.getLogger(ikvm.@internal.ClassLiteral<SidebarMigration365Operation>.Value.getName());
+
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void initData()
+		{
+		}
 		
 		/// <summary>
 		/// One migration attempt per process, across all instances.
@@ -472,7 +477,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		private void displayBanner(string message, int timeout, FabricColors color)
 		{
 			// No banner is shown once the toolbar is disposed.
-			if (JUIUtil.notDisposed((Disposable) this._toolbar))
+			if (JUIUtil.notDisposed((Disposable) this._sidebar))
 				JUIUtil.syncExec((Runnable) new SidebarMigration365Operation.BannerRunnable(this, message, timeout, color));
 		}
 		
@@ -670,8 +675,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			this._parentSync = parentSync;
 			this._previousRun = (SidebarMigration365Operation.MigrationData) ExtensionsHelper.getConfigurationProvider().loadObject(ikvm.@internal.ClassLiteral<SidebarMigration365Operation.MigrationData>.Value.getSimpleName());
 			this._migrationPhase = "Setup";
-			this._migrationFile = SocialConfiguration.MigrationFileLocation.getValue();
-			string[] array = JTextUtil.splitAndTrim(SocialConfiguration.MigrationHostPatterns.getValue(), ",");
+			this._migrationFile = com.daltedor.configurations.SocialConfiguration.MigrationFileLocation.getValue();
+			string[] array = JTextUtil.splitAndTrim(com.daltedor.configurations.SocialConfiguration.MigrationHostPatterns.getValue(), ",");
 			int num = array.Length;
 			for (int index = 0; index < num; index++)
 			{
@@ -708,7 +713,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			if (!this.configureMigration())
 				return;
 			this._mEvent.Start();
-			this.displayBanner(SocialConfiguration.MigrationMigratingMessage.getValue(SideBarMessages.Migration365Migrating), -1, FabricColors.FABRIC_YELLOW);
+			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationMigratingMessage.getValue(SideBarMessages.Migration365Migrating), -1, FabricColors.FABRIC_YELLOW);
 			this._migrationPhase = "Processing migration file";
 			BufferedReader reader = new BufferedReader((Reader) new InputStreamReader(new ContentStreamToInputStreamAdapter(this._migrationFileItem.getLibrary().getDownloadStream(this._migrationFile))));
 			try
@@ -741,7 +746,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				if (JColl.hasElements((Collection) map.keySet()))
 					this.migrateFavorites(map);
 				this._migrationPhase = "Completed";
-				string message = SidebarMigration365Operation._actuallyMigratedItems.get() ? SocialConfiguration.MigrationSuccessMessage.getValue(SideBarMessages.Migration365Success) : SocialConfiguration.MigrationNoChangeMessage.getValue(SideBarMessages.Migration365NoChanges);
+				string message = SidebarMigration365Operation._actuallyMigratedItems.get() ? com.daltedor.configurations.SocialConfiguration.MigrationSuccessMessage.getValue(SideBarMessages.Migration365Success) : com.daltedor.configurations.SocialConfiguration.MigrationNoChangeMessage.getValue(SideBarMessages.Migration365NoChanges);
 				this.displayBanner(message, 10000, FabricColors.FABRIC_GREEN);
 				this.signalSuccess(hashMap.size(), map.size());
 			}
@@ -767,9 +772,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// While the last stored error is younger than MigrationErrorPeriod, the error is
 			// neither shown nor tracked, and the stamp is not renewed. The period counts from the
 			// first error shown.
-			if (this._previousRun != null && this._previousRun.errorDayStamp != null && Utils.getElapsedDays(this._previousRun.errorDayStamp, values) < SocialConfiguration.MigrationErrorPeriod.getInt())
+			if (this._previousRun != null && this._previousRun.errorDayStamp != null && Utils.getElapsedDays(this._previousRun.errorDayStamp, values) < com.daltedor.configurations.SocialConfiguration.MigrationErrorPeriod.getInt())
 				return;
-			this.displayBanner(SocialConfiguration.MigrationErrorMessage.getValue(SideBarMessages.Migration365Error), 10000, FabricColors.FABRIC_RED);
+			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationErrorMessage.getValue(SideBarMessages.Migration365Error), 10000, FabricColors.FABRIC_RED);
 			MigrationError migrationError = new MigrationError();
 			((BaseSidebarError) migrationError).ErrorMessage = JTextUtil.valOrDefault(Throwable.instancehelper_getMessage(e), (string)"Unknown Error");
 			((BaseSidebarError) migrationError).Exception = Throwable.instancehelper_toString(e);

@@ -4,6 +4,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 {
 	public abstract partial class SidebarOperation : com.daltedor.common.UIOperationBase
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void ClassInit()
+		{
+		}
+
 		static SidebarOperation()
 		{
 			SidebarOperation.Log = java.util.logging.Logger.getLogger(((java.lang.Class)typeof(SidebarOperation)).getName());
@@ -14,9 +19,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 		}
 
+		public SidebarOperation(string name, com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, int opType, bool disableUI) : this(name, sidebar, opType, disableUI, true)
+		{
+		}
+
 		public SidebarOperation(string name, com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, int opType, bool disableUI, bool withProgress) : base(name)
 		{
-			this._dialogHandler = com.daltedor.sharepoint.sidebar.dialogs.DialogHandler.DefaultHandler;
+			this._dialogHandler = com.daltedor.sharepoint.sidebar.dialogs.DialogHandler.Default;
 			// Attaches the sidebar to the owner job under SidebarProperty, so code holding only
 			// the job can reach it.
 			base.getOwnerJob().setProperty(SidebarOperation.SidebarProperty, sidebar);
@@ -24,6 +33,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			this._operationType = opType;
 			this._disableUI = disableUI;
 			this._withProgress = withProgress;
+		}
+
+		internal com.daltedor.sharepoint.sidebar.SideBarViewPart gwn
+		{
+			get { return this._sidebar; }
 		}
 
 		public com.daltedor.sharepoint.sidebar.SideBarViewPart getSidebar()

@@ -14,6 +14,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 {
 	public abstract class SocialOperation : NotifyingOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void gws()
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159,

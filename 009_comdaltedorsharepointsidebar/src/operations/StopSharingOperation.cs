@@ -13,6 +13,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 {
 	public class StopSharingOperation : SharingOperationBase
 	{
+		public StopSharingOperation(string name, SideBarViewPart sidebar, com.daltedor.sharepoint.view.ViewItem[] items, bool syncUI)
+			: base(name, sidebar, items, syncUI)
+		{
+		}
+
 		[Modifiers(Modifiers.Private | Modifiers.Static)]
 		private static int[] runStatusMap;
 
@@ -60,11 +65,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// The array is sized from values(), so any status not assigned below keeps the
 				// value 0 and takes the default branch of the switch.
 				int[] array = new int[SidebarItemsOperation.ItemsRunStatus.values().Length];
-				array[SidebarItemsOperation.ItemsRunStatus.gvx.ordinal()] = 5;
-				array[SidebarItemsOperation.ItemsRunStatus.gvv.ordinal()] = 3;
-				array[SidebarItemsOperation.ItemsRunStatus.gvu.ordinal()] = 2;
-				array[SidebarItemsOperation.ItemsRunStatus.gvt.ordinal()] = 1;
-				array[SidebarItemsOperation.ItemsRunStatus.gvw.ordinal()] = 4;
+				array[SidebarItemsOperation.ItemsRunStatus.NoItems.ordinal()] = 5;
+				array[SidebarItemsOperation.ItemsRunStatus.SingleItemError.ordinal()] = 5;
+				array[SidebarItemsOperation.ItemsRunStatus.AllItems.ordinal()] = 3;
+				array[SidebarItemsOperation.ItemsRunStatus.SingleItemSuccess.ordinal()] = 3;
+				array[SidebarItemsOperation.ItemsRunStatus.SomeItems.ordinal()] = 4;
 				result = runStatusMap = array;
 			}
 			return result;

@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			((Control)cLabel).setLayoutData(gridData);
 			cLabel.setBackground(color);
 			((Control)cLabel).setForeground(JUIUtil.getAppBackground());
-			cLabel.setImage(FabricImages.sendTeamsPostButton.getImage());
+			cLabel.setImage(FabricImages.PostUpdate.getImage());
 			cLabel.setText(JTextUtil.nullToEmpty(SideBarMessages.SuggestSendTeamsPostButton));
 			((Control)cLabel).setCursor(Display.getCurrent().getSystemCursor(21));
 			((Control)composite).setCursor(Display.getCurrent().getSystemCursor(21));
@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			gridLayout17.marginHeight = gridLayout17.marginWidth = gridLayout17.marginTop = gridLayout17.marginBottom = gridLayout17.verticalSpacing = gridLayout17.horizontalSpacing = 0;
 			composite2.setLayout(gridLayout17);
 			Label iconLabel = new Label(composite2, 0);
-			iconLabel.setImage(FabricImages.teamsPostIcon.getImage());
+			iconLabel.setImage(FabricImages.TeamsLogo16.getImage());
 			GridData gridData2 = new GridData(131072, 16777216, false, true);
 			((Control)iconLabel).setLayoutData(gridData2);
 			((Control)iconLabel).setForeground(new Color(Display.getCurrent(), 38, 185, 100));

@@ -8,15 +8,12 @@ namespace com.daltedor.sharepoint.sidebar.operations {
         }
 
         /// <summary>
-        /// Search, Person, Group and Document favorites are left out both when reading server links
-        /// and when collecting local items.
+        /// Document favorites are left out both when reading server links and when collecting
+        /// local items.
         /// </summary>
         private bool shouldBeSynced(com.daltedor.sharepoint.sidebar.favorites.IFavorite fav) {
             com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType type = fav.getType();
-            return type != com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.Search
-                && type != com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.Person
-                && type != com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.Group
-                && type != com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.Document;
+            return type != com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.Document;
         }
 
         /// <summary>
@@ -153,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
                 buffer.append("type=" + fav.getType().toName());
                 // DocumentLibrary is never written as a listType.
                 if (fav.getListType() != null && fav.getListType() != com.daltedor.contentlibrary.ContentLibraryListType.DocumentLibrary) {
-                    buffer.append("&listType=" + fav.getListType().toString());
+                    buffer.append("&listType=" + fav.getListType().ToString());
                 }
                 if (fav.isFollow()) {
                     buffer.append("&follow=" + (fav.ifFollowSubFolders() ? "recursive" : "default"));
@@ -175,7 +172,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
                 string url = originalUrl;
                 url = com.daltedor.common.JFileUtil.replaceOrAddQueryParam(url, typePatternR, "type=" + fav.getType().toName());
                 if (fav.getListType() != null && fav.getListType() != com.daltedor.contentlibrary.ContentLibraryListType.DocumentLibrary) {
-                    url = com.daltedor.common.JFileUtil.replaceOrAddQueryParam(url, listTypePatternR, "listType=" + fav.getListType().toString());
+                    url = com.daltedor.common.JFileUtil.replaceOrAddQueryParam(url, listTypePatternR, "listType=" + fav.getListType().ToString());
                 } else {
                     url = com.daltedor.common.JFileUtil.removeQueryParam(url, listTypePattern);
                 }
@@ -257,7 +254,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
             com.daltedor.contentlibrary.ContentLibraryListType[] types = com.daltedor.contentlibrary.ContentLibraryListType.getAllTypes();
             java.lang.StringBuilder expression = new java.lang.StringBuilder("listType=(");
             foreach (com.daltedor.contentlibrary.ContentLibraryListType type in types) {
-                expression.append(type.toString());
+                expression.append(type.ToString());
                 if (type != types[types.Length - 1]) {
                     expression.append("|");
                 }

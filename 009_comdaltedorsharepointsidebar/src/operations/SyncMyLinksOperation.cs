@@ -252,6 +252,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 		}
 
+		/// <summary>
+		/// The first '&amp;' of a URL that has no '?', where its query starts.
+		/// </summary>
+		protected internal static readonly Pattern queryStartPattern = Pattern.compile("(?<=^[^?&#]*)&");
+
 		protected internal static Pattern queryAndAmpersandPartPattern
 		{
 			get
@@ -301,6 +306,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			private ILocalSyncedItem _item;
 
 			private string _id;
+
+			internal RemoveLinkJob(SyncMyLinksOperation operation, bool noThrow, ILocalSyncedItem item, string id)
+				: base(noThrow)
+			{
+				this._operation = operation;
+				this._item = item;
+				this._id = id;
+			}
 
 			protected internal override void run()
 			{

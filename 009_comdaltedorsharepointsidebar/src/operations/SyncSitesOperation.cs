@@ -171,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			return false;
 		}
 
-		protected internal virtual ISiteConfiguration createSyncedItem(ContentLink link)
+		protected internal virtual ISiteConfiguration createSyncedSite(ContentLink link)
 		{
 			// replaceAll resets the matcher, so calling find first does not lose an occurrence.
 			// The flags are tested in the same order createNewLink writes them.

@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// -4097 is ~SyncSitesWithMyLinks.
 				mode &= -4097;
 			}
-			bool flag2 = SocialConfiguration.ShareLocations.isFalse();
+			bool flag2 = com.daltedor.configurations.SocialConfiguration.ShareLocations.isFalse();
 			if (flag2)
 			{
 				// -273 is ~SyncClients.
@@ -259,7 +259,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			SyncWithSocialServerOperation.Log.log(Level.SEVERE, "SyncWithSocialServerOperation : failed.", e);
 		}
 
-		public override bool onStart()
+		protected internal override bool onStart()
 		{
 			bool result;
 			if (this._mode == 0)

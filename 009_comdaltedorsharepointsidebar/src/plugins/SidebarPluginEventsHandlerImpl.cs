@@ -8,6 +8,11 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 	{
 		private static global::java.util.logging.Logger Log;
 
+		/// <summary>Loads the class (its static state) before a subclass is used.</summary>
+		protected internal static void hbc()
+		{
+		}
+
 		[global::System.Runtime.CompilerServices.SpecialName]
 		private static global::ikvm.@internal.CallerID callerId;
 

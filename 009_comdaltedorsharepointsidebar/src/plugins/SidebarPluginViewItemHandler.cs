@@ -2,7 +2,6 @@ using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.plugins.builtin;
 using com.daltedor.sharepoint.view;
 using org.eclipse.core.runtime;
-using com.daltedor.sharepoint.service;
 using ikvm.@internal;
 using com.daltedor.sharepoint.sidebar.plugins;
 using com.daltedor.contentlibrary;

@@ -14,7 +14,7 @@ namespace com.daltedor.sharepoint.@sidebar.plugins
 	/// <summary>
 	/// Listeners are combined with the Or call pattern declared on the interface.
 	/// </summary>
-	[ListenerContainer.CallPattern(pattern = ListenerContainer.eListenerPattern.__Enum.Or)]
+	[ListenerContainer.CallPattern(ListenerContainer.eListenerPattern.__Enum.Or)]
 	public interface SidebarTableEventsHandler
 	{
 		void onAfterTableRendered();

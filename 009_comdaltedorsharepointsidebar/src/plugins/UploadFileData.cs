@@ -86,6 +86,14 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 			UploadMethod = uploadeMethod;
 		}
 
+		/// <summary>
+		/// Uploads a file on disk under the given name; with removeSource the file is deleted when the data is disposed.
+		/// </summary>
+		public UploadFileData(java.io.File file, string name, bool removeSource, Obvaro.SDK.OverwriteAction overwriteAction, Obvaro.SDK.UploadMethod uploadMethod)
+			: this(com.daltedor.common.DnDFileProvider.createFromFile(file, name, "", removeSource), overwriteAction, uploadMethod)
+		{
+		}
+
 		static UploadFileData()
 		{
 			string name = Util.getClassFromTypeHandle(typeof(UploadFileData).TypeHandle).getName();
@@ -245,6 +253,9 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 		{
 			return false;
 		}
+
+		// The SDK interface takes the path as a property.
+		string Obvaro.SDK.IUploadFileData.LocalPath => get_LocalPath();
 
 		public virtual string get_LocalPath()
 		{

@@ -123,6 +123,17 @@ namespace com.daltedor.sharepoint.@sidebar.plugins
 			_contentType = c;
 		}
 
+		// The SDK interface takes these values as properties.
+		Folder IUploadItemContentLibraryData.DestinationFolder { get => get_DestinationFolder(); set => set_DestinationFolder(value); }
+
+		Document IUploadItemContentLibraryData.Document { get => get_Document(); set => set_Document(value); }
+
+		ContentType IUploadItemContentLibraryData.ContentType { get => get_ContentType(); set => set_ContentType(value); }
+
+		ContentNode[] IUploadItemContentLibraryData.UploadConflicts => get_UploadConflicts();
+
+		bool IUploadItemContentLibraryData.Exists => get_Exists();
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 135, 97, 67, 116, 130, 104, 125, 157, 127, 10 })]
 		private void fetchItem(bool refresh)

@@ -173,7 +173,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
         private com.daltedor.sharepoint.sidebar.SideBarViewPart getViewPart()
         {
-            return base.propertiesFormModel.getParentCollection().getUIOperationContext().getViewPart();
+            return base._owner.getParentCollection().getUIOperationContext().getViewPart();
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
         private void addFileName(string fullUrl, string fileName, bool isEditMode)
         {
             string extension = com.daltedor.common.JFileUtil.getFileExtension(fileName);
-            global::org.eclipse.swt.graphics.Image fileIcon = com.daltedor.common.FabricImages.FabricImageType.FILE_TYPE_16.getImage(extension);
+            global::org.eclipse.swt.graphics.Image fileIcon = com.daltedor.common.FabricImages.FabricImageType.Filetype.getImage(extension);
             global::org.eclipse.swt.widgets.TableItem item = new global::org.eclipse.swt.widgets.TableItem(_table, global::org.eclipse.swt.SWT.NONE);
             item.setImage(0, fileIcon);
             item.setText(1, fileName);
@@ -394,7 +394,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             }
             else
             {
-                new com.daltedor.sharepoint.sidebar.operations.RefreshOperation(viewPart, com.daltedor.sharepoint.sidebar.pane.RefreshLevel.LIST_ITEM).start();
+                new com.daltedor.sharepoint.sidebar.operations.RefreshOperation(viewPart, com.daltedor.sharepoint.sidebar.RefreshLevel.LIST_ITEM).start();
             }
         }
 
@@ -1065,7 +1065,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
             public override com.daltedor.sharepoint.view.ViewItem getOwner()
             {
-                return attachmentsPropertyDescriptor.propertiesFormModel.getParentCollection().getItem();
+                return attachmentsPropertyDescriptor._owner.getParentCollection().getItem();
             }
 
             public override bool forceOpenLocally()

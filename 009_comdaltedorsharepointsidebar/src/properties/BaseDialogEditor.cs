@@ -10,6 +10,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 {
 	public abstract class BaseDialogEditor : DialogCellEditor
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hek()
+		{
+		}
+
 		/// <summary>
 		/// JFace builds the control inside the base constructor, so createButton has already set
 		/// _button here, but _owner is still null while the overrides run.

@@ -16,6 +16,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	/// </summary>
 	public class ChoiceDialog : PropertyDialog
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hev()
+		{
+		}
+
 		private readonly ChoiceFieldDefinition _desc;
 		private string _value;
 		private Button[] _buttons;

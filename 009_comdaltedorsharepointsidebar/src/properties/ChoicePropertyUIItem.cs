@@ -5,7 +5,6 @@ namespace com.daltedor.sharepoint.sidebar.properties
     using global::com.daltedor.contentlibrary;
     using global::com.daltedor.contentlibrary.metadata;
     using global::com.daltedor.sharepoint.sidebar;
-    using global::com.daltedor.sharepoint.sidebar.configration;
     using global::com.daltedor.sharepoint.sidebar.extensions;
     using global::com.daltedor.utils;
     using global::java.util;

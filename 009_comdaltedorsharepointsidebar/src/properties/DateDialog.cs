@@ -147,7 +147,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             public override void dateError()
             {
                 // Shows today's date in the expected format as an example of valid input.
-                JUIUtil.openErrorMessageBox(_dialog.hnf, JTextUtil.format(PropertyMessages.DateTimeWrongFormat, _dialog.GetFormatter().format(new Date())), _dialog.getShell());
+                JUIUtil.openErrorMessageBox(_dialog.groupName, JTextUtil.format(PropertyMessages.DateTimeWrongFormat, _dialog.GetFormatter().format(new Date())), _dialog.getShell());
             }
 
             internal DateErrorListener(DateDialog dd)

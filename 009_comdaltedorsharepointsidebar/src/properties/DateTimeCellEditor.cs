@@ -332,7 +332,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				this._editor = dtce;
 			}
 
-			protected override bool useAsyncInvoke()
+			protected internal override bool useAsyncInvoke()
 			{
 				return true;
 			}
@@ -353,7 +353,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				}
 			}
 
-			protected override void handleFocusLost(FocusEvent e)
+			protected internal override void handleFocusLost(FocusEvent e)
 			{
 				if (JUIUtil.isWidgetParent(this._editor._calendarCombo, e.widget))
 				{
@@ -420,7 +420,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				this._editor = dtce;
 			}
 
-			protected override bool useAsyncInvoke()
+			protected internal override bool useAsyncInvoke()
 			{
 				return true;
 			}
@@ -438,7 +438,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				}
 			}
 
-			protected override void handleFocusLost(FocusEvent e)
+			protected internal override void handleFocusLost(FocusEvent e)
 			{
 				if (e.widget == this._editor._halfHrCombo)
 				{

@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override CellEditor createPropertyEditorImpl(Composite parent)
 		{
-			DateTimeCellEditor dateTimeCellEditor = new DateTimeCellEditor(this.getOwner().getSideBarViewPart().getDialogsShell(), parent, 8, getDisplayName(), _isDateOnly, getValidator());
+			DateTimeCellEditor dateTimeCellEditor = new DateTimeCellEditor(this.getOwner(), parent, 8, getDisplayName(), _isDateOnly, getValidator());
 			if (getValidator() != null)
 			{
 				dateTimeCellEditor.setValidator(getValidator());

@@ -6,6 +6,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 {
 	public class DialogChoiceUIItem : ChoicePropertyUIItem
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hhg()
+		{
+		}
+
 		/// <summary>
 		/// Marker wrappers with index int.MinValue or int.MaxValue, which are unlikely to match a
 		/// real choice index.

@@ -12,6 +12,11 @@ namespace com.daltedor.sharepoint.sidebar.properties {
 	/// kept as a string.
 	/// </summary>
 	public class DropDownPropertyUIItem : ChoicePropertyUIItem {
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hhr()
+		{
+		}
+
 
 		internal static bool s_assertionsDisabled = !ClassLiteral<DropDownPropertyUIItem>.Value
 			.desiredAssertionStatus();

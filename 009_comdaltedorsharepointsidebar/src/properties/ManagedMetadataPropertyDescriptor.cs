@@ -65,7 +65,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override CellEditor createPropertyEditorImpl(Composite parent)
 		{
-			TermStoreCellEditor editor = new TermStoreCellEditor((ManagedMetadataUIItem)this.owner, parent, SWT.READ_ONLY, this.getDisplayName(), _desc);
+			TermStoreCellEditor editor = new TermStoreCellEditor((ManagedMetadataUIItem)this._owner, parent, SWT.READ_ONLY, this.getDisplayName(), _desc);
 			if (getValidator() != null) {
 				editor.setValidator(getValidator());
 			}
@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		public static Control createTagLinkHelper(Composite parent, string displayName, java.lang.Runnable linkListener)
 		{
 			// The tooltip names the collage tab the search opens in.
-			string tagTooltip = JTextUtil.format(Messages.SearchCollageTopic, new object[] { CollageTab.getCollageTabName() });
+			string tagTooltip = JTextUtil.format(com.daltedor.sharepoint.sidebar.controls.Messages.SearchCollageTopic, new object[] { CollageTab.getCollageTabName() });
 			return JUIUtil.createLink(parent, displayName, tagTooltip, linkListener);
 		}
 

@@ -71,6 +71,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// <summary>
 		/// To create a set of props, supply this constructor with all the view items
 		/// </summary>
+		public MultiViewItemsProperties(java.util.List viewItems) : this(viewItems, null)
+		{
+		}
+
 		public MultiViewItemsProperties(java.util.List viewItems, Predicate filter)
 		{
 			// _viewItems keeps the same order as _viewItemsProps, so index 0 refers to the same
@@ -229,7 +233,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// If no item has the field, isOneValOverAll stays 1 and val stays null.
 				if (isOneValOverAll != 0)
 					{
-					descriptor.setState(FieldPropertyDescriptor.MultiState.NOT_NULL_SAME);
+					descriptor.setState(FieldPropertyDescriptor.MultiState.SingleValue);
 					}
 				else
 					{
@@ -238,7 +242,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 					// Items lacking the field count as true.
 					bool allHaveTheField = JColl.areAll(_viewItemsProps, new HasValuePredicate(this, name));
 
-					descriptor.setState(allHaveTheField ? FieldPropertyDescriptor.MultiState.NULL_MIXED : FieldPropertyDescriptor.MultiState.NOT_NULL_MIXED);
+					descriptor.setState(allHaveTheField ? FieldPropertyDescriptor.MultiState.MultiWithEmpty : FieldPropertyDescriptor.MultiState.MultiValues);
 					}
 				}
 			return val;

@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 // fields open it from the field's current value.
                 if (this._owner.isMultiValue())
                 {
-                    defaultValue = this._owner.getEmptyValue();
+                    defaultValue = (PersonOrGroupValue)this._owner.getEmptyValue();
                 }
                 else
                 {

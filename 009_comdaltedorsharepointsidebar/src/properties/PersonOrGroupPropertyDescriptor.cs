@@ -7,12 +7,10 @@ using com.daltedor.common.ui.widgets;
 using com.daltedor.configurations;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.sharepoint.sidebar.common;
 using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.properties.form;
 using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.utils.ui.controls;
 
 using org.eclipse.jface.viewers;
 using org.eclipse.swt;
@@ -53,7 +51,7 @@ public class PersonOrGroupPropertyDescriptor : FieldPropertyDescriptor {
 		// an account name.
 		if (view.getModel().getMode().isReadOnly() &&
 			UserProfileHelper.isSocialServerCached() &&
-			SocialConfiguration.EnableSocialTab.isTrue() &&
+			com.daltedor.configurations.SocialConfiguration.EnableSocialTab.isTrue() &&
 			(JTextUtil.notEmpty(userInfo.getEmail()) ||
 			UserProfileHelper.fromSocialSite(userInfo) && JTextUtil.notEmpty(userInfo.getAccountName()))) {
 			personLinkListener = new implRunnable(this, view, userInfo);
@@ -70,7 +68,7 @@ public class PersonOrGroupPropertyDescriptor : FieldPropertyDescriptor {
 	}
 
 	protected internal override CellEditor createPropertyEditorImpl(Composite parent) {
-		PersonOrGroupCellEditor editor = new PersonOrGroupCellEditor(getFieldInfo().isMultiValued(), parent, SWT.NONE, getDisplayName(), getFieldInfo().isBar());
+		PersonOrGroupCellEditor editor = new PersonOrGroupCellEditor(getOwner(), parent, SWT.NONE, getDisplayName(), getField());
 		if (getValidator() != null) {
 			editor.setValidator(getValidator());
 		}

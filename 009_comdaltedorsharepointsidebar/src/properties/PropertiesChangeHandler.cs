@@ -425,7 +425,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		private void checkInDocument(java.util.Collection itemsToCheckIn)
 		{
-			new CheckInOperation(_sidebar, _sidebar.getCurrentLocation(), (ViewItem[]) itemsToCheckIn.toArray(new ViewItem[0]), CheckInOperation.CheckinDialogBehavior.JUST_CHECKIN).start();
+			new CheckInOperation(_sidebar, _sidebar.getCurrentLocation(), ViewItem.toDocuments((ViewItem[]) itemsToCheckIn.toArray(new ViewItem[0])), CheckInOperation.CheckinDialogBehavior.JUST_CHECKIN).start();
 		}
 
 		/// <returns> false to cancel current operation. </returns>

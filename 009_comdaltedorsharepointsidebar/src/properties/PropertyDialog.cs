@@ -65,6 +65,14 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 		}
 
+		protected internal PropertyDialog(Shell parent, string propertyName, bool dockedGroup, IValidator validator) : this(parent, propertyName, dockedGroup, validator, true, false)
+		{
+		}
+
+		protected internal PropertyDialog(Shell parent, string propertyName, bool dockedGroup, IValidator validator, bool scrolled) : this(parent, propertyName, dockedGroup, validator, scrolled, false)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]{159, 127, 162, 104, 108, 113, 159, 2, 130})]
 		protected internal override void configureShell(Shell shell)

@@ -4,7 +4,6 @@ namespace com.daltedor.sharepoint.sidebar.properties {
     using System.Runtime.CompilerServices;
     using global::com.daltedor.contentlibrary.metadata;
     using global::com.daltedor.utils;
-    using global::com.daltedor.sharepoint.sidebar.util;
     
     
     public partial class PropertyUIItemFactory : global::java.lang.Object {

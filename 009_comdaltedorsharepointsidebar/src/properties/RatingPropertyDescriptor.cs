@@ -26,8 +26,8 @@ namespace com.daltedor.sharepoint.sidebar.properties {
                 base(owner) {
             // Social data may be absent, for example for items without ratings, so a null result
             // leaves the provider null instead of failing.
-            global::com.daltedor.contentlibrary.RatedSocialData socialData = this._field.getItem().getRatedSocialData();
-            this._ratingProvider = ((((object)socialData) == null) ? default(global::com.daltedor.sharepoint.sidebar.toolkit.IRatingProvider) : new global::com.daltedor.sharepoint.sidebar.toolkit.DocumentRatingProvider(this._field.getItem(), socialData));
+            global::com.daltedor.contentlibrary.RatedSocialData socialData = this._owner.getItem().getRatedSocialData();
+            this._ratingProvider = ((((object)socialData) == null) ? default(global::com.daltedor.sharepoint.sidebar.toolkit.IRatingProvider) : new global::com.daltedor.sharepoint.sidebar.DocumentRatingProvider(this._owner.getItem(), socialData));
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(15)]
-        public override string getDisplayName(com.daltedor.sharepoint.sidebar.util.ValueFormatter formatter) {
+        public override string getDisplayName(com.daltedor.sharepoint.sidebar.properties.ValueFormatter formatter) {
             return formatter.getRatingDisplayName(this);
         }
         

@@ -165,7 +165,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             PropertyChangedEvent e = new PropertyChangedEvent(
                 getItem(),
                 _fieldDefinition,
-                PropertyChangedEventType.NAME,
+                PropertyChangedEventType.ItemNameChanged,
                 value);
             
             fireEvent(e);

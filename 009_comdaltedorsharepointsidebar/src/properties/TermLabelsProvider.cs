@@ -10,6 +10,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 {
   public class TermLabelsProvider : BaseTermLabelProvider
   {
+    private readonly ITermsProvider _termsProvider;
+    private readonly java.lang.Boolean _isPathRendered;
+
     [LineNumberTable(new byte[] {159, 139, 162, 137, 104, 104})]
     [MethodImpl(MethodImplOptions.NoInlining)]
     public TermLabelsProvider(ITermsProvider provider, java.lang.Boolean isPathRendered)
@@ -28,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
     [LineNumberTable(new byte[] {159, 134, 130, 176, 238, 77, 103})]
     [MethodImpl(MethodImplOptions.NoInlining)]
     [Signature("(Ljava/lang/String;Lcom/daltedor/sharepoint/sidebar/toolkit/ISuggestedLabelsProvider$Callback<Lcom/daltedor/contentlibrary/metadata/ITerm;>;)[Lcom/daltedor/contentlibrary/metadata/ITerm;")]
-    public virtual ITerm[] getStartWithLabels(String labelForSearch, ISuggestedLabelsProvider.Callback cb)
+    public override object[] getStartWithLabels(String labelForSearch, ISuggestedLabelsProvider.Callback cb)
     {
       // Returns whatever the terms provider already holds for this prefix without waiting for the
       // server, so the caller can show suggestions at once; the server result arrives later
@@ -42,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
     [LineNumberTable(new byte[] {159, 128, 66, 176, 237, 69, 135})]
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public virtual ITerm[] getMatchLabels(String label)
+    public override object[] getMatchLabels(String label)
     {
       // Same pattern as getStartWithLabels but with mode 0 and no callback: the caller only gets
       // the terms the provider holds now.

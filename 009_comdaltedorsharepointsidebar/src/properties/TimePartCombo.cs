@@ -16,6 +16,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	/// </summary>
 	public abstract class TimePartCombo:TableCombo
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hrv()
+		{
+		}
+
 		
 		public const int MINUTE = 0;
 		

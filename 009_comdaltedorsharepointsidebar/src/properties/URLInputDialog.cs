@@ -24,6 +24,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	/// </summary>
 	public class URLInputDialog : PropertyDialog
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hsb()
+		{
+		}
+
         public URLInputDialog(Shell parentShell, string initialValue, string dialogTitle, URLFieldDefinition description, IInputValidator validator, com.daltedor.utils.validation.IValidator valueValidator, bool isURLLengthLimited)
             : base(parentShell, dialogTitle, false, valueValidator, false)
             {

@@ -12,6 +12,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	[global::IKVM.Attributes.SourceFile("URLPropertyDescriptor.java")]
 	public class URLPropertyDescriptor : global::com.daltedor.sharepoint.sidebar.properties.FieldPropertyDescriptor
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void hsg()
+		{
+		}
+
 		
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Final)]
 		private static readonly global::java.util.logging.Logger Log;
@@ -67,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			global::com.daltedor.sharepoint.sidebar.properties.URLCellEditor.ensureInitialized();
 			// The display name is passed as the property name the editor hands to its input
 			// dialog.
-			global::com.daltedor.sharepoint.sidebar.properties.URLCellEditor uRLCellEditor = new global::com.daltedor.sharepoint.sidebar.properties.URLCellEditor(this.hhs, parent, this.getDisplayName(), this._description);
+			global::com.daltedor.sharepoint.sidebar.properties.URLCellEditor uRLCellEditor = new global::com.daltedor.sharepoint.sidebar.properties.URLCellEditor(this._owner, parent, this.getDisplayName(), this._description);
 			// The validator is copied only when one is set. Otherwise the editor's own remains.
 			if (this.getValidator() != null)
 			{

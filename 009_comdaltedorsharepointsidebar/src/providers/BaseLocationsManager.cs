@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.providers
 			}
 			// Listeners are registered even if initialization failed, so a later configuration
 			// change can retry it.
-			SidebarModelsManager.Instance.addListener(this);
+			SidebarModelsManager.Dispatcher.addListener(this);
 			ExtensionsHelper.getConfigurationProvider().addChangeListener(new PropertyChangeListenerAnonymousInnerClassHelper(this));
 			SocialConfiguration.addHandler(new SettingChangeListenerAnonymousInnerClassHelper(this));
 		}

@@ -144,10 +144,10 @@ namespace com.daltedor.sharepoint.sidebar.providers
     {
       if (element is ContentSite)
       {
-        return FabricImages.DocumentLibrary.getImage();
+        return FabricImages.DocLibraryLink.getImage();
       }
 
-      return FabricImages.LOCATION_3232.getImage();
+      return FabricImages.LocationDot.getImage();
     }
 
     protected internal override ViewerFilter getListFilter(ISiteConfiguration root)

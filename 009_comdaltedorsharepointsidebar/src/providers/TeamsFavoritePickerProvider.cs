@@ -96,7 +96,7 @@ namespace com.daltedor.sharepoint.sidebar.providers
                 return (element as BaseViewItem).getImage(ImgType.IMG_16X16);
             }
             // Elements that are not view items fall back to the generic group icon.
-            return FabricImages.OFFICE365_GROUP24.getImage();
+            return FabricImages.Group.getImage();
         }
         
         

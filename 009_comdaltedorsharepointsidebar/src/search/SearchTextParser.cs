@@ -380,7 +380,7 @@ namespace com.daltedor.sharepoint.sidebar.search {
             com.daltedor.settings.IProvisionedListIterator provisionedListIterator = ((com.daltedor.settings.ProvisionedList)com.daltedor.contentlibrary.search.ProvisionedSearchColumns.getInstance(false)).getIterator();
             while (provisionedListIterator.moveNext()) {
                 com.daltedor.contentlibrary.search.ProvisionedSearchColumn provisionedSearchColumn = (com.daltedor.contentlibrary.search.ProvisionedSearchColumn)provisionedListIterator.getCurrent();
-                com.daltedor.sharepoint.view.ListColumn column = new com.daltedor.sharepoint.view.ListColumn(((com.daltedor.settings.ProvisionedItem)provisionedSearchColumn).getName(), provisionedSearchColumn.getSiteColumnNames(), provisionedSearchColumn.getDisplayName(), provisionedSearchColumn.getDescription(), true, false);
+                com.daltedor.sharepoint.view.ListColumn column = new com.daltedor.sharepoint.view.ListColumn(((com.daltedor.settings.ProvisionedItem)provisionedSearchColumn).getName(), provisionedSearchColumn.getSiteColumnNames(), provisionedSearchColumn.getDisplayName(), provisionedSearchColumn.getDescription(), true, false, null, false, false);
                 column.setOptional(true);
                 ((java.util.List)arrayList).add(column);
             }

@@ -170,7 +170,7 @@ namespace com.daltedor.sharepoint.sidebar.search
             return builder.ToString();
         }
 
-        protected override void disposeInternal()
+        protected internal override void disposeInternal()
         {
             JUIUtil.safeDispose(_snippetPanelHolder);
         }

@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.search
 
         #region Constructor
         public SiteSearchScope(ISiteConfiguration curConfig, ContentSite site, SearchScope.Type type)
-            : base(curConfig, (SearchScope.Type)JTextUtil.valOrDefault(type, SearchScope.Type.workspace))
+            : base(curConfig, (SearchScope.Type)JTextUtil.valOrDefault(type, SearchScope.Type.SiteSearch))
         {
             // A null site leaves _site null, and the location name then comes from the
             // configuration's friendly name.

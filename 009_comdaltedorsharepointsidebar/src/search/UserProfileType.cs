@@ -125,6 +125,18 @@ namespace com.daltedor.sharepoint.sidebar.search
             }
         }
 
+        // The types under the names the people views use (the recent view under its compiled name).
+        public static UserProfileType SEARCH => _search;
+        public static UserProfileType SuggestedColleague => _suggested;
+        public static UserProfileType __nc95d9e615a971dfc20f3f201 => _recent;
+        public static UserProfileType RECENT => _recent;
+        public static UserProfileType SUGGESTED => _suggested;
+        /// <summary>The names the cards use: recent and suggested cards, the sidebar's selected person (the integrated card) and the full card.</summary>
+        public static UserProfileType RECENT_TAG => _recent;
+        public static UserProfileType SUGGESTED_TAG => _suggested;
+        public static UserProfileType SELECTION => _integrated;
+        public static UserProfileType PEOPLE_TAG => _full;
+
         /// <summary>
         /// Mirrors the constants for .NET code; each member's value equals the ordinal of the
         /// constant with the same name.

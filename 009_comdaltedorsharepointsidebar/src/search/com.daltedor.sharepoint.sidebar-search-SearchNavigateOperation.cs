@@ -23,6 +23,49 @@ namespace com.daltedor.sharepoint.sidebar.search
 		{
 		}
 
+		public SearchNavigateOperation(SideBarViewPart sidebar, ContentNode location, String searchQuery, IProperties extraScope, bool useEnterpriseSearch) :
+			this(sidebar, location, null, searchQuery, extraScope, useEnterpriseSearch)
+		{
+		}
+
+		/// <summary>
+		/// Searches location, which is a folder, a library or a site; without a location the site
+		/// of config is connected first.
+		/// </summary>
+		public SearchNavigateOperation(SideBarViewPart sidebar, ContentNode location, ISiteConfiguration config, String searchQuery, IProperties extraScope, bool useEnterpriseSearch) :
+			base(sidebar, getName(sidebar, location))
+		{
+			_searchLocation = location;
+			_config = config;
+			_searchQuery = searchQuery;
+			_extraScope = extraScope;
+			_useEnterpriseSearch = useEnterpriseSearch;
+		}
+
+		/// <summary>
+		/// The search results item: a query over the library, folder or site searched.
+		/// </summary>
+		private com.daltedor.sharepoint.view.ViewItem getViewItem(SideBarViewPart sidebar, String searchQuery, bool useEnterpriseSearch)
+		{
+			ContentNode location = _searchLocation;
+			ISiteConfiguration config = _config != null ? _config : sidebar.getCurrentSiteConfiguration();
+			if (location == null)
+			{
+				location = SiteHelper.connect(config);
+			}
+			ContentSite site = location is ContentSite ? (ContentSite)location : location.getSite();
+			ContentQuery query = getQuery(site, config, searchQuery, useEnterpriseSearch);
+			if (location is ContentLibrary)
+			{
+				return new com.daltedor.sharepoint.view.QueryLibraryItem(new QueryLibrary((ContentLibrary)location, query), config);
+			}
+			if (location is Folder)
+			{
+				return new com.daltedor.sharepoint.view.QueryFolderItem(new QueryFolder((Folder)location, query), config);
+			}
+			return new com.daltedor.sharepoint.view.QuerySiteItem(new QuerySite(site, query), config);
+		}
+
 		/// <summary>
 		/// An empty scope gives an empty bag, so no scope filter is added.
 		/// </summary>

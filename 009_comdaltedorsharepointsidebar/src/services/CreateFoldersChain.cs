@@ -161,7 +161,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 					{
 						// Use the exception message when it is present, else the formatted
 						// incomplete-upload message naming the folder.
-						string text5 = (!global::com.daltedor.common.JTextUtil.notEmpty(global::java.lang.Throwable.instancehelper_getMessage(exception))) ? global::com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.services.SideBarMessages.FolderUploadIncomplete, text2) : global::java.lang.Throwable.instancehelper_getMessage(exception);
+						string text5 = (!global::com.daltedor.common.JTextUtil.notEmpty(global::java.lang.Throwable.instancehelper_getMessage(exception))) ? global::com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.FolderUploadIncomplete, text2) : global::java.lang.Throwable.instancehelper_getMessage(exception);
 						string message = text5;
 						string folderName = text2;
 						throw new global::com.daltedor.sharepoint.sidebar.services.UploadOperationFailedException(message, folderName);

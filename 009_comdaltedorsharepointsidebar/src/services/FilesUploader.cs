@@ -846,7 +846,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 
 			/// <exception cref="T:java.lang.Throwable"/>
 			[Throws(new string[] { "java.lang.Throwable" })]
-			protected override void run()
+			protected internal override void run()
 			{
 				ContentInputStream input = null;
 				try

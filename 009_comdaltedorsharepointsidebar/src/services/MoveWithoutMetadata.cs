@@ -1,6 +1,5 @@
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.plugins;
-using com.daltedor.sharepoint.utilities;
 using com.daltedor.sharepoint.view;
 
 using Obvaro.SDK;

@@ -316,6 +316,19 @@ namespace com.daltedor.sharepoint.sidebar.services
 			}
 		}
 
+		// Names the compiled callers use for the callouts above (tree view intro, tree view
+		// favorites, sort, teams and plain mail header mapping, teams new).
+		public static NotificationsFactory iou => _treeViewIntroCallout;
+		public static NotificationsFactory iox => _treeViewFavoritesCallout;
+		public static NotificationsFactory ioy => _sortCallout;
+		public static NotificationsFactory ipb => _teamsAutoMailHeaderMappingCallout;
+		public static NotificationsFactory ipd => _teamsNewCallout;
+		public static NotificationsFactory __nc518845ca4d5034b427fa92c => _autoEmailHeaderMappingCallout;
+
+		// A general callout the callers show under this name.
+		private static readonly NotificationsFactory _instanceCallout = new NotificationsFactory("INSTANCE", 10);
+		public static NotificationsFactory INSTANCE => _instanceCallout;
+
 		/// <summary>
 		/// Plain .NET mirror of the constants; its member order must match the ordinals.
 		/// </summary>

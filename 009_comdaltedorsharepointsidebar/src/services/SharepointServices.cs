@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.listeners;
 
 using System.Text;
 using System.IO;
@@ -11,10 +10,8 @@ using com.daltedor.common;
 using Obvaro.SDK;
 using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.services;
-using com.daltedor.contentlibrary.schema;
 using com.daltedor.utils;
 using System.Security.Cryptography.X509Certificates;
-using Obvaro.SDK.DAL;
 using com.daltedor.configurations;
 
 using com.daltedor.common.collections;
@@ -25,6 +22,7 @@ using java.util.logging;
 using ikvm.@internal;
 using IKVM.Attributes;
 using org.eclipse.core.runtime;
+using Document = com.daltedor.contentlibrary.Document;
 
 namespace com.daltedor.sharepoint.sidebar.services
 {
@@ -61,6 +59,12 @@ namespace com.daltedor.sharepoint.sidebar.services
             public static CheckInAction MinorVersion { [HideFromJava] get => minorVersion; }
             public static CheckInAction MajorVersion { [HideFromJava] get => majorVersion; }
             public static CheckInAction OverwriteVersion { [HideFromJava] get => overwriteVersion; }
+            // Names the compiled callers use for MinorVersion and OverwriteVersion.
+            public static CheckInAction ipt { [HideFromJava] get => minorVersion; }
+            public static CheckInAction ipv { [HideFromJava] get => overwriteVersion; }
+            public static CheckInAction MinorCheckIn { [HideFromJava] get => minorVersion; }
+            public static CheckInAction MajorCheckIn { [HideFromJava] get => majorVersion; }
+            public static CheckInAction OverwriteCheckIn { [HideFromJava] get => overwriteVersion; }
         };
         #endregion
         private static Logger Log = Logger.getLogger(ClassLiteral<SharepointServices>.Value.getName());
@@ -164,7 +168,7 @@ namespace com.daltedor.sharepoint.sidebar.services
             }
             catch (ContentLibraryException e)
             {
-                String message = e.getMessage();
+                String message = java.lang.Throwable.instancehelper_getMessage(e);
                 // Only the message of the content library error is kept.
                 throw new ServiceOperationFailedException(message);
             }
@@ -987,7 +991,7 @@ namespace com.daltedor.sharepoint.sidebar.services
                 this.itemSize = itemSize;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 // The job passes its own monitor, so progress reports go to the child job.
                 internalDownloadFile(library, downloadUrl, targetPath, itemSize, getMonitor());

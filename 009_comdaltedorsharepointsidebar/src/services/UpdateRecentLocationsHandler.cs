@@ -4,7 +4,6 @@ using com.daltedor.social;
 using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.plugins;
 using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.sidebar.util;
 using com.daltedor.sharepoint.view;
 using Obvaro.SDK;
 using IKVM.Attributes;

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using com.daltedor.common;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.sidebar.metadata;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.plugins;
 using com.daltedor.sharepoint.view;

@@ -245,9 +245,9 @@ namespace com.daltedor.sharepoint.sidebar.social
 					}
 				}
 			}
-			catch (cli.Exception ex)
+			catch (System.Exception ex)
 			{
-				Log.log(Level.SEVERE, new StringBuilder().append("Wrong JSON Format: '").append(jsonStr).append("'. All teams and channels will be shown in Favorites.").toString(), mapException(ex));
+				Log.log(Level.SEVERE, new StringBuilder().append("Wrong JSON Format: '").append(jsonStr).append("'. All teams and channels will be shown in Favorites.").toString(), ex);
 			}
 			createDefaultCache(true);
 		}
@@ -566,7 +566,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 				.addQueryParam("serviceName=teams")
 				.addQueryParam("threadId", channelId)
 				.addQueryParam("groupId", teamId);
-			return uriQueryBuilder.toString();
+			return uriQueryBuilder.ToString();
 		}
 
 		internal static CallerID getCallerID()

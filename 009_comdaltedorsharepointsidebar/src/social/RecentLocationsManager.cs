@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.social
                 this.manager = rlm;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 // Creates the timer if a server change arrives before the sidebar starts; it does
                 // nothing if the timer already exists.

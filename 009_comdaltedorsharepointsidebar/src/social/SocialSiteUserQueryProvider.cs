@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 		[LineNumberTable(88)]
 		public virtual UserProfileQuery createProfileSearchResolver()
 		{
-			return createProfileResolver(UserProfilesCache.ProfileResolveLevel.SEARCH, false);
+			return createProfileResolver(UserProfilesCache.ProfileResolveLevel.Search, false);
 		}
 
 		[LineNumberTable(new byte[] { 159, 135, 66, 137 })]
@@ -148,7 +148,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 				for (int i = 0; i < num; i++)
 				{
 					UserProfile userProfile = array2[i];
-					UserProfile2 userProfile2 = cache.addUserProfile(userProfile, UserProfilesCache.ProfileResolveLevel.SEARCH);
+					UserProfile2 userProfile2 = cache.addUserProfile(userProfile, UserProfilesCache.ProfileResolveLevel.Search);
 					@operator.addProfile(userProfile2);
 				}
 				// After the search, colleagues are refetched only when refresh was asked for and
@@ -328,10 +328,10 @@ namespace com.daltedor.sharepoint.sidebar.social
 				string[] array3 = (string[])(object)arrayList.toArray(new string[0]);
 				string[] array4 = (string[])(object)arrayList2.toArray(new string[0]);
 				global::java.util.Collection collection;
-				// FULL always takes the full path. BASIC takes it only when refreshing; every
-				// other case uses the lighter search resolve. For example, BASIC with refresh
+				// Full always takes the full path. Status takes it only when refreshing; every
+				// other case uses the lighter search resolve. For example, Status with refresh
 				// false goes to searchResolve.
-				if (level == UserProfilesCache.ProfileResolveLevel.FULL || (level == UserProfilesCache.ProfileResolveLevel.BASIC && refresh))
+				if (level == UserProfilesCache.ProfileResolveLevel.Full || (level == UserProfilesCache.ProfileResolveLevel.Status && refresh))
 				{
 					collection = cache.fullResolve(array3, array4, level, refresh);
 				}

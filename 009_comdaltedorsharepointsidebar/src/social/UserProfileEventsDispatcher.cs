@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 			{
 				// Every event sent from here is of type UPDATED and carries the profile given when
 				// it was queued.
-				dispatcher.fireEvent(new ProfileUpdateEvent(ProfileEventType.UPDATED, profile));
+				dispatcher.fireEvent(new ProfileUpdateEvent(ProfileEventType.Update, profile));
 			}
 		}
 	}

@@ -24,7 +24,26 @@ namespace com.daltedor.sharepoint.sidebar.social
             CachedSameHost,
             None,
             RefreshOnError,
-            UserRefresh
+            UserRefresh,
+            iuf = OnlyCached,
+            iug = CachedSameHost,
+            iuh = None,
+            iui = RefreshOnError,
+            iuj = UserRefresh,
+            // Every cached level refreshed: the user-requested refresh.
+            All = UserRefresh,
+            // Connect when nothing is cached, keep a cached failure (the mail links and folder checks).
+            FromSiteOnly = None,
+            CACHE_REFRESH_LEVEL_USER_TREE_CAHCE = None,
+            // Retry a cached failure (the access checks and the location pickers).
+            REFRESH_CACHE_UNTIL_MAX_RETRIES = RefreshOnError,
+            OnContentSiteLevel = RefreshOnError,
+            // The location managers: a retry after an error drops the failed entry, otherwise the cached one is reused.
+            Full = RefreshOnError,
+            IfNotUpdatedRecently = None,
+            // The external tabs: a user refresh looks the social site up again, other refreshes use the cache.
+            SITE_LOOKUP = UserRefresh,
+            SOFT = None
         }
 
         public const string UserRefreshKey = "com.daltedor.sharepoint.social.UserRefresh";
@@ -74,7 +93,7 @@ namespace com.daltedor.sharepoint.sidebar.social
             Image loadingImage;
 
 
-            protected override void run()
+            protected internal override void run()
             {
                 Image temp = createPicture(downloader, width, height);
                 JUIUtil.asyncExec(new RunnableImpl(this, targetControl, temp, loadingImage));
@@ -266,7 +285,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 
             public string getMySiteUrl(UserProfile2 profile)
             {
-                if (SocialConfiguration.ShowMySite.isFalse())
+                if (com.daltedor.configurations.SocialConfiguration.ShowMySite.isFalse())
                 {
                     return null;
                 }
@@ -1040,7 +1059,7 @@ namespace com.daltedor.sharepoint.sidebar.social
                 this.newProfile = newProfile;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 UserProfilesCache cache = getSocialServerCache();
                 if (null != cache)
@@ -1105,7 +1124,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 
         private static bool needsColleaguesManager()
         {
-            return SocialConfiguration.EnablePeopleViews.isTrue() || SocialProvider.SHOW_REPORTTOS.isTrue();
+            return com.daltedor.configurations.SocialConfiguration.EnablePeopleViews.isTrue() || SocialProvider.SHOW_REPORTTOS.isTrue();
         }
 
         private class Job : SecondJob
@@ -1115,7 +1134,7 @@ namespace com.daltedor.sharepoint.sidebar.social
             {
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 getMySiteUrl();
             }
@@ -1169,7 +1188,7 @@ namespace com.daltedor.sharepoint.sidebar.social
                 this.newProfile = newProfile;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 UserProfilesCache cache = _cachedProfiles.getCacheForServer(siteConfig, silent, UserProfileHelper.CacheRefreshLevel.None, false);
                 if (null != cache && null != cache.getSite())
@@ -1219,7 +1238,7 @@ namespace com.daltedor.sharepoint.sidebar.social
         #region Client utils
         public static string getOrgChartUrl(UserProfile2 profile)
         {
-            string customURL = SocialConfiguration.CustomizedOrganizationPage.getValue();
+            string customURL = com.daltedor.configurations.SocialConfiguration.CustomizedOrganizationPage.getValue();
             if (null != customURL)
             {
                 return JTextUtil.formatUrl(customURL, generatePersonalPageUrlParams(profile));
@@ -1264,7 +1283,7 @@ namespace com.daltedor.sharepoint.sidebar.social
         /// <returns></returns>
         public static string getProfileUrlOrPersonalSpace(UserProfile2 profile)
         {
-            string customURL = SocialConfiguration.CustomizedProfilePage.getValue();
+            string customURL = com.daltedor.configurations.SocialConfiguration.CustomizedProfilePage.getValue();
             if (null != customURL)
             {
                 return JTextUtil.formatUrl(customURL, generatePersonalPageUrlParams(profile));
@@ -1329,7 +1348,7 @@ namespace com.daltedor.sharepoint.sidebar.social
                 this.retVal = retVal;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 try
                 {

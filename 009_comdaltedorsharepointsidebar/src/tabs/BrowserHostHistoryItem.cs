@@ -1,39 +1,20 @@
 namespace com.daltedor.sharepoint.sidebar.tabs {
     using System.Runtime.CompilerServices;
-    using com.beq.eclipse.e4.ui.workbench.renderers.swt;
-    using com.daltedor.bot.ui.components;
     using com.daltedor.common;
-    using com.daltedor.common.events;
-    using com.daltedor.common.events.ann;
     using com.daltedor.obvaro.bridge;
     using com.daltedor.license;
     using com.daltedor.settings;
     using com.daltedor.sharepoint;
-    using com.daltedor.sharepoint.command;
-    using com.daltedor.sharepoint.conversations;
-    using com.daltedor.sharepoint.conversations.controls;
-    using com.daltedor.sharepoint.dialogs;
-    using com.daltedor.sharepoint.dialogs.ext;
-    using com.daltedor.sharepoint.extensions.move;
-    using com.daltedor.sharepoint.model;
-    using com.daltedor.sharepoint.model.dra;
-    using com.daltedor.sharepoint.preview;
-    using com.daltedor.sharepoint.reporting;
     using com.daltedor.sharepoint.services;
     using com.daltedor.sharepoint.sidebar.adapters;
     using com.daltedor.sharepoint.sidebar.controls;
-    using com.daltedor.sharepoint.sidebar.controls.badge;
     using com.daltedor.sharepoint.sidebar.extensions;
     using com.daltedor.sharepoint.sidebar.favorites;
     using com.daltedor.sharepoint.sidebar.messaging;
     using com.daltedor.sharepoint.sidebar.model;
     using com.daltedor.sharepoint.sidebar.operations;
     using com.daltedor.sharepoint.sidebar.social;
-    using com.daltedor.sharepoint.sidebar.social.attention;
     using com.daltedor.sharepoint.sidebar.tabs;
-    using com.daltedor.sharepoint.sidebar.tabs.favorites;
-    using com.daltedor.sharepoint.sidebar.ui;
-    using com.daltedor.sharepoint.uievent;
     using com.daltedor.utils;
     using ikvm.runtime;
     using java.lang;
@@ -59,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
     /// History entry for a browser-hosted tab. Identity rests on the browse URL alone, so two
     /// entries for the same URL compare equal even if their titles or icons differ.
     /// </summary>
-    public class BrowserHostHistoryItem : com.daltedor.sharepoint.sidebar.tabs.IHistoryItem.Adapter {
+    public class BrowserHostHistoryItem : com.daltedor.sharepoint.sidebar.IHistoryItem.Adapter {
         
         private string _title;
         

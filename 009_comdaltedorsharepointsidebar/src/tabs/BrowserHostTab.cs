@@ -1,39 +1,20 @@
 namespace com.daltedor.sharepoint.sidebar.tabs {
     using System.Runtime.CompilerServices;
-    using com.beq.eclipse.e4.ui.workbench.renderers.swt;
-    using com.daltedor.bot.ui.components;
     using com.daltedor.common;
-    using com.daltedor.common.events;
-    using com.daltedor.common.events.ann;
     using com.daltedor.obvaro.bridge;
     using com.daltedor.license;
     using com.daltedor.settings;
     using com.daltedor.sharepoint;
-    using com.daltedor.sharepoint.command;
-    using com.daltedor.sharepoint.conversations;
-    using com.daltedor.sharepoint.conversations.controls;
-    using com.daltedor.sharepoint.dialogs;
-    using com.daltedor.sharepoint.dialogs.ext;
-    using com.daltedor.sharepoint.extensions.move;
-    using com.daltedor.sharepoint.model;
-    using com.daltedor.sharepoint.model.dra;
-    using com.daltedor.sharepoint.preview;
-    using com.daltedor.sharepoint.reporting;
     using com.daltedor.sharepoint.services;
     using com.daltedor.sharepoint.sidebar.adapters;
     using com.daltedor.sharepoint.sidebar.controls;
-    using com.daltedor.sharepoint.sidebar.controls.badge;
     using com.daltedor.sharepoint.sidebar.extensions;
     using com.daltedor.sharepoint.sidebar.favorites;
     using com.daltedor.sharepoint.sidebar.messaging;
     using com.daltedor.sharepoint.sidebar.model;
     using com.daltedor.sharepoint.sidebar.operations;
     using com.daltedor.sharepoint.sidebar.social;
-    using com.daltedor.sharepoint.sidebar.social.attention;
     using com.daltedor.sharepoint.sidebar.tabs;
-    using com.daltedor.sharepoint.sidebar.tabs.favorites;
-    using com.daltedor.sharepoint.sidebar.ui;
-    using com.daltedor.sharepoint.uievent;
     using com.daltedor.utils;
     using ikvm.runtime;
     using java.lang;
@@ -107,7 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
             // Icon by tab name: the topics tab name gets the Topics image, the Yammer tab name
             // gets the Yammer image, and any other name gets the Web image, all at 16-pixel size.
             // _tabName must not be null here, or Equals throws.
-            this._icon = !this._tabName.Equals(this.TopicsTabName) ? (!this._tabName.Equals(SideBarMessages_DoNotTranslate.YammerTabName) ? com.daltedor.common.FabricImages.Web.getImage(com.daltedor.common.ImgType.Type_16) : com.daltedor.common.FabricImages.Yammer.getImage(com.daltedor.common.ImgType.Type_16)) : com.daltedor.common.FabricImages.Topics.getImage(com.daltedor.common.ImgType.Type_16);
+            this._icon = !this._tabName.Equals(this.TopicsTabName) ? (!this._tabName.Equals(SideBarMessages_DoNotTranslate.YammerTabName) ? com.daltedor.common.FabricImages.Globe.getImage(com.daltedor.common.ImgType.General) : com.daltedor.common.FabricImages.YammerLogo.getImage(com.daltedor.common.ImgType.General)) : com.daltedor.common.FabricImages.TopTopics.getImage(com.daltedor.common.ImgType.General);
             this._browserURL = browseUrl;
             // Both adapters come from the shared registry under the sidebar's key and may be null;
             // recordHistoryItem checks _navAdapter for null before use.
@@ -126,7 +107,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
             // Fills the width without growing vertically, so the browser panel below takes the
             // rest of the height.
             this._actionsBar.setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
-            this._actionsBar.setBackground(com.daltedor.sharepoint.sidebar.tabs.Constants.getTabBackground());
+            this._actionsBar.setBackground(com.daltedor.sharepoint.sidebar.Constants.getTabBackground());
             this._actionsBar.setBackgroundMode(2);
         }
         
@@ -180,7 +161,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override com.daltedor.sharepoint.sidebar.tabs.ISidebarTab.ShowIntegratedBizCardPolicy getShowIntegratedBizCardPolicy() {
             // Browser tabs never show the integrated business card.
-            return com.daltedor.sharepoint.sidebar.tabs.ISidebarTab.ShowIntegratedBizCardPolicy.NEVER;
+            return com.daltedor.sharepoint.sidebar.tabs.ISidebarTab.ShowIntegratedBizCardPolicy.Never;
         }
         
         public override void onKeyEvent(org.eclipse.swt.widgets.Event e) {
@@ -241,7 +222,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
             // Built from the base constructor, before this class's fields are assigned, so
             // getContainerMargin overrides must not depend on instance state.
             container = new com.daltedor.common.controls.TightContainer(parent, style, 1, this.getContainerMargin(), this.getContainerMargin());
-            container.setBackground(com.daltedor.sharepoint.sidebar.tabs.Constants.getTabBackground());
+            container.setBackground(com.daltedor.sharepoint.sidebar.Constants.getTabBackground());
             return container;
         }
         

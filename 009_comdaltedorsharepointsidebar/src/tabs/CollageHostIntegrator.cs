@@ -97,6 +97,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 
 
 		private SideBarViewPart _sidebar;
+		private readonly com.daltedor.sharepoint.sidebar.controls.BrowserHost _browserHost;
 		private static readonly Logger Log = Logger.getLogger(ikvm.@internal.ClassLiteral<CollageHostIntegrator>.Value.getName());
 	}
 }

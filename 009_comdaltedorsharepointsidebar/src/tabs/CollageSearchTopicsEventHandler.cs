@@ -9,6 +9,10 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
 	public class CollageSearchTopicsEventHandler : ICollageEventHandler.CollageEventHandlerAdapter {
 		private const System.String JS_FUNC_SETSEARCHTOPIC = "setSearchTopic";
 
+		internal readonly BrowserHost _browserHost;
+
+		private readonly BaseCollageTab _tab;
+
 		public CollageSearchTopicsEventHandler(BrowserHost browserHost, BaseCollageTab tab) {
 _browserHost = browserHost;
 _tab = tab;

@@ -227,17 +227,17 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		{
 			bool hasChannel = (object)ctx.getTeamChannel() != null;
 			// Inside a team channel, the folder scope is typed as a channel page.
-			return new DocumentsTab.TabFolderSearchScope(this, folder, ctx.getSiteConfiguration(), (!hasChannel) ? com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.Folder_Page : com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.Channel_Page, customManager, folder);
+			return new DocumentsTab.TabFolderSearchScope(this, folder, ctx.getSiteConfiguration(), (!hasChannel) ? com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.FolderSearch : com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.ChannelSearch, customManager, folder);
 		}
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createSiteEnterpriseSearch(com.daltedor.contentlibrary.ContentSite site, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, DocumentsTab.CustomScopesManager customManager)
 		{
-			return new DocumentsTab.EnterpriseSearchScope(this, config, ((object)site != null) ? site.getRootSite() : null, customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.Enterprise_Page);
+			return new DocumentsTab.EnterpriseSearchScope(this, config, ((object)site != null) ? site.getRootSite() : null, customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.AllLocationsSearch);
 		}
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createAllTeamsSearch(DocumentsTab.CustomScopesManager customManager)
 		{
-			return new DocumentsTab.AllTeamsSearchScope(this, com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerConfiguration(), com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialSite(), customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.All_Teams_Page);
+			return new DocumentsTab.AllTeamsSearchScope(this, com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerConfiguration(), com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialSite(), customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.AllTeamsSearch);
 		}
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createDefaultSiteSearchScope(com.daltedor.sharepoint.sidebar.model.INavigationData ctx, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration defaultCfg, DocumentsTab.CustomScopesManager customManager)
@@ -253,7 +253,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 					return this.createSiteEnterpriseSearch(null, defaultCfg, customManager);
 				}
 			}
-			return new DocumentsTab.DefaultSiteSearchScope(this, defaultCfg, null, customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.Default_Page, defaultCfg);
+			return new DocumentsTab.DefaultSiteSearchScope(this, defaultCfg, null, customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.GlobalSiteSearch, defaultCfg);
 		}
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createLibrarySearchScope(com.daltedor.contentlibrary.ContentLibrary library, com.daltedor.sharepoint.sidebar.model.INavigationData ctx, DocumentsTab.CustomScopesManager customManager)
@@ -269,8 +269,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 					return this.createFolderSearchScope(channelFolder, ctx, customManager);
 				}
 			}
-			// The Library_Page type is given only for team groups; otherwise the type is null.
-			return new DocumentsTab.TabLibrarySearchScope(this, library, ctx.getSiteConfiguration(), (!flag) ? null : com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.Library_Page, customManager, library);
+			// The TeamSearch type is given only for team groups; otherwise the type is null.
+			return new DocumentsTab.TabLibrarySearchScope(this, library, ctx.getSiteConfiguration(), (!flag) ? null : com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.TeamSearch, customManager, library);
 		}
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createSiteSearchScope(com.daltedor.contentlibrary.ContentSite site, com.daltedor.sharepoint.sidebar.model.INavigationData ctx, DocumentsTab.CustomScopesManager customManager)
@@ -559,6 +559,12 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		internal partial class ActivateJob : com.daltedor.common.SecondJob
 		{
 			internal DocumentsTab _tab;
+
+			internal ActivateJob(DocumentsTab tab, bool noThrow)
+				: base(noThrow)
+			{
+				this._tab = tab;
+			}
 			
 			protected internal override void run()
 			{

@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 
 		public override Image getIcon()
 		{
-			return FabricImages.CHANNEL.getImage();
+			return FabricImages.TeamChannel.getImage();
 		}
 
 		/// <summary>

@@ -17,6 +17,11 @@ namespace com.daltedor.sharepoint.sidebar.tabs
     /// </summary>
     public class K2Tab : BrowserHostTab
     {
+        private SideBarViewPart ixx
+        {
+            get { return _sidebar; }
+        }
+
         [Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
         private static Logger Log;
         protected internal K2ClientAPI _k2Api;

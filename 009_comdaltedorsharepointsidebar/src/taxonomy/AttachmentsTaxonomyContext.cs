@@ -37,13 +37,13 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 			// the default branch. It is built lazily without a lock, so two threads may each build
 			// one; both tables are identical.
 			int[] array = new int[TaxonomyDialogUtil.MessageKey.values().Length];
-			array[TaxonomyDialogUtil.MessageKey.CONTINUE_ITEM.ordinal()] = 3;
-			array[TaxonomyDialogUtil.MessageKey.CONTINUE_ITEMS.ordinal()] = 4;
-			array[TaxonomyDialogUtil.MessageKey.ITEM_NEEDS_CHECK_IN.ordinal()] = 6;
-			array[TaxonomyDialogUtil.MessageKey.SAVE_ITEM.ordinal()] = 1;
-			array[TaxonomyDialogUtil.MessageKey.ITEMS_NEED_CHECK_IN.ordinal()] = 5;
-			array[TaxonomyDialogUtil.MessageKey.SAVE_ITEMS.ordinal()] = 2;
-			array[TaxonomyDialogUtil.MessageKey.ITEMS_WILL_BE_DELETED.ordinal()] = 7;
+			array[TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocument.ordinal()] = 3;
+			array[TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocuments.ordinal()] = 4;
+			array[TaxonomyDialogUtil.MessageKey.DocumentNeedCheckIn.ordinal()] = 6;
+			array[TaxonomyDialogUtil.MessageKey.DocumentNotReadyForCheckinWarning.ordinal()] = 1;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsNeedCheckIn.ordinal()] = 5;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsNotReadyForCheckinWarning.ordinal()] = 2;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsWillBeRemoved.ordinal()] = 7;
 			messageKeyMap = array;
 			return array;
 		}
@@ -59,9 +59,9 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 			}
 			// Reasons give 1, 2 or 3. Any other reason reads zero and takes a default branch.
 			int[] array = new int[TaxonomyDialogUtil.RequiredDialogType.values().Length];
-			array[TaxonomyDialogUtil.RequiredDialogType.MISSING_REQUIRED_INPUT.ordinal()] = 1;
-			array[TaxonomyDialogUtil.RequiredDialogType.VALIDATION_FAILED.ordinal()] = 2;
-			array[TaxonomyDialogUtil.RequiredDialogType.BOTH.ordinal()] = 3;
+			array[TaxonomyDialogUtil.RequiredDialogType.MissingRequiredProperties.ordinal()] = 1;
+			array[TaxonomyDialogUtil.RequiredDialogType.PropertiesFailingValidation.ordinal()] = 2;
+			array[TaxonomyDialogUtil.RequiredDialogType.RequiredAndUnsubmittedProperties.ordinal()] = 3;
 			reasonMap = array;
 			return array;
 		}

@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual TaxonomyDialogUtil.DialogResponse continueCheckedOutResponse()
 		{
-			return TaxonomyDialogUtil.DialogResponse.YES;
+			return TaxonomyDialogUtil.DialogResponse.Yes;
 		}
 
 		[LineNumberTable(new byte[]
@@ -131,13 +131,13 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 			// own copy, so a change here must be made in all three classes. The unlocked lazy
 			// build is harmless because every build gives the same content.
 			int[] array = new int[TaxonomyDialogUtil.MessageKey.values().Length];
-			array[TaxonomyDialogUtil.MessageKey.CONTINUE_ITEM.ordinal()] = 3;
-			array[TaxonomyDialogUtil.MessageKey.CONTINUE_ITEMS.ordinal()] = 4;
-			array[TaxonomyDialogUtil.MessageKey.ITEM_NEEDS_CHECK_IN.ordinal()] = 6;
-			array[TaxonomyDialogUtil.MessageKey.SAVE_ITEM.ordinal()] = 1;
-			array[TaxonomyDialogUtil.MessageKey.ITEMS_NEED_CHECK_IN.ordinal()] = 5;
-			array[TaxonomyDialogUtil.MessageKey.SAVE_ITEMS.ordinal()] = 2;
-			array[TaxonomyDialogUtil.MessageKey.ITEMS_WILL_BE_DELETED.ordinal()] = 7;
+			array[TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocument.ordinal()] = 3;
+			array[TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocuments.ordinal()] = 4;
+			array[TaxonomyDialogUtil.MessageKey.DocumentNeedCheckIn.ordinal()] = 6;
+			array[TaxonomyDialogUtil.MessageKey.DocumentNotReadyForCheckinWarning.ordinal()] = 1;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsNeedCheckIn.ordinal()] = 5;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsNotReadyForCheckinWarning.ordinal()] = 2;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsWillBeRemoved.ordinal()] = 7;
 			messageKeyMap = array;
 			return array;
 		}
@@ -153,9 +153,9 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 			}
 			// Zero marks an unmapped reason, so every real reason must get a nonzero value.
 			int[] array = new int[TaxonomyDialogUtil.RequiredDialogType.values().Length];
-			array[TaxonomyDialogUtil.RequiredDialogType.MISSING_REQUIRED_INPUT.ordinal()] = 1;
-			array[TaxonomyDialogUtil.RequiredDialogType.VALIDATION_FAILED.ordinal()] = 2;
-			array[TaxonomyDialogUtil.RequiredDialogType.BOTH.ordinal()] = 3;
+			array[TaxonomyDialogUtil.RequiredDialogType.MissingRequiredProperties.ordinal()] = 1;
+			array[TaxonomyDialogUtil.RequiredDialogType.PropertiesFailingValidation.ordinal()] = 2;
+			array[TaxonomyDialogUtil.RequiredDialogType.RequiredAndUnsubmittedProperties.ordinal()] = 3;
 			reasonMap = array;
 			return array;
 		}

@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override TaxonomyDialogUtil.DialogResponse continueCheckedOutResponse()
 		{
-			return TaxonomyDialogUtil.DialogResponse.CANCEL;
+			return TaxonomyDialogUtil.DialogResponse.No;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -98,13 +98,13 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 			// Must mirror the case numbers used in this class's getMessage. This class keeps its
 			// own copy, separate from the base class table.
 			int[] array = new int[TaxonomyDialogUtil.MessageKey.values().Length];
-			array[TaxonomyDialogUtil.MessageKey.CONTINUE_ITEM.ordinal()] = 3;
-			array[TaxonomyDialogUtil.MessageKey.CONTINUE_ITEMS.ordinal()] = 4;
-			array[TaxonomyDialogUtil.MessageKey.ITEM_NEEDS_CHECK_IN.ordinal()] = 6;
-			array[TaxonomyDialogUtil.MessageKey.SAVE_ITEM.ordinal()] = 1;
-			array[TaxonomyDialogUtil.MessageKey.ITEMS_NEED_CHECK_IN.ordinal()] = 5;
-			array[TaxonomyDialogUtil.MessageKey.SAVE_ITEMS.ordinal()] = 2;
-			array[TaxonomyDialogUtil.MessageKey.ITEMS_WILL_BE_DELETED.ordinal()] = 7;
+			array[TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocument.ordinal()] = 3;
+			array[TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocuments.ordinal()] = 4;
+			array[TaxonomyDialogUtil.MessageKey.DocumentNeedCheckIn.ordinal()] = 6;
+			array[TaxonomyDialogUtil.MessageKey.DocumentNotReadyForCheckinWarning.ordinal()] = 1;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsNeedCheckIn.ordinal()] = 5;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsNotReadyForCheckinWarning.ordinal()] = 2;
+			array[TaxonomyDialogUtil.MessageKey.DocumentsWillBeRemoved.ordinal()] = 7;
 			messageKeyMap = array;
 			return array;
 		}
@@ -119,9 +119,9 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 				return reasonMap;
 			}
 			int[] array = new int[TaxonomyDialogUtil.RequiredDialogType.values().Length];
-			array[TaxonomyDialogUtil.RequiredDialogType.MISSING_REQUIRED_INPUT.ordinal()] = 1;
-			array[TaxonomyDialogUtil.RequiredDialogType.VALIDATION_FAILED.ordinal()] = 2;
-			array[TaxonomyDialogUtil.RequiredDialogType.BOTH.ordinal()] = 3;
+			array[TaxonomyDialogUtil.RequiredDialogType.MissingRequiredProperties.ordinal()] = 1;
+			array[TaxonomyDialogUtil.RequiredDialogType.PropertiesFailingValidation.ordinal()] = 2;
+			array[TaxonomyDialogUtil.RequiredDialogType.RequiredAndUnsubmittedProperties.ordinal()] = 3;
 			reasonMap = array;
 			return array;
 		}

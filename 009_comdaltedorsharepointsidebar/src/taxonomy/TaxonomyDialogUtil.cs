@@ -164,6 +164,27 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
                 }
             }
 
+            internal static MessageKey jch
+            {
+                get { return documentsNeedCheckIn; }
+            }
+
+            internal static MessageKey jci
+            {
+                get { return documentNeedCheckIn; }
+            }
+
+            // The keys the properties conversation asks for, under the texts that say the same:
+            // check-in after upload ({0} the place, or {0} the item and {1} the place), the
+            // deleted-items warning, and the missing-required warnings before and after an operation.
+            public static MessageKey UploadCheckInSeveral => documentsNeedCheckIn;
+            public static MessageKey UploadCheckInSingle => documentNeedCheckIn;
+            public static MessageKey EmptyRequiredDelete => documentsWillBeRemoved;
+            public static MessageKey EmptyRequiredBeforeSingle => continueWithCheckedOutDocument;
+            public static MessageKey EmptyRequiredBeforeSeveral => continueWithCheckedOutDocuments;
+            public static MessageKey EmptyRequiredAfterSingle => documentNotReadyForCheckinWarning;
+            public static MessageKey EmptyRequiredAfterSeveral => documentsNotReadyForCheckinWarning;
+
             static MessageKey()
             {
                 documentNotReadyForCheckinWarning = new MessageKey("DocumentNotReadyForCheckinWarning", 0);
@@ -481,8 +502,8 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
                 public virtual TaxonomyDialogUtil.DialogResponse run()
                 {
                     TaxonomyDialogUtil.TaxonomyDialog dlg = new TaxonomyDialogUtil.TaxonomyDialog(value, PropertyMessages.PropertiesSessionCheckOutDocuments, msg, buttonLabels, index, handler._uiOperationContext.getShell());
-                    // When no handler was given, DialogHandler.None is used to show the dialog.
-                    IDialogHandler val = (IDialogHandler)JTextUtil.valOrDefault(dialogHandler, DialogHandler.None);
+                    // When no handler was given, DialogHandler.Default is used to show the dialog.
+                    IDialogHandler val = (IDialogHandler)JTextUtil.valOrDefault(dialogHandler, DialogHandler.Default);
                     TaxonomyDialogUtil.DialogResponse dialogResponse = TaxonomyDialogUtil.DialogResponse.valueOf(val.showDialog(dlg));
                     // The sidebar goes back to the document tab after every answer, whether Yes or
                     // No.

@@ -5,6 +5,11 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 {
 	public abstract class BaseRatingControl : Canvas
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void jdb()
+		{
+		}
+
 		public BaseRatingControl(Composite parent, int style)
 			: base(parent, style)
 		{

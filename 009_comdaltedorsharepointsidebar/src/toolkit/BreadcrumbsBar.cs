@@ -742,6 +742,18 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			{
 			}
 
+			/// <summary>A clickable crumb gets the branding's link or clickable style, others none.</summary>
+			public CrumbActionInfo(IAction action, bool isClickable) : this(action, getCrumbStyle(isClickable), null)
+			{
+			}
+
+			public CrumbActionInfo(IAction action, bool isClickable, Image image) : this(action, getCrumbStyle(isClickable), image)
+			{
+			}
+
+			/// <summary>The crumb's action, under the name some models read it by.</summary>
+			public IAction mAction => _action;
+
 		  // properties
 
 			public IAction action
@@ -976,6 +988,14 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				internal CrumbPiece _piece;
 				private Color _background;
 				private bool _withImage;
+
+				internal HoverLabel(CrumbPiece piece, Composite parent, int style, int ancestryClickLevel, bool isTabStop, Color background, bool withImage)
+					: base(parent, style, ancestryClickLevel, isTabStop)
+				{
+					_piece = piece;
+					_background = background;
+					_withImage = withImage;
+				}
 
 				// methods
 

@@ -4,6 +4,11 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 	public class ComicsLabel : global::com.daltedor.common.controls.TightContainer
 	{
+		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
+		internal static void jfe()
+		{
+		}
+
 		private static global::java.util.logging.Logger Log;
 
 		private const int POLYGON_DEFAULT_SIZE = 7;

@@ -1,6 +1,5 @@
 using System;
 using com.daltedor.common;
-using com.daltedor.obvaro.settings;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.toolkit;
 using org.eclipse.swt.custom;
@@ -88,8 +87,6 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
             internal ComicsText _owner;
             [Modifiers(Modifiers.Synthetic | Modifiers.Private | Modifiers.Final)]
             private KeyListener _keyListener;
-
-            [SpecialName]
             [LineNumberTable(new byte[] { 159, 142, 98, 239, 118 })]
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal TextActivationListener(ComicsText ct, KeyListener kl)
@@ -125,8 +122,6 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
         {
             [Modifiers(Modifiers.Synthetic | Modifiers.Final)]
             internal ComicsText _owner;
-
-            [SpecialName]
             [LineNumberTable(new byte[] { 159, 142, 98, 232, 160, 72 })]
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal CursorTrackListener(ComicsText ct)

@@ -88,9 +88,43 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 			private static Type _gotoLocation;
 
+			private static Type _outlook;
+
+			private static Type _outlookFolder;
+
+			private static Type _jji;
+
+			private static Type _jjj;
+
+			private static Type _jjk;
+
+			private static Type _jjt;
+
+			private static Type _jju;
+
 			private bool _noMenuEntry;
 
 			private static Type[] _values;
+
+			public static Type Outlook => _outlook;
+
+			public static Type OutlookFolder => _outlookFolder;
+
+			public static Type jji => _jji;
+
+			public static Type jjj => _jjj;
+
+			public static Type jjk => _jjk;
+
+			public static Type jjt => _jjt;
+
+			public static Type jju => _jju;
+
+			/// <summary>The text filter scope, under the name some views use.</summary>
+			public static Type TEXT_FILTER => _filter;
+
+			/// <summary>People search, under the name some views use.</summary>
+			public static Type People => _peopleSearch;
 
 			public static Type Filter
 			{
@@ -213,9 +247,16 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				_allLocationsSearch = new Type("AllLocationsSearch", 11);
 				_globalSiteSearch = new Type("GlobalSiteSearch", 12);
 				_gotoLocation = new Type("GotoLocation", 13);
+				_outlook = new Type("Outlook", 14);
+				_outlookFolder = new Type("OutlookFolder", 15);
+				_jji = new Type("jji", 16, true);
+				_jjj = new Type("jjj", 17, true);
+				_jjk = new Type("jjk", 18, true);
+				_jjt = new Type("jjt", 19, true);
+				_jju = new Type("jju", 20, true);
 				// The order must match the ordinals above, and the size must match the number of
 				// constants. A constant left out here is missing from values().
-				_values = new Type[14]
+				_values = new Type[21]
 				{
 					_filter,
 					_businessCard,
@@ -230,7 +271,14 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 					_allTeamsSearch,
 					_allLocationsSearch,
 					_globalSiteSearch,
-					_gotoLocation
+					_gotoLocation,
+					_outlook,
+					_outlookFolder,
+					_jji,
+					_jjj,
+					_jjk,
+					_jjt,
+					_jju
 				};
 			}
 

@@ -34,11 +34,16 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		}
 		
 		
-		/// <summary>
-		/// Chains to a two-argument constructor that is not among the constructors shown here.
-		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Shortcut(int keyCode) : this(keyCode, false)
+		{
+		}
+
+		public Shortcut(int keyCode, bool ctrl) : this(keyCode, ctrl, false)
+		{
+		}
+
+		public Shortcut(int keyCode, bool ctrl, bool alt) : this(keyCode, ctrl, alt, false)
 		{
 		}
 		

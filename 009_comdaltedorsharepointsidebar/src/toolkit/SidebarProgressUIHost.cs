@@ -241,6 +241,12 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
         {
             internal SidebarProgressUIHost _host;
 
+            internal FilteredContentProvider(SidebarProgressUIHost host, DetailedProgressViewer viewer, bool debug, bool showFinished)
+                : base(viewer, debug, showFinished)
+            {
+                _host = host;
+            }
+
             private object[] filterElements(object[] elements)
             {
                 ArrayList ret = new ArrayList(elements.Length);

@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override Image getIcon()
         {
-            return FabricImages.YAMMER_16.getImage(ImgType.COLOR);
+            return FabricImages.YammerLogo.getImage(ImgType.General);
         }
 
         [LineNumberTable(37)]

@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 		{
 			if (String.instancehelper_equals("YammerNetworks", (object)commandName))
 			{
-				ArrayList arrayList = parseCommandArg(commandArg[0], ((java.lang.Enum)FabricImages.SMALL_SOCIAL_OFFICE_365_YAMMER_ICON_16).toString());
+				ArrayList arrayList = parseCommandArg(commandArg[0], ((java.lang.Enum)FabricImages.YammerLogo).toString());
 				Collections.sort(arrayList, new SelectOptionComparator(this));
 				_availableNetworks = (SelectOption[])arrayList.toArray(new SelectOption[0]);
 				// Rebuilds the network scopes as soon as the network list arrives, so the toolbar
@@ -42,11 +42,11 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 			}
 			else if (String.instancehelper_equals("YammerGroups", (object)commandName))
 			{
-				ArrayList arrayList = parseCommandArg(commandArg[0], ((java.lang.Enum)FabricImages.SMALL_CURRENT_NEWS_FEED_ICON_16).toString());
+				ArrayList arrayList = parseCommandArg(commandArg[0], ((java.lang.Enum)FabricImages.PostUpdate).toString());
 				Collections.sort(arrayList, new SelectOptionComparator(this));
 				// The "all" entry is inserted after sorting so it always stays at the top of the
 				// group list.
-				arrayList.add(0, new SelectOption(this, "all", Messages.YammerTab_AllNetwork, null, ((java.lang.Enum)FabricImages.SMALL_SOCIAL_NETWORK_16).toString()));
+				arrayList.add(0, new SelectOption(this, "all", Messages.YammerTab_AllNetwork, null, ((java.lang.Enum)FabricImages.Org).toString()));
 				_availableGroups = (SelectOption[])arrayList.toArray(new SelectOption[0]);
 			}
 		}
@@ -62,8 +62,8 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 			_coolBar.setLayoutData(new org.eclipse.swt.layout.GridData(16384, 16777216, false, false));
 			_groupSelectButton = new DropMenuSingleButtonAction(4, new GroupActionsProvider(this, new org.eclipse.jface.action.IAction[0]));
 			_groupSelectButton.setToolTipText(Messages.YammerTab_Groups);
-			_groupSelectButton.setImageDescriptor(FabricImages.SMALL_SOCIAL_TEAM_16.getDescriptor());
-			_groupSelectButton.setDisabledImageDescriptor(FabricImages.SMALL_SOCIAL_TEAM_16.getDisabledDescriptor());
+			_groupSelectButton.setImageDescriptor(FabricImages.Group.getDescriptor());
+			_groupSelectButton.setDisabledImageDescriptor(FabricImages.Group.getDisabledDescriptor());
 			_coolBar.getToolBarManager().add(new org.eclipse.jface.action.ActionContributionItem(_groupSelectButton));
 			_coolBar.update();
 			_selectedGroupLabel = new org.eclipse.swt.widgets.Label(_actionsBar, 0);
@@ -204,8 +204,8 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 			_selectedNetwork = network;
 			_selectedGroup = ((group == null) ? null : group.getValue());
 			string tokenForNetwork = getTokenForNetwork(network);
-			_groupSelectButton.setImageDescriptor((group == null) ? FabricImages.SMALL_SOCIAL_TEAM_16.getDescriptor() : FabricImages.getDescriptor(group.getIcon()));
-			_groupSelectButton.setDisabledImageDescriptor((group == null) ? FabricImages.SMALL_SOCIAL_TEAM_16.getDisabledDescriptor() : FabricImages.getDisabledDescriptor(group.getIcon()));
+			_groupSelectButton.setImageDescriptor((group == null) ? FabricImages.Group.getDescriptor() : FabricImages.getDescriptor(group.getIcon()));
+			_groupSelectButton.setDisabledImageDescriptor((group == null) ? FabricImages.Group.getDisabledDescriptor() : FabricImages.getDisabledDescriptor(group.getIcon()));
 			_coolBar.update();
 			string text = (group == null) ? Messages.YammerTab_MyFeed : group.getName();
 			// The label is shortened with an ellipsis to fit the bar.
@@ -333,7 +333,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 
 		public override org.eclipse.swt.graphics.Image getBreadCrumbsImage()
 		{
-			return FabricImages.SMALL_SOCIAL_OFFICE_365_YAMMER_ICON_16.getImage();
+			return FabricImages.YammerLogo.getImage();
 		}
 
 		/// <summary>
@@ -416,8 +416,14 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 
 			internal YammerTab _tab;
 
-			public YammerSearchScope(YammerTab tab) : this(tab, new SelectOption(tab, null, Messages.Yammer, null, ((java.lang.Enum)FabricImages.SMALL_SOCIAL_OFFICE_365_YAMMER_ICON_16).toString()))
+			public YammerSearchScope(YammerTab tab) : this(tab, new SelectOption(tab, null, Messages.Yammer, null, ((java.lang.Enum)FabricImages.YammerLogo).toString()))
 			{
+			}
+
+			public YammerSearchScope(YammerTab tab, SelectOption option) : base(SearchScope.Type.SiteSearch)
+			{
+				_tab = tab;
+				_option = option;
 			}
 
 			/// <summary>
@@ -448,7 +454,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 
 			public override org.eclipse.swt.graphics.Image getImage()
 			{
-				return isSelected() ? FabricImages.SMALL_SOCIAL_OFFICE_365_YAMMER_ICON_16.getImage() : null;
+				return isSelected() ? FabricImages.YammerLogo.getImage() : null;
 			}
 
 			public override bool isAutoEliipsisEnabled()
@@ -530,7 +536,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 
 				public override org.eclipse.jface.resource.ImageDescriptor getImageDescriptor()
 				{
-					return isChecked() ? FabricImages.SMALL_SOCIAL_TEAM_16.getDescriptor() : null;
+					return isChecked() ? FabricImages.Group.getDescriptor() : null;
 				}
 			}
 

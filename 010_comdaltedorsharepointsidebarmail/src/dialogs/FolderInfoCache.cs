@@ -19,6 +19,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 
 	public class SharePointPathDialogEx : SharePointPathDialog, ILocationPickerDialog
 	{
+		public SharePointPathDialogEx(com.daltedor.sharepoint.sidebar.favorites.IFavorite path, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration initialConfig, Shell shell, SidebarTreeContentProvider provider, bool showSave)
+			: base(path, initialConfig, shell, provider, showSave)
+		{
+		}
+
 		internal class FocusFolderPickerRunnable : java.lang.Object, java.lang.Runnable
 		{
 			internal SharePointPathDialogEx _owner;
@@ -88,7 +93,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			layout.marginHeight = 0;
 			folderPicker.setLayout(layout);
 			folderPicker.setLayoutData(new GridData(4, 4, true, true));
-			_explorer = new SharepointFolderExplorer(folderPicker, 1);
+			_explorer = new SharepointFolderExplorer(folderPicker, _provider);
 			_explorer.addListener((SharepointExplorerListener)this);
 			GridData gridData = new GridData();
 			gridData.grabExcessVerticalSpace = true;

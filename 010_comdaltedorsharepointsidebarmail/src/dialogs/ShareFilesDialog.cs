@@ -117,7 +117,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			return 0;
 		}
 
-		public ShareFilesDialog(Shell shell, ShareFilesDialogModel model) : base(shell, ShareDialogMessages.ShareFilesDialog_Title, null, ShareDialogMessages.ShareFilesDialog_Question, 3, JUIUtil.getConfirmIcon(), null, null, Buttons.YES.ordinal(), Buttons.CANCEL.ordinal())
+		public ShareFilesDialog(Shell shell, ShareFilesDialogModel model) : base(shell, ShareDialogMessages.ShareFilesDialog_Title, null, ShareDialogMessages.ShareFilesDialog_Question, 3, JUIUtil.YesNoCancelStrings, null, null, Buttons.YES.ordinal(), Buttons.CANCEL.ordinal())
 		{
 			_model = model;
 			_unresolvedNames = model.getUnresolvedNames();

@@ -9,7 +9,6 @@ using com.daltedor.common;
 using com.daltedor.common.collections;
 using com.daltedor.sharepoint.sidebar.messaging;
 using ikvm.runtime;
-using Obvaro.SDK.Services;
 using com.daltedor.sharepoint.sidebar.mail.messaging;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.mail;

@@ -25,6 +25,15 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
     {
         protected internal string[] _links { get; private set; }
 
+        /// <summary>
+        /// Parameter 0 holds the links to process.
+        /// </summary>
+        protected internal ProcessLinksOperation(string name, SideBarViewPart sidebar, IMessage message, int paramsNum, bool disableUI)
+            : base(name, sidebar, message, paramsNum, 0, disableUI)
+        {
+            _links = splitParam(getParam(0));
+        }
+
         protected internal static string[] splitParam(string param)
         {
             return DirectMessage.toStringArray(param);
@@ -225,7 +234,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                     ShareFilesDialogModel model = sharingProvider.createShareFileDialogModel(entry, siteNum, grantPermission, defaultPermission);
                     var ow = new ShareFilesDialog(getDialogsShell(), model);
                     var bDone = ow.open();
-                    if (bDone != ShareFilesDialog.Buttons.Cancel.ordinal())
+                    if (bDone != ShareFilesDialog.Buttons.CANCEL.ordinal())
                     {
                         var chosenPermission = ow.getSelectedPermission();
                         // "Remember my choice" writes the choice to the settings. DontShare turns
@@ -335,7 +344,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                         continue;
                     }
                     List sharingAssignments = this.createShareAssignments(siteConfig, ifm, entry, fixedPermission,
-                        SocialConfiguration.AllowShareExternalUsers.isTrue());
+                        com.daltedor.configurations.SocialConfiguration.AllowShareExternalUsers.isTrue());
                     IResourceProvider.ISharingProvider irpsEmail = ResourceProvider.instance(siteConfig).getSharingProvider();
                     int grantPermission = ifm.getGrantPermission(entry);
 

@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             /// </summary>
             public virtual bool evaluate(ISiteConfiguration conf)
             {
-                if (conf.isAnyOneDriveSite() && conf.supportsAdHocSharing() && Internal.LicenseConfiguration.AdHocShareEnabled != AdHocShareEnum.No)
+                if (conf.isAnyOneDriveSite() && conf.supportsAdHocSharing() && AdHocShareEnum.FromSettings() != AdHocShareEnum.No)
                     return false;
                 return ISiteConfiguration.Properties.isVerifyAccessEnabled.isTrue(conf);
             }
@@ -191,7 +191,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
         }
         protected internal override OperationEventHandler createEventHandler()
         {
-            return new AnonymousSession2(this, this, getMsg());
+            return new AnonymousSession2(this, this, getMessage());
         }
 
         protected internal class AnonymousSession2 : MessageOperation.MessageOperationEventHandler

@@ -3,12 +3,10 @@ using System;
 
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.sharepoint.configurations;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.mail;
 using com.daltedor.sharepoint.sidebar.mail.dialogs;
 using com.daltedor.sharepoint.sidebar.messaging;
-using com.daltedor.sharepoint.sidebar.settings;
 using org.eclipse.jface.window;
 using org.eclipse.swt.widgets;
 

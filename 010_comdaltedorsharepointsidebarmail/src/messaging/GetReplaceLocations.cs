@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                 _handledConfig = true;
             }
             // The reply is the recent-locations history in Base64 form.
-            return com.daltedor.sharepoint.sidebar.mail.SiteHelper.toBase64(com.daltedor.sharepoint.view.RecentLocationsViewItem.getRecentLocationsHistory());
+            return com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(com.daltedor.sharepoint.view.RecentLocationsViewItem.getRecentLocationsHistory());
         }
     }
 }

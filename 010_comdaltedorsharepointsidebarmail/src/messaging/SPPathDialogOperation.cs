@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			{
 				contentProvider = new SidebarTreeContentProvider.SelectUploadLocationProvider();
 			}
-			SideBarViewPart sideBarViewPart = (sidebar != null) ? sidebar : SideBarViewPart.getActiveSideBarViewPart();
+			SideBarViewPart sideBarViewPart = (getSidebar() != null) ? getSidebar() : SideBarViewPart.getActiveSideBarViewPart();
 			// A nonzero handle means a modal host window, so a shell is embedded around it instead
 			// of using the sidebar's shell.
 			if (_modalWindow.value == 0L && sideBarViewPart != null)
@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			Dialog dialog;
 			// A configuration flag chooses between the search-based picker and the tree-based
 			// picker.
-			if (((BaseConfigurationElement)UploadConfiguration.UseSearchUploadPicker).isTrue())
+			if (((BaseConfigurationElement)com.daltedor.configurations.UploadConfiguration.UseSearchUploadPicker).isTrue())
 			{
 				dialog = new SharePointSearchPathDialog(startLocation, _initialConfig, _dialogShell, contentProvider, _saveAsDefault, new SharepointLocationPicker(startLocation, contentProvider, _browseDocuments));
 			}
@@ -125,7 +125,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		{
 			ILocationPickerDialog ilpd = createDialog();
 			ilpd.addOnClosedListener(new LocationDialogClosedListener(this, ilpd));
-			DialogHelper.openReparentedDialog(ilpd.getConcreteDialog(), true, message, _dialogShell);
+			DialogHelper.openReparentedDialog(ilpd.getConcreteDialog(), true, _message, _dialogShell);
 		}
 
 		protected internal override void onUIFinally()

@@ -37,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             // Reply before anything that can block, because a JFace dialog's open() waits until
             // the dialog closes by default.
             replySuccess();
-            this.sidebar.moveToForeground();
+            this.getSidebar().moveToForeground();
             PreferenceDialog dialog = null;
             Shell parentShell = getDialogsShell();
             if (JUIUtil.EMBEDDED_WINDOW)
@@ -92,7 +92,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             dialog.open();
 
             if (!JUIUtil.EMBEDDED_WINDOW)
-                DialogHelper.openReparentedDialog(dialog, false, messageUid, getDialogsShell());
+                DialogHelper.openReparentedDialog(dialog, false, _message, getDialogsShell());
         }
 	}
 }

@@ -127,7 +127,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 				}
 				protected internal override com.daltedor.sharepoint.sidebar.dialogs.DialogHandler getDialogHandler()
 				{
-					return com.daltedor.sharepoint.sidebar.dialogs.DialogHandler.DefaultInstance;
+					return com.daltedor.sharepoint.sidebar.dialogs.DialogHandler.Default;
 				}
 			}
 			private readonly UploadAttachmentsContext _uploadContext;
@@ -211,6 +211,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			private org.eclipse.jface.viewers.ISelectionProvider _provider;
 			private bool _itemSelected;
 			internal UploadAttachmentsContext _context;
+			internal LongUploadOperation(UploadAttachmentsContext context, com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar) : base(com.daltedor.sharepoint.sidebar.mail.MailMessages.SavingAttachmentsToSharePoint, sidebar, 0)
+			{
+				this._context = context;
+				this._listener = new SelectionListener(this);
+			}
 			public void disableSidebarUI()
 			{
 				base.disableUI();
@@ -231,7 +236,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 				this._provider.addSelectionChangedListener(this._listener);
 				return true;
 			}
-			public override void run()
+			protected internal override void run()
 			{
 				// Must come before base.run so the waiting constructor is released first. begin()
 				// then parks this job until end().

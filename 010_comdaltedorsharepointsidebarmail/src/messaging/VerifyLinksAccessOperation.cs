@@ -166,10 +166,45 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			private string[] _unresolvedUrls;
 			
 			private java.util.Map _urls2Titles;
+
+			/// <summary>
+			/// Lists the people and the links they cannot open. Before sending it asks whether to
+			/// send anyway (button 0 continues); a manual check only reports, with an OK button.
+			/// </summary>
+			internal LinksErrorDialog(global::org.eclipse.swt.widgets.Shell parentShell, bool fromSend, string unresolvedPeople, string[] unresolvedUrls, java.util.Map urls2Titles)
+				: base(parentShell, unresolvedPeople, Messages.VerifyLinksRecipientsWithoutAccess, fromSend ? Messages.VerifyLinksContinue : "", fromSend ? global::com.daltedor.common.JUIUtil.YesNoStrings : global::com.daltedor.common.JUIUtil.OkStrings)
+			{
+				this._unresolvedUrls = unresolvedUrls;
+				this._urls2Titles = urls2Titles;
+			}
 			
 			internal partial class LinksSection : com.daltedor.sharepoint.sidebar.controls.CollapsibleWarning
 			{
-				internal VerifyLinksAccessOperation.LinksErrorDialog dialog;
+				internal VerifyLinksAccessOperation.LinksErrorDialog dialog = _constructingFor;
+
+				/// <summary>
+				/// The base constructor already builds the slide area, which reads the dialog, so
+				/// the dialog is handed over before the base constructor runs.
+				/// </summary>
+				[global::System.ThreadStatic]
+				private static VerifyLinksAccessOperation.LinksErrorDialog _constructingFor;
+
+				internal LinksSection(VerifyLinksAccessOperation.LinksErrorDialog dialog, global::org.eclipse.swt.widgets.Composite parent, int style, string warnMessage, string collapsedMessage, bool showIcon)
+					: this(handOver(dialog), parent, style, warnMessage, collapsedMessage, showIcon)
+				{
+				}
+
+				private LinksSection(bool handedOver, global::org.eclipse.swt.widgets.Composite parent, int style, string warnMessage, string collapsedMessage, bool showIcon)
+					: base(parent, style, warnMessage, collapsedMessage, showIcon)
+				{
+					_constructingFor = null;
+				}
+
+				private static bool handOver(VerifyLinksAccessOperation.LinksErrorDialog dialog)
+				{
+					_constructingFor = dialog;
+					return true;
+				}
 				
 				protected internal override global::org.eclipse.swt.widgets.Control createSlideArea(global::org.eclipse.swt.widgets.Composite parent, string collapsedMessage)
 				{
@@ -236,7 +271,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 				{
 					public override void widgetSelected(global::org.eclipse.swt.events.SelectionEvent e)
 					{
-						global::com.daltedor.sharepoint.sidebar.mail.messaging.WebUtils.browseTo(this.url, this.title);
+						global::com.daltedor.sharepoint.sidebar.WebUtils.browseTo(this.url, this.title);
 					}
 					
 					

@@ -8,7 +8,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		/// </summary>
 		public VerifyLocationOperation(global::com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, global::com.daltedor.common.IMessage message):base(sidebar, message, 4)
 		{
-			this._location = global::com.daltedor.sharepoint.sidebar.mail.messaging.SiteHelper.fromBase64(this . getParam(2));
+			this._location = global::com.daltedor.sharepoint.sidebar.SiteHelper.fromBase64(this . getParam(2));
 		}
 		
 		private global::com.daltedor.sharepoint.sidebar.favorites.IFavorite _location;
@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		protected internal override void run()
 		{
 			base.run();
-			var siteContext = global::com.daltedor.sharepoint.sidebar.mail.messaging.SiteHelper.findSiteConfiguration(this._location.getSiteUrl(), 3);
+			var siteContext = global::com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(this._location.getSiteUrl(), 3);
 			// A location with no matching site configuration is reported as unreachable before any
 			// access check runs.
 			if (siteContext == null)

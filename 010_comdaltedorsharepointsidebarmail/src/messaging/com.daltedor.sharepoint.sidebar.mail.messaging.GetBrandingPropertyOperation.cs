@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		/// msg[0] is the branding key. Any exception, including an unknown key, is logged as severe
 		/// and yields an empty string rather than an error.
 		/// </summary>
-		protected override string handle(string[] msg)
+		protected internal override string handle(string[] msg)
 		{
 			try
 			{

@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		/// is a Base64 favorite, or null when a home selection fails the checks, and otherwise
 		/// empty when nothing qualifies.
 		/// </summary>
-		protected override string handle(string[] msgParams)
+		protected internal override string handle(string[] msgParams)
 		{
 			bool flag = global::com.daltedor.common.JTextUtil.isTrue(msgParams[0]);
 			if (_sidebar.getNavigationContent().isTrue("IsHomeLocation"))
@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 				{
 					var favoriteFrom = com.daltedor.sharepoint.sidebar.favorites.Favorite.getFavoriteFrom(baseViewItem);
 					if ((favoriteFrom != null) && com.daltedor.common.JTextUtil.notEmpty(favoriteFrom.getFullUrl()) && (!flag || favoriteFrom.getType().canUpload(favoriteFrom)))
-						return global::com.daltedor.sharepoint.sidebar.mail.messaging.SiteHelper.toBase64(favoriteFrom);
+						return global::com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(favoriteFrom);
 					else
 						return null;
 				}
@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			{
 				if (!flag || !currentSiteConfiguration.getSiteUrl().StartsWith("file:///", StringComparison.Ordinal) && global::com.daltedor.sharepoint.sidebar.@internal.actions.PasteDocumentsAction.canUpload(currentLocation) && currentLocation.isFalse("folder.NoFileUpload"))
 				{
-					return global::com.daltedor.sharepoint.sidebar.mail.messaging.SiteHelper.toBase64(currentLocationFavorite);
+					return global::com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(currentLocationFavorite);
 				}
 			}
 

@@ -419,7 +419,7 @@ public class AutoMailHeaderMapping : com.daltedor.sharepoint.sidebar.services.Up
 				location.y += container.getSize().y / 2;
 				location = container.toDisplay(location);
 			}
-			NotificationsFactory.showCallout(SideBarMessages.CreatedEMHTitle, SideBarMessages.CreatedEMHText, SideBarMessages.GenericCalloutButton, "", "", location, position, Boolean.valueOf(false));
+			NotificationsFactory.CreatedAutoMailHeaderMappingCallout.showCallout(SideBarMessages.CreatedEMHTitle, SideBarMessages.CreatedEMHText, SideBarMessages.GenericCalloutButton, "", "", location, position, Boolean.valueOf(false));
 		}
 	}
 	#endregion

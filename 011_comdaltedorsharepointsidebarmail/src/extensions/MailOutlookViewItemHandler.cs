@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 		[Throws(new string[] { "java.lang.Throwable" })]
 		public virtual bool openDocumentItem(com.daltedor.sharepoint.view.IDownloadableItem item, bool edit, org.eclipse.core.runtime.IProgressMonitor monitor, com.daltedor.sharepoint.sidebar.UIOperationContext uiCtx)
 		{
-			com.daltedor.contentlibrary.ContentNode contentNode = ((com.daltedor.sharepoint.view.SharepointViewItemContext)item.getOwner()).getContentNode();
+			com.daltedor.contentlibrary.ContentNode contentNode = ((com.daltedor.sharepoint.view.ViewItem)item.getOwner()).getContentNode();
 			if ((!(contentNode is com.daltedor.contentlibrary.Document) && !com.daltedor.common.JUIUtil.EMBEDDED_WINDOW) || com.daltedor.common.JUIUtil.OUTLOOK_2007)
 			{
 				return false;
@@ -140,7 +140,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 				// The shortcut target opens only when it is on the same top-level site as the
 				// shortcut itself, or on the configured social networking server; comparison is
 				// case-insensitive.
-				if (!java.lang.String.instancehelper_equalsIgnoreCase(topLevelSiteURL, topLevelSiteURL2) && !java.lang.String.instancehelper_equalsIgnoreCase(topLevelSiteURL2, com.daltedor.common.JTextUtil.nullToEmpty(((com.daltedor.sharepoint.view.SharepointViewItemContext)item.getOwner()).getConfiguration().getSocialNetworkingServer())))
+				if (!java.lang.String.instancehelper_equalsIgnoreCase(topLevelSiteURL, topLevelSiteURL2) && !java.lang.String.instancehelper_equalsIgnoreCase(topLevelSiteURL2, com.daltedor.common.JTextUtil.nullToEmpty(((com.daltedor.sharepoint.view.ViewItem)item.getOwner()).getConfiguration().getSocialNetworkingServer())))
 				{
 					return false;
 				}

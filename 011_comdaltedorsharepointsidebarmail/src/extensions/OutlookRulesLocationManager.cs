@@ -55,7 +55,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			return _instance;
 		}
 
-		protected override Logger getLogger()
+		protected internal override Logger getLogger()
 		{
 			return Log;
 		}
@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			// Set before the handlers are registered because every handler reaches the manager
 			// through getInstance().
 			_instance = this;
-			WindowsMessageListener appListener = com.daltedor.sharepoint.sidebar.SideBarViewPart.getApplicationListener();
+			WindowsMessageListener appListener = (WindowsMessageListener)com.daltedor.sharepoint.sidebar.SideBarViewPart.getApplicationListener();
 			if (appListener != null)
 			{
 				appListener.registerDirectHandler("CONNECTRULESTOFOLDER", ikvm.@internal.ClassLiteral<OutlookRulesLocationManager.ConnectToFolder>.Value);
@@ -76,12 +76,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			_followedFolders = new OutlookRulesLocationManager.NotifyingFoldersTracker(this);
 		}
 
-		protected override bool initManager()
+		protected internal override bool initManager()
 		{
 			return true;
 		}
 
-		protected override void scheduleFullScan(bool isFirst, bool refreshOnError)
+		protected internal override void scheduleFullScan(bool isFirst, bool refreshOnError)
 		{
 			int iRefreshOnError = refreshOnError ? 1 : 0;
 			ExtensionsHelper.getOutlookConnector().connectOutlookRulesFolders(iRefreshOnError != 0);
@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 		/// <summary>
 		/// Only folder nodes are tracked; any other content, or a null view item, returns false.
 		/// </summary>
-		protected override bool onConnectedLocation(string url, com.daltedor.sharepoint.view.ViewItem loc)
+		protected internal override bool onConnectedLocation(string url, com.daltedor.sharepoint.view.ViewItem loc)
 		{
 			Log.fine(new java.lang.StringBuilder().append("SyncMgr: start recurring sync for URL ").append(url).toString());
 			if (loc != null && loc.getContentNode() is com.daltedor.contentlibrary.Folder)
@@ -164,7 +164,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			/// msgParams[0] is the folder URL and msgParams[1] the refresh-on-error flag; both must
 			/// be present.
 			/// </summary>
-			protected override string handle(string[] msgParams)
+			protected internal override string handle(string[] msgParams)
 			{
 				return getInstance().getFavoriteForNewLocation(msgParams[0], JTextUtil.isTrue(msgParams[1]));
 			}

@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 _msg.useDecryptedCopy(choice == SMimeHandler.DialogChoices.Unencrypted);
                 if (choice == SMimeHandler.DialogChoices.Encrypted)
                 {
-                    _msg.get_Fields().GetJavaWrappedMap().remove("MailPreviewData");
+                    _msg.Fields.GetJavaWrappedMap().remove("MailPreviewData");
                 }
                 return choice != SMimeHandler.DialogChoices.Cancel ? UploadAction.Continue : UploadAction.Cancel;
             }
@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(MailDialogsMessages.SMimeHandlerDialogTitle, JTextUtil.format(msg.isSMimeEncrypted() ? MailDialogsMessages.SMimeHandlerMessageOnlyEncrypted : MailDialogsMessages.SMimeHandlerMessageOnlyDecrypted, new object[]
 				{
 					text
-				}), 4, JUIUtil.OK_LABEL, 1, this.getUICtx().getShell());
+				}), 4, JUIUtil.OkStrings, 1, this.getUICtx().getShell());
                 int num = msgDialog.open();
                 SMimeHandler.DialogChoices dialogChoices;
                 if (num != 0)
@@ -210,7 +210,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                         {
                             // The MailPreviewData field is dropped whenever the encrypted copy is
                             // uploaded, as the prompt path does too.
-                            uploadMsgData.get_Fields().GetJavaWrappedMap().remove("MailPreviewData");
+                            uploadMsgData.Fields.GetJavaWrappedMap().remove("MailPreviewData");
                             return UploadAction.Continue;
                         }
                     }

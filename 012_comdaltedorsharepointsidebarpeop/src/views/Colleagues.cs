@@ -516,7 +516,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		}
 		/// <param name="forCrumb"> true - create the crumb context for the returned history item </param>
 		/// <returns> The history item. </returns>
-		public virtual PeopleHistoryItem createHistoryItem(bool forCrumb)
+		public override IViewHistoryItem createHistoryItem(bool forCrumb)
 		{
 			if (_selectedTab == _suggestedColleagues)
 			{
@@ -1378,7 +1378,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				setHasUpdates(false);
 				return true;
 			}
-			protected override void disposeInternal()
+			protected internal override void disposeInternal()
 			{
 				if (_model != null)
 				{

@@ -174,6 +174,13 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			registerView(searchView, -1);
 		}
 
+		/// <summary>Shows the people tab with the given view selected.</summary>
+		public virtual void activateView(IView view)
+		{
+			_tabHostAdapter.selectTab(_tabHostAdapter.getPeopleTab(), true);
+			setSelectedView(view);
+		}
+
 		[LineNumberTable(67)]
 		public override bool showViewsToolbar()
 		{

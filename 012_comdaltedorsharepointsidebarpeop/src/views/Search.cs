@@ -14,6 +14,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
     using com.daltedor.sharepoint.sidebar.extensions;
     using com.daltedor.sharepoint.sidebar.peopletab.controls.repeater;
     using com.daltedor.sharepoint.sidebar.search;
+    using com.daltedor.sharepoint.sidebar.search.editor;
     using com.daltedor.sharepoint.sidebar.social;
     using com.daltedor.sharepoint.sidebar.social.cache;
     using com.daltedor.sharepoint.sidebar.toolkit;
@@ -197,7 +198,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             return query;
         }
 
-        public virtual PeopleHistoryItem createHistoryItem(bool forCrumb)
+        public override IViewHistoryItem createHistoryItem(bool forCrumb)
         {
             // A crumb item always gets the generic name and an empty query, but it still carries
             // the current results and page. A null query text is normalized to an empty string

@@ -28,7 +28,6 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 	using BaseUpdates = com.daltedor.sharepoint.social.profile.sidebar.activities.BaseUpdates;
 	using GenericView = com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView;
 	using IUserActivity = com.daltedor.sharepoint.social.profile.sidebar.activities.IUserActivity;
-    using BrandingConstants = com.daltedor.sharepoint.branding.BrandingConstants;
 
 	using ArrayList = java.util.ArrayList;
 	using Date = java.util.Date;
@@ -73,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		private SearchScope _filterAsYouTypeScope;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Updates(PeopleToolBar toolbar, Composite parent) : base((ImageManager)ImageManager.ImageManagerAdapter.instance(), (BaseToolBar)toolbar, (ActivityManager)(object)(IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value)), parent, Repeater.RepeaterControlType.SearchResultsRepeater.name())
+		public Updates(PeopleToolBar toolbar, Composite parent) : base((ImageManager)ImageManager.ImageManagerAdapter.instance(), (BaseToolBar)toolbar, (ActivityManager)(object)(IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value)), parent, Repeater.RepeaterControlType.SearchResultsRepeater)
 		{
 			_historyParent = null;
 			_microBloggerInfoDelegate = new DefaultMicroBloggerInfo();
@@ -232,8 +231,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override bool needsDocumentActions()
 		{
-            // Document actions are shown only for the SPS2010 product id.
-            return BrandingProvider.instance().getProductId().Equals(BrandingConstants.PRODUCT_ID_SPS2010);
+            // Document actions are shown only where the branding shows document updates.
+            return BrandingProvider.ShowDocumentUpdates.isTrue();
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -324,7 +323,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override bool supportPaging()
 		{
-            return SocialProvider.instance().isActivityFeedPaging();
+            return SocialProvider.SupportsPagingInUserActivities.isTrue();
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -353,7 +352,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		{
 			// When the provider gives activity dates in local time, convert them to UTC, because
 			// the max date holds UTC stamps. Equal dates do not count as more recent.
-			if (SocialProvider.instance().isActivityLocalTimezone())
+			if (SocialProvider.ActivityLocalTimezone.isTrue())
 			{
 				return DateTimeConverter.localToUTC(activity.getDate()).after(queryTimestamps.getMaxDate());
 			}
@@ -418,7 +417,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override IViewHistoryItem createHistoryItem(FeedChoice choice)
+		protected internal override IViewHistoryItem createHistoryItem(FeedChoice choice)
 		{
 			return this.createHistoryItem(choice, false);
 		}
@@ -461,7 +460,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public virtual void run()
+			public void run()
 			{
 				Updates.getSearchAdapter(this.owner).focus();
 			}
@@ -474,14 +473,14 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			{
 			}
 
-			public virtual bool evaluate(SearchScope scope)
+			public bool evaluate(SearchScope scope)
 			{
 				// Matches PeopleSearchScope instances, including subclasses.
 				return scope is PeopleSearchScope;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public virtual bool evaluate(object obj)
+			public bool evaluate(object obj)
 			{
 				return this.evaluate((SearchScope)obj);
 			}
@@ -490,6 +489,12 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		internal sealed class SyncLastActivityDateJob : SecondJob
 		{
 			internal Updates owner;
+
+			internal SyncLastActivityDateJob(Updates owner, string name, bool noThrow)
+				: base(name, noThrow)
+			{
+				this.owner = owner;
+			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal override void run()

@@ -2,7 +2,6 @@ namespace com.daltedor.sharepoint.social.peoplesearch
 {
 	using com.daltedor.common.controls;
 	using com.daltedor.contentlibrary;
-	using com.daltedor.sharepoint.sidebar.profiles.sidebar.bizcard;
 	using com.daltedor.sharepoint.social.profile.sidebar;
 	using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
 	using com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations;
@@ -42,6 +41,11 @@ namespace com.daltedor.sharepoint.social.peoplesearch
 			SideBarViewPart sidebar = com.daltedor.sharepoint.sidebar.SideBarViewPart.MainSidebarView;
 			sidebar.displayBizcard((ICardInfo) be.Data);
 		}
+	}
+
+	public virtual void handleEvent(com.daltedor.sharepoint.sidebar.events.Event e)
+	{
+		handleEvent((BizcardEvent)e);
 	}
 	}
 

@@ -1,6 +1,5 @@
 namespace com.daltedor.sharepoint.social.profile
 {
-    using global::com.daltedor.sharepoint.sidebar.profiles.sidebar.bizcard;
 	using com.daltedor.common;
 	using com.daltedor.contentlibrary;
 	using Obvaro.SDK.Social.Internal;
@@ -39,12 +38,12 @@ namespace com.daltedor.sharepoint.social.profile
                 return;
             }
 
-            UserProfilesCache manager = UserProfileHelper.SocialServerCache;
-            ColleaguesManager colleaguesManager = manager.ColleaguesManager;
+            UserProfilesCache manager = UserProfileHelper.getSocialServerCache();
+            ColleaguesManager colleaguesManager = manager.getColleaguesManager();
             Point leftBottomCorner = profileCard.LeftBottomCorner;
             // A null result means the person is not yet a colleague, which selects the add action
             // below.
-            UserProperties colleague = colleaguesManager.getColleague(this._userInfo.UserName);
+            UserProperties colleague = colleaguesManager.getColleague(this._userInfo.getUserName());
 
 
             bool isColleague = colleague != null;
@@ -72,7 +71,7 @@ namespace com.daltedor.sharepoint.social.profile
 			}
 			else
 			{
-				string label  = SocialProvider.SocialMySiteAddToNetworkAction.String;
+				string label  = SocialProvider.SocialMySiteAddToNetworkAction.getString();
 
 				ProfileAction action  = new AddColleagueAction(FabricImages.AddToCollleagues, label, label, profileCard, leftBottomCorner, shell);
 
@@ -87,17 +86,17 @@ namespace com.daltedor.sharepoint.social.profile
         /// </summary>
         public virtual bool hasMenuActions()
         {
-            UserProfilesCache manager = UserProfileHelper.SocialServerCache;
-            if ((manager == null) || (SocialProvider.GlobalFlag_bPD_SPSocialSharedObjectsAreAdded.isTrue() == true) || (this._userInfo.Profile2 == null))
+            UserProfilesCache manager = UserProfileHelper.getSocialServerCache();
+            if ((manager == null) || (SocialProvider.GlobalFlag_bPD_SPSocialSharedObjectsAreAdded.isTrue() == true) || (this._userInfo.getProfile2() == null))
             {
                 return false;
             }
-            ColleaguesManager colleaguesManager = manager.ColleaguesManager;
-            string currentUserAccountName = colleaguesManager.CurrentUserAccountName;
-            string userName = this._userInfo.UserName;
+            ColleaguesManager colleaguesManager = manager.getColleaguesManager();
+            string currentUserAccountName = colleaguesManager.getCurrentUserAccountName();
+            string userName = this._userInfo.getUserName();
             // Account names are compared ignoring case, so differently cased names of the same
             // account still count as the current user.
-            if (java.lang.String.instancehelper_equalsIgnoreCase(currentUserAccountName, userName) || !this._userInfo.OnSocialServer)
+            if (java.lang.String.instancehelper_equalsIgnoreCase(currentUserAccountName, userName) || !this._userInfo.isOnSocialServer())
             {
                 return false;
             }
@@ -122,7 +121,7 @@ namespace com.daltedor.sharepoint.social.profile
 		/// </summary>
 		public virtual void provideActions(IActionsControl actionsControl, java.util.List actions, IProfileActionsProvider.ActionType actionType, UserSelectionInfo userInfo, Shell shell, BaseProfileCard profileCard)
         {
-            if (actionType == IProfileActionsProvider.ActionType.MENU_ACTIONS)
+            if (actionType == IProfileActionsProvider.ActionType.Menu)
             {
                 provideMenuActions(actions, shell, profileCard);
             }

@@ -229,7 +229,7 @@ namespace com.daltedor.sharepoint.social.profile
             // switched on in the social configuration, and a non-empty chart URL.
             if (UserProfileHelper.isExtendedSocialServer(profile))
             {
-                if (SocialConfiguration.getSocialConfiguration().isOrgChartActionEnabled())
+                if (com.daltedor.sharepoint.sidebar.extensions.SocialConfiguration.getSocialConfiguration().isOrgChartActionEnabled())
                 {
                     string orgChartLink = UserProfileHelper.getOrgChartUrl(profile);
                     if (JTextUtil.notEmpty(orgChartLink))
@@ -368,7 +368,7 @@ namespace com.daltedor.sharepoint.social.profile
                 {
                     spap.provideToolbarActions(actions, userInfo);
                 }
-                else if (actionType == IProfileActionsProvider.ActionType.MenuActions)
+                else if (actionType == IProfileActionsProvider.ActionType.Menu)
                 {
                     spap.provideMenuActions(actions, userInfo, shell);
                 }

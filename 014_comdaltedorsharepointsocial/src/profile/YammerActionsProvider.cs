@@ -50,7 +50,7 @@ namespace com.daltedor.sharepoint.social.profile
 		{
 			// Only toolbar requests get an action; any other action type leaves the list
 			// unchanged.
-			if (actionType == IProfileActionsProvider.ActionType.TOOLBAR)
+			if (actionType == IProfileActionsProvider.ActionType.Toolbar)
 			{
 				provideToolbarAtions(actions, shell, profileCard);
 			}

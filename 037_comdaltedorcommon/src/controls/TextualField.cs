@@ -1,13 +1,15 @@
+using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 
 namespace com.daltedor.common.controls
 {
-    /// <summary>A text input field: a Text of its own or one another control already holds.</summary>
+    /// <summary>A text input field: a Text of its own, or a Text or StyledText another control already holds.</summary>
     public class TextualField : java.lang.Object
     {
         private readonly Text _text;
+        private readonly StyledText _styledText;
 
         public TextualField(Composite parent, int style) : this(new Text(parent, style))
         {
@@ -18,24 +20,41 @@ namespace com.daltedor.common.controls
             _text = text;
         }
 
-        public virtual Text getControl() => _text;
+        public TextualField(StyledText text)
+        {
+            _styledText = text;
+        }
 
-        public virtual string getText() => _text.getText();
+        public virtual Control getControl() => _text != null ? _text : (Control)_styledText;
 
-        public virtual void setText(string text) => _text.setText(text ?? "");
+        public virtual string getText() => _text != null ? _text.getText() : _styledText.getText();
 
-        public virtual bool getEditable() => _text.getEditable();
+        public virtual void setText(string text)
+        {
+            if (_text != null) _text.setText(text ?? "");
+            else _styledText.setText(text ?? "");
+        }
 
-        public virtual void setEditable(bool editable) => _text.setEditable(editable);
+        public virtual bool getEditable() => _text != null ? _text.getEditable() : _styledText.getEditable();
 
-        public virtual void setEnabled(bool enabled) => _text.setEnabled(enabled);
+        public virtual void setEditable(bool editable)
+        {
+            if (_text != null) _text.setEditable(editable);
+            else _styledText.setEditable(editable);
+        }
 
-        public virtual bool setFocus() => _text.setFocus();
+        public virtual void setEnabled(bool enabled) => getControl().setEnabled(enabled);
 
-        public virtual void setBackground(Color color) => _text.setBackground(color);
+        public virtual bool setFocus() => getControl().setFocus();
 
-        public virtual void setLayoutData(object layoutData) => _text.setLayoutData(layoutData);
+        public virtual void setBackground(Color color) => getControl().setBackground(color);
 
-        public virtual void addModifyListener(ModifyListener listener) => _text.addModifyListener(listener);
+        public virtual void setLayoutData(object layoutData) => getControl().setLayoutData(layoutData);
+
+        public virtual void addModifyListener(ModifyListener listener)
+        {
+            if (_text != null) _text.addModifyListener(listener);
+            else _styledText.addModifyListener(listener);
+        }
     }
 }

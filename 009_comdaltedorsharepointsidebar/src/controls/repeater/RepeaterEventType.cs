@@ -15,6 +15,10 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 	public sealed class RepeaterEventType : java.lang.Enum
 	{
 
+		/// <summary>The refresh event, under the name some switches use.</summary>
+		public static RepeaterEventType __n38780c2f037178e2563c7f52 => refresh;
+
+
 		internal static RepeaterEventType refresh;
 
 		private static RepeaterEventType[] allValues;

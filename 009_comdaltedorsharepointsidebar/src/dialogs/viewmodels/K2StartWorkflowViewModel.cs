@@ -1,7 +1,6 @@
 using java.lang;
 using com.daltedor.contentlibrary;
 using com.daltedor.common;
-using com.daltedor.sharepoint.controls.modeldialog;
 using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.view;
 using String = System.String;

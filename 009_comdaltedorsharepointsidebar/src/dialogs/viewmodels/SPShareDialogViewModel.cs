@@ -5,7 +5,6 @@ using System.Diagnostics;
 using org.eclipse.core.runtime;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
-using com.daltedor.localization.resources;
 
 namespace com.daltedor.sharepoint.sidebar.dialogs.viewmodels
 {
@@ -500,7 +499,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs.viewmodels
 		[global::IKVM.Attributes.LineNumberTable(367)]
 		public virtual string getAccessDenyMessage()
 		{
-			return com.daltedor.localization.resources.SideBarMessages.AccessDenyMessage;
+			return com.daltedor.sharepoint.sidebar.SideBarMessages.AccessDenyMessage;
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -91,7 +91,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     [MethodImpl(MethodImplOptions.NoInlining)]
     private string getCurrentUserName()
     {
-        return com.daltedor.sharepoint.sidebar.dialogs.viewmodels.SiteHelper.getUserDisplayName(this.dze.getSite());
+        return com.daltedor.sharepoint.sidebar.SiteHelper.getUserDisplayName(this.dze.getSite());
     }
 
     
@@ -165,7 +165,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
         // The team-site flag is fixed at construction from the configuration, so later
         // configuration changes do not switch layout.
         this._siteConfig = this.dze.getConfiguration();
-        this._isTeamSite = !com.daltedor.sharepoint.sidebar.dialogs.viewmodels.SiteHelper.isCurrentUserOneDrive(this._siteConfig);
+        this._isTeamSite = !com.daltedor.sharepoint.sidebar.SiteHelper.isCurrentUserOneDrive(this._siteConfig);
     }
 
     

@@ -2,7 +2,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard
 {
 	using System.Runtime.CompilerServices;
 
-	using BizcardEventType = com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType;
 	using Event = com.daltedor.sharepoint.sidebar.events.Event;
 
 	/// <summary>

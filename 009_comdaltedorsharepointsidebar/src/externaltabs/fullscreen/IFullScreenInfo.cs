@@ -11,6 +11,6 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen {
     public interface IFullScreenInfo {
         SearchScope getSearchScope();
         IHistoryItem createHistoryItem();
-        void execute(global::org.eclipse.swt.widgets.Control arg0, global::com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.IHistoryItem arg1);
+        void execute(global::org.eclipse.swt.widgets.Control arg0, global::com.daltedor.sharepoint.sidebar.IHistoryItem arg1);
     }
 }

@@ -403,6 +403,12 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			return this._toolBar;
 		}
 
+		/// <summary>The tab the view is shown in.</summary>
+		public virtual IViewsTab getViewsTab()
+		{
+			return this._toolBar.getViewsTab();
+		}
+
 		protected internal virtual string[] getFilteredProperties()
 		{
 			return new string[]
@@ -553,7 +559,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 					string text2 = (string)iterator.next();
 					if (!text.Contains(text2))
 					{
-						text = new StringBuilder().append(text).append(text2).append(JTextUtil.NEWLINE).toString();
+						text = new StringBuilder().append(text).append(text2).append(JTextUtil.NewLine).toString();
 					}
 				}
 				this.setStatusMessage(text);

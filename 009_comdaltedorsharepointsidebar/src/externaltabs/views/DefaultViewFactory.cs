@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 				ikvm.@internal.ClassLiteral<org.eclipse.swt.widgets.Composite>.Value,
 				ikvm.@internal.ClassLiteral<com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.ViewFullScreenSource>.Value,
 				ikvm.@internal.ClassLiteral<java.lang.Boolean>.Value
-			}, DefaultViewFactory.getCallerID()).newInstance(new object[]
+			}).newInstance(new object[]
 			{
 				toolbar,
 				parent,

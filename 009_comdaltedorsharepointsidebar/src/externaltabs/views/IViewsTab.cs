@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views {
         // This key is used for saving the selected view's state.
         string getViewStateKey();
         bool isViewDisplayed(com.daltedor.sharepoint.sidebar.externaltabs.views.IView arg0);
-        com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.IHistoryItem getHistroyParent();
+        com.daltedor.sharepoint.sidebar.IHistoryItem getHistroyParent();
         void updateBreadcrumbs(com.daltedor.sharepoint.sidebar.externaltabs.views.IView arg0);
         global::org.eclipse.swt.graphics.Image getFilterAsYouTypeImage();
     }

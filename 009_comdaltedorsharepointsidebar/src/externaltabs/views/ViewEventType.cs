@@ -69,9 +69,28 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 				_queryStarted, 
 				_queryEnded, 
 				_searchCleared, 
-				_hasUpdatesChanged
+				_hasUpdatesChanged,
+				_shouldShowStatusView,
+				_notificationSelected
 			};
 		}
+
+		// Two more events of the views: a view asks for its status panel, and a notification was
+		// chosen in a feed.
+		private static readonly com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType _shouldShowStatusView = new com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType("ShouldShowStatusView", 5);
+
+		private static readonly com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType _notificationSelected = new com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType("NotificationSelected", 6);
+
+		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType ShouldShowStatusView => _shouldShowStatusView;
+
+		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType NotificationSelected => _notificationSelected;
+
+		// Other names the views use for the events above.
+		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType HAS_UPDATES_HAS_CHANGED => _hasUpdatesChanged;
+
+		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType START_QUERY => _queryStarted;
+
+		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType END_QUERY => _queryEnded;
 		
 		[LineNumberTable(1)]
 		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType[] values()
@@ -156,7 +175,9 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			QueryStarted,
 			QueryEnded,
 			SearchCleared,
-			HasUpdatesChanged
+			HasUpdatesChanged,
+			ShouldShowStatusView,
+			NotificationSelected
 		}
 	}
 }

@@ -11,6 +11,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     /// </summary>
     public abstract class BaseCopyAction : SidebarItemsAction, ContextMenuAction.Sub
     {
+        /// <summary>
+        /// Makes sure the class is initialized.
+        /// </summary>
+        internal static void fqe()
+        {
+        }
+
         public BaseCopyAction(SideBarViewPart sidebar, string name, IAccessibleItem[] items)
             : base(sidebar, name, "copy", items)
         {
@@ -52,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         {
             if (com.daltedor.common.collections.JColl.areAll(getViewItems(),
                 com.daltedor.common.collections.IPropertiesPred.isFalsePred(
-                    "library.IsVirtualLibrary")) && ViewItem.itemsHaveAccessUrl(this.items))
+                    "library.IsVirtualLibrary")) && ViewItem.itemsHaveAccessUrl(this.currentItems))
                 return true;
             else
                 return false;

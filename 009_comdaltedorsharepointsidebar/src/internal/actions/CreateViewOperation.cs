@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
     /// <summary>
     ///  The class performs the creation of a view from the current documents view.
     /// </summary>
-    [ActionInformation(type=ActionInformation.ActionType.Create, item=ActionInformation.ItemType.View, name=ActionInformation.ActionNames.AddItems)]
+    [ActionInformation(type=ActionInformation.ActionType.__Enum.Create, item=ActionInformation.ItemType.__Enum.View, name=ActionInformation.ActionNames.__Enum.AddItems)]
     public class CreateViewOperation : SidebarOperation, OperationMenuAction.ContextMenuOperation
     {
         private sealed class LoggerCallerID : CallerID
@@ -54,6 +54,40 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         
         static CreateViewOperation() {
             Log = global::java.util.logging.Logger.getLogger(ClassLiteral<CreateViewOperation>.Value.getName(), getCallerID());
+        }
+
+        /// <summary>
+        /// Makes sure the class is initialized.
+        /// </summary>
+        internal static void fqy() {
+        }
+
+        /// <summary>
+        /// The view to save is the current view with the explorer's column filters joined in, built
+        /// here so that onUIStart can warn about a filter that cannot be saved.
+        /// </summary>
+        public CreateViewOperation(SideBarViewPart sidebar, LibraryViewFactory viewFact, LibraryView view, bool isViewModified)
+            : base(SideBarMessages.MenuSaveAsListView, sidebar, 8) {
+            _viewFact = viewFact;
+            _view = view;
+            _isViewModified = isViewModified;
+            _combinedClientFilterView = combineWithFilters(viewFact, view);
+        }
+
+        private SharepointTableExplorer getSharepointExplorer() {
+            return _sidebar.getSharepointExplorer();
+        }
+
+        private SidebarUserOperations getUserOperations() {
+            return _sidebar.getUserOperations();
+        }
+
+        private NavigationContent getNavigationContent() {
+            return _sidebar.getNavigationContent();
+        }
+
+        private ContentLibrary getCurrentDocumentLibrary() {
+            return getNavigationContent().getCurrentDocumentLibrary();
         }
 
         /// <summary>
@@ -134,7 +168,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
 
         protected internal override void onUISuccess() {
             if (_serverView != null) {
-                this.getSharepointExplorer().showBalloonTip(SideBarMessages.SaveAsListViewToolTipCaption, JTextUtil.format(SideBarMessages.SaveAsListViewToolTipTextSucceeded, new object[]{data.ViewName}), SWT.ICON_INFORMATION);
+                _sidebar.showBalloonTip(SideBarMessages.SaveAsListViewToolTipCaption, JTextUtil.format(SideBarMessages.SaveAsListViewToolTipTextSucceeded, new object[]{data.ViewName}), SWT.ICON_INFORMATION);
             }
             return;
         }
@@ -189,7 +223,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             
             public virtual LibraryView transform(ColumnViewerFilter filter) {
                 if (CreateViewOperation.isSupported(filter.getColumn())) {
-                    LibraryView filterView = NavigationContent.combineViews(this._viewFact, filter.getFilteringCriteria(), CamlLogicalOperator.Or, new CriteriaToViewTransformer(this, this._viewFact, filter));
+                    LibraryView filterView = NavigationContent.combineViews(this._viewFact, filter.getFilteringCriteria().toArray(), CamlLogicalOperator.Or, new CriteriaToViewTransformer(this, this._viewFact, filter));
                     // When the filter also selects the empty value, an IsNull query is joined with
                     // Or so that documents with no value in this field still match.
                     if (filter.hasEmptyValue()) {

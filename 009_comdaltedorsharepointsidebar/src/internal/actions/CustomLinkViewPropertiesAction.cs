@@ -27,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     "marketing", 
     true
   })]
-  public class CustomLinkViewPropertiesAction : com.daltedor.sharepoint.sidebar.actions.SidebarItemAction
+  public class CustomLinkViewPropertiesAction : com.daltedor.sharepoint.sidebar.@internal.actions.SidebarItemAction
   {
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     {
       // The cast cannot fail here because isSingleHandled admits only CustomListItemViewItem
       // entries.
-      this.getUserOperations().viewProperties((com.daltedor.sharepoint.view.CustomListItemViewItem) this.viewItem);
+      this.getUserOperations().viewProperties((com.daltedor.sharepoint.view.CustomListItemViewItem) this.currentItem);
     }
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -73,8 +73,8 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     {
       // Both checks are needed: the type test guards the cast, and the template test limits the
       // action to links lists.
-      if (this.viewItem is com.daltedor.sharepoint.view.CustomListItemViewItem) 
-        if (global::com.daltedor.sharepoint.sidebar.@internal.actions.CustomLinkViewPropertiesAction.isTemplateTypeLinks(((com.daltedor.sharepoint.view.CustomListItemViewItem) this.viewItem).getLibrary())) 
+      if (this.currentItem is com.daltedor.sharepoint.view.CustomListItemViewItem) 
+        if (global::com.daltedor.sharepoint.sidebar.@internal.actions.CustomLinkViewPropertiesAction.isTemplateTypeLinks(((com.daltedor.sharepoint.view.CustomListItemViewItem) this.currentItem).getLibrary())) 
           return true;
       return false;
     }

@@ -13,7 +13,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
       "Update"
     }
   })]
-  public class CutDocumentsAction : com.daltedor.sharepoint.sidebar.actions.SidebarItemsAction
+  public class CutDocumentsAction : com.daltedor.sharepoint.sidebar.@internal.actions.SidebarItemsAction
   {
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     {
       // Cut goes through the same user operations object as the other sidebar actions, with the
       // current selection.
-      this.userOperations.cut(this.getViewItems());
+      this._sidebar.cut(this.getViewItems());
     }
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

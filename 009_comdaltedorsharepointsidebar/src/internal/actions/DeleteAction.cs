@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     "marketing", 
     true
   })]
-  public class DeleteAction : com.daltedor.sharepoint.sidebar.actions.SidebarItemsAction
+  public class DeleteAction : com.daltedor.sharepoint.sidebar.@internal.actions.SidebarItemsAction
   {
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -52,7 +52,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     protected internal override void doRun()
     {
       // Runs only when isEnabled allowed it, so the items already passed the delete predicate.
-      this.userOperations.delete(this.getViewItems());
+      this._sidebar.delete(this.getViewItems());
     }
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -52,6 +52,19 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		public static void ClassInit() {}
 
 
+		/// <summary>
+		/// Makes sure the class is initialized.
+		/// </summary>
+		internal static void fsd() {}
+
+		public DeleteViewOperation(global::com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, global::com.daltedor.contentlibrary.LibraryViewFactory fact, global::com.daltedor.contentlibrary.LibraryView view, bool isViewModified)
+			: base(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent, sidebar, 32)
+		{
+			_fact = fact;
+			_view = view;
+			_isViewModified = isViewModified;
+		}
+
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 133, 135, 26 })]
 		static DeleteViewOperation()
 		{
@@ -111,7 +124,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				return null;
 			// Runs NavigateToView's static initialization before its constructor does.
 			com.daltedor.sharepoint.sidebar.operations.navigation.NavigateToView.ClassInit();
-			return new global::com.daltedor.sharepoint.sidebar.operations.navigation.NavigateToView(this.sidebarPart, true);
+			return new global::com.daltedor.sharepoint.sidebar.operations.navigation.NavigateToView(this._sidebar, true);
 		}
 
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 122, 66, 124, 47, 135 })]
@@ -134,7 +147,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// The view name stays readable after deletion because it comes from the local _view
 			// object.
-			this.sidebarPart.showBalloonTip(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewSuccess, new object[] {
+			this._sidebar.showBalloonTip(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewSuccess, new object[] {
 				this._view.getDisplayName()
 			}), 2);
 			return;
@@ -146,7 +159,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// Log the full exception before the tip, which carries only the view name.
 			global::com.daltedor.sharepoint.sidebar.@internal.actions.DeleteViewOperation.Log.log(global::java.util.logging.Level.SEVERE, "Delete view action failed", (global::System.Exception)th);
-			this.sidebarPart.showBalloonTip(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewFailed, new object[] {
+			this._sidebar.showBalloonTip(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewFailed, new object[] {
 				this._view.getDisplayName()
 			}), 1);
 			return;

@@ -32,11 +32,22 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
             private LONG previewPopupOwnerWindow;
 
+            internal OpenPreviewJob(bool noThrow, SideBarViewPart sidebar, DocumentItem item, string previewType, ExtLONG parentHandle, bool onlyIfOpened, LONG previewPopupOwnerWindow)
+                : base(noThrow)
+            {
+                this.sidebar = sidebar;
+                this.item = item;
+                this.previewType = previewType;
+                this.parentHandle = parentHandle;
+                this.onlyIfOpened = onlyIfOpened;
+                this.previewPopupOwnerWindow = previewPopupOwnerWindow;
+            }
+
             /// <summary>
             /// Builds the preview command line in a fixed positional order. The receiving program
             /// depends on these positions, so every slot is filled even when empty.
             /// </summary>
-            protected override void run()
+            protected internal override void run()
             {
                 // The handler's item is set before the executable is located, so it is recorded
                 // even when the launch is abandoned.

@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 return;
             }
 
-            protected override void run()
+            protected internal override void run()
             {
                 // The preview window is closed before the sidebar's preview handler is disposed.
                 PreviewWindowHandler.syncClose();

@@ -51,6 +51,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         public abstract class SingleColumnAction : DocumentsViewerAction
         {
+            /// <summary>
+            /// Makes sure the class is initialized.
+            /// </summary>
+            internal static void fsx()
+            {
+            }
+
             [LineNumberTable(37)]
             protected internal virtual BaseSingleColumnTreeProvider getContentProvider()
             {

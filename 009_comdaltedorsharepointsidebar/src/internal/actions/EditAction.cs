@@ -11,14 +11,14 @@ using com.daltedor.utils;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
-    [ActionInformation(type = ActionInformation.ActionType.Update, item = ActionInformation.ItemType.Document)]
+    [ActionInformation(type = ActionInformation.ActionType.__Enum.Update, item = ActionInformation.ItemType.__Enum.Document)]
     public class EditAction : SidebarItemAction
     {
         private static Logger Log;
 
         public EditAction(SideBarViewPart sidebar, ViewItem item) : base(sidebar, SideBarMessages.Edit, "open", item)
         {
-            setImageDescriptor(FabricImages.getInstance().getDescriptor(ImgType.File_Table_Edit));
+            setImageDescriptor(FabricImages.Edit.getDescriptor(ImgType.File_Table_Edit));
             return;
         }
 
@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 return false;
             }
             DocumentItem documentitem = (DocumentItem)getViewItem();
-            if (!documentitem.canEdit() || documentitem.getConfiguration().isCustomAuthentication() || (documentitem.getConfiguration().isBrowserAuthentication() && GlobalSitesConfiguration.AllowEditWithBrowserAuthentication.isFalse()) || JTextUtil.isFalse(documentitem.getSite(), "site.SupportsUNCEditing"))
+            if (!documentitem.canEdit() || documentitem.getConfiguration().isCustomAuthentication() || (documentitem.getConfiguration().isBrowserAuthentication() && com.daltedor.configurations.GlobalSitesConfiguration.AllowEditWithBrowserAuthentication.isFalse()) || JTextUtil.isFalse(documentitem.getSite(), "site.SupportsUNCEditing"))
             {
                 return false;
             }
@@ -52,7 +52,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         protected internal override void doRun()
         {
             // The cast relies on isSingleHandled having admitted only a DocumentItem.
-            JSharepointActions.edit((DocumentItem)getViewItem());
+            getUserOperations().edit((DocumentItem)getViewItem());
             return;
         }
     }

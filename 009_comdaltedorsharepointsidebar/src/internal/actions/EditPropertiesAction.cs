@@ -9,9 +9,7 @@ using com.daltedor.common;
 using com.daltedor.common.collections;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.license;
-using com.daltedor.settings.ui;
 using com.daltedor.sharepoint;
-using com.daltedor.sharepoint.settings;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.sidebar.extensions;
@@ -23,7 +21,7 @@ using com.daltedor.utils;
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
 
-    [ActionInformation(name = ActionInformation.ActionNames.EditProperties, type = ActionInformation.ActionType.Update, marketing = true)]
+    [ActionInformation(name = ActionInformation.ActionNames.__Enum.EditProperties, type = ActionInformation.ActionType.__Enum.Update, marketing = true)]
     public abstract partial class EditPropertiesAction : SidebarItemsAction
     {
 
@@ -70,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 // the checkout operation, so return here to avoid opening it twice.
                 if (CheckOutOperation.needCheckOut(getViewItems()))
                 {
-                    new CheckOutOperationForProperties(this, this.mSidebar, null, this.getViewItems(), true).start();
+                    new CheckOutOperationForProperties(this, this._sidebar, null, this.getViewItems(), true).start();
                     return;
                 }
                 createEditOperation(PropertiesTabContainer.PropertiesMode.PropertiesOnly).start();
@@ -81,6 +79,12 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
             internal partial class CheckOutOperationForProperties : CheckOutOperation
             {
                 internal ForDocsAndFolders mAction;
+
+                internal CheckOutOperationForProperties(ForDocsAndFolders action, SideBarViewPart sidebar, ViewItem targetLocation, ViewItem[] documents, bool refresh)
+                    : base(sidebar, targetLocation, documents, refresh)
+                {
+                    mAction = action;
+                }
 
                 protected internal override OperationBase onGetNextOperation()
                 {
@@ -139,7 +143,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         #region Getters
         protected internal virtual SidebarOperation createEditOperation(PropertiesTabContainer.PropertiesMode editMode)
         {
-            return new OpenItemFullPropertiesOperation(this.mSidebar, editMode, getViewItems());
+            return new OpenItemFullPropertiesOperation(this._sidebar, editMode, getViewItems());
         }
         #endregion
         public override ImageDescriptor getImageDescriptor()

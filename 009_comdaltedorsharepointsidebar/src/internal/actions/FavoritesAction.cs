@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 FavoritesAction subMenuAction = new FavoritesAction(subActions.getActionsProvider());
                 // The submenu is built under the parent menu so that it opens as a cascade from
                 // this item.
-                menuItem.setMenu(subMenuAction.getMenu((Menu)_parentMenu));
+                menuItem.setMenu(subMenuAction.getMenu((Menu)(object)extWidget));
                 // A disabled sub-provider leaves its entry visible but greyed out.
                 if (!subActions.isEnabled())
                 {

@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
 		private void startWorkflow(K2StartWorkflowViewModel model)
 		{
-			StartWorkflowOperation startWorkflowOperation = new StartWorkflowOperation(sidebar, model);
+			StartWorkflowOperation startWorkflowOperation = new StartWorkflowOperation(_sidebar, model);
 			((com.daltedor.common.OperationBase)startWorkflowOperation).start();
 		}
 
@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			// Only the first selected item goes into the view model, even when several are
 			// selected.
 			K2StartWorkflowViewModel k2StartWorkflowViewModel = new K2StartWorkflowViewModel(getViewItems()[0]);
-			StartWorkflowDialog startWorkflowDialog = new StartWorkflowDialog(sidebar.getDialogsShell(), k2StartWorkflowViewModel);
+			StartWorkflowDialog startWorkflowDialog = new StartWorkflowDialog(_sidebar.getDialogsShell(), k2StartWorkflowViewModel);
 			// Zero is the JFace OK return code, so a cancelled dialog starts nothing.
 			if (((global::org.eclipse.jface.window.Window)startWorkflowDialog).open() == 0)
 			{
@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		/// </summary>
 		protected internal override bool isSingleHandled()
 		{
-			return K2StartWorkflowAction.isEnabled(sidebar, new ViewItem[]
+			return K2StartWorkflowAction.isEnabled(_sidebar, new ViewItem[]
 			{
 				getViewItem()
 			});

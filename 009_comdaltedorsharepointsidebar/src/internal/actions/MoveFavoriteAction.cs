@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     })]
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MoveFavoriteAction(SideBarViewPart sidebar)
-            : this(sidebar, new BaseViewItem[1] { AllFavoritesRootItem.joj })
+            : this(sidebar, new BaseViewItem[1] { AllFavoritesRootItem.instance })
         {
         }
         [LineNumberTable(new byte[] {

@@ -23,7 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				return false;
 			}
 			// With no site configurations there is nothing to browse to.
-			global::java.util.List sitesConfigurationList = global::com.daltedor.sharepoint.sidebar.dialogs.SiteHelper.getSitesConfigurationList(83);
+			global::java.util.List sitesConfigurationList = global::com.daltedor.sharepoint.sidebar.SiteHelper.getSitesConfigurationList(83);
 			if (sitesConfigurationList.isEmpty())
 			{
 				return false;
@@ -110,7 +110,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			if (((global::java.lang.Object)item is CustomListItemViewItem))
 			{
-				global::com.daltedor.sharepoint.sidebar.favorites.IFavorite favorite = global::com.daltedor.sharepoint.sidebar.dialogs.SiteHelper.createFavoriteFromUrl(sidebar.getOrCreateConfigurationFromContentNode(item.getContentNode()), item.getParentUrl(), null, null);
+				global::com.daltedor.sharepoint.sidebar.favorites.IFavorite favorite = global::com.daltedor.sharepoint.sidebar.SiteHelper.createFavoriteFromUrl(sidebar.getOrCreateConfigurationFromContentNode(item.getContentNode()), item.getParentUrl(), null, null);
 				return favorite.getFullUrl();
 			}
 			if (((global::java.lang.Object)item.getContentNode() is SearchNode) && ((global::com.daltedor.utils.IPropertiesBase)item.getContentNode()).isTrue("searchnode.IsContainer"))

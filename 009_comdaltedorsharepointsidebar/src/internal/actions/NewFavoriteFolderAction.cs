@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// Offered only on the favorites root or a favorites folder, which are the two cases
 			// doRun handles.
-			if (m_fvi is AllFavoritesRootItem || m_fvi is FavoritesFolderViewItem)
+			if (currentItem is AllFavoritesRootItem || currentItem is FavoritesFolderViewItem)
 			{
 				if (base.isSingleHandled())
 				{
@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override void doRun()
 		{
-			NonEmptyInputDialog dialog = new NonEmptyInputDialog(m_parentSidebar.getDialogsShell(), DialogMessages.NewFavoritesFolderTitle, DialogMessages.NewFavoritesFolderText, "", (IInputValidator)null, DialogMessages.NewFavoritesFolderTitle, (Image)null);
+			NonEmptyInputDialog dialog = new NonEmptyInputDialog(sidebarPart.getDialogsShell(), DialogMessages.NewFavoritesFolderTitle, DialogMessages.NewFavoritesFolderText, "", (IInputValidator)null, DialogMessages.NewFavoritesFolderTitle, (Image)null);
 			if (dialog.open() == Window.CANCEL)
 			{
 				return;
@@ -63,19 +63,19 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			// Only a favorites folder has its own provisioned folder. The all-favorites root falls
 			// back to the configured favorites root.
 			FavoritesFolderViewItem currentFolder = null;
-			if (m_fvi is FavoritesFolderViewItem)
+			if (currentItem is FavoritesFolderViewItem)
 			{
-				currentFolder = (FavoritesFolderViewItem)m_fvi;
+				currentFolder = (FavoritesFolderViewItem)currentItem;
 			}
 
 			ProvisionedFavoriteFolder favoritesRoot = (currentFolder == null) ? ExtensionsHelper.getConfigurationProvider().getFavoritesRoot() : currentFolder.getProvisionedFolder();
 			ProvisionedFavoriteFolder newFavoritesFolder = favoritesRoot.createNewFolder(newFolderName);
 
 			// update UI
-			m_parentSidebar.getSharepointExplorer().getViewer().expandToLevel(m_fvi, 1);
+			sidebarPart.getSharepointExplorer().getViewer().expandToLevel(currentItem, 1);
 			// A fresh view item wraps the new folder for selection; the view item created by the
 			// tree is not reused.
-			m_parentSidebar.getSharepointExplorer().select(new BaseViewItem[] { new FavoritesFolderViewItem(newFavoritesFolder) }, true);
+			sidebarPart.getSharepointExplorer().select(new BaseViewItem[] { new FavoritesFolderViewItem(newFavoritesFolder) }, true);
 		}
 	}
 }

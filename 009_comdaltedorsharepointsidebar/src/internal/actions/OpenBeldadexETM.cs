@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
             }
 
 
-            protected override void run()
+            protected internal override void run()
             {
                  string binFolder = JFileUtil.getAppPath("harmon.ie.Preview.exe");
 
@@ -110,7 +110,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         private class SecondJobAnonymousInnerClass2 : SecondJob
         {
-            protected override void run()
+            protected internal override void run()
             {
                 PreviewWindowHandler.syncClose();
             }

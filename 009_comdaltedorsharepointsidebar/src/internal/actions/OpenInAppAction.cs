@@ -77,12 +77,12 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		public virtual string getOpenInBrowserUrl()
 		{
 			// Channels open through their deeplink, skipping all URL trimming below.
-			if (m_fvi is Office365TeamChannelViewItem)
+			if (currentItem is Office365TeamChannelViewItem)
 			{
-				return ((Office365TeamChannelViewItem)m_fvi).getDeeplinkUrl();
+				return ((Office365TeamChannelViewItem)currentItem).getDeeplinkUrl();
 			}
 
-			string url = m_fvi.getAccessUrl();
+			string url = currentItem.getAccessUrl();
 			if (isViewItem())
 			{
 				if (isDocument())
@@ -91,9 +91,9 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 					// already requires this value to be non-null for documents.
 					url = getViewItem().getString("document.OpenDocumentInBrowserUrl");
 				}
-				else if (getViewItem().getContentNode() is Folder && !m_parentSidebar.getNavigationContent().isQueryCurrent())
+				else if (getViewItem().getContentNode() is Folder && !sidebarPart.getNavigationContent().isQueryCurrent())
 				{
-					LibraryView currentLibView = m_parentSidebar.getNavigationContent().getCurrentLibraryView();
+					LibraryView currentLibView = sidebarPart.getNavigationContent().getCurrentLibraryView();
 					if (currentLibView != null)
 					{
 						url = currentLibView.getAccessUrl((Folder)getViewItem().getContentNode());
@@ -126,18 +126,18 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// This must match the constructor's offline check so the label shown matches the
 			// action taken.
-			if (ViewItem.ItemsAreOffline(new IAccessibleItem[] { m_fvi }))
+			if (ViewItem.ItemsAreOffline(new IAccessibleItem[] { currentItem }))
 			{
-				OpenDocumentOperation.openFileSystemLocation(m_fvi);
+				OpenDocumentOperation.openFileSystemLocation(currentItem);
 				return;
 			}
-			WebUtils.browseTo(getOpenInBrowserUrl(), m_fvi.getName());
+			WebUtils.browseTo(getOpenInBrowserUrl(), currentItem.getName());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override bool isSingleHandled()
 		{
-			return isEnabled(m_fvi);
+			return isEnabled(currentItem);
 		}
 	}
 }

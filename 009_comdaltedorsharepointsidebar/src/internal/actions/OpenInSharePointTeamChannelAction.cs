@@ -25,14 +25,14 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			// Usage is counted before navigating, so it is recorded even if navigation fails.
 			UsageConfiguration.Increment(UsageInfo.NavigateToChannel);
 			// Navigates to the favorite that the special item wraps.
-			getUserOperations().navigateTo(((SpecialFavoriteViewItem)m_fvi).getFavorite());
+			getUserOperations().navigateTo(((SpecialFavoriteViewItem)currentItem).getFavorite());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override bool isSingleHandled()
 		{
 			// The type check guarantees the cast in doRun succeeds. canOpen is evaluated first.
-			if (m_fvi.canOpen() && m_fvi is SpecialFavoriteViewItem)
+			if (currentItem.canOpen() && currentItem is SpecialFavoriteViewItem)
 			{
 				return true;
 			}

@@ -23,13 +23,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// Channels select the channel in the drill-down tab. Every other item is cast to a
 			// team item, so any other type throws InvalidCastException.
-			if (m_fvi is Office365TeamChannelViewItem)
+			if (currentItem is Office365TeamChannelViewItem)
 			{
-				m_parentSidebar.getDrillDownTab().selectChannel((Office365TeamChannelViewItem)m_fvi);
+				sidebarPart.getDrillDownTab().selectChannel((Office365TeamChannelViewItem)currentItem);
 			}
 			else
 			{
-				m_parentSidebar.getDrillDownTab().selectTeam((Office365TeamViewItem)m_fvi);
+				sidebarPart.getDrillDownTab().selectTeam((Office365TeamViewItem)currentItem);
 			}
 		}
 
@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// Availability depends entirely on whether the sidebar allows drill-down for this
 			// item.
-			return m_parentSidebar.isDrillDownEnabled(m_fvi);
+			return sidebarPart.isDrillDownEnabled(currentItem);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,11 +22,11 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 "Read"}, 
         "marketing", 
         true})]
-    public class OpenItemAction : com.daltedor.sharepoint.sidebar.actions.SidebarItemAction {
+    public class OpenItemAction : com.daltedor.sharepoint.sidebar.@internal.actions.SidebarItemAction {
         
         // 
         public OpenItemAction(SideBarViewPart sidebar, com.daltedor.sharepoint.view.BaseViewItem item) : 
-                this(sidebar, ((item is com.daltedor.sharepoint.view.CustomListItemViewItem) && CustomLinkViewPropertiesAction.isTemplateTypeLinks(((com.daltedor.sharepoint.view.CustomListItemViewItem)(item)).getLibrary())) ? global::com.daltedor.sharepoint.sidebar.@internal.actions.SideBarMessages.GotoLocationMenuEntry : global::com.daltedor.sharepoint.sidebar.@internal.actions.SideBarMessages.Open, item) {
+                this(sidebar, ((item is com.daltedor.sharepoint.view.CustomListItemViewItem) && CustomLinkViewPropertiesAction.isTemplateTypeLinks(((com.daltedor.sharepoint.view.CustomListItemViewItem)(item)).getLibrary())) ? global::com.daltedor.sharepoint.sidebar.SideBarMessages.GotoLocationMenuEntry : global::com.daltedor.sharepoint.sidebar.SideBarMessages.Open, item) {
         }
         
         // 

@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         
         // 
         public OpenOfflineLocationAction(SideBarViewPart sidebar, com.daltedor.sharepoint.view.BaseViewItem singleItem2) : 
-                base(global::com.daltedor.sharepoint.sidebar.@internal.actions.SideBarMessages.MenuOpenOfflineLocation, sidebar, 0, false, false) {
+                base(global::com.daltedor.sharepoint.sidebar.SideBarMessages.MenuOpenOfflineLocation, sidebar, 0, false, false) {
             this._item = singleItem2;
         }
         

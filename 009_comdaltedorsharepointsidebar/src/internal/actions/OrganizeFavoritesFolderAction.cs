@@ -7,11 +7,11 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
     /// <summary>
     /// Opens the organize dialog for either the favourites root or one favourites folder.
     /// </summary>
-    public class OrganizeFavoritesFolderAction : com.daltedor.sharepoint.sidebar.actions.SidebarItemAction {
+    public class OrganizeFavoritesFolderAction : com.daltedor.sharepoint.sidebar.@internal.actions.SidebarItemAction {
         
         // 
         public OrganizeFavoritesFolderAction(SideBarViewPart sidebar, com.daltedor.sharepoint.view.BaseViewItem item) : 
-                base(sidebar, global::com.daltedor.sharepoint.sidebar.@internal.actions.SideBarMessages.OrganizeFavoritesAction, "top", item) {
+                base(sidebar, global::com.daltedor.sharepoint.sidebar.SideBarMessages.OrganizeFavoritesAction, "top", item) {
             this.setImageDescriptor(com.daltedor.common.FabricImages.__n94a4dfaff04e22fc490b906e.getDescriptor(com.daltedor.common.ImgType.__n70c4439046ae3c78937f1823));
         }
         

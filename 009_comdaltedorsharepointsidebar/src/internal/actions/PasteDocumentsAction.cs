@@ -25,7 +25,7 @@ using org.eclipse.swt.widgets;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
-	[ActionInformation(ActionInformation.ActionType.Create, ActionInformation.ItemType.Document, true)]
+	[ActionInformation(ActionInformation.ActionType.__Enum.Create, ActionInformation.ItemType.__Enum.Document, true)]
 	public class PasteDocumentsAction : SidebarItemAction
 	{
 		private static readonly Logger Log = Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle
@@ -162,14 +162,14 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
 		protected internal override bool isSingleHandled()
 		{
-			return isEnabled(sidebar, getViewItem());
+			return isEnabled(_sidebar, getViewItem());
 		}
 
 		protected internal override void doRun()
 		{
-			DnDFileProvider[] packageDnD = sidebar.getClipboardContent();
+			DnDFileProvider[] packageDnD = _sidebar.getClipboardContent();
 			ViewItem target = getViewItem();
-			sidebar.paste(target, UploadFileData.createUploadFileData(packageDnD, target, UploadMethod.CopyPaste), false, sidebar.getFoldersFromClipboardIfExist());
+			_sidebar.paste(target, UploadFileData.createUploadFileData(packageDnD, target, UploadMethod.CopyPaste), false, _sidebar.getFoldersFromClipboardIfExist());
 		}
 	}
 }

@@ -55,14 +55,14 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// Marks the item before the viewer refresh at the end, so the refresh fetches fresh
 			// content instead of showing cached children.
-			this.getContentProvider().markForRefresh(this.selectedItems[0], true);
+			this.getContentProvider().markForRefresh(this.getBaseViewItems()[0], true);
 			// Only the all-sites and all-favourites roots also trigger a forced sync with the
 			// social server; other items refresh just themselves.
-			if (this.selectedItems[0] is AllSharePointSitesViewItem || this.selectedItems[0] is AllFavoritesRootItem)
+			if (this.getBaseViewItems()[0] is AllSharePointSitesViewItem || this.getBaseViewItems()[0] is AllFavoritesRootItem)
 			{
 				SyncWithSocialServerOperation.SocialSyncManager.runSync(200977, OperationBase.ExecuteMode.FORCE);
 			}
-			this._viewer.refresh(this.selectedItems[0], true);
+			this._viewer.refresh(this.getBaseViewItems()[0], true);
 		}
 
 		[LineNumberTable(40)]

@@ -6,7 +6,6 @@ using java.lang.reflect;
 using System.Runtime.CompilerServices;
 using java.text;
 using IKVM.Attributes;
-using Obvaro.Common;
 using com.daltedor.common.collections;
 using com.daltedor.common.patterns;
 using com.daltedor.configurations;
@@ -300,6 +299,11 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         #pragma warning restore 1591
 
 		internal static ILabel _emptyRetentionLabel;
+
+		/// <summary>
+		/// The empty label, under the name callers use (the "clear label" entry).
+		/// </summary>
+		internal static ILabel fux => _emptyRetentionLabel;
 
 		private const int DAYS_IN_MONTH = 30;
 		private const int DAYS_IN_YEAR = 365;

@@ -10,6 +10,14 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
 
         internal com.daltedor.sharepoint.view.BaseViewItem currentItem;
 
+        protected internal com.daltedor.sharepoint.view.BaseViewItem fvf => currentItem;
+
+        /// <summary>
+        /// Makes sure the class is initialized.
+        /// </summary>
+        internal static void fvg() {
+        }
+
         [LineNumberTable(38)]
         protected internal bool isDocument() {
             return ((object)_item) is com.daltedor.sharepoint.view.DocumentItem;

@@ -3,10 +3,7 @@ using IKVM.Runtime;
 using java.util;
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.obvaro.bridge.plugin.activator;
-using com.daltedor.obvaro.bridge.service;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.jobs;
 using com.daltedor.sharepoint.view;
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {

@@ -3,10 +3,8 @@ using System;
 using IKVM.Runtime;
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.obvaro.bridge.service;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.jobs;
 using com.daltedor.sharepoint.view;
 using org.eclipse.jface.resource;
 namespace com.daltedor.sharepoint.sidebar.@internal.actions {

@@ -5,7 +5,7 @@ using com.daltedor.sharepoint.view;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
-    [ActionInformation(ActionInformation.ActionNames.SortAscending, ActionInformation.ActionType.Update)]
+    [ActionInformation(ActionInformation.ActionNames.__Enum.SortAscending, ActionInformation.ActionType.__Enum.Update)]
     public class SortSitesAscendingAction : DocumentsViewerAction.SingleColumnAction
     {
         public SortSitesAscendingAction(SideBarViewPart sidebar, BaseViewItem item)

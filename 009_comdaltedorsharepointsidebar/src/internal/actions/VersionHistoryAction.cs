@@ -4,7 +4,7 @@ using com.daltedor.sharepoint.view;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
-    [ActionInformation(type = ActionInformation.ActionType.Read)]
+    [ActionInformation(type = ActionInformation.ActionType.__Enum.Read)]
     public class VersionHistoryAction : SidebarItemAction
     {
         private static readonly java.util.logging.Logger Log;
@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         protected internal override void doRun()
         {
-            documentHandler.versionHistory((DocumentItem)getViewItem());
+            _sidebar.versionHistory((DocumentItem)getViewItem());
         }
     }
 }

@@ -3,7 +3,6 @@ using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.sidebar.social.cache;
-using com.daltedor.sharepoint.sidebar.social.model;
 using com.daltedor.social;
 using ikvm.@internal;
 using java.io;

@@ -1,15 +1,12 @@
 using com.daltedor.common;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.controls;
-using com.daltedor.sharepoint.sidebar.controls.composers;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.events.personal;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.sidebar.social.actions.events;
 using com.daltedor.social;
-using com.daltedor.social.function;
-using com.daltedor.social.providers;
 using ikvm.@internal;
 using java.io;
 using java.lang;

@@ -3,7 +3,7 @@ using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.sidebar.social.model;
+using com.daltedor.sharepoint.sidebar.social.actions.events;
 using com.daltedor.social;
 using com.daltedor.utils;
 using ikvm.@internal;
@@ -39,6 +39,17 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static new void initializeClass()
 		{
+		}
+
+		/// <summary>
+		/// The dialog opens just below the parent control, on the post at postUri.
+		/// </summary>
+		public PostCommentOperation(string postUri, Control parent, string activityType, bool shouldCustomizeMicroBloggerDialog)
+			: base("PostCommentOperation", createMicroBloggerInfo(postUri), parent.getShell())
+		{
+			_parent = parent;
+			this.activityType = activityType;
+			_shouldCustomizeMicroBloggerDialog = shouldCustomizeMicroBloggerDialog;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -12,6 +12,11 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 	/// </summary>
 	public abstract class BaseNavigateOperation : SidebarOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void gzo()
+		{
+		}
+
 		private bool _isDocNavigation;
 
 		private object _modelJobId;

@@ -10,7 +10,7 @@ using java.lang;
 
 namespace com.daltedor.sharepoint.sidebar.operations.navigation
 {
-	[ActionInformation("name", ActionInformation.ActionNames.OpenContainingLocation, "type", ActionInformation.ActionType.Read, "marketing", true)]
+	[ActionInformation("name", ActionInformation.ActionNames.__Enum.OpenContainingLocation, "type", ActionInformation.ActionType.__Enum.Read, "marketing", true)]
 	public class NavigateAndSelectOperation : NavigateOperation, OperationMenuAction.ContextMenuOperation
 	{
 		private ViewItem[] _toSelect;

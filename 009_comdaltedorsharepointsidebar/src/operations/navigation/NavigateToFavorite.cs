@@ -16,11 +16,16 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 	/// Navigation to a saved favourite; when the favourite names a document, that document is
 	/// selected after the location opens.
 	/// </summary>
-	[com.daltedor.sharepoint.sidebar.actions.ActionInformation(marketing = true, type = com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType.Read
-		, item = com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.Favorite, name = com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames
+	[com.daltedor.sharepoint.sidebar.actions.ActionInformation(marketing = true, type = com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionType.__Enum.Read
+		, item = com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.__Enum.Favorite, name = com.daltedor.sharepoint.sidebar.actions.ActionInformation.ActionNames.__Enum
 		.Navigate)]
 	public class NavigateToFavorite : BaseNavigateOperation, OperationMenuAction.ContextMenuOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void gzu()
+		{
+		}
+
 		private com.daltedor.sharepoint.sidebar.favorites.IFavorite _fav;
 
 		private com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration _conf;
@@ -126,7 +131,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			 getTargetSiteConfiguration()
 		{
 			// An explicit configuration wins; otherwise it is looked up from the favourite URL.
-			return this._conf == null ? com.daltedor.sharepoint.sidebar.operations.navigation.SiteHelper
+			return this._conf == null ? com.daltedor.sharepoint.sidebar.SiteHelper
 				.findSiteConfiguration(this.getFavoriteUrl()) : this._conf;
 		}
 

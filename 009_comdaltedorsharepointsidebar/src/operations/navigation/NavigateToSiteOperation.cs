@@ -58,7 +58,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			{
 				int changeTabFlag = changeTab?1:0;
 				_changeTab = changeTabFlag != 0;
-				this.hist = this.sidebar.getModel().getNavigationHistory();
+				this.hist = this._sidebar.getModel().getNavigationHistory();
 			}
 			
 			[LineNumberTableAttribute((ushort) 170)]
@@ -80,7 +80,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 				// Selecting the tab may add a history entry; its cursor is kept only if the cursor
 				// moved.
 				int cur = hist.getCursor();
-				sidebar.selectDocumentTab();
+				_sidebar.selectDocumentTab();
 				if (hist.getCursor() != cur)
 					_extarHistCursor = java.lang.Integer.valueOf(hist.getCursor());
 				return true;
@@ -159,8 +159,8 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		[LineNumberTableAttribute(new byte[] { 159, 129, 98, 103 })]
 		protected internal virtual  ISiteConfiguration editProvisionedSiteIfNeeded(ISiteConfiguration conf)
 		{
-			com.daltedor.sharepoint.sidebar.extensions.utils.SiteHelper.unblockHost(conf);
-			return com.daltedor.sharepoint.sidebar.extensions.utils.SiteHelper.editProvisionedSiteIfNeeded(conf, getDialogsShell());
+			com.daltedor.sharepoint.sidebar.SiteHelper.unblockHost(conf);
+			return com.daltedor.sharepoint.sidebar.SiteHelper.editProvisionedSiteIfNeeded(conf, getDialogsShell());
 		}
 		
 		[LineNumberTableAttribute(new byte[] { 159, 124, 98, 105, 131, 127, 0 })]
@@ -171,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			{
 				return false;
 			}
-			getNavigationContent().gotoItem(_firstLocation, false, _userTrigger, getMonitor());
+			getNavigationContent().gotoItem(_firstLocation.getContentNode(), false, _userTrigger, getMonitor());
 			return true;
 		}
 		

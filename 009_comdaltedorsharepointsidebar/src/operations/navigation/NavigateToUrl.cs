@@ -110,6 +110,24 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			Log = java.util.logging.Logger.getLogger(ClassLiteral<NavigateToUrl>.Value.getName(), getCallerId());
 		}
 
+		public NavigateToUrl(SideBarViewPart sidebar, string url, ISiteConfiguration conf, ViewItem[] toSelect, bool openItemOnTheNextOp) : this(sidebar, url, null, null, conf, toSelect, openItemOnTheNextOp)
+		{
+		}
+
+		/// <summary>
+		/// The items in toSelect are selected after the navigation, and opened when
+		/// openItemOnTheNextOp is set.
+		/// </summary>
+		public NavigateToUrl(SideBarViewPart sidebar, string url, string viewId, string[] libraryTags, ISiteConfiguration conf, ViewItem[] toSelect, bool openItemOnTheNextOp) : base(BaseNavigateOperation.getDefaultName(conf), sidebar, 4)
+		{
+			_url = url;
+			_viewID = viewId;
+			_libraryTags = libraryTags;
+			_conf = conf;
+			_toSelect = toSelect;
+			_openItemOnTheNextOp = openItemOnTheNextOp;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 122, 162, 113 })]
 		public NavigateToUrl(SideBarViewPart sidebar, string url, string viewId, string[] libraryTags) : this(sidebar, url, viewId, libraryTags, null, null, false)

@@ -11,6 +11,11 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation{
 	/// </summary>
 	public class NavigateToView : BaseNavigateOperation
 	{
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
+		internal static void ClassInit()
+		{
+		}
+
 		
 		private com.daltedor.contentlibrary.LibraryView _view;
 		
@@ -36,9 +41,15 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation{
 		{
 			this._view = view;
 			this._item = item;
-			// Nothing shown sets this to true, so run always takes the gotoView branch for
-			// instances built here.
 			this._useDefault = false;
+		}
+
+		/// <summary>
+		/// With useDefault the library's default view is opened instead of a given one.
+		/// </summary>
+		public NavigateToView(SideBarViewPart sidebar, bool useDefault) : this(sidebar, null, null)
+		{
+			this._useDefault = useDefault;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			{
 				InternalDnDData[] internalItems = (InternalDnDData[])((TypedEvent)@event).data;
 				List resolvedItems = getResolvedItems(internalItems);
-				DnDFileProvider[] providers = targetView.createFileDescriptorDnDContents(resolvedItems);
+				DnDFileProvider[] providers = targetView.createFileDescriptorDnDContents(resolvedItems).descs;
 				// Providers are paired with the dragged items by index.
 				for (int i = 0; i < providers.Length; i++)
 				{

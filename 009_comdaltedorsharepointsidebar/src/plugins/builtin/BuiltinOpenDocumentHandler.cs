@@ -307,7 +307,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				// The file name is fixed, so the lookup depends only on the extension.
 				string text3 = Shell32Wrapper.getInstance().FindExecutable("test." + fileExtension, null);
 				OutputStreamWriter outputStreamWriter = new OutputStreamWriter(new FileOutputStream(file), "UTF-16");
-				outputStreamWriter.write(text3 + JTextUtil.newLine + text2);
+				outputStreamWriter.write(text3 + JTextUtil.NewLine + text2);
 				outputStreamWriter.close();
 				string text4 = JTextUtil.quote(_excelVBScriptFile.getPath());
 				string text5 = JTextUtil.quote(file.getPath());

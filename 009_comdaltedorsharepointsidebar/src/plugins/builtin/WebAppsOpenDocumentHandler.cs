@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			// Editing is chosen only for a DocumentItem whose extension supports the EditWebApps
 			// executer and that the current user owns. Every other case, including a null item,
 			// gets the view URL.
-			int documentBehavior = ((!(item is global::com.daltedor.sharepoint.view.DocumentItem) || !global::com.daltedor.sharepoint.sidebar.common.SideBarViewPart.supportsExecuter(text, global::com.daltedor.utils.ShellExecuter.EditWebApps) || !((global::com.daltedor.sharepoint.view.DocumentItem)item).isOwnedByCurrentUser()) ? 0 : 1);
+			int documentBehavior = ((!(item is global::com.daltedor.sharepoint.view.DocumentItem) || !global::com.daltedor.sharepoint.sidebar.SideBarViewPart.supportsExecuter(text, global::com.daltedor.utils.ShellExecuter.EditWebApps) || !((global::com.daltedor.sharepoint.view.DocumentItem)item).isOwnedByCurrentUser()) ? 0 : 1);
 			string text2 = ((documentBehavior == 0) ? documentType.ViewURL : documentType.EditURL);
 			// Null means this file type has no web-app URL. Callers read null as "cannot open in
 			// the browser".
@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				{
 					// A document link opens in the browser only when the link is recognised. Its
 					// Web parameter, matched case-insensitively, is forced to "Web=1" or appended.
-					return (!global::com.daltedor.obvaro.bridge.SiteHelper.isKnownLink(docDownloadUrl)) ? null : global::com.daltedor.common.JFileUtil.replaceOrAddQueryParam(docDownloadUrl, webParamPattern, "Web=1");
+					return (!global::com.daltedor.sharepoint.sidebar.SiteHelper.isKnownLink(docDownloadUrl)) ? null : global::com.daltedor.common.JFileUtil.replaceOrAddQueryParam(docDownloadUrl, webParamPattern, "Web=1");
 				}
 			}
 			else
@@ -139,7 +139,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				159, 129, 130, 111})]
 		private static void openInWeb(string url, string title)
 		{
-			global::com.daltedor.utils.WebUtils.browseTo(url, title, Log);
+			global::com.daltedor.sharepoint.sidebar.WebUtils.browseTo(url, title, Log);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

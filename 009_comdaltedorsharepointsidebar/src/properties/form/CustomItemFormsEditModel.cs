@@ -213,7 +213,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			{
 				// A refresh follows the close only when _refresh is set; DocumentModel sets it
 				// only after check-out.
-				return !_refresh ? null : _view.getUserOperations().getRefreshOperation(RefreshLevel.LOCATION, false);
+				return !_refresh ? null : _view.getSidebarViewPart().getUserOperations().getRefreshOperation(RefreshLevel.LOCATION, false);
 			}
 		}
 
@@ -366,6 +366,10 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			[com.daltedor.sharepoint.sidebar.actions.ActionInformationAttribute(new object[] {(byte)64, "Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation;", "name", new object[] {(byte)101, "Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation+ActionNames, com/daltedor/sharepoint/sidebar, Version=0/0/0/0, Culture=neutral, PublicKeyToken=null;", "AddItems"}, "type", new object[] {(byte)101, "Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation+ActionType, com/daltedor/sharepoint/sidebar, Version=0/0/0/0, Culture=neutral, PublicKeyToken=null;", "Create"}})]
 			internal partial class CreateNewAction : SaveItemsAction
 			{
+				internal CreateNewAction(New model, PropertiesFormModel.View view) : base(view, PropertyMessages.CreateNew)
+				{
+				}
+
 				public override bool isValidateAll()
 				{
 					return true;
@@ -424,6 +428,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 			protected internal bool _viewClosed;
 
+			// Other names subclasses use for the view, the action and the saved items.
+			protected internal PropertiesFormModel.View htz => _view;
+			protected internal BaseSaveAction hua => _action;
+			protected internal ViewItem[] gwy => _items;
+
 			public SaveAndCloseOperation(PropertiesFormModel.View view, BaseSaveAction action) : base(action.getProgressName(), view.getSidebarViewPart(), view.getViewItems())
 			{
 				this._view = view;
@@ -464,9 +473,9 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			{
 				// The location refresh follows only a closed view whose navigation content has
 				// LocationHasRefresh set; otherwise nothing follows.
-				if (_viewClosed && JTextUtil.isTrue((IPropertiesBase) _viewPart.getNavigationContent(), "LocationHasRefresh"))
+				if (_viewClosed && JTextUtil.isTrue((IPropertiesBase) getSidebar().getNavigationContent(), "LocationHasRefresh"))
 				{
-					return new RefreshOperation(this, _viewPart, RefreshLevel.LOCATION);
+					return new RefreshOperation(this, getSidebar(), RefreshLevel.LOCATION);
 				}
 				return null;
 			}
@@ -487,7 +496,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 					// current location.
 					if (JColl.isAny(_operation._items, new ViewItem.PredItemLocationEquals(getSidebar().getCurrentLocation())))
 					{
-						_viewPart.getSharepointExplorer().reselect(_operation._items);
+						getSidebar().getSharepointExplorer().reselect(_operation._items);
 					}
 				}
 			}

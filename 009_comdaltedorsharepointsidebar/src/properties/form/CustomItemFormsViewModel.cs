@@ -122,7 +122,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             return new PropertiesFormModel.BaseAction[]{new CustomItemFormsViewModel.CloseViewAction(_view), createEditAction()};
         }
         
-        [ActionInformation(name = ActionInformation.ActionNames.EditProperties, type = ActionInformation.ActionType.Update, marketing = true)]
+        [ActionInformation(name = ActionInformation.ActionNames.__Enum.EditProperties, type = ActionInformation.ActionType.__Enum.Update, marketing = true)]
         public class OpenEditAction : PropertiesFormModel.BaseAction
         {
             private PropertiesTabContainer.PropertiesMode _editMode;

@@ -56,27 +56,32 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             /// </summary>
             public static PropertiesFormModel create(PropertiesTabContainer.PropertiesMode mode, MultiViewItemsProperties itemProps, /*final*/object[] args)
             {
-                switch (mode)
+                if (mode == PropertiesTabContainer.PropertiesMode.Add)
                 {
-                case PropertiesTabContainer.PropertiesMode.Add:
                     return new CustomItemFormsViewModel(itemProps);
-
-                case PropertiesTabContainer.PropertiesMode.Edit:
+                }
+                if (mode == PropertiesTabContainer.PropertiesMode.Edit)
+                {
                     return new CustomItemFormsEditModel(itemProps);
-
-                case PropertiesTabContainer.PropertiesMode.New:
+                }
+                if (mode == PropertiesTabContainer.PropertiesMode.New)
+                {
                     return new CustomItemFormsEditModel.New(itemProps);
-
-                case PropertiesTabContainer.PropertiesMode.Doc:
+                }
+                if (mode == PropertiesTabContainer.PropertiesMode.Doc)
+                {
                     return PropertiesFormsDocViewModel.create(itemProps);
-
-                case PropertiesTabContainer.PropertiesMode.Editable:
+                }
+                if (mode == PropertiesTabContainer.PropertiesMode.Editable)
+                {
                     return new CustomItemFormsEditModel.DocumentModel(itemProps, true);
-
-                case PropertiesTabContainer.PropertiesMode.ReadOnly:
+                }
+                if (mode == PropertiesTabContainer.PropertiesMode.ReadOnly)
+                {
                     return new CustomItemFormsEditModel.DocumentModel(itemProps, false, args);
-
-                case PropertiesTabContainer.PropertiesMode.Upload:
+                }
+                if (mode == PropertiesTabContainer.PropertiesMode.Upload)
+                {
                     return PropertiesFormsUploadModel.create(itemProps, args);
                 }
 
@@ -106,6 +111,19 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             public static readonly LayoutOptions ListVisibleColumn = new LayoutOptions("ListVisibleColumn", 16);
             public static readonly LayoutOptions NoWrap = new LayoutOptions("NoWrap", 17);
             public static readonly LayoutOptions UserNoticeBackground = new LayoutOptions("UserNoticeBackground", 18);
+            public static readonly LayoutOptions hzb = new LayoutOptions("hzb", 19);
+            public static readonly LayoutOptions hzc = new LayoutOptions("hzc", 20);
+            public static readonly LayoutOptions hzf = new LayoutOptions("hzf", 21);
+            public static readonly LayoutOptions hzg = new LayoutOptions("hzg", 22);
+            public static readonly LayoutOptions hzh = new LayoutOptions("hzh", 23);
+            public static readonly LayoutOptions hzi = new LayoutOptions("hzi", 24);
+            public static readonly LayoutOptions hzj = new LayoutOptions("hzj", 25);
+            public static readonly LayoutOptions hzk = new LayoutOptions("hzk", 26);
+            public static readonly LayoutOptions hzl = new LayoutOptions("hzl", 27);
+            public static readonly LayoutOptions hzo = new LayoutOptions("hzo", 28);
+            public static readonly LayoutOptions hzp = new LayoutOptions("hzp", 29);
+            public static readonly LayoutOptions hzq = new LayoutOptions("hzq", 30);
+            public static readonly LayoutOptions hzr = new LayoutOptions("hzr", 31);
 
             /// <summary>
             /// The order here matches the ordinals given above; valueOf scans this array, so a new
@@ -115,7 +133,8 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             {
                 LargerFont, ItalicFont, StringValue, StringKey, FormatStart, FormatEnd, ValueOnly, MaxValueLines,
                 PanelBottomMargin, PanelStart, PanelEnd, AlignRight, AlignLeft, AlignTop, AlignBottom,
-                AccessibleName, ListVisibleColumn, NoWrap, UserNoticeBackground
+                AccessibleName, ListVisibleColumn, NoWrap, UserNoticeBackground,
+                hzb, hzc, hzf, hzg, hzh, hzi, hzj, hzk, hzl, hzo, hzp, hzq, hzr
             };
 
             private const string Mark = "--";
@@ -336,6 +355,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             /*final*/
 
             protected internal SideBarViewPart _sidebar;
+
+            // Other names subclasses use for the view, its items and the sidebar.
+            protected internal View hyt => _view;
+            protected internal ViewItem[] hyu => _items;
+            protected internal SideBarViewPart hyv => _sidebar;
 
             public BaseAction(/*final*/ View view, string name, int style) : base(name)
             {

@@ -103,7 +103,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			return PropertiesTabContainer.PropertiesMode.iam;
 		}
 
-		[ActionInformation(complextName = ActionInformation.ComplexName.ComplexDocumentAction, type = ActionInformation.ActionType.Update)]
+		[ActionInformation(complextName = ActionInformation.ComplexName.__Enum.ComplexDocumentAction, type = ActionInformation.ActionType.__Enum.Update)]
 		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
 		internal class CheckOutAction : PropertiesFormModel.BaseAction
 		{
@@ -128,6 +128,12 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			{
 				internal CheckOutAction outerAction;
 
+				internal CheckOutAndReopenOperation(CheckOutAction outer, SideBarViewPart sidebar, ViewItem targetLocation, ViewItem[] documents, bool refresh)
+					: base(sidebar, targetLocation, documents, refresh)
+				{
+					outerAction = outer;
+				}
+
 				[LineNumberTable(new byte[] { 159, 102, 130, 103, 127, 14, 127, 0 })]
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				protected internal override void onUISuccess()
@@ -136,7 +142,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 					// from the library by id so the reopened form shows their state after
 					// check-out.
 					base.onUISuccess();
-					ViewItem[] viewItems = gny.createViewItems(gny.getLibrary().getContentNodesByIds(ViewItem.toItemIds(outerAction.hyu)));
+					ViewItem[] viewItems = outerAction.hyu[0].createViewItems(outerAction.hyu[0].getLibrary().getContentNodesByIds(ViewItem.toItemIds(outerAction.hyu)));
 					// Switches the container to mode iao with the refreshed items, following the
 					// check-out with editing.
 					outerAction.hyt.reopenMode(PropertiesTabContainer.PropertiesMode.iao, viewItems, new object[0]);

@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 	{
 		private readonly SideBarViewPart.UploadMode _uploadMode;
 		
-		protected internal PropertiesFormsUploadModel(com.daltedor.sharepoint.sidebar.properties.form.MultiViewItemsProperties itemProps, object[] args):base(itemProps, false, args)
+		protected internal PropertiesFormsUploadModel(MultiViewItemsProperties itemProps, object[] args):base(itemProps, false, args)
 		{
 			// Falls back to the cif mode when args is empty or its first element is not an
 			// UploadMode, so a model created without a mode still behaves like the cif case.
@@ -51,40 +51,22 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			if (com.daltedor.sharepoint.view.ViewItem.invalidForCheckin(getViewItems()))
 			{
 				
-				switch (_uploadMode)
-				{
-					
-					case SideBarViewPart.UploadMode.cif: 
-					case SideBarViewPart.UploadMode.cig: 
-						return PropertyMessages.FillRequiredProperties;
-					
-					case SideBarViewPart.UploadMode.cii: 
-						return PropertyMessages.MessageSentEmptyRequiredFileds;
-					
-					case SideBarViewPart.UploadMode.cih: 
-						return PropertyMessages.MessageEmptyRequiredFileds;
-					
-				}
+				if (_uploadMode == SideBarViewPart.UploadMode.cif || _uploadMode == SideBarViewPart.UploadMode.cig)
+					return PropertyMessages.FillRequiredProperties;
+				if (_uploadMode == SideBarViewPart.UploadMode.cii)
+					return PropertyMessages.MessageSentEmptyRequiredFileds;
+				if (_uploadMode == SideBarViewPart.UploadMode.cih)
+					return PropertyMessages.MessageEmptyRequiredFileds;
 			}
 			// Also reached when the first switch has no case for the mode; an unlisted mode yields
 			// an empty message, which suppresses the extra header entries.
-			switch (_uploadMode)
-			{
-				
-				case SideBarViewPart.UploadMode.cif: 
-				case SideBarViewPart.UploadMode.cig: 
-					return PropertyMessages.FillProperties;
-				
-				case SideBarViewPart.UploadMode.cii: 
-					return PropertyMessages.MessageSentFillRequiredFields;
-				
-				case SideBarViewPart.UploadMode.cih: 
-					return PropertyMessages.MessageFillRequiredFields;
-				
-				default: 
-					return "";
-				
-			}
+			if (_uploadMode == SideBarViewPart.UploadMode.cif || _uploadMode == SideBarViewPart.UploadMode.cig)
+				return PropertyMessages.FillProperties;
+			if (_uploadMode == SideBarViewPart.UploadMode.cii)
+				return PropertyMessages.MessageSentFillRequiredFields;
+			if (_uploadMode == SideBarViewPart.UploadMode.cih)
+				return PropertyMessages.MessageFillRequiredFields;
+			return "";
 		}
 		
 		protected internal override string getDialogTitle()
@@ -123,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 		{
 			PropertiesFormModel.BaseAction[] actions = new PropertiesFormModel.BaseAction[2];
 			actions[0] = new CustomItemFormsEditModel.DocLibCancelAction(_view, true);
-			actions[1] = new SavePropertiesAction(_view, htw);
+			actions[1] = new SavePropertiesAction(_view, _validateAll);
 			
 			return actions;
 		}
@@ -246,6 +228,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 		public partial class SavePropertiesAction:CustomItemFormsEditModel.BaseSaveAction
 		{
 			private readonly bool _validateAll;
+
+			public SavePropertiesAction(PropertiesFormModel.View view, bool validateAll) : base(view)
+			{
+				_validateAll = validateAll;
+			}
 			
 			public override bool isValidateAll()
 			{

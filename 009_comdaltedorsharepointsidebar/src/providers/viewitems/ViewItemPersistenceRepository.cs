@@ -128,7 +128,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.viewitems
 
     private static string hostUrlToIdentifier(string hostUrl)
     {
-      return new StringBuilder().append("ID_").append(com.daltedor.obvaro.bridge.DBRepository.createId4DB(hostUrl)).ToString();
+      return new StringBuilder().append("ID_").append(com.daltedor.sharepoint.sidebar.DBRepository.createId4DB(hostUrl)).ToString();
     }
 
     /// <summary>

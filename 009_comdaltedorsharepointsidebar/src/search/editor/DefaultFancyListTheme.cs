@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 			Display @default = Display.getDefault();
 			// The watermark falls back to a system colour of the current display rather than a
 			// fixed RGB, so it follows the platform palette.
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.EditorWatermark, cSSColorManager.getColor("editor-watermark", @default.getSystemColor(16)));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.EditorWaterMark, cSSColorManager.getColor("editor-watermark", @default.getSystemColor(16)));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.EditorBackground, cSSColorManager.getColor("editor-background", global::com.daltedor.common.JUIUtil.getAppBackground()));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.PopupListBackground, cSSColorManager.getColor("popup-list-background", global::com.daltedor.common.JUIUtil.getAppBackground()));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.SelectionGradientEdges, cSSColorManager.getColor("selection-gradient-edges", SelectionGradientEdges));
@@ -85,14 +85,14 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.SelectionBorder, cSSColorManager.getColor("selection-border", SelectionBorder));
 			// No default is supplied for the selection colour, so the map can hold null here when
 			// the stylesheet leaves it unset; readers must handle that.
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.SelectionColor, cSSColorManager.getColor("selection-color", null));
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.HoverGradientEdges, cSSColorManager.getColor("hover-gradient-edges", HoverGradientEdeges));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.SelectionText, cSSColorManager.getColor("selection-color", null));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.HoverGradientEdeges, cSSColorManager.getColor("hover-gradient-edges", HoverGradientEdeges));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.HoverGradientMiddle, cSSColorManager.getColor("hover-gradient-middle", HoverGradientMiddle));
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.HoverBorderColor, cSSColorManager.getColor("hover-border-color", HoverBorder));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.HoverBorder, cSSColorManager.getColor("hover-border-color", HoverBorder));
 			// As with the selection colour, hover text has no fallback and may map to null.
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.HoverText, cSSColorManager.getColor("hover-text", null));
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.TitleGradientEdges, cSSColorManager.getColor("title-gradient-edges", TitleGradientEdeges));
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.TitleColor, cSSColorManager.getColor("title-color", TitleText));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.TitleGradientEdeges, cSSColorManager.getColor("title-gradient-edges", TitleGradientEdeges));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.TitleText, cSSColorManager.getColor("title-color", TitleText));
 			// List and editor text both default to the application foreground, while the
 			// background keys above default to the application background.
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.TextInList, cSSColorManager.getColor("text-in-list", global::com.daltedor.common.JUIUtil.getAppForeground()));

@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor {
 			_ellipsisWidth = gc.textExtent(ELLIPSIS, DRAW_FLAGS).x;
 			gc.dispose();
 			_contextTitleHeight = _lineHeight + ITEM_PADDING;
-			setBackground(_theme.getColor(IFancyPopupListTheme.Colors.BACKGROUND));
+			setBackground(_theme.getColor(IFancyPopupListTheme.Colors.PopupListBackground));
 			_selectedIndex = -1;
 			_hoverIndex = -1;
 
@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor {
 			public virtual void paintControl(PaintEvent evt) {
 				// The background is reset on every paint so a theme color change shows without
 				// rebuilding the control.
-				outerInstance.setBackground(outerInstance._theme.getColor(IFancyPopupListTheme.Colors.BACKGROUND));
+				outerInstance.setBackground(outerInstance._theme.getColor(IFancyPopupListTheme.Colors.PopupListBackground));
 				if (outerInstance._items != null) {
 					outerInstance.paintBackground(evt);
 					for (int i = 0; i < outerInstance._items.Length; i++) {
@@ -245,11 +245,11 @@ namespace com.daltedor.sharepoint.sidebar.search.editor {
 			Rectangle bounds = new Rectangle(item.getBounds().x + 1, item.getBounds().y + 1, item.getBounds().width - 2, item.getBounds().height - 2);
 			// Hover takes precedence over selection when both point at the same item.
 			if (index == _hoverIndex) {
-				paintGradientItem(evt.gc,bounds,_theme.getColor(IFancyPopupListTheme.Colors.HOVER_1),_theme.getColor(IFancyPopupListTheme.Colors.HOVER_2),_theme.getColor(IFancyPopupListTheme.Colors.HOVER_BORDER));
+				paintGradientItem(evt.gc,bounds,_theme.getColor(IFancyPopupListTheme.Colors.HoverGradientEdeges),_theme.getColor(IFancyPopupListTheme.Colors.HoverGradientMiddle),_theme.getColor(IFancyPopupListTheme.Colors.HoverBorder));
 			} else if (index == _selectedIndex) {
-				paintGradientItem(evt.gc,bounds,_theme.getColor(IFancyPopupListTheme.Colors.SELECTED_1),_theme.getColor(IFancyPopupListTheme.Colors.SELECTED_2),_theme.getColor(IFancyPopupListTheme.Colors.SELECTED_BORDER));
+				paintGradientItem(evt.gc,bounds,_theme.getColor(IFancyPopupListTheme.Colors.SelectionGradientEdges),_theme.getColor(IFancyPopupListTheme.Colors.SelectionGradientMiddle),_theme.getColor(IFancyPopupListTheme.Colors.SelectionBorder));
 			} else {
-				evt.gc.setBackground(_theme.getColor(IFancyPopupListTheme.Colors.BACKGROUND));
+				evt.gc.setBackground(_theme.getColor(IFancyPopupListTheme.Colors.PopupListBackground));
 			}
 			Color fgColor = item.getColor(_theme);
 			evt.gc.setForeground(fgColor);
@@ -258,13 +258,13 @@ namespace com.daltedor.sharepoint.sidebar.search.editor {
 
 		protected internal virtual void paintBackground(PaintEvent evt) {
 			if (_items.Length > 0 && _items[_items.Length-1].isContextItem()) {
-				evt.gc.setBackground(_theme.getColor(IFancyPopupListTheme.Colors.BACKGROUND));
-				evt.gc.setForeground(_theme.getColor(IFancyPopupListTheme.Colors.CONTEXT_ITEM_SEPARATOR));
+				evt.gc.setBackground(_theme.getColor(IFancyPopupListTheme.Colors.PopupListBackground));
+				evt.gc.setForeground(_theme.getColor(IFancyPopupListTheme.Colors.TitleGradientEdeges));
 				// With no history rows the separator sits at the top; otherwise it sits just below
 				// the last history row.
 				int y = _boundsCache.historyHeight != 0 ? _boundsCache.historyHeight + ITEM_PADDING : 0;
 				evt.gc.drawLine(0,y,evt.width,y);
-				evt.gc.setForeground(_theme.getColor(IFancyPopupListTheme.Colors.CONTEXT_ITEM_PROMPT));
+				evt.gc.setForeground(_theme.getColor(IFancyPopupListTheme.Colors.TitleText));
 				// The prompt text comes from the last item, which must be a context item for this
 				// branch to run.
 				evt.gc.drawText(_items[_items.Length-1].getContextPromptText(),ITEM_PADDING,y + 2 * ITEM_PADDING,DRAW_FLAGS);

@@ -10,7 +10,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 {
     /// <summary>
     /// Search editor setup for people search: its own field provider, the social operator set and
-    /// the history kept under SearchContext.People.
+    /// the history kept under SearchContext.PEOPLE.
     /// </summary>
     public class PeopleSearchEditorConfig : SearchEditorConfigBase
     {
@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
         [global::IKVM.Attributes.LineNumberTable(38)]
         public override string[] getHistory(string prefix)
         {
-            return _history.getHistory(SearchContext.People, prefix);
+            return _history.getHistory(SearchContext.PEOPLE, prefix);
         }
     }
 }

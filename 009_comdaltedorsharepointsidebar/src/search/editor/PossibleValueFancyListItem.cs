@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 		
 		public override Color getColor(IFancyPopupListTheme theme)
 		{
-			return theme.getColor(IFancyPopupListTheme.Colors.iio);
+			return theme.getColor(IFancyPopupListTheme.Colors.ValueInList);
 		}
 	}
 }

@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			_textBox = new StyledTextWithPopupMenu(this, 4);
 			_textBox.setLayoutData(new GridData(4, 2, true, true));
 			IFancyPopupListTheme iFancyPopupListTheme = _config.getTheme();
-			setBackground(iFancyPopupListTheme.getColor(IFancyPopupListTheme.Colors.Text_BACKGROUND));
+			setBackground(iFancyPopupListTheme.getColor(IFancyPopupListTheme.Colors.EditorBackground));
 			_watermarkHelper = new WatermarkHelper(this, config.getWatermark());
 			
 			_textBox.addListener(24, new SearchEditor.ModifyForwarder(this));
@@ -839,17 +839,17 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			{
 				if (t.type == TokenType.Operator)
 				{
-					return _theme.getColor(IFancyPopupListTheme.Colors.KEYWORD);
+					return _theme.getColor(IFancyPopupListTheme.Colors.OperatorInEditor);
 				}
 				if (t.type == TokenType.Field)
 				{
-					return _theme.getColor(IFancyPopupListTheme.Colors.FIELD);
+					return _theme.getColor(IFancyPopupListTheme.Colors.FieldInEditor);
 				}
 				if (t.type == TokenType.Value)
 				{
-					return _theme.getColor(IFancyPopupListTheme.Colors.VALUE);
+					return _theme.getColor(IFancyPopupListTheme.Colors.ValueInEditor);
 				}
-				return _theme.getColor(IFancyPopupListTheme.Colors.Text_ITEMS);
+				return _theme.getColor(IFancyPopupListTheme.Colors.TextInEditor);
 			}
 
 			private StyleRange getStyle(Token t)
@@ -888,7 +888,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 					{
 						// Resets the whole text to the plain item colour first, so text outside
 						// any token loses stale styles before the token ranges are applied.
-						searchEditor._textBox.setStyleRange(new StyleRange(0, searchEditor._textBox.getText().Length, _theme.getColor(IFancyPopupListTheme.Colors.Text_ITEMS), null));
+						searchEditor._textBox.setStyleRange(new StyleRange(0, searchEditor._textBox.getText().Length, _theme.getColor(IFancyPopupListTheme.Colors.TextInEditor), null));
 						searchEditor._textBox.setStyleRanges((StyleRange[])arrayList.toArray(new StyleRange[arrayList.size()]));
 						searchEditor._textBox.showSelection();
 					}
@@ -943,7 +943,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 					// visible.
 					if (textBox.getText().Length == 0 && (!textBox.isFocusControl() || !helper._userClicked))
 					{
-						evt.gc.setForeground(helper.searchEditor._config.getTheme().getColor(IFancyPopupListTheme.Colors.Text_COMMENT));
+						evt.gc.setForeground(helper.searchEditor._config.getTheme().getColor(IFancyPopupListTheme.Colors.EditorWaterMark));
 						evt.gc.drawText(helper._text, 0, 0, 1);
 						if (_italicFont != null && !textBox.getFont().equals(_italicFont))
 						{

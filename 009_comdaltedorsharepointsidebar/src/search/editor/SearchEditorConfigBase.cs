@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 
         public virtual ISearchOperator[] getOperators()
         {
-            return SearchEditorParser.AvailableOperators;
+            return SearchEditorParser.OPERATORS;
         }
 
         /// <summary>

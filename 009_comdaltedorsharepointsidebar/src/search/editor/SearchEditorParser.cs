@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 		
 		private SearchTextParser _parser;
 		
-		private global::com.daltedor.sharepoint.sidebar.search.editor.ISearchFieldsProvider _fieldsProvider;
+		private global::com.daltedor.sharepoint.sidebar.search.ISearchFieldsProvider _fieldsProvider;
 		
 		private string _lastText;
 		
@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 										104,
 										109
 									})]
-		public SearchEditorParser(global::com.daltedor.sharepoint.sidebar.search.editor.ISearchFieldsProvider fieldsProvider) : 
+		public SearchEditorParser(global::com.daltedor.sharepoint.sidebar.search.ISearchFieldsProvider fieldsProvider) : 
 				base()
 		{
 			_fieldsProvider = fieldsProvider;
@@ -265,7 +265,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 		
 		[global::IKVM.Attributes.Modifiers(Modifiers.Static | Modifiers.Synthetic)]
 		[global::IKVM.Attributes.LineNumberTable(22)]
-		internal static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchFieldsProvider fieldsProviderOf(global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser sep)
+		internal static global::com.daltedor.sharepoint.sidebar.search.ISearchFieldsProvider fieldsProviderOf(global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser sep)
 		{
 			return sep._fieldsProvider;
 		}
@@ -291,6 +291,8 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 		public static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchOperator[] OPERATORS { [global::IKVM.Attributes.HideFromJava] get { return global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser._operators; } }
 
 		[global::IKVM.Attributes.Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
+		internal static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchOperator[] ilk { [global::IKVM.Attributes.HideFromJava] get { return global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser._operators; } }
+
 		public static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchOperator[] COLON_OPERATOR { [global::IKVM.Attributes.HideFromJava] get { return global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser._colonOperator; } }
 		
 		[global::System.Runtime.CompilerServices.SpecialName]

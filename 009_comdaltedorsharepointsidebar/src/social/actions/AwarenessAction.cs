@@ -51,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 133, 130, 105, 60 })]
-			public override bool equals(object obj) {
+			public override bool Equals(object obj) {
 				// Equality looks only at the wrapped listener, not the action or the sidebar, so
 				// two adapters around the same listener count as duplicates in any equality-based
 				// listener set.
@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(44)]
-			public override int hashCode() {
+			public override int GetHashCode() {
 				// Hashes the wrapped listener to stay consistent with equals; a null listener
 				// throws here.
 				return global::java.lang.Object.instancehelper_hashCode(this._listener);

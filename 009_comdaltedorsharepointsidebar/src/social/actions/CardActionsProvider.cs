@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 				// A separator closes each menu group, but only when that provider added at least
 				// one action, so providers that add nothing never produce empty groups or doubled
 				// separators.
-				if ((object)actionType == IProfileActionsProvider.ActionType.MENU_ACTIONS && num < num2)
+				if ((object)actionType == IProfileActionsProvider.ActionType.Menu && num < num2)
 				{
 					actions.add(new IProfileAction.Separator());
 				}
@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 		public virtual bool hasMenuActions()
 		{
 			// Returns false when no providers are registered.
-			Iterator iterator = getProviders(IProfileActionsProvider.ActionType.MENU_ACTIONS).iterator();
+			Iterator iterator = getProviders(IProfileActionsProvider.ActionType.Menu).iterator();
 			while (iterator.hasNext())
 			{
 				IProfileActionsProvider.IProfileActions iProfileActions = (IProfileActionsProvider.IProfileActions)iterator.next();
@@ -78,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 		{
 			// Every type other than TOOLBAR_ACTIONS, including DRILL_DOWN_ACTION, is served from
 			// the menu list and its ordering.
-			return ((object)IProfileActionsProvider.ActionType.TOOLBAR_ACTIONS != (object)actionType) ? _menuProviders : _toolbarProviders;
+			return ((object)IProfileActionsProvider.ActionType.Toolbar != (object)actionType) ? _menuProviders : _toolbarProviders;
 		}
 
 		private void sortBySequence(IProfileActionsProvider.ActionType actionType)
@@ -97,15 +97,15 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 			// positions in the toolbar and the menu. Duplicates are not filtered.
 			_toolbarProviders.add(provider);
 			_menuProviders.add(provider);
-			sortBySequence(IProfileActionsProvider.ActionType.TOOLBAR_ACTIONS);
-			sortBySequence(IProfileActionsProvider.ActionType.MENU_ACTIONS);
+			sortBySequence(IProfileActionsProvider.ActionType.Toolbar);
+			sortBySequence(IProfileActionsProvider.ActionType.Menu);
 		}
 
 		public virtual IProfileAction getDrillDownAction(UserSelectionInfo userInfo, BaseProfileCard profileCard)
 		{
 			// No shell or actions control is passed here. Only the first action is used, taken
 			// from the provider with the lowest menu-ordered sequence that supplied one.
-			IProfileAction[] actions = getActions(null, IProfileActionsProvider.ActionType.DRILL_DOWN_ACTION, userInfo, null, profileCard);
+			IProfileAction[] actions = getActions(null, IProfileActionsProvider.ActionType.DrillDown, userInfo, null, profileCard);
 			if (actions != null && actions.Length > 0)
 			{
 				return actions[0];

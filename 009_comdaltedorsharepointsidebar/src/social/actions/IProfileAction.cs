@@ -29,6 +29,11 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 
 		void run(global::org.eclipse.swt.widgets.Event e);
 
+		// Runs the action without an SWT event, as from a click handled elsewhere.
+		void run();
+
+		string getToolTipText();
+
 		global::org.eclipse.swt.graphics.Image getHoverImage();
 
 		string getActionLink();

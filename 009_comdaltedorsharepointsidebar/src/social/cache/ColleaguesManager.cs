@@ -20,7 +20,6 @@ using JObject = java.lang.Object;
 
 namespace com.daltedor.sharepoint.sidebar.social.cache
 {
-	using FeedReadersManager = global::com.daltedor.contentlibrary.feed.FeedReadersManager;
 
 	using LookupDictionary = global::com.daltedor.common.LookupDictionary;
 
@@ -147,7 +146,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 					// nothing.
 					if (refreshed)
 					{
-						this.fireEvent(new ColleagueEvent(ColleagueEventType.ety, null));
+						this.fireEvent(new ColleagueEvent(ColleagueEventType.ColleaguesRefreshed, null));
 					}
 				}
 			// When no map could be built, an empty map is returned that is not stored in the
@@ -254,7 +253,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			// batch.
 			if (hadUpdates != _statusUpdateActive)
 			{
-				this.fireEvent(new ColleagueEvent(ColleagueEventType.etz, _statusUpdateActive));
+				this.fireEvent(new ColleagueEvent(ColleagueEventType.IsStatusActive, _statusUpdateActive));
 			}
 		}
 
@@ -279,7 +278,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			if (colleague != null)
 			{
 				getColleaguesMap().put(colleagueAccountName, colleague);
-				this.fireEvent(new ColleagueEvent(ColleagueEventType.etw, colleague));
+				this.fireEvent(new ColleagueEvent(ColleagueEventType.ColleagueAdded, colleague));
 				return true;
 			}
 			return false;
@@ -291,7 +290,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			if (colleague != null)
 			{
 				getColleaguesMap().put(profile.getAccountName(), colleague);
-				this.fireEvent(new ColleagueEvent(ColleagueEventType.etw, colleague));
+				this.fireEvent(new ColleagueEvent(ColleagueEventType.ColleagueAdded, colleague));
 			}
 		}
 
@@ -310,9 +309,9 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			// The old entry is removed and announced before the accepted colleague is added, so
 			// listeners see a removal followed by an add for the same account.
 			getColleaguesMap().remove(colleagueAccountName);
-			this.fireEvent(new ColleagueEvent(ColleagueEventType.etx, colleague));
+			this.fireEvent(new ColleagueEvent(ColleagueEventType.ColleagueRemoved, colleague));
 			getColleaguesMap().put(colleagueAccountName, newColleague);
-			this.fireEvent(new ColleagueEvent(ColleagueEventType.etw, newColleague));
+			this.fireEvent(new ColleagueEvent(ColleagueEventType.ColleagueAdded, newColleague));
 		}
 
 		public virtual void removeColleague(string colleagueAccountName, UserProperties colleague, bool isEditMode)
@@ -325,7 +324,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			// In edit mode the removal event is suppressed.
 			if (!b && c != null)
 			{
-				this.fireEvent(new ColleagueEvent(ColleagueEventType.etx, c));
+				this.fireEvent(new ColleagueEvent(ColleagueEventType.ColleagueRemoved, c));
 			}
 		}
 

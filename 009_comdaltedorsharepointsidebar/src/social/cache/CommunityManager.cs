@@ -36,10 +36,10 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
         })]
         public virtual void requestMembership(com.daltedor.social.IListEntry communityEntry, string requestText)
         {
-            // The remote call runs first, so if it throws, no MEMBERSHIP_REQUESTED event reaches
+            // The remote call runs first, so if it throws, no CommunityMembershipRequested event reaches
             // listeners and the UI never shows a request that was not made.
             this._manager.requestMembership(communityEntry, requestText);
-            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.MEMBERSHIP_REQUESTED, communityEntry);
+            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.CommunityMembershipRequested, communityEntry);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
@@ -47,10 +47,10 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
         })]
         public virtual void joinCommunity(com.daltedor.social.IListEntry communityEntry)
         {
-            // Listeners hear JOINED only after the inner manager returns normally; an exception
+            // Listeners hear CommunityJoined only after the inner manager returns normally; an exception
             // skips the event.
             this._manager.joinCommunity(communityEntry);
-            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.JOINED, communityEntry);
+            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.CommunityJoined, communityEntry);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
@@ -58,10 +58,10 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
         })]
         public virtual void leaveCommunity(com.daltedor.social.IListEntry communityEntry)
         {
-            // Same order as join: LEFT fires only once the inner manager has finished without
+            // Same order as join: CommunityLeft fires only once the inner manager has finished without
             // throwing.
             this._manager.leaveCommunity(communityEntry);
-            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.LEFT, communityEntry);
+            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.CommunityLeft, communityEntry);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
@@ -83,9 +83,9 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
         })]
         public virtual void declineInvitation(com.daltedor.social.IListEntry communityEntry)
         {
-            // INVITATION_DECLINED is fired only when the decline call returns normally.
+            // CommunityInvitationExpired is fired only when the decline call returns normally.
             this._manager.declineInvitation(communityEntry);
-            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.INVITATION_DECLINED, communityEntry);
+            this.fireEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType.CommunityInvitationExpired, communityEntry);
         }
 
         [global::IKVM.Attributes.EnclosingMethod(null, "isMember", "(Lcom.daltedor.social.IListEntry;Z)Z")]
@@ -107,6 +107,15 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
             [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
             private bool applyToParentIfExists;
             
+            internal MembershipCheckJob(global::com.daltedor.sharepoint.sidebar.social.cache.CommunityManager owner, bool noThrow, bool[] result, com.daltedor.social.IListEntry communityEntry, bool applyToParentIfExists)
+                : base(noThrow)
+            {
+                this.owner = owner;
+                this.result = result;
+                this.communityEntry = communityEntry;
+                this.applyToParentIfExists = applyToParentIfExists;
+            }
+
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(48)]
             protected internal override void run()

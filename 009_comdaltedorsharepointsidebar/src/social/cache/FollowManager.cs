@@ -25,7 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
             // FOLLOW is dispatched only after the inner call returns, so an exception leaves
             // listeners untouched.
             this._manager.follow(resourceType, resourceId);
-            this.fireEvent(new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEventType.FOLLOW, new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowData(resourceType, resourceId)));
+            this.fireEvent(new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEventType.ResourceFollowed, new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowData(resourceType, resourceId)));
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
             // UNFOLLOW is dispatched only after a successful inner call, so listeners never see an
             // unfollow that failed.
             this._manager.unfollow(resourceType, resourceId);
-            this.fireEvent(new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEventType.UNFOLLOW, new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowData(resourceType, resourceId)));
+            this.fireEvent(new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEvent(global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowEventType.ResourceUnfollowed, new global::com.daltedor.sharepoint.sidebar.events.bizcard.follow.FollowData(resourceType, resourceId)));
         }
 
         /// <summary>

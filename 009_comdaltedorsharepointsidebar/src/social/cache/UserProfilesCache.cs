@@ -795,6 +795,21 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 				get { return _full; }
 			}
 
+			internal static ProfileResolveLevel iwr
+			{
+				get { return _status; }
+			}
+
+			public static ProfileResolveLevel SEARCH => _search;
+			// The level the recent-people view resolves its contacts at (with presence, like the other people lists).
+			public static ProfileResolveLevel __nab8de1fbf4ac7e4ae1054484 => _status;
+
+			/// <summary>A profile known only by what a feed gives (network id, name, picture): the mini level.</summary>
+			public static ProfileResolveLevel BY_NETWORK_ID => _mini;
+
+			/// <summary>The searched profile together with its status.</summary>
+			public static ProfileResolveLevel COMBINED => _status;
+
 			public static ProfileResolveLevel[] values()
 			{
 				// Returns a copy, so callers cannot reorder the shared array.

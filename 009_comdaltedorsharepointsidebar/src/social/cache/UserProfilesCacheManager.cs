@@ -106,27 +106,27 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 		public virtual UserProfilesCache getCacheForServer(ISiteConfiguration config, bool silent, Shell parent, UserProfileHelper.CacheRefreshLevel cacheRefresh)
 		{
 			UserProfileCacheKey cacheKey = new UserProfileCacheKey(config);
-			// COMPATIBLE_SITE never connects. It returns an exact or closest cached entry, or
+			// CachedSameHost never connects. It returns an exact or closest cached entry, or
 			// null.
-			if (cacheRefresh == UserProfileHelper.CacheRefreshLevel.COMPATIBLE_SITE)
+			if (cacheRefresh == UserProfileHelper.CacheRefreshLevel.CachedSameHost)
 			{
 				return this.findBestMatch(cacheKey);
 			}
 			UserProfilesCache cache = (UserProfilesCache) this._serverCaches.getValue(cacheKey);
-			// SITE_ONLY only reads the cache and never connects.
-			if (cacheRefresh != UserProfileHelper.CacheRefreshLevel.SITE_ONLY)
+			// OnlyCached only reads the cache and never connects.
+			if (cacheRefresh != UserProfileHelper.CacheRefreshLevel.OnlyCached)
 			{
 				// An entry with no site holds a failed connection. It is dropped so that a new
-				// attempt is made, except under SERVER_ONLY, which keeps the failure.
+				// attempt is made, except under None, which keeps the failure.
 				// compareRemoveValue removes it only if the key still maps to this same entry.
-				if (cache != null && cache.getSite() == null && cacheRefresh != UserProfileHelper.CacheRefreshLevel.SERVER_ONLY)
+				if (cache != null && cache.getSite() == null && cacheRefresh != UserProfileHelper.CacheRefreshLevel.None)
 				{
 					this._serverCaches.compareRemoveValue(cacheKey, cache);
 					cache = null;
 				}
 				// Cookie handlers are told about the user refresh before a reconnect. Under
-				// COMPATIBLE_SERVER they are told even when an entry is cached.
-				if (cache == null || cacheRefresh == UserProfileHelper.CacheRefreshLevel.COMPATIBLE_SERVER)
+				// UserRefresh they are told even when an entry is cached.
+				if (cache == null || cacheRefresh == UserProfileHelper.CacheRefreshLevel.UserRefresh)
 				{
 					ContentSiteCookieHandler[] handlers = ContentSiteConnection.getCookieHandlers();
 					int count = handlers.Length;
@@ -140,7 +140,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 				{
 					// Authentication is registered before connecting so the connection attempt can
 					// use it.
-					SiteHelper.registerAuthentication(parent, config.getSiteUrl(), config.getUniqueIdentifier(), (IAuthentication) config, config.getAuthenticationType(), config.getServerType(), false, false);
+					SiteHelper.registerAuthentication(parent, config.getSiteUrl(), config.getUniqueIdentifier(), (IAuthentication) config, config.getAuthenticationType(), config.getServerType(), false, false, true);
 					cache = this.connectAndCache(cacheKey, config, silent, parent);
 				}
 			}
@@ -155,7 +155,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 		{
 			// With no override URL, or no connected site for this server, people search stays
 			// unchanged.
-			string url = ((BaseConfigurationElement) SocialConfiguration.PeopleSearchServerOverride).getValue();
+			string url = ((BaseConfigurationElement) com.daltedor.configurations.SocialConfiguration.PeopleSearchServerOverride).getValue();
 			if (JTextUtil.IsNullOrEmpty(url) || resCache == null || resCache.getSite() == null)
 			{
 				return;
@@ -177,9 +177,9 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			lock (this)
 			{
 				// The search server is not resolved again for the same social config once an
-				// override exists. Without one, it is retried only on SERVER or COMPATIBLE_SERVER
+				// override exists. Without one, it is retried only on RefreshOnError or UserRefresh
 				// refreshes.
-				if (java.lang.Object.instancehelper_equals(socialServerConfig, this._peopleSearchSocialConfig) && (this._peopleSearchManagerOverride != null || (cacheRefresh != UserProfileHelper.CacheRefreshLevel.SERVER && cacheRefresh != UserProfileHelper.CacheRefreshLevel.COMPATIBLE_SERVER)))
+				if (java.lang.Object.instancehelper_equals(socialServerConfig, this._peopleSearchSocialConfig) && (this._peopleSearchManagerOverride != null || (cacheRefresh != UserProfileHelper.CacheRefreshLevel.RefreshOnError && cacheRefresh != UserProfileHelper.CacheRefreshLevel.UserRefresh)))
 				{
 					return;
 				}

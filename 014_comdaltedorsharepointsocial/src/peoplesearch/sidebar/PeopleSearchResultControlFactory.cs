@@ -6,7 +6,6 @@ namespace com.daltedor.sharepoint.social.peoplesearch.sidebar
     using org.eclipse.swt.widgets;
     using sidebar = com.daltedor.sharepoint.sidebar;
 	using com.daltedor.sharepoint.sidebar.extensions;
-	using com.daltedor.sharepoint.sidebar.profiles.sidebar.bizcard;
 	using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
 	
 

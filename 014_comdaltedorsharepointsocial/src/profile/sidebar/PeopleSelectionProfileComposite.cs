@@ -309,7 +309,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             // which has no parameters of its own.
             if (UserProfileType.SUGGESTED_TAG == userProfileType)
             {
-                paramsBuilder.append(new CompositeActivityParam(JTextUtil.format(Messages.SuggestedProfileTooltip, java.lang.Double.valueOf(userInfo.getProfile2().getRecentActivityCount())),
+                paramsBuilder.append(new CompositeActivityParam(JTextUtil.format(com.daltedor.sharepoint.social.profile.Messages.SuggestedProfileTooltip, java.lang.Double.valueOf(userInfo.getProfile2().getRecentActivityCount())),
                                                               new IActivityParam[] { }, "Tooltip"));
             }
             else
@@ -527,7 +527,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             _summary.registerControl(control);
         }
 
-        public override void onDispose()
+        protected internal override void onDispose()
         {
             if (_summary != null)
             {
@@ -617,7 +617,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             separator.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
 
             Label nonLocatedPersonMessage = new Label(nonLocatedPerson, SWT.WRAP);
-            nonLocatedPersonMessage.setText(Messages.PersonWasNotLocated);
+            nonLocatedPersonMessage.setText(com.daltedor.sharepoint.social.profile.Messages.PersonWasNotLocated);
             nonLocatedPersonMessage.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, true));
             return nonLocatedPerson;
         }
@@ -1581,9 +1581,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             public override IProfileAction[] getActions(IActionsControl actionsControl, IProfileActionsProvider.ActionType actionType,
                                                         UserSelectionInfo userInfo, Shell shell, BaseProfileCard profileCard)
             {
-                // Users not on the social server keep only communication actions. Every other
-                // action type returns an empty array, never null.
-                if (actionType == IProfileActionsProvider.ActionType.COMMUNICATION)
+                // Users not on the social server keep only communication actions (the toolbar's
+                // mail, chat and call icons). Every other action type returns an empty array,
+                // never null.
+                if (actionType == IProfileActionsProvider.ActionType.Toolbar)
                 {
                     return base.getActions(actionsControl, actionType, userInfo, shell, profileCard);
                 }
@@ -1599,7 +1600,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
             public override IProfileAction getDrillDownAction(UserSelectionInfo userInfo, BaseProfileCard profileCard)
             {
-                return new IgnoreColleagueAction(FabricImages.IGNORE_COLLEAGUE, Messages.IgnoreColleague, Messages.IgnoreColleague, null,
+                return new IgnoreColleagueAction(FabricImages.IGNORE_COLLEAGUE, com.daltedor.sharepoint.social.profile.Messages.IgnoreColleague, com.daltedor.sharepoint.social.profile.Messages.IgnoreColleague, null,
                                                  FabricImages.IGNORE_COLLEAGUE.getImage(), profileCard, userInfo);
             }
 

@@ -62,14 +62,41 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		private volatile object _currentPeople;
 		private bool _isMultiple;
 		private readonly SideBarViewPart _sidebar;
+		/// <summary>True while the constructor restores the stored status, which need not be stored again.</summary>
+		private bool _beforeViewStatusInited;
+
+		/// <summary>
+		/// The people panel of the sidebar. It opens in the status the user left it in (minimized or
+		/// summary) when one is stored, else as openMinimized says.
+		/// </summary>
+		public PeopleSelectionUI(Composite wrap, Composite parent, int style, SideBarViewPart sidebar, bool openMinimized)
+			: base(parent, style, wrap, openMinimized)
+		{
+			_sidebar = sidebar;
+			_peopleSelectionListener = new PeopleSelectionListener(this);
+			_bizcardListener = new BizcardListener(this);
+			int stored = _configProvider.getPeopleViewStatus();
+			if (stored == 1 || stored == 2)
+			{
+				_beforeViewStatusInited = true;
+				try
+				{
+					setState(stored);
+				}
+				finally
+				{
+					_beforeViewStatusInited = false;
+				}
+			}
+		}
 
 		public override void setState(int status)
 		{
-			// The status is passed on to the sidebar only until the view status has been
-			// initialised.
+			// The status is stored for the next start, except the one restored while the panel
+			// is built.
 			if (!_beforeViewStatusInited)
 			{
-				_sidebarPart.setPeopleViewStatus(status);
+				_configProvider.setPeopleViewStatus(status);
 			}
 			base.setState(status);
 		}
@@ -306,7 +333,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			titleControlData.top = new FormAttachment(0, -2);
 			_peopleSelectionControl.setLayoutData(titleControlData);
 
-			_btnSize = createImageButton(titleComposite, FabricImages.MAXIMIZE_ICON_16_16.getImage(), _toggleViewSize);
+			_btnSize = createImageButton(titleComposite, FabricImages.MAXIMIZE_ICON_16_16.getImage(), _sizeButtonListener);
 			_btnSize.setToolTipText(Messages.PeopleSelectionUI_Minimize);
 			_btnSize.setLayoutData(BaseSelectionUI.createHorizontalFormData(null, new FormAttachment(100)));
 
@@ -351,7 +378,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				_profiles = profiles;
 			}
 
-			protected override void run()
+			protected internal override void run()
 			{
 				_owner.setCurrentProfile(_profile, _profiles);
 
@@ -425,7 +452,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			/// thread, and the finally block hides the indicator even when resolving throws. The
 			/// result is applied last, with info left null on failure.
 			/// </summary>
-			protected override void run()
+			protected internal override void run()
 			{
 				Display.getDefault().syncExec(new ShowLoadingRunnable(_owner, _profiles));
 				UserSelectionInfo info = null;

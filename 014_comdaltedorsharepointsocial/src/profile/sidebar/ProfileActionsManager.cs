@@ -4,6 +4,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
     using com.daltedor.common;
     using com.daltedor.configurations;
+    using SocialConfiguration = com.daltedor.configurations.SocialConfiguration;
     using com.daltedor.sharepoint.sidebar.controls;
     using com.daltedor.sharepoint.sidebar.events.bizcard;
     using com.daltedor.sharepoint.sidebar.extensions;

@@ -332,7 +332,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 		static ProfileHotspotLabelProvider()
 		{
-			_awarenessControlFactory = RootAwarenessControlFactory.__nce5f7f09939221e5be35437c;
+			_awarenessControlFactory = RootAwarenessControlFactory.instance;
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using com.daltedor.common;
 using com.daltedor.common.controls;
 using com.daltedor.configurations;
+using SocialConfiguration = com.daltedor.configurations.SocialConfiguration;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.awareness;
@@ -113,14 +114,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			public override bool isEnabled ( MouseTreeCellAdapter.TreeCellLocation cell )
 			{
 				// Only ViewItem rows in mapped columns act as links.
-				if (cell.cell.getData() is ViewItem && _handler._profileColumns.containsKey(Integer.valueOf(cell.column)))
+				if (cell.treeItem.getData() is ViewItem && _handler._profileColumns.containsKey(Integer.valueOf(cell.column)))
 					return true;
 				return false;
 			}
 
-			protected override void onLeftClick( MouseTreeCellAdapter.TreeCellLocation cell)
+			protected internal override void onLeftClick( MouseTreeCellAdapter.TreeCellLocation cell)
 			{
-				UserInfo userInfo = ((UserInfoProvider)_handler._profileColumns.get(Integer.valueOf(cell.column))).getUserInfo((ViewItem)cell.cell.getData());
+				UserInfo userInfo = ((UserInfoProvider)_handler._profileColumns.get(Integer.valueOf(cell.column))).getUserInfo((ViewItem)cell.treeItem.getData());
 				// Cells with no resolvable user ignore the click.
 				if (userInfo != null)
 				{
@@ -144,16 +145,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				_contextMenuControl.setEnabled(false);
 			}
 
-			protected override void rightClick(MouseTreeCellAdapter.TreeCellLocation cell)
+			protected internal override void rightClick(MouseTreeCellAdapter.TreeCellLocation cell)
 			{
 
 				// Outside the hrr view the awareness data key is one below the column index, so
 				// column 3 reads "awareness2".
-				IAwareness awareness = (IAwareness)cell.cell.getData("awareness" + (!_handler._hrrView ? cell.column - 1 : cell.column));
+				IAwareness awareness = (IAwareness)cell.treeItem.getData("awareness" + (!_handler._hrrView ? cell.column - 1 : cell.column));
 
 				if (awareness != null)
 				{
-					cell.cell.getTree().setData("MenuDisabled","1");
+					cell.treeItem.getParent().setData("MenuDisabled","1");
 					// The menu host stays disabled except while the awareness menu is showing.
 					_contextMenuControl.setEnabled(true);
 					awareness.showContextMenu(_contextMenuControl, cell.point);
@@ -161,7 +162,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				}
 			}
 			
-			protected override void disposeInternal()
+			protected internal override void disposeInternal()
 			{
 				JUIUtil.safeDispose(_contextMenuControl);
 				base.disposeInternal();

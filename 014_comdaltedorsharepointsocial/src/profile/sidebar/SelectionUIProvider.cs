@@ -1,9 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using com.daltedor.configurations;
+using SocialConfiguration = com.daltedor.configurations.SocialConfiguration;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.utils;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using java.lang;

@@ -1,4 +1,5 @@
 using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.tabs;
 using org.eclipse.swt.widgets;
 
@@ -8,7 +9,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
     {
         internal TopicsIntegratedBC _owner;
 
-        protected override int getContainerMargin()
+        internal TopicsCollageTab(TopicsIntegratedBC owner, SideBarViewPart sidebar, Composite parent, int style, string url, bool allowInitialNavigation)
+            : base(sidebar, parent, style, url, allowInitialNavigation)
+        {
+            _owner = owner;
+        }
+
+        protected internal override int getContainerMargin()
         {
             return 0;
         }
@@ -16,11 +23,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
         /// <summary>
         /// Empty so this tab shows no action bar.
         /// </summary>
-        protected override void createActionsBar(Composite parent)
+        protected internal override void createActionsBar(Composite parent)
         {
         }
 
-        protected override void onHandshakeDone(string sessionId, string status, string message)
+        protected internal override void onHandshakeDone(string sessionId, string status, string message)
         {
             base.onHandshakeDone(sessionId, status, message);
             // On a failed status the card is marked for a later refresh, which refreshIfNeeded

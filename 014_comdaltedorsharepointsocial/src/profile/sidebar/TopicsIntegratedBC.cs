@@ -6,7 +6,6 @@ using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
-using com.daltedor.obvaro.bridge.wrappers;
 using com.daltedor.common;
 using com.daltedor.common.controls;
 using com.daltedor.sharepoint.sidebar;
@@ -53,6 +52,20 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             // Built from Display.getCurrent(), so the class must first be touched on the UI thread
             // or the display is null.
             FOREGROUND = new Color(Display.getCurrent(), 58, 58, 58);
+        }
+
+        /// <summary>
+        /// The topics card: the topics server's mini page for the message selected in the mail
+        /// client, under a title naming the message.
+        /// </summary>
+        public TopicsIntegratedBC(Composite wrap, Composite parent, int style, SideBarViewPart sidebar, bool openMinimized, bool allowInitialNavigation)
+            : base(parent, style, wrap, openMinimized)
+        {
+            _collage = new TopicsCollageTab(this, sidebar, _fullviewWrap, 0, ((BaseConfigurationElement)SocialConfiguration.TopicsCardUrl).getValue(), allowInitialNavigation);
+            _collage.getControl().setLayoutData(new GridData(4, 4, true, true));
+            addControlListener(new TopicsIntegratedBC_3(this));
+            addDisposeListener(new TopicsIntegratedBC_4(this));
+            setColors();
         }
 
         internal static void setNeedsRefresh(TopicsIntegratedBC tibc, bool needsRefresh)
@@ -146,8 +159,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             TightContainer promatedContainer = new TightContainer(titleCompo, 0, 1, JUIUtil.scaleRaw(8), JUIUtil.scaleRaw(8));
             promatedContainer.setLayoutData(new GridData(131072, 16777216, false, true));
             Image image = ((_currentViewStatus != 1) ? getMinimizeImage() : getRestoreImage());
-            _btnSize = createImageButton(promatedContainer, image, rk);
-            setImageButtonUI(promatedContainer, rk);
+            _btnSize = createImageButton(promatedContainer, image, _sizeButtonListener);
+            setImageButtonUI(promatedContainer, _sizeButtonListener);
             // The button carries the status it switches to, not the current one.
             _btnSize.setData(Integer.valueOf(getNextStatus(_currentViewStatus)));
             promatedContainer.setData(_btnSize.getData());

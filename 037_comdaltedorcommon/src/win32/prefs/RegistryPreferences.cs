@@ -456,5 +456,15 @@ namespace com.daltedor.common.win32.prefs
                 return _acrobatRoots;
             }
         }
+
+        /// <summary>The user root, under the name the preview code reads (the preview window shares its values there).</summary>
+        public static IPreferences getInstance()
+        {
+            return _userRoot;
+        }
+
+        /// <summary>The user root, under the names the usage log (per-user id) and the provisioning store (prompt answers) read.</summary>
+        public static IPreferences DefaultImpl => _userRoot;
+        public static IPreferences __nfdc8670cb45d1de3dd43e7e1 => _userRoot;
     }
 }

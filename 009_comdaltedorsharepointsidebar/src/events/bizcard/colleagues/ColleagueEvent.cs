@@ -3,7 +3,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.colleagues
 	using System.Runtime.CompilerServices;
 
 	using UserProperties = com.daltedor.contentlibrary.UserProperties;
-	using ColleagueEventType = com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType;
 	using Event = com.daltedor.sharepoint.sidebar.events.Event;
 
 	/// <summary>
@@ -12,6 +11,11 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.colleagues
 	public class ColleagueEvent : Event
 	{
 		public ColleagueEvent(ColleagueEventType type, UserProperties data) : base(type, data)
+		{
+		}
+
+		/// <summary>An IsStatusActive event: the flag is carried as a java.lang.Boolean, as isStatusActive reads it.</summary>
+		public ColleagueEvent(ColleagueEventType type, bool statusActive) : base(type, java.lang.Boolean.valueOf(statusActive))
 		{
 		}
 

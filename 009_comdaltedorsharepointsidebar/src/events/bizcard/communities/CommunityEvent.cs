@@ -3,7 +3,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.communities
 	using System.Runtime.CompilerServices;
 
 	using IListEntry = com.daltedor.social.IListEntry;
-	using CommunityEventType = com.daltedor.sharepoint.sidebar.events.bizcard.communities.CommunityEventType;
 	using Event = com.daltedor.sharepoint.sidebar.events.Event;
 
 	/// <summary>

@@ -22,6 +22,12 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 
         private bool deleteAllEarlierVersions;
 
+        public DeleteVersionOperation(DocumentItem document, SideBarViewPart sidebar, VersionInfo version, bool deleteAllEarlierVersions)
+            : base(SideBarMessages.DeleteDocumentVersion, document, sidebar) {
+            _version = version;
+            this.deleteAllEarlierVersions = deleteAllEarlierVersions;
+        }
+
         protected internal override bool onUIStart(
         ) {
             base.onUIStart();

@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
             return true;
         }
 
-        public override void run () {
+        protected internal override void run () {
             try {
                 // Lets the compiler accept a catch of the checked Java ContentLibraryException
                 // that IKVM does not declare.

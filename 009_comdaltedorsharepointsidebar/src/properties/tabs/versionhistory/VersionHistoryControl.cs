@@ -207,7 +207,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 			return _sidebar;
 		}
 
-		public override void onDispose()
+		protected internal override void onDispose()
 		{
 			if (_set != null)
 			{

@@ -105,11 +105,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 		public virtual void provideActions(IActionsControl actionsControl, java.util.List actions, IProfileActionsProvider.ActionType actionType, UserSelectionInfo userInfo, Shell shell, BaseProfileCard profileCard)
 		{
 			// Action types other than MENU and TOOLBAR add nothing.
-			if (actionType == IProfileActionsProvider.ActionType.MENU)
+			if (actionType == IProfileActionsProvider.ActionType.Menu)
 			{
 				this.provideMenuActions(actions);
 			}
-			else if (actionType == IProfileActionsProvider.ActionType.TOOLBAR)
+			else if (actionType == IProfileActionsProvider.ActionType.Toolbar)
 			{
 				this.provideToolbarActions(actions);
 			}

@@ -93,6 +93,27 @@ namespace com.daltedor.sharepoint.sidebar.social.actions.events
 			}
 		}
 		
+		internal static global::com.daltedor.sharepoint.sidebar.social.actions.events.OperationEventType ivp
+		{
+			get { return operationAttempted; }
+		}
+
+		internal static global::com.daltedor.sharepoint.sidebar.social.actions.events.OperationEventType ivq
+		{
+			get { return operationSucceeded; }
+		}
+
+		internal static global::com.daltedor.sharepoint.sidebar.social.actions.events.OperationEventType ivr
+		{
+			get { return operationFailed; }
+		}
+
+		/// <summary>The operation has finished its work (its results can be read).</summary>
+		public static global::com.daltedor.sharepoint.sidebar.social.actions.events.OperationEventType COMPLETED => operationSucceeded;
+
+		/// <summary>The operation was started (attempted); same constant as OperationAttempted.</summary>
+		public static global::com.daltedor.sharepoint.sidebar.social.actions.events.OperationEventType ACTION_STARTED => operationAttempted;
+
 		[global::System.Serializable]
 		[global::IKVM.Attributes.HideFromJava]
 		public enum __Enum

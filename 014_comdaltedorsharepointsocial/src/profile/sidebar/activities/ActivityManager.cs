@@ -10,6 +10,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 	using com.daltedor.common;
 	using com.daltedor.common.collections;
 	using com.daltedor.configurations;
+	using SocialConfiguration = com.daltedor.configurations.SocialConfiguration;
 	using Obvaro.SDK;
 	using Obvaro.SDK.Social.Internal;
 	using java.util.concurrent;
@@ -405,6 +406,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				return _hasMoreData;
 			}
 		}
+
+		internal static string aap
+		{
+			get
+			{
+				return _hasMoreData;
+			}
+		}
 		
 		internal class FilterActivitiesRunnable : LocalizedRunnable
 		{
@@ -422,7 +431,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			/// Runs on the worker, after the fetch. Activities whose source key is no longer
 			/// registered are dropped. Errors, source keys and descriptors pass through unfiltered.
 			/// </summary>
-			protected override void doRun()
+			protected internal override void doRun()
 			{
 				java.util.List newList = _event.getActivityData().getActivities();
 				java.util.ArrayList supportedTypes = new java.util.ArrayList();

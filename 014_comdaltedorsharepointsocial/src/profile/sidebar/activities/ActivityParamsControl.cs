@@ -65,6 +65,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 }
             }
         }
+		/// <summary>Makes sure the class is initialized before the first control is built.</summary>
+		internal static void ClassStaticsInitializer()
+		{
+		}
+
 		internal partial class RichToolTip : ToolTip
 		{
             internal partial class ToolTipParamsControl : ActivityParamsControl
@@ -73,6 +78,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 internal ActivityParamsControl.RichToolTip toolTipOwner;
 
                 private ToolTip toolTip;
+
+                /// <summary>The text shown inside the tooltip; a click on one of its links hides the tooltip.</summary>
+                internal ToolTipParamsControl(ActivityParamsControl.RichToolTip toolTipOwner, Composite parent, int style, string templateText, IActivityParam[] @params, int minRowsNumber, int maxRowsNumber, int maxHeight, IActivityParamsProvider tooltipParam, bool createHover, ToolTip toolTip)
+                    : base(parent, style, templateText, @params, minRowsNumber, maxRowsNumber, maxHeight, tooltipParam, createHover)
+                {
+                    this.toolTipOwner = toolTipOwner;
+                    this.toolTip = toolTip;
+                }
 
                 protected internal override void onLinkClicked()
                 {

@@ -13,6 +13,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
             internal ActivityParamsControlHost host;
 
+            internal HostedParamsControl(ActivityParamsControlHost host, Composite parent, int style, string templateText, IActivityParam[] @params, int minRowsNumber, int maxRowsNumber, int maxHeight, IActivityParamsProvider tooltipParam, bool createHover)
+                : base(parent, style, templateText, @params, minRowsNumber, maxRowsNumber, maxHeight, tooltipParam, createHover)
+            {
+                this.host = host;
+            }
+
 	        protected internal override Obvaro.SDK.Social.Internal.IActionsControl getActionsControl()
 	        {
 	            return this.host;

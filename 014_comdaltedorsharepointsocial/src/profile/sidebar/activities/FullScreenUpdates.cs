@@ -1,5 +1,4 @@
 using Obvaro.SDK.Social.Internal;
-using SocialJavaStrings = com.daltedor.sidebar.social.strings.SocialStrings;
 using com.daltedor.settings;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.social;
@@ -16,6 +15,21 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
     public abstract class FullScreenUpdates : BaseUpdates, IMicroBloggerInfo
     {
         private bool _refresh;
+
+        /// <summary>
+        /// A full-screen list with an activity manager of its own (for the social server's feed),
+        /// disposed with the view. refresh makes the first query a full one.
+        /// </summary>
+        protected FullScreenUpdates(com.daltedor.common.ImageManager imageManager, com.daltedor.sharepoint.sidebar.externaltabs.views.BaseToolBar toolbar, Composite parent, bool refresh, com.daltedor.sharepoint.sidebar.controls.repeater.Repeater.RepeaterControlType controlType)
+            : base(imageManager, toolbar, new SocialActivityManager("Updates"), parent, controlType)
+        {
+            _refresh = refresh;
+        }
+
+        protected internal override bool isActivityManagerOwner()
+        {
+            return true;
+        }
 
         [HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
         public abstract string getPostUri();

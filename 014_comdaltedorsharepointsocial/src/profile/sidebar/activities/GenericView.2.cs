@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
     using ActivityEventType = com.daltedor.sharepoint.social.profile.sidebar.activities.events.ActivityEventType;
     using UserActivityRepeaterItem = com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem;
 
-    public abstract partial class GenericView : BaseView
+    public abstract partial class GenericView
     {
         /// <summary>
         /// Merges a page of new activity items into the repeater model and keeps the selection
@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 if (newSelection == null || !selectionRollupId.Equals(newSelection.getActivity().getString("activity.rollup.id")))
                 {
-                    UserActivityRepeaterItem item = (UserActivityRepeaterItem)_repeater.getFirstItemWhere(new RollupIdPredicate(this, selectionRollupId));
+                    UserActivityRepeaterItem item = (UserActivityRepeaterItem)_repeater.getFirstItemWhere(new RollupRootPredicate(this, selectionRollupId));
                     _repeater.setSelectedItem(item);
                 }
             }
@@ -159,7 +159,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             this._activityManager = activityManager;
             this._activityManager.addListener(_activityListener);
             var self = this;
-            _statusUpdateListener = new StatusUpdateListener(this, self);
+            _statusUpdateListener = new ActivityUpdateListener(this, self);
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 markUpdateState();
             }
-            c.JUIUtil.asyncExec(new ActivateRunnable(this));
+            c.JUIUtil.asyncExec(new gd(this));
         }
 
         protected internal override void updateActions()
@@ -336,20 +336,20 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
         /// <summary>
         /// The activity type filter is added before the text filter on the repeater.
         /// </summary>
-        public override void createResultsControl()
+        protected internal override void createResultsControl()
         {
-            createStatusControl(_resultsComposite);
-            _activitiesFilter = new ActivitiesFilter(this);
-            _textFilter = new TextFilter(this);
-            _repeater = new ActivitiesRepeater(this, _resultsComposite, _controlType);
-            _resultsComposite.addListener(e.SWT.FocusIn, new FocusInListener(this));
+            createStatusControl(_resultsContainer);
+            _activitiesFilter = new ge(this);
+            _textFilter = new gf(this);
+            _repeater = new gg(this, _resultsContainer, controlType);
+            _resultsContainer.addListener(e.SWT.FocusIn, new gi(this));
             _repeater.setLayoutData(new e.layout.GridData(e.SWT.FILL, e.SWT.FILL, true, true));
             _repeater.addFilter(_activitiesFilter);
             _repeater.addFilter(_textFilter);
             _repeater.setComparator(createRepeaterComparator());
             _repeater.setBackground(com.daltedor.common.JUIUtil.getAppBackground());
-            _repeater.addItemPaintListener(new ItemPaintListener(this));
-            _repeater.addListener(new RepeaterEventListener(this));
+            _repeater.addItemPaintListener(new gj(this));
+            _repeater.addListener(new RepeaterListener(this));
         }
 
         protected internal virtual void onRepeaterRefresh()
@@ -404,7 +404,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         protected internal virtual void onFullProfileSelected(UserActivityRepeaterItem item, UserSelectionInfo userInfo)
         {
-            JUIUtil.syncExec(new FullProfileRunnable(this, item, userInfo));
+            JUIUtil.syncExec(new FullProfileSelectionRunnable(this, item, userInfo));
         }
 
         public override bool isBusy()
@@ -528,7 +528,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 if ((com.daltedor.common.JUIUtil.notDisposed(_statusLabel)))
                 {
-                    JUIUtil.syncExec(new NoMatchStatusRunnable(this));
+                    JUIUtil.syncExec(new fz(this));
                 }
                 return getNoMatchForFilterMessage();
             }
@@ -536,7 +536,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 if (_statusLabel != null && !_statusLabel.isDisposed())
                 {
-                    JUIUtil.syncExec(new NoContentStatusRunnable(this));
+                    JUIUtil.syncExec(new EmptyMessageColorRunnable(this));
                 }
                 return getNoContentsMessage();
             }

@@ -437,11 +437,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			}
 		}
 		
-		internal partial class RepeaterItemComparator : java.lang.Object, java.util.Comparator
+		internal partial class RepeaterComparator : java.lang.Object, java.util.Comparator
 		{
 			internal GenericView view;
 			
-			internal RepeaterItemComparator(GenericView gv)
+			internal RepeaterComparator(GenericView gv)
 			{
 				this.view = gv;
 			}
@@ -535,14 +535,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				}
 				return act;
 			}
-			public virtual int compare(object obj1, object obj2) => compare((UserActivityRepeaterItem)obj1, (UserActivityRepeaterItem)obj2);
-			public virtual global::java.util.Comparator reversed() => global::java.util.Comparator.__DefaultMethods.reversed(this);
-			public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
-			public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a, global::java.util.Comparator b) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a, b);
-			public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function a) => global::java.util.Comparator.__DefaultMethods.thenComparing(this, a);
-			public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingInt(this, a);
-			public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingLong(this, a);
-			public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction a) => global::java.util.Comparator.__DefaultMethods.thenComparingDouble(this, a);
 		}
 	}
 }

@@ -151,6 +151,18 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             private bool toggleCursor;
             
             private FeedGetParams feedParams;
+
+            /// <summary>
+            /// A user refresh is told to the sources through the feed parameters' properties, so
+            /// the flag is not kept here.
+            /// </summary>
+            internal StartQueryJob(GenericView gv, bool toggleCursor, bool userRefresh, FeedGetParams feedParams)
+                : base("Query " + gv.getName(), false)
+            {
+                this.view = gv;
+                this.toggleCursor = toggleCursor;
+                this.feedParams = feedParams;
+            }
             
             protected internal override void run()
             {
@@ -425,9 +437,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 // The text widget may already be disposed when this queued runnable runs, so it is
                 // checked before the colour is set.
-                if (JUIUtil.notDisposed((Widget) this.view._emptyMessageText))
+                if (JUIUtil.notDisposed((Widget) this.view._statusLabel))
                 {
-                    ((StyledText) this.view._emptyMessageText).setForeground(BizcardColors.CONTENT_TEXT);
+                    ((StyledText) this.view._statusLabel).setForeground(BizcardColors.CONTENT_TEXT);
                 }
             }
         }

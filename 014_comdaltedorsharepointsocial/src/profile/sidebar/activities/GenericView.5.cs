@@ -4,7 +4,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 {
     public abstract partial class GenericView
     {
-        internal partial class fy : global::java.lang.Object, com.daltedor.sharepoint.sidebar.events.personal.IActivityUpdateListener
+        internal partial class ActivityUpdateListener : global::java.lang.Object, com.daltedor.sharepoint.sidebar.events.personal.IActivityUpdateListener
         {
             /// <summary>
             /// Handles only STATUS_UPDATE_POSTED events. Any other type, or SocialProvider.TEST
@@ -17,13 +17,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     return;
                 }
                 com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventData data = (com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventData)e.getData();
-                bool relevant = aga.isRelevantUpdateEvent(data);
-                GenericView.ads().fine(com.daltedor.common.JTextUtil.format("handleEvent StatusUpdatePosted: relevantEvent={0} this={1} thisview.getUpdatedLocation()={2} event updatedLocation={3} feedName={4}", new object[]{global::java.lang.Boolean.valueOf(relevant), global::java.lang.Object.instancehelper_getClass((object)agb).getSimpleName(), aga.getViewUpdatedLocation(), data.updatedLocation, data.feedName}));
+                bool relevant = view.isRelevantUpdateEvent(data);
+                GenericView.ads().fine(com.daltedor.common.JTextUtil.format("handleEvent StatusUpdatePosted: relevantEvent={0} this={1} thisview.getUpdatedLocation()={2} event updatedLocation={3} feedName={4}", new object[]{global::java.lang.Boolean.valueOf(relevant), global::java.lang.Object.instancehelper_getClass((object)target).getSimpleName(), view.getViewUpdatedLocation(), data.updatedLocation, data.feedName}));
                 if (!relevant) 
                 {
                     return;
                 }
-                string viewKey = aga.getUpdateEventViewKey(data);
+                string viewKey = view.getUpdateEventViewKey(data);
                 GenericView.ads().fine(new global::java.lang.StringBuilder().append(" UpdateEventViewKey = ").append(viewKey).toString());
                 // A non-null view key already in the shared _setAlreadyUpdatedView set means a
                 // refresh for this update has already run, so repeated events for the same key are
@@ -41,9 +41,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 getParams.props.setProperty("POST_RESULT_ENTRY", (object)data.postResult);
                 // An active view refreshes at once and only then records its key. An inactive view
                 // records nothing, so a later event with the same key can still trigger a refresh.
-                if (aga.isActive()) 
+                if (view.isActive()) 
                 {
-                    aga.refresh(getParams);
+                    view.refresh(getParams);
                     if ((object)viewKey != null)
                     {
                         GenericView._setAlreadyUpdatedView.add((object)viewKey);
@@ -54,11 +54,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     // While the view is inactive, at most one pending refresh is kept in
                     // _refreshOnActivatePrms. The first event stores its params, and later events
                     // only adjust that stored entry.
-                    global::Obvaro.SDK.Social.Internal.FeedGetParams pending = aga._refreshOnActivatePrms;
-                    GenericView.ads().fine(new global::java.lang.StringBuilder().append("UpdateSince event current _refreshOnActivatePrms=").append((object)aga._refreshOnActivatePrms).toString());
+                    global::Obvaro.SDK.Social.Internal.FeedGetParams pending = view._refreshOnActivatePrms;
+                    GenericView.ads().fine(new global::java.lang.StringBuilder().append("UpdateSince event current _refreshOnActivatePrms=").append((object)view._refreshOnActivatePrms).toString());
                     if ((object)pending == null) 
                     {
-                        aga._refreshOnActivatePrms = getParams;
+                        view._refreshOnActivatePrms = getParams;
                         return;
                     }
                     else

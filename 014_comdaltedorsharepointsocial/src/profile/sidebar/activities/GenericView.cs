@@ -3,8 +3,6 @@ using Obvaro.SDK;
 using Obvaro.SDK.Social.Internal;
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.common.ekon;
-using com.daltedor.eclipse;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.controls.repeater;
 using com.daltedor.sharepoint.sidebar.events;
@@ -12,7 +10,6 @@ using com.daltedor.sharepoint.sidebar.events.personal;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.sidebar.social.cache;
-using com.daltedor.sharepoint.sidebar.util;
 using com.daltedor.sharepoint.social.profile.sidebar.activities.events;
 using com.daltedor.sharepoint.social.profile.sidebar.activities.repeater;
 using com.daltedor.utils;
@@ -54,6 +51,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		private RepeaterFilter _textFilter;
 
 		private Map _mapActs;
+
+		private Map _sourceData;
 
 		protected internal Set _setFilteredActs;
 
@@ -203,6 +202,21 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			return (ActivityState)_activityStates.GetJavaWrappedMap().get(type);
 		}
 
+		/// <summary>
+		/// Turns one activity type on or off; a type without a state yet counts as on.
+		/// </summary>
+		private void toggleFilter(string type)
+		{
+			ActivityState activityState = getActivityStateForType(type);
+			if (activityState == null)
+			{
+				activityState = new ActivityState(type, null);
+				_activityStates.GetJavaWrappedMap().put(type, activityState);
+			}
+			activityState.setState(!activityState.getState());
+			saveFilters();
+		}
+
 		private void saveFilters()
 		{
 			// Builds "state;state;" from each ActivityState's string form. That form must stay
@@ -222,7 +236,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			{
 				saveData("Filters", text);
 			}
-			JUIUtil.asyncExec(new ApplyFiltersRunnable(this));
+			JUIUtil.asyncExec(new gb(this));
 		}
 
 		protected internal virtual bool getStateForType(string type)
@@ -270,7 +284,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// it is finished before the query starts.
 			editSocialServerConfig(flag);
 			fireEvent(new ViewEvent(ViewEventType.START_QUERY, this));
-			new QueryJob(this, true, flag, getPrms).schedule();
+			new StartQueryJob(this, true, flag, getPrms).schedule();
 		}
 
 		protected internal virtual void markUpdateState()
@@ -373,7 +387,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
 		protected internal virtual Comparator createRepeaterComparator()
 		{
-			return new ActivityItemComparator(this);
+			return new RepeaterComparator(this);
 		}
 
 		protected internal virtual void afterOnRepeaterItemPaint(UserActivityRepeaterItem item, Composite control)
@@ -452,7 +466,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
 		protected internal virtual void editSocialServerConfig(bool userRefresh)
 		{
-			JUIUtil.syncExec(new EditSocialServerConfigRunnable(this, userRefresh));
+			JUIUtil.syncExec(new SocialServerConfigRunnable(this, userRefresh));
 		}
 
 		private void onEndQueryInternal(ActivityEventType type, ActivityEventData data)
@@ -531,6 +545,78 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// page result is routed back here and not ignored.
 			getPrms.props.setProperty("PROP_PAGE_DESCRIPTORS", _nextPageDescriptors).setProperty("VIEW_INSTANCE_KEY", _viewInstanceKey);
 			startQuery(getPrms);
+		}
+
+		/// <summary>A full query when the user asked for it, else a plain one.</summary>
+		public override void refresh(bool userRefresh)
+		{
+			FeedGetParams getPrms = userRefresh ? new FeedGetParams(new RefreshType.Full()) : initQueryParams();
+			if (userRefresh)
+			{
+				getPrms.props.setProperty("com.daltedor.sharepoint.social.UserRefresh", "true");
+			}
+			refresh(getPrms);
+		}
+
+		protected internal override void setRepeaterRedraw(bool b)
+		{
+			_repeater.setRedraw(b);
+		}
+
+		/// <summary>Whether the view disposes its activity manager with itself; a shared manager is not.</summary>
+		protected internal virtual bool isActivityManagerOwner()
+		{
+			return false;
+		}
+
+		/// <summary>Activities that passed the activity-type filter in the last filter pass.</summary>
+		internal Map adn = new HashMap();
+
+		/// <summary>Java assertions are off, so the assertion in getAncestor never fires.</summary>
+		internal static readonly bool ado = true;
+
+		/// <summary>Set false by the filter refresh that follows a filter change.</summary>
+		private bool _filtersChanged;
+
+		/// <summary>The manager the view's queries are fetched from.</summary>
+		internal ActivityManager adapter
+		{
+			get { return _activityManager; }
+		}
+
+		internal static Logger ads()
+		{
+			return Log;
+		}
+
+		internal static void adt(GenericView gv, bool value)
+		{
+			gv._filtersChanged = value;
+		}
+
+		internal static string adu(GenericView gv)
+		{
+			return gv._typedFilter;
+		}
+
+		internal static com.daltedor.sharepoint.sidebar.adapters.ISearchServiceAdapter adv(GenericView gv)
+		{
+			return gv._searchAdapter;
+		}
+
+		internal static Map adw(GenericView gv)
+		{
+			return gv._mapActs;
+		}
+
+		internal static com.daltedor.common.controls.StyledLabel aeq(GenericView gv)
+		{
+			return gv._statusLabel;
+		}
+
+		internal static Color aer(GenericView gv)
+		{
+			return gv._statusDefaultColor;
 		}
 	}
 }

@@ -188,7 +188,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		// with internalEquals, where the source key only narrows equality.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(74)]
-		public override int internalHashCode()
+		protected override int internalHashCode()
 		{
 			return JTextUtil.getHashCode(new object[]
 			{
@@ -214,7 +214,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			116,
 			23
 		})]
-		public override bool internalEquals(object obj)
+		protected override bool internalEquals(object obj)
 		{
 			bool result;
 			if (this == obj)
@@ -253,7 +253,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			49,
 			137
 		})]
-		public override string internalToString()
+		protected override string internalToString()
 		{
 			java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer();
 			IActivityParam[] array;

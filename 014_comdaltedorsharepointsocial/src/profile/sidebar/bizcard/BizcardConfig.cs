@@ -201,6 +201,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			{
 				result = BizcardConfig.FieldType.EXTENSION;
 			}
+			else if (String.instancehelper_equalsIgnoreCase("html", s))
+			{
+				result = BizcardConfig.FieldType.HTML;
+			}
+			else if (String.instancehelper_equalsIgnoreCase("workinghours", s))
+			{
+				result = BizcardConfig.FieldType.WORKING_HOURS;
+			}
 			else
 			{
 				logger_.log(Level.WARNING, JTextUtil.format("Bizcard unknown field type {0}", s));
@@ -629,6 +637,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			internal static BizcardConfig.FieldType action_;
 			[Modifiers(Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
 			internal static BizcardConfig.FieldType extension_;
+			[Modifiers(Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
+			internal static BizcardConfig.FieldType html_;
+			[Modifiers(Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
+			internal static BizcardConfig.FieldType workingHours_;
 			[Modifiers(Modifiers.Private|Modifiers.Static|Modifiers.Final)]
 			private static BizcardConfig.FieldType[] values_;
 
@@ -651,7 +663,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 				linksList_ = new BizcardConfig.FieldType("LINKS_LIST", 5);
 				action_ = new BizcardConfig.FieldType("ACTION", 6);
 				extension_ = new BizcardConfig.FieldType("EXTENSION", 7);
-				values_ = new BizcardConfig.FieldType[8] { text_, email_, phone_, person_, separator_, linksList_, action_, extension_ };
+				html_ = new BizcardConfig.FieldType("HTML", 8);
+				workingHours_ = new BizcardConfig.FieldType("WORKING_HOURS", 9);
+				values_ = new BizcardConfig.FieldType[10] { text_, email_, phone_, person_, separator_, linksList_, action_, extension_, html_, workingHours_ };
 			}
 
 			[LineNumberTable(1)]
@@ -702,6 +716,17 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			[Modifiers(Modifiers.Public|Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
 			[HideFromJava]
 			public static BizcardConfig.FieldType EXTENSION => extension_;
+			/// <summary>A field holding HTML, shown only on the card's front.</summary>
+			[HideFromJava]
+			public static BizcardConfig.FieldType HTML => html_;
+			/// <summary>The working hours, drawn as a separator line above the next field.</summary>
+			[HideFromJava]
+			public static BizcardConfig.FieldType WORKING_HOURS => workingHours_;
+			/// <summary>Other names callers use: the links list holds web links, the extension field all extensions.</summary>
+			[HideFromJava]
+			public static BizcardConfig.FieldType WEB_LINKS => linksList_;
+			[HideFromJava]
+			public static BizcardConfig.FieldType EXTENSIONS => extension_;
 
 			[Serializable]
 			[HideFromJava]
@@ -714,7 +739,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 				SEPARATOR = 4,
 				LINKS_LIST = 5,
 				ACTION = 6,
-				EXTENSION = 7
+				EXTENSION = 7,
+				HTML = 8,
+				WORKING_HOURS = 9
 			}
 		}
 		[Modifiers(Modifiers.Public|Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
@@ -770,6 +797,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			[Modifiers(Modifiers.Public|Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
 			[HideFromJava]
 			public static BizcardConfig.Layout DETAILED => detailed_;
+			/// <summary>Other names callers use: the default layout is the standard one, the detailed one expands to all fields.</summary>
+			[HideFromJava]
+			public static BizcardConfig.Layout STANDARD => default_;
+			[HideFromJava]
+			public static BizcardConfig.Layout EXPANDABLE => detailed_;
 
 			[Serializable]
 			[HideFromJava]

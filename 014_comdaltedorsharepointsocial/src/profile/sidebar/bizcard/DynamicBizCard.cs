@@ -111,8 +111,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		internal partial class SetIsColleagueJob : com.daltedor.common.SecondJob
 		{
 			internal DynamicBizCard dbc;
+
+			internal SetIsColleagueJob(DynamicBizCard dbc, bool noThrow) : base(noThrow)
+			{
+				this.dbc = dbc;
+			}
 			
-			protected override void  run()
+			protected internal override void  run()
 			{
 				// Stays false when there is no cache, when the card shows the current user, or
 				// when that user is not on the social server.
@@ -228,7 +233,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			actionsControl.hideStatusBarWithTimeout(3000L);
 		}
 
-		public override void  onDispose()
+		protected internal override void  onDispose()
 		{
 			// The listener is null when there was no cache or people views were disabled at
 			// construction.

@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
         /// The listener is removed so the colleagues manager does not keep this card alive or call
         /// into disposed widgets.
         /// </summary>
-        public override void onDispose()
+        protected internal override void onDispose()
         {
             if (_collgeaueListener != null)
             {

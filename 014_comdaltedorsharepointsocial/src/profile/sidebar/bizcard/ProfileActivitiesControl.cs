@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			// arrive before anyone is listening.
 			UpdatesListener updatesListener = new UpdatesListener(this);
 			_activityManager.addListener((IEventListener)updatesListener);
-			((Job)new FetchActivitiesJob(this, true)).schedule();
+			new FetchActivitiesJob(this, true).schedule();
 		}
 		
 		private void createMessage(string msg)
@@ -196,6 +196,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			private Logger Log;
 			
 			internal ProfileActivitiesControl _owner;
+
+			/// <summary>The list of a profile's activities, each shown by the owner's item template.</summary>
+			internal ProfileActivitiesRepeater(ProfileActivitiesControl owner, Composite parent, Repeater.RepeaterControlType controlType)
+				: base(parent, new ProfileActivitiesRepeaterItemTemplate(owner), controlType)
+			{
+				_owner = owner;
+				Log = Logger.getLogger(typeof(ProfileActivitiesRepeater).FullName);
+			}
 			
 			protected internal virtual void onControlCreated(Control ctrl, ProfileActivitiesRepeaterItem item)
 			{
@@ -300,7 +308,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 				{
 					SideBarViewPart sidebarForShell = SideBarViewPart.getSidebarForShell(((Control)parent).getShell());
 					IFullScreenScroller fullScreenScroller = (IFullScreenScroller)(object)sidebarForShell.getISidebarImpl();
-					Runnable task = BizcardUtils.createAllCommentsTask(item.getActivity(), fullScreenScroller, ((ITab)sidebarForShell.getPeopleTab()).getTabName(), _owner._userId, BizcardUtils.AllCommentsOrigin.any);
+					Runnable task = BizcardUtils.createAllCommentsTask(item.getActivity(), fullScreenScroller, ((ITab)sidebarForShell.getPeopleTab()).getTabName(), _owner._userId, BizcardUtils.AllCommentsOrigin.FULL_BIZCARD);
 					// The arrow image depends on text direction, so it points the correct way in
 					// right-to-left layouts.
 					FabricImages image = !Utils.IsRightToLeft() ? FabricImages.__nddae338fb6f70500e9f51733 : FabricImages.__nee9747adffac6d8ed7d89218;
@@ -407,6 +415,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		internal partial class FetchActivitiesJob : SecondJob
 		{
 			internal ProfileActivitiesControl _owner;
+
+			internal FetchActivitiesJob(ProfileActivitiesControl owner, bool noThrow) : base(noThrow)
+			{
+				_owner = owner;
+			}
 			
 			protected internal override void run()
 			{

@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		})]
 		private void createActionPicture(org.eclipse.swt.widgets.Composite c)
 		{
-			int actionType = RecentBizCard.getActionType(userInfo);
+			int actionType = RecentBizCard.getActionType(getUserInfo());
 			// A type of 0 adds no label at all, so the panel holds only the base content.
 			if (actionType == 0)
 			{

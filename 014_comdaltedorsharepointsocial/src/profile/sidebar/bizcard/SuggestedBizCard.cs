@@ -197,7 +197,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		public override void operationFailed(CardOperation op)
 		{
 			this._addColleagueLabel.setForeground(JUIUtil.getSystemColor(3));
-			this._addColleagueLabel.setText(SiteHelper.isSocialSiteSupportFollowingPeople() ? Messages.FailedToFollow : Messages.FailedToAddColleague);
+			this._addColleagueLabel.setText(SiteHelper.isSocialSiteSupportFollowingPeople() ? com.daltedor.sharepoint.social.profile.Messages.FailedToFollow : com.daltedor.sharepoint.social.profile.Messages.FailedToAddColleague);
 			this._addColleagueLabel.setToolTipText(null);
 			this._addColleagueAnimatedLabel.stop(true);
 			this._addColleagueAnimatedLabel.dispose();
@@ -268,10 +268,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			// The ignore icon and the ignore link share one runnable, so both fire the same event
 			// under the same lock.
 			this._ignoreClickableLabel = new DisablingSupportedLabel(ignoreContainer, FabricImages.__nc3dd7edb7ed4f2228efbb4e5);
-			this._ignoreClickableLabel.setToolTipText(Messages.IgnoreColleague);
+			this._ignoreClickableLabel.setToolTipText(com.daltedor.sharepoint.social.profile.Messages.IgnoreColleague);
 			this._ignoreClickableLabel.addSelectionListener(new SuggestedBizCard.IgnoreSelectionListener(this, ignoreRunnable));
 			TightContainer ignoreLabelContainer = new TightContainer(ignoreContainer, BaseProfileCard.STYLE);
-			this._ignoreLabel = JUIUtil.createLink(ignoreLabelContainer, Messages.IgnoreColleague, Messages.IgnoreColleague, JUIUtil.getLinkColor(), ignoreRunnable, false);
+			this._ignoreLabel = JUIUtil.createLink(ignoreLabelContainer, com.daltedor.sharepoint.social.profile.Messages.IgnoreColleague, com.daltedor.sharepoint.social.profile.Messages.IgnoreColleague, JUIUtil.getLinkColor(), ignoreRunnable, false);
 			JUIUtil.setCssClassName(this._ignoreLabel, "Link");
 		}
 

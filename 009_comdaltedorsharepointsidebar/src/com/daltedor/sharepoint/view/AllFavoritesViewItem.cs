@@ -54,9 +54,9 @@ namespace com.daltedor.sharepoint.view
 			// otherwise loading children does nothing here.
 			if (Office365TeamChannelViewItem.canShowChannels())
 			{
-				// IfExpired refreshes the social cache only when it is stale, so repeated opens
+				// RefreshOnError recreates the social cache only when it failed, so repeated opens
 				// stay cheap.
-				UserProfileHelper.initSocialSites(UserProfileHelper.CacheRefreshLevel.IfExpired);
+				UserProfileHelper.initSocialSites(UserProfileHelper.CacheRefreshLevel.RefreshOnError);
 				Office365GroupsHelper.getOffice365Groups();
 			}
 		}
@@ -126,6 +126,8 @@ namespace com.daltedor.sharepoint.view
 		{
 			get { return theInstance; }
 		}
+
+		public static AllFavoritesViewItem INSTANCE => theInstance;
 
 		internal static AllFavoritesViewItem theInstance;
 

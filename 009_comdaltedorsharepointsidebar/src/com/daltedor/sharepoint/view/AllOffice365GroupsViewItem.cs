@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.view
 		{
 			// Social sites are initialised before the groups are fetched; the true argument is
 			// passed only here, whereas AllFavoritesViewItem calls the overload without it.
-			UserProfileHelper.initSocialSites(UserProfileHelper.CacheRefreshLevel.IfExpired);
+			UserProfileHelper.initSocialSites(UserProfileHelper.CacheRefreshLevel.RefreshOnError);
 			Office365GroupsHelper.getOffice365Groups(true);
 		}
 

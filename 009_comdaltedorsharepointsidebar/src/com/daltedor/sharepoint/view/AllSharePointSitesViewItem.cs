@@ -87,6 +87,8 @@ namespace com.daltedor.sharepoint.view
 			get { return theInstance; }
 		}
 
+		public static AllSharePointSitesViewItem INSTANCE => theInstance;
+
 		internal static AllSharePointSitesViewItem theInstance;
 	}
 }

@@ -14,6 +14,13 @@ namespace com.daltedor.sharepoint.view
 	{
 		public const string BACKLINK_NAME = "..";
 
+		/// <summary>
+		/// Makes sure the class is initialized.
+		/// </summary>
+		internal static void isOverrideAtSearchResult()
+		{
+		}
+
 		private ISiteConfiguration _config;
 
 		private ContentNode _node;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using com.daltedor.common;
 using com.daltedor.common.collections;
-using com.daltedor.sharepoint.filter.column;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.configurations;
@@ -19,6 +18,13 @@ namespace com.daltedor.sharepoint.view
 	/// </summary>
     public abstract class ContainerViewItem : BaseViewItem
 	{
+
+		/// <summary>
+		/// Makes sure the class is initialized.
+		/// </summary>
+		internal static void jpa()
+		{
+		}
 
 		#region Fields
 		protected internal const string BY_ID = "BY_ID:";

@@ -3,7 +3,6 @@ using System;
 using Document = com.daltedor.contentlibrary.Document;
 using CustomListItem = com.daltedor.contentlibrary.CustomListItem;
 using com.daltedor.common;
-using com.daltedor.sharepoint.filter.column;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.configurations;
@@ -33,7 +32,7 @@ namespace com.daltedor.sharepoint.view
 
 		public override Image getImage(ImgType type)
 		{
-			return FabricImages.FabricImageType.getImage(getDocument().getIcon(), type);
+			return FabricImages.FabricImageType.Icon.getImage(getDocument().getIcon(), type);
 		}
 
 		/// <summary>

@@ -340,7 +340,7 @@ namespace com.daltedor.sharepoint.view
             // An unsupported preview type gives an empty string, not null.
             if (!global::java.lang.String.instancehelper_equals("previewtype_notsupported", refPreviewParams[0]))
             {
-                purl = global::com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance((com.daltedor.contentlibrary.ContentNode)this.getSite()).getPreviewUrl((com.daltedor.sharepoint.view.ViewItem)this, refPreviewParams);
+                purl = global::com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance((com.daltedor.contentlibrary.ContentNode)this.getSite()).getPreviewUrl(this, refPreviewParams);
             }
             return purl;
         }

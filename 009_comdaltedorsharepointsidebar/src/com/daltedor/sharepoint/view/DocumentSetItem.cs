@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.view
 		/// </summary>
 		public override string getAccessUrl()
 		{
-			return getAccessUrl(((BaseConfigurationElement)UploadConfiguration.PreferDocumentIDs).isTrue());
+			return getAccessUrl(((BaseConfigurationElement)com.daltedor.configurations.UploadConfiguration.PreferDocumentIDs).isTrue());
 		}
 
 		public override bool hasDocumentID()

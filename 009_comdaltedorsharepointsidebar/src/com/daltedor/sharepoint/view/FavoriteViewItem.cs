@@ -153,7 +153,7 @@ namespace com.daltedor.sharepoint.view
 			if (java.lang.String.instancehelper_equals("--Favorite-Index--", columnName) && this._favorite is ProvisionedFavorite)
 			{
 				IFavorite favorite = this._favorite;
-				ProvisionedFavoriteFolder favoriteList = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
+				ProvisionedFavoriteList favoriteList = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
 				return Integer.valueOf(favoriteList.getItemIndex((ProvisionedListItem)(object)favorite));
 			}
 			return base.getComparableValueForBaseColumns(columnName);

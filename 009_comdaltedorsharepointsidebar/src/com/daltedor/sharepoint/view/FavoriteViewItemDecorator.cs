@@ -102,7 +102,7 @@ namespace com.daltedor.sharepoint.view
 				{
 					// The overlay goes in the bottom-right corner; the resource manager owns the
 					// created image, so callers must not dispose it.
-					OverlayIcon overlayIcon = new OverlayIcon(this._baseImage, overlayImage, OverlayIcon.OverlayIconLocation.BOTTOM_RIGHT);
+					OverlayIcon overlayIcon = new OverlayIcon(this._baseImage, overlayImage, OverlayIcon.OverlayIconLocation.right);
 					this._result[0] = this._decorator._resourceManager.createImage(overlayIcon);
 				}
 			}

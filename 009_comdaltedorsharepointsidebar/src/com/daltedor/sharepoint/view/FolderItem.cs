@@ -657,7 +657,7 @@ namespace com.daltedor.sharepoint.view
 			{
 				this._folderItem = folderItem;
 			}
-			protected override void run()
+			protected internal override void run()
 			{
 				// Runs on a background job; the sentinel is stored in place of null so the getter
 				// does not start another job.
@@ -671,7 +671,7 @@ namespace com.daltedor.sharepoint.view
 			{
 				this._folderItem = folderItem;
 			}
-			protected override void run()
+			protected internal override void run()
 			{
 				FolderItem.accessSetModifiedByInfo(this._folderItem, FolderItem.accessAssignUserInfo(this._folderItem, this._folderItem.getFolder().getModifiedByInfo()));
 			}

@@ -16,6 +16,13 @@ namespace com.daltedor.sharepoint.view
 	/// </summary>
 	public class LabelDecoratorAdapter : LabelProvider, ILabelDecorator
 	{
+		/// <summary>
+		/// Makes sure the class is initialized.
+		/// </summary>
+		internal static void jrb()
+		{
+		}
+
 		public LabelDecoratorAdapter()
 			: base()
 		{

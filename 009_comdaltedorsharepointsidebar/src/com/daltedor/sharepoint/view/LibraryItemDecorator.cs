@@ -51,8 +51,7 @@ namespace com.daltedor.sharepoint.view
 				ImageDescriptor descr = _decorator.getOverlayImage(_element);
 				if (descr != null)
 				{
-					OverlayIcon overlayIcon = new OverlayIcon(_baseImage, descr, OverlayIcon.OverlayIconLocation
-						.Major);
+					OverlayIcon overlayIcon = new OverlayIcon(_baseImage, descr, OverlayIcon.OverlayIconLocation.right);
 					_result[0] = _decorator._resourceManager.createImage((ImageDescriptor)overlayIcon);
 				}
 			}

@@ -230,6 +230,18 @@ public sealed class ListColumn : java.lang.Object, java.io.Serializable.__Interf
         }
     }
 
+    /// <summary>
+    /// A built-in column of the SharePoint server type, named and described from the column messages.
+    /// </summary>
+    public ListColumn(String name, bool visible) : this(name, null, name, "", visible, false, "SharePoint", ListVisibleColumns.getConstWidth(name) != ListVisibleColumns.VariableWidth, false) {
+    }
+
+    /// <summary>
+    /// A column of the SharePoint server type mapped to the given server fields (a mail header or a custom column).
+    /// </summary>
+    public ListColumn(String name, String[] serverNames, String displayName, String description, bool visible, bool custom) : this(name, serverNames, displayName, description, visible, custom, "SharePoint", ListVisibleColumns.getConstWidth(name) != ListVisibleColumns.VariableWidth, false) {
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void updateDisplayFields(String name) {
         String colName = JType.getVisibleColumnDisplayName(_name);

@@ -39,25 +39,25 @@ namespace com.daltedor.sharepoint.view
             Log = java.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<ListColumnMapper>.Value.getName(), getCallerID());
             {
                 _mapping = new HashMap();
-                _mapping.put("Type", ListVisibleColumns.TypeImg);
-                _mapping.put("Name", ListVisibleColumns.LinkFilename);
-                _mapping.put("Title", ListVisibleColumns.Title);
-                _mapping.put("FileSize", ListVisibleColumns.Size);
-                _mapping.put("Modified", ListVisibleColumns.Modified);
-                _mapping.put("ModifiedBy", ListVisibleColumns.Editor);
-                _mapping.put("Created", ListVisibleColumns.CreatedDate);
-                _mapping.put("CreatedBy", ListVisibleColumns.Author);
-                _mapping.put("Version", ListVisibleColumns.Version);
+                _mapping.put("Type", ListVisibleColumns.TypeFieldName);
+                _mapping.put("Name", ListVisibleColumns.NameFieldName);
+                _mapping.put("Title", ListVisibleColumns.TitleFieldName);
+                _mapping.put("FileSize", ListVisibleColumns.SizeFieldName);
+                _mapping.put("Modified", ListVisibleColumns.ModifiedFieldName);
+                _mapping.put("ModifiedBy", ListVisibleColumns.ModifiedByFieldName);
+                _mapping.put("Created", ListVisibleColumns.CreatedFieldName);
+                _mapping.put("CreatedBy", ListVisibleColumns.CreatedByFieldName);
+                _mapping.put("Version", ListVisibleColumns.VersionFieldName);
 
-                _mapping.put("CheckedOutTo", ListVisibleColumns.CheckOutUser);
-                _mapping.put("CheckInComments", ListVisibleColumns.CheckinComment);
+                _mapping.put("CheckedOutTo", ListVisibleColumns.CheckedOutToFieldName);
+                _mapping.put("CheckInComments", ListVisibleColumns.ChekinCommentFieldName);
 
-                _mapping.put("ContentType", ListVisibleColumns.ContentType);
-                _mapping.put("ModerationStatus", ListVisibleColumns.ContentApprovalStatus);
-                _mapping.put("ModerationComments", ListVisibleColumns.ApprovalStatusNote);
-                _mapping.put("Rating", ListVisibleColumns.RatingCombined);
-                _mapping.put("Keywords", ListVisibleColumns.Keywords);
-                _mapping.put("Attachments", ListVisibleColumns.Attachments);
+                _mapping.put("ContentType", ListVisibleColumns.ContentTypeFieldName);
+                _mapping.put("ModerationStatus", ListVisibleColumns.ApporvalStatusFieldName);
+                _mapping.put("ModerationComments", ListVisibleColumns.ApproverCommentFieldName);
+                _mapping.put("Rating", ListVisibleColumns.RatingFieldName);
+                _mapping.put("Keywords", ListVisibleColumns.KeywordsFieldName);
+                _mapping.put("Attachments", ListVisibleColumns.AttachmentsFieldName);
 
 
                 // Every configured column that has no fixed entry maps to its own name. Fixed
@@ -71,6 +71,13 @@ namespace com.daltedor.sharepoint.view
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Makes sure the class is initialized.
+        /// </summary>
+        internal static void jrs()
+        {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.view
 			// ordering uses the stored value without triggering a refresh.
 			if ("--LastSync--".Equals(columnName))
 			{
-				object lastSync = lib.getLastSync(false);
+				object lastSync = getLibrary().getLastSync(false);
 				// A library with no sync time yields null, so its sort key is left empty.
 				return lastSync != null?new ViewItem.DateTimeComparable(lastSync):null;
 			}
@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.view
 		{
 			// A personal cloud-drive offline library is reported as its own root type rather than
 			// as an ordinary offline library.
-			if (lib is SPOfflineLibrarySkyDrivePro)
+			if (getLibrary() is SPOfflineLibrarySkyDrivePro)
 			{
 				return ViewItemType.NEW_SKY_DRIVE_OFFLINE_ROOT;
 			}
@@ -58,7 +58,7 @@ namespace com.daltedor.sharepoint.view
 		{
 			if ("--LastSync--".Equals(columnName))
 			{
-				object lastSync = lib.getLastSync(true);
+				object lastSync = getLibrary().getLastSync(true);
 				return lastSync == null?null:DateTimeConverter.formatDate(lastSync);
 			}
 			else
@@ -74,11 +74,11 @@ namespace com.daltedor.sharepoint.view
 			{
 				// When a sync time exists the tooltip becomes two lines: the name, then the
 				// formatted last-sync text.
-				return (new System.Text.StringBuilder(JTextUtil.format(tooltipFormat, new object[] { getName() }))).Append("\n").Append(JTextUtil.format(SideBarMessages.LastSyncTime, new object[] { lastSync })).ToString();
+				return (new System.Text.StringBuilder(JTextUtil.format(_tooltipPattern, new object[] { getName() }))).Append("\n").Append(JTextUtil.format(SideBarMessages.LastSyncTime, new object[] { lastSync })).ToString();
 			}
 			else
 			{
-				return JTextUtil.format(tooltipFormat, new object[] { getName() });
+				return JTextUtil.format(_tooltipPattern, new object[] { getName() });
 			}
 		}
 	}

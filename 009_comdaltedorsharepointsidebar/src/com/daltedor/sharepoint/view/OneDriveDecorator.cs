@@ -2,7 +2,6 @@ using System;
 using org.eclipse.jface.resource;
 using org.eclipse.swt.graphics;
 using com.daltedor.common;
-using com.daltedor.common.shell;
 using org.eclipse.core.runtime;
 using org.eclipse.swt.@internal;
 using org.eclipse.swt.@internal.ole.win32;

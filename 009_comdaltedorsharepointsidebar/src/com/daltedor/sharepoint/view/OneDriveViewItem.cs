@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.view
 		
 		public override Image getImage(ImgType type)
 		{
-			return FabricImages.getImage(!_isTreeRoot?16:24, type);
+			return FabricImages.OneDriveLogo.getImage(!_isTreeRoot?16:24, type);
 		}
 		
 		public override object getPathKey()

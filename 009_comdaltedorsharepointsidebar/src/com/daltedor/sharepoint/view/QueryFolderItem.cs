@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.view
         [LineNumberTable(new byte[] {
             159, 135, 162, 107
         })]
-        public QueryFolderItem(QueryFolder folder, ISiteConfiguration config) : base((ContentFolder) folder, config)
+        public QueryFolderItem(QueryFolder folder, ISiteConfiguration config) : base((Folder) folder, config)
         {
         }
 
@@ -107,10 +107,10 @@ namespace com.daltedor.sharepoint.view
             if ((object) getContentNode() is SearchNode)
                 node = createContentNode(node);
             // The refresh flag is not passed on, so every fetch uses the default refresh level.
-            ContentChanges changes = NavigationContent.getChildren(configuration, node, 0, view, null, null, RefreshLevel.DEFAULT, extraArgs, monitor);
+            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.DEFAULT, extraArgs, monitor);
             // The array from getItems is copied into an ArrayList, so callers get a list they can
             // change without touching the source.
-            return (List) new ArrayList((Collection) java.util.Arrays.asList((object[]) new ViewItemsList(configuration, changes, (ContentDataKey) null).getItems()));
+            return (List) new ArrayList((Collection) java.util.Arrays.asList((object[]) new ViewItemsList(getConfiguration(), changes, (ContentDataKey) null).getItems()));
         }
     }
 }

@@ -28,6 +28,7 @@ namespace com.daltedor.sharepoint.view
 	public class RecentLocationsViewItem : BaseViewItem.VirtualBaseViewItem, ManageableItemCount
 	{
 		internal static RecentLocationsViewItem _instance;
+
 		private const string RecentLocationsHistoryKey = "RecentLocationsHistoryKey2";
 		private static IFavorite[] _recentLocationsHistory;
 
@@ -114,7 +115,7 @@ namespace com.daltedor.sharepoint.view
 		[LineNumberTable(new byte[] {159, 106, 97, 67, 108, 124, 136, 103, 127, 4})]
 		private static ViewItem[] getGraphRecents(bool refresh)
 		{
-			ContentSite socialSite = UserProfileHelper.getSocialSite(UserProfileHelper.CacheRefreshLevel.CONFIGURATIONS);
+			ContentSite socialSite = UserProfileHelper.getSocialSite(UserProfileHelper.CacheRefreshLevel.None);
 			// Returns no documents unless a social site exists, Teams support is not switched off
 			// and the server is a 365 social server.
 			if (socialSite == null || ((BaseConfigurationElement)Office365Configuration.SupportMicrosoftTeams).isFalse() || !TeamsHelper.is365SocialServer().booleanValue())

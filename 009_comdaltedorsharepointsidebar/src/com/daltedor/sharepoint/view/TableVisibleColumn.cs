@@ -4,18 +4,16 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using ikvm.@internal;
 using ikvm.lang;
-using j2cs;
 using com.daltedor.common;
 using com.daltedor.common.collections;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
-using com.daltedor.obvaro.bridge.resources;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
-using j2cs.keywords;
 using java.lang;
 using java.util.logging;
 using org.eclipse.swt.graphics;
+using JString = java.lang.String;
 namespace com.daltedor.sharepoint.view
 {
 	public class TableVisibleColumn

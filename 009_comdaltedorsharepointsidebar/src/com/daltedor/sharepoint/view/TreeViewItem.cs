@@ -4,12 +4,11 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using ikvm.@internal;
 using ikvm.lang;
-using j2cs;
 using com.daltedor.common;
-using j2cs.keywords;
 using java.lang;
 using java.util.logging;
 using org.eclipse.jface.viewers;
+using JString = java.lang.String;
 namespace com.daltedor.sharepoint.view
 {
 	public class TreeViewItem
@@ -36,12 +35,12 @@ namespace com.daltedor.sharepoint.view
 			string a = item.getContentNode().getPath();
 			// Example: path "/lib/a/b/doc.txt" with root "/lib" gives parent "/lib/a/b" and result
 			// "a/b". The path must contain "/", and the parent must start with the root plus "/".
-			string b = JString.Substring(a, 0, JString.LastIndexOf(a, "/"));
+			string b = JString.instancehelper_substring(a, 0, JString.instancehelper_lastIndexOf(a, "/"));
 			if(JString.Equals(b, _rootFolder))
 			{
 				return "";
 			}
-			return JString.Substring(b, JString.Length(_rootFolder) + 1);
+			return JString.instancehelper_substring(b, JString.instancehelper_length(_rootFolder) + 1);
 		}
 
 		private string getId(string fldVal)
@@ -125,7 +124,7 @@ namespace com.daltedor.sharepoint.view
 			string a = getGroupByValue(viewItem);
 			// Items in this node's own folder (case-insensitive) become direct children. Others go
 			// to a child node, which is reused by id or created.
-			if(a == null || JString.EqualsIgnoreCase(a, getGroupByFieldValue()))
+			if(a == null || JString.instancehelper_equalsIgnoreCase(a, getGroupByFieldValue()))
 			{
 				addChild((new java.lang.StringBuilder(BY_ID)).append(viewItem.getId()).toString(), viewItem);
 				return this;

@@ -9,7 +9,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.events
 {
 	/// <summary>
 	/// Java-style enum. Each constant's ordinal is its position in the static initializer: Failed
-	/// 0, IncrementalSync 1, FullSync 2, SourceRemoved 3, SourceAdded 4.
+	/// 0, IncrementalSync 1, FullSync 2, SourceRemoved 3, SourceAdded 4, ActionsChanged 5,
+	/// TodoList 6. The upper-case names at the end are the names the views and managers use.
 	/// </summary>
 	[Serializable]
 	[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Super | Modifiers.Enum)]
@@ -31,6 +32,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.events
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
 		internal static ActivityEventType sourceAdded;
 
+		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+		internal static ActivityEventType actionsChanged;
+
+		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+		internal static ActivityEventType todoList;
+
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final | Modifiers.Synthetic)]
 		private static ActivityEventType[] allValues;
 
@@ -51,6 +58,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.events
 			ActivityEventType.fullSync = new ActivityEventType("FullSync", 2);
 			ActivityEventType.sourceRemoved = new ActivityEventType("SourceRemoved", 3);
 			ActivityEventType.sourceAdded = new ActivityEventType("SourceAdded", 4);
+			ActivityEventType.actionsChanged = new ActivityEventType("ActionsChanged", 5);
+			ActivityEventType.todoList = new ActivityEventType("TodoList", 6);
 			// allValues must list the constants in ordinal order, because values() returns a copy
 			// of this array.
 			ActivityEventType.allValues = new ActivityEventType[]
@@ -59,7 +68,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.events
 				ActivityEventType.incrementalSync,
 				ActivityEventType.fullSync,
 				ActivityEventType.sourceRemoved,
-				ActivityEventType.sourceAdded
+				ActivityEventType.sourceAdded,
+				ActivityEventType.actionsChanged,
+				ActivityEventType.todoList
 			};
 		}
 
@@ -149,5 +160,41 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.events
 				return com.daltedor.sharepoint.social.profile.sidebar.activities.events.ActivityEventType.sourceAdded;
 			}
 		}
+
+		/// <summary>The activity types a source offers changed; the filter actions are rebuilt.</summary>
+		public static ActivityEventType ACTIONS_CHANGED
+		{
+			[HideFromJava]
+			get { return actionsChanged; }
+		}
+
+		/// <summary>A to-do list result; it updates the shown items without new activities.</summary>
+		public static ActivityEventType TODO_LIST
+		{
+			[HideFromJava]
+			get { return todoList; }
+		}
+
+		/// <summary>A fetch where every source failed, or errors came back with no items.</summary>
+		public static ActivityEventType ERROR => failed;
+
+		public static ActivityEventType FAILED => failed;
+
+		public static ActivityEventType onEndQueryWithErrors => failed;
+
+		internal static ActivityEventType ahi => failed;
+
+		/// <summary>An incremental fetch: its items are merged into those already shown.</summary>
+		public static ActivityEventType UPDATE => incrementalSync;
+
+		public static ActivityEventType UPDATE_QUERY_ENDED => incrementalSync;
+
+		internal static ActivityEventType ahj => incrementalSync;
+
+		/// <summary>A full fetch: its items replace those shown.</summary>
+		public static ActivityEventType RELOAD => fullSync;
+
+		public static ActivityEventType FULL_QUERY_ENDED => fullSync;
 	}
 }
+

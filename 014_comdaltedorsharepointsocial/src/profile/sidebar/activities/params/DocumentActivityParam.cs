@@ -55,6 +55,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 		{
 		}
 
+		/// <summary>With fixTitle a title given as a path keeps only its last part.</summary>
+		public DocumentActivityParam(string title, bool fixTitle, string url, IFavorite fav)
+			: base(fixTitleIfRequired(title, fixTitle))
+		{
+			_url = url;
+			_fav = fav;
+		}
+
 		[LineNumberTable(35)]
 		public virtual string getUrl()
 		{

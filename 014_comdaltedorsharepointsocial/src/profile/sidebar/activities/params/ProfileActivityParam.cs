@@ -33,6 +33,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 		{
 		}
 
+		/// <summary>A profile known by user name only.</summary>
+		public ProfileActivityParam(string text, string userName, ContentSite site, bool bold)
+			: this(text, null, userName, site, bold)
+		{
+		}
+
 		[LineNumberTable(35)]
 		public virtual string getEmail()
 		{

@@ -30,6 +30,17 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 		{
 		}
 
+		/// <summary>Plain size; bold as given.</summary>
+		public TextActivityParam(string text, bool italic, bool bold)
+			: this(text, italic, bold, 0)
+		{
+		}
+
+		public TextActivityParam(string text, bool italic)
+			: this(text, italic, false)
+		{
+		}
+
 		[LineNumberTable(35)]
 		public virtual bool isItalic()
 		{

@@ -4,6 +4,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
 	{
 		private static global::java.util.logging.Logger _log;
 
+		/// <summary>Makes sure the class is initialized (called before the first range is built).</summary>
+		internal static void ahx()
+		{
+		}
+
 		/// <summary>
 		/// Returns a document only when exactly one item is selected and its content node is a
 		/// Document. A null or multiple selection gives null.

@@ -4,6 +4,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
 	{
 		private static global::java.util.logging.Logger Log;
 
+		/// <summary>Makes sure the class is initialized (called before the first range is built).</summary>
+		internal static void aii()
+		{
+		}
+
 		static LinkRange()
 		{
 			Log = global::java.util.logging.Logger.getLogger(typeof(LinkRange).FullName);

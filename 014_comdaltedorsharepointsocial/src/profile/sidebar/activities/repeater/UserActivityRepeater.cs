@@ -2,9 +2,7 @@ using System;
 
 using org.eclipse.swt.widgets;
 using com.daltedor.common.controls;
-using com.daltedor.sharepoint.@event.navigation;
 using com.daltedor.sharepoint.sidebar.controls.repeater;
-using com.daltedor.sharepoint.pages;
 
 using java.util.logging;
 using System.ComponentModel;

@@ -19,6 +19,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 
 			private com.daltedor.contentlibrary.ContentSite[] socialSite;
 
+			/// <summary>Looks up the social site into the one-element array.</summary>
+			internal SocialSiteJob(ActivitiesProviderMgr outer, bool noThrow, com.daltedor.contentlibrary.ContentSite[] socialSite) : base(noThrow)
+			{
+				this.outer = outer;
+				this.socialSite = socialSite;
+			}
+
 			protected internal override void run()
 			{
 				socialSite[0] = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialSite();
@@ -189,7 +196,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 					com.daltedor.contentlibrary.UIFormattedException val2 = ByteCodeHelper.MapException<com.daltedor.contentlibrary.UIFormattedException>(t, ByteCodeHelper.MapFlags.NoRemapping);
 					// Formatted errors become user-facing messages in the result instead of being
 					// logged. The remaining providers are still queried.
-					arrayList.add(val2.getMessage());
+					arrayList.add(val2.Message);
 				}
 				catch (Exception t) when (t is Exception)
 				{

@@ -5,7 +5,6 @@ using java.util;
 using java.util.logging;
 using com.daltedor.utils;
 using System.Runtime.CompilerServices;
-using com.daltedor.utils.exceptions;
 using System;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources

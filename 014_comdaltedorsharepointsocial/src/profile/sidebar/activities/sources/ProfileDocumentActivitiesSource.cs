@@ -16,7 +16,6 @@ using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.providers.updates;
 using com.daltedor.contentlibrary;
 using com.daltedor.common.collections;
-using com.daltedor.sharepoint.sidebar.community.sidebar.activities.sources;
 using com.daltedor.sharepoint.sidebar.social;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources

@@ -93,6 +93,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
             return nfas;
         }
 
+        public virtual void addListener(SourceProviderEventListener spel)
+        {
+            base.addListener((com.daltedor.sharepoint.sidebar.events.IEventListener)spel);
+        }
+
+        public virtual void handleEvent(com.daltedor.sharepoint.sidebar.events.Event e)
+        {
+            handleEvent((ColleagueEvent)e);
+        }
+
         public virtual void handleEvent(ColleagueEvent e)
         {
             ColleagueEventType type = (ColleagueEventType) e.getType();
@@ -156,6 +166,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
         internal partial class ColleaguesListenerRegistrationJob : SecondJob
         {
             internal SocialSourceProvider outerInstance;
+
+            internal ColleaguesListenerRegistrationJob(SocialSourceProvider outerInstance, bool noThrow) : base(noThrow)
+            {
+                this.outerInstance = outerInstance;
+            }
 
             protected internal override void run()
             {

@@ -5,7 +5,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
     /// <summary>
     /// Carries the affected sources as the event data.
     /// </summary>
-    public class SourceProviderEvent : Event<SourceProviderEventType>
+    public class SourceProviderEvent : Event
     {
         public SourceProviderEvent(SourceProviderEventType type, params IActivitySource[] source) : base(type, source)
         {

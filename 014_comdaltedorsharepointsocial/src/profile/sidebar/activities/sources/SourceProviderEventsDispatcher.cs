@@ -5,7 +5,8 @@ using com.daltedor.sharepoint.sidebar.extensions;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 {
-    public class SourceProviderEventsDispatcher : EventDispatcher<SourceProviderEvent, SourceProviderEventListener>
+    [IKVM.Attributes.Signature("Lcom/daltedor/sharepoint/sidebar/events/EventDispatcher<Lcom/daltedor/sharepoint/social/profile/sidebar/activities/sources/SourceProviderEvent;Lcom/daltedor/sharepoint/social/profile/sidebar/activities/sources/SourceProviderEventListener;>;")]
+    public class SourceProviderEventsDispatcher : EventDispatcher
     {
         /// <summary>
         /// True when either side is null or empty, so a missing password never counts as a

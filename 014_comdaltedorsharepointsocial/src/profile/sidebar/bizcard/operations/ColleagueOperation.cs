@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Throws(new string[] { "java.lang.Throwable" })]
         [LineNumberTable(new byte[] { 159, 129, 162, 168, 102, 106 })]
-        public override void onError(Exception e)
+        protected internal override void onError(Exception e)
         {
             // Reload the colleague list in a background job so the card can show the server's
             // current state after a failed add or remove. The job is scheduled before the base
@@ -105,6 +105,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
         {
             [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
             internal ColleagueOperation operation;
+
+            internal RefreshColleaguesJob(ColleagueOperation operation, bool noThrow)
+                : base(noThrow)
+            {
+                this.operation = operation;
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             [SpecialName]

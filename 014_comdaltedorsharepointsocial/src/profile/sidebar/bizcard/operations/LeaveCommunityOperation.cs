@@ -35,8 +35,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
 			{
 				return false;
 			}
-			int res = JUIUtil.showMessageDialog(_shell, Messages.BeforeLeavingWarningTitle, null, Messages.BeforeLeavingWarning, SWT.OK | SWT.CANCEL, JUIUtil.IMAGE_QUESTION, null, SWT.OK, SWT.OK);
-			if (res == SWT.CANCEL)
+			// A question with OK (button 0) and Cancel; Cancel or closing the dialog stops the leave.
+			int res = JUIUtil.showMessageDialog(_shell, Messages.BeforeLeavingWarningTitle, null, Messages.BeforeLeavingWarning, org.eclipse.jface.dialogs.MessageDialog.QUESTION, new string[] { org.eclipse.jface.dialogs.IDialogConstants.OK_LABEL, org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL }, null, 0, 1);
+			if (res != 0)
 			{
 				return false;
 			}

@@ -2,7 +2,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
 {
 	using Display = org.eclipse.swt.widgets.Display;
 	using Shell = org.eclipse.swt.widgets.Shell;
-	using AJThread = com.daltedor.common.AJThread;
 	using Messages = com.daltedor.sharepoint.social.profile.Messages;
 
 	/// <summary>

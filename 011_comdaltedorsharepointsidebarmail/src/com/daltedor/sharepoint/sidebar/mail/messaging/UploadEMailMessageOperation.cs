@@ -21,6 +21,7 @@ using com.daltedor.sharepoint.sidebar.plugins;
 using com.daltedor.sharepoint.sidebar.favorites;
 
 using Document = com.daltedor.contentlibrary.Document;
+using IMessage = com.daltedor.common.IMessage;
 using Obvaro.SDK;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.view;
@@ -48,6 +49,15 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             message, 
             JTextUtil.isTrue( message.getParams()[6]))
         {
+        }
+
+        /// <summary>
+        /// Parameter 7, when given, forces ("True") or forbids ("False") a unique mail name.
+        /// </summary>
+        public UploadEMailMessageOperation(SideBarViewPart sidebar, IMessage message, bool backgroundUpload) : base(sidebar, message, 8)
+        {
+            _backgroundUpload = backgroundUpload;
+            _forceUniqueName = paramExists(message, 7) ? java.lang.Boolean.valueOf(JTextUtil.isTrue(getParam(message, 7))) : null;
         }
 
         protected internal override OperationEventHandler createEventHandler()
@@ -135,7 +145,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                 }
             }
 
-            _dlgHandler = DialogHandler.createHandlerWithDefaults();
+            _dlgHandler = DialogHandler.Default;
         }
 
         protected internal override bool onUIStart()

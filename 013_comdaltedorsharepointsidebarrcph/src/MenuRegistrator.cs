@@ -1,0 +1,56 @@
+using org.eclipse.jface.action;
+using org.eclipse.ui.views.markers;
+
+namespace com.daltedor.sharepoint.sidebar.rcphost
+{
+	/// <summary>
+	/// Adds items to one menu while it is being filled, giving each a mnemonic not yet used in
+	/// that menu. A new instance is made on every opening, since the menu is rebuilt each time.
+	/// </summary>
+	public class MenuRegistrator : java.lang.Object
+	{
+		private readonly IMenuManager _menu;
+
+		private readonly MnemonicAssigner _mnemonics;
+
+		public MenuRegistrator(IMenuManager menu)
+		{
+			_menu = menu;
+			_mnemonics = new MnemonicAssigner();
+		}
+
+		/// <summary>
+		/// Adds a submenu; its title keeps the mnemonic it was given, which is reserved here.
+		/// </summary>
+		public virtual void add(MenuManager subMenu)
+		{
+			string text = subMenu.getMenuText();
+			if (text != null)
+			{
+				_mnemonics.reserve(text);
+			}
+			_menu.add(subMenu);
+		}
+
+		/// <summary>
+		/// Adds the actions in order, skipping null ones; a mnemonic already taken in this menu is
+		/// replaced by a free one.
+		/// </summary>
+		public virtual void add(IAction[] actions)
+		{
+			foreach (IAction action in actions)
+			{
+				if (action == null)
+				{
+					continue;
+				}
+				string text = action.getText();
+				if (text != null)
+				{
+					action.setText(_mnemonics.assign(text));
+				}
+				_menu.add(action);
+			}
+		}
+	}
+}
