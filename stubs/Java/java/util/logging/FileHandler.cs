@@ -10,6 +10,8 @@ namespace java.util.logging
         private readonly string _pattern;
         private readonly int _limit, _count;
         private long _size;
+        // The file written now; formatters read it by reflection (the usage log writes its CSV header only into new files).
+        private string fileName;
 
         public FileHandler(string pattern) : this(pattern, 0, 1, false) { }
         public FileHandler(string pattern, bool append) : this(pattern, 0, 1, append) { }
@@ -54,6 +56,7 @@ namespace java.util.logging
             try
             {
                 var fs = new FileStream(file, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete);
+                fileName = file;
                 _size = fs.Length;
                 setOutputStream(new ikvm.io.OutputStreamWrapper(fs));
             }
