@@ -696,6 +696,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (JTextUtil.notEmpty(predefinedCookies))
                 this._predefinedCookies = java.lang.String.instancehelper_split(predefinedCookies, "; *");
             this._browserDialogManager = new BrowserCookies.BrowserDialogManager(this);
+            this._bcHandler = new BrowserCookies.BrowserCookiesMessageHandler(this);
         }
 
         /// <summary>

@@ -317,6 +317,8 @@ namespace com.daltedor.sharepoint.sidebar
 				if (_applicationListener == null)
 				{
 					_applicationListener = JUIUtil.EMBEDDED_WINDOW ? new WindowsMessageListener() : (MessageListener)new EmptyWindowsMessageListener();
+					// Direct commands (JDirectMessage.handleCommand) find their listeners in its properties.
+					com.daltedor.common.messages.JDirectMessage.setGlobalApplicationMessageListener(_applicationListener);
 				}
 				return _applicationListener;
 			}

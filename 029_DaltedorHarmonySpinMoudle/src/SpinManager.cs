@@ -22,13 +22,13 @@ namespace Daltedor.Harmony.SpinMoudle
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        private const string LauncherType = "org.eclipse.equinox.launcher.Main, org.eclipse.equinox.launcher";
-        private const string FrameworkPropertiesType = "org.eclipse.osgi.framework.internal.core.FrameworkProperties, org.eclipse.osgi";
+        private const string LauncherType = "org.eclipse.equinox.launcher.Main, Eclipse";
+        private const string FrameworkPropertiesType = "org.eclipse.osgi.framework.internal.core.FrameworkProperties, Eclipse";
         private const string FrameworkAdaptorType = "EclipseLoader.AssemblyFrameworkAdaptor, eclipse-clr";
         private const string ClassLoadingHookType = "EclipseLoader.AssemblyClassLoadingHook";
         private const string LogAdapterType = "EclipseLoader.AdapterToLog4Net, eclipse-clr";
-        private const string UiUtilType = "com.daltedor.common.JUIUtil, com.daltedor.common";
-        private const string ThemeType = "com.daltedor.common.Theme, com.daltedor.common";
+        private const string UiUtilType = "com.daltedor.common.JUIUtil, Harmony";
+        private const string ThemeType = "com.daltedor.common.Theme, Harmony";
         private const int PollInterval = 200;
 
         private static readonly ManualResetEvent Started = new ManualResetEvent(false);

@@ -103,7 +103,7 @@ namespace Daltedor.Utils
             int pad = UIUtil.scale(12);
             int width = UIUtil.scale(320);
             int pointer = PointerSize * UIUtil.scale(8);
-            bool pointerOnTop = PointerLocation != PointerLocation.BottomRight;
+            bool pointerOnTop = PointerLocation != PointerLocation.BottomRight && PointerLocation != PointerLocation.BottomLeft;
             int bodyTop = pointerOnTop ? pointer : 0;
             int top = bodyTop + pad;
             int left = pad;
@@ -169,8 +169,10 @@ namespace Daltedor.Utils
             int tipX;
             switch (PointerLocation)
             {
-                case PointerLocation.TopLeft: tipX = 2 * pad; break;
-                case PointerLocation.Top: tipX = width / 2; break;
+                case PointerLocation.TopLeft:
+                case PointerLocation.BottomLeft: tipX = 2 * pad; break;
+                case PointerLocation.Top:
+                case PointerLocation.Center: tipX = width / 2; break;
                 default: tipX = width - 2 * pad; break;
             }
             var path = new GraphicsPath();

@@ -8,6 +8,8 @@ namespace Daltedor.Utils
         Top,
         TopLeft,
         TopRight,
-        BottomRight
+        BottomRight,
+        BottomLeft,
+        Center
     }
 }

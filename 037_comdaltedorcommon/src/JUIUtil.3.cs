@@ -503,6 +503,18 @@ namespace com.daltedor.common {
             return global::com.daltedor.common.JUIUtil.getTextHeight(c.getShell());
         }
         
+        /// <summary>
+        /// Height of one line of text in the shell's font.
+        /// </summary>
+        public static int getTextHeight(global::org.eclipse.swt.widgets.Shell shell) {
+            global::org.eclipse.swt.graphics.GC gc = new global::org.eclipse.swt.graphics.GC(shell);
+            try {
+                return gc.getFontMetrics().getHeight();
+            } finally {
+                gc.dispose();
+            }
+        }
+        
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static global::org.eclipse.swt.graphics.Rectangle addOffset(global::org.eclipse.swt.graphics.Rectangle bounds, global::org.eclipse.swt.graphics.Point location) {
             // Returns a new rectangle. The bounds passed in are not changed.

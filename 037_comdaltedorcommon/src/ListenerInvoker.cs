@@ -15,25 +15,25 @@ namespace com.daltedor.common
 			/// Calls the listener method on the calling thread; when a different next invoker is
 			/// given, hands the call to it instead.
 			/// </summary>
-			public static readonly global::com.daltedor.common.patterns.ListenerInvoker DirectInvoke;
+			public static readonly global::com.daltedor.common.patterns.ListenerInvoker DirectInvoke = new DirectInvoker();
 
 			/// <summary>
 			/// Runs the call on the UI thread and blocks until it returns, so the caller gets the
 			/// listener's real result.
 			/// </summary>
-			public static readonly global::com.daltedor.common.patterns.ListenerInvoker UISyncInvoke;
+			public static readonly global::com.daltedor.common.patterns.ListenerInvoker UISyncInvoke = new UISyncInvoker();
 
 			/// <summary>
 			/// Queues the call on the UI thread and returns at once with the default value of the
 			/// method's return type.
 			/// </summary>
-			public static readonly global::com.daltedor.common.patterns.ListenerInvoker UIASyncInvoke;
+			public static readonly global::com.daltedor.common.patterns.ListenerInvoker UIASyncInvoke = new UIAsyncInvoker();
 
 			/// <summary>
 			/// Schedules the call as a background job and returns at once with the default value of
 			/// the method's return type.
 			/// </summary>
-			public static readonly global::com.daltedor.common.patterns.ListenerInvoker ASyncInvoke;
+			public static readonly global::com.daltedor.common.patterns.ListenerInvoker ASyncInvoke = new AsyncInvoker();
 
 			/// <summary>
 			/// Every invoker passes null as next when it delegates, so the delegate runs the

@@ -11,7 +11,7 @@ namespace com.daltedor.sharepoint.sidebar.adapters
 		/// <summary>
 		/// The shared registry; __Fields repeats it for callers that cannot read interface fields.
 		/// </summary>
-		public static readonly IServiceRegistry instance;
+		public static readonly IServiceRegistry instance = new impl.SidebarServiceRegistry();
 
 		[Signature("<T:Ljava/lang/Object;>(Ljava/lang/Class<TT;>;TT;)V")]
 		void installGlobalService(java.lang.Class serviceClass, object service);

@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
     /// Keeps the site list in _sitesConfiguration, replacing the whole object on reload or reset,
     /// and keeps the known sites in _knownSites under lock(this).
     /// </summary>
-    public abstract class ConfigurationProvider : ConfigurationProviderBase {
+    public class ConfigurationProvider : ConfigurationProviderBase {
 
         private static java.util.logging.Logger Log = java.util.logging.Logger.getLogger(ClassLiteral<com.daltedor.sharepoint.sidebar.extensions.ConfigurationProvider>.Value.getName());
         private static Level _logLevelForSaveAndLoad = Level.FINER;

@@ -946,10 +946,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				public override global::System.String getString(global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config)
 				{
 					// Derived, not stored. Gives "true" only for a OneDrive site whose
-					// SupportsSkyDrive resolves true, otherwise "false". Anything stored under
-					// IsSkyDrive itself is never read. Unlike the base getString, config must not
-					// be null here.
-					return global::java.lang.Boolean.toString(config.isAnyOneDriveSite() && global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.supportsSkyDrive.isTrue(config));
+					// SupportsSkyDrive resolves true, otherwise "false" (also for no site, as the
+					// base getString allows). Anything stored under IsSkyDrive itself is never read.
+					return global::java.lang.Boolean.toString(config != null && config.isAnyOneDriveSite() && global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.supportsSkyDrive.isTrue(config));
 				}
 			}
 			

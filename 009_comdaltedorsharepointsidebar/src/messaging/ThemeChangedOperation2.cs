@@ -61,7 +61,8 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			// Both shared fields must be set before getSpinBackground and setTabsColors, because
 			// they read them.
 			com.daltedor.common.JUIUtil.EMBEDDED_WINDOW_THEME = theme;
-			com.daltedor.common.JUIUtil.OUTLOOK_2007 = java.lang.Boolean.parseBoolean(msg[1]);
+			// The add-in sends the flag as "1"/"0" (MessageHandler.ToStringParams).
+			com.daltedor.common.JUIUtil.OUTLOOK_2007 = com.daltedor.common.JTextUtil.isTrue(msg[1]);
 			Color spinBackground = getSpinBackground();
 			// With no sidebar the shell keeps its colour, but the tab preferences are still
 			// updated.

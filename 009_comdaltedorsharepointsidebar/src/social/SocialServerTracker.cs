@@ -128,12 +128,12 @@ namespace com.daltedor.sharepoint.sidebar.social
 
         public static Disposable addListener(ListenerInvoker invoker, SocialServerListener listener)
         {
-            return instance._eventHandler.addListener(invoker, (Object)listener);
+            return instance._eventHandler.addListener(invoker, (object)listener);
         }
 
         public static void removeListener(SocialServerListener listener)
         {
-            instance._eventHandler.removeListener((Object)listener);
+            instance._eventHandler.removeListener((object)listener);
         }
 
         /// <summary>

@@ -27,6 +27,15 @@ namespace Harmony.Tests.AddIn
     public class SpinModuleTests : IDisposable
     {
         private readonly Dictionary<long, Engine> _listeners = new Dictionary<long, Engine>();
+        // What held each slot before, put back afterwards: the engine tests' running engine holds slot 0, and these
+        // tests start with no engine there.
+        private readonly Dictionary<long, ISidebarMessageBridge> _previous = new Dictionary<long, ISidebarMessageBridge>();
+
+        public SpinModuleTests()
+        {
+            _previous[0] = SidebarMessageBridge.GetHandler(0);
+            SidebarMessageBridge.RemoveHandler(0);
+        }
 
         static SpinModuleTests()
         {
@@ -35,8 +44,11 @@ namespace Harmony.Tests.AddIn
 
         public void Dispose()
         {
-            foreach (long owner in _listeners.Keys)
-                SidebarMessageBridge.RemoveHandler(owner);
+            foreach (long owner in _previous.Keys)
+            {
+                if (_previous[owner] != null) SidebarMessageBridge.SetHandler(owner, _previous[owner]);
+                else SidebarMessageBridge.RemoveHandler(owner);
+            }
         }
 
         [Fact]
@@ -172,6 +184,7 @@ namespace Harmony.Tests.AddIn
             var engine = new Engine();
             foreach (var a in answers)
                 engine.Answers[a.Name] = a.Answer;
+            if (!_previous.ContainsKey(owner)) _previous[owner] = SidebarMessageBridge.GetHandler(owner);
             SidebarMessageBridge.SetHandler(owner, engine);
             _listeners[owner] = engine;
             return engine;

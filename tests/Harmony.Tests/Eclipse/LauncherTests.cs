@@ -43,16 +43,23 @@ namespace Harmony.Tests.Eclipse
             File.WriteAllText(Path.Combine(root, "configuration", "config.ini"), "osgi.bundles=org.eclipse.core.runtime,test.launch@start\n");
             try
             {
-                EclipseLoader.Program.Main(new[] { "-install", root, "-configuration", Path.Combine(root, "configuration"),
-                    "-data", Path.Combine(root, "workspace"), "-application", "test.launch.app", "-minimized" });
+                var result = (object[])Isolated.Run(Launch, root);
 
-                Assert.Equal(new[] { "-minimized" }, (string[])App.Args);
-                Assert.True(App.ActivatorStartedFirst);
+                Assert.Equal(new[] { "-minimized" }, (string[])result[0]);
+                Assert.True((bool)result[1]);
             }
             finally
             {
                 Directory.Delete(root, true);
             }
+        }
+
+        private static void Launch()
+        {
+            string root = (string)AppDomain.CurrentDomain.GetData("argument");
+            EclipseLoader.Program.Main(new[] { "-install", root, "-configuration", Path.Combine(root, "configuration"),
+                "-data", Path.Combine(root, "workspace"), "-application", "test.launch.app", "-minimized" });
+            AppDomain.CurrentDomain.SetData("result", new object[] { App.Args, App.ActivatorStartedFirst });
         }
     }
 }

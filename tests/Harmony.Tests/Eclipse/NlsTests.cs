@@ -16,13 +16,18 @@ namespace Harmony.Tests.Eclipse
             File.WriteAllText(file, "# settings page\nMainPageTitle=SharePoint Sites\nNoSuchField=ignored\n");
             try
             {
-                Assert.Equal("SharePoint Sites", PreferenceMessages.MainPageTitle);
-                Assert.Equal("NLS missing message: MainPageSites in: com.daltedor.sharepoint.preferences.preferences", PreferenceMessages.MainPageSites);
+                var messages = (string[])Isolated.Run(ReadMessages);
+                Assert.Equal("SharePoint Sites", messages[0]);
+                Assert.Equal("NLS missing message: MainPageSites in: com.daltedor.sharepoint.preferences.preferences", messages[1]);
             }
             finally
             {
                 File.Delete(file);
             }
         }
+
+        // In a domain of its own: the engine tests may have bound the messages in this one before the file was there.
+        private static void ReadMessages() =>
+            System.AppDomain.CurrentDomain.SetData("result", new[] { PreferenceMessages.MainPageTitle, PreferenceMessages.MainPageSites });
     }
 }

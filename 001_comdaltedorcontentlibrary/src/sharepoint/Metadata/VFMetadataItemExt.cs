@@ -12,9 +12,11 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata {
       
         /// <summary>
         /// Method which gets a formatted string value of the 
-        /// given metadata.  Returns non-null.
+        /// given metadata.  Returns non-null. Named apart from the raw getStringValue of
+        /// sharepoint.VFMetadataItemExt, which the value classes of this namespace read their own
+        /// field with; under that name it took their calls and asked the value for itself again.
         /// </summary>            
-        public static string getStringValue(this VFMetadataItem item, string name) {            
+        public static string getFormattedStringValue(this VFMetadataItem item, string name) {            
             string result = null;
 
             // When the item has no library, the lookup is done across all content types.

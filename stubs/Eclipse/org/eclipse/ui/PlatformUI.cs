@@ -22,7 +22,8 @@ namespace org.eclipse.ui
 
         public static bool isWorkbenchRunning() => org.eclipse.ui.@internal.Workbench.getInstance()?.isRunning() ?? false;
 
-        public static Display createDisplay() => new Display();
+        /// <summary>The display of the calling thread, made when the thread has none yet.</summary>
+        public static Display createDisplay() => Display.getCurrent() ?? new Display();
 
         /// <summary>Creates the workbench and runs it (advisor lifecycle, first window, event loop) until it closes.</summary>
         public static int createAndRunWorkbench(Display display, WorkbenchAdvisor advisor) =>

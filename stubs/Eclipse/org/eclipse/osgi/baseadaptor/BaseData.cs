@@ -1,7 +1,7 @@
 // Stand-in for org.eclipse.osgi.baseadaptor.BaseData (Equinox base adaptor): the installed data of one bundle:
 // id, location, BundleFile, manifest headers and storage area. An entry the BundleFile lacks is looked up among the
-// manifest resources of the loaded assemblies: resource "<path>" of the assembly named after the bundle, or
-// resource "<symbolic name>/<path>" of any assembly.
+// manifest resources of the loaded assemblies (and of those in the install area): resource "<path>" of the assembly
+// named after the bundle, or resource "<symbolic name>/<path>" of any assembly.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -100,7 +100,11 @@ namespace org.eclipse.osgi.baseadaptor
             if (sym != null && sym.IndexOf(';') >= 0) headers.put("Bundle-SymbolicName", sym.Substring(0, sym.IndexOf(';')).Trim());
         }
 
-        /// <summary>The assemblies bundles may live in: those loaded, and those the entry assembly references.</summary>
+        private static string _loadedInstallArea;
+
+        /// <summary>The assemblies bundles may live in: those loaded, those the entry assembly references, and those
+        /// in the install area named by osgi.install.area (where a launcher such as eclipse-clr.exe is told its
+        /// bundles are, e.g. the folder of Harmony.dll).</summary>
         public static Assembly[] assemblies()
         {
             Assembly entry = Assembly.GetEntryAssembly();
@@ -109,6 +113,19 @@ namespace org.eclipse.osgi.baseadaptor
                 foreach (AssemblyName reference in entry.GetReferencedAssemblies())
                 {
                     try { Assembly.Load(reference); } catch (Exception) { }
+                }
+            }
+            string installArea = java.lang.System.getProperty("osgi.install.area");
+            if (installArea != null && installArea != _loadedInstallArea)
+            {
+                _loadedInstallArea = installArea;
+                string folder = org.eclipse.core.@internal.runtime.InternalPlatform.resolveArea(installArea);
+                if (System.IO.Directory.Exists(folder))
+                {
+                    foreach (string file in System.IO.Directory.GetFiles(folder, "*.dll"))
+                    {
+                        try { Assembly.LoadFrom(file); } catch (Exception) { }
+                    }
                 }
             }
             return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).ToArray();

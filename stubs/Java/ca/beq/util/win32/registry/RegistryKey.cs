@@ -92,7 +92,15 @@ namespace ca.beq.util.win32.registry
             try
             {
                 using (NativeKey root = baseKey())
-                    root.DeleteSubKeyTree(_path, true);
+                {
+                    // Mono deletes a tree child by child, and a subkey another thread writes meanwhile fails its last
+                    // step; the tree is then deleted again.
+                    for (int attempt = 0; ; attempt++)
+                    {
+                        try { root.DeleteSubKeyTree(_path, attempt == 0); break; }
+                        catch (InvalidOperationException) when (attempt < 3) { }
+                    }
+                }
             }
             catch (Exception e)
             {

@@ -1,0 +1,84 @@
+using System;
+using com.daltedor.common;
+using com.daltedor.common.messages;
+using com.daltedor.contentlibrary;
+using com.daltedor.sharepoint.cookieshelper;
+using IConfigurationElement = org.eclipse.core.runtime.IConfigurationElement;
+using IExtension = org.eclipse.core.runtime.IExtension;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // Sign-in cookies (J28): the cookies helper (006 BrowserCookies, a ContentSiteCookieHandler) is told which sites sign
+    // in through the browser; the sign-in dialog hands it the cookies it captured with the StoreCookie command (routed by
+    // context name through the engine's application listener), and the site's requests then carry them.
+    public class AuthenticationTests
+    {
+        private const string Site = "https://portal.test/sites/a";
+
+        // The <cookieHandler/> element of the extension, with no attributes set.
+        private sealed class Declaration : java.lang.Object, IConfigurationElement
+        {
+            public object createExecutableExtension(string propertyName) => throw new NotSupportedException();
+            public string getAttribute(string name) => null;
+            public string[] getAttributeNames() => new string[0];
+            public IConfigurationElement[] getChildren() => new IConfigurationElement[0];
+            public IConfigurationElement[] getChildren(string name) => new IConfigurationElement[0];
+            public IExtension getDeclaringExtension() => null;
+            public string getName() => "cookieHandler";
+            public string getNamespaceIdentifier() => com.daltedor.sharepoint.cookieshelper.Activator.PLUGIN_ID;
+            public object getParent() => null;
+            public string getValue() => null;
+            public bool isValid() => true;
+        }
+
+        // The add-in's sign-in dialog service (029 AuthenticationDialogBridge), which the add-in registers before the
+        // engine starts; its browser holds no cookies here.
+        private sealed class SignInDialog : java.lang.Object, com.daltedor.obvaro.bridge.IAuthenticationDialogBridge
+        {
+            public void openAuthenticationDialog(com.daltedor.obvaro.data.AuthenticationContext ctx) { }
+            public void openBrowserWindow(string url, string title, int width, int height, string cookies, string parentHandle, bool fixedWidth, bool fixedHeight) { }
+            public string getCookies(string url) => null;
+            public string getString(string propertyName) => null;
+            public bool isTrue(string propertyName) => false;
+        }
+
+        static AuthenticationTests()
+        {
+            com.daltedor.obvaro.bridge.BridgeContainer.Register<com.daltedor.obvaro.bridge.IAuthenticationDialogBridge>(new SignInDialog());
+        }
+
+        private static BrowserCookies signedInThroughTheBrowser()
+        {
+            EmbeddedEngine.Start();
+            var cookies = new BrowserCookies();
+            cookies.setInitializationData(new Declaration(), "class", null);
+            cookies.registerAuthentication(new ExtLONG(0), Site, "site-a", null, AuthenticationType.BROWSER, ContentSiteSocialType.NONE, false, false);
+            return cookies;
+        }
+
+        private static string[] names(KeyValue[] cookies) => Array.ConvertAll(cookies, c => c.key);
+
+        [Fact]
+        public void CookiesCapturedAtSignInGoWithTheRequestsForTheSitesDocuments()
+        {
+            BrowserCookies cookies = signedInThroughTheBrowser();
+
+            JDirectMessage.handleCommand(new[] { "StoreCookie", "BrowserCookiesMessageHandler", "FedAuth=77u/PD94; rtFa=Qk9C", Site });
+
+            Assert.Equal(new[] { "FedAuth", "rtFa" }, names(cookies.getCookies(null, Site + "/Shared Documents/a.docx")));
+            Assert.Empty(cookies.getCookies(null, "https://portal.test/sites/b/a.docx"));
+        }
+
+        [Fact]
+        public void ASiteSignedOutFromNoLongerGetsTheCookies()
+        {
+            BrowserCookies cookies = signedInThroughTheBrowser();
+            JDirectMessage.handleCommand(new[] { "StoreCookie", "BrowserCookiesMessageHandler", "FedAuth=77u/PD94", Site });
+
+            cookies.unregisterAuthentication(Site, false);
+
+            Assert.Empty(cookies.getCookies(null, Site + "/Shared Documents/a.docx"));
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar.extensions;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // J10 links in mail: before sending, the add-in asks the engine SHOULDAUTOSHARELINKS with the links of the mail
+    // (MSGWrapper.ShouldAutoShareLinks); only links into a site the sidebar knows are shared, and only while the
+    // ad hoc sharing policy is on.
+    public class LinksTests
+    {
+        public LinksTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
+        [Fact]
+        public void OnlyLinksIntoAConfiguredSiteAreSharedAndOnlyWhileSharingIsOn()
+        {
+            // The site as the add-site dialog leaves it in the sidebar's configuration.
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            string siteLink = FakeSharePointSite.Instance.Site + "/Docs/a.docx";
+            AdHocShareEnum.Auto.ToSettings();
+
+            Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx"));
+            Assert.Equal("true", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx", siteLink));
+
+            AdHocShareEnum.No.ToSettings();
+            Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", siteLink));
+        }
+    }
+}

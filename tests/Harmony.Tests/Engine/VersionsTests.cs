@@ -1,0 +1,51 @@
+using System;
+using com.daltedor.common;
+using com.daltedor.contentlibrary;
+using com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory;
+using com.daltedor.sharepoint.view;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // J14 version history: the version history tab's operation reads a document's versions from the site's Versions
+    // service and hands them on oldest first, each with its author as the site's user list names them.
+    public class VersionsTests
+    {
+        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
+
+        public VersionsTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
+        // The tab runs the operation with the sidebar's dialogs as the parent of its error box; headless there are none.
+        private sealed class Retrieve : RetrieveVersionsOperation
+        {
+            internal Retrieve(DocumentItem doc) : base(doc, null) { }
+            protected override org.eclipse.swt.widgets.Shell initShell() => null;
+        }
+
+        [Fact]
+        public void VersionHistory_ListsTheServersVersionsOldestFirstWithTheirAuthors()
+        {
+            _sp.Answer(r => null);
+            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
+            _sp.Answer(r => r.Action == "GetVersions"
+                ? FakeSharePointSite.Soap("GetVersions", "<GetVersionsResult><results>" +
+                    "<result version=\"@2.0\" url=\"" + _sp.Site + "/Docs/a.docx\" created=\"2/3/2020 4:05 AM\" createdBy=\"corp\\ann\" size=\"2048\" comments=\"Final\" />" +
+                    "<result version=\"1.0\" url=\"" + _sp.Site + "/_vti_history/512/Docs/a.docx\" created=\"1/2/2020 3:04 AM\" createdBy=\"corp\\ann\" size=\"1024\" comments=\"Draft\" />" +
+                    "</results></GetVersionsResult>")
+                : null);
+
+            var op = new Retrieve(doc);
+            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
+
+            Assert.True(op.isSuccess());
+            Assert.Contains(_sp.Taken(), r => r.Action == "GetVersions" && r.Body.Contains("<fileName>Docs/a.docx</fileName>"));
+            VersionInfo[] versions = op.getUpdatedVersions();
+            Assert.Equal(new[] { "1.0", "2.0" }, Array.ConvertAll(versions, v => v.getVersion()));
+            Assert.Equal(new[] { "Draft", "Final" }, Array.ConvertAll(versions, v => v.getComments()));
+            Assert.Equal("Ann Lee", versions[0].getCreatedBy().getDisplayName());
+        }
+    }
+}

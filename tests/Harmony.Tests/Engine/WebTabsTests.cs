@@ -1,0 +1,79 @@
+using System;
+using com.daltedor.contentlibrary;
+using com.daltedor.obvaro.bridge.outlook;
+using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
+using com.daltedor.sharepoint.sidebar.messaging;
+using com.daltedor.sharepoint.sidebar.social.cache;
+using com.daltedor.utils;
+using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
+using YammerPlugin = Obvaro.BrowserHost.YammerPlugin;
+using org.eclipse.swt.widgets;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // Micro-blogging and the web tabs (J27).
+    public class WebTabsTests
+    {
+        private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
+
+        // The tab behind the page (YammerTab answers the page's synchronous commands).
+        private sealed class Tab : java.lang.Object, SendCommandOperationSync.Listener
+        {
+            public string commandSync(string commandName, string[] commandArgs) => commandName + ":" + string.Join(",", commandArgs);
+        }
+
+        // A web tab's browser host (BrowserHost, as BrowserHostTab makes it) starts harmon.ie.BrowserHost.exe (021) on
+        // the page; the program reads the command line with BrowserHostArgs and sends the page's commands to the
+        // sidebar listener it names, under the host's context.
+        [Fact]
+        public void AWebTabRunsTheBrowserHostOnItsPageAndAnswersThePagesCommands()
+        {
+            EmbeddedEngine.Start();
+            using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
+            using (var sidebar = new SidebarPart())
+            {
+                Shell shell = null;
+                BrowserHost host = null;
+                SidebarPart.OnUiThread(() =>
+                {
+                    shell = new Shell();
+                    host = new BrowserHost(sidebar.Part, new Composite(shell, 0), BrowserHostPlugins.YammerPlugin, new Tab(), false, true);
+                    host.navigate("https://www.yammer.test/embed?network=corp");
+                });
+
+                BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
+                Assert.Equal(sidebar.ListenerId, args.OwnerHWND.ToInt64());
+                Assert.Equal("https://www.yammer.test/embed?network=corp", args.Url);
+                Assert.Equal(host.getInstanceId(), args.ExternalContext);
+                Assert.False(args.AllowContextMenu);
+                Assert.True(args.HideJsErrors && args.SendCommandSync);
+                Assert.IsType<YammerPlugin>(Assert.Single(args.plugins));
+                Assert.Null(args.authArgs);
+
+                IDirectMessage send = SidebarMessageBridge.GetDirectHandler(args.OwnerHWND.ToInt64(), "SENDCOMMANDSYNC");
+                Assert.Equal("getGroups:corp", send.Handle(new[] { args.ExternalContext, "getGroups", "corp" }));
+                SidebarPart.OnUiThread(shell.dispose);
+            }
+        }
+
+        // The status box of the personal control (UpdateStatusOperation) posts through the social server cache's
+        // MicroBloggerManager; a SharePoint 2013+ site takes it as a status post of the user's feed.
+        [Fact]
+        public void AStatusIsPostedToTheUsersFeed()
+        {
+            Sp.Answer(r => null);
+            ContentSite site = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null);
+            var blogger = new MicroBloggerManager(site.getMicroBloggerManager());
+            Sp.Answer(r => r.Action == "GetUpdatedFormDigestInformation"
+                ? FakeSharePointSite.Soap("GetUpdatedFormDigestInformation", "<GetUpdatedFormDigestInformationResult><DigestValue>0xD1</DigestValue><TimeoutSeconds>1800</TimeoutSeconds></GetUpdatedFormDigestInformationResult>")
+                : r.Path.EndsWith("/_api/social.feed/my/Feed/Post") ? "{\"d\":{}}" : null);
+
+            blogger.updateStatus("Ann's out of office", null);
+
+            FakeSharePointSite.Request post = Array.Find(Sp.Taken(), r => r.Path == "/sites/a/_api/social.feed/my/Feed/Post");
+            Assert.Equal("POST", post.Method);
+            Assert.Contains("'ContentText': 'Ann\\'s out of office','UpdateStatusText': true", post.Body);
+        }
+    }
+}
