@@ -1,10 +1,9 @@
 using System;
+using System.Linq;
 using com.daltedor.common;
 using com.daltedor.common.messages;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.cookieshelper;
-using IConfigurationElement = org.eclipse.core.runtime.IConfigurationElement;
-using IExtension = org.eclipse.core.runtime.IExtension;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -15,22 +14,6 @@ namespace Harmony.Tests.Engine
     public class AuthenticationTests
     {
         private const string Site = "https://portal.test/sites/a";
-
-        // The <cookieHandler/> element of the extension, with no attributes set.
-        private sealed class Declaration : java.lang.Object, IConfigurationElement
-        {
-            public object createExecutableExtension(string propertyName) => throw new NotSupportedException();
-            public string getAttribute(string name) => null;
-            public string[] getAttributeNames() => new string[0];
-            public IConfigurationElement[] getChildren() => new IConfigurationElement[0];
-            public IConfigurationElement[] getChildren(string name) => new IConfigurationElement[0];
-            public IExtension getDeclaringExtension() => null;
-            public string getName() => "cookieHandler";
-            public string getNamespaceIdentifier() => com.daltedor.sharepoint.cookieshelper.Activator.PLUGIN_ID;
-            public object getParent() => null;
-            public string getValue() => null;
-            public bool isValid() => true;
-        }
 
         // The add-in's sign-in dialog service (029 AuthenticationDialogBridge), which the add-in registers before the
         // engine starts; its browser holds no cookies here.
@@ -51,9 +34,10 @@ namespace Harmony.Tests.Engine
         private static BrowserCookies signedInThroughTheBrowser()
         {
             EmbeddedEngine.Start();
-            var cookies = new BrowserCookies();
-            cookies.setInitializationData(new Declaration(), "class", null);
-            cookies.registerAuthentication(new ExtLONG(0), Site, "site-a", null, AuthenticationType.BROWSER, ContentSiteSocialType.NONE, false, false);
+            // The one the cookies helper's bundle declares, registered once the engine's application listener is up.
+            BrowserCookies cookies = ContentSiteConnection.getCookieHandlers().OfType<BrowserCookies>().Single();
+            // With the credential as SiteHelper.registerAuthentication builds it (no user for browser sign-in).
+            cookies.registerAuthentication(new ExtLONG(0), Site, "site-a", new SiteNetworkCredential("", "", ""), AuthenticationType.BROWSER, ContentSiteSocialType.NONE, false, false);
             return cookies;
         }
 

@@ -83,6 +83,9 @@ namespace Harmony.Tests.Engine
                 _engine.SetApartmentState(ApartmentState.STA);
                 _engine.Start();
                 launched.WaitOne();
+                // The sign-in helper reads its first-run flag once, here from the store above; later tests swap the
+                // add-in's settings while engine jobs still run.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(OAuthHelper).TypeHandle);
                 for (int i = 0; i < 300 && SidebarMessageBridge.GetHandler(0L) == null; i++)
                 {
                     Assert.True(_engine.IsAlive, "The engine stopped before its listener started.");
