@@ -37,6 +37,8 @@ namespace Daltedor.Harmony.AddIn
 			Log.Debug("Creating OnSendInterceptor");
 			_addin = addin;
 			_emailConfiguration = _addin.ConfigurationProvider.EmailConfiguration;
+			if (EmailConfiguration2.EnableTitusIntegration.isTrue())
+				AddEventsListener(new TitusIntegrationListener());
 		}
 
 		public void AddEventsListener(OnSendEventListener listener)

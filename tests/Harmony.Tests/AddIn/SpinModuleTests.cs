@@ -24,7 +24,7 @@ namespace Harmony.Tests.AddIn
     /// them (slot 0 for its main listener, a window listener id for each sidebar).
     /// </summary>
     [Collection("SidebarMessageBridge")]
-    public class SpinModuleTests : IDisposable
+    public partial class SpinModuleTests : IDisposable
     {
         private readonly Dictionary<long, Engine> _listeners = new Dictionary<long, Engine>();
         // What held each slot before, put back afterwards: the engine tests' running engine holds slot 0, and these
@@ -194,7 +194,8 @@ namespace Harmony.Tests.AddIn
         {
             ISettingsProvider settings = new EmptySettings();
             var config = Proxy<IConfigurationProvider>(new Dictionary<string, object> {
-                { "BrandingConfiguration", new BrandingConfiguration(settings, false) }, { "Settings", settings } });
+                { "BrandingConfiguration", new BrandingConfiguration(settings, false) }, { "Settings", settings },
+                { "EmailConfiguration", new Daltedor.Harmony.Preferences.EmailConfiguration(settings) } });
             return Proxy<IHarmony>(new Dictionary<string, object> { { "Application", app }, { "ConfigurationProvider", config } });
         }
 
