@@ -35,9 +35,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			try
 			{
 				fileName = dndProvider.fileName;
-				// Null, unlike the empty list returned on failure, means no file name or internal
-				// data is present.
-				if (JTextUtil.IsNullOrEmpty(fileName) || dndProvider.internalData != null)
+				// Null, unlike the empty list returned on failure, means this is no Outlook folder
+				// (no "Outlook:\\" name) or internal data is present.
+				if (JTextUtil.IsNullOrEmpty(fileName) || !fileName.StartsWith(com.daltedor.common.dnd.DNDUtils.OUTLOOK_DRAG_FOLDER_PREFIX, global::System.StringComparison.Ordinal) || dndProvider.internalData != null)
 				{
 					return null;
 				}

@@ -98,10 +98,14 @@ namespace Harmony.Tests.Engine
         // A command the add-in sends as a window message (MSGWrapper.UISendToSidebar): the main listener's text control
         // receives it on the engine's UI thread and hands it to its handlers; the reply comes back when the operation
         // answers.
-        internal static string Post(string name, params string[] args)
+        internal static string Post(string name, params string[] args) =>
+            Post(com.daltedor.sharepoint.sidebar.SideBarViewPart.getApplicationListener(), name, args);
+
+        // The same to a sidebar window's own listener.
+        internal static string Post(com.daltedor.sharepoint.sidebar.messaging.MessageListener listener, string name, params string[] args)
         {
             var message = new Command(name, args);
-            JUIUtil.asyncExec(new Runner(() => Assert.True(com.daltedor.sharepoint.sidebar.SideBarViewPart.getApplicationListener().onMessageHandlers(message))));
+            JUIUtil.asyncExec(new Runner(() => Assert.True(listener.onMessageHandlers(message), name)));
             Assert.True(message.Replied.Wait(60000), name + " got no reply");
             return message.Reply;
         }

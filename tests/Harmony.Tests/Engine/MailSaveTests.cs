@@ -1,29 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.mail;
-using com.daltedor.sharepoint.view;
+using com.daltedor.sharepoint.sidebar.messaging;
+using com.daltedor.sharepoint.sidebar.model;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    public class MailSaveTests
+    // J7 save mail attachments to SharePoint: the add-in (AttachmentsUploadService through MSGWrapper) asks the sidebar
+    // window it sits beside to STARTUPLOADATTACHMENTS into a location, UPLOADNEXTATTACHMENTASHTML for each attachment
+    // and ENDUPLOADATTACHMENTS; the attachment is put into the folder and answered with the HTML link that replaces it
+    // in the mail. The sidebar window cannot open headless (its workbench window hooks Win32 CBT), so the view part is
+    // made as its init makes it (its message listener, model and the plug-ins' onSidebarInit) without its widgets,
+    // and the test plays the add-in's window messages.
+    public class MailSaveTests : IDisposable
     {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
+
+        private const string Uploaded = "<z:row ows_ID=\"3\" ows_FileLeafRef=\"3;#att.txt\" ows_FileRef=\"3;#sites/a/Docs/Plans/att.txt\" ows_FSObjType=\"3;#0\" " +
+                                        "ows_Modified=\"2020-01-02 03:04:05\" ows_UniqueId=\"3;#{55555555-4444-4444-4444-444444444444}\" ows_ContentTypeId=\"0x010100AA\" />";
+
         public MailSaveTests()
         {
             EmbeddedEngine.Start();
+            Directory.CreateDirectory(_dir);
+            _flags = LocationFlags.Select(f => Flag(f).GetValue(MailIntegrationConfiguration.getMailIntegrationConfiguration())).ToArray();
+        }
+
+        // A sidebar window turns mail locations on when it starts (MailSidebarPlugin.onSidebarInit); the other tests
+        // run as before any window started.
+        private static readonly string[] LocationFlags = { "_areLocationsEnabled", "_isAttachmentActionUsable" };
+        private readonly object[] _flags;
+
+        private static FieldInfo Flag(string name) => typeof(MailIntegrationConfiguration).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+
+        public void Dispose()
+        {
+            MailIntegrationConfiguration config = MailIntegrationConfiguration.getMailIntegrationConfiguration();
+            for (int i = 0; i < LocationFlags.Length; i++) Flag(LocationFlags[i]).SetValue(config, _flags[i]);
+            MailIntegrationConfiguration.saveMailIntegrationConfiguration(config);
+            Directory.Delete(_dir, true);
+        }
+
+        // The sidebar window without its tabs, document table and shell.
+        private sealed class Window : SideBarViewPart
+        {
+            public override void selectDocumentTab() { }
+            public override org.eclipse.swt.widgets.Shell getDialogsShell() => null;
+            public override void enableUIWidgets(bool isEnabled, bool refCount, com.daltedor.sharepoint.sidebar.operations.SidebarOperation op) { }
+            public override org.eclipse.jface.viewers.ISelectionProvider getSelectionProvider() => new NoSelection();
+        }
+
+        private sealed class NoSelection : java.lang.Object, org.eclipse.jface.viewers.ISelectionProvider
+        {
+            public void addSelectionChangedListener(org.eclipse.jface.viewers.ISelectionChangedListener l) { }
+            public void removeSelectionChangedListener(org.eclipse.jface.viewers.ISelectionChangedListener l) { }
+            public org.eclipse.jface.viewers.ISelection getSelection() => null;
+            public void setSelection(org.eclipse.jface.viewers.ISelection s) { }
+        }
+
+        private static SideBarViewPart OpenWindow()
+        {
+            SideBarViewPart part = null;
+            SidebarPart.OnUiThread(() =>
+            {
+                part = new Window();
+                var listener = new WindowsMessageListener();
+                typeof(SideBarViewPart).GetField("_listener", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, listener);
+                typeof(SideBarViewPart).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, new SidebarModel(null));
+                listener.setSidebar(part);
+                ExtensionsHelper.getSidebarPluginsChain().onSidebarInit(part);
+            });
+            return part;
+        }
+
+        // The server taking the file (as in UploadTests): written with PUT, then found, checked out and updated.
+        private static string Server(FakeSharePointSite.Request r)
+        {
+            if (r.Method == "PUT") return "";
+            if (r.Action == "GetListItems" && (r.Body.Contains(">sites/a/Docs/Plans/att.txt<") || r.Body.Contains("<Value Type=\"Integer\">3</Value>")))
+                return FakeSharePointSite.Soap("GetListItems", "<GetListItemsResult>" +
+                    (FakeSharePointSite.Instance.Taken().Any(p => p.Method == "PUT") ? FakeSharePointSite.Rows(Uploaded) : FakeSharePointSite.Rows()) + "</GetListItemsResult>");
+            if (r.Action == "CheckOutFile") return FakeSharePointSite.Soap("CheckOutFile", "<CheckOutFileResult>true</CheckOutFileResult>");
+            if (r.Action == "UpdateListItems")
+                return FakeSharePointSite.Soap("UpdateListItems", "<UpdateListItemsResult><Results><Result ID=\"1,Update\"><ErrorCode>0x00000000</ErrorCode></Result></Results></UpdateListItemsResult>");
+            return BrowsedSite.Reply(r);
         }
 
         [Fact]
-        public void Probe()
+        public void AnAttachmentIsPutIntoTheLocationAndAnsweredWithTheLinkThatReplacesIt()
         {
-            ViewItem plans = BrowsedSite.Plans();
+            string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Plans()));
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
-            FakeSharePointSite.Instance.Answer(BrowsedSite.Reply);
-            var a = MailHelper.getAttachmentsDestination(SiteHelper.toBase64(Favorite.create(plans)) + ",Replace", false, null);
-            System.Console.WriteLine("A " + a + " " + a?.getFullUrl() + " " + a?.GetType().Name);
-            var b = MailHelper.getAttachmentsDestination(FakeSharePointSite.Instance.Site + "/Docs/Plans", true, null);
-            System.Console.WriteLine("B " + b + " " + b?.getFullUrl() + " " + b?.GetType().Name);
+            string attachment = Path.Combine(_dir, "att.txt");
+            File.WriteAllText(attachment, "figures");
+            SideBarViewPart window = OpenWindow();
+            FakeSharePointSite.Instance.Answer(Server);
+
+            Assert.Equal("true", EmbeddedEngine.Post(window.getMessageListener(), "STARTUPLOADATTACHMENTS", location + ",CreateNew", "1", "mail-1", "True", "False"));
+            string html = EmbeddedEngine.Post(window.getMessageListener(), "UPLOADNEXTATTACHMENTASHTML", attachment, "att.txt", location, _dir, "mail-1");
+            Assert.Equal("", EmbeddedEngine.Post(window.getMessageListener(), "ENDUPLOADATTACHMENTS", "mail-1"));
+
+            FakeSharePointSite.Request put = FakeSharePointSite.Instance.Taken().Single(r => r.Method == "PUT");
+            Assert.Equal("/sites/a/Docs/Plans/att.txt", put.Path);
+            Assert.Equal("figures", put.Body);
+            // The add-in reads the link and, from its alt text, the name the attachment got.
+            string link = File.ReadAllText(html);
+            Assert.StartsWith("<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/att.txt\">", link);
+            Assert.Contains(" alt=\"att.txt\"", link);
         }
     }
 }
