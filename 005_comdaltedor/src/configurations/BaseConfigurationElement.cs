@@ -46,6 +46,8 @@ namespace com.daltedor.configurations {
 		public static void InitializeSettingsProvider(com.daltedor.settings.ISettingsProvider provider, bool isEnterprise) {
 			MainProvider = provider;
 			_isEnterprise = isEnterprise;
+			// The cloud and extra Microsoft 365 domains the settings name; the default cloud stays unset until this runs.
+			Office365AuthHelpers.initOffice365AuthHelpers(Office365Configuration.Office365CustomDomains.getValue(), Office365Configuration.MicrosoftCloudService.getValue());
 		}
 		
 		/// <summary>

@@ -14,7 +14,7 @@ namespace Daltedor.Harmony.SaveAttachments
     public class ShowLocationButton : RibbonButton
     {
         public ShowLocationButton(IHarmony harmony)
-            : base(harmony, "ShowLocation")
+            : base(harmony, "ShowLocationButton")
         {
             _image = _bconf.ShowLocationIcon16x16 ?? Properties.Resources.SavedLocation;
             _keyTip = "SL";

@@ -13,6 +13,12 @@ namespace Harmony.Tests.Engine
     // site's social.following service, and the card and feeds hear of it by a FollowEvent.
     public class BizcardTests
     {
+        // The engine's parts run in the started engine (its extension registry and settings).
+        public BizcardTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
         private sealed class Heard : java.lang.Object, IEventListener
         {
             internal readonly List<FollowEvent> Events = new List<FollowEvent>();

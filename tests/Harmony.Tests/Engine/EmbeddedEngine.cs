@@ -50,6 +50,11 @@ namespace Harmony.Tests.Engine
                 // A profile the engine has run in before: the first-run removal of the browser's sign-in cookies
                 // (through wininet, Windows only) is done.
                 Settings.setProperty(@"BrowserAuthentication\remove-login-cookies-on-first-run", null, "false");
+                // The tenant's Graph and sign-in services, read once when the engine starts: the fake server by the name
+                // localhost (TeamsTests).
+                Office365Configuration.Office365GraphClientId.setValue(FakeSharePointSite.TenantClientId);
+                Office365Configuration.Office365GraphEndpoint.setValue(FakeSharePointSite.Instance.LocalhostRoot);
+                Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 JUIUtil.EMBEDDED_WINDOW = true;
                 JUIUtil.ENTERPRISE = true;
                 JUIUtil.IKVM = true;

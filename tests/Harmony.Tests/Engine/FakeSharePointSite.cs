@@ -25,6 +25,7 @@ namespace Harmony.Tests.Engine
             internal string Action;
             internal string Body;
             internal string Digest;
+            internal string Authorization;
 
             public override string ToString() => Method + " " + Path + (Action == null ? "" : " [" + Action + "]");
         }
@@ -34,6 +35,10 @@ namespace Harmony.Tests.Engine
         private readonly HttpListener _listener = new HttpListener();
         private readonly List<Request> _requests = new List<Request>();
         internal readonly string Root;
+        // The same server by the name localhost: a Microsoft 365 tenant's site, Graph and sign-in services (its host must
+        // not be that of the sites above), with the tenant's application id.
+        internal readonly string LocalhostRoot;
+        internal const string TenantClientId = "0d0c0b0a-0000-4000-8000-000000000012";
         private Func<Request, string> _reply = r => null;
 
         // The one site the tests browse: /sites/a with the library "Documents" (/sites/a/Docs) holding a.docx (ID 1).
@@ -119,6 +124,8 @@ namespace Harmony.Tests.Engine
             probe.Stop();
             Root = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(Root);
+            LocalhostRoot = "http://localhost:" + port;
+            _listener.Prefixes.Add(LocalhostRoot + "/");
             _listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
         }
@@ -168,7 +175,8 @@ namespace Harmony.Tests.Engine
                 Method = ctx.Request.HttpMethod,
                 Path = ctx.Request.Url.PathAndQuery,
                 Action = ctx.Request.Headers["SOAPAction"]?.Trim('"').Replace(SoapNs, ""),
-                Digest = ctx.Request.Headers["X-RequestDigest"]
+                Digest = ctx.Request.Headers["X-RequestDigest"],
+                Authorization = ctx.Request.Headers["Authorization"]
             };
             using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) r.Body = reader.ReadToEnd();
             lock (_requests) _requests.Add(r);

@@ -13,18 +13,19 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J7 save mail attachments to SharePoint: the add-in (AttachmentsUploadService through MSGWrapper) asks the sidebar
-    // window it sits beside to STARTUPLOADATTACHMENTS into a location, UPLOADNEXTATTACHMENTASHTML for each attachment
-    // and ENDUPLOADATTACHMENTS; the attachment is put into the folder and answered with the HTML link that replaces it
-    // in the mail. The sidebar window cannot open headless (its workbench window hooks Win32 CBT), so the view part is
-    // made as its init makes it (its message listener, model and the plug-ins' onSidebarInit) without its widgets,
-    // and the test plays the add-in's window messages.
+    // J7 save mail and its attachments to SharePoint: the add-in (AttachmentsUploadService through MSGWrapper) asks the
+    // sidebar window it sits beside to STARTUPLOADATTACHMENTS into a location, UPLOADNEXTATTACHMENTASHTML for each
+    // attachment and ENDUPLOADATTACHMENTS; the attachment is put into the folder and answered with the HTML link that
+    // replaces it in the mail. UPLOADEMAILMESSAGE puts the saved message itself there. The sidebar window cannot open
+    // headless (its workbench window hooks Win32 CBT), so the view part is made as its init makes it (its message
+    // listener, model, documents table and the plug-ins' onSidebarInit) without its other widgets, and the test plays
+    // the add-in's window messages.
     public class MailSaveTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
 
-        private const string Uploaded = "<z:row ows_ID=\"3\" ows_FileLeafRef=\"3;#att.txt\" ows_FileRef=\"3;#sites/a/Docs/Plans/att.txt\" ows_FSObjType=\"3;#0\" " +
-                                        "ows_Modified=\"2020-01-02 03:04:05\" ows_UniqueId=\"3;#{55555555-4444-4444-4444-444444444444}\" ows_ContentTypeId=\"0x010100AA\" />";
+        private static string Uploaded(string name) => "<z:row ows_ID=\"3\" ows_FileLeafRef=\"3;#" + name + "\" ows_FileRef=\"3;#sites/a/Docs/Plans/" + name + "\" ows_FSObjType=\"3;#0\" " +
+                                                        "ows_Modified=\"2020-01-02 03:04:05\" ows_UniqueId=\"3;#{55555555-4444-4444-4444-444444444444}\" ows_ContentTypeId=\"0x010100AA\" />";
 
         public MailSaveTests()
         {
@@ -73,7 +74,10 @@ namespace Harmony.Tests.Engine
                 part = new Window();
                 var listener = new WindowsMessageListener();
                 typeof(SideBarViewPart).GetField("_listener", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, listener);
-                typeof(SideBarViewPart).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, new SidebarModel(null));
+                var model = new SidebarModel(null);
+                typeof(SideBarViewPart).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, model);
+                typeof(SideBarViewPart).GetField("_sharepointTableExplorer", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(part, new SidebarSharepointExplorer(new org.eclipse.swt.widgets.Shell(), model, part));
                 listener.setSidebar(part);
                 ExtensionsHelper.getSidebarPluginsChain().onSidebarInit(part);
             });
@@ -81,17 +85,17 @@ namespace Harmony.Tests.Engine
         }
 
         // The server taking the file (as in UploadTests): written with PUT, then found, checked out and updated.
-        private static string Server(FakeSharePointSite.Request r)
+        private static Func<FakeSharePointSite.Request, string> Server(string name) => r =>
         {
             if (r.Method == "PUT") return "";
-            if (r.Action == "GetListItems" && (r.Body.Contains(">sites/a/Docs/Plans/att.txt<") || r.Body.Contains("<Value Type=\"Integer\">3</Value>")))
+            if (r.Action == "GetListItems" && (r.Body.Contains(">sites/a/Docs/Plans/" + name + "<") || r.Body.Contains("<Value Type=\"Integer\">3</Value>")))
                 return FakeSharePointSite.Soap("GetListItems", "<GetListItemsResult>" +
-                    (FakeSharePointSite.Instance.Taken().Any(p => p.Method == "PUT") ? FakeSharePointSite.Rows(Uploaded) : FakeSharePointSite.Rows()) + "</GetListItemsResult>");
+                    (FakeSharePointSite.Instance.Taken().Any(p => p.Method == "PUT") ? FakeSharePointSite.Rows(Uploaded(name)) : FakeSharePointSite.Rows()) + "</GetListItemsResult>");
             if (r.Action == "CheckOutFile") return FakeSharePointSite.Soap("CheckOutFile", "<CheckOutFileResult>true</CheckOutFileResult>");
             if (r.Action == "UpdateListItems")
                 return FakeSharePointSite.Soap("UpdateListItems", "<UpdateListItemsResult><Results><Result ID=\"1,Update\"><ErrorCode>0x00000000</ErrorCode></Result></Results></UpdateListItemsResult>");
             return BrowsedSite.Reply(r);
-        }
+        };
 
         [Fact]
         public void AnAttachmentIsPutIntoTheLocationAndAnsweredWithTheLinkThatReplacesIt()
@@ -101,7 +105,7 @@ namespace Harmony.Tests.Engine
             string attachment = Path.Combine(_dir, "att.txt");
             File.WriteAllText(attachment, "figures");
             SideBarViewPart window = OpenWindow();
-            FakeSharePointSite.Instance.Answer(Server);
+            FakeSharePointSite.Instance.Answer(Server("att.txt"));
 
             Assert.Equal("true", EmbeddedEngine.Post(window.getMessageListener(), "STARTUPLOADATTACHMENTS", location + ",CreateNew", "1", "mail-1", "True", "False"));
             string html = EmbeddedEngine.Post(window.getMessageListener(), "UPLOADNEXTATTACHMENTASHTML", attachment, "att.txt", location, _dir, "mail-1");
@@ -114,6 +118,30 @@ namespace Harmony.Tests.Engine
             string link = File.ReadAllText(html);
             Assert.StartsWith("<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/att.txt\">", link);
             Assert.Contains(" alt=\"att.txt\"", link);
+        }
+
+        // J7 save mail: the add-in (AttachmentsUploadService.UploadMessage through MSGWrapper) sends the message file it
+        // saved with its name and location; the file is put into the folder and the add-in gets "id;favorite", the
+        // address to open when the item still lacks required properties (empty here) and the name it got.
+        [Fact]
+        public void AMessageFileIsPutIntoTheLocationAndAnsweredWithTheItemItBecame()
+        {
+            string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Plans()));
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            string msg = Path.Combine(_dir, "mail.msg");
+            File.WriteAllText(msg, "<message><subject>Plan review</subject></message>");
+            SideBarViewPart window = OpenWindow();
+            FakeSharePointSite.Instance.Answer(Server("Plan review.msg"));
+
+            string[] reply = EmbeddedEngine.Post(window.getMessageListener(), "UPLOADEMAILMESSAGE",
+                msg, "Plan review.msg", location, "True", "Default", "False", "False", "").Split(IMessage.SeparatorStr[0]);
+
+            FakeSharePointSite.Request put = FakeSharePointSite.Instance.Taken().Single(r => r.Method == "PUT");
+            Assert.Equal("/sites/a/Docs/Plans/Plan%20review.msg", put.Path);
+            Assert.Equal("<message><subject>Plan review</subject></message>", put.Body);
+            Assert.Equal(new[] { "", "Plan review.msg" }, reply.Skip(1));
+            Assert.StartsWith("3;", reply[0]);
+            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/Plan review.msg", SiteHelper.fromBase64(reply[0].Substring(2)).getFullUrl());
         }
     }
 }

@@ -9,6 +9,12 @@ namespace Harmony.Tests.Engine
     // the add-in registers (029 InboundMessageListener), which reads the values with InfoTipParams.
     public class NotificationsTests
     {
+        // The engine's parts run in the started engine (its extension registry and settings).
+        public NotificationsTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
         private sealed class TipWindow : java.lang.Object, IAdvancedInfoTip
         {
             internal string[] Args;

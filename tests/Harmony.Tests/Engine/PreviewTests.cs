@@ -19,6 +19,7 @@ namespace Harmony.Tests.Engine
     {
         public PreviewTests()
         {
+            EmbeddedEngine.Start();
             Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Prefs").Dispose();
         }
 

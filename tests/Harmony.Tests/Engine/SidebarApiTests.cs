@@ -15,6 +15,7 @@ namespace Harmony.Tests.Engine
     {
         public SidebarApiTests()
         {
+            EmbeddedEngine.Start();
             Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Prefs").Dispose();
         }
 

@@ -8,6 +8,12 @@ namespace Harmony.Tests.Engine
     // The usage log (J30): UsageLogManager writes UsageLogRecords through a FileHandler with the CSV formatter.
     public class SidebarUsageLogTests : IDisposable
     {
+        // The engine's parts run in the started engine (its extension registry and settings).
+        public SidebarUsageLogTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
         private const string Header = "Date,Operation,Windows User,SharePoint User,Location,Document or SrchTerm";
         private readonly string _file = Path.Combine(Path.GetTempPath(), "usage-" + Guid.NewGuid().ToString("N") + ".csv");
 

@@ -14,6 +14,12 @@ namespace Harmony.Tests.Engine
     // query, typed as an update (merged into the list), or as an error when no source could answer.
     public class SocialActivitiesTests
     {
+        // The engine's parts run in the started engine (its extension registry and settings).
+        public SocialActivitiesTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
         static SocialActivitiesTests()
         {
             // The common plug-in's start-up gives the worker threads the user's language.

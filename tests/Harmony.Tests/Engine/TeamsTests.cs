@@ -1,0 +1,73 @@
+using com.daltedor.contentlibrary.sharepoint;
+using com.daltedor.sharepoint.services.microsoftgraph;
+using com.daltedor.social;
+using com.daltedor.utils;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // J12 Teams: posting a mail's card to a channel of one of the user's teams, as PostCardToChannel does, through
+    // the Microsoft 365 site's groups manager and the Microsoft Graph calls it makes. The tenant (its site, its Graph
+    // service and its sign-in service) is FakeSharePointSite by the name localhost, set before the engine starts the way
+    // an administrator points the program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see
+    // EmbeddedEngine); the user signs in with a name and password as MicrosoftGraphServicesHelper does for a site
+    // configured with them.
+    public class TeamsTests
+    {
+        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
+
+        public TeamsTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
+        private string Graph(FakeSharePointSite.Request r)
+        {
+            if (r.Path == "/common/oauth2/v2.0/token")
+                return "{\"token_type\":\"Bearer\",\"expires_in\":3600,\"access_token\":\"AT1\",\"refresh_token\":\"RT1\"}";
+            if (r.Path == "/v1.0/me/joinedTeams" || r.Path == "/v1.0/me/teamwork/associatedTeams")
+                return "{\"value\":[{\"id\":\"T1\",\"displayName\":\"Sales\",\"isArchived\":false}]}";
+            if (r.Path == "/v1.0/teams/T1/allChannels")
+                return "{\"value\":[{\"id\":\"C1\",\"displayName\":\"General\",\"membershipType\":\"standard\",\"webUrl\":\"" + _sp.LocalhostRoot + "/teams/C1\"}]}";
+            // A batch asks for one team's drive or one channel's files folder.
+            if (r.Path == "/v1.0/$batch")
+                return "{\"responses\":[{\"id\":\"1\",\"status\":200,\"body\":{\"webUrl\":\"" + _sp.LocalhostRoot + "/sites/sales/Shared Documents\"}}]}";
+            if (r.Method == "POST" && r.Path.EndsWith("/messages"))
+                return "{\"id\":\"M1\"}";
+            return null;
+        }
+
+        [Fact]
+        public void AMailsCardPostedToAChannelOfTheUsersTeamGoesToThatChannelWithTheUsersToken()
+        {
+            string tenant = _sp.LocalhostRoot;
+            string site = tenant + "/sites/sales";
+            // As EmbeddedEngine provisions it; stop here rather than reach the real service.
+            Assert.Equal(tenant, MicrosoftGraphAuthentication.getMSGraphEndpoint(MicrosoftGraphAuthentication.getClientId(site)));
+            _sp.Answer(Graph);
+            Assert.True(MicrosoftGraphAuthentication.refreshAuthenticationWithCredentials(site, "ann@corp.test", "pw", true));
+
+            var groups = (IOffice365GroupsManager)new SPSite(site, null, null, null, null).getManager("IOffice365GroupsManager");
+            IOffice365Group team = Assert.Single(groups.getGroups(false));
+            IOffice365TeamChannel channel = Assert.Single(team.getTeamChannels(false, true));
+            // A channel member mentioned as the channel's mentions list makes it (a user, principal type 1).
+            var mentioned = new ISharingAssignment[] { new SharingAssignment("U7", 3, 1, 1, "Ann Lee", null) };
+            var mail = new EmailDetails("Q3 plan", "", "Bob Ray", "", "See the plan", false, mentioned, null);
+            bool posted = channel.sendAdaptiveCard("<at id=\"0\">Ann Lee</at> please read", mail, new string[0][]);
+
+            Assert.True(posted);
+            Assert.Equal("Sales", team.getDisplayName());
+            FakeSharePointSite.Request post = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/messages"));
+            Assert.Equal("/beta/teams/T1/channels/C1/messages", post.Path);
+            Assert.Equal("Bearer AT1", post.Authorization);
+            var body = ExtJson.readJson(post.Body);
+            Assert.Equal("<at id=\"0\">Ann Lee</at> please read<br/><attachment id=\"74d20c7f34aa4a7fb74e2b30004247c5\"></attachment>",
+                ExtJson.getString(body, "body.content"));
+            var card = (System.Collections.Generic.IDictionary<string, object>)ExtJson.getArray(body, "attachments")[0];
+            Assert.Equal("application/vnd.microsoft.card.adaptive", ExtJson.getString(card, "contentType"));
+            Assert.Contains("\"text\":\"Q3 plan\"", ExtJson.getString(card, "content"));
+            Assert.Contains("\"text\":\"Sent by Bob Ray, at \"", ExtJson.getString(card, "content"));
+            Assert.Contains("mentions: [{\"id\":0,\"mentionText\":\"Ann Lee\",\"mentioned\":{\"user\":{\"id\":\"U7\"", post.Body);
+        }
+    }
+}
