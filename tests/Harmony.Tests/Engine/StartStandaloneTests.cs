@@ -17,7 +17,7 @@ namespace Harmony.Tests.Engine
             // The engine keeps its settings under HKCU\Software\Daltedor; a key this run makes goes afterwards.
             bool hadSettings;
             using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Daltedor")) hadSettings = key != null;
-            AppDomain domain = AppDomain.CreateDomain("standalone", null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomain domain = Harmony.Tests.Eclipse.Isolated.Create("standalone");
             try
             {
                 domain.SetData("root", root);
