@@ -233,7 +233,7 @@ namespace com.daltedor.common
                 }
                 op._nextOperation = next;
                 if (op._handler != null) op._handler.onEnd(op);
-                if (next != null && !runOnStart(next)) next = null;
+                if (next != null && !startFollowing(next)) next = null;
                 op = next;
             }
             for (int i = 0; i < chain.size(); i++)
@@ -251,6 +251,29 @@ namespace com.daltedor.common
             for (int i = 0; i < chain.size(); i++)
             {
                 ((OperationBase)chain.get(i))._finished = true;
+            }
+        }
+
+        /// <summary>Starts a follow-up step in the chain's job; a start that throws fails the step as a run that
+        /// throws does (its error handling runs) and ends the chain.</summary>
+        private static bool startFollowing(OperationBase next)
+        {
+            try
+            {
+                return runOnStart(next);
+            }
+            catch (System.Exception e)
+            {
+                next._errorOccurred = true;
+                try
+                {
+                    if (next._handler == null || !next._handler.onError(next, e)) next.onError(e);
+                }
+                catch (System.Exception e2)
+                {
+                    Log.log(Level.SEVERE, "Error handling failed: " + next._name, e2);
+                }
+                return false;
             }
         }
 

@@ -12,6 +12,7 @@ namespace Harmony.Tests.Engine
             private readonly System.Action<Step> _body;
             private readonly Step _next;
             private readonly List<string> _trace;
+            internal bool RefuseToStart;
 
             internal Step(string name, List<string> trace, System.Action<Step> body, Step next = null) : base(name)
             {
@@ -24,7 +25,9 @@ namespace Harmony.Tests.Engine
 
             protected override void run() => _body(this);
 
-            protected override void onError(System.Exception e) { }
+            protected override void onError(System.Exception e) => _trace.Add(getName() + ":error " + e.Message);
+
+            protected override bool onStart() => RefuseToStart ? throw new System.InvalidOperationException("no target") : base.onStart();
 
             protected override OperationBase onGetNextOperation()
             {
@@ -44,7 +47,22 @@ namespace Harmony.Tests.Engine
 
             Assert.True(upload.start(OperationBase.ExecuteMode.Sync));
 
-            Assert.Equal(new[] { "upload:next success=False error=True", "refresh:run", "refresh:next success=True error=False", "upload:chainFinally", "refresh:chainFinally" }, trace);
+            Assert.Equal(new[] { "upload:error denied", "upload:next success=False error=True", "refresh:run", "refresh:next success=True error=False", "upload:chainFinally", "refresh:chainFinally" }, trace);
+        }
+
+        // A follow-up step whose start throws fails like a step whose run throws: its error handling runs (so the
+        // command that started the chain is answered) and the chain still ends for every step.
+        [Fact]
+        public void AFollowUpThatFailsToStartGetsItsErrorHandlingAndTheChainStillEnds()
+        {
+            var trace = new List<string>();
+            var upload = new Step("upload", trace, s => trace.Add("upload:run")) { RefuseToStart = true };
+            var save = new Step("save", trace, s => trace.Add("save:run"), upload);
+
+            save.start(OperationBase.ExecuteMode.Sync);
+
+            Assert.Equal(new[] { "save:run", "save:next success=True error=False", "upload:error no target", "save:chainFinally" }, trace);
+            Assert.True(upload.hasErrorOccurred());
         }
 
         [Fact]
