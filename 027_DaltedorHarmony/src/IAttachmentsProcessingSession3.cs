@@ -7,11 +7,7 @@ namespace Daltedor.Harmony
     {
         Unknown,
         Item,
-        UI,
-
-        // Other names the callers use.
-        OutlookItemSharing = Item,
-        UploadingAttachments = UI
+        UI
     }
 
     /// <summary>

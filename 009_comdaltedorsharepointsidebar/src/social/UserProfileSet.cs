@@ -6,8 +6,8 @@ using java.util.logging;
 namespace com.daltedor.sharepoint.sidebar.social
 {
 	/// <summary>
-	/// A set of user profiles built by queries. Two profiles for the same person (same account name
-	/// or e-mail, ignoring case) are one entry: adding a second one merges it into the first. The
+	/// A set of user profiles built by queries. Two profiles for the same person (same user id, account
+	/// name or e-mail, ignoring case) are one entry: adding a second one merges it into the first. The
 	/// operators added to the set run in order on runQuery, each narrowing or extending the set,
 	/// and listeners hear of every addition, change and removal.
 	/// </summary>
@@ -173,15 +173,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 
 		internal static bool matches(UserProfile2 p1, UserProfile2 p2)
 		{
-			if (p1 == p2)
-			{
-				return true;
-			}
-			if (p1 == null || p2 == null)
-			{
-				return false;
-			}
-			return JTextUtil.notEmptyEqualsIgnoreCase(p1.getAccountName(), p2.getAccountName()) || JTextUtil.notEmptyEqualsIgnoreCase(p1.getEMail(), p2.getEMail());
+			return p1 == p2 || UserProfileHelper.areProfilesMatch(p1, p2);
 		}
 	}
 }

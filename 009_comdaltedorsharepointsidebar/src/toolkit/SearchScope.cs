@@ -92,12 +92,6 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 			private static Type _outlookFolder;
 
-			private static Type _jji;
-
-			private static Type _jjj;
-
-			private static Type _jjk;
-
 			private static Type _jjt;
 
 			private static Type _jju;
@@ -110,11 +104,12 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 			public static Type OutlookFolder => _outlookFolder;
 
-			public static Type jji => _jji;
+			// The search panel's names for the filter, business card and people scopes.
+			public static Type jji => _filter;
 
-			public static Type jjj => _jjj;
+			public static Type jjj => _businessCard;
 
-			public static Type jjk => _jjk;
+			public static Type jjk => _peopleSearch;
 
 			public static Type jjt => _jjt;
 
@@ -249,14 +244,11 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				_gotoLocation = new Type("GotoLocation", 13);
 				_outlook = new Type("Outlook", 14);
 				_outlookFolder = new Type("OutlookFolder", 15);
-				_jji = new Type("jji", 16, true);
-				_jjj = new Type("jjj", 17, true);
-				_jjk = new Type("jjk", 18, true);
-				_jjt = new Type("jjt", 19, true);
-				_jju = new Type("jju", 20, true);
+				_jjt = new Type("jjt", 16, true);
+				_jju = new Type("jju", 17, true);
 				// The order must match the ordinals above, and the size must match the number of
 				// constants. A constant left out here is missing from values().
-				_values = new Type[21]
+				_values = new Type[18]
 				{
 					_filter,
 					_businessCard,
@@ -274,9 +266,6 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 					_gotoLocation,
 					_outlook,
 					_outlookFolder,
-					_jji,
-					_jjj,
-					_jjk,
 					_jjt,
 					_jju
 				};

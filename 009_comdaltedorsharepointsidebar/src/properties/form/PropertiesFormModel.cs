@@ -111,19 +111,21 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             public static readonly LayoutOptions ListVisibleColumn = new LayoutOptions("ListVisibleColumn", 16);
             public static readonly LayoutOptions NoWrap = new LayoutOptions("NoWrap", 17);
             public static readonly LayoutOptions UserNoticeBackground = new LayoutOptions("UserNoticeBackground", 18);
-            public static readonly LayoutOptions hzb = new LayoutOptions("hzb", 19);
-            public static readonly LayoutOptions hzc = new LayoutOptions("hzc", 20);
-            public static readonly LayoutOptions hzf = new LayoutOptions("hzf", 21);
-            public static readonly LayoutOptions hzg = new LayoutOptions("hzg", 22);
-            public static readonly LayoutOptions hzh = new LayoutOptions("hzh", 23);
-            public static readonly LayoutOptions hzi = new LayoutOptions("hzi", 24);
-            public static readonly LayoutOptions hzj = new LayoutOptions("hzj", 25);
-            public static readonly LayoutOptions hzk = new LayoutOptions("hzk", 26);
-            public static readonly LayoutOptions hzl = new LayoutOptions("hzl", 27);
-            public static readonly LayoutOptions hzo = new LayoutOptions("hzo", 28);
-            public static readonly LayoutOptions hzp = new LayoutOptions("hzp", 29);
-            public static readonly LayoutOptions hzq = new LayoutOptions("hzq", 30);
-            public static readonly LayoutOptions hzr = new LayoutOptions("hzr", 31);
+            // The models' names for the panel marks (hzi with its column count, hzj) and the
+            // key and value texts (hzc, hzb), which the form renders.
+            public static LayoutOptions hzb => StringValue;
+            public static LayoutOptions hzc => StringKey;
+            public static LayoutOptions hzi => PanelStart;
+            public static LayoutOptions hzj => PanelEnd;
+            public static readonly LayoutOptions hzf = new LayoutOptions("hzf", 19);
+            public static readonly LayoutOptions hzg = new LayoutOptions("hzg", 20);
+            public static readonly LayoutOptions hzh = new LayoutOptions("hzh", 21);
+            public static readonly LayoutOptions hzk = new LayoutOptions("hzk", 22);
+            public static readonly LayoutOptions hzl = new LayoutOptions("hzl", 23);
+            public static readonly LayoutOptions hzo = new LayoutOptions("hzo", 24);
+            public static readonly LayoutOptions hzp = new LayoutOptions("hzp", 25);
+            public static readonly LayoutOptions hzq = new LayoutOptions("hzq", 26);
+            public static readonly LayoutOptions hzr = new LayoutOptions("hzr", 27);
 
             /// <summary>
             /// The order here matches the ordinals given above; valueOf scans this array, so a new
@@ -134,7 +136,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
                 LargerFont, ItalicFont, StringValue, StringKey, FormatStart, FormatEnd, ValueOnly, MaxValueLines,
                 PanelBottomMargin, PanelStart, PanelEnd, AlignRight, AlignLeft, AlignTop, AlignBottom,
                 AccessibleName, ListVisibleColumn, NoWrap, UserNoticeBackground,
-                hzb, hzc, hzf, hzg, hzh, hzi, hzj, hzk, hzl, hzo, hzp, hzq, hzr
+                hzf, hzg, hzh, hzk, hzl, hzo, hzp, hzq, hzr
             };
 
             private const string Mark = "--";

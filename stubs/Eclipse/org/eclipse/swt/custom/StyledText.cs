@@ -188,9 +188,28 @@ namespace org.eclipse.swt.custom
         public virtual void setSelectionRange(int start, int length) => setSelection(start, start + length);
         public virtual void selectAll() => setSelection(0, content.text.Length);
         public virtual void showSelection() { checkWidget(); }
-        public virtual void copy() { checkWidget(); }
-        public virtual void cut() { checkWidget(); if (editable && getSelectionCount() > 0) insert(""); }
-        public virtual void paste() { checkWidget(); }
+        /// <summary>Puts the selected text on the clipboard as plain text.</summary>
+        public virtual void copy()
+        {
+            checkWidget();
+            if (getSelectionCount() == 0) return;
+            var clipboard = new org.eclipse.swt.dnd.Clipboard(display);
+            clipboard.setContents(new object[] { getSelectionText() }, new org.eclipse.swt.dnd.Transfer[] { org.eclipse.swt.dnd.TextTransfer.getInstance() });
+            clipboard.dispose();
+        }
+
+        public virtual void cut() { checkWidget(); if (editable && getSelectionCount() > 0) { copy(); insert(""); } }
+
+        /// <summary>Replaces the selection with the clipboard's plain text.</summary>
+        public virtual void paste()
+        {
+            checkWidget();
+            if (!editable) return;
+            var clipboard = new org.eclipse.swt.dnd.Clipboard(display);
+            var text = (string)clipboard.getContents(org.eclipse.swt.dnd.TextTransfer.getInstance());
+            clipboard.dispose();
+            if (!string.IsNullOrEmpty(text)) insert(text);
+        }
 
         // ---- styles ----
         public virtual void setStyleRange(StyleRange range)

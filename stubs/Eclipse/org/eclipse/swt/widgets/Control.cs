@@ -211,6 +211,16 @@ namespace org.eclipse.swt.widgets
             checkWidget();
             var e = new Event { detail = traversal, doit = true };
             sendEvent(SWT.Traverse, e);
+            if (!e.doit || isDisposed() || parent == null) return false;
+            if (traversal != SWT.TRAVERSE_TAB_NEXT && traversal != SWT.TRAVERSE_TAB_PREVIOUS) return false;
+            // Tab traversal: focus goes to the next (or previous) control of the parent's tab list that takes it.
+            Control[] list = parent.getTabList();
+            int at = System.Array.IndexOf(list, this), step = traversal == SWT.TRAVERSE_TAB_NEXT ? 1 : -1;
+            for (int n = 1; n < list.Length; n++)
+            {
+                Control next = list[((at + step * n) % list.Length + list.Length) % list.Length];
+                if (next.getVisible() && next.setFocus()) return true;
+            }
             return false;
         }
 

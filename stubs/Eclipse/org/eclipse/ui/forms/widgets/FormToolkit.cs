@@ -56,11 +56,18 @@ namespace org.eclipse.ui.forms.widgets
 
         public virtual void dispose() { }
 
-        /// <summary>Shows or hides the control and keeps its GridData's exclude in step, so hidden controls take no room.</summary>
-        public static void setControlVisible(Control c, bool visible)
+        /// <summary>Scrolls the nearest scrolled composite holding the control so the control is in view (its caller
+        /// calls this when a control gains the focus); with verticalOnly the horizontal position is kept.</summary>
+        public static void setControlVisible(Control c, bool verticalOnly)
         {
-            if (c.getLayoutData() is org.eclipse.swt.layout.GridData gd) gd.exclude = !visible;
-            c.setVisible(visible);
+            for (Composite p = c.getParent(); p != null; p = p.getParent())
+            {
+                if (!(p is org.eclipse.swt.custom.ScrolledComposite sc)) continue;
+                int x = sc.getOrigin().x;
+                sc.showControl(c);
+                if (verticalOnly) sc.setOrigin(x, sc.getOrigin().y);
+                return;
+            }
         }
     }
 }
