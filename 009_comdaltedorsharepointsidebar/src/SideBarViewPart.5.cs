@@ -399,9 +399,26 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
+		/// <summary>
+		/// A null input gives null, and null entries stay null in the result.
+		/// </summary>
 		public virtual object[] getItems4CopyPresentation( IAccessibleItem[] items )
 		{
-			return ViewItem.getItems4CopyPresentation( items );
+			object[] its = null;
+
+			if( items != null )
+			{
+				its = new object[ items.Length ];
+				for( int i = 0; i < items.Length; ++i )
+				{
+					if( items[ i ] != null )
+					{
+						its[ i ] = items[ i ].getAccessUrl( true );
+					}
+				}
+			}
+
+			return its;
 		}
 
 		/// <summary>
