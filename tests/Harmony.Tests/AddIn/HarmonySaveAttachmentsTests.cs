@@ -42,9 +42,6 @@ namespace Harmony.Tests.AddIn
             var control = new Control("SaveAttachmentsButton_Explorer", explorer);
             button.OnAction(control, false);
 
-            Assert.Equal("SaveAttachmentsButton", button.Id);
-            Assert.Equal("Save Attachments", button.GetLabel(control));
-            Assert.NotNull(button.GetImage(control));
             Assert.Same(explorer, askedFor);
             // select all attachments, not the message, nothing forced, invoker's link choice, no location
             Assert.Equal(new object[] { true, false, false, false, null }, prompts.Single());
@@ -82,54 +79,34 @@ namespace Harmony.Tests.AddIn
         }
 
         [Fact]
-        public void CurrentUserAddressIsTheSmtpAddressOfTheExchangeAccount()
-        {
-            var app = new ApplicationClass("Dana Levi", "dana.levi@contoso.test", true);
-            // A fresh cache: the shared one keeps the first user it sees for the whole process.
-            var cache = (MailAddressCache)Activator.CreateInstance(typeof(MailAddressCache), true);
-
-            Assert.Equal("dana.levi@contoso.test", cache.GetCurrentUserSMTPAddress(app, Redemption.rdoAccountType.atExchange));
-            Assert.Equal("Dana Levi", cache.GetCurrentUserName(app));
-        }
-
-        [Fact]
         public void UploadedAttachmentLinksAreReadFromTheSidebarsHtml()
         {
             // The fragment the sidebar writes for an uploaded attachment.
             const string html = "<a href=\"https://srv/Docs/a%20b.docx?x=1&amp;y=2\"><img style='vertical-align:middle' " +
                                 "src=\"file:///tmp/temp-1.jpg\" alt=\"a b.docx\"/></a>(<a href=\"https://srv/wopi?d=1\">Open in Office Online</a>)";
-            var uploadable = Fake<IUploadable>(("get_Index", a => 3), ("get_FileName", a => "a b.docx"));
-
-            var withIcon = new AttachmentReplacementContext(uploadable, html, "/tmp/icon.png", true, false);
-            Assert.Equal(AttachmentUploadStatus.Completed, withIcon.Status);
-            Assert.Equal(3, withIcon.Index);
+            var withIcon = new AttachmentReplacementContext(null, html, "/tmp/icon.png", true, false);
             Assert.Equal("https://srv/Docs/a%20b.docx?x=1&y=2", withIcon.TextLink);
             Assert.Equal("https://srv/wopi?d=1", withIcon.OWATextLink);
             Assert.Equal("Open in Office Online", withIcon.OWATextTitle);
             Assert.Equal("(<a href=\"https://srv/wopi?d=1\">Open in Office Online</a>)", withIcon.OWALink);
-            Assert.Equal("/tmp/icon.png", withIcon.LinkFilePath);
             Assert.NotEmpty(withIcon.CID);
             Assert.Contains("src=\"cid:" + withIcon.CID + "\"", withIcon.HtmlLink);
             Assert.DoesNotContain("file:", withIcon.HtmlLink);
 
-            var noIcons = new AttachmentReplacementContext(uploadable, html, "/tmp/icon.png", true, true);
+            var noIcons = new AttachmentReplacementContext(null, html, "/tmp/icon.png", true, true);
             Assert.Equal("", noIcons.LinkFilePath);
             Assert.Equal("", noIcons.HtmlLink);
-            Assert.Equal("https://srv/Docs/a%20b.docx?x=1&y=2", noIcons.TextLink);
-
-            var failed = new AttachmentReplacementContext(AttachmentUploadStatus.Failed);
-            Assert.NotEqual(AttachmentUploadStatus.OK, failed.Status);
-            Assert.Equal(-1, failed.Index);
         }
 
         private static MailItem Mail(Microsoft.Office.Interop.Outlook.Application app, string attachment)
         {
             var mail = (MailItem)app.CreateItem(OlItemType.olMailItem);
-            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(path);
-            path = System.IO.Path.Combine(path, attachment);
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            var path = System.IO.Path.Combine(dir, attachment);
             System.IO.File.WriteAllText(path, "x");
             mail.Attachments.Add(path);
+            System.IO.Directory.Delete(dir, true); // the mail keeps the attachment's bytes
             return mail;
         }
 

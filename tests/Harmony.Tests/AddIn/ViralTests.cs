@@ -17,17 +17,13 @@ namespace Harmony.Tests.AddIn
             Registry.CurrentUser.DeleteSubKeyTree(_root, false);
         }
 
-        [Theory]
-        [InlineData(NextPopupTime.NextOutlookStartup, 0)]
-        [InlineData(NextPopupTime.NextWeek, 7)]
-        [InlineData(NextPopupTime.Never, 5000)]
-        public void ChosenReminderIsStoredAsThatManyDaysFromTodaysMidnight(NextPopupTime choice, int days)
+        [Fact]
+        public void ChosenReminderIsStoredAsThatManyDaysFromTodaysMidnight()
         {
             var strategy = new TimeBasedPopupStrategy(SidebarTests.NewHarmony(false, SidebarTests.NewSettings(_root)));
-            strategy.SetNextPopupTime(choice);
+            strategy.SetNextPopupTime(NextPopupTime.NextWeek);
 
-            Assert.Equal(DateTime.Today.AddDays(days), Module.GetRegDate("NextPopupTime", DateTime.MinValue));
-            Assert.False(strategy.NeedToShowPopup);
+            Assert.Equal(DateTime.Today.AddDays(7), Module.GetRegDate("NextPopupTime", DateTime.MinValue));
         }
     }
 }

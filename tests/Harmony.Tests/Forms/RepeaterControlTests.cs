@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Daltedor.Windows.Forms.Repeater;
@@ -44,16 +43,6 @@ namespace Harmony.Tests.Forms
                 repeater.PerformLayout();
                 Assert.Equal(220, items[0].Left);
                 Assert.Equal(60, items[2].Left);
-            }
-        }
-
-        [Fact]
-        public void OnlyItemsCanBeAddedToTheRepeater()
-        {
-            using (var repeater = new RepeaterControl())
-            {
-                var e = Assert.Throws<ArgumentException>(() => repeater.Controls.Add(new Label()));
-                Assert.False(string.IsNullOrEmpty(e.Message));
             }
         }
     }

@@ -44,19 +44,15 @@ namespace Harmony.Tests.License
             Assert.Contains("does not exist", msg[0]);
         }
 
+        // An expired or badly dated block stops at the signature check too: the expiry rule is reached only by a validly
+        // signed file, which can't be made without the private key.
         [Theory]
         [InlineData("unreadable")]
         [InlineData("forged")]
-        [InlineData("expired")]
-        [InlineData("bad date")]
         public void LicenceFileThatFailsVerificationIsRefused(string kind)
         {
-            string code = "Feature" + kind.Replace(" ", "");
-            string content =
-                kind == "unreadable" ? "garbage\r\nFeature Code: " + code + "\r\n" :
-                kind == "forged" ? Block(code, "12/31/2099", ForgedSignature()) :
-                kind == "expired" ? Block(code, "1/1/2001", ForgedSignature()) :
-                Block(code, "not a date", ForgedSignature());
+            string code = "Feature" + kind;
+            string content = kind == "unreadable" ? "garbage\r\nFeature Code: " + code + "\r\n" : Block(code, "12/31/2099", ForgedSignature());
             string file = Path.Combine(_dir, code + ".lic");
             File.WriteAllText(file, content);
 
