@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
 		private const string ContentTypeProperty = "http://schemas.microsoft.com/mapi/string/{00020386-0000-0000-C000-000000000046}/content-type/0x0000001F";
 
-		private readonly string _entryId;
+		private string _entryId;
 
 		private readonly string _originalPath;
 
@@ -200,8 +200,18 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			return _message == null ? null : getHeaderValue(header, MailIntegrationConfiguration.getMailIntegrationConfiguration());
 		}
 
+		/// <summary>
+		/// A single message comes without its entry id; Outlook finds the item by its message id
+		/// among those dragged in the upload's Outlook context.
+		/// </summary>
 		public virtual string get_EntryId()
 		{
+			string context = getString("OutlookUploadContext");
+			IOutlookConnector connector = ExtensionsHelper.getOutlookConnector();
+			if (JTextUtil.IsNullOrEmpty(_entryId) && _message != null && JTextUtil.notEmpty(context) && connector != null)
+			{
+				_entryId = connector.getSelectedEntryId(context, _message.getMessageID());
+			}
 			return _entryId;
 		}
 

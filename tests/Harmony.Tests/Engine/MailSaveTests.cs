@@ -121,27 +121,33 @@ namespace Harmony.Tests.Engine
         }
 
         // J7 save mail: the add-in (AttachmentsUploadService.UploadMessage through MSGWrapper) sends the message file it
-        // saved with its name and location; the file is put into the folder and the add-in gets "id;favorite", the
-        // address to open when the item still lacks required properties (empty here) and the name it got.
+        // saved with its name, location and the unique-name flag; the mail plug-in makes it a mail item, whose name gets
+        // a unique suffix (MailRenameBeforeUpload, here a time stamp: the stand-in cannot read the message's sender and
+        // date), and the file is put into the folder. The add-in gets "id;favorite", the address to open when the item
+        // still lacks required properties (empty here) and the name it got.
         [Fact]
-        public void AMessageFileIsPutIntoTheLocationAndAnsweredWithTheItemItBecame()
+        public void AMessageFileIsPutIntoTheLocationUnderAUniqueNameAndAnsweredWithTheItemItBecame()
         {
             string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Plans()));
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
             string msg = Path.Combine(_dir, "mail.msg");
             File.WriteAllText(msg, "<message><subject>Plan review</subject></message>");
             SideBarViewPart window = OpenWindow();
-            FakeSharePointSite.Instance.Answer(Server("Plan review.msg"));
+            string name = null;
+            FakeSharePointSite.Instance.Answer(r =>
+            {
+                if (r.Method == "PUT") name = Uri.UnescapeDataString(r.Path.Substring("/sites/a/Docs/Plans/".Length));
+                return Server(name ?? "none")(r);
+            });
 
             string[] reply = EmbeddedEngine.Post(window.getMessageListener(), "UPLOADEMAILMESSAGE",
-                msg, "Plan review.msg", location, "True", "Default", "False", "False", "").Split(IMessage.SeparatorStr[0]);
+                msg, "Plan review.msg", location, "True", "Default", "False", "False", "True").Split(IMessage.SeparatorStr[0]);
 
-            FakeSharePointSite.Request put = FakeSharePointSite.Instance.Taken().Single(r => r.Method == "PUT");
-            Assert.Equal("/sites/a/Docs/Plans/Plan%20review.msg", put.Path);
-            Assert.Equal("<message><subject>Plan review</subject></message>", put.Body);
-            Assert.Equal(new[] { "", "Plan review.msg" }, reply.Skip(1));
+            Assert.Matches(@"^Plan review_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.\d{3}\.msg$", name);
+            Assert.Equal("<message><subject>Plan review</subject></message>", FakeSharePointSite.Instance.Taken().Single(r => r.Method == "PUT").Body);
+            Assert.Equal(new[] { "", name }, reply.Skip(1));
             Assert.StartsWith("3;", reply[0]);
-            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/Plan review.msg", SiteHelper.fromBase64(reply[0].Substring(2)).getFullUrl());
+            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/" + name, SiteHelper.fromBase64(reply[0].Substring(2)).getFullUrl());
         }
     }
 }

@@ -71,8 +71,9 @@ namespace java.text
 
         public override string format(object obj)
         {
-            if (!(obj is java.util.Date date)) throw new java.lang.IllegalArgumentException("Cannot format given Object as a Date");
-            long ms = date.getTime();
+            // A number is taken as milliseconds since 1970, as Java's DateFormat does.
+            if (!(obj is java.util.Date) && !(obj is java.lang.Number)) throw new java.lang.IllegalArgumentException("Cannot format given Object as a Date");
+            long ms = obj is java.lang.Number number ? number.longValue() : ((java.util.Date)obj).getTime();
             int offset = _zone.getOffset(ms);
             DateTime t = new DateTime(1970, 1, 1).AddMilliseconds(ms + offset);
             var sb = new StringBuilder();
