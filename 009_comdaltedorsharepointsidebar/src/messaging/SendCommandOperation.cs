@@ -13,14 +13,17 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 	{
 		private static readonly Logger Log = Logger.getLogger(typeof(SendCommandOperation).FullName);
 
-		public interface Listener
+		/// <summary>
+		/// A receiver of these commands; the direct-command receivers (sign-in cookies and form
+		/// posts) are reached the same way.
+		/// </summary>
+		public interface Listener : com.daltedor.common.messages.JDirectMessage.DirectMessageListener
 		{
-			void command(string commandName, string[] commandArgs);
 		}
 
 		protected internal override void aUIHandle(string[] msgParams)
 		{
-			Listener listener = (Listener)findListener(this, msgParams[0]);
+			com.daltedor.common.messages.JDirectMessage.DirectMessageListener listener = (com.daltedor.common.messages.JDirectMessage.DirectMessageListener)findListener(this, msgParams[0]);
 			if (listener == null)
 			{
 				Log.severe("SendCommandOperation: no listener for context " + msgParams[0]);

@@ -9,8 +9,9 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // Sign-in cookies (J28): the cookies helper (006 BrowserCookies, a ContentSiteCookieHandler) is told which sites sign
-    // in through the browser; the sign-in dialog hands it the cookies it captured with the StoreCookie command (routed by
-    // context name through the engine's application listener), and the site's requests then carry them.
+    // in through the browser; the sign-in browser hands it the cookies it captured with the StoreCookie command (a
+    // SENDCOMMAND routed by context name through the engine's application listener), and the site's requests then
+    // carry them.
     public class AuthenticationTests
     {
         private const string Site = "https://portal.test/sites/a";
@@ -41,6 +42,11 @@ namespace Harmony.Tests.Engine
             return cookies;
         }
 
+        private sealed class Nothing : java.lang.Object, java.lang.Runnable
+        {
+            public void run() { }
+        }
+
         private static string[] names(KeyValue[] cookies) => Array.ConvertAll(cookies, c => c.key);
 
         [Fact]
@@ -48,7 +54,9 @@ namespace Harmony.Tests.Engine
         {
             BrowserCookies cookies = signedInThroughTheBrowser();
 
-            JDirectMessage.handleCommand(new[] { "StoreCookie", "BrowserCookiesMessageHandler", "FedAuth=77u/PD94; rtFa=Qk9C", Site });
+            // As the browser helper program sends it to the engine's listener window: SENDCOMMAND, context, command, args.
+            EmbeddedEngine.Post("SENDCOMMAND", "BrowserCookiesMessageHandler", "StoreCookie", "FedAuth=77u/PD94; rtFa=Qk9C", Site);
+            JUIUtil.syncExec(new Nothing());
 
             Assert.Equal(new[] { "FedAuth", "rtFa" }, names(cookies.getCookies(null, Site + "/Shared Documents/a.docx")));
             Assert.Empty(cookies.getCookies(null, "https://portal.test/sites/b/a.docx"));
