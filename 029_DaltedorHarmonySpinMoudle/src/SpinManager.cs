@@ -28,12 +28,10 @@ namespace Daltedor.Harmony.SpinMoudle
         private const string ClassLoadingHookType = "EclipseLoader.AssemblyClassLoadingHook";
         private const string LogAdapterType = "EclipseLoader.AdapterToLog4Net, eclipse-clr";
         private const string UiUtilType = "com.daltedor.common.JUIUtil, Harmony";
-        private const string ThemeType = "com.daltedor.common.Theme, Harmony";
         private const int PollInterval = 200;
 
         private static readonly ManualResetEvent Started = new ManualResetEvent(false);
         private static Module _module;
-        private static string _theme;
         private static IntPtr _listener;
         private static Thread _engineThread;
         private static volatile bool _stopping;
@@ -59,7 +57,6 @@ namespace Daltedor.Harmony.SpinMoudle
         public static void initSpinManger(Module module, string theme, IntPtr inboundListenerHwnd)
         {
             _module = module;
-            _theme = theme;
             _listener = inboundListenerHwnd;
             _stopping = false;
         }
@@ -134,8 +131,8 @@ namespace Daltedor.Harmony.SpinMoudle
                     .Invoke(null, new object[] { "osgi.noShutdown", "true" });
                 SetEmbeddedState();
 
-                string[] args = { "-install", binFolder, "-daltedor.library.path", binFolder,
-                                  "-parent", Process.GetCurrentProcess().Id.ToString() };
+                // No "-parent": the engine runs in this process, so there is no host process to watch.
+                string[] args = { "-install", binFolder, "-daltedor.library.path", binFolder };
                 EngineType(LauncherType).GetMethod("main", new[] { typeof(string[]) }).Invoke(null, new object[] { args });
             }
             catch (Exception e)
@@ -157,9 +154,6 @@ namespace Daltedor.Harmony.SpinMoudle
             ui.GetField("OUTLOOK_2007").SetValue(null, harmony.IsO2K7);
             string[] version = (harmony.Application.Version ?? string.Empty).Split('.');
             ui.GetField("OUTLOOK_VERSION").SetValue(null, string.Join(".", version.Take(2).ToArray()));
-            if (_theme != null)
-                ui.GetField("EMBEDDED_WINDOW_THEME").SetValue(null,
-                    EngineType(ThemeType).GetMethod("valueOf", new[] { typeof(string) }).Invoke(null, new object[] { _theme }));
         }
 
         /// <summary>

@@ -17,7 +17,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
     /// <summary>
     /// Adds a SharePoint site or edits one: address, display name, sign-in method and
     /// credentials, and whether subsites are hidden. OK (enabled for an http or https address)
-    /// writes the values into the given site configuration.
+    /// writes the values into the given site configuration, unless another site of the list handed
+    /// in has that address.
     /// </summary>
     public class AddSiteDialog : Dialog
     {
@@ -38,6 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         private readonly ISiteConfiguration _config;
         private readonly Mode _mode;
         private readonly string _url;
+        private readonly java.util.List _sites;
         private readonly bool _updateCredentialsMode;
         private Text _urlText;
         private Text _titleText;
@@ -68,6 +70,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             _config = config;
             _mode = mode;
             _url = url;
+            _sites = sites;
             _updateCredentialsMode = updateCredentialsMode;
         }
 
@@ -223,6 +226,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 JUIUtil.openErrorMessageBox(getShell().getText(), DialogMessages.MainPageMalFormedUrl, getShell());
                 return;
             }
+            ISiteConfiguration existing = findSite(url);
+            if (existing != null)
+            {
+                JUIUtil.openWarningMessageBox(getShell().getText(), JTextUtil.format(SideBarMessages.SiteAlreadyExists, existing.getFriendlyName()), getShell());
+                return;
+            }
             _config.setUrl(url);
             string title = _titleText.getText().Trim();
             _config.setFriendlyName(title.Length > 0 ? title : url);
@@ -234,6 +243,20 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             _config.setSavePassword(_authentication.getSavePassword());
             _config.setModified(true);
             base.okPressed();
+        }
+
+        /// <summary>
+        /// Another site of the list at the given address, or null.
+        /// </summary>
+        private ISiteConfiguration findSite(string url)
+        {
+            for (int i = 0; _sites != null && i < _sites.size(); i++)
+            {
+                ISiteConfiguration site = (ISiteConfiguration)_sites.get(i);
+                if (site != _config && java.lang.String.instancehelper_equalsIgnoreCase(url, validUrl(site.getSiteUrl())))
+                    return site;
+            }
+            return null;
         }
 
         private sealed class UrlModifyListener : java.lang.Object, ModifyListener

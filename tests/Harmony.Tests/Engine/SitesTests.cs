@@ -1,6 +1,11 @@
 using System;
+using System.Reflection;
 using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
+using org.eclipse.jface.dialogs;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -54,6 +59,74 @@ namespace Harmony.Tests.Engine
             Assert.Equal(0, provider.getSiteConfigurations(1).size());
             Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
             Assert.Equal("0", openSession()[1]);
+        }
+
+        // The sites page's "Add": ADDSITE opens the add-site dialog over the session's list. The user types the address of
+        // a site already in the list and presses OK: it is refused and the dialog stays open, so the user cancels and
+        // the add-in gets no site.
+        [Fact]
+        public void AnAddressAlreadyInTheListIsRefusedWhenAddingASite()
+        {
+            removeAllSites();
+            Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(site("Team A", "sites/a")));
+            string[] session = openSession();
+            var user = new User(_sp.Root + "sites/a/");
+            JUIUtil.syncExec(new User.Filter(user, true));
+            try
+            {
+                Assert.Equal("", EmbeddedEngine.Post("ADDSITE", session[0], "0"));
+                Assert.True(user.Refused);
+            }
+            finally
+            {
+                JUIUtil.syncExec(new User.Filter(user, false));
+                EmbeddedEngine.Send("ENDSITESSESSION", session[0]);
+                removeAllSites();
+            }
+        }
+
+        // Types the address into the add-site dialog when it shows, presses OK, and Cancel when the dialog stays.
+        private sealed class User : java.lang.Object, Listener, java.lang.Runnable
+        {
+            private readonly string _url;
+            private AddSiteDialog _dialog;
+            internal bool Refused;
+
+            internal User(string url) { _url = url; }
+
+            public void handleEvent(Event e)
+            {
+                if (e.widget is Shell shell && shell.getData() is AddSiteDialog dialog)
+                {
+                    _dialog = dialog;
+                    JUIUtil.asyncExec(this);
+                }
+            }
+
+            public void run()
+            {
+                ((Text)typeof(AddSiteDialog).GetField("_urlText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_dialog)).setText(_url);
+                press(IDialogConstants.OK_ID);
+                Refused = _dialog.getShell() != null;
+                if (Refused) press(IDialogConstants.CANCEL_ID);
+            }
+
+            private void press(int id) =>
+                ((Button)typeof(org.eclipse.jface.dialogs.Dialog).GetMethod("getButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_dialog, new object[] { id }))
+                    .notifyListeners(SWT.Selection, new Event());
+
+            internal sealed class Filter : java.lang.Object, java.lang.Runnable
+            {
+                private readonly User _user;
+                private readonly bool _add;
+                internal Filter(User user, bool add) { _user = user; _add = add; }
+
+                public void run()
+                {
+                    if (_add) Display.getDefault().addFilter(SWT.Show, _user);
+                    else Display.getDefault().removeFilter(SWT.Show, _user);
+                }
+            }
         }
 
         // Outside the widget editions the sidebar holds one visible site: a second one is refused.

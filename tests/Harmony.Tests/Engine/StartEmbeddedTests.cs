@@ -1,6 +1,7 @@
 // J3/B1: the add-in's SpinManager starts the sidebar engine in its own process (the launcher on an engine thread,
-// embedded flags set) and reports it available once the engine's main listener has registered in the message
-// bridge. Run in an AppDomain of its own since the framework adaptor allows one instance per process.
+// embedded flags set, no host process to watch) and reports it available once the engine's main listener has
+// registered in the message bridge; the module then sends Outlook's theme, which the sidebar's tabs take. Run in an
+// AppDomain of its own since the framework adaptor allows one instance per process.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,8 @@ namespace Harmony.Tests.Engine
                 domain.DoCallBack(StartAndStop);
                 Assert.True((bool)domain.GetData("available"));
                 Assert.Equal("com.daltedor.sharepoint.sidebar.messaging.WindowsMessageListener", domain.GetData("listener"));
+                Assert.Equal(0L, domain.GetData("parent"));
+                Assert.Equal("201,201,201", domain.GetData("tabs"));
             }
             finally
             {
@@ -56,13 +59,25 @@ namespace Harmony.Tests.Engine
                     .GetTransparentProxy());
             Type spin = typeof(Module).Assembly.GetType("Daltedor.Harmony.SpinMoudle.SpinManager");
             var available = new ManualResetEvent(false);
-            spin.GetEvent("SpinAvailable").AddEventHandler(null, (Action)(() => available.Set()));
-            spin.GetMethod("initSpinManger").Invoke(null, new object[] { module, null, IntPtr.Zero });
+            // As the module's handler does: MSGWrapper.SetTheme(Outlook's theme, IsO2K7, IntPtr.Zero).
+            Action sendTheme = () => typeof(Module).Assembly.GetType("Daltedor.Harmony.SpinMoudle.MSGWrapper").GetMethod("SetTheme")
+                .Invoke(null, new object[] { "Black", false, IntPtr.Zero });
+            spin.GetEvent("SpinAvailable").AddEventHandler(null, (Action)(() => { sendTheme(); available.Set(); }));
+            spin.GetMethod("initSpinManger").Invoke(null, new object[] { module, "Black", IntPtr.Zero });
 
             spin.GetMethod("StartSpin").Invoke(null, null);
             AppDomain.CurrentDomain.SetData("available", available.WaitOne(60000));
+            com.daltedor.common.JUIUtil.syncExec(new Nothing());
+            AppDomain.CurrentDomain.SetData("parent", com.daltedor.sharepoint.sidebar.rcphost.Application.getEmbeddedParentPid());
+            AppDomain.CurrentDomain.SetData("tabs", org.eclipse.ui.@internal.Workbench.getInstance().getPreferenceStore()
+                .getString("org.eclipse.ui.workbench.ACTIVE_TAB_BG_START"));
             AppDomain.CurrentDomain.SetData("listener", SidebarMessageBridge.GetHandler(0L)?.GetType().FullName);
             spin.GetMethod("StopSpin").Invoke(null, null);
+        }
+
+        private sealed class Nothing : java.lang.Object, java.lang.Runnable
+        {
+            public void run() { }
         }
 
         /// <summary>Answers the named properties with the given values and other members with defaults.</summary>
