@@ -102,6 +102,8 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
                     }
                 }
             }
+            // The shared services are there before the add-in can reach the engine.
+            com.daltedor.sharepoint.sidebar.services.ServiceRegistrationHelper.installGlobalServices();
             if (JUIUtil.EMBEDDED_WINDOW)
             {
                 // Both listeners share one try, so if startListening throws, startMainListener is

@@ -1,6 +1,9 @@
 using com.daltedor.sharepoint.sidebar.adapters;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.model;
+using com.daltedor.sharepoint.sidebar.providers.mail;
+using com.daltedor.sharepoint.sidebar.providers.updates;
+using com.daltedor.sharepoint.sidebar.providers.viewitems;
 using com.daltedor.sharepoint.sidebar.tabs;
 using com.daltedor.sharepoint.sidebar.toolkit;
 
@@ -26,6 +29,32 @@ namespace com.daltedor.sharepoint.sidebar.services
 			registry.installService(_key, ikvm.@internal.ClassLiteral<INavigationAdapter>.Value, new NavigationAdapter(sidebar));
 			registry.installService(_key, ikvm.@internal.ClassLiteral<ISearchServiceAdapter>.Value, new SearchServiceAdapter(sidebar));
 		}
+
+		/// <summary>
+		/// The services all sidebars share, made when the engine starts: the mail, activities and
+		/// news feed stores over the sidebar's database, the mail provider over them, the listener of
+		/// the mail Outlook sees (handed to the add-in's mail bridge) and the store of term sets.
+		/// </summary>
+		public static void installGlobalServices()
+		{
+			IServiceRegistry registry = IServiceRegistry.instance;
+			DBEncryption encryption = new DBEncryption();
+			registry.installGlobalService(ikvm.@internal.ClassLiteral<IMailRepository>.Value, new MailRepository(SocialDatabase, null, encryption.getDBFeatures(SocialDatabase)));
+			registry.installGlobalService(ikvm.@internal.ClassLiteral<ActivitiesRepository>.Value, new ActivitiesRepository(SocialDatabase, null, encryption.getDBFeatures(SocialDatabase)));
+			registry.installGlobalService(ikvm.@internal.ClassLiteral<INewsFeedRepository>.Value, new NewsFeedRepository(SocialDatabase, null, encryption.getDBFeatures(SocialDatabase)));
+			registry.installGlobalService(ikvm.@internal.ClassLiteral<MailProvider>.Value, new MailProvider());
+			MailListener listener = new MailListener();
+			registry.installGlobalService(ikvm.@internal.ClassLiteral<com.daltedor.obvaro.bridge.IMailListener>.Value, listener);
+			if (ExtensionsHelper.getMailBridge() != null)
+			{
+				ExtensionsHelper.getMailBridge().addListener(listener);
+			}
+			ExtensionsHelper.setViewItemsPersistenceBridge(new ViewItemPersistenceRepository(ViewItemsDatabase, null, encryption.getDBFeatures(ViewItemsDatabase)));
+		}
+
+		private const string SocialDatabase = "social";
+
+		private const string ViewItemsDatabase = "viewitems";
 
 		/// <summary>The key the sidebar's services are registered under.</summary>
 		public virtual object getKey()

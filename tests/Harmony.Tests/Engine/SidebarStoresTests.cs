@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using com.daltedor.contentlibrary;
+using com.daltedor.contentlibrary.feed;
+using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
+using com.daltedor.obvaro.bridge;
+using com.daltedor.obvaro.data;
+using com.daltedor.sharepoint.sidebar.adapters;
+using com.daltedor.sharepoint.sidebar.events;
+using com.daltedor.sharepoint.sidebar.providers.mail;
+using com.daltedor.sharepoint.sidebar.providers.updates;
+using com.daltedor.sharepoint.sidebar.social;
+using ikvm.@internal;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // The services the engine installs when it starts (the people tab's recent contacts and suggestions, the business
+    // card's queries, the activity feeds, the kept term sets), each reached the way its callers fetch it.
+    public class SidebarStoresTests
+    {
+        public SidebarStoresTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
+        private static T service<T>() => (T)IServiceRegistry.instance.getGlobalService(ClassLiteral<T>.Value);
+
+        private sealed class Heard : java.lang.Object, IEventListener
+        {
+            internal readonly BlockingCollection<Event> Events = new BlockingCollection<Event>();
+            public void handleEvent(Event e) => Events.Add(e);
+        }
+
+        private sealed class Found : java.lang.Object, QueryOperator
+        {
+            internal readonly List<UserProfile2> Profiles = new List<UserProfile2>();
+            public void runOperator(UserProfileSet ups) { }
+            public void addProfile(UserProfile2 up) => Profiles.Add(up);
+            public void addProfile(UserProperties up) => Profiles.Add(new UserProfile2(new[] { up }));
+        }
+
+        // The add-in's mail bridge hands the contacts of each mail Outlook sends or receives to the engine's mail
+        // listener (the people tab's Recent view listens to it); they are kept, and the view's query lists them.
+        [Fact]
+        public void ContactsOfTheMailOutlookSeesAreTheRecentContacts()
+        {
+            var listener = (MailListener)IServiceRegistry.instance.getGlobalService(ClassLiteral<IMailListener>.Value);
+            var heard = new Heard();
+            listener.addListener(heard);
+            var carol = new Contact("carol@corp.test", "Carol Fox", "Buyer", "Sales", null, null, "corp\\carol", null, null);
+            // A mail from carol after the engine's first launch.
+            carol.addActivity(DateTime.Now.AddMinutes(1), ActivityType.From);
+
+            listener.onMessage(MessageSourceType.Recieve, new IContact[] { carol });
+            Assert.True(heard.Events.TryTake(out Event stored, 30000));
+
+            Assert.Equal("Carol Fox", Assert.Single((IContact[])stored.getData()).getDisplayName());
+            var found = new Found();
+            service<MailProvider>().createRecentMailQuery().runQuery(null, found);
+            UserProfile2 profile = Assert.Single(found.Profiles, p => p.getEMail() == "carol@corp.test");
+            Assert.Equal("Buyer", profile.getJobTitle());
+            Assert.Equal(ActivityType.From, profile.getLastActivity().getActivityType());
+        }
+
+        private static IFeedItem item(int id, DateTime updated) =>
+            FeedItem.fromXml("<entry><Id>" + id + "</Id><Updated>" + updated.ToString("yyyy-MM-ddTHH:mm:ssZ") + "</Updated><Title>T" + id + "</Title></entry>");
+
+        // The activity feeds keep the items of a source for its user, read back newest first up to the maximum, and
+        // drop those older than the persistence period; the documents' activities are kept and counted per person.
+        [Fact]
+        public void FeedItemsAndDocumentActivitiesAreKeptAndPruned()
+        {
+            var feeds = service<INewsFeedRepository>();
+            string source = "Feed_" + Guid.NewGuid().ToString("N");
+            feeds.persistData(source, "corp\\ann", item(1, DateTime.UtcNow.AddDays(-40)), item(2, DateTime.UtcNow.AddDays(-1)), item(3, DateTime.UtcNow));
+            feeds.persistData(source, "corp\\ann", item(3, DateTime.UtcNow));
+
+            Assert.Equal(new[] { "3", "2" }, feeds.getFeedItems(source, "corp\\ann", 2).Select(i => i.getPropertyStringValue("Id")));
+            Assert.Empty(feeds.getFeedItems(source, "corp\\bob", 10));
+            java.util.Calendar cutoff = java.util.Calendar.getInstance();
+            cutoff.add(java.util.Calendar.DATE, -30);
+            feeds.deleteOldFeedItems(cutoff);
+            Assert.Equal(new[] { "3", "2" }, feeds.getFeedItems(source, "corp\\ann", 10).Select(i => i.getPropertyStringValue("Id")));
+
+            var activities = service<ActivitiesRepository>();
+            string site = "https://portal.test/" + Guid.NewGuid().ToString("N");
+            java.util.Date now = new java.util.Date();
+            activities.addActivities(
+                new PersistedDocumentActivity(0, "dan@corp.test", "corp\\dan", "Dan Ross", null, "fav", site + "/Docs/a.docx", "a.docx", 1, now),
+                new PersistedDocumentActivity(0, "dan@corp.test", "corp\\dan", "Dan Ross", null, "fav", site + "/Docs/b.docx", "b.docx", 2, now));
+
+            Assert.Equal(new[] { "a.docx", "b.docx" }, activities.getActivitiesByEmail("DAN@corp.test", site).Select(a => a.getDocName()).OrderBy(n => n));
+            Assert.Contains(activities.getDocumentsSuggestions(), c => c.getObvaroId() == "dan@corp.test" && c.getActivityCount() >= 2);
+        }
+
+        // A taxonomy field's term set read from the server is kept for its site (SPFieldInfoTaxonomy through the
+        // IViewItemPersister bridge) and read back from there the next time, in the same language only.
+        [Fact]
+        public void ATermSetIsKeptForItsSite()
+        {
+            IViewItemPersister store = BridgeContainer.GetBridge<IViewItemPersister>();
+            var termSet = new SPCustomTermSet("{" + Guid.NewGuid() + "}");
+            termSet.setName("Regions");
+            termSet.setServerTimeStanp(42);
+            var emea = (ICustomTermData)termSet.addTerm("Regions", Guid.NewGuid().ToString(), "EMEA", "EMEA", "Europe and Africa", true);
+            termSet.setOrder(emea, 1);
+
+            store.saveTerms(termSet, "https://portal.test/sites/a", "en-US");
+
+            var read = new SPCustomTermSet(termSet.getTermSetId());
+            Assert.True(store.readTerms(read, "https://portal.test/sites/a", "en-US"));
+            Assert.Equal("Regions", read.getName());
+            Assert.Equal(42L, read.getServerTimeStanp());
+            Assert.Equal("EMEA", Assert.Single(read.getTermsData()).getLabel());
+            Assert.False(store.readTerms(new SPCustomTermSet(termSet.getTermSetId()), "https://portal.test/sites/a", "de-DE"));
+        }
+    }
+}
