@@ -63,10 +63,11 @@ namespace com.daltedor.sharepoint.sidebar
         }
 
         /// <summary>
-        /// A licence past its expiry date: the check fails with the given message.
+        /// A licence past its expiry date: like getExpiredLicense, the check succeeds with the
+        /// expired flag set, and the message tells why enterprise content is off.
         /// </summary>
         public LicenseResults(int daysToExpire, string errorMessage, bool evaluation)
-            : this(daysToExpire, true, errorMessage, evaluation, false, false, "", 0)
+            : this(daysToExpire, true, errorMessage, evaluation, false, true, "", 0)
         {
         }
 

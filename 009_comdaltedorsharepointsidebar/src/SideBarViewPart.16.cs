@@ -365,11 +365,6 @@ namespace com.daltedor.sharepoint.sidebar
 			_peopleSelectionListener = listener;
 		}
 
-		public virtual IPeopleSelectionListener getPeopleSelectionListener()
-		{
-			return _peopleSelectionListener;
-		}
-
 		public virtual NavigationPanel getNavigationPanel()
 		{
 			return _searchControl;

@@ -170,7 +170,7 @@ namespace Daltedor.Harmony.AddIn
             return service3 != null ? service3.GetTargetLocation(user, key) : null;
         }
 
-        private static IAttachmentsService GetServiceByName(IEnumerable<IAttachmentsService> services, string moduleName)
+        internal static IAttachmentsService GetServiceByName(IEnumerable<IAttachmentsService> services, string moduleName)
         {
             return CultureUtils.NotEmpty(moduleName) ? services.FirstOrDefault(service => service.Module.HasShortName(moduleName)) : null;
         }

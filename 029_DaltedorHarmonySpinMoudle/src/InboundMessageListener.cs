@@ -414,7 +414,7 @@ namespace Daltedor.Harmony.SpinMoudle
                     // single ILocation.
                     if (!locationsByFolder.TryGetValue(rawLocation, out  location))
                     {
-                        location = locationsByFolder[rawLocation] = _dndSessions[id].GetServiceByName(_module.Name).CreateAttachmentsLocation(string.Empty, rawLocation);
+                        location = locationsByFolder[rawLocation] = Daltedor.Harmony.AddIn.AttachmentsLocations.GetServiceByName(_dndSessions[id].Services, _module.Name).CreateAttachmentsLocation(string.Empty, rawLocation);
                         Log.DebugFormat("InternalProcessItemsAfterDnDToObvaro addedLocation serLoc={0}, location={1}", rawLocation, location == null ? null : location.BreadCrumb);
                     }
                     // A new entry id takes precedence over the original. A repeated id keeps the

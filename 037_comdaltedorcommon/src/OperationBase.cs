@@ -138,8 +138,6 @@ namespace com.daltedor.common
             _handler = handler;
         }
 
-        public virtual OperationEventHandler getOperationHandler() => _handler;
-
         public virtual void removeOperationHandler(OperationEventHandler handler)
         {
             if (_handler == null || handler == null) return;

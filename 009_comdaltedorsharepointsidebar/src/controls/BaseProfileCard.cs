@@ -132,11 +132,6 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 		}
 
-		public virtual void removeBizcardListener(IBizcardListener listener)
-		{
-			_bizcardListeners.remove(listener);
-		}
-
 		/// <summary>The object actions use to raise card events.</summary>
 		public virtual BizcardDispatcher getBizcardDispatcher()
 		{

@@ -4,10 +4,16 @@ namespace com.daltedor.sharepoint.sidebar.controls
 	using BaseViewItem = com.daltedor.sharepoint.view.BaseViewItem;
 	using TableVisibleColumn = com.daltedor.sharepoint.view.TableVisibleColumn;
 	using ViewItem = com.daltedor.sharepoint.view.ViewItem;
+	using IMenuListener = org.eclipse.jface.action.IMenuListener;
 	using IMenuManager = org.eclipse.jface.action.IMenuManager;
+	using MenuManager = org.eclipse.jface.action.MenuManager;
 	using ISelectionChangedListener = org.eclipse.jface.viewers.ISelectionChangedListener;
 	using SelectionChangedEvent = org.eclipse.jface.viewers.SelectionChangedEvent;
+	using KeyAdapter = org.eclipse.swt.events.KeyAdapter;
 	using KeyEvent = org.eclipse.swt.events.KeyEvent;
+	using SWT = org.eclipse.swt.SWT;
+	using Event = org.eclipse.swt.widgets.Event;
+	using Listener = org.eclipse.swt.widgets.Listener;
 	using Composite = org.eclipse.swt.widgets.Composite;
 	using Control = org.eclipse.swt.widgets.Control;
 	using DisposeEvent = org.eclipse.swt.events.DisposeEvent;
@@ -53,10 +59,21 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		public abstract void refresh();
 
-		/// <summary>Builds the control and viewer inside parent.</summary>
+		/// <summary>
+		/// Builds the control and viewer inside parent; the control's selection, keys and context
+		/// menu are told to the explorer listeners.
+		/// </summary>
 		protected internal virtual void createControl(Composite parent)
 		{
 			createControlAndViewer(parent);
+			Control control = getControl();
+			ExplorerEventsListener events = new ExplorerEventsListener(this);
+			control.addListener(SWT.Selection, events);
+			control.addKeyListener(events);
+			MenuManager menuManager = new MenuManager();
+			menuManager.setRemoveAllWhenShown(true);
+			menuManager.addMenuListener(events);
+			control.setMenu(menuManager.createContextMenu(control));
 		}
 
 		/// <summary>Called once when the explorer is disposed.</summary>
@@ -164,6 +181,36 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			foreach (SharepointExplorerListener l in listeners())
 			{
 				l.menuAboutToShow(manager, items);
+			}
+		}
+
+		internal class ExplorerEventsListener : KeyAdapter, Listener, IMenuListener
+		{
+			private readonly SharepointExplorer _explorer;
+
+			internal ExplorerEventsListener(SharepointExplorer explorer)
+			{
+				_explorer = explorer;
+			}
+
+			public virtual void handleEvent(Event e)
+			{
+				_explorer.fireItemSelected(_explorer.getSelectedBaseItemsAsSet());
+			}
+
+			public override void keyPressed(KeyEvent e)
+			{
+				_explorer.fireKeyPressed(_explorer.getSelectedBaseItems(), e);
+			}
+
+			public override void keyReleased(KeyEvent e)
+			{
+				_explorer.fireKeyReleased(_explorer.getSelectedBaseItems(), e);
+			}
+
+			public virtual void menuAboutToShow(IMenuManager manager)
+			{
+				_explorer.fireMenuAboutToShow(manager, _explorer.getSelectedItems());
 			}
 		}
 

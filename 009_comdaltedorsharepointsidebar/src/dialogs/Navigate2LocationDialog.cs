@@ -203,6 +203,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 
 		/// <summary>
+		/// This dialog shows no path field (it has no top row), so there is no path to update.
+		/// </summary>
+		protected internal override void updatePath(BaseViewItem item)
+		{
+		}
+
+		/// <summary>
 		/// The dialog opens 25 pixels below the launching control's converted location. For
 		/// example, a display point of (100, 200) gives (100, 225).
 		/// </summary>

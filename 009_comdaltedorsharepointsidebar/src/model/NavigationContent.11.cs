@@ -52,11 +52,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 			return _navigationData.cloneFor(_model);
 		}
 
-		public static ViewItem[] toViewItemArray(java.util.ArrayList list)
-		{
-			return toArray(list);
-		}
-
 		/// <summary>
 		/// Trail from the site root down to the node.
 		/// </summary>

@@ -7,6 +7,8 @@ using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.taxonomy;
 using com.daltedor.sharepoint.view;
 using com.daltedor.common.patterns;
+using com.daltedor.sharepoint.sidebar.broadcast;
+using com.daltedor.sharepoint.sidebar.operations.broadcast;
 using java.util;
 using org.eclipse.swt.@internal;
 
@@ -41,6 +43,11 @@ namespace com.daltedor.sharepoint.sidebar.model
 		private bool _inDocumentsTab = true;
 
 		private bool _processingSelectionChanged;
+
+		static SidebarModel()
+		{
+			SidebarModelsManager.Dispatcher.addListener(new BroadcastExecutor());
+		}
 
 		/// <summary>
 		/// A model made with a parent (a dialog's view of the sidebar) starts at the parent's
@@ -319,12 +326,18 @@ namespace com.daltedor.sharepoint.sidebar.model
 		}
 
 		/// <summary>
-		/// Tells the listeners that the location shown changed.
+		/// Tells the listeners that the location shown changed; with notifyAll (a change the user
+		/// made) the navigation is also broadcast, and the other windows at the same place refresh
+		/// from it.
 		/// </summary>
 		public virtual void fireNavigationContextChanged(INavigationData data, bool notifyAll, NavigationContent.NavigationContextChangeReason reason)
 		{
 			_lastReason = reason;
 			navigationContextChanged(data, reason);
+			if (notifyAll)
+			{
+				SidebarModelsManager.onAfterNavigation(this, new BroadcastRefresh(data), new SameLocationCondition(data));
+			}
 		}
 
 		public virtual void navigationContextChanged(INavigationData data, NavigationContent.NavigationContextChangeReason reason)
@@ -334,12 +347,42 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 		public virtual void siteConfigurationSelectionChanged(ISiteConfiguration newSite, ISiteConfiguration oldSite)
 		{
-			getPublisher().siteConfigurationSelectionChanged(newSite, oldSite);
+			_processingSelectionChanged = true;
+			try
+			{
+				getPublisher().siteConfigurationSelectionChanged(newSite, oldSite);
+			}
+			finally
+			{
+				_processingSelectionChanged = false;
+			}
 		}
 
 		public virtual void visibleColumnsConfigurationChanged()
 		{
 			getPublisher().visibleColumnsConfigurationChanged();
+		}
+
+		/// <summary>
+		/// Runs a broadcast navigation operation on the models of the other windows it matches.
+		/// </summary>
+		internal class BroadcastExecutor : java.lang.Object, SidebarModelsManager.NavigationBroadcastListener
+		{
+			public virtual void onAfterNavigation(SidebarModel source, IBroadcastOperation operation, IOperationCondition condition)
+			{
+				SidebarModel[] models;
+				lock (_models)
+				{
+					models = (SidebarModel[])_models.values().toArray(new SidebarModel[0]);
+				}
+				foreach (SidebarModel model in models)
+				{
+					if (model != source && condition.match(model))
+					{
+						operation.execute(model);
+					}
+				}
+			}
 		}
 
 		/// <summary>

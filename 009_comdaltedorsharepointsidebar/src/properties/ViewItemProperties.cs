@@ -89,11 +89,6 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			return name == null ? null : (BasePropertyUIItem)_uiItems.get(name);
 		}
 
-		public virtual BasePropertyUIItem[] getUIItems()
-		{
-			return (BasePropertyUIItem[])_uiItems.values().toArray(new BasePropertyUIItem[0]);
-		}
-
 		public virtual object getPropertyValue(object name)
 		{
 			BasePropertyUIItem uiItem = getUIItem((string)name);

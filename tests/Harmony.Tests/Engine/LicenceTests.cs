@@ -58,5 +58,19 @@ namespace Harmony.Tests.Engine
             Assert.Equal(0, listener.Calls);
             Assert.Equal("true,30,true,false", EmbeddedEngine.Send("GETPRODUCTLICENSEINFORMATION"));
         }
+
+        // An enterprise licence past its date (what verifyEntLicense makes of it) keeps enterprise content in the
+        // embedded window for a grace of 30 days; an evaluation gets none, and the add-in is told it has expired.
+        [Fact]
+        public void AnExpiredLicence_KeepsEnterpriseContentOnlyWithinTheGracePeriod()
+        {
+            var verifier = new com.daltedor.sharepoint.sidebar.extensions.SidebarLicenseVerifer();
+            string expired = SideBarMessages.LicenseVerificationExpired;
+
+            Assert.True(verifier.enableEnterpriseContent(new LicenseResults(-29, expired, false)));
+            Assert.False(verifier.enableEnterpriseContent(new LicenseResults(-30, expired, false)));
+            Assert.False(verifier.enableEnterpriseContent(new LicenseResults(-1, expired, true)));
+            Assert.False(new LicenseResults(-1, expired, false).enableEnterpriseContent());
+        }
     }
 }
