@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             // is shown and its library has versioning enabled.
             if (isSingleItem() && getViewItems()[0].getLibrary().isTrue("library.schema.EnableVersioning"))
             {
-                return (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.hzk, new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzi).append("2").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzg).append("1").toString(), ListVisibleColumns.jsc, PropertiesFormModel.LayoutOptions.hzj));
+                return (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignRight, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("2").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.jsc, PropertiesFormModel.LayoutOptions.PanelEnd));
             }
             
             return a;

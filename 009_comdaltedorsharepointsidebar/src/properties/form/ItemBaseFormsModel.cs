@@ -36,9 +36,9 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
         {
             // Single-item footer layout: one block of three columns, each holding one or two of
             // these fields.
-            string[] a = JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.hzl, new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzi).append("3").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzg).append("1").toString(), ListVisibleColumns.jsa, new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzg).append("1").toString(), PropertiesFormModel.LayoutOptions.hzf, ListVisibleColumns.jsb, new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzg).append("1").toString(), ListVisibleColumns.jry, new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzg).append("1").toString(), PropertiesFormModel.LayoutOptions.hzf, ListVisibleColumns.jrz, PropertiesFormModel.LayoutOptions.hzj);
+            string[] a = JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignLeft, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("3").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.jsa, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), PropertiesFormModel.LayoutOptions.ValueOnly, ListVisibleColumns.jsb, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.jry, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), PropertiesFormModel.LayoutOptions.ValueOnly, ListVisibleColumns.jrz, PropertiesFormModel.LayoutOptions.PanelEnd);
             // A checked-out item gets a second block appended that shows jsd.
-            return item.isCheckedOut() ? (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.hzl, new StringBuilder().append(PropertiesFormModel.LayoutOptions.hzi).append("2").toString(), ListVisibleColumns.jsd, PropertiesFormModel.LayoutOptions.hzj)) : a;
+            return item.isCheckedOut() ? (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignLeft, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("2").toString(), ListVisibleColumns.jsd, PropertiesFormModel.LayoutOptions.PanelEnd)) : a;
         }
         
         protected internal const int HandledOperations = 9244;
@@ -294,7 +294,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             // The label entry appears only when the site supports compliance labels and the
             // configuration puts the label in the header; otherwise an empty array is returned.
             // Index 0 requires at least one item.
-            return !(getViewItems()[0].getSite().isTrue("site.SupportsComplianceLabels") && UploadConfiguration.RetentionLabelInHeader.isTrue()) ? new string[0] : JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.hzi, "_ComplianceTag", PropertiesFormModel.LayoutOptions.hzj);
+            return !(getViewItems()[0].getSite().isTrue("site.SupportsComplianceLabels") && UploadConfiguration.RetentionLabelInHeader.isTrue()) ? new string[0] : JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.PanelStart, "_ComplianceTag", PropertiesFormModel.LayoutOptions.PanelEnd);
         }
     }
 }

@@ -4,6 +4,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 	using JUIUtil = com.daltedor.common.JUIUtil;
 	using OperationBase = com.daltedor.common.OperationBase;
 	using ITab = com.daltedor.sharepoint.sidebar.tabs.ITab;
+	using TableVisibleColumn = com.daltedor.sharepoint.view.TableVisibleColumn;
 	using ViewItem = com.daltedor.sharepoint.view.ViewItem;
 	using Level = java.util.logging.Level;
 	using Logger = java.util.logging.Logger;
@@ -24,9 +25,13 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 	/// <summary>
 	/// The full properties form of one or more items. The model says what the header, body and
 	/// footer hold: field names get a label and the field's value (an editor when the mode and
-	/// the field allow editing), "--StringKey--" / "--StringValue--" entries are shown as text,
-	/// and "--PanelStart--" / "--PanelEnd--" group entries; other layout marks are not drawn. The
-	/// model's actions become the buttons at the bottom.
+	/// the field allow editing), "--ListVisibleColumn--" names a list column shown with the
+	/// item's value, "--StringKey--" / "--StringValue--" entries are shown as text, and
+	/// "--PanelStart--N" / "--PanelEnd--" group entries in N cells a row (all in one row without
+	/// N). The other marks shape what follows them: the next panel (AlignLeft, AlignRight,
+	/// PanelBottomMargin), the current panel (UserNoticeBackground, AccessibleName) or the next
+	/// entry (ValueOnly, MaxValueLines, NoWrap). The model's actions become the buttons at the
+	/// bottom.
 	/// </summary>
 	public class PropertiesForm : Composite, PropertiesFormModel.View, ITab, IUIWidgetsHandler
 	{
@@ -125,8 +130,13 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 		private static Composite createEntriesPanel(Composite parent)
 		{
+			return createEntriesPanel(parent, 2);
+		}
+
+		private static Composite createEntriesPanel(Composite parent, int columns)
+		{
 			Composite panel = new Composite(parent, SWT.NONE);
-			GridLayout layout = new GridLayout(2, false);
+			GridLayout layout = new GridLayout(columns, false);
 			layout.marginWidth = 0;
 			layout.marginHeight = 0;
 			panel.setLayout(layout);
@@ -141,6 +151,12 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				return;
 			}
 			Composite panel = parent;
+			bool oneRow = false;
+			int panelAlign = SWT.FILL;
+			int panelBottomMargin = 0;
+			bool valueOnly = false;
+			bool noWrap = false;
+			int maxLines = 0;
 			foreach (string entry in entries)
 			{
 				if (JTextUtil.IsNullOrEmpty(entry))
@@ -148,55 +164,139 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 					continue;
 				}
 				PropertiesFormModel.LayoutOptions option = PropertiesFormModel.LayoutOptions.parse(entry);
-				if (option == null)
+				if (option == null || option == PropertiesFormModel.LayoutOptions.ListVisibleColumn || option == PropertiesFormModel.LayoutOptions.StringKey || option == PropertiesFormModel.LayoutOptions.StringValue)
 				{
-					renderField(panel, entry);
+					Control[] cells = option == null ? renderField(panel, entry, valueOnly) : option == PropertiesFormModel.LayoutOptions.ListVisibleColumn ? renderColumn(panel, option.getValue(entry), valueOnly) : new Control[] { createText(panel, option.getValue(entry), option == PropertiesFormModel.LayoutOptions.StringValue) };
+					limitValue(cells, noWrap, maxLines);
+					valueOnly = noWrap = false;
+					maxLines = 0;
 				}
 				else if (option == PropertiesFormModel.LayoutOptions.PanelStart)
 				{
-					panel = createEntriesPanel(parent);
+					int columns = option.getValue(entry, 0);
+					oneRow = columns <= 0;
+					panel = createEntriesPanel(parent, oneRow ? 1 : columns);
+					panel.setLayoutData(new GridData(panelAlign, SWT.BEGINNING, panelAlign == SWT.FILL, false));
+					((GridLayout)panel.getLayout()).marginBottom = panelBottomMargin;
+					panelAlign = SWT.FILL;
+					panelBottomMargin = 0;
 				}
 				else if (option == PropertiesFormModel.LayoutOptions.PanelEnd)
 				{
+					if (oneRow)
+					{
+						((GridLayout)panel.getLayout()).numColumns = System.Math.Max(panel.getChildren().Length, 1);
+					}
 					panel = parent;
+					oneRow = false;
 				}
-				else if (option == PropertiesFormModel.LayoutOptions.StringKey || option == PropertiesFormModel.LayoutOptions.StringValue)
+				else if (option == PropertiesFormModel.LayoutOptions.AlignLeft || option == PropertiesFormModel.LayoutOptions.AlignRight)
 				{
-					Label text = new Label(panel, SWT.WRAP);
-					text.setText(option.getValue(entry));
-					GridData data = new GridData(SWT.FILL, SWT.BEGINNING, option == PropertiesFormModel.LayoutOptions.StringValue, false);
-					text.setLayoutData(data);
+					panelAlign = option == PropertiesFormModel.LayoutOptions.AlignLeft ? SWT.BEGINNING : SWT.END;
+				}
+				else if (option == PropertiesFormModel.LayoutOptions.PanelBottomMargin)
+				{
+					panelBottomMargin = JUIUtil.scale(option.getValue(entry, 8));
+				}
+				else if (option == PropertiesFormModel.LayoutOptions.UserNoticeBackground)
+				{
+					panel.setBackground(com.daltedor.common.FabricColors.YellowHighlight.getColor());
+				}
+				else if (option == PropertiesFormModel.LayoutOptions.AccessibleName)
+				{
+					panel.getAccessible().addAccessibleListener(new PanelAccessibleListener(option.getValue(entry)));
+				}
+				else if (option == PropertiesFormModel.LayoutOptions.ValueOnly)
+				{
+					valueOnly = true;
+				}
+				else if (option == PropertiesFormModel.LayoutOptions.NoWrap)
+				{
+					noWrap = true;
+				}
+				else if (option == PropertiesFormModel.LayoutOptions.MaxValueLines)
+				{
+					maxLines = option.getValue(entry, 1);
 				}
 			}
 		}
 
-		private void renderField(Composite panel, string fieldName)
+		private static Label createText(Composite panel, string text, bool grab)
+		{
+			Label label = new Label(panel, SWT.WRAP);
+			label.setText(text);
+			label.setLayoutData(new GridData(SWT.FILL, SWT.BEGINNING, grab, false));
+			return label;
+		}
+
+		/// <summary>The value cell (the last one) keeps to one line, or to maxLines lines.</summary>
+		private void limitValue(Control[] cells, bool noWrap, int maxLines)
+		{
+			if (cells.Length == 0 || !(cells[cells.Length - 1].getLayoutData() is GridData))
+			{
+				return;
+			}
+			GridData data = (GridData)cells[cells.Length - 1].getLayoutData();
+			if (noWrap)
+			{
+				data.grabExcessHorizontalSpace = false;
+				data.horizontalAlignment = SWT.BEGINNING;
+			}
+			if (maxLines > 0)
+			{
+				data.heightHint = maxLines * JUIUtil.getTextHeight(cells[cells.Length - 1]);
+			}
+		}
+
+		/// <summary>A list column (Name, Created, Modified ...) with the single item's value.</summary>
+		private Control[] renderColumn(Composite panel, string columnName, bool valueOnly)
+		{
+			ViewItem[] items = getViewItems();
+			TableVisibleColumn column = new TableVisibleColumn(columnName);
+			string value = items.Length == 1 ? items[0].getValueForColumn(column) : "";
+			if (valueOnly)
+			{
+				return new Control[] { createText(panel, value, true) };
+			}
+			Label key = createText(panel, column.getDisplayName(), false);
+			return new Control[] { key, createText(panel, value, true) };
+		}
+
+		private Control[] renderField(Composite panel, string fieldName, bool valueOnly)
 		{
 			MultiViewItemsProperties props = _model.getItemProps();
 			FieldPropertyDescriptor desc = props == null ? null : props.get(fieldName);
 			if (desc == null)
 			{
-				return;
+				return new Control[0];
 			}
-			Label key = new Label(panel, SWT.NONE);
-			key.setText(desc.getDisplayName() + (desc.getDefinition().isRequired() && !_model.getMode().isReadOnly() ? " *" : ""));
-			key.setLayoutData(new GridData(SWT.BEGINNING, SWT.BEGINNING, false, false));
+			Label key = null;
+			if (!valueOnly)
+			{
+				key = new Label(panel, SWT.NONE);
+				key.setText(desc.getDisplayName() + (desc.getDefinition().isRequired() && !_model.getMode().isReadOnly() ? " *" : ""));
+				key.setLayoutData(new GridData(SWT.BEGINNING, SWT.BEGINNING, false, false));
+			}
 			object value = props.getPropertyValue(fieldName);
+			Control valueControl = null;
 			if (!_model.getMode().isReadOnly() && desc.isEditable())
 			{
 				CellEditor editor = desc.createPropertyEditor(panel);
 				if (editor != null && editor.getControl() != null)
 				{
 					editor.setValue(value);
-					editor.getControl().setLayoutData(new GridData(SWT.FILL, SWT.BEGINNING, true, false));
 					editor.addListener(new EditorListener(this, desc, editor));
 					editor.activate();
 					_editors.add(new object[] { desc, editor });
-					return;
+					valueControl = editor.getControl();
 				}
 			}
-			Control valueControl = desc.createValueControl(panel, value, this);
+			if (valueControl == null)
+			{
+				valueControl = desc.createValueControl(panel, value, this);
+			}
 			valueControl.setLayoutData(new GridData(SWT.FILL, SWT.BEGINNING, true, false));
+			return key == null ? new Control[] { valueControl } : new Control[] { key, valueControl };
 		}
 
 		private void createButtons()
@@ -458,6 +558,21 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			public virtual void handleEvent(org.eclipse.swt.widgets.Event e)
 			{
 				_form.updateScrollSize();
+			}
+		}
+
+		internal class PanelAccessibleListener : org.eclipse.swt.accessibility.AccessibleAdapter
+		{
+			private readonly string _name;
+
+			internal PanelAccessibleListener(string name)
+			{
+				_name = name;
+			}
+
+			public override void getName(org.eclipse.swt.accessibility.AccessibleEvent e)
+			{
+				e.result = _name;
 			}
 		}
 

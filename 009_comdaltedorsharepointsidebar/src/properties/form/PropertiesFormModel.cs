@@ -111,21 +111,6 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             public static readonly LayoutOptions ListVisibleColumn = new LayoutOptions("ListVisibleColumn", 16);
             public static readonly LayoutOptions NoWrap = new LayoutOptions("NoWrap", 17);
             public static readonly LayoutOptions UserNoticeBackground = new LayoutOptions("UserNoticeBackground", 18);
-            // The models' names for the panel marks (hzi with its column count, hzj) and the
-            // key and value texts (hzc, hzb), which the form renders.
-            public static LayoutOptions hzb => StringValue;
-            public static LayoutOptions hzc => StringKey;
-            public static LayoutOptions hzi => PanelStart;
-            public static LayoutOptions hzj => PanelEnd;
-            public static readonly LayoutOptions hzf = new LayoutOptions("hzf", 19);
-            public static readonly LayoutOptions hzg = new LayoutOptions("hzg", 20);
-            public static readonly LayoutOptions hzh = new LayoutOptions("hzh", 21);
-            public static readonly LayoutOptions hzk = new LayoutOptions("hzk", 22);
-            public static readonly LayoutOptions hzl = new LayoutOptions("hzl", 23);
-            public static readonly LayoutOptions hzo = new LayoutOptions("hzo", 24);
-            public static readonly LayoutOptions hzp = new LayoutOptions("hzp", 25);
-            public static readonly LayoutOptions hzq = new LayoutOptions("hzq", 26);
-            public static readonly LayoutOptions hzr = new LayoutOptions("hzr", 27);
 
             /// <summary>
             /// The order here matches the ordinals given above; valueOf scans this array, so a new
@@ -135,8 +120,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             {
                 LargerFont, ItalicFont, StringValue, StringKey, FormatStart, FormatEnd, ValueOnly, MaxValueLines,
                 PanelBottomMargin, PanelStart, PanelEnd, AlignRight, AlignLeft, AlignTop, AlignBottom,
-                AccessibleName, ListVisibleColumn, NoWrap, UserNoticeBackground,
-                hzf, hzg, hzh, hzk, hzl, hzo, hzp, hzq, hzr
+                AccessibleName, ListVisibleColumn, NoWrap, UserNoticeBackground
             };
 
             private const string Mark = "--";

@@ -56,13 +56,13 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				// JTextUtil.formatSize.
 				return (string[])JColl.addAll(getHeaderComplianceLabelEntry(), JTextUtil.toStringArray(new object[7]
 				{
-					PropertiesFormModel.LayoutOptions.hzk,
-					PropertiesFormModel.LayoutOptions.hzi,
+					PropertiesFormModel.LayoutOptions.AlignRight,
+					PropertiesFormModel.LayoutOptions.PanelStart,
 					ListVisibleColumns.jsc,
-					PropertiesFormModel.LayoutOptions.hzc + "  ",
-					PropertiesFormModel.LayoutOptions.hzc + PropertyMessages.SizeFieldKeyName,
-					PropertiesFormModel.LayoutOptions.hzb + JTextUtil.formatSize(((DocumentItem)viewItem).getSize()),
-					PropertiesFormModel.LayoutOptions.hzj
+					PropertiesFormModel.LayoutOptions.StringKey + "  ",
+					PropertiesFormModel.LayoutOptions.StringKey + PropertyMessages.SizeFieldKeyName,
+					PropertiesFormModel.LayoutOptions.StringValue + JTextUtil.formatSize(((DocumentItem)viewItem).getSize()),
+					PropertiesFormModel.LayoutOptions.PanelEnd
 				}));
 			}
 			return base.getHeaderEntries();
@@ -186,10 +186,10 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				string[] headerEntries = base.getHeaderEntries();
 				return (string[])JColl.addAll(headerEntries, JTextUtil.toStringArray(new object[4]
 				{
-					PropertiesFormModel.LayoutOptions.hzh,
-					PropertiesFormModel.LayoutOptions.hzi,
-					PropertiesFormModel.LayoutOptions.hzb + PropertyMessages.NoPropertiesWarning0,
-					PropertiesFormModel.LayoutOptions.hzj
+					PropertiesFormModel.LayoutOptions.PanelBottomMargin,
+					PropertiesFormModel.LayoutOptions.PanelStart,
+					PropertiesFormModel.LayoutOptions.StringValue + PropertyMessages.NoPropertiesWarning0,
+					PropertiesFormModel.LayoutOptions.PanelEnd
 				}));
 			}
 
@@ -201,7 +201,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				// before any body entries are returned.
 				_ = getViewItems()[0];
 				// Without metadata the body shows only the Name field.
-				return JTextUtil.toStringArray(new object[1] { PropertiesFormModel.LayoutOptions.hzp + "Name" });
+				return JTextUtil.toStringArray(new object[1] { PropertiesFormModel.LayoutOptions.ListVisibleColumn + "Name" });
 			}
 
 			[LineNumberTable(new byte[]
@@ -218,25 +218,25 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				{
 					return JTextUtil.toStringArray(new object[6]
 					{
-						PropertiesFormModel.LayoutOptions.hzl,
-						PropertiesFormModel.LayoutOptions.hzi + "2",
-						PropertiesFormModel.LayoutOptions.hzg + "1",
-						PropertiesFormModel.LayoutOptions.hzq,
-						PropertiesFormModel.LayoutOptions.hzp + "Modified",
-						PropertiesFormModel.LayoutOptions.hzj
+						PropertiesFormModel.LayoutOptions.AlignLeft,
+						PropertiesFormModel.LayoutOptions.PanelStart + "2",
+						PropertiesFormModel.LayoutOptions.MaxValueLines + "1",
+						PropertiesFormModel.LayoutOptions.NoWrap,
+						PropertiesFormModel.LayoutOptions.ListVisibleColumn + "Modified",
+						PropertiesFormModel.LayoutOptions.PanelEnd
 					});
 				}
 				return JTextUtil.toStringArray(new object[9]
 				{
-					PropertiesFormModel.LayoutOptions.hzl,
-					PropertiesFormModel.LayoutOptions.hzi + "2",
-					PropertiesFormModel.LayoutOptions.hzg + "1",
-					PropertiesFormModel.LayoutOptions.hzq,
-					PropertiesFormModel.LayoutOptions.hzp + "Created",
-					PropertiesFormModel.LayoutOptions.hzg + "1",
-					PropertiesFormModel.LayoutOptions.hzq,
-					PropertiesFormModel.LayoutOptions.hzp + "Modified",
-					PropertiesFormModel.LayoutOptions.hzj
+					PropertiesFormModel.LayoutOptions.AlignLeft,
+					PropertiesFormModel.LayoutOptions.PanelStart + "2",
+					PropertiesFormModel.LayoutOptions.MaxValueLines + "1",
+					PropertiesFormModel.LayoutOptions.NoWrap,
+					PropertiesFormModel.LayoutOptions.ListVisibleColumn + "Created",
+					PropertiesFormModel.LayoutOptions.MaxValueLines + "1",
+					PropertiesFormModel.LayoutOptions.NoWrap,
+					PropertiesFormModel.LayoutOptions.ListVisibleColumn + "Modified",
+					PropertiesFormModel.LayoutOptions.PanelEnd
 				});
 			}
 		}

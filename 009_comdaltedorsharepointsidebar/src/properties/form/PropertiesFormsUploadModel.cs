@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			// only when there is a message to show.
 			if (com.daltedor.common.JTextUtil.notEmpty(uploadMessage))
 			{
-				return (string[]) com.daltedor.common.collections.JColl.addAll(com.daltedor.common.JTextUtil.toStringArray(new object[] { PropertiesFormModel.LayoutOptions.hzh, PropertiesFormModel.LayoutOptions.hzi, PropertiesFormModel.LayoutOptions.hzr, PropertiesFormModel.LayoutOptions.hzo + PropertyMessages.RequiredInfo, PropertiesFormModel.LayoutOptions.hzb + uploadMessage, PropertiesFormModel.LayoutOptions.hzj }), baseHeaderEntries);
+				return (string[]) com.daltedor.common.collections.JColl.addAll(com.daltedor.common.JTextUtil.toStringArray(new object[] { PropertiesFormModel.LayoutOptions.PanelBottomMargin, PropertiesFormModel.LayoutOptions.PanelStart, PropertiesFormModel.LayoutOptions.UserNoticeBackground, PropertiesFormModel.LayoutOptions.AccessibleName + PropertyMessages.RequiredInfo, PropertiesFormModel.LayoutOptions.StringValue + uploadMessage, PropertiesFormModel.LayoutOptions.PanelEnd }), baseHeaderEntries);
 			}
 			
 			return baseHeaderEntries;
