@@ -1,4 +1,4 @@
-// Stand-in for Mixpanel.IMixpanelClient (the Mixpanel analytics client library); accepts the calls and sends nothing.
+// Stand-in for Mixpanel.IMixpanelClient (the Mixpanel analytics client library): what the project calls on the client.
 namespace Mixpanel
 {
     public interface IMixpanelClient
