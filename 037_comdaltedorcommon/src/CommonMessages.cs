@@ -34,6 +34,9 @@ namespace com.daltedor.common
         public static string CanceledByUser;
         public static string ClientTimeout;
         public static string OkToAll;
+        public static string Continue;
+        public static string SkipAll;
+        public static string Send;
         public static string OpenNoApplication;
         public static string Copy;
         public static string ServerError;

@@ -388,7 +388,7 @@ namespace com.daltedor.common
 		public static string[] _doNotAskAgainWarning => JUIUtil._yesNoLabels;
 		public static string[] __n6f8e3c3847e01dbd9c1f5642 => JUIUtil._buttonLabels6;
 		/// <summary>Continue / Back / Cancel, for questions that can send the user back to a form.</summary>
-		public static string[] LABELS_CONTINUE_BACK_CANCEL { get; } = new[] { "&Continue", "< &Back", org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL };
+		public static string[] LABELS_CONTINUE_BACK_CANCEL { [HideFromJava] get => JUIUtil._continueBackCancelLabels; }
 		public static string[] YES_NO_BUTTON_LABELS => JUIUtil._yesNoLabels;
 		public static string[] YES_NO_CANCEL_BUTTON_LABELS => JUIUtil._yesNoCancelLabels;
 		// Button sets placed after check boxes: Ok (0) / Cancel, and Ok (0) / Skip (1) / Cancel.
@@ -410,9 +410,9 @@ namespace com.daltedor.common
 		public static string[] __n3a15ef479c70815e9ccd3b8f => JUIUtil._buttonLabels5;
 		// A failed attachment upload: skip all the failed ones without asking again (0), skip this one (1), cancel (2);
 		// on the last attachment: go on (0), cancel (1), where going on while sending sends the mail.
-		public static string[] ATTACHMENT_RETRY_CANCEL_BUTTONS { get; } = new[] { "Skip &All", "&Skip", org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL };
-		public static string[] ATTACHMENT_RETRY_CANCEL_SKIP_BUTTONS { get; } = new[] { "&Continue", org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL };
-		public static string[] ATTACHMENT_RETRY_CANCEL_SKIP_SEND_BUTTONS { get; } = new[] { "&Send", org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL };
+		public static string[] ATTACHMENT_RETRY_CANCEL_BUTTONS { [HideFromJava] get => JUIUtil._skipAllSkipCancelLabels; }
+		public static string[] ATTACHMENT_RETRY_CANCEL_SKIP_BUTTONS { [HideFromJava] get => JUIUtil._continueCancelLabels; }
+		public static string[] ATTACHMENT_RETRY_CANCEL_SKIP_SEND_BUTTONS { [HideFromJava] get => JUIUtil._sendCancelLabels; }
 
 		/// <summary>setBackroundRecurse with the foreground colours left as they are.</summary>
 		public static bool setBackroundRecurse(global::org.eclipse.swt.widgets.Composite control, global::org.eclipse.swt.graphics.Color bgColor)

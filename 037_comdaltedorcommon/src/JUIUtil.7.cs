@@ -24,20 +24,28 @@ namespace com.daltedor.common
         {
             Log = java.util.logging.Logger.getLogger("com.daltedor.common.JUIUtil");
             _internalFlag = System.IntPtr.Size == 4;
-            string ok = IDialogConstants.OK_LABEL, cancel = IDialogConstants.CANCEL_LABEL, skip = "&Skip"; // JFace's skip label
-            string yes = IDialogConstants.YES_LABEL, no = IDialogConstants.NO_LABEL, yesToAll = IDialogConstants.YES_TO_ALL_LABEL;
+            string ok = IDialogConstants.OK_LABEL;
+            string cancel = IDialogConstants.CANCEL_LABEL;
+            string skip = IDialogConstants.SKIP_LABEL;
+            string yes = IDialogConstants.YES_LABEL;
+            string no = IDialogConstants.NO_LABEL;
+            string yesToAll = IDialogConstants.YES_TO_ALL_LABEL;
             string okToAll = CommonMessages.OkToAll;
             // The orders follow the YesToAll/Yes/No/Cancel constants and the properties in JUIUtil.4.
-            _yesNoLabels = new[] { yes, no };
-            _buttonLabels2 = new[] { yesToAll, yes, no };
-            _buttonLabels3 = new[] { yesToAll, yes, no, cancel };
-            _yesNoCancelLabels = new[] { yes, no, cancel };
-            _buttonLabels5 = new[] { ok };
-            _buttonLabels6 = new[] { ok, cancel };
-            _buttonLabels7 = new[] { ok, okToAll, cancel };
-            _buttonLabels8 = new[] { ok, skip };
-            _buttonLabels9 = new[] { ok, skip, cancel };
-            _buttonLabels10 = new[] { ok, okToAll, skip, cancel };
+            _yesNoLabels = new string[] { yes, no };
+            _buttonLabels2 = new string[] { yesToAll, yes, no };
+            _buttonLabels3 = new string[] { yesToAll, yes, no, cancel };
+            _yesNoCancelLabels = new string[] { yes, no, cancel };
+            _buttonLabels5 = new string[] { ok };
+            _buttonLabels6 = new string[] { ok, cancel };
+            _buttonLabels7 = new string[] { ok, okToAll, cancel };
+            _buttonLabels8 = new string[] { ok, skip };
+            _buttonLabels9 = new string[] { ok, skip, cancel };
+            _buttonLabels10 = new string[] { ok, okToAll, skip, cancel };
+            _continueBackCancelLabels = new string[] { CommonMessages.Continue, IDialogConstants.BACK_LABEL, cancel };
+            _skipAllSkipCancelLabels = new string[] { CommonMessages.SkipAll, skip, cancel };
+            _continueCancelLabels = new string[] { CommonMessages.Continue, cancel };
+            _sendCancelLabels = new string[] { CommonMessages.Send, cancel };
             _activeContexts = new java.util.HashMap();
             _fontCache = new java.util.HashMap();
             _scaleFactorLock = new object();
@@ -51,12 +59,17 @@ namespace com.daltedor.common
         /// <summary>Sets the CSS class of the widget (and, with recursive, of all the controls inside it).</summary>
         public static void setCssClassName(Widget w, string cssClass, bool recursive)
         {
-            if (w == null || w.isDisposed()) return;
-            w.setData(CssClassKey, cssClass);
-            if (recursive && w is Composite composite)
+            if (w == null || w.isDisposed())
             {
-                foreach (Control child in composite.getChildren())
+                return;
+            }
+            w.setData(CssClassKey, cssClass);
+            if (recursive && w is Composite)
+            {
+                foreach (Control child in ((Composite)w).getChildren())
+                {
                     setCssClassName(child, cssClass, true);
+                }
             }
         }
 
@@ -101,7 +114,7 @@ namespace com.daltedor.common
 
         public static InputDialog getInputDialog(string title, string message, Shell parent, string initialValue)
         {
-            return new InputDialog(parent ?? getActiveShell(), title, message, initialValue, null);
+            return new InputDialog(parent != null ? parent : getActiveShell(), title, message, initialValue, null);
         }
 
         /// <summary>Where a dialog of the given size is centred over the shell's parent (or the screen), kept on the screen.</summary>
@@ -109,7 +122,7 @@ namespace com.daltedor.common
         {
             Display display = shell != null ? shell.getDisplay() : Display.getDefault();
             Rectangle screen = display.getPrimaryMonitor().getClientArea();
-            Composite parent = shell?.getParent();
+            Composite parent = shell != null ? shell.getParent() : null;
             Rectangle over = parent != null && !parent.isDisposed() ? parent.getShell().getBounds() : screen;
             int x = over.x + (over.width - dialogSize.x) / 2;
             int y = over.y + (over.height - dialogSize.y) / 2;
@@ -193,7 +206,10 @@ namespace com.daltedor.common
             }
             finally
             {
-                if (!c.isDisposed()) c.setRedraw(true);
+                if (!c.isDisposed())
+                {
+                    c.setRedraw(true);
+                }
             }
         }
 
@@ -218,21 +234,27 @@ namespace com.daltedor.common
         /// <summary>Shows or hides the control and leaves it out of its grid/row layout while hidden; returns whether it changed.</summary>
         public static bool setVisibleAndExclude(Control ctl, bool visible, bool layoutParent)
         {
-            if (ctl == null || ctl.isDisposed()) return false;
+            if (ctl == null || ctl.isDisposed())
+            {
+                return false;
+            }
             object data = ctl.getLayoutData();
             bool changed = ctl.getVisible() != visible;
-            if (data is GridData grid)
+            if (data is GridData)
             {
-                changed |= grid.exclude == visible;
-                grid.exclude = !visible;
+                changed |= ((GridData)data).exclude == visible;
+                ((GridData)data).exclude = !visible;
             }
-            else if (data is RowData row)
+            else if (data is RowData)
             {
-                changed |= row.exclude == visible;
-                row.exclude = !visible;
+                changed |= ((RowData)data).exclude == visible;
+                ((RowData)data).exclude = !visible;
             }
             ctl.setVisible(visible);
-            if (changed && layoutParent && ctl.getParent() != null) ctl.getParent().layout(true);
+            if (changed && layoutParent && ctl.getParent() != null)
+            {
+                ctl.getParent().layout(true);
+            }
             return changed;
         }
 
@@ -244,7 +266,10 @@ namespace com.daltedor.common
                 int bits = OS.GetWindowLong(c.handle, OS.GWL_STYLE);
                 OS.SetWindowLong(c.handle, OS.GWL_STYLE, enable ? bits | OS.WS_TABSTOP : bits & ~OS.WS_TABSTOP);
             }
-            if (enable) c.addTraverseListener(new TabTraverseListener());
+            if (enable)
+            {
+                c.addTraverseListener(new TabTraverseListener());
+            }
             return c;
         }
 
@@ -252,7 +277,10 @@ namespace com.daltedor.common
         {
             public virtual void keyTraversed(TraverseEvent e)
             {
-                if (e.detail == SWT.TRAVERSE_TAB_NEXT || e.detail == SWT.TRAVERSE_TAB_PREVIOUS) e.doit = true;
+                if (e.detail == SWT.TRAVERSE_TAB_NEXT || e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
+                {
+                    e.doit = true;
+                }
             }
         }
 
@@ -270,20 +298,29 @@ namespace com.daltedor.common
         public static void runAsyncExecs()
         {
             Display display = Display.getDefault();
-            if (display == null || display.isDisposed()) return;
+            if (display == null || display.isDisposed())
+            {
+                return;
+            }
             bool[] done = new bool[1];
             display.asyncExec(new di(done));
             if (display.getThread() == java.lang.Thread.currentThread())
             {
                 while (!done[0] && !display.isDisposed())
                 {
-                    if (!display.readAndDispatch()) display.sleep();
+                    if (!display.readAndDispatch())
+                    {
+                        display.sleep();
+                    }
                 }
                 return;
             }
             lock (done)
             {
-                while (!done[0]) System.Threading.Monitor.Wait(done);
+                while (!done[0])
+                {
+                    System.Threading.Monitor.Wait(done);
+                }
             }
         }
     }

@@ -597,6 +597,14 @@ namespace com.daltedor.common
 
 		internal static string[] _buttonLabels10;
 
+		internal static string[] _continueBackCancelLabels;
+
+		internal static string[] _skipAllSkipCancelLabels;
+
+		internal static string[] _continueCancelLabels;
+
+		internal static string[] _sendCancelLabels;
+
 		private static int SPIN_EMBEDDED_PROPERTY;
 
 		private static int OutlookModalAtom;

@@ -37,7 +37,7 @@ namespace com.daltedor.common
 
         protected OperationBase(string name)
         {
-            _name = name ?? "";
+            _name = name != null ? name : "";
             _ownerJob = new OperationJob(this, _name);
         }
 
@@ -76,29 +76,50 @@ namespace com.daltedor.common
             return null;
         }
 
-        public virtual string getName() => _name;
+        public virtual string getName()
+        {
+            return _name;
+        }
 
         /// <summary>Renames the step (and its job, whose name the progress UI shows).</summary>
         public virtual void setName(string name)
         {
-            _name = name ?? "";
+            _name = name != null ? name : "";
             _ownerJob.setName(_name);
         }
 
-        public virtual IProgressMonitor getMonitor() => _monitor;
+        public virtual IProgressMonitor getMonitor()
+        {
+            return _monitor;
+        }
 
-        public virtual org.eclipse.core.runtime.jobs.Job getOwnerJob() => _ownerJob;
+        public virtual org.eclipse.core.runtime.jobs.Job getOwnerJob()
+        {
+            return _ownerJob;
+        }
 
-        public virtual OperationBase getPrevOperation() => _prevOperation;
+        public virtual OperationBase getPrevOperation()
+        {
+            return _prevOperation;
+        }
 
         /// <summary>The step chosen to follow this one (set once this one has run).</summary>
-        public virtual OperationBase getNextOperation() => _nextOperation;
+        public virtual OperationBase getNextOperation()
+        {
+            return _nextOperation;
+        }
 
         /// <summary>False when the step failed, was canceled or had an error marked by setErrorOccurred.</summary>
-        public virtual bool isSuccess() => _success && !_errorOccurred;
+        public virtual bool isSuccess()
+        {
+            return _success && !_errorOccurred;
+        }
 
         /// <summary>True when the step failed or had an error marked by setErrorOccurred (a cancel is no error).</summary>
-        public virtual bool hasErrorOccurred() => _errorOccurred;
+        public virtual bool hasErrorOccurred()
+        {
+            return _errorOccurred;
+        }
 
         /// <summary>Marks the step as failed although it ran to its end (e.g. an item failed and the user went on).</summary>
         protected internal virtual void setErrorOccurred()
@@ -121,26 +142,44 @@ namespace com.daltedor.common
         /// <summary>Cancels the step: its monitor is marked canceled and its job is canceled.</summary>
         public virtual void cancel()
         {
-            if (_monitor != null) _monitor.setCanceled(true);
+            if (_monitor != null)
+            {
+                _monitor.setCanceled(true);
+            }
             _ownerJob.cancel();
         }
 
-        public virtual bool isCanceled() => _canceled;
+        public virtual bool isCanceled()
+        {
+            return _canceled;
+        }
 
         /// <summary>True once the whole chain this step belongs to has run (whatever its outcome).</summary>
-        public virtual bool isFinished() => _finished;
+        public virtual bool isFinished()
+        {
+            return _finished;
+        }
 
         /// <summary>Puts the handler in front of the handler chain.</summary>
         public virtual void setOperationHandler(OperationEventHandler handler)
         {
-            if (handler == null || handler == _handler) return;
-            if (handler.getNext() == null) handler.setNext(_handler);
+            if (handler == null || handler == _handler)
+            {
+                return;
+            }
+            if (handler.getNext() == null)
+            {
+                handler.setNext(_handler);
+            }
             _handler = handler;
         }
 
         public virtual void removeOperationHandler(OperationEventHandler handler)
         {
-            if (_handler == null || handler == null) return;
+            if (_handler == null || handler == null)
+            {
+                return;
+            }
             if (_handler == handler)
             {
                 _handler = handler.getNext();
@@ -167,7 +206,10 @@ namespace com.daltedor.common
         /// </summary>
         public virtual bool start(ExecuteMode mode)
         {
-            if (!runOnStart(this)) return false;
+            if (!runOnStart(this))
+            {
+                return false;
+            }
             if (mode == ExecuteMode.Sync)
             {
                 _ownerJob.run(new NullProgressMonitor());
@@ -181,7 +223,10 @@ namespace com.daltedor.common
         /// <summary>Tells the handlers the operation starts, then asks its onStart.</summary>
         public static bool runOnStart(OperationBase op)
         {
-            if (op._handler != null) op._handler.onStart(op);
+            if (op._handler != null)
+            {
+                op._handler.onStart(op);
+            }
             return op.onStart();
         }
 
@@ -193,7 +238,10 @@ namespace com.daltedor.common
         /// <summary>Throws OperationCanceledException when the monitor was canceled.</summary>
         public static void testCanceled(IProgressMonitor monitor)
         {
-            if (monitor != null && monitor.isCanceled()) throw new OperationCanceledException();
+            if (monitor != null && monitor.isCanceled())
+            {
+                throw new OperationCanceledException();
+            }
         }
 
         /// <summary>Throws OperationCanceledException when this step's monitor was canceled.</summary>
@@ -217,8 +265,14 @@ namespace com.daltedor.common
                 // isSuccess, isCanceled and hasErrorOccurred.
                 try
                 {
-                    if (op._handler != null) next = op._handler.onGetNextOperation(op);
-                    if (next == null) next = op.onGetNextOperation();
+                    if (op._handler != null)
+                    {
+                        next = op._handler.onGetNextOperation(op);
+                    }
+                    if (next == null)
+                    {
+                        next = op.onGetNextOperation();
+                    }
                 }
                 catch (System.Exception e)
                 {
@@ -230,8 +284,14 @@ namespace com.daltedor.common
                     next.inheritHandlers(op._handler);
                 }
                 op._nextOperation = next;
-                if (op._handler != null) op._handler.onEnd(op);
-                if (next != null && !startFollowing(next)) next = null;
+                if (op._handler != null)
+                {
+                    op._handler.onEnd(op);
+                }
+                if (next != null && !startFollowing(next))
+                {
+                    next = null;
+                }
                 op = next;
             }
             for (int i = 0; i < chain.size(); i++)
@@ -265,7 +325,10 @@ namespace com.daltedor.common
                 next._errorOccurred = true;
                 try
                 {
-                    if (next._handler == null || !next._handler.onError(next, e)) next.onError(e);
+                    if (next._handler == null || !next._handler.onError(next, e))
+                    {
+                        next.onError(e);
+                    }
                 }
                 catch (System.Exception e2)
                 {
@@ -288,7 +351,10 @@ namespace com.daltedor.common
                 _canceled = true;
                 try
                 {
-                    if (_handler == null || !_handler.onCancel(this, e)) onCancel(e);
+                    if (_handler == null || !_handler.onCancel(this, e))
+                    {
+                        onCancel(e);
+                    }
                 }
                 catch (System.Exception e2)
                 {
@@ -300,7 +366,10 @@ namespace com.daltedor.common
                 _errorOccurred = true;
                 try
                 {
-                    if (_handler == null || !_handler.onError(this, e)) onError(e);
+                    if (_handler == null || !_handler.onError(this, e))
+                    {
+                        onError(e);
+                    }
                 }
                 catch (System.Exception e2)
                 {
@@ -322,7 +391,10 @@ namespace com.daltedor.common
 
         private void inheritHandlers(OperationEventHandler chain)
         {
-            if (chain == null) return;
+            if (chain == null)
+            {
+                return;
+            }
             if (_handler == null)
             {
                 _handler = chain;
@@ -331,10 +403,16 @@ namespace com.daltedor.common
             OperationEventHandler last = _handler;
             while (last.getNext() != null)
             {
-                if (last == chain) return;
+                if (last == chain)
+                {
+                    return;
+                }
                 last = last.getNext();
             }
-            if (last != chain) last.setNext(chain);
+            if (last != chain)
+            {
+                last.setNext(chain);
+            }
         }
 
         private sealed class OperationJob : org.eclipse.core.runtime.jobs.Job
@@ -348,7 +426,7 @@ namespace com.daltedor.common
 
             public override IStatus run(IProgressMonitor monitor)
             {
-                _operation.runChain(monitor ?? new NullProgressMonitor());
+                _operation.runChain(monitor != null ? monitor : new NullProgressMonitor());
                 return Status.OK_STATUS;
             }
         }

@@ -12,6 +12,8 @@ namespace org.eclipse.jface.dialogs
         public const string YES_LABEL = "&Yes";
         public const string NO_LABEL = "&No";
         public const string YES_TO_ALL_LABEL = "Yes to &All";
+        public const string SKIP_LABEL = "&Skip";
+        public const string BACK_LABEL = "< &Back";
         public const string CLOSE_LABEL = "&Close";
 
         public const int VERTICAL_MARGIN = 7;
