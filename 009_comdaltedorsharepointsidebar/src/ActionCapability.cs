@@ -406,22 +406,22 @@ namespace com.daltedor.sharepoint.sidebar
             {
                 // Sharing labels come from the resource provider, so each sharing provider can
                 // word its own menu items.
-                result.add(new ActionCapability.ShareCommand(this, MENU_SHARE, SidebarResources.ISharingProvider.Resources.Share.getString(_resourceProvider), "social"));
+                result.add(new ActionCapability.ShareCommand(this, MENU_SHARE, SidebarResources.ISharingProvider.Resources.Share_Menu.getString(_resourceProvider), "social"));
             }
 
             if (canStopSharing())
             {
-                result.add(new ActionCapability.StopSharingCommand(this, MENU_STOP_SHARING, SidebarResources.ISharingProvider.Resources.StopSharing.getString(_resourceProvider), "social"));
+                result.add(new ActionCapability.StopSharingCommand(this, MENU_STOP_SHARING, SidebarResources.ISharingProvider.Resources.StopSharing_Menu.getString(_resourceProvider), "social"));
             }
 
             if (canStopExternalSharing())
             {
-                result.add(new ActionCapability.StopExternalSharingCommand(this, MENU_STOP_EXTERNAL_SHARING, SidebarResources.ISharingProvider.Resources.StopExternalSharing.getString(_resourceProvider), "social"));
+                result.add(new ActionCapability.StopExternalSharingCommand(this, MENU_STOP_EXTERNAL_SHARING, SidebarResources.ISharingProvider.Resources.StopExternalSharing_Menu.getString(_resourceProvider), "social"));
             }
 
             if (canSharingDetails())
             {
-                result.add(new ActionCapability.SharingDetailsCommand(this, MENU_SHARING_DETAILS, SidebarResources.ISharingProvider.Resources.SharingDetails.getString(_resourceProvider), "social"));
+                result.add(new ActionCapability.SharingDetailsCommand(this, MENU_SHARING_DETAILS, SidebarResources.ISharingProvider.Resources.SharingDetails_Menu.getString(_resourceProvider), "social"));
             }
 
             return result;
@@ -469,7 +469,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public override ImageDescriptor getImageDescriptor()
             {
-                return c.Preview.getDescriptor(ic.Regular);
+                return c.Preview.getDescriptor(ic.General);
             }
         }
 
@@ -492,7 +492,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public override ImageDescriptor getImageDescriptor()
             {
-                return c.ApplicationPage.getDescriptor(ic.Regular);
+                return c.ApplicationPage.getDescriptor(ic.General);
             }
         }
 
@@ -513,7 +513,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public override ImageDescriptor getImageDescriptor()
             {
-                return c.SaveAs.getDescriptor(ic.Regular);
+                return c.SaveAs.getDescriptor(ic.General);
             }
         }
 
@@ -534,7 +534,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public override ImageDescriptor getImageDescriptor()
             {
-                return c.Share.getDescriptor(ic.Regular);
+                return c.Share.getDescriptor(ic.General);
             }
         }
 

@@ -633,7 +633,7 @@ namespace com.daltedor.sharepoint.sidebar
         
         public override void run()
         {
-            _manager._sidebar.getUserOperations().refresh(RefreshLevel.FULL);
+            _manager._sidebar.getUserOperations().refresh(RefreshLevel.SchemaRefresh);
         }
 
     }

@@ -48,16 +48,6 @@ namespace com.daltedor.sharepoint.sidebar
         
         public static readonly Cursor APPSTARTING_CURSOR;
 
-        // The cursors under the other names callers use.
-        public static Cursor HAND => HAND_CURSOR;
-        public static Cursor HandCursor => HAND_CURSOR;
-        public static Cursor handCursor => HAND_CURSOR;
-        public static Cursor PointerCursor => HAND_CURSOR;
-        public static Cursor bqb => HAND_CURSOR;
-        public static Cursor ArrowCursor => ARROW_CURSOR;
-        public static Cursor bqc => ARROW_CURSOR;
-        public static Cursor CURSOR_WAIT => WAIT_CURSOR;
-        public static Cursor bqd => WAIT_CURSOR;
 
         public static readonly ImageDescriptor MISSING_IMAGE_DESCRIPTOR;
         
@@ -163,7 +153,7 @@ namespace com.daltedor.sharepoint.sidebar
         {
             // The same control is returned so the call can wrap a constructor, as
             // createWarningLabel does.
-            ctl.setBackground(FabricColors.ERROR.getColor());
+            ctl.setBackground(FabricColors.SeverWarning.getColor());
             return ctl;
         }
 

@@ -99,20 +99,20 @@ namespace com.daltedor.sharepoint.sidebar
             // Order sets priority: search, then home, tags, channel, group, view, and last the
             // item's own icon.
             if (_isSearchQuery)
-                return _viewItem.getImage(global::com.daltedor.common.ImgType.SIDEBAR);
+                return _viewItem.getImage(global::com.daltedor.common.ImgType.General);
             if (_isHomeLocation)
-                return global::com.daltedor.common.FabricImages.IconViewHome.getImage(global::com.daltedor.common.ImgType.SIDEBAR);
+                return global::com.daltedor.common.FabricImages.IconViewHome.getImage(global::com.daltedor.common.ImgType.General);
             if (_libraryTags != null && _libraryTags.Length > 0)
-                return global::com.daltedor.common.FabricImages.IconsViewMetadata.getImage(global::com.daltedor.common.ImgType.SIDEBAR);
+                return global::com.daltedor.common.FabricImages.IconsViewMetadata.getImage(global::com.daltedor.common.ImgType.General);
             if (_teamChannel != null)
-                return global::com.daltedor.sharepoint.view.Office365TeamChannelViewItem.getChannelImage(_teamChannel, global::com.daltedor.common.ImgType.SIDEBAR);
+                return global::com.daltedor.sharepoint.view.Office365TeamChannelViewItem.getChannelImage(_teamChannel, global::com.daltedor.common.ImgType.General);
             if (_office365Group != null)
-                return (!_office365Group.isTeam() ? global::com.daltedor.common.FabricImages.PeopleFollow : global::com.daltedor.common.FabricImages.IconTeamAddins).getImage(global::com.daltedor.common.ImgType.SIDEBAR);
+                return (!_office365Group.isTeam() ? global::com.daltedor.common.FabricImages.PeopleFollow : global::com.daltedor.common.FabricImages.IconTeamAddins).getImage(global::com.daltedor.common.ImgType.General);
             // Both branches of the virtual-view test give the same icon; only the enterprise
             // search view id gets its own.
             if (_libraryView != null)
-                return global::java.lang.String.instancehelper_equals(_libraryView.getId(), (object)SideBarMessages_DoNotTranslate.EnterpriseSearchViewId) ? global::com.daltedor.common.FabricImages.EnterpriseSearch.getImage(global::com.daltedor.common.ImgType.SIDEBAR) : (!((IPropertiesBase)_libraryView).isTrue("library.view.IsVirtualView") ? global::com.daltedor.common.FabricImages.IconDefaultView : global::com.daltedor.common.FabricImages.IconDefaultView).getImage(global::com.daltedor.common.ImgType.SIDEBAR);
-            return _viewItem.getImage(global::com.daltedor.common.ImgType.SIDEBAR);
+                return global::java.lang.String.instancehelper_equals(_libraryView.getId(), (object)SideBarMessages_DoNotTranslate.EnterpriseSearchViewId) ? global::com.daltedor.common.FabricImages.EnterpriseSearch.getImage(global::com.daltedor.common.ImgType.General) : (!((IPropertiesBase)_libraryView).isTrue("library.view.IsVirtualView") ? global::com.daltedor.common.FabricImages.IconDefaultView : global::com.daltedor.common.FabricImages.IconDefaultView).getImage(global::com.daltedor.common.ImgType.General);
+            return _viewItem.getImage(global::com.daltedor.common.ImgType.General);
         }
         
         [MethodImplAttribute(MethodImplOptions.NoInlining)]

@@ -102,7 +102,7 @@ namespace com.daltedor.sharepoint.sidebar
 		public virtual bool isEditUserNameEnabled()
 		{
 			// When unset, falls back to the branding value rather than a fixed constant.
-			return getBooleanValue(EditUserNameEnabledKey, BrandingProvider.EditUserNameEnabled.isTrue(new object[0]));
+			return getBooleanValue(EditUserNameEnabledKey, BrandingProvider.DefaultEditUserNameEnabled.isTrue(new object[0]));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -213,36 +213,6 @@ namespace com.daltedor.sharepoint.sidebar
 			SchemaRefresh
 		}
 	
-		// Other names the callers use for the same levels.
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel bsy => configurationChange;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel ShowMore => itemsFetchNextPage;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel bta => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel DEFAULT => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel UI => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel LOCATION => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel FOLDER => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel TOP_LEVEL_FOLDER => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel Content => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel GO => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel INITIALIZE => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel TreeAndState => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel UpdateParents_Current => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel ChangeView => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel LIST_ITEM => itemsRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel bte => itemsAndTempViewRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel btc => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel Retry => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel REFRESH_TYPE_NEW_ROOT => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel ALL => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel All => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel ReloadContents => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel ReloadContentsWithoutSort => itemsFullRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel btf => itemsFetchAllRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel ShowAll => itemsFetchAllRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel Full => schemaRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel FULL => schemaRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel btg => schemaRefresh;
-		public static global::com.daltedor.sharepoint.sidebar.RefreshLevel REFRESH_ENTIRE_VIEW => schemaRefresh;
 
 		/// <summary>
 		/// Level that asks a refresh to keep the selection while returning to the default query.

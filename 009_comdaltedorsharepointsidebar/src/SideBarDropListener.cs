@@ -317,7 +317,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     // For example: the new-version failure line, a line break, then the details
                     // prefix followed by the original message.
-                    message = JTextUtil.format(SideBarMessages.NewVersionFailed, new object[] { item.getName() }) + JTextUtil.NEW_LINE + CommonMessages.MoreDetails + message;
+                    message = JTextUtil.format(SideBarMessages.NewVersionFailed, new object[] { item.getName() }) + JTextUtil.NewLine + CommonMessages.MoreDetails + message;
                 }
                 JUIUtil.openErrorMessageBox(this.m_parent.getDocumentsDialogTitle(), message, this.m_parent.getDialogsShell());
             }

@@ -470,7 +470,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// An empty or null message from the license check is reported as an expired
 				// license.
 				string reason = !JTextUtil.notEmpty(errorMessage) ? SideBarMessages.LicenseVerificationExpired : errorMessage;
-				sideBar.showError(new java.lang.StringBuilder(java.lang.String.valueOf(SideBarMessages.LicenseError)).append(reason).append(".").append(JTextUtil.__ne927154e8974b299aebf8d7c).append(SideBarMessages.AcquireLicense).toString(), false);
+				sideBar.showError(new java.lang.StringBuilder(java.lang.String.valueOf(SideBarMessages.LicenseError)).append(reason).append(".").append(JTextUtil.NewLine).append(SideBarMessages.AcquireLicense).toString(), false);
 				// A CursorSuspender is created for the dialogs shell and resumed at once, so the
 				// shell shows its normal cursor with the error.
 				CursorSuspender cursorSuspender = new CursorSuspender();

@@ -115,9 +115,9 @@ namespace com.daltedor.sharepoint.sidebar
             {
                 // Only this one content-links setting triggers a navigation refresh. Every other
                 // value is ignored.
-                if (value == ContentLinksConfiguration.eyb)
+                if (value == ContentLinksConfiguration.ContentLinksFlag)
                 {
-                    this.sideBar.getNavigationContent().refresh(RefreshLevel.bsy, value, false, new NullProgressMonitor());
+                    this.sideBar.getNavigationContent().refresh(RefreshLevel.ConfigurationChange, value, false, new NullProgressMonitor());
                 }
             }
             

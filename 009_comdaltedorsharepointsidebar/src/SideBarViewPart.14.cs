@@ -253,7 +253,7 @@ namespace com.daltedor.sharepoint.sidebar
 				while (i < num4)
 				{
 					ISiteConfiguration iSiteConfiguration = array[i];
-					org.eclipse.jface.resource.ImageDescriptor icon = org.eclipse.jface.resource.ImageDescriptor.createFromImage(ResourceProvider.instance(iSiteConfiguration).getSiteIcon(iSiteConfiguration, ImgType.SMALL));
+					org.eclipse.jface.resource.ImageDescriptor icon = org.eclipse.jface.resource.ImageDescriptor.createFromImage(ResourceProvider.instance(iSiteConfiguration).getSiteIcon(iSiteConfiguration, ImgType.General));
 					org.eclipse.jface.action.IMenuManager menuManager = manager;
 					menuManager.add(new SiteNavigateAction(this, iSiteConfiguration.getFriendlyName(), icon, iSiteConfiguration));
 					i++;

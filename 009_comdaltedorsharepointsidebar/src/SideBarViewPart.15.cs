@@ -64,7 +64,7 @@ namespace com.daltedor.sharepoint.sidebar
 				org.eclipse.swt.layout.GridLayout gridLayout = (org.eclipse.swt.layout.GridLayout)(object)((org.eclipse.swt.widgets.Composite)tightContainer).getLayout();
 				gridLayout.horizontalSpacing = 3;
 				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)(object)tightContainer, 0);
-				label.setImage(_item.getImage(com.daltedor.common.ImgType.LABEL));
+				label.setImage(_item.getImage(com.daltedor.common.ImgType.General));
 				org.eclipse.swt.widgets.Label label2 = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)(object)tightContainer, 0);
 				((org.eclipse.swt.widgets.Control)label2).setLayoutData((object)new org.eclipse.swt.layout.GridData(4, 4, true, true));
 				// The name is given to the ellipsis helper rather than set directly, so the helper

@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.sidebar {
 			// The sign-in token is set for the site URL before the site is registered, so the
 			// registration below can authenticate against it.
 			com.daltedor.sharepoint.services.microsoftgraph.MicrosoftGraphAuthentication.setSsoRefreshToken(com.daltedor.sharepoint.sidebar.services.MicrosoftGraphServicesHelper.getGraphResource(), sp365.WebUrl);
-			var cfg = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().createSiteConfiguration().setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbo, "true").setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbl, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fbv.ToString());
+			var cfg = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().createSiteConfiguration().setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbo, "true").setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.SiteSource, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fbv.ToString());
 			cfg.setUrl(sp365.WebUrl);
 			// The friendly name falls back from DisplayName to Name to WebUrl, skipping empty
 			// values.
@@ -27,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar {
 			}
 
 			// The source property is set again here, after registration and the social update.
-			com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(cfg.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbl, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fbv.ToString()));
+			com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(cfg.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.SiteSource, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fbv.ToString()));
 			if (doSetSocial365) {
 				com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().setSocialServer(cfg.getSocialNetworkingServer(), true, null);
 			}
@@ -301,7 +301,7 @@ namespace com.daltedor.sharepoint.sidebar {
 					// An existing site is not added again; the user then gets the "already exists"
 					// warning instead.
 					if (false == siteExists) {
-						siteAdded = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbl, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fbw.ToString()));
+						siteAdded = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.SiteSource, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fbw.ToString()));
 					}
 
 					Log.finest("done adding site to configuration, success: " + (siteAdded ? "true" : "false"));

@@ -288,7 +288,7 @@ namespace com.daltedor.sharepoint.sidebar
             extensions.ISiteConfiguration config = social.UserProfileHelper.getSocialServerConfiguration();
             // The topics tab is built only when a social server configuration exists and enables
             // it.
-            if (java.lang.String.instancehelper_equals(tabName, SideBarMessages_DoNotTranslate.TopicsTabName) && config != null && extensions.ISiteConfiguration.Properties.TopicsTabEnabled.isTrue(config))
+            if (java.lang.String.instancehelper_equals(tabName, SideBarMessages_DoNotTranslate.TopicsTabName) && config != null && extensions.ISiteConfiguration.Properties.SupportsObvaroTopics.isTrue(config))
             {
                 tabs.CollageTab collageTab = new tabs.CollageTab(this, _tabContainer, 0, ((BaseConfigurationElement)SocialConfiguration.TopicsTabUrl).getValue(), true);
                 _collageTab = collageTab;

@@ -173,7 +173,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 					if( doRefresh != 0 )
 					{
-						new RefreshOperation( this, RefreshLevel.TreeAndState ).start();
+						new RefreshOperation( this, RefreshLevel.ItemsRefresh ).start();
 					}
 				}
 				return true;

@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar
 					{
 						stringBuffer.append(text2);
 					}
-					stringBuffer.append(JTextUtil.NEW_LINE);
+					stringBuffer.append(JTextUtil.NewLine);
 				}
 			}
 			if (items != null && items.Length > 0)
@@ -354,7 +354,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// An item error triggers a full refresh instead of refreshing only the affected items.
 			RefreshOperation.prepare();
-			new RefreshOperation(this, RefreshLevel.Full).start();
+			new RefreshOperation(this, RefreshLevel.SchemaRefresh).start();
 		}
 
 		public virtual void uploadNavigationFinished(BaseViewItem target, ViewItem[] uploadedItems, ViewItem[] editedItems, SideBarViewPart.UploadMode uploadMode, bool navigationDone, bool refreshItems)
@@ -389,11 +389,11 @@ namespace com.daltedor.sharepoint.sidebar
 						SideBarViewPart.Log.fine("Openning properties form for edit");
 						if (num2 != 0)
 						{
-							num3 = (new OpenItemFullPropertiesOperation(this, PropertiesTabContainer.PropertiesMode.Upload, editedItems).start() ? 1 : 0);
+							num3 = (new OpenItemFullPropertiesOperation(this, PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems).start() ? 1 : 0);
 						}
 						else
 						{
-							num3 = (this.openPropertiesForm(PropertiesTabContainer.PropertiesMode.Upload, editedItems, new object[]
+							num3 = (this.openPropertiesForm(PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems, new object[]
 							{
 								uploadMode
 							}) ? 1 : 0);
@@ -422,7 +422,7 @@ namespace com.daltedor.sharepoint.sidebar
 								text
 							});
 						}
-						SidebarMessageUtil.showToolbarMessage(this, text2, 5000, FabricColors.NotificationBackground);
+						SidebarMessageUtil.showToolbarMessage(this, text2, 5000, FabricColors.YellowHighlight);
 					}
 					// Uploaded items are selected only after navigation finished and a properties
 					// form, if one was opened, started successfully.

@@ -541,9 +541,9 @@ namespace com.daltedor.sharepoint.sidebar
             string icon = contentTp.getIcon();
             if (icon.StartsWith("ListItemIcon", StringComparison.Ordinal))
             {
-                return com.daltedor.common.FabricImages.FabricImageType.ListIconFont.getImageKey(icon);
+                return com.daltedor.common.FabricImages.FabricImageType.Internal.getImageKey(icon);
             }
-            return com.daltedor.common.FabricImages.FabricImageType.FileIconFont.getImageKey(icon);
+            return com.daltedor.common.FabricImages.FabricImageType.Filetype.getImageKey(icon);
         }
 
         [LineNumberTable(3224)]

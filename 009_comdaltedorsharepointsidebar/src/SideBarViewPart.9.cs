@@ -224,7 +224,7 @@ return evaluate((global::System.String) obj);
 		                    // stays live, so the host window still gets the key.
 		                    if (!global::com.daltedor.common.JUIUtil.EMBEDDED_WINDOW)
 		                    {
-		                        this.sideBarViewPart.getUserOperations().refresh(RefreshLevel.btg);
+		                        this.sideBarViewPart.getUserOperations().refresh(RefreshLevel.SchemaRefresh);
 		                        e.doit = false;
 		                    }
 		                    break;
@@ -378,7 +378,7 @@ return evaluate((global::System.String) obj);
 		            // current content is refreshed with the changed setting passed in.
 		            if (elem == global::com.daltedor.configurations.ViewConfiguration.ExcludeFoldersFromEmptyGroup || elem == global::com.daltedor.configurations.ViewConfiguration.ShowGroupFieldName || elem == global::com.daltedor.configurations.ViewConfiguration.UseDefaultView)
 		            {
-		                this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.bsy, elem, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
+		                this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.ConfigurationChange, elem, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
 		            }
 
 		            // Page size and load order need the items fetched again, which makes sense
@@ -386,7 +386,7 @@ return evaluate((global::System.String) obj);
 		            if (elem == global::com.daltedor.configurations.ViewConfiguration.ViewPageSize || elem == global::com.daltedor.configurations.ViewConfiguration.LoadItemsByDateModified)
 		            {
 		                if (this.sideBarViewPart.getNavigationContent().getCurrentDocumentLibrary() != null)
-		                    this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.btc, (global::com.daltedor.settings.ISettingsEnum)null, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
+		                    this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.ItemsFullRefresh, (global::com.daltedor.settings.ISettingsEnum)null, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
 		            }
 		        }
 		        catch (global::com.daltedor.sharepoint.sidebar.model.NavigationFailedException e)

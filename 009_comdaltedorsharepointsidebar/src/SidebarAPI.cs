@@ -445,7 +445,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// Refresh current location synchronously. </summary>
 		public virtual void refresh()
 		{
-			RefreshOperation r = _sidebar.getUserOperations().getRefreshOperation(RefreshLevel.ItemsRefresh);
+			RefreshOperation r = _sidebar.getUserOperations().getRefreshOperation(RefreshLevel.ConfigurationChange);
 			executeOperationSync(r);
 		}
 

@@ -106,7 +106,7 @@ public static void showToolbarMessage (SideBarViewPart sidebar, string message)
 lock (ikvm.@internal.ClassLiteral<SidebarMessageUtil>.Value)
 {
 // The short form uses -1 as the timeout, so this message never closes by itself.
-showToolbarMessage(sidebar, message, -1, com.daltedor.common.FabricColors.__nd4caa5223f415a22532c63dd);
+showToolbarMessage(sidebar, message, -1, com.daltedor.common.FabricColors.YellowHighlight);
 }
 }
 internal class ActionLinkRunnable : java.lang.Object, java.lang.Runnable

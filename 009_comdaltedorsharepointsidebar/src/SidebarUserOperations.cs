@@ -133,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// the bte level; other sharing changes use bta.
 				if (dlg.isSharingDetailsChanged() || dlg.isItemInvalidationRequired())
 				{
-					new RefreshOperation(this._sidebar, !dlg.isItemInvalidationRequired() ? RefreshLevel.bta : RefreshLevel.bte).start();
+					new RefreshOperation(this._sidebar, !dlg.isItemInvalidationRequired() ? RefreshLevel.ItemsRefresh : RefreshLevel.ItemsAndTempViewRefresh).start();
 				}
 			} 
 		}
@@ -210,7 +210,7 @@ namespace com.daltedor.sharepoint.sidebar
 
         public virtual bool viewProperties(CustomListItemViewItem item)
         {
-            return new OpenItemFullPropertiesOperation(this._sidebar, PropertiesTabContainer.PropertiesMode.iaj,
+            return new OpenItemFullPropertiesOperation(this._sidebar, PropertiesTabContainer.PropertiesMode.PropertiesItemView,
                 new ViewItem[] {item}).start();
         }
 
@@ -242,7 +242,7 @@ namespace com.daltedor.sharepoint.sidebar
         {
             // Cookie handlers are told about the user refresh when the operation is built, not
             // when it runs. This happens only for btg with a current site.
-            if (refreshLevel == RefreshLevel.btg && _sidebar.getCurrentSiteConfiguration() != null)
+            if (refreshLevel == RefreshLevel.SchemaRefresh && _sidebar.getCurrentSiteConfiguration() != null)
             {
                 ContentSiteCookieHandler[] handlers = ContentSiteConnection.getCookieHandlers();
                 for (int i = 0; i < handlers.Length; i++)
@@ -252,7 +252,7 @@ namespace com.daltedor.sharepoint.sidebar
             }
             // Null is returned only when allLocations is false, the level is bta, and the current
             // location lacks "LocationHasRefresh". Any other level always gets an operation.
-            if (allLocations || refreshLevel != RefreshLevel.bta ||
+            if (allLocations || refreshLevel != RefreshLevel.ItemsRefresh ||
                 JTextUtil.isTrue(_sidebar.getNavigationContent(), "LocationHasRefresh"))
             {
                 return new RefreshOperation(this._sidebar, refreshLevel);

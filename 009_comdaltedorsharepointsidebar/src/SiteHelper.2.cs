@@ -322,7 +322,7 @@ namespace com.daltedor.sharepoint.sidebar
 				url = java.lang.String.valueOf(NavigationConfiguration.DefaultUrlProtocol.getValue()) + "://" + url;
 			}
 
-			if (BrandingProvider.ForceHttps.isTrue())
+			if (BrandingProvider.OnlyHttpsProtocol.isTrue())
 			{
 				url = url.Replace("http://", "https://");
 			}

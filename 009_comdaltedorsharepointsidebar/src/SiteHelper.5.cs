@@ -360,29 +360,29 @@ namespace com.daltedor.sharepoint.sidebar
             {
                 if (JColl.hasElements(_libraryTags))
                 {
-                    return FabricImages.TAG.getImage(ImgType.SIZE_16);
+                    return FabricImages.TAG.getImage(ImgType.General);
                 }
                 if (JTextUtil.notEmpty(_libraryViewId))
                 {
-                    return FabricImages.LIBRARY_VIEW.getImage(ImgType.SIZE_16);
+                    return FabricImages.LIBRARY_VIEW.getImage(ImgType.General);
                 }
                 if (_isDocumentSet)
                 {
-                    return FabricImages.DOCUMENT_SET.getImage(ImgType.SIZE_16);
+                    return FabricImages.DOCUMENT_SET.getImage(ImgType.General);
                 }
                 if (JTextUtil.notEmpty(getFolderPath()))
                 {
-                    return FabricImages.FOLDER.getImage(ImgType.SIZE_16);
+                    return FabricImages.FOLDER.getImage(ImgType.General);
                 }
                 if (JTextUtil.notEmpty(getLibraryId()))
                 {
-                    return FabricImages.LIBRARY.getImage(ImgType.SIZE_16);
+                    return FabricImages.LIBRARY.getImage(ImgType.General);
                 }
                 if (_isSiteSkyDrive)
                 {
-                    return FabricImages.SKYDRIVE.getImage(ImgType.SIZE_16);
+                    return FabricImages.SKYDRIVE.getImage(ImgType.General);
                 }
-                return FabricImages.SITE.getImage(ImgType.SIZE_16);
+                return FabricImages.SITE.getImage(ImgType.General);
             }
 
             public virtual bool isDefaultView()

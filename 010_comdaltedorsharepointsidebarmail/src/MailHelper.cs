@@ -96,7 +96,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 		{
 			_lastLinkFile = null;
 			Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<MailHelper>.Value.getName(), getCallerID());
-			openFromObvaro = "OpenFromObvaro: true" + com.daltedor.common.JTextUtil.NEW_LINE;
+			openFromObvaro = "OpenFromObvaro: true" + com.daltedor.common.JTextUtil.NewLine;
 			// Flag 10 is MULTILINE | CASE_INSENSITIVE, so ^ and $ match at each line and
 			// "Boundary=" also matches. The SPIN patterns use MULTILINE only, so their headers
 			// must fill a whole line in exact case.

@@ -133,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 								stringBuilder.append(";");
 								stringBuilder.append(((UploadMsgData)single).get_EntryId());
 							}
-							stringBuilder.append(com.daltedor.common.JTextUtil.__ne927154e8974b299aebf8d7c);
+							stringBuilder.append(com.daltedor.common.JTextUtil.NewLine);
 							_fileWriter.write(stringBuilder.toString());
 						}
 						catch (Exception ex)

@@ -139,31 +139,31 @@ namespace com.daltedor.sharepoint.social
             {
                 if (fav.getListType() == ContentLibraryListType.ContactList)
                 {
-                    return FabricImages.ContactList.getImage(ImgType.Small);
+                    return FabricImages.ContactList.getImage(ImgType.General);
                 }
                 if (fav.getListType() == ContentLibraryListType.AnnouncementList)
                 {
-                    return FabricImages.Announcements.getImage(ImgType.Small);
+                    return FabricImages.Announcements.getImage(ImgType.General);
                 }
                 if (fav.getListType() == ContentLibraryListType.CustomList)
                 {
-                    return FabricImages.CustomList.getImage(ImgType.Small);
+                    return FabricImages.CustomList.getImage(ImgType.General);
                 }
                 if (fav.getListType() == ContentLibraryListType.DocumentLibrary)
                 {
-                    return FabricImages.DocumentLibrary.getImage(ImgType.Small);
+                    return FabricImages.DocumentLibrary.getImage(ImgType.General);
                 }
                 if (fav.getListType() == ContentLibraryListType.LinkList)
                 {
-                    return FabricImages.LinkList.getImage(ImgType.Small);
+                    return FabricImages.LinkList.getImage(ImgType.General);
                 }
                 if (fav.getListType() == ContentLibraryListType.TaskList)
                 {
-                    return FabricImages.TaskList.getImage(ImgType.Small);
+                    return FabricImages.TaskList.getImage(ImgType.General);
                 }
                 if (fav.getListType() == ContentLibraryListType.IssueList)
                 {
-                    return FabricImages.IssueList.getImage(ImgType.Small);
+                    return FabricImages.IssueList.getImage(ImgType.General);
                 }
             }
             return null;
@@ -260,7 +260,7 @@ namespace com.daltedor.sharepoint.social
                 {
                     return FabricImages.OfflineSite.getImage(type);
                 }
-                if (ISiteConfiguration.Properties.IsOnline.isTrue(config) && isRootSite)
+                if (ISiteConfiguration.Properties.IsOffice365.isTrue(config) && isRootSite)
                 {
                     return FabricImages.OnlineSite.getImage(type);
                 }
@@ -498,7 +498,7 @@ namespace com.daltedor.sharepoint.social
         public virtual bool supportLinksSharePermissionEditing(ISiteConfiguration config)
         {
             // Link permission editing is offered only for online sites.
-            return ISiteConfiguration.Properties.IsOnline.isTrue(config);
+            return ISiteConfiguration.Properties.IsOffice365.isTrue(config);
         }
 
         #endregion
@@ -679,7 +679,7 @@ namespace com.daltedor.sharepoint.social
                 }
                 // Uploading and creating empty folders are both governed by the single upload
                 // setting.
-                if (prop == BrandingProvider.UploadEmptyFolders || prop == BrandingProvider.CreateEmptyFolders)
+                if (prop == BrandingProvider.UploadEmptyFolders || prop == BrandingProvider.UploadEmptyFolders)
                 {
                     return com.daltedor.configurations.UploadConfiguration.UploadEmptyFolders.getValue();
                 }
@@ -849,7 +849,7 @@ namespace com.daltedor.sharepoint.social
 
             public virtual Image getSiteIcon(SiteItem site)
             {
-                return FabricImages.SearchSite.getImage(ImgType.Small);
+                return FabricImages.SearchSite.getImage(ImgType.General);
             }
 
             public virtual Image getLibraryIcon(ContentLibrary library, ImgType type)
@@ -958,27 +958,27 @@ namespace com.daltedor.sharepoint.social
 
             public virtual string getResource(IResourceProvider.ISharingProvider.Resources resource)
             {
-                if (resource == IResourceProvider.ISharingProvider.Resources.ShareMenu)
+                if (resource == IResourceProvider.ISharingProvider.Resources.Share_Menu)
                 {
                     return SideBarMessages.ShareMenu;
                 }
-                if (resource == IResourceProvider.ISharingProvider.Resources.SharingDetailsMenu)
+                if (resource == IResourceProvider.ISharingProvider.Resources.SharingDetails_Menu)
                 {
                     return SideBarMessages.SharingDetailsMenu;
                 }
-                if (resource == IResourceProvider.ISharingProvider.Resources.SharingDocumentTitle)
+                if (resource == IResourceProvider.ISharingProvider.Resources.Share_FileRunTitle)
                 {
                     return ShareDialogMessages.ShareOperation_SharingDocument;
                 }
-                if (resource == IResourceProvider.ISharingProvider.Resources.ContinueAndShareQuestion)
+                if (resource == IResourceProvider.ISharingProvider.Resources.Share_FileRunContinue)
                 {
                     return ShareDialogMessages.ShareOperation_DoYouWantContinueAndShareFiles;
                 }
-                if (resource == IResourceProvider.ISharingProvider.Resources.ShareFolderRunTitle)
+                if (resource == IResourceProvider.ISharingProvider.Resources.Share_FolderRunTitle)
                 {
                     return ShareDialogMessages.Share_FolderRunTitle;
                 }
-                if (resource == IResourceProvider.ISharingProvider.Resources.FailedToShare)
+                if (resource == IResourceProvider.ISharingProvider.Resources.Share_RunFailed)
                 {
                     return ShareDialogMessages.ShareOperation_FailedToShare;
                 }

@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.social {
             int option = isCtxMenu ? 1 : 0;
             ImageDescriptor descriptor = getDescriptor(imageKey);
             return descriptor != null ? descriptor : FabricImages.getDescriptor(imageKey,
-                    option == 0 ? ImgType.STANDARD : ImgType.CTX);
+                    option == 0 ? ImgType.General : ImgType.CtxMenu);
         }
     }
 }

@@ -156,7 +156,7 @@ namespace Daltedor.Harmony.AddIn
             }
             else if (s == com.daltedor.configurations.SidebarStateBehavior.Minimized)
             {
-                SetSidebarMode(SidebarMode.MINIMIZED);
+                SetSidebarMode(SidebarMode.Collapsed);
             }
             else
             {
@@ -233,13 +233,13 @@ namespace Daltedor.Harmony.AddIn
         protected override void OnSidebarModeChanged(SidebarModeChanged e)
         {
             // Both toolbar and menu buttons show pressed only while the sidebar is VISIBLE.
-            MsoButtonState state = e.NewMode == SidebarMode.VISIBLE ? MsoButtonState.msoButtonDown : MsoButtonState.msoButtonUp;            
+            MsoButtonState state = e.NewMode == SidebarMode.Normal ? MsoButtonState.msoButtonDown : MsoButtonState.msoButtonUp;            
             if (_btnShowObvaro != null) _btnShowObvaro.State = state;
             if (_mnuItmShowObvaro != null) _mnuItmShowObvaro.State = state;
 
             // State is saved only when leaving VISIBLE, so the last visible layout is what gets
             // restored.
-            if (e.OldMode == SidebarMode.VISIBLE)
+            if (e.OldMode == SidebarMode.Normal)
                 Sidebar.SaveState();
 
             base.OnSidebarModeChanged(e);
@@ -296,7 +296,7 @@ namespace Daltedor.Harmony.AddIn
         private void OpenSidebar(CommandBarButton ctrl, ref bool cancelDefault)
         {
             // The default button action is cancelled when the mode change reports failure.
-            cancelDefault = !Sidebar.SetSidebarMode(Sidebar.SidebarMode == SidebarMode.VISIBLE ? SidebarMode.HIDDEN : SidebarMode.VISIBLE);
+            cancelDefault = !Sidebar.SetSidebarMode(Sidebar.SidebarMode == SidebarMode.Normal ? SidebarMode.Closed : SidebarMode.Normal);
         }
 
 
@@ -328,7 +328,7 @@ namespace Daltedor.Harmony.AddIn
         private void HideSidebar()
         {
             while (!Harmony.IsAvailable(true)) System.Threading.Thread.Sleep(100);
-            Addin.Invoke(new MethodInvoker(() => Sidebar.SetSidebarMode(SidebarMode.VISIBLE)));
+            Addin.Invoke(new MethodInvoker(() => Sidebar.SetSidebarMode(SidebarMode.Normal)));
         }
 
     }

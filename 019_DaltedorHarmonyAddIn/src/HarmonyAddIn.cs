@@ -296,7 +296,7 @@ namespace Daltedor.Harmony.AddIn
         {
             get
             {
-                return _officeVersion.OfficeType == OfficeVersionEnum.Office2K7;
+                return _officeVersion.OfficeType == OfficeVersionEnum.Office2007;
             }
         }
 
@@ -304,7 +304,7 @@ namespace Daltedor.Harmony.AddIn
         {
             get
             {
-                return _officeVersion.OfficeType == OfficeVersionEnum.Office2K10;
+                return _officeVersion.OfficeType == OfficeVersionEnum.Office2010;
             }
         }
 
@@ -314,7 +314,7 @@ namespace Daltedor.Harmony.AddIn
             {
                 // Unlike the other version checks, this one is true for 2013 and every later
                 // version.
-                return _officeVersion.OfficeType >= OfficeVersionEnum.Office2K13;
+                return _officeVersion.OfficeType >= OfficeVersionEnum.Office2013;
             }
         }
 
@@ -322,7 +322,7 @@ namespace Daltedor.Harmony.AddIn
         {
             get
             {
-                return _officeVersion.OfficeType == OfficeVersionEnum.Office2K16;
+                return _officeVersion.OfficeType == OfficeVersionEnum.Office2016OrLater;
             }
         }
 
@@ -470,18 +470,18 @@ namespace Daltedor.Harmony.AddIn
                 // The override is compared case-insensitively. "Default" means the system proxy,
                 // "Direct" means no proxy, and any other value is used as the proxy URL itself.
                 proxySettingsType = "Default".EqualsIgnoreCase(customProxy)
-                                     ? ProxySettingsType.Default 
+                                     ? ProxySettingsType.UseIESettings 
                                      : "Direct".EqualsIgnoreCase(customProxy) 
                                         ? ProxySettingsType.Direct
-                                        : ProxySettingsType.Fix;
+                                        : ProxySettingsType.UseManual;
             }
 
             Log.DebugFormat("Creating new proxy of type {0}", proxySettingsType);
             switch (proxySettingsType)
             {
-                case ProxySettingsType.Default:
+                case ProxySettingsType.UseIESettings:
                     return WebRequest.GetSystemWebProxy();
-                case ProxySettingsType.Fix:
+                case ProxySettingsType.UseManual:
                     // Fix mode with neither a configured host nor an override falls back to the
                     // system proxy.
                     if (proxySettings.HttpsProxy.isEmpty() && customProxy.isEmpty()) return WebRequest.GetSystemWebProxy();
@@ -982,7 +982,7 @@ namespace Daltedor.Harmony.AddIn
             // When the documents tab is hidden, _saveAttachmentsesSupport stays null and is passed
             // as null to the items below.
             if (!ConfigurationProvider.BrandingConfiguration.HideDocumentsTab)
-                _saveAttachmentsesSupport = new SaveAttachmentsSupport(this, UploadableType.Documents);
+                _saveAttachmentsesSupport = new SaveAttachmentsSupport(this, UploadableType.Attachment);
                         
             Log.Debug("Adding Obvaro buttons to ribbon");
             if (IsO2K7)

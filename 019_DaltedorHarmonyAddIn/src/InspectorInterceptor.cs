@@ -315,7 +315,7 @@ namespace Daltedor.Harmony.AddIn
                 interceptor.IsDummy = true;
                 
                 // Deferred so the sidebar mode is set after the new window has finished opening.
-                Addin.BeginInvoke((MethodInvoker) delegate { interceptor.SetSidebarMode(SidebarMode.Default); });
+                Addin.BeginInvoke((MethodInvoker) delegate { interceptor.SetSidebarMode(SidebarMode.Normal); });
 
                 interceptor.Closed += delegate
                                           {
@@ -373,7 +373,7 @@ namespace Daltedor.Harmony.AddIn
                 if (closeArgs.Cancel)
                 {
                     Log.Debug("Cancelled closing");
-                    SetSidebarMode(SidebarMode.Default);
+                    SetSidebarMode(SidebarMode.Normal);
                 }
 
                 var inReplaceAttachments = CurrentSession != null && CurrentSession.InReplaceAttachments;

@@ -230,7 +230,7 @@ namespace Daltedor.Harmony.AddIn
             Addin.Invalidate();
             // The first time the sidebar opens, InitSidebar raises SidebarCreated. Later openings
             // do nothing more because of the SidebarInitialized flag.
-            if (e.NewMode == SidebarMode.Open)
+            if (e.NewMode == SidebarMode.Normal)
             {
                 InitSidebar();
             }
@@ -240,7 +240,7 @@ namespace Daltedor.Harmony.AddIn
         {
             // A cancel that is already set is kept. ShouldClose is asked only when the sidebar is
             // leaving the Open mode.
-            if (eventArgs.OldMode == SidebarMode.Open && !eventArgs.Cancel)
+            if (eventArgs.OldMode == SidebarMode.Normal && !eventArgs.Cancel)
             {
                 CloseArgs args = new CloseArgs();
                 Sidebar.ShouldClose(args);
@@ -405,7 +405,7 @@ namespace Daltedor.Harmony.AddIn
                 uploadables = item.GetUserVisibleUploadables();
                 // Unless includeMsg is set, an item whose uploadables are all mail items counts as
                 // unsupported without asking the session.
-                return includeMsg || uploadables.Any(u => u.Type != UploadableType.Mail)
+                return includeMsg || uploadables.Any(u => u.Type != UploadableType.Msg)
                            ? CurrentSession.HasSupportedUploadables(uploadables)
                            : false;
             }

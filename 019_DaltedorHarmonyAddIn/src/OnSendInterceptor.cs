@@ -270,7 +270,7 @@ namespace Daltedor.Harmony.AddIn
 
 			// Reaching this point cancels the current send, so the upload sidebar takes over. The
 			// send is then repeated through the invoker.
-			interceptor.SetSidebarMode (SidebarMode.UploadAs);
+			interceptor.SetSidebarMode (SidebarMode.Normal);
 			cancel = true;
 
             return true;

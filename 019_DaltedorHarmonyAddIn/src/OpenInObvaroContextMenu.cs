@@ -48,7 +48,7 @@ namespace Daltedor.Harmony.AddIn
 
                 link = GetLinkFromInspector(inspector, outlookWindow);
 
-                explorer.SetSidebarMode(SidebarMode.Default);
+                explorer.SetSidebarMode(SidebarMode.Normal);
 
                 outlookWindow.CurrentSession.WaitUntilInitialized();
                 explorer.NavigateTo(link.normalizeUrl(true, false, true), UsageInfo.OpenLinkInObvaroInspector);
@@ -67,7 +67,7 @@ namespace Daltedor.Harmony.AddIn
 
                 link = GetLinkFromExplorer(control.Context as Explorer, explorer);
 
-                explorer.SetSidebarMode(SidebarMode.Default);
+                explorer.SetSidebarMode(SidebarMode.Normal);
 
                 outlookWindow.CurrentSession.WaitUntilInitialized();
                 explorer.NavigateTo(link.normalizeUrl(true, false, true), UsageInfo.OpenLinkInObvaroExplorer);

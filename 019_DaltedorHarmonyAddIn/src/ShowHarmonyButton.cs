@@ -31,7 +31,7 @@ namespace Daltedor.Harmony.AddIn
             // Reads as not pressed when the control has no sidebar host, so every tip and label
             // below falls back to the "show" wording.
             IWidgetHost sidebar = GetInterceptor(control) as IWidgetHost;
-            return sidebar != null && sidebar.SidebarMode == SidebarMode.Expanded;
+            return sidebar != null && sidebar.SidebarMode == SidebarMode.Normal;
         }
 
         public override String GetScreentip(IRibbonControl control)
@@ -82,7 +82,7 @@ namespace Daltedor.Harmony.AddIn
 
             // The ribbon is invalidated only when the sidebar refuses the new mode. A missing
             // sidebar makes the click do nothing.
-            if (sidebar != null && !sidebar.SetSidebarMode(pressed ? SidebarMode.Expanded : SidebarMode.Collapsed))
+            if (sidebar != null && !sidebar.SetSidebarMode(pressed ? SidebarMode.Normal : SidebarMode.Collapsed))
                 _harmony.Invalidate();
         }
 

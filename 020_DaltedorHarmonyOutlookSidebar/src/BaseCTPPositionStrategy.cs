@@ -71,7 +71,7 @@ namespace Daltedor.Harmony.OutlookSidebar
             Log.DebugFormat("OnResize, width={0}", _ctp.Width);
             // Only widths seen while Opened are saved, and only when the sidebar has no resize
             // panel. Collapsed widths never replace the normal width.
-            if (!_sidebar.HasResizePanel && _sidebar.SidebarMode == SidebarMode.Opened) _sidebar.SaveWidth(_ctp.Width);
+            if (!_sidebar.HasResizePanel && _sidebar.SidebarMode == SidebarMode.Normal) _sidebar.SaveWidth(_ctp.Width);
         }
 
 
@@ -91,7 +91,7 @@ namespace Daltedor.Harmony.OutlookSidebar
             Log.DebugFormat("OnSidebarModeBefore, newNode={0}", e.NewMode);
             if (e.NewMode == SidebarMode.Closed)
                 _ctp.Visible = false;
-            else if (e.NewMode == SidebarMode.Opened)
+            else if (e.NewMode == SidebarMode.Normal)
             {
                 // Restores the saved width before showing the pane. The resize is skipped when the
                 // width already matches.

@@ -391,7 +391,7 @@ namespace Daltedor.Harmony.OutlookSidebar
             if (_mixedHost != null) {
                 _mixedHost.SidebarCollapsed = (_sidebar.SidebarMode == SidebarMode.Collapsed);
                 // A collapse that follows Restoring re-runs the placement explicitly.
-                if (e.NewMode == SidebarMode.Collapsed && e.OldMode == SidebarMode.Restoring)
+                if (e.NewMode == SidebarMode.Collapsed && e.OldMode == SidebarMode.Closed)
                     OnPaint(_sidebar, new EventArgs());
             }
         }

@@ -50,7 +50,7 @@ namespace Daltedor.Harmony.OutlookSidebar {
             InfoTipParams It = new InfoTipParams();
             // Tips exist only for a collapsed sidebar; otherwise no title or message is set and
             // nothing is shown.
-            if (sidebar.SidebarMode == SidebarMode.COLLAPSED) {
+            if (sidebar.SidebarMode == SidebarMode.Collapsed) {
                 IOutlookWindow win = sidebar.WidgetHost.OutlookWindow;
                 if (win != null && win.OutlookObj is InspectorClass) {
                     InspectorClass inspector = (InspectorClass) win.OutlookObj;

@@ -250,7 +250,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
     private void SetWidth(int width, bool save)
     {
         if (width <= CollapsedWidth) return;
-        if (_mode != SidebarMode.NormalMode) return;
+        if (_mode != SidebarMode.Normal) return;
 
         _lastNormalWidth = width;
         Log.DebugFormat("Setting size to {0}", width);
@@ -405,7 +405,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
     /// </summary>
     public void SaveState()
     {
-        bool saveSize = SidebarMode == SidebarMode.NormalMode;
+        bool saveSize = SidebarMode == SidebarMode.Normal;
         bool saveMode = !_restoredMode.HasValue || SidebarMode != _restoredMode.Value;
         if (saveMode) _restoredMode = null;
 
@@ -538,7 +538,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
     /// </summary>
     public void RestoreState(bool fullyOpen)
     {
-        SidebarMode mode = HostIsExplorer ? SidebarMode.NormalMode : SidebarMode.TaskPane;
+        SidebarMode mode = HostIsExplorer ? SidebarMode.Normal : SidebarMode.Collapsed;
         string propertyStr = SidebarKind.getProperty(SidebarModeValueName);
         try {
             if (CultureUtils.NotEmpty(propertyStr))
@@ -551,8 +551,8 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         // A message window that was stored as NormalMode but is not opened fully starts collapsed.
         // _restoredMode keeps that forced TaskPane, so SaveState does not replace the stored
         // NormalMode with it.
-        bool isExpandOnMail = !HostIsExplorer && mode == SidebarMode.NormalMode && !fullyOpen;
-        _restoredMode = isExpandOnMail ? SidebarMode.TaskPane : mode;
+        bool isExpandOnMail = !HostIsExplorer && mode == SidebarMode.Normal && !fullyOpen;
+        _restoredMode = isExpandOnMail ? SidebarMode.Collapsed : mode;
 
         SetMode(_restoredMode.Value, false);
     }
@@ -590,7 +590,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
             _content = new SideContent();
             _content.Left = ClientRectangle.Left;
             _content.Width = ClientRectangle.Width;
-            _content.MouseUp += (s, e) => { _sidebar.SetSidebarMode(SidebarMode.NormalMode); };
+            _content.MouseUp += (s, e) => { _sidebar.SetSidebarMode(SidebarMode.Normal); };
             Controls.Add(_content);
 
             Load += CollapsedContentPanel_Load;
@@ -733,7 +733,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
             this.Padding = new Padding(d, d, 0, 0);
             _titlePanel = new ContentPanelTitle(sidebar, UIUtil.scale(28)) { Dock = DockStyle.Top };
             _collapsedContentPanel = new CollapsedContentPanel(_sidebar) { Dock = DockStyle.Fill, Visible = false };
-            _collapsedContentPanel.MouseUp += (s, e) => { sidebar.SetSidebarMode(SidebarMode.NormalMode); };
+            _collapsedContentPanel.MouseUp += (s, e) => { sidebar.SetSidebarMode(SidebarMode.Normal); };
             UpdateLookAndFeel();
             // Docking runs from the last-added control backwards. The title, added after the Fill
             // panel, takes the top first, and the Fill panel gets the remaining space.
@@ -854,8 +854,8 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         /// </summary>
         private void RefreshContentControls()
         {
-                bool normal = _sidebar.SidebarMode == SidebarMode.NormalMode;
-                bool collapsed = _sidebar.SidebarMode == SidebarMode.TaskPane;
+                bool normal = _sidebar.SidebarMode == SidebarMode.Normal;
+                bool collapsed = _sidebar.SidebarMode == SidebarMode.Collapsed;
 
                 _collapsedContentPanel.Visible = collapsed;
 
@@ -895,7 +895,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         /// </summary>
         private void collapsedContentPanel_Paint(object sender, PaintEventArgs e)
         {
-            if (_sidebar.SidebarMode != SidebarMode.TaskPane)
+            if (_sidebar.SidebarMode != SidebarMode.Collapsed)
                 return;
 
             Rectangle bounds = Bounds;
@@ -1197,8 +1197,8 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
             UpdateLookAndFeel();
             theme.ThemeChanged += ThemeManager_ThemeChanged;
             sidebar.AddHandler<SidebarModeChanged>(sidebarManager_SidebarModeChanged);
-            _collapse.Click += (s, e) => _sidebar.SetSidebarMode(SidebarMode.TaskPane);
-            _expand.Click += (s, e) => _sidebar.SetSidebarMode(SidebarMode.NormalMode);
+            _collapse.Click += (s, e) => _sidebar.SetSidebarMode(SidebarMode.Collapsed);
+            _expand.Click += (s, e) => _sidebar.SetSidebarMode(SidebarMode.Normal);
             _close.Click += (s, e) => _sidebar.SetSidebarMode(SidebarMode.Closed);
             initOptions();
             AddHistMouseListeners(_histBack, NavigationButton.Back);
@@ -1220,7 +1220,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
                 if (args.Visible) _excludedControls.Remove(button);
                 else if (!_excludedControls.Contains(button)) _excludedControls.Add(button);
                 // A button that is shown still appears only in NormalMode.
-                button.Visible = args.Visible && _sidebar.SidebarMode == SidebarMode.NormalMode;
+                button.Visible = args.Visible && _sidebar.SidebarMode == SidebarMode.Normal;
                 showSeparatorIfNeeded(false);
                 Invalidate();
             });
@@ -1344,7 +1344,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (SidebarMode.NormalMode != _sidebar.SidebarMode || _obvaroLogo == null)
+            if (SidebarMode.Normal != _sidebar.SidebarMode || _obvaroLogo == null)
                 return;
 
             Rectangle rect = Bounds;
@@ -1454,8 +1454,8 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         /// </summary>
         private void sidebarManager_SidebarModeChanged(object sender, SidebarModeChanged e)
         {
-            bool normal = e.NewMode == SidebarMode.NormalMode;
-            bool collapsed = e.NewMode == SidebarMode.TaskPane;
+            bool normal = e.NewMode == SidebarMode.Normal;
+            bool collapsed = e.NewMode == SidebarMode.Collapsed;
 
             foreach (ToolStripItem c in _toolstrip.Items)
             {
@@ -1721,13 +1721,13 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
             // If we got here by resizing the ctl to be less than minimum - just collapse
             if (!(width > _sidebar.CollapsedWidth))
             {
-                _sidebar.SetSidebarMode(SidebarMode.TaskPane);
+                _sidebar.SetSidebarMode(SidebarMode.Collapsed);
                 return;
             }
             // We're expanding the form
-            if (_sidebar.SidebarMode == SidebarMode.TaskPane)
+            if (_sidebar.SidebarMode == SidebarMode.Collapsed)
             {
-                _sidebar.SetSidebarMode(SidebarMode.NormalMode);
+                _sidebar.SetSidebarMode(SidebarMode.Normal);
                 return;
             }
             // Goes through SetWidth, which validates the width, saves it and fires SidebarResized.

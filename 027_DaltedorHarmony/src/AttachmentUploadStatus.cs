@@ -10,8 +10,5 @@ namespace Daltedor.Harmony
         Skiped,
         Failed,
 
-        // Other names the callers use.
-        Completed = OK,
-        Canceled = Skiped
     }
 }

@@ -12,13 +12,6 @@ namespace Daltedor.Harmony
         Msg,
         Rule,
 
-        // Other names the callers use.
-        Documents = Attachment,
-        UPLOAD_FILE = Attachment,
-        eUploadableType_File = Attachment,
-        Message = Msg,
-        Mail = Msg,
-        UPLOAD_MESSAGE = Msg
     }
 
     /// <summary>

@@ -24,20 +24,6 @@ namespace Daltedor.Harmony
         /// </summary>
         Modern,
 
-        // Other names the callers use for the same three states.
-        HIDDEN = Closed,
-        Restoring = Closed,
-        Open = Normal,
-        Opened = Normal,
-        Expanded = Normal,
-        NormalMode = Normal,
-        VISIBLE = Normal,
-        Default = Normal,
-        External = Normal,
-        UploadAs = Normal,
-        COLLAPSED = Collapsed,
-        TaskPane = Collapsed,
-        MINIMIZED = Collapsed
     }
 
 	public interface IWidgetHost : IMainWindowAccess, IEventsProvider

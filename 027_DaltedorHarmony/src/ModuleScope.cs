@@ -9,8 +9,5 @@ namespace Daltedor.Harmony
         Machine,
         User,
 
-        // Other names the callers use.
-        Unknown = File,
-        Global = Machine
     }
 }

@@ -90,7 +90,7 @@ namespace Daltedor.Harmony.SpinMoudle
             }
             if (fileNameStr == "1")
             {
-                return new AttachmentReplacementContext(uploadable, AttachmentUploadStatus.Canceled);
+                return new AttachmentReplacementContext(uploadable, AttachmentUploadStatus.Skiped);
             }
 
             // The HTML's alt text names the uploaded file, which can differ from the local name,

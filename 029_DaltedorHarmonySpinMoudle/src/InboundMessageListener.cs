@@ -100,7 +100,7 @@ namespace Daltedor.Harmony.SpinMoudle
                 {
                     foreach (IUploadable uploadable in uploadables)
                     {
-                        if (uploadable.Type == UploadableType.eUploadableType_File)
+                        if (uploadable.Type == UploadableType.Attachment)
                         {
                             res.Add(uploadable.FileName);
                         }

@@ -213,7 +213,7 @@ namespace Daltedor.Harmony.SpinMoudle
 				(x, outlookExit) => _outlookExit = outlookExit.Value);
 
 
-            _saveAttachmentsesSupport = new SaveAttachmentsSupport(_harmony, UploadableType.Message);
+            _saveAttachmentsesSupport = new SaveAttachmentsSupport(_harmony, UploadableType.Msg);
 		            
 		    _harmony.RegisterRibbonItem(new ShowLocationButton(_harmony));
             _harmony.RegisterRibbonItem(new VerifyLinksAccessButton(_harmony));

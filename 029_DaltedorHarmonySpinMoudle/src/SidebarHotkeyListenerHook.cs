@@ -37,7 +37,7 @@ namespace Daltedor.Harmony.SpinMoudle
             string key = ((Keys)wParam.ToInt32()).ToString();
             if (IsHotkey(SidebarConfiguration.SidebarHotkeysFocus, key))
             {
-                host.SetSidebarMode(SidebarMode.Expanded);
+                host.SetSidebarMode(SidebarMode.Normal);
                 IWidget widget = host.GetWidget(_module);
                 var control = widget != null ? widget.Control as SpinControl : null;
                 if (control != null && control.MsgHandle != IntPtr.Zero)

@@ -169,16 +169,6 @@ namespace com.daltedor.common
         /// <summary>Background of blue information banners.</summary>
         public static global::com.daltedor.common.FabricColors _FabricColorSchemeBlue => schemeBlue;
 
-        // Other names callers use for the colours above.
-        public static global::com.daltedor.common.FabricColors ERROR => severWarning;
-        public static global::com.daltedor.common.FabricColors FABRIC_RED => severWarning;
-        public static global::com.daltedor.common.FabricColors FABRIC_GREEN => success;
-        public static global::com.daltedor.common.FabricColors SUCCESS_BACKGROUND => success;
-        public static global::com.daltedor.common.FabricColors __n7c5ad45851a8288434cf2a46 => success;
-        public static global::com.daltedor.common.FabricColors FABRIC_YELLOW => yellowHighlight;
-        public static global::com.daltedor.common.FabricColors NotificationBackground => yellowHighlight;
-        public static global::com.daltedor.common.FabricColors __nd4caa5223f415a22532c63dd => yellowHighlight;
-        public static global::com.daltedor.common.FabricColors __nab8de1fbf4ac7e4ae1054484 => search;
 
         [Serializable]
         [global::IKVM.Attributes.HideFromJava]

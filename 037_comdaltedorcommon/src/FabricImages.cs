@@ -3253,11 +3253,6 @@ namespace com.daltedor.common
 				}
 			}
 
-			/// <summary>Other names callers use: a document's file icon and a content type's file icon come
-			/// from the Filetype group, a content type's list icon from the Internal group.</summary>
-			public static FabricImageType File => FabricImages.FabricImageType._filetype;
-			public static FabricImageType FileIconFont => FabricImages.FabricImageType._filetype;
-			public static FabricImageType ListIconFont => FabricImages.FabricImageType._internal;
 
 			/// <summary>
 			/// The overloads without a size use 16 no matter what default a constant carries.

@@ -108,38 +108,7 @@ namespace com.daltedor.common
 			}
 		}
 
-		/// <summary>
-		/// Other names callers use for the plain variant (size is chosen separately, never by the type).
-		/// </summary>
-		public static ImgType Normal => general;
-		public static ImgType NORMAL => general;
-		public static ImgType Regular => general;
-		public static ImgType Default => general;
-		public static ImgType STANDARD => general;
-		public static ImgType Small => general;
-		public static ImgType SMALL => general;
-		public static ImgType LARGE => general;
-		public static ImgType SIZE_16 => general;
-		public static ImgType SIZE_13x13 => general;
-		public static ImgType Img16 => general;
-		public static ImgType IMG_16X16 => general;
-		public static ImgType IMG_16x16 => general;
-		public static ImgType SIDEBAR => general;
-		public static ImgType LABEL => general;
-		public static ImgType BLACK => general;
-		public static ImgType NewDocument => general;
-		public static ImgType fol => general;
-		public static ImgType sharepoint => general;
-		public static ImgType request0 => general;
-		public static ImgType File_Table_Edit => general;
-		public static ImgType FAVORITES_REMOVE_16 => general;
-		public static ImgType __n70c4439046ae3c78937f1823 => general;
-		public static ImgType __nb73a9e3027cbb15ac3d92221 => general;
 
-		/// <summary>
-		/// Another name callers use for the context-menu variant.
-		/// </summary>
-		public static ImgType CTX => ctxMenu;
 
 		/// <summary>
 		/// Members keep the same order as the ordinals, so General is 0, CtxMenu 1 and ToolBar 2.

@@ -113,10 +113,6 @@ namespace com.daltedor.common
         /// <summary>The line separator, under the short name the forms models read.</summary>
         public static string ln => newLine;
 
-        /// <summary>The line separator, under the other names callers read.</summary>
-        public static string NEW_LINE => newLine;
-        public static string LINE_SEPARATOR => newLine;
-        public static string __ne927154e8974b299aebf8d7c => newLine;
 
         public const string CRLF = "\r\n";
 

@@ -382,32 +382,8 @@ namespace com.daltedor.common
 		public static string[] OkSkipCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels9; }
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
 		public static string[] OkOkToAllSkipCancelStrings { [HideFromJava] get => JUIUtil._buttonLabels10; }
-		// Other names callers use for the label sets above.
-		public static string[] LABELS_YESNO => JUIUtil._yesNoLabels;
-		public static string[] Information => JUIUtil._yesNoLabels;
-		public static string[] _doNotAskAgainWarning => JUIUtil._yesNoLabels;
-		public static string[] __n6f8e3c3847e01dbd9c1f5642 => JUIUtil._buttonLabels6;
 		/// <summary>Continue / Back / Cancel, for questions that can send the user back to a form.</summary>
 		public static string[] LABELS_CONTINUE_BACK_CANCEL { [HideFromJava] get => JUIUtil._continueBackCancelLabels; }
-		public static string[] YES_NO_BUTTON_LABELS => JUIUtil._yesNoLabels;
-		public static string[] YES_NO_CANCEL_BUTTON_LABELS => JUIUtil._yesNoCancelLabels;
-		// Button sets placed after check boxes: Ok (0) / Cancel, and Ok (0) / Skip (1) / Cancel.
-		public static string[] CHECK_BOX_OK_CANCEL_MSG_BUTTONS => JUIUtil._buttonLabels6;
-		public static string[] CHECK_BOX_CANCEL_SKIP_MSG_BUTTONS => JUIUtil._buttonLabels9;
-		// Yes to all (0) / Yes (1) / No (2), for a failure the user may pass over once or for the rest.
-		public static string[] REDIRECT_YESHIREF_NOHIREF_YTOALLHIREF_NTOALLHIREF => JUIUtil._buttonLabels2;
-		public static string[] __ne82a03ea4f3c1f962f23fb0d => JUIUtil._buttonLabels2;
-		// Yes (0) / No (1): the single-item form of the set above.
-		public static string[] __ne5879744a99cf1d04ffd72c1 => JUIUtil._yesNoLabels;
-		/// <summary>OK / Cancel for the "field not supported" warning before a view is saved (Cancel aborts).</summary>
-		public static string[] InformationIcon => JUIUtil._buttonLabels6;
-		/// <summary>Yes / No for the checked-out documents questions of the upload handler (button 0 answers Yes).</summary>
-		public static string[] EDITOR_UPLOAD => JUIUtil._yesNoLabels;
-		public static string[] CHECK_IN => JUIUtil._yesNoLabels;
-		/// <summary>Yes (0, go on) / No for the verify-access questions.</summary>
-		public static string[] BUTTON_LABELS => JUIUtil._yesNoLabels;
-		/// <summary>OK alone, for warnings followed by a check box.</summary>
-		public static string[] __n3a15ef479c70815e9ccd3b8f => JUIUtil._buttonLabels5;
 		// A failed attachment upload: skip all the failed ones without asking again (0), skip this one (1), cancel (2);
 		// on the last attachment: go on (0), cancel (1), where going on while sending sends the mail.
 		public static string[] ATTACHMENT_RETRY_CANCEL_BUTTONS { [HideFromJava] get => JUIUtil._skipAllSkipCancelLabels; }

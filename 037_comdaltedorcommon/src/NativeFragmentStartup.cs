@@ -56,8 +56,8 @@ namespace com.daltedor.common
             }
             CultureUtils.setRegionalCulture(lcid);
             JTextUtil.setRegionalLocale(lcid);
-            CryptoProviders.akz.registerProvider(new DesEncrypter());
-            CryptoProviders.ala.registerProvider(new Shell32CryptoProvider());
+            CryptoProviders.DES.registerProvider(new DesEncrypter());
+            CryptoProviders.DPAPI.registerProvider(new Shell32CryptoProvider());
             CryptoProviders.alb.registerProvider(new Shell32CryptoProviderWithEntropy());
         }
     }

@@ -269,7 +269,7 @@ namespace com.daltedor.common
                     else
                     {
                         secured = com.daltedor.common.WebProxySettings.loadString(key);
-                        resultPassword = !com.daltedor.common.JTextUtil.notEmpty(secured) ? default(string) : global::com.daltedor.common.CryptoProviders.akz.decrypt(secured);
+                        resultPassword = !com.daltedor.common.JTextUtil.notEmpty(secured) ? default(string) : global::com.daltedor.common.CryptoProviders.DES.decrypt(secured);
                         if (com.daltedor.common.JTextUtil.notEmpty(resultPassword))
                         {
                             com.daltedor.common.WebProxySettings.removeString(key);

@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.preferences.preferences{
             // Evaluation is checked before success, so an evaluation license shows the
             // not-licensed text followed by the days left to expiry.
             if (res.isEvaluation()){
-                licIndication.setText(new System.Text.StringBuilder(java.lang.String.valueOf(JTextUtil.format(PreferenceMessages.LicensePageNotLicensed, new object[] {prodName}))).Append(JTextUtil.__ne927154e8974b299aebf8d7c).Append(JTextUtil.format(PreferenceMessages.LicensePageDemoExpire, new object[] {java.lang.String.valueOf(res.getDaysToExpire())})).ToString());
+                licIndication.setText(new System.Text.StringBuilder(java.lang.String.valueOf(JTextUtil.format(PreferenceMessages.LicensePageNotLicensed, new object[] {prodName}))).Append(JTextUtil.NewLine).Append(JTextUtil.format(PreferenceMessages.LicensePageDemoExpire, new object[] {java.lang.String.valueOf(res.getDaysToExpire())})).ToString());
             }else{
                 // For a non-evaluation result, success picks the licensed text and anything else
                 // falls back to not-licensed.

@@ -378,7 +378,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         // A result of 0 means the dialog was confirmed. The new site is tagged with Source Manual
         // before it is added, and the table is rebuilt only if the provider accepted it.
         if (dialog.open() == 0 && SharePointPreferencePage.accessConfigurationProvider(outer).addSiteConfiguration(
-            siteConfig.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.Source,
+            siteConfig.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.SiteSource,
               com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Manual.toString())))
         {
           SharePointPreferencePage.accessFillSitesTable(outer);
@@ -702,8 +702,8 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
       // Disable subscription control if needed
       _chkAddMySocialSite.setAllowed(addMySiteEnabled == 1 && _hasLicense);
-      _chkShowFollowedSites.setAllowed(hasSocialServer && ISiteConfiguration.Properties.SkyDriveEnabled.isTrue(socialServerConfiguration));
-      _chkShowOffice365Teams.setAllowed(hasSocialServer && ISiteConfiguration.Properties.Office365TeamsEnabled.isTrue(socialServerConfiguration));
+      _chkShowFollowedSites.setAllowed(hasSocialServer && ISiteConfiguration.Properties.SupportsSkyDrive.isTrue(socialServerConfiguration));
+      _chkShowOffice365Teams.setAllowed(hasSocialServer && ISiteConfiguration.Properties.SupportsOffice365Groups.isTrue(socialServerConfiguration));
       _chkShareLocations.setAllowed(hasSocialServer && _hasLicense);
       _enableBusinessCard.setAllowed(emailManagementEnabled == 1 && hasSocialServer && _hasLicense);
       _chkOnlyDirectEMails.setAllowed(_hasLicense);
@@ -878,7 +878,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
       string key = new java.lang.StringBuilder("index").append(_cboSocial.getSelectionIndex() - 1).toString();
       string socialServerUrl = (string)_cboSocial.getData(key);
       ISiteConfiguration siteConfig = com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(socialServerUrl, 1);
-      _chkAddMySocialSite.setText(ISiteConfiguration.Properties.SkyDrivePro.isTrue(siteConfig) ? 
+      _chkAddMySocialSite.setText(ISiteConfiguration.Properties.IsSkyDrive.isTrue(siteConfig) ? 
           JTextUtil.format(PreferenceMessages.MainPageSocialAddSkyDrive, _brandingConfiguration.getPersonalSite()) :
           PreferenceMessages.MainPageSocialAddMySite);
     }

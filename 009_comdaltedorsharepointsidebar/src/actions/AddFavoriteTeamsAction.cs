@@ -13,7 +13,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			: base(sidebar, SideBarMessages.ShowInFavorites, "favorites", items)
 		{
 			trackItem(ActionInformation.ItemType.cml);
-			setImageDescriptor(FabricImages.spinner32d.getDescriptor(ImgType.request0));
+			setImageDescriptor(FabricImages.spinner32d.getDescriptor(ImgType.General));
 		}
 
 		public override bool isEnabled()

@@ -37,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 
 		public DeleteFavoritesAction(SideBarViewPart sidebar, params BaseViewItem[] items) : base(sidebar, SideBarMessages.DeleteFavorite, "favorites", items)
 		{
-			setImageDescriptor(FabricImages.Unfavorite.getDescriptor(ImgType.FAVORITES_REMOVE_16));
+			setImageDescriptor(FabricImages.Unfavorite.getDescriptor(ImgType.General));
 			_configProvider = ExtensionsHelper.getConfigurationProvider();
 			// The favorite list is fetched once here and reused by doRun.
 			_favoriteList = _configProvider.getFavoriteList();

@@ -89,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         {
             // Only a FavoriteViewItem whose view type is jvq can yield a favorite; any other item,
             // or a null item, gives null.
-            bool flag = !((object)item is FavoriteViewItem) || (object)item.getType() != (object)ViewItemType.jvq;
+            bool flag = !((object)item is FavoriteViewItem) || (object)item.getType() != (object)ViewItemType.TYPE_FAVORITE;
             IFavorite result;
             if (flag)
             {
@@ -145,7 +145,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
             mode, BaseViewItem 
             item): base( sidebar, name, "favorites", item)
         {
-            setImageDescriptor(FabricImages.__nadc71e92c425d93440791d0c.getDescriptor(ImgType.__n70c4439046ae3c78937f1823));
+            setImageDescriptor(FabricImages.__nadc71e92c425d93440791d0c.getDescriptor(ImgType.General));
             // The favorite list is read once per action, so later changes to the configuration
             // provider are not seen by this instance.
             this.favoriteList = ExtensionsHelper.getConfigurationProvider().getFavoriteList();

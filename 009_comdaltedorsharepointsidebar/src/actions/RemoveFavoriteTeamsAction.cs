@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		public RemoveFavoriteTeamsAction(SideBarViewPart sidebar, BaseViewItem[] items)
 			: base(sidebar, com.daltedor.sharepoint.sidebar.SideBarMessages.MenuRemove, "favorites", items)
 		{
-			setImageDescriptor(FabricImages.__n9386eeae35c796699525f7e6.getDescriptor(ImgType.__n70c4439046ae3c78937f1823));
+			setImageDescriptor(FabricImages.__n9386eeae35c796699525f7e6.getDescriptor(ImgType.General));
 		}
 
 		[LineNumberTable(34)]

@@ -702,7 +702,7 @@ namespace com.daltedor.sharepoint.sidebar.callouts
 				SidebarMessageUtil.showToolbarMessage(paramSideBarViewPart, JTextUtil.format(SideBarMessages.TreeViewUploadItemsSuccess, new object[]
 					{
 						java.lang.Integer.valueOf(paramArrayOfViewItem.Length)
-					}), 10000, FabricColors.__n7c5ad45851a8288434cf2a46);
+					}), 10000, FabricColors.Success);
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace com
 						{
 							ret = getConfiguration().supportsPreview().isTrue()?true:false;
 							if (com.daltedor.configurations.GlobalSitesConfiguration.ShowDocumentsPreview.getBooleanValue() == com.daltedor.utils.BooleanTriState.True)
-								ret = !getConfiguration().supportsPreview().Equals(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.fal)?true:false;
+								ret = !getConfiguration().supportsPreview().Equals(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.NotSupported)?true:false;
 							else if (com.daltedor.configurations.GlobalSitesConfiguration.ShowDocumentsPreview.getBooleanValue() == com.daltedor.utils.BooleanTriState.False)
 								ret = false;
 						}
@@ -749,7 +749,7 @@ namespace com
 							
 							if (children == null)
 							{
-								com.daltedor.contentlibrary.ContentChanges changes = com.daltedor.sharepoint.sidebar.model.NavigationContent.getChildren(_configuration, nd, 0, view, null, null, com.daltedor.sharepoint.sidebar.RefreshLevel.bta, extraArgs, new org.eclipse.core.runtime.SubProgressMonitor(monitor, 90));
+								com.daltedor.contentlibrary.ContentChanges changes = com.daltedor.sharepoint.sidebar.model.NavigationContent.getChildren(_configuration, nd, 0, view, null, null, com.daltedor.sharepoint.sidebar.RefreshLevel.ItemsRefresh, extraArgs, new org.eclipse.core.runtime.SubProgressMonitor(monitor, 90));
 								children = new com.daltedor.sharepoint.sidebar.model.content.ViewItemsList(_configuration, changes, key);
 								com.daltedor.sharepoint.sidebar.model.NavigationContent.getContentCache().setCachedItemList(key, children);
 							}
@@ -1036,7 +1036,7 @@ namespace com
 						{
 						    // Uses the small icon. Objects that are not view items get no
 						    // descriptor.
-						    return org.eclipse.jface.resource.ImageDescriptor.createFromImage(((com.daltedor.sharepoint.view.ViewItem) @object).getImage(com.daltedor.common.ImgType.Small));
+						    return org.eclipse.jface.resource.ImageDescriptor.createFromImage(((com.daltedor.sharepoint.view.ViewItem) @object).getImage(com.daltedor.common.ImgType.General));
 						}
 						return null;
 					}

@@ -96,7 +96,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			// The client certificate option is shown only in an embedded window and only when
 			// branding does not turn it off. When hidden it is also excluded from the layout, so
 			// it leaves no gap.
-			if (!JUIUtil.EMBEDDED_WINDOW || BrandingProvider.SC_DISABLE_CLIENT_CERTIFICATE_FOR_SHAREPOINT_ON_PREMISE.isTrue())
+			if (!JUIUtil.EMBEDDED_WINDOW || BrandingProvider.DisableClientCertificateAuthentication.isTrue())
 			{
 				JUIUtil.setVisibleAndExclude(chkUseClientCertificate, false);
 			}

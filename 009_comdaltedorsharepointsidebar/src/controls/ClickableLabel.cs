@@ -158,7 +158,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
             this._isHover = false;
             this.onHoverEnd();
-            ((Control)e.widget).setCursor(Constants.bqc);
+            ((Control)e.widget).setCursor(Constants.ARROW_CURSOR);
         }
 
         [LineNumberTable(new byte[]{159, 87, 98, 103, 104, 100, 109, 173, 126})]
@@ -191,7 +191,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             this.onHoverStart();
             if (_clickAllowed)
             {
-                ((Control)e.widget).setCursor(Constants.bqb);
+                ((Control)e.widget).setCursor(Constants.HAND_CURSOR);
             }
         }
 

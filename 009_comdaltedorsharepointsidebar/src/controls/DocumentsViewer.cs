@@ -183,7 +183,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
         public virtual void markItems(bool mark) {
             bool a = mark;
             // With mark false the background is set to null, which restores the default color.
-            Color b = !a ? null : FabricColors.__nd4caa5223f415a22532c63dd.getColor();
+            Color b = !a ? null : FabricColors.YellowHighlight.getColor();
             java.util.Iterator c = _markedElements.iterator();
             while (c.hasNext()) {
                 BaseViewItem d = (BaseViewItem)(object)c.next();
@@ -486,7 +486,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             if (_markedElements.contains(element)) {
                 TreeItem a = findControlItem(element);
                 if (a != null) {
-                    a.setBackground(FabricColors.__nd4caa5223f415a22532c63dd.getColor());
+                    a.setBackground(FabricColors.YellowHighlight.getColor());
                 }
             }
         }

@@ -461,7 +461,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             [LineNumberTable(110)]
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override void widgetSelected(org.eclipse.swt.events.SelectionEvent se) {
-                panel.dmn.getUserOperations().refresh(RefreshLevel.btg);
+                panel.dmn.getUserOperations().refresh(RefreshLevel.SchemaRefresh);
             }
         }
     }

@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             GridData gridData = new GridData(4, 1024, false, false);
             gridData.horizontalIndent = 6;
             this.nextPageLabel.setLayoutData(gridData);
-            this.nextPageLabel.setCursor(Constants.handCursor);
+            this.nextPageLabel.setCursor(Constants.HAND_CURSOR);
             this.nextPageLabel.setForeground(JUIUtil.getLinkColor());
             JUIUtil.setCssClassName(this.nextPageLabel, "Link");
         }

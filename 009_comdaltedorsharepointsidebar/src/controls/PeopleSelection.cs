@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         [LineNumberTable(72)]
         public virtual IPeopleSelectionEvent.SelectionSource getSource()
         {
-            return IPeopleSelectionEvent.SelectionSource.VIEW;
+            return IPeopleSelectionEvent.SelectionSource.People;
         }
     }
 }

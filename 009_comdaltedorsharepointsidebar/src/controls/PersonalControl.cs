@@ -51,7 +51,7 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
                 // An euq event re-enables nothing and does not reload the profile. Any other type
                 // reloads the profile and status, and re-enables the action unless the blogger
                 // info asks to keep it disabled.
-                if ((com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventType)_event.getType() == com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventType.euq) {
+                if ((com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventType)_event.getType() == com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventType.StatusUpdating) {
                     _listener._control.syncStatus(false);
                 }
                 else {

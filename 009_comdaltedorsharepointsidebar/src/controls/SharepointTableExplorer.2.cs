@@ -484,7 +484,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		
 		private bool updateMatchesLastLocation(INavigationData newLocation, NavigationContent.NavigationContextChangeReason reason)
 		{
-			if (NavigationContent.NavigationContextChangeReason.UI_REFRESH != reason)
+			if (NavigationContent.NavigationContextChangeReason.ChangeVisibleColumns != reason)
 				if (getNavigationContent().getForceUIRefresh() || !newLocation.matchesPreviousLocation(_lastLocation, reason))
 					return false;
 			return true;

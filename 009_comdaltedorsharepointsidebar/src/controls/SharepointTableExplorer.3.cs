@@ -417,7 +417,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             _documentsCtrl.setLinesVisible(false);
             _documentsCtrl.setLayoutData(new GridData(GridData.FILL_BOTH));
             _documentsCtrl.setBackground(JFaceColors.getBannerBackground(parent.getDisplay()));
-            _documentsCtrl.setCursor(Constants.CURSOR_WAIT);
+            _documentsCtrl.setCursor(Constants.WAIT_CURSOR);
             _cursor = new CursorSuspender(this);
             if (_documentsCtrl.getVerticalBar() != null)
             {

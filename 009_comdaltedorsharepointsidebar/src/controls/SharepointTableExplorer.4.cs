@@ -204,7 +204,7 @@ namespace com.daltedor.sharepoint.sidebar.controls{
                     // The top visible row is read before rebuildControl replaces the tree, so it
                     // can be restored afterwards. It is -1 when the reason is gio or there is no
                     // top item.
-                    topSelectionItemIndex = (reason != NavigationContent.NavigationContextChangeReason.gio) && (getTree() != null) && (getTree().getTopItem() != null)
+                    topSelectionItemIndex = (reason != NavigationContent.NavigationContextChangeReason.NavigateToAnotherLocation) && (getTree() != null) && (getTree().getTopItem() != null)
 							
                     ? getTree().indexOf(getTree().getTopItem())
 							

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			public override int compare(Viewer viewer, TreePath path, object e1, object e2)
 			{
 				object obj = ((path != null) ? path.getLastSegment() : null);
-				if (obj is BaseViewItem && ((BaseViewItem)obj).getType() == ViewItemType.VIEW_ITEM_TYPE_SITES_ROOT)
+				if (obj is BaseViewItem && ((BaseViewItem)obj).getType() == ViewItemType.SharePointSites)
 				{
 					// The configured order acts as a multiplier: 0 keeps the incoming order, a
 					// positive value sorts names ascending, a negative one descending.
@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					string text2 = baseViewItem2.getName();
 					return java.lang.String.instancehelper_compareToIgnoreCase(text, text2) * num;
 				}
-				if (obj is BaseViewItem && ((BaseViewItem)obj).getType() == ViewItemType.VIEW_ITEM_TYPE_TEAMS_ROOT)
+				if (obj is BaseViewItem && ((BaseViewItem)obj).getType() == ViewItemType.Office365Teams)
 				{
 					int num2 = ViewConfiguration.TeamsViewOrder.getInt();
 					if (num2 == 0)

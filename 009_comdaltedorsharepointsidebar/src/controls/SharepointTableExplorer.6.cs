@@ -200,7 +200,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				ISelection selection = explorer._viewer.getSelection();
 				// Any reason other than REFRESH is passed as true to setupTable; a plain refresh
 				// passes false.
-				explorer.setupTable(navigationData, reason != NavigationContent.NavigationContextChangeReason.REFRESH);
+				explorer.setupTable(navigationData, reason != NavigationContent.NavigationContextChangeReason.RefreshNavigationLocation);
 				explorer.onAfterTableRendered(true);
 				explorer.select(selection, false);
 				explorer.getViewer().setFilteredItemsCount(explorer.getNavigationContent());
@@ -241,7 +241,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					}
 					// Only a real navigation reports a selection change; refreshes and other
 					// reasons leave selection handling alone.
-					if (reason == NavigationContent.NavigationContextChangeReason.NAVIGATION)
+					if (reason == NavigationContent.NavigationContextChangeReason.NavigateToAnotherLocation)
 					{
 						outer.explorer.selectionHappened(2);
 					}

@@ -163,7 +163,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 _fabricImage = image;
                 if (_fabricImage != null)
                 {
-                    setImageDescriptor(_fabricImage.getDescriptor(ImgType.BLACK));
+                    setImageDescriptor(_fabricImage.getDescriptor(ImgType.General));
                 }
 
                 // The action is tracked against the base location of the current navigation

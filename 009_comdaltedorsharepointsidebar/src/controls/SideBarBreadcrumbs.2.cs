@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			if (this._preferRefresh)
 			{
-				new RefreshOperation(SideBarBreadcrumbs.dhc(SideBarBreadcrumbs.ViewItemsCrumbsModel.din(this._model)), RefreshLevel.btc).start();
+				new RefreshOperation(SideBarBreadcrumbs.dhc(SideBarBreadcrumbs.ViewItemsCrumbsModel.din(this._model)), RefreshLevel.ItemsFullRefresh).start();
 			}
 			else
 			{
@@ -104,7 +104,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					return FabricImages.__n283651fee8bd9cf43cbbb587.getDescriptor();
 				}
 			}
-			return ImageDescriptor.createFromImage(this._vi.getImage(ImgType.__nb73a9e3027cbb15ac3d92221));
+			return ImageDescriptor.createFromImage(this._vi.getImage(ImgType.General));
 		}
     }
 

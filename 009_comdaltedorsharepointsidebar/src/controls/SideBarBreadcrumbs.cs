@@ -342,7 +342,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             protected internal virtual IAction createNavigateAction(BaseViewItem item)
             {
                 OpenItemAction navigate = new OpenItemAction(_owner._sidebar, item.getTitle(), item);
-                navigate.setImageDescriptor(ImageDescriptor.createFromImage(item.getImage(ImgType.Img16)));
+                navigate.setImageDescriptor(ImageDescriptor.createFromImage(item.getImage(ImgType.General)));
                 return navigate;
             }
             
@@ -669,7 +669,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         {
             public static NavigateAction createNavigateAction(ISiteConfiguration config, SideBarViewPart sidebar)
             {
-                var image = ImageDescriptor.createFromImage(ResourceProvider.instance(config).getSiteIcon(config, ImgType.Img16));
+                var image = ImageDescriptor.createFromImage(ResourceProvider.instance(config).getSiteIcon(config, ImgType.General));
                 return new SideBarBreadcrumbs.NavigateAction(config.getFriendlyName(), image, config, sidebar);
             }
 
@@ -886,7 +886,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
             public override ImageDescriptor getImageDescriptor()
             {
-                return FabricImages.SiteComputer.getDescriptor(ImgType.Img16);
+                return FabricImages.SiteComputer.getDescriptor(ImgType.General);
             }
         }
         

@@ -299,7 +299,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				IPeopleSelectionEvent.SelectionSource selectionSource = selection.getSource();
 				// Selections coming from the People and Documents sources never change the
 				// integrated part.
-				if (selectionSource == IPeopleSelectionEvent.SelectionSource.People || selectionSource == IPeopleSelectionEvent.SelectionSource.Documents)
+				if (selectionSource == IPeopleSelectionEvent.SelectionSource.People || selectionSource == IPeopleSelectionEvent.SelectionSource.DocumentsTab)
 				{
 					return;
 				}
@@ -377,7 +377,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				if (this.sipm.topicsEnabled())
 				{
 					ISiteConfiguration socialServerConfiguration = UserProfileHelper.getSocialServerConfiguration();
-					if (socialServerConfiguration != null && ISiteConfiguration.Properties.TopicsEnabled.isTrue(socialServerConfiguration))
+					if (socialServerConfiguration != null && ISiteConfiguration.Properties.SupportsObvaroTopics.isTrue(socialServerConfiguration))
 						return true;
 					return false;
 				}

@@ -747,7 +747,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 			public virtual void handleEvent(Event e)
 			{
-				_panel._sidebar.getUserOperations().refresh(RefreshLevel.ShowAll);
+				_panel._sidebar.getUserOperations().refresh(RefreshLevel.ItemsFetchAllRefresh);
 			}
 		}
 
@@ -762,7 +762,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 			public virtual void handleEvent(Event e)
 			{
-				_panel._sidebar.getUserOperations().refresh(RefreshLevel.ShowMore);
+				_panel._sidebar.getUserOperations().refresh(RefreshLevel.ItemsFetchNextPage);
 			}
 		}
 
@@ -799,7 +799,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				}
 				SelectionAdapter listener = this;
 				getUIConfiguration().setUseRecentView(_recentViewId, !_isRecentSelected);
-				new RecentViewRefreshOperation(this, _panel._sidebar, RefreshLevel.ChangeView, _recentViewId, _isRecentSelected, _combo, listener).start();
+				new RecentViewRefreshOperation(this, _panel._sidebar, RefreshLevel.ItemsRefresh, _recentViewId, _isRecentSelected, _combo, listener).start();
 			}
 
 			internal class RecentViewRefreshOperation : RefreshOperation

@@ -88,7 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		public virtual global::com.daltedor.sharepoint.sidebar.extensions.IPeopleSelectionEvent.SelectionSource getSource()
 		{
 			// Always reports the table explorer as the origin, whatever paths were selected.
-			return global::com.daltedor.sharepoint.sidebar.extensions.IPeopleSelectionEvent.SelectionSource.TABLE_EXPLORER;
+			return global::com.daltedor.sharepoint.sidebar.extensions.IPeopleSelectionEvent.SelectionSource.Explorer;
 		}
 
 		// Explicit ISelection implementation that forwards to the inherited isEmpty.

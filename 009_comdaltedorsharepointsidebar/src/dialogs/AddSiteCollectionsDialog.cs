@@ -434,7 +434,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 // Column 0 shows the same site icon for every row, taken from the configuration
                 // and not from the row's site.
                 if (index == 0)
-                    return ResourceProvider.instance(_dialog._config).getSiteIcon(_dialog._config, ImgType.SIZE_13x13);
+                    return ResourceProvider.instance(_dialog._config).getSiteIcon(_dialog._config, ImgType.General);
 
                 return null;
             }

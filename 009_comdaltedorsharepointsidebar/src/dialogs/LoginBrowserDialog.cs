@@ -255,7 +255,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 {
                     // A failed navigation refresh is ignored so the command still returns normally
                     // after the dialog is closed.
-                    _sidebar.getNavigationContent().refresh(RefreshLevel.REFRESH_TYPE_NEW_ROOT);
+                    _sidebar.getNavigationContent().refresh(RefreshLevel.ItemsFullRefresh);
                 }
                 catch (NavigationFailedException e)
                 {
@@ -684,8 +684,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             // Runs after conf is filled from the site, since it reads URL, identifier, auth type
             // and server type from conf.
             SiteHelper.registerAuthentication(getShell(), conf.getSiteUrl(), conf.getUniqueIdentifier(), conf, authenticationType, serverType,
-                false, false, ISiteConfiguration.Properties.IS_CLOUD.isTrue(conf));
-            if (conf.isCustomAuthentication() && ISiteConfiguration.Properties.IS_CLOUD.isTrue(conf))
+                false, false, ISiteConfiguration.Properties.IsCloudDomain.isTrue(conf));
+            if (conf.isCustomAuthentication() && ISiteConfiguration.Properties.IsCloudDomain.isTrue(conf))
             {
                 // Cloud sites with custom sign-in also refresh their Graph credentials.
                 MicrosoftGraphServicesHelper.refreshAuthenticationWithCredentials(conf);
@@ -693,7 +693,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
             // Saved last, tagged as an onboarding source, only after connecting and registering
             // did not throw.
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(conf.setProperty(ISiteConfiguration.Properties.SOURCE, ISiteConfiguration.Source.ONBOARDING.ToString()));
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(conf.setProperty(ISiteConfiguration.Properties.SiteSource, ISiteConfiguration.Source.OnBoarding.ToString()));
         }
     }
 }

@@ -31,8 +31,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             IDialogHandler dialogHandler)
         {
             string[] dialogButtonLabel = !showCancel
-                ? JUIUtil.YES_NO_BUTTON_LABELS
-                : JUIUtil.YES_NO_CANCEL_BUTTON_LABELS;
+                ? JUIUtil.YesNoStrings
+                : JUIUtil.YesNoCancelStrings;
 
             UploadConfiguration uploadConfiguration = ExtensionsHelper.getConfigurationProvider().
                 getUploadConfiguration();

@@ -484,7 +484,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				try
 				{
-					configProvider.addSiteConfiguration(newCfg.setProperty(ISiteConfiguration.Properties.fbl, 
+					configProvider.addSiteConfiguration(newCfg.setProperty(ISiteConfiguration.Properties.SiteSource, 
 						ISiteConfiguration.Source.fbw.ToString()));
 					if (newCfg.isBrowserAuthentication())
 					{

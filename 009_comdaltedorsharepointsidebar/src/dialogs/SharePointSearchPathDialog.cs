@@ -771,7 +771,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// The label is null when the new-folder icon was never created.
 			if (_newFolderLabel != null)
 			{
-				_newFolderLabel.setImage(_newFolderImg.getImage(-1, com.daltedor.common.ImgType.__nb73a9e3027cbb15ac3d92221, num != 0));
+				_newFolderLabel.setImage(_newFolderImg.getImage(-1, com.daltedor.common.ImgType.General, num != 0));
 			}
 		}
 
@@ -781,7 +781,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			if (_path != null)
 			{
 				_path.setText((item != null) ? com.daltedor.sharepoint.sidebar.favorites.Favorite.computeBreadCrumb(com.daltedor.sharepoint.sidebar.model.NavigationContent.getBreadCrumbs(null, item), false) : "");
-				((org.eclipse.swt.widgets.Control)_path).setToolTipText((item != null) ? (_path.getText() + com.daltedor.common.JTextUtil.__ne927154e8974b299aebf8d7c + com.daltedor.common.JTextUtil.__ne927154e8974b299aebf8d7c + item.getFullUrl()) : "");
+				((org.eclipse.swt.widgets.Control)_path).setToolTipText((item != null) ? (_path.getText() + com.daltedor.common.JTextUtil.NewLine + com.daltedor.common.JTextUtil.NewLine + item.getFullUrl()) : "");
 				_path.selectAll();
 			}
 		}
@@ -797,7 +797,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				{
 					try
 					{
-						((org.eclipse.swt.widgets.Control)getShell()).setCursor(Constants.bqd);
+						((org.eclipse.swt.widgets.Control)getShell()).setCursor(Constants.WAIT_CURSOR);
 						_selectedItem = com.daltedor.sharepoint.view.ViewItem.createViewItem(SiteHelper.createContentNodeFromUrl(_selectedItem.getConfiguration(), _selectedItem.getFullUrl()), _selectedItem.getConfiguration());
 						_favorite = com.daltedor.sharepoint.sidebar.favorites.Favorite.create(_selectedItem);
 					}

@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             {
                 if (JTextUtil.notEmpty(msg))
                 {
-                    msg = new StringBuilder(String.valueOf((object)msg)).append(JTextUtil.LINE_SEPARATOR).toString();
+                    msg = new StringBuilder(String.valueOf((object)msg)).append(JTextUtil.NewLine).toString();
                 }
                 msg = new StringBuilder(String.valueOf((object)msg)).append(JTextUtil.getReadableMessage(ex)).toString();
             }

@@ -349,14 +349,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_colWidthText.addVerifyListener(new ColumnWidthVerifyListener(this));
 			
 			// The social message row appears only when there is text to show.
-			if (com.daltedor.common.JTextUtil.notEmpty(SocialProvider.ffa.getString()))
+			if (com.daltedor.common.JTextUtil.notEmpty(SocialProvider.NoVisibleColumnsMessage.getString()))
 			{
 				TightContainer socialMessageContainer = new TightContainer(root, org.eclipse.swt.SWT.NONE);
 				org.eclipse.swt.layout.GridData socialMessageContainerGD = new org.eclipse.swt.layout.GridData(org.eclipse.swt.SWT.LEFT, org.eclipse.swt.layout.GridData.FILL, false, true);
 				socialMessageContainerGD.horizontalSpan = 2;
 				socialMessageContainer.setLayoutData(socialMessageContainerGD);
 				org.eclipse.swt.widgets.Label l = new org.eclipse.swt.widgets.Label(socialMessageContainer, org.eclipse.swt.SWT.WRAP);
-				l.setText(SocialProvider.ffa.getString());
+				l.setText(SocialProvider.NoVisibleColumnsMessage.getString());
 			}
 			
 			org.eclipse.swt.layout.GridLayout buttonBarGL = new org.eclipse.swt.layout.GridLayout();

@@ -692,15 +692,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
         public static BrandingProvider AUTO_REFRESH_COLLEAGUES => extra("AUTO_REFRESH_COLLEAGUES");
 
-        // Other names the callers use for switches above.
-        public static BrandingProvider newMode => useNewOverrideBehaviorDialog;
-        public static BrandingProvider EditUserNameEnabled => defaultEditUserNameEnabled;
-        public static BrandingProvider CreateEmptyFolders => uploadEmptyFolders;
-        public static BrandingProvider ShowColleagueGroupsFilter => supportsColleaguesGroupsFilter;
-        public static BrandingProvider ForceHttps => onlyHttpsProtocol;
-        public static BrandingProvider SC_DISABLE_CLIENT_CERTIFICATE_FOR_SHAREPOINT_ON_PREMISE => disableClientCertificateAuthentication;
-        public static BrandingProvider LinkStyling => useLinkStyleCrumbs;
-        public static BrandingProvider BrandingExensions => useMenuStyleTabs;
 
         /// <summary>
         /// Mirrors the constants by name and position for .NET use, so member order must follow the

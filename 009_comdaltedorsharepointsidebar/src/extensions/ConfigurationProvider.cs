@@ -918,7 +918,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             Iterator iterNewConfigs = newConfigs.iterator();
             while (iterNewConfigs.hasNext()) {
                 ISiteConfiguration config = (ISiteConfiguration)(iterNewConfigs.next());
-                addSiteConfiguration(config.setProperty(ISiteConfiguration.Properties.ORIGIN, ISiteConfiguration.Source.USER.ToString()));
+                addSiteConfiguration(config.setProperty(ISiteConfiguration.Properties.SiteSource, ISiteConfiguration.Source.Manual.ToString()));
             }
 
             // A sort column overrides the order given in newConfigs.

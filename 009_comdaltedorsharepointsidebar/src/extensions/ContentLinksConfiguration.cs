@@ -33,10 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			}
 		}
 
-		// Other names the callers use for the one setting.
-		public static ContentLinksConfiguration IntegratesSharePointHostSites => contentLinksFlag;
 
-		public static ContentLinksConfiguration eyb => contentLinksFlag;
 
 		public static void upgrade(java.lang.Boolean useDefaultView)
 		{

@@ -191,10 +191,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			public static SelectionSource DISCUSSION_CONTENT => discussionContentSource;
 			public static SelectionSource UNKNOWN => unknownSource;
 
-			// Other names the callers use for the places above.
-			public static SelectionSource TABLE_EXPLORER => explorerSource;
-			public static SelectionSource VIEW => peopleSource;
-			public static SelectionSource Documents => documentsTabSource;
 
 			/// <summary>
 			/// A .NET enum that mirrors the Java constants for .NET callers. Its member values 0 to

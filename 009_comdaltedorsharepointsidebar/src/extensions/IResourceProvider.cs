@@ -699,24 +699,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
 				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_SINGLE_FOLDER => extra("REMOVE_SHARING_SUCCESS_SINGLE_FOLDER");
 
-				// Other names the callers use for keys above.
-				public static IResourceProvider.ISharingProvider.Resources Share => shareMenu;
-				public static IResourceProvider.ISharingProvider.Resources ShareMenu => shareMenu;
-				public static IResourceProvider.ISharingProvider.Resources SharingDetails => sharingDetailsMenu;
-				public static IResourceProvider.ISharingProvider.Resources SharingDetailsMenu => sharingDetailsMenu;
-				public static IResourceProvider.ISharingProvider.Resources StopSharing => stopSharingMenu;
-				public static IResourceProvider.ISharingProvider.Resources StopExternalSharing => stopExternalSharingMenu;
-				public static IResourceProvider.ISharingProvider.Resources SharingDocumentTitle => shareFileRunTitle;
-				public static IResourceProvider.ISharingProvider.Resources ShareFolderRunTitle => shareFolderRunTitle;
-				public static IResourceProvider.ISharingProvider.Resources ContinueAndShareQuestion => shareFileRunContinue;
-				public static IResourceProvider.ISharingProvider.Resources FailedToShare => shareRunFailed;
-				public static IResourceProvider.ISharingProvider.Resources ezj => stopSharingRunTitle;
-				public static IResourceProvider.ISharingProvider.Resources ezk => stopSharingRunContinue;
-				public static IResourceProvider.ISharingProvider.Resources ezl => stopSharingRunFailed;
-				public static IResourceProvider.ISharingProvider.Resources ezm => stopSharingRunSingleItemSuccess;
-				public static IResourceProvider.ISharingProvider.Resources ezn => stopSharingRunAllItems;
-				public static IResourceProvider.ISharingProvider.Resources ezo => stopSharingRunNoItems;
-				public static IResourceProvider.ISharingProvider.Resources ezp => stopSharingRunSomeItems;
 
 				/// <summary>
 				/// Returns a fresh copy each call, so callers may change the array without touching

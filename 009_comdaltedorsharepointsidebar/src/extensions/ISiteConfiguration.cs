@@ -229,18 +229,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 get => defaultValue;
             }
 
-            // Other names the callers use for the states above.
-            public static ePreviewStatus fal => notSupported;
-            public static ePreviewStatus Unknown => defaultValue;
-            public static ePreviewStatus UNKNOWN => defaultValue;
-            public static ePreviewStatus NOT_SET => defaultValue;
-            public static ePreviewStatus fao => defaultValue;
-            public static ePreviewStatus SUPPORTED => userEnabled;
-            public static ePreviewStatus Yes => userEnabled;
-            public static ePreviewStatus fan => userEnabled;
-            public static ePreviewStatus No => userDisabled;
-            public static ePreviewStatus NOT_SUPPORTED => notSupported;
-            public static ePreviewStatus BUG_62606 => notSupported;
             
             [HideFromJava]
             [Serializable]
@@ -837,34 +825,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
 			public static Properties __n7d29ba537b145b07fbf5cccd => extra("__n7d29ba537b145b07fbf5cccd");
 
-			// Other names the callers use for the constants above.
-			public static Properties ActualUsername => actualUserName;
-			public static Properties SupportsSpecialChars => allowSpecialCharactersInFileFolderNames;
-			public static Properties SupportsFullVersion => fullVersion;
-			public static Properties IsExtendedSocialServer => supportsExtendedSocialServer;
-			public static Properties SupportsFollowingPeople => supportsFollowing;
-			public static Properties PropIsOffice365 => isOffice365;
-			public static Properties IsOnline => isOffice365;
-			public static Properties PropIsCloud => isCloudDomain;
-			public static Properties IS_CLOUD => isCloudDomain;
-			public static Properties IS_CLOUD_SITE => isCloudDomain;
-			public static Properties PROP_IS_MY_SITE => isMySite;
-			public static Properties Source => siteSource;
-			public static Properties SOURCE => siteSource;
-			public static Properties ORIGIN => siteSource;
-			public static Properties fbl => siteSource;
-			public static Properties SkyDriveSupporting => supportsSkyDrive;
-			public static Properties SkyDriveEnabled => supportsSkyDrive;
-			public static Properties SkyDrivePro => isSkyDrive;
-			public static Properties BUSINESS_ONEDRIVE => isSkyDrive;
-			public static Properties PropIsSSO => supportsSSO;
-			public static Properties OfflineSyncEnabled => supportsOfflineSync;
-			public static Properties Office365TeamsEnabled => supportsOffice365Groups;
-			public static Properties TopicsEnabled => supportsObvaroTopics;
-			public static Properties TopicsTabEnabled => supportsObvaroTopics;
-			public static Properties isVerifyAccessEnabled => canVerifyAccess;
-			public static Properties VerifyRecipientsAccess => canVerifyAccess;
-			public static Properties IsTempMarker => isTemporaryConfiguration;
 			
 			[Serializable]
 			[SpecialName]
@@ -1123,18 +1083,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				get => unspecified;
 			}
 
-			// Further origins the callers record, each with its own identity, and other names for
-			// the origins above.
+			// Further origins the callers record, each with its own identity.
 			private static readonly Source fbvValue = new Source("fbv", 7);
 			private static readonly Source fbwValue = new Source("fbw", 8);
 			private static readonly Source fbyValue = new Source("fby", 9);
 			public static Source fbv => fbvValue;
 			public static Source fbw => fbwValue;
 			public static Source fby => fbyValue;
-			public static Source PROVISIONING => provisioned;
-			public static Source ONBOARDING => onBoarding;
-			public static Source USER => manual;
-			public static Source Discovered => discover;
 			
 			[HideFromJava]
             [Serializable]

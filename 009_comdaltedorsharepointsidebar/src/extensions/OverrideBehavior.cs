@@ -87,10 +87,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			    [HideFromJava] get => OverrideBehavior.DialogChoice.skipValue;
 			}
 
-			// Other names the callers use for the three choices.
-			public static DialogChoice Ok => okValue;
-			public static DialogChoice Cancel => cancelValue;
-			public static DialogChoice Skip => skipValue;
 
 			[LineNumberTable(1)]
 			public static DialogChoice[] values()

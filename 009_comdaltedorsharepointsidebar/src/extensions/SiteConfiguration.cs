@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         private bool _readOnlyProvisionedOpenInWebApps;
 
         // Supports preview?
-        private ISiteConfiguration.ePreviewStatus _supportsPreview = ISiteConfiguration.ePreviewStatus.Unknown;
+        private ISiteConfiguration.ePreviewStatus _supportsPreview = ISiteConfiguration.ePreviewStatus.Default;
 
         // Supports preview could be provisioned?
         [System.NonSerialized]
@@ -202,7 +202,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 title = Utils.getShortBreadCrumbs(ViewItem.getUrlCrumbs(null, url, false), ((BaseConfigurationElement)SidebarConfiguration.ItemLengthLimit).getInt());
             ISiteConfiguration siteConfig = createSiteConfiguration(config, url, title);
             ISiteConfiguration.Properties.IsPersonalDocumentsSite.setProperty(siteConfig, "false");
-            ISiteConfiguration.Properties.IsTempMarker.setProperty(siteConfig, "true");
+            ISiteConfiguration.Properties.IsTemporaryConfiguration.setProperty(siteConfig, "true");
             return siteConfig;
         }
 
@@ -219,7 +219,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         public static SiteConfiguration NewSiteConfiguration()
         {
             var site = new SiteConfiguration(Utils.createNewGuid(), SideBarMessages.SiteConfigurationNewSite,
-                                         null, false, false, false, false, false, ISiteConfiguration.ePreviewStatus.Unknown,
+                                         null, false, false, false, false, false, ISiteConfiguration.ePreviewStatus.Default,
                                          AuthenticationType.NONE , null);
             site.setSavePassword(GlobalSitesConfiguration.getGlobalSitesConfiguration().getSavePasswordDefaultValue());
             return site;
@@ -518,7 +518,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             _defaultSocialServer_provisionedReadOnly = (_defaultSocialServer = provisionedDefaultSocialServer);
             _readOnlyProvisionedDefaultSearchSite = (_isDefaultSearchSite = provisionedDefaultSearchSite);
             _readOnlyProvisionedOpenInWebApps = (_openInWebApps = provisionedOpenInWebApps);
-            _readOnlyProvisionedSupportsPreview = provisionedSupportsPreview != ISiteConfiguration.ePreviewStatus.Unknown && provisionedSupportsPreview != ISiteConfiguration.ePreviewStatus.BUG_62606;
+            _readOnlyProvisionedSupportsPreview = provisionedSupportsPreview != ISiteConfiguration.ePreviewStatus.Default && provisionedSupportsPreview != ISiteConfiguration.ePreviewStatus.NotSupported;
             _supportsPreview = provisionedSupportsPreview;
             _readOnlyProvisionedBrowserAuthentication = (_browserAuthentication = (provisionedAuthentication == AuthenticationType.BROWSER));
             _readOnlyProvisionedHidden = (_isHidden = provisionedHidden);
@@ -808,7 +808,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         }
         public virtual void setSupportsPreview(bool value)
         {
-            _supportsPreview = value ? ISiteConfiguration.ePreviewStatus.Yes : ISiteConfiguration.ePreviewStatus.No ;
+            _supportsPreview = value ? ISiteConfiguration.ePreviewStatus.UserEnabled : ISiteConfiguration.ePreviewStatus.UserDisabled ;
         }
 
 
@@ -908,7 +908,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         {
             return new SiteConfiguration(friendlyName, url, provisionedSubSitesHidden, provisionedDefaultSocialServer, provisionedDefaultSearchSite, provisionedOpenInWebApps,
                 provisionedSupportsPreview, provisionedAuthentication, isReadOnly, isHidden, serverType, defaultAppPage, resolved, provStore, clientCertificateId)
-                .setProperty(ISiteConfiguration.Properties.Source, source.ToString());
+                .setProperty(ISiteConfiguration.Properties.SiteSource, source.ToString());
         }
 
         /// <summary>
@@ -995,7 +995,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
         public virtual String getActualUsername()
         {
-            String username = ISiteConfiguration.Properties.ActualUsername.getString(this);
+            String username = ISiteConfiguration.Properties.ActualUserName.getString(this);
             return JTextUtil.valOrDefault(username, java.lang.System.getProperty("user.name"));
         }
 
@@ -1198,12 +1198,12 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             ISiteConfiguration.Properties.SupportsMySiteSharing.setProperty(this, site.getString("site.SupportsMySiteSharing"));
             ISiteConfiguration.Properties.SupportsOfflineSync.setProperty(this, site.getString("site.SupportsOfflineSync"));
             ISiteConfiguration.Properties.SupportsOffice365Groups.setProperty(this, site.getString("site.SupportsOffice365Groups"));
-            ISiteConfiguration.Properties.PropIsOffice365.setProperty(this, site.getString("PropIsOffice365"));
-            ISiteConfiguration.Properties.SupportsFullVersion.setProperty(this, site.getString("site.FullVersion"));
-            ISiteConfiguration.Properties.SupportsFollowingPeople.setProperty(this, site.getString("site.SupportsFollowingPeople"));
-            ISiteConfiguration.Properties.IsExtendedSocialServer.setProperty(this, site.getString("site.SupportsExtendedSocialServer"));
-            ISiteConfiguration.Properties.SupportsSpecialChars.setProperty(this, site.getString("site.AllowSpecialCharactersInFileFolderNames"));
-            Log.log(Level.FINE, new StringBuilder().append("SpecialCharactersInFileFolderNames are ").append(!ISiteConfiguration.Properties.SupportsSpecialChars.isTrue(this) ? "not allowed" : "allowed").append(" for ").append(this.getSiteUrl()).toString());
+            ISiteConfiguration.Properties.IsOffice365.setProperty(this, site.getString("PropIsOffice365"));
+            ISiteConfiguration.Properties.FullVersion.setProperty(this, site.getString("site.FullVersion"));
+            ISiteConfiguration.Properties.SupportsFollowing.setProperty(this, site.getString("site.SupportsFollowingPeople"));
+            ISiteConfiguration.Properties.SupportsExtendedSocialServer.setProperty(this, site.getString("site.SupportsExtendedSocialServer"));
+            ISiteConfiguration.Properties.AllowSpecialCharactersInFileFolderNames.setProperty(this, site.getString("site.AllowSpecialCharactersInFileFolderNames"));
+            Log.log(Level.FINE, new StringBuilder().append("SpecialCharactersInFileFolderNames are ").append(!ISiteConfiguration.Properties.AllowSpecialCharactersInFileFolderNames.isTrue(this) ? "not allowed" : "allowed").append(" for ").append(this.getSiteUrl()).toString());
             ISiteConfiguration.Properties.SupportsGettingSiteCollections.setProperty(this, site.getString("site.SupportsGettingSiteCollections"));
 
             // detect Office365 SSO connections: Office365&&BROWSER_AUTH and modern authentication enabled
@@ -1214,23 +1214,23 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             ISiteConfiguration.Properties.PropIsOffice365_SSO.setProperty(this, java.lang.String.valueOf(modern && brw && ssoFlag && site.isTrue("PropIsOffice365")));
             
 
-            ISiteConfiguration.Properties.PropIsSSO.setProperty(this, java.lang.String.valueOf(ISiteConfiguration.Properties.PropIsOffice365_SSO.isTrue(this)));
+            ISiteConfiguration.Properties.SupportsSSO.setProperty(this, java.lang.String.valueOf(ISiteConfiguration.Properties.PropIsOffice365_SSO.isTrue(this)));
 
             if (site.isTrue("site.SupportsDocumentPreview"))
             {
-                if (this.supportsPreview() == ISiteConfiguration.ePreviewStatus.BUG_62606)
+                if (this.supportsPreview() == ISiteConfiguration.ePreviewStatus.NotSupported)
                 {
-                    this._supportsPreview = ISiteConfiguration.ePreviewStatus.Unknown;
+                    this._supportsPreview = ISiteConfiguration.ePreviewStatus.Default;
                 }
             }
             else
             {
-                if (this.supportsPreview() == ISiteConfiguration.ePreviewStatus.Unknown)
+                if (this.supportsPreview() == ISiteConfiguration.ePreviewStatus.Default)
                 {
-                    this._supportsPreview = ISiteConfiguration.ePreviewStatus.BUG_62606;
+                    this._supportsPreview = ISiteConfiguration.ePreviewStatus.NotSupported;
                 }
             }
-            if (this.supportsPreview() == ISiteConfiguration.ePreviewStatus.Unknown && site.isTrue("PropIsOffice365"))
+            if (this.supportsPreview() == ISiteConfiguration.ePreviewStatus.Default && site.isTrue("PropIsOffice365"))
             {
                 setSupportsPreview(true);
             }
@@ -1238,7 +1238,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             if (site.getConnectionInfo() != null)
             {
                 String actualUser = ((ConnectionInfo)site.getConnectionInfo()).getUser();
-                ISiteConfiguration.Properties.ActualUsername.setProperty(this, actualUser);
+                ISiteConfiguration.Properties.ActualUserName.setProperty(this, actualUser);
             }
 
             setResolved();
@@ -1316,12 +1316,12 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
         public virtual bool isCloud()
         {
-            return ISiteConfiguration.Properties.PropIsCloud.isTrue(this);
+            return ISiteConfiguration.Properties.IsCloudDomain.isTrue(this);
         }
 
         public virtual bool isSharepointOnline()
         {
-            return ISiteConfiguration.Properties.PropIsOffice365.isTrue(this);
+            return ISiteConfiguration.Properties.IsOffice365.isTrue(this);
         }
 
         public virtual bool isCustomAuthentication()
@@ -1422,7 +1422,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 s.defaultReadObject();
                 if (_supportsPreview == null)
                 {
-                    _supportsPreview = ISiteConfiguration.ePreviewStatus.Unknown;
+                    _supportsPreview = ISiteConfiguration.ePreviewStatus.Default;
                 }
                 PropertyBag properties = new PropertyBag();
                 for (int i = 0; i < _propsCount; i++)
@@ -1533,7 +1533,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 _siteUrl = config.getSiteUrl();
                 _isMySiteWithShare = config.isAnyOneDriveSite() && ISiteConfiguration.Properties.SupportsMySiteSharing.isTrue(config);
                 _isTeamSiteWithShare = ISiteConfiguration.Properties.SupportsTeamSiteSharing.isTrue(config);
-                _isOffice365 = ISiteConfiguration.Properties.PropIsOffice365.isTrue(config);
+                _isOffice365 = ISiteConfiguration.Properties.IsOffice365.isTrue(config);
             }
 
             public override string toString()

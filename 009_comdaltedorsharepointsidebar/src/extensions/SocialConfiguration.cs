@@ -155,7 +155,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         [global::IKVM.Attributes.LineNumberTableAttribute((ushort)167)]
         public virtual int getPostTextMaxLength()
         {
-            return this.getIntValue(PostTextMaxLength, SocialProvider.fex.getInt());
+            return this.getIntValue(PostTextMaxLength, SocialProvider.DefaultPostTextMaxLength.getInt());
         }
 
         [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 74, 130, 112, 113, 112, 113, 105 })]
@@ -326,19 +326,19 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         [global::IKVM.Attributes.LineNumberTableAttribute((ushort)157)]
         public virtual int getMaxNumberOfActivities()
         {
-            return this.getIntValue(MaxNumberOfActivitiesKey, SocialProvider.fem.getInt());
+            return this.getIntValue(MaxNumberOfActivitiesKey, SocialProvider.DefaultMaxNumberOfActivities.getInt());
         }
 
         [global::IKVM.Attributes.LineNumberTableAttribute((ushort)162)]
         public virtual int getMaxNumberOfFullBusinessCardActivities()
         {
-            return this.getIntValue(MaxNumberOfFullBusinessCardActivities, SocialProvider.fen.getInt());
+            return this.getIntValue(MaxNumberOfFullBusinessCardActivities, SocialProvider.DefaultMaxNumberOfFullBusinessCardActivities.getInt());
         }
 
         [global::IKVM.Attributes.LineNumberTableAttribute((ushort)172)]
         public virtual int getFlagTextMaxLength()
         {
-            return this.getIntValue(FlagTextMaxLength, SocialProvider.few.getInt());
+            return this.getIntValue(FlagTextMaxLength, SocialProvider.DefaultFlagTextMaxLength.getInt());
         }
 
         [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 92, 98, 103, 103, 104, 111, 134, 180, 104 })]

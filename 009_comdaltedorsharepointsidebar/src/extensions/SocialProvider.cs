@@ -463,16 +463,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		/// <summary>True when the provider gives activity dates in local time instead of UTC.</summary>
 		public static SocialProvider ActivityLocalTimezone => extra("ActivityLocalTimezone");
 
-		// Other names the callers use for settings above.
-		public static SocialProvider fem => _defaultMaxNumberOfActivities;
-		public static SocialProvider fen => _defaultMaxNumberOfFullBusinessCardActivities;
-		public static SocialProvider few => _defaultFlagTextMaxLength;
-		public static SocialProvider fex => _defaultPostTextMaxLength;
-		public static SocialProvider ffa => _noVisibleColumnsMessage;
-		public static SocialProvider MyNetworkName => _myNetworkTitle;
-		public static SocialProvider ColleaguesImageText => _colleaguesViewImageText;
-		public static SocialProvider USE_ALTERNATIVE_LAYOUT => _useAlternativeProfileLayout;
-		public static SocialProvider compressSearchTokens => _areSearchTokensCompressed;
 
 		/// <summary>
 		/// Constant with a text default; no constant created in the static constructor uses this

@@ -106,14 +106,14 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 				// Only acts when the text up to the caret ends with this marker. A highlighted
 				// suggestion is then chosen with the marker cut out of the text, and with no
 				// highlight the list just closes.
-				if (java.lang.String.instancehelper_endsWith(s, JTextUtil.__ne927154e8974b299aebf8d7c))
+				if (java.lang.String.instancehelper_endsWith(s, JTextUtil.NewLine))
 				{
 					int index = getSelectionIndex();
 					if (index >= 0)
 					{
 						// The marker's length is cut from the end of the text before the caret,
 						// and the text after the caret is kept as is.
-						string postfix = java.lang.String.instancehelper_substring(s, 0, java.lang.String.instancehelper_length(s) - java.lang.String.instancehelper_length(JTextUtil.__ne927154e8974b299aebf8d7c));
+						string postfix = java.lang.String.instancehelper_substring(s, 0, java.lang.String.instancehelper_length(s) - java.lang.String.instancehelper_length(JTextUtil.NewLine));
 						string res = java.lang.String.instancehelper_substring(text, caretOffset);
 						getText().setText(new java.lang.StringBuilder().append(postfix).append(res).toString());
 						selectFromSuggested();

@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			
 			protected internal override ISiteConfiguration createConfig()
 			{
-				return base.createConfig().setProperty(ISiteConfiguration.Properties.IS_CLOUD_SITE, "true");
+				return base.createConfig().setProperty(ISiteConfiguration.Properties.IsCloudDomain, "true");
 			}
 		}
 	}

@@ -194,7 +194,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool leaveRequiredBeforeOperation(IDialogHandler dialogHandler)
 		{
-			return showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocuments, JUIUtil.EDITOR_UPLOAD, 1, dialogHandler);
+			return showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.ContinueWithCheckedOutDocuments, JUIUtil.YesNoStrings, 1, dialogHandler);
 		}
 		
 		[LineNumberTable(new byte[]
@@ -242,7 +242,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			// After a check-in the dialog only informs the user. The operation has already
 			// happened, so its answer is ignored and true is returned.
-			showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.DocumentsNeedCheckIn, JUIUtil.CHECK_IN, 0, dialogHandler);
+			showContinueCheckedOutDialog(TaxonomyDialogUtil.MessageKey.DocumentsNeedCheckIn, JUIUtil.YesNoStrings, 0, dialogHandler);
 			return true;
 		}
 		

@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             {
                 // Raised from finally, so listeners are notified and get the copy even when the
                 // refresh throws part way through.
-                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.RefreshItself, false, monitor);
+                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.RefreshNavigationLocation, false, monitor);
             }
         }
 
@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             }
             finally
             {
-                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.Search, false, monitor);
+                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.NavigateToAnyLocation, false, monitor);
             }
         }
 
@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             {
                 // Same reason as gotoSearch, but raised with the flag set to true instead of
                 // false.
-                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.Search, true, monitor);
+                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.NavigateToAnyLocation, true, monitor);
             }
         }
 
@@ -89,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             }
             finally
             {
-                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.ViewChanged, monitor);
+                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.NavigationSetView, monitor);
             }
         }
 
@@ -103,7 +103,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             }
             finally
             {
-                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.ViewChanged, monitor);
+                raiseNavigationContextChangedEvent(navigationData, NavigationContextChangeReason.NavigationSetView, monitor);
             }
         }
 
@@ -174,7 +174,7 @@ namespace com.daltedor.sharepoint.sidebar.model
         public virtual void refresh(com.daltedor.settings.ISettingsEnum configurationChange)
         {
             // Refreshes the entire view and reports no progress.
-            this.refresh(com.daltedor.sharepoint.sidebar.RefreshLevel.REFRESH_ENTIRE_VIEW, configurationChange, new org.eclipse.core.runtime.NullProgressMonitor());
+            this.refresh(com.daltedor.sharepoint.sidebar.RefreshLevel.SchemaRefresh, configurationChange, new org.eclipse.core.runtime.NullProgressMonitor());
         }
 
         public static ViewItem getDefaultLibrary(ViewItem site)

@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
             public virtual void refresh(ContentNode[] modifiedItems, IProgressMonitor monitor)
             {
-                refresh(RefreshLevel.ALL, null, monitor);
+                refresh(RefreshLevel.ItemsFullRefresh, null, monitor);
             }
 
             /// <summary>
@@ -98,7 +98,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 }
                 else
                 {
-                    gotoSite(rootSite, RefreshLevel.ALL, monitor);
+                    gotoSite(rootSite, RefreshLevel.ItemsFullRefresh, monitor);
                 }
             }
 

@@ -277,7 +277,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// without a base list.
 					if (this.shouldRetry(changes, node, viewItemsList, refreshLevel))
 					{
-						this.fetchChildren(node, RefreshLevel.Retry, monitor);
+						this.fetchChildren(node, RefreshLevel.ItemsFullRefresh, monitor);
 						return;
 					}
 					// Field definitions and visible fields are resolved only for folders, and only
@@ -477,12 +477,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// which goes to All Sites and then continues below.
 				if (refreshLevel == RefreshLevel.ConfigurationChange && configurationChange != ViewConfiguration.UseDefaultView)
 				{
-					if (this.isHomeLocation() && configurationChange == ContentLinksConfiguration.IntegratesSharePointHostSites)
+					if (this.isHomeLocation() && configurationChange == ContentLinksConfiguration.ContentLinksFlag)
 						this.gotoAllSites(monitor);
 					else
 						return;
 				}
-				if (refreshLevel == RefreshLevel.Full)
+				if (refreshLevel == RefreshLevel.SchemaRefresh)
 				{
 					MicrosoftGraphServicesHelper.initAuthentication();
 					this.clearCacheUponRefresh();
@@ -511,7 +511,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				{
 					SiteConfigurationFavorite siteConfigurationFavorite = Favorite.createFromSiteUrl(this.getSiteConfiguration());
 					ISiteConfiguration siteConfiguration = this.getSiteConfiguration();
-					UserProfileHelper.CacheRefreshLevel refreshLevel1 = refreshLevel != RefreshLevel.Full ? UserProfileHelper.CacheRefreshLevel.RefreshOnError : UserProfileHelper.CacheRefreshLevel.UserRefresh;
+					UserProfileHelper.CacheRefreshLevel refreshLevel1 = refreshLevel != RefreshLevel.SchemaRefresh ? UserProfileHelper.CacheRefreshLevel.RefreshOnError : UserProfileHelper.CacheRefreshLevel.UserRefresh;
 					IProgressMonitor monitor1 = monitor;
 					viewLocation = NavigationContent.createViewItemForSite((IFavorite)siteConfigurationFavorite, siteConfiguration, refreshLevel1, monitor1);
 				}
@@ -523,7 +523,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// for it.
 					this._favorite = (IFavorite)null;
 					this.gotoItem(viewLocation, monitor, refreshLevel);
-					if (refreshLevel == RefreshLevel.Full && viewLocation.getLibrary() != null)
+					if (refreshLevel == RefreshLevel.SchemaRefresh && viewLocation.getLibrary() != null)
 					{
 						// A failure to refresh lookup values is only logged, so the refresh itself
 						// still completes.

@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 if (JTextUtil.IsNullOrEmpty(fav.getLibraryId())) 
                 {
                     this.setTagsFilter(null);
-                    this.gotoSite(viewItem, RefreshLevel.UI, monitor);
+                    this.gotoSite(viewItem, RefreshLevel.ItemsRefresh, monitor);
                 }
                 else 
                 {
@@ -215,7 +215,7 @@ namespace com.daltedor.sharepoint.sidebar.model
             
             private void gotoFolder(ViewItem viewItem, IProgressMonitor monitor) 
             {
-                this.gotoFolder(viewItem, RefreshLevel.UI, monitor);
+                this.gotoFolder(viewItem, RefreshLevel.ItemsRefresh, monitor);
             }
             
             private void gotoSite(ViewItem site, RefreshLevel refresh, IProgressMonitor monitor) 

@@ -206,7 +206,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					_children = ViewItemsList.Empty;
 					if (getLocation() != null)
 					{
-						fetchChildren(getLocation().getContentNode(), RefreshLevel.bta, monitor);
+						fetchChildren(getLocation().getContentNode(), RefreshLevel.ItemsRefresh, monitor);
 					}
 				}
 			}
@@ -215,7 +215,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				// A parent marked invalidated gets the other refresh level, so cached content
 				// under it is not reused.
-				gotoItem(item, monitor, !NavigationContent.getContentCache().isInvalidatedParent(item.getAccessUrl()) ? RefreshLevel.bta : RefreshLevel.bte);
+				gotoItem(item, monitor, !NavigationContent.getContentCache().isInvalidatedParent(item.getAccessUrl()) ? RefreshLevel.ItemsRefresh : RefreshLevel.ItemsAndTempViewRefresh);
 			}
 
 			public virtual bool isTrue(string prop)
@@ -287,14 +287,14 @@ namespace com.daltedor.sharepoint.sidebar.model
 				NavigationContent.getLogger().finer("matchesPreviousLocation test sort");
 				// For this reason a match needs only a non-empty continuation token on the current
 				// items; the upload views and token chain are not compared.
-				if (reason == NavigationContextChangeReason.gir)
+				if (reason == NavigationContextChangeReason.SortNavigationLocation)
 				{
 					return JTextUtil.notEmpty(getViewItems().getToken());
 				}
 				NavigationContent.getLogger().finer("matchesPreviousLocation test no refresh");
 				// Only these two reasons go on to the token comparison below; any other reason
 				// forces a fresh listing.
-				if (reason != NavigationContextChangeReason.giq && reason != NavigationContextChangeReason.gip)
+				if (reason != NavigationContextChangeReason.RefreshNavigationLocation && reason != NavigationContextChangeReason.NavigateToSameLocation)
 				{
 					return false;
 				}

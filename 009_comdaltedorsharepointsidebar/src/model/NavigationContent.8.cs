@@ -37,19 +37,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 			
 			private static NavigationContextChangeReason[] _values;
 
-			// Other names the callers use for the same reasons.
-			public static NavigationContextChangeReason gin => NavigateToAnyLocation;
-			public static NavigationContextChangeReason Search => NavigateToAnyLocation;
-			public static NavigationContextChangeReason gio => NavigateToAnotherLocation;
-			public static NavigationContextChangeReason LOCATION_CHANGED => NavigateToAnotherLocation;
-			public static NavigationContextChangeReason NAVIGATION => NavigateToAnotherLocation;
-			public static NavigationContextChangeReason gip => NavigateToSameLocation;
-			public static NavigationContextChangeReason giq => RefreshNavigationLocation;
-			public static NavigationContextChangeReason RefreshItself => RefreshNavigationLocation;
-			public static NavigationContextChangeReason REFRESH => RefreshNavigationLocation;
-			public static NavigationContextChangeReason gir => SortNavigationLocation;
-			public static NavigationContextChangeReason ViewChanged => NavigationSetView;
-			public static NavigationContextChangeReason UI_REFRESH => ChangeVisibleColumns;
 
 			/// <summary>
 			/// Change after the user signed in again.

@@ -484,11 +484,11 @@ namespace com.daltedor.sharepoint.sidebar.model
 			// neither on a current query nor in a failed state. These checks read the data that
 			// was just swapped in.
 			notify &= ((user != 0 && !isQueryCurrent() && !isNavigationFailed()) ? 1 : 0);
-			if (reason == NavigationContextChangeReason.gin)
+			if (reason == NavigationContextChangeReason.NavigateToAnyLocation)
 			{
 				// The generic reason gin is narrowed into gio when the place changed and into gip
 				// when it did not.
-				reason = ((placeChanged == 0) ? NavigationContextChangeReason.gip : NavigationContextChangeReason.gio);
+				reason = ((placeChanged == 0) ? NavigationContextChangeReason.NavigateToSameLocation : NavigationContextChangeReason.NavigateToAnotherLocation);
 			}
 			_model.fireNavigationContextChanged(newData, notify != 0, reason);
 		}
@@ -524,7 +524,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			finally
 			{
-				raiseNavigationContextChangedEvent(cloneNavigationData, NavigationContextChangeReason.giq, true, monitor);
+				raiseNavigationContextChangedEvent(cloneNavigationData, NavigationContextChangeReason.RefreshNavigationLocation, true, monitor);
 			}
 		}
 

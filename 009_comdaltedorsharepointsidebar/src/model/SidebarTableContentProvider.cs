@@ -1324,7 +1324,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual ImageDescriptor getImageDescriptor(object o)
 			{
-				return (!(o is BaseViewItem)) ? null : ImageDescriptor.createFromImage(((BaseViewItem)o).getImage(ImgType.Small));
+				return (!(o is BaseViewItem)) ? null : ImageDescriptor.createFromImage(((BaseViewItem)o).getImage(ImgType.General));
 			}
 
 			[LineNumberTable(221)]

@@ -111,7 +111,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			
 			public override ViewItemType getType()
 			{
-				return ViewItemType.jwe;
+				return ViewItemType.error;
 			}
 			
 			public override string getId()

@@ -44,10 +44,10 @@ namespace com.daltedor.sharepoint.sidebar.model {
             // configuration, not from a view item.
             if (element is global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration) {
                 global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration iSiteConfiguration = (global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)element;
-                return global::com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance(iSiteConfiguration).getSiteIcon(iSiteConfiguration, global::com.daltedor.common.ImgType.__nb73a9e3027cbb15ac3d92221);
+                return global::com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance(iSiteConfiguration).getSiteIcon(iSiteConfiguration, global::com.daltedor.common.ImgType.General);
             }
             if (element is global::com.daltedor.sharepoint.view.BaseViewItem) {
-                return ((global::com.daltedor.sharepoint.view.BaseViewItem)element).getImage(global::com.daltedor.common.ImgType.__nb73a9e3027cbb15ac3d92221);
+                return ((global::com.daltedor.sharepoint.view.BaseViewItem)element).getImage(global::com.daltedor.common.ImgType.General);
             }
             return null;
         }

@@ -219,13 +219,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				if (isCanceled())
 				{
-					return new RefreshOperation(_sidebar, RefreshLevel.bta);
+					return new RefreshOperation(_sidebar, RefreshLevel.ItemsRefresh);
 				}
 				// A non-null value means the uploader reported on approval, whether the report is
 				// true or false.
 				if (hasErrorOccurred() || hasFilesPendingForApproval != null)
 				{
-					return new RefreshOperation(_sidebar, RefreshLevel.bte);
+					return new RefreshOperation(_sidebar, RefreshLevel.ItemsAndTempViewRefresh);
 				}
 				return null;
 			}

@@ -99,7 +99,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			base.run();
 			// Checks out each selected document in turn, with empty details text. When one fails,
 			// the user sees CheckOutFailedFor and chooses whether to go on with the rest.
-			applyForAll(_documents, new com.daltedor.sharepoint.sidebar.operations.CheckOutOperation.CheckOutAdapter(this, this, SideBarMessages.CheckOutTitle, "", SideBarMessages.CheckOutFailedFor, com.daltedor.common.patterns.AskContinueOnError.AskContinue.__ne579c9a51e6bced90fffaf4f));
+			applyForAll(_documents, new com.daltedor.sharepoint.sidebar.operations.CheckOutOperation.CheckOutAdapter(this, this, SideBarMessages.CheckOutTitle, "", SideBarMessages.CheckOutFailedFor, com.daltedor.common.patterns.AskContinueOnError.AskContinue.ExceptLast));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

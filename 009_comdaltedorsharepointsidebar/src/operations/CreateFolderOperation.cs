@@ -220,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// The properties form opens so the user can fill required fields before working
 				// with the folder.
-				gwn.openPropertiesForm(PropertiesTabContainer.PropertiesMode.iap, item.asArray(), new object[] {java.lang.Boolean.valueOf(true)});
+				gwn.openPropertiesForm(PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, item.asArray(), new object[] {java.lang.Boolean.valueOf(true)});
 			}
 		}
 

@@ -119,7 +119,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 }
             }
             JUIUtil.openErrorMessageBox(getDocumentsDialogTitle(),
-                JTextUtil.format(SideBarMessages.FailedToDelete, new Object[]{docName}) + JTextUtil.NEW_LINE + error,
+                JTextUtil.format(SideBarMessages.FailedToDelete, new Object[]{docName}) + JTextUtil.NewLine + error,
                 getDialogsShell());
         }
         

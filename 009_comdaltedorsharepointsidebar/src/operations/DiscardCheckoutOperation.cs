@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			base.run();
 			// Each item is processed separately; a failure is reported per item and the user is
 			// asked whether to continue with the rest.
-			applyForAll(_items, new global::com.daltedor.sharepoint.sidebar.operations.DiscardCheckoutOperation.DiscardCheckoutAdapter(this, this, SideBarMessages.TitleDiscardCheckOut, "", SideBarMessages.DiscardCheckOutFailedFor, global::com.daltedor.common.patterns.AskContinueOnError.AskContinue.askContinue));
+			applyForAll(_items, new global::com.daltedor.sharepoint.sidebar.operations.DiscardCheckoutOperation.DiscardCheckoutAdapter(this, this, SideBarMessages.TitleDiscardCheckOut, "", SideBarMessages.DiscardCheckOutFailedFor, global::com.daltedor.common.patterns.AskContinueOnError.AskContinue.ExceptLast));
 		}
 
 		protected internal override void onUIError(global::System.Exception e)

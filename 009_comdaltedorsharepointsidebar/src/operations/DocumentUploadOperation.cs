@@ -260,7 +260,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
   			if (isSuccess())
 			    return new FilesUploadOperation((SideBarViewPart)_sidebar, _targetLocation, getFilesToUpload(), false);
-				if (hasErrorOccurred()) return new RefreshOperation(_sidebar, RefreshLevel.TOP_LEVEL_FOLDER); // Avoid double refresh
+				if (hasErrorOccurred()) return new RefreshOperation(_sidebar, RefreshLevel.ItemsRefresh); // Avoid double refresh
 				return null;
 			}
 		}

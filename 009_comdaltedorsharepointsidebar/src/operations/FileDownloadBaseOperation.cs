@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// reloaded.
 			if (hasErrorOccurred())
 			{
-				return new RefreshOperation(_sidebar, RefreshLevel.UpdateParents_Current);
+				return new RefreshOperation(_sidebar, RefreshLevel.ItemsRefresh);
 			}
 			return base.onGetNextOperation();
 		}

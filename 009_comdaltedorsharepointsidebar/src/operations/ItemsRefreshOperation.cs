@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// refreshing node by node.
 			if (nodes.Length > GLOBAL_REFRESH_THRESHOLD)
 			{
-				getNavigationContent().refresh(RefreshLevel.Full, getMonitor());
+				getNavigationContent().refresh(RefreshLevel.SchemaRefresh, getMonitor());
 				return;
 			}
 			com.daltedor.sharepoint.view.ViewItem currentLocation = _sidebar.getCurrentLocation();

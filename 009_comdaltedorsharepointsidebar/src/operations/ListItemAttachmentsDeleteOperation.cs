@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				return new ListItemAttachmentsUploadOperation(_sidebar, _targetItem, _itemsToUpload);
 			}
 			// A failed deletion gets only a content refresh, while a successful one reloads fully.
-			return new RefreshOperation(_sidebar, !isSuccess() ? RefreshLevel.Content : RefreshLevel.Full);
+			return new RefreshOperation(_sidebar, !isSuccess() ? RefreshLevel.ItemsRefresh : RefreshLevel.SchemaRefresh);
 		}
 	}
 }

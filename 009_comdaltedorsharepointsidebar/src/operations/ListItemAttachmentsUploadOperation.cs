@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					msg = global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.SideBarMessages.MultiAttachmentsUploadedPartially, new object[]{(global::java.lang.Integer) global::java.lang.Integer.valueOf(this._uploadedCount), (global::java.lang.Integer) global::java.lang.Integer.valueOf(this._filesToUpload.size()), (System.Object) shortenedDestinationName});
 				}
 			}
-			global::com.daltedor.sharepoint.sidebar.SidebarMessageUtil.showToolbarMessage(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this)._sidebar, msg, this.TOOLTIP_DELAY_TIMEOUT, global::com.daltedor.common.FabricColors.SUCCESS_BACKGROUND);
+			global::com.daltedor.sharepoint.sidebar.SidebarMessageUtil.showToolbarMessage(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this)._sidebar, msg, this.TOOLTIP_DELAY_TIMEOUT, global::com.daltedor.common.FabricColors.Success);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -251,7 +251,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// A refresh always follows. A failed upload reloads contents with sorting, and a
 			// successful one keeps the current order.
-			return new global::com.daltedor.sharepoint.sidebar.operations.RefreshOperation(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this)._sidebar, ((!((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this).isSuccess())?global::com.daltedor.sharepoint.sidebar.RefreshLevel.ReloadContents:global::com.daltedor.sharepoint.sidebar.RefreshLevel.ReloadContentsWithoutSort));
+			return new global::com.daltedor.sharepoint.sidebar.operations.RefreshOperation(((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this)._sidebar, ((!((global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation)this).isSuccess())?global::com.daltedor.sharepoint.sidebar.RefreshLevel.ItemsFullRefresh:global::com.daltedor.sharepoint.sidebar.RefreshLevel.ItemsFullRefresh));
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -139,7 +139,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				return new LocallyMoveFilesOperation_NavigateAndSelectFilesOperation(this, _sidebar, _target);
 			}
-			return _sidebar.getUserOperations().getRefreshOperation(RefreshLevel.FOLDER, false);
+			return _sidebar.getUserOperations().getRefreshOperation(RefreshLevel.ItemsRefresh, false);
 		}
 
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]

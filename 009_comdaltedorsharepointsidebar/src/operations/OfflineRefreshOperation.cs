@@ -51,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             // full.
             if (_sidebar.getNavigationContent().isNavigationFailed())
             {
-                _sidebar.getNavigationContent().refresh(RefreshLevel.FULL);
+                _sidebar.getNavigationContent().refresh(RefreshLevel.SchemaRefresh);
             }
             else
             {
@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 // listeners redraw from it.
                 _sidebar.getModel().fireNavigationContextChanged(_sidebar.getNavigationContent().getNavigationData(), false,
                                                                         NavigationContent.NavigationContextChangeReason.
-                                                                            REFRESH);
+                                                                            RefreshNavigationLocation);
             }
         }
     }

@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             // An unresolved favorite has no site URL yet, so its full URL is used to find the site
             // configuration.
             com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = SiteHelper.findSiteConfiguration(!fav.isResolved() ? fav.getFullUrl() : fav.getSiteUrl());
-            if (site == null || com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.OfflineSyncEnabled.isFalse(site))
+            if (site == null || com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.SupportsOfflineSync.isFalse(site))
                 return false;
 
             if (fav.getType().canUpload(fav) && isSyncInstalled())

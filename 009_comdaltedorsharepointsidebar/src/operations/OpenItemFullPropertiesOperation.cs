@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// web editor reports it did not open.
 				if (!_sidebar.openPropertyEditorOnWeb(getViewItems(), true))
 				{
-					(new OpenItemFullPropertiesOperation(_sidebar, PropertiesTabContainer.PropertiesMode.View, getViewItems())).start();
+					(new OpenItemFullPropertiesOperation(_sidebar, PropertiesTabContainer.PropertiesMode.PropertiesDocView, getViewItems())).start();
 				}
 			}
 		}

@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			0, 
 			105
 		})]
-		public OperationMenuAction(OperationMenuAction.ContextMenuOperation op, string menuGroup, string name, FabricImages image):this(op, menuGroup, name, (image != null) ? image.getDescriptor(ImgType.__n70c4439046ae3c78937f1823) : null)
+		public OperationMenuAction(OperationMenuAction.ContextMenuOperation op, string menuGroup, string name, FabricImages image):this(op, menuGroup, name, (image != null) ? image.getDescriptor(ImgType.General) : null)
 		{
 			// Kept alongside the descriptor so getFabricImage can hand back the source image, and
 			// stays null when the entry was built without one.

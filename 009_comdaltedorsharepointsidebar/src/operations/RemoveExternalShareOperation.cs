@@ -107,7 +107,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 		protected internal override RefreshLevel getRefreshLevel()
 		{
-			return RefreshLevel.GO;
+			return RefreshLevel.ItemsRefresh;
 		}
 	}
 }

@@ -78,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			if (base.hasErrorOccurred())
 			{
                 RefreshOperation.gss();
-                return new RefreshOperation(this.gwn, RefreshLevel.bte);
+                return new RefreshOperation(this.gwn, RefreshLevel.ItemsAndTempViewRefresh);
 			}
 			return base.onGetNextOperation();
 		}
@@ -107,7 +107,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				HashSet hashSet = new HashSet();
 				string relPathForNodes = ViewItem.getRelPathForNodes(root, item, hashSet);
                 File dirToCreate = new File(this._operation._targetTopRootFolder, relPathForNodes);
-				ApplyForAll.OnErrorBehaviour i = ApplyForAll.OnErrorBehaviour.CONTINUE_ALL;
+				ApplyForAll.OnErrorBehaviour i = ApplyForAll.OnErrorBehaviour.AlwaysContinue;
 				int num = 0;
 				// An empty relative path is the target root itself, which is used without asking
 				// even though it exists.
@@ -119,7 +119,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 						{
 							item.getName()
 						}), this.getDialogsShell(), false);
-						if (i == ApplyForAll.OnErrorBehaviour.CONTINUE_ALL)
+						if (i == ApplyForAll.OnErrorBehaviour.AlwaysContinue)
 						{
 							num = 1;
 						}
@@ -325,7 +325,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				{
 					try
 					{
-						this._changes[0] = this._view.getChanges(this._folder, null, null, RefreshLevel.btf.getChangeRefreshType(), null);
+						this._changes[0] = this._view.getChanges(this._folder, null, null, RefreshLevel.ItemsFetchAllRefresh.getChangeRefreshType(), null);
 					}
 					catch (Exception cause)
 					{

@@ -157,7 +157,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// the navigation content reports LocationHasRefresh.
 			if (refreshIsNeeded() || !isSuccess())
 			{
-				return new RefreshOperation(_sidebar, isSuccess() ? getRefreshLevel() : RefreshLevel.All);
+				return new RefreshOperation(_sidebar, isSuccess() ? getRefreshLevel() : RefreshLevel.ItemsFullRefresh);
 			}
 			return null;
 		}
@@ -389,7 +389,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			/// Unless told otherwise, the adapter asks with the NoToAll continue choice.
 			/// </summary>
 			public OnErrorMoreDetailsAdapter(SidebarItemsOperation sio, string caption, string question, string itemErrorFormat)
-				: this(sio, caption, question, itemErrorFormat, AskContinue.NoToAll)
+				: this(sio, caption, question, itemErrorFormat, AskContinue.ExceptLast)
 			{
 			}
 

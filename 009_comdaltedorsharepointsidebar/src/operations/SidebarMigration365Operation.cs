@@ -209,7 +209,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 						migrated = SidebarMigration365Operation._migratedItems.contains(text);
 					}
 				}
-				return migrated ? FabricColors.FABRIC_GREEN.getColor() : null;
+				return migrated ? FabricColors.Success.getColor() : null;
 			}
 		}
 		
@@ -713,7 +713,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			if (!this.configureMigration())
 				return;
 			this._mEvent.Start();
-			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationMigratingMessage.getValue(SideBarMessages.Migration365Migrating), -1, FabricColors.FABRIC_YELLOW);
+			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationMigratingMessage.getValue(SideBarMessages.Migration365Migrating), -1, FabricColors.YellowHighlight);
 			this._migrationPhase = "Processing migration file";
 			BufferedReader reader = new BufferedReader((Reader) new InputStreamReader(new ContentStreamToInputStreamAdapter(this._migrationFileItem.getLibrary().getDownloadStream(this._migrationFile))));
 			try
@@ -747,7 +747,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					this.migrateFavorites(map);
 				this._migrationPhase = "Completed";
 				string message = SidebarMigration365Operation._actuallyMigratedItems.get() ? com.daltedor.configurations.SocialConfiguration.MigrationSuccessMessage.getValue(SideBarMessages.Migration365Success) : com.daltedor.configurations.SocialConfiguration.MigrationNoChangeMessage.getValue(SideBarMessages.Migration365NoChanges);
-				this.displayBanner(message, 10000, FabricColors.FABRIC_GREEN);
+				this.displayBanner(message, 10000, FabricColors.Success);
 				this.signalSuccess(hashMap.size(), map.size());
 			}
 			finally
@@ -774,7 +774,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// first error shown.
 			if (this._previousRun != null && this._previousRun.errorDayStamp != null && Utils.getElapsedDays(this._previousRun.errorDayStamp, values) < com.daltedor.configurations.SocialConfiguration.MigrationErrorPeriod.getInt())
 				return;
-			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationErrorMessage.getValue(SideBarMessages.Migration365Error), 10000, FabricColors.FABRIC_RED);
+			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationErrorMessage.getValue(SideBarMessages.Migration365Error), 10000, FabricColors.SeverWarning);
 			MigrationError migrationError = new MigrationError();
 			((BaseSidebarError) migrationError).ErrorMessage = JTextUtil.valOrDefault(Throwable.instancehelper_getMessage(e), (string)"Unknown Error");
 			((BaseSidebarError) migrationError).Exception = Throwable.instancehelper_toString(e);

@@ -41,13 +41,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			switch (getRunStatusMap()[getLastHandlerStatus(gvg.Length).ordinal()])
 			{
 				case 1:
-					return IResourceProvider.ISharingProvider.Resources.ezm.getString(this);
+					return IResourceProvider.ISharingProvider.Resources.StopSharing_RunSingleItemSuccess.getString(this);
 				case 5:
-					return IResourceProvider.ISharingProvider.Resources.ezn.getString(this);
+					return IResourceProvider.ISharingProvider.Resources.StopSharing_RunAllItems.getString(this);
 				case 3:
-					return IResourceProvider.ISharingProvider.Resources.ezo.getString(this);
+					return IResourceProvider.ISharingProvider.Resources.StopSharing_RunNoItems.getString(this);
 				case 4:
-					return IResourceProvider.ISharingProvider.Resources.ezp.getString(this);
+					return IResourceProvider.ISharingProvider.Resources.StopSharing_RunSomeItems.getString(this);
 			}
 			return null;
 		}
@@ -117,7 +117,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void run()
 		{
 			base.run();
-			applyForAll(gvg, new StopSharingItemHandler(this, this, IResourceProvider.ISharingProvider.Resources.ezj.getString(this), IResourceProvider.ISharingProvider.Resources.ezk.getString(this), IResourceProvider.ISharingProvider.Resources.ezl.getString(this)));
+			applyForAll(gvg, new StopSharingItemHandler(this, this, IResourceProvider.ISharingProvider.Resources.StopSharing_RunTitle.getString(this), IResourceProvider.ISharingProvider.Resources.StopSharing_RunContinue.getString(this), IResourceProvider.ISharingProvider.Resources.StopSharing_RunFailed.getString(this)));
 		}
 
 		[LineNumberTable(new byte[]
@@ -177,7 +177,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// applyForAll loop.
 				if (!_operation.getSharingProvider().isSharedItem(item))
 				{
-					ApplyForAll.OnErrorBehaviour onErrorBehaviour = ApplyForAll.OnErrorBehaviour.__n2db0267854eaf3471a1eba7e;
+					ApplyForAll.OnErrorBehaviour onErrorBehaviour = ApplyForAll.OnErrorBehaviour.Skip;
 					java.lang.Throwable.__n350b49d78442d68bfb57f494();
 					throw new ApplyForAll.ChangeApplyState(onErrorBehaviour);
 				}

@@ -78,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					url.append((param == 0) ? "?" : "&").append(SyncSitesOperation.owa);
 					param = 1;
 				}
-				if (config.supportsPreview() == ISiteConfiguration.ePreviewStatus.fan)
+				if (config.supportsPreview() == ISiteConfiguration.ePreviewStatus.UserEnabled)
 				{
 					url.append((param == 0) ? "?" : "&").append(SyncSitesOperation.supportsPreview);
 					param = 1;
@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					redirectUrl = JFileUtil.removeQueryParam(redirectUrl, SyncSitesOperation.owaPattern);
 				}
 
-				if (config.supportsPreview() == ISiteConfiguration.ePreviewStatus.fan)
+				if (config.supportsPreview() == ISiteConfiguration.ePreviewStatus.UserEnabled)
 				{
 					redirectUrl = JFileUtil.replaceOrAddQueryParam(redirectUrl, SyncSitesOperation.supportsPreviewPatternR, SyncSitesOperation.supportsPreview);
 				}
@@ -209,7 +209,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			url = JFileUtil.removeTrailingSlash(SiteHelper.normalizeSPUrl(url));
 
 			// create SC, open in WA
-			ISiteConfiguration serverSite = SiteConfiguration.createSyncedSiteConfiguration(link.getTitle(), url, openInWebApps, supportsPreview?ISiteConfiguration.ePreviewStatus.fan:ISiteConfiguration.ePreviewStatus.fao, subSitesHidden, getSyncOrigin(link),isProvisioned, isIntegratedSecurity(url));
+			ISiteConfiguration serverSite = SiteConfiguration.createSyncedSiteConfiguration(link.getTitle(), url, openInWebApps, supportsPreview?ISiteConfiguration.ePreviewStatus.UserEnabled:ISiteConfiguration.ePreviewStatus.Default, subSitesHidden, getSyncOrigin(link),isProvisioned, isIntegratedSecurity(url));
 			// Null means a matching local site already exists, and callers must treat it as
 			// nothing to add.
 			if (!shouldBeSynced(serverSite))
@@ -225,8 +225,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			config.setProvisionedAccount(!serverConfig.isProvisionedAccount() ? null : serverConfig);
 			
 			// preview field was added with single tenancy and all other servers will update the status after first startup.
-			if (serverConfig.supportsPreview() != ISiteConfiguration.ePreviewStatus.fao)
-				config.setSupportsPreview(serverConfig.supportsPreview() == ISiteConfiguration.ePreviewStatus.fan);
+			if (serverConfig.supportsPreview() != ISiteConfiguration.ePreviewStatus.Default)
+				config.setSupportsPreview(serverConfig.supportsPreview() == ISiteConfiguration.ePreviewStatus.UserEnabled);
 
 			// sync name setting
 			if (GlobalSitesConfiguration.AutomaticSiteNameUpdate.isFalse())
@@ -292,7 +292,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			Log.log(Level.FINE, JTextUtil.format("Sync adding '{0}'.", new object[]{serverItem}));
 
 			// Every site added by sync is tagged with its source property before it is stored.
-			getConfigurationProvider().addSiteConfiguration(serverItem.setProperty(ISiteConfiguration.Properties.fbl, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fby.toString()));
+			getConfigurationProvider().addSiteConfiguration(serverItem.setProperty(ISiteConfiguration.Properties.SiteSource, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fby.toString()));
 		}
 
 		internal class SameSitePredicate:java.lang.Object, Predicate

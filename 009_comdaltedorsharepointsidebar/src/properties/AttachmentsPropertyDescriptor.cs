@@ -394,7 +394,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             }
             else
             {
-                new com.daltedor.sharepoint.sidebar.operations.RefreshOperation(viewPart, com.daltedor.sharepoint.sidebar.RefreshLevel.LIST_ITEM).start();
+                new com.daltedor.sharepoint.sidebar.operations.RefreshOperation(viewPart, com.daltedor.sharepoint.sidebar.RefreshLevel.ItemsRefresh).start();
             }
         }
 
@@ -986,11 +986,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 if (item != null && _enclosingInstance._removeCol != null)
                 {
                     bool onDeleteColumn = me.x > _enclosingInstance._table.getClientArea().width - _enclosingInstance._removeCol.getWidth();
-                    _enclosingInstance._table.setCursor(onDeleteColumn ? global::com.daltedor.sharepoint.sidebar.Constants.PointerCursor : global::com.daltedor.sharepoint.sidebar.Constants.ArrowCursor);
+                    _enclosingInstance._table.setCursor(onDeleteColumn ? global::com.daltedor.sharepoint.sidebar.Constants.HAND_CURSOR : global::com.daltedor.sharepoint.sidebar.Constants.ARROW_CURSOR);
                 }
                 else
                 {
-                    _enclosingInstance._table.setCursor(global::com.daltedor.sharepoint.sidebar.Constants.ArrowCursor);
+                    _enclosingInstance._table.setCursor(global::com.daltedor.sharepoint.sidebar.Constants.ARROW_CURSOR);
                 }
             }
 

@@ -369,7 +369,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				bool flag3 = this._values != null && this._values.Length > 0;
 				if (flag3)
 				{
-					int num = JUIUtil.getMsgDialog(groupName, PropertyMessages.PersonOrGroupReplaceUser, JUIUtil.Information, 0, this.getShell()).open();
+					int num = JUIUtil.getMsgDialog(groupName, PropertyMessages.PersonOrGroupReplaceUser, JUIUtil.YesNoStrings, 0, this.getShell()).open();
 					bool flag4 = num != 0;
 					if (flag4)
 					{

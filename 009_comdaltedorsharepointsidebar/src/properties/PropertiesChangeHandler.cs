@@ -432,7 +432,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private bool leaveRequiredAfterOperation(IDialogHandler dialogHandler)
 		{
 			// The answer is ignored. After an operation the user can only be informed.
-			showContinueCheckedOutDialog(getAfterEmptyRequiedFieldsMessage(), JUIUtil.LABELS_YESNO, 0, dialogHandler);
+			showContinueCheckedOutDialog(getAfterEmptyRequiedFieldsMessage(), JUIUtil.YesNoStrings, 0, dialogHandler);
 
 			return true;
 		}
@@ -446,7 +446,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 			// Yes/No is offered only in delete mode and when the handler is not the
 			// validate-properties dialog. It is a reference comparison.
-			string[] options = ifDeleteUnvalidated() && DialogHandler.VALIDATE_PROPERTIES_DIALOG != dialogHandler ? JUIUtil.LABELS_YESNO : JUIUtil.LABELS_CONTINUE_BACK_CANCEL;
+			string[] options = ifDeleteUnvalidated() && DialogHandler.VALIDATE_PROPERTIES_DIALOG != dialogHandler ? JUIUtil.YesNoStrings : JUIUtil.LABELS_CONTINUE_BACK_CANCEL;
 
 			return showContinueCheckedOutDialog(getBeforeEmptyRequiedFieldsMessage(), options, 1, dialogHandler);
 		}

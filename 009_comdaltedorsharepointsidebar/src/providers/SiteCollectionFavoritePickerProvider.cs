@@ -137,7 +137,7 @@ namespace com.daltedor.sharepoint.sidebar.providers
       newSite.setUniqueIdentifier((_config.getUniqueIdentifier() + "newSite" + new Date().getTime()));
 
       // Marks the entry as discovered, not user-entered.
-      return newSite.setProperty(ISiteConfiguration.Properties.Source, ISiteConfiguration.Source.Discovered.ToString());
+      return newSite.setProperty(ISiteConfiguration.Properties.SiteSource, ISiteConfiguration.Source.Discover.ToString());
     }
 
     public override Image getImage(object element)

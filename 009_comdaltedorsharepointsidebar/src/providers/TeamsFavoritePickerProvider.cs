@@ -93,7 +93,7 @@ namespace com.daltedor.sharepoint.sidebar.providers
         {
             if (element is BaseViewItem)
             {
-                return (element as BaseViewItem).getImage(ImgType.IMG_16X16);
+                return (element as BaseViewItem).getImage(ImgType.General);
             }
             // Elements that are not view items fall back to the generic group icon.
             return FabricImages.Group.getImage();

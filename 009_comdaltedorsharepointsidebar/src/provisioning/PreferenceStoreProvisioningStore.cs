@@ -55,7 +55,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 			var useOwa = (global::java.lang.Boolean.parseBoolean((string)map.get("useOWA")) ? 1 : 0) != 0;
 			// Preview has three states. A missing key gives UNKNOWN, "true" gives SUPPORTED and
 			// any other text gives NOT_SUPPORTED.
-			global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus supportsPreview = (map.get("SupportsPreview") == null) ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.UNKNOWN : (global::java.lang.Boolean.parseBoolean((string)map.get("SupportsPreview")) ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.SUPPORTED : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.NOT_SUPPORTED);
+			global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus supportsPreview = (map.get("SupportsPreview") == null) ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.Default : (global::java.lang.Boolean.parseBoolean((string)map.get("SupportsPreview")) ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.UserEnabled : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.NotSupported);
 			var browserAuthentication = (global::java.lang.Boolean.parseBoolean((string)map.get("BrowserAuthentication")) ? 1 : 0) != 0;
 			var serverType = (string)map.get("ServerType");
 			var defaultApplicationPage = (string)map.get("DefaultApplicationPage");
@@ -65,7 +65,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 			// Windows sign-in takes precedence over browser sign-in. With neither flag set, the
 			// site uses CUSTOM.
 			global::com.daltedor.contentlibrary.AuthenticationType authenticationType = (useWindowsAuth ? com.daltedor.contentlibrary.AuthenticationType.INTEGRATED : ((browserAuthentication ? 1 : 0) == 0) ? com.daltedor.contentlibrary.AuthenticationType.CUSTOM : com.daltedor.contentlibrary.AuthenticationType.BROWSER);
-			return global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(text, text3, hideSubSites, defaultSocialServer, false, useOwa, supportsPreview, authenticationType, null, null, serverType, defaultApplicationPage, true, this, clientCertificateId, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.PROVISIONING);
+			return global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(text, text3, hideSubSites, defaultSocialServer, false, useOwa, supportsPreview, authenticationType, null, null, serverType, defaultApplicationPage, true, this, clientCertificateId, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
 		}
 
 		// Returns 1 for "true" and 0 for "false", in any case. Any other text, including null or

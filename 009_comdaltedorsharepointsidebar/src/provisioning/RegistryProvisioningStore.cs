@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				string supportsPreviewValue = _settings.getProperty(text, "SupportsPreview");
 				// A missing preview value gives UNKNOWN, "0" gives NOT_SUPPORTED and anything else
 				// gives SUPPORTED.
-				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus supportsPreview = (!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(supportsPreviewValue)) ? ((global::java.lang.String.instancehelper_equals(supportsPreviewValue, "0") ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.NOT_SUPPORTED : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.SUPPORTED)) : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.UNKNOWN;
+				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus supportsPreview = (!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(supportsPreviewValue)) ? ((global::java.lang.String.instancehelper_equals(supportsPreviewValue, "0") ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.NotSupported : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.UserEnabled)) : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.Default;
 				string text7 = _settings.getProperty(text, "BrowserAuthentication");
 				var num6 = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text7)) ? (global::java.lang.String.instancehelper_equals(text7, "0") ? 0 : 1) : 0);
 				string text8 = ((num != 0) ? _settings.getProperty(text, "ClientCertificateId") : null);
@@ -131,7 +131,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 					// from the "serverType" property.
 					property4 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text)).append("\\ServerType").toString());
 				}
-				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration iSiteConfiguration = global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(text6, text2, num2 != 0, num3 != 0, num4 != 0, num5 != 0, supportsPreview, authenticationType, global::java.lang.Boolean.valueOf(num7 != 0), null, property4, null, false, this, text8, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.PROVISIONING);
+				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration iSiteConfiguration = global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(text6, text2, num2 != 0, num3 != 0, num4 != 0, num5 != 0, supportsPreview, authenticationType, global::java.lang.Boolean.valueOf(num7 != 0), null, property4, null, false, this, text8, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
 				// An unknown server type drops the site after any deletion above has already
 				// happened.
 				if (global::com.daltedor.contentlibrary.ContentSiteConnection.getFactory(iSiteConfiguration.getServerType()) == null)

@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.search {
 
         public virtual void parse(string text, SearchTextParser.ParseEvents events) {
             string[] tokens = new SearchTextParser.Tokenizer(this, text).getTokens();
-            if (SocialProvider.compressSearchTokens.isTrue()) {
+            if (SocialProvider.AreSearchTokensCompressed.isTrue()) {
                 tokens = getCompressedTokens(tokens);
             }
             for (int fieldInd = 0; fieldInd < tokens.Length; fieldInd++) {

@@ -149,13 +149,13 @@ namespace com.daltedor.sharepoint.sidebar.services
 			switch (res)
 			{
 			case 0:
-				result = OverrideBehavior.DialogChoice.Ok;
+				result = OverrideBehavior.DialogChoice.OK;
 				break;
 			default:
-				result = OverrideBehavior.DialogChoice.Cancel;
+				result = OverrideBehavior.DialogChoice.CANCEL;
 				break;
 			case 2:
-				result = OverrideBehavior.DialogChoice.Ok;
+				result = OverrideBehavior.DialogChoice.OK;
 				break;
 			}
 			return result;
@@ -176,7 +176,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			}
 			// Button indexes follow this list. translateDialogChoice expects 0 to be Ok, and on
 			// multi uploads 1 to be Skip.
-			return (string[])JColl.addAll(result, (!multipleFilesUpload) ? JUIUtil.CHECK_BOX_OK_CANCEL_MSG_BUTTONS : JUIUtil.CHECK_BOX_CANCEL_SKIP_MSG_BUTTONS);
+			return (string[])JColl.addAll(result, (!multipleFilesUpload) ? JUIUtil.OkCancelStrings : JUIUtil.OkSkipCancelStrings);
 		}
 
 		/// <summary>
@@ -190,13 +190,13 @@ namespace com.daltedor.sharepoint.sidebar.services
 				switch (result)
 				{
 				case 0:
-					choice = OverrideBehavior.DialogChoice.Ok;
+					choice = OverrideBehavior.DialogChoice.OK;
 					break;
 				default:
-					choice = OverrideBehavior.DialogChoice.Cancel;
+					choice = OverrideBehavior.DialogChoice.CANCEL;
 					break;
 				case 1:
-					choice = OverrideBehavior.DialogChoice.Skip;
+					choice = OverrideBehavior.DialogChoice.SKIP;
 					break;
 				}
 			}
@@ -205,10 +205,10 @@ namespace com.daltedor.sharepoint.sidebar.services
 				switch (result)
 				{
 				default:
-					choice = OverrideBehavior.DialogChoice.Cancel;
+					choice = OverrideBehavior.DialogChoice.CANCEL;
 					break;
 				case 0:
-					choice = OverrideBehavior.DialogChoice.Ok;
+					choice = OverrideBehavior.DialogChoice.OK;
 					break;
 				}
 			}
@@ -229,7 +229,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			}
 			bool versionReadOnly = versionedLib && this._uploadConfig.getAddNewVersion() && this._uploadConfig.isAddNewVersionReadOnly();
 			OverrideBehavior behavior;
-			if (BrandingProvider.newMode.isTrue(new object[0]))
+			if (BrandingProvider.UseNewOverrideBehaviorDialog.isTrue(new object[0]))
 			{
 				behavior = this.promptNewDialog(multiFileUpload, versionedLib, overwriteValue, file);
 			}
@@ -238,7 +238,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				behavior = this.promptLegacyDialog(file, multiFileUpload, versionedLib, overwriteValue, versionReadOnly);
 			}
 			UploadAction result;
-			if (behavior.choice == OverrideBehavior.DialogChoice.Cancel)
+			if (behavior.choice == OverrideBehavior.DialogChoice.CANCEL)
 			{
 				result = UploadAction.Cancel;
 			}
@@ -256,7 +256,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 					this._uploadConfig.setOverwrite(behavior.overwrite);
 				}
 				OverwriteAction overwriteAction;
-				if (behavior.choice == OverrideBehavior.DialogChoice.Skip)
+				if (behavior.choice == OverrideBehavior.DialogChoice.SKIP)
 				{
 					overwriteAction = OverwriteAction.Skip;
 				}
@@ -282,7 +282,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				}
 				// Kept even without "apply to all", so the next dialog opens with this comment.
 				this._lastChangeComment = behavior.changeComment;
-				if (behavior.choice == OverrideBehavior.DialogChoice.Skip)
+				if (behavior.choice == OverrideBehavior.DialogChoice.SKIP)
 				{
 					result = UploadAction.Skip;
 				}
@@ -339,7 +339,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			{
 				// In new mode, a file that still exists under its name and was set to CreateNew is
 				// shown in the dialog, so the user can confirm or edit the destination name.
-				if (forceCreateNew && BrandingProvider.newMode.isTrue(new object[0]) && file.OverwriteAction == OverwriteAction.CreateNew && UploadFilesAdapter.exists(file))
+				if (forceCreateNew && BrandingProvider.UseNewOverrideBehaviorDialog.isTrue(new object[0]) && file.OverwriteAction == OverwriteAction.CreateNew && UploadFilesAdapter.exists(file))
 				{
 					forceCreateNew = false;
 				}

@@ -99,7 +99,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(SideBarMessages.MoveDocument, JTextUtil.format(SideBarMessages.MoveWithoutMetadata, new object[]
 				{
 					this._file.DestinationName
-				}), this._owner.IsMultiUpload ? JUIUtil.__ne82a03ea4f3c1f962f23fb0d : JUIUtil.__ne5879744a99cf1d04ffd72c1, 1, this._owner.getUICtx().getShell(), this._owner.IsMultiUpload ? 2 : 1);
+				}), this._owner.IsMultiUpload ? JUIUtil.YesAllYesNoStrings : JUIUtil.YesNoStrings, 1, this._owner.getUICtx().getShell(), this._owner.IsMultiUpload ? 2 : 1);
 				int num = ((MessageDialog)msgDialog).open();
 				// A single-item dialog has one button fewer, so its index is shifted by one to
 				// line up with the multi-upload indices: 0 = yes to all, 2 = cancel.

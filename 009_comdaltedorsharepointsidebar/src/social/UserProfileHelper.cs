@@ -733,7 +733,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 
             ISiteConfiguration mySiteConfig = SiteConfiguration.createSiteConfiguration(socialConfig, mySiteUrl, getMySiteDisplayName(socialConfig));
             mySiteConfig.setAnyOneDriveSite();
-            ISiteConfiguration.Properties.PROP_IS_MY_SITE.setProperty(mySiteConfig, "true");
+            ISiteConfiguration.Properties.IsMySite.setProperty(mySiteConfig, "true");
             return mySiteConfig;
         }
         #endregion

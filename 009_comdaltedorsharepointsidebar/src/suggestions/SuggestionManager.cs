@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.suggestions
             Iterator i = this._suggestions.iterator();
             while (i.hasNext()) {
                 Suggestion sug = (Suggestion)i.next();
-                s.append("\t").append((Object)sug).append(JTextUtil.NEW_LINE);
+                s.append("\t").append((Object)sug).append(JTextUtil.NewLine);
             }
             s.append("Total ").append(this._suggestions.size()).append(" suggestions");
             SuggestionManager.Log.fine(s.toString());
@@ -151,12 +151,12 @@ namespace com.daltedor.sharepoint.sidebar.suggestions
         public virtual bool addSuggestion(INavigationData data, NavigationContent.NavigationContextChangeReason reason, Shell shell) {
             string log = JTextUtil.format("hideSuggestions: {0}, locationChanged: {1}, isLibrary: {2}", new object[] {
                         Boolean.valueOf(((BaseConfigurationElement)NavigationConfiguration.HideSuggestedFavorites).isTrue()),
-                        Boolean.valueOf(reason == NavigationContent.NavigationContextChangeReason.LOCATION_CHANGED),
+                        Boolean.valueOf(reason == NavigationContent.NavigationContextChangeReason.NavigateToAnotherLocation),
                         Boolean.valueOf((data.getLibrary() != null ? 1 : 0) != 0)});
             SuggestionManager.Log.fine(log);
             // A visit is counted only for a location change inside a library, not for offline
             // items, and only when getLocationFavorite(false) is not null.
-            if (((BaseConfigurationElement)NavigationConfiguration.HideSuggestedFavorites).isTrue() || reason != NavigationContent.NavigationContextChangeReason.LOCATION_CHANGED || data.getLibrary() == null || data.getLocation().isOfflineItem() || data.getLocationFavorite(false) == null) {
+            if (((BaseConfigurationElement)NavigationConfiguration.HideSuggestedFavorites).isTrue() || reason != NavigationContent.NavigationContextChangeReason.NavigateToAnotherLocation || data.getLibrary() == null || data.getLocation().isOfflineItem() || data.getLocationFavorite(false) == null) {
                 return false;
             }
             int result = 0;

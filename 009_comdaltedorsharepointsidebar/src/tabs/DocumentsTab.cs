@@ -417,7 +417,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			{
 				SiteHelper.unblockHost(currentSiteConfiguration);
 			}
-			this._sidebar.getUserOperations().refresh(RefreshLevel.INITIALIZE);
+			this._sidebar.getUserOperations().refresh(RefreshLevel.ItemsRefresh);
 		}
 		
 		/// <summary>

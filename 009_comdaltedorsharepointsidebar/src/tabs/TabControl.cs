@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			JUIUtil.setCssClassName((Widget)this, "TabControl");
 			_listeners = new ListenerContainer(ClassLiteral<TabControlEvent>.Value);
 			// The branding flag is read once, so later changes need a new control.
-			_useMenuStyle = BrandingProvider.BrandingExensions.isTrue();
+			_useMenuStyle = BrandingProvider.UseMenuStyleTabs.isTrue();
 			_useEqualWidth = num != 0;
 			_style = style;
 			_tabList = new TabList();

@@ -247,7 +247,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			{
 				return CrumbStyle.CrumbNone;
 			}
-			return !BrandingProvider.LinkStyling.isTrue() ? CrumbStyle.CrumbClickable : CrumbStyle.CrumbLink;
+			return !BrandingProvider.UseLinkStyleCrumbs.isTrue() ? CrumbStyle.CrumbClickable : CrumbStyle.CrumbLink;
 		}
 
 		private static void drawGradientBG(Control actCtl, Color bg, bool withImage)

@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                 // another key event.
                 if (!_owner._textControl.isVisible())
                 {
-                    _owner.setCursor(Constants.bqc);
+                    _owner.setCursor(Constants.ARROW_CURSOR);
                     _owner._textControl.setVisible(true);
                     _owner._textControl.forceFocus();
                     // The key release carries only the widget, so the listener cannot rely on a
@@ -136,7 +136,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                 // The cursor changes only while the field is still hidden and waiting for a click.
                 if (!_owner._textControl.isVisible())
                 {
-                    _owner.setCursor(Constants.bqb);
+                    _owner.setCursor(Constants.HAND_CURSOR);
                 }
             }
         }

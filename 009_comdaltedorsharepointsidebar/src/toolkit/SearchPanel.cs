@@ -273,7 +273,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			this._execute.setLayoutData(gridData);
 			this._execute.setImage(FabricImages.__nfc2ca1fd5588e25323d69597.getImage());
 			base.layout();
-			this._execute.setBackground(FabricColors.__nab8de1fbf4ac7e4ae1054484.getColor());
+			this._execute.setBackground(FabricColors.Search.getColor());
 			this._execute.addSelectionListener(new SearchPanel.ExecuteSelectionListener(this));
 			if (this._mode == ISearchServiceAdapter.Mode.cpl)
 			{
@@ -568,7 +568,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				{
 					return;
 				}
-				paintEvent.gc.setForeground(FabricColors.__nab8de1fbf4ac7e4ae1054484.getColor());
+				paintEvent.gc.setForeground(FabricColors.Search.getColor());
 				Rectangle bounds = this._panel._scope.getControl().getBounds();
 				Point size = this._panel._searchScopeContainer.getSize();
 				// Draws a divider 2 px left of the toolbar, matching its horizontal indent, and

@@ -64,7 +64,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             {
                 if (conf.isAnyOneDriveSite() && conf.supportsAdHocSharing() && AdHocShareEnum.FromSettings() != AdHocShareEnum.No)
                     return false;
-                return ISiteConfiguration.Properties.isVerifyAccessEnabled.isTrue(conf);
+                return ISiteConfiguration.Properties.CanVerifyAccess.isTrue(conf);
             }
             /// <summary>
             /// Untyped Predicate entry point; any argument that is not an ISiteConfiguration throws
@@ -334,7 +334,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                 }
                 public VerifyMessageDialog(Shell parentShell, String unresolved, String warning, String question)
                     :
-                    this(parentShell, unresolved, warning, question, JUIUtil.BUTTON_LABELS)
+                    this(parentShell, unresolved, warning, question, JUIUtil.YesNoStrings)
                 {
                 }
                 protected internal override Control createCustomArea(Composite parent)

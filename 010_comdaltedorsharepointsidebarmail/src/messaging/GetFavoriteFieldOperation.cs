@@ -96,7 +96,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 							// The loop accepts any configuration under the same top-level site,
 							// not only the one matched above, if its VerifyRecipientsAccess
 							// property is set.
-							if (com.daltedor.common.JFileUtil.urlStartsWith(sites.getSiteUrl(), siteTop) && com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.VerifyRecipientsAccess.isTrue(sites))
+							if (com.daltedor.common.JFileUtil.urlStartsWith(sites.getSiteUrl(), siteTop) && com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.CanVerifyAccess.isTrue(sites))
 							{
 								return "true";
 							}

@@ -124,7 +124,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
         private string getDialogMessage(string warning, string fileName)
         {
             java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(java.lang.String.valueOf((object)JTextUtil.format(warning, fileName)));
-            stringBuilder.append(JTextUtil.__ne927154e8974b299aebf8d7c).append(MailDialogsMessages.OutlookPasteBugUseAttachFile).append(JTextUtil.__ne927154e8974b299aebf8d7c).append(JTextUtil.__ne927154e8974b299aebf8d7c);
+            stringBuilder.append(JTextUtil.NewLine).append(MailDialogsMessages.OutlookPasteBugUseAttachFile).append(JTextUtil.NewLine).append(JTextUtil.NewLine);
             return stringBuilder.ToString();
         }
 
@@ -133,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
         /// </summary>
         private string[] getMessageButtons()
         {
-            return (string[])JColl.addAll((object[])JUIUtil.__n3a15ef479c70815e9ccd3b8f, (object[])new string[] { "ImprovedMessageDialog.CheckBox:" + MailDialogsMessages.DontShowAgain });
+            return (string[])JColl.addAll((object[])JUIUtil.OkStrings, (object[])new string[] { "ImprovedMessageDialog.CheckBox:" + MailDialogsMessages.DontShowAgain });
         }
 
         internal class AttachmentCheck : java.lang.Object, java.lang.Runnable

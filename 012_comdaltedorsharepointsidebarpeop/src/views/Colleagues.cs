@@ -243,7 +243,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			{
 				return NoActions;
 			}
-			if (_useFollowNotation || BrandingProvider.ShowColleagueGroupsFilter.isFalse())
+			if (_useFollowNotation || BrandingProvider.SupportsColleaguesGroupsFilter.isFalse())
 			{
 				return base.getActions();
 			}
@@ -411,7 +411,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			// The recommendation is hidden by e-mail. The event is then forwarded to the
 			// dispatcher, whose listeners include _bizcardListener, and that removes the card from
 			// the suggestions.
-			if (be.getType() == BizcardEventType.NotInterested)
+			if (be.getType() == BizcardEventType.ColleagueIgnored)
 			{
 				var eventData = (UserSelectionInfo)be.getData();
 				var profile = eventData.getProfile2();
@@ -511,7 +511,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		/// <returns> The text to show on the toolbar for this view. </returns>
 		public override string getImageText()
 		{
-			string socialText = SocialProvider.ColleaguesImageText.getString();
+			string socialText = SocialProvider.ColleaguesViewImageText.getString();
 			return socialText == null ? !SiteHelper.isSocialSiteSupportFollowingPeople() ? PeopleTabMessages.Colleagues_ImageText : PeopleTabMessages.Following : socialText;
 		}
 		/// <param name="forCrumb"> true - create the crumb context for the returned history item </param>
@@ -606,7 +606,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				text = PeopleTabMessages.Colleagues_GroupUnconfirmed;
 			}
 
-			string fullName = style == 0 ? Favorite.colonJoinCrumbs(SocialProvider.MyNetworkName.getString(), text) : text;
+			string fullName = style == 0 ? Favorite.colonJoinCrumbs(SocialProvider.MyNetworkTitle.getString(), text) : text;
 
 			return new GroupListItem(text, fullName, group);
 		}
@@ -685,7 +685,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		}
 		private string getColleaguesTabName()
 		{
-			return !AllGroupMarker.Equals(_selectedGroup.getValue()) ? _selectedGroup.getText() : SocialProvider.MyNetworkName.getString();
+			return !AllGroupMarker.Equals(_selectedGroup.getValue()) ? _selectedGroup.getText() : SocialProvider.MyNetworkTitle.getString();
 		}
 		private string getSuggestedColleaguesTabName()
 		{
@@ -797,7 +797,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             var historyItem = new ColleaguesHistoryItem(this, group);
 			// The context is the network name. It does not equal the suggested tab name, so
 			// restoreHistoryItem picks the colleagues tab for these items.
-			historyItem.setHistoryContext(SocialProvider.MyNetworkName.getString());
+			historyItem.setHistoryContext(SocialProvider.MyNetworkTitle.getString());
 			return historyItem;
 		}
 		private PeopleHistoryItem createSuggestecColleaguesHistoryItem(bool showUpdate)
@@ -819,7 +819,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 
             _tabContainer = new TightContainer(parent, SWT.NONE);
             _tabContainer.setLayoutData(new GridData(GridData.FILL, GridData.FILL, true, true));
-            _colleagues = new ColleaguesListTab(this, SocialProvider.MyNetworkName.getString());
+            _colleagues = new ColleaguesListTab(this, SocialProvider.MyNetworkTitle.getString());
 			_tabControl.addTab(_colleagues);
 			_suggestedColleagues = new SuggestedColleaguesTab(this, getSuggestedColleaguesTabName());
 			_tabControl.addTab(_suggestedColleagues);
@@ -1412,7 +1412,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				{
 					_view.colleagueRemoved(colleagueId);
 				}
-				else if (type == ColleagueEventType.ColleaguesChanged)
+				else if (type == ColleagueEventType.ColleaguesRefreshed)
 				{
 					// Bulk changes are ignored while a query is already running.
 					if (_view.isBusy())
@@ -1421,7 +1421,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					}
 					_view.refresh(false);
 				}
-				else if (type == ColleagueEventType.StatusChanged)
+				else if (type == ColleagueEventType.IsStatusActive)
 				{
 					bool wasStatusActive;
 					// The flag is swapped under the view's lock, shared with the synchronized

@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.social.peoplesearch
 	/// </summary>
 	public virtual void handleEvent(BizcardEvent be)
 	{
-		if (be.Type == BizcardEventType.SHOW_BIZCARD)
+		if (be.Type == BizcardEventType.DisplayBizcard)
 		{
 			// Always the main sidebar view, whichever view hosts this composite.
 			SideBarViewPart sidebar = com.daltedor.sharepoint.sidebar.SideBarViewPart.MainSidebarView;

@@ -158,7 +158,7 @@ namespace com.daltedor.sharepoint.social.profile
                 // OPERATION_STARTED is fired before start so listeners see the operation before it
                 // runs; the same order is used by all three actions.
                 EditColleagueOperation operation = new EditColleagueOperation(profileCard, colleague, location, shell);
-                profileCard.fireEvent(BizcardEventType.OPERATION_STARTED, operation);
+                profileCard.fireEvent(BizcardEventType.OperationStarted, operation);
                 operation.start();
             }
         }
@@ -181,7 +181,7 @@ namespace com.daltedor.sharepoint.social.profile
             public override void run()
             {
                 ConfirmedRemoveColleagueOperation operation = new ConfirmedRemoveColleagueOperation(profileCard, colleague, shell, supportsFollowing);
-                profileCard.fireEvent(BizcardEventType.OPERATION_STARTED, operation);
+                profileCard.fireEvent(BizcardEventType.OperationStarted, operation);
                 operation.start();
             }
 
@@ -230,7 +230,7 @@ namespace com.daltedor.sharepoint.social.profile
             public override void run()
             {
                 AddColleagueOperation operation = new AddColleagueOperation(profileCard, location, shell);
-                profileCard.fireEvent(BizcardEventType.OPERATION_STARTED, operation);
+                profileCard.fireEvent(BizcardEventType.OperationStarted, operation);
                 operation.start();
             }
         }

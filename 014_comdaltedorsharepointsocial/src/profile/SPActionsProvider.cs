@@ -128,7 +128,7 @@ namespace com.daltedor.sharepoint.social.profile
             string displayName = profile.getDisplayName();
             string mySitePageUrl = UserProfileHelper.getMySiteUrl(profile);
             ISiteConfiguration socialServerConfiguration = UserProfileHelper.getSocialServerConfiguration();
-            bool isSkyDriveSupported = ISiteConfiguration.Properties.SkyDriveSupporting.isTrue(socialServerConfiguration);
+            bool isSkyDriveSupported = ISiteConfiguration.Properties.SupportsSkyDrive.isTrue(socialServerConfiguration);
             return new GotoMySiteAction(FabricImages.Drive.forMenu(), (isSkyDriveSupported) ? JTextUtil.format(Messages.DocumentsSkyDrive, getBrandedPersonalSite()) : Messages.Documents, mySitePageUrl, currentUserName, socialServerConfiguration, displayName, shell);
         }
 
@@ -146,7 +146,7 @@ namespace com.daltedor.sharepoint.social.profile
                 return null;
             string displayName = profile.getDisplayName();
             ISiteConfiguration socialServerConfiguration = UserProfileHelper.getSocialServerConfiguration();
-            bool isSkyDriveSupported = ISiteConfiguration.Properties.SkyDriveSupporting.isTrue(socialServerConfiguration);
+            bool isSkyDriveSupported = ISiteConfiguration.Properties.SupportsSkyDrive.isTrue(socialServerConfiguration);
             // The title and the tooltip both depend on SkyDrive support; the tooltip also names
             // the person.
             return new AddMySiteAction(FabricImages.AddMySite.forMenu(), (isSkyDriveSupported) ? JTextUtil.format(Messages.AddSkyDrive, getBrandedPersonalSite()) : Messages.AddMySite, (isSkyDriveSupported) ? JTextUtil.format(Messages.AddSiteSkyDrive, displayName, getBrandedPersonalSite()) : JTextUtil.format(Messages.AddSite, displayName), myPage, socialServerConfiguration, displayName, shell);
@@ -306,7 +306,7 @@ namespace com.daltedor.sharepoint.social.profile
                 {
                     return JTextUtil.format(Messages.ShowDocuments, displayName);
                 }
-                return ISiteConfiguration.Properties.SkyDriveSupporting.isTrue(socialServerConfiguration) ? JTextUtil.format(Messages.HasNoSkyDrive, displayName, getBrandedPersonalSite()) : JTextUtil.format(Messages.HasNoMySite, displayName);
+                return ISiteConfiguration.Properties.SupportsSkyDrive.isTrue(socialServerConfiguration) ? JTextUtil.format(Messages.HasNoSkyDrive, displayName, getBrandedPersonalSite()) : JTextUtil.format(Messages.HasNoMySite, displayName);
             }
             string displayName;
             Shell shell;

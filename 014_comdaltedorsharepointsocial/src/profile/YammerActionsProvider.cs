@@ -87,7 +87,7 @@ namespace com.daltedor.sharepoint.social.profile
 			{
 				// The URL and display name are read from the provider's stored user at click time,
 				// not from the user passed to provideActions.
-				profileCard.fireEvent(BizcardEventType.OpenBrowserCard, new BrowserCardInfo(provider.getFeedUrl(provider.userInfo), JTextUtil.format(Messages.YammerActionsProvider_UsersFeed, new object[]{provider.userInfo.getDisplayName()}), true, FabricImages.Yammer.getImage(), false));
+				profileCard.fireEvent(BizcardEventType.DisplayBizcard, new BrowserCardInfo(provider.getFeedUrl(provider.userInfo), JTextUtil.format(Messages.YammerActionsProvider_UsersFeed, new object[]{provider.userInfo.getDisplayName()}), true, FabricImages.Yammer.getImage(), false));
 			}
 
 			public override bool getEnabled()

@@ -89,7 +89,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
 
 		public override UploadableType Type
 		{
-			get { return UploadableType.UPLOAD_FILE; }
+			get { return UploadableType.Attachment; }
 		}
 
 		public override void Delete()

@@ -33,8 +33,8 @@ namespace Daltedor.Harmony.AddIn.Conversion
         {
             // The prior mode is captured before it is forced to External, so the args can tell
             // whether the sidebar was already external.
-            BeforePromptingArgs args = new BeforePromptingArgs(_interceptor.SidebarMode == SidebarMode.External);
-            _interceptor.SetSidebarMode(SidebarMode.External);
+            BeforePromptingArgs args = new BeforePromptingArgs(_interceptor.SidebarMode == SidebarMode.Normal);
+            _interceptor.SetSidebarMode(SidebarMode.Normal);
             return args;
         }
 
@@ -69,7 +69,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
 
         protected override void OnStart()
         {
-            _interceptor.SetSidebarMode(SidebarMode.External);
+            _interceptor.SetSidebarMode(SidebarMode.Normal);
             _interceptor.SelectWidget(Session.ActiveService.Module);
         }
     }

@@ -48,7 +48,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
             {
                 // An attachment whose upload did not complete stays in the mail, and the mail's
                 // attachments are then not hidden below.
-                if (attachmentReplacementContext.Status != AttachmentUploadStatus.Completed)
+                if (attachmentReplacementContext.Status != AttachmentUploadStatus.OK)
                 {
                     hasFileAttachment = true;
                     continue;

@@ -80,7 +80,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
 
 		public override UploadableType Type
 		{
-			get { return UploadableType.UPLOAD_MESSAGE; }
+			get { return UploadableType.Msg; }
 		}
 
 		public override void Delete()

@@ -289,7 +289,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
                             {
                                 var replacement = service.UploadNextAttachment(key, location, file);
                                 replacements.Add(replacement);
-                                if (replacement.Status == AttachmentUploadStatus.Canceled)
+                                if (replacement.Status == AttachmentUploadStatus.Skiped)
                                 {
                                     status = OperationStatus.Canceled;
                                     break;

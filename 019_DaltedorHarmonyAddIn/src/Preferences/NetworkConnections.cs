@@ -421,15 +421,15 @@ namespace Daltedor.Harmony.AddIn.Preferences
             prxySttngsSocks.Port = defaults.SocksProxyPort.ToString();
 
             // settingsType
-            tlpManualSettings.Enabled = _settingsType == ProxySettingsType.ManualProxyConfig;
+            tlpManualSettings.Enabled = _settingsType == ProxySettingsType.UseManual;
             // The HTTPS fields stay disabled while they mirror the HTTP proxy.
             prxySttngsHttps.Enabled = !useSettingsForSSL.Checked;
             // Checking a radio button raises its CheckedChanged handler. That handler rewrites
             // _settingsType and tlpManualSettings.Enabled. Only the button matching the loaded
             // type is set to true, so the handler writes back the same type.
-            noProxy.Checked = _settingsType == ProxySettingsType.DirectConnection;
-            useIESettings.Checked = _settingsType == ProxySettingsType.OSProxyConfig;
-            tlpManualSettings.Enabled = useManualProxySettings.Checked = _settingsType == ProxySettingsType.ManualProxyConfig;
+            noProxy.Checked = _settingsType == ProxySettingsType.Direct;
+            useIESettings.Checked = _settingsType == ProxySettingsType.UseIESettings;
+            tlpManualSettings.Enabled = useManualProxySettings.Checked = _settingsType == ProxySettingsType.UseManual;
 
             // Credentials count as enabled only when a user name is stored. A password stored with
             // an empty user shows as disabled and is cleared on the next Apply.
@@ -472,7 +472,7 @@ namespace Daltedor.Harmony.AddIn.Preferences
 
         private void noProxy_CheckedChanged(object sender, EventArgs e)
         {
-            _settingsType = ProxySettingsType.DirectConnection;
+            _settingsType = ProxySettingsType.Direct;
             tlpManualSettings.Enabled = false;
         }
 
@@ -499,13 +499,13 @@ namespace Daltedor.Harmony.AddIn.Preferences
 
         private void useIESettings_CheckedChanged(object sender, EventArgs e)
         {
-            _settingsType = ProxySettingsType.OSProxyConfig;
+            _settingsType = ProxySettingsType.UseIESettings;
             tlpManualSettings.Enabled = false;
         }
 
         private void useManualProxySettings_CheckedChanged(object sender, EventArgs e)
         {
-            _settingsType = ProxySettingsType.ManualProxyConfig;
+            _settingsType = ProxySettingsType.UseManual;
             tlpManualSettings.Enabled = true;
         }
 

@@ -617,7 +617,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
                         // Only the first checked message whose text differs is used. The result is
                         // cached in _renameUploadedMsg, so later edits are not seen once the
                         // property has been read.
-                        if (uploadable.DisplayName != text && uploadable.Type == UploadableType.Message)
+                        if (uploadable.DisplayName != text && uploadable.Type == UploadableType.Msg)
                         {
                             string legalName = PathMethods.CreateLegalFileName(text);
                             _renameUploadedMsg = legalName;
@@ -647,14 +647,14 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
         /// Anytime you should use ReplaceWithLinks value obtained by SaveAttachmentsForm.ReplaceWithLinks instead of
         /// </summary>
         public bool ReplaceWithLinks { get { return chkBxReplace.Checked && _replaceWithLinksShouldBeDone; } }
-        public bool SaveMessage { get { return _checkedItems.Any(i => ((IUploadable)i.Tag).Type == UploadableType.Message); } }
-        public bool HasMessage { get { return _uploadables.Any(i => i.Type == UploadableType.Message); } }
+        public bool SaveMessage { get { return _checkedItems.Any(i => ((IUploadable)i.Tag).Type == UploadableType.Msg); } }
+        public bool HasMessage { get { return _uploadables.Any(i => i.Type == UploadableType.Msg); } }
         public bool SelectMsg
         {
             set
             {
                 _selectMsg = value;
-                ListViewItem listViewItem = lstViewAttachments.Items.Cast<ListViewItem>().FirstOrDefault(i => ((IUploadable) i.Tag).Type == UploadableType.Message );
+                ListViewItem listViewItem = lstViewAttachments.Items.Cast<ListViewItem>().FirstOrDefault(i => ((IUploadable) i.Tag).Type == UploadableType.Msg );
                 if (listViewItem != null)
                 {
                     // The message is checked or unchecked only when it is allowed at the target.
@@ -685,7 +685,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
                 {
                     string legalName = PathMethods.CreateLegalFileName(text);
                     uploadable.RenameTo(legalName);
-                    if (uploadable.Type == UploadableType.Message)
+                    if (uploadable.Type == UploadableType.Msg)
                         RenameUploadableMag = legalName;
                 }
                 ((IObjectWithRefCount)uploadable).AddRef();
@@ -784,7 +784,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
             chkBxAlways.Visible &= hasAttachment;
             _replaceWithLinksShouldBeDone = !filterType.HasValue || filterType.Value == UploadableType.Attachment;
             chkBxReplace.Visible = !filterType.HasValue || filterType.Value == UploadableType.Attachment;
-            chkBxDeleteOnSave.Visible = !filterType.HasValue || filterType.Value == UploadableType.Message;
+            chkBxDeleteOnSave.Visible = !filterType.HasValue || filterType.Value == UploadableType.Msg;
             // _disablingItem suppresses ItemChecked bookkeeping while the column resizes, so
             // _checkedItems is not changed by events raised during layout.
             _disablingItem = true;

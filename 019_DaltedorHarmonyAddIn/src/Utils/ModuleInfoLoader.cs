@@ -43,7 +43,7 @@ namespace Daltedor.Harmony.AddIn.Utils
                         var moduleInfo = new ModuleInfo
                         {
                             Assembly = GetValueSafe(moduleInfoNode, "Assembly"),
-                            Scope = ModuleScope.Unknown,
+                            Scope = ModuleScope.File,
                             FriendlyName = GetValueSafe(moduleInfoNode, "FriendlyName"),
                             Type = GetValueSafe(moduleInfoNode, "Type"),
                             ModuleVersion = ParseVersion(GetValueSafe(moduleInfoNode, "Version")),
@@ -91,7 +91,7 @@ namespace Daltedor.Harmony.AddIn.Utils
                                                  {
                                                      Assembly = subKeyNameKey.GetValue("Assembly").ToString(),
                                                      Scope = rootKey == Registry.LocalMachine
-                                                                 ? ModuleScope.Global
+                                                                 ? ModuleScope.Machine
                                                                  : ModuleScope.User,
                                                      FriendlyName = subKeyNameKey.GetValue("FriendlyName").ToString(),
                                                      Path =

@@ -9,11 +9,5 @@ namespace Daltedor.Harmony.Preferences
         Direct,
         UseManual,
 
-        // Other names the callers use.
-        Default = UseIESettings,
-        OSProxyConfig = UseIESettings,
-        DirectConnection = Direct,
-        Fix = UseManual,
-        ManualProxyConfig = UseManual
     }
 }

@@ -545,7 +545,7 @@ namespace Daltedor.Harmony.Utils
 						if (SidebarConfiguration.EnableDeclareRecordAction.isTrue() && !isDraftMail(harmony, item.NativeItem as MailItem))
 							SetDeclareRecordIcon(item);
 						else
-							item.IconIndex = (int)OutlookMailIconsUsedByObvaro.SavedMail;
+							item.IconIndex = (int)OutlookMailIconsUsedByObvaro.SaveItem;
 						
 						Log.DebugFormat("Item '{0}' successfuly marked", item.Subject);
 					}
@@ -575,11 +575,11 @@ namespace Daltedor.Harmony.Utils
 			// The icon follows the last action on the mail, so replied-to and forwarded states
 			// stay visible after declaring.
 			if (lastVerb == EXCHIVERB_FORWARD)
-				item.IconIndex = (int)OutlookMailIconsUsedByObvaro.DeclaredForwarded;
+				item.IconIndex = (int)OutlookMailIconsUsedByObvaro.DeclareRecordFwd;
 			else if(lastVerb == EXCHIVERB_REPLYTOSENDER || lastVerb == EXCHIVERB_REPLYTOALL)
-				item.IconIndex = (int)OutlookMailIconsUsedByObvaro.DeclaredRepliedTo;
+				item.IconIndex = (int)OutlookMailIconsUsedByObvaro.DeclareRecordReply;
 			else
-				item.IconIndex = (int)OutlookMailIconsUsedByObvaro.DeclaredRecord;
+				item.IconIndex = (int)OutlookMailIconsUsedByObvaro.DeclareRecord;
 		}
 
 		public static readonly int EXCHIVERB_REPLYTOSENDER = 102;
@@ -2031,7 +2031,7 @@ namespace Daltedor.Harmony.Utils
 
 		public static void CreateNotification(RDOFolder folder, bool isError, string subj, string conversationTopic, string message) {
 			var messageClass = isError ? "IPM.POST.OBVARO.ERROR" : "IPM.POST.OBVARO.INFO";
-			var icon = isError ? OutlookMailIconsUsedByObvaro.Notify2 : OutlookMailIconsUsedByObvaro.Notify1;
+			var icon = isError ? OutlookMailIconsUsedByObvaro.OutlookRulesError : OutlookMailIconsUsedByObvaro.OutlookRulesInfo;
 			try {
 				using (var items = folder.Items.RefDisposer()) {
 					var item = items.Item.Add(messageClass).RefSave(items);

@@ -13,12 +13,5 @@ namespace Daltedor.Harmony.Utils
         OutlookRulesError = 325,
         SaveItem = 514,
 
-        // Other names the callers use.
-        DeclaredRecord = DeclareRecord,
-        DeclaredRepliedTo = DeclareRecordReply,
-        DeclaredForwarded = DeclareRecordFwd,
-        Notify1 = OutlookRulesInfo,
-        Notify2 = OutlookRulesError,
-        SavedMail = SaveItem
     }
 }

@@ -212,11 +212,7 @@ namespace com.daltedor.common.patterns
 				}
 			}
 
-			/// <summary>Another name callers use for AlwaysContinue.</summary>
-			public static OnErrorBehaviour CONTINUE_ALL => OnErrorBehaviour._alwaysContinue;
 
-			/// <summary>Another name a caller uses for Skip (an item it leaves out on purpose).</summary>
-			public static OnErrorBehaviour __n2db0267854eaf3471a1eba7e => OnErrorBehaviour._skip;
 
 			[Serializable]
             public enum __Enum

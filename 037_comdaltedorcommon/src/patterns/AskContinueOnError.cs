@@ -353,12 +353,6 @@ namespace com.daltedor.common.patterns
                 }
             }
 
-            /// <summary>
-            /// Other names callers use for asking on every failing item but the last (the usual choice).
-            /// </summary>
-            public static AskContinueOnError.AskContinue askContinue => AskContinueOnError.AskContinue._exceptLast;
-            public static AskContinueOnError.AskContinue NoToAll => AskContinueOnError.AskContinue._exceptLast;
-            public static AskContinueOnError.AskContinue __ne579c9a51e6bced90fffaf4f => AskContinueOnError.AskContinue._exceptLast;
 
 
         }

@@ -37,7 +37,7 @@ namespace Harmony.Tests.AddIn
             var invoker = Fake<ISaveAttachmentsInvoker>(("PromptAndConvert", a => { prompts.Add(a); return DialogResult.OK; }));
             var harmony = Harmony(explorer,
                 ("GetSaveAttachmentsInvoker", a => { askedFor = a[0]; return invoker; }));
-            var button = new SaveAttachmentsButton(harmony, new SaveAttachmentsSupport(harmony, UploadableType.Documents));
+            var button = new SaveAttachmentsButton(harmony, new SaveAttachmentsSupport(harmony, UploadableType.Attachment));
 
             var control = new Control("SaveAttachmentsButton_Explorer", explorer);
             button.OnAction(control, false);
@@ -54,7 +54,7 @@ namespace Harmony.Tests.AddIn
             var explorer = (ExplorerClass)app.OpenExplorer();
             var blocked = false;
             var harmony = Harmony(explorer, ("get_IsBlocked", a => blocked));
-            var button = new SaveAttachmentsButton(harmony, new SaveAttachmentsSupport(harmony, UploadableType.Documents));
+            var button = new SaveAttachmentsButton(harmony, new SaveAttachmentsSupport(harmony, UploadableType.Attachment));
             var control = new Control("SaveAttachmentsButton_Explorer", explorer);
 
             var plain = Mail(app, "report.txt");

@@ -103,21 +103,21 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void MessageWindowStoredOpenStartsCollapsedUntilFullyOpen_WithoutOverwritingTheStoredMode()
         {
-            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, "NormalMode");
+            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, "Normal");
 
             var sidebar = NewSidebar(false);
             sidebar.RestoreState(false);
-            Assert.Equal(SidebarMode.TaskPane, sidebar.SidebarMode);
+            Assert.Equal(SidebarMode.Collapsed, sidebar.SidebarMode);
             sidebar.SaveState();
-            Assert.Equal(SidebarMode.NormalMode, Enum.Parse(typeof(SidebarMode), IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName), true));
+            Assert.Equal(SidebarMode.Normal, Enum.Parse(typeof(SidebarMode), IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName), true));
 
             sidebar.SetSidebarMode(SidebarMode.Closed);
             Assert.Equal(SidebarMode.Closed, Enum.Parse(typeof(SidebarMode), IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName), true));
 
             var fullyOpen = NewSidebar(false);
-            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, "NormalMode");
+            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, "Normal");
             fullyOpen.RestoreState(true);
-            Assert.Equal(SidebarMode.NormalMode, fullyOpen.SidebarMode);
+            Assert.Equal(SidebarMode.Normal, fullyOpen.SidebarMode);
         }
 
         [Theory]

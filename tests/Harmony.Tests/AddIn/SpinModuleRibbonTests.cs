@@ -53,7 +53,7 @@ namespace Harmony.Tests.AddIn
             try
             {
                 // As Module.Init registers them (the save-message buttons are not hidden by default).
-                var support = new SaveAttachmentsSupport(harmony, UploadableType.Message);
+                var support = new SaveAttachmentsSupport(harmony, UploadableType.Msg);
                 ribbon.RegisterRibbonItem(new ShowLocationButton(harmony));
                 ribbon.RegisterRibbonItem(new VerifyLinksAccessButton(harmony));
                 ribbon.RegisterRibbonItem(new SaveMessageMenu(harmony, support));
@@ -118,7 +118,7 @@ namespace Harmony.Tests.AddIn
                 table[control] = table[alt] = 0;
             }
 
-            Assert.Equal(new[] { SidebarMode.Expanded, SidebarMode.Collapsed, SidebarMode.Closed }.Select(m => (int)m), modes);
+            Assert.Equal(new[] { SidebarMode.Normal, SidebarMode.Collapsed, SidebarMode.Closed }.Select(m => (int)m), modes);
         }
 
         /// <summary>The keyboard state Mono's X11 driver keeps (Control.ModifierKeys reads it).</summary>

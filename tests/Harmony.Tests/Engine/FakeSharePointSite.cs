@@ -134,7 +134,7 @@ namespace Harmony.Tests.Engine
 
         // The sidebar's configuration of the site (Windows sign-in, so no password is asked for).
         internal ISiteConfiguration Config() =>
-            SiteConfiguration.createSyncedSiteConfiguration("Team A", Site, false, ISiteConfiguration.ePreviewStatus.Unknown, false, null, false, true);
+            SiteConfiguration.createSyncedSiteConfiguration("Team A", Site, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true);
 
         // An item of the site as the sidebar makes it from an address (a.docx is a DocumentItem).
         internal ViewItem Item(string path) => SiteHelper.createViewItemFromUrl(Config(), Site + path);

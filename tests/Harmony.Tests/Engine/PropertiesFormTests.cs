@@ -49,7 +49,7 @@ namespace Harmony.Tests.Engine
             SidebarPart.OnUiThread(() =>
             {
                 var shell = new Shell();
-                new PropertiesTabContainer(shell, SWT.NONE, new Context(shell)).createTabs(PropertiesTabContainer.PropertiesMode.Doc, new[] { doc }, new ViewItem[0]);
+                new PropertiesTabContainer(shell, SWT.NONE, new Context(shell)).createTabs(PropertiesTabContainer.PropertiesMode.PropertiesDocView, new[] { doc }, new ViewItem[0]);
                 Composite header = panelWith(shell, "Version"), footer = panelWith(shell, "Modified");
                 headerColumns = ((GridLayout)header.getLayout()).numColumns;
                 headerCells = header.getChildren().Length;

@@ -26,7 +26,7 @@ namespace Harmony.Tests.Engine
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
             _sp.Answer(r => null);
 
-            var op = new OpenItemFullPropertiesOperation(null, PropertiesTabContainer.PropertiesMode.View, doc);
+            var op = new OpenItemFullPropertiesOperation(null, PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());
@@ -36,7 +36,7 @@ namespace Harmony.Tests.Engine
         // A failed step is followed by a refresh of the sidebar's view; headless there is no view to refresh.
         private sealed class OpenWithoutView : OpenItemFullPropertiesOperation
         {
-            internal OpenWithoutView(DocumentItem doc) : base(null, PropertiesTabContainer.PropertiesMode.View, doc) { }
+            internal OpenWithoutView(DocumentItem doc) : base(null, PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc) { }
             protected override OperationBase onGetNextOperation() => null;
         }
 

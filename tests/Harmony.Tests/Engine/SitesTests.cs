@@ -39,7 +39,7 @@ namespace Harmony.Tests.Engine
         }
 
         private ISiteConfiguration site(string name, string path) =>
-            SiteConfiguration.createSyncedSiteConfiguration(name, _sp.Root + path, false, ISiteConfiguration.ePreviewStatus.Unknown, false, null, false, true);
+            SiteConfiguration.createSyncedSiteConfiguration(name, _sp.Root + path, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true);
 
         [Fact]
         public void SiteRemovedInASession_IsGoneFromTheSavedListOnceTheSessionIsCommitted()

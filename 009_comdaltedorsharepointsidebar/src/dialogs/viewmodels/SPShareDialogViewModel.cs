@@ -270,7 +270,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs.viewmodels
 			// Invitations are turned on either when the entry explicitly allows sending invites,
 			// or when sending is supported and the share manager says the entry can be shared. The
 			// BUSINESS_ONEDRIVE setting of the first item is passed into that check.
-			if (com.daltedor.common.JTextUtil.isTrue(cachedListEntry.getStringProperty("PROP_CAN_SEND_INVITE")) || (_supportSendMessage && _shareManager.canShare(cachedListEntry, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.BUSINESS_ONEDRIVE.isTrue(_items[0].getConfiguration()))))
+			if (com.daltedor.common.JTextUtil.isTrue(cachedListEntry.getStringProperty("PROP_CAN_SEND_INVITE")) || (_supportSendMessage && _shareManager.canShare(cachedListEntry, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsSkyDrive.isTrue(_items[0].getConfiguration()))))
 			{
 				_invitePeople = true;
 				_invitePeopleEnabled = true;

@@ -107,21 +107,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard
 			Refresh = 3
 		}
 
-		// The constants under the other names callers use.
-		public static BizcardEventType DISPLAY_BIZCARD => DisplayBizcard_Renamed;
-		public static BizcardEventType SHOW_BIZCARD => DisplayBizcard_Renamed;
-		public static BizcardEventType OpenBrowserCard => DisplayBizcard_Renamed;
-		public static BizcardEventType MYSITE_ICON_CLICKED => DisplayBizcard_Renamed;
-		public static BizcardEventType ACTION_CLICKED => DisplayBizcard_Renamed;
-		internal static BizcardEventType etq => DisplayBizcard_Renamed;
-		public static BizcardEventType IGNORE_COLLEAGUE => ColleagueIgnored_Renamed;
-		public static BizcardEventType NotInterested => ColleagueIgnored_Renamed;
-		internal static BizcardEventType __ne4d636e58c48fc853b425c1c => ColleagueIgnored_Renamed;
-		internal static BizcardEventType etr => ColleagueIgnored_Renamed;
-		public static BizcardEventType OPERATION_STARTED => OperationStarted_Renamed;
-		public static BizcardEventType VersionDeleted => OperationStarted_Renamed;
-		internal static BizcardEventType ets => OperationStarted_Renamed;
-		internal static BizcardEventType ett => Refresh_Renamed;
 
 		internal static BizcardEventType DisplayBizcard_Renamed;
 

@@ -91,11 +91,6 @@ namespace com.daltedor.sharepoint.sidebar.events.personal
 			StatusUpdatePosted = 2
 		}
 
-		// The constants under the other names callers use.
-		public static ActivityUpdateEventType STATUS_UPDATE_POSTED => StatusUpdatePosted_Renamed;
-		internal static ActivityUpdateEventType euq => StatusUpdating_Renamed;
-		internal static ActivityUpdateEventType eur => StatusUpdated_Renamed;
-		internal static ActivityUpdateEventType eus => StatusUpdatePosted_Renamed;
 
 		internal static ActivityUpdateEventType StatusUpdating_Renamed;
 

@@ -85,12 +85,8 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType NotificationSelected => _notificationSelected;
 
-		// Other names the views use for the events above.
-		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType HAS_UPDATES_HAS_CHANGED => _hasUpdatesChanged;
 
-		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType START_QUERY => _queryStarted;
 
-		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType END_QUERY => _queryEnded;
 		
 		[LineNumberTable(1)]
 		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType[] values()

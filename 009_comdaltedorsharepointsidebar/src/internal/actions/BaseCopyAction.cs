@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         {
             return
                 com.daltedor.common.FabricImages
-                .COPY.getDescriptor(com.daltedor.common.ImgType.SMALL);
+                .COPY.getDescriptor(com.daltedor.common.ImgType.General);
         }
 
         public virtual string getSubMenuDisplayName()

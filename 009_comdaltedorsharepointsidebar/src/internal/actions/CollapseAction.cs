@@ -27,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         {
             return
                 com.daltedor.common.FabricImages
-                .COLLAPSE.getDescriptor(com.daltedor.common.ImgType.SMALL);
+                .COLLAPSE.getDescriptor(com.daltedor.common.ImgType.General);
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         
         
         public override ImageDescriptor getImageDescriptor() {
-            return FabricImages.nav_arrow_left.getDescriptor(com.daltedor.common.ImgType.fol);
+            return FabricImages.nav_arrow_left.getDescriptor(com.daltedor.common.ImgType.General);
         }
         
         private static CallerID callerID;

@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         public override ImageDescriptor getImageDescriptor() {
-            return FabricImages.doc_library.getDescriptor(com.daltedor.common.ImgType.fol);
+            return FabricImages.doc_library.getDescriptor(com.daltedor.common.ImgType.General);
         }
         
         

@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
 
         public override ImageDescriptor getImageDescriptor() {
-            return com.daltedor.common.FabricImages.Link.getDescriptor(com.daltedor.common.ImgType.fol);
+            return com.daltedor.common.FabricImages.Link.getDescriptor(com.daltedor.common.ImgType.General);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         public override ImageDescriptor getImageDescriptor() {
-            return FabricImages.single_link.getDescriptor(com.daltedor.common.ImgType.fol);
+            return FabricImages.single_link.getDescriptor(com.daltedor.common.ImgType.General);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     public CustomLinkViewPropertiesAction(com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, com.daltedor.sharepoint.view.BaseViewItem item) : 
             base(sidebar, global::com.daltedor.sharepoint.sidebar.SideBarMessages.ViewProperties, "open", item)
     {
-      ((org.eclipse.jface.action.Action)this).setImageDescriptor(global::com.daltedor.common.FabricImages.properties.getDescriptor(global::com.daltedor.common.ImgType.sharepoint));
+      ((org.eclipse.jface.action.Action)this).setImageDescriptor(global::com.daltedor.common.FabricImages.properties.getDescriptor(global::com.daltedor.common.ImgType.General));
       ((org.eclipse.jface.action.Action)this).setDisabledImageDescriptor(global::com.daltedor.common.FabricImages.properties.getDisabledDescriptor());
     }
     

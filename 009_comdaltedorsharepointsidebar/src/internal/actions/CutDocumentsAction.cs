@@ -87,7 +87,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     
     public override org.eclipse.jface.resource.ImageDescriptor getImageDescriptor()
     {
-      return global::com.daltedor.common.FabricImages.cut.getDescriptor(global::com.daltedor.common.ImgType.sharepoint);
+      return global::com.daltedor.common.FabricImages.cut.getDescriptor(global::com.daltedor.common.ImgType.General);
     }
   }
 }

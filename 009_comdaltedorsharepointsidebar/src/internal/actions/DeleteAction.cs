@@ -26,7 +26,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     public DeleteAction(com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, params com.daltedor.sharepoint.view.ViewItem[] items) : 
             base(sidebar, global::com.daltedor.sharepoint.sidebar.SideBarMessages.Delete, "delete", items)
     {
-      ((org.eclipse.jface.action.Action)this).setImageDescriptor(global::com.daltedor.common.FabricImages.delete.getDescriptor(global::com.daltedor.common.ImgType.sharepoint));
+      ((org.eclipse.jface.action.Action)this).setImageDescriptor(global::com.daltedor.common.FabricImages.delete.getDescriptor(global::com.daltedor.common.ImgType.General));
     }
     
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 JContentLibraryUtils.addAuthParams(contentSite, arrayList);
                 ISiteConfiguration.ePreviewStatus ePreviewStatus = item.getConfiguration().supportsPreview();
                 // Passes "true" only when the site's preview support is still NOT_SET.
-                arrayList.add(ePreviewStatus != ISiteConfiguration.ePreviewStatus.NOT_SET ? java.lang.Boolean.FALSE.ToString() : java.lang.Boolean.TRUE.ToString());
+                arrayList.add(ePreviewStatus != ISiteConfiguration.ePreviewStatus.Default ? java.lang.Boolean.FALSE.ToString() : java.lang.Boolean.TRUE.ToString());
                 arrayList.add(item.getConfiguration().getSiteUrl());
                 arrayList.add(uriFileHost_UserPass[1]);
                 arrayList.add(uriFileHost_UserPass[2]);

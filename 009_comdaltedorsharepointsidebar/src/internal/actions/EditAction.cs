@@ -18,7 +18,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         public EditAction(SideBarViewPart sidebar, ViewItem item) : base(sidebar, SideBarMessages.Edit, "open", item)
         {
-            setImageDescriptor(FabricImages.Edit.getDescriptor(ImgType.File_Table_Edit));
+            setImageDescriptor(FabricImages.Edit.getDescriptor(ImgType.General));
             return;
         }
 

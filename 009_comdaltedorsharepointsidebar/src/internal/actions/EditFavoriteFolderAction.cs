@@ -13,7 +13,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     {
         public EditFavoriteFolderAction(SideBarViewPart sidebar, com.daltedor.sharepoint.view.BaseViewItem item) : base(sidebar, SideBarMessages.EditFavoritesFolderAction, "favorites", item)
         {
-            this.setImageDescriptor(global::com.daltedor.common.FabricImages.EditFolder.getDescriptor(global::com.daltedor.common.ImgType.Normal));
+            this.setImageDescriptor(global::com.daltedor.common.FabricImages.EditFolder.getDescriptor(global::com.daltedor.common.ImgType.General));
         }
         
         // Handles a single selection only when the item is a favourites folder and the base class

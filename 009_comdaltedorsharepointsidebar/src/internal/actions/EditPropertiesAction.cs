@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
             {
                 // Custom items open in Full mode rather than the properties-only modes used for
                 // documents and folders.
-                createEditOperation(PropertiesTabContainer.PropertiesMode.Full).start();
+                createEditOperation(PropertiesTabContainer.PropertiesMode.PropertiesItemEdit).start();
             }
             #endregion
         }
@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                     new CheckOutOperationForProperties(this, this._sidebar, null, this.getViewItems(), true).start();
                     return;
                 }
-                createEditOperation(PropertiesTabContainer.PropertiesMode.PropertiesOnly).start();
+                createEditOperation(PropertiesTabContainer.PropertiesMode.PropertiesDocEdit).start();
                 return;
             }
             #endregion
@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                     // After a successful checkout, open the form in the checked-out mode. If the
                     // checkout failed, the base operation decides what follows and no form is
                     // opened.
-                    return !isSuccess() ? base.onGetNextOperation() : mAction.createEditOperation(PropertiesTabContainer.PropertiesMode.PropertiesOnlyCheckedOut);
+                    return !isSuccess() ? base.onGetNextOperation() : mAction.createEditOperation(PropertiesTabContainer.PropertiesMode.PropertiesDocCheckOut);
                 }
             }
         }
@@ -148,7 +148,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         #endregion
         public override ImageDescriptor getImageDescriptor()
         {
-            return FabricImages.editProperties.getDescriptor(ImgType.SIZE_16);
+            return FabricImages.editProperties.getDescriptor(ImgType.General);
         }
         #endregion
 

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         
         public override global::org.eclipse.jface.resource.ImageDescriptor getImageDescriptor()
         {
-            return global::com.daltedor.common.FabricImages.Expand.getDescriptor(global::com.daltedor.common.ImgType.Normal);
+            return global::com.daltedor.common.FabricImages.Expand.getDescriptor(global::com.daltedor.common.ImgType.General);
         }
         
         // Enabled only for a container that is still collapsed, so an expanded node or a leaf

@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         public MoveFavoriteAction(SideBarViewPart sidebar, params BaseViewItem[] items)
             : base(sidebar, SideBarMessages.MoveFavoriteAction, "favorites", items)
         {
-            this.setImageDescriptor(FabricImages.__nd23f9c94d4a977f8a3ea4357.getDescriptor(ImgType.__n70c4439046ae3c78937f1823));
+            this.setImageDescriptor(FabricImages.__nd23f9c94d4a977f8a3ea4357.getDescriptor(ImgType.General));
         }
 
         [LineNumberTable(new byte[] {

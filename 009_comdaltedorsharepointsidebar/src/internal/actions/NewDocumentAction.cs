@@ -13,9 +13,9 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		public NewDocumentAction(DropMenuSingleButtonActionBase.IActionsProvider actionsProvider, bool forToolbarOnly)
 		: base(0, actionsProvider, null, forToolbarOnly)
 		{
-			ImageDescriptor descriptor = global::com.daltedor.common.FabricImages.createNew.getDescriptor(global::com.daltedor.common.ImgType.NewDocument);
+			ImageDescriptor descriptor = global::com.daltedor.common.FabricImages.createNew.getDescriptor(global::com.daltedor.common.ImgType.General);
 			((AbstractAction)this).setImageDescriptor(descriptor);
-			ImageDescriptor disabledDescriptor = global::com.daltedor.common.FabricImages.createNew.getDisabledDescriptor(global::com.daltedor.common.ImgType.NewDocument);
+			ImageDescriptor disabledDescriptor = global::com.daltedor.common.FabricImages.createNew.getDisabledDescriptor(global::com.daltedor.common.ImgType.General);
 			((AbstractAction)this).setDisabledImageDescriptor(disabledDescriptor);
 			((AbstractAction)this).setToolTipText(SideBarMessages.CreateNewTitle);
 			((AbstractAction)this).setText(SideBarMessages.CreateNew);

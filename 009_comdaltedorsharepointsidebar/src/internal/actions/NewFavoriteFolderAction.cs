@@ -26,7 +26,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public NewFavoriteFolderAction(SideBarViewPart sidebar, BaseViewItem item) : base(sidebar, SideBarMessages.NewFavoritesFolderAction, "top", item)
 		{
-			setImageDescriptor(FabricImages.NewFolder.getDescriptor(ImgType.Normal));
+			setImageDescriptor(FabricImages.NewFolder.getDescriptor(ImgType.General));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

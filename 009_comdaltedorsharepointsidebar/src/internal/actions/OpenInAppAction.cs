@@ -38,8 +38,8 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			else if (item is Office365TeamChannelViewItem)
 			{
 				setText(SideBarMessages.OpenChannel);
-				setImageDescriptor(FabricImages.TeamsChannel.getDescriptor(ImgType.Normal));
-				setDisabledImageDescriptor(FabricImages.TeamsChannel.getDisabledDescriptor(ImgType.Normal));
+				setImageDescriptor(FabricImages.TeamsChannel.getDescriptor(ImgType.General));
+				setDisabledImageDescriptor(FabricImages.TeamsChannel.getDisabledDescriptor(ImgType.General));
 				trackAttribute(ActionInformation.ActionAttribute.OpenChannel);
 			}
 			else
@@ -52,8 +52,8 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				{
 					setText(SideBarMessages.OpenInBrowser);
 				}
-				setImageDescriptor(FabricImages.OpenInBrowser.getDescriptor(ImgType.Normal));
-				setDisabledImageDescriptor(FabricImages.OpenInBrowser.getDisabledDescriptor(ImgType.Normal));
+				setImageDescriptor(FabricImages.OpenInBrowser.getDescriptor(ImgType.General));
+				setDisabledImageDescriptor(FabricImages.OpenInBrowser.getDisabledDescriptor(ImgType.General));
 				trackAttribute(ActionInformation.ActionAttribute.OpenInBrowser);
 			}
 		}

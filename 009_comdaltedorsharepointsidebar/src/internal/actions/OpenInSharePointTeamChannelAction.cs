@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override ImageDescriptor getImageDescriptor()
 		{
-			return FabricImages.SharePointLogo.getDescriptor(ImgType.Normal);
+			return FabricImages.SharePointLogo.getDescriptor(ImgType.General);
 		}
 
 	}

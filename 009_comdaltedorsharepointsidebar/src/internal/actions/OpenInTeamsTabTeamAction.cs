@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override ImageDescriptor getImageDescriptor()
 		{
-			return FabricImages.TeamsLogo.getDescriptor(ImgType.Normal);
+			return FabricImages.TeamsLogo.getDescriptor(ImgType.General);
 		}
 	}
 }

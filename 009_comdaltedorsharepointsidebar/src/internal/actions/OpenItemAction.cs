@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 base(sidebar, name, "open", item) {
             // Both constructors end here, so the open icon is set whether the label was chosen
             // automatically or passed in.
-            this.setImageDescriptor(com.daltedor.common.FabricImages.__n84720f34b119d9cfce8e9aaf.getDescriptor(com.daltedor.common.ImgType.__n70c4439046ae3c78937f1823));
+            this.setImageDescriptor(com.daltedor.common.FabricImages.__n84720f34b119d9cfce8e9aaf.getDescriptor(com.daltedor.common.ImgType.General));
             // Only the two item types tested here get a more specific tracking name; any other
             // item type keeps the name given by the base class.
             if ((this.getItemType() == com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.@cmg)) {

@@ -12,7 +12,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         // 
         public OrganizeFavoritesFolderAction(SideBarViewPart sidebar, com.daltedor.sharepoint.view.BaseViewItem item) : 
                 base(sidebar, global::com.daltedor.sharepoint.sidebar.SideBarMessages.OrganizeFavoritesAction, "top", item) {
-            this.setImageDescriptor(com.daltedor.common.FabricImages.__n94a4dfaff04e22fc490b906e.getDescriptor(com.daltedor.common.ImgType.__n70c4439046ae3c78937f1823));
+            this.setImageDescriptor(com.daltedor.common.FabricImages.__n94a4dfaff04e22fc490b906e.getDescriptor(com.daltedor.common.ImgType.General));
         }
         
         // 

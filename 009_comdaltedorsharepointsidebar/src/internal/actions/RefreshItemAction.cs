@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		})
 		{
 			// Shows the 16x16 refresh icon next to the menu text.
-			this.setImageDescriptor(FabricImages.refresh.getDescriptor(ImgType.IMG_16X16));
+			this.setImageDescriptor(FabricImages.refresh.getDescriptor(ImgType.General));
 		}
 
 		[LineNumberTable(new byte[]

@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             public override ImageDescriptor getImageDescriptor() {
                 // The image comes from a typed descriptor variant, unlike the edit and remove
                 // icons, which use the default form.
-                return FabricImages.NEW_SITE.getDescriptor(ImgType.__n70c4439046ae3c78937f1823);
+                return FabricImages.NEW_SITE.getDescriptor(ImgType.General);
             }
 
             [LineNumberTable(68)]

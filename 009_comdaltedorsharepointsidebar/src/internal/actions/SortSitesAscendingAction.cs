@@ -16,11 +16,11 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 int order = 0;
                 // The sites list and the teams list each keep their own stored order, so the icon
                 // reflects the list this action was built for.
-                if (item.getType() == ViewItemType.jvg)
+                if (item.getType() == ViewItemType.SharePointSites)
                 {
                     order = ViewConfiguration.SharePointSitesViewOrder.getInt();
                 }
-                else if (item.getType() == ViewItemType.jvi)
+                else if (item.getType() == ViewItemType.Office365Teams)
                 {
                     order = ViewConfiguration.TeamsViewOrder.getInt();
                 }
@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 // for any other item type, and negative values keep the default image.
                 if (order > 0)
                 {
-                    this.setImageDescriptor(FabricImages.__n76b22c10dd61619a52548ed1.getDescriptor(ImgType.__n70c4439046ae3c78937f1823));
+                    this.setImageDescriptor(FabricImages.__n76b22c10dd61619a52548ed1.getDescriptor(ImgType.General));
                 }
             }
         }
@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         {
             if (items.Length == 1)
             {
-                if (items[0].getType() == ViewItemType.jvg || items[0].getType() == ViewItemType.jvi)
+                if (items[0].getType() == ViewItemType.SharePointSites || items[0].getType() == ViewItemType.Office365Teams)
                 {
                     return true;
                 }
@@ -54,13 +54,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
             if (this.fvh[0] is BaseViewItem)
             {
                 ViewItemType type = ((BaseViewItem) this.fvh[0]).getType();
-                if (type == ViewItemType.jvg)
+                if (type == ViewItemType.SharePointSites)
                 {
                     // Passing 1 selects ascending order, the same positive value the constructor
                     // checks to show the icon.
                     this.fvb.getSharepointExplorer().setSitesOrder(1);
                 }
-                else if (type == ViewItemType.jvi)
+                else if (type == ViewItemType.Office365Teams)
                 {
                     this.fvb.getSharepointExplorer().setTeamsOrder(1);
                 }

@@ -59,11 +59,11 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			if (item is BaseViewItem)
 			{
 				int sortOrder = 0;
-				if (item.getType() == ViewItemType.jvg)
+				if (item.getType() == ViewItemType.SharePointSites)
 				{
 					sortOrder = ((BaseConfigurationElement) ViewConfiguration.SharePointSitesViewOrder).getInt();
 				}
-				else if (item.getType() == ViewItemType.jvi)
+				else if (item.getType() == ViewItemType.Office365Teams)
 				{
 					sortOrder = ((BaseConfigurationElement) ViewConfiguration.TeamsViewOrder).getInt();
 				}
@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				// switches to the ascending arrow.
 				if (sortOrder < 0)
 				{
-					setImageDescriptor(com.daltedor.common.FabricImages.ASCEND.getDescriptor(com.daltedor.common.ImgType.NORMAL));
+					setImageDescriptor(com.daltedor.common.FabricImages.ASCEND.getDescriptor(com.daltedor.common.ImgType.General));
 				}
 			}
 		}
@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// Disabled for multi-selection or any node other than the two list types, so doRun
 			// only sees a single matching node.
-			return items.Length == 1 && (items[0].getType() == ViewItemType.jvg || items[0].getType() == ViewItemType.jvi);
+			return items.Length == 1 && (items[0].getType() == ViewItemType.SharePointSites || items[0].getType() == ViewItemType.Office365Teams);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
@@ -117,13 +117,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			if (this.fvh[0] is BaseViewItem)
 			{
 				ViewItemType itemType = ((BaseViewItem) this.fvh[0]).getType();
-				if (itemType == ViewItemType.jvg)
+				if (itemType == ViewItemType.SharePointSites)
 				{
 					// -1 is the descending value; the constructor reads any negative order the
 					// same way.
 					this.fvb.getSharepointExplorer().setSitesOrder(-1);
 				}
-				else if (itemType == ViewItemType.jvi)
+				else if (itemType == ViewItemType.Office365Teams)
 				{
 					this.fvb.getSharepointExplorer().setTeamsOrder(-1);
 				}

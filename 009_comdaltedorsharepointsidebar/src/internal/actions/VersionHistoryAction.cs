@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         public VersionHistoryAction(SideBarViewPart sidebar, ViewItem item)
             : base(sidebar, SideBarMessages.MenuVersionHistory, "versionhistory", (BaseViewItem)item)
         {
-            setImageDescriptor(FabricImages.HISTORY.getDescriptor(ImgType.IMG_16x16));
+            setImageDescriptor(FabricImages.HISTORY.getDescriptor(ImgType.General));
         }
 
         protected internal override bool isSingleHandled()

@@ -135,11 +135,11 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			}
 			if ("com.daltedor.sharepoint.view.Document".Equals((object)name))
 			{
-				return boolEquals(value, (object)viewItem.getType() == (object)com.daltedor.sharepoint.view.ViewItemType.jwc);
+				return boolEquals(value, (object)viewItem.getType() == (object)com.daltedor.sharepoint.view.ViewItemType.Document);
 			}
 			if ("com.daltedor.sharepoint.view.Folder".Equals((object)name))
 			{
-				return boolEquals(value, (object)viewItem.getType() == (object)com.daltedor.sharepoint.view.ViewItemType.jvz);
+				return boolEquals(value, (object)viewItem.getType() == (object)com.daltedor.sharepoint.view.ViewItemType.Folder);
 			}
 			if ("com.daltedor.document.sidebar.addFiles".Equals((object)name))
 			{

@@ -50,16 +50,16 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			switch (getEventTypeOrdinals()[eventType.ordinal()])
 			{
 			case 1:
-				_manager.fireEvent(new ActivityUpdateEvent(ActivityUpdateEventType.euq, new ActivityUpdateEventData(_control)));
+				_manager.fireEvent(new ActivityUpdateEvent(ActivityUpdateEventType.StatusUpdating, new ActivityUpdateEventData(_control)));
 				break;
 			default:
 				{
-					_manager.fireEvent(new ActivityUpdateEvent(ActivityUpdateEventType.eur, new ActivityUpdateEventData(_control)));
+					_manager.fireEvent(new ActivityUpdateEvent(ActivityUpdateEventType.StatusUpdated, new ActivityUpdateEventData(_control)));
 					// Without microblogger info the event carries only the control; otherwise the
 					// message is suffixed with the current time in milliseconds, which makes each
 					// update's text distinct.
 					ActivityUpdateEventData activityUpdateEventData = (_microBloggerInfo == null) ? new ActivityUpdateEventData(_control) : new ActivityUpdateEventData(_control, _microBloggerInfo.getUpdatedLocation(), new StringBuilder(String.valueOf(_message)).append(new Date().getTime()).toString(), postResult, null);
-					_manager.fireEvent(new ActivityUpdateEvent(ActivityUpdateEventType.eus, activityUpdateEventData));
+					_manager.fireEvent(new ActivityUpdateEvent(ActivityUpdateEventType.StatusUpdatePosted, activityUpdateEventData));
 					break;
 				}
 			}

@@ -81,7 +81,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			}
 			com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider
 				().addSiteConfiguration(this._siteConfig.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties
-				.fbl, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fby.toString
+				.SiteSource, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.fby.toString
 				()));
 		}
 

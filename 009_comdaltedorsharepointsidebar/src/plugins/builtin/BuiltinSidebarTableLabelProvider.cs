@@ -214,7 +214,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			BaseViewItem baseViewItem = (BaseViewItem)element;
 			if (this._model.getVisibleColumns().Length == 1)
 			{
-				return baseViewItem.getImage(ImgType.LARGE);
+				return baseViewItem.getImage(ImgType.General);
 			}
 			string name = visibleColumn.getName(true);
 			return baseViewItem.getImageForColumn(name);

@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 	{
 		public override PropertiesTabContainer.PropertiesMode getMode()
 		{
-			return PropertiesTabContainer.PropertiesMode.EDIT;
+			return PropertiesTabContainer.PropertiesMode.PropertiesItemEdit;
 		}
 
 		protected internal virtual string[] getBodyExcludedFields()
@@ -42,9 +42,9 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			// When the retention label is configured for the header, it is kept out of the body.
 			if (UploadConfiguration.RetentionLabelInHeader.isTrue())
 			{
-				return new string[] {ListVisibleColumns.CONTENT_TYPE, "_ComplianceTag"};
+				return new string[] {ListVisibleColumns.ContentTypeFieldName, "_ComplianceTag"};
 			}
-			return new string[] {ListVisibleColumns.CONTENT_TYPE};
+			return new string[] {ListVisibleColumns.ContentTypeFieldName};
 		}
 
 		protected internal virtual string getDialogTitle()
@@ -85,11 +85,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				bool shownInForm = true;
 				// Mode is compared by reference; for any mode other than EDIT and NEW, such as
 				// UPLOAD or CHECKOUT, every field passes this check.
-				if (object.ReferenceEquals(mode, PropertiesTabContainer.PropertiesMode.EDIT))
+				if (object.ReferenceEquals(mode, PropertiesTabContainer.PropertiesMode.PropertiesItemEdit))
 				{
 					shownInForm = fieldDesc.showInEditForm();
 				}
-				else if (object.ReferenceEquals(mode, PropertiesTabContainer.PropertiesMode.NEW))
+				else if (object.ReferenceEquals(mode, PropertiesTabContainer.PropertiesMode.PropertiesItemNew))
 				{
 					shownInForm = fieldDesc.showInNewForm();
 				}
@@ -98,7 +98,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				if (fieldDesc.isEditable() && include && JColl.indexOf(excludedFields, fieldName) == -1)
 				{
 					// Name is always placed first; other fields keep descriptor order.
-					if (fieldName.Equals(ListVisibleColumns.NAME)) {
+					if (fieldName.Equals(ListVisibleColumns.SPAlternateNameFieldName)) {
 						((java.util.List) columnNames).@add(0, fieldName);
 					}
 					else {
@@ -213,7 +213,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			{
 				// A refresh follows the close only when _refresh is set; DocumentModel sets it
 				// only after check-out.
-				return !_refresh ? null : _view.getSidebarViewPart().getUserOperations().getRefreshOperation(RefreshLevel.LOCATION, false);
+				return !_refresh ? null : _view.getSidebarViewPart().getUserOperations().getRefreshOperation(RefreshLevel.ItemsRefresh, false);
 			}
 		}
 
@@ -238,7 +238,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 			public override PropertiesTabContainer.PropertiesMode getMode()
 			{
-				return !_afterCheckout ? PropertiesTabContainer.PropertiesMode.UPLOAD : PropertiesTabContainer.PropertiesMode.CHECKOUT;
+				return !_afterCheckout ? PropertiesTabContainer.PropertiesMode.PropertiesDocEdit : PropertiesTabContainer.PropertiesMode.PropertiesDocCheckOut;
 			}
 
 			public override PropertiesFormModel.BaseAction[] getActions()
@@ -306,7 +306,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 					// Closing is allowed only when the first button is chosen; the default button
 					// is index 1.
-					result = new TaxonomyDialogUtil.TaxonomyDialog(field, getDialogTitle(), verifyMessage + JTextUtil.ln + JTextUtil.ln + PropertyMessages.AskToContinue, JUIUtil._doNotAskAgainWarning, 1, getDialogShell()).open() == 0;
+					result = new TaxonomyDialogUtil.TaxonomyDialog(field, getDialogTitle(), verifyMessage + JTextUtil.ln + JTextUtil.ln + PropertyMessages.AskToContinue, JUIUtil.YesNoStrings, 1, getDialogShell()).open() == 0;
 				}
 				onAfterDialog();
 				return result;
@@ -350,7 +350,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			protected internal override string[] getBodyExcludedFields()
 			{
 				// Name is excluded from the body in the new-item form as well.
-				return new string[] {ListVisibleColumns.NAME, ListVisibleColumns.CONTENT_TYPE};
+				return new string[] {ListVisibleColumns.SPAlternateNameFieldName, ListVisibleColumns.ContentTypeFieldName};
 			}
 
 			public override string[] getFooterEntries()
@@ -360,7 +360,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 			public override PropertiesTabContainer.PropertiesMode getMode()
 			{
-				return PropertiesTabContainer.PropertiesMode.NEW;
+				return PropertiesTabContainer.PropertiesMode.PropertiesItemNew;
 			}
 
 			[com.daltedor.sharepoint.sidebar.actions.ActionInformationAttribute(new object[] {(byte)64, "Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation;", "name", new object[] {(byte)101, "Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation+ActionNames, com/daltedor/sharepoint/sidebar, Version=0/0/0/0, Culture=neutral, PublicKeyToken=null;", "AddItems"}, "type", new object[] {(byte)101, "Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation+ActionType, com/daltedor/sharepoint/sidebar, Version=0/0/0/0, Culture=neutral, PublicKeyToken=null;", "Create"}})]
@@ -428,10 +428,6 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 			protected internal bool _viewClosed;
 
-			// Other names subclasses use for the view, the action and the saved items.
-			protected internal PropertiesFormModel.View htz => _view;
-			protected internal BaseSaveAction hua => _action;
-			protected internal ViewItem[] gwy => _items;
 
 			public SaveAndCloseOperation(PropertiesFormModel.View view, BaseSaveAction action) : base(action.getProgressName(), view.getSidebarViewPart(), view.getViewItems())
 			{
@@ -475,7 +471,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				// LocationHasRefresh set; otherwise nothing follows.
 				if (_viewClosed && JTextUtil.isTrue((IPropertiesBase) getSidebar().getNavigationContent(), "LocationHasRefresh"))
 				{
-					return new RefreshOperation(this, getSidebar(), RefreshLevel.LOCATION);
+					return new RefreshOperation(this, getSidebar(), RefreshLevel.ItemsRefresh);
 				}
 				return null;
 			}

@@ -18,7 +18,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
         {
             // These names also appear in the single-item header and footer layouts, so they are
             // always kept out of the body.
-            string[] b = new string[]{ListVisibleColumns.jsa, ListVisibleColumns.jry, ListVisibleColumns.jsc, "LinkTitle", "LinkTitleNoMenu"};
+            string[] b = new string[]{ListVisibleColumns.CreatedFieldName, ListVisibleColumns.ModifiedFieldName, ListVisibleColumns.VersionFieldName, "LinkTitle", "LinkTitleNoMenu"};
             if (UploadConfiguration.RetentionLabelInHeader.isTrue())
             {
                 // When the retention label goes in the header (see getHeaderComplianceLabelEntry),
@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             {
                 // These two are excluded only for a single item, whose footer lists them. With
                 // several items the footer is empty, so they stay in the body.
-                return (string[]) JColl.addAll(b, new string[]{ListVisibleColumns.jrz, ListVisibleColumns.jsb});
+                return (string[]) JColl.addAll(b, new string[]{ListVisibleColumns.ModifiedByFieldName, ListVisibleColumns.CreatedByFieldName});
             }
             
             return b;
@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             // is shown and its library has versioning enabled.
             if (isSingleItem() && getViewItems()[0].getLibrary().isTrue("library.schema.EnableVersioning"))
             {
-                return (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignRight, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("2").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.jsc, PropertiesFormModel.LayoutOptions.PanelEnd));
+                return (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignRight, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("2").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.VersionFieldName, PropertiesFormModel.LayoutOptions.PanelEnd));
             }
             
             return a;
@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
                     string f = c.getDefinition().getName();
                     // This field skips the exclusion list and always goes to the front. If it is
                     // read-only it is left out entirely.
-                    if (java.lang.String.instancehelper_equals(f, ListVisibleColumns.jsf))
+                    if (java.lang.String.instancehelper_equals(f, ListVisibleColumns.ContentTypeFieldName))
                     {
                         if (c.getDefinition().isReadOnly())
                         {
@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
         public override PropertiesTabContainer.PropertiesMode getMode()
         {
-            return PropertiesTabContainer.PropertiesMode.iaj;
+            return PropertiesTabContainer.PropertiesMode.PropertiesItemView;
         }
         
         public override PropertiesFormModel.BaseAction[] getActions()
@@ -129,11 +129,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             
             [MethodImpl(MethodImplOptions.NoInlining)]
             public OpenEditAction(PropertiesFormModel.View view) : 
-                    this(view, PropertiesTabContainer.PropertiesMode.iak)
+                    this(view, PropertiesTabContainer.PropertiesMode.PropertiesItemEdit)
             {
                 // The cast assumes the first entry of hyu is a CustomListItemViewItem; any other
                 // type throws InvalidCastException here.
-                setToolTipText(JTextUtil.format(PropertyMessages.PropertiesFormEditTooltip, ((CustomListItemViewItem) hyu[0]).getContentTypeName()));
+                setToolTipText(JTextUtil.format(PropertyMessages.PropertiesFormEditTooltip, ((CustomListItemViewItem) _items[0]).getContentTypeName()));
             }
             
             public OpenEditAction(PropertiesFormModel.View view, PropertiesTabContainer.PropertiesMode editMode) : 
@@ -147,7 +147,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             {
                 // Reopens the panel in the edit mode with the same items, passing no extra
                 // arguments.
-                hyt.reopenMode(_editMode, hyu, new object[0]);
+                _view.reopenMode(_editMode, _items, new object[0]);
             }
         }
         public class CloseViewAction : PropertiesFormModel.BaseAction
@@ -157,13 +157,13 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             {
                 // Models in a mode other than iaj get the document-library tooltip. This model's
                 // own mode is iaj.
-                setToolTipText(view.getModel().getMode() != PropertiesTabContainer.PropertiesMode.iaj ? PropertyMessages.PropertiesFormsDocLibCloseTooltip : PropertyMessages.PropertiesFormCloseTooltip);
+                setToolTipText(view.getModel().getMode() != PropertiesTabContainer.PropertiesMode.PropertiesItemView ? PropertyMessages.PropertiesFormsDocLibCloseTooltip : PropertyMessages.PropertiesFormCloseTooltip);
             }
             
             [MethodImpl(MethodImplOptions.NoInlining)]
             protected internal override void trackedRun()
             {
-                hyt.close(null);
+                _view.close(null);
             }
         }
     }

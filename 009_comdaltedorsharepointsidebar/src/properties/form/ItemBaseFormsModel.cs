@@ -36,9 +36,9 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
         {
             // Single-item footer layout: one block of three columns, each holding one or two of
             // these fields.
-            string[] a = JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignLeft, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("3").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.jsa, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), PropertiesFormModel.LayoutOptions.ValueOnly, ListVisibleColumns.jsb, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.jry, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), PropertiesFormModel.LayoutOptions.ValueOnly, ListVisibleColumns.jrz, PropertiesFormModel.LayoutOptions.PanelEnd);
+            string[] a = JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignLeft, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("3").toString(), new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.CreatedFieldName, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), PropertiesFormModel.LayoutOptions.ValueOnly, ListVisibleColumns.CreatedByFieldName, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), ListVisibleColumns.ModifiedFieldName, new StringBuilder().append(PropertiesFormModel.LayoutOptions.MaxValueLines).append("1").toString(), PropertiesFormModel.LayoutOptions.ValueOnly, ListVisibleColumns.ModifiedByFieldName, PropertiesFormModel.LayoutOptions.PanelEnd);
             // A checked-out item gets a second block appended that shows jsd.
-            return item.isCheckedOut() ? (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignLeft, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("2").toString(), ListVisibleColumns.jsd, PropertiesFormModel.LayoutOptions.PanelEnd)) : a;
+            return item.isCheckedOut() ? (string[]) JColl.addAll(a, JTextUtil.toStringArray(PropertiesFormModel.LayoutOptions.AlignLeft, new StringBuilder().append(PropertiesFormModel.LayoutOptions.PanelStart).append("2").toString(), ListVisibleColumns.CheckedOutToFieldName, PropertiesFormModel.LayoutOptions.PanelEnd)) : a;
         }
         
         protected internal const int HandledOperations = 9244;
@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             }
             
             // Otherwise several items are listed one per bullet, as "• name" for each item.
-            return !isSingleItem() ? JTextUtil.join(JTextUtil.__ne927154e8974b299aebf8d7c, JColl.collect(getViewItems(), new ItemBaseFormsModel.BulletedNameTransformer(this))) : getViewItems()[0].getName();
+            return !isSingleItem() ? JTextUtil.join(JTextUtil.NewLine, JColl.collect(getViewItems(), new ItemBaseFormsModel.BulletedNameTransformer(this))) : getViewItems()[0].getName();
         }
 
         public override Image getHeaderImage()
@@ -119,7 +119,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
                     _decorator = PlatformUI.getWorkbench().getDecoratorManager().getLabelDecorator();
                 }
                 
-                Image image = getViewItems()[0].getImage(ImgType.__nb73a9e3027cbb15ac3d92221);
+                Image image = getViewItems()[0].getImage(ImgType.General);
                 // Falls back to the plain image if decoration yields nothing.
                 return (Image) JTextUtil.valOrDefault(_decorator.decorateImage(image, getViewItems()[0]), image);
             }

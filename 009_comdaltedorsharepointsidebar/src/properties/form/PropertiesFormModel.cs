@@ -56,31 +56,31 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
             /// </summary>
             public static PropertiesFormModel create(PropertiesTabContainer.PropertiesMode mode, MultiViewItemsProperties itemProps, /*final*/object[] args)
             {
-                if (mode == PropertiesTabContainer.PropertiesMode.Add)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesItemView)
                 {
                     return new CustomItemFormsViewModel(itemProps);
                 }
-                if (mode == PropertiesTabContainer.PropertiesMode.Edit)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesItemEdit)
                 {
                     return new CustomItemFormsEditModel(itemProps);
                 }
-                if (mode == PropertiesTabContainer.PropertiesMode.New)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesItemNew)
                 {
                     return new CustomItemFormsEditModel.New(itemProps);
                 }
-                if (mode == PropertiesTabContainer.PropertiesMode.Doc)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesDocView)
                 {
                     return PropertiesFormsDocViewModel.create(itemProps);
                 }
-                if (mode == PropertiesTabContainer.PropertiesMode.Editable)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesDocCheckOut)
                 {
                     return new CustomItemFormsEditModel.DocumentModel(itemProps, true);
                 }
-                if (mode == PropertiesTabContainer.PropertiesMode.ReadOnly)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesDocEdit)
                 {
                     return new CustomItemFormsEditModel.DocumentModel(itemProps, false, args);
                 }
-                if (mode == PropertiesTabContainer.PropertiesMode.Upload)
+                if (mode == PropertiesTabContainer.PropertiesMode.PropertiesDocUpload)
                 {
                     return PropertiesFormsUploadModel.create(itemProps, args);
                 }
@@ -342,10 +342,6 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
             protected internal SideBarViewPart _sidebar;
 
-            // Other names subclasses use for the view, its items and the sidebar.
-            protected internal View hyt => _view;
-            protected internal ViewItem[] hyu => _items;
-            protected internal SideBarViewPart hyv => _sidebar;
 
             public BaseAction(/*final*/ View view, string name, int style) : base(name)
             {

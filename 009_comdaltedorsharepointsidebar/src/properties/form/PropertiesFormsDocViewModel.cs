@@ -58,7 +58,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				{
 					PropertiesFormModel.LayoutOptions.AlignRight,
 					PropertiesFormModel.LayoutOptions.PanelStart,
-					ListVisibleColumns.jsc,
+					ListVisibleColumns.VersionFieldName,
 					PropertiesFormModel.LayoutOptions.StringKey + "  ",
 					PropertiesFormModel.LayoutOptions.StringKey + PropertyMessages.SizeFieldKeyName,
 					PropertiesFormModel.LayoutOptions.StringValue + JTextUtil.formatSize(((DocumentItem)viewItem).getSize()),
@@ -76,9 +76,9 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			// base model stay hidden.
 			return (string[])JColl.addAll(base.getBodyExcludedFields(), new string[3]
 			{
-				ListVisibleColumns.jrx,
-				ListVisibleColumns.jsd,
-				ListVisibleColumns.jse
+				ListVisibleColumns.SizeFieldName,
+				ListVisibleColumns.CheckedOutToFieldName,
+				ListVisibleColumns.ChekinCommentFieldName
 			});
 		}
 
@@ -100,7 +100,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override PropertiesTabContainer.PropertiesMode getMode()
 		{
-			return PropertiesTabContainer.PropertiesMode.iam;
+			return PropertiesTabContainer.PropertiesMode.PropertiesDocView;
 		}
 
 		[ActionInformation(complextName = ActionInformation.ComplexName.__Enum.ComplexDocumentAction, type = ActionInformation.ActionType.__Enum.Update)]
@@ -121,7 +121,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			{
 				// Starts the check-out asynchronously; the properties panel is reopened only from
 				// onUISuccess, so a failed check-out leaves the current mode in place.
-				new CheckOutAndReopenOperation(this, hyv, null, hyu, true).start();
+				new CheckOutAndReopenOperation(this, _sidebar, null, _items, true).start();
 			}
 
 			internal partial class CheckOutAndReopenOperation : CheckOutOperation
@@ -142,10 +142,10 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 					// from the library by id so the reopened form shows their state after
 					// check-out.
 					base.onUISuccess();
-					ViewItem[] viewItems = outerAction.hyu[0].createViewItems(outerAction.hyu[0].getLibrary().getContentNodesByIds(ViewItem.toItemIds(outerAction.hyu)));
+					ViewItem[] viewItems = outerAction._items[0].createViewItems(outerAction._items[0].getLibrary().getContentNodesByIds(ViewItem.toItemIds(outerAction._items)));
 					// Switches the container to mode iao with the refreshed items, following the
 					// check-out with editing.
-					outerAction.hyt.reopenMode(PropertiesTabContainer.PropertiesMode.iao, viewItems, new object[0]);
+					outerAction._view.reopenMode(PropertiesTabContainer.PropertiesMode.PropertiesDocCheckOut, viewItems, new object[0]);
 				}
 			}
 		}
@@ -247,11 +247,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			[LineNumberTable(new byte[] { 159, 106, 66, 111, 116, 110 })]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public OpenPropsEditAction(PropertiesFormModel.View view)
-				: base(view, PropertiesTabContainer.PropertiesMode.ian)
+				: base(view, PropertiesTabContainer.PropertiesMode.PropertiesDocEdit)
 			{
 				// Enabled state is computed once at construction from the item set hyu, so later
 				// changes to those items do not re-enable or disable the action.
-				setEnabled(EditPropertiesAction.canFormEditProperties(hyu, false, true));
+				setEnabled(EditPropertiesAction.canFormEditProperties(_items, false, true));
 				setToolTipText(PropertyMessages.PropertiesFormEditProperties);
 			}
 		}

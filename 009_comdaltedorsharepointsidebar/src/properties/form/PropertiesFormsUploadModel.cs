@@ -112,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 		
 		public override PropertiesTabContainer.PropertiesMode getMode()
 		{
-			return PropertiesTabContainer.PropertiesMode.iap;
+			return PropertiesTabContainer.PropertiesMode.PropertiesDocUpload;
 		}
 		
 		internal class CheckInOrContinueOperation:CustomItemFormsEditModel.SaveAndCloseOperation
@@ -169,14 +169,14 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				// When the saved documents can be checked in, the form closes and a check-in is
 				// chained; otherwise the form closes only after an error or when the user confirms
 				// closing.
-				if (CheckInOperation.canCheckin(true, gwy))
+				if (CheckInOperation.canCheckin(true, _items))
 				{
 					base.onUIAfterSubmit();
 					
-					com.daltedor.sharepoint.view.ViewItem parentFolder = fetchParentFolder(gwy);
-					com.daltedor.contentlibrary.Document[] docs = com.daltedor.sharepoint.view.ViewItem.toDocuments(gwy);
+					com.daltedor.sharepoint.view.ViewItem parentFolder = fetchParentFolder(_items);
+					com.daltedor.contentlibrary.Document[] docs = com.daltedor.sharepoint.view.ViewItem.toDocuments(_items);
 					
-					CheckInOperation checkinOp = new ContinuingCheckInOperation(gwn, parentFolder, docs, ((SavePropertiesAction) hua).getConfirmCheckIn());
+					CheckInOperation checkinOp = new ContinuingCheckInOperation(gwn, parentFolder, docs, ((SavePropertiesAction) _action).getConfirmCheckIn());
 					
 					// execute if ok
 					if (com.daltedor.common.OperationBase.runOnStart(checkinOp))
@@ -186,7 +186,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				}
 				else
 				{
-					if (_lastItemHandler.hasErrorOccurred() || htz.verifyClose())
+					if (_lastItemHandler.hasErrorOccurred() || _view.verifyClose())
 					{
 						base.onUIAfterSubmit();
 					}
@@ -246,7 +246,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			
 			protected internal override void  trackedRun()
 			{
-				CheckInOrContinueOperation invocation = new CheckInOrContinueOperation(hyt, this);
+				CheckInOrContinueOperation invocation = new CheckInOrContinueOperation(_view, this);
 				
 				invocation.start();
 			}
@@ -255,7 +255,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			{
 				// Models other than PropertiesFormsUploadModel and its subclasses use the gnv
 				// check-in dialog behavior; upload models use gnu.
-				return (!(hyt.getModel() is PropertiesFormsUploadModel))?(CheckInOperation.CheckinDialogBehavior.gnv):(CheckInOperation.CheckinDialogBehavior.gnu);
+				return (!(_view.getModel() is PropertiesFormsUploadModel))?(CheckInOperation.CheckinDialogBehavior.gnv):(CheckInOperation.CheckinDialogBehavior.gnu);
 			}
 		}
 		
@@ -344,7 +344,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
                     }
                     else
                     {
-                        openQuestion = (1 != com.daltedor.common.JUIUtil.getMsgDialog(getDialogTitle(), question, 4, com.daltedor.common.JUIUtil.__n6f8e3c3847e01dbd9c1f5642, 1, getDialogShell()).open()) ? 1 : 0;
+                        openQuestion = (1 != com.daltedor.common.JUIUtil.getMsgDialog(getDialogTitle(), question, 4, com.daltedor.common.JUIUtil.OkCancelStrings, 1, getDialogShell()).open()) ? 1 : 0;
                     }
 
                     onAfterDialog();
@@ -371,15 +371,15 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
             protected internal override void trackedRun()
             {
-                DeleteItemsOperation delOp = hyv.getUserOperations().getDeleteOperation(hyu, true);
+                DeleteItemsOperation delOp = _sidebar.getUserOperations().getDeleteOperation(_items, true);
                 // The view is closed only after the delete operation has started; a refused start
                 // leaves the form open.
                 if (delOp.start())
                 {
-                    hyt.close(null);
+                    _view.close(null);
                     if (com.daltedor.common.JUIUtil.EMBEDDED_WINDOW)
                     {
-                        com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector().closeDummyInspector(hyt.getSidebarViewPart().getParentHandle());
+                        com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector().closeDummyInspector(_view.getSidebarViewPart().getParentHandle());
                     }
                 }
             }

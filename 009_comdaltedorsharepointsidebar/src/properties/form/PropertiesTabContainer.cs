@@ -49,28 +49,6 @@ namespace com.daltedor.sharepoint.sidebar.properties.form {
             public static readonly PropertiesMode PropertiesDocEdit;
             public static readonly PropertiesMode PropertiesDocCheckOut;
             public static readonly PropertiesMode PropertiesDocUpload;
-            // Other names callers use for the same modes.
-            public static PropertiesMode Add => PropertiesItemView;
-            public static PropertiesMode Edit => PropertiesItemEdit;
-            public static PropertiesMode New => PropertiesItemNew;
-            public static PropertiesMode Doc => PropertiesDocView;
-            public static PropertiesMode Editable => PropertiesDocCheckOut;
-            public static PropertiesMode ReadOnly => PropertiesDocEdit;
-            public static PropertiesMode Upload => PropertiesDocUpload;
-            public static PropertiesMode EDIT => PropertiesItemEdit;
-            public static PropertiesMode NEW => PropertiesItemNew;
-            public static PropertiesMode UPLOAD => PropertiesDocEdit;
-            public static PropertiesMode CHECKOUT => PropertiesDocCheckOut;
-            public static PropertiesMode iaj => PropertiesItemView;
-            public static PropertiesMode iak => PropertiesItemEdit;
-            public static PropertiesMode iam => PropertiesDocView;
-            public static PropertiesMode ian => PropertiesDocEdit;
-            public static PropertiesMode iao => PropertiesDocCheckOut;
-            public static PropertiesMode iap => PropertiesDocUpload;
-            public static PropertiesMode View => PropertiesDocView;
-            public static PropertiesMode Full => PropertiesItemEdit;
-            public static PropertiesMode PropertiesOnly => PropertiesDocEdit;
-            public static PropertiesMode PropertiesOnlyCheckedOut => PropertiesDocCheckOut;
 
             private string _displayFormat; //PropertiesMode
             private bool _readOnly;

@@ -93,7 +93,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
         public static bool useAlternativeLayout()
         {
-            return SocialProvider.USE_ALTERNATIVE_LAYOUT.isTrue();
+            return SocialProvider.UseAlternativeProfileLayout.isTrue();
         }
 
         /// <summary>
@@ -179,7 +179,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
                 cardOut[0] = frontSide;
 
                 // Only the standard layout gets the scrolled section with details and activities.
-                if (BizcardConfig.getLayout() == BizcardConfig.Layout.STANDARD)
+                if (BizcardConfig.getLayout() == BizcardConfig.Layout.DEFAULT)
                 {
 
                     // In the alternative layout the section sits under the frame. Otherwise it
@@ -463,7 +463,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
                 {
                     return true;
                 }
-                if (f.getType() == BizcardConfig.FieldType.WEB_LINKS)
+                if (f.getType() == BizcardConfig.FieldType.LINKS_LIST)
                 {
                     return (((LinkData[])value).Length == 0);
                 }
@@ -581,7 +581,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
         {
             BizcardConfig.Layout layout = BizcardConfig.getLayout();
 
-            if (layout == BizcardConfig.Layout.STANDARD)
+            if (layout == BizcardConfig.Layout.DEFAULT)
             {
                 return createBizCard(parent, userInfo, showName, nameSelectionListener, fullProfile, 1);
             }
@@ -708,7 +708,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
             UserProfile2 profile = userInfo.getProfile2();
 
-            if (BizcardConfig.getLayout() != BizcardConfig.Layout.STANDARD || profile == null)
+            if (BizcardConfig.getLayout() != BizcardConfig.Layout.DEFAULT || profile == null)
             {
                 return null;
             }
@@ -745,7 +745,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
                     continue;
                 }
 
-                bool isExtension = (field.getType() == BizcardConfig.FieldType.EXTENSIONS);
+                bool isExtension = (field.getType() == BizcardConfig.FieldType.EXTENSION);
                 // For EXTENSIONS fields, the first configured name is the key to look up. The
                 // field is then pointed at the "extensions" property, which holds all keys
                 // together.
@@ -891,7 +891,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             {
                 valueText = createEmailLabel(parent, value.ToString());
             }
-            else if (field.getType() == BizcardConfig.FieldType.WEB_LINKS)
+            else if (field.getType() == BizcardConfig.FieldType.LINKS_LIST)
             {
                 valueText = createLinksLabel(parent, value, field.getMaxLines());
             }
@@ -1163,7 +1163,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             // Counts the rows in the grid: one for the name and one for awareness, if present.
             // Each rendered field and each working-hours separator adds another.
             int lineCounter = ((showName) ? 1 : 0) + ((awarenessControl == null) ? 0 : 1);
-            int fullView = (BizcardConfig.getLayout() == BizcardConfig.Layout.EXPANDABLE
+            int fullView = (BizcardConfig.getLayout() == BizcardConfig.Layout.DETAILED
                               && viewStatus == VIEW_STATUS_FULL) ? 1 : 0;
 
             // The fields shown are the short-view lines, unless an expandable layout is in its
@@ -1622,7 +1622,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
                 /// </summary>
                 public override void run()
                 {
-                    _profileCard.fireEvent(BizcardEventType.IGNORE_COLLEAGUE, _userInfo);
+                    _profileCard.fireEvent(BizcardEventType.ColleagueIgnored, _userInfo);
                 }
             }
         }

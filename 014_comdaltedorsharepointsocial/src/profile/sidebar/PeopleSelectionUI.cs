@@ -417,7 +417,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 			public virtual void handleEvent(BizcardEvent be)
 			{
-				if (be.getType() == BizcardEventType.DISPLAY_BIZCARD)
+				if (be.getType() == BizcardEventType.DisplayBizcard)
 				{
 					_owner._sidebar.displayBizcard((ICardInfo)be.getData());
 				}

@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             {
                 // Clicking only notifies the card with the selected user. Any expansion is left to
                 // the card's listeners.
-                this.profileCard.fireEvent(BizcardEventType.ACTION_CLICKED, (object)this.userInfo);
+                this.profileCard.fireEvent(BizcardEventType.DisplayBizcard, (object)this.userInfo);
             }
         }
     }

@@ -108,16 +108,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.colleagues
 			IsStatusActive = 3
 		}
 
-		// The constants under the other names callers use.
-		public static ColleagueEventType ADDED => ColleagueAdded_Renamed;
-		public static ColleagueEventType REMOVED => ColleagueRemoved_Renamed;
-		public static ColleagueEventType DELETED => ColleagueRemoved_Renamed;
-		public static ColleagueEventType ColleaguesChanged => ColleaguesRefreshed_Renamed;
-		public static ColleagueEventType UPDATED => ColleaguesRefreshed_Renamed;
-		public static ColleagueEventType FOLLOWED => ColleaguesRefreshed_Renamed;
-		public static ColleagueEventType Clear => ColleaguesRefreshed_Renamed;
-		public static ColleagueEventType AddColleagues => ColleaguesRefreshed_Renamed;
-		public static ColleagueEventType StatusChanged => IsStatusActive_Renamed;
 
 		internal static ColleagueEventType ColleagueAdded_Renamed;
 

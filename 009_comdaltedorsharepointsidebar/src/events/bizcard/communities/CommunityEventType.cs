@@ -145,9 +145,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.communities
 			CommunityErrorFromResponse = 7
 		}
 
-		// The constants under the other names callers use.
-		public static CommunityEventType CURRENT_USER_MEMBERSHIP => CommunityAlreadyContainsMember_Renamed;
-		public static CommunityEventType USER_NO_MEMBER => CommunityNoLongerContainsMember_Renamed;
 
 		internal static CommunityEventType CommunityMembershipRequested_Renamed;
 

@@ -84,12 +84,12 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 			com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType type = (com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType)@event.getType();
 			// Opening a contact card closes the version history dialog first, then shows the card
 			// in the sidebar.
-			if (type == com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.etq)
+			if (type == com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.DisplayBizcard)
 			{
 				_sidebar.closeVersionHistoryDialog();
 				_sidebar.displayBizcard((com.daltedor.sharepoint.sidebar.extensions.ICardInfo)@event.getData());
 			}
-			else if (type == com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.ets)
+			else if (type == com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.OperationStarted)
 			{
 				// Only operations that can report progress get a listener; any other data is
 				// ignored.
@@ -468,7 +468,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 					// turn brings a new retrieval.
 					if (@event.getData() is DeleteVersionOperation)
 					{
-						this.versionHistoryControl._sidebar.getUserOperations().refresh(RefreshLevel.bta);
+						this.versionHistoryControl._sidebar.getUserOperations().refresh(RefreshLevel.ItemsRefresh);
 					}
 					else
 					{

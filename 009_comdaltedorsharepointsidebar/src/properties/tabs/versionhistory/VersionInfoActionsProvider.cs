@@ -166,7 +166,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 				DeleteVersionOperation deleteVersionOperation = new DeleteVersionOperation(documentItem, sidebar, versionInfo, lastLine != 0);
 				// The event is fired before start(), so listeners receive the operation before it
 				// runs.
-				this._provider._card.fireEvent(BizcardEventType.VersionDeleted, deleteVersionOperation);
+				this._provider._card.fireEvent(BizcardEventType.OperationStarted, deleteVersionOperation);
 				deleteVersionOperation.start();
 			}
 
@@ -185,7 +185,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 			public override void run()
 			{
 				DeleteVersionOperation deleteVersionOperation = new DeleteVersionOperation(this._provider._documentItem, this._provider._sidebar, this._provider._card.getVersionInfo(), true);
-				this._provider._card.fireEvent(BizcardEventType.VersionDeleted, deleteVersionOperation);
+				this._provider._card.fireEvent(BizcardEventType.OperationStarted, deleteVersionOperation);
 				deleteVersionOperation.start();
 			}
 

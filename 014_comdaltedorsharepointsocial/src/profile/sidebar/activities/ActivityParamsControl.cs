@@ -217,7 +217,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 {
                     num = 1;
                 }
-                this.owner.setCursor((num != 0) ? Constants.HandCursor : this.cursor);
+                this.owner.setCursor((num != 0) ? Constants.HAND_CURSOR : this.cursor);
             }
 		}
 		private ParamRange[] _paramRanges;

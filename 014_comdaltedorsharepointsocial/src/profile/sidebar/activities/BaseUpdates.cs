@@ -550,7 +550,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
             public virtual void run()
             {
-                _owner.fireEvent(new ViewEvent(ViewEventType.HAS_UPDATES_HAS_CHANGED, _owner));
+                _owner.fireEvent(new ViewEvent(ViewEventType.HasUpdatesChanged, _owner));
             }
         }
 

@@ -12,7 +12,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             /// </summary>
             public virtual void handleEvent(com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEvent e)
             {
-                if ((object)e.getType() != (object)global::com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventType.STATUS_UPDATE_POSTED || com.daltedor.sharepoint.sidebar.extensions.SocialProvider.TEST.isFalse()) 
+                if ((object)e.getType() != (object)global::com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventType.StatusUpdatePosted || com.daltedor.sharepoint.sidebar.extensions.SocialProvider.TEST.isFalse()) 
                 {
                     return;
                 }
@@ -360,7 +360,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 /// </summary>
                 public virtual void handleEvent(com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEvent be)
                 {
-                    if ((object)be.getType() == (object)com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.MYSITE_ICON_CLICKED)
+                    if ((object)be.getType() == (object)com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.DisplayBizcard)
                     {
                         com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.gg.getView(this.repeater).onFullProfileSelected(this.item, (com.daltedor.sharepoint.sidebar.extensions.UserSelectionInfo)be.getData());
                     }

@@ -283,7 +283,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// The config edit runs synchronously on the UI thread before the job is scheduled, so
 			// it is finished before the query starts.
 			editSocialServerConfig(flag);
-			fireEvent(new ViewEvent(ViewEventType.START_QUERY, this));
+			fireEvent(new ViewEvent(ViewEventType.QueryStarted, this));
 			new StartQueryJob(this, true, flag, getPrms).schedule();
 		}
 
@@ -489,7 +489,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			}
 			initFilters();
 			_isBusy = false;
-			fireEvent(new ViewEvent(ViewEventType.END_QUERY, this));
+			fireEvent(new ViewEvent(ViewEventType.QueryEnded, this));
 			if (type == ActivityEventType.onEndQueryWithErrors)
 			{
 				errorOnEndQuery();

@@ -722,11 +722,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			/// <summary>The working hours, drawn as a separator line above the next field.</summary>
 			[HideFromJava]
 			public static BizcardConfig.FieldType WORKING_HOURS => workingHours_;
-			/// <summary>Other names callers use: the links list holds web links, the extension field all extensions.</summary>
-			[HideFromJava]
-			public static BizcardConfig.FieldType WEB_LINKS => linksList_;
-			[HideFromJava]
-			public static BizcardConfig.FieldType EXTENSIONS => extension_;
 
 			[Serializable]
 			[HideFromJava]
@@ -797,11 +792,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			[Modifiers(Modifiers.Public|Modifiers.Static|Modifiers.Final|Modifiers.Enum)]
 			[HideFromJava]
 			public static BizcardConfig.Layout DETAILED => detailed_;
-			/// <summary>Other names callers use: the default layout is the standard one, the detailed one expands to all fields.</summary>
-			[HideFromJava]
-			public static BizcardConfig.Layout STANDARD => default_;
-			[HideFromJava]
-			public static BizcardConfig.Layout EXPANDABLE => detailed_;
 
 			[Serializable]
 			[HideFromJava]

@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 				com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType type = (com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType) ce.getType();
 				// ADDED and DELETED carry the affected user's properties, so only events about
 				// this card's user trigger a rebuild.
-				if (type == com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType.DELETED || type == com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType.ADDED)
+				if (type == com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType.ColleagueRemoved || type == com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType.ColleagueAdded)
 				{
 					com.daltedor.contentlibrary.UserProperties props = (com.daltedor.contentlibrary.UserProperties) ce.getData();
 					string accountName = com.daltedor.contentlibrary.PredefinedUserProperties.getAccountName(props);
@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 						dbc.createActions();
 					}
 				}
-				else if (type == com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType.FOLLOWED)
+				else if (type == com.daltedor.sharepoint.sidebar.events.bizcard.colleagues.ColleagueEventType.ColleaguesRefreshed)
 				{
 					com.daltedor.sharepoint.sidebar.social.cache.UserProfilesCache cache = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerCache();
 					if (cache == null)

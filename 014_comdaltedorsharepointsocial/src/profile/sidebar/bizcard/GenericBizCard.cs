@@ -216,7 +216,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
             public virtual void handleEvent(ColleagueEvent ce)
             {
                 ColleagueEventType type = (ColleagueEventType)ce.getType();
-                if (type == ColleagueEventType.ADDED || type == ColleagueEventType.REMOVED)
+                if (type == ColleagueEventType.ColleagueAdded || type == ColleagueEventType.ColleagueRemoved)
                 {
                     UserProperties userProperties = (UserProperties)ce.getData();
                     string accountName = PredefinedUserProperties.getAccountName(userProperties);
@@ -226,7 +226,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
                         gbc.createActions();
                     }
                 }
-                else if (type == ColleagueEventType.UPDATED)
+                else if (type == ColleagueEventType.ColleaguesRefreshed)
                 {
                     UserProfilesCache socialServerCache = UserProfileHelper.getSocialServerCache();
                     if (socialServerCache == null)

@@ -175,12 +175,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			this._enableActions = false;
 			this._addColleagueAnimatedLabel.start();
 			this._addColleagueLabel.setForeground(JUIUtil.getSystemColor(24));
-			this._addColleagueLabel.setCursor(Constants.HAND);
+			this._addColleagueLabel.setCursor(Constants.HAND_CURSOR);
 			this._addColleagueLabel.setFont(JUIUtil.getItalicFont());
 			this._addColleagueLabel.setText(((SocialOperation)op).getAttemptedMessage());
 			this._ignoreClickableLabel.setClickAllowed(false);
 			this._ignoreClickableLabel.setImage((Image)null);
-			this._ignoreLabel.setCursor(Constants.HAND);
+			this._ignoreLabel.setCursor(Constants.HAND_CURSOR);
 			this._ignoreLabel.setText("");
 		}
 
@@ -347,7 +347,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			{
 				if (SuggestedBizCard.accessEnableActions(this.card))
 				{
-					SuggestedBizCard.accessFireEvent(this.card, BizcardEventType.__ne4d636e58c48fc853b425c1c);
+					SuggestedBizCard.accessFireEvent(this.card, BizcardEventType.ColleagueIgnored);
 				}
 			}
 		}

@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.view
 		/// </summary>
 		public override Image getImage(ImgType type)
 		{
-			return FabricImages.SharePointLogo.getImage(24, ImgType.Default);
+			return FabricImages.SharePointLogo.getImage(24, ImgType.General);
 		}
 
 		public override string getAccessUrl()

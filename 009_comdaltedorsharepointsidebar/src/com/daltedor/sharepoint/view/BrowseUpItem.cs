@@ -124,7 +124,7 @@ namespace com.daltedor.sharepoint.view
 
 		public override ViewItemType getType()
 		{
-			return ViewItemType.jve;
+			return ViewItemType.BrowseUp;
 		}
 
 		public override bool equals(object obj)

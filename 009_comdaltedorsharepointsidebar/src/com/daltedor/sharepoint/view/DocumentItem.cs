@@ -272,7 +272,7 @@ namespace com.daltedor.sharepoint.view
         
         public override com.daltedor.sharepoint.view.ViewItemType getType()
         {
-            return com.daltedor.sharepoint.view.ViewItemType.File;
+            return com.daltedor.sharepoint.view.ViewItemType.Document;
         }
 
         public virtual string getPreviewUrl()
@@ -283,7 +283,7 @@ namespace com.daltedor.sharepoint.view
 
         public override global::org.eclipse.swt.graphics.Image getImage(com.daltedor.common.ImgType type)
         {
-            return com.daltedor.common.FabricImages.FabricImageType.File.getImage(this.getDocument().getIcon(), type);
+            return com.daltedor.common.FabricImages.FabricImageType.Filetype.getImage(this.getDocument().getIcon(), type);
         }
 
         public virtual string getCreatedBy()

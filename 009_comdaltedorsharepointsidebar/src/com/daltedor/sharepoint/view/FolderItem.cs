@@ -174,7 +174,7 @@ namespace com.daltedor.sharepoint.view
 		[LineNumberTable(77)]
 		public override ViewItemType getType()
 		{
-			return ViewItemType.jvz;
+			return ViewItemType.Folder;
 		}
 		[LineNumberTable(169)]
 		public override string getApproverComments()

@@ -68,18 +68,6 @@ namespace com.daltedor.sharepoint.view
 		public static readonly string RatingFieldName = FieldMap.Map(13);
 		public static readonly string KeywordsFieldName = FieldMap.Map(15);
 		public static readonly string AttachmentsFieldName = FieldMap.Map(18);
-		// The field names under the other names the properties forms use.
-		public static string NAME => SPAlternateNameFieldName;
-		public static string CONTENT_TYPE => ContentTypeFieldName;
-		internal static string jrx => SizeFieldName;
-		internal static string jry => ModifiedFieldName;
-		internal static string jrz => ModifiedByFieldName;
-		internal static string jsa => CreatedFieldName;
-		internal static string jsb => CreatedByFieldName;
-		internal static string jsc => VersionFieldName;
-		internal static string jsd => CheckedOutToFieldName;
-		internal static string jse => ChekinCommentFieldName;
-		internal static string jsf => ContentTypeFieldName;
 
 		/// <summary>
 		/// Field a column filter cannot be saved into a view query for.

@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.view
 		public static bool canShowTeams()
 		{
 			ISiteConfiguration social = UserProfileHelper.getSocialServerConfiguration();
-			return social != null && ISiteConfiguration.Properties.Office365TeamsEnabled.isTrue(social) && Office365Configuration.SupportMicrosoftTeams.isTrue();
+			return social != null && ISiteConfiguration.Properties.SupportsOffice365Groups.isTrue(social) && Office365Configuration.SupportMicrosoftTeams.isTrue();
 		}
 
 		public static Transformer getTeamTransformer()

@@ -107,7 +107,7 @@ namespace com.daltedor.sharepoint.view
             if ((object) getContentNode() is SearchNode)
                 node = createContentNode(node);
             // The refresh flag is not passed on, so every fetch uses the default refresh level.
-            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.DEFAULT, extraArgs, monitor);
+            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.ItemsRefresh, extraArgs, monitor);
             // The array from getItems is copied into an ArrayList, so callers get a list they can
             // change without touching the source.
             return (List) new ArrayList((Collection) java.util.Arrays.asList((object[]) new ViewItemsList(getConfiguration(), changes, (ContentDataKey) null).getItems()));

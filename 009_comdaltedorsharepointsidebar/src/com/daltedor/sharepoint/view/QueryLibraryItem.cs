@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.view
             if ((object) getContentNode() is SearchNode)
                 node = createContentNode(node);
             // The refresh flag is ignored here, and the default refresh level is always used.
-            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.DEFAULT, extraArgs, monitor);
+            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.ItemsRefresh, extraArgs, monitor);
             // The items are copied into an ArrayList, so callers may add or remove entries safely.
             return (List) new ArrayList((Collection) java.util.Arrays.asList((object[]) new ViewItemsList(getConfiguration(), changes, (ContentDataKey) null).getItems()));
         }

@@ -93,7 +93,7 @@ namespace com.daltedor.sharepoint.view
             ContentNode node = getContentNode();
             // The child progress monitor takes 90 units of the caller's monitor, so the caller
             // must have begun a task that has room for them. The refresh flag is ignored.
-            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.DEFAULT, extraArgs, (IProgressMonitor) new SubProgressMonitor((IProgressMonitor) monitor, 90));
+            ContentChanges changes = NavigationContent.getChildren(getConfiguration(), node, 0, view, null, null, RefreshLevel.ItemsRefresh, extraArgs, (IProgressMonitor) new SubProgressMonitor((IProgressMonitor) monitor, 90));
             // The items are copied into a list the caller can change.
             return (List) new ArrayList((Collection) java.util.Arrays.asList((object[]) new ViewItemsList(getConfiguration(), changes, (ContentDataKey) null).getItems()));
         }

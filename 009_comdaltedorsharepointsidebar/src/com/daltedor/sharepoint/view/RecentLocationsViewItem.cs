@@ -234,7 +234,7 @@ namespace com.daltedor.sharepoint.view
 				// Marks the choice that matches the saved count with a check image.
 				if (size == ((BaseConfigurationElement)_countPref).getInt())
 				{
-					setImageDescriptor(FabricImages.HC_16_ArrowConfirmationPositive16.getDescriptor(ImgType.NORMAL));
+					setImageDescriptor(FabricImages.HC_16_ArrowConfirmationPositive16.getDescriptor(ImgType.General));
 				}
 			}
 
@@ -264,7 +264,7 @@ namespace com.daltedor.sharepoint.view
 			[LineNumberTable(200)]
 			public virtual ImageDescriptor getSubMenuDescriptor()
 			{
-				return FabricImages.HC_16_SettingsGear16.getDescriptor(ImgType.NORMAL);
+				return FabricImages.HC_16_SettingsGear16.getDescriptor(ImgType.General);
 			}
 
 			[LineNumberTable(205)]

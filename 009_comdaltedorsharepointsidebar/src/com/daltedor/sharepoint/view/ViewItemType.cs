@@ -32,18 +32,6 @@ namespace com.daltedor.sharepoint.view
 		public static readonly ViewItemType error;
 		public static readonly ViewItemType count;
 
-		// Other names the callers use for the same kinds.
-		public static readonly ViewItemType jvg;
-		public static readonly ViewItemType VIEW_ITEM_TYPE_SITES_ROOT;
-		public static readonly ViewItemType jvi;
-		public static readonly ViewItemType VIEW_ITEM_TYPE_TEAMS_ROOT;
-		public static readonly ViewItemType jvq;
-		public static readonly ViewItemType jvz;
-		public static readonly ViewItemType jwc;
-		public static readonly ViewItemType File;
-		public static readonly ViewItemType jve;
-		public static readonly ViewItemType jwe;
-
 		private static readonly ViewItemType[] allValues;
 
 		static ViewItemType()
@@ -72,16 +60,6 @@ namespace com.daltedor.sharepoint.view
 			BrowseUp = new ViewItemType("BrowseUp", 21, false);
 			error = new ViewItemType("error", 22, false);
 			count = new ViewItemType("count", 23, false);
-			jvg = SharePointSites;
-			VIEW_ITEM_TYPE_SITES_ROOT = SharePointSites;
-			jvi = Office365Teams;
-			VIEW_ITEM_TYPE_TEAMS_ROOT = Office365Teams;
-			jvq = TYPE_FAVORITE;
-			jvz = Folder;
-			jwc = Document;
-			File = Document;
-			jve = BrowseUp;
-			jwe = error;
 			allValues = new ViewItemType[] { SharePointSites, Office365Teams, Office365Groups, Favorites, RecentLocations, TYPE_FAVORITE_FOLDER, TYPE_FAVORITE, Site, Live, VIEW_ITEM_TYPE_SITES_UNASSOCIATED_SITE, OFFLINE_SITE, ONEDRIVE, NEW_SKY_DRIVE_OFFLINE_ROOT, Library, CustomList, OFFLINE_LIBRARY, Group, Folder, TYPE_DOCUMENT_SET, Document, ContentLink, BrowseUp, error, count };
 		}
 

@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
             ColleagueEventType type = (ColleagueEventType) e.getType();
             // Only clearing or adding colleagues changes the feed contents; other colleague events
             // are ignored.
-            if (type == ColleagueEventType.Clear || type == ColleagueEventType.AddColleagues)
+            if (type == ColleagueEventType.ColleaguesRefreshed || type == ColleagueEventType.ColleaguesRefreshed)
             {
                 NewsFeedActivitySource nfas = GetSource(false);
                 if (nfas != null)

@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
 			{
 				// A 403 on join is shown as already being a member, and the membership state is
 				// marked for refresh so the card can show it.
-				_errorTypeForRefresh = CommunityEventType.CURRENT_USER_MEMBERSHIP;
+				_errorTypeForRefresh = CommunityEventType.CommunityAlreadyContainsMember;
 				return Messages.CommunityAlreadyContainsMember;
 			}
 			else

@@ -52,7 +52,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
 			string msg = getCauseErrorMessage(e);
 			if (JTextUtil.notEmpty(msg))
 			{
-				_errorTypeForRefresh = CommunityEventType.CURRENT_USER_MEMBERSHIP;
+				_errorTypeForRefresh = CommunityEventType.CommunityAlreadyContainsMember;
 				return msg;
 			}
 			if (e is ContentLibraryException)
@@ -78,7 +78,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
 			// refreshed as a non-member.
 			if (ExceptionUtils.isWebException(e) && ExceptionUtils.getStatusCode(e) == 403)
 			{
-				_errorTypeForRefresh = CommunityEventType.USER_NO_MEMBER;
+				_errorTypeForRefresh = CommunityEventType.CommunityNoLongerContainsMember;
 				return Messages.CommunityNoLongerContainsMember;
 			}
 			return base.getErrorDetailsMessage(e);
