@@ -48,7 +48,6 @@ namespace com.daltedor.sharepoint.sidebar
         
         public static readonly Cursor APPSTARTING_CURSOR;
 
-
         public static readonly ImageDescriptor MISSING_IMAGE_DESCRIPTOR;
         
         public const string ICONS_ROOT = "/icons/";

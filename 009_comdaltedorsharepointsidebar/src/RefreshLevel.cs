@@ -213,7 +213,6 @@ namespace com.daltedor.sharepoint.sidebar
 			SchemaRefresh
 		}
 	
-
 		/// <summary>
 		/// Level that asks a refresh to keep the selection while returning to the default query.
 		/// </summary>

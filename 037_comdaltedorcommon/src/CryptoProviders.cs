@@ -13,7 +13,6 @@ namespace com.daltedor.common
         public static readonly CryptoProviders alb = new CryptoProviders("DPAPIWithEntropy", null);
         public static readonly CryptoProviders TripleDES = new CryptoProviders("TripleDES", new DesEncrypter(com.daltedor.common.crypto.StringEncrypter.DESEDE_ENCRYPTION_SCHEME));
 
-
         private readonly string _name;
         private volatile ICryptoProvider _provider;
 

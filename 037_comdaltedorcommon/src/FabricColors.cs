@@ -169,7 +169,6 @@ namespace com.daltedor.common
         /// <summary>Background of blue information banners.</summary>
         public static global::com.daltedor.common.FabricColors _FabricColorSchemeBlue => schemeBlue;
 
-
         [Serializable]
         [global::IKVM.Attributes.HideFromJava]
         public enum __Enum

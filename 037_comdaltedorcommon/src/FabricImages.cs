@@ -3253,7 +3253,6 @@ namespace com.daltedor.common
 				}
 			}
 
-
 			/// <summary>
 			/// The overloads without a size use 16 no matter what default a constant carries.
 			/// FabricImages always passes a size explicitly, so this only matters to callers using

@@ -108,8 +108,6 @@ namespace com.daltedor.common
 			}
 		}
 
-
-
 		/// <summary>
 		/// Members keep the same order as the ordinals, so General is 0, CtxMenu 1 and ToolBar 2.
 		/// </summary>

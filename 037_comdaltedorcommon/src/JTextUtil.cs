@@ -113,7 +113,6 @@ namespace com.daltedor.common
         /// <summary>The line separator, under the short name the forms models read.</summary>
         public static string ln => newLine;
 
-
         public const string CRLF = "\r\n";
 
         /// <summary>What a "\n" in plain text becomes in a multi-line text control, and back.</summary>

@@ -692,7 +692,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
         public static BrandingProvider AUTO_REFRESH_COLLEAGUES => extra("AUTO_REFRESH_COLLEAGUES");
 
-
         /// <summary>
         /// Mirrors the constants by name and position for .NET use, so member order must follow the
         /// ordinals above. The numeric value of each member equals the ordinal of the matching

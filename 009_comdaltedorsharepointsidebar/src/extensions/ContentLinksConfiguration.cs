@@ -33,8 +33,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			}
 		}
 
-
-
 		public static void upgrade(java.lang.Boolean useDefaultView)
 		{
 			// A read-only setting, or a null argument, leaves the view option as it is; the stored

@@ -191,7 +191,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			public static SelectionSource DISCUSSION_CONTENT => discussionContentSource;
 			public static SelectionSource UNKNOWN => unknownSource;
 
-
 			/// <summary>
 			/// A .NET enum that mirrors the Java constants for .NET callers. Its member values 0 to
 			/// 4 follow the declaration order and line up with the ordinals passed in the static

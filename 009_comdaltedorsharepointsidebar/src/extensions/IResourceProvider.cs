@@ -699,7 +699,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
 				public static IResourceProvider.ISharingProvider.Resources REMOVE_SHARING_SUCCESS_SINGLE_FOLDER => extra("REMOVE_SHARING_SUCCESS_SINGLE_FOLDER");
 
-
 				/// <summary>
 				/// Returns a fresh copy each call, so callers may change the array without touching
 				/// the shared one.

@@ -229,7 +229,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 get => defaultValue;
             }
 
-            
             [HideFromJava]
             [Serializable]
             public enum __Enum
@@ -825,7 +824,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
 			public static Properties __n7d29ba537b145b07fbf5cccd => extra("__n7d29ba537b145b07fbf5cccd");
 
-			
 			[Serializable]
 			[SpecialName]
 			[Modifiers(Modifiers.Super | Modifiers.Enum)]

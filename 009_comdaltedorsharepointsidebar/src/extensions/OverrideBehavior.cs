@@ -87,7 +87,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			    [HideFromJava] get => OverrideBehavior.DialogChoice.skipValue;
 			}
 
-
 			[LineNumberTable(1)]
 			public static DialogChoice[] values()
 			{

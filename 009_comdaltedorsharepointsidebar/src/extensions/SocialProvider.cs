@@ -463,7 +463,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		/// <summary>True when the provider gives activity dates in local time instead of UTC.</summary>
 		public static SocialProvider ActivityLocalTimezone => extra("ActivityLocalTimezone");
 
-
 		/// <summary>
 		/// Constant with a text default; no constant created in the static constructor uses this
 		/// overload.

@@ -37,7 +37,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 			
 			private static NavigationContextChangeReason[] _values;
 
-
 			/// <summary>
 			/// Change after the user signed in again.
 			/// </summary>

@@ -212,8 +212,6 @@ namespace com.daltedor.common.patterns
 				}
 			}
 
-
-
 			[Serializable]
             public enum __Enum
 			{

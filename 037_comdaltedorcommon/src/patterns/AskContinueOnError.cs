@@ -354,7 +354,6 @@ namespace com.daltedor.common.patterns
             }
 
 
-
         }
     }
 }

@@ -107,7 +107,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard
 			Refresh = 3
 		}
 
-
 		internal static BizcardEventType DisplayBizcard_Renamed;
 
 		internal static BizcardEventType ColleagueIgnored_Renamed;

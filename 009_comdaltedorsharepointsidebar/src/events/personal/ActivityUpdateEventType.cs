@@ -91,7 +91,6 @@ namespace com.daltedor.sharepoint.sidebar.events.personal
 			StatusUpdatePosted = 2
 		}
 
-
 		internal static ActivityUpdateEventType StatusUpdating_Renamed;
 
 		internal static ActivityUpdateEventType StatusUpdated_Renamed;

@@ -85,9 +85,6 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType NotificationSelected => _notificationSelected;
 
-
-
-		
 		[LineNumberTable(1)]
 		public static com.daltedor.sharepoint.sidebar.externaltabs.views.ViewEventType[] values()
 		{

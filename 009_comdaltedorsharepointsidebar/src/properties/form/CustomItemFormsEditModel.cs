@@ -428,7 +428,6 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 			protected internal bool _viewClosed;
 
-
 			public SaveAndCloseOperation(PropertiesFormModel.View view, BaseSaveAction action) : base(action.getProgressName(), view.getSidebarViewPart(), view.getViewItems())
 			{
 				this._view = view;

@@ -342,7 +342,6 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
             protected internal SideBarViewPart _sidebar;
 
-
             public BaseAction(/*final*/ View view, string name, int style) : base(name)
             {
                 _view = view;

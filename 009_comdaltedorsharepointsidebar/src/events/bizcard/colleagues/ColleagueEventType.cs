@@ -108,7 +108,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.colleagues
 			IsStatusActive = 3
 		}
 
-
 		internal static ColleagueEventType ColleagueAdded_Renamed;
 
 		internal static ColleagueEventType ColleagueRemoved_Renamed;

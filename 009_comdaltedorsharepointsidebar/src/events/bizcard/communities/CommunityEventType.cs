@@ -145,7 +145,6 @@ namespace com.daltedor.sharepoint.sidebar.events.bizcard.communities
 			CommunityErrorFromResponse = 7
 		}
 
-
 		internal static CommunityEventType CommunityMembershipRequested_Renamed;
 
 		internal static CommunityEventType CommunityJoined_Renamed;
