@@ -33,6 +33,45 @@ namespace Harmony.Tests.Engine
             Assert.NotNull(content.getBackLink());
         }
 
+        private sealed class Refreshes : SidebarModelChangedListener.Adapter
+        {
+            internal readonly System.Threading.ManualResetEventSlim Seen = new System.Threading.ManualResetEventSlim();
+            public override void navigationContextChanged(INavigationData data, NavigationContent.NavigationContextChangeReason reason)
+            {
+                if (reason == NavigationContent.NavigationContextChangeReason.RefreshNavigationLocation) Seen.Set();
+            }
+        }
+
+        // Two sidebar windows at the same library: when the user opens it again in one, the other refreshes from it.
+        [Fact]
+        public void AUserNavigationRefreshesTheOtherWindowAtTheSamePlace()
+        {
+            FakeSharePointSite.Instance.Answer(BrowsedSite.Reply);
+            var one = new SidebarModel(null);
+            var other = new SidebarModel(null);
+            SidebarModel.setModelKey(new org.eclipse.swt.@internal.LONG(9001), one);
+            SidebarModel.setModelKey(new org.eclipse.swt.@internal.LONG(9002), other);
+            try
+            {
+                foreach (SidebarModel model in new[] { other, one })
+                {
+                    model.getNavigationContent().gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
+                    model.getNavigationContent().gotoItem(model.getNavigationContent().getViewItems().getItems()[0], new NullProgressMonitor());
+                }
+                var refreshes = new Refreshes();
+                other.addListener(refreshes);
+                one.getNavigationContent().gotoItem(one.getCurrentLocation(), new NullProgressMonitor());
+
+                Assert.True(refreshes.Seen.Wait(10000));
+                Assert.Equal(new[] { "Plans", "a.docx" }, BrowsedSite.Names(other.getNavigationContent()));
+            }
+            finally
+            {
+                SidebarModel.removeModel(9001);
+                SidebarModel.removeModel(9002);
+            }
+        }
+
         // A library over SharePoint's list view threshold: the server's fault reaches the sidebar as a failed
         // navigation that is still recognised as the threshold case (the sidebar then shows its own message).
         [Fact]
