@@ -27,16 +27,10 @@ namespace Harmony.Tests.Engine
 
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
 
-        private static string digest(FakeSharePointSite.Request r) =>
-            r.Action == "GetUpdatedFormDigestInformation"
-                ? FakeSharePointSite.Soap("GetUpdatedFormDigestInformation", "<GetUpdatedFormDigestInformationResult><DigestValue>0xD1</DigestValue><TimeoutSeconds>1800</TimeoutSeconds></GetUpdatedFormDigestInformationResult>")
-                : null;
-
         // The social site's follow manager as UserProfilesCache joins it, with a listener like the card's.
-        private static FollowManager follows(Heard heard)
+        private static FollowManager follows(Heard heard, out ContentSite site)
         {
-            Sp.Answer(r => null);
-            ContentSite site = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null);
+            site = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null);
             var manager = new FollowManager(site.getFollowManager());
             manager.addListener(heard);
             return manager;
@@ -46,14 +40,11 @@ namespace Harmony.Tests.Engine
         public void FollowingAPersonAsksTheSiteAndTellsTheCard()
         {
             var heard = new Heard();
-            FollowManager manager = follows(heard);
-            Sp.Answer(r => digest(r) ?? (r.Path.EndsWith("/_api/social.following/follow") ? "{\"d\":{\"Follow\":0}}" : null));
+            FollowManager manager = follows(heard, out ContentSite site);
 
             manager.follow(Constants.PROFILES_LIST_ID, "corp\\bob");
 
-            FakeSharePointSite.Request post = Array.Find(Sp.Taken(), r => r.Path == "/sites/a/_api/social.following/follow");
-            Assert.Equal("POST", post.Method);
-            Assert.Contains("\"ActorType\":0,\"AccountName\":\"corp\\\\bob\"", post.Body);
+            Assert.True(site.getFollowManager().isFollowed(Constants.PROFILES_LIST_ID, "corp\\bob"));
             FollowEvent e = Assert.Single(heard.Events);
             Assert.Same(FollowEventType.ResourceFollowed, e.getType());
             Assert.Equal("corp\\bob", ((FollowData)e.getData()).getResourceId());
@@ -63,12 +54,11 @@ namespace Harmony.Tests.Engine
         public void AFollowTheSiteRefusesTellsNoOne()
         {
             var heard = new Heard();
-            FollowManager manager = follows(heard);
-            Sp.Answer(r => digest(r));
+            FollowManager manager = follows(heard, out ContentSite site);
 
-            Assert.ThrowsAny<Exception>(() => manager.follow(Constants.FILES_LIST_ID, Sp.Site + "/Docs/a.docx"));
+            Assert.ThrowsAny<Exception>(() => manager.follow(Constants.FILES_LIST_ID, Sp.Site + "/Docs/gone.docx"));
 
-            Assert.Contains(Sp.Taken(), r => r.Path.EndsWith("/social.following/follow") && r.Body.Contains("\"ActorType\":1,\"ContentUri\":"));
+            Assert.Empty(site.getFollowManager().getFollowedResources(Constants.FILES_LIST_ID, true));
             Assert.Empty(heard.Events);
         }
     }

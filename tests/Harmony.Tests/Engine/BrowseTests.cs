@@ -7,8 +7,8 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar's model (SidebarModel and its NavigationContent, what the navigate operations and the
-    // DocumentsTab drive) opening a site and a library of the fake server, in the running embedded engine. The view
-    // part itself is not opened: an embedded sidebar window needs Outlook's window and a Win32 CBT hook.
+    // DocumentsTab drive) opening the sample site and a library of the SharePoint stand-in, in the running embedded
+    // engine. The view part itself is not opened: an embedded sidebar window needs Outlook's window and a Win32 CBT hook.
     public class BrowseTests
     {
         public BrowseTests()
@@ -17,17 +17,16 @@ namespace Harmony.Tests.Engine
         }
 
         [Fact]
-        public void TheSiteShowsItsLibraryAndTheLibraryItsFolderAndDocument()
+        public void TheSiteShowsItsLibrariesAndALibraryItsFoldersAndDocuments()
         {
-            FakeSharePointSite.Instance.Answer(BrowsedSite.Reply);
             var model = new SidebarModel(null);
             NavigationContent content = model.getNavigationContent();
 
             content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-            Assert.Equal(new[] { "Documents" }, BrowsedSite.Names(content));
+            Assert.Equal(new[] { "Documents", "Shared Documents" }, BrowsedSite.Names(content).OrderBy(n => n));
 
-            content.gotoItem(content.getViewItems().getItems()[0], new NullProgressMonitor());
-            Assert.Equal(new[] { "Plans", "a.docx" }, BrowsedSite.Names(content));
+            content.gotoItem(BrowsedSite.Documents(content), new NullProgressMonitor());
+            Assert.Equal(new[] { "Plans", "a.docx", "budget.xlsx" }, BrowsedSite.Names(content));
             Assert.IsType<FolderItem>(content.getViewItems().getItems()[0]);
             Assert.Equal("Documents", content.getCurrentLocation().getName());
             Assert.NotNull(content.getBackLink());
@@ -77,62 +76,42 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void AListViewThresholdFaultFailsTheNavigationAsAThresholdError()
         {
-            FakeSharePointSite.Instance.Answer(r => r.Action == "GetListItemChangesSinceToken" ? null : BrowsedSite.Reply(r));
             var model = new SidebarModel(null);
             NavigationContent content = model.getNavigationContent();
             content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-            FakeSharePointSite.Instance.Answer(r => r.Action == "GetListItemChangesSinceToken" ? BrowsedSite.ThresholdFault : BrowsedSite.Reply(r));
+            FakeSharePointSite.Instance.Answer(r => (r.Action ?? "").EndsWith("GetListItemChangesSinceToken") ? BrowsedSite.ThresholdFault : null);
+            try
+            {
+                var e = Assert.Throws<NavigationFailedException>(() => content.gotoItem(BrowsedSite.Documents(content), new NullProgressMonitor()));
 
-            var e = Assert.Throws<NavigationFailedException>(() => content.gotoItem(content.getViewItems().getItems()[0], new NullProgressMonitor()));
-
-            Assert.True(NavigationContent.isThresholdException(e));
+                Assert.True(NavigationContent.isThresholdException(e));
+            }
+            finally
+            {
+                FakeSharePointSite.Instance.Answer(r => null);
+            }
         }
     }
 
-    // The library of FakeSharePointSite as the sidebar lists it: its default view "All Documents" and its root
-    // holding the folder Plans and the document a.docx.
+    // The sample site as the sidebar browses it: the library "Documents" holds the folder Plans, a.docx and budget.xlsx.
     internal static class BrowsedSite
     {
-        private const string View = "<View Name=\"{33333333-3333-3333-3333-333333333333}\" DefaultView=\"TRUE\" Type=\"HTML\" DisplayName=\"All Documents\" " +
-                                    "Url=\"/sites/a/Docs/Forms/AllItems.aspx\" BaseViewID=\"1\"><Query><OrderBy><FieldRef Name=\"FileLeafRef\" /></OrderBy></Query>" +
-                                    "<ViewFields><FieldRef Name=\"FileLeafRef\" /><FieldRef Name=\"Modified\" /></ViewFields><RowLimit Paged=\"TRUE\">30</RowLimit></View>";
-
-        private const string Folder = "<z:row ows_ID=\"2\" ows_FileLeafRef=\"2;#Plans\" ows_FileRef=\"2;#sites/a/Docs/Plans\" ows_FSObjType=\"2;#1\" " +
-                                      "ows_Modified=\"2020-01-02 03:04:05\" ows_UniqueId=\"2;#{66666666-4444-4444-4444-444444444444}\" ows_ContentTypeId=\"0x0120AA\" />";
-
-        private const string Document = "<z:row ows_ID=\"1\" ows_FileLeafRef=\"1;#a.docx\" ows_FileRef=\"1;#sites/a/Docs/a.docx\" ows_FSObjType=\"1;#0\" " +
-                                        "ows_Modified=\"2020-01-02 03:04:05\" ows_UniqueId=\"1;#{44444444-4444-4444-4444-444444444444}\" ows_ContentTypeId=\"0x010100AA\" />";
-
         internal static readonly string ThresholdFault =
             "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><soap:Fault>" +
             "<faultcode>soap:Server</faultcode><faultstring>Exception of type 'Microsoft.SharePoint.SoapServer.SoapServerException' was thrown.</faultstring>" +
-            "<detail><errorstring xmlns=\"" + FakeSharePointSite.SoapNs + "\">The attempted operation is prohibited because it exceeds the list view threshold.</errorstring>" +
-            "<errorcode xmlns=\"" + FakeSharePointSite.SoapNs + "\">0x80070024</errorcode></detail></soap:Fault></soap:Body></soap:Envelope>";
-
-        internal static string Reply(FakeSharePointSite.Request r)
-        {
-            if (r.Path.EndsWith("/views"))
-                return FakeSharePointSite.JsonResults("{\"HtmlSchemaXml\":" + FakeSharePointSite.JsonString(View) + "}");
-            if (r.Action == "GetListItemChangesSinceToken")
-                return FakeSharePointSite.Soap("GetListItemChangesSinceToken", "<GetListItemChangesSinceTokenResult>" +
-                    FakeSharePointSite.Rows(Folder, Document).Replace("<rs:data", "<Changes LastChangeToken=\"1;3;" + FakeSharePointSite.LibraryId + ";637000000000000000;100\" /><rs:data") +
-                    "</GetListItemChangesSinceTokenResult>");
-            // An address in the library looked up as its item (FileRef query): only Plans is there.
-            if (r.Action == "GetListItems" && r.Body.Contains("<FieldRef Name=\"FileRef\" />"))
-                return FakeSharePointSite.Soap("GetListItems", "<GetListItemsResult>" +
-                    (r.Body.Contains("<Value Type=\"Text\">sites/a/Docs/Plans</Value>") ? FakeSharePointSite.Rows(Folder) : FakeSharePointSite.Rows()) + "</GetListItemsResult>");
-            return null;
-        }
+            "<detail><errorstring xmlns=\"" + SharePoint.Server.SoapNs + "\">The attempted operation is prohibited because it exceeds the list view threshold.</errorstring>" +
+            "<errorcode xmlns=\"" + SharePoint.Server.SoapNs + "\">0x80070024</errorcode></detail></soap:Fault></soap:Body></soap:Envelope>";
 
         internal static string[] Names(NavigationContent content) => content.getViewItems().getItems().Select(i => i.getName()).ToArray();
+
+        internal static ViewItem Documents(NavigationContent content) => content.getViewItems().getItems().First(i => i.getName() == "Documents");
 
         // The folder Plans as browsing the site and its library shows it.
         internal static ViewItem Plans()
         {
-            FakeSharePointSite.Instance.Answer(Reply);
             NavigationContent content = new SidebarModel(null).getNavigationContent();
             content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-            content.gotoItem(content.getViewItems().getItems()[0], new NullProgressMonitor());
+            content.gotoItem(Documents(content), new NullProgressMonitor());
             return content.getViewItems().getItems().First(i => i.getName() == "Plans");
         }
     }

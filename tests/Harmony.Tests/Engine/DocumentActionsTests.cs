@@ -18,29 +18,26 @@ namespace Harmony.Tests.Engine
             EmbeddedEngine.Start();
         }
 
+        // The file is held for the user on the server until the check-out is undone.
         [Fact]
         public void CheckOut_ChecksTheFileOutOnTheServer()
         {
-            _sp.Answer(r => null);
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Action == "CheckOutFile" ? FakeSharePointSite.Soap("CheckOutFile", "<CheckOutFileResult>true</CheckOutFileResult>") : null);
 
             var op = new CheckOutOperation(null, doc.getParentItem(), new ViewItem[] { doc }, false);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());
-            FakeSharePointSite.Request request = Assert.Single(_sp.Taken(), r => r.Action == "CheckOutFile");
-            Assert.Equal("/sites/a/_vti_bin/lists.asmx", request.Path);
-            Assert.Contains("<pageUrl>" + _sp.Site + "/Docs/a.docx</pageUrl><checkoutToLocal>false</checkoutToLocal>", request.Body);
+            Assert.Equal("corp\\ann", (string)_sp.Kept("/Docs/a.docx").Attribute("checkout"));
+            doc.getDocument().undoCheckOut();
+            Assert.Null(_sp.Kept("/Docs/a.docx").Attribute("checkout"));
         }
 
-        // The server refusing the check-out (someone else holds the file) is an error of the item, with the reason.
+        // The server refusing the check-out (budget.xlsx is checked out to Bob) is an error of the item, with the reason.
         [Fact]
         public void CheckOut_RefusedByTheServer_IsAnErrorSayingTheDocumentIsCheckedOut()
         {
-            _sp.Answer(r => null);
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Action == "CheckOutFile" ? FakeSharePointSite.Soap("CheckOutFile", "<CheckOutFileResult>false</CheckOutFileResult>") : null);
+            var doc = (DocumentItem)_sp.Item("/Docs/budget.xlsx");
 
             var e = Assert.Throws<ContentLibraryException>(() => doc.getDocument().checkOutFile(false));
 

@@ -18,7 +18,6 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void ARulesFolderGetsTheFavoriteOfItsSharePointFolder()
         {
-            FakeSharePointSite.Instance.Answer(BrowsedSite.Reply);
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
             // What a sidebar window does when it starts (the initializers run once, for the first one).
             ExtensionsHelper.getSidebarInitializers().onSidebarStart(null);

@@ -21,7 +21,6 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void AddedFavorite_IsKeptInTheSettingsAndLeadsBackToTheLocation()
         {
-            _sp.Answer(r => null);
             ViewItem library = _sp.Item("/Docs");
             ProvisionedFavoriteList favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
             IFavorite added = favorites.addNewFavorite(Favorite.create(library));

@@ -6,7 +6,8 @@ namespace Harmony.Tests.Engine
 {
     // J10 links in mail: before sending, the add-in asks the engine SHOULDAUTOSHARELINKS with the links of the mail
     // (MSGWrapper.ShouldAutoShareLinks); only links into a site the sidebar knows are shared, and only while the
-    // ad hoc sharing policy is on.
+    // ad hoc sharing policy is on. The site is the sidebar's social server too, which by default makes every link
+    // known; here the administrator has turned that off (AllowDefaultToSocialServer).
     public class LinksTests
     {
         public LinksTests()
@@ -21,12 +22,19 @@ namespace Harmony.Tests.Engine
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
             string siteLink = FakeSharePointSite.Instance.Site + "/Docs/a.docx";
             AdHocShareEnum.Auto.ToSettings();
+            NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
+            try
+            {
+                Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx"));
+                Assert.Equal("true", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx", siteLink));
 
-            Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx"));
-            Assert.Equal("true", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx", siteLink));
-
-            AdHocShareEnum.No.ToSettings();
-            Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", siteLink));
+                AdHocShareEnum.No.ToSettings();
+                Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", siteLink));
+            }
+            finally
+            {
+                NavigationConfiguration.AllowDefaultToSocialServer.setOverride(null);
+            }
         }
     }
 }

@@ -24,9 +24,6 @@ namespace Harmony.Tests.Engine
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
 
-        private static string Uploaded(string name) => "<z:row ows_ID=\"3\" ows_FileLeafRef=\"3;#" + name + "\" ows_FileRef=\"3;#sites/a/Docs/Plans/" + name + "\" ows_FSObjType=\"3;#0\" " +
-                                                        "ows_Modified=\"2020-01-02 03:04:05\" ows_UniqueId=\"3;#{55555555-4444-4444-4444-444444444444}\" ows_ContentTypeId=\"0x010100AA\" />";
-
         public MailSaveTests()
         {
             EmbeddedEngine.Start();
@@ -84,19 +81,6 @@ namespace Harmony.Tests.Engine
             return part;
         }
 
-        // The server taking the file (as in UploadTests): written with PUT, then found, checked out and updated.
-        private static Func<FakeSharePointSite.Request, string> Server(string name) => r =>
-        {
-            if (r.Method == "PUT") return "";
-            if (r.Action == "GetListItems" && (r.Body.Contains(">sites/a/Docs/Plans/" + name + "<") || r.Body.Contains("<Value Type=\"Integer\">3</Value>")))
-                return FakeSharePointSite.Soap("GetListItems", "<GetListItemsResult>" +
-                    (FakeSharePointSite.Instance.Taken().Any(p => p.Method == "PUT") ? FakeSharePointSite.Rows(Uploaded(name)) : FakeSharePointSite.Rows()) + "</GetListItemsResult>");
-            if (r.Action == "CheckOutFile") return FakeSharePointSite.Soap("CheckOutFile", "<CheckOutFileResult>true</CheckOutFileResult>");
-            if (r.Action == "UpdateListItems")
-                return FakeSharePointSite.Soap("UpdateListItems", "<UpdateListItemsResult><Results><Result ID=\"1,Update\"><ErrorCode>0x00000000</ErrorCode></Result></Results></UpdateListItemsResult>");
-            return BrowsedSite.Reply(r);
-        };
-
         [Fact]
         public void AnAttachmentIsPutIntoTheLocationAndAnsweredWithTheLinkThatReplacesIt()
         {
@@ -105,15 +89,12 @@ namespace Harmony.Tests.Engine
             string attachment = Path.Combine(_dir, "att.txt");
             File.WriteAllText(attachment, "figures");
             SideBarViewPart window = OpenWindow();
-            FakeSharePointSite.Instance.Answer(Server("att.txt"));
 
             Assert.Equal("true", EmbeddedEngine.Post(window.getMessageListener(), "STARTUPLOADATTACHMENTS", location + ",CreateNew", "1", "mail-1", "True", "False"));
             string html = EmbeddedEngine.Post(window.getMessageListener(), "UPLOADNEXTATTACHMENTASHTML", attachment, "att.txt", location, _dir, "mail-1");
             Assert.Equal("", EmbeddedEngine.Post(window.getMessageListener(), "ENDUPLOADATTACHMENTS", "mail-1"));
 
-            FakeSharePointSite.Request put = FakeSharePointSite.Instance.Taken().Single(r => r.Method == "PUT");
-            Assert.Equal("/sites/a/Docs/Plans/att.txt", put.Path);
-            Assert.Equal("figures", put.Body);
+            Assert.Equal("figures", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/att.txt")));
             // The add-in reads the link and, from its alt text, the name the attachment got.
             string link = File.ReadAllText(html);
             Assert.StartsWith("<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/att.txt\">", link);
@@ -133,21 +114,16 @@ namespace Harmony.Tests.Engine
             string msg = Path.Combine(_dir, "mail.msg");
             File.WriteAllText(msg, "<message><subject>Plan review</subject></message>");
             SideBarViewPart window = OpenWindow();
-            string name = null;
-            FakeSharePointSite.Instance.Answer(r =>
-            {
-                if (r.Method == "PUT") name = Uri.UnescapeDataString(r.Path.Substring("/sites/a/Docs/Plans/".Length));
-                return Server(name ?? "none")(r);
-            });
 
             string[] reply = EmbeddedEngine.Post(window.getMessageListener(), "UPLOADEMAILMESSAGE",
                 msg, "Plan review.msg", location, "True", "Default", "False", "False", "True").Split(IMessage.SeparatorStr[0]);
 
+            string name = reply[2];
             Assert.Matches(@"^Plan review_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.\d{3}\.msg$", name);
-            Assert.Equal("<message><subject>Plan review</subject></message>", FakeSharePointSite.Instance.Taken().Single(r => r.Method == "PUT").Body);
+            Assert.Equal("<message><subject>Plan review</subject></message>", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/" + name)));
             Assert.Equal(new[] { "", name }, reply.Skip(1));
-            Assert.StartsWith("3;", reply[0]);
-            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/" + name, SiteHelper.fromBase64(reply[0].Substring(2)).getFullUrl());
+            Assert.StartsWith((string)FakeSharePointSite.Instance.Kept("/Docs/Plans/" + name).Attribute("id") + ";", reply[0]);
+            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/" + name, SiteHelper.fromBase64(reply[0].Substring(reply[0].IndexOf(';') + 1)).getFullUrl());
         }
     }
 }

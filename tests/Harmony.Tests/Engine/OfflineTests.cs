@@ -19,7 +19,6 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void SyncToPc_IsNotOfferedWithoutASyncClient()
         {
-            _sp.Answer(r => null);
             ViewItem library = _sp.Item("/Docs");
 
             Assert.True(library.getLibrary().isTrue("library.SupportsOfflineLibrarySync"));

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using com.daltedor.common;
 using com.daltedor.contentlibrary.metadata;
 using com.daltedor.sharepoint.sidebar.operations;
@@ -22,7 +24,6 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void OpenProperties_ReReadsTheItemByItsId()
         {
-            _sp.Answer(r => null);
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
             _sp.Answer(r => null);
 
@@ -30,7 +31,7 @@ namespace Harmony.Tests.Engine
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());
-            Assert.Contains(_sp.Taken(), r => r.Action == "GetListItems" && r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">1</Value></Eq>"));
+            Assert.Contains(_sp.Taken(), r => (r.Action ?? "").EndsWith("GetListItems") && r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">1</Value></Eq>"));
         }
 
         // A failed step is followed by a refresh of the sidebar's view; headless there is no view to refresh.
@@ -44,9 +45,9 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void OpenProperties_OfAnItemGoneFromTheServer_Fails()
         {
-            _sp.Answer(r => null);
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Action == "GetListItems" ? FakeSharePointSite.Soap("GetListItems", "<GetListItemsResult>" + FakeSharePointSite.Rows() + "</GetListItemsResult>") : null);
+            File.WriteAllText(_sp.Disk("/Docs/gone.txt"), "draft");
+            var doc = (DocumentItem)_sp.Item("/Docs/gone.txt");
+            File.Delete(_sp.Disk("/Docs/gone.txt"));
 
             var op = new OpenWithoutView(doc);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
@@ -58,19 +59,14 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void EditedTitle_IsWrittenToTheListItem()
         {
-            _sp.Answer(r => null);
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Action == "UpdateListItems"
-                ? FakeSharePointSite.Soap("UpdateListItems", "<UpdateListItemsResult><Results><Result ID=\"1,Update\"><ErrorCode>0x00000000</ErrorCode>" +
-                                                             "<z:row xmlns:z=\"#RowsetSchema\" ows_ID=\"1\" ows_Title=\"Plan B\" /></Result></Results></UpdateListItemsResult>")
-                : null);
+            _sp.Answer(r => null);
 
             MetadataItem metadata = doc.getMetadata();
             ((StringValue)metadata.getFieldValue("Title")).setValue("Plan B");
             metadata.submit();
 
-            FakeSharePointSite.Request update = Assert.Single(_sp.Taken(), r => r.Action == "UpdateListItems");
-            Assert.Contains("<Method ID=\"1\" Cmd=\"Update\"><Field Name=\"ID\">1</Field><Field Name=\"Title\">Plan B</Field></Method>", update.Body);
+            Assert.Equal("Plan B", _sp.Kept("/Docs/a.docx").Elements("field").Single(f => (string)f.Attribute("name") == "Title").Value);
             Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("author.dll"));
         }
     }

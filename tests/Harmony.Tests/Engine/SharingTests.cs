@@ -1,3 +1,4 @@
+using System.Linq;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.view;
 using Xunit;
@@ -18,15 +19,15 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void StopSharing_ResetsTheItemsRoleInheritanceWithTheSitesFormDigest()
         {
-            _sp.Answer(r => null);
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Path.EndsWith("/ResetRoleInheritance()") ? "{\"d\":{\"ResetRoleInheritance\":null}}" : null);
+            Assert.NotEmpty(_sp.Kept("/Docs/a.docx").Elements("share"));
+            _sp.Answer(r => null);
 
             SiteHelper.getFileShareManager(doc.getSite()).stopSharing(doc.getDocument());
 
+            Assert.Empty(_sp.Kept("/Docs/a.docx").Elements("share"));
             FakeSharePointSite.Request reset = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/ResetRoleInheritance()"));
-            Assert.Equal("/sites/a/_api/Web/Lists/GetById(Id='{11111111-1111-1111-1111-111111111111}')/GetItemById(Id='1')/ResetRoleInheritance()", System.Uri.UnescapeDataString(reset.Path));
-            Assert.Equal("0xD1,01 Jan 2020 00:00:00 -0000", reset.Digest);
+            Assert.StartsWith("0x", reset.Digest);
         }
     }
 }

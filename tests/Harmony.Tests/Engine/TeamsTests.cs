@@ -1,3 +1,4 @@
+using System.Linq;
 using com.daltedor.contentlibrary.sharepoint;
 using com.daltedor.sharepoint.services.microsoftgraph;
 using com.daltedor.social;
@@ -21,30 +22,14 @@ namespace Harmony.Tests.Engine
             EmbeddedEngine.Start();
         }
 
-        private string Graph(FakeSharePointSite.Request r)
-        {
-            if (r.Path == "/common/oauth2/v2.0/token")
-                return "{\"token_type\":\"Bearer\",\"expires_in\":3600,\"access_token\":\"AT1\",\"refresh_token\":\"RT1\"}";
-            if (r.Path == "/v1.0/me/joinedTeams" || r.Path == "/v1.0/me/teamwork/associatedTeams")
-                return "{\"value\":[{\"id\":\"T1\",\"displayName\":\"Sales\",\"isArchived\":false}]}";
-            if (r.Path == "/v1.0/teams/T1/allChannels")
-                return "{\"value\":[{\"id\":\"C1\",\"displayName\":\"General\",\"membershipType\":\"standard\",\"webUrl\":\"" + _sp.LocalhostRoot + "/teams/C1\"}]}";
-            // A batch asks for one team's drive or one channel's files folder.
-            if (r.Path == "/v1.0/$batch")
-                return "{\"responses\":[{\"id\":\"1\",\"status\":200,\"body\":{\"webUrl\":\"" + _sp.LocalhostRoot + "/sites/sales/Shared Documents\"}}]}";
-            if (r.Method == "POST" && r.Path.EndsWith("/messages"))
-                return "{\"id\":\"M1\"}";
-            return null;
-        }
-
         [Fact]
         public void AMailsCardPostedToAChannelOfTheUsersTeamGoesToThatChannelWithTheUsersToken()
         {
             string tenant = _sp.LocalhostRoot;
-            string site = tenant + "/sites/sales";
+            string site = tenant + "/sites/a";
             // As EmbeddedEngine provisions it; stop here rather than reach the real service.
             Assert.Equal(tenant, MicrosoftGraphAuthentication.getMSGraphEndpoint(MicrosoftGraphAuthentication.getClientId(site)));
-            _sp.Answer(Graph);
+            _sp.Answer(r => null);
             Assert.True(MicrosoftGraphAuthentication.refreshAuthenticationWithCredentials(site, "ann@corp.test", "pw", true));
 
             var groups = (IOffice365GroupsManager)new SPSite(site, null, null, null, null).getManager("IOffice365GroupsManager");
@@ -59,7 +44,9 @@ namespace Harmony.Tests.Engine
             Assert.Equal("Sales", team.getDisplayName());
             FakeSharePointSite.Request post = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/messages"));
             Assert.Equal("/beta/teams/T1/channels/C1/messages", post.Path);
-            Assert.Equal("Bearer AT1", post.Authorization);
+            // The server took the post as from the user the sign-in service granted the token to.
+            Assert.StartsWith("Bearer ", post.Authorization);
+            Assert.Equal("ann@corp.test", (string)_sp.Data().Element("team").Element("channel").Elements("message").Last().Attribute("from"));
             var body = ExtJson.readJson(post.Body);
             Assert.Equal("<at id=\"0\">Ann Lee</at> please read<br/><attachment id=\"74d20c7f34aa4a7fb74e2b30004247c5\"></attachment>",
                 ExtJson.getString(body, "body.content"));

@@ -28,20 +28,14 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void VersionHistory_ListsTheServersVersionsOldestFirstWithTheirAuthors()
         {
-            _sp.Answer(r => null);
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Action == "GetVersions"
-                ? FakeSharePointSite.Soap("GetVersions", "<GetVersionsResult><results>" +
-                    "<result version=\"@2.0\" url=\"" + _sp.Site + "/Docs/a.docx\" created=\"2/3/2020 4:05 AM\" createdBy=\"corp\\ann\" size=\"2048\" comments=\"Final\" />" +
-                    "<result version=\"1.0\" url=\"" + _sp.Site + "/_vti_history/512/Docs/a.docx\" created=\"1/2/2020 3:04 AM\" createdBy=\"corp\\ann\" size=\"1024\" comments=\"Draft\" />" +
-                    "</results></GetVersionsResult>")
-                : null);
+            _sp.Answer(r => null);
 
             var op = new Retrieve(doc);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());
-            Assert.Contains(_sp.Taken(), r => r.Action == "GetVersions" && r.Body.Contains("<fileName>Docs/a.docx</fileName>"));
+            Assert.Contains(_sp.Taken(), r => (r.Action ?? "").EndsWith("GetVersions") && r.Body.Contains("<fileName>Docs/a.docx</fileName>"));
             VersionInfo[] versions = op.getUpdatedVersions();
             Assert.Equal(new[] { "1.0", "2.0" }, Array.ConvertAll(versions, v => v.getVersion()));
             Assert.Equal(new[] { "Draft", "Final" }, Array.ConvertAll(versions, v => v.getComments()));

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using com.daltedor.contentlibrary;
 using com.daltedor.obvaro.bridge.outlook;
 using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
@@ -62,18 +63,13 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void AStatusIsPostedToTheUsersFeed()
         {
-            Sp.Answer(r => null);
             ContentSite site = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null);
             var blogger = new MicroBloggerManager(site.getMicroBloggerManager());
-            Sp.Answer(r => r.Action == "GetUpdatedFormDigestInformation"
-                ? FakeSharePointSite.Soap("GetUpdatedFormDigestInformation", "<GetUpdatedFormDigestInformationResult><DigestValue>0xD1</DigestValue><TimeoutSeconds>1800</TimeoutSeconds></GetUpdatedFormDigestInformationResult>")
-                : r.Path.EndsWith("/_api/social.feed/my/Feed/Post") ? "{\"d\":{}}" : null);
 
             blogger.updateStatus("Ann's out of office", null);
 
-            FakeSharePointSite.Request post = Array.Find(Sp.Taken(), r => r.Path == "/sites/a/_api/social.feed/my/Feed/Post");
-            Assert.Equal("POST", post.Method);
-            Assert.Contains("'ContentText': 'Ann\\'s out of office','UpdateStatusText': true", post.Body);
+            Assert.Equal("Ann's out of office", (string)Sp.Data().Elements("user").First().Attribute("status"));
+            Assert.Equal("Ann's out of office", Sp.Data().Elements("post").Last().Value);
         }
     }
 }

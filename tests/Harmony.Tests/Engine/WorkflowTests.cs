@@ -33,7 +33,6 @@ namespace Harmony.Tests.Engine
 
         private K2StartWorkflowViewModel chooseReview(Func<FakeSharePointSite.Request, string> startReply)
         {
-            _sp.Answer(r => null);
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
             _sp.Answer(r => r.Path.EndsWith("/Process/Definitions") ? Definitions : r.Path.EndsWith("/StartInstance") ? startReply(r) : null);
             var model = new K2StartWorkflowViewModel(doc);

@@ -1,0 +1,25 @@
+// A stand-in SharePoint server for running the sidebar's jobs where no SharePoint can be had:
+//   mono SharePoint.exe <port> <folder>
+// serves the folder (see Store) on http://127.0.0.1:<port>/ (the sites, with Windows sign-in taken as given) and, by the
+// name localhost, as the Microsoft 365 tenant's Microsoft Graph and sign-in services (any user who asks is signed in).
+using System;
+using System.Threading;
+
+namespace SharePoint
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length != 2 || !int.TryParse(args[0], out int port))
+            {
+                Console.Error.WriteLine("usage: SharePoint.exe <port> <folder>");
+                return 2;
+            }
+            new Server(args[1], port) { Log = Console.Out }.Start();
+            Console.WriteLine("Serving " + args[1] + " on http://127.0.0.1:" + port + "/sites/<folder name>");
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,190 @@
+// The stand-in server's REST services (_api, odata=verbose JSON; search answers in OData XML) and the client object
+// model endpoint (_vti_bin/client.svc/ProcessQuery): search over the Store's names and fields, a library's views,
+// content types and permissions, an item's sharing, following and the user's feed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+
+namespace SharePoint
+{
+    public partial class Server
+    {
+        private Reply Rest(Request r, string site, string call)
+        {
+            Match list = Regex.Match(call, "^web/lists/getbyid\\(id='\\{?([^'}]*)\\}?'\\)/?(.*)$", RegexOptions.IgnoreCase);
+            string library = list.Success ? Store.Libraries(site).FirstOrDefault(l => Store.Id("list:" + l).Trim('{', '}').Equals(list.Groups[1].Value, StringComparison.OrdinalIgnoreCase)) : null;
+            string rest = list.Success ? list.Groups[2].Value : call;
+            if (list.Success && library == null) return Error(404, "List does not exist.");
+            switch (rest.ToLowerInvariant())
+            {
+                case "search":
+                    return new Reply("{}");
+                case "search/postquery":
+                    return Search(r, Json(r.Body, "Querytext") ?? "", false);
+                case "search/query":
+                    return Search(r, Regex.Match(Uri.UnescapeDataString(r.Url.Query), "querytext='([^']*)'", RegexOptions.IgnoreCase).Groups[1].Value, true);
+                case "views":
+                    return Results(Views(library).Select(v => "{\"HtmlSchemaXml\":" + Js(v) + "}"));
+                case "contenttypes":
+                    return Results(new[] { "{\"Id\":{\"StringValue\":\"" + DocumentType + "\"},\"Name\":\"Document\",\"Description\":\"\",\"SchemaXml\":" +
+                                           Js("<ContentType ID=\"" + DocumentType + "\" Name=\"Document\">" + Regex.Match(ListXml(library), "<Fields>.*</Fields>").Value + "</ContentType>") + "}" });
+                case "effectivebasepermissions":
+                    return new Reply("{\"d\":{\"EffectiveBasePermissions\":{\"High\":\"2147483647\",\"Low\":\"4294967295\"}}}");
+                case "social.following/follow":
+                case "social.following/stopfollowing":
+                case "social.following/isfollowed":
+                    return Follow(r, site, rest.Substring(17).ToLowerInvariant());
+                case "social.feed/my/feed/post":
+                    XElement me = Store.Me;
+                    var post = new XElement("post", new XAttribute("by", Store.Account(me)), new XAttribute("time", Store.Now), Json(r.Body, "ContentText") ?? "");
+                    Store.State.Add(post);
+                    if (Json(r.Body, "UpdateStatusText") == "true") me.SetAttributeValue("status", post.Value);
+                    Store.Changed();
+                    return new Reply("{\"d\":{\"SocialThread\":{\"Id\":" + Js(Store.Id("post:" + Store.State.Elements("post").Count())) + ",\"Text\":" + Js(post.Value) + "}}}");
+            }
+            if (call.StartsWith("web/GetSubwebsFilteredForCurrentUser", StringComparison.OrdinalIgnoreCase))
+                return Results(new string[0]);
+            Match followed = Regex.Match(call, "^social.following/my/followed\\(types=(\\d+)\\)", RegexOptions.IgnoreCase);
+            if (followed.Success)
+                return new Reply("{\"d\":{\"Followed\":{\"results\":[" + string.Join(",", Store.State.Elements("follow")
+                    .Where(f => (string)f.Attribute("by") == Store.Account(Store.Me) && ((1 << (int)f.Attribute("type")) & int.Parse(followed.Groups[1].Value)) != 0)
+                    .Select(f => "{\"ActorType\":" + (string)f.Attribute("type") + ",\"Name\":" + Js((string)f.Attribute("name")) + "," +
+                                 ((int)f.Attribute("type") == 0 ? "\"AccountName\":" : "\"ContentUri\":") + Js((string)f.Attribute("id")) + "}")) + "]}}}");
+            Match item = Regex.Match(rest, "^GetItemById\\(Id='?(\\d+)'?\\)/ResetRoleInheritance\\(\\)$", RegexOptions.IgnoreCase);
+            if (item.Success && r.Method == "POST")
+            {
+                // The item inherits its library's permissions again: whatever it was shared with is gone.
+                string path = Store.ItemById(library, item.Groups[1].Value);
+                if (path == null) return Error(404, "Item does not exist. It may have been deleted by another user.");
+                Store.Item(path).Elements("share").Remove();
+                Store.Changed();
+                return new Reply("{\"d\":{\"ResetRoleInheritance\":null}}");
+            }
+            return NotFound;
+        }
+
+        private static Reply Results(IEnumerable<string> objects) => new Reply("{\"d\":{\"results\":[" + string.Join(",", objects) + "]}}");
+
+        private static Reply Error(int status, string message) =>
+            new Reply("{\"error\":{\"code\":\"-1, Microsoft.SharePoint.SPException\",\"message\":{\"lang\":\"en-US\",\"value\":" + Js(message) + "}}}", status);
+
+        // Follows of the signed-in user: people by account name, documents and sites by address.
+        private Reply Follow(Request r, string site, string what)
+        {
+            int type = int.Parse(Json(r.Body, "ActorType") ?? "0");
+            string id = type == 0 ? Json(r.Body, "AccountName") : Json(r.Body, "ContentUri");
+            XElement user = type == 0 ? Store.User(id ?? "") : null;
+            string path = type == 0 ? null : PathOf(id);
+            if (user == null && path == null) return Error(404, "The target of the operation was not found.");
+            Func<XElement, bool> same = f => (string)f.Attribute("by") == Store.Account(Store.Me) && string.Equals((string)f.Attribute("id"), id, StringComparison.OrdinalIgnoreCase);
+            bool following = Store.State.Elements("follow").Any(same);
+            if (what == "isfollowed") return new Reply("{\"d\":{\"IsFollowed\":" + (following ? "true" : "false") + "}}");
+            Store.State.Elements("follow").Where(same).Remove();
+            if (what == "follow")
+                Store.State.Add(new XElement("follow", new XAttribute("by", Store.Account(Store.Me)), new XAttribute("type", type), new XAttribute("id", id),
+                    new XAttribute("name", user != null ? (string)user.Attribute("name") : Store.Name(path))));
+            Store.Changed();
+            return new Reply(what == "follow" ? "{\"d\":{\"Follow\":" + (following ? 1 : 0) + "}}" : "{\"d\":{\"StopFollowing\":null}}");
+        }
+
+        // Keyword search over the sites and every library's items: each word must be in a name or one of the fields, each
+        // property restriction ("ListId":{...}, contentclass:sts_site, IsDocument:true, FileType:docx ...) must hold. The
+        // answer is OData XML for postquery and JSON for query.
+        private Reply Search(Request r, string query, bool json)
+        {
+            var terms = Regex.Matches(query, "(\"[^\"]*\"|[^\\s\"])+").Cast<Match>().Select(m => m.Value).Where(t => t != "AND").ToArray();
+            var hits = new List<Dictionary<string, string>>();
+            foreach (string site in Store.Sites())
+            {
+                var web = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+                {
+                    ["Title"] = Store.Title("site", site), ["Path"] = r.Base + "/sites/" + site, ["Url"] = r.Base + "/sites/" + site, ["Id"] = Store.Id("web:" + site),
+                    ["WebTemplate"] = "STS", ["Language"] = "en-US", ["Description"] = "", ["ContentClass"] = "STS_Site", ["SiteTitle"] = Store.Title("site", site)
+                };
+                if (terms.All(t => Holds(t, web, new Dictionary<string, string> { ["FileLeafRef"] = site }))) hits.Add(web);
+                foreach (string library in Store.Libraries(site))
+                    foreach (string path in Store.Children(library, true))
+                    {
+                        Dictionary<string, string> values = Values(path);
+                        bool folder = Store.IsFolder(path);
+                        var cells = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+                        {
+                            ["Title"] = values.ContainsKey("Title") ? values["Title"] : folder ? Store.Name(path) : Path.GetFileNameWithoutExtension(path),
+                            ["Path"] = r.Base + "/sites/" + path,
+                            ["Size"] = folder ? "0" : new FileInfo(Store.Disk(path)).Length.ToString(),
+                            ["isDocument"] = folder ? "false" : "true",
+                            ["IsContainer"] = folder ? "true" : "false",
+                            ["FileType"] = folder ? "" : Path.GetExtension(path).TrimStart('.'),
+                            ["FileExtension"] = folder ? "" : Path.GetExtension(path).TrimStart('.'),
+                            ["LastModifiedTime"] = (folder ? Directory.GetLastWriteTimeUtc(Store.Disk(path)) : File.GetLastWriteTimeUtc(Store.Disk(path))).ToString("yyyy-MM-ddTHH:mm:ssZ"),
+                            ["UniqueId"] = (string)Store.Item(path).Attribute("uid"),
+                            ["Author"] = values["Author"]?.Substring(values["Author"].IndexOf(";#") + 2),
+                            ["ListId"] = Store.Id("list:" + library),
+                            ["SPSiteUrl"] = r.Base + "/sites/" + site,
+                            ["SiteTitle"] = Store.Title("site", site),
+                            ["WebId"] = Store.Id("web:" + site),
+                            ["ContentClass"] = folder ? "STS_ListItem_DocumentLibrary_Folder" : "STS_ListItem_DocumentLibrary",
+                            ["Rank"] = "1"
+                        };
+                        cells["Write"] = cells["LastModifiedTime"];
+                        if (terms.All(t => Holds(t, cells, values))) hits.Add(cells);
+                    }
+            }
+            if (json)
+                return new Reply("{\"d\":{\"query\":{\"PrimaryQueryResult\":{\"RelevantResults\":{\"RowCount\":" + hits.Count + ",\"TotalRows\":" + hits.Count +
+                                 ",\"Table\":{\"Rows\":{\"results\":[" + string.Join(",", hits.Select(h => "{\"Cells\":{\"results\":[" +
+                                     string.Join(",", h.Where(c => c.Value != null).Select(c => "{\"Key\":" + Js(c.Key) + ",\"Value\":" + Js(c.Value) + ",\"ValueType\":\"Edm.String\"}")) +
+                                     "]}}")) + "]}}}}}}}");
+            return new Reply("<d:postquery xmlns:d=\"http://schemas.microsoft.com/ado/2007/08/dataservices\"><d:PrimaryQueryResult><d:RelevantResults><d:Table><d:Rows>" +
+                             string.Concat(hits.Select(h => "<d:element><d:Cells>" + string.Concat(h.Where(c => c.Value != null)
+                                 .Select(c => "<d:element><d:Key>" + c.Key + "</d:Key><d:Value>" + Esc(c.Value) + "</d:Value></d:element>")) + "</d:Cells></d:element>")) +
+                             "</d:Rows></d:Table></d:RelevantResults></d:PrimaryQueryResult></d:postquery>");
+        }
+
+        private static bool Holds(string term, Dictionary<string, string> cells, Dictionary<string, string> values)
+        {
+            Match property = Regex.Match(term, "^\"?(\\w+)\"?:(.*)$");
+            if (property.Success)
+            {
+                string wanted = property.Groups[2].Value.Trim('"', '{', '}').TrimEnd('*');
+                string actual = cells.TryGetValue(property.Groups[1].Value, out string c) ? c : values.FirstOrDefault(v => v.Key.Equals(property.Groups[1].Value, StringComparison.OrdinalIgnoreCase)).Value;
+                return actual != null && actual.Trim('{', '}').StartsWith(wanted, StringComparison.OrdinalIgnoreCase);
+            }
+            string word = term.Trim('"').TrimEnd('*');
+            return cells["Path"].Substring(cells["Path"].LastIndexOf('/') + 1).IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0 ||
+                   values.Values.Any(v => v != null && v.IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0 && !v.Contains(";#sites/"));
+        }
+
+        // The client object model: DeleteObject on a view that its identity names (the default view stays).
+        private Reply ProcessQuery(Request r, string site)
+        {
+            XElement request = XElement.Parse(r.Body);
+            XNamespace ns = request.Name.Namespace;
+            string error = null;
+            foreach (XElement action in request.Element(ns + "Actions")?.Elements() ?? new XElement[0])
+            {
+                string identity = (string)request.Element(ns + "ObjectPaths")?.Elements().FirstOrDefault(p => (string)p.Attribute("Id") == (string)action.Attribute("ObjectPathId"))?.Attribute("Name") ?? "";
+                Match view = Regex.Match(identity, ":list:([^:]+):view:([^:]+)$");
+                if ((string)action.Attribute("Name") != "DeleteObject" || !view.Success)
+                    error = "This server does not support the " + (string)action.Attribute("Name") + " call.";
+                else
+                {
+                    XElement kept = Store.State.Elements("view").FirstOrDefault(v => ((string)v.Attribute("id")).Trim('{', '}').Equals(view.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
+                    if (kept == null)
+                        error = Store.Libraries(site).Any(l => Store.Id("view:" + l).Trim('{', '}').Equals(view.Groups[2].Value, StringComparison.OrdinalIgnoreCase))
+                            ? "The default view of a list cannot be deleted." : "The view does not exist.";
+                    else
+                    {
+                        kept.Remove();
+                        Store.Changed();
+                    }
+                }
+            }
+            return new Reply("[{\"SchemaVersion\":\"15.0.0.0\",\"LibraryVersion\":\"16.0.0.0\",\"ErrorInfo\":" +
+                             (error == null ? "null" : "{\"ErrorMessage\":" + Js(error) + ",\"ErrorCode\":-2147024891}") + "}]");
+        }
+    }
+}

@@ -1,0 +1,99 @@
+// The stand-in server's smaller web services: Authentication (Windows sign-in), Webs, Sites (the form digest), SiteData,
+// Versions (a document's versions as the Store keeps them) and the user profile service (profiles and colleagues of
+// the Store's users).
+using System;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace SharePoint
+{
+    public partial class Server
+    {
+        private const string ProfileNs = "http://microsoft.com/webservices/SharePointPortalServer/UserProfileService";
+
+        private Reply Services(Request r, string site, string method, XElement call)
+        {
+            string url = r.Base + "/sites/" + site;
+            switch (method)
+            {
+                case "Mode":
+                    return Soap(method, "<ModeResult>Windows</ModeResult>");
+                case "GetWeb":
+                    return Soap(method, "<GetWebResult><Web Title=\"" + Esc(Store.Title("site", site)) + "\" Url=\"" + Esc(url) + "\" Description=\"\" Language=\"1033\" Theme=\"\" Id=\"" +
+                                        Store.Id("web:" + site) + "\" /></GetWebResult>");
+                case "WebUrlFromPageUrl":
+                    var web = System.Text.RegularExpressions.Regex.Match(Uri.UnescapeDataString(P(call, "pageUrl") ?? ""), "/sites/([^/]+)");
+                    string page = web.Success ? Store.Find(web.Groups[1].Value) : null;
+                    return page == null ? Fault("The page is not in a site.") : Soap(method, "<WebUrlFromPageUrlResult>" + Esc(r.Base + "/sites/" + page) + "</WebUrlFromPageUrlResult>");
+                case "GetUpdatedFormDigestInformation":
+                    return Soap(method, "<GetUpdatedFormDigestInformationResult><DigestValue>0x" + Guid.NewGuid().ToString("N").ToUpperInvariant() + "," +
+                                        DateTime.UtcNow.ToString("dd MMM yyyy HH:mm:ss") + " -0000</DigestValue><TimeoutSeconds>1800</TimeoutSeconds><WebFullUrl>" + Esc(url) +
+                                        "</WebFullUrl></GetUpdatedFormDigestInformationResult>");
+                case "GetSiteUrl":
+                    return Soap(method, "<GetSiteUrlResult>0</GetSiteUrlResult><siteUrl>" + Esc(url) + "</siteUrl><siteId>" + Store.Id("site:" + site) + "</siteId>");
+                case "GetVersions":
+                    string path = SitePath(site, P(call, "fileName"));
+                    if (path == null) return Fault("File Not Found.", "0x80070002");
+                    XElement item = Store.Item(path);
+                    var file = new System.IO.FileInfo(Store.Disk(path));
+                    string rest = path.Substring(site.Length + 1);
+                    return Soap(method, "<GetVersionsResult><results>" +
+                        Version("@" + (string)item.Attribute("version"), url + "/" + rest, file.LastWriteTimeUtc.ToString("M/d/yyyy h:mm tt", System.Globalization.CultureInfo.InvariantCulture),
+                            (string)item.Attribute("editor") ?? (string)item.Attribute("author"), file.Length.ToString(), (string)item.Attribute("comment")) +
+                        string.Concat(item.Elements("version").Reverse().Select(v => Version((string)v.Attribute("label"),
+                            url + "/_vti_history/" + 512 * int.Parse(((string)v.Attribute("label")).Split('.')[0]) + "/" + rest,
+                            (string)v.Attribute("created"), (string)v.Attribute("by"), (string)v.Attribute("size"), (string)v.Attribute("comment")))) +
+                        "</results></GetVersionsResult>");
+            }
+            return null;
+        }
+
+        private static string Version(string label, string url, string created, string by, string size, string comment) =>
+            "<result version=\"" + Esc(label) + "\" url=\"" + Esc(url) + "\" created=\"" + Esc(created) + "\" createdBy=\"" + Esc(by) + "\" size=\"" + Esc(size) +
+            "\" comments=\"" + Esc(comment) + "\" />";
+
+        // The user profile service: a profile by account name (empty for the signed-in user) and the colleagues the Store
+        // lists for a user, which AddColleague and RemoveColleague change.
+        private Reply Profiles(Request r, string site, string method, XElement call)
+        {
+            string account = P(call, "accountName");
+            XElement user = string.IsNullOrEmpty(account) ? Store.Me : Store.User(account);
+            if (user == null) return Fault("A user with the account name " + account + " could not be found.", "0x80070057");
+            account = Store.Account(user);
+            Func<XElement, bool> mine = c => string.Equals((string)c.Attribute("of"), account, StringComparison.OrdinalIgnoreCase);
+            switch (method)
+            {
+                case "GetUserProfileByName":
+                    return Soap(method, "<GetUserProfileByNameResult>" + Property("AccountName", account) + Property("SPAccountName", account) +
+                                        Property("PreferredName", (string)user.Attribute("name")) + Property("WorkEmail", (string)user.Attribute("email")) +
+                                        "</GetUserProfileByNameResult>", ProfileNs);
+                case "GetUserColleagues":
+                    return Soap(method, "<GetUserColleaguesResult>" + string.Concat(Store.State.Elements("colleague").Where(mine).Select(c => "<ContactData>" + Contact(c) + "</ContactData>")) + "</GetUserColleaguesResult>", ProfileNs);
+                case "AddColleague":
+                case "RemoveColleague":
+                    XElement colleague = Store.User(P(call, "colleagueAccountName"));
+                    if (colleague == null) return Fault("A user with the account name " + P(call, "colleagueAccountName") + " could not be found.", "0x80070057");
+                    Store.State.Elements("colleague").Where(mine).Where(c => (string)c.Attribute("account") == Store.Account(colleague)).Remove();
+                    var added = new XElement("colleague", new XAttribute("of", account), new XAttribute("account", Store.Account(colleague)),
+                        new XAttribute("group", P(call, "group") ?? "General"), new XAttribute("workgroup", P(call, "isInWorkGroup") ?? "false"));
+                    if (method == "AddColleague") Store.State.Add(added);
+                    Store.Changed();
+                    return Soap(method, method == "AddColleague" ? "<AddColleagueResult>" + Contact(added) + "</AddColleagueResult>" : "", ProfileNs);
+            }
+            return NotFound;
+        }
+
+        private static string Property(string name, string value) =>
+            "<PropertyData><IsValueChanged>false</IsValueChanged><Name>" + name + "</Name><Values><ValueData><Value xsi:type=\"xsd:string\">" + Esc(value) +
+            "</Value></ValueData></Values></PropertyData>";
+
+        private string Contact(XElement colleague)
+        {
+            XElement user = Store.User((string)colleague.Attribute("account"));
+            return "<AccountName>" + Esc(Store.Account(user)) + "</AccountName><Privacy>Public</Privacy><Name>" + Esc((string)user.Attribute("name")) +
+                   "</Name><IsInWorkGroup>" + ((string)colleague.Attribute("workgroup") ?? "false").ToLowerInvariant() + "</IsInWorkGroup><Group>" + Esc((string)colleague.Attribute("group")) +
+                   "</Group><Email>" + Esc((string)user.Attribute("email")) + "</Email><UserProfileID>" + Store.Id("profile:" + Store.Account(user)).Trim('{', '}') +
+                   "</UserProfileID>";
+        }
+    }
+}
