@@ -40,10 +40,9 @@ namespace Harmony.Tests.Engine
         public void TheDocumentFormLaysOutItsPanelsAsTheModelAsks()
         {
             EmbeddedEngine.Start();
-            FakeSharePointSite.Instance.Answer(BrowsedSite.Reply);
             NavigationContent content = new SidebarModel(null).getNavigationContent();
             content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-            content.gotoItem(content.getViewItems().getItems()[0], new NullProgressMonitor());
+            content.gotoItem(BrowsedSite.Documents(content), new NullProgressMonitor());
             ViewItem doc = content.getViewItems().getItems().First(i => i.getName() == "a.docx");
             int headerColumns = 0, headerCells = 0, footerColumns = 0, headerAlign = 0;
             SidebarPart.OnUiThread(() =>
