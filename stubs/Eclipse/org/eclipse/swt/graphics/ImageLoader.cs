@@ -32,10 +32,13 @@ namespace org.eclipse.swt.graphics
             int n;
             try { while ((n = stream.read(chunk)) > 0) buf.write(chunk, 0, n); }
             catch (System.Exception e) { SWT.error(SWT.ERROR_IO, e); }
+            // Decoded from a file: Mono's System.Drawing reads a stream through delegates that abort the runtime when
+            // images are read in more than one application domain.
+            string file = System.IO.Path.GetTempFileName();
             try
             {
-                using (var ms = new System.IO.MemoryStream(buf.toByteArray()))
-                using (var bmp = new Bitmap(ms))
+                System.IO.File.WriteAllBytes(file, buf.toByteArray());
+                using (var bmp = new Bitmap(file))
                 {
                     var argb = new int[bmp.Width * bmp.Height];
                     for (int y = 0; y < bmp.Height; y++)
@@ -44,6 +47,7 @@ namespace org.eclipse.swt.graphics
                 }
             }
             catch (System.ArgumentException e) { SWT.error(SWT.ERROR_INVALID_IMAGE, e); return null; }
+            finally { System.IO.File.Delete(file); }
         }
 
         private static int typeOf(ImageFormat f) =>
