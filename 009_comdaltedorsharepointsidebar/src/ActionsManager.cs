@@ -85,6 +85,8 @@ namespace com.daltedor.sharepoint.sidebar
     private org.eclipse.jface.action.IAction _actionOpenOfflineLocation;
 
     private org.eclipse.jface.action.IAction _actionNavigate2Location;
+
+    private org.eclipse.jface.action.IAction _actionCreateView;
     
     public ActionsManager(com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar) : 
             base()
@@ -156,6 +158,8 @@ namespace com.daltedor.sharepoint.sidebar
             bar.setGlobalActionHandler(ActionsManager.OPEN_OFFLINE_LOCATION_ID, this._actionOpenOfflineLocation);
         bar.setGlobalActionHandler(ActionsManager.ADD_SITE_COLLECTIONS_ACTION_ID, this._actionAddSiteCollections);
         bar.setGlobalActionHandler(ActionFactory.PROPERTIES.getId(), this._properties);
+        bar.setGlobalActionHandler(ActionsManager.NAVIGATION2LOCATION_ID, this._actionNavigate2Location);
+        bar.setGlobalActionHandler(ActionsManager.CREATE_VIEW_ACTION_ID, this._actionCreateView);
         
         // Without this call, the handlers set above do not take effect on the view's action bars.
         bar.updateActionBars();
@@ -219,6 +223,24 @@ namespace com.daltedor.sharepoint.sidebar
             this._actionNavigate2Location.setEnabled(com.daltedor.sharepoint.sidebar.@internal.actions.Navigate2LocationAction.isEnabled(this._sidebar, this.getSelectedBaseItems()));
             this._actionNavigate2Location.setAccelerator((int) org.eclipse.swt.SWT.F4);
         this._actionRename = new ActionsManager.RenameAction(this);
+        this._actionCreateView = new ActionsManager.CreateViewAction(this);
+    }
+
+    /// <summary>
+    /// The embedded window has no key bindings: a key pressed in the table runs the enabled
+    /// action whose accelerator it is.
+    /// </summary>
+    public virtual bool runAccelerator(int accelerator)
+    {
+        foreach (org.eclipse.jface.action.IAction action in new org.eclipse.jface.action.IAction[] { this._actionCopy, this._actionCut, this._actionPaste, this._properties, this._actionRefresh, this._actionGoForward, this._actionDelete, this._actionNavigate2Location })
+        {
+            if (action.getAccelerator() == accelerator && action.isEnabled())
+            {
+                action.run();
+                return true;
+            }
+        }
+        return false;
     }
 
     public virtual void ctxMenuAboutToShow(org.eclipse.jface.action.IMenuManager ctxMenu)
@@ -862,6 +884,42 @@ namespace com.daltedor.sharepoint.sidebar
         public override bool canDoOperation()
         {
             return com.daltedor.sharepoint.sidebar.@internal.actions.Navigate2LocationAction.isEnabled(_manager._sidebar, _manager.getSelectedBaseItems());
+        }
+    }
+
+    
+    /// <summary>
+    /// Saves the current view of the library as a list view: the views menu's create action for
+    /// where the sidebar is, enabled while that one is.
+    /// </summary>
+    internal class CreateViewAction : ActionsManager.StateGlobalAction
+    {
+        private readonly ActionsManager _manager;
+
+        internal CreateViewAction(ActionsManager am) :
+                base(am)
+        {
+            this._manager = am;
+        }
+
+        private org.eclipse.jface.action.IAction createViewAction()
+        {
+            return new com.daltedor.sharepoint.sidebar.@internal.actions.ViewsActionsFactory(_manager._sidebar).getCreateViewAction();
+        }
+
+        public override void run()
+        {
+            org.eclipse.jface.action.IAction action = this.createViewAction();
+            if (action != null && action.isEnabled())
+            {
+                action.run();
+            }
+        }
+
+        public override bool canDoOperation()
+        {
+            org.eclipse.jface.action.IAction action = this.createViewAction();
+            return action != null && action.isEnabled();
         }
     }
 

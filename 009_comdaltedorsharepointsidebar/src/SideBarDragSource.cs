@@ -39,6 +39,11 @@ namespace com.daltedor.sharepoint.sidebar
 			return items is BaseViewItem[] && _viewPart.canCopy((BaseViewItem[])items);
 		}
 
+		public virtual bool isDragging()
+		{
+			return _draggedItems != null;
+		}
+
 		public override void dragStart(DragSourceEvent @event)
 		{
 			_cachedContents.clear();

@@ -1061,6 +1061,74 @@ namespace com.daltedor.sharepoint.sidebar
 		}
 
 		/// <summary>
+		/// What the documents table asks of the sidebar: opening an item (double-click), sorting
+		/// by a clicked column, the keys of the embedded window and the rows' context menu, in
+		/// its groups, from the contributed menu handlers and the item commands.
+		/// </summary>
+		internal class ExplorerListener : SharepointExplorerListener.Adapter
+		{
+			private static readonly string[] ContextMenuGroups = { "top", "new", "open", "edit", "checkIn", "versionhistory", "share", "social", "copy", "connect", "favorites", "view", "delete", "properties" };
+
+			private readonly SideBarViewPart _sidebar;
+
+			internal ExplorerListener(SideBarViewPart sidebar)
+			{
+				_sidebar = sidebar;
+			}
+
+			public override void itemOpenRequested(BaseViewItem item)
+			{
+				_sidebar.getUserOperations().open(item);
+			}
+
+			public override void columnSelected(TableVisibleColumn col)
+			{
+				_sidebar.performSort(col);
+			}
+
+			public override void keyPressed(BaseViewItem[] items, org.eclipse.swt.events.KeyEvent e)
+			{
+				int key = e.keyCode >= 'a' && e.keyCode <= 'z' ? e.keyCode - 'a' + 'A' : e.keyCode;
+				if (SharepointTableExplorer.getFullKeyPressHandling() && _sidebar.getActionManager().runAccelerator(e.stateMask | key))
+				{
+					e.doit = false;
+				}
+			}
+
+			public override void menuAboutToShow(IMenuManager manager, ViewItem[] items)
+			{
+				foreach (string group in ContextMenuGroups)
+				{
+					manager.add(new Separator(group));
+				}
+				_sidebar.getActionManager().ctxMenuAboutToShow(manager);
+				for (java.util.Iterator it = _sidebar.getCommands(items, (IStructuredSelection)_sidebar.getSharepointExplorer().getSelection()).iterator(); it.hasNext();)
+				{
+					ICommand command = (ICommand)it.next();
+					manager.appendToGroup(command.getGroup(), new CommandAction(command));
+				}
+			}
+		}
+
+		/// <summary>An item command in the context menu.</summary>
+		internal class CommandAction : Action
+		{
+			private readonly ICommand _command;
+
+			internal CommandAction(ICommand command) : base(command.getDisplayName(), command.getImageDescriptor())
+			{
+				_command = command;
+				setId(command.getId());
+				setAccelerator(command.getAccelerator());
+			}
+
+			public override void run()
+			{
+				_command.execute();
+			}
+		}
+
+		/// <summary>
 		/// Passes the documents table's selection to the people selection provider, which shows
 		/// the people of the selected items.
 		/// </summary>

@@ -153,6 +153,7 @@ namespace com.daltedor.sharepoint.sidebar{
 
 		private void createTableAndViewer(com.daltedor.common.controls.StackLayoutContainer parent){
 			_sharepointTableExplorer = new SidebarSharepointExplorer(parent, _model, this);
+			_sharepointTableExplorer.addListener(new ExplorerListener(this));
 			getSite().setSelectionProvider(getSelectionProvider());
 			getSelectionProvider().addSelectionChangedListener(com.daltedor.sharepoint.sidebar.@internal.actions.DocumentPreview.getSidebarListener(this));
 			getSelectionProvider().addSelectionChangedListener(_breadcrumbsBar);

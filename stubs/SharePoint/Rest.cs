@@ -158,17 +158,41 @@ namespace SharePoint
                    values.Values.Any(v => v != null && v.IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0 && !v.Contains(";#sites/"));
         }
 
-        // The client object model: DeleteObject on a view that its identity names (the default view stays).
+        // The client object model: DeleteObject on a view that its identity names (the default view stays), and Add on the
+        // Views of a list that its identity names (a view of the library with the title given, personal or shared).
         private Reply ProcessQuery(Request r, string site)
         {
             XElement request = XElement.Parse(r.Body);
             XNamespace ns = request.Name.Namespace;
+            XElement[] paths = request.Element(ns + "ObjectPaths")?.Elements().ToArray() ?? new XElement[0];
+            Func<string, XElement> pathOf = id => paths.FirstOrDefault(p => (string)p.Attribute("Id") == id);
+            var added = new Dictionary<XElement, string>();
+            var results = new List<string>();
             string error = null;
             foreach (XElement action in request.Element(ns + "Actions")?.Elements() ?? new XElement[0])
             {
-                string identity = (string)request.Element(ns + "ObjectPaths")?.Elements().FirstOrDefault(p => (string)p.Attribute("Id") == (string)action.Attribute("ObjectPathId"))?.Attribute("Name") ?? "";
+                XElement target = pathOf((string)action.Attribute("ObjectPathId"));
+                string identity = (string)target?.Attribute("Name") ?? "";
                 Match view = Regex.Match(identity, ":list:([^:]+):view:([^:]+)$");
-                if ((string)action.Attribute("Name") != "DeleteObject" || !view.Success)
+                XElement views = target?.Name.LocalName == "Method" && identity == "Add" ? pathOf((string)target.Attribute("ParentId")) : target;
+                string listIdentity = views?.Name.LocalName == "Property" && (string)views.Attribute("Name") == "Views" ? (string)pathOf((string)views.Attribute("ParentId"))?.Attribute("Name") ?? "" : "";
+                Match list = Regex.Match(listIdentity, ":list:([^:]+)$");
+                if (list.Success)
+                {
+                    if (views != target && !added.ContainsKey(target))
+                    {
+                        string library = Store.Libraries(site).FirstOrDefault(l => Store.Id("list:" + l).Trim('{', '}').Equals(list.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
+                        Func<string, string> property = name => target.Descendants(ns + "Property").FirstOrDefault(p => (string)p.Attribute("Name") == name)?.Value;
+                        string id = Guid.NewGuid().ToString();
+                        Store.State.Add(new XElement("view", new XAttribute("library", library), new XAttribute("id", "{" + id + "}"), new XAttribute("name", property("Title")),
+                            new XAttribute("personal", property("PersonalView") == "true")));
+                        Store.Changed();
+                        added[target] = listIdentity + ":view:" + id;
+                    }
+                    if (action.Name.LocalName == "ObjectIdentityQuery" && added.TryGetValue(target, out string created))
+                        results.Add((string)action.Attribute("Id") + ",{\"_ObjectType_\":\"SP.View\",\"_ObjectIdentity_\":" + Js(created) + "}");
+                }
+                else if ((string)action.Attribute("Name") != "DeleteObject" || !view.Success)
                     error = "This server does not support the " + (string)action.Attribute("Name") + " call.";
                 else
                 {
@@ -184,7 +208,7 @@ namespace SharePoint
                 }
             }
             return new Reply("[{\"SchemaVersion\":\"15.0.0.0\",\"LibraryVersion\":\"16.0.0.0\",\"ErrorInfo\":" +
-                             (error == null ? "null" : "{\"ErrorMessage\":" + Js(error) + ",\"ErrorCode\":-2147024891}") + "}]");
+                             (error == null ? "null" : "{\"ErrorMessage\":" + Js(error) + ",\"ErrorCode\":-2147024891}") + "}" + string.Concat(results.Select(x => "," + x)) + "]");
         }
     }
 }

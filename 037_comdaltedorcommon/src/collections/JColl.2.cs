@@ -28,6 +28,21 @@ namespace com.daltedor.common.collections
             return result;
         }
 
+        /// <summary>
+        /// Adds to output, transformed, each item the predicate accepts (every item when it is null);
+        /// a null input leaves output unchanged.
+        /// </summary>
+        public static Collection collect(Iterable input, Transformer transofrm, Collection output, Predicate predicate)
+        {
+            if (input == null) return output;
+            for (Iterator it = input.iterator(); it.hasNext();)
+            {
+                object item = it.next();
+                if (predicate == null || predicate.evaluate(item)) output.add(transofrm.transform(item));
+            }
+            return output;
+        }
+
         /// <summary>Whether the predicate holds for every item; true for null or empty input.</summary>
         public static bool areAll(Iterable items, Predicate predicate)
         {

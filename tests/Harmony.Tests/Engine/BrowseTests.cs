@@ -1,4 +1,5 @@
 using System.Linq;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.view;
 using NullProgressMonitor = org.eclipse.core.runtime.NullProgressMonitor;
@@ -6,9 +7,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J4 browsing: the sidebar's model (SidebarModel and its NavigationContent, what the navigate operations and the
-    // DocumentsTab drive) opening the sample site and a library of the SharePoint stand-in, in the running embedded
-    // engine. The view part itself is not opened: an embedded sidebar window needs Outlook's window and a Win32 CBT hook.
+    // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click and sorts by a
+    // column from the header's menu; the sidebar's model (SidebarModel and its NavigationContent, what the navigate
+    // operations drive) refreshes another window at the same place and tells a failed navigation apart.
     public class BrowseTests
     {
         public BrowseTests()
@@ -17,20 +18,22 @@ namespace Harmony.Tests.Engine
         }
 
         [Fact]
-        public void TheSiteShowsItsLibrariesAndALibraryItsFoldersAndDocuments()
+        public void DoubleClickingTheSitesLibraryListsItsFoldersAndDocuments() => StandaloneSidebar.Run(() =>
         {
-            var model = new SidebarModel(null);
-            NavigationContent content = model.getNavigationContent();
+            StandaloneSidebar.InLibrary();
+            Assert.Equal(new[] { "..", "Plans", "a.docx", "budget.xlsx" }, StandaloneSidebar.Rows().OrderBy(n => n, System.StringComparer.Ordinal));
+            StandaloneSidebar.OnUi(() => Assert.IsType<FolderItem>(StandaloneSidebar.Row("Plans").getData()));
+            Assert.Equal("Documents", StandaloneSidebar.View.getCurrentLocation().getName());
+        });
 
-            content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-            Assert.Equal(new[] { "Documents", "Shared Documents" }, BrowsedSite.Names(content).OrderBy(n => n));
-
-            content.gotoItem(BrowsedSite.Documents(content), new NullProgressMonitor());
-            Assert.Equal(new[] { "Plans", "a.docx", "budget.xlsx" }, BrowsedSite.Names(content));
-            Assert.IsType<FolderItem>(content.getViewItems().getItems()[0]);
-            Assert.Equal("Documents", content.getCurrentLocation().getName());
-            Assert.NotNull(content.getBackLink());
-        }
+        // Sort Descending from the Name column's header menu: the documents come in the reverse order, below the folder.
+        [Fact]
+        public void SortDescendingFromTheNameColumnsMenuSortsTheRows() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            StandaloneSidebar.OnUi(() => StandaloneSidebar.ChooseFromMenu(5, 2, SideBarMessages.SortDescending));
+            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "Plans", "budget.xlsx", "a.docx" }));
+        });
 
         private sealed class Refreshes : SidebarModelChangedListener.Adapter
         {

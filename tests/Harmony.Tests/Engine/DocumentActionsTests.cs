@@ -1,14 +1,13 @@
-using com.daltedor.common;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.sidebar.operations;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.view;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J15 document actions: the sidebar's check-out operation, run on a document the sidebar made from its address,
-    // asks the site's Lists service to check the file out. The embedded engine has no Outlook window, so no sidebar
-    // view: the operations run without one, as their null checks allow, and their UI steps have nothing to show.
+    // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
+    // file out on the server; the server's refusal (the file is checked out to another user) is an error of the item.
     public class DocumentActionsTests
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -18,20 +17,22 @@ namespace Harmony.Tests.Engine
             EmbeddedEngine.Start();
         }
 
-        // The file is held for the user on the server until the check-out is undone.
+        // Check Out chosen in the context menu of a.docx in the sidebar window: the file is held for the user on the
+        // server until the check-out is undone.
         [Fact]
-        public void CheckOut_ChecksTheFileOutOnTheServer()
+        public void CheckOutFromTheContextMenuOfADocumentChecksItOut() => StandaloneSidebar.Run(() =>
         {
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-
-            var op = new CheckOutOperation(null, doc.getParentItem(), new ViewItem[] { doc }, false);
-            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
-
-            Assert.True(op.isSuccess());
-            Assert.Equal("corp\\ann", (string)_sp.Kept("/Docs/a.docx").Attribute("checkout"));
+            StandaloneSidebar.InLibrary();
+            DocumentItem doc = null;
+            StandaloneSidebar.OnUi(() =>
+            {
+                TreeItem row = StandaloneSidebar.Select("a.docx");
+                doc = (DocumentItem)row.getData();
+                StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuCheckOut);
+            });
+            StandaloneSidebar.Until(() => (string)FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") == "corp\\ann");
             doc.getDocument().undoCheckOut();
-            Assert.Null(_sp.Kept("/Docs/a.docx").Attribute("checkout"));
-        }
+        });
 
         // The server refusing the check-out (budget.xlsx is checked out to Bob) is an error of the item, with the reason.
         [Fact]

@@ -1,48 +1,30 @@
 using System.Linq;
-using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.search;
-using com.daltedor.sharepoint.sidebar.model;
-using com.daltedor.sharepoint.sidebar.search;
-using com.daltedor.sharepoint.view;
 using Xunit;
-using NullProgressMonitor = org.eclipse.core.runtime.NullProgressMonitor;
 
 namespace Harmony.Tests.Engine
 {
-    // J5 search: a library search as the search operation builds it (SearchNavigateOperation.getQuery over the
-    // site's query manager, the results item over the library) shown by the sidebar's model; the stand-in matches the
-    // words against its items' names and fields, and its hits come back as the library's items.
+    // J5 search: Enter in the sidebar window's search box at a library searches the library through the chosen scope
+    // (the contributed ScopeCaller); the stand-in matches the words against its items' names and fields, and its hits
+    // come back as the library's items.
     public class SearchTests
     {
-        public SearchTests()
-        {
-            EmbeddedEngine.Start();
-        }
-
-        // Searches the library Documents for the text and returns the search request the server got.
-        private static FakeSharePointSite.Request search(NavigationContent content, string text)
-        {
-            FakeSharePointSite.Instance.Answer(r => null);
-            var config = FakeSharePointSite.Instance.Config();
-            content.gotoSite(config, true, new NullProgressMonitor());
-            var library = (com.daltedor.contentlibrary.ContentLibrary)BrowsedSite.Documents(content).getContentNode();
-
-            ContentQuery query = SearchNavigateOperation.getQuery(library.getSite(), config, text, SearchNavigateOperation.createFromSearchScope(null), false);
-            content.gotoSearch(new QueryLibraryItem(new QueryLibrary(library, query), config), new NullProgressMonitor());
-
-            return FakeSharePointSite.Instance.Taken().Single(r => r.Path.EndsWith("/_api/search/postquery") && r.Body.Contains(text));
-        }
-
+        // The user types in the search box of the sidebar window, at the library, and presses Enter.
         [Fact]
-        public void ALibrarySearchShowsTheServersHitsAsItsItems()
+        public void EnterInTheSearchBoxShowsTheLibrarysHits() => StandaloneSidebar.Run(() =>
         {
-            NavigationContent content = new SidebarModel(null).getNavigationContent();
-
-            FakeSharePointSite.Request request = search(content, "budget");
-
-            string library = FakeSharePointSite.Instance.Item("/Docs").getLibrary().getId();
+            StandaloneSidebar.InLibrary();
+            string library = StandaloneSidebar.View.getCurrentLocation().getLibrary().getId();
+            FakeSharePointSite.Instance.Answer(r => null);
+            StandaloneSidebar.OnUi(() =>
+            {
+                StandaloneSidebar.View.openSearch();
+                var box = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(StandaloneSidebar.View.getNavigationControl());
+                box.setText("budget");
+                box.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.CR, character = '\r' });
+            });
+            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "budget.xlsx" }));
+            FakeSharePointSite.Request request = FakeSharePointSite.Instance.Taken().Single(r => r.Path.EndsWith("/_api/search/postquery") && r.Body.Contains("budget"));
             Assert.Contains("'Querytext':'budget AND \"ListId\":" + library + "'", request.Body);
-            Assert.Equal(new[] { "budget.xlsx" }, BrowsedSite.Names(content));
-        }
+        });
     }
 }

@@ -12,9 +12,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J6 upload: the sidebar's files uploader (what the upload operations run, with the upload handlers of the
-    // plug-ins in the running engine) puts a local file into a browsed folder of the SharePoint stand-in. The view part
-    // is made the way the workbench makes it, without opening its window (an embedded window needs Outlook's).
+    // J6 upload: a file dropped on a folder of the sidebar window (StandaloneSidebar) is put into the folder on the
+    // SharePoint stand-in; the sidebar's files uploader (what the upload operations run, with the upload handlers of the
+    // plug-ins in the running engine) fails the upload the server refuses.
     public class UploadTests : IDisposable
     {
         private readonly string _file = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"), "report.txt");
@@ -38,20 +38,27 @@ namespace Harmony.Tests.Engine
             return uploader;
         }
 
-        // The file is written into the folder, then the sidebar checks it out to set its title and checks it in again.
+        // A file dragged from outside and dropped on the folder Plans of the sidebar window: it is written into the folder,
+        // then the sidebar checks it out to set its title and checks it in again.
         [Fact]
-        public void AFileIsPutIntoTheFolderAndComesBackAsItsDocument()
+        public void AFileDroppedOnAFolderIsPutIntoIt() => StandaloneSidebar.Run(() =>
         {
-            ViewItem plans = BrowsedSite.Plans();
-
-            FilesUploader uploader = upload(plans);
-
-            Assert.Equal("quarterly figures", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/report.txt")));
-            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/report.txt", uploader.getUploadedItems().Single().getUrl());
-            var kept = FakeSharePointSite.Instance.Kept("/Docs/Plans/report.txt");
-            Assert.Equal("report", kept.Elements("field").Single(f => (string)f.Attribute("name") == "Title").Value);
-            Assert.Null(kept.Attribute("checkout"));
-        }
+            string file = Path.Combine(Path.GetTempPath(), "drop-" + Guid.NewGuid().ToString("N"), "report.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "quarterly figures");
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DropFiles(StandaloneSidebar.Row("Plans"), file));
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("item").Any(i => (string)i.Attribute("path") == "a/Docs/Plans/report.txt" &&
+                    i.Attribute("checkout") == null && i.Elements("field").Any(f => (string)f.Attribute("name") == "Title" && f.Value == "report")));
+                Assert.Equal("quarterly figures", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/report.txt")));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        });
 
         // A folder another user removed after the sidebar showed it: the server refuses the file and the upload fails.
         [Fact]

@@ -8,8 +8,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J20 views: the library's views come from the site, and the delete-view operation removes a personal view on the
-    // server (through the client object model) and checks, by reading the views again, that it is gone.
+    // J20 views: the library's views come from the site; the window's Save as List View adds one, and the delete-view
+    // operation removes a personal view on the server (through the client object model) and checks, by reading the
+    // views again, that it is gone.
     public class ViewsTests
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -52,6 +53,31 @@ namespace Harmony.Tests.Engine
             Assert.Contains(":list:" + _sp.Item("/Docs").getLibrary().getId().Trim('{', '}') + ":view:66666666-6666-6666-6666-666666666666\"", delete.Body);
             Assert.Equal(new[] { "All Documents" }, factory.getViews().Select(v => v.getDisplayName()));
         }
+
+        // View > Save as List View in the sidebar window (StandaloneSidebar), at the library: the view the user names in
+        // the dialog is added to the library on the server as a personal view.
+        [Fact]
+        public void SaveAsListViewFromTheWindowsViewMenuAddsTheView() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            StandaloneSidebar.OnUi(() =>
+            {
+                // What the user does in the dialog while it is open: names the view and presses OK.
+                org.eclipse.swt.widgets.Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                {
+                    org.eclipse.swt.widgets.Shell dialog = org.eclipse.swt.widgets.Display.getCurrent().getActiveShell();
+                    var name = StandaloneSidebar.Find<org.eclipse.swt.widgets.Text>(dialog);
+                    name.setText("Plans view");
+                    name.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event());
+                    dialog.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
+                }));
+                org.eclipse.swt.widgets.MenuItem view = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+                    .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
+                StandaloneSidebar.Choose(view.getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView);
+            });
+            StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("library") == "a/Docs" &&
+                (string)v.Attribute("name") == "Plans view" && (string)v.Attribute("personal") == "true"));
+        });
 
         // The server refusing the delete (a list's default view stays) is an error with the server's message, and the
         // views stay as they were.

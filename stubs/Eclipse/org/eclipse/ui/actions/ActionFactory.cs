@@ -89,8 +89,18 @@ namespace org.eclipse.ui.actions
 
             private sealed class HelpAction : WorkbenchAction
             {
-                internal HelpAction(IWorkbenchWindow window) : base("helpContents", "&Help Contents", window) { }
-                public override void run() => window?.getWorkbench().getHelpSystem().displayHelp();
+                internal HelpAction(IWorkbenchWindow window) : base("helpContents", "&Help Contents", window)
+                {
+                    setActionDefinitionId("org.eclipse.ui.help.helpContents");
+                }
+
+                /// <summary>Runs the handler contributed for the help-contents command, else shows the help.</summary>
+                public override void run()
+                {
+                    var handler = (window?.getWorkbench() as org.eclipse.ui.@internal.Workbench)?.getHandler(getActionDefinitionId());
+                    if (handler == null) window?.getWorkbench().getHelpSystem().displayHelp();
+                    else if (handler.isEnabled()) handler.execute(new org.eclipse.core.commands.ExecutionEvent(null, null, null));
+                }
             }
         }
 

@@ -1,4 +1,5 @@
 // Stand-in for org.eclipse.ui.internal.ViewSite (the Eclipse workbench): the site of a view: its page, window, shell, selection provider and action bars
+using org.eclipse.core.runtime;
 using org.eclipse.jface.action;
 using org.eclipse.jface.viewers;
 using org.eclipse.swt.widgets;
@@ -30,6 +31,32 @@ namespace org.eclipse.ui.@internal
             internal Forwarder(ViewSite owner) { this.owner = owner; }
             public void selectionChanged(SelectionChangedEvent e) =>
                 ((WorkbenchWindow)owner.page.getWorkbenchWindow()).selectionChanged(owner.part, e.getSelection());
+        }
+
+        /// <summary>Puts the actions contributed to org.eclipse.ui.viewActions for this view in its menu, each made from its delegate.</summary>
+        internal void contributeViewActions()
+        {
+            IExtensionRegistry registry = Platform.getExtensionRegistry();
+            if (registry == null) return;
+            foreach (IConfigurationElement contribution in registry.getConfigurationElementsFor("org.eclipse.ui.viewActions"))
+                if (contribution.getName() == "viewContribution" && contribution.getAttribute("targetID") == getId())
+                    foreach (IConfigurationElement action in contribution.getChildren("action"))
+                        actionBars.getMenuManager().add(new DelegateAction(action, part));
+        }
+
+        /// <summary>A contributed view action: its label and id, run by the delegate its class names.</summary>
+        private sealed class DelegateAction : Action
+        {
+            private readonly IActionDelegate actionDelegate;
+
+            internal DelegateAction(IConfigurationElement element, IViewPart view) : base(element.getAttribute("label"))
+            {
+                setId(element.getAttribute("id"));
+                actionDelegate = (IActionDelegate)element.createExecutableExtension("class");
+                (actionDelegate as IViewActionDelegate)?.init(view);
+            }
+
+            public override void run() => actionDelegate.run(this);
         }
 
         public IActionBars getActionBars() => actionBars;

@@ -18,6 +18,7 @@ namespace org.eclipse.ui.@internal
         private readonly ListenerList windowListeners = new ListenerList();
         private readonly ListenerList workbenchListeners = new ListenerList();
         private readonly Dictionary<java.lang.Class, object> services = new Dictionary<java.lang.Class, object>();
+        private readonly Dictionary<string, org.eclipse.core.commands.IHandler> handlers = new Dictionary<string, org.eclipse.core.commands.IHandler>();
         private PreferenceManager preferenceManager;
         private IPreferenceStore preferenceStore;
         private bool running, closing;
@@ -184,6 +185,21 @@ namespace org.eclipse.ui.@internal
         {
             string id = categoryPath.Substring(categoryPath.LastIndexOf('/') + 1);
             return nodes.Find(n => n.Value.getId() == id).Value;
+        }
+
+        /// <summary>The handler contributed to org.eclipse.ui.handlers for the command, made the first time it is asked for.</summary>
+        internal org.eclipse.core.commands.IHandler getHandler(string commandId)
+        {
+            if (!handlers.TryGetValue(commandId, out org.eclipse.core.commands.IHandler handler))
+            {
+                IExtensionRegistry registry = Platform.getExtensionRegistry();
+                if (registry != null)
+                    foreach (IConfigurationElement element in registry.getConfigurationElementsFor("org.eclipse.ui.handlers"))
+                        if (element.getName() == "handler" && element.getAttribute("commandId") == commandId)
+                            handler = (org.eclipse.core.commands.IHandler)element.createExecutableExtension("class");
+                handlers[commandId] = handler;
+            }
+            return handler;
         }
 
         public object getService(java.lang.Class api) => services.TryGetValue(api, out object s) ? s : null;

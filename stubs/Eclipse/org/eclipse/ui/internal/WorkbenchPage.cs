@@ -78,6 +78,7 @@ namespace org.eclipse.ui.@internal
                 var area = new Composite(composite, SWT.NONE);
                 area.setLayout(new FillLayout());
                 part.createPartControl(area);
+                site.contributeViewActions();
                 composite.layout(true, true);
                 parts.Add(part);
                 areas[part] = area;

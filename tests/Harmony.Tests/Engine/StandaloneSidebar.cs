@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.view;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
+using Xunit;
+
+namespace Harmony.Tests.Engine
+{
+    // The sidebar window as its user has it: the engine started as eclipse-clr.exe starts it (standalone, so the
+    // workbench opens the window with the sidebar view), in an application domain of its own (one framework a domain;
+    // the embedded engine holds this one), the view browsed to the fake site. The tests run their bodies in that
+    // domain (Run) and work the view's widgets on its UI thread, as SWT hands on the user's clicks.
+    internal static class StandaloneSidebar
+    {
+        private static AppDomain _domain;
+
+        internal static void Run(CrossAppDomainDelegate body)
+        {
+            lock (typeof(StandaloneSidebar))
+            {
+                if (_domain == null)
+                {
+                    _domain = Harmony.Tests.Eclipse.Isolated.Create("sidebar window");
+                    _domain.DoCallBack(Start);
+                }
+            }
+            _domain.DoCallBack(new Guarded(body).Call);
+        }
+
+        // xunit's failures do not cross domains: they come back as their text.
+        [Serializable]
+        private sealed class Guarded
+        {
+            private readonly CrossAppDomainDelegate _body;
+            internal Guarded(CrossAppDomainDelegate body) { _body = body; }
+
+            public void Call()
+            {
+                try { _body(); }
+                catch (Exception e) { throw new Exception(e.ToString()); }
+            }
+        }
+
+        // In the window's domain: the sidebar view.
+        internal static SideBarViewPart View;
+
+        private static void Start()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "sidebar-window-" + Guid.NewGuid().ToString("N"));
+            // The settings the add-in would share with the engine: a scratch key, gone with the domain.
+            string settings = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
+            com.daltedor.configurations.BaseConfigurationElement.InitializeSettingsProvider(
+                new com.daltedor.settings.MergedSettings(new com.daltedor.common.settings.RegistrySettings(ca.beq.util.win32.registry.RootKey.HKEY_CURRENT_USER, settings), null), true);
+            Directory.CreateDirectory(Path.Combine(root, "configuration"));
+            Directory.CreateDirectory(Path.Combine(root, "workspace"));
+            AppDomain.CurrentDomain.DomainUnload += (s, e) =>
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(settings, false);
+                try { Directory.Delete(root, true); } catch (IOException) { }
+            };
+            var engine = new Thread(() => EclipseLoader.Program.Main(new[] { "-install", root,
+                "-configuration", Path.Combine(root, "configuration"), "-data", Path.Combine(root, "workspace") })) { IsBackground = true };
+            engine.SetApartmentState(ApartmentState.STA);
+            engine.Start();
+            Until(() =>
+            {
+                var workbench = org.eclipse.ui.@internal.Workbench.getInstance();
+                workbench?.getDisplay().syncExec(new Runner(() => View = workbench.getActiveWorkbenchWindow()?.getActivePage()?.getActivePart() as SideBarViewPart));
+                return View != null && View.getSharepointExplorer() != null;
+            });
+        }
+
+        // The view showing the site's home (its libraries).
+        internal static void AtSite()
+        {
+            FakeSharePointSite.Instance.Answer(r => null);
+            ((SidebarAPI)View.getISidebarImpl()).navigateTo(FakeSharePointSite.Instance.Config(), false);
+            Until(() => Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
+        }
+
+        // The view showing the site's library Documents (the library keeps what earlier tests added), opened from the
+        // site with a double-click.
+        internal static void InLibrary()
+        {
+            AtSite();
+            OnUi(() => DoubleClick(Select("Documents")));
+            Until(() => !new[] { "..", "Plans", "a.docx", "budget.xlsx" }.Except(Rows()).Any());
+        }
+
+        internal static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) Thread.Sleep(100);
+            Assert.True(done(), "The sidebar window did not get there in time; it shows " + string.Join(", ", Rows()));
+        }
+
+        internal static void OnUi(Action action)
+        {
+            Exception failure = null;
+            View.getSite().getShell().getDisplay().syncExec(new Runner(() => { try { action(); } catch (Exception e) { failure = e; } }));
+            if (failure != null) throw new Exception("Failed on the UI thread", failure);
+        }
+
+        internal static Tree Tree() => View.getSharepointExplorer().getTree();
+
+        // The names of the rows the documents table shows.
+        internal static string[] Rows()
+        {
+            string[] rows = null;
+            OnUi(() => rows = Tree().getItems().Select(i => (i.getData() as BaseViewItem)?.getName()).ToArray());
+            return rows;
+        }
+
+        // On the UI thread: the row of the item.
+        internal static TreeItem Row(string name) => Tree().getItems().First(i => (i.getData() as BaseViewItem)?.getName() == name);
+
+        // On the UI thread: the row of the item, selected as a click selects it.
+        internal static TreeItem Select(string name)
+        {
+            TreeItem row = Row(name);
+            Tree().setSelection(row);
+            Tree().notifyListeners(SWT.Selection, new Event { item = row });
+            return row;
+        }
+
+        // On the UI thread: a double-click on the row, as SWT reports one.
+        internal static void DoubleClick(TreeItem row)
+        {
+            int x = row.getBounds().x + 2, y = row.getBounds().y + 2, time = Environment.TickCount;
+            foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp, SWT.MouseDown, SWT.MouseDoubleClick, SWT.MouseUp })
+                Tree().notifyListeners(type, new Event { button = 1, x = x, y = y, time = time++ });
+        }
+
+        // On the UI thread: a drop of files from outside (SWT's file transfer) on the row.
+        internal static void DropFiles(TreeItem row, params string[] files)
+        {
+            var target = (org.eclipse.swt.dnd.DropTarget)Tree().getData(org.eclipse.swt.dnd.DND.DROP_TARGET_KEY);
+            Type dndEvent = typeof(org.eclipse.swt.dnd.DropTarget).Assembly.GetType("org.eclipse.swt.dnd.DNDEvent");
+            var e = (Event)System.Activator.CreateInstance(dndEvent, true);
+            org.eclipse.swt.dnd.TransferData type = org.eclipse.swt.dnd.FileTransfer.getInstance().getSupportedTypes()[0];
+            dndEvent.GetField("dataType").SetValue(e, type);
+            dndEvent.GetField("dataTypes").SetValue(e, new[] { type });
+            dndEvent.GetField("operations").SetValue(e, org.eclipse.swt.dnd.DND.DROP_COPY | org.eclipse.swt.dnd.DND.DROP_MOVE);
+            org.eclipse.swt.graphics.Point at = Tree().toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
+            e.x = at.x; e.y = at.y; e.item = row; e.detail = org.eclipse.swt.dnd.DND.DROP_COPY; e.data = files;
+            // SWT's own event types (DND.DragEnter, DragOver, DropAccept, Drop).
+            foreach (int t in new[] { 2002, 2004, 2007, 2006 })
+                target.notifyListeners(t, e);
+        }
+
+        // On the UI thread: a right-click at the point of the table (the menu it shows), then a click on the item.
+        internal static void ChooseFromMenu(int x, int y, string text)
+        {
+            org.eclipse.swt.graphics.Point at = Tree().toDisplay(x, y);
+            var detect = new Event { x = at.x, y = at.y };
+            Tree().notifyListeners(SWT.MenuDetect, detect);
+            Choose(Tree().getMenu(), text);
+        }
+
+        // On the UI thread: the menu shown and its item clicked.
+        internal static void Choose(Menu menu, string text)
+        {
+            menu.setVisible(true);
+            if ((menu.getStyle() & SWT.DROP_DOWN) != 0) menu.notifyListeners(SWT.Show, new Event());
+            MenuItem item = menu.getItems().First(i => i.getText().Replace("&", "") == text);
+            Assert.True(item.isEnabled(), text);
+            item.notifyListeners(SWT.Selection, new Event());
+            menu.setVisible(false);
+        }
+
+        // On the UI thread: the first control of the type in the composite.
+        internal static T Find<T>(Composite parent) where T : Control
+        {
+            foreach (Control child in parent.getChildren())
+            {
+                T found = child as T ?? (child is Composite composite ? Find<T>(composite) : null);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        internal sealed class Runner : java.lang.Object, java.lang.Runnable
+        {
+            private readonly Action _action;
+            internal Runner(Action action) { _action = action; }
+            public void run() => _action();
+        }
+    }
+}
