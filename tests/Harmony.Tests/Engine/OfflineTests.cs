@@ -1,5 +1,7 @@
+using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.operations;
 using com.daltedor.sharepoint.view;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -24,6 +26,28 @@ namespace Harmony.Tests.Engine
             Assert.True(library.getLibrary().isTrue("library.SupportsOfflineLibrarySync"));
             Assert.False(OfflineSyncOperation.isSyncInstalled());
             Assert.False(OfflineSyncOperation.isEnabled(library));
+        }
+
+        // A library the OneDrive client syncs under the user's "SharePoint" folder (the client's mount points in
+        // HKCU\Software\SyncEngines\Providers\OneDrive) gives the sidebar its offline site on that folder.
+        [Fact]
+        public void ALibrarySyncedUnderTheSharePointFolder_GivesTheOfflineSite()
+        {
+            const string Providers = @"Software\SyncEngines\Providers\OneDrive";
+            using (RegistryKey library = Registry.CurrentUser.CreateSubKey(Providers + @"\Team"))
+            {
+                library.SetValue("MountPoint", @"C:\Users\ann\SharePoint\Team - Documents");
+                library.SetValue("UrlNamespace", _sp.Site + "/Docs/");
+            }
+            try
+            {
+                ISiteConfiguration offline = SiteConfiguration.createOfflineConfiguration();
+                Assert.Equal("file:///C:/Users/ann/SharePoint", offline.getSiteUrl());
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(Providers, false);
+            }
         }
     }
 }
