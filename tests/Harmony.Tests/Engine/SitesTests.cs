@@ -25,7 +25,17 @@ namespace Harmony.Tests.Engine
 
         private static string[] openSession()
         {
+            settle();
             return EmbeddedEngine.Send("CREATESITESSESSION").Split(Sep[0]);
+        }
+
+        // Adding or removing a site that is the social server changes the social server, and the engine then syncs with
+        // it in the background (SocialSyncManager: its site collections are provisioned into the list). The list is
+        // read once those jobs have run.
+        private static void settle()
+        {
+            org.eclipse.core.runtime.jobs.IJobManager jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
+            while (jobs.find(null).Length > 0) jobs.join(null, null);
         }
 
         // Empties the configured list through a session, the way the add-in's "Remove" and "OK" do.
@@ -36,6 +46,7 @@ namespace Harmony.Tests.Engine
                 EmbeddedEngine.Send("REMOVESITE", session[0], i.ToString());
             EmbeddedEngine.Post("UPDATESITESLIST", session[0]);
             EmbeddedEngine.Send("ENDSITESSESSION", session[0]);
+            settle();
         }
 
         private ISiteConfiguration site(string name, string path) =>
