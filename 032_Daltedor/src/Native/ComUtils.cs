@@ -56,6 +56,8 @@ namespace Daltedor.Native
 		{
 			IntPtr hwnd = IntPtr.Zero;
 			if(obj is IOleWindow) ((IOleWindow)obj).GetWindow(out hwnd);
+			// A host window that is a .NET window (the Outlook stand-in's) gives its handle.
+			else if (obj is System.Windows.Forms.IWin32Window) hwnd = ((System.Windows.Forms.IWin32Window)obj).Handle;
 			return hwnd;
 		}
 

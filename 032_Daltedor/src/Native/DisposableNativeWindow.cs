@@ -64,8 +64,9 @@ namespace Daltedor.Native
 		}
 		protected void DestroyHandle()
 		{
-			// No Agent when the window was never created (CreateHandle threw).
-			if (_agent != null) _agent.DestroyHandle();
+			// No Agent when the window was never created (CreateHandle threw). Mono's Windows Forms destroys only
+			// controls' windows: for another window it throws, and the window stays until the process ends.
+			if (_agent != null) try { _agent.DestroyHandle(); } catch (InvalidCastException) { }
 		}
 		protected override void DisposeNative()
 		{

@@ -1,5 +1,6 @@
 // Stand-in for Microsoft.Office.Core.CustomTaskPane (the Office shared object model; Office is the host program).
-// A pane docked on one side of a host window, holding the add-in's control under a title bar.
+// A pane docked on one side of a host window, holding the add-in's control under a title bar; its window is of
+// Office's dock class, MsoCommandBarDock.
 using System.Windows.Forms;
 
 namespace Microsoft.Office.Core
@@ -21,7 +22,7 @@ namespace Microsoft.Office.Core
         internal CustomTaskPaneClass(Form host, Control content, string title)
         {
             ContentControl = content;
-            _pane = new Panel { Dock = DockStyle.Right, Width = 300, Visible = false };
+            _pane = new DockPanel { Dock = DockStyle.Right, Width = 300, Visible = false };
             content.Dock = DockStyle.Fill;
             _pane.Controls.Add(content);
             _pane.Controls.Add(new Label { Text = title, Dock = DockStyle.Top, Height = 20 });
@@ -41,6 +42,14 @@ namespace Microsoft.Office.Core
                 _pane.Dock = value == MsoCTPDockPosition.msoCTPDockPositionLeft ? DockStyle.Left
                     : value == MsoCTPDockPosition.msoCTPDockPositionTop ? DockStyle.Top
                     : value == MsoCTPDockPosition.msoCTPDockPositionBottom ? DockStyle.Bottom : DockStyle.Right;
+            }
+        }
+
+        private class DockPanel : Panel
+        {
+            protected override CreateParams CreateParams
+            {
+                get { var cp = base.CreateParams; cp.ClassName = "MsoCommandBarDock"; return cp; }
             }
         }
 

@@ -1,0 +1,627 @@
+/*
+ * Stand-in for the Windows libraries that the project's DllImports name and Mono does not provide: user32, the kernel32
+ * entries outside Mono's own map, shell32, the gdi32 entries libgdiplus lacks, uxtheme, comctl32, dwmapi, shcore, psapi
+ * and wininet. Only the entry points that the programs' starts and jobs reach are here.
+ * It answers as a desktop whose only windows are this process's Windows Forms windows. Under Mono those are kept by
+ * Windows Forms itself (System.Windows.Forms.XplatUI and Hwnd), so the window calls go there through Mono's embedding
+ * API: messages reach the windows' own WndProc code, and a handle Windows Forms does not know names no window. The
+ * desktop is Windows Forms' root, handle 0. Message names are registered from 0xC000 up; hooks are accepted and never
+ * fire.
+ * Mono binds it to the declarations through the dllmap entries of Harmony.dll.config and the programs' .config files;
+ * .ci/run builds it with the C compiler.
+ */
+#include <errno.h>
+#include <pthread.h>
+#include <signal.h>
+#include <sys/syscall.h>
+#include <time.h>
+#include <unistd.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+typedef uint16_t wchar;
+typedef intptr_t LRESULT;
+typedef int BOOL;
+typedef struct _MonoObject MonoObject;
+
+/* Mono's embedding API, exported by the mono program that loads this library. */
+extern void *mono_image_loaded(const char *name);
+extern void *mono_class_from_name(void *image, const char *name_space, const char *name);
+extern void *mono_class_get_method_from_name(void *klass, const char *name, int param_count);
+extern MonoObject *mono_runtime_invoke(void *method, void *obj, void **params, MonoObject **exc);
+extern void *mono_object_unbox(MonoObject *obj);
+extern void *mono_object_get_virtual_method(MonoObject *obj, void *method);
+extern wchar *mono_string_chars(MonoObject *string);
+extern int mono_string_length(MonoObject *string);
+extern void *mono_object_get_class(MonoObject *obj);
+extern void *mono_class_get_parent(void *klass);
+extern void *mono_class_get_field_from_name(void *klass, const char *name);
+extern void mono_field_get_value(MonoObject *obj, void *field, void *value);
+extern void *mono_domain_get(void);
+extern void *mono_class_vtable(void *domain, void *klass);
+extern void mono_field_static_get_value(void *vtable, void *field, void *value);
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+
+/* Calls a member of Windows Forms' own classes (on obj, as its class overrides it, or static when obj is NULL);
+   NULL when it returns nothing or throws. */
+static MonoObject *forms(MonoObject *obj, const char *klass, const char *method, int argc, void **args)
+{
+    void *image = mono_image_loaded("System.Windows.Forms"), *c, *m;
+    MonoObject *exc = NULL, *result;
+    if (!image || !(c = mono_class_from_name(image, "System.Windows.Forms", klass))
+        || !(m = mono_class_get_method_from_name(c, method, argc)))
+        return NULL;
+    result = mono_runtime_invoke(obj ? mono_object_get_virtual_method(obj, m) : m, obj, args, &exc);
+    return exc ? NULL : result;
+}
+
+/* Calls an instance member that obj's class or one of its bases declares, as obj's class overrides it. */
+static MonoObject *invoke(MonoObject *obj, const char *method, int argc, void **args)
+{
+    void *c, *m = NULL;
+    MonoObject *exc = NULL, *result;
+    for (c = obj ? mono_object_get_class(obj) : NULL; c && !(m = mono_class_get_method_from_name(c, method, argc)); c = mono_class_get_parent(c));
+    if (!m) return NULL;
+    result = mono_runtime_invoke(mono_object_get_virtual_method(obj, m), obj, args, &exc);
+    return exc ? NULL : result;
+}
+
+static MonoObject *field(MonoObject *obj, const char *name)
+{
+    void *f = obj ? mono_class_get_field_from_name(mono_object_get_class(obj), name) : NULL;
+    MonoObject *value = NULL;
+    if (f) mono_field_get_value(obj, f, &value);
+    return value;
+}
+
+#define UNBOX(type, object) (*(type *)mono_object_unbox(object))
+
+/* Copies a .NET string into a buffer of size characters; the count copied. */
+static int copy_string(MonoObject *string, wchar *buffer, int size)
+{
+    int n = string ? mono_string_length(string) : 0;
+    if (!buffer || size <= 0) return 0;
+    if (n >= size) n = size - 1;
+    memcpy(buffer, n ? mono_string_chars(string) : buffer, n * sizeof(wchar));
+    buffer[n] = 0;
+    return n;
+}
+
+/* ---- user32: windows ---- */
+
+BOOL IsWindow(intptr_t hwnd)
+{
+    void *args[] = { &hwnd };
+    return hwnd && forms(NULL, "Hwnd", "ObjectFromHandle", 1, args) != NULL;
+}
+
+intptr_t GetDesktopWindow(void) { return 0; }
+
+LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    void *args[] = { &hwnd, &msg, &wparam, &lparam };
+    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "SendMessage", 4, args) : NULL;
+    return result ? UNBOX(intptr_t, result) : 0;
+}
+
+BOOL PostMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    void *args[] = { &hwnd, &msg, &wparam, &lparam };
+    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "PostMessage", 4, args) : NULL;
+    return result && UNBOX(char, result);
+}
+
+void PostQuitMessage(int code)
+{
+    void *args[] = { &code };
+    forms(NULL, "XplatUI", "PostQuitMessage", 1, args);
+}
+
+/* A window's class is the one its Windows Forms control is created with. */
+int GetClassName(intptr_t hwnd, wchar *buffer, int size)
+{
+    void *args[] = { &hwnd };
+    MonoObject *control = IsWindow(hwnd) ? forms(NULL, "Control", "FromHandle", 1, args) : NULL;
+    MonoObject *params = control ? forms(control, "Control", "get_CreateParams", 0, NULL) : NULL;
+    return params ? copy_string(forms(params, "CreateParams", "get_ClassName", 0, NULL), buffer, size) : copy_string(NULL, buffer, size);
+}
+
+intptr_t GetParent(intptr_t hwnd)
+{
+    char with_owner = 1;
+    void *args[] = { &hwnd, &with_owner };
+    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "GetParent", 2, args) : NULL;
+    return result ? UNBOX(intptr_t, result) : 0;
+}
+
+BOOL IsWindowVisible(intptr_t hwnd)
+{
+    void *args[] = { &hwnd };
+    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "IsVisible", 1, args) : NULL;
+    return result && UNBOX(char, result);
+}
+
+static intptr_t handle_of(MonoObject *hwnd)
+{
+    MonoObject *handle = hwnd ? invoke(hwnd, "get_Handle", 0, NULL) : NULL;
+    return handle ? UNBOX(intptr_t, handle) : 0;
+}
+
+/* The windows whose parent is the given one (0: the top-level windows), at most max of them, from Windows Forms'
+   table of windows (Hwnd.windows, which holds each window under its client and its frame handle). */
+static int children(intptr_t parent, intptr_t *list, int max)
+{
+    void *image = mono_image_loaded("System.Windows.Forms"), *c = image ? mono_class_from_name(image, "System.Windows.Forms", "Hwnd") : NULL;
+    MonoObject *table = NULL, *entries, *more, *hwnd;
+    int count = 0;
+    if (c) mono_field_static_get_value(mono_class_vtable(mono_domain_get(), c), mono_class_get_field_from_name(c, "windows"), &table);
+    entries = table ? invoke(invoke(table, "Clone", 0, NULL), "GetEnumerator", 0, NULL) : NULL;
+    while (count < max && entries && (more = invoke(entries, "MoveNext", 0, NULL)) && UNBOX(char, more))
+    {
+        intptr_t handle = handle_of(hwnd = invoke(entries, "get_Value", 0, NULL));
+        if (UNBOX(intptr_t, invoke(entries, "get_Key", 0, NULL)) == handle && handle_of(field(hwnd, "parent")) == parent)
+            list[count++] = handle;
+    }
+    return count;
+}
+
+typedef BOOL (*EnumProc)(intptr_t hwnd, intptr_t lparam);
+
+BOOL EnumWindows(EnumProc proc, intptr_t lparam)
+{
+    intptr_t list[1024];
+    int i, n = children(0, list, 1024);
+    for (i = 0; i < n && proc(list[i], lparam); i++);
+    return 1;
+}
+
+int InternalGetWindowText(intptr_t hwnd, wchar *buffer, int size)
+{
+    MonoObject *text = NULL;
+    void *args[] = { &hwnd, &text };
+    if (IsWindow(hwnd)) forms(NULL, "XplatUI", "GetText", 2, args);
+    return copy_string(text, buffer, size);
+}
+
+static int wcseq(const wchar *a, const wchar *b)
+{
+    while (*a && *a == *b) a++, b++;
+    return *a == *b;
+}
+
+/* The next child of parent after the given one with that class and title (NULL: any). */
+intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title)
+{
+    intptr_t list[1024];
+    wchar name[256];
+    int i = 0, n = parent && !IsWindow(parent) ? 0 : children(parent, list, 1024);
+    while (after && i < n && list[i++] != after);
+    for (; i < n; i++)
+        if ((!klass || (GetClassName(list[i], name, 256), wcseq(name, klass)))
+            && (!title || (InternalGetWindowText(list[i], name, 256), wcseq(name, title))))
+            return list[i];
+    return 0;
+}
+
+/* GW_CHILD: a child of the window. */
+intptr_t GetWindow(intptr_t hwnd, unsigned cmd)
+{
+    intptr_t child = 0;
+    return cmd == 5 && IsWindow(hwnd) && children(hwnd, &child, 1) ? child : 0;
+}
+
+typedef struct { int left, top, right, bottom; } RECT;
+
+/* The window's place on the screen; empty for a window that is not there. */
+BOOL GetWindowRect(intptr_t hwnd, RECT *rect)
+{
+    int x = 0, y = 0, width = 0, height = 0, client_width, client_height;
+    intptr_t parent = GetParent(hwnd);
+    char toplevel = !parent;
+    void *args[] = { &hwnd, &toplevel, &x, &y, &width, &height, &client_width, &client_height }, *to_screen[] = { &parent, &x, &y };
+    BOOL known = IsWindow(hwnd);
+    if (known) forms(NULL, "XplatUI", "GetWindowPos", 8, args);
+    if (known && parent) forms(NULL, "XplatUI", "ClientToScreen", 3, to_screen);
+    rect->left = x, rect->top = y, rect->right = x + width, rect->bottom = y + height;
+    return known;
+}
+
+BOOL ScreenToClient(intptr_t hwnd, int *point)
+{
+    void *args[] = { &hwnd, &point[0], &point[1] };
+    return IsWindow(hwnd) && (forms(NULL, "XplatUI", "ScreenToClient", 3, args), 1);
+}
+
+/* Moves, sizes, orders, shows or hides the window as the SWP_ flags say. */
+BOOL SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags)
+{
+    RECT now;
+    char top = after == 0, bottom = after == 1, visible = (flags & 0x40) != 0, activate = !(flags & 0x10);
+    void *pos[] = { &hwnd, &x, &y, &cx, &cy }, *order[] = { &hwnd, &after, &top, &bottom }, *show[] = { &hwnd, &visible, &activate };
+    intptr_t parent = GetParent(hwnd);
+    if (!GetWindowRect(hwnd, &now)) return 0;
+    if (parent) ScreenToClient(parent, &now.left);
+    if (flags & 2) x = now.left, y = now.top;
+    if (flags & 1) cx = now.right - now.left, cy = now.bottom - now.top;
+    if ((flags & 3) != 3) forms(NULL, "XplatUI", "SetWindowPos", 5, pos);
+    if (!(flags & 4)) forms(NULL, "XplatUI", "SetZOrder", 4, order);
+    if ((flags & 0xC0) && visible != IsWindowVisible(hwnd)) forms(NULL, "XplatUI", "SetVisible", 3, show);
+    return 1;
+}
+
+BOOL IsWindowEnabled(intptr_t hwnd)
+{
+    void *args[] = { &hwnd };
+    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "IsEnabled", 1, args) : NULL;
+    return result && UNBOX(char, result);
+}
+
+/* GWL_STYLE and GWL_EXSTYLE: the styles the window was created with. */
+int GetWindowLongW(intptr_t hwnd, int index)
+{
+    int value = 0;
+    void *args[] = { &hwnd };
+    MonoObject *window = IsWindow(hwnd) ? forms(NULL, "Hwnd", "ObjectFromHandle", 1, args) : NULL;
+    void *f = window ? mono_class_get_field_from_name(mono_object_get_class(window), index == -16 ? "initial_style" : "initial_ex_style") : NULL;
+    if (f && (index == -16 || index == -20)) mono_field_get_value(window, f, &value);
+    return value;
+}
+
+/* Windows Forms pumps its windows' messages itself; none wait here. */
+BOOL PeekMessageW(void *msg, intptr_t hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
+
+/* The screen at 96 dots per inch: icons are 32 pixels wide (SM_CXICON). */
+int GetSystemMetrics(int index) { return index == 11 ? 32 : 0; }
+
+/* The screen is at 96 dots per inch, which a DPI-aware process sees as it is. */
+BOOL SetProcessDPIAware(void) { return 1; }
+
+/* ---- user32: registered messages and hooks ---- */
+
+static struct { wchar *name; } *names;
+static int name_count;
+
+static int wcsieq(const wchar *a, const wchar *b)
+{
+    for (; *a && *b; a++, b++)
+        if ((*a < 128 ? (*a | 32 * (*a >= 'A' && *a <= 'Z')) : *a) != (*b < 128 ? (*b | 32 * (*b >= 'A' && *b <= 'Z')) : *b))
+            return 0;
+    return *a == *b;
+}
+
+/* One id per name, case-insensitive, from 0xC000 up. */
+int RegisterWindowMessage(const wchar *name)
+{
+    int i, id;
+    size_t n = 0;
+    if (!name || !*name) return 0;
+    pthread_mutex_lock(&lock);
+    for (i = 0; i < name_count && !wcsieq(names[i].name, name); i++);
+    if (i == name_count)
+    {
+        while (name[n]) n++;
+        names = realloc(names, (name_count + 1) * sizeof *names);
+        names[i].name = memcpy(malloc((n + 1) * sizeof(wchar)), name, (n + 1) * sizeof(wchar));
+        name_count++;
+    }
+    id = 0xC000 + i;
+    pthread_mutex_unlock(&lock);
+    return id;
+}
+
+static intptr_t last_hook;
+
+intptr_t SetWindowsHookEx(int type, void *proc, intptr_t module, int thread)
+{
+    return __sync_add_and_fetch(&last_hook, 1);
+}
+
+BOOL UnhookWindowsHookEx(intptr_t hook) { return hook != 0; }
+
+LRESULT CallNextHookEx(intptr_t hook, int code, intptr_t wparam, intptr_t lparam) { return 0; }
+
+/* Windows Forms' windows have no native window procedure or class data. */
+intptr_t GetWindowLongPtrW(intptr_t hwnd, int index) { return 0; }
+
+/* ---- kernel32: threads, events and processes to wait on ---- */
+
+unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
+
+/* A handle is one of these: an event (named or not) or a process. Errors are reported through errno, where Mono reads
+   the last error, as Windows' error codes. */
+typedef struct Object { int pid; BOOL manual, signalled; wchar *name; pthread_cond_t changed; struct Object *next; } Object;
+static Object *objects;
+
+static wchar *wcsdup16(const wchar *s)
+{
+    size_t n = 0;
+    if (!s) return NULL;
+    while (s[n]) n++;
+    return memcpy(malloc((n + 1) * sizeof(wchar)), s, (n + 1) * sizeof(wchar));
+}
+
+static Object *find_event(const wchar *name)
+{
+    Object *o;
+    for (o = objects; o && !(o->name && name && wcseq(o->name, name)); o = o->next);
+    return o;
+}
+
+static Object *new_object(int pid, BOOL manual, BOOL signalled, const wchar *name)
+{
+    Object *o = calloc(1, sizeof *o);
+    o->pid = pid, o->manual = manual, o->signalled = signalled, o->name = wcsdup16(name);
+    pthread_cond_init(&o->changed, NULL);
+    o->next = objects, objects = o;
+    return o;
+}
+
+static int known(Object *h)
+{
+    Object *o;
+    for (o = objects; o && o != h; o = o->next);
+    return o != NULL;
+}
+
+/* A named event that exists already is opened (ERROR_ALREADY_EXISTS). */
+Object *CreateEventW(void *security, BOOL manual, BOOL initial, const wchar *name)
+{
+    Object *o;
+    pthread_mutex_lock(&lock);
+    o = name ? find_event(name) : NULL;
+    errno = o ? 183 : 0;
+    if (!o) o = new_object(0, manual, initial, name);
+    pthread_mutex_unlock(&lock);
+    return o;
+}
+
+/* ERROR_FILE_NOT_FOUND when no event has that name. */
+Object *OpenEventW(unsigned access, BOOL inherit, const wchar *name)
+{
+    Object *o;
+    pthread_mutex_lock(&lock);
+    o = find_event(name);
+    errno = o ? 0 : 2;
+    pthread_mutex_unlock(&lock);
+    return o;
+}
+
+BOOL SetEvent(Object *h)
+{
+    BOOL ok;
+    pthread_mutex_lock(&lock);
+    if ((ok = known(h) && !h->pid)) h->signalled = 1, pthread_cond_broadcast(&h->changed);
+    errno = ok ? 0 : 6;
+    pthread_mutex_unlock(&lock);
+    return ok;
+}
+
+/* A process of this machine that is running (ERROR_INVALID_PARAMETER for another id). */
+Object *OpenProcess(unsigned access, BOOL inherit, int pid)
+{
+    Object *o = NULL;
+    pthread_mutex_lock(&lock);
+    if (pid > 0 && (kill(pid, 0) == 0 || errno == EPERM)) o = new_object(pid, 1, 0, NULL);
+    errno = o ? 0 : 87;
+    pthread_mutex_unlock(&lock);
+    return o;
+}
+
+/* WAIT_OBJECT_0 once the event is set (an auto-reset event is then reset) or the process has ended, WAIT_TIMEOUT after
+   the time (-1: none), WAIT_FAILED for a handle that is neither. */
+unsigned WaitForSingleObject(Object *h, int milliseconds)
+{
+    struct timespec end;
+    unsigned result = 0x102;
+    int waited = 0;
+    clock_gettime(CLOCK_REALTIME, &end);
+    end.tv_sec += milliseconds / 1000, end.tv_nsec += milliseconds % 1000 * 1000000L;
+    if (end.tv_nsec >= 1000000000L) end.tv_sec++, end.tv_nsec -= 1000000000L;
+    pthread_mutex_lock(&lock);
+    if (!known(h)) result = 0xFFFFFFFF, errno = 6;
+    else if (h->pid)
+    {
+        while (result == 0x102 && (milliseconds < 0 || waited < milliseconds))
+        {
+            if (kill(h->pid, 0) != 0 && errno == ESRCH) result = 0;
+            else
+            {
+                pthread_mutex_unlock(&lock);
+                usleep(100000), waited += 100;
+                pthread_mutex_lock(&lock);
+            }
+        }
+    }
+    else
+    {
+        while (!h->signalled && (milliseconds < 0 ? pthread_cond_wait(&h->changed, &lock) : pthread_cond_timedwait(&h->changed, &lock, &end)) != ETIMEDOUT);
+        if (h->signalled) result = 0, h->signalled = h->manual;
+    }
+    pthread_mutex_unlock(&lock);
+    return result;
+}
+
+/* ---- wininet: the process's cookie store ---- */
+
+/* A cookie as a server sets it: for its host (or, given a Domain, the domain and its subdomains) and the paths under
+   its path; it is dropped once it expires. */
+typedef struct Cookie { wchar *domain, *path, *name, *value; BOOL host_only, secure, http_only; struct Cookie *next; } Cookie;
+static Cookie *cookies;
+
+static wchar lower(wchar c) { return c >= 'A' && c <= 'Z' ? c + 32 : c; }
+
+static int wcsieq_n(const wchar *a, const char *b, size_t n)
+{
+    size_t i;
+    for (i = 0; i < n && b[i]; i++)
+        if (lower(a[i]) != (wchar)b[i]) return 0;
+    return i == n && !b[i];
+}
+
+static wchar *wcsndup16(const wchar *s, size_t n, BOOL to_lower)
+{
+    wchar *d = malloc((n + 1) * sizeof(wchar));
+    size_t i;
+    for (i = 0; i < n; i++) d[i] = to_lower ? lower(s[i]) : s[i];
+    d[n] = 0;
+    return d;
+}
+
+static size_t wcslen16(const wchar *s)
+{
+    size_t n = 0;
+    while (s && s[n]) n++;
+    return n;
+}
+
+/* The host (lower case) and path of an address; secure for https. */
+static BOOL split_url(const wchar *url, wchar **host, wchar **path, BOOL *secure)
+{
+    const wchar *h = url, *e;
+    while (*h && !(h[0] == ':' && h[1] == '/' && h[2] == '/')) h++;
+    if (!*h) return 0;
+    *secure = h - url == 5 && wcsieq_n(url, "https", 5);
+    h += 3;
+    for (e = h; *e && *e != '/' && *e != ':' && *e != '?' && *e != '#'; e++);
+    *host = wcsndup16(h, e - h, 1);
+    while (*e && *e != '/' && *e != '?' && *e != '#') e++;
+    for (h = e; *e && *e != '?' && *e != '#'; e++);
+    *path = h == e ? wcsdup16((const wchar[]){ '/', 0 }) : wcsndup16(h, e - h, 0);
+    return 1;
+}
+
+static int month(const char *m)
+{
+    static const char *months = "janfebmaraprmayjunjulaugsepoctnovdec";
+    const char *at = strstr(months, m);
+    return at && m[0] ? (int)(at - months) / 3 : -1;
+}
+
+/* An expiry date as cookies write it ("Sat, 01-Jan-2000 00:00:00 GMT") in seconds, or -1. */
+static time_t parse_date(const wchar *s, size_t n)
+{
+    char text[64], name[4] = { 0 };
+    struct tm tm = { 0 };
+    size_t i;
+    for (i = 0; i < n && i < 63; i++) text[i] = (char)lower(s[i]);
+    text[i] = 0;
+    for (i = 0; text[i] && (text[i] < '0' || text[i] > '9'); i++);
+    if (sscanf(text + i, "%d%*[- ]%3s%*[- ]%d %d:%d:%d", &tm.tm_mday, name, &tm.tm_year, &tm.tm_hour, &tm.tm_min, &tm.tm_sec) < 3
+        || (tm.tm_mon = month(name)) < 0)
+        return -1;
+    tm.tm_year += tm.tm_year < 100 ? 100 : -1900;
+    return timegm(&tm);
+}
+
+static const wchar *trim(const wchar *s, const wchar *end, const wchar **trimmed_end)
+{
+    while (s < end && *s == ' ') s++;
+    while (end > s && end[-1] == ' ') end--;
+    *trimmed_end = end;
+    return s;
+}
+
+static BOOL domain_match(Cookie *c, const wchar *host)
+{
+    size_t h = wcslen16(host), d = wcslen16(c->domain);
+    return wcseq(c->domain, host) || (!c->host_only && h > d && host[h - d - 1] == '.' && wcseq(c->domain, host + h - d));
+}
+
+static void drop(Cookie **at)
+{
+    Cookie *c = *at;
+    *at = c->next;
+    free(c->domain), free(c->path), free(c->name), free(c->value), free(c);
+}
+
+/* Stores the cookie for the address: data is "value; attributes", or "name=value; attributes" without a name. */
+int InternetSetCookieExW(const wchar *url, const wchar *name, const wchar *data, unsigned flags, intptr_t reserved)
+{
+    Cookie *c, **at;
+    wchar *host, *path;
+    const wchar *part, *end, *eq, *k, *ke, *v, *ve;
+    BOOL secure, expired = 0;
+    if (!data || !split_url(url, &host, &path, &secure)) return 0;
+    c = calloc(1, sizeof *c);
+    c->host_only = 1;
+    for (part = data; ; part = end + 1)
+    {
+        for (end = part; *end && *end != ';'; end++);
+        for (eq = part; eq < end && *eq != '='; eq++);
+        k = trim(part, eq, &ke);
+        v = eq < end ? trim(eq + 1, end, &ve) : (ve = k, k);
+        if (part == data && name)
+            c->name = wcsdup16(name), v = trim(part, end, &ve), c->value = wcsndup16(v, ve - v, 0);
+        else if (part == data)
+            c->name = wcsndup16(k, eq < end ? ke - k : 0, 0), c->value = eq < end ? wcsndup16(v, ve - v, 0) : wcsndup16(k, ke - k, 0);
+        else if (wcsieq_n(k, "domain", ke - k) && ve > v)
+            c->domain = wcsndup16(v + (*v == '.'), ve - v - (*v == '.'), 1), c->host_only = 0;
+        else if (wcsieq_n(k, "path", ke - k) && ve > v && *v == '/')
+            c->path = wcsndup16(v, ve - v, 0);
+        else if (wcsieq_n(k, "expires", ke - k))
+            expired = parse_date(v, ve - v) != -1 && parse_date(v, ve - v) < time(NULL);
+        else if (wcsieq_n(k, "secure", ke - k))
+            c->secure = 1;
+        else if (wcsieq_n(k, "httponly", ke - k))
+            c->http_only = 1;
+        if (!*end) break;
+    }
+    if (!c->domain) c->domain = wcsdup16(host);
+    if (!c->path)
+    {
+        size_t n = wcslen16(path);
+        while (n > 1 && path[n - 1] != '/') n--;
+        c->path = wcsndup16(path, n > 1 ? n - 1 : 1, 0);
+    }
+    pthread_mutex_lock(&lock);
+    for (at = &cookies; *at; at = &(*at)->next)
+        if (wcseq((*at)->name, c->name) && wcseq((*at)->domain, c->domain) && wcseq((*at)->path, c->path)) { drop(at); break; }
+    if (expired || !domain_match(c, host)) at = &c, drop(at);
+    else c->next = cookies, cookies = c;
+    pthread_mutex_unlock(&lock);
+    free(host), free(path);
+    return 1;
+}
+
+/* The cookies for the address, "name=value; ..."; HttpOnly ones only with INTERNET_COOKIE_HTTPONLY (0x2000). size is
+   in characters; without a buffer (or with a short one) it is set to what the cookies need. */
+BOOL InternetGetCookieExW(const wchar *url, const wchar *name, wchar *buffer, unsigned *size, unsigned flags, intptr_t reserved)
+{
+    Cookie *c;
+    wchar *host, *path, *text = NULL;
+    size_t n = 0, p;
+    BOOL secure, ok;
+    if (!size || !split_url(url, &host, &path, &secure)) return errno = 87, 0;
+    pthread_mutex_lock(&lock);
+    for (c = cookies; c; c = c->next)
+    {
+        p = wcslen16(c->path);
+        if (!domain_match(c, host) || (c->secure && !secure) || (c->http_only && !(flags & 0x2000)) || (name && !wcseq(name, c->name))
+            || memcmp(c->path, path, p * sizeof(wchar)) || (path[p] && path[p] != '/' && c->path[p - 1] != '/'))
+            continue;
+        text = realloc(text, (n + wcslen16(c->name) + wcslen16(c->value) + 4) * sizeof(wchar));
+        if (n) text[n++] = ';', text[n++] = ' ';
+        memcpy(text + n, c->name, wcslen16(c->name) * sizeof(wchar)), n += wcslen16(c->name);
+        if (*c->name) text[n++] = '=';
+        memcpy(text + n, c->value, wcslen16(c->value) * sizeof(wchar)), n += wcslen16(c->value);
+    }
+    pthread_mutex_unlock(&lock);
+    if (!text) ok = 0, errno = 259;
+    else if (!buffer || *size < n + 1) ok = !buffer, errno = buffer ? 122 : 0, *size = n + 1;
+    else ok = 1, errno = 0, memcpy(buffer, text, n * sizeof(wchar)), buffer[n] = 0, *size = n;
+    free(text), free(host), free(path);
+    return ok;
+}
+
+int InternetSetCookieEx(const wchar *url, const wchar *name, const wchar *data, unsigned flags, intptr_t reserved)
+{
+    return InternetSetCookieExW(url, name, data, flags, reserved);
+}
+
+BOOL InternetGetCookieEx(const wchar *url, const wchar *name, wchar *buffer, unsigned *size, unsigned flags, intptr_t reserved)
+{
+    return InternetGetCookieExW(url, name, buffer, size, flags, reserved);
+}
