@@ -156,7 +156,16 @@ namespace Daltedor.Harmony.SpinMoudle
                 return;
             IOutlookWindow window = _host.OutlookWindow;
             bool isCompose = window.IsExplorer ? window.IsInlineEditMode : window.OutlookItem != null && !window.OutlookItem.Sent;
-            string[] reply = (MSGWrapper.OpenNewWindow(window.IsExplorer, _host.MainWindow, Handle, isCompose) ?? string.Empty).Split(',');
+            string[] reply;
+            try
+            {
+                reply = (MSGWrapper.OpenNewWindow(window.IsExplorer, _host.MainWindow, Handle, isCompose) ?? string.Empty).Split(',');
+            }
+            catch (Daltedor.Native.MessageException e)
+            {
+                Log.Warn("The engine's listener window did not take the request for a sidebar window", e);
+                return;
+            }
             long sidebarWindow, listener;
             if (reply.Length < 2 || !long.TryParse(reply[0], out sidebarWindow) || !long.TryParse(reply[1], out listener) || listener == 0)
             {

@@ -1,83 +1,142 @@
 /*
  * Stand-in for the Windows libraries that the project's DllImports name and Mono does not provide: user32, the kernel32
  * entries outside Mono's own map, shell32, the gdi32 entries libgdiplus lacks, uxtheme, comctl32, dwmapi, shcore, psapi
- * and wininet. Only the entry points that the programs' starts and jobs reach are here.
+ * and wininet. Only the entry points that the programs' starts and jobs reach are here; the others are missing, as on a
+ * Windows without them.
  * It answers as a desktop whose only windows are this process's Windows Forms windows. Under Mono those are kept by
  * Windows Forms itself (System.Windows.Forms.XplatUI and Hwnd), so the window calls go there through Mono's embedding
- * API: messages reach the windows' own WndProc code, and a handle Windows Forms does not know names no window. The
- * desktop is Windows Forms' root, handle 0. Message names are registered from 0xC000 up; hooks are accepted and never
- * fire.
+ * API: messages reach the windows' own WndProc code, and a handle Windows Forms does not know names no window (IsWindow
+ * false, an empty rectangle, messages answered 0). The desktop is Windows Forms' root, handle 0. Message names are
+ * registered from 0xC000 up; hooks are accepted and never fire. Events and waits work within the process, and cookies
+ * are kept in a store of the process.
  * Mono binds it to the declarations through the dllmap entries of Harmony.dll.config and the programs' .config files;
  * .ci/run builds it with the C compiler.
  */
 #include <errno.h>
 #include <pthread.h>
 #include <signal.h>
-#include <sys/syscall.h>
-#include <time.h>
-#include <unistd.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/syscall.h>
+#include <time.h>
+#include <unistd.h>
 
 typedef uint16_t wchar;
 typedef intptr_t LRESULT;
 typedef int BOOL;
+typedef struct { int left, top, right, bottom; } RECT;
 typedef struct _MonoObject MonoObject;
 
 /* Mono's embedding API, exported by the mono program that loads this library. */
 extern void *mono_image_loaded(const char *name);
 extern void *mono_class_from_name(void *image, const char *name_space, const char *name);
 extern void *mono_class_get_method_from_name(void *klass, const char *name, int param_count);
-extern MonoObject *mono_runtime_invoke(void *method, void *obj, void **params, MonoObject **exc);
-extern void *mono_object_unbox(MonoObject *obj);
-extern void *mono_object_get_virtual_method(MonoObject *obj, void *method);
-extern wchar *mono_string_chars(MonoObject *string);
-extern int mono_string_length(MonoObject *string);
-extern void *mono_object_get_class(MonoObject *obj);
 extern void *mono_class_get_parent(void *klass);
 extern void *mono_class_get_field_from_name(void *klass, const char *name);
-extern void mono_field_get_value(MonoObject *obj, void *field, void *value);
-extern void *mono_domain_get(void);
 extern void *mono_class_vtable(void *domain, void *klass);
+extern void *mono_domain_get(void);
+extern MonoObject *mono_runtime_invoke(void *method, void *obj, void **params, MonoObject **exc);
+extern void *mono_object_get_class(MonoObject *obj);
+extern void *mono_object_get_virtual_method(MonoObject *obj, void *method);
+extern void *mono_object_unbox(MonoObject *obj);
+extern void mono_field_get_value(MonoObject *obj, void *field, void *value);
 extern void mono_field_static_get_value(void *vtable, void *field, void *value);
+extern wchar *mono_string_chars(MonoObject *string);
+extern int mono_string_length(MonoObject *string);
+extern void *mono_threads_enter_gc_unsafe_region(void **stackdata);
+extern MonoObject *mono_thread_current(void);
+extern MonoObject *mono_object_new(void *domain, void *klass);
+extern void mono_runtime_object_init(MonoObject *obj);
+extern void mono_field_set_value(MonoObject *obj, void *field, void *value);
+extern void *mono_class_get_nested_types(void *klass, void **iter);
+extern const char *mono_class_get_name(void *klass);
+extern void *mono_class_get_type(void *klass);
+extern MonoObject *mono_type_get_object(void *domain, void *type);
+extern MonoObject *mono_method_get_object(void *domain, void *method, void *klass);
+extern void *mono_get_corlib(void);
+extern void *mono_get_object_class(void);
+extern void *mono_get_intptr_class(void);
+extern MonoObject *mono_array_new(void *domain, void *element_class, uintptr_t n);
+extern char *mono_array_addr_with_size(MonoObject *array, int size, uintptr_t index);
+extern void mono_gc_wbarrier_set_arrayref(MonoObject *array, void *slot, MonoObject *value);
+extern MonoObject *mono_value_box(void *domain, void *klass, void *value);
+extern void mono_threads_exit_gc_unsafe_region(void *cookie, void **stackdata);
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
-/* Calls a member of Windows Forms' own classes (on obj, as its class overrides it, or static when obj is NULL);
-   NULL when it returns nothing or throws. */
-static MonoObject *forms(MonoObject *obj, const char *klass, const char *method, int argc, void **args)
+/* ---- UTF-16 strings ---- */
+
+static wchar lower(wchar c) { return c >= 'A' && c <= 'Z' ? c + 32 : c; }
+
+static size_t wcslen16(const wchar *s)
 {
-    void *image = mono_image_loaded("System.Windows.Forms"), *c, *m;
-    MonoObject *exc = NULL, *result;
-    if (!image || !(c = mono_class_from_name(image, "System.Windows.Forms", klass))
-        || !(m = mono_class_get_method_from_name(c, method, argc)))
-        return NULL;
-    result = mono_runtime_invoke(obj ? mono_object_get_virtual_method(obj, m) : m, obj, args, &exc);
+    size_t n = 0;
+    while (s && s[n]) n++;
+    return n;
+}
+
+static wchar *wcsdup16(const wchar *s)
+{
+    size_t n = wcslen16(s) + 1;
+    return s ? memcpy(malloc(n * sizeof(wchar)), s, n * sizeof(wchar)) : NULL;
+}
+
+static int wcseq(const wchar *a, const wchar *b)
+{
+    while (*a && *a == *b) a++, b++;
+    return *a == *b;
+}
+
+static int wcsieq(const wchar *a, const wchar *b)
+{
+    while (*a && lower(*a) == lower(*b)) a++, b++;
+    return lower(*a) == lower(*b);
+}
+
+/* ---- Windows Forms' windows, through Mono ---- */
+
+/* A P/Invoke call leaves its thread where the collector may move objects under native code; the calls below hold
+   references to Windows Forms' objects, so they run in a region where the collector sees and keeps them. */
+#define IN_FORMS(statement) do { void *stack_, *cookie_ = mono_threads_enter_gc_unsafe_region(&stack_); statement; \
+    mono_threads_exit_gc_unsafe_region(cookie_, &stack_); } while (0)
+
+#define UNBOX(type, object) (*(type *)mono_object_unbox(object))
+
+static MonoObject *call(MonoObject *obj, void *method, void **args)
+{
+    MonoObject *exc = NULL, *result = mono_runtime_invoke(obj ? mono_object_get_virtual_method(obj, method) : method, obj, args, &exc);
     return exc ? NULL : result;
 }
 
-/* Calls an instance member that obj's class or one of its bases declares, as obj's class overrides it. */
+static void *forms_class(const char *klass)
+{
+    void *image = mono_image_loaded("System.Windows.Forms");
+    return image ? mono_class_from_name(image, "System.Windows.Forms", klass) : NULL;
+}
+
+/* A static member of a Windows Forms class; NULL when it returns nothing or throws. */
+static MonoObject *forms(const char *klass, const char *method, int argc, void **args)
+{
+    void *c = forms_class(klass), *m = c ? mono_class_get_method_from_name(c, method, argc) : NULL;
+    return m ? call(NULL, m, args) : NULL;
+}
+
+/* An instance member that obj's class or one of its bases declares, as obj's class overrides it. */
 static MonoObject *invoke(MonoObject *obj, const char *method, int argc, void **args)
 {
     void *c, *m = NULL;
-    MonoObject *exc = NULL, *result;
     for (c = obj ? mono_object_get_class(obj) : NULL; c && !(m = mono_class_get_method_from_name(c, method, argc)); c = mono_class_get_parent(c));
-    if (!m) return NULL;
-    result = mono_runtime_invoke(mono_object_get_virtual_method(obj, m), obj, args, &exc);
-    return exc ? NULL : result;
+    return m ? call(obj, m, args) : NULL;
 }
 
-static MonoObject *field(MonoObject *obj, const char *name)
+/* A field of obj, copied to value. */
+static void field(MonoObject *obj, const char *name, void *value)
 {
     void *f = obj ? mono_class_get_field_from_name(mono_object_get_class(obj), name) : NULL;
-    MonoObject *value = NULL;
-    if (f) mono_field_get_value(obj, f, &value);
-    return value;
+    if (f) mono_field_get_value(obj, f, value);
 }
-
-#define UNBOX(type, object) (*(type *)mono_object_unbox(object))
 
 /* Copies a .NET string into a buffer of size characters; the count copied. */
 static int copy_string(MonoObject *string, wchar *buffer, int size)
@@ -90,58 +149,11 @@ static int copy_string(MonoObject *string, wchar *buffer, int size)
     return n;
 }
 
-/* ---- user32: windows ---- */
-
-BOOL IsWindow(intptr_t hwnd)
+/* Windows Forms' record of the window (Hwnd), or NULL for a handle that names none. */
+static MonoObject *window(intptr_t hwnd)
 {
     void *args[] = { &hwnd };
-    return hwnd && forms(NULL, "Hwnd", "ObjectFromHandle", 1, args) != NULL;
-}
-
-intptr_t GetDesktopWindow(void) { return 0; }
-
-LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
-{
-    void *args[] = { &hwnd, &msg, &wparam, &lparam };
-    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "SendMessage", 4, args) : NULL;
-    return result ? UNBOX(intptr_t, result) : 0;
-}
-
-BOOL PostMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
-{
-    void *args[] = { &hwnd, &msg, &wparam, &lparam };
-    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "PostMessage", 4, args) : NULL;
-    return result && UNBOX(char, result);
-}
-
-void PostQuitMessage(int code)
-{
-    void *args[] = { &code };
-    forms(NULL, "XplatUI", "PostQuitMessage", 1, args);
-}
-
-/* A window's class is the one its Windows Forms control is created with. */
-int GetClassName(intptr_t hwnd, wchar *buffer, int size)
-{
-    void *args[] = { &hwnd };
-    MonoObject *control = IsWindow(hwnd) ? forms(NULL, "Control", "FromHandle", 1, args) : NULL;
-    MonoObject *params = control ? forms(control, "Control", "get_CreateParams", 0, NULL) : NULL;
-    return params ? copy_string(forms(params, "CreateParams", "get_ClassName", 0, NULL), buffer, size) : copy_string(NULL, buffer, size);
-}
-
-intptr_t GetParent(intptr_t hwnd)
-{
-    char with_owner = 1;
-    void *args[] = { &hwnd, &with_owner };
-    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "GetParent", 2, args) : NULL;
-    return result ? UNBOX(intptr_t, result) : 0;
-}
-
-BOOL IsWindowVisible(intptr_t hwnd)
-{
-    void *args[] = { &hwnd };
-    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "IsVisible", 1, args) : NULL;
-    return result && UNBOX(char, result);
+    return hwnd ? forms("Hwnd", "ObjectFromHandle", 1, args) : NULL;
 }
 
 static intptr_t handle_of(MonoObject *hwnd)
@@ -151,21 +163,195 @@ static intptr_t handle_of(MonoObject *hwnd)
 }
 
 /* The windows whose parent is the given one (0: the top-level windows), at most max of them, from Windows Forms'
-   table of windows (Hwnd.windows, which holds each window under its client and its frame handle). */
+   table of windows (Hwnd.windows, which holds each window under its client and its frame handle, and a destroyed one
+   until its last message). */
 static int children(intptr_t parent, intptr_t *list, int max)
 {
     void *image = mono_image_loaded("System.Windows.Forms"), *c = image ? mono_class_from_name(image, "System.Windows.Forms", "Hwnd") : NULL;
-    MonoObject *table = NULL, *entries, *more, *hwnd;
+    MonoObject *table = NULL, *entries, *more, *hwnd, *key, *up;
     int count = 0;
     if (c) mono_field_static_get_value(mono_class_vtable(mono_domain_get(), c), mono_class_get_field_from_name(c, "windows"), &table);
     entries = table ? invoke(invoke(table, "Clone", 0, NULL), "GetEnumerator", 0, NULL) : NULL;
     while (count < max && entries && (more = invoke(entries, "MoveNext", 0, NULL)) && UNBOX(char, more))
     {
+        char zombie = 1;
         intptr_t handle = handle_of(hwnd = invoke(entries, "get_Value", 0, NULL));
-        if (UNBOX(intptr_t, invoke(entries, "get_Key", 0, NULL)) == handle && handle_of(field(hwnd, "parent")) == parent)
+        up = NULL;
+        field(hwnd, "zombie", &zombie);
+        field(hwnd, "parent", &up);
+        if ((key = invoke(entries, "get_Key", 0, NULL)) && UNBOX(intptr_t, key) == handle && !zombie && handle_of(up) == parent)
             list[count++] = handle;
     }
     return count;
+}
+
+static MonoObject *new_forms(const char *klass)
+{
+    MonoObject *obj = mono_object_new(mono_domain_get(), forms_class(klass));
+    mono_runtime_object_init(obj);
+    return obj;
+}
+
+static void set_field(MonoObject *obj, const char *name, void *value)
+{
+    mono_field_set_value(obj, mono_class_get_field_from_name(mono_object_get_class(obj), name), value);
+}
+
+/* A message to a window of another thread: Windows Forms hands the call to that thread's queue, as Control.Invoke
+   does (XplatUI.SendAsyncMethod), and the sender waits for the window procedure's result, as Windows' SendMessage
+   waits (Windows Forms' own SendMessage returns at once). */
+static MonoObject *send_across(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    void *domain = mono_domain_get(), *iter = NULL, *type, *c = mono_class_from_name(mono_get_corlib(), "System", "Delegate");
+    intptr_t values[] = { hwnd, msg, wparam, lparam };
+    MonoObject *result = new_forms("AsyncMethodResult"), *data = new_forms("AsyncMethodData"), *args = mono_array_new(domain, mono_get_object_class(), 4);
+    int i;
+    while ((type = mono_class_get_nested_types(forms_class("XplatUIX11"), &iter)) && strcmp(mono_class_get_name(type), "WndProcDelegate"));
+    void *method[] = { mono_type_get_object(domain, mono_class_get_type(type)),
+                       mono_method_get_object(domain, mono_class_get_method_from_name(forms_class("NativeWindow"), "WndProc", 4), NULL) };
+    for (i = 0; i < 4; i++)
+        mono_gc_wbarrier_set_arrayref(args, mono_array_addr_with_size(args, sizeof(void *), i),
+            i == 1 ? mono_value_box(domain, forms_class("Msg"), &msg) : mono_value_box(domain, mono_get_intptr_class(), &values[i]));
+    set_field(data, "Handle", &hwnd);
+    set_field(data, "Method", call(NULL, mono_class_get_method_from_name(c, "CreateDelegate", 2), method));
+    set_field(data, "Args", args);
+    set_field(data, "Result", result);
+    forms("XplatUI", "SendAsyncMethod", 1, (void *[]){ data });
+    return invoke(result, "EndInvoke", 0, NULL);
+}
+
+static LRESULT send_message(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    void *args[] = { &hwnd, &msg, &wparam, &lparam };
+    MonoObject *hwnd_object = window(hwnd), *queue = NULL, *thread = NULL, *result = NULL;
+    field(hwnd_object, "queue", &queue);
+    field(queue, "thread", &thread);
+    if (hwnd_object)
+        result = thread && thread != mono_thread_current() ? send_across(hwnd, msg, wparam, lparam) : forms("XplatUI", "SendMessage", 4, args);
+    return result ? UNBOX(intptr_t, result) : 0;
+}
+
+static BOOL post_message(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    void *args[] = { &hwnd, &msg, &wparam, &lparam };
+    MonoObject *result = window(hwnd) ? forms("XplatUI", "PostMessage", 4, args) : NULL;
+    return result && UNBOX(char, result);
+}
+
+/* A window's class is the one its Windows Forms control is created with. */
+static int class_name(intptr_t hwnd, wchar *buffer, int size)
+{
+    void *args[] = { &hwnd };
+    MonoObject *control = window(hwnd) ? forms("Control", "FromHandle", 1, args) : NULL;
+    MonoObject *params = control ? invoke(control, "get_CreateParams", 0, NULL) : NULL;
+    return copy_string(params ? invoke(params, "get_ClassName", 0, NULL) : NULL, buffer, size);
+}
+
+static int window_text(intptr_t hwnd, wchar *buffer, int size)
+{
+    MonoObject *text = NULL;
+    void *args[] = { &hwnd, &text };
+    if (window(hwnd)) forms("XplatUI", "GetText", 2, args);
+    return copy_string(text, buffer, size);
+}
+
+/* The parent of a child window, the owner of an owned one. */
+static intptr_t parent_of(intptr_t hwnd)
+{
+    char with_owner = 1;
+    void *args[] = { &hwnd, &with_owner };
+    MonoObject *result = window(hwnd) ? forms("XplatUI", "GetParent", 2, args) : NULL;
+    return result ? UNBOX(intptr_t, result) : 0;
+}
+
+static BOOL flag(const char *method, intptr_t hwnd)
+{
+    void *args[] = { &hwnd };
+    MonoObject *result = window(hwnd) ? forms("XplatUI", method, 1, args) : NULL;
+    return result && UNBOX(char, result);
+}
+
+/* The window's place on the screen; empty for a window that is not there. */
+static BOOL window_rect(intptr_t hwnd, RECT *rect)
+{
+    int x = 0, y = 0, width = 0, height = 0, client_width, client_height;
+    intptr_t parent = parent_of(hwnd);
+    char toplevel = !parent;
+    void *args[] = { &hwnd, &toplevel, &x, &y, &width, &height, &client_width, &client_height }, *to_screen[] = { &parent, &x, &y };
+    BOOL known = window(hwnd) != NULL;
+    if (known) forms("XplatUI", "GetWindowPos", 8, args);
+    if (known && parent) forms("XplatUI", "ClientToScreen", 3, to_screen);
+    rect->left = x, rect->top = y, rect->right = x + width, rect->bottom = y + height;
+    return known;
+}
+
+static BOOL screen_to_client(intptr_t hwnd, int *point)
+{
+    void *args[] = { &hwnd, &point[0], &point[1] };
+    return window(hwnd) && (forms("XplatUI", "ScreenToClient", 3, args), 1);
+}
+
+/* Moves, sizes, orders, shows or hides the window as the SWP_ flags say. */
+static BOOL set_window_pos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags)
+{
+    RECT now;
+    char top = after == 0, bottom = after == 1, visible = (flags & 0x40) != 0, activate = !(flags & 0x10);
+    void *pos[] = { &hwnd, &x, &y, &cx, &cy }, *order[] = { &hwnd, &after, &top, &bottom }, *show[] = { &hwnd, &visible, &activate };
+    intptr_t parent = parent_of(hwnd);
+    if (!window_rect(hwnd, &now)) return 0;
+    if (parent) screen_to_client(parent, &now.left);
+    if (flags & 2) x = now.left, y = now.top;
+    if (flags & 1) cx = now.right - now.left, cy = now.bottom - now.top;
+    if ((flags & 3) != 3) forms("XplatUI", "SetWindowPos", 5, pos);
+    if (!(flags & 4)) forms("XplatUI", "SetZOrder", 4, order);
+    if ((flags & 0xC0) && visible != flag("IsVisible", hwnd)) forms("XplatUI", "SetVisible", 3, show);
+    return 1;
+}
+
+/* The next child of parent after the given one with that class and title (NULL: any). */
+static intptr_t find_window(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title)
+{
+    intptr_t list[1024];
+    wchar name[256];
+    int i = 0, n = parent && !window(parent) ? 0 : children(parent, list, 1024);
+    while (after && i < n && list[i++] != after);
+    for (; i < n; i++)
+        if ((!klass || (class_name(list[i], name, 256), wcseq(name, klass))) && (!title || (window_text(list[i], name, 256), wcseq(name, title))))
+            return list[i];
+    return 0;
+}
+
+/* GWL_STYLE and GWL_EXSTYLE: the styles the window was created with. */
+static int window_long(intptr_t hwnd, int index)
+{
+    int value = 0;
+    if (index == -16 || index == -20) field(window(hwnd), index == -16 ? "initial_style" : "initial_ex_style", &value);
+    return value;
+}
+
+/* ---- user32: windows ---- */
+
+BOOL IsWindow(intptr_t hwnd) { BOOL r; IN_FORMS(r = window(hwnd) != NULL); return r; }
+BOOL IsWindowVisible(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsVisible", hwnd)); return r; }
+BOOL IsWindowEnabled(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsEnabled", hwnd)); return r; }
+intptr_t GetParent(intptr_t hwnd) { intptr_t r; IN_FORMS(r = parent_of(hwnd)); return r; }
+intptr_t GetDesktopWindow(void) { return 0; }
+int GetClassName(intptr_t hwnd, wchar *buffer, int size) { int r; IN_FORMS(r = class_name(hwnd, buffer, size)); return r; }
+int InternalGetWindowText(intptr_t hwnd, wchar *buffer, int size) { int r; IN_FORMS(r = window_text(hwnd, buffer, size)); return r; }
+int GetWindowLongW(intptr_t hwnd, int index) { int r; IN_FORMS(r = window_long(hwnd, index)); return r; }
+/* Windows Forms' windows have no native window procedure or class data. */
+intptr_t GetWindowLongPtrW(intptr_t hwnd, int index) { return 0; }
+BOOL GetWindowRect(intptr_t hwnd, RECT *rect) { BOOL r; IN_FORMS(r = window_rect(hwnd, rect)); return r; }
+BOOL ScreenToClient(intptr_t hwnd, int *point) { BOOL r; IN_FORMS(r = screen_to_client(hwnd, point)); return r; }
+BOOL SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags) { BOOL r; IN_FORMS(r = set_window_pos(hwnd, after, x, y, cx, cy, flags)); return r; }
+intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title) { intptr_t r; IN_FORMS(r = find_window(parent, after, klass, title)); return r; }
+
+/* GW_CHILD: a child of the window. */
+intptr_t GetWindow(intptr_t hwnd, unsigned cmd)
+{
+    intptr_t child = 0;
+    IN_FORMS(if (cmd != 5 || !window(hwnd) || !children(hwnd, &child, 1)) child = 0);
+    return child;
 }
 
 typedef BOOL (*EnumProc)(intptr_t hwnd, intptr_t lparam);
@@ -173,158 +359,59 @@ typedef BOOL (*EnumProc)(intptr_t hwnd, intptr_t lparam);
 BOOL EnumWindows(EnumProc proc, intptr_t lparam)
 {
     intptr_t list[1024];
-    int i, n = children(0, list, 1024);
+    int i, n;
+    IN_FORMS(n = children(0, list, 1024));
     for (i = 0; i < n && proc(list[i], lparam); i++);
     return 1;
 }
 
-int InternalGetWindowText(intptr_t hwnd, wchar *buffer, int size)
-{
-    MonoObject *text = NULL;
-    void *args[] = { &hwnd, &text };
-    if (IsWindow(hwnd)) forms(NULL, "XplatUI", "GetText", 2, args);
-    return copy_string(text, buffer, size);
-}
+/* ---- user32: messages ---- */
 
-static int wcseq(const wchar *a, const wchar *b)
-{
-    while (*a && *a == *b) a++, b++;
-    return *a == *b;
-}
+LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { LRESULT r; IN_FORMS(r = send_message(hwnd, msg, wparam, lparam)); return r; }
+LRESULT SendMessage(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { return SendMessageW(hwnd, msg, wparam, lparam); }
+BOOL PostMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { BOOL r; IN_FORMS(r = post_message(hwnd, msg, wparam, lparam)); return r; }
 
-/* The next child of parent after the given one with that class and title (NULL: any). */
-intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title)
+void PostQuitMessage(int code)
 {
-    intptr_t list[1024];
-    wchar name[256];
-    int i = 0, n = parent && !IsWindow(parent) ? 0 : children(parent, list, 1024);
-    while (after && i < n && list[i++] != after);
-    for (; i < n; i++)
-        if ((!klass || (GetClassName(list[i], name, 256), wcseq(name, klass)))
-            && (!title || (InternalGetWindowText(list[i], name, 256), wcseq(name, title))))
-            return list[i];
-    return 0;
-}
-
-/* GW_CHILD: a child of the window. */
-intptr_t GetWindow(intptr_t hwnd, unsigned cmd)
-{
-    intptr_t child = 0;
-    return cmd == 5 && IsWindow(hwnd) && children(hwnd, &child, 1) ? child : 0;
-}
-
-typedef struct { int left, top, right, bottom; } RECT;
-
-/* The window's place on the screen; empty for a window that is not there. */
-BOOL GetWindowRect(intptr_t hwnd, RECT *rect)
-{
-    int x = 0, y = 0, width = 0, height = 0, client_width, client_height;
-    intptr_t parent = GetParent(hwnd);
-    char toplevel = !parent;
-    void *args[] = { &hwnd, &toplevel, &x, &y, &width, &height, &client_width, &client_height }, *to_screen[] = { &parent, &x, &y };
-    BOOL known = IsWindow(hwnd);
-    if (known) forms(NULL, "XplatUI", "GetWindowPos", 8, args);
-    if (known && parent) forms(NULL, "XplatUI", "ClientToScreen", 3, to_screen);
-    rect->left = x, rect->top = y, rect->right = x + width, rect->bottom = y + height;
-    return known;
-}
-
-BOOL ScreenToClient(intptr_t hwnd, int *point)
-{
-    void *args[] = { &hwnd, &point[0], &point[1] };
-    return IsWindow(hwnd) && (forms(NULL, "XplatUI", "ScreenToClient", 3, args), 1);
-}
-
-/* Moves, sizes, orders, shows or hides the window as the SWP_ flags say. */
-BOOL SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags)
-{
-    RECT now;
-    char top = after == 0, bottom = after == 1, visible = (flags & 0x40) != 0, activate = !(flags & 0x10);
-    void *pos[] = { &hwnd, &x, &y, &cx, &cy }, *order[] = { &hwnd, &after, &top, &bottom }, *show[] = { &hwnd, &visible, &activate };
-    intptr_t parent = GetParent(hwnd);
-    if (!GetWindowRect(hwnd, &now)) return 0;
-    if (parent) ScreenToClient(parent, &now.left);
-    if (flags & 2) x = now.left, y = now.top;
-    if (flags & 1) cx = now.right - now.left, cy = now.bottom - now.top;
-    if ((flags & 3) != 3) forms(NULL, "XplatUI", "SetWindowPos", 5, pos);
-    if (!(flags & 4)) forms(NULL, "XplatUI", "SetZOrder", 4, order);
-    if ((flags & 0xC0) && visible != IsWindowVisible(hwnd)) forms(NULL, "XplatUI", "SetVisible", 3, show);
-    return 1;
-}
-
-BOOL IsWindowEnabled(intptr_t hwnd)
-{
-    void *args[] = { &hwnd };
-    MonoObject *result = IsWindow(hwnd) ? forms(NULL, "XplatUI", "IsEnabled", 1, args) : NULL;
-    return result && UNBOX(char, result);
-}
-
-/* GWL_STYLE and GWL_EXSTYLE: the styles the window was created with. */
-int GetWindowLongW(intptr_t hwnd, int index)
-{
-    int value = 0;
-    void *args[] = { &hwnd };
-    MonoObject *window = IsWindow(hwnd) ? forms(NULL, "Hwnd", "ObjectFromHandle", 1, args) : NULL;
-    void *f = window ? mono_class_get_field_from_name(mono_object_get_class(window), index == -16 ? "initial_style" : "initial_ex_style") : NULL;
-    if (f && (index == -16 || index == -20)) mono_field_get_value(window, f, &value);
-    return value;
+    void *args[] = { &code };
+    IN_FORMS(forms("XplatUI", "PostQuitMessage", 1, args));
 }
 
 /* Windows Forms pumps its windows' messages itself; none wait here. */
 BOOL PeekMessageW(void *msg, intptr_t hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
+
+static wchar **names;
+static int name_count;
+
+/* One id per name, case-insensitive, from 0xC000 up. */
+int RegisterWindowMessage(const wchar *name)
+{
+    int i;
+    if (!name || !*name) return 0;
+    pthread_mutex_lock(&lock);
+    for (i = 0; i < name_count && !wcsieq(names[i], name); i++);
+    if (i == name_count)
+    {
+        names = realloc(names, (name_count + 1) * sizeof *names);
+        names[name_count++] = wcsdup16(name);
+    }
+    pthread_mutex_unlock(&lock);
+    return 0xC000 + i;
+}
+
+static intptr_t last_hook;
+
+intptr_t SetWindowsHookEx(int type, void *proc, intptr_t module, int thread) { return __sync_add_and_fetch(&last_hook, 1); }
+BOOL UnhookWindowsHookEx(intptr_t hook) { return hook != 0; }
+LRESULT CallNextHookEx(intptr_t hook, int code, intptr_t wparam, intptr_t lparam) { return 0; }
+
+/* ---- user32: the screen ---- */
 
 /* The screen at 96 dots per inch: icons are 32 pixels wide (SM_CXICON). */
 int GetSystemMetrics(int index) { return index == 11 ? 32 : 0; }
 
 /* The screen is at 96 dots per inch, which a DPI-aware process sees as it is. */
 BOOL SetProcessDPIAware(void) { return 1; }
-
-/* ---- user32: registered messages and hooks ---- */
-
-static struct { wchar *name; } *names;
-static int name_count;
-
-static int wcsieq(const wchar *a, const wchar *b)
-{
-    for (; *a && *b; a++, b++)
-        if ((*a < 128 ? (*a | 32 * (*a >= 'A' && *a <= 'Z')) : *a) != (*b < 128 ? (*b | 32 * (*b >= 'A' && *b <= 'Z')) : *b))
-            return 0;
-    return *a == *b;
-}
-
-/* One id per name, case-insensitive, from 0xC000 up. */
-int RegisterWindowMessage(const wchar *name)
-{
-    int i, id;
-    size_t n = 0;
-    if (!name || !*name) return 0;
-    pthread_mutex_lock(&lock);
-    for (i = 0; i < name_count && !wcsieq(names[i].name, name); i++);
-    if (i == name_count)
-    {
-        while (name[n]) n++;
-        names = realloc(names, (name_count + 1) * sizeof *names);
-        names[i].name = memcpy(malloc((n + 1) * sizeof(wchar)), name, (n + 1) * sizeof(wchar));
-        name_count++;
-    }
-    id = 0xC000 + i;
-    pthread_mutex_unlock(&lock);
-    return id;
-}
-
-static intptr_t last_hook;
-
-intptr_t SetWindowsHookEx(int type, void *proc, intptr_t module, int thread)
-{
-    return __sync_add_and_fetch(&last_hook, 1);
-}
-
-BOOL UnhookWindowsHookEx(intptr_t hook) { return hook != 0; }
-
-LRESULT CallNextHookEx(intptr_t hook, int code, intptr_t wparam, intptr_t lparam) { return 0; }
-
-/* Windows Forms' windows have no native window procedure or class data. */
-intptr_t GetWindowLongPtrW(intptr_t hwnd, int index) { return 0; }
 
 /* ---- kernel32: threads, events and processes to wait on ---- */
 
@@ -334,14 +421,6 @@ unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
    the last error, as Windows' error codes. */
 typedef struct Object { int pid; BOOL manual, signalled; wchar *name; pthread_cond_t changed; struct Object *next; } Object;
 static Object *objects;
-
-static wchar *wcsdup16(const wchar *s)
-{
-    size_t n = 0;
-    if (!s) return NULL;
-    while (s[n]) n++;
-    return memcpy(malloc((n + 1) * sizeof(wchar)), s, (n + 1) * sizeof(wchar));
-}
 
 static Object *find_event(const wchar *name)
 {
@@ -451,8 +530,6 @@ unsigned WaitForSingleObject(Object *h, int milliseconds)
 typedef struct Cookie { wchar *domain, *path, *name, *value; BOOL host_only, secure, http_only; struct Cookie *next; } Cookie;
 static Cookie *cookies;
 
-static wchar lower(wchar c) { return c >= 'A' && c <= 'Z' ? c + 32 : c; }
-
 static int wcsieq_n(const wchar *a, const char *b, size_t n)
 {
     size_t i;
@@ -468,13 +545,6 @@ static wchar *wcsndup16(const wchar *s, size_t n, BOOL to_lower)
     for (i = 0; i < n; i++) d[i] = to_lower ? lower(s[i]) : s[i];
     d[n] = 0;
     return d;
-}
-
-static size_t wcslen16(const wchar *s)
-{
-    size_t n = 0;
-    while (s && s[n]) n++;
-    return n;
 }
 
 /* The host (lower case) and path of an address; secure for https. */

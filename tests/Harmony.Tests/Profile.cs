@@ -3,10 +3,11 @@ using Microsoft.Win32;
 
 namespace Harmony.Tests
 {
-    // The user profile the tests run in, made to look like one where the add-in has written its settings: the shared
-    // settings key HKCU\Software\Daltedor\Prefs exists (the engine's RegistryPreferences and the add-in's
-    // RegistryManager open it without creating it). Made before any test runs; a key this run made goes when the
-    // process ends, as the other scratch keys do.
+    // The user profile the tests run in, made to look like one of an enterprise installation where the add-in has
+    // written its settings: the shared settings key HKCU\Software\Daltedor\Prefs exists (the engine's
+    // RegistryPreferences and the add-in's RegistryManager open it without creating it), the installation is marked
+    // enterprise ("IP Server") and its user has not registered yet. Made before any test runs; what this run made (the whole Software\Daltedor key when
+    // there was none) goes when the process ends, as the other scratch keys do.
     internal static class Profile
     {
         internal const string PrefsPath = @"Software\Daltedor\Prefs";
@@ -14,11 +15,15 @@ namespace Harmony.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Prepare()
         {
+            using (RegistryKey harmony = Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Harmony"))
+                harmony.SetValue("IP Server", 1);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor\Harmony\Registration", false);
             using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(PrefsPath))
                 if (existing != null)
                     return;
+            string made = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor") == null ? @"Software\Daltedor" : PrefsPath;
             Registry.CurrentUser.CreateSubKey(PrefsPath).Dispose();
-            EventHandler cleanUp = (s, e) => Registry.CurrentUser.DeleteSubKeyTree(PrefsPath, false);
+            EventHandler cleanUp = (s, e) => Registry.CurrentUser.DeleteSubKeyTree(made, false);
             AppDomain.CurrentDomain.ProcessExit += cleanUp;
             AppDomain.CurrentDomain.DomainUnload += cleanUp;
         }

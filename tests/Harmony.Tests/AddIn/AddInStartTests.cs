@@ -10,15 +10,15 @@ using Extensibility;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
+using com.daltedor.obvaro.bridge.outlook;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// The COM add-in as the Outlook stand-in starts it, its ribbon, and the module list it loads
-    /// from Modules.xml and the Addins registry key. The add-in keeps its settings in the user's
-    /// registry under Software\Daltedor, which is removed afterwards when a test made it. (Init
-    /// itself is not reached: its first steps call the Windows user32 library, which Mono lacks.)
+    /// The COM add-in as the Outlook stand-in starts it (see Outlook), its ribbon, and the module
+    /// list it loads from Modules.xml and the Addins registry key. The add-in keeps its settings in
+    /// the user's registry under Software\Daltedor, which is removed afterwards when a test made it.
     /// </summary>
     public class AddInStartTests : IDisposable
     {
@@ -70,12 +70,6 @@ namespace Harmony.Tests.AddIn
             public bool Connect { get; set; }
         }
 
-        private class Ribbon : IRibbonUI
-        {
-            public int Invalidated;
-            public void Invalidate() { Invalidated++; }
-        }
-
         private class Control : IRibbonControl
         {
             public Control(string id) { Id = id; }
@@ -84,12 +78,23 @@ namespace Harmony.Tests.AddIn
             public string Tag { get { return null; } }
         }
 
-        private class Item : RibbonButtonBase
+        [Fact]
+        public void AtStartUp_InitRunsToItsEnd_TheModuleOfModulesXmlStartsTheEngineOnItsThread_AndTheExplorerGetsTheSidebarPane()
         {
-            public readonly List<string> Actions = new List<string>();
-            public Item(IHarmony harmony, string id) : base(harmony, id) { }
-            public override void OnAction(IRibbonControl control, bool pressed) { Actions.Add(control.Id); }
-            public override UsageInfo GetUsageInfoVisibility() { return null; }
+            Harmony.Tests.Engine.EmbeddedEngine.Start();
+
+            Assert.True(Outlook.Initialized);
+            Assert.True(Outlook.AddIn.ShouldBeLoaded);
+            Assert.Equal("Daltedor.Harmony.SpinMoudle.Module", Outlook.Module.GetType().FullName);
+            Assert.IsType<com.daltedor.sharepoint.sidebar.messaging.WindowsMessageListener>(SidebarMessageBridge.GetHandler(0));
+            Assert.Equal("Spin engine", org.eclipse.swt.widgets.Display.getDefault().getThread().getName());
+            Assert.True(Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(Outlook.Explorer.Handle))
+                .OfType<Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx>().Single().Parent.Visible));
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+        {
+            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         [Fact]
@@ -110,13 +115,10 @@ namespace Harmony.Tests.AddIn
         }
 
         [Fact]
-        public void Ribbon_IsServedPerWindowKindWithTheProductName_AndControlsReachTheItemOfTheirId()
+        public void Ribbon_IsServedPerWindowKindWithTheProductName_ItsControlsReachTheItemsOfTheirId_AndItIsRefreshedOnRequest()
         {
-            var addin = new HarmonyAddIn();
-            Array custom = new object[0];
-            addin.OnConnection(_outlook, ext_ConnectMode.ext_cm_Startup, new Entry(), ref custom);
-            var ribbon = new Ribbon();
-            addin.Ribbon_Load(ribbon);
+            Outlook.Start();
+            var addin = Outlook.AddIn;
 
             var productName = addin.ConfigurationProvider.BrandingConfiguration.ProductName;
             var explorerUi = addin.GetCustomUI("Microsoft.Outlook.Explorer");
@@ -125,21 +127,14 @@ namespace Harmony.Tests.AddIn
             Assert.Contains("id=\"CheckSaveMessageButton_NewMail__btn\"", addin.GetCustomUI("Microsoft.Outlook.Mail.Compose"));
             Assert.Equal(string.Empty, addin.GetCustomUI("Microsoft.Outlook.Contact"));
 
-            var menuButton = new Item(addin, "SaveMessageMenuButton");
-            var menu = new Item(addin, "SaveMessageMenu");
-            addin.RegisterRibbonItem(menuButton);
-            addin.RegisterRibbonItem(menu);
-            addin.RegisterRibbonItem(new ShowHarmonyButton(addin));
-            addin.Button_Action(new Control("SaveMessageMenuButton_Recent_0d2c_Folder"));
-            addin.Button_Action(new Control("SaveMessageMenu"));
-            addin.Button_Action(new Control("SaveMessageMenuX"));
+            // The add-in's own items and those the module registered at Init; an id's suffix after '_' names the item.
+            Assert.IsType<ShowHarmonyButton>(addin.GetRibbonItemById("ShowHarmony"));
+            Assert.Equal("Daltedor.Harmony.SaveAttachments.SaveMessageMenu", addin.GetRibbonItemById("SaveMessageMenu").GetType().FullName);
+            Assert.Equal("Save Message", addin.Button_Label(new Control("SaveMessageButton_Explorer")));
+            Assert.Equal(string.Empty, addin.Button_Label(new Control("SaveMessageMenuX")));
+            int invalidations = Outlook.Application.Ribbon.Invalidations;
             addin.Invalidate();
-
-            Assert.Equal(new[] { "SaveMessageMenuButton_Recent_0d2c_Folder" }, menuButton.Actions);
-            Assert.Equal(new[] { "SaveMessageMenu" }, menu.Actions);
-            Assert.Equal("Show Sidebar", addin.Button_Label(new Control("ShowHarmony")));
-            Assert.Same(menu, addin.GetRibbonItemById("SaveMessageMenu"));
-            Assert.Equal(1, ribbon.Invalidated);
+            Assert.Equal(invalidations + 1, Outlook.Application.Ribbon.Invalidations);
         }
 
         [Fact]

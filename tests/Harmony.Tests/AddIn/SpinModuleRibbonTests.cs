@@ -97,7 +97,9 @@ namespace Harmony.Tests.AddIn
             var host = Fake<IWidgetHost>(("SetSidebarMode", a => { modes.Add(Convert.ToInt32(a[0])); return true; }));
             var harmony = Fake<IHarmony>(("get_ActiveWidgetHost", a => host));
             var type = typeof(Module).Assembly.GetType("Daltedor.Harmony.SpinMoudle.SidebarHotkeyListenerHook");
-            var hook = Activator.CreateInstance(type, Private | BindingFlags.Public, null, new object[] { harmony, ModuleOf(harmony), false }, null);
+            var module = new Module();
+            GC.SuppressFinalize(module);
+            var hook = Activator.CreateInstance(type, Private | BindingFlags.Public, null, new object[] { harmony, module, false }, null);
             var onKey = type.GetMethod("OnKey", Private);
             Action<Keys, bool> key = (k, up) => onKey.Invoke(hook, new object[] { IntPtr.Zero, 0, new IntPtr((int)k), new IntPtr(up ? int.MinValue : 1) });
 
@@ -120,6 +122,8 @@ namespace Harmony.Tests.AddIn
 
             Assert.Equal(new[] { SidebarMode.Normal, SidebarMode.Collapsed, SidebarMode.Closed }.Select(m => (int)m), modes);
         }
+
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
 
         /// <summary>The keyboard state Mono's X11 driver keeps (Control.ModifierKeys reads it).</summary>
         private static object MonoKeyboard()

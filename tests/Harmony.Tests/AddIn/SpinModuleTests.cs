@@ -4,14 +4,14 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Runtime.Serialization;
-using com.daltedor.configurations;
+using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.settings;
 using Daltedor.Harmony;
+using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.SpinMoudle;
+using Daltedor.Native;
 using BrandingConfiguration = Daltedor.Harmony.Preferences.BrandingConfiguration;
-using Module = Daltedor.Harmony.SpinMoudle.Module;
 using IConfigurationProvider = Daltedor.Harmony.Preferences.IConfigurationProvider;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
@@ -19,27 +19,21 @@ using Xunit;
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// The SharePoint module talking to the sidebar engine without the engine: the engine's
-    /// listeners are played by handlers registered in the bridge the way the engine registers
-    /// them (slot 0 for its main listener, a window listener id for each sidebar).
+    /// The SharePoint module as the add-in's start (see Outlook) loaded it, talking to the sidebar engine. Where a job's
+    /// result is the engine's answer, the engine's listeners are played by handlers registered in the bridge the way
+    /// the engine registers them (slot 0 for its main listener, a window listener id for each sidebar); the engine's
+    /// own handler is put back afterwards. Messages from the engine reach the module's listener window as the engine
+    /// sends them (WM_COPYDATA).
     /// </summary>
     [Collection("SidebarMessageBridge")]
     public partial class SpinModuleTests : IDisposable
     {
-        private readonly Dictionary<long, Engine> _listeners = new Dictionary<long, Engine>();
-        // What held each slot before, put back afterwards: the engine tests' running engine holds slot 0, and these
-        // tests start with no engine there.
+        // What held each slot before, put back afterwards.
         private readonly Dictionary<long, ISidebarMessageBridge> _previous = new Dictionary<long, ISidebarMessageBridge>();
 
         public SpinModuleTests()
         {
-            _previous[0] = SidebarMessageBridge.GetHandler(0);
-            SidebarMessageBridge.RemoveHandler(0);
-        }
-
-        static SpinModuleTests()
-        {
-            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
         }
 
         public void Dispose()
@@ -52,14 +46,14 @@ namespace Harmony.Tests.AddIn
         }
 
         [Fact]
-        public void LinkValidation_AsksTheEngineWhetherItKnowsTheLink()
+        public void LinkValidation_TheWindowsValidatorAsksTheEngineWhetherItKnowsTheLink()
         {
             var engine = Listen(0, ("ISKNOWNLINK", p => p[0].Contains("/sites/team") ? "1" : "0"));
-            var validator = new SPLinkValidator();
+            var validator = Outlook.Run(() => ((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(Outlook.Explorer)).LinkValidator);
 
-            Assert.True(validator.LinkValid("https://contoso.example/sites/team/doc.docx"));
-            Assert.False(validator.LinkValid("https://elsewhere.example/doc.docx"));
-            Assert.False(validator.LinkValid(""));
+            Assert.True(validator.IsLinkValid("https://contoso.example/sites/team/doc.docx"));
+            Assert.False(validator.IsLinkValid("https://elsewhere.example/doc.docx"));
+            Assert.False(validator.IsLinkValid(""));
             Assert.Equal(2, engine.Calls.Count);
             Assert.Equal(new[] { "https://contoso.example/sites/team/doc.docx" }, engine.Calls[0].Item2);
         }
@@ -67,13 +61,14 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void LicenseInformation_TrialExpiredGraceAndAboutBoxRules()
         {
-            var harmony = Harmony(new ApplicationClass());
+            var harmony = Outlook.AddIn;
             string product = harmony.ConfigurationProvider.BrandingConfiguration.ProductName;
             string edition = BrandingConfiguration.Edition;
-            var manager = (ILicenseManager)Activator.CreateInstance(typeof(Module).Assembly.GetType("Daltedor.Harmony.SpinMoudle.LicenseManager"),
-                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { harmony, null, "SharePoint" }, null);
+            ILicenseManager manager = Outlook.Module.LicenseManager;
 
             // Without the engine there is no licence source: the module counts as disabled.
+            _previous[0] = SidebarMessageBridge.GetHandler(0);
+            SidebarMessageBridge.RemoveHandler(0);
             Assert.True(manager.ShouldBeDisabled());
             Assert.Equal("", manager.GetLicenseInformation(false));
             Assert.Equal(edition, manager.GetLicenseInformation(true));
@@ -107,18 +102,10 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void EngineCommand_WithResultIsAnsweredToTheAskingListener()
         {
-            var app = new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true);
-            var module = new Module();
-            GC.SuppressFinalize(module);
-            var listener = (InboundMessageListener)FormatterServices.GetUninitializedObject(typeof(InboundMessageListener));
-            GC.SuppressFinalize(listener);
-            Set(listener, "_module", module);
-            Set(listener, "_harmony", Harmony(app));
-            Set(listener, "_application", app);
             var window = Listen(42, ("MessageWithResult-7", p => ""), ("MessageWithResult-8", p => ""));
 
-            Receive(listener, "MessageWithResult", "GetCurrentUserEmailAddress", "MessageWithResult-7", "42");
-            Receive(listener, "MessageWithResult", "NoSuchCommand", "MessageWithResult-8", "42", "x");
+            FromEngine("MessageWithResult", "GetCurrentUserEmailAddress", "MessageWithResult-7", "42");
+            FromEngine("MessageWithResult", "NoSuchCommand", "MessageWithResult-8", "42", "x");
 
             Assert.Equal(new[] { "dana@contoso.example" }, window.Calls[0].Item2);
             Assert.Equal("MessageWithResult-8", window.Calls[1].Item1);
@@ -133,7 +120,7 @@ namespace Harmony.Tests.AddIn
             string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/status/";
             port.Stop();
             Daltedor.Harmony.Config.HarmonyConfig.EntRestServiceURlDefault = url;
-            string request = null;
+            string status = Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus, request = null;
             using (var server = new System.Net.HttpListener())
             {
                 server.Prefixes.Add(url);
@@ -162,21 +149,15 @@ namespace Harmony.Tests.AddIn
             }
             finally
             {
-                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony", true))
-                    if (key != null)
-                        key.DeleteValue("IP Server Status", false);
+                Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus = status;
             }
         }
 
-        private static void Receive(InboundMessageListener listener, params string[] message)
+        /// <summary>A message the engine sends the module's listener window (Win32APIWrapper.SendCopyDataMessage).</summary>
+        private static void FromEngine(params string[] message)
         {
-            typeof(InboundMessageListener).GetMethod("OnMessage", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null)
-                .Invoke(listener, new object[] { string.Join("\uFFF1", message) });
-        }
-
-        private static void Set(object target, string field, object value)
-        {
-            typeof(InboundMessageListener).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+            var listener = (DisposableNativeWindow)BridgeContainer.GetBridge<IMailPropertiesBridge>();
+            com.daltedor.common.win32.Win32APIWrapper.SendCopyDataMessage(0, listener.Handle.ToInt64(), string.Join("\uFFF1", message));
         }
 
         private Engine Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
@@ -186,7 +167,6 @@ namespace Harmony.Tests.AddIn
                 engine.Answers[a.Name] = a.Answer;
             if (!_previous.ContainsKey(owner)) _previous[owner] = SidebarMessageBridge.GetHandler(owner);
             SidebarMessageBridge.SetHandler(owner, engine);
-            _listeners[owner] = engine;
             return engine;
         }
 
@@ -230,7 +210,7 @@ namespace Harmony.Tests.AddIn
 
                 public string Handle(string[] msgsParams)
                 {
-                    _engine.Calls.Add(Tuple.Create(_name, msgsParams));
+                    lock (_engine.Calls) _engine.Calls.Add(Tuple.Create(_name, msgsParams));
                     return _engine.Answers[_name](msgsParams);
                 }
             }

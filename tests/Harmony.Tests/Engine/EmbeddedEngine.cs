@@ -11,92 +11,59 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // The sidebar engine as the Outlook add-in runs it (029 SpinManager.RunEngine): the embedded flags set, the OSGi
-    // framework launched on the engine's own thread with the engine's bundles (activators, plugin.xml), then the
-    // rcphost application and its workbench, and the engine counted as loaded once its main listener holds bridge
+    // The sidebar engine as the Outlook add-in runs it: started by the add-in's own start (see AddIn/Outlook), where the
+    // SharePoint module's SpinManager launches the OSGi framework on the engine's thread with the engine's bundles, runs
+    // the rcphost application and its workbench, and counts the engine as loaded once its main listener holds bridge
     // slot 0.
-    // The add-in and the engine share one settings store (HKCU Software\Daltedor\Prefs); here it is a scratch HKCU
-    // key, and the data areas are a temp folder; both go when the process ends.
+    // The add-in and the engine share one settings store, the profile's HKCU Software\Daltedor\Prefs; the engine's
+    // configuration and data areas are a temp folder, which goes when the process ends.
     internal static class EmbeddedEngine
     {
         private static readonly object Gate = new object();
-        private static Thread _engine;
+        private static bool _prepared;
 
-        internal static readonly string SettingsKey = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
         internal static readonly string Root = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
         internal static readonly IMergedSettingsProvider Settings =
-            new MergedSettings(new com.daltedor.common.settings.RegistrySettings(RootKey.HKEY_CURRENT_USER, SettingsKey), null);
+            new MergedSettings(new com.daltedor.common.settings.RegistrySettings(RootKey.HKEY_CURRENT_USER, Profile.PrefsPath), null);
 
-        // Starts the engine once per process and points both sides' settings at the scratch store.
-        internal static void Start()
+        // The profile the add-in and its engine start in (see Profile), one whose engine has run before (the
+        // first-run removal of the browser's sign-in cookies is done), whose tenant's Graph and sign-in services (read
+        // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user installed a
+        // licence (so the analytics' chat service makes no trial contact: no network), with the engine's
+        // configuration and data areas in a temp folder.
+        internal static void PrepareProfile()
         {
             lock (Gate)
             {
-                BaseConfigurationElement.InitializeSettingsProvider(Settings, true);
-                if (_engine != null)
-                {
-                    com.daltedor.common.Activator.setSettingsProvider(Settings, false);
-                    return;
-                }
+                if (_prepared) return;
+                _prepared = true;
                 Directory.CreateDirectory(Path.Combine(Root, "configuration"));
-                EventHandler cleanUp = (s, e) =>
-                {
-                    Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(SettingsKey, false);
-                    try { Directory.Delete(Root, true); } catch (IOException) { }
-                };
+                EventHandler cleanUp = (s, e) => { try { Directory.Delete(Root, true); } catch (IOException) { } };
                 AppDomain.CurrentDomain.ProcessExit += cleanUp;
-                // The runner loads the tests in an application domain of their own, which ends before the process.
                 AppDomain.CurrentDomain.DomainUnload += cleanUp;
-                // A profile the engine has run in before: the first-run removal of the browser's sign-in cookies
-                // (through wininet, Windows only) is done.
+                BaseConfigurationElement.InitializeSettingsProvider(Settings, true);
                 Settings.setProperty(@"BrowserAuthentication\remove-login-cookies-on-first-run", null, "false");
-                // The tenant's Graph and sign-in services, read once when the engine starts: the fake server by the name
-                // localhost (TeamsTests).
                 Office365Configuration.Office365GraphClientId.setValue(FakeSharePointSite.TenantClientId);
                 Office365Configuration.Office365GraphEndpoint.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
-                JUIUtil.EMBEDDED_WINDOW = true;
-                JUIUtil.ENTERPRISE = true;
-                JUIUtil.IKVM = true;
-                java.lang.System.setProperty("osgi.install.area", Root);
+                SidebarConfiguration.Licensed.setValue(true);
+                java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
-                string[] args = { "-parent", System.Diagnostics.Process.GetCurrentProcess().Id.ToString() };
-                org.eclipse.core.@internal.runtime.InternalPlatform.setCommandLineArgs(args);
-                var launched = new ManualResetEvent(false);
-                _engine = new Thread(() =>
-                {
-                    try
-                    {
-                        if (org.eclipse.osgi.framework.@internal.core.Framework.getCurrent() == null)
-                            org.eclipse.osgi.framework.@internal.core.Framework.create(args).launch();
-                        // The bundles are started; the engine reads its settings only from here on.
-                        com.daltedor.common.Activator.setSettingsProvider(Settings, false);
-                    }
-                    finally
-                    {
-                        launched.Set();
-                    }
-                    try
-                    {
-                        new com.daltedor.sharepoint.sidebar.rcphost.Application().run(args);
-                    }
-                    catch (Exception e) when (!(e is ThreadAbortException))
-                    {
-                        Console.WriteLine("The sidebar engine stopped: " + e);
-                    }
-                }) { IsBackground = true, Name = "Spin engine" };
-                _engine.SetApartmentState(ApartmentState.STA);
-                _engine.Start();
-                launched.WaitOne();
-                // The sign-in helper reads its first-run flag once, here from the store above; later tests swap the
+            }
+        }
+
+        // Starts Outlook with the add-in once per process, waits for its engine, and points both sides' settings at the
+        // profile again (tests in between may have swapped the add-in's).
+        internal static void Start()
+        {
+            Harmony.Tests.AddIn.Outlook.WaitForEngine();
+            lock (Gate)
+            {
+                BaseConfigurationElement.InitializeSettingsProvider(Settings, true);
+                com.daltedor.common.Activator.setSettingsProvider(Settings, false);
+                // The sign-in helper reads its first-run flag once, here from the profile; later tests swap the
                 // add-in's settings while engine jobs still run.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(OAuthHelper).TypeHandle);
-                for (int i = 0; i < 300 && SidebarMessageBridge.GetHandler(0L) == null; i++)
-                {
-                    Assert.True(_engine.IsAlive, "The engine stopped before its listener started.");
-                    Thread.Sleep(100);
-                }
-                Assert.NotNull(SidebarMessageBridge.GetHandler(0L));
             }
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.Outlook.Application (the Outlook object model; Outlook is the host program).
 // ApplicationClass is the host itself: it owns the in-memory mailbox, the explorer and inspector windows, the
-// COM add-ins, and starts an add-in the way Outlook does (OnConnection, CTPFactoryAvailable, OnStartupComplete).
+// COM add-ins, and starts an add-in the way Outlook does (OnConnection, its ribbon's onLoad, CTPFactoryAvailable,
+// OnStartupComplete).
 using System;
 using Extensibility;
 using Microsoft.Office.Core;
@@ -38,6 +39,8 @@ namespace Microsoft.Office.Interop.Outlook
         public Inspectors Inspectors => _inspectors;
         public COMAddIns COMAddIns => _addIns;
         public LanguageSettings LanguageSettings => _language;
+        /// <summary>The ribbon of the main windows, which add-ins get through their customUI's onLoad callback.</summary>
+        public RibbonUIClass Ribbon { get; } = new RibbonUIClass();
         internal InspectorsClass InspectorList => _inspectors;
         internal ExplorersClass ExplorerList => _explorers;
 
@@ -82,9 +85,17 @@ namespace Microsoft.Office.Interop.Outlook
             Array custom = new object[0];
             ((IDTExtensibility2)addIn).OnConnection(this, mode, entry, ref custom);
             entry.SetConnected(true);
+            if (addIn is IRibbonExtensibility extensibility) LoadRibbon(addIn, extensibility.GetCustomUI("Microsoft.Outlook.Explorer"));
             if (addIn is ICustomTaskPaneConsumer consumer) consumer.CTPFactoryAvailable(new CTPFactoryClass(() => ActiveWindow() as System.Windows.Forms.IWin32Window));
             ((IDTExtensibility2)addIn).OnStartupComplete(ref custom);
             return entry;
+        }
+
+        /// <summary>Hands the add-in its ribbon through the callback its customUI names (onLoad).</summary>
+        private void LoadRibbon(object addIn, string customUI)
+        {
+            string onLoad = System.Text.RegularExpressions.Regex.Match(customUI ?? "", "onLoad=\"([^\"]+)\"").Groups[1].Value;
+            if (onLoad.Length > 0) addIn.GetType().GetMethod(onLoad).Invoke(addIn, new object[] { Ribbon });
         }
 
         /// <summary>Closes every window and disconnects the add-ins, as when the user quits Outlook.</summary>

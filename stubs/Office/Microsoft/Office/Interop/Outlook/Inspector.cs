@@ -31,7 +31,8 @@ namespace Microsoft.Office.Interop.Outlook
         public object CurrentItem => _item;
         public object WordEditor => _editor ?? (_editor = new Microsoft.Office.Interop.Word.DocumentClass(_item));
         public AttachmentSelection AttachmentSelection => new AttachmentSelectionClass(_attachments, _item);
-        public IntPtr Handle => Window.Handle;
+        /// <summary>The window's handle; none while it is not open.</summary>
+        public IntPtr Handle => IsOpen ? _form.Handle : IntPtr.Zero;
         internal bool IsOpen => _form != null && !_form.IsDisposed;
 
         internal Form Window

@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Daltedor.Harmony;
+using Daltedor.Harmony.AddIn;
+using Microsoft.Office.Interop.Outlook;
+using Harmony.Tests.Engine;
+using Module = Daltedor.Harmony.SpinMoudle.Module;
+
+namespace Harmony.Tests.AddIn
+{
+    // Outlook at start-up, once per test process: the Outlook stand-in with one explorer window on a thread of its own
+    // (Outlook's UI thread, running its message loop), and the add-in connected there as Outlook connects it. Its Init
+    // loads the SharePoint module, whose SpinManager starts the sidebar engine on the engine's own thread; the engine
+    // starts once per process, so every test of the add-in, the module or the engine works with this start. The
+    // profile it runs in is prepared first (EmbeddedEngine.PrepareProfile).
+    internal static class Outlook
+    {
+        internal const string ProgId = "Daltedor.HarmonyAddIn";
+        internal const string Guid = "{AE725767-D442-496E-867D-4650BD155BF5}";
+        private static readonly object Gate = new object();
+        private static Control _ui;
+        private static int _startInvalidations;
+
+        internal static ApplicationClass Application { get; private set; }
+        internal static ExplorerClass Explorer { get; private set; }
+        internal static HarmonyAddIn AddIn { get; private set; }
+        /// <summary>Whether Init ran to its end (it ends by raising OnHarmonyInit).</summary>
+        internal static bool Initialized { get; private set; }
+
+        /// <summary>The SharePoint module the add-in loaded from Modules.xml.</summary>
+        internal static Module Module => AddIn.Modules.OfType<Module>().Single();
+
+        internal static void Start()
+        {
+            lock (Gate)
+            {
+                if (AddIn != null) return;
+                EmbeddedEngine.PrepareProfile();
+                var connected = new ManualResetEvent(false);
+                var thread = new Thread(() =>
+                {
+                    _ui = new Control();
+                    _ui.CreateControl();
+                    Application = new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true);
+                    Explorer = (ExplorerClass)Application.OpenExplorer();
+                    var addIn = new HarmonyAddIn();
+                    addIn.AddHandler<OnHarmonyInit>((s, e) => Initialized = true);
+                    Application.ConnectAddIn(addIn, ProgId, Guid);
+                    _startInvalidations = Application.Ribbon.Invalidations;
+                    AddIn = addIn;
+                    connected.Set();
+                    System.Windows.Forms.Application.Run();
+                }) { IsBackground = true, Name = "Outlook" };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                connected.WaitOne();
+            }
+        }
+
+        /// <summary>
+        /// Waits until the engine is loaded (its main listener holds bridge slot 0) and the module has taken that in
+        /// (it pushes Outlook's proxy and theme, then has the ribbon refreshed).
+        /// </summary>
+        internal static void WaitForEngine()
+        {
+            Start();
+            for (int i = 0; i < 300 && (com.daltedor.obvaro.bridge.outlook.SidebarMessageBridge.GetHandler(0) == null
+                                        || Application.Ribbon.Invalidations == _startInvalidations); i++)
+                Thread.Sleep(100);
+            Xunit.Assert.True(Module.Available && Application.Ribbon.Invalidations > _startInvalidations, "The engine did not become available.");
+        }
+
+        /// <summary>Runs the action on Outlook's UI thread, as a user's action there would.</summary>
+        internal static void Run(Action action) => _ui.Invoke(action);
+
+        internal static T Run<T>(Func<T> function) => (T)_ui.Invoke(function);
+    }
+}
