@@ -62,6 +62,11 @@ extern MonoObject *mono_array_new(void *domain, void *element_class, uintptr_t n
 extern char *mono_array_addr_with_size(MonoObject *array, int size, uintptr_t index);
 extern void mono_gc_wbarrier_set_arrayref(MonoObject *array, void *slot, MonoObject *value);
 extern MonoObject *mono_value_box(void *domain, void *klass, void *value);
+extern uintptr_t mono_array_length(MonoObject *array);
+extern MonoObject *mono_string_new_utf16(void *domain, const wchar *text, int length);
+extern void *mono_method_desc_new(const char *name, int include_namespace);
+extern void *mono_method_desc_search_in_class(void *desc, void *klass);
+extern void mono_method_desc_free(void *desc);
 extern void mono_threads_exit_gc_unsafe_region(void *cookie, void **stackdata);
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
@@ -149,6 +154,15 @@ static int copy_string(MonoObject *string, wchar *buffer, int size)
     return n;
 }
 
+/* Copies an ASCII name into a buffer of size characters; the count copied. */
+static int ascii(const char *name, wchar *buffer, int size)
+{
+    int n = 0;
+    for (; buffer && name[n] && n < size - 1; n++) buffer[n] = (wchar)name[n];
+    if (buffer && size > 0) buffer[n] = 0;
+    return n;
+}
+
 /* Windows Forms' record of the window (Hwnd), or NULL for a handle that names none. */
 static MonoObject *window(intptr_t hwnd)
 {
@@ -162,10 +176,15 @@ static intptr_t handle_of(MonoObject *hwnd)
     return handle ? UNBOX(intptr_t, handle) : 0;
 }
 
+static MonoObject *swt_display(void);
+static MonoObject *swt_widget(intptr_t hwnd);
+static int is_a(MonoObject *obj, const char *klass);
+static int swt_handles(MonoObject *widgets, intptr_t *list, int max);
+
 /* The windows whose parent is the given one (0: the top-level windows), at most max of them, from Windows Forms'
    table of windows (Hwnd.windows, which holds each window under its client and its frame handle, and a destroyed one
    until its last message). */
-static int children(intptr_t parent, intptr_t *list, int max)
+static int forms_children(intptr_t parent, intptr_t *list, int max)
 {
     void *image = mono_image_loaded("System.Windows.Forms"), *c = image ? mono_class_from_name(image, "System.Windows.Forms", "Hwnd") : NULL;
     MonoObject *table = NULL, *entries, *more, *hwnd, *key, *up;
@@ -220,10 +239,105 @@ static MonoObject *send_across(intptr_t hwnd, int msg, intptr_t wparam, intptr_t
     return invoke(result, "EndInvoke", 0, NULL);
 }
 
+/* ---- the sidebar engine's windows ---- */
+
+/* The sidebar engine's windows are the widgets of the Eclipse stand-in's SWT (stubs/Eclipse), kept by its Display:
+   they are on this desktop too, under SWT's handles. A Text is of Windows' edit class ("Edit") and takes its text
+   (WM_SETTEXT) on the engine's UI thread, the thread that made it. */
+
+static void *eclipse_class(const char *name)
+{
+    void *image = mono_image_loaded("Eclipse");
+    return image ? mono_class_from_name(image, "org.eclipse.swt.widgets", name) : NULL;
+}
+
+static MonoObject *swt_display(void)
+{
+    void *c = eclipse_class("Display"), *m = c ? mono_class_get_method_from_name(c, "existingDefault", 0) : NULL;
+    return m ? call(NULL, m, NULL) : NULL;
+}
+
+/* The engine's widget with the handle, or NULL. */
+static MonoObject *swt_widget(intptr_t hwnd)
+{
+    int64_t handle = hwnd;
+    void *args[] = { &handle };
+    MonoObject *display = hwnd > 0 ? swt_display() : NULL, *widget = display ? invoke(display, "findWidget", 1, args) : NULL, *disposed;
+    return widget && (disposed = invoke(widget, "isDisposed", 0, NULL)) && !UNBOX(char, disposed) ? widget : NULL;
+}
+
+static int is_a(MonoObject *obj, const char *klass)
+{
+    void *c;
+    for (c = mono_object_get_class(obj); c && strcmp(mono_class_get_name(c), klass); c = mono_class_get_parent(c));
+    return c != NULL;
+}
+
+/* The handles of an array of SWT widgets (Display.getShells, Composite.getChildren). */
+static int swt_handles(MonoObject *widgets, intptr_t *list, int max)
+{
+    int i, count = 0, n = widgets ? (int)mono_array_length(widgets) : 0;
+    for (i = 0; i < n && count < max; i++)
+    {
+        int64_t handle = 0;
+        field(*(MonoObject **)mono_array_addr_with_size(widgets, sizeof(void *), i), "handle", &handle);
+        list[count++] = (intptr_t)handle;
+    }
+    return count;
+}
+
+static MonoObject *desc_call(void *klass, const char *desc, void **args)
+{
+    void *d = mono_method_desc_new(desc, 0), *m = mono_method_desc_search_in_class(d, klass);
+    mono_method_desc_free(d);
+    return m ? call(NULL, m, args) : NULL;
+}
+
+/* A java.lang.Runnable that calls obj.method(arg): a compiled lambda (System.Linq.Expressions) made a Runnable by
+   ikvm.runtime.Delegates.toRunnable. */
+static MonoObject *runnable(MonoObject *obj, void *method, MonoObject *arg)
+{
+    void *domain = mono_domain_get(), *iter = NULL, *type, *expression = mono_class_from_name(mono_image_loaded("System.Core"), "System.Linq.Expressions", "Expression");
+    void *delegates = mono_class_from_name(mono_image_loaded("Java"), "ikvm.runtime", "Delegates");
+    MonoObject *value[] = { arg }, *target[] = { obj }, *args = mono_array_new(domain, expression, 1), *lambda;
+    while ((type = mono_class_get_nested_types(delegates, &iter)) && strcmp(mono_class_get_name(type), "RunnableDelegate"));
+    mono_gc_wbarrier_set_arrayref(args, mono_array_addr_with_size(args, sizeof(void *), 0), desc_call(expression, ":Constant(object)", (void **)value));
+    void *call_args[] = { desc_call(expression, ":Constant(object)", (void **)target), mono_method_get_object(domain, method, NULL), args };
+    void *lambda_args[] = { mono_type_get_object(domain, mono_class_get_type(type)),
+        desc_call(expression, ":Call(Expression,MethodInfo,Expression[])", call_args),
+        mono_array_new(domain, mono_class_from_name(mono_image_loaded("System.Core"), "System.Linq.Expressions", "ParameterExpression"), 0) };
+    lambda = desc_call(expression, ":Lambda(Type,Expression,ParameterExpression[])", lambda_args);
+    void *compiled[] = { lambda ? invoke(lambda, "Compile", 0, NULL) : NULL };
+    return compiled[0] ? call(NULL, mono_class_get_method_from_name(delegates, "toRunnable", 1), compiled) : NULL;
+}
+
+/* WM_SETTEXT to an engine Text: its setText runs on the engine's UI thread. */
+static LRESULT swt_set_text(MonoObject *text, const wchar *value)
+{
+    void *m = mono_class_get_method_from_name(eclipse_class("Text"), "setText", 1);
+    void *args[] = { runnable(text, m, mono_string_new_utf16(mono_domain_get(), value, (int)wcslen16(value))) };
+    if (args[0]) invoke(swt_display(), "asyncExec", 1, args);
+    return args[0] != NULL;
+}
+
+/* The windows whose parent is the given one (0: the top-level windows): Windows Forms' and the engine's. */
+static int children(intptr_t parent, intptr_t *list, int max)
+{
+    MonoObject *widget = parent ? swt_widget(parent) : NULL, *display;
+    int n;
+    if (widget) return is_a(widget, "Composite") ? swt_handles(invoke(widget, "getChildren", 0, NULL), list, max) : 0;
+    n = forms_children(parent, list, max);
+    return parent || !(display = swt_display()) ? n : n + swt_handles(invoke(display, "getShells", 0, NULL), list + n, max - n);
+}
+
+static BOOL is_window(intptr_t hwnd) { return window(hwnd) || swt_widget(hwnd); }
+
 static LRESULT send_message(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
 {
     void *args[] = { &hwnd, &msg, &wparam, &lparam };
-    MonoObject *hwnd_object = window(hwnd), *queue = NULL, *thread = NULL, *result = NULL;
+    MonoObject *hwnd_object = window(hwnd), *queue = NULL, *thread = NULL, *result = NULL, *widget;
+    if (!hwnd_object && (widget = swt_widget(hwnd)))
+        return msg == 0x000C && is_a(widget, "Text") ? swt_set_text(widget, (const wchar *)lparam) : 0;
     field(hwnd_object, "queue", &queue);
     field(queue, "thread", &thread);
     if (hwnd_object)
@@ -238,10 +352,17 @@ static BOOL post_message(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lpara
     return result && UNBOX(char, result);
 }
 
-/* A window's class is the one its Windows Forms control is created with. */
+/* A window's class is the one its Windows Forms control is created with; an engine Text's is "Edit", another engine
+   widget's its SWT class. */
 static int class_name(intptr_t hwnd, wchar *buffer, int size)
 {
     void *args[] = { &hwnd };
+    MonoObject *widget = window(hwnd) ? NULL : swt_widget(hwnd);
+    if (widget)
+    {
+        const char *name = is_a(widget, "Text") ? "Edit" : mono_class_get_name(mono_object_get_class(widget));
+        return ascii(name, buffer, size);
+    }
     MonoObject *control = window(hwnd) ? forms("Control", "FromHandle", 1, args) : NULL;
     MonoObject *params = control ? invoke(control, "get_CreateParams", 0, NULL) : NULL;
     return copy_string(params ? invoke(params, "get_ClassName", 0, NULL) : NULL, buffer, size);
@@ -249,8 +370,9 @@ static int class_name(intptr_t hwnd, wchar *buffer, int size)
 
 static int window_text(intptr_t hwnd, wchar *buffer, int size)
 {
-    MonoObject *text = NULL;
+    MonoObject *text = NULL, *widget = window(hwnd) ? NULL : swt_widget(hwnd);
     void *args[] = { &hwnd, &text };
+    if (widget && (is_a(widget, "Decorations") || is_a(widget, "Text"))) text = invoke(widget, "getText", 0, NULL);
     if (window(hwnd)) forms("XplatUI", "GetText", 2, args);
     return copy_string(text, buffer, size);
 }
@@ -313,7 +435,7 @@ static intptr_t find_window(intptr_t parent, intptr_t after, const wchar *klass,
 {
     intptr_t list[1024];
     wchar name[256];
-    int i = 0, n = parent && !window(parent) ? 0 : children(parent, list, 1024);
+    int i = 0, n = parent && !is_window(parent) ? 0 : children(parent, list, 1024);
     while (after && i < n && list[i++] != after);
     for (; i < n; i++)
         if ((!klass || (class_name(list[i], name, 256), wcseq(name, klass))) && (!title || (window_text(list[i], name, 256), wcseq(name, title))))
@@ -331,7 +453,7 @@ static int window_long(intptr_t hwnd, int index)
 
 /* ---- user32: windows ---- */
 
-BOOL IsWindow(intptr_t hwnd) { BOOL r; IN_FORMS(r = window(hwnd) != NULL); return r; }
+BOOL IsWindow(intptr_t hwnd) { BOOL r; IN_FORMS(r = is_window(hwnd)); return r; }
 BOOL IsWindowVisible(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsVisible", hwnd)); return r; }
 BOOL IsWindowEnabled(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsEnabled", hwnd)); return r; }
 intptr_t GetParent(intptr_t hwnd) { intptr_t r; IN_FORMS(r = parent_of(hwnd)); return r; }
@@ -350,7 +472,7 @@ intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const
 intptr_t GetWindow(intptr_t hwnd, unsigned cmd)
 {
     intptr_t child = 0;
-    IN_FORMS(if (cmd != 5 || !window(hwnd) || !children(hwnd, &child, 1)) child = 0);
+    IN_FORMS(if (cmd != 5 || !is_window(hwnd) || !children(hwnd, &child, 1)) child = 0);
     return child;
 }
 
@@ -377,8 +499,13 @@ void PostQuitMessage(int code)
     IN_FORMS(forms("XplatUI", "PostQuitMessage", 1, args));
 }
 
-/* Windows Forms pumps its windows' messages itself; none wait here. */
-BOOL PeekMessageW(void *msg, intptr_t hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
+/* Windows Forms queues its windows' messages itself: a peek has it dispatch what waits for this thread (messages
+   other threads sent included, as a peek dispatches them), and no message is left to hand back. */
+BOOL PeekMessageW(void *msg, intptr_t hwnd, unsigned min, unsigned max, unsigned remove)
+{
+    IN_FORMS(forms("Application", "DoEvents", 0, NULL));
+    return 0;
+}
 
 static wchar **names;
 static int name_count;
@@ -438,7 +565,7 @@ static Object *new_object(int pid, BOOL manual, BOOL signalled, const wchar *nam
     return o;
 }
 
-static int known(Object *h)
+static int is_object(Object *h)
 {
     Object *o;
     for (o = objects; o && o != h; o = o->next);
@@ -472,7 +599,7 @@ BOOL SetEvent(Object *h)
 {
     BOOL ok;
     pthread_mutex_lock(&lock);
-    if ((ok = known(h) && !h->pid)) h->signalled = 1, pthread_cond_broadcast(&h->changed);
+    if ((ok = is_object(h) && !h->pid)) h->signalled = 1, pthread_cond_broadcast(&h->changed);
     errno = ok ? 0 : 6;
     pthread_mutex_unlock(&lock);
     return ok;
@@ -500,7 +627,7 @@ unsigned WaitForSingleObject(Object *h, int milliseconds)
     end.tv_sec += milliseconds / 1000, end.tv_nsec += milliseconds % 1000 * 1000000L;
     if (end.tv_nsec >= 1000000000L) end.tv_sec++, end.tv_nsec -= 1000000000L;
     pthread_mutex_lock(&lock);
-    if (!known(h)) result = 0xFFFFFFFF, errno = 6;
+    if (!is_object(h)) result = 0xFFFFFFFF, errno = 6;
     else if (h->pid)
     {
         while (result == 0x102 && (milliseconds < 0 || waited < milliseconds))

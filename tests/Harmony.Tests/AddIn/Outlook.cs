@@ -21,7 +21,6 @@ namespace Harmony.Tests.AddIn
         internal const string Guid = "{AE725767-D442-496E-867D-4650BD155BF5}";
         private static readonly object Gate = new object();
         private static Control _ui;
-        private static int _startInvalidations;
 
         internal static ApplicationClass Application { get; private set; }
         internal static ExplorerClass Explorer { get; private set; }
@@ -39,37 +38,46 @@ namespace Harmony.Tests.AddIn
                 if (AddIn != null) return;
                 EmbeddedEngine.PrepareProfile();
                 var connected = new ManualResetEvent(false);
+                Exception failed = null;
                 var thread = new Thread(() =>
                 {
-                    _ui = new Control();
-                    _ui.CreateControl();
-                    Application = new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true);
-                    Explorer = (ExplorerClass)Application.OpenExplorer();
-                    var addIn = new HarmonyAddIn();
-                    addIn.AddHandler<OnHarmonyInit>((s, e) => Initialized = true);
-                    Application.ConnectAddIn(addIn, ProgId, Guid);
-                    _startInvalidations = Application.Ribbon.Invalidations;
-                    AddIn = addIn;
+                    try
+                    {
+                        _ui = new Control();
+                        _ui.CreateControl();
+                        Application = new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true);
+                        Explorer = (ExplorerClass)Application.OpenExplorer();
+                        var addIn = new HarmonyAddIn();
+                        addIn.AddHandler<OnHarmonyInit>((s, e) => Initialized = true);
+                        Application.ConnectAddIn(addIn, ProgId, Guid);
+                        AddIn = addIn;
+                    }
+                    catch (Exception e)
+                    {
+                        failed = e;
+                    }
                     connected.Set();
-                    System.Windows.Forms.Application.Run();
+                    if (failed == null) System.Windows.Forms.Application.Run();
                 }) { IsBackground = true, Name = "Outlook" };
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
                 connected.WaitOne();
+                if (failed != null) throw new InvalidOperationException("Outlook did not start.", failed);
             }
         }
 
         /// <summary>
-        /// Waits until the engine is loaded (its main listener holds bridge slot 0) and the module has taken that in
-        /// (it pushes Outlook's proxy and theme, then has the ribbon refreshed).
+        /// Waits until the engine is loaded (its main listener holds bridge slot 0) and the module has taken that in: on
+        /// Outlook's thread it pushed Outlook's proxy (the engine then uses proxies) and theme to the engine.
         /// </summary>
         internal static void WaitForEngine()
         {
             Start();
-            for (int i = 0; i < 300 && (com.daltedor.obvaro.bridge.outlook.SidebarMessageBridge.GetHandler(0) == null
-                                        || Application.Ribbon.Invalidations == _startInvalidations); i++)
+            for (int i = 0; i < 300 && !(com.daltedor.obvaro.bridge.outlook.SidebarMessageBridge.GetHandler(0) != null
+                                         && com.daltedor.common.Activator.getProxyService()?.isProxiesEnabled() == true); i++)
                 Thread.Sleep(100);
-            Xunit.Assert.True(Module.Available && Application.Ribbon.Invalidations > _startInvalidations, "The engine did not become available.");
+            Run(() => { });
+            Xunit.Assert.True(Module.Available && com.daltedor.common.Activator.getProxyService().isProxiesEnabled(), "The engine did not become available.");
         }
 
         /// <summary>Runs the action on Outlook's UI thread, as a user's action there would.</summary>

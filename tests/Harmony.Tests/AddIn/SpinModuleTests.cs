@@ -28,8 +28,7 @@ namespace Harmony.Tests.AddIn
     [Collection("SidebarMessageBridge")]
     public partial class SpinModuleTests : IDisposable
     {
-        // What held each slot before, put back afterwards.
-        private readonly Dictionary<long, ISidebarMessageBridge> _previous = new Dictionary<long, ISidebarMessageBridge>();
+        private readonly PlayedEngine _engine = new PlayedEngine();
 
         public SpinModuleTests()
         {
@@ -38,11 +37,7 @@ namespace Harmony.Tests.AddIn
 
         public void Dispose()
         {
-            foreach (long owner in _previous.Keys)
-            {
-                if (_previous[owner] != null) SidebarMessageBridge.SetHandler(owner, _previous[owner]);
-                else SidebarMessageBridge.RemoveHandler(owner);
-            }
+            _engine.Dispose();
         }
 
         [Fact]
@@ -67,8 +62,7 @@ namespace Harmony.Tests.AddIn
             ILicenseManager manager = Outlook.Module.LicenseManager;
 
             // Without the engine there is no licence source: the module counts as disabled.
-            _previous[0] = SidebarMessageBridge.GetHandler(0);
-            SidebarMessageBridge.RemoveHandler(0);
+            _engine.Remove(0);
             Assert.True(manager.ShouldBeDisabled());
             Assert.Equal("", manager.GetLicenseInformation(false));
             Assert.Equal(edition, manager.GetLicenseInformation(true));
@@ -160,14 +154,9 @@ namespace Harmony.Tests.AddIn
             com.daltedor.common.win32.Win32APIWrapper.SendCopyDataMessage(0, listener.Handle.ToInt64(), string.Join("\uFFF1", message));
         }
 
-        private Engine Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
+        private PlayedEngine.Listener Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
         {
-            var engine = new Engine();
-            foreach (var a in answers)
-                engine.Answers[a.Name] = a.Answer;
-            if (!_previous.ContainsKey(owner)) _previous[owner] = SidebarMessageBridge.GetHandler(owner);
-            SidebarMessageBridge.SetHandler(owner, engine);
-            return engine;
+            return _engine.Listen(owner, answers);
         }
 
         private static IHarmony Harmony(Application app)
@@ -182,38 +171,6 @@ namespace Harmony.Tests.AddIn
         private static T Proxy<T>(IDictionary<string, object> values)
         {
             return (T)new Answering(typeof(T), values).GetTransparentProxy();
-        }
-
-        /// <summary>
-        /// An engine listener: answers the messages it knows and records every call.
-        /// </summary>
-        private class Engine : ISidebarMessageBridge
-        {
-            public readonly Dictionary<string, Func<string[], string>> Answers = new Dictionary<string, Func<string[], string>>();
-            public readonly List<Tuple<string, string[]>> Calls = new List<Tuple<string, string[]>>();
-
-            public IDirectMessage GetDirectMessageHandler(string msgName)
-            {
-                return Answers.ContainsKey(msgName) ? new Message(this, msgName) : null;
-            }
-
-            private class Message : IDirectMessage
-            {
-                private readonly Engine _engine;
-                private readonly string _name;
-
-                public Message(Engine engine, string name)
-                {
-                    _engine = engine;
-                    _name = name;
-                }
-
-                public string Handle(string[] msgsParams)
-                {
-                    lock (_engine.Calls) _engine.Calls.Add(Tuple.Create(_name, msgsParams));
-                    return _engine.Answers[_name](msgsParams);
-                }
-            }
         }
 
         /// <summary>
@@ -234,6 +191,71 @@ namespace Harmony.Tests.AddIn
                 if (!_values.TryGetValue(name, out value) && type.IsValueType && type != typeof(void))
                     value = Activator.CreateInstance(type);
                 return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The engine's listeners played by handlers registered in the bridge the way the engine registers them (slot 0
+    /// for its main listener, a window listener id for each sidebar); disposing puts back what held each slot.
+    /// </summary>
+    internal sealed class PlayedEngine : IDisposable
+    {
+        private readonly Dictionary<long, ISidebarMessageBridge> _previous = new Dictionary<long, ISidebarMessageBridge>();
+
+        /// <summary>A listener that answers the messages it knows and records every call.</summary>
+        internal Listener Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
+        {
+            var listener = new Listener();
+            foreach (var a in answers)
+                listener.Answers[a.Name] = a.Answer;
+            Remove(owner);
+            SidebarMessageBridge.SetHandler(owner, listener);
+            return listener;
+        }
+
+        /// <summary>No listener in the slot.</summary>
+        internal void Remove(long owner)
+        {
+            if (!_previous.ContainsKey(owner)) _previous[owner] = SidebarMessageBridge.GetHandler(owner);
+            SidebarMessageBridge.RemoveHandler(owner);
+        }
+
+        public void Dispose()
+        {
+            foreach (long owner in _previous.Keys)
+            {
+                if (_previous[owner] != null) SidebarMessageBridge.SetHandler(owner, _previous[owner]);
+                else SidebarMessageBridge.RemoveHandler(owner);
+            }
+        }
+
+        internal class Listener : ISidebarMessageBridge
+        {
+            public readonly Dictionary<string, Func<string[], string>> Answers = new Dictionary<string, Func<string[], string>>();
+            public readonly List<Tuple<string, string[]>> Calls = new List<Tuple<string, string[]>>();
+
+            public IDirectMessage GetDirectMessageHandler(string msgName)
+            {
+                return Answers.ContainsKey(msgName) ? new Message(this, msgName) : null;
+            }
+
+            private class Message : IDirectMessage
+            {
+                private readonly Listener _listener;
+                private readonly string _name;
+
+                public Message(Listener listener, string name)
+                {
+                    _listener = listener;
+                    _name = name;
+                }
+
+                public string Handle(string[] msgsParams)
+                {
+                    lock (_listener.Calls) _listener.Calls.Add(Tuple.Create(_name, msgsParams));
+                    return _listener.Answers[_name](msgsParams);
+                }
             }
         }
     }

@@ -29,8 +29,8 @@ namespace Harmony.Tests.Engine
         // The profile the add-in and its engine start in (see Profile), one whose engine has run before (the
         // first-run removal of the browser's sign-in cookies is done), whose tenant's Graph and sign-in services (read
         // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user installed a
-        // licence (so the analytics' chat service makes no trial contact: no network), with the engine's
-        // configuration and data areas in a temp folder.
+        // licence (so the analytics' chat service makes no trial contact: no network), with the Titus classification
+        // integration on (OnSendTests), and with the engine's configuration and data areas in a temp folder.
         internal static void PrepareProfile()
         {
             lock (Gate)
@@ -47,6 +47,7 @@ namespace Harmony.Tests.Engine
                 Office365Configuration.Office365GraphEndpoint.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 SidebarConfiguration.Licensed.setValue(true);
+                EmailConfiguration2.EnableTitusIntegration.setValue(true);
                 java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
             }

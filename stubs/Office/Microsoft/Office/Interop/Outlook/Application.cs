@@ -3,6 +3,7 @@
 // COM add-ins, and starts an add-in the way Outlook does (OnConnection, its ribbon's onLoad, CTPFactoryAvailable,
 // OnStartupComplete).
 using System;
+using System.Linq;
 using Extensibility;
 using Microsoft.Office.Core;
 
@@ -89,6 +90,17 @@ namespace Microsoft.Office.Interop.Outlook
             if (addIn is ICustomTaskPaneConsumer consumer) consumer.CTPFactoryAvailable(new CTPFactoryClass(() => ActiveWindow() as System.Windows.Forms.IWin32Window));
             ((IDTExtensibility2)addIn).OnStartupComplete(ref custom);
             return entry;
+        }
+
+        /// <summary>
+        /// Runs a window operation on Outlook's UI thread (the thread of its main window), as COM hands calls made on
+        /// other threads to Outlook's thread.
+        /// </summary>
+        internal void OnUiThread(Action action)
+        {
+            var ui = _explorers.List.OfType<ExplorerClass>().Where(e => e.IsOpen).Select(e => e.Window).FirstOrDefault();
+            if (ui != null && ui.InvokeRequired) ui.Invoke(action);
+            else action();
         }
 
         /// <summary>Hands the add-in its ribbon through the callback its customUI names (onLoad).</summary>

@@ -153,7 +153,7 @@ namespace Microsoft.Office.Interop.Outlook
             copy.Place(inbox);
         }
 
-        public void Display(object Modal = null) => Session.App.InspectorList.Open(Window, Modal is bool b && b);
+        public void Display(object Modal = null) => Session.App.OnUiThread(() => Session.App.InspectorList.Open(Window, Modal is bool b && b));
 
         /// <summary>Closes the item's window; olSave saves it first.</summary>
         public void Close(OlInspectorClose SaveMode)
