@@ -3,10 +3,11 @@
  * entries outside Mono's own map, shell32, the gdi32 entries libgdiplus lacks, uxtheme, comctl32, dwmapi, shcore, psapi
  * and wininet. Only the entry points that the programs' starts and jobs reach are here; the others are missing, as on a
  * Windows without them.
- * It answers as a desktop whose only windows are this process's Windows Forms windows. Under Mono those are kept by
- * Windows Forms itself (System.Windows.Forms.XplatUI and Hwnd), so the window calls go there through Mono's embedding
- * API: messages reach the windows' own WndProc code, and a handle Windows Forms does not know names no window (IsWindow
- * false, an empty rectangle, messages answered 0). The desktop is Windows Forms' root, handle 0. Message names are
+ * It answers as a desktop whose only windows are this process's Windows Forms windows and the sidebar engine's SWT
+ * windows. Under Mono the former are kept by Windows Forms itself (System.Windows.Forms.XplatUI and Hwnd), the latter
+ * by the Eclipse stand-in's Display, so the window calls go there through Mono's embedding API: messages reach the
+ * windows' own WndProc code, and a handle neither knows names no window (IsWindow false, an empty rectangle, messages
+ * answered 0). The desktop is Windows Forms' root, handle 0. Message names are
  * registered from 0xC000 up; hooks are accepted and never fire. Events and waits work within the process, and cookies
  * are kept in a store of the process.
  * Mono binds it to the declarations through the dllmap entries of Harmony.dll.config and the programs' .config files;

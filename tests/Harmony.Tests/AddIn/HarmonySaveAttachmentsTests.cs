@@ -18,7 +18,9 @@ namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// The save-attachments ribbon buttons of the shared add-in library, in the Outlook stand-in,
-    /// with the add-in (IHarmony) and its window/invoker played by recording fakes.
+    /// with the add-in (IHarmony) and its window/invoker played by recording fakes: from the add-in's
+    /// start (see Outlook) the buttons wait for the window's sidebar session, which needs the engine's
+    /// sidebar window, and the Eclipse stand-in does not open it yet.
     /// </summary>
     public class HarmonySaveAttachmentsTests
     {

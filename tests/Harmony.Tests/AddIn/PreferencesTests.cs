@@ -16,7 +16,9 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// A3 preferences dialog: its built-in Advanced tab, applied with the dialog's Apply button,
     /// stores the save-message-on-send choice and the send button state it implies. Settings live
-    /// under a scratch HKCU key. (The dialog is shown modeless; Outlook opens it modally.)
+    /// under a scratch HKCU key. (The dialog is shown modeless; Outlook opens it modally. From the
+    /// add-in's start, see Outlook, its ribbon button stays disabled until the engine has initialized
+    /// a sidebar window, which the Eclipse stand-in does not open yet.)
     /// </summary>
     public class PreferencesTests : IDisposable
     {

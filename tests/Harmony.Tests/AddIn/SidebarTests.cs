@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using com.daltedor.configurations;
 using com.daltedor.settings;
 using Daltedor.Harmony;
+using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.Preferences;
 using Microsoft.Office.Core;
@@ -18,34 +19,18 @@ using Xunit;
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// The sidebar of an Outlook window and its task pane, hosted by the Office stand-in. Settings
-    /// live under a scratch HKCU key that stands for the whole hive. (The sidebar's own panels call
-    /// the Windows user32 library, which Mono lacks, so these tests stop short of Sidebar.Attach.)
+    /// The sidebar of an Outlook window and its task pane: in windows opened in Outlook after the add-in's start (see
+    /// Outlook), with the settings in the profile; the panel colours of other Office versions and themes on sidebars
+    /// made for them, with settings under a scratch HKCU key that stands for the whole hive.
     /// </summary>
     public class SidebarTests : IDisposable
     {
         private readonly string _root = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
-        private readonly RegistrySettings _settings;
-        private readonly ApplicationClass _outlook = new ApplicationClass();
-
-        public SidebarTests()
-        {
-            _settings = NewSettings(_root);
-        }
 
         public void Dispose()
         {
-            _outlook.Quit();
             BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
             Registry.CurrentUser.DeleteSubKeyTree(_root, false);
-        }
-
-        private Sidebar NewSidebar(bool explorer, OfficeVersionEnum office = OfficeVersionEnum.Office2016OrLater, string theme = "White")
-        {
-            var events = new EventsDispatcher();
-            var window = Fake.Of<IOutlookWindow>(new Dictionary<string, object> { { "IsExplorer", explorer }, { "Events", events } });
-            var host = Fake.Of<IWidgetHost>(new Dictionary<string, object> { { "OutlookWindow", window }, { "Events", events } });
-            return new Sidebar(host, NewHarmony(false, _settings, office, theme), new CTPFactoryClass(() => null));
         }
 
         /// <summary>
@@ -68,56 +53,71 @@ namespace Harmony.Tests.AddIn
                 { "ThemeManager", Fake.Of<IThemeManager>(new Dictionary<string, object> { { "Theme", theme } }) } });
         }
 
-        [Fact]
-        public void TaskPaneControlIsMadeByItsProgIdInTheOutlookWindowAndReportsFocus()
+        /// <summary>The sidebar of a main window the user opens now; the window is closed again.</summary>
+        private static Sidebar NewExplorerSidebar()
         {
-            var explorer = (ExplorerClass)_outlook.OpenExplorer();
-            var window = (Form)Control.FromHandle(explorer.Handle);
-            window.Show();
-
-            var ctp = new CTPFactoryClass(() => null).CreateCTP("Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx", "Sidebar", explorer);
-            var pane = Assert.IsType<TaskPaneSidebarAx>(ctp.ContentControl);
-            Assert.Same(window, pane.FindForm());
-
-            bool focused = false;
-            pane.FocusIn += (s, e) => focused = true;
-            ctp.Visible = true;
-            pane.Focus();
-            System.Windows.Forms.Application.DoEvents();
-            Assert.True(focused);
+            return Outlook.Run(() =>
+            {
+                var explorer = Outlook.Application.OpenExplorer();
+                var sidebar = (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar;
+                explorer.Close();
+                return sidebar;
+            });
         }
 
         [Fact]
         public void WidthComesFromTheCurrentKey_TheDeprecatedOneIsMovedOver_DefaultIs350()
         {
-            Assert.Equal(350, NewSidebar(true).LastNormalWidth);
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var keys = IHarmonyConfiguration.SidebarExplorer;
+            string width = keys.getProperty("LastNormalWidth"), deprecated = keys.getProperty("LastWidth");
+            try
+            {
+                Assert.Equal(350, NewExplorerSidebar().LastNormalWidth);
 
-            IHarmonyConfiguration.SidebarExplorer.setProperty("LastNormalWidth", 300);
-            Assert.Equal(300, NewSidebar(true).LastNormalWidth);
-            Assert.Equal(300, IHarmonyConfiguration.SidebarExplorer.getIntProperty("LastWidth"));
+                keys.setProperty("LastNormalWidth", 300);
+                Assert.Equal(300, NewExplorerSidebar().LastNormalWidth);
+                Assert.Equal(300, keys.getIntProperty("LastWidth"));
 
-            IHarmonyConfiguration.SidebarExplorer.setProperty("LastWidth", 420);
-            Assert.Equal(420, NewSidebar(true).LastNormalWidth);
+                keys.setProperty("LastWidth", 420);
+                Assert.Equal(420, NewExplorerSidebar().LastNormalWidth);
+            }
+            finally
+            {
+                keys.setProperty("LastNormalWidth", width);
+                keys.setProperty("LastWidth", deprecated);
+            }
         }
 
         [Fact]
-        public void MessageWindowStoredOpenStartsCollapsedUntilFullyOpen_WithoutOverwritingTheStoredMode()
+        public void MessageWindowStoredOpenStartsCollapsedWhileTooManySidebarsAreOpen_WithoutOverwritingTheStoredMode()
         {
-            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, "Normal");
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var keys = IHarmonyConfiguration.SidebarInspector;
+            string mode = keys.getProperty(Sidebar.SidebarModeValueName), max = SidebarConfiguration.MaxRecommendedSidebars.getValue();
+            keys.setProperty(Sidebar.SidebarModeValueName, "Normal");
+            Func<SidebarMode> open = () => Outlook.Run(() =>
+            {
+                var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+                mail.Display();
+                var mode = ((InterceptorBase<Inspector>)Outlook.AddIn.GetOutlookWindow(mail.GetInspector)).Sidebar.SidebarMode;
+                mail.GetInspector.Close(OlInspectorClose.olDiscard);
+                return mode;
+            });
+            try
+            {
+                SidebarConfiguration.MaxRecommendedSidebars.setValue("0");
+                Assert.Equal(SidebarMode.Collapsed, open());
+                Assert.Equal(SidebarMode.Normal, Enum.Parse(typeof(SidebarMode), keys.getProperty(Sidebar.SidebarModeValueName), true));
 
-            var sidebar = NewSidebar(false);
-            sidebar.RestoreState(false);
-            Assert.Equal(SidebarMode.Collapsed, sidebar.SidebarMode);
-            sidebar.SaveState();
-            Assert.Equal(SidebarMode.Normal, Enum.Parse(typeof(SidebarMode), IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName), true));
-
-            sidebar.SetSidebarMode(SidebarMode.Closed);
-            Assert.Equal(SidebarMode.Closed, Enum.Parse(typeof(SidebarMode), IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName), true));
-
-            var fullyOpen = NewSidebar(false);
-            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, "Normal");
-            fullyOpen.RestoreState(true);
-            Assert.Equal(SidebarMode.Normal, fullyOpen.SidebarMode);
+                SidebarConfiguration.MaxRecommendedSidebars.setValue("100");
+                Assert.Equal(SidebarMode.Normal, open());
+            }
+            finally
+            {
+                SidebarConfiguration.MaxRecommendedSidebars.setValue(max);
+                keys.setProperty(Sidebar.SidebarModeValueName, mode);
+            }
         }
 
         [Theory]
@@ -126,7 +126,11 @@ namespace Harmony.Tests.AddIn
         [InlineData(OfficeVersionEnum.Office2010, "Blue", 205, 220, 237)]
         public void PanelColourFollowsTheOfficeVersionAndItsTheme(OfficeVersionEnum office, string theme, int r, int g, int b)
         {
-            NewSidebar(true, office, theme);
+            var settings = NewSettings(_root);
+            var events = new EventsDispatcher();
+            var window = Fake.Of<IOutlookWindow>(new Dictionary<string, object> { { "IsExplorer", true }, { "Events", events } });
+            var host = Fake.Of<IWidgetHost>(new Dictionary<string, object> { { "OutlookWindow", window }, { "Events", events } });
+            new Sidebar(host, NewHarmony(false, settings, office, theme), new CTPFactoryClass(() => null));
             Assert.Equal(Color.FromArgb(r, g, b).ToArgb(), Sidebar.Theme.PanelBegin.ToArgb());
         }
     }

@@ -1,8 +1,9 @@
-// B5 module ribbon items: the items Module.Init registers (built here as Init builds them, since Init starts the
-// engine and the module's native windows), driven through the add-in's ribbon callbacks by the control ids of the
-// ribbon XML, with the windows, their sessions and the document-store service played by recording fakes.
-// B14 sidebar hot-keys: the keyboard hook itself is a Windows hook (user32), which Mono lacks; the hook is made
-// without it and its key callback is driven with the Ctrl and Alt state set in Mono's own keyboard state table.
+// B5 module ribbon items: the items Module.Init registers, driven through the add-in's ribbon callbacks by the control
+// ids of the ribbon XML, with the windows, their sessions and the document-store service played by recording fakes
+// (built here as Init builds them: from the add-in's start, see Outlook, a window's session waits for the engine's
+// sidebar window, which the Eclipse stand-in does not open yet).
+// B14 sidebar hot-keys: the keyboard hook is a Windows hook, which the Windows stand-in accepts and never fires; the
+// hook is made here and its key callback is driven with the Ctrl and Alt state set in Mono's own keyboard state table.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -106,6 +106,8 @@ namespace Harmony.Tests.AddIn
             Assert.Equal(new[] { "" }, window.Calls[1].Item2);
         }
 
+        // The start's own report goes to the status service the installation names (not on this machine); this reporter
+        // is pointed at a local one.
         [Fact]
         public void UsageReport_PostsTheUsersUsageAndKeepsTheStatusTheServerReturns()
         {

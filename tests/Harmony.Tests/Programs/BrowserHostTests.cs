@@ -34,6 +34,20 @@ namespace Harmony.Tests.Programs
             Assert.False(args.AllowLocalFileAccess);
         }
 
+        // E2: commands reach the host as window messages (WM_COPYDATA, as the sidebar sends them) and go to its own
+        // window procedure.
+        [Fact]
+        public void ACommandArrivingAsAWindowMessageIsCarriedOutByTheHost()
+        {
+            var args = BrowserHostArgs.Parse(Concat(Head, "-debug"));
+            using (var host = new BrowserHost(args))
+            {
+                com.daltedor.common.win32.Win32APIWrapper.SendCopyDataMessage(0, host.Handle.ToInt64(), "NAVIGATE\uFFF1https://site/other");
+
+                Assert.Equal("https://site/other", args.Url);
+            }
+        }
+
         private static string[] Concat(string[] head, params string[] tail)
         {
             var all = new string[head.Length + tail.Length];
