@@ -17,6 +17,8 @@ namespace OutlookHost
             outlook.ConnectAddIn(new HarmonyAddIn(), "Daltedor.HarmonyAddIn", "{AE725767-D442-496E-867D-4650BD155BF5}");
             System.Windows.Forms.Application.Run((Form)Control.FromHandle(explorer.Handle));
             outlook.Quit();
+            // Outlook's process ends then, whatever threads the add-in still runs.
+            Environment.Exit(0);
         }
     }
 }
