@@ -187,7 +187,7 @@ static int swt_handles(MonoObject *widgets, intptr_t *list, int max);
    until its last message). */
 static int forms_children(intptr_t parent, intptr_t *list, int max)
 {
-    void *image = mono_image_loaded("System.Windows.Forms"), *c = image ? mono_class_from_name(image, "System.Windows.Forms", "Hwnd") : NULL;
+    void *c = forms_class("Hwnd");
     MonoObject *table = NULL, *entries, *more, *hwnd, *key, *up;
     int count = 0;
     if (c) mono_field_static_get_value(mono_class_vtable(mono_domain_get(), c), mono_class_get_field_from_name(c, "windows"), &table);
