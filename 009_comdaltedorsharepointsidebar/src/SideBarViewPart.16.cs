@@ -349,7 +349,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual ISelectionProvider getSelectionProvider()
 		{
-			return _sharepointTableExplorer.getViewer();
+			return _sharepointTableExplorer;
 		}
 
 		public virtual IPeopleSelectionProvider getPeopleSelectionProvider()

@@ -3,6 +3,7 @@ using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.sidebar.model;
 using org.eclipse.jface.action;
+using org.eclipse.jface.viewers;
 using org.eclipse.swt;
 using org.eclipse.swt.dnd;
 using org.eclipse.swt.graphics;
@@ -11,9 +12,10 @@ using org.eclipse.swt.widgets;
 namespace com.daltedor.sharepoint.sidebar
 {
 	/// <summary>
-	/// The documents table of a sidebar window; it knows the sidebar it belongs to.
+	/// The documents table of a sidebar window; it knows the sidebar it belongs to, and is its
+	/// selection provider across the tables it builds.
 	/// </summary>
-	public class SidebarSharepointExplorer : com.daltedor.sharepoint.sidebar.controls.SharepointTableExplorer
+	public class SidebarSharepointExplorer : com.daltedor.sharepoint.sidebar.controls.SharepointTableExplorer, ISelectionProvider, ISelectionChangedListener
 	{
 		private readonly SideBarViewPart _owner;
 
@@ -42,12 +44,14 @@ namespace com.daltedor.sharepoint.sidebar
 		}
 
 		/// <summary>
-		/// Each table the explorer builds takes drops (attachments on a list's items, uploads
-		/// elsewhere) and drags out its selected items.
+		/// Each table the explorer builds tells the explorer's selection listeners of its
+		/// selection, takes drops (attachments on a list's items, uploads elsewhere) and drags out
+		/// its selected items.
 		/// </summary>
 		protected internal override void createControlAndViewer(Composite parent)
 		{
 			base.createControlAndViewer(parent);
+			getViewer().addSelectionChangedListener(this);
 			Tree tree = getTree();
 			com.daltedor.common.dnd.DropTarget target = new com.daltedor.common.dnd.DropTarget(tree, DND.DROP_MOVE | DND.DROP_COPY | DND.DROP_DEFAULT);
 			target.setTransfer((Transfer[])JColl.addAll(extensions.ExtensionsHelper.getSidebarPluginsChain().getEventsHandler().getDropFormats(), new Transfer[] { _owner.getInternalFileTransfer() }));
@@ -67,6 +71,16 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			_menuColumn = tc;
 			return _columnMenu.createContextMenu(ctrl);
+		}
+
+		public virtual void selectionChanged(SelectionChangedEvent e)
+		{
+			fireSelectionEvent(e);
+		}
+
+		public virtual void setSelection(ISelection selection)
+		{
+			select(selection, false);
 		}
 
 		public virtual SideBarViewPart getOwner()

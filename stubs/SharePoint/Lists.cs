@@ -98,6 +98,7 @@ namespace SharePoint
             if (method == "GetListItemChangesSinceToken")
             {
                 // A token names the change number it was given at: nothing changed since, or the client must read everything again.
+                // Without a token the list's schema comes first: the items are the whole content.
                 string token = P(call, "changeToken");
                 changes = "<Changes LastChangeToken=\"1;3;" + Store.Id("list:" + library) + ";" + DateTime.UtcNow.Ticks + ";" + Store.Change + "\"";
                 if (!string.IsNullOrEmpty(token))
@@ -105,7 +106,7 @@ namespace SharePoint
                     changes += token.Substring(token.LastIndexOf(';') + 1) == Store.Change.ToString() ? " />" : "><Id ChangeType=\"InvalidToken\" /></Changes>";
                     items = new string[0];
                 }
-                else changes += " />";
+                else changes += ">" + ListXml(library) + "</Changes>";
             }
             return Rows(method, changes, items.ToArray().Select(p => Row(p, asked)));
         }

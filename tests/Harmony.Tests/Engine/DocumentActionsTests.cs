@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.view;
@@ -32,6 +34,24 @@ namespace Harmony.Tests.Engine
             });
             StandaloneSidebar.Until(() => (string)FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") == "corp\\ann");
             doc.getDocument().undoCheckOut();
+        });
+
+        // A document selected in the library (opened with a double-click, so the table was built again for it) and File >
+        // Delete in the window's menu: the file is gone from the server and its row from the table.
+        [Fact]
+        public void DeleteFromTheWindowsMenuDeletesTheSelectedDocument() => StandaloneSidebar.Run(() =>
+        {
+            new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/old.txt", "PUT", "old");
+            StandaloneSidebar.InLibrary();
+            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("old.txt"));
+            StandaloneSidebar.OnUi(() =>
+            {
+                StandaloneSidebar.Select("old.txt");
+                MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+                    .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
+                StandaloneSidebar.Choose(file.getMenu(), "Delete");
+            });
+            StandaloneSidebar.Until(() => !File.Exists(FakeSharePointSite.Instance.Disk("/Docs/old.txt")) && !StandaloneSidebar.Rows().Contains("old.txt"));
         });
 
         // The server refusing the check-out (budget.xlsx is checked out to Bob) is an error of the item, with the reason.
