@@ -4,6 +4,5 @@ namespace org.eclipse.help
 {
     public interface IContext
     {
-        string getText();
     }
 }

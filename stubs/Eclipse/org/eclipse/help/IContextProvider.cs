@@ -4,9 +4,6 @@ namespace org.eclipse.help
 {
     public interface IContextProvider
     {
-        public const int NONE = 0;
-        public const int SELECTION = 1;
-
         IContext getContext(object target);
         int getContextChangeMask();
         string getSearchExpression(object target);

@@ -6,9 +6,6 @@ namespace org.eclipse.swt
         public int code;
         public System.Exception throwable;
 
-        public SWTError() : this(SWT.ERROR_UNSPECIFIED) { }
-        public SWTError(string message) : this(SWT.ERROR_UNSPECIFIED, message) { }
-        public SWTError(int code) : this(code, SWT.findErrorText(code)) { }
         public SWTError(int code, string message) : base(message) { this.code = code; }
 
         public override System.Exception getCause() => throwable;

@@ -6,9 +6,6 @@ namespace org.eclipse.swt
         public int code;
         public System.Exception throwable;
 
-        public SWTException() : this(SWT.ERROR_UNSPECIFIED) { }
-        public SWTException(string message) : this(SWT.ERROR_UNSPECIFIED, message) { }
-        public SWTException(int code) : this(code, SWT.findErrorText(code)) { }
         public SWTException(int code, string message) : base(message) { this.code = code; }
 
         public override System.Exception getCause() => throwable;

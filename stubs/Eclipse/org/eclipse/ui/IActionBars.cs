@@ -7,7 +7,6 @@ namespace org.eclipse.ui
     {
         IAction getGlobalActionHandler(string actionId);
         IMenuManager getMenuManager();
-        IToolBarManager getToolBarManager();
         void setGlobalActionHandler(string actionId, IAction handler);
         void updateActionBars();
     }

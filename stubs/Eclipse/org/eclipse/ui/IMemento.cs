@@ -7,7 +7,6 @@ namespace org.eclipse.ui
         IMemento createChild(string type);
         IMemento[] getChildren(string type);
         string getString(string key);
-        string getType();
         void putString(string key, string value);
     }
 }

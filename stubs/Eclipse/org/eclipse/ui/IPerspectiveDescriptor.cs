@@ -4,6 +4,5 @@ namespace org.eclipse.ui
 {
     public interface IPerspectiveDescriptor
     {
-        string getId();
     }
 }

@@ -19,8 +19,6 @@ namespace org.eclipse.ui
         org.eclipse.core.runtime.IAdaptable getInput();
         IViewPart[] getViews();
         IWorkbenchWindow getWorkbenchWindow();
-        void hideView(IViewPart view);
-        IViewPart showView(string viewId);
         IViewPart showView(string viewId, string secondaryId, int mode);
     }
 }

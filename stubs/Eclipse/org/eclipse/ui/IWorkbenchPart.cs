@@ -8,7 +8,6 @@ namespace org.eclipse.ui
         void createPartControl(Composite parent);
         void dispose();
         IWorkbenchPartSite getSite();
-        string getTitle();
         void setFocus();
     }
 }

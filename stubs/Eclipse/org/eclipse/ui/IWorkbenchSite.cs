@@ -7,7 +7,6 @@ namespace org.eclipse.ui
     public interface IWorkbenchSite : org.eclipse.ui.services.IServiceLocator, org.eclipse.core.runtime.IAdaptable
     {
         IWorkbenchPage getPage();
-        ISelectionProvider getSelectionProvider();
         Shell getShell();
         IWorkbenchWindow getWorkbenchWindow();
         void setSelectionProvider(ISelectionProvider provider);

@@ -58,8 +58,6 @@ namespace org.eclipse.ui
 
         public string getString(string key) => element.HasAttribute(key) ? element.GetAttribute(key) : null;
 
-        public string getType() => element.Name;
-
         public void putString(string key, string value)
         {
             if (value == null) return;

@@ -4,9 +4,7 @@ namespace org.osgi.framework
     public interface BundleContext
     {
         Bundle getBundle();
-        Bundle getBundle(long id);
         Bundle[] getBundles();
-        string getProperty(string key);
         object getService(ServiceReference reference);
         ServiceReference getServiceReference(string clazz);
         ServiceRegistration registerService(string clazz, object service, java.util.Dictionary properties);

@@ -3,7 +3,6 @@ namespace org.osgi.framework
 {
     public class BundleException : java.lang.Exception
     {
-        public BundleException(string message) : base(message) { }
         public BundleException(string message, global::System.Exception cause) : base(message, cause) { }
     }
 }

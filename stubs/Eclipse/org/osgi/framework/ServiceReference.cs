@@ -3,7 +3,5 @@ namespace org.osgi.framework
 {
     public interface ServiceReference
     {
-        Bundle getBundle();
-        object getProperty(string key);
     }
 }

@@ -3,7 +3,5 @@ namespace org.osgi.framework
 {
     public interface ServiceRegistration
     {
-        ServiceReference getReference();
-        void unregister();
     }
 }

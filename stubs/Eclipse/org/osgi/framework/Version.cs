@@ -41,7 +41,6 @@ namespace org.osgi.framework
 
         public int getMajor() => _major;
         public int getMinor() => _minor;
-        public int getMicro() => _micro;
         public string getQualifier() => _qualifier;
 
         public int compareTo(object other)

@@ -14,10 +14,5 @@ namespace org.eclipse.core.commands
             _trigger = trigger;
             _applicationContext = applicationContext;
         }
-
-        public object getApplicationContext() => _applicationContext;
-        public string getParameter(string parameterId) => (string)_parameters.get(parameterId);
-        public java.util.Map getParameters() => _parameters;
-        public object getTrigger() => _trigger;
     }
 }

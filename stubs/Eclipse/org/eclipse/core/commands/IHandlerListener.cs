@@ -3,6 +3,5 @@ namespace org.eclipse.core.commands
 {
     public interface IHandlerListener
     {
-        void handlerChanged(HandlerEvent handlerEvent);
     }
 }

@@ -13,12 +13,5 @@ namespace org.eclipse.core.runtime
             if (!expression) throw new AssertionFailedException("assertion failed: " + message);
             return true;
         }
-
-        public static void isNotNull(object obj) => isNotNull(obj, "");
-
-        public static void isNotNull(object obj, string message)
-        {
-            if (obj == null) throw new AssertionFailedException("null argument:" + message);
-        }
     }
 }

@@ -9,7 +9,5 @@ namespace org.eclipse.core.runtime
         {
             _status = status;
         }
-
-        public IStatus getStatus() => _status;
     }
 }

@@ -4,7 +4,5 @@ namespace org.eclipse.core.runtime
     public interface IAdapterManager
     {
         object getAdapter(object adaptable, java.lang.Class adapterType);
-        void registerAdapters(IAdapterFactory factory, java.lang.Class adaptable);
-        void unregisterAdapters(IAdapterFactory factory, java.lang.Class adaptable);
     }
 }

@@ -5,14 +5,8 @@ namespace org.eclipse.core.runtime
     {
         object createExecutableExtension(string propertyName);
         string getAttribute(string name);
-        string[] getAttributeNames();
-        IConfigurationElement[] getChildren();
         IConfigurationElement[] getChildren(string name);
-        IExtension getDeclaringExtension();
         string getName();
         string getNamespaceIdentifier();
-        object getParent();
-        string getValue();
-        bool isValid();
     }
 }

@@ -4,10 +4,6 @@ namespace org.eclipse.core.runtime
     public interface IExtension
     {
         IConfigurationElement[] getConfigurationElements();
-        string getExtensionPointUniqueIdentifier();
-        string getLabel();
-        string getNamespaceIdentifier();
-        string getSimpleIdentifier();
         string getUniqueIdentifier();
     }
 }

@@ -4,9 +4,6 @@ namespace org.eclipse.core.runtime
     public interface IExtensionPoint
     {
         IConfigurationElement[] getConfigurationElements();
-        IExtension getExtension(string extensionId);
         IExtension[] getExtensions();
-        string getNamespaceIdentifier();
-        string getUniqueIdentifier();
     }
 }

@@ -7,6 +7,5 @@ namespace org.eclipse.core.runtime
         IConfigurationElement[] getConfigurationElementsFor(string extensionPointId);
         IExtension getExtension(string extensionId);
         IExtensionPoint getExtensionPoint(string extensionPointId);
-        IExtensionPoint[] getExtensionPoints();
     }
 }

@@ -3,7 +3,6 @@ namespace org.eclipse.core.runtime
 {
     public interface ILog
     {
-        org.osgi.framework.Bundle getBundle();
         void log(IStatus status);
     }
 }

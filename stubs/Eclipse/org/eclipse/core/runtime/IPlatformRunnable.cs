@@ -5,7 +5,6 @@ namespace org.eclipse.core.runtime
     {
         public static readonly java.lang.Integer EXIT_OK = java.lang.Integer.valueOf(0);
         public static readonly java.lang.Integer EXIT_RESTART = java.lang.Integer.valueOf(23);
-        public static readonly java.lang.Integer EXIT_RELAUNCH = java.lang.Integer.valueOf(24);
 
         object run(object args);
     }

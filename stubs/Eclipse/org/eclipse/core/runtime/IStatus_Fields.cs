@@ -3,10 +3,6 @@ namespace org.eclipse.core.runtime
 {
     public static class IStatus_Fields
     {
-        public const int OK = IStatus.OK;
-        public const int INFO = IStatus.INFO;
-        public const int WARNING = IStatus.WARNING;
         public const int ERROR = IStatus.ERROR;
-        public const int CANCEL = IStatus.CANCEL;
     }
 }

@@ -11,8 +11,6 @@ namespace org.eclipse.core.runtime
         public const char SEPARATOR = '/';
         public const char DEVICE_SEPARATOR = ':';
         private static readonly bool Windows = java.io.File.separatorChar == '\\';
-        public static readonly Path EMPTY = new Path("");
-        public static readonly Path ROOT = new Path("/");
 
         private readonly string _device;
         private readonly string[] _segments;
@@ -35,11 +33,6 @@ namespace org.eclipse.core.runtime
             _trailing = _segments.Length > 0 && path[path.Length - 1] == SEPARATOR;
         }
 
-        public Path(string device, string path) : this(path)
-        {
-            _device = device;
-        }
-
         private Path(string device, string[] segments, bool absolute, bool unc, bool trailing)
         {
             _device = device;
@@ -49,11 +42,7 @@ namespace org.eclipse.core.runtime
             _trailing = trailing && segments.Length > 0;
         }
 
-        public static IPath fromOSString(string pathString) => new Path(pathString);
-        public static IPath fromPortableString(string pathString) => new Path(pathString);
-
         public virtual IPath addTrailingSeparator() => _segments.Length == 0 ? this : new Path(_device, _segments, _absolute, _unc, true);
-        public virtual IPath removeTrailingSeparator() => new Path(_device, _segments, _absolute, _unc, false);
         public virtual bool hasTrailingSeparator() => _trailing;
 
         public virtual IPath append(string tail) => append(new Path(tail));
@@ -70,26 +59,6 @@ namespace org.eclipse.core.runtime
             return new Path(_device, all.ToArray(), _absolute, _unc, tail.hasTrailingSeparator());
         }
 
-        public virtual string getDevice() => _device;
-
-        public virtual string getFileExtension()
-        {
-            string last = lastSegment();
-            int dot = last == null ? -1 : last.LastIndexOf('.');
-            return dot < 0 ? null : last.Substring(dot + 1);
-        }
-
-        public virtual bool isAbsolute() => _absolute;
-        public virtual bool isEmpty() => _segments.Length == 0 && !_absolute && _device == null;
-        public virtual string lastSegment() => _segments.Length == 0 ? null : _segments[_segments.Length - 1];
-
-        public virtual IPath removeFirstSegments(int count) =>
-            count <= 0 ? (IPath)this : new Path(null, _segments.Skip(count).ToArray(), false, false, _trailing);
-
-        public virtual IPath removeLastSegments(int count) =>
-            count <= 0 ? (IPath)this : new Path(_device, _segments.Take(Math.Max(0, _segments.Length - count)).ToArray(), _absolute, _unc, false);
-
-        public virtual string segment(int index) => index < _segments.Length ? _segments[index] : null;
         public virtual int segmentCount() => _segments.Length;
         public virtual string[] segments() => (string[])_segments.Clone();
         public virtual java.io.File toFile() => new java.io.File(toOSString());

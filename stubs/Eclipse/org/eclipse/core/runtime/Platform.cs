@@ -19,7 +19,6 @@ namespace org.eclipse.core.runtime
         public static Location getUserLocation() => InternalPlatform.getUserLocation();
         public static ILog getLog(Bundle bundle) => InternalPlatform.getLog(bundle);
         public static string getResourceString(Bundle bundle, string value) => InternalPlatform.getResourceString(bundle, value);
-        public static IPath getStateLocation(Bundle bundle) => InternalPlatform.getStateLocation(bundle, true);
 
         /// <summary>The instance data area as a path.</summary>
         public static IPath getLocation() => new Path(InternalPlatform.toFile(getInstanceLocation().getURL()).getPath());

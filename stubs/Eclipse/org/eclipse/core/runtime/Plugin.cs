@@ -13,7 +13,6 @@ namespace org.eclipse.core.runtime
 
         public Bundle getBundle() => _bundle;
         public ILog getLog() => _bundle == null ? null : Platform.getLog(_bundle);
-        public IPath getStateLocation() => Platform.getStateLocation(_bundle);
 
         public override string toString() => _bundle == null ? base.toString() : _bundle.getSymbolicName();
     }

@@ -10,7 +10,6 @@ namespace org.eclipse.core.runtime
             _monitor = monitor ?? new NullProgressMonitor();
         }
 
-        public virtual IProgressMonitor getWrappedProgressMonitor() => _monitor;
         public virtual void beginTask(string name, int totalWork) => _monitor.beginTask(name, totalWork);
         public virtual void done() => _monitor.done();
         public virtual void internalWorked(double work) => _monitor.internalWorked(work);

@@ -13,9 +13,6 @@ namespace org.eclipse.core.runtime
             _localName = localName;
         }
 
-        public string getQualifier() => _qualifier;
-        public string getLocalName() => _localName;
-
         public override bool equals(object obj) => obj is QualifiedName q && q._qualifier == _qualifier && q._localName == _localName;
         public override int hashCode() => (_qualifier == null ? 0 : _qualifier.GetHashCode()) ^ _localName.GetHashCode();
         public override string toString() => (_qualifier == null ? "" : _qualifier + ':') + _localName;

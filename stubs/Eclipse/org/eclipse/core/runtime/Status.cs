@@ -21,10 +21,6 @@ namespace org.eclipse.core.runtime
             _exception = exception;
         }
 
-        public Status(int severity, string pluginId, string message, global::System.Exception exception) : this(severity, pluginId, 0, message, exception) { }
-
-        public Status(int severity, string pluginId, string message) : this(severity, pluginId, 0, message, null) { }
-
         public virtual IStatus[] getChildren() => new IStatus[0];
         public virtual int getCode() => _code;
         public virtual global::System.Exception getException() => _exception;
@@ -41,8 +37,6 @@ namespace org.eclipse.core.runtime
                 throw new java.lang.IllegalArgumentException("Invalid severity: " + severity);
             _severity = severity;
         }
-
-        protected virtual void setMessage(string message) { _message = message ?? ""; }
 
         public override string toString()
         {

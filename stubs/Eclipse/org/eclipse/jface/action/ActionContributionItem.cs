@@ -10,12 +10,9 @@ namespace org.eclipse.jface.action
 {
     public class ActionContributionItem : ContributionItem
     {
-        public const int MODE_FORCE_TEXT = 1;
-
         private readonly IAction action;
         private Widget widget;
         private Image image;
-        private int mode;
         private readonly Listener widgetListener;
         private readonly IPropertyChangeListener actionListener;
 
@@ -27,14 +24,6 @@ namespace org.eclipse.jface.action
         }
 
         public virtual IAction getAction() => action;
-
-        public virtual int getMode() => mode;
-
-        public virtual void setMode(int mode)
-        {
-            this.mode = mode;
-            update();
-        }
 
         private sealed class WidgetListener : java.lang.Object, Listener
         {
@@ -145,7 +134,7 @@ namespace org.eclipse.jface.action
             {
                 bool hasImage = action.getImageDescriptor() != null;
                 if (all || propertyName == IAction.IMAGE) ti.setImage(makeImage(action.getImageDescriptor(), ti.getDisplay()));
-                if (all || propertyName == IAction.TEXT) ti.setText(!hasImage || (mode & MODE_FORCE_TEXT) != 0 ? removeMnemonics(text) : "");
+                if (all || propertyName == IAction.TEXT) ti.setText(!hasImage ? removeMnemonics(text) : "");
                 if (all || propertyName == IAction.TOOL_TIP_TEXT || propertyName == IAction.TEXT)
                     ti.setToolTipText(action.getToolTipText() ?? removeMnemonics(text));
                 if (all || propertyName == IAction.ENABLED) ti.setEnabled(action.isEnabled());

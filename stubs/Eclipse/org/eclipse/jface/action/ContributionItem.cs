@@ -14,12 +14,9 @@ namespace org.eclipse.jface.action
         protected ContributionItem(string id) { this.id = id; }
 
         public virtual void dispose() { }
-        public virtual void fill(Composite parent) { }
         public virtual void fill(Menu menu, int index) { }
         public virtual void fill(ToolBar parent, int index) { }
         public virtual string getId() => id;
-        public virtual void setId(string itemId) { id = itemId; }
-        public virtual IContributionManager getParent() => parent;
         public virtual bool isDirty() => isDynamic();
         public virtual bool isDynamic() => false;
         public virtual bool isEnabled() => true;

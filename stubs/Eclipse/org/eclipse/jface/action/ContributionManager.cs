@@ -49,12 +49,6 @@ namespace org.eclipse.jface.action
 
         public virtual IContributionItem[] getItems() => contributions.ToArray();
 
-        public virtual int getSize() => contributions.Count;
-
-        public virtual int indexOf(string id) => contributions.FindIndex(c => id == c.getId());
-
-        public virtual int indexOf(IContributionItem item) => contributions.IndexOf(item);
-
         public virtual void insert(int index, IContributionItem item)
         {
             if (index > contributions.Count) throw new java.lang.IndexOutOfBoundsException("inserting " + item.getId() + " at " + index);

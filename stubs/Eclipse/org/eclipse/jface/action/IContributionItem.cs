@@ -6,12 +6,10 @@ namespace org.eclipse.jface.action
     public interface IContributionItem
     {
         void dispose();
-        void fill(Composite parent);
         void fill(Menu parent, int index);
         void fill(ToolBar parent, int index);
         string getId();
         bool isDirty();
-        bool isDynamic();
         bool isEnabled();
         bool isGroupMarker();
         bool isSeparator();
@@ -19,6 +17,5 @@ namespace org.eclipse.jface.action
         void setParent(IContributionManager parent);
         void setVisible(bool visible);
         void update();
-        void update(string id);
     }
 }

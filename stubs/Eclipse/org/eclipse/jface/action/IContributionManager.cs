@@ -10,7 +10,6 @@ namespace org.eclipse.jface.action
         void appendToGroup(string groupName, IContributionItem item);
         IContributionItem find(string id);
         IContributionItem[] getItems();
-        bool isDirty();
         bool isEmpty();
         void markDirty();
         IContributionItem remove(string id);

@@ -83,11 +83,7 @@ namespace org.eclipse.jface.action
 
         private bool menuExist() => menu != null && !menu.isDisposed();
 
-        public virtual Menu getMenu() => menu;
-
         public virtual string getMenuText() => menuText;
-
-        public virtual ImageDescriptor getImageDescriptor() => image;
 
         /// <summary>Runs the about-to-show listeners (after emptying the menu when asked) and rebuilds the menu.</summary>
         private void handleAboutToShow()
@@ -106,11 +102,7 @@ namespace org.eclipse.jface.action
 
         public virtual string getId() => id;
 
-        public virtual IContributionManager getParent() => parent;
-
         public virtual void setParent(IContributionManager manager) { parent = manager; }
-
-        public virtual bool isDynamic() => false;
 
         public virtual bool isEnabled() => true;
 
@@ -121,8 +113,6 @@ namespace org.eclipse.jface.action
         public virtual bool isVisible() => visible && (removeAllWhenShown || !isEmpty() || listeners.size() > 0);
 
         public virtual void setVisible(bool visible) { this.visible = visible; }
-
-        public virtual void fill(Composite parent) { }
 
         public virtual void fill(ToolBar parent, int index) { }
 
@@ -159,11 +149,6 @@ namespace org.eclipse.jface.action
         public override void update(bool force) => update(force, false);
 
         public virtual void update() => updateMenuItem();
-
-        public virtual void update(string property)
-        {
-            foreach (IContributionItem item in getItems()) item.update(property);
-        }
 
         public virtual void updateAll(bool force) => update(force, true);
 

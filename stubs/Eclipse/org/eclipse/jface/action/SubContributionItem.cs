@@ -13,12 +13,10 @@ namespace org.eclipse.jface.action
         public virtual IContributionItem getInnerItem() => innerItem;
 
         public virtual void dispose() => innerItem.dispose();
-        public virtual void fill(Composite parent) { if (visible) innerItem.fill(parent); }
         public virtual void fill(Menu parent, int index) { if (visible) innerItem.fill(parent, index); }
         public virtual void fill(ToolBar parent, int index) { if (visible) innerItem.fill(parent, index); }
         public virtual string getId() => innerItem.getId();
         public virtual bool isDirty() => innerItem.isDirty();
-        public virtual bool isDynamic() => innerItem.isDynamic();
         public virtual bool isEnabled() => innerItem.isEnabled();
         public virtual bool isGroupMarker() => innerItem.isGroupMarker();
         public virtual bool isSeparator() => innerItem.isSeparator();
@@ -26,6 +24,5 @@ namespace org.eclipse.jface.action
         public virtual void setParent(IContributionManager parent) { }
         public virtual void setVisible(bool visible) { this.visible = visible; }
         public virtual void update() => innerItem.update();
-        public virtual void update(string id) => innerItem.update(id);
     }
 }

@@ -8,8 +8,6 @@ namespace org.eclipse.jface.action
 
         public ToolBarContributionItem(IToolBarManager toolBarManager, string id) : base(id) { this.toolBarManager = toolBarManager; }
 
-        public virtual IToolBarManager getToolBarManager() => toolBarManager;
-
         public override void update() => toolBarManager.update(true);
 
         public override void dispose() => (toolBarManager as ToolBarManager)?.dispose();

@@ -13,11 +13,6 @@ namespace org.eclipse.jface.action
 
         public ToolBarManager(int style) { itemStyle = style; }
 
-        public ToolBarManager(ToolBar toolbar) : this()
-        {
-            toolBar = toolbar;
-        }
-
         public virtual ToolBar createControl(Composite parent)
         {
             if (!toolBarExist() && parent != null)
@@ -30,8 +25,6 @@ namespace org.eclipse.jface.action
         }
 
         public virtual ToolBar getControl() => toolBar;
-
-        public virtual int getStyle() => itemStyle;
 
         private bool toolBarExist() => toolBar != null && !toolBar.isDisposed();
 

@@ -23,8 +23,6 @@ namespace org.eclipse.jface.dialogs
 
         protected internal Dialog(Shell parentShell) : base(parentShell) { init(); }
 
-        protected internal Dialog(IShellProvider parentShell) : base(parentShell) { init(); }
-
         private void init()
         {
             setShellStyle(SWT.DIALOG_TRIM | SWT.APPLICATION_MODAL);

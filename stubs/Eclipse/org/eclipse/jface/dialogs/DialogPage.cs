@@ -9,17 +9,12 @@ namespace org.eclipse.jface.dialogs
     public abstract class DialogPage : java.lang.Object, IDialogPage
     {
         private Control control;
-        private string title, description, message, errorMessage;
-        private int messageType;
+        private string title, description;
         private ImageDescriptor imageDescriptor;
         private Image image;
         private FontMetrics fontMetrics;
 
-        protected DialogPage() { }
-
         protected DialogPage(string title) { this.title = title; }
-
-        protected DialogPage(string title, ImageDescriptor image) { this.title = title; imageDescriptor = image; }
 
         public abstract void createControl(Composite parent);
 
@@ -37,9 +32,7 @@ namespace org.eclipse.jface.dialogs
 
         public virtual void setDescription(string description) { this.description = description; }
 
-        public virtual string getErrorMessage() => errorMessage;
-
-        public virtual void setErrorMessage(string newMessage) { errorMessage = newMessage; }
+        public virtual string getErrorMessage() => null;
 
         public virtual Image getImage()
         {
@@ -54,15 +47,7 @@ namespace org.eclipse.jface.dialogs
             image = null;
         }
 
-        public virtual string getMessage() => message;
-
-        public virtual void setMessage(string newMessage) => setMessage(newMessage, 0);
-
-        public virtual void setMessage(string newMessage, int newType)
-        {
-            message = newMessage;
-            messageType = newType;
-        }
+        public virtual string getMessage() => null;
 
         public virtual string getTitle() => title;
 
@@ -87,9 +72,6 @@ namespace org.eclipse.jface.dialogs
 
         protected internal virtual int convertHorizontalDLUsToPixels(int dlus) =>
             fontMetrics == null ? 0 : (fontMetrics.getAverageCharWidth() * dlus + 2) / 4;
-
-        protected internal virtual int convertVerticalDLUsToPixels(int dlus) =>
-            fontMetrics == null ? 0 : (fontMetrics.getHeight() * dlus + 4) / 8;
 
         protected internal virtual void setButtonLayoutData(Button button)
         {

@@ -8,7 +8,6 @@ namespace org.eclipse.jface.dialogs
 {
     public class MessageDialog : IconAndMessageDialog
     {
-        public const int NONE = 0;
         public const int ERROR = 1;
         public const int INFORMATION = 2;
         public const int QUESTION = 3;

@@ -4,9 +4,6 @@ namespace org.eclipse.jface.preference
 {
     public interface IPreferencePageContainer
     {
-        IPreferenceStore getPreferenceStore();
-        void updateButtons();
-        void updateMessage();
         void updateTitle();
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for org.eclipse.jface.preference.PreferenceDialog (JFace): a dialog listing preference pages in a tree, showing the selected page; OK runs performOk on every page made
 using org.eclipse.swt;
 using System.Collections.Generic;
-using org.eclipse.jface.dialogs;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -14,7 +13,6 @@ namespace org.eclipse.jface.preference
         private IPreferencePage currentPage;
         private Composite pageContainer;
         private Point minimumPageSize = new Point(400, 400);
-        private IPreferenceStore preferenceStore;
         private object selectedNode;
 
         public PreferenceDialog(Shell parentShell, PreferenceManager manager) : base(parentShell)
@@ -22,15 +20,9 @@ namespace org.eclipse.jface.preference
             preferenceManager = manager;
         }
 
-        public virtual PreferenceManager getPreferenceManager() => preferenceManager;
-
         public virtual void setSelectedNode(string pageId) { selectedNode = pageId; }
 
         public virtual void setMinimumPageSize(int minWidth, int minHeight) { minimumPageSize = new Point(minWidth, minHeight); }
-
-        public virtual void setPreferenceStore(IPreferenceStore store) { preferenceStore = store; }
-
-        public virtual IPreferenceStore getPreferenceStore() => preferenceStore;
 
         protected internal override bool isResizable() => true;
 
@@ -89,7 +81,6 @@ namespace org.eclipse.jface.preference
                 IPreferencePage page = ((IPreferenceNode)o).getPage();
                 if (page != null && !page.performOk()) return;
             }
-            if (preferenceStore is IPersistentPreferenceStore persistent && persistent.needsSaving()) persistent.save();
             base.okPressed();
         }
 
@@ -110,10 +101,6 @@ namespace org.eclipse.jface.preference
             currentPage = null;
             return base.close();
         }
-
-        public virtual void updateButtons() => getButton(IDialogConstants.OK_ID)?.setEnabled(currentPage == null || currentPage.isValid());
-
-        public virtual void updateMessage() { }
 
         public virtual void updateTitle() { }
     }

@@ -11,8 +11,6 @@ namespace org.eclipse.jface.preference
         private readonly PreferenceNode root = new PreferenceNode("");
         private readonly char separator;
 
-        public PreferenceManager() : this('.') { }
-
         public PreferenceManager(char separatorChar) { separator = separatorChar; }
 
         public virtual void addToRoot(IPreferenceNode node) => root.add(node);
@@ -46,8 +44,6 @@ namespace org.eclipse.jface.preference
         }
 
         public virtual IPreferenceNode[] getRootSubNodes() => root.getSubNodes();
-
-        public virtual bool remove(IPreferenceNode node) => root.remove(node);
 
         /// <summary>Removes the node at the path of ids; the removed node, or null.</summary>
         public virtual IPreferenceNode remove(string path)

@@ -16,8 +16,6 @@ namespace org.eclipse.jface.preference
 
         public PreferenceNode(string id) { this.id = id; }
 
-        public PreferenceNode(string id, IPreferencePage preferencePage) : this(id) { page = preferencePage; }
-
         public PreferenceNode(string id, string label, ImageDescriptor image) : this(id)
         {
             this.label = label;

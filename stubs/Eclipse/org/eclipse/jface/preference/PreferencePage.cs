@@ -1,7 +1,6 @@
 // Stand-in for org.eclipse.jface.preference.PreferencePage (JFace): a preference page: contents made by the subclass over a preference store, with Restore Defaults and Apply buttons
 using org.eclipse.swt;
 using org.eclipse.jface.dialogs;
-using org.eclipse.jface.resource;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -21,8 +20,6 @@ namespace org.eclipse.jface.preference
         protected PreferencePage() : this("") { }
 
         protected PreferencePage(string title) : base(title) { }
-
-        protected PreferencePage(string title, ImageDescriptor image) : base(title, image) { }
 
         protected internal abstract Control createContents(Composite parent);
 
@@ -96,27 +93,7 @@ namespace org.eclipse.jface.preference
 
         protected internal virtual void noDefaultAndApplyButton() { createDefaultAndApplyButton = false; }
 
-        public virtual IPreferenceStore getPreferenceStore()
-        {
-            if (preferenceStore == null) preferenceStore = doGetPreferenceStore();
-            return preferenceStore ?? container?.getPreferenceStore();
-        }
-
-        protected internal virtual IPreferenceStore doGetPreferenceStore() => null;
-
         public virtual void setPreferenceStore(IPreferenceStore store) { preferenceStore = store; }
-
-        public override void setErrorMessage(string newMessage)
-        {
-            base.setErrorMessage(newMessage);
-            container?.updateMessage();
-        }
-
-        public override void setMessage(string newMessage, int newType)
-        {
-            base.setMessage(newMessage, newType);
-            container?.updateMessage();
-        }
 
         public override void setTitle(string title)
         {

@@ -24,8 +24,6 @@ namespace org.eclipse.jface.resource
             }
         }
 
-        public virtual RGB getRGB(string symbolicName) { lock (data) return data.TryGetValue(symbolicName, out RGB rgb) ? rgb : null; }
-
         public virtual Color get(string symbolicName)
         {
             lock (data)

@@ -12,8 +12,6 @@ namespace org.eclipse.jface.resource
 
         public DeviceResourceManager(Device device) { this.device = device; }
 
-        public override Device getDevice() => device;
-
         public override object create(DeviceResourceDescriptor descriptor)
         {
             lock (refs)

@@ -25,11 +25,6 @@ namespace org.eclipse.jface.resource
             }
         }
 
-        public virtual FontData[] getFontData(string symbolicName)
-        {
-            lock (data) return data.TryGetValue(symbolicName, out FontData[] fd) ? fd : defaultFont().getFontData();
-        }
-
         /// <summary>The font put under the name; the default font for names never put.</summary>
         public virtual Font get(string symbolicName)
         {

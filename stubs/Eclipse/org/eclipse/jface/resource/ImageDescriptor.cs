@@ -26,8 +26,6 @@ namespace org.eclipse.jface.resource
 
         public virtual Image createImage(bool returnMissingImageOnError) => createImage(returnMissingImageOnError, Display.getCurrent());
 
-        public virtual Image createImage(Device device) => createImage(true, device);
-
         public virtual Image createImage(bool returnMissingImageOnError, Device device)
         {
             ImageData data = getImageData();

@@ -61,28 +61,6 @@ namespace org.eclipse.jface.resource
             }
         }
 
-        public virtual void put(string key, Image image)
-        {
-            lock (table)
-            {
-                if (table.TryGetValue(key, out Entry e) && e.image != null && e.image != image)
-                    throw new java.lang.IllegalArgumentException("ImageRegistry key already in use: " + key);
-                table[key] = new Entry { image = image };
-            }
-        }
-
-        public virtual void remove(string key)
-        {
-            lock (table)
-            {
-                if (table.TryGetValue(key, out Entry e))
-                {
-                    if (e.descriptor != null) e.image?.dispose();
-                    table.Remove(key);
-                }
-            }
-        }
-
         /// <summary>Disposes the images the registry made itself.</summary>
         public virtual void dispose()
         {

@@ -23,8 +23,6 @@ namespace org.eclipse.jface.resource
             }
         }
 
-        public static ResourceManager getResources() => getResources(Display.getCurrent());
-
         public static ImageRegistry getImageRegistry() => imageRegistry ?? (imageRegistry = new ImageRegistry());
 
         public static org.eclipse.swt.graphics.Image getImage(string key) => getImageRegistry().get(key);
@@ -32,8 +30,6 @@ namespace org.eclipse.jface.resource
         public static FontRegistry getFontRegistry() => fontRegistry ?? (fontRegistry = new FontRegistry());
 
         public static ColorRegistry getColorRegistry() => colorRegistry ?? (colorRegistry = new ColorRegistry());
-
-        public static org.eclipse.swt.graphics.Font getFont(string symbolicName) => getFontRegistry().get(symbolicName);
 
         public static org.eclipse.swt.graphics.Font getDialogFont() => getFontRegistry().get(DIALOG_FONT);
     }

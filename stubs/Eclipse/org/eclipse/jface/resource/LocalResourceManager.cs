@@ -1,6 +1,5 @@
 // Stand-in for org.eclipse.jface.resource.LocalResourceManager (JFace): resources taken from a parent manager and given back together on dispose
 using System.Collections.Generic;
-using org.eclipse.swt.graphics;
 
 namespace org.eclipse.jface.resource
 {
@@ -10,8 +9,6 @@ namespace org.eclipse.jface.resource
         private readonly List<DeviceResourceDescriptor> allocated = new List<DeviceResourceDescriptor>();
 
         public LocalResourceManager(ResourceManager parentRegistry) { parent = parentRegistry; }
-
-        public override Device getDevice() => parent.getDevice();
 
         public override object create(DeviceResourceDescriptor descriptor)
         {

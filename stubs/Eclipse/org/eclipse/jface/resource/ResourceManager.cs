@@ -5,8 +5,6 @@ namespace org.eclipse.jface.resource
 {
     public abstract class ResourceManager : java.lang.Object
     {
-        public abstract Device getDevice();
-
         public abstract object create(DeviceResourceDescriptor descriptor);
 
         public abstract void destroy(DeviceResourceDescriptor descriptor);

@@ -15,6 +15,5 @@ namespace org.eclipse.jface.util
         }
 
         public virtual string getProperty() => propertyName;
-        public virtual object getNewValue() => newValue;
     }
 }

@@ -5,19 +5,14 @@ namespace org.eclipse.jface.util
 {
     public abstract class SafeRunnable : java.lang.Object, ISafeRunnable
     {
-        private readonly string message;
-
         public SafeRunnable() { }
-        public SafeRunnable(string message) { this.message = message; }
 
         public abstract void run();
 
         public virtual void handleException(global::System.Exception e)
         {
             if (!(e is OperationCanceledException))
-                java.util.logging.Logger.getLogger("org.eclipse.jface").log(java.util.logging.Level.SEVERE, message ?? "An error has occurred.", e);
+                java.util.logging.Logger.getLogger("org.eclipse.jface").log(java.util.logging.Level.SEVERE, "An error has occurred.", e);
         }
-
-        public static void run(ISafeRunnable runnable) => SafeRunner.run(runnable);
     }
 }

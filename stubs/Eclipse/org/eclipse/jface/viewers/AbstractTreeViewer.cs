@@ -526,10 +526,5 @@ namespace org.eclipse.jface.viewers
             tree.setSelection(items.ToArray());
             if (reveal && items.Count > 0) tree.showItem(items[0]);
         }
-
-        public override void reveal(object elementOrTreePath)
-        {
-            if (internalExpand(elementOrTreePath, true) is TreeItem item) tree.showItem(item);
-        }
     }
 }

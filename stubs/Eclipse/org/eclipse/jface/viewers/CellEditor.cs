@@ -10,11 +10,7 @@ namespace org.eclipse.jface.viewers
         /// <summary>Where and how big the editor's control wants to be in its cell.</summary>
         public class LayoutData : java.lang.Object
         {
-            public int horizontalAlignment = SWT.LEFT;
-            public bool grabHorizontal = true;
-            public int minimumWidth = 50;
             public int verticalAlignment = SWT.CENTER;
-            public int minimumHeight = SWT.DEFAULT;
         }
 
         private readonly org.eclipse.core.runtime.ListenerList listeners = new org.eclipse.core.runtime.ListenerList();
@@ -79,8 +75,6 @@ namespace org.eclipse.jface.viewers
 
         public virtual int getStyle() => style;
 
-        public virtual void setStyle(int style) { this.style = style; }
-
         public virtual bool isActivated() => control != null && !control.isDisposed() && control.isVisible();
 
         public virtual object getValue() => valid ? doGetValue() : null;
@@ -92,13 +86,9 @@ namespace org.eclipse.jface.viewers
             doSetValue(value);
         }
 
-        public virtual void setFocus() => doSetFocus();
-
         public virtual string getErrorMessage() => errorMessage;
 
         protected internal virtual void setErrorMessage(string message) { errorMessage = message; }
-
-        public virtual ICellEditorValidator getValidator() => validator;
 
         public virtual void setValidator(ICellEditorValidator validator) { this.validator = validator; }
 
@@ -126,8 +116,6 @@ namespace org.eclipse.jface.viewers
         public virtual LayoutData getLayoutData() => new LayoutData();
 
         public virtual void addListener(ICellEditorListener listener) => listeners.add(listener);
-
-        public virtual void removeListener(ICellEditorListener listener) => listeners.remove(listener);
 
         protected internal virtual void fireApplyEditorValue()
         {

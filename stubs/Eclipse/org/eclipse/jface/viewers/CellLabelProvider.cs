@@ -10,7 +10,5 @@ namespace org.eclipse.jface.viewers
         public virtual Color getToolTipBackgroundColor(object @object) => null;
 
         public virtual Color getToolTipForegroundColor(object @object) => null;
-
-        public virtual Image getToolTipImage(object @object) => null;
     }
 }

@@ -13,14 +13,5 @@ namespace org.eclipse.jface.viewers
         {
             foreach (TableItem item in getTable().getItems()) item.setChecked(state);
         }
-
-        public virtual bool getChecked(object element) => findItem(element) is TableItem item && item.getChecked();
-
-        public virtual bool setChecked(object element, bool state)
-        {
-            if (!(findItem(element) is TableItem item)) return false;
-            item.setChecked(state);
-            return true;
-        }
     }
 }

@@ -14,10 +14,6 @@ namespace org.eclipse.jface.viewers
         private Button button;
         private object value;
 
-        protected DialogCellEditor() { }
-
-        protected DialogCellEditor(Composite parent) : this(parent, SWT.NONE) { }
-
         protected DialogCellEditor(Composite parent, int style) : base(parent, style) { }
 
         protected internal virtual Button createButton(Composite parent)
@@ -77,8 +73,6 @@ namespace org.eclipse.jface.viewers
         }
 
         protected internal abstract object openDialogBox(Control cellEditorWindow);
-
-        protected internal virtual Button getButton() => button;
 
         protected internal virtual Label getDefaultLabel() => defaultLabel;
 

@@ -14,7 +14,5 @@ namespace org.eclipse.jface.viewers
         protected SelectionChangedEvent(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 
         public virtual ISelection getSelection() => selection;
-
-        public virtual ISelectionProvider getSelectionProvider() => (ISelectionProvider)getSource();
     }
 }

@@ -116,28 +116,12 @@ namespace org.eclipse.jface.viewers
 
         // --- filters and sorting ---
 
-        public virtual void addFilter(ViewerFilter filter)
-        {
-            if (filters == null) filters = new List<ViewerFilter>();
-            filters.Add(filter);
-            refresh();
-        }
-
         public virtual ViewerFilter[] getFilters() => filters == null ? new ViewerFilter[0] : filters.ToArray();
 
         public virtual void setFilters(ViewerFilter[] filters)
         {
             this.filters = filters.Length == 0 ? null : new List<ViewerFilter>(filters);
             refresh();
-        }
-
-        public virtual void removeFilter(ViewerFilter filter)
-        {
-            if (filters != null && filters.Remove(filter))
-            {
-                if (filters.Count == 0) filters = null;
-                refresh();
-            }
         }
 
         public virtual ViewerSorter getSorter() => sorter as ViewerSorter;
@@ -157,8 +141,6 @@ namespace org.eclipse.jface.viewers
 
         public override void refresh() => refresh(getRoot());
 
-        public virtual void refresh(bool updateLabels) => refresh(getRoot(), updateLabels);
-
         public virtual void refresh(object element) => refresh(element, true);
 
         public virtual void refresh(object element, bool updateLabels)
@@ -176,11 +158,6 @@ namespace org.eclipse.jface.viewers
         public virtual void update(object element, string[] properties)
         {
             foreach (Widget w in findItems(element)) if (w is Item item) doUpdateItem(item, element, true);
-        }
-
-        public virtual void update(object[] elements, string[] properties)
-        {
-            foreach (object e in elements) update(e, properties);
         }
 
         protected internal abstract void doUpdateItem(Widget item, object element, bool fullMap);
@@ -260,8 +237,6 @@ namespace org.eclipse.jface.viewers
         }
 
         protected internal abstract void setSelectionToWidget(java.util.List l, bool reveal);
-
-        public abstract void reveal(object element);
 
         protected internal virtual void updateSelection(ISelection selection) => fireSelectionChanged(new SelectionChangedEvent(this, selection));
 

@@ -9,8 +9,6 @@ namespace org.eclipse.jface.viewers
     {
         private readonly Table table;
 
-        public TableViewer(Composite parent) : this(parent, SWT.MULTI | SWT.H_SCROLL | SWT.V_SCROLL | SWT.FULL_SELECTION | SWT.BORDER) { }
-
         public TableViewer(Composite parent, int style) : this(new Table(parent, style)) { }
 
         public TableViewer(Table table)
@@ -63,19 +61,6 @@ namespace org.eclipse.jface.viewers
             for (int i = min; i < children.Length; i++) doUpdateItem(new TableItem(table, SWT.NONE), children[i], true);
         }
 
-        public virtual void add(object element) => add(new[] { element });
-
-        public virtual void add(object[] elements) => refresh();
-
-        public virtual void remove(object element) => remove(new[] { element });
-
-        public virtual void remove(object[] elements)
-        {
-            foreach (object e in elements)
-                foreach (Widget w in findItems(e))
-                    if (w is TableItem item) { disassociate(item); item.dispose(); }
-        }
-
         protected internal override java.util.List getSelectionFromWidget()
         {
             var list = new java.util.ArrayList();
@@ -91,11 +76,6 @@ namespace org.eclipse.jface.viewers
                 foreach (Widget w in findItems(l.get(i))) if (w is TableItem item) items.Add(item);
             table.setSelection(items.ToArray());
             if (reveal && items.Count > 0) table.showItem(items[0]);
-        }
-
-        public override void reveal(object element)
-        {
-            if (findItem(element) is TableItem item) table.showItem(item);
         }
     }
 }

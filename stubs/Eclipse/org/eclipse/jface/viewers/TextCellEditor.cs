@@ -8,9 +8,6 @@ namespace org.eclipse.jface.viewers
     public class TextCellEditor : CellEditor
     {
         protected internal Text text;
-        private bool isSelection, isDeleteable, isSelectable;
-
-        public TextCellEditor() { setStyle(SWT.SINGLE); }
 
         public TextCellEditor(Composite parent) : this(parent, SWT.SINGLE) { }
 

@@ -11,8 +11,6 @@ namespace org.eclipse.jface.viewers
 
         public TreeSelection() : base() { paths = new TreePath[0]; }
 
-        public TreeSelection(TreePath treePath) : this(treePath == null ? new TreePath[0] : new[] { treePath }) { }
-
         public TreeSelection(TreePath[] paths) : base(lastSegments(paths)) { this.paths = (TreePath[])paths.Clone(); }
 
         private static object[] lastSegments(TreePath[] paths) => global::System.Array.ConvertAll(paths, p => p.getLastSegment());

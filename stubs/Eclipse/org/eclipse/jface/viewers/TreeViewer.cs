@@ -1,13 +1,10 @@
 // Stand-in for org.eclipse.jface.viewers.TreeViewer (JFace): a tree viewer over an SWT Tree
-using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 
 namespace org.eclipse.jface.viewers
 {
     public class TreeViewer : AbstractTreeViewer
     {
-        public TreeViewer(Composite parent) : this(parent, SWT.MULTI | SWT.H_SCROLL | SWT.V_SCROLL | SWT.BORDER) { }
-
         public TreeViewer(Composite parent, int style) : this(new Tree(parent, style)) { }
 
         public TreeViewer(Tree tree)

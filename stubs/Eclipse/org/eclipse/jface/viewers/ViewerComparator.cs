@@ -4,23 +4,16 @@ namespace org.eclipse.jface.viewers
 {
     public class ViewerComparator : java.lang.Object
     {
-        private readonly java.util.Comparator comparator;
-
         public ViewerComparator() { }
 
-        public ViewerComparator(java.util.Comparator comparator) { this.comparator = comparator; }
-
         public virtual int category(object element) => 0;
-
-        protected internal virtual java.util.Comparator getComparator() => comparator;
 
         public virtual int compare(Viewer viewer, object e1, object e2)
         {
             int cat1 = category(e1), cat2 = category(e2);
             if (cat1 != cat2) return cat1 - cat2;
             string name1 = getLabel(viewer, e1) ?? "", name2 = getLabel(viewer, e2) ?? "";
-            return comparator != null ? comparator.compare(name1, name2)
-                : global::System.StringComparer.CurrentCultureIgnoreCase.Compare(name1, name2);
+            return global::System.StringComparer.CurrentCultureIgnoreCase.Compare(name1, name2);
         }
 
         private static string getLabel(Viewer viewer, object e)

@@ -5,7 +5,5 @@ namespace org.eclipse.jface.viewers
     public class ViewerSorter : ViewerComparator
     {
         public ViewerSorter() { }
-
-        public ViewerSorter(java.util.Comparator comparator) : base(comparator) { }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for org.eclipse.jface.window.SameShellProvider (JFace): an IShellProvider that always answers one shell (or the shell of a control)
+// Stand-in for org.eclipse.jface.window.SameShellProvider (JFace): an IShellProvider that always answers one shell
 using org.eclipse.swt.widgets;
 
 namespace org.eclipse.jface.window
@@ -6,12 +6,9 @@ namespace org.eclipse.jface.window
     public class SameShellProvider : java.lang.Object, IShellProvider
     {
         private readonly Shell shell;
-        private readonly Control target;
 
         public SameShellProvider(Shell sh) { shell = sh; }
 
-        public SameShellProvider(Control targetControl) { target = targetControl; }
-
-        public virtual Shell getShell() => target != null ? (target.isDisposed() ? null : target.getShell()) : shell;
+        public virtual Shell getShell() => shell;
     }
 }

@@ -31,8 +31,6 @@ namespace org.eclipse.osgi.baseadaptor
             }
         }
 
-        public HookRegistry getHookRegistry() => _hookRegistry;
-
         public virtual void frameworkStart(BundleContext context) { }
         public virtual void frameworkStop(BundleContext context) { }
 

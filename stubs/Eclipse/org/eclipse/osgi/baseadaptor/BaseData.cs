@@ -30,16 +30,13 @@ namespace org.eclipse.osgi.baseadaptor
         }
 
         public long getBundleID() => _id;
-        public string getLocation() => _location;
         public string getSymbolicName() => _symbolicName;
         public void setSymbolicName(string symbolicName) { _symbolicName = symbolicName; }
         public BaseAdaptor getAdaptor() => _adaptor;
-        public BundleFile getBundleFile() => _bundleFile;
         public void setBundleFile(BundleFile bundleFile) { _bundleFile = bundleFile; }
         public int getStatus() => _status;
         public void setStatus(int status) { _status = status; }
         public int getStartLevel() => _startLevel;
-        public void setStartLevel(int startLevel) { _startLevel = startLevel; }
 
         public java.net.URL getEntry(string path)
         {

@@ -69,7 +69,6 @@ namespace org.eclipse.osgi.util
         }
 
         public static string bind(string message, object binding) => bind(message, new[] { binding });
-        public static string bind(string message, object binding1, object binding2) => bind(message, new[] { binding1, binding2 });
 
         /// <summary>Replaces {n} with the n-th binding ("null" for null, "&lt;missing argument&gt;" past the end);
         /// text between single quotes is copied as is, and '' gives one quote.</summary>

@@ -3,10 +3,7 @@ namespace org.eclipse.swt.accessibility
 {
     public class AccessibleControlEvent : java.util.EventObject
     {
-        public int childID, x, y, width, height, detail;
-        public Accessible accessible;
-        public string result;
-        public object[] children;
+        public int detail;
 
         public AccessibleControlEvent(object source) : base(source) { }
     }

@@ -3,7 +3,5 @@ namespace org.eclipse.swt.accessibility
 {
     public abstract class AccessibleTextAdapter : java.lang.Object, AccessibleTextListener
     {
-        public virtual void getCaretOffset(AccessibleTextEvent e) { }
-        public virtual void getSelectionRange(AccessibleTextEvent e) { }
     }
 }

@@ -3,9 +3,6 @@ namespace org.eclipse.swt.accessibility
 {
     public class AccessibleTextEvent : java.util.EventObject
     {
-        public int childID, offset, length, start, end, count, type, x, y, width, height;
-        public string result;
-
         public AccessibleTextEvent(object source) : base(source) { }
     }
 }

@@ -3,7 +3,5 @@ namespace org.eclipse.swt.accessibility
 {
     public interface AccessibleTextListener : org.eclipse.swt.@internal.SWTEventListener
     {
-        void getCaretOffset(AccessibleTextEvent e);
-        void getSelectionRange(AccessibleTextEvent e);
     }
 }

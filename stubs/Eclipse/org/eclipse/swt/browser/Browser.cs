@@ -14,10 +14,6 @@ namespace org.eclipse.swt.browser
 
         public Browser(Composite parent, int style) : base(parent, style & ~SWT.BORDER) { }
 
-        public static void clearSessions() { }
-
-        public virtual string getBrowserType() { checkWidget(); return "ie"; }
-
         /// <summary>Tells listeners about the navigation (changing may veto it), then records it.</summary>
         private bool navigate(string location, string content, bool record)
         {
@@ -44,8 +40,6 @@ namespace org.eclipse.swt.browser
             return navigate(url, null, true);
         }
 
-        public virtual bool setUrl(string url, string postData, string[] headers) => setUrl(url);
-
         public virtual bool setText(string html)
         {
             checkWidget();
@@ -53,45 +47,6 @@ namespace org.eclipse.swt.browser
             return navigate("about:blank", html, false);
         }
 
-        public virtual bool setText(string html, bool trusted) => setText(html);
-
-        public virtual string getUrl() { checkWidget(); return url; }
-        public virtual string getText() { checkWidget(); return html ?? ""; }
-
-        public virtual bool execute(string script)
-        {
-            checkWidget();
-            if (script == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            return false;
-        }
-
-        public virtual object evaluate(string script)
-        {
-            checkWidget();
-            if (script == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            return null;
-        }
-
-        public virtual bool isBackEnabled() { checkWidget(); return index > 0; }
-        public virtual bool isForwardEnabled() { checkWidget(); return index < history.Count - 1; }
-
-        public virtual bool back()
-        {
-            checkWidget();
-            if (index <= 0 || !navigate(history[index - 1], null, false)) return false;
-            index--;
-            return true;
-        }
-
-        public virtual bool forward()
-        {
-            checkWidget();
-            if (index >= history.Count - 1 || !navigate(history[index + 1], null, false)) return false;
-            index++;
-            return true;
-        }
-
-        public virtual void refresh() { checkWidget(); }
         public virtual void stop() { checkWidget(); }
 
         public virtual void addLocationListener(LocationListener listener)

@@ -11,14 +11,9 @@ namespace org.eclipse.swt.custom
     {
         private readonly List<string> items = new List<string>();
         private string text = "";
-        private int selectionIndex = -1, visibleItemCount = 5, textLimit = -1;
-        private bool editable = true, listVisible;
-        private Point textSelection = new Point(0, 0);
+        private int selectionIndex = -1, textLimit = -1;
 
-        public CCombo(Composite parent, int style) : base(parent, style & (SWT.BORDER | SWT.READ_ONLY | SWT.FLAT | SWT.LEFT_TO_RIGHT | SWT.RIGHT_TO_LEFT))
-        {
-            if ((style & SWT.READ_ONLY) != 0) editable = false;
-        }
+        public CCombo(Composite parent, int style) : base(parent, style & (SWT.BORDER | SWT.READ_ONLY | SWT.FLAT | SWT.LEFT_TO_RIGHT | SWT.RIGHT_TO_LEFT)) { }
 
         private void setTextInternal(string value)
         {
@@ -34,36 +29,6 @@ namespace org.eclipse.swt.custom
             items.Add(@string);
         }
 
-        public virtual void add(string @string, int index)
-        {
-            checkWidget();
-            if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            if (index < 0 || index > items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            items.Insert(index, @string);
-            if (selectionIndex >= index) selectionIndex++;
-        }
-
-        public virtual void remove(int index)
-        {
-            checkWidget();
-            if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            items.RemoveAt(index);
-            if (selectionIndex == index) selectionIndex = -1;
-            else if (selectionIndex > index) selectionIndex--;
-        }
-
-        public virtual void removeAll() { checkWidget(); items.Clear(); selectionIndex = -1; setTextInternal(""); }
-
-        public virtual string getItem(int index)
-        {
-            checkWidget();
-            if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            return items[index];
-        }
-
-        public virtual int getItemCount() { checkWidget(); return items.Count; }
-        public virtual string[] getItems() { checkWidget(); return items.ToArray(); }
-
         public virtual void setItems(string[] items)
         {
             checkWidget();
@@ -74,8 +39,6 @@ namespace org.eclipse.swt.custom
             setTextInternal("");
         }
 
-        public virtual int indexOf(string @string) { checkWidget(); return items.IndexOf(@string); }
-
         /// <summary>Selects the item and shows its text; Modify is sent when the text changes, Selection is not.</summary>
         public virtual void select(int index)
         {
@@ -85,8 +48,6 @@ namespace org.eclipse.swt.custom
             setTextInternal(items[index]);
         }
 
-        public virtual void deselect(int index) { checkWidget(); if (index == selectionIndex) deselectAll(); }
-        public virtual void deselectAll() { checkWidget(); selectionIndex = -1; setTextInternal(""); }
         public virtual int getSelectionIndex() { checkWidget(); return selectionIndex; }
 
         public virtual string getText() { checkWidget(); return text; }
@@ -99,18 +60,6 @@ namespace org.eclipse.swt.custom
             if (textLimit > 0 && @string.Length > textLimit) @string = @string.Substring(0, textLimit);
             setTextInternal(@string);
         }
-
-        public virtual bool getEditable() { checkWidget(); return editable; }
-        public virtual void setEditable(bool editable) { checkWidget(); this.editable = editable; }
-        public virtual int getTextLimit() { checkWidget(); return textLimit; }
-        public virtual void setTextLimit(int limit) { checkWidget(); if (limit == 0) SWT.error(SWT.ERROR_CANNOT_BE_ZERO); textLimit = limit; }
-        public virtual int getVisibleItemCount() { checkWidget(); return visibleItemCount; }
-        public virtual void setVisibleItemCount(int count) { checkWidget(); if (count >= 0) visibleItemCount = count; }
-        public virtual bool getListVisible() { checkWidget(); return listVisible; }
-        public virtual void setListVisible(bool visible) { checkWidget(); listVisible = visible; }
-        public virtual Point getSelection() { checkWidget(); return new Point(textSelection.x, textSelection.y); }
-        public virtual void setSelection(Point selection) { checkWidget(); if (selection == null) SWT.error(SWT.ERROR_NULL_ARGUMENT); textSelection = selection; }
-        public virtual void clearSelection() { checkWidget(); textSelection = new Point(textSelection.y, textSelection.y); }
 
         internal override Point preferredSize(int wHint, int hHint)
         {
@@ -127,10 +76,6 @@ namespace org.eclipse.swt.custom
             return new Point((wHint != SWT.DEFAULT ? wHint : p.x) + b, (hHint != SWT.DEFAULT ? hHint : p.y) + b);
         }
 
-        public virtual void addModifyListener(ModifyListener l) => addTypedListener(l, SWT.Modify);
-        public virtual void removeModifyListener(ModifyListener l) => removeTypedListener(l, SWT.Modify);
-        public virtual void addVerifyListener(VerifyListener l) => addTypedListener(l, SWT.Verify);
-        public virtual void removeVerifyListener(VerifyListener l) => removeTypedListener(l, SWT.Verify);
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
         public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
     }

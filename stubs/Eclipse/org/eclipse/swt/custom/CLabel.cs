@@ -9,47 +9,19 @@ namespace org.eclipse.swt.custom
         private string text;
         private Image image;
         private int align = SWT.LEFT, leftMargin = 3, topMargin = 3, rightMargin = 3, bottomMargin = 3;
-        private Color[] gradientColors;
-        private int[] gradientPercents;
 
         public CLabel(Composite parent, int style) : base(parent, style & ~(SWT.CENTER | SWT.RIGHT))
         {
             if ((style & (SWT.CENTER | SWT.RIGHT)) != 0) align = (style & SWT.CENTER) != 0 ? SWT.CENTER : SWT.RIGHT;
         }
 
-        public virtual string getText() { checkWidget(); return text; }
         public virtual void setText(string text) { checkWidget(); this.text = text ?? ""; }
-        public virtual Image getImage() { checkWidget(); return image; }
         public virtual void setImage(Image image) { checkWidget(); this.image = image; }
-        public virtual int getAlignment() { checkWidget(); return align; }
         public virtual void setAlignment(int align)
         {
             checkWidget();
             if (align != SWT.LEFT && align != SWT.RIGHT && align != SWT.CENTER) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
             this.align = align;
-        }
-
-        public virtual int getLeftMargin() { checkWidget(); return leftMargin; }
-        public virtual void setLeftMargin(int m) { checkWidget(); if (m >= 0) leftMargin = m; }
-        public virtual int getRightMargin() { checkWidget(); return rightMargin; }
-        public virtual void setRightMargin(int m) { checkWidget(); if (m >= 0) rightMargin = m; }
-        public virtual int getTopMargin() { checkWidget(); return topMargin; }
-        public virtual void setTopMargin(int m) { checkWidget(); if (m >= 0) topMargin = m; }
-        public virtual int getBottomMargin() { checkWidget(); return bottomMargin; }
-        public virtual void setBottomMargin(int m) { checkWidget(); if (m >= 0) bottomMargin = m; }
-        public virtual void setMargins(int left, int top, int right, int bottom)
-        {
-            setLeftMargin(left); setTopMargin(top); setRightMargin(right); setBottomMargin(bottom);
-        }
-
-        public virtual void setBackground(Color[] colors, int[] percents) => setBackground(colors, percents, false);
-
-        public virtual void setBackground(Color[] colors, int[] percents, bool vertical)
-        {
-            checkWidget();
-            if (colors != null && (percents == null || percents.Length != colors.Length - 1)) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            gradientColors = colors;
-            gradientPercents = percents;
         }
 
 

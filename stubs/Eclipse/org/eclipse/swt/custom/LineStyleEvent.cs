@@ -6,12 +6,9 @@ namespace org.eclipse.swt.custom
 {
     public class LineStyleEvent : TypedEvent
     {
-        public int lineOffset, alignment, indent, wrapIndent, bulletIndex, verticalIndent;
+        public int lineOffset;
         public string lineText;
-        public int[] ranges;
         public StyleRange[] styles;
-        public bool justify;
-        public int[] tabStops;
 
         public LineStyleEvent(Event e) : base(e)
         {

@@ -8,7 +8,7 @@ namespace org.eclipse.swt.custom
     public class PaintObjectEvent : TypedEvent
     {
         public GC gc;
-        public int x, y, ascent, descent, bulletIndex;
+        public int x, y, ascent;
         public StyleRange style;
 
         public PaintObjectEvent(Event e) : base(e)

@@ -7,7 +7,6 @@ namespace org.eclipse.swt.custom
 {
     public class SashForm : Composite
     {
-        public int SASH_WIDTH = 3;
         private int sashWidth = 3, orientation;
         private Control maxControl;
         private readonly Dictionary<Control, long> weights = new Dictionary<Control, long>();
@@ -69,36 +68,13 @@ namespace org.eclipse.swt.custom
             }
         }
 
-        public override int getOrientation() { checkWidget(); return orientation; }
-
-        public override void setOrientation(int orientation)
-        {
-            checkWidget();
-            if (orientation == SWT.HORIZONTAL || orientation == SWT.VERTICAL) { this.orientation = orientation; layout(false); }
-            else base.setOrientation(orientation);
-        }
-
         public override void setLayout(Layout layout) { checkWidget(); }
-
-        public virtual Control getMaximizedControl() { checkWidget(); return maxControl; }
 
         public virtual void setMaximizedControl(Control control)
         {
             checkWidget();
             maxControl = control;
             layout(false);
-        }
-
-        public virtual int getSashWidth() { checkWidget(); return sashWidth; }
-        public virtual void setSashWidth(int width) { checkWidget(); if (width >= 0) { sashWidth = width; layout(false); } }
-
-        public virtual int[] getWeights()
-        {
-            checkWidget();
-            var cs = System.Array.FindAll(getChildren(), c => !(c is Sash));
-            var r = new int[cs.Length];
-            for (int i = 0; i < cs.Length; i++) r[i] = (int)weightOf(cs[i]);
-            return r;
         }
 
         public virtual void setWeights(params int[] weights)

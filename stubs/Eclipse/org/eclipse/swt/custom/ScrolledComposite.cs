@@ -7,7 +7,7 @@ namespace org.eclipse.swt.custom
     public class ScrolledComposite : Composite
     {
         private Control content;
-        private bool expandHorizontal, expandVertical, alwaysShowScroll, showFocusedControl;
+        private bool expandHorizontal, expandVertical, alwaysShowScroll;
         private int minWidth, minHeight;
 
         public ScrolledComposite(Composite parent, int style) : base(parent, style)
@@ -60,15 +60,9 @@ namespace org.eclipse.swt.custom
 
         public override void setLayout(Layout layout) { checkWidget(); }
 
-        public virtual bool getExpandHorizontal() { checkWidget(); return expandHorizontal; }
         public virtual void setExpandHorizontal(bool expand) { checkWidget(); expandHorizontal = expand; layout(false); }
-        public virtual bool getExpandVertical() { checkWidget(); return expandVertical; }
         public virtual void setExpandVertical(bool expand) { checkWidget(); expandVertical = expand; layout(false); }
-        public virtual bool getAlwaysShowScrollBars() { checkWidget(); return alwaysShowScroll; }
         public virtual void setAlwaysShowScrollBars(bool show) { checkWidget(); alwaysShowScroll = show; }
-        public virtual bool getShowFocusedControl() { checkWidget(); return showFocusedControl; }
-        public virtual void setShowFocusedControl(bool show) { checkWidget(); showFocusedControl = show; }
-        public virtual int getMinWidth() { checkWidget(); return minWidth; }
         public virtual void setMinWidth(int width) => setMinSize(width, minHeight);
         public virtual int getMinHeight() { checkWidget(); return minHeight; }
         public virtual void setMinHeight(int height) => setMinSize(minWidth, height);

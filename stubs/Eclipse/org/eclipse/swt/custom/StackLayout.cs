@@ -23,8 +23,6 @@ namespace org.eclipse.swt.custom
             return new Point(wHint != SWT.DEFAULT ? wHint : w, hHint != SWT.DEFAULT ? hHint : h);
         }
 
-        protected internal override bool flushCache(Control control) => true;
-
         protected internal override void layout(Composite composite, bool flushCache)
         {
             var r = composite.getClientArea();

@@ -9,8 +9,6 @@ namespace org.eclipse.swt.custom
 
         public StyleRange() { }
 
-        public StyleRange(TextStyle style) : base(style) { }
-
         public StyleRange(int start, int length, Color foreground, Color background) : base(null, foreground, background)
         {
             this.start = start;

@@ -11,10 +11,8 @@ namespace org.eclipse.swt.custom
     {
         private readonly Content content = new Content();
         private readonly List<StyleRange> styles = new List<StyleRange>();
-        private int caretOffset, selStart, selEnd, topIndex, leftMargin, rightMargin, topMargin, bottomMargin, lineSpacing,
-            indent, wrapIndent, alignment = SWT.LEFT, tabs = 8, textLimit = -1, horizontalIndex;
-        private bool editable = true, wordWrap, doubleClickEnabled = true, justify;
-        private Color selectionForeground, selectionBackground, marginColor;
+        private int caretOffset, selStart, selEnd, topIndex, textLimit = -1, horizontalIndex;
+        private bool editable = true, wordWrap;
 
         public StyledText(Composite parent, int style) : base(parent, style)
         {
@@ -65,21 +63,11 @@ namespace org.eclipse.swt.custom
                 return text.Substring(start, end - start);
             }
 
-            public string getLineDelimiter() => "\r\n";
-
-            public string getTextRange(int start, int length)
-            {
-                if (start < 0 || length < 0 || start + length > text.Length) SWT.error(SWT.ERROR_INVALID_RANGE);
-                return text.Substring(start, length);
-            }
-
             public void replaceTextRange(int start, int replaceLength, string newText)
             {
                 if (start < 0 || replaceLength < 0 || start + replaceLength > text.Length) SWT.error(SWT.ERROR_INVALID_RANGE);
                 text = text.Substring(0, start) + newText + text.Substring(start + replaceLength);
             }
-
-            public void setText(string newText) { text = newText; }
         }
 
         public virtual StyledTextContent getContent() { checkWidget(); return content; }
@@ -115,8 +103,6 @@ namespace org.eclipse.swt.custom
             return content.text.Substring(start, end - start + 1);
         }
 
-        public virtual string getTextRange(int start, int length) { checkWidget(); return content.getTextRange(start, length); }
-
         public virtual void setText(string text)
         {
             checkWidget();
@@ -124,13 +110,6 @@ namespace org.eclipse.swt.custom
             styles.Clear();
             modify(0, content.text.Length, text);
             caretOffset = selStart = selEnd = 0;
-        }
-
-        public virtual void append(string @string)
-        {
-            checkWidget();
-            if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            modify(content.text.Length, 0, @string);
         }
 
         public virtual void insert(string @string)
@@ -149,13 +128,7 @@ namespace org.eclipse.swt.custom
         }
 
         public virtual int getCharCount() { checkWidget(); return content.text.Length; }
-        public virtual int getLineCount() { checkWidget(); return content.getLineCount(); }
-        public virtual string getLine(int lineIndex) { checkWidget(); return content.getLine(lineIndex); }
-        public virtual int getLineAtOffset(int offset) { checkWidget(); return content.getLineAtOffset(offset); }
-        public virtual int getOffsetAtLine(int lineIndex) { checkWidget(); return content.getOffsetAtLine(lineIndex); }
-        public virtual string getLineDelimiter() { checkWidget(); return content.getLineDelimiter(); }
-        public virtual int getLineHeight() { checkWidget(); return new FontMetrics(getFont()).getHeight() + lineSpacing; }
-        public virtual int getLineHeight(int offset) => getLineHeight();
+        public virtual int getLineHeight() { checkWidget(); return new FontMetrics(getFont()).getHeight(); }
 
         // ---- caret and selection ----
         public virtual int getCaretOffset() { checkWidget(); return caretOffset; }
@@ -171,11 +144,6 @@ namespace org.eclipse.swt.custom
         public virtual string getSelectionText() { var s = getSelection(); return content.text.Substring(s.x, s.y - s.x); }
 
         public virtual void setSelection(int start) => setSelection(start, start);
-        public virtual void setSelection(Point point)
-        {
-            if (point == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            setSelection(point.x, point.y);
-        }
 
         public virtual void setSelection(int start, int end)
         {
@@ -185,7 +153,6 @@ namespace org.eclipse.swt.custom
             selStart = start; selEnd = end; caretOffset = end;
         }
 
-        public virtual void setSelectionRange(int start, int length) => setSelection(start, start + length);
         public virtual void selectAll() => setSelection(0, content.text.Length);
         public virtual void showSelection() { checkWidget(); }
         /// <summary>Puts the selected text on the clipboard as plain text.</summary>
@@ -240,28 +207,7 @@ namespace org.eclipse.swt.custom
             foreach (var r in ranges) setStyleRange(r);
         }
 
-        public virtual void replaceStyleRanges(int start, int length, StyleRange[] ranges)
-        {
-            checkWidget();
-            setStyleRange(new StyleRange(start, length, null, null));
-            foreach (var r in ranges) setStyleRange(r);
-        }
-
         public virtual StyleRange[] getStyleRanges() { checkWidget(); return styles.ConvertAll(s => (StyleRange)s.clone()).ToArray(); }
-
-        public virtual StyleRange[] getStyleRanges(int start, int length)
-        {
-            checkWidget();
-            return styles.FindAll(s => s.start < start + length && s.start + s.length > start).ConvertAll(s => (StyleRange)s.clone()).ToArray();
-        }
-
-        public virtual StyleRange getStyleRangeAtOffset(int offset)
-        {
-            checkWidget();
-            if (offset < 0 || offset >= content.text.Length) SWT.error(SWT.ERROR_INVALID_RANGE);
-            var s = styles.Find(r => offset >= r.start && offset < r.start + r.length);
-            return s == null ? null : (StyleRange)s.clone();
-        }
 
         // ---- geometry (estimated from the average character width and line height) ----
         public virtual Point getLocationAtOffset(int offset)
@@ -270,24 +216,18 @@ namespace org.eclipse.swt.custom
             if (offset < 0 || offset > content.text.Length) SWT.error(SWT.ERROR_INVALID_RANGE);
             int line = content.getLineAtOffset(offset), col = offset - content.getOffsetAtLine(line);
             int cw = new FontMetrics(getFont()).getAverageCharWidth();
-            return new Point(leftMargin + (col - horizontalIndex) * cw, topMargin + (line - topIndex) * getLineHeight());
+            return new Point((col - horizontalIndex) * cw, (line - topIndex) * getLineHeight());
         }
 
         public virtual int getOffsetAtLocation(Point point)
         {
             checkWidget();
             if (point == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            int line = (point.y - topMargin) / System.Math.Max(1, getLineHeight()) + topIndex;
-            if (point.y < topMargin || line >= content.getLineCount()) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            int cw = System.Math.Max(1, new FontMetrics(getFont()).getAverageCharWidth()), col = (point.x - leftMargin) / cw + horizontalIndex;
-            if (point.x < leftMargin || col >= content.getLine(line).Length) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
+            int line = point.y / System.Math.Max(1, getLineHeight()) + topIndex;
+            if (point.y < 0 || line >= content.getLineCount()) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
+            int cw = System.Math.Max(1, new FontMetrics(getFont()).getAverageCharWidth()), col = point.x / cw + horizontalIndex;
+            if (point.x < 0 || col >= content.getLine(line).Length) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
             return content.getOffsetAtLine(line) + col;
-        }
-
-        public virtual int getOffsetAtPoint(Point point)
-        {
-            try { return getOffsetAtLocation(point); }
-            catch (java.lang.IllegalArgumentException) { return -1; }
         }
 
         public virtual Rectangle getTextBounds(int start, int end)
@@ -301,70 +241,23 @@ namespace org.eclipse.swt.custom
         internal override Point preferredSize(int wHint, int hHint)
         {
             var e = textSize(content.text, wordWrap ? wHint : SWT.DEFAULT);
-            return new Point(e.x + leftMargin + rightMargin + 2, e.y + topMargin + bottomMargin);
+            return new Point(e.x + 2, e.y);
         }
 
         // ---- settings ----
         public virtual bool getEditable() { checkWidget(); return editable; }
         public virtual void setEditable(bool editable) { checkWidget(); this.editable = editable; }
-        public virtual bool getWordWrap() { checkWidget(); return wordWrap; }
         public virtual void setWordWrap(bool wrap) { checkWidget(); wordWrap = wrap; }
-        public virtual int getTopIndex() { checkWidget(); return topIndex; }
         public virtual void setTopIndex(int index) { checkWidget(); topIndex = System.Math.Max(0, System.Math.Min(index, content.getLineCount() - 1)); }
-        public virtual int getTopPixel() { checkWidget(); return topIndex * getLineHeight(); }
-        public virtual void setTopPixel(int pixel) { checkWidget(); setTopIndex(pixel / System.Math.Max(1, getLineHeight())); }
         /// <summary>Scrolls so the line text starts this many (average) characters to the left; none while words wrap.</summary>
         public virtual void setHorizontalIndex(int offset) { checkWidget(); horizontalIndex = wordWrap ? 0 : System.Math.Max(0, offset); }
-        public virtual int getLeftMargin() { checkWidget(); return leftMargin; }
-        public virtual void setLeftMargin(int m) { checkWidget(); leftMargin = System.Math.Max(0, m); }
-        public virtual int getRightMargin() { checkWidget(); return rightMargin; }
-        public virtual void setRightMargin(int m) { checkWidget(); rightMargin = System.Math.Max(0, m); }
-        public virtual int getTopMargin() { checkWidget(); return topMargin; }
-        public virtual void setTopMargin(int m) { checkWidget(); topMargin = System.Math.Max(0, m); }
-        public virtual int getBottomMargin() { checkWidget(); return bottomMargin; }
-        public virtual void setBottomMargin(int m) { checkWidget(); bottomMargin = System.Math.Max(0, m); }
-        public virtual void setMargins(int left, int top, int right, int bottom)
-        {
-            setLeftMargin(left); setTopMargin(top); setRightMargin(right); setBottomMargin(bottom);
-        }
-        public virtual int getLineSpacing() { checkWidget(); return lineSpacing; }
-        public virtual void setLineSpacing(int s) { checkWidget(); if (s >= 0) lineSpacing = s; }
-        public virtual int getIndent() { checkWidget(); return indent; }
-        public virtual void setIndent(int i) { checkWidget(); indent = i; }
-        public virtual int getWrapIndent() { checkWidget(); return wrapIndent; }
-        public virtual void setWrapIndent(int i) { checkWidget(); wrapIndent = i; }
-        public virtual int getAlignment() { checkWidget(); return alignment; }
-        public virtual void setAlignment(int a) { checkWidget(); alignment = a; }
-        public virtual bool getJustify() { checkWidget(); return justify; }
-        public virtual void setJustify(bool j) { checkWidget(); justify = j; }
-        public virtual int getTabs() { checkWidget(); return tabs; }
-        public virtual void setTabs(int t) { checkWidget(); tabs = t; }
-        public virtual int getTextLimit() { checkWidget(); return textLimit; }
         public virtual void setTextLimit(int limit) { checkWidget(); if (limit == 0) SWT.error(SWT.ERROR_CANNOT_BE_ZERO); textLimit = limit; }
-        public virtual bool getDoubleClickEnabled() { checkWidget(); return doubleClickEnabled; }
-        public virtual void setDoubleClickEnabled(bool e) { checkWidget(); doubleClickEnabled = e; }
-        public virtual Color getSelectionForeground() { checkWidget(); return selectionForeground ?? display.getSystemColor(SWT.COLOR_LIST_SELECTION_TEXT); }
-        public virtual void setSelectionForeground(Color c) { checkWidget(); selectionForeground = c; }
-        public virtual Color getSelectionBackground() { checkWidget(); return selectionBackground ?? display.getSystemColor(SWT.COLOR_LIST_SELECTION); }
-        public virtual void setSelectionBackground(Color c) { checkWidget(); selectionBackground = c; }
-        public virtual Color getMarginColor() { checkWidget(); return marginColor ?? getBackground(); }
-        public virtual void setMarginColor(Color c) { checkWidget(); marginColor = c; }
-        public virtual void redrawRange(int start, int length, bool clearBackground) { checkWidget(); }
-        public virtual void invokeAction(int action) { checkWidget(); }
-        public virtual void setKeyBinding(int key, int action) { checkWidget(); }
 
         public virtual void addModifyListener(ModifyListener l) => addTypedListener(l, SWT.Modify);
-        public virtual void removeModifyListener(ModifyListener l) => removeTypedListener(l, SWT.Modify);
-        public virtual void addVerifyListener(VerifyListener l) => addTypedListener(l, SWT.Verify);
-        public virtual void removeVerifyListener(VerifyListener l) => removeTypedListener(l, SWT.Verify);
-        public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection);
 
         private const int LineGetStyle = 3002, PaintObject = 3008;
         public virtual void addLineStyleListener(LineStyleListener l) => addListener(LineGetStyle, new StyledTextListener(l));
-        public virtual void removeLineStyleListener(LineStyleListener l) => removeListener(LineGetStyle, l);
         public virtual void addPaintObjectListener(PaintObjectListener l) => addListener(PaintObject, new StyledTextListener(l));
-        public virtual void removePaintObjectListener(PaintObjectListener l) => removeListener(PaintObject, l);
 
         /// <summary>SWT's StyledTextListener: routes StyledText's own event types to their typed listeners.</summary>
         private sealed class StyledTextListener : TypedListener

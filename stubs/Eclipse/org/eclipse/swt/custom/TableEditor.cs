@@ -15,10 +15,7 @@ namespace org.eclipse.swt.custom
         internal override Rectangle cellBounds() =>
             item == null || item.isDisposed() || column < -1 ? new Rectangle(0, 0, 0, 0) : item.getBounds(System.Math.Max(0, column));
 
-        public virtual TableItem getItem() => item;
         public virtual void setItem(TableItem item) { this.item = item; layout(); }
-        public virtual int getColumn() => column;
-        public virtual void setColumn(int column) { this.column = column; layout(); }
 
         public virtual void setEditor(Control editor, TableItem item, int column)
         {

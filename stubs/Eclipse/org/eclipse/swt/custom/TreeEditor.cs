@@ -16,9 +16,7 @@ namespace org.eclipse.swt.custom
             item == null || item.isDisposed() ? new Rectangle(0, 0, 0, 0) : item.getBounds(column);
 
         public virtual TreeItem getItem() => item;
-        public virtual void setItem(TreeItem item) { this.item = item; layout(); }
         public virtual int getColumn() => column;
-        public virtual void setColumn(int column) { this.column = column; layout(); }
 
         public virtual void setEditor(Control editor, TreeItem item, int column)
         {

@@ -60,14 +60,6 @@ namespace org.eclipse.swt.dnd
             return null;
         }
 
-        public virtual TransferData[] getAvailableTypes() => getAvailableTypes(DND.CLIPBOARD);
-
-        public virtual TransferData[] getAvailableTypes(int clipboards)
-        {
-            checkWidget();
-            lock (contents) return contents.ToArray();
-        }
-
         public virtual string[] getAvailableTypeNames()
         {
             checkWidget();
@@ -83,6 +75,5 @@ namespace org.eclipse.swt.dnd
         }
 
         public virtual void dispose() { disposed = true; }
-        public virtual bool isDisposed() => disposed;
     }
 }

@@ -3,9 +3,9 @@ namespace org.eclipse.swt.dnd
 {
     public class DND : java.lang.Object
     {
-        public const int CLIPBOARD = 1, SELECTION_CLIPBOARD = 2;
-        public const int DROP_NONE = 0, DROP_COPY = 1, DROP_MOVE = 2, DROP_LINK = 4, DROP_TARGET_MOVE = 8, DROP_DEFAULT = 16;
-        public const int FEEDBACK_NONE = 0, FEEDBACK_SELECT = 1, FEEDBACK_INSERT_BEFORE = 2, FEEDBACK_INSERT_AFTER = 4,
+        public const int CLIPBOARD = 1;
+        public const int DROP_NONE = 0, DROP_COPY = 1, DROP_MOVE = 2, DROP_LINK = 4, DROP_DEFAULT = 16;
+        public const int FEEDBACK_SELECT = 1,
             FEEDBACK_SCROLL = 8, FEEDBACK_EXPAND = 16;
         public const int ERROR_CANNOT_INIT_DRAG = 2000, ERROR_CANNOT_INIT_DROP = 2001, ERROR_CANNOT_SET_CLIPBOARD = 2002,
             ERROR_INVALID_DATA = 2003;

@@ -30,8 +30,6 @@ namespace org.eclipse.swt.dnd
             public void handleEvent(Event e) { if (!owner.isDisposed()) owner.dispose(); }
         }
 
-        public virtual Control getControl() => control;
-
         public virtual void addDragListener(DragSourceListener listener)
         {
             if (listener == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
@@ -40,20 +38,9 @@ namespace org.eclipse.swt.dnd
             foreach (var t in new[] { DND.DragStart, DND.DragSetData, DND.DragEnd }) addListener(t, typed);
         }
 
-        public virtual void removeDragListener(DragSourceListener listener)
-        {
-            if (listener == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            listeners.Remove(listener);
-            foreach (var t in new[] { DND.DragStart, DND.DragSetData, DND.DragEnd }) removeListener(t, listener);
-        }
-
-        public virtual DragSourceListener[] getDragListeners() => listeners.ToArray();
-        public virtual Transfer[] getTransfer() => transferAgents;
-
         public virtual void setTransfer(params Transfer[] transferAgents) { this.transferAgents = transferAgents; }
 
         public virtual DragSourceEffect getDragSourceEffect() => dragEffect;
-        public virtual void setDragSourceEffect(DragSourceEffect effect) { dragEffect = effect; }
 
         protected internal override void releaseWidget()
         {

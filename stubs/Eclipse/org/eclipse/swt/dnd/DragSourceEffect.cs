@@ -12,7 +12,5 @@ namespace org.eclipse.swt.dnd
             if (control == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             this.control = control;
         }
-
-        public virtual Control getControl() => control;
     }
 }

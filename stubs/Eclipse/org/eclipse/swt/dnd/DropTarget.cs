@@ -30,8 +30,6 @@ namespace org.eclipse.swt.dnd
             public void handleEvent(Event e) { if (!owner.isDisposed()) owner.dispose(); }
         }
 
-        public virtual Control getControl() => control;
-
         public virtual void addDropListener(DropTargetListener listener)
         {
             if (listener == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
@@ -41,15 +39,6 @@ namespace org.eclipse.swt.dnd
                 addListener(t, typed);
         }
 
-        public virtual void removeDropListener(DropTargetListener listener)
-        {
-            if (listener == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            listeners.Remove(listener);
-            foreach (var t in new[] { DND.DragEnter, DND.DragLeave, DND.DragOver, DND.DragOperationChanged, DND.Drop, DND.DropAccept })
-                removeListener(t, listener);
-        }
-
-        public virtual DropTargetListener[] getDropListeners() => listeners.ToArray();
         public virtual Transfer[] getTransfer() => transferAgents;
 
         public virtual void setTransfer(params Transfer[] transferAgents)
@@ -59,7 +48,6 @@ namespace org.eclipse.swt.dnd
         }
 
         public virtual DropTargetEffect getDropTargetEffect() => dropEffect;
-        public virtual void setDropTargetEffect(DropTargetEffect effect) { dropEffect = effect; }
 
         protected internal override void releaseWidget()
         {

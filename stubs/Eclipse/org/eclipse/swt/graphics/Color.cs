@@ -7,7 +7,6 @@ namespace org.eclipse.swt.graphics
         public int handle;
         private int alpha = 255;
 
-        public Color(int red, int green, int blue) : this(null, red, green, blue) { }
         public Color(Device device, int red, int green, int blue) : this(device, red, green, blue, 255) { }
         public Color(Device device, int red, int green, int blue, int alpha) : base(device)
         {
@@ -17,7 +16,6 @@ namespace org.eclipse.swt.graphics
             this.alpha = alpha;
         }
         public Color(Device device, RGB rgb) : this(device, rgb.red, rgb.green, rgb.blue) { }
-        public Color(RGB rgb) : this(null, rgb) { }
 
         private Color() { }
 
@@ -26,7 +24,6 @@ namespace org.eclipse.swt.graphics
         public int getRed() { check(); return handle & 0xFF; }
         public int getGreen() { check(); return (handle >> 8) & 0xFF; }
         public int getBlue() { check(); return (handle >> 16) & 0xFF; }
-        public int getAlpha() { check(); return alpha; }
         public RGB getRGB() { check(); return new RGB(handle & 0xFF, (handle >> 8) & 0xFF, (handle >> 16) & 0xFF); }
 
         private void check()

@@ -6,22 +6,12 @@ namespace org.eclipse.swt.graphics
         private static long nextHandle = 0x60000;
         public long handle = System.Threading.Interlocked.Increment(ref nextHandle);
         private readonly int style = -1;
-        private readonly ImageData source;
-        private readonly int hotspotX, hotspotY;
 
         public Cursor(Device device, int style) : base(device)
         {
             if (style < SWT.CURSOR_ARROW || style > SWT.CURSOR_HAND) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
             this.style = style;
         }
-
-        public Cursor(Device device, ImageData source, int hotspotX, int hotspotY) : base(device)
-        {
-            if (source == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            this.source = source; this.hotspotX = hotspotX; this.hotspotY = hotspotY;
-        }
-
-        public Cursor(Device device, ImageData source, ImageData mask, int hotspotX, int hotspotY) : this(device, source, hotspotX, hotspotY) { }
 
         public override bool equals(object o) => o == this || (o is Cursor c && c.device == device && style >= 0 && c.style == style);
         public override int hashCode() => style >= 0 ? style : (int)handle;

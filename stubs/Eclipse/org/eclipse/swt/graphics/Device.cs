@@ -10,8 +10,6 @@ namespace org.eclipse.swt.graphics
         private Font systemFont;
         private readonly System.Collections.Generic.Dictionary<int, Color> systemColors = new System.Collections.Generic.Dictionary<int, Color>();
 
-        protected Device() : this(null) { }
-
         protected Device(DeviceData data)
         {
             if (data != null) tracking = data.tracking;
@@ -33,8 +31,6 @@ namespace org.eclipse.swt.graphics
 
         public virtual Rectangle getClientArea() => getBounds();
 
-        public virtual int getDepth() => 32;
-
         public virtual Point getDPI() => new Point(96, 96);
 
         public virtual DeviceData getDeviceData()
@@ -54,9 +50,6 @@ namespace org.eclipse.swt.graphics
         {
             if (tracking) lock (tracked) tracked.Add(resource);
         }
-
-        public virtual FontData[] getFontList(string faceName, bool scalable) =>
-            new[] { new FontData(faceName ?? "Segoe UI", 9, SWT.NORMAL) };
 
         public virtual Color getSystemColor(int id)
         {
@@ -79,8 +72,6 @@ namespace org.eclipse.swt.graphics
         }
 
         public virtual bool isDisposed() => disposed;
-
-        public virtual bool loadFont(string path) => false;
 
         public virtual void dispose()
         {

@@ -3,8 +3,7 @@ namespace org.eclipse.swt.graphics
 {
     public class DeviceData : java.lang.Object
     {
-        public bool debug, tracking;
-        public System.Exception[] errors;
+        public bool tracking;
         public object[] objects;
     }
 }

@@ -7,9 +7,6 @@ namespace org.eclipse.swt.graphics
     {
         public LOGFONT data = new LOGFONT();
         public float height;
-        private string lang, country, variant;
-
-        public FontData() : this("", 12, SWT.NORMAL) { }
 
         public FontData(string name, int height, int style)
         {
@@ -61,24 +58,6 @@ namespace org.eclipse.swt.graphics
         {
             data.lfWeight = (style & SWT.BOLD) == SWT.BOLD ? 700 : 0;
             data.lfItalic = (byte)((style & SWT.ITALIC) == SWT.ITALIC ? 1 : 0);
-        }
-
-        public string getLocale()
-        {
-            var s = lang ?? "";
-            if (country != null) s += "_" + country;
-            if (variant != null) s += "_" + variant;
-            return s;
-        }
-
-        public void setLocale(string locale)
-        {
-            lang = country = variant = null;
-            if (locale == null) return;
-            var p = locale.Split('_');
-            lang = p[0];
-            if (p.Length > 1) country = p[1];
-            if (p.Length > 2) variant = p[2];
         }
 
         public override bool equals(object o) =>

@@ -11,11 +11,7 @@ namespace org.eclipse.swt.graphics
             height = (points * 96 + 71) / 72 + 3;
         }
 
-        public int getAscent() => height * 3 / 4;
-        public int getDescent() => height - getAscent() - getLeading();
-        public int getLeading() => 0;
         public int getHeight() => height;
         public int getAverageCharWidth() => (height * 9 + 8) / 16;
-        public double getAverageCharacterWidth() => getAverageCharWidth();
     }
 }

@@ -15,21 +15,10 @@ namespace org.eclipse.swt.graphics
             imageData = blank(width, height);
         }
 
-        public Image(Device device, Rectangle bounds) : this(device, check(bounds).width, bounds.height) { }
-
         public Image(Device device, ImageData data) : base(device)
         {
             if (data == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             imageData = (ImageData)data.clone();
-        }
-
-        public Image(Device device, ImageData source, ImageData mask) : this(device, source)
-        {
-            if (mask == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            if (mask.width != source.width || mask.height != source.height) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            var m = mask.depth == 1 ? mask : mask.getTransparencyMask();
-            imageData.maskPad = m.scanlinePad;
-            imageData.maskData = m.data;
         }
 
         /// <summary>Copies srcImage; SWT.IMAGE_GRAY and SWT.IMAGE_DISABLE turn the copy grey.</summary>
@@ -58,12 +47,6 @@ namespace org.eclipse.swt.graphics
 
         public Image(Device device, string filename) : this(device, new ImageData(filename)) { }
 
-        private static Rectangle check(Rectangle r)
-        {
-            if (r == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            return r;
-        }
-
         private static ImageData blank(int width, int height)
         {
             var d = new ImageData(width, height, 24, new PaletteData(0xFF, 0xFF00, 0xFF0000));
@@ -88,9 +71,6 @@ namespace org.eclipse.swt.graphics
             return (ImageData)imageData.clone();
         }
 
-        public ImageData getImageData(int zoom) => getImageData();
-
-        public Color getBackground() { checkImage(); return background; }
         public void setBackground(Color color)
         {
             checkImage();

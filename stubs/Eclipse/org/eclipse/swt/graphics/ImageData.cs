@@ -93,11 +93,6 @@ namespace org.eclipse.swt.graphics
             for (int k = 0; k < getWidth; k++) pixels[startIndex + k] = getPixel(px + k, py);
         }
 
-        public void setPixels(int px, int py, int putWidth, int[] pixels, int startIndex)
-        {
-            for (int k = 0; k < putWidth; k++) setPixel(px + k, py, pixels[startIndex + k]);
-        }
-
         public int getAlpha(int px, int py) => alphaData == null ? 255 : alphaData[py * width + px] & 0xFF;
 
         public void setAlpha(int px, int py, int value)
@@ -105,8 +100,6 @@ namespace org.eclipse.swt.graphics
             if (alphaData == null) alphaData = new byte[width * height];
             alphaData[py * width + px] = (byte)value;
         }
-
-        public RGB[] getRGBs() => palette.getRGBs();
 
         public int getTransparencyType()
         {

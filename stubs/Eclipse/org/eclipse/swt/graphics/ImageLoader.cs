@@ -8,12 +8,8 @@ namespace org.eclipse.swt.graphics
     public class ImageLoader : java.lang.Object
     {
         public ImageData[] data;
-        public int logicalScreenWidth, logicalScreenHeight, repeatCount;
-        public RGB backgroundPixel;
 
         public virtual ImageData[] load(java.io.InputStream stream) => data = decode(stream);
-
-        public virtual ImageData[] load(string filename) => data = decode(filename);
 
         internal static ImageData[] decode(string filename)
         {

@@ -49,7 +49,5 @@ namespace org.eclipse.swt.graphics
             }
             return new RGB(apply(pixel & redMask, redShift) & 0xFF, apply(pixel & greenMask, greenShift) & 0xFF, apply(pixel & blueMask, blueShift) & 0xFF);
         }
-
-        public virtual RGB[] getRGBs() => colors;
     }
 }

@@ -38,14 +38,6 @@ namespace org.eclipse.swt.graphics
         public bool intersects(int rx, int ry, int rw, int rh) =>
             rx < x + width && ry < y + height && rx + rw > x && ry + rh > y;
         public bool intersects(Rectangle rect) => rect == this || intersects(rect.x, rect.y, rect.width, rect.height);
-        public bool isEmpty() => width <= 0 || height <= 0;
-
-        public Rectangle union(Rectangle rect)
-        {
-            var r = new Rectangle(x, y, width, height);
-            r.add(rect);
-            return r;
-        }
 
         public override bool equals(object o) =>
             o is Rectangle r && r.x == x && r.y == y && r.width == width && r.height == height;

@@ -28,40 +28,11 @@ namespace org.eclipse.swt.graphics
             if (width > 0 && height > 0) rects.Add(new Rectangle(x, y, width, height));
         }
 
-        public void add(int[] pointArray)
-        {
-            check();
-            if (pointArray == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            if (pointArray.Length < 2) return;
-            int minX = int.MaxValue, minY = int.MaxValue, maxX = int.MinValue, maxY = int.MinValue;
-            for (int i = 0; i + 1 < pointArray.Length; i += 2)
-            {
-                minX = System.Math.Min(minX, pointArray[i]); maxX = System.Math.Max(maxX, pointArray[i]);
-                minY = System.Math.Min(minY, pointArray[i + 1]); maxY = System.Math.Max(maxY, pointArray[i + 1]);
-            }
-            add(minX, minY, maxX - minX, maxY - minY);
-        }
-
-        public void add(Region region) { check(); rects.AddRange(region.rects); }
-
         public void subtract(Rectangle rect)
         {
             check();
             rects.RemoveAll(r => rect.x <= r.x && rect.y <= r.y && rect.x + rect.width >= r.x + r.width && rect.y + rect.height >= r.y + r.height);
         }
-
-        public void intersect(Rectangle rect)
-        {
-            check();
-            for (int i = 0; i < rects.Count; i++) rects[i] = rects[i].intersection(rect);
-            rects.RemoveAll(r => r.isEmpty());
-        }
-
-        public bool contains(int x, int y) { check(); return rects.Exists(r => r.contains(x, y)); }
-        public bool contains(Point pt) => contains(pt.x, pt.y);
-        public bool intersects(Rectangle rect) { check(); return rects.Exists(r => r.intersects(rect)); }
-        public bool intersects(int x, int y, int width, int height) => intersects(new Rectangle(x, y, width, height));
-        public bool isEmpty() { check(); return rects.Count == 0; }
 
         public Rectangle getBounds()
         {
@@ -70,12 +41,6 @@ namespace org.eclipse.swt.graphics
             var b = new Rectangle(rects[0].x, rects[0].y, rects[0].width, rects[0].height);
             foreach (var r in rects) b.add(r);
             return b;
-        }
-
-        public void translate(int x, int y)
-        {
-            check();
-            foreach (var r in rects) { r.x += x; r.y += y; }
         }
     }
 }

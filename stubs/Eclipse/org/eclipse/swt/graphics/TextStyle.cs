@@ -4,7 +4,7 @@ namespace org.eclipse.swt.graphics
     public class TextStyle : java.lang.Object
     {
         public Font font;
-        public Color foreground, background, underlineColor, strikeoutColor, borderColor;
+        public Color foreground, background;
         public bool underline, strikeout;
         public int underlineStyle, borderStyle, rise;
         public GlyphMetrics metrics;
@@ -15,14 +15,6 @@ namespace org.eclipse.swt.graphics
         public TextStyle(Font font, Color foreground, Color background)
         {
             this.font = font; this.foreground = foreground; this.background = background;
-        }
-
-        public TextStyle(TextStyle style)
-        {
-            font = style.font; foreground = style.foreground; background = style.background;
-            underlineColor = style.underlineColor; strikeoutColor = style.strikeoutColor; borderColor = style.borderColor;
-            underline = style.underline; strikeout = style.strikeout; underlineStyle = style.underlineStyle;
-            borderStyle = style.borderStyle; rise = style.rise; metrics = style.metrics; data = style.data;
         }
 
         public override bool equals(object o)

@@ -8,7 +8,6 @@ namespace org.eclipse.swt.layout
         public int numerator, denominator = 100, offset, alignment;
         public Control control;
 
-        public FormAttachment() { }
         public FormAttachment(int numerator) : this(numerator, 100, 0) { }
         public FormAttachment(int numerator, int offset) : this(numerator, 100, offset) { }
 

@@ -41,12 +41,6 @@ namespace org.eclipse.swt.layout
             this.horizontalSpan = horizontalSpan; this.verticalSpan = verticalSpan;
         }
 
-        public GridData(int width, int height)
-        {
-            widthHint = width;
-            heightHint = height;
-        }
-
         public override string toString() =>
             "GridData {horizontalAlignment=" + horizontalAlignment + " verticalAlignment=" + verticalAlignment +
             " widthHint=" + widthHint + " heightHint=" + heightHint + " horizontalSpan=" + horizontalSpan +

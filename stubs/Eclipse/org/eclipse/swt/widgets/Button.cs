@@ -6,7 +6,7 @@ namespace org.eclipse.swt.widgets
 {
     public class Button : Control
     {
-        private string text = "", message = "";
+        private string text = "";
         private Image image;
         private bool selection, grayed;
 
@@ -21,7 +21,6 @@ namespace org.eclipse.swt.widgets
             if ((style & SWT.ARROW) == 0) this.text = text;
         }
 
-        public virtual Image getImage() { checkWidget(); return image; }
         public virtual void setImage(Image image)
         {
             checkWidget();
@@ -41,15 +40,7 @@ namespace org.eclipse.swt.widgets
             if ((style & (SWT.CHECK | SWT.RADIO | SWT.TOGGLE)) != 0) selection = selected;
         }
 
-        public virtual bool getGrayed() { checkWidget(); return grayed; }
         public virtual void setGrayed(bool grayed) { checkWidget(); if ((style & SWT.CHECK) != 0) this.grayed = grayed; }
-
-        public virtual int getAlignment()
-        {
-            checkWidget();
-            if ((style & SWT.ARROW) != 0) return style & (SWT.UP | SWT.DOWN | SWT.LEFT | SWT.RIGHT);
-            return style & (SWT.LEFT | SWT.CENTER | SWT.RIGHT);
-        }
 
         public virtual void setAlignment(int alignment)
         {
@@ -58,9 +49,6 @@ namespace org.eclipse.swt.widgets
             if ((alignment & mask) == 0) return;
             style = (style & ~mask) | (alignment & mask);
         }
-
-        public virtual string getMessage() { checkWidget(); return message; }
-        public virtual void setMessage(string message) { checkWidget(); this.message = message ?? throw new java.lang.IllegalArgumentException(); }
 
         internal override Point preferredSize(int wHint, int hHint)
         {
@@ -72,7 +60,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
 
         internal override string getNameText() => text;
     }

@@ -21,10 +21,7 @@ namespace org.eclipse.swt.widgets
         internal void setText(int i, string s) { if (i >= 0) { texts = grow(texts, i); texts[i] = s; } }
         internal Image getImage(int i) => i >= 0 && i < images.Length ? images[i] : null;
         internal void setImage(int i, Image img) { if (i >= 0) { images = grow(images, i); images[i] = img; } }
-        internal Color getBackground(int i) => i >= 0 && i < backgrounds.Length ? backgrounds[i] : null;
-        internal void setBackground(int i, Color c) { if (i >= 0) { backgrounds = grow(backgrounds, i); backgrounds[i] = c; } }
         internal Color getForeground(int i) => i >= 0 && i < foregrounds.Length ? foregrounds[i] : null;
-        internal void setForeground(int i, Color c) { if (i >= 0) { foregrounds = grow(foregrounds, i); foregrounds[i] = c; } }
         internal Font getFont(int i) => i >= 0 && i < fonts.Length ? fonts[i] : null;
         internal void setFont(int i, Font f) { if (i >= 0) { fonts = grow(fonts, i); fonts[i] = f; } }
 

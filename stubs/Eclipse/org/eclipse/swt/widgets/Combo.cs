@@ -10,9 +10,8 @@ namespace org.eclipse.swt.widgets
         public const int LIMIT = 0x7FFFFFFF;
         private readonly List<string> items = new List<string>();
         private string text = "";
-        private int selectionIndex = -1, visibleItemCount = 5, limit = LIMIT;
+        private int selectionIndex = -1, limit = LIMIT;
         private Point textSelection = new Point(0, 0);
-        private bool listVisible;
 
         public Combo(Composite parent, int style) : base(parent, checkStyle(style)) { }
 
@@ -48,27 +47,6 @@ namespace org.eclipse.swt.widgets
             if (selectionIndex >= index) selectionIndex++;
         }
 
-        public virtual void remove(int index)
-        {
-            checkWidget();
-            if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            items.RemoveAt(index);
-            if (selectionIndex == index) { selectionIndex = -1; if ((style & SWT.READ_ONLY) != 0) setTextInternal(""); }
-            else if (selectionIndex > index) selectionIndex--;
-        }
-
-        public virtual void remove(int start, int end)
-        {
-            for (int i = end; i >= start; i--) remove(i);
-        }
-
-        public virtual void remove(string @string)
-        {
-            int i = indexOf(@string);
-            if (i == -1) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            remove(i);
-        }
-
         public virtual void removeAll()
         {
             checkWidget();
@@ -84,16 +62,7 @@ namespace org.eclipse.swt.widgets
             return items[index];
         }
 
-        public virtual void setItem(int index, string @string)
-        {
-            checkWidget();
-            if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            items[index] = @string;
-        }
-
         public virtual int getItemCount() { checkWidget(); return items.Count; }
-        public virtual string[] getItems() { checkWidget(); return items.ToArray(); }
 
         public virtual void setItems(string[] items)
         {
@@ -125,14 +94,6 @@ namespace org.eclipse.swt.widgets
             if (index < 0 || index >= items.Count) return;
             selectionIndex = index;
             setTextInternal(items[index]);
-        }
-
-        public virtual void deselect(int index)
-        {
-            checkWidget();
-            if (index != selectionIndex) return;
-            selectionIndex = -1;
-            setTextInternal("");
         }
 
         public virtual void deselectAll()
@@ -170,26 +131,6 @@ namespace org.eclipse.swt.widgets
             textSelection = new Point(System.Math.Max(0, System.Math.Min(selection.x, text.Length)), System.Math.Max(0, System.Math.Min(selection.y, text.Length)));
         }
 
-        public virtual void clearSelection() { checkWidget(); textSelection = new Point(textSelection.y, textSelection.y); }
-
-        public virtual int getTextLimit() { checkWidget(); return limit; }
-        public virtual void setTextLimit(int limit)
-        {
-            checkWidget();
-            if (limit == 0) SWT.error(SWT.ERROR_CANNOT_BE_ZERO);
-            this.limit = limit < 0 ? LIMIT : limit;
-        }
-
-        public virtual int getVisibleItemCount() { checkWidget(); return visibleItemCount; }
-        public virtual void setVisibleItemCount(int count) { checkWidget(); if (count >= 0) visibleItemCount = count; }
-        public virtual bool getListVisible() { checkWidget(); return listVisible; }
-        public virtual void setListVisible(bool visible) { checkWidget(); listVisible = visible; }
-        public virtual int getCaretPosition() { checkWidget(); return textSelection.y; }
-
-        public virtual void copy() { checkWidget(); }
-        public virtual void cut() { checkWidget(); }
-        public virtual void paste() { checkWidget(); }
-
         internal override Point preferredSize(int wHint, int hHint)
         {
             int w = textSize(text, SWT.DEFAULT).x;
@@ -204,12 +145,7 @@ namespace org.eclipse.swt.widgets
             return new Point(wHint != SWT.DEFAULT ? wHint : p.x, hHint != SWT.DEFAULT ? hHint : p.y);
         }
 
-        public virtual void addModifyListener(ModifyListener l) => addTypedListener(l, SWT.Modify);
-        public virtual void removeModifyListener(ModifyListener l) => removeTypedListener(l, SWT.Modify);
-        public virtual void addVerifyListener(VerifyListener l) => addTypedListener(l, SWT.Verify);
-        public virtual void removeVerifyListener(VerifyListener l) => removeTypedListener(l, SWT.Verify);
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
 
         internal override string getNameText() => text;
     }

@@ -49,8 +49,6 @@ namespace org.eclipse.swt.widgets
             else if (layoutCount > 0 && --layoutCount == 0) layout(true, true);
         }
 
-        public virtual bool getLayoutDeferred() { checkWidget(); return layoutCount > 0; }
-
         public virtual bool isLayoutDeferred()
         {
             checkWidget();
@@ -89,8 +87,6 @@ namespace org.eclipse.swt.widgets
             }
             for (int i = dirty.Count - 1; i >= 0; i--) dirty[i].layout(true, false);
         }
-
-        public virtual void changed(Control[] changed) { checkWidget(); }
 
         public virtual int getBackgroundMode() { checkWidget(); return backgroundMode; }
         public virtual void setBackgroundMode(int mode) { checkWidget(); backgroundMode = mode; }

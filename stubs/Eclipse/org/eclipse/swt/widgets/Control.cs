@@ -20,9 +20,8 @@ namespace org.eclipse.swt.widgets
         private string toolTipText;
         private object layoutData;
         private Image backgroundImage;
-        private Region region;
         private Accessible accessible;
-        private int orientation, textDirection;
+        private int orientation;
 
         protected internal Control() { }
 
@@ -43,8 +42,6 @@ namespace org.eclipse.swt.widgets
         public virtual Composite getParent() { checkWidget(); return parent; }
 
         public virtual Shell getShell() { checkWidget(); return parent.getShell(); }
-
-        public virtual bool isReparentable() { checkWidget(); return true; }
 
         public virtual bool setParent(Composite newParent)
         {
@@ -224,8 +221,6 @@ namespace org.eclipse.swt.widgets
             return false;
         }
 
-        public virtual bool traverse(int traversal, Event @event) => traverse(traversal);
-
         // ---- appearance ----
         public virtual Color getForeground()
         {
@@ -255,7 +250,6 @@ namespace org.eclipse.swt.widgets
             background = color;
         }
 
-        public virtual Image getBackgroundImage() { checkWidget(); return backgroundImage; }
         public virtual void setBackgroundImage(Image image)
         {
             checkWidget();
@@ -294,36 +288,10 @@ namespace org.eclipse.swt.widgets
         public virtual string getToolTipText() { checkWidget(); return toolTipText; }
         public virtual void setToolTipText(string text) { checkWidget(); toolTipText = text; }
 
-        public virtual Region getRegion() { checkWidget(); return region; }
-        public virtual void setRegion(Region region)
-        {
-            checkWidget();
-            if (region != null && region.isDisposed()) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            this.region = region;
-        }
-
-        public virtual int getOrientation() { checkWidget(); return orientation != 0 ? orientation : SWT.LEFT_TO_RIGHT; }
-        public virtual void setOrientation(int orientation)
-        {
-            checkWidget();
-            this.orientation = orientation & (SWT.LEFT_TO_RIGHT | SWT.RIGHT_TO_LEFT);
-        }
-
-        public virtual int getTextDirection() { checkWidget(); return textDirection != 0 ? textDirection : getOrientation(); }
-        public virtual void setTextDirection(int textDirection) { checkWidget(); this.textDirection = textDirection; }
-
-        public virtual bool getDragDetect() { checkWidget(); return dragDetectOn; }
         public virtual void setDragDetect(bool dragDetect) { checkWidget(); this.dragDetectOn = dragDetect; }
-        public virtual bool dragDetect(Event @event) { checkWidget(); return false; }
-        public virtual bool dragDetect(MouseEvent @event) { checkWidget(); return false; }
-
-        public virtual void setCapture(bool capture) { checkWidget(); }
         public virtual void setRedraw(bool redraw) { checkWidget(); redrawOn = redraw; }
-        public virtual bool getRedraw() => redrawOn;
         public virtual void redraw() { checkWidget(); }
-        public virtual void redraw(int x, int y, int width, int height, bool all) { checkWidget(); }
         public virtual void update() { checkWidget(); }
-        public virtual bool print(GC gc) { checkWidget(); return false; }
 
         public virtual Monitor getMonitor() { checkWidget(); return display.getPrimaryMonitor(); }
 
@@ -349,13 +317,7 @@ namespace org.eclipse.swt.widgets
         public virtual void addControlListener(ControlListener l) => addTypedListener(l, SWT.Resize, SWT.Move);
         public virtual void removeControlListener(ControlListener l) => removeTypedListener(l, SWT.Move, SWT.Resize);
         public virtual void addFocusListener(FocusListener l) => addTypedListener(l, SWT.FocusIn, SWT.FocusOut);
-        public virtual void removeFocusListener(FocusListener l) => removeTypedListener(l, SWT.FocusIn, SWT.FocusOut);
-        public virtual void addHelpListener(HelpListener l) => addTypedListener(l, SWT.Help);
-        public virtual void removeHelpListener(HelpListener l) => removeTypedListener(l, SWT.Help);
         public virtual void addKeyListener(KeyListener l) => addTypedListener(l, SWT.KeyUp, SWT.KeyDown);
-        public virtual void removeKeyListener(KeyListener l) => removeTypedListener(l, SWT.KeyUp, SWT.KeyDown);
-        public virtual void addMenuDetectListener(MenuDetectListener l) => addTypedListener(l, SWT.MenuDetect);
-        public virtual void removeMenuDetectListener(MenuDetectListener l) => removeTypedListener(l, SWT.MenuDetect);
         public virtual void addMouseListener(MouseListener l) => addTypedListener(l, SWT.MouseDown, SWT.MouseUp, SWT.MouseDoubleClick);
         public virtual void removeMouseListener(MouseListener l) => removeTypedListener(l, SWT.MouseDown, SWT.MouseUp, SWT.MouseDoubleClick);
         public virtual void addMouseMoveListener(MouseMoveListener l) => addTypedListener(l, SWT.MouseMove);
@@ -365,7 +327,6 @@ namespace org.eclipse.swt.widgets
         public virtual void addPaintListener(PaintListener l) => addTypedListener(l, SWT.Paint);
         public virtual void removePaintListener(PaintListener l) => removeTypedListener(l, SWT.Paint);
         public virtual void addTraverseListener(TraverseListener l) => addTypedListener(l, SWT.Traverse);
-        public virtual void removeTraverseListener(TraverseListener l) => removeTypedListener(l, SWT.Traverse);
 
         internal override void releaseParent()
         {

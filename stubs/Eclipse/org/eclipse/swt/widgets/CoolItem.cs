@@ -8,7 +8,7 @@ namespace org.eclipse.swt.widgets
     {
         private readonly CoolBar parent;
         private Control control;
-        private Point size = new Point(0, 0), preferredSize = new Point(0, 0), minimumSize = new Point(0, 0);
+        private Point size = new Point(0, 0);
 
         public CoolItem(CoolBar parent, int style) : this(parent, style, -1) { }
 
@@ -18,23 +18,13 @@ namespace org.eclipse.swt.widgets
             if (index == -1) parent.items.Add(this); else parent.items.Insert(index, this);
         }
 
-        public virtual CoolBar getParent() { checkWidget(); return parent; }
-        public virtual Control getControl() { checkWidget(); return control; }
         public virtual void setControl(Control control) { checkWidget(); this.control = control; }
-        public virtual Point getSize() { checkWidget(); return new Point(size.x, size.y); }
         public virtual void setSize(int width, int height) { checkWidget(); size = new Point(System.Math.Max(0, width), System.Math.Max(0, height)); }
         public virtual void setSize(Point p) => setSize(p.x, p.y);
-        public virtual Point getPreferredSize() { checkWidget(); return new Point(preferredSize.x, preferredSize.y); }
-        public virtual void setPreferredSize(int width, int height) { checkWidget(); preferredSize = new Point(width, height); }
-        public virtual void setPreferredSize(Point p) => setPreferredSize(p.x, p.y);
-        public virtual Point getMinimumSize() { checkWidget(); return new Point(minimumSize.x, minimumSize.y); }
-        public virtual void setMinimumSize(int width, int height) { checkWidget(); minimumSize = new Point(width, height); }
-        public virtual void setMinimumSize(Point p) => setMinimumSize(p.x, p.y);
         public virtual Point computeSize(int wHint, int hHint) { checkWidget(); return new Point(wHint == SWT.DEFAULT ? 32 : wHint, hHint == SWT.DEFAULT ? 32 : hHint); }
         public virtual Rectangle getBounds() { checkWidget(); return new Rectangle(0, 0, size.x, size.y); }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
 
         internal override void releaseParent() => parent.items.Remove(this);
     }

@@ -10,11 +10,9 @@ namespace org.eclipse.swt.widgets
         private Image[] images = new Image[0];
         private Menu menuBar;
         private Button defaultButton, saveDefault;
-        internal bool maximized, minimized;
+        internal bool minimized;
 
         protected internal Decorations() { }
-
-        public Decorations(Composite parent, int style) : base(parent, style) { }
 
         public virtual string getText() { checkWidget(); return text; }
         public virtual void setText(string text)
@@ -24,7 +22,6 @@ namespace org.eclipse.swt.widgets
             this.text = text;
         }
 
-        public virtual Image getImage() { checkWidget(); return image; }
         public virtual void setImage(Image image)
         {
             checkWidget();
@@ -32,7 +29,6 @@ namespace org.eclipse.swt.widgets
             this.image = image;
         }
 
-        public virtual Image[] getImages() { checkWidget(); return (Image[])images.Clone(); }
         public virtual void setImages(Image[] images)
         {
             checkWidget();
@@ -63,15 +59,6 @@ namespace org.eclipse.swt.widgets
             defaultButton = saveDefault = button;
         }
 
-        public virtual bool getMaximized() { checkWidget(); return maximized; }
-        public virtual void setMaximized(bool maximized)
-        {
-            checkWidget();
-            this.maximized = maximized;
-            if (maximized) minimized = false;
-        }
-
-        public virtual bool getMinimized() { checkWidget(); return minimized; }
         public virtual void setMinimized(bool minimized)
         {
             checkWidget();

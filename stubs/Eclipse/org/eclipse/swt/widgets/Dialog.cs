@@ -27,8 +27,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual Shell getParent() => parent;
-        public virtual int getStyle() => style;
-        public virtual string getText() => title;
 
         public virtual void setText(string @string)
         {

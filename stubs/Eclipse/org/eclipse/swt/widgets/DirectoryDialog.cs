@@ -4,14 +4,11 @@ namespace org.eclipse.swt.widgets
 {
     public class DirectoryDialog : Dialog
     {
-        private string message = "", filterPath = "";
+        private string message = "";
 
         public DirectoryDialog(Shell parent) : this(parent, SWT.APPLICATION_MODAL) { }
         public DirectoryDialog(Shell parent, int style) : base(parent, style) { }
 
-        public virtual string getFilterPath() => filterPath;
-        public virtual void setFilterPath(string @string) { filterPath = @string; }
-        public virtual string getMessage() => message;
         public virtual void setMessage(string @string)
         {
             if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);

@@ -11,7 +11,7 @@ namespace org.eclipse.swt.widgets
         private static readonly object displaysLock = new object();
         private static readonly List<Display> displays = new List<Display>();
         private static Display Default;
-        private static string appName, appVersion;
+        private static string appName;
 
         public org.eclipse.swt.@internal.win32.MSG msg = new org.eclipse.swt.@internal.win32.MSG();
 
@@ -20,7 +20,6 @@ namespace org.eclipse.swt.widgets
         private readonly LinkedList<java.lang.Runnable> asyncQueue = new LinkedList<java.lang.Runnable>();
         private readonly List<KeyValuePair<long, java.lang.Runnable>> timers = new List<KeyValuePair<long, java.lang.Runnable>>();
         private readonly AutoResetEvent wakeEvent = new AutoResetEvent(false);
-        private java.lang.Thread syncThread;
         private readonly List<Shell> shells = new List<Shell>();
         private readonly Dictionary<long, Widget> widgets = new Dictionary<long, Widget>();
         private readonly Dictionary<int, List<Listener>> eventTable = new Dictionary<int, List<Listener>>();
@@ -29,7 +28,6 @@ namespace org.eclipse.swt.widgets
         private readonly Dictionary<int, Cursor> cursors = new Dictionary<int, Cursor>();
         private readonly Dictionary<int, Image> systemImages = new Dictionary<int, Image>();
         private readonly Dictionary<string, object> keyedData = new Dictionary<string, object>();
-        private object data;
         private Tray tray;
         private Point cursorLocation = new Point(0, 0);
         internal Control focusControl;
@@ -79,19 +77,11 @@ namespace org.eclipse.swt.widgets
 
         public static void setAppName(string name) { appName = name; }
         public static string getAppName() => appName;
-        public static void setAppVersion(string version) { appVersion = version; }
-        public static string getAppVersion() => appVersion;
 
         public virtual java.lang.Thread getThread()
         {
             if (isDisposed()) SWT.error(SWT.ERROR_DEVICE_DISPOSED);
             return thread;
-        }
-
-        public virtual java.lang.Thread getSyncThread()
-        {
-            if (isDisposed()) SWT.error(SWT.ERROR_DEVICE_DISPOSED);
-            return syncThread;
         }
 
         internal bool isValidThread() => thread == java.lang.Thread.currentThread();
@@ -187,7 +177,6 @@ namespace org.eclipse.swt.widgets
 
         private void run(java.lang.Runnable r)
         {
-            if (r is SyncRunnable) syncThread = null;
             try { r.run(); }
             catch (SWTException) { throw; }
             catch (SWTError) { throw; }
@@ -233,12 +222,6 @@ namespace org.eclipse.swt.widgets
             add(eventTable, eventType, listener);
         }
 
-        public virtual void removeListener(int eventType, Listener listener)
-        {
-            checkDevice();
-            if (eventTable.TryGetValue(eventType, out var l)) l.Remove(listener);
-        }
-
         public virtual void addFilter(int eventType, Listener listener)
         {
             checkDevice();
@@ -275,20 +258,9 @@ namespace org.eclipse.swt.widgets
             return @event;
         }
 
-        public virtual bool post(Event @event)
-        {
-            if (@event == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            return false;
-        }
-
         // ---- shells, focus, widgets ----
         internal void addShell(Shell shell) { lock (shells) shells.Add(shell); }
         internal void removeShell(Shell shell) { lock (shells) shells.Remove(shell); }
-
-        internal Shell[] childShells(Shell parent)
-        {
-            lock (shells) return shells.FindAll(s => s.parent == parent && !s.isDisposed()).ToArray();
-        }
 
         public virtual Shell[] getShells()
         {
@@ -355,14 +327,6 @@ namespace org.eclipse.swt.widgets
 
         public virtual Point getCursorLocation() { checkDevice(); return new Point(cursorLocation.x, cursorLocation.y); }
 
-        public virtual void setCursorLocation(int x, int y) { checkDevice(); cursorLocation = new Point(x, y); }
-
-        public virtual void setCursorLocation(Point point)
-        {
-            if (point == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            setCursorLocation(point.x, point.y);
-        }
-
         public virtual Point map(Control from, Control to, int x, int y)
         {
             checkDevice();
@@ -422,21 +386,8 @@ namespace org.eclipse.swt.widgets
             return tray ?? (tray = new Tray(this, SWT.NONE));
         }
 
-        public virtual Menu getMenuBar() { checkDevice(); return null; }
         public virtual bool getHighContrast() { checkDevice(); return false; }
-        public virtual int getDismissalAlignment() { checkDevice(); return SWT.LEFT; }
-        public virtual int getDoubleClickTime() { checkDevice(); return 500; }
-        public virtual int getIconDepth() { checkDevice(); return 32; }
-        public virtual Point[] getIconSizes() { checkDevice(); return new[] { new Point(16, 16), new Point(32, 32) }; }
-        public virtual bool getTouchEnabled() { checkDevice(); return false; }
         public virtual void beep() { checkDevice(); }
-        public virtual void update() { checkDevice(); }
-        public virtual void setWarnings(bool warnings) { checkDevice(); }
-        public virtual bool getWarnings() { checkDevice(); return false; }
-        public virtual bool isSystemDarkTheme() => false;
-
-        public virtual object getData() { checkDevice(); return data; }
-        public virtual void setData(object data) { checkDevice(); this.data = data; }
 
         public virtual object getData(string key)
         {
@@ -450,14 +401,6 @@ namespace org.eclipse.swt.widgets
             checkDevice();
             if (key == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             if (value == null) keyedData.Remove(key); else keyedData[key] = value;
-        }
-
-        /// <summary>Sends Close to the display listeners and disposes the display unless one vetoed.</summary>
-        public virtual void close()
-        {
-            checkDevice();
-            var e = sendEvent(SWT.Close, new Event());
-            if (e.doit) dispose();
         }
 
         protected override void release()

@@ -15,15 +15,6 @@ namespace org.eclipse.swt.widgets
         public string text;
         public bool doit = true;
         public object data;
-        public int[] segments;
-        public char[] segmentsChars;
-
-        public virtual Rectangle getBounds() => new Rectangle(x, y, width, height);
-
-        public virtual void setBounds(Rectangle rect)
-        {
-            x = rect.x; y = rect.y; width = rect.width; height = rect.height;
-        }
 
         public override string toString() =>
             "Event {type=" + type + " " + widget + " time=" + time + " data=" + data + " x=" + x + " y=" + y +

@@ -9,7 +9,6 @@ namespace org.eclipse.swt.widgets
 
         public Group(Composite parent, int style) : base(parent, checkBits(style, SWT.SHADOW_ETCHED_IN, SWT.SHADOW_ETCHED_OUT, SWT.SHADOW_IN, SWT.SHADOW_OUT, SWT.SHADOW_NONE, 0)) { }
 
-        public virtual string getText() { checkWidget(); return text; }
         public virtual void setText(string @string)
         {
             checkWidget();

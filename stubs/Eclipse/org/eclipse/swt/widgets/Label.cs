@@ -37,19 +37,6 @@ namespace org.eclipse.swt.widgets
             if ((style & SWT.SEPARATOR) == 0) this.image = image;
         }
 
-        public virtual int getAlignment()
-        {
-            checkWidget();
-            return (style & SWT.SEPARATOR) != 0 ? 0 : style & (SWT.LEFT | SWT.CENTER | SWT.RIGHT);
-        }
-
-        public virtual void setAlignment(int alignment)
-        {
-            checkWidget();
-            if ((style & SWT.SEPARATOR) != 0 || (alignment & (SWT.LEFT | SWT.RIGHT | SWT.CENTER)) == 0) return;
-            style = (style & ~(SWT.LEFT | SWT.RIGHT | SWT.CENTER)) | (alignment & (SWT.LEFT | SWT.RIGHT | SWT.CENTER));
-        }
-
         internal override Point preferredSize(int wHint, int hHint)
         {
             if ((style & SWT.SEPARATOR) != 0) return (style & SWT.HORIZONTAL) != 0 ? new Point(64, 2) : new Point(2, 64);

@@ -7,8 +7,6 @@ namespace org.eclipse.swt.widgets
     {
         protected internal abstract Point computeSize(Composite composite, int wHint, int hHint, bool flushCache);
 
-        protected internal virtual bool flushCache(Control control) => false;
-
         protected internal abstract void layout(Composite composite, bool flushCache);
     }
 }

@@ -7,7 +7,6 @@ namespace org.eclipse.swt.widgets
     public class Link : Control
     {
         private string text = "";
-        private Color linkForeground;
 
         public Link(Composite parent, int style) : base(parent, style) { }
 
@@ -20,16 +19,12 @@ namespace org.eclipse.swt.widgets
             text = @string;
         }
 
-        public virtual Color getLinkForeground() { checkWidget(); return linkForeground ?? display.getSystemColor(SWT.COLOR_LINK_FOREGROUND); }
-        public virtual void setLinkForeground(Color color) { checkWidget(); linkForeground = color; }
-
         /// <summary>The text without the anchor tags, as it shows.</summary>
         internal string displayText() => System.Text.RegularExpressions.Regex.Replace(text, "</?[aA]\\b[^>]*>", "");
 
         internal override Point preferredSize(int wHint, int hHint) => textSize(displayText(), wHint);
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
 
         internal override string getNameText() => text;
     }

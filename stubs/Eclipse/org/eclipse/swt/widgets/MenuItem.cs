@@ -8,7 +8,7 @@ namespace org.eclipse.swt.widgets
         internal readonly Menu parent;
         internal Menu menu;
         private bool enabled = true, selection;
-        private int accelerator, id;
+        private int accelerator;
         private string toolTipText;
 
         public MenuItem(Menu parent, int style) : this(parent, style, -1) { }
@@ -25,7 +25,6 @@ namespace org.eclipse.swt.widgets
             }
         }
 
-        public virtual Menu getParent() { checkWidget(); return parent; }
         public virtual Menu getMenu() { checkWidget(); return menu; }
 
         public virtual void setMenu(Menu menu)
@@ -42,7 +41,6 @@ namespace org.eclipse.swt.widgets
             if (menu != null) menu.cascade = this;
         }
 
-        public virtual bool getEnabled() { checkWidget(); return enabled; }
         public virtual bool isEnabled() { checkWidget(); return enabled && parent.isEnabled(); }
         public virtual void setEnabled(bool enabled) { checkWidget(); this.enabled = enabled; }
 
@@ -53,11 +51,7 @@ namespace org.eclipse.swt.widgets
             if ((style & (SWT.CHECK | SWT.RADIO)) != 0) selection = selected;
         }
 
-        public virtual int getAccelerator() { checkWidget(); return accelerator; }
         public virtual void setAccelerator(int accelerator) { checkWidget(); this.accelerator = accelerator; }
-        public virtual int getID() { checkWidget(); return id; }
-        public virtual void setID(int id) { checkWidget(); this.id = id; }
-        public virtual string getToolTipText() { checkWidget(); return toolTipText; }
         public virtual void setToolTipText(string text) { checkWidget(); toolTipText = text; }
 
         public override void setText(string text)
@@ -69,9 +63,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void addHelpListener(HelpListener l) => addTypedListener(l, SWT.Help);
-        public virtual void removeHelpListener(HelpListener l) => removeTypedListener(l, SWT.Help);
 
         internal override void releaseChildren()
         {

@@ -16,7 +16,6 @@ namespace org.eclipse.swt.widgets
 
         public Rectangle getBounds() => new Rectangle(bounds.x, bounds.y, bounds.width, bounds.height);
         public Rectangle getClientArea() => new Rectangle(clientArea.x, clientArea.y, clientArea.width, clientArea.height);
-        public int getZoom() => 100;
 
         public override bool equals(object o) => o is Monitor m && m.handle == handle;
         public override int hashCode() => (int)handle;

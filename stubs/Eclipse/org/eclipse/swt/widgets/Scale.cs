@@ -1,5 +1,4 @@
 // Stand-in for org.eclipse.swt.widgets.Scale (a slider: value within a range).
-using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 
 namespace org.eclipse.swt.widgets
@@ -12,18 +11,11 @@ namespace org.eclipse.swt.widgets
 
         public virtual int getSelection() { checkWidget(); return selection; }
         public virtual void setSelection(int value) { checkWidget(); selection = System.Math.Max(minimum, System.Math.Min(maximum, value)); }
-        public virtual int getMinimum() { checkWidget(); return minimum; }
         public virtual void setMinimum(int value) { checkWidget(); if (value >= 0 && value < maximum) { minimum = value; setSelection(selection); } }
-        public virtual int getMaximum() { checkWidget(); return maximum; }
         public virtual void setMaximum(int value) { checkWidget(); if (value >= 0 && value > minimum) { maximum = value; setSelection(selection); } }
-        public virtual int getIncrement() { checkWidget(); return increment; }
         public virtual void setIncrement(int value) { checkWidget(); if (value >= 1) increment = value; }
-        public virtual int getPageIncrement() { checkWidget(); return pageIncrement; }
         public virtual void setPageIncrement(int value) { checkWidget(); if (value >= 1) pageIncrement = value; }
 
         internal override Point preferredSize(int wHint, int hHint) => (style & SWT.HORIZONTAL) != 0 ? new Point(160, 42) : new Point(42, 160);
-
-        public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
     }
 }

@@ -37,9 +37,6 @@ namespace org.eclipse.swt.widgets
         public virtual ScrollBar getHorizontalBar() { checkWidget(); return horizontalBar; }
         public virtual ScrollBar getVerticalBar() { checkWidget(); return verticalBar; }
 
-        public virtual int getScrollbarsMode() { checkWidget(); return SWT.NONE; }
-        public virtual void setScrollbarsMode(int mode) { checkWidget(); }
-
         protected internal override void releaseWidget()
         {
             horizontalBar?.dispose();

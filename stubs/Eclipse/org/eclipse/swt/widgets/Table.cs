@@ -15,7 +15,6 @@ namespace org.eclipse.swt.widgets
         private int[] columnOrder;
         private TableColumn sortColumn;
         private int sortDirection;
-        private Color headerBackground, headerForeground;
 
         public Table(Composite parent, int style) : base(parent, checkBits(style | SWT.H_SCROLL | SWT.V_SCROLL, SWT.SINGLE, SWT.MULTI, 0, 0, 0, 0)) { }
 
@@ -73,31 +72,11 @@ namespace org.eclipse.swt.widgets
 
         public virtual int getItemHeight() { checkWidget(); return itemHeight > 0 ? itemHeight : new FontMetrics(getFont()).getHeight() + 4; }
 
-        internal void setItemHeight(int itemHeight) { checkWidget(); this.itemHeight = itemHeight; }
-
         public virtual void remove(int index)
         {
             checkWidget();
             if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
             items[index].dispose();
-        }
-
-        public virtual void remove(int start, int end)
-        {
-            checkWidget();
-            if (start > end) return;
-            if (start < 0 || end >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            for (int i = end; i >= start; i--) items[i].dispose();
-        }
-
-        public virtual void remove(int[] indices)
-        {
-            checkWidget();
-            if (indices == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            var sorted = (int[])indices.Clone();
-            System.Array.Sort(sorted);
-            for (int i = sorted.Length - 1; i >= 0; i--)
-                if (i == sorted.Length - 1 || sorted[i] != sorted[i + 1]) remove(sorted[i]);
         }
 
         public virtual void removeAll()
@@ -109,8 +88,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void clear(int index) { getItem(index).clear(); }
-        public virtual void clear(int start, int end) { for (int i = start; i <= end; i++) clear(i); }
-        public virtual void clear(int[] indices) { foreach (var i in indices) clear(i); }
         public virtual void clearAll() { checkWidget(); foreach (var i in items) i.clear(); }
 
         // ---- columns ----
@@ -133,22 +110,8 @@ namespace org.eclipse.swt.widgets
             columnOrder = null;
         }
 
-        public virtual TableColumn getColumn(int index)
-        {
-            checkWidget();
-            if (index < 0 || index >= columns.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            return columns[index];
-        }
-
         public virtual int getColumnCount() { checkWidget(); return columns.Count; }
         public virtual TableColumn[] getColumns() { checkWidget(); return columns.ToArray(); }
-
-        public virtual int indexOf(TableColumn column)
-        {
-            checkWidget();
-            if (column == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            return columns.IndexOf(column);
-        }
 
         public virtual int[] getColumnOrder()
         {
@@ -157,14 +120,6 @@ namespace org.eclipse.swt.widgets
             var r = new int[columns.Count];
             for (int i = 0; i < r.Length; i++) r[i] = i;
             return r;
-        }
-
-        public virtual void setColumnOrder(int[] order)
-        {
-            checkWidget();
-            if (order == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            if (order.Length != columns.Count) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            columnOrder = (int[])order.Clone();
         }
 
         public virtual TableColumn getSortColumn() { checkWidget(); return sortColumn; }
@@ -176,16 +131,9 @@ namespace org.eclipse.swt.widgets
             if (direction == SWT.UP || direction == SWT.DOWN || direction == SWT.NONE) sortDirection = direction;
         }
 
-        public virtual bool getHeaderVisible() { checkWidget(); return headerVisible; }
         public virtual void setHeaderVisible(bool show) { checkWidget(); headerVisible = show; }
         public virtual int getHeaderHeight() { checkWidget(); return headerVisible ? new FontMetrics(getFont()).getHeight() + 8 : 0; }
-        public virtual bool getLinesVisible() { checkWidget(); return linesVisible; }
         public virtual void setLinesVisible(bool show) { checkWidget(); linesVisible = show; }
-        public virtual Color getHeaderBackground() { checkWidget(); return headerBackground ?? getBackground(); }
-        public virtual void setHeaderBackground(Color c) { checkWidget(); headerBackground = c; }
-        public virtual Color getHeaderForeground() { checkWidget(); return headerForeground ?? getForeground(); }
-        public virtual void setHeaderForeground(Color c) { checkWidget(); headerForeground = c; }
-        public virtual int getGridLineWidth() { checkWidget(); return 1; }
 
         // ---- selection ----
         public virtual TableItem[] getSelection()
@@ -213,21 +161,12 @@ namespace org.eclipse.swt.widgets
             return r.ToArray();
         }
 
-        public virtual bool isSelected(int index) { checkWidget(); return index >= 0 && index < items.Count && selection.Contains(items[index]); }
-
         public virtual void select(int index)
         {
             checkWidget();
             if (index < 0 || index >= items.Count) return;
             if ((style & SWT.SINGLE) != 0) selection.Clear();
             if (!selection.Contains(items[index])) selection.Add(items[index]);
-        }
-
-        public virtual void select(int start, int end)
-        {
-            checkWidget();
-            if ((style & SWT.SINGLE) != 0 && start != end) return;
-            for (int i = System.Math.Max(0, start); i <= end && i < items.Count; i++) select(i);
         }
 
         public virtual void select(int[] indices)
@@ -238,14 +177,9 @@ namespace org.eclipse.swt.widgets
             foreach (var i in indices) select(i);
         }
 
-        public virtual void selectAll() { checkWidget(); if ((style & SWT.SINGLE) == 0) { selection.Clear(); selection.AddRange(items); } }
-        public virtual void deselect(int index) { checkWidget(); if (index >= 0 && index < items.Count) selection.Remove(items[index]); }
-        public virtual void deselect(int start, int end) { for (int i = start; i <= end; i++) deselect(i); }
-        public virtual void deselect(int[] indices) { foreach (var i in indices) deselect(i); }
         public virtual void deselectAll() { checkWidget(); selection.Clear(); }
 
         public virtual void setSelection(int index) { deselectAll(); select(index); }
-        public virtual void setSelection(int start, int end) { deselectAll(); select(start, end); }
         public virtual void setSelection(int[] indices) { deselectAll(); select(indices); }
         public virtual void setSelection(TableItem item) => setSelection(new[] { item });
 
@@ -268,7 +202,6 @@ namespace org.eclipse.swt.widgets
             int i = items.IndexOf(item);
             if (i >= 0 && i < topIndex) topIndex = i;
         }
-        public virtual void showColumn(TableColumn column) { checkWidget(); }
         public virtual void showSelection() { checkWidget(); if (selection.Count > 0) showItem(selection[0]); }
 
         internal override Point preferredSize(int wHint, int hHint)
@@ -281,7 +214,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
 
         internal override void releaseChildren()
         {

@@ -7,7 +7,7 @@ namespace org.eclipse.swt.widgets
     {
         private readonly Table parent;
         private int width, alignment;
-        private bool resizable = true, moveable;
+        private bool resizable = true;
         private string toolTipText;
 
         public TableColumn(Table parent, int style) : this(parent, style, -1) { }
@@ -31,18 +31,13 @@ namespace org.eclipse.swt.widgets
             sendEvent(SWT.Resize);
         }
 
-        public virtual int getAlignment() { checkWidget(); return alignment; }
         public virtual void setAlignment(int alignment)
         {
             checkWidget();
             if ((alignment & (SWT.LEFT | SWT.RIGHT | SWT.CENTER)) != 0) this.alignment = alignment & (SWT.LEFT | SWT.RIGHT | SWT.CENTER);
         }
 
-        public virtual bool getResizable() { checkWidget(); return resizable; }
         public virtual void setResizable(bool resizable) { checkWidget(); this.resizable = resizable; }
-        public virtual bool getMoveable() { checkWidget(); return moveable; }
-        public virtual void setMoveable(bool moveable) { checkWidget(); this.moveable = moveable; }
-        public virtual string getToolTipText() { checkWidget(); return toolTipText; }
         public virtual void setToolTipText(string text) { checkWidget(); toolTipText = text; }
 
         /// <summary>Widest of the header and the cells of this column.</summary>
@@ -60,9 +55,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void addControlListener(ControlListener l) => addTypedListener(l, SWT.Resize, SWT.Move);
-        public virtual void removeControlListener(ControlListener l) => removeTypedListener(l, SWT.Move, SWT.Resize);
 
         internal override void releaseParent() => parent.removeColumn(this);
     }

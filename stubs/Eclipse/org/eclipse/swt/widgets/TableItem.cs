@@ -10,7 +10,6 @@ namespace org.eclipse.swt.widgets
         private bool @checked, grayed;
         private Color background, foreground;
         private Font font;
-        private int imageIndent;
 
         public TableItem(Table parent, int style) : this(parent, style, -1) { }
 
@@ -61,32 +60,14 @@ namespace org.eclipse.swt.widgets
             if (index == 0) this.image = image;
         }
 
-        public virtual void setImage(Image[] images)
-        {
-            checkWidget();
-            if (images == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            for (int i = 0; i < images.Length; i++) setImage(i, images[i]);
-        }
-
         public virtual bool getChecked() { checkWidget(); return (parent.style & SWT.CHECK) != 0 && @checked; }
         public virtual void setChecked(bool value) { checkWidget(); if ((parent.style & SWT.CHECK) != 0) @checked = value; }
         public virtual bool getGrayed() { checkWidget(); return (parent.style & SWT.CHECK) != 0 && grayed; }
         public virtual void setGrayed(bool value) { checkWidget(); if ((parent.style & SWT.CHECK) != 0) grayed = value; }
 
-        public virtual Color getBackground() { checkWidget(); return background ?? parent.getBackground(); }
         public virtual void setBackground(Color color) { checkWidget(); background = color; }
-        public virtual Color getBackground(int index) { checkWidget(); return cells.getBackground(index) ?? getBackground(); }
-        public virtual void setBackground(int index, Color color) { checkWidget(); cells.setBackground(index, color); }
-        public virtual Color getForeground() { checkWidget(); return foreground ?? parent.getForeground(); }
         public virtual void setForeground(Color color) { checkWidget(); foreground = color; }
-        public virtual Color getForeground(int index) { checkWidget(); return cells.getForeground(index) ?? getForeground(); }
-        public virtual void setForeground(int index, Color color) { checkWidget(); cells.setForeground(index, color); }
-        public virtual Font getFont() { checkWidget(); return font ?? parent.getFont(); }
         public virtual void setFont(Font font) { checkWidget(); this.font = font; }
-        public virtual Font getFont(int index) { checkWidget(); return cells.getFont(index) ?? getFont(); }
-        public virtual void setFont(int index, Font font) { checkWidget(); cells.setFont(index, font); }
-        public virtual int getImageIndent() { checkWidget(); return imageIndent; }
-        public virtual void setImageIndent(int indent) { checkWidget(); if (indent >= 0) imageIndent = indent; }
 
         /// <summary>Row bounds across the columns (column 0 when the table has none).</summary>
         public virtual Rectangle getBounds()
@@ -112,15 +93,6 @@ namespace org.eclipse.swt.widgets
                 x += parent.columns[o].getWidth();
             }
             return new Rectangle(x, parent.getHeaderHeight() + row * parent.getItemHeight(), parent.columns[index].getWidth(), parent.getItemHeight());
-        }
-
-        public virtual Rectangle getTextBounds(int index) => getBounds(index);
-
-        public virtual Rectangle getImageBounds(int index)
-        {
-            var b = getBounds(index);
-            var img = cells.getImage(index);
-            return new Rectangle(b.x, b.y, img != null ? img.getBounds().width : 0, b.height);
         }
 
         internal override void releaseParent() => parent.removeItem(this);

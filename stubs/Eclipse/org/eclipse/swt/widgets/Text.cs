@@ -7,16 +7,13 @@ namespace org.eclipse.swt.widgets
     public class Text : Scrollable
     {
         public const int LIMIT = 0x7FFFFFFF;
-        public const string DELIMITER = "\r\n";
         private string text = "", message = "";
-        private int limit = LIMIT, selStart, selEnd, topIndex, tabs = 8;
+        private int limit = LIMIT, selStart, selEnd;
         private bool editable = true;
-        private char echoChar;
 
         public Text(Composite parent, int style) : base(parent, checkStyle(style))
         {
             if ((style & SWT.READ_ONLY) != 0) editable = false;
-            if ((style & SWT.PASSWORD) != 0) echoChar = '*';
         }
 
         private static int checkStyle(int style)
@@ -56,17 +53,6 @@ namespace org.eclipse.swt.widgets
 
         public virtual string getText() { checkWidget(); return text; }
 
-        public virtual string getText(int start, int end)
-        {
-            checkWidget();
-            if (start > end || start >= text.Length) return "";
-            start = System.Math.Max(0, start);
-            end = System.Math.Min(text.Length - 1, end);
-            return text.Substring(start, end - start + 1);
-        }
-
-        public virtual char[] getTextChars() => getText().ToCharArray();
-
         public virtual void setText(string @string)
         {
             checkWidget();
@@ -74,30 +60,6 @@ namespace org.eclipse.swt.widgets
             replace(0, text.Length, @string);
             selStart = selEnd = 0;
         }
-
-        public virtual void setTextChars(char[] text) => setText(new string(text));
-
-        public virtual void append(string @string)
-        {
-            checkWidget();
-            if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            replace(text.Length, text.Length, @string);
-        }
-
-        public virtual void insert(string @string)
-        {
-            checkWidget();
-            if (@string == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            replace(System.Math.Min(selStart, selEnd), System.Math.Max(selStart, selEnd), @string);
-        }
-
-        public virtual int getCharCount() { checkWidget(); return text.Length; }
-        public virtual int getCaretPosition() { checkWidget(); return selEnd; }
-        public virtual Point getCaretLocation() { checkWidget(); return new Point(GC.extent(getFont(), text.Substring(0, selEnd), 0).x, 0); }
-
-        public virtual Point getSelection() { checkWidget(); return new Point(System.Math.Min(selStart, selEnd), System.Math.Max(selStart, selEnd)); }
-        public virtual int getSelectionCount() { checkWidget(); return System.Math.Abs(selEnd - selStart); }
-        public virtual string getSelectionText() { var s = getSelection(); return text.Substring(s.x, s.y - s.x); }
 
         public virtual void setSelection(int start) => setSelection(start, start);
 
@@ -108,21 +70,8 @@ namespace org.eclipse.swt.widgets
             selEnd = System.Math.Max(0, System.Math.Min(end, text.Length));
         }
 
-        public virtual void setSelection(Point selection)
-        {
-            if (selection == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            setSelection(selection.x, selection.y);
-        }
-
         public virtual void selectAll() => setSelection(0, text.Length);
         public virtual void clearSelection() { checkWidget(); selStart = selEnd; }
-        public virtual void showSelection() { checkWidget(); }
-
-        public virtual void copy() { checkWidget(); }
-        public virtual void cut() { checkWidget(); if (editable) insert(""); }
-        public virtual void paste() { checkWidget(); }
-
-        public virtual int getTextLimit() { checkWidget(); return limit; }
         public virtual void setTextLimit(int limit)
         {
             checkWidget();
@@ -138,25 +87,7 @@ namespace org.eclipse.swt.widgets
             style = editable ? style & ~SWT.READ_ONLY : style | SWT.READ_ONLY;
         }
 
-        public virtual char getEchoChar() { checkWidget(); return echoChar; }
-        public virtual void setEchoChar(char echo) { checkWidget(); if ((style & SWT.MULTI) == 0) echoChar = echo; }
-        public virtual string getMessage() { checkWidget(); return message; }
-        public virtual void setMessage(string message)
-        {
-            checkWidget();
-            if (message == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            this.message = message;
-        }
-
-        public virtual string getLineDelimiter() { checkWidget(); return DELIMITER; }
-        public virtual int getLineCount() { checkWidget(); return (style & SWT.SINGLE) != 0 ? 1 : text.Split('\n').Length; }
-        public virtual int getCaretLineNumber() { checkWidget(); return text.Substring(0, selEnd).Split('\n').Length - 1; }
         public virtual int getLineHeight() { checkWidget(); return new FontMetrics(getFont()).getHeight(); }
-        public virtual int getTopIndex() { checkWidget(); return topIndex; }
-        public virtual void setTopIndex(int index) { checkWidget(); topIndex = System.Math.Max(0, System.Math.Min(index, getLineCount() - 1)); }
-        public virtual int getTopPixel() { checkWidget(); return topIndex * getLineHeight(); }
-        public virtual int getTabs() { checkWidget(); return tabs; }
-        public virtual void setTabs(int tabs) { checkWidget(); if (tabs >= 0) this.tabs = tabs; }
 
         internal override Point preferredSize(int wHint, int hHint)
         {
@@ -165,10 +96,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addModifyListener(ModifyListener l) => addTypedListener(l, SWT.Modify);
-        public virtual void removeModifyListener(ModifyListener l) => removeTypedListener(l, SWT.Modify);
         public virtual void addVerifyListener(VerifyListener l) => addTypedListener(l, SWT.Verify);
-        public virtual void removeVerifyListener(VerifyListener l) => removeTypedListener(l, SWT.Verify);
-        public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
     }
 }

@@ -11,33 +11,7 @@ namespace org.eclipse.swt.widgets
         public ToolBar(Composite parent, int style)
             : base(parent, (style & SWT.VERTICAL) != 0 ? style & ~SWT.HORIZONTAL : style | SWT.HORIZONTAL) { }
 
-        public virtual ToolItem getItem(int index)
-        {
-            checkWidget();
-            if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
-            return items[index];
-        }
-
-        public virtual ToolItem getItem(Point point)
-        {
-            checkWidget();
-            if (point == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            foreach (var i in items)
-                if (i.getBounds().contains(point)) return i;
-            return null;
-        }
-
-        public virtual int getItemCount() { checkWidget(); return items.Count; }
         public virtual ToolItem[] getItems() { checkWidget(); return items.ToArray(); }
-
-        public virtual int indexOf(ToolItem item)
-        {
-            checkWidget();
-            if (item == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            return items.IndexOf(item);
-        }
-
-        public virtual int getRowCount() { checkWidget(); return (style & SWT.VERTICAL) != 0 ? items.Count : 1; }
 
         /// <summary>Bounds of the item: items sit one after another in the bar's direction.</summary>
         internal Rectangle itemBounds(ToolItem item)

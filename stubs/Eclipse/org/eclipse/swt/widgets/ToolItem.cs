@@ -7,11 +7,9 @@ namespace org.eclipse.swt.widgets
     public class ToolItem : Item
     {
         private readonly ToolBar parent;
-        private Image hotImage, disabledImage;
         private string toolTipText;
         private bool enabled = true, selection;
         private int width = -1;
-        private Control control;
 
         public ToolItem(ToolBar parent, int style) : this(parent, style, -1) { }
 
@@ -38,26 +36,10 @@ namespace org.eclipse.swt.widgets
 
         public virtual ToolBar getParent() { checkWidget(); return parent; }
         public virtual Rectangle getBounds() { checkWidget(); return parent.itemBounds(this); }
-        public virtual Control getControl() { checkWidget(); return control; }
-        public virtual void setControl(Control control)
-        {
-            checkWidget();
-            if ((style & SWT.SEPARATOR) != 0) this.control = control;
-        }
-
-        public virtual bool getEnabled() { checkWidget(); return enabled; }
-        public virtual bool isEnabled() { checkWidget(); return enabled && parent.isEnabled(); }
         public virtual void setEnabled(bool enabled) { checkWidget(); this.enabled = enabled; }
         public virtual bool getSelection() { checkWidget(); return (style & (SWT.CHECK | SWT.RADIO)) != 0 && selection; }
         public virtual void setSelection(bool selected) { checkWidget(); if ((style & (SWT.CHECK | SWT.RADIO)) != 0) selection = selected; }
-        public virtual Image getHotImage() { checkWidget(); return hotImage; }
-        public virtual void setHotImage(Image image) { checkWidget(); hotImage = image; }
-        public virtual Image getDisabledImage() { checkWidget(); return disabledImage; }
-        public virtual void setDisabledImage(Image image) { checkWidget(); disabledImage = image; }
-        public virtual string getToolTipText() { checkWidget(); return toolTipText; }
         public virtual void setToolTipText(string text) { checkWidget(); toolTipText = text; }
-        public virtual int getWidth() { checkWidget(); return itemSize().x; }
-        public virtual void setWidth(int width) { checkWidget(); if ((style & SWT.SEPARATOR) != 0 && width >= 0) this.width = width; }
 
         public override void setText(string text)
         {
@@ -67,7 +49,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
 
         internal override void releaseParent() => parent.items.Remove(this);
     }

@@ -1,5 +1,4 @@
 // Stand-in for org.eclipse.swt.widgets.ToolTip (balloon tooltip: keeps text, message, location and visibility).
-using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 
 namespace org.eclipse.swt.widgets
@@ -7,7 +6,6 @@ namespace org.eclipse.swt.widgets
     public class ToolTip : Widget
     {
         private readonly Shell parent;
-        internal TrayItem item;
         private string text = "", message = "";
         private bool visible, autoHide = true;
         private int x, y;
@@ -18,15 +16,9 @@ namespace org.eclipse.swt.widgets
             this.parent = parent;
         }
 
-        public virtual Shell getParent() { checkWidget(); return parent; }
-        public virtual string getText() { checkWidget(); return text; }
         public virtual void setText(string text) { checkWidget(); this.text = text ?? throw new java.lang.IllegalArgumentException(); }
-        public virtual string getMessage() { checkWidget(); return message; }
         public virtual void setMessage(string message) { checkWidget(); this.message = message ?? throw new java.lang.IllegalArgumentException(); }
-        public virtual bool getAutoHide() { checkWidget(); return autoHide; }
         public virtual void setAutoHide(bool autoHide) { checkWidget(); this.autoHide = autoHide; }
-        public virtual bool getVisible() { checkWidget(); return visible; }
-        public virtual bool isVisible() { checkWidget(); return visible; }
 
         public virtual void setVisible(bool visible)
         {
@@ -42,8 +34,5 @@ namespace org.eclipse.swt.widgets
             if (location == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             setLocation(location.x, location.y);
         }
-
-        public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
     }
 }

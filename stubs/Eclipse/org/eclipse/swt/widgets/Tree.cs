@@ -71,14 +71,6 @@ namespace org.eclipse.swt.widgets
         public virtual int getItemCount() { checkWidget(); return items.Count; }
         public virtual TreeItem[] getItems() { checkWidget(); return items.ToArray(); }
 
-        public virtual void setItemCount(int count)
-        {
-            checkWidget();
-            count = System.Math.Max(0, count);
-            while (items.Count > count) items[items.Count - 1].dispose();
-            while (items.Count < count) new TreeItem(this, SWT.NONE);
-        }
-
         public virtual int indexOf(TreeItem item)
         {
             checkWidget();
@@ -88,8 +80,6 @@ namespace org.eclipse.swt.widgets
 
         public virtual int getItemHeight() { checkWidget(); return new FontMetrics(getFont()).getHeight() + 4; }
 
-        internal void setScrollWidth() { checkWidget(); }
-
         public virtual void removeAll()
         {
             checkWidget();
@@ -97,11 +87,6 @@ namespace org.eclipse.swt.widgets
             items.Clear();
             selection.Clear();
         }
-
-        public virtual void clear(int index, bool all) { getItem(index).clear(all); }
-        public virtual void clearAll(bool all) { checkWidget(); foreach (var i in items) i.clear(all); }
-
-        public virtual TreeItem getParentItem() { checkWidget(); return null; }
 
         // ---- columns ----
         internal void addColumn(TreeColumn column, int index)
@@ -152,29 +137,17 @@ namespace org.eclipse.swt.widgets
             return r;
         }
 
-        public virtual void setColumnOrder(int[] order)
-        {
-            checkWidget();
-            if (order == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            if (order.Length != columns.Count) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
-            columnOrder = (int[])order.Clone();
-        }
-
         public virtual TreeColumn getSortColumn() { checkWidget(); return sortColumn; }
         public virtual void setSortColumn(TreeColumn column) { checkWidget(); sortColumn = column; }
-        public virtual int getSortDirection() { checkWidget(); return sortDirection; }
         public virtual void setSortDirection(int direction)
         {
             checkWidget();
             if (direction == SWT.UP || direction == SWT.DOWN || direction == SWT.NONE) sortDirection = direction;
         }
 
-        public virtual bool getHeaderVisible() { checkWidget(); return headerVisible; }
         public virtual void setHeaderVisible(bool show) { checkWidget(); headerVisible = show; }
         public virtual int getHeaderHeight() { checkWidget(); return headerVisible ? new FontMetrics(getFont()).getHeight() + 8 : 0; }
-        public virtual bool getLinesVisible() { checkWidget(); return linesVisible; }
         public virtual void setLinesVisible(bool show) { checkWidget(); linesVisible = show; }
-        public virtual int getGridLineWidth() { checkWidget(); return 1; }
 
         // ---- selection ----
         public virtual TreeItem[] getSelection() { checkWidget(); return selection.ToArray(); }
@@ -188,8 +161,6 @@ namespace org.eclipse.swt.widgets
             if (!selection.Contains(item)) selection.Add(item);
         }
 
-        public virtual void selectAll() { checkWidget(); if ((style & SWT.SINGLE) == 0) { selection.Clear(); selection.AddRange(allItems()); } }
-        public virtual void deselect(TreeItem item) { checkWidget(); selection.Remove(item); }
         public virtual void deselectAll() { checkWidget(); selection.Clear(); }
         public virtual void setSelection(TreeItem item) => setSelection(new[] { item });
 
@@ -211,7 +182,6 @@ namespace org.eclipse.swt.widgets
             if (item == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             for (var p = item.parentItem; p != null; p = p.parentItem) p.expanded = true;
         }
-        public virtual void showColumn(TreeColumn column) { checkWidget(); }
         public virtual void showSelection() { checkWidget(); if (selection.Count > 0) showItem(selection[0]); }
 
         internal override Point preferredSize(int wHint, int hHint)
@@ -225,9 +195,7 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addSelectionListener(SelectionListener l) => addTypedListener(l, SWT.Selection, SWT.DefaultSelection);
-        public virtual void removeSelectionListener(SelectionListener l) => removeTypedListener(l, SWT.Selection, SWT.DefaultSelection);
         public virtual void addTreeListener(TreeListener l) => addTypedListener(l, SWT.Expand, SWT.Collapse);
-        public virtual void removeTreeListener(TreeListener l) => removeTypedListener(l, SWT.Expand, SWT.Collapse);
 
         internal override void releaseChildren()
         {

@@ -14,7 +14,6 @@ namespace org.eclipse.swt.widgets
         internal readonly List<TreeItem> items = new List<TreeItem>();
         internal readonly Cells cells = new Cells();
         internal bool expanded;
-        private bool @checked, grayed;
         private Color background, foreground;
         private Font font;
 
@@ -48,15 +47,6 @@ namespace org.eclipse.swt.widgets
             return d;
         }
 
-        internal void clear(bool all)
-        {
-            for (int i = 0; i < System.Math.Max(1, tree.columns.Count); i++) { cells.setText(i, null); cells.setImage(i, null); }
-            text = "";
-            image = null;
-            @checked = grayed = false;
-            if (all) foreach (var c in items) c.clear(true);
-        }
-
         public virtual Tree getParent() { checkWidget(); return tree; }
         public virtual TreeItem getParentItem() { checkWidget(); return parentItem; }
 
@@ -70,29 +60,12 @@ namespace org.eclipse.swt.widgets
         public virtual int getItemCount() { checkWidget(); return items.Count; }
         public virtual TreeItem[] getItems() { checkWidget(); return items.ToArray(); }
 
-        public virtual void setItemCount(int count)
-        {
-            checkWidget();
-            count = System.Math.Max(0, count);
-            while (items.Count > count) items[items.Count - 1].dispose();
-            while (items.Count < count) new TreeItem(this, SWT.NONE);
-        }
-
         public virtual int indexOf(TreeItem item)
         {
             checkWidget();
             if (item == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
             return items.IndexOf(item);
         }
-
-        public virtual void removeAll()
-        {
-            checkWidget();
-            foreach (var i in items.ToArray()) i.dispose();
-        }
-
-        public virtual void clear(int index, bool all) { getItem(index).clear(all); }
-        public virtual void clearAll(bool all) { checkWidget(); foreach (var i in items) i.clear(all); }
 
         public virtual bool getExpanded() { checkWidget(); return expanded; }
         public virtual void setExpanded(bool expanded) { checkWidget(); this.expanded = expanded; }
@@ -109,13 +82,6 @@ namespace org.eclipse.swt.widgets
             if (index == 0) this.text = text;
         }
 
-        public virtual void setText(string[] strings)
-        {
-            checkWidget();
-            if (strings == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            for (int i = 0; i < strings.Length; i++) if (strings[i] != null) setText(i, strings[i]);
-        }
-
         public override Image getImage() => getImage(0);
         public virtual Image getImage(int index) { checkWidget(); return cells.getImage(index); }
         public override void setImage(Image image) => setImage(0, image);
@@ -128,26 +94,11 @@ namespace org.eclipse.swt.widgets
             if (index == 0) this.image = image;
         }
 
-        public virtual void setImage(Image[] images)
-        {
-            checkWidget();
-            if (images == null) SWT.error(SWT.ERROR_NULL_ARGUMENT);
-            for (int i = 0; i < images.Length; i++) setImage(i, images[i]);
-        }
-
-        public virtual bool getChecked() { checkWidget(); return (tree.style & SWT.CHECK) != 0 && @checked; }
-        public virtual void setChecked(bool value) { checkWidget(); if ((tree.style & SWT.CHECK) != 0) @checked = value; }
-        public virtual bool getGrayed() { checkWidget(); return (tree.style & SWT.CHECK) != 0 && grayed; }
-        public virtual void setGrayed(bool value) { checkWidget(); if ((tree.style & SWT.CHECK) != 0) grayed = value; }
-
         public virtual Color getBackground() { checkWidget(); return background ?? tree.getBackground(); }
         public virtual void setBackground(Color color) { checkWidget(); background = color; }
-        public virtual Color getBackground(int index) { checkWidget(); return cells.getBackground(index) ?? getBackground(); }
-        public virtual void setBackground(int index, Color color) { checkWidget(); cells.setBackground(index, color); }
         public virtual Color getForeground() { checkWidget(); return foreground ?? tree.getForeground(); }
         public virtual void setForeground(Color color) { checkWidget(); foreground = color; }
         public virtual Color getForeground(int index) { checkWidget(); return cells.getForeground(index) ?? getForeground(); }
-        public virtual void setForeground(int index, Color color) { checkWidget(); cells.setForeground(index, color); }
         public virtual Font getFont() { checkWidget(); return font ?? tree.getFont(); }
         public virtual void setFont(Font font) { checkWidget(); this.font = font; }
         public virtual Font getFont(int index) { checkWidget(); return cells.getFont(index) ?? getFont(); }
@@ -183,15 +134,6 @@ namespace org.eclipse.swt.widgets
                 if (index == 0) { int indent = 16 * (depth() + 1); x += indent; w = System.Math.Max(0, w - indent); }
             }
             return new Rectangle(x, tree.getHeaderHeight() + row * tree.getItemHeight(), w, tree.getItemHeight());
-        }
-
-        public virtual Rectangle getTextBounds(int index) => getBounds(index);
-
-        public virtual Rectangle getImageBounds(int index)
-        {
-            var b = getBounds(index);
-            var img = cells.getImage(index);
-            return new Rectangle(b.x, b.y, img != null ? img.getBounds().width : 0, b.height);
         }
 
         internal override void releaseChildren()

@@ -8,7 +8,6 @@ namespace org.eclipse.swt.widgets
     public abstract class Widget : java.lang.Object
     {
         internal int style;
-        internal int state;
         internal Display display;
         private object data;
         private Dictionary<string, object> keyedData;
@@ -77,8 +76,6 @@ namespace org.eclipse.swt.widgets
 
         public virtual bool isDisposed() => disposed;
 
-        internal bool isDisposing() => disposing;
-
         public virtual void addListener(int eventType, Listener listener)
         {
             checkWidget();
@@ -130,8 +127,6 @@ namespace org.eclipse.swt.widgets
         }
 
         public virtual void addDisposeListener(DisposeListener listener) => addTypedListener(listener, SWT.Dispose);
-
-        public virtual void removeDisposeListener(DisposeListener listener) => removeTypedListener(listener, SWT.Dispose);
 
         public virtual void notifyListeners(int eventType, Event @event)
         {
@@ -189,8 +184,6 @@ namespace org.eclipse.swt.widgets
             data = null;
             keyedData = null;
         }
-
-        public virtual void reskin(int flags) { checkWidget(); }
 
         internal virtual string getNameText() => "";
 

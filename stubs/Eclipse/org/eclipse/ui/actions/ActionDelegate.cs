@@ -1,7 +1,6 @@
 // Stand-in for org.eclipse.ui.actions.ActionDelegate (the Eclipse workbench): a do-nothing IActionDelegate for subclasses to fill
 using org.eclipse.jface.action;
 using org.eclipse.jface.viewers;
-using org.eclipse.swt.widgets;
 
 namespace org.eclipse.ui.actions
 {
@@ -9,13 +8,9 @@ namespace org.eclipse.ui.actions
     {
         protected ActionDelegate() { }
 
-        public virtual void init(IAction action) { }
-
         public virtual void dispose() { }
 
         public virtual void run(IAction action) { }
-
-        public virtual void runWithEvent(IAction action, Event @event) => run(action);
 
         public virtual void selectionChanged(IAction action, ISelection selection) { }
     }

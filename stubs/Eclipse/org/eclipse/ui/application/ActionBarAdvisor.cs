@@ -16,8 +16,6 @@ namespace org.eclipse.ui.application
 
         public ActionBarAdvisor(IActionBarConfigurer configurer) { actionBarConfigurer = configurer; }
 
-        protected internal virtual IActionBarConfigurer getActionBarConfigurer() => actionBarConfigurer;
-
         /// <summary>Makes the actions (unless only a proxy fill is asked for) and fills the bars asked for.</summary>
         public virtual void fillActionBars(int flags)
         {
@@ -40,8 +38,6 @@ namespace org.eclipse.ui.application
             actions[id] = action;
             actionBarConfigurer.registerGlobalAction(action);
         }
-
-        protected internal virtual IAction getAction(string id) => actions.TryGetValue(id, out IAction a) ? a : null;
 
         public virtual void dispose()
         {

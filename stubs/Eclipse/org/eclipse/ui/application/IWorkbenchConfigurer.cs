@@ -4,7 +4,6 @@ namespace org.eclipse.ui.application
 {
     public interface IWorkbenchConfigurer
     {
-        bool getExitOnLastWindowClose();
         IWorkbench getWorkbench();
         void setExitOnLastWindowClose(bool enabled);
         void setSaveAndRestore(bool enabled);

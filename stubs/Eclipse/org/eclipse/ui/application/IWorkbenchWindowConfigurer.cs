@@ -6,9 +6,6 @@ namespace org.eclipse.ui.application
     public interface IWorkbenchWindowConfigurer
     {
         IActionBarConfigurer getActionBarConfigurer();
-        Point getInitialSize();
-        int getShellStyle();
-        string getTitle();
         IWorkbenchWindow getWindow();
         IWorkbenchConfigurer getWorkbenchConfigurer();
         void setInitialSize(Point initialSize);

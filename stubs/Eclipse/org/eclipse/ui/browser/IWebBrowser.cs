@@ -4,8 +4,6 @@ namespace org.eclipse.ui.browser
 {
     public interface IWebBrowser
     {
-        bool close();
-        string getId();
         void openURL(java.net.URL url);
     }
 }

@@ -38,8 +38,6 @@ namespace org.eclipse.ui.dialogs
 
         protected internal virtual Button getOkButton() => getButton(IDialogConstants.OK_ID);
 
-        public virtual object[] getResult() => result;
-
         protected internal virtual void setResult(java.util.List newResult) => result = newResult?.toArray();
     }
 }

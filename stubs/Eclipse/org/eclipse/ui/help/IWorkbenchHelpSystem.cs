@@ -6,7 +6,6 @@ namespace org.eclipse.ui.help
     public interface IWorkbenchHelpSystem
     {
         void displayHelp();
-        void displayHelp(string contextId);
         void setHelp(Control control, string contextId);
     }
 }

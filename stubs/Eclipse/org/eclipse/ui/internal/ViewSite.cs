@@ -63,7 +63,6 @@ namespace org.eclipse.ui.@internal
         public string getSecondaryId() => secondaryId;
         public string getId() => descriptor.getId();
         public IWorkbenchPage getPage() => page;
-        public ISelectionProvider getSelectionProvider() => selectionProvider;
 
         public void setSelectionProvider(ISelectionProvider provider)
         {
@@ -85,7 +84,6 @@ namespace org.eclipse.ui.@internal
             private readonly System.Collections.Generic.Dictionary<string, IAction> handlers = new System.Collections.Generic.Dictionary<string, IAction>();
             public IAction getGlobalActionHandler(string actionId) => handlers.TryGetValue(actionId, out IAction a) ? a : null;
             public IMenuManager getMenuManager() => menuManager;
-            public IToolBarManager getToolBarManager() => toolBarManager;
 
             public void setGlobalActionHandler(string actionId, IAction handler)
             {

@@ -81,8 +81,6 @@ namespace org.eclipse.ui.@internal
 
         public bool close() => close(PlatformUI.RETURN_OK, false);
 
-        public bool restart() => close(PlatformUI.RETURN_RESTART, false);
-
         /// <summary>Asks the advisor and listeners, closes the windows and ends the event loop.</summary>
         private bool close(int code, bool force)
         {

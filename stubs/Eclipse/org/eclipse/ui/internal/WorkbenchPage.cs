@@ -62,8 +62,6 @@ namespace org.eclipse.ui.@internal
 
         public IViewPart findView(string viewId) => parts.Find(p => p.getViewSite().getId() == viewId);
 
-        public IViewPart showView(string viewId) => showView(viewId, null, IWorkbenchPage.VIEW_ACTIVATE);
-
         /// <summary>Finds the view or makes it: the part from its registered class, init with its site, then createPartControl in its own area.</summary>
         public IViewPart showView(string viewId, string secondaryId, int mode)
         {

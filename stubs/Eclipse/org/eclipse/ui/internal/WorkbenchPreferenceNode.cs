@@ -15,9 +15,6 @@ namespace org.eclipse.ui.@internal
             this.workbench = workbench;
         }
 
-        /// <summary>The plugin.xml element the node was made from.</summary>
-        private IConfigurationElement getConfigurationElement() => element;
-
         public override void createPage()
         {
             var page = (IPreferencePage)element.createExecutableExtension("class");

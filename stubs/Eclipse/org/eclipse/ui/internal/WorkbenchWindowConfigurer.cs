@@ -22,11 +22,8 @@ namespace org.eclipse.ui.@internal
         }
 
         public IActionBarConfigurer getActionBarConfigurer() => actionBarConfigurer;
-        public Point getInitialSize() => initialSize;
         public void setInitialSize(Point initialSize) { this.initialSize = initialSize; }
-        public int getShellStyle() => shellStyle;
         public void setShellStyle(int shellStyle) { this.shellStyle = shellStyle; }
-        public string getTitle() => title;
 
         public void setTitle(string title)
         {

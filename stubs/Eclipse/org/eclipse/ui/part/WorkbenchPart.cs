@@ -29,8 +29,6 @@ namespace org.eclipse.ui.part
 
         protected internal virtual void setSite(IWorkbenchPartSite site) { partSite = site; }
 
-        public virtual string getTitle() => title;
-
         protected internal virtual void setPartName(string partName) { title = partName ?? ""; }
 
         protected internal virtual void setTitleImage(Image titleImage) { this.titleImage = titleImage; }

@@ -22,10 +22,6 @@ namespace org.eclipse.ui.preferences
 
         private IEclipsePreferences getDefaultPreferences() => new DefaultScope().getNode(nodeQualifier);
 
-        public virtual void addPropertyChangeListener(IPropertyChangeListener listener) => listeners.add(listener);
-
-        public virtual void removePropertyChangeListener(IPropertyChangeListener listener) => listeners.remove(listener);
-
         private void firePropertyChangeEvent(string name, object oldValue, object newValue)
         {
             if (Equals(oldValue, newValue)) return;
@@ -40,34 +36,16 @@ namespace org.eclipse.ui.preferences
 
         public virtual bool getBoolean(string name) => IPreferenceStore.TRUE.Equals(raw(name));
 
-        private bool getDefaultBoolean(string name) => getDefaultPreferences().getBoolean(name, IPreferenceStore.BOOLEAN_DEFAULT_DEFAULT);
-
-        private int getDefaultInt(string name) => getDefaultPreferences().getInt(name, IPreferenceStore.INT_DEFAULT_DEFAULT);
-
-        private long getDefaultLong(string name) => getDefaultPreferences().getLong(name, IPreferenceStore.LONG_DEFAULT_DEFAULT);
-
         private string getDefaultString(string name) => getDefaultPreferences().get(name, IPreferenceStore.STRING_DEFAULT_DEFAULT);
-
-        public virtual int getInt(string name) => int.TryParse(raw(name), out int v) ? v : IPreferenceStore.INT_DEFAULT_DEFAULT;
-
-        public virtual long getLong(string name) => long.TryParse(raw(name), out long v) ? v : IPreferenceStore.LONG_DEFAULT_DEFAULT;
 
         public virtual string getString(string name) => raw(name) ?? IPreferenceStore.STRING_DEFAULT_DEFAULT;
 
-        public virtual bool isDefault(string name) => name != null && getStorePreferences().get(name, null) == null;
-
         public virtual bool needsSaving() => dirty;
 
-        public virtual void setDefault(string name, int value) => getDefaultPreferences().putInt(name, value);
-        public virtual void setDefault(string name, long value) => getDefaultPreferences().putLong(name, value);
         public virtual void setDefault(string name, string defaultObject) => getDefaultPreferences().put(name, defaultObject);
         public virtual void setDefault(string name, bool value) => getDefaultPreferences().putBoolean(name, value);
 
-        public virtual void setValue(string name, int value) => set(name, value.ToString(), getDefaultInt(name).ToString());
-        public virtual void setValue(string name, long value) => set(name, value.ToString(), getDefaultLong(name).ToString());
         public virtual void setValue(string name, string value) => set(name, value, getDefaultString(name));
-        public virtual void setValue(string name, bool value) => set(name, value ? IPreferenceStore.TRUE : IPreferenceStore.FALSE,
-            getDefaultBoolean(name) ? IPreferenceStore.TRUE : IPreferenceStore.FALSE);
 
         /// <summary>Stores the value; a value equal to the default is removed instead, as the store keeps only changes.</summary>
         private void set(string name, string value, string defaultValue)

@@ -112,10 +112,5 @@ namespace org.eclipse.ui.progress
                 if (control != null && !control.isDisposed()) action();
             }
         }
-
-        public virtual void cancel(object parent)
-        {
-            if (parent != null) Job.getJobManager().cancel(parent);
-        }
     }
 }

@@ -5,7 +5,6 @@ namespace org.eclipse.ui.statushandlers
 {
     public class StatusManager : java.lang.Object
     {
-        public const int NONE = 0;
         public const int LOG = 0x01;
         public const int SHOW = 0x02;
 

@@ -5,8 +5,6 @@ namespace org.eclipse.ui.themes
 {
     public interface ITheme
     {
-        ColorRegistry getColorRegistry();
         FontRegistry getFontRegistry();
-        string getId();
     }
 }

@@ -6,6 +6,5 @@ namespace org.eclipse.ui.views
     {
         IViewPart createView();
         string getId();
-        string getLabel();
     }
 }

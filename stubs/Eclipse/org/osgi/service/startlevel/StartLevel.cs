@@ -3,7 +3,6 @@ namespace org.osgi.service.startlevel
 {
     public interface StartLevel
     {
-        int getBundleStartLevel(org.osgi.framework.Bundle bundle);
         int getStartLevel();
     }
 }

@@ -17,8 +17,6 @@ namespace org.eclipse.core.@internal.jobs
             _delay = delay;
         }
 
-        public long getDelay() => _delay;
         public Job getJob() => _job;
-        public IStatus getResult() => _result;
     }
 }

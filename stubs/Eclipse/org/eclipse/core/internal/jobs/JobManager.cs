@@ -89,38 +89,6 @@ namespace org.eclipse.core.@internal.jobs
             return true;
         }
 
-        internal bool sleep(Job job)
-        {
-            bool fireSleeping = false;
-            lock (Lock)
-            {
-                switch (job.state)
-                {
-                    case Job.RUNNING: return false;
-                    case Job.WAITING:
-                        _waiting.Remove(job);
-                        _sleeping.Add(job);
-                        job.state = Job.SLEEPING;
-                        fireSleeping = true;
-                        break;
-                }
-                job.asleep = job.state == Job.SLEEPING;
-            }
-            if (fireSleeping) fire(job, (l, e) => l.sleeping(e), null, 0);
-            return true;
-        }
-
-        internal void wakeUp(Job job, long delay)
-        {
-            lock (Lock)
-            {
-                if (job.state != Job.SLEEPING) return;
-                job.asleep = false;
-                job.wakeTime = now() + Math.Max(0, delay);
-                dispatch();
-            }
-        }
-
         internal void join(Job job)
         {
             if (_current == job) throw new java.lang.IllegalStateException("Job attempted to join itself");
@@ -226,18 +194,11 @@ namespace org.eclipse.core.@internal.jobs
         private static void run(List<Action> actions) { foreach (Action a in actions) a(); }
 
         public void addJobChangeListener(IJobChangeListener listener) => _listeners.add(listener);
-        public void removeJobChangeListener(IJobChangeListener listener) => _listeners.remove(listener);
-        public Job currentJob() => _current;
 
         public Job[] find(object family)
         {
             lock (Lock)
                 return _running.Concat(_waiting).Concat(_sleeping).Where(j => family == null || j.belongsTo(family)).ToArray();
-        }
-
-        public void cancel(object family)
-        {
-            foreach (Job job in find(family)) job.cancel();
         }
 
         public void join(object family, IProgressMonitor monitor)

@@ -8,7 +8,5 @@ namespace org.eclipse.core.@internal.net
         private readonly int _changeType;
 
         public ProxyChangeEvent(int changeType) { _changeType = changeType; }
-
-        public int getChangeType() => _changeType;
     }
 }

@@ -22,28 +22,14 @@ namespace org.eclipse.core.@internal.net
             _source = source;
         }
 
-        public ProxyData(string type) : this(type, null, -1, false, null) { }
-
         public virtual string getType() => _type;
         public virtual string getHost() => _host;
         public virtual int getPort() => _port;
         public virtual string getUserId() => _user;
         public virtual string getPassword() => _password;
         public virtual bool isRequiresAuthentication() => _requiresAuthentication;
-        public virtual string getSource() => _source;
-        public virtual void setHost(string host) { _host = host; }
-        public virtual void setPort(int port) { _port = port; }
         public virtual void setUserid(string userid) { _user = userid; _requiresAuthentication = userid != null; }
         public virtual void setPassword(string password) { _password = password; }
-
-        public virtual void disable()
-        {
-            _host = null;
-            _port = -1;
-            _user = null;
-            _password = null;
-            _requiresAuthentication = false;
-        }
 
         public override string toString() => _type + " " + _host + ":" + _port + (_requiresAuthentication ? " (" + _user + ")" : "");
     }

@@ -111,6 +111,5 @@ namespace org.eclipse.core.@internal.net
                 "^" + System.Text.RegularExpressions.Regex.Escape(pattern).Replace("\\*", ".*") + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
 
         public void addProxyChangeListener(IProxyChangeListener listener) => _listeners.add(listener);
-        public void removeProxyChangeListener(IProxyChangeListener listener) => _listeners.remove(listener);
     }
 }

@@ -23,7 +23,6 @@ namespace org.eclipse.core.@internal.preferences
         private readonly Func<IPath> _settingsFolder;
         private readonly SortedDictionary<string, string> _properties = new SortedDictionary<string, string>(StringComparer.Ordinal);
         private readonly SortedDictionary<string, EclipsePreferences> _children = new SortedDictionary<string, EclipsePreferences>(StringComparer.Ordinal);
-        private bool _removed;
 
         private EclipsePreferences(string name, EclipsePreferences parent, Func<IPath> settingsFolder)
         {
@@ -59,39 +58,22 @@ namespace org.eclipse.core.@internal.preferences
             return node.isQualifier ? node : null;
         }
 
-        private void checkRemoved()
-        {
-            if (_removed) throw new java.lang.IllegalStateException("Preference node \"" + absolutePath() + "\" has been removed.");
-        }
-
-        public virtual string name() => _name;
-        public virtual Preferences parent() { checkRemoved(); return _parent; }
         public virtual string absolutePath() => _parent == null ? "/" + _name : _parent.absolutePath() + "/" + _name;
 
         public virtual string get(string key, string def)
         {
-            lock (_root) { checkRemoved(); return _properties.TryGetValue(key, out string v) ? v : def; }
+            lock (_root) { return _properties.TryGetValue(key, out string v) ? v : def; }
         }
 
         public virtual void put(string key, string value)
         {
             if (key == null || value == null) throw new java.lang.NullPointerException();
-            lock (_root) { checkRemoved(); _properties[key] = value; }
+            lock (_root) { _properties[key] = value; }
         }
 
         public virtual void remove(string key)
         {
-            lock (_root) { checkRemoved(); _properties.Remove(key); }
-        }
-
-        public virtual void clear()
-        {
-            lock (_root) { checkRemoved(); _properties.Clear(); }
-        }
-
-        public virtual string[] keys()
-        {
-            lock (_root) { checkRemoved(); return _properties.Keys.ToArray(); }
+            lock (_root) { _properties.Remove(key); }
         }
 
         public virtual bool getBoolean(string key, bool def)
@@ -101,21 +83,13 @@ namespace org.eclipse.core.@internal.preferences
         }
 
         public virtual int getInt(string key, int def) => int.TryParse(get(key, null), out int v) ? v : def;
-        public virtual long getLong(string key, long def) => long.TryParse(get(key, null), out long v) ? v : def;
         public virtual void putBoolean(string key, bool value) => put(key, value ? "true" : "false");
         public virtual void putInt(string key, int value) => put(key, value.ToString());
-        public virtual void putLong(string key, long value) => put(key, value.ToString());
-
-        public virtual string[] childrenNames()
-        {
-            lock (_root) { checkRemoved(); return _children.Keys.ToArray(); }
-        }
 
         public virtual Preferences node(string path)
         {
             lock (_root)
             {
-                checkRemoved();
                 EclipsePreferences node = this;
                 foreach (string segment in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
                 {
@@ -135,7 +109,6 @@ namespace org.eclipse.core.@internal.preferences
         {
             lock (_root)
             {
-                if (_removed) return false;
                 string[] segments = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
                 EclipsePreferences node = this;
                 for (int i = 0; i < segments.Length; i++)
@@ -155,43 +128,15 @@ namespace org.eclipse.core.@internal.preferences
             return folder != null && folder.append(qualifier + ".prefs").toFile().exists();
         }
 
-        public virtual void removeNode()
-        {
-            if (_parent == null) throw new java.lang.UnsupportedOperationException("Cannot remove a scope root.");
-            EclipsePreferences qualifier;
-            lock (_root)
-            {
-                checkRemoved();
-                qualifier = qualifierNode();
-                markRemoved();
-                _parent._children.Remove(_name);
-            }
-            if (qualifier == this)
-            {
-                java.io.File file = prefsFile();
-                if (file != null && file.exists()) file.delete();
-            }
-            else qualifier?.save();
-        }
-
-        private void markRemoved()
-        {
-            _removed = true;
-            foreach (EclipsePreferences child in _children.Values) child.markRemoved();
-        }
-
         public virtual void flush()
         {
             lock (_root)
             {
-                checkRemoved();
                 EclipsePreferences qualifier = qualifierNode();
                 if (qualifier != null) qualifier.save();
                 else foreach (EclipsePreferences child in _children.Values.ToArray()) child.flush();
             }
         }
-
-        public virtual void sync() => flush();
 
         private void load()
         {

@@ -21,11 +21,8 @@ namespace org.eclipse.core.@internal.registry
 
         internal org.osgi.framework.Bundle getContributor() => _contributor;
         internal string getName() => _name;
-        internal object getParent() => _parent;
         internal ConfigurationElementHandle[] getChildren() => _children;
         internal void setChildren(ConfigurationElementHandle[] children) { _children = children; }
-
-        protected internal virtual string[] getPropertiesAndValue() => _propertiesAndValue;
 
         internal string getAttribute(string name)
         {
@@ -33,14 +30,5 @@ namespace org.eclipse.core.@internal.registry
                 if (_propertiesAndValue[i] == name) return _propertiesAndValue[i + 1];
             return null;
         }
-
-        internal string[] getAttributeNames()
-        {
-            var names = new string[_propertiesAndValue.Length / 2];
-            for (int i = 0; i < names.Length; i++) names[i] = _propertiesAndValue[2 * i];
-            return names;
-        }
-
-        internal string getValue() => _propertiesAndValue.Length % 2 == 1 ? _propertiesAndValue[_propertiesAndValue.Length - 1] : null;
     }
 }

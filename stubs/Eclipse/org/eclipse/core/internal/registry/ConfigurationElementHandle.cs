@@ -17,21 +17,9 @@ namespace org.eclipse.core.@internal.registry
         protected internal virtual ConfigurationElement getConfigurationElement() => _element;
 
         public string getAttribute(string name) => _element.getAttribute(name);
-        public string[] getAttributeNames() => _element.getAttributeNames();
-        public IConfigurationElement[] getChildren() => _element.getChildren().ToArray<IConfigurationElement>();
         public IConfigurationElement[] getChildren(string name) => _element.getChildren().Where(c => c.getName() == name).ToArray<IConfigurationElement>();
         public string getName() => _element.getName();
         public string getNamespaceIdentifier() => _element.getContributor().getSymbolicName();
-        public object getParent() => _element.getParent();
-        public string getValue() => _element.getValue();
-        public bool isValid() => true;
-
-        public IExtension getDeclaringExtension()
-        {
-            object parent = _element.getParent();
-            while (parent is ConfigurationElementHandle handle) parent = handle.getParent();
-            return (IExtension)parent;
-        }
 
         public object createExecutableExtension(string propertyName)
         {

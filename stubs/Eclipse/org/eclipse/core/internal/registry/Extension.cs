@@ -23,9 +23,6 @@ namespace org.eclipse.core.@internal.registry
 
         public IConfigurationElement[] getConfigurationElements() => (IConfigurationElement[])_elements.Clone();
         public string getExtensionPointUniqueIdentifier() => _pointId;
-        public string getLabel() => _label ?? "";
-        public string getNamespaceIdentifier() => _namespace;
-        public string getSimpleIdentifier() => _simpleId;
         public string getUniqueIdentifier() => _simpleId == null ? null : _namespace + "." + _simpleId;
         public override string toString() => _pointId + " from " + _namespace;
     }

@@ -21,10 +21,7 @@ namespace org.eclipse.core.@internal.registry
         internal void add(Extension extension) => _extensions.Add(extension);
 
         public IConfigurationElement[] getConfigurationElements() => _extensions.SelectMany(e => e.getConfigurationElements()).ToArray();
-        public IExtension getExtension(string extensionId) => _extensions.FirstOrDefault(e => e.getUniqueIdentifier() == extensionId);
         public IExtension[] getExtensions() => _extensions.ToArray<IExtension>();
-        public string getNamespaceIdentifier() => _namespace;
-        public string getUniqueIdentifier() => _uniqueId;
         public override string toString() => _uniqueId;
     }
 }

@@ -79,8 +79,6 @@ namespace org.eclipse.core.@internal.registry
         public IExtensionPoint getExtensionPoint(string extensionPointId) =>
             _points.TryGetValue(extensionPointId, out ExtensionPoint point) ? point : null;
 
-        public IExtensionPoint[] getExtensionPoints() => _points.Values.ToArray<IExtensionPoint>();
-
         public IExtension getExtension(string extensionId) => _extensions.FirstOrDefault(e => e.getUniqueIdentifier() == extensionId);
 
         public IConfigurationElement[] getConfigurationElementsFor(string extensionPointId) =>

@@ -33,15 +33,5 @@ namespace org.eclipse.core.@internal.runtime
             }
             return null;
         }
-
-        public void registerAdapters(IAdapterFactory factory, java.lang.Class adaptable)
-        {
-            lock (_factories) _factories.Add(new KeyValuePair<Type, IAdapterFactory>(adaptable.type(), factory));
-        }
-
-        public void unregisterAdapters(IAdapterFactory factory, java.lang.Class adaptable)
-        {
-            lock (_factories) _factories.RemoveAll(e => e.Value == factory && e.Key == adaptable.type());
-        }
     }
 }

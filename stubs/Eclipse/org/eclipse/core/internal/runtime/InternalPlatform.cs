@@ -62,13 +62,6 @@ namespace org.eclipse.core.@internal.runtime
 
         public static java.io.File toFile(java.net.URL url) => new java.io.File(new Uri("file://" + url.getPath()).LocalPath);
 
-        public static IPath getStateLocation(Bundle bundle, bool create)
-        {
-            IPath path = Platform.getLocation().append(".metadata/.plugins/" + bundle.getSymbolicName());
-            if (create) path.toFile().mkdirs();
-            return path;
-        }
-
         public static ILog getLog(Bundle bundle)
         {
             lock (_logs)

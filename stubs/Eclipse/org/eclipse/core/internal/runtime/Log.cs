@@ -10,7 +10,6 @@ namespace org.eclipse.core.@internal.runtime
 
         internal Log(org.osgi.framework.Bundle bundle) { _bundle = bundle; }
 
-        public org.osgi.framework.Bundle getBundle() => _bundle;
         public void log(IStatus status) => InternalPlatform.log(status);
     }
 }

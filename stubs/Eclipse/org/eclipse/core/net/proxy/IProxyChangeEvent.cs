@@ -7,7 +7,5 @@ namespace org.eclipse.core.net.proxy
         public const int PROXY_DATA_CHANGED = 2;
         public const int PROXY_SERVICE_ENABLEMENT_CHANGE = 3;
         public const int SYSTEM_PROXY_ENABLEMENT_CHANGE = 4;
-
-        int getChangeType();
     }
 }

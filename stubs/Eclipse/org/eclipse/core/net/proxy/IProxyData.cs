@@ -7,16 +7,11 @@ namespace org.eclipse.core.net.proxy
         public const string HTTPS_PROXY_TYPE = "HTTPS";
         public const string SOCKS_PROXY_TYPE = "SOCKS";
 
-        void disable();
         string getHost();
         string getPassword();
         int getPort();
         string getType();
         string getUserId();
         bool isRequiresAuthentication();
-        void setHost(string host);
-        void setPassword(string password);
-        void setPort(int port);
-        void setUserid(string userid);
     }
 }

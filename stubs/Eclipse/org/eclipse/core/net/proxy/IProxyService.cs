@@ -4,11 +4,9 @@ namespace org.eclipse.core.net.proxy
     public interface IProxyService
     {
         void addProxyChangeListener(IProxyChangeListener listener);
-        string[] getNonProxiedHosts();
         IProxyData getProxyDataForHost(string host, string type);
         bool isProxiesEnabled();
         bool isSystemProxiesEnabled();
-        void removeProxyChangeListener(IProxyChangeListener listener);
         IProxyData[] select(java.net.URI uri);
         void setNonProxiedHosts(string[] hosts);
         void setProxiesEnabled(bool enabled);

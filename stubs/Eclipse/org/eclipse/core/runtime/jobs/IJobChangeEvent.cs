@@ -3,8 +3,6 @@ namespace org.eclipse.core.runtime.jobs
 {
     public interface IJobChangeEvent
     {
-        long getDelay();
         Job getJob();
-        IStatus getResult();
     }
 }

@@ -8,6 +8,5 @@ namespace org.eclipse.core.runtime.jobs
         void done(IJobChangeEvent @event);
         void running(IJobChangeEvent @event);
         void scheduled(IJobChangeEvent @event);
-        void sleeping(IJobChangeEvent @event);
     }
 }

@@ -4,7 +4,6 @@ namespace org.eclipse.core.runtime.jobs
 {
     public interface ISchedulingRule
     {
-        bool contains(ISchedulingRule rule);
         bool isConflicting(ISchedulingRule rule);
     }
 }

@@ -13,18 +13,11 @@ namespace org.eclipse.core.runtime.jobs
         public const int WAITING = 2;
         public const int RUNNING = 4;
 
-        public const int INTERACTIVE = 10;
-        public const int SHORT = 20;
         public const int LONG = 30;
-        public const int BUILD = 40;
-        public const int DECORATE = 50;
-
-        public static readonly IStatus ASYNC_FINISH = new Status(IStatus.OK, "org.eclipse.core.jobs", 1, "", null);
 
         private string _name;
         private int _priority = LONG;
         private bool _system;
-        private bool _user;
         private ISchedulingRule _rule;
         private readonly ListenerList _listeners = new ListenerList(ListenerList.IDENTITY);
         private readonly Dictionary<QualifiedName, object> _properties = new Dictionary<QualifiedName, object>();
@@ -55,9 +48,6 @@ namespace org.eclipse.core.runtime.jobs
         public void schedule(long delay) { if (shouldSchedule()) JobManager.getInstance().schedule(this, delay); }
         public bool cancel() => JobManager.getInstance().cancel(this);
         public void join() => JobManager.getInstance().join(this);
-        public bool sleep() => JobManager.getInstance().sleep(this);
-        public void wakeUp() => wakeUp(0L);
-        public void wakeUp(long delay) => JobManager.getInstance().wakeUp(this, delay);
 
         public virtual bool belongsTo(object family) => false;
         public virtual bool shouldRun() => true;
@@ -66,26 +56,14 @@ namespace org.eclipse.core.runtime.jobs
         internal void notifyCanceling() => canceling();
 
         public int getState() { lock (JobManager.getInstance().Lock) return state; }
-        public IStatus getResult() { lock (JobManager.getInstance().Lock) return result; }
-        public java.lang.Thread getThread() { lock (JobManager.getInstance().Lock) return thread; }
         public string getName() => _name;
         public void setName(string name) { _name = name ?? throw new AssertionFailedException("null argument:"); }
         public int getPriority() => _priority;
 
-        public void setPriority(int priority)
-        {
-            if (priority != INTERACTIVE && priority != SHORT && priority != LONG && priority != BUILD && priority != DECORATE)
-                throw new java.lang.IllegalArgumentException(java.lang.Integer.toString(priority));
-            _priority = priority;
-        }
-
         public bool isSystem() => _system;
         public void setSystem(bool value) { _system = value; }
-        public bool isUser() => _user;
-        public void setUser(bool value) { _user = value; }
         public ISchedulingRule getRule() => _rule;
         public void setRule(ISchedulingRule rule) { _rule = rule; }
-        public bool isBlocking() => false;
 
         public object getProperty(QualifiedName key) { lock (_properties) return _properties.TryGetValue(key, out object v) ? v : null; }
 
@@ -94,8 +72,6 @@ namespace org.eclipse.core.runtime.jobs
             lock (_properties) { if (value == null) _properties.Remove(key); else _properties[key] = value; }
         }
 
-        public void addJobChangeListener(IJobChangeListener listener) => _listeners.add(listener);
-        public void removeJobChangeListener(IJobChangeListener listener) => _listeners.remove(listener);
         internal object[] getListeners() => _listeners.getListeners();
 
         public override string toString() => getClass().getName() + "(" + _name + ")";

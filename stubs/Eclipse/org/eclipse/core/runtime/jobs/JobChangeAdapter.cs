@@ -8,6 +8,5 @@ namespace org.eclipse.core.runtime.jobs
         public virtual void done(IJobChangeEvent @event) { }
         public virtual void running(IJobChangeEvent @event) { }
         public virtual void scheduled(IJobChangeEvent @event) { }
-        public virtual void sleeping(IJobChangeEvent @event) { }
     }
 }

@@ -11,7 +11,6 @@ namespace org.eclipse.core.runtime.preferences
         public IPath getLocation() =>
             new Path(org.eclipse.core.@internal.runtime.InternalPlatform.toFile(Platform.getConfigurationLocation().getURL()).getPath());
 
-        public string getName() => SCOPE;
         public IEclipsePreferences getNode(string qualifier) => (IEclipsePreferences)
             EclipsePreferences.scopeRoot(SCOPE, () => getLocation().append(".settings")).node(qualifier);
 

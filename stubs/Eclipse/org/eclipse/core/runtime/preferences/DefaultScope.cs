@@ -9,9 +9,6 @@ namespace org.eclipse.core.runtime.preferences
     {
         public const string SCOPE = "default";
 
-        public IPath getLocation() => null;
-        public string getName() => SCOPE;
-
         public IEclipsePreferences getNode(string qualifier)
         {
             EclipsePreferences root = EclipsePreferences.scopeRoot(SCOPE, null);

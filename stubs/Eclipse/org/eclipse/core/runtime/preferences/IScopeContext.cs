@@ -4,8 +4,6 @@ namespace org.eclipse.core.runtime.preferences
 {
     public interface IScopeContext
     {
-        IPath getLocation();
-        string getName();
         IEclipsePreferences getNode(string qualifier);
     }
 }

@@ -9,7 +9,6 @@ namespace org.eclipse.core.runtime.preferences
         public const string SCOPE = "instance";
 
         public IPath getLocation() => Platform.getLocation();
-        public string getName() => SCOPE;
         public IEclipsePreferences getNode(string qualifier) => (IEclipsePreferences)
             EclipsePreferences.scopeRoot(SCOPE, () => getLocation().append(".metadata/.plugins/org.eclipse.core.runtime/.settings")).node(qualifier);
 

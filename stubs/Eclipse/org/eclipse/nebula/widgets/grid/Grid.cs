@@ -68,10 +68,6 @@ namespace org.eclipse.nebula.widgets.grid
 
         public virtual int indexOf(GridItem item) => items.IndexOf(item);
 
-        public virtual GridColumn[] getColumns() => columns.ToArray();
-
-        public virtual int getColumnCount() => columns.Count;
-
         internal void addItem(GridItem item, int index)
         {
             if (index < 0 || index > items.Count) items.Add(item);
@@ -98,8 +94,6 @@ namespace org.eclipse.nebula.widgets.grid
 
         public virtual int getSelectionIndex() => selection.Count == 0 ? -1 : items.IndexOf(selection[0]);
 
-        public virtual GridItem[] getSelection() => selection.ToArray();
-
         public virtual void select(int index)
         {
             if (index < 0 || index >= items.Count) return;
@@ -113,12 +107,6 @@ namespace org.eclipse.nebula.widgets.grid
             selection.Clear();
             select(index);
             if (index >= 0 && index < items.Count) showItem(items[index]);
-        }
-
-        public virtual void deselectAll()
-        {
-            selection.Clear();
-            redraw();
         }
 
         public virtual void setFocusItem(GridItem item) { focusItem = item; }

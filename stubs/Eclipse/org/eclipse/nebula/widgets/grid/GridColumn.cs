@@ -14,8 +14,6 @@ namespace org.eclipse.nebula.widgets.grid
             parent.columns.Add(this);
         }
 
-        public virtual Grid getParent() => parent;
-
         public virtual int getWidth() => width;
 
         public virtual void setWidth(int width)

@@ -13,15 +13,11 @@ namespace org.eclipse.nebula.widgets.grid
 
         public GridEditor(Grid grid) : base(grid) { this.grid = grid; }
 
-        public virtual GridItem getItem() => item;
-
         public virtual void setItem(GridItem item)
         {
             this.item = item;
             layout();
         }
-
-        public virtual int getColumn() => column;
 
         public virtual void setEditor(Control editor, GridItem item, int column)
         {

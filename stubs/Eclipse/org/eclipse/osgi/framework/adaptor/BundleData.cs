@@ -5,13 +5,8 @@ namespace org.eclipse.osgi.framework.adaptor
     public interface BundleData
     {
         public const int BUNDLE_STARTED = 1;
-        public const int BUNDLE_LAZY_START = 2;
-
-        long getBundleID();
         java.net.URL getEntry(string path);
-        string getLocation();
         int getStartLevel();
         int getStatus();
-        string getSymbolicName();
     }
 }

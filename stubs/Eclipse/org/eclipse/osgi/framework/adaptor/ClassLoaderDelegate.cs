@@ -4,7 +4,5 @@ namespace org.eclipse.osgi.framework.adaptor
 {
     public interface ClassLoaderDelegate
     {
-        java.lang.Class findClass(string classname);
-        java.net.URL findResource(string resource);
     }
 }

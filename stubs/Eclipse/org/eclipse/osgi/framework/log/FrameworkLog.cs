@@ -4,7 +4,6 @@ namespace org.eclipse.osgi.framework.log
     public interface FrameworkLog
     {
         void close();
-        java.io.File getFile();
         void log(FrameworkLogEntry logEntry);
         void setFile(java.io.File newFile, bool append);
     }

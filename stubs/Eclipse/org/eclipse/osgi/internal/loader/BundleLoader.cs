@@ -9,8 +9,5 @@ namespace org.eclipse.osgi.@internal.loader
         private readonly BundleData _data;
 
         public BundleLoader(BundleData data) { _data = data; }
-
-        public java.lang.Class findClass(string classname) => java.lang.Class.forName(classname);
-        public java.net.URL findResource(string resource) => _data.getEntry(resource);
     }
 }

@@ -11,6 +11,5 @@ namespace org.eclipse.osgi.@internal.resolver
 
         public long getBundleId() => _bundle.getBundleId();
         public BundleDescription[] getFragments() => new BundleDescription[0];
-        public string getSymbolicName() => _bundle.getSymbolicName();
     }
 }

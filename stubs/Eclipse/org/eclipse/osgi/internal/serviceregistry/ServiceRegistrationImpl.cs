@@ -27,8 +27,6 @@ namespace org.eclipse.osgi.@internal.serviceregistry
         public bool isRegistered() => _registered;
 
         public Bundle getBundle() => _registered ? _bundle : null;
-        public object getProperty(string key) => key == "objectClass" ? new[] { _clazz } : _properties?.get(key);
-        public ServiceReference getReference() => this;
 
         public void unregister()
         {

@@ -5,7 +5,5 @@ namespace org.eclipse.osgi.service.datalocation
     public interface Location
     {
         java.net.URL getURL();
-        bool isReadOnly();
-        bool isSet();
     }
 }

@@ -5,6 +5,5 @@ namespace org.eclipse.osgi.service.resolver
     {
         long getBundleId();
         BundleDescription[] getFragments();
-        string getSymbolicName();
     }
 }

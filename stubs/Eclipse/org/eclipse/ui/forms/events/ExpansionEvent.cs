@@ -6,7 +6,5 @@ namespace org.eclipse.ui.forms.events
     public sealed class ExpansionEvent : TypedEvent
     {
         public ExpansionEvent(object obj, bool state) : base(obj) { data = java.lang.Boolean.valueOf(state); }
-
-        public bool getState() => ((java.lang.Boolean)data).booleanValue();
     }
 }

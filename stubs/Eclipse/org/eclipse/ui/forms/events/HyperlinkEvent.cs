@@ -16,8 +16,5 @@ namespace org.eclipse.ui.forms.events
             this.label = label;
             this.stateMask = stateMask;
         }
-
-        public object getHref() => data;
-        public string getLabel() => label;
     }
 }

@@ -8,15 +8,12 @@ namespace org.eclipse.ui.forms.widgets
 {
     public class ExpandableComposite : Canvas
     {
-        public const int TWISTIE = 1 << 1;
         public const int EXPANDED = 1 << 6;
 
         private readonly Button toggle;
         private Control client;
         private bool expanded;
         private readonly org.eclipse.core.runtime.ListenerList listeners = new org.eclipse.core.runtime.ListenerList();
-
-        public ExpandableComposite(Composite parent, int style) : this(parent, style, TWISTIE) { }
 
         public ExpandableComposite(Composite parent, int style, int expansionStyle) : base(parent, style)
         {
@@ -42,8 +39,6 @@ namespace org.eclipse.ui.forms.widgets
         }
 
         public virtual void setText(string title) => toggle.setText(title ?? "");
-
-        public virtual string getText() => toggle.getText();
 
         public virtual void setClient(Control client)
         {

@@ -32,18 +32,10 @@ namespace org.eclipse.ui.@internal.browser
             private readonly string id;
             internal ExternalBrowser(WorkbenchBrowserSupport owner, string id) { this.owner = owner; this.id = id; }
 
-            public string getId() => id;
-
             public void openURL(java.net.URL url)
             {
                 if (!org.eclipse.swt.program.Program.launch(url.toExternalForm()))
                     throw new org.eclipse.ui.PartInitException("Unable to open the web browser on " + url);
-            }
-
-            public bool close()
-            {
-                lock (owner.browsers) owner.browsers.Remove(id);
-                return true;
             }
         }
     }

@@ -92,8 +92,6 @@ namespace org.eclipse.ui.@internal.progress
 
         protected internal override void setSelectionToWidget(java.util.List l, bool reveal) { }
 
-        public override void reveal(object element) { }
-
         protected internal override void inputChanged(object input, object oldInput) => internalRefresh(null);
 
         /// <summary>Makes one row per job the content provider gives.</summary>

@@ -8,7 +8,6 @@ namespace org.eclipse.ui.@internal.progress
     public class ProgressInfoItem : Composite
     {
         public const int DARK_COLOR = 0;
-        public const int LIGHT_COLOR = 1;
 
         private readonly Label label;
         private JobInfo info;

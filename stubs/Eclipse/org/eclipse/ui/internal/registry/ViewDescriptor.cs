@@ -10,13 +10,8 @@ namespace org.eclipse.ui.@internal.registry
 
         internal ViewDescriptor(IConfigurationElement element) { configElement = element; }
 
-        /// <summary>The plugin.xml element the descriptor was made from.</summary>
-        private IConfigurationElement getConfigurationElement() => configElement;
-
         public IViewPart createView() => (IViewPart)configElement.createExecutableExtension("class");
 
         public string getId() => configElement.getAttribute("id");
-
-        public string getLabel() => configElement.getAttribute("name");
     }
 }

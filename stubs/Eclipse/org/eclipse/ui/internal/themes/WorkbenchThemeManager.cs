@@ -17,9 +17,7 @@ namespace org.eclipse.ui.@internal.themes
 
         private sealed class Theme : java.lang.Object, ITheme
         {
-            public ColorRegistry getColorRegistry() => JFaceResources.getColorRegistry();
             public FontRegistry getFontRegistry() => JFaceResources.getFontRegistry();
-            public string getId() => "org.eclipse.ui.defaultTheme";
         }
     }
 }

@@ -8,10 +8,6 @@ namespace org.eclipse.ui.views.properties
 
         public ComboBoxLabelProvider(string[] values) { this.values = values; }
 
-        public virtual string[] getValues() => values;
-
-        public virtual void setValues(string[] values) { this.values = values; }
-
         /// <summary>The value at the index the element (an Integer) gives; "" when out of range.</summary>
         public override string getText(object element)
         {

@@ -8,7 +8,7 @@ namespace org.eclipse.ui.views.properties
     {
         private readonly object id;
         private readonly string display;
-        private string category, description;
+        private string category;
         private ILabelProvider labelProvider;
         private ICellEditorValidator validator;
 
@@ -20,10 +20,8 @@ namespace org.eclipse.ui.views.properties
 
         public virtual CellEditor createPropertyEditor(Composite parent) => null;
         public virtual string getCategory() => category;
-        public virtual string getDescription() => description;
-        public virtual void setDescription(string description) { this.description = description; }
+        public virtual string getDescription() => null;
         public virtual string getDisplayName() => display;
-        public virtual object getId() => id;
         public virtual ILabelProvider getLabelProvider() => labelProvider ?? (labelProvider = new LabelProvider());
         public virtual void setLabelProvider(ILabelProvider provider) { labelProvider = provider; }
         public virtual ICellEditorValidator getValidator() => validator;

@@ -13,8 +13,6 @@ namespace org.eclipse.core.runtime.@internal.adaptor
         }
 
         public java.net.URL getURL() => _url;
-        public bool isReadOnly() => false;
-        public bool isSet() => _url != null;
         public override string toString() => _property + "=" + _url;
     }
 }

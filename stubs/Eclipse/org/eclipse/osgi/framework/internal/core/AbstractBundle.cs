@@ -34,18 +34,11 @@ namespace org.eclipse.osgi.framework.@internal.core
 
         public long getBundleId() => _data.getBundleID();
         public string getSymbolicName() => _data.getSymbolicName();
-        public string getLocation() => _data.getLocation();
         public int getState() => _state;
         public java.util.Dictionary getHeaders() => _data.getManifest();
         public Version getVersion() => Version.parseVersion((string)getHeaders().get("Bundle-Version"));
         public BundleContext getBundleContext() => _context;
         public java.net.URL getEntry(string path) => _data.getEntry(path);
-
-        public java.net.URL getResource(string name)
-        {
-            try { return getClassLoader().getResource(name) ?? getEntry(name); }
-            catch (global::System.Exception) { return getEntry(name); }
-        }
 
         public java.lang.Class loadClass(string name) => getClassLoader().loadClass(name);
 

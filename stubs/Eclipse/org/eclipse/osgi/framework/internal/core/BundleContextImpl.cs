@@ -13,9 +13,7 @@ namespace org.eclipse.osgi.framework.@internal.core
         private Framework framework => _bundle.getFramework();
 
         public Bundle getBundle() => _bundle;
-        public Bundle getBundle(long id) => framework.getBundle(id);
         public Bundle[] getBundles() => framework.getBundles();
-        public string getProperty(string key) => FrameworkProperties.getProperty(key);
         public object getService(ServiceReference reference) => framework.getService(reference);
         public ServiceReference getServiceReference(string clazz) => framework.getServiceReference(clazz);
         public ServiceRegistration registerService(string clazz, object service, java.util.Dictionary properties) =>

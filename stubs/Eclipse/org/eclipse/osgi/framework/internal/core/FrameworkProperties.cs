@@ -5,7 +5,6 @@ namespace org.eclipse.osgi.framework.@internal.core
     public class FrameworkProperties : java.lang.Object
     {
         public static string getProperty(string key) => java.lang.System.getProperty(key);
-        public static string getProperty(string key, string def) => java.lang.System.getProperty(key, def);
         public static string setProperty(string key, string value) => java.lang.System.setProperty(key, value);
     }
 }

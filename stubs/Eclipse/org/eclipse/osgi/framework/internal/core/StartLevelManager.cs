@@ -1,5 +1,4 @@
 // Stand-in for org.eclipse.osgi.framework.internal.core.StartLevelManager (Equinox): the start level service.
-using org.osgi.framework;
 using org.osgi.service.startlevel;
 
 namespace org.eclipse.osgi.framework.@internal.core
@@ -10,8 +9,5 @@ namespace org.eclipse.osgi.framework.@internal.core
 
         public int getStartLevel() => _startLevel;
         internal void setStartLevel(int level) { _startLevel = level; }
-
-        public int getBundleStartLevel(Bundle bundle) =>
-            bundle is AbstractBundle b ? b.getBundleData().getStartLevel() : 0;
     }
 }
