@@ -254,14 +254,18 @@ namespace com.daltedor.common
             return JTextUtil.IsNullOrEmpty(path) ? Utils.binFolder() : path;
         }
 
+        /// <summary>The absolute path of a file of the application folder; null when it is not there.</summary>
         public static string getAppPath(string name)
         {
-            return new File(appFolder(), name).getAbsolutePath();
+            File file = new File(appFolder(), name);
+            return file.exists() ? file.getAbsolutePath() : null;
         }
 
+        /// <summary>The same for a page in one of its folders; the page's query (page.html?a=b) is no part of the file.</summary>
         public static string getAppPath(string folder, string name)
         {
-            return new File(new File(appFolder(), folder), name).getAbsolutePath();
+            File dir = new File(appFolder(), folder);
+            return new File(dir, name.Split('?')[0]).exists() ? new File(dir, name).getAbsolutePath() : null;
         }
 
         /// <summary>The given folders and every folder below them (with includeFiles, their files too).</summary>
