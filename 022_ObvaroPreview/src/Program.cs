@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using Daltedor.Utils;
 
+[assembly: log4net.Config.XmlConfigurator(ConfigFile = "log4net.config")]
+
 namespace Obvaro.Preview
 {
 	static class Program

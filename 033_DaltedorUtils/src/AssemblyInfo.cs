@@ -11,3 +11,6 @@ using System.Runtime.CompilerServices;
 
 [assembly: AssemblyVersion("10.0.2.*")]
 [assembly: AssemblyFileVersion("10.0.2.59048")]
+
+// The log configuration of the installed folder (log4net.config), read when the first logger is made.
+[assembly: log4net.Config.XmlConfigurator(ConfigFile = "log4net.config")]

@@ -37,6 +37,10 @@ namespace Harmony.Tests.AddIn
             {
                 if (AddIn != null) return;
                 EmbeddedEngine.PrepareProfile();
+                // The add-in's loader bases its domain in the add-in's folder, where its XmlConfigurator attribute reads
+                // log4net.config; the tests run in the runner's domain, so the add-in's configuration is read from there.
+                log4net.Config.XmlConfigurator.Configure(new System.IO.FileInfo(System.IO.Path.Combine(
+                    System.IO.Path.GetDirectoryName(typeof(HarmonyAddIn).Assembly.Location), "log4net.config")));
                 var connected = new ManualResetEvent(false);
                 Exception failed = null;
                 var thread = new Thread(() =>

@@ -10,8 +10,8 @@ namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// A9 UI commands of the sidebar menu as the add-in's start made them (see Outlook): ordered by weight, and
-    /// "Send logs" opening a new mail to the support address with the zipped logs. (Options, help and About open
-    /// windows or a browser and are not run here.)
+    /// "Send logs" opening a new mail to the support address with the zipped logs, which the add-in writes with the
+    /// log configuration of its folder. (Options, help and About open windows or a browser and are not run here.)
     /// </summary>
     public class UICommandsTests
     {
@@ -24,7 +24,7 @@ namespace Harmony.Tests.AddIn
             Assert.Equal(new[] { "Options", "-", "OnlineHelp", "SendLogs", "HarmonyOnTheWeb", "AboutHarmony" },
                 commands.Select(c => c.Id).Intersect(new[] { "Options", "-", "OnlineHelp", "SendLogs", "HarmonyOnTheWeb", "AboutHarmony" }));
 
-            var zip = Path.Combine(HarmonyConfig.UserLocalDataPath, "obvaro.logs.zip");
+            string zip = Path.Combine(HarmonyConfig.UserLocalDataPath, "obvaro.logs.zip"), sent = zip + ".sent";
             var inspectors = Outlook.Application.Inspectors;
             int open = inspectors.Count;
             try
@@ -36,11 +36,16 @@ namespace Harmony.Tests.AddIn
                 var mail = (MailItem)inspectors[inspectors.Count].CurrentItem;
                 Assert.Equal(SupportEmailConfiguration.MainPageSupportEmail.getValue(), mail.To);
                 Assert.Equal("obvaro.logs.zip", mail.Attachments[1].FileName);
+                mail.Attachments[1].SaveAsFile(sent);
+                using (var archive = new ICSharpCode.SharpZipLib.Zip.ZipFile(sent))
+                using (var log = new StreamReader(archive.GetInputStream(archive.GetEntry("Harmony.log"))))
+                    Assert.Contains("INFO  Daltedor.Harmony.AddIn.HarmonyAddIn - Connected to Outlook", log.ReadToEnd());
                 Outlook.Run(() => inspectors[inspectors.Count].Close(OlInspectorClose.olDiscard));
             }
             finally
             {
                 File.Delete(zip);
+                File.Delete(sent);
             }
         }
     }

@@ -13,6 +13,8 @@ using log4net.Appender;
 using log4net.Repository.Hierarchy;
 using com.daltedor.utils.ui;
 
+[assembly: log4net.Config.XmlConfigurator(ConfigFile = "log4net.config")]
+
 namespace Obvaro.BrowserHost
 {
     /// <summary>
