@@ -644,11 +644,46 @@ namespace Daltedor.Harmony.SpinMoudle
                     return UnitTestsUtil.RestictedMailTest(_application, _harmony);
                 case "TestMailWithAttachment":
                     return UnitTestsUtil.MailWithAttachmentsTest(_application, _harmony);
+                case "TestContextMenu":
+                    return UnitTestsUtil.ContextMenuTest(_application, _harmony).ToString();
+                // The sidebar's navigation buttons live on the Outlook window named by its main window handle.
+                case "ShowNavigationButton":
+                    FireOnWindow(args[0], new ShowSidebarButton((NavigationButton)CultureUtils.InvParseInt(args[1]), com.daltedor.utils.Utils.IsTrue(args[2])));
+                    return string.Empty;
+                case "EnableNavigationButton":
+                    FireOnWindow(args[0], new EnableSidebarButton((NavigationButton)CultureUtils.InvParseInt(args[1]), com.daltedor.utils.Utils.IsTrue(args[2])));
+                    return string.Empty;
+                case "SetFocusToNavigationButton":
+                    FireOnWindow(args[0], new SetFocusToSidebarButton((NavigationButton)CultureUtils.InvParseInt(args[1])));
+                    return string.Empty;
+                case "CloseDummyInspector":
+                    foreach (IOutlookWindow window in _harmony.GetOutlookWindows().Where(w => w.IsDummy && w.MainWindow.ToInt64() == CultureUtils.InvParseLong(args[0])).ToArray())
+                        ((IWidgetHost)window).Close();
+                    return string.Empty;
+                case "ConnectOutlookRulesFolders":
+                    folderTracker.RunOutlookRules(com.daltedor.utils.Utils.IsTrue(args[0]));
+                    return string.Empty;
+                case "NotifyAdHocShareFailed":
+                    folderTracker.CreateNotification(true, args[0], args[1]);
+                    return string.Empty;
+                // subject, HTML body; an error report goes to support with the zipped logs
+                case "CreateOutlookMail":
+                case "GenerateErrorReport":
+                    bool report = msgName == "GenerateErrorReport";
+                    MailUtils.OpenMessage(MailUtils.InterceptCommand((MailItem)_application.CreateItem(OlItemType.olMailItem), args[0],
+                        report ? SupportEmailConfiguration.MainPageSupportEmail.getValue() : null, report ? MailUtils.GetLogFilesInArchive(_harmony) : null, args[1], "obvaro.logs.zip"));
+                    return string.Empty;
 
                 // Unknown message names return an empty string rather than null.
                 default:
                     return string.Empty;
             }
+        }
+
+        private void FireOnWindow<T>(string mainWindow, T args) where T : EventArgs
+        {
+            foreach (IOutlookWindow window in _harmony.GetOutlookWindows().Where(w => w.MainWindow.ToInt64() == CultureUtils.InvParseLong(mainWindow)).ToArray())
+                window.FireEvent(args);
         }
 
         private IOutlookWindow GetResponseOutlookWindow(string winId)

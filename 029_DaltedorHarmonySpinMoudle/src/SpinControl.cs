@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using com.daltedor.utils;
+using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.Utils;
+using Daltedor.Native;
 using log4net;
 
 namespace Daltedor.Harmony.SpinMoudle
@@ -11,14 +14,15 @@ namespace Daltedor.Harmony.SpinMoudle
     /// <summary>
     /// The sidebar panel of one Outlook window. Once its handle exists it asks the engine for a
     /// sidebar window parented to it (OPENNEWWINDOW); the reply names that window and the
-    /// listener that takes this window's messages (MsgHandle). A blocked licence shows the
-    /// licence page instead.
+    /// listener that takes this window's messages (MsgHandle), and the sidebar's and window's events
+    /// go to that listener. A blocked licence shows the licence page instead.
     /// </summary>
     class SpinControl : Control
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private static readonly List<SpinControl> OpenControls = new List<SpinControl>();
         private static string _encodedEmail;
+        private static PopupTraceHook _popupHook;
 
         private readonly IWidgetHost _host;
         private readonly Module _module;
@@ -34,6 +38,9 @@ namespace Daltedor.Harmony.SpinMoudle
             BackColor = _module.GetSpinBackground(_module.Harmony.ThemeManager.Theme);
             _blockTester = _module.UsageReporter.CreateLicenseBlockTester(this);
             SpinManager.SpinAvailable += OnSpinAvailable;
+            _host.AddHandler<SidebarButtonClick>(OnSidebarButtonClick);
+            _host.AddHandler<SidebarTabToJava>(OnSidebarTabToJava);
+            _host.AddHandler<SelectionArgs>(OnSelectionChanged);
             lock (OpenControls)
                 OpenControls.Add(this);
         }
@@ -61,6 +68,9 @@ namespace Daltedor.Harmony.SpinMoudle
                 controls = OpenControls.ToArray();
             foreach (SpinControl control in controls)
                 control.Dispose();
+            if (_popupHook != null)
+                _popupHook.Dispose();
+            _popupHook = null;
         }
 
         /// <summary>
@@ -134,6 +144,9 @@ namespace Daltedor.Harmony.SpinMoudle
             if (disposing)
             {
                 SpinManager.SpinAvailable -= OnSpinAvailable;
+                _host.RemoveHandler<SidebarButtonClick>(OnSidebarButtonClick);
+                _host.RemoveHandler<SidebarTabToJava>(OnSidebarTabToJava);
+                _host.RemoveHandler<SelectionArgs>(OnSelectionChanged);
                 lock (OpenControls)
                     OpenControls.Remove(this);
                 CloseSidebarWindow();
@@ -175,6 +188,37 @@ namespace Daltedor.Harmony.SpinMoudle
             _sidebarWindow = new IntPtr(sidebarWindow);
             MsgHandle = new IntPtr(listener);
             MSGWrapper.ResizeSidebar(MsgHandle);
+            // A message reopened for its metadata (InspectorInterceptor.TaxonomyReopen) names the uploaded item.
+            string taxonomyId = MailUtils.UnmarkAttachedTaxonomy(window.OutlookItem != null ? window.OutlookItem.EntryId : null);
+            if (taxonomyId != null)
+                MSGWrapper.AttachTaxonomy(taxonomyId, MsgHandle);
+            window.EnableSelectionEvents();
+            // The engine keeps its popups clear of Outlook's command-bar popups.
+            if (_popupHook == null)
+                _popupHook = new PopupTraceHook((uint)AppDomain.GetCurrentThreadId(), popup => MSGWrapper.PopupCreated(popup, Win32.GetParent(popup)), MSGWrapper.PopupDestroyed);
+        }
+
+        private void OnSidebarButtonClick(object sender, SidebarButtonClick e)
+        {
+            MSGWrapper.NavigationButtonPressed((int)e.Button, e.Action == NavigationMouseAction.Down, e.Location.X, e.Location.Y, MsgHandle);
+        }
+
+        private void OnSidebarTabToJava(object sender, SidebarTabToJava e)
+        {
+            MSGWrapper.SetFocusOnSidebar(MsgHandle, e.Default ? FocusDestination.Default : e.Forward ? FocusDestination.First : FocusDestination.Last);
+        }
+
+        /// <summary>
+        /// The selected item and its people; the engine's people and conversation views follow it.
+        /// </summary>
+        private void OnSelectionChanged(object sender, SelectionArgs e)
+        {
+            string conversationIndex = string.Empty, messageId = string.Empty, senderAddress, subject = string.Empty;
+            if (e.Item != null)
+                MailUtils.GenerateOutlookItemParams(e.Item, out conversationIndex, out messageId, out senderAddress, out subject);
+            MSGWrapper.OutlookItemSelected(conversationIndex, messageId, subject, (e.Item != null && !e.Item.Sent).ToString(), e.SelectionCount,
+                e.Item != null ? e.Item.Class.ToString() : string.Empty, e.People.Select(p => p.Email).ToArray(), e.People.Select(p => p.Name).ToArray(),
+                string.Empty, MsgHandle);
         }
 
         private void CloseSidebarWindow()

@@ -166,6 +166,19 @@ namespace Daltedor.Harmony.SpinMoudle
         }
 
         /// <summary>
+        /// Check the save-message context menu on the active explorer's selection (test).
+        /// </summary>
+        /// <param name="app">Harmony's application.</param>
+        /// <param name="obvaro">IObvaro implementations.</param>
+        /// <returns>True if the menu item shows for the selection.</returns>
+        public static bool ContextMenuTest(Application app, IHarmony obvaro)
+        {
+            string id = "SaveMessageMenuItem";
+            // The menu item takes the selection as its control's context and releases it.
+            return obvaro.GetRibbonItemById(id).GetVisible(new MockControl(app.ActiveExplorer().Selection, id));
+        }
+
+        /// <summary>
         /// Upload from outlook rules folder on demand (test).
         /// </summary>
         /// <param name="app">The Outlook application.</param>

@@ -1,14 +1,17 @@
-// B4 per-window binding, B10 registration e-mail, B11 Outlook drop folders, B12 the mail-properties bridge and
-// B13 proxy push of the SharePoint module, from the add-in's start in the Outlook stand-in (see SpinModuleTests).
+// B4 per-window binding, B10 registration e-mail, B11 Outlook drop folders, B12 the mail-properties bridge, B13 proxy
+// push of the SharePoint module, the sidebar's events and the engine's window commands, from the add-in's start in the
+// Outlook stand-in (see SpinModuleTests).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using com.daltedor.configurations;
 using com.daltedor.obvaro.bridge;
 using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
+using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.SpinMoudle.OutlookRules;
 using Microsoft.Office.Interop.Outlook;
 using ProxySettings = Daltedor.Harmony.Preferences.ProxySettings;
@@ -161,6 +164,93 @@ namespace Harmony.Tests.AddIn
                 proxy.Save();
                 Until(() => engine.isSystemProxiesEnabled());
             }
+        }
+
+        // The engine's answer to a window's OPENNEWWINDOW (its sidebar window and that window's listener) is played: the
+        // Eclipse stand-in does not open the sidebar window yet. Tab out of the sidebar's title is a dialog key, which
+        // the test fires as the title does.
+        [Fact]
+        public void AMessageWindowsSidebar_HandsItsButtonsTabAndMessageToItsSidebarWindowsListener_AndFollowsTheEnginesButtonCommands()
+        {
+            Listen(0, ("OPENNEWWINDOW", p => "5151,77"), ("CLOSEWINDOW", p => ""));
+            var sidebar = Listen(77, ("RESIZESIDEBAR", p => ""), ("OUTLOOKITEMSELECTED", p => ""), ("NAVIGATIONBUTTONPRESSED", p => ""),
+                ("SETFOCUSONSIDEBAR", p => ""));
+            var mail = Received("Plans");
+            Outlook.Run(() => mail.Display());
+            var inspector = mail.GetInspector;
+            var window = Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector));
+            string handle = window.MainWindow.ToString(), mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
+            bool people = SocialConfiguration.ShowPeopleIntegration.isTrue();
+            SocialConfiguration.ShowPeopleIntegration.setValue(true); // the people integration the selection feeds
+            // The user opens the message window's sidebar (the ribbon's toggle).
+            Outlook.Run(() => ((IWidgetHost)window).SetSidebarMode(SidebarMode.Normal));
+            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
+            Until(() => sidebar.Calls.Any(c => c.Item1 == "OUTLOOKITEMSELECTED"));
+            SocialConfiguration.ShowPeopleIntegration.setValue(people);
+
+            FromEngine("ShowNavigationButton", handle, "2", "true");
+            FromEngine("EnableNavigationButton", handle, "2", "true");
+            FromEngine("SetFocusToNavigationButton", handle, "2");
+            FromEngine("EnableNavigationButton", "1", "2", "false"); // another window's
+            var history = Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(((InterceptorBase<Inspector>)window).Sidebar.Handle))
+                .OfType<System.Windows.Forms.ToolStrip>().Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[2]);
+            Assert.True(history.Available && history.Enabled && history.Selected);
+            Outlook.Run(() => history.PerformClick());
+            Outlook.Run(() => window.FireEvent(new SidebarTabToJava(false)));
+            window.IsDummy = true; // as a message reopened for its properties is
+            FromEngine("CloseDummyInspector", handle);
+
+            string[] selected = sidebar.Calls.First(c => c.Item1 == "OUTLOOKITEMSELECTED").Item2;
+            Assert.Equal(mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F"), selected[1]);
+            Assert.Equal(new[] { "Plans", "False", "1", "olMail" }, selected.Skip(2).Take(4));
+            Assert.Contains("dana@contoso.example", selected[6]);
+            Assert.Equal(new[] { "2", "0" }, sidebar.Calls.Single(c => c.Item1 == "NAVIGATIONBUTTONPRESSED").Item2.Take(2));
+            Assert.Equal(new[] { "Last" }, sidebar.Calls.Single(c => c.Item1 == "SETFOCUSONSIDEBAR").Item2);
+            Assert.DoesNotContain(inspector, Outlook.Application.Inspectors.Cast<Inspector>());
+        }
+
+        [Fact]
+        public void EngineCommands_OpenANewMail_AnErrorReportToSupportWithTheLogs_AndANoticeInTheProductFolder()
+        {
+            var engine = Listen(42, ("MessageWithResult-9", p => ""));
+            var inspectors = Outlook.Application.Inspectors;
+            int open = inspectors.Count;
+
+            FromEngine("CreateOutlookMail", "Team lunch", "<p>Friday?</p>");
+            FromEngine("GenerateErrorReport", "Collage failed", "<p>trace</p>");
+            FromEngine("MessageWithResult", "NotifyAdHocShareFailed", "MessageWithResult-9", "42", "Sharing failed", "<p>No personal site</p>");
+
+            var mail = (MailItem)inspectors[open + 1].CurrentItem;
+            var report = (MailItem)inspectors[open + 2].CurrentItem;
+            Outlook.Run(() => { report.GetInspector.Close(OlInspectorClose.olDiscard); mail.GetInspector.Close(OlInspectorClose.olDiscard); });
+            Assert.Equal("Team lunch", mail.Subject);
+            Assert.Contains("Friday?", mail.HTMLBody);
+            Assert.Equal(0, mail.Attachments.Count);
+            Assert.Equal("Collage failed", report.Subject);
+            Assert.Equal(SupportEmailConfiguration.MainPageSupportEmail.getValue(), report.To);
+            Assert.Equal("obvaro.logs.zip", report.Attachments[1].FileName);
+            var root = Subfolder(Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent,
+                Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName);
+            var notice = root.Items.Cast<MailItem>().Single(i => i.Subject == "Sharing failed");
+            string body = notice.HTMLBody;
+            notice.Delete(); // the product folder's notices are counted elsewhere
+            Assert.Contains("No personal site", body);
+            Assert.Equal("MessageWithResult-9", engine.Calls.Single().Item1);
+        }
+
+        /// <summary>A message Dana sent herself, as it is in her inbox.</summary>
+        private static MailItem Received(string subject)
+        {
+            var draft = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+            draft.To = "dana@contoso.example";
+            draft.Subject = subject;
+            draft.Send();
+            return Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == subject);
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+        {
+            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         private static void Until(Func<bool> condition)
