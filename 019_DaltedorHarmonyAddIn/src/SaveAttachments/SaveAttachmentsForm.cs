@@ -735,6 +735,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
             if (location != null)
             {
                 _currentSession.TargetLocation = location;
+                _currentSession3.LocationSource = LocationSource.UI;
                 InitializeRecentLocations(false, _filterType);
                 SynchEnabledState();
             }
@@ -894,6 +895,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
                     }
                     items.Insert(0, parentLocation);
                     _currentSession.TargetLocation = parentLocation;
+                    _currentSession3.LocationSource = LocationSource.Item;
                     _parentLocationAdded = true;
                 }
             }
@@ -1209,6 +1211,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
                         // Picking a location reloads the recent list and recomputes which items
                         // may be saved there.
                         _currentSession.TargetLocation = (ILocation)dialog.SelectedFolder.Value;
+                        _currentSession3.LocationSource = LocationSource.UI;
                         InitializeRecentLocations(false, _filterType);
                         SynchEnabledState();
                     }
@@ -1231,6 +1234,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
                     if (madeSelection != null)
                     {
                         _currentSession.TargetLocation = (ILocation)dialog.SelectedFolder.Value;
+                        _currentSession3.LocationSource = LocationSource.UI;
                         InitializeRecentLocations(false, _filterType);
                         SynchEnabledState();
                     }
