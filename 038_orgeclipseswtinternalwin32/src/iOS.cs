@@ -212,7 +212,10 @@ namespace org.eclipse.swt.@internal.win32
 			Type[] ts = new Type [argCount];
 			for (int i = 0; i < argCount; i++)
 				ts [i] = typeof (long);
-			var method = obj.GetType ().GetMethod (methodName,
+			System.Reflection.MethodInfo method = null;
+			// The method may be declared, privately too, on a base class of obj's class.
+			for (Type type = obj.GetType (); method == null && type != null; type = type.BaseType)
+				method = type.GetMethod (methodName,
 				System.Reflection.BindingFlags.Instance |
 				System.Reflection.BindingFlags.Public |
 				System.Reflection.BindingFlags.NonPublic, null,

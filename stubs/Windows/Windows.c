@@ -378,12 +378,31 @@ static int window_text(intptr_t hwnd, wchar *buffer, int size)
     return copy_string(text, buffer, size);
 }
 
+/* The engine's windows put into another window (SetParent), as the sidebar's shell is put into the add-in's panel. */
+typedef struct Adopted { intptr_t child, parent; struct Adopted *next; } Adopted;
+static Adopted *adopted;
+
+static Adopted *adoption(intptr_t child)
+{
+    Adopted *a;
+    for (a = adopted; a && a->child != child; a = a->next);
+    return a;
+}
+
 /* The parent of a child window, the owner of an owned one. */
 static intptr_t parent_of(intptr_t hwnd)
 {
     char with_owner = 1;
     void *args[] = { &hwnd, &with_owner };
     MonoObject *result = window(hwnd) ? forms("XplatUI", "GetParent", 2, args) : NULL;
+    Adopted *a;
+    if (!result && swt_widget(hwnd))
+    {
+        pthread_mutex_lock(&lock);
+        a = adoption(hwnd);
+        pthread_mutex_unlock(&lock);
+        return a ? a->parent : 0;
+    }
     return result ? UNBOX(intptr_t, result) : 0;
 }
 
@@ -468,6 +487,21 @@ BOOL GetWindowRect(intptr_t hwnd, RECT *rect) { BOOL r; IN_FORMS(r = window_rect
 BOOL ScreenToClient(intptr_t hwnd, int *point) { BOOL r; IN_FORMS(r = screen_to_client(hwnd, point)); return r; }
 BOOL SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags) { BOOL r; IN_FORMS(r = set_window_pos(hwnd, after, x, y, cx, cy, flags)); return r; }
 intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title) { intptr_t r; IN_FORMS(r = find_window(parent, after, klass, title)); return r; }
+
+/* Puts an engine window into another window; the previous parent (0: the desktop). */
+intptr_t SetParent(intptr_t child, intptr_t parent)
+{
+    BOOL known;
+    intptr_t previous = 0;
+    Adopted *a;
+    IN_FORMS(known = swt_widget(child) && is_window(parent));
+    if (!known) return 0;
+    pthread_mutex_lock(&lock);
+    if (!(a = adoption(child))) a = calloc(1, sizeof *a), a->child = child, a->next = adopted, adopted = a;
+    previous = a->parent, a->parent = parent;
+    pthread_mutex_unlock(&lock);
+    return previous;
+}
 
 /* GW_CHILD: a child of the window. */
 intptr_t GetWindow(intptr_t hwnd, unsigned cmd)

@@ -90,6 +90,17 @@ namespace Harmony.Tests.AddIn
             Assert.Equal("Spin engine", org.eclipse.swt.widgets.Display.getDefault().getThread().getName());
             Assert.True(Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(Outlook.Explorer.Handle))
                 .OfType<Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx>().Single().Parent.Visible));
+            // The module's sidebar panel asked the engine for its sidebar window (OPENNEWWINDOW): the engine's shell is
+            // put into the panel and fills it, the engine reported its sidebar initialized, and the window's session
+            // for saving to SharePoint is there.
+            Assert.True(Outlook.Module.IsAvailable(true));
+            var shell = com.daltedor.sharepoint.sidebar.SideBarViewPart.getMainSidebarView(false).getSite().getShell();
+            var panel = Outlook.Run(() => System.Windows.Forms.Control.FromHandle(Daltedor.Native.Win32.GetParent(new IntPtr(shell.handle))));
+            Assert.Equal("Daltedor.Harmony.SpinMoudle.SpinControl", panel.GetType().FullName);
+            org.eclipse.swt.graphics.Point size = null;
+            com.daltedor.common.JUIUtil.syncExec(new Harmony.Tests.Engine.StandaloneSidebar.Runner(() => size = shell.getSize()));
+            Assert.Equal(Outlook.Run(() => panel.Size), new System.Drawing.Size(size.x, size.y));
+            Assert.NotNull(Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(Outlook.Explorer).CurrentSession));
         }
 
         private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)

@@ -72,16 +72,18 @@ namespace Harmony.Tests.AddIn
 
         /// <summary>
         /// Waits until the engine is loaded (its main listener holds bridge slot 0) and the module has taken that in: on
-        /// Outlook's thread it pushed Outlook's proxy (the engine then uses proxies) and theme to the engine.
+        /// Outlook's thread it pushed Outlook's proxy (the engine then uses proxies) and theme to the engine; and until
+        /// the engine has opened the explorer's sidebar window and reported its sidebar initialized.
         /// </summary>
         internal static void WaitForEngine()
         {
             Start();
             for (int i = 0; i < 300 && !(com.daltedor.obvaro.bridge.outlook.SidebarMessageBridge.GetHandler(0) != null
-                                         && com.daltedor.common.Activator.getProxyService()?.isProxiesEnabled() == true); i++)
+                                         && com.daltedor.common.Activator.getProxyService()?.isProxiesEnabled() == true
+                                         && Module.IsAvailable(true)); i++)
                 Thread.Sleep(100);
             Run(() => { });
-            Xunit.Assert.True(Module.Available && com.daltedor.common.Activator.getProxyService().isProxiesEnabled(), "The engine did not become available.");
+            Xunit.Assert.True(Module.IsAvailable(true) && com.daltedor.common.Activator.getProxyService().isProxiesEnabled(), "The engine did not become available.");
         }
 
         /// <summary>Runs the action on Outlook's UI thread, as a user's action there would.</summary>

@@ -80,7 +80,7 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void DropFolders_AreMadeUnderTheProductFolderPerAddress_FollowedThroughTheEngine_AndReleased()
         {
-            var engine = Listen(0, ("HASFAVORITEFORURL", p => "1"), ("CONNECTRULESTOFOLDER", p => "favorite-1"), ("DISCONNECTRULESFOLDER", p => ""));
+            var engine = Listen(0, ("CONNECTRULESTOFOLDER", p => "favorite-1"), ("DISCONNECTRULESFOLDER", p => ""));
             const string plans = "https://contoso.example/sites/team/Docs/Plans", other = "https://contoso.example/sites/team/Docs/Other";
             FolderTracker tracker = Outlook.Module.FolderTracker;
 
@@ -94,9 +94,9 @@ namespace Harmony.Tests.AddIn
             Assert.Equal(1, root.Items.Count); // the notice of the first folder
             Assert.Equal("Plans (2)", tracker.GetFolderNameForUrl(other)[0]);
 
-            tracker.GetFollowedFolderByName("Plans").FollowFavorite(false, true, 0);
-            Assert.Equal(new[] { plans }, engine.Calls.Single(c => c.Item1 == "HASFAVORITEFORURL").Item2);
-            Assert.Equal(new[] { plans, "0" }, engine.Calls.Single(c => c.Item1 == "CONNECTRULESTOFOLDER").Item2);
+            // The sidebar initialized, the module's queue connects each folder it follows to the engine's favourite.
+            Until(() => engine.Calls.Count(c => c.Item1 == "CONNECTRULESTOFOLDER") == 2);
+            Assert.Equal(new[] { plans, "0" }, engine.Calls.Single(c => c.Item1 == "CONNECTRULESTOFOLDER" && c.Item2[0] == plans).Item2);
 
             Assert.True(tracker.StopFollowingFolder(plans));
             Assert.Equal(new[] { plans }, engine.Calls.Single(c => c.Item1 == "DISCONNECTRULESFOLDER").Item2);

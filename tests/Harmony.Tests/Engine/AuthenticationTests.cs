@@ -1,36 +1,20 @@
 using System;
 using System.Linq;
 using com.daltedor.common;
-using com.daltedor.common.messages;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.cookieshelper;
+using Obvaro.BrowserHost;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // Sign-in cookies (J28): the cookies helper (006 BrowserCookies, a ContentSiteCookieHandler) is told which sites sign
     // in through the browser; the sign-in browser hands it the cookies it captured with the StoreCookie command (a
-    // SENDCOMMAND routed by context name through the engine's application listener), and the site's requests then
-    // carry them.
+    // SENDCOMMAND routed by context name to the listener that holds the context), and the site's requests then carry
+    // them.
     public class AuthenticationTests
     {
         private const string Site = "https://portal.test/sites/a";
-
-        // The add-in's sign-in dialog service (029 AuthenticationDialogBridge), which the add-in registers before the
-        // engine starts; its browser holds no cookies here.
-        private sealed class SignInDialog : java.lang.Object, com.daltedor.obvaro.bridge.IAuthenticationDialogBridge
-        {
-            public void openAuthenticationDialog(com.daltedor.obvaro.data.AuthenticationContext ctx) { }
-            public void openBrowserWindow(string url, string title, int width, int height, string cookies, string parentHandle, bool fixedWidth, bool fixedHeight) { }
-            public string getCookies(string url) => null;
-            public string getString(string propertyName) => null;
-            public bool isTrue(string propertyName) => false;
-        }
-
-        static AuthenticationTests()
-        {
-            com.daltedor.obvaro.bridge.BridgeContainer.Register<com.daltedor.obvaro.bridge.IAuthenticationDialogBridge>(new SignInDialog());
-        }
 
         private static BrowserCookies signedInThroughTheBrowser()
         {
@@ -49,27 +33,27 @@ namespace Harmony.Tests.Engine
 
         private static string[] names(KeyValue[] cookies) => Array.ConvertAll(cookies, c => c.key);
 
-        [Fact]
-        public void CookiesCapturedAtSignInGoWithTheRequestsForTheSitesDocuments()
+        // The sign-in page's script hands the cookies it captured to its browser host (harmon.ie.BrowserHost, started for
+        // the sidebar window), which sends them to the window's listener: SENDCOMMAND, context, command, arguments.
+        private static void storeCookies(string cookies)
         {
-            BrowserCookies cookies = signedInThroughTheBrowser();
-
-            // As the browser helper program sends it to the engine's listener window: SENDCOMMAND, context, command, args.
-            EmbeddedEngine.Post("SENDCOMMAND", "BrowserCookiesMessageHandler", "StoreCookie", "FedAuth=77u/PD94; rtFa=Qk9C", Site);
+            var args = BrowserHostArgs.Parse(new[] { EmbeddedEngine.Window().ToString(), "about:blank", "BrowserCookiesMessageHandler", "app", "false", "true", "false", "-debug" });
+            using (var host = new BrowserHost(args))
+                host.SendCommand("StoreCookie", cookies, Site);
             JUIUtil.syncExec(new Nothing());
-
-            Assert.Equal(new[] { "FedAuth", "rtFa" }, names(cookies.getCookies(null, Site + "/Shared Documents/a.docx")));
-            Assert.Empty(cookies.getCookies(null, "https://portal.test/sites/b/a.docx"));
         }
 
         [Fact]
-        public void ASiteSignedOutFromNoLongerGetsTheCookies()
+        public void CookiesCapturedAtSignInGoWithTheSitesRequestsUntilTheUserSignsOut()
         {
             BrowserCookies cookies = signedInThroughTheBrowser();
-            JDirectMessage.handleCommand(new[] { "StoreCookie", "BrowserCookiesMessageHandler", "FedAuth=77u/PD94", Site });
+
+            storeCookies("FedAuth=77u/PD94; rtFa=Qk9C");
+
+            Assert.Equal(new[] { "FedAuth", "rtFa" }, names(cookies.getCookies(null, Site + "/Shared Documents/a.docx")));
+            Assert.Empty(cookies.getCookies(null, "https://portal.test/sites/b/a.docx"));
 
             cookies.unregisterAuthentication(Site, false);
-
             Assert.Empty(cookies.getCookies(null, Site + "/Shared Documents/a.docx"));
         }
     }

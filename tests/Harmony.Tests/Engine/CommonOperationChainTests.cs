@@ -23,19 +23,19 @@ namespace Harmony.Tests.Engine
 
             internal void markError() => setErrorOccurred();
 
-            protected override void run() => _body(this);
+            protected internal override void run() => _body(this);
 
-            protected override void onError(System.Exception e) => _trace.Add(getName() + ":error " + e.Message);
+            protected internal override void onError(System.Exception e) => _trace.Add(getName() + ":error " + e.Message);
 
-            protected override bool onStart() => RefuseToStart ? throw new System.InvalidOperationException("no target") : base.onStart();
+            protected internal override bool onStart() => RefuseToStart ? throw new System.InvalidOperationException("no target") : base.onStart();
 
-            protected override OperationBase onGetNextOperation()
+            protected internal override OperationBase onGetNextOperation()
             {
                 _trace.Add(getName() + ":next success=" + isSuccess() + " error=" + hasErrorOccurred());
                 return _next;
             }
 
-            protected override void onChainFinally() => _trace.Add(getName() + ":chainFinally");
+            protected internal override void onChainFinally() => _trace.Add(getName() + ":chainFinally");
         }
 
         [Fact]

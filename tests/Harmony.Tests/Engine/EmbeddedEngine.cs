@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Threading;
 using ca.beq.util.win32.registry;
 using com.daltedor.common;
 using com.daltedor.configurations;
@@ -48,14 +46,21 @@ namespace Harmony.Tests.Engine
                 Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 SidebarConfiguration.Licensed.setValue(true);
                 EmailConfiguration2.EnableTitusIntegration.setValue(true);
+                // The tenant's services are read once, by the first sign-in helper; later tests swap the add-in's settings
+                // while the engine still opens windows.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(com.daltedor.sharepoint.services.microsoftgraph.MicrosoftGraphAuthentication).TypeHandle);
                 java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
             }
         }
 
-        // Starts Outlook with the add-in once per process, waits for its engine, and points both sides' settings at the
-        // profile again (tests in between may have swapped the add-in's).
-        internal static void Start()
+        // Starts Outlook with the add-in once per process, waits for its engine and the sidebar window of Outlook's main
+        // window, and points both sides' settings at the profile again (tests in between may have swapped the add-in's).
+        internal static void Start() => Window();
+
+        // The sidebar window the engine opened in Outlook's main window at the add-in's start (SpinControl's
+        // OPENNEWWINDOW): the handle of its listener, to which the add-in sends that window's commands.
+        internal static IntPtr Window()
         {
             Harmony.Tests.AddIn.Outlook.WaitForEngine();
             lock (Gate)
@@ -65,67 +70,16 @@ namespace Harmony.Tests.Engine
                 // The sign-in helper reads its first-run flag once, here from the profile; later tests swap the
                 // add-in's settings while engine jobs still run.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(OAuthHelper).TypeHandle);
+                var control = Harmony.Tests.AddIn.Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((Daltedor.Harmony.IWidgetHost)
+                    Harmony.Tests.AddIn.Outlook.AddIn.GetOutlookWindow(Harmony.Tests.AddIn.Outlook.Explorer)).GetWidget(Harmony.Tests.AddIn.Outlook.Module).Control);
+                control.WaitInitialized();
+                Assert.NotEqual(IntPtr.Zero, control.MsgHandle);
+                return control.MsgHandle;
             }
         }
 
-        // A command the add-in sends as a window message (MSGWrapper.UISendToSidebar): the main listener's text control
-        // receives it on the engine's UI thread and hands it to its handlers; the reply comes back when the operation
-        // answers.
-        internal static string Post(string name, params string[] args) =>
-            Post(com.daltedor.sharepoint.sidebar.SideBarViewPart.getApplicationListener(), name, args);
-
-        // The same to a sidebar window's own listener.
-        internal static string Post(com.daltedor.sharepoint.sidebar.messaging.MessageListener listener, string name, params string[] args)
-        {
-            var message = new Command(name, args);
-            JUIUtil.asyncExec(new Runner(() => Assert.True(listener.onMessageHandlers(message), name)));
-            Assert.True(message.Replied.Wait(60000), name + " got no reply");
-            return message.Reply;
-        }
-
-        private sealed class Runner : java.lang.Object, java.lang.Runnable
-        {
-            private readonly Action _action;
-            internal Runner(Action action) { _action = action; }
-            public void run() => _action();
-        }
-
-        private sealed class Command : java.lang.Object, IMessage
-        {
-            private readonly string _name;
-            private readonly string[] _params;
-            internal readonly ManualResetEventSlim Replied = new ManualResetEventSlim();
-            internal string Reply;
-
-            internal Command(string name, string[] args)
-            {
-                _name = name;
-                _params = args;
-            }
-
-            public string getCommandName() => _name;
-            public string[] getParams() => _params;
-            public string[] getParams(int i) => i < _params.Length ? _params.Skip(i).ToArray() : null;
-            public void replySuccess() => replySuccess(null);
-            public void replySuccess(string s) => answer(s ?? "");
-            public void replyError(string s) => answer("***FAILED***" + s);
-            public org.eclipse.swt.@internal.LONG sendReparentDialogMessage(org.eclipse.jface.dialogs.Dialog d) => null;
-            public bool isReplied() => Replied.IsSet;
-
-            private void answer(string s)
-            {
-                if (Replied.IsSet) return;
-                Reply = s;
-                Replied.Set();
-            }
-        }
-
-        // A message from the add-in, the way MSGWrapper sends it in-process: the direct handler of the main listener.
-        internal static string Send(string name, params string[] args)
-        {
-            IDirectMessage handler = SidebarMessageBridge.GetDirectHandler(0L, name);
-            Assert.True(handler != null, name + " has no handler");
-            return handler.Handle(args);
-        }
+        // That window's sidebar view.
+        internal static com.daltedor.sharepoint.sidebar.SideBarViewPart View() =>
+            ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(Window().ToInt64())).getSidebar();
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using com.daltedor.sharepoint.sidebar;
+using Daltedor.Harmony.AddIn;
+using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -30,17 +32,19 @@ namespace Harmony.Tests.Engine
             public void licenseChanged() => Calls++;
         }
 
-        // A new installation runs on the evaluation licence the engine writes on first use: 30 days, enterprise
-        // content on. Reply: enterprise content, days left, evaluation, expired.
-        [Fact]
-        public void LicenceInformation_IsTheEvaluationPeriod()
+        // The add-in's licence page: the state (MSGWrapper.GetProdcutLicenseInformation; a new installation runs on the
+        // evaluation licence the engine writes on first use, 30 days, enterprise content on) and a file to install.
+        private static void assertEvaluationPeriod()
         {
-            Assert.Equal("true,30,true,false", EmbeddedEngine.Send("GETPRODUCTLICENSEINFORMATION"));
+            ProductLicenseInformation info = MSGWrapper.GetProdcutLicenseInformation();
+            Assert.True(info.IsProdcutLicensed && info.IsEvaluationLicense && !info.IsDowngraded);
+            Assert.Equal(30, info.DaysToExpire);
         }
 
         [Fact]
         public void InstallLicence_WithAForgedFile_IsRefusedAndNothingIsInstalled()
         {
+            assertEvaluationPeriod();
             string forged = Path.Combine(_dir, "ObvaroEnterpriseEdition.lic");
             File.WriteAllText(forged, "Licence\r\n[LicenseBlock]\r\nID: 1\r\nExpiration date: 12/31/2099\r\nFeature Code: Harmon.ie\r\n" +
                                       "Feature Description: Enterprise\r\nFeature Key: abc\r\nKey: " + Convert.ToBase64String(new byte[128]) + "\r\n");
@@ -48,7 +52,7 @@ namespace Harmony.Tests.Engine
             LicenseVerification.registerLicenseChangedListener(listener);
             try
             {
-                Assert.Equal("***FAILED***" + SideBarMessages.LicensePageConfirmDlgLicenseBad, EmbeddedEngine.Post("INSTALLLICENSE", forged));
+                Assert.Equal(SideBarMessages.LicensePageConfirmDlgLicenseBad, Assert.Throws<Daltedor.Native.MessageException>(() => MSGWrapper.InstallLicense(forged)).Message);
             }
             finally
             {
@@ -56,7 +60,7 @@ namespace Harmony.Tests.Engine
             }
             Assert.False(File.Exists(_installed));
             Assert.Equal(0, listener.Calls);
-            Assert.Equal("true,30,true,false", EmbeddedEngine.Send("GETPRODUCTLICENSEINFORMATION"));
+            assertEvaluationPeriod();
         }
 
         // An enterprise licence past its date (what verifyEntLicense makes of it) keeps enterprise content in the

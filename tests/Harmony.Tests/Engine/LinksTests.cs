@@ -1,10 +1,11 @@
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar.extensions;
+using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J10 links in mail: before sending, the add-in asks the engine SHOULDAUTOSHARELINKS with the links of the mail
+    // J10 links in mail: before sending, the add-in asks the engine whether to share the links of the mail
     // (MSGWrapper.ShouldAutoShareLinks); only links into a site the sidebar knows are shared, and only while the
     // ad hoc sharing policy is on. The site is the sidebar's social server too, which by default makes every link
     // known; here the administrator has turned that off (AllowDefaultToSocialServer).
@@ -18,6 +19,7 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void OnlyLinksIntoAConfiguredSiteAreSharedAndOnlyWhileSharingIsOn()
         {
+            string sharing = EmailConfiguration2.AdHocShareAction.getSettingsValue();
             // The site as the add-site dialog leaves it in the sidebar's configuration.
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
             string siteLink = FakeSharePointSite.Instance.Site + "/Docs/a.docx";
@@ -25,15 +27,17 @@ namespace Harmony.Tests.Engine
             NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
             try
             {
-                Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx"));
-                Assert.Equal("true", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", "http://elsewhere.test/a.docx", siteLink));
+                Assert.False(MSGWrapper.ShouldAutoShareLinks(new[] { "http://elsewhere.test/a.docx" }));
+                Assert.True(MSGWrapper.ShouldAutoShareLinks(new[] { "http://elsewhere.test/a.docx", siteLink }));
 
                 AdHocShareEnum.No.ToSettings();
-                Assert.Equal("false", EmbeddedEngine.Send("SHOULDAUTOSHARELINKS", siteLink));
+                Assert.False(MSGWrapper.ShouldAutoShareLinks(new[] { siteLink }));
             }
             finally
             {
                 NavigationConfiguration.AllowDefaultToSocialServer.setOverride(null);
+                EmailConfiguration2.AdHocShareAction.setValue(sharing ?? EmailConfiguration2.AdHocShareAction.getDefaultValue());
+                SitesTests.removeAllSites();
             }
         }
     }

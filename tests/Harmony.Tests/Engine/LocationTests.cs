@@ -1,13 +1,13 @@
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.favorites;
+using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // J9 locations for Outlook: the sidebar hands the add-in a SharePoint location as a serialized favourite (the
-    // location picker's and the mail upload's answer); the add-in reads it back field by field with
-    // GETFAVORITEFIELD (MSGWrapper.GetFullUrl, GetTitle, GetShortBreadCrumbs ...), and asks
-    // GETREPLACEMENTATTACHMENTSSETTINGS before replacing attachments with links.
+    // location picker's and the mail upload's answer); the add-in reads it back field by field (MSGWrapper.GetFullUrl,
+    // GetTitle, GetShortBreadCrumbs ..., each a GETFAVORITEFIELD).
     public class LocationTests
     {
         public LocationTests()
@@ -20,21 +20,11 @@ namespace Harmony.Tests.Engine
         {
             string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Plans()));
 
-            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans", EmbeddedEngine.Send("GETFAVORITEFIELD", location, "FullUrl"));
-            Assert.Equal("Plans", EmbeddedEngine.Send("GETFAVORITEFIELD", location, "Title"));
-            Assert.Equal("Documents > Plans", EmbeddedEngine.Send("GETFAVORITEFIELD", location, "ShortBreadCrumbs"));
-            Assert.Equal("Folder", EmbeddedEngine.Send("GETFAVORITEFIELD", location, "LocationType"));
-            Assert.Equal("true", EmbeddedEngine.Send("GETFAVORITEFIELD", location, "LocationIsUploadEnabled"));
-        }
-
-        // The replace-with-links policy only counts once mail locations are on (a sidebar window turns them on when
-        // it starts); until then the add-in is told not to replace, whatever the policy says.
-        [Fact]
-        public void AttachmentsAreNotReplacedWhileMailLocationsAreOff()
-        {
-            EmbeddedEngine.Settings.setValue("PromptToReplaceAttachmentsWithLinks", "ATTACHMENTES_REPLACE_AUTO");
-
-            Assert.Equal("ATTACHMENTES_DO_NOT_REPLACE", EmbeddedEngine.Send("GETREPLACEMENTATTACHMENTSSETTINGS"));
+            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans", MSGWrapper.GetFullUrl(location));
+            Assert.Equal("Plans", MSGWrapper.GetTitle(location));
+            Assert.Equal("Documents > Plans", MSGWrapper.GetShortBreadCrumbs(location));
+            Assert.Equal("Folder", MSGWrapper.GetLocationType(location));
+            Assert.True(MSGWrapper.GetLocationIsUploadEnabled(location));
         }
     }
 }

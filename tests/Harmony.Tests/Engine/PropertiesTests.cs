@@ -38,7 +38,7 @@ namespace Harmony.Tests.Engine
         private sealed class OpenWithoutView : OpenItemFullPropertiesOperation
         {
             internal OpenWithoutView(DocumentItem doc) : base(null, PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc) { }
-            protected override OperationBase onGetNextOperation() => null;
+            protected internal override OperationBase onGetNextOperation() => null;
         }
 
         // An item that is gone from the site by the time its properties are opened fails the operation.

@@ -1,8 +1,9 @@
 using System;
-using System.Reflection;
+using System.Linq;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
+using Daltedor.Harmony.SpinMoudle;
 using org.eclipse.jface.dialogs;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
@@ -10,121 +11,125 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J17 site list: the add-in edits the engine's configured sites through a site-list session (the sites page of its
-    // options): it opens a session on a copy of the list, reads and removes entries, and commits the copy, which the
-    // configuration provider saves.
-    public class SitesTests
+    // J17 site list: the add-in's sites page edits the engine's configured sites through a site-list session
+    // (MSGWrapper): it opens a session on a copy of the list, adds a site with the engine's add-site dialog, reads and
+    // removes entries, and commits the copy, which the configuration provider saves.
+    public class SitesTests : IDisposable
     {
-        private static readonly string Sep = IMessage.SeparatorStr;
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
 
         public SitesTests()
         {
             EmbeddedEngine.Start();
+            removeAllSites();
         }
 
-        private static string[] openSession()
+        public void Dispose() => removeAllSites();
+
+        private static int[] openSession()
         {
             settle();
-            return EmbeddedEngine.Send("CREATESITESSESSION").Split(Sep[0]);
+            return MSGWrapper.CreateSitesSession();
         }
 
         // Adding or removing a site that is the social server changes the social server, and the engine then syncs with
         // it in the background (SocialSyncManager: its site collections are provisioned into the list). The list is
         // read once those jobs have run.
-        private static void settle()
+        internal static void settle()
         {
             org.eclipse.core.runtime.jobs.IJobManager jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
             while (jobs.find(null).Length > 0) jobs.join(null, null);
         }
 
-        // Empties the configured list through a session, the way the add-in's "Remove" and "OK" do.
-        private static void removeAllSites()
+        // Empties the configured list through a session, the way the page's "Remove" and "OK" do.
+        internal static void removeAllSites()
         {
-            string[] session = openSession();
-            for (int i = int.Parse(session[1]) - 1; i >= 0; i--)
-                EmbeddedEngine.Send("REMOVESITE", session[0], i.ToString());
-            EmbeddedEngine.Post("UPDATESITESLIST", session[0]);
-            EmbeddedEngine.Send("ENDSITESSESSION", session[0]);
+            int[] session = openSession();
+            for (int i = session[1] - 1; i >= 0; i--)
+                MSGWrapper.RemoveSite(session[0], i);
+            MSGWrapper.UpdateSitesList(session[0]);
+            MSGWrapper.EndSitesSession(session[0]);
             settle();
         }
 
-        private ISiteConfiguration site(string name, string path) =>
-            SiteConfiguration.createSyncedSiteConfiguration(name, _sp.Root + path, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true);
-
-        [Fact]
-        public void SiteRemovedInASession_IsGoneFromTheSavedListOnceTheSessionIsCommitted()
+        // The page's "Add": the add-site dialog opens over the session's list; the user types the address and presses
+        // OK, and Cancel when the dialog stays (the address is refused). The site's fields come back, none when refused.
+        private static string[] add(int session, string url)
         {
-            removeAllSites();
-            IConfigurationProvider provider = ExtensionsHelper.getConfigurationProvider();
-            Assert.True(provider.addSiteConfiguration(site("Team A", "sites/a")));
-
-            string[] session = openSession();
-            Assert.Equal("1", session[1]);
-            Assert.Equal("Team A" + Sep + _sp.Root + "sites/a" + Sep + "false" + Sep + "false", EmbeddedEngine.Send("GETSITE", session[0], "0"));
-            EmbeddedEngine.Send("REMOVESITE", session[0], "0");
-            Assert.Equal(1, provider.getSiteConfigurations(1).size());
-            Assert.Equal("", EmbeddedEngine.Post("UPDATESITESLIST", session[0]));
-            EmbeddedEngine.Send("ENDSITESSESSION", session[0]);
-
-            Assert.Equal(0, provider.getSiteConfigurations(1).size());
-            Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
-            Assert.Equal("0", openSession()[1]);
-        }
-
-        // The sites page's "Add": ADDSITE opens the add-site dialog over the session's list. The user types the address of
-        // a site already in the list and presses OK: it is refused and the dialog stays open, so the user cancels and
-        // the add-in gets no site.
-        [Fact]
-        public void AnAddressAlreadyInTheListIsRefusedWhenAddingASite()
-        {
-            removeAllSites();
-            Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(site("Team A", "sites/a")));
-            string[] session = openSession();
-            var user = new User(_sp.Root + "sites/a/");
+            var user = new User(url);
             JUIUtil.syncExec(new User.Filter(user, true));
             try
             {
-                Assert.Equal("", EmbeddedEngine.Post("ADDSITE", session[0], "0"));
-                Assert.True(user.Refused);
+                return MSGWrapper.AddSite(session, IntPtr.Zero);
             }
             finally
             {
                 JUIUtil.syncExec(new User.Filter(user, false));
-                EmbeddedEngine.Send("ENDSITESSESSION", session[0]);
-                removeAllSites();
             }
+        }
+
+        [Fact]
+        public void ASiteAddedInASessionIsSavedOnceCommitted_AndAnotherSessionRemovesIt()
+        {
+            int[] session = openSession();
+            Assert.Equal(0, session[1]);
+            // The dialog names a new site "New Site" until the user gives it a title.
+            Assert.Equal(new[] { "New Site", _sp.Site }, add(session[0], _sp.Site + "/").Take(2));
+            // The same address again is refused.
+            Assert.Empty(add(session[0], _sp.Site));
+            MSGWrapper.UpdateSitesList(session[0]);
+            MSGWrapper.EndSitesSession(session[0]);
+            Assert.Equal(1, new ConfigurationProvider().getSiteConfigurations(1).size());
+
+            session = openSession();
+            Assert.Equal(1, session[1]);
+            Assert.Equal(new[] { "New Site", _sp.Site, "false", "false" }, MSGWrapper.GetSite(session[0], 0));
+            MSGWrapper.RemoveSite(session[0], 0);
+            Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
+            MSGWrapper.UpdateSitesList(session[0]);
+            MSGWrapper.EndSitesSession(session[0]);
+
+            Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
+            Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
+        }
+
+        // Outside the widget editions the sidebar holds one visible site: a second one is refused.
+        [Fact]
+        public void SecondSite_IsRefused()
+        {
+            IConfigurationProvider provider = ExtensionsHelper.getConfigurationProvider();
+            Assert.True(provider.addSiteConfiguration(_sp.Config()));
+
+            Assert.False(provider.addSiteConfiguration(SiteConfiguration.createSyncedSiteConfiguration("Team B", _sp.Root + "sites/b",
+                false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true)));
+
+            Assert.Equal(1, openSession()[1]);
         }
 
         // Types the address into the add-site dialog when it shows, presses OK, and Cancel when the dialog stays.
         private sealed class User : java.lang.Object, Listener, java.lang.Runnable
         {
             private readonly string _url;
-            private AddSiteDialog _dialog;
-            internal bool Refused;
+            private Shell _dialog;
 
             internal User(string url) { _url = url; }
 
             public void handleEvent(Event e)
             {
-                if (e.widget is Shell shell && shell.getData() is AddSiteDialog dialog)
+                if (e.widget is Shell shell && shell.getData() is AddSiteDialog)
                 {
-                    _dialog = dialog;
+                    _dialog = shell;
                     JUIUtil.asyncExec(this);
                 }
             }
 
             public void run()
             {
-                ((Text)typeof(AddSiteDialog).GetField("_urlText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_dialog)).setText(_url);
-                press(IDialogConstants.OK_ID);
-                Refused = _dialog.getShell() != null;
-                if (Refused) press(IDialogConstants.CANCEL_ID);
+                StandaloneSidebar.Find<Text>(_dialog).setText(_url);
+                _dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                if (!_dialog.isDisposed())
+                    StandaloneSidebar.Find<Button>(_dialog, b => b.getText() == IDialogConstants.CANCEL_LABEL).notifyListeners(SWT.Selection, new Event());
             }
-
-            private void press(int id) =>
-                ((Button)typeof(org.eclipse.jface.dialogs.Dialog).GetMethod("getButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_dialog, new object[] { id }))
-                    .notifyListeners(SWT.Selection, new Event());
 
             internal sealed class Filter : java.lang.Object, java.lang.Runnable
             {
@@ -138,20 +143,6 @@ namespace Harmony.Tests.Engine
                     else Display.getDefault().removeFilter(SWT.Show, _user);
                 }
             }
-        }
-
-        // Outside the widget editions the sidebar holds one visible site: a second one is refused.
-        [Fact]
-        public void SecondSite_IsRefused()
-        {
-            removeAllSites();
-            IConfigurationProvider provider = ExtensionsHelper.getConfigurationProvider();
-            Assert.True(provider.addSiteConfiguration(site("Team A", "sites/a")));
-
-            Assert.False(provider.addSiteConfiguration(site("Team B", "sites/b")));
-
-            Assert.Equal("1", openSession()[1]);
-            removeAllSites();
         }
     }
 }

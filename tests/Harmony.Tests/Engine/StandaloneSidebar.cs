@@ -171,12 +171,12 @@ namespace Harmony.Tests.Engine
             menu.setVisible(false);
         }
 
-        // On the UI thread: the first control of the type in the composite.
-        internal static T Find<T>(Composite parent) where T : Control
+        // On the UI thread: the first control of the type in the composite (that matches).
+        internal static T Find<T>(Composite parent, Func<T, bool> match = null) where T : Control
         {
             foreach (Control child in parent.getChildren())
             {
-                T found = child as T ?? (child is Composite composite ? Find<T>(composite) : null);
+                T found = child is T t && (match == null || match(t)) ? t : child is Composite composite ? Find(composite, match) : null;
                 if (found != null) return found;
             }
             return null;

@@ -1,13 +1,15 @@
+using System;
 using com.daltedor.common;
-using com.daltedor.sharepoint.sidebar.messaging;
+using Daltedor.Harmony.SpinMoudle;
 using org.eclipse.swt.graphics;
 using Xunit;
-using MessageHandler = Daltedor.Native.MessageHandler;
+using Outlook = Harmony.Tests.AddIn.Outlook;
 
 namespace Harmony.Tests.Engine
 {
-    // Theme sync with Outlook (J31): the add-in sends SETTHEME (Outlook's theme name and the Outlook 2007 flag) to the
-    // embedded engine's main listener, as MSGWrapper.SetTheme does; the sidebar then paints with that theme's background.
+    // Theme sync with Outlook (J31): the add-in sends Outlook's theme name and the Outlook 2007 flag (MSGWrapper.SetTheme)
+    // to a sidebar window's listener; the window then paints with that theme's background. Afterwards the window gets
+    // Outlook's own theme again, as the module sent it when the engine became available.
     public class ThemeSyncTests
     {
         private sealed class Nothing : java.lang.Object, java.lang.Runnable
@@ -15,39 +17,42 @@ namespace Harmony.Tests.Engine
             public void run() { }
         }
 
-        public ThemeSyncTests()
+        // The engine applies it on its UI thread.
+        private static void setTheme(string theme, bool outlook2007, IntPtr window)
         {
-            EmbeddedEngine.Start();
-            JUIUtil.EMBEDDED_WINDOW_THEME = null;
-        }
-
-        // MSGWrapper.SetTheme(theme, isO2K7, IntPtr.Zero); the engine applies it on its UI thread.
-        private static void setTheme(string theme, bool outlook2007)
-        {
-            Assert.Equal("", EmbeddedEngine.Send("SETTHEME", MessageHandler.ToStringParams(new object[] { theme, outlook2007 })));
+            MSGWrapper.SetTheme(theme, outlook2007, window);
             JUIUtil.syncExec(new Nothing());
         }
 
-        private static RGB background() => ThemeChangedOperation2.getSpinBackground().getRGB();
-
-        [Fact]
-        public void OutlooksThemeBecomesTheSidebarBackground()
+        private static RGB background()
         {
-            setTheme("Black", false);
-
-            Assert.Same(Theme.Black, JUIUtil.EMBEDDED_WINDOW_THEME);
-            Assert.Equal(new RGB(133, 133, 133), background());
+            RGB rgb = null;
+            org.eclipse.swt.widgets.Shell shell = EmbeddedEngine.View().getViewSite().getPage().getWorkbenchWindow().getShell();
+            JUIUtil.syncExec(new StandaloneSidebar.Runner(() => rgb = shell.getBackground().getRGB()));
+            return rgb;
         }
 
         [Fact]
-        public void Outlook2007GetsItsOwnColoursAndTheSameThemeAgainChangesNothing()
+        public void OutlooksThemeBecomesTheWindowsBackground_Outlook2007WithItsOwnColours()
         {
-            setTheme("Blue", true);
-            Assert.True(JUIUtil.OUTLOOK_2007);
-            Assert.Equal(new RGB(227, 239, 255), background());
+            IntPtr window = EmbeddedEngine.Window();
+            try
+            {
+                setTheme("Black", false, window);
+                Assert.Same(Theme.Black, JUIUtil.EMBEDDED_WINDOW_THEME);
+                Assert.Equal(new RGB(133, 133, 133), background());
 
-            setTheme("Blue", false);
-            Assert.True(JUIUtil.OUTLOOK_2007);
+                setTheme("Blue", true, window);
+                Assert.True(JUIUtil.OUTLOOK_2007);
+                Assert.Equal(new RGB(227, 239, 255), background());
+                // The same theme again changes nothing.
+                setTheme("Blue", false, window);
+                Assert.True(JUIUtil.OUTLOOK_2007);
+            }
+            finally
+            {
+                setTheme(Outlook.AddIn.ThemeManager.Theme, Outlook.AddIn.IsO2K7, window);
+            }
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Harmony.Tests.Engine
         private sealed class Retrieve : RetrieveVersionsOperation
         {
             internal Retrieve(DocumentItem doc) : base(doc, null) { }
-            protected override org.eclipse.swt.widgets.Shell initShell() => null;
+            protected internal override org.eclipse.swt.widgets.Shell initShell() => null;
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace Harmony.Tests.Engine
         private sealed class DeleteView : DeleteViewOperation
         {
             internal DeleteView(LibraryViewFactory views, LibraryView view) : base(null, views, view, false) { }
-            protected override OperationBase onGetNextOperation() => null;
+            protected internal override OperationBase onGetNextOperation() => null;
         }
 
         [Fact]

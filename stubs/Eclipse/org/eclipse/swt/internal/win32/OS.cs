@@ -1,6 +1,8 @@
 // Stand-in for org.eclipse.swt.internal.win32.OS (SWT's Win32 bindings). There is no Windows here: window, message,
-// registry and hook calls answer as if no such window/key/message exists; memory calls work on process memory;
-// atoms, window messages and clipboard formats are numbered in a process-wide table.
+// registry and hook calls answer as if no such window/key/message exists, except that putting a window into another
+// (SetParent), a window's parent and its place on the screen are asked of the Windows stand-in (stubs/Windows, bound
+// by Eclipse.dll.config), where the embedded sidebar's shell goes into the add-in's panel; memory calls work on
+// process memory; atoms, window messages and clipboard formats are numbered in a process-wide table.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -60,16 +62,18 @@ namespace org.eclipse.swt.@internal.win32
         public static int RegisterWindowMessage(TCHAR lpString) => register(lpString);
         public static int RegisterClipboardFormat(TCHAR lpszFormat) => register(lpszFormat);
 
-        // ---- windows (none exist) ----
+        // ---- windows (none but the Windows stand-in's) ----
         public static long FindWindow(TCHAR lpClassName, TCHAR lpWindowName) => 0;
-        public static long GetParent(long hWnd) => 0;
+        [DllImport("user32.dll")]
+        public static extern long GetParent(long hWnd);
         public static long GetWindow(long hWnd, int uCmd) => 0;
         public static long GetFocus() => 0;
         public static long SetFocus(long hWnd) => 0;
         public static long GetForegroundWindow() => 0;
         public static bool SetForegroundWindow(long hWnd) => false;
         public static long SetActiveWindow(long hWnd) => 0;
-        public static long SetParent(long hWndChild, long hWndNewParent) => 0;
+        [DllImport("user32.dll")]
+        public static extern long SetParent(long hWndChild, long hWndNewParent);
         public static long WindowFromPoint(POINT lpPoint) => 0;
         public static bool IsWindowEnabled(long hWnd) => false;
         public static bool IsWindowVisible(long hWnd) => false;
@@ -82,7 +86,13 @@ namespace org.eclipse.swt.@internal.win32
         public static bool SetWindowPos(long hWnd, long hWndInsertAfter, int X, int Y, int cx, int cy, int uFlags) => false;
         public static bool SetWindowText(long hWnd, TCHAR lpString) => false;
         public static int GetClassName(long hWnd, TCHAR lpClassName, int nMaxCount) => 0;
-        public static bool GetWindowRect(long hWnd, java.lang.Object lpRect) => false;
+        [DllImport("user32.dll", EntryPoint = "GetWindowRect")]
+        private static extern bool getWindowRect(long hWnd, int[] lpRect);
+        public static bool GetWindowRect(long hWnd, java.lang.Object lpRect)
+        {
+            var rect = new int[4];
+            return getWindowRect(hWnd, rect) && SetRect(lpRect, rect[0], rect[1], rect[2], rect[3]);
+        }
         public static bool RedrawWindow(long hWnd, java.lang.Object lprcUpdate, long hrgnUpdate, int flags) => false;
         public static bool SetLayeredWindowAttributes(long hwnd, int crKey, byte bAlpha, int dwFlags) => false;
         public static long GetProp(long hWnd, long lpString) => 0;
