@@ -1,5 +1,4 @@
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.extensions;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
@@ -18,7 +17,7 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void ARulesFolderGetsTheFavoriteOfItsSharePointFolder()
         {
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            SitesTests.addSite();
             string folder = FakeSharePointSite.Instance.Site + "/Docs/Plans";
             try
             {

@@ -38,11 +38,18 @@ namespace Harmony.Tests.Engine
         public void ASavedNewMappingBecomesAColumn()
         {
             MailIntegrationConfiguration configuration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
-            configuration.getMailHeaderMappingList().addNewMapping("X-Project", "X-Project", "ProjectCode;Project;", 0);
+            ProvisionedMailHeaderMapping added = configuration.getMailHeaderMappingList().addNewMapping("X-Project", "X-Project", "ProjectCode;Project;", 0);
+            try
+            {
+                MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
 
-            MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
-
-            Assert.Equal(new[] { "ProjectCode", "Project" }, column("X_x002d_Project").getServerNames(false));
+                Assert.Equal(new[] { "ProjectCode", "Project" }, column("X_x002d_Project").getServerNames(false));
+            }
+            finally
+            {
+                configuration.getMailHeaderMappingList().removeItem(added);
+                MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
+            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using com.daltedor.configurations;
-using com.daltedor.sharepoint.sidebar.extensions;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
@@ -20,8 +19,7 @@ namespace Harmony.Tests.Engine
         public void OnlyLinksIntoAConfiguredSiteAreSharedAndOnlyWhileSharingIsOn()
         {
             string sharing = EmailConfiguration2.AdHocShareAction.getSettingsValue();
-            // The site as the add-site dialog leaves it in the sidebar's configuration.
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            SitesTests.addSite();
             string siteLink = FakeSharePointSite.Instance.Site + "/Docs/a.docx";
             AdHocShareEnum.Auto.ToSettings();
             NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
@@ -23,7 +22,7 @@ namespace Harmony.Tests.Engine
         public MailSaveTests()
         {
             Directory.CreateDirectory(_dir);
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            SitesTests.addSite();
         }
 
         public void Dispose()

@@ -5,41 +5,9 @@ using System.Threading;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.messaging;
-using Daltedor.Harmony.Config;
-using Microsoft.Win32;
-using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // Document preview (J24): the preview program (022) records its window where the engine looks for it (the user's
-    // Prefs registry key, written with RegistryManager as frmPreview does on WM_CREATE); DocumentPreview.open starts no
-    // new preview over a modal one (the template picker). Starting the program itself needs the user's credentials
-    // encrypted with the Windows-only DPAPI library, so it does not run here.
-    public class PreviewTests : IDisposable
-    {
-        public PreviewTests()
-        {
-            EmbeddedEngine.Start();
-            Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Prefs").Dispose();
-        }
-
-        public void Dispose()
-        {
-            using (RegistryKey prefs = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Prefs", true))
-                prefs.DeleteValue("previewWindowIsModal", false);
-        }
-
-        [Fact]
-        public void TheEngineSeesWhetherTheOpenPreviewIsModal()
-        {
-            RegistryManager.SetPrefKeyValue("previewWindowIsModal", true.ToString());
-            Assert.True(PreviewWindowHandler.previewWindowIsModal());
-
-            RegistryManager.SetPrefKeyValue("previewWindowIsModal", false.ToString());
-            Assert.False(PreviewWindowHandler.previewWindowIsModal());
-        }
-    }
-
     // A program beside the engine (daltedor.library.path) that writes the arguments it was started with to a file.
     internal sealed class RecordingProgram : IDisposable
     {

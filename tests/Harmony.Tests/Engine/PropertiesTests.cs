@@ -27,18 +27,11 @@ namespace Harmony.Tests.Engine
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
             _sp.Answer(r => null);
 
-            var op = new OpenItemFullPropertiesOperation(null, PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc);
+            var op = new OpenItemFullPropertiesOperation(EmbeddedEngine.View(), PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());
             Assert.Contains(_sp.Taken(), r => (r.Action ?? "").EndsWith("GetListItems") && r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">1</Value></Eq>"));
-        }
-
-        // A failed step is followed by a refresh of the sidebar's view; headless there is no view to refresh.
-        private sealed class OpenWithoutView : OpenItemFullPropertiesOperation
-        {
-            internal OpenWithoutView(DocumentItem doc) : base(null, PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc) { }
-            protected internal override OperationBase onGetNextOperation() => null;
         }
 
         // An item that is gone from the site by the time its properties are opened fails the operation.
@@ -49,7 +42,7 @@ namespace Harmony.Tests.Engine
             var doc = (DocumentItem)_sp.Item("/Docs/gone.txt");
             File.Delete(_sp.Disk("/Docs/gone.txt"));
 
-            var op = new OpenWithoutView(doc);
+            var op = new OpenItemFullPropertiesOperation(EmbeddedEngine.View(), PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.False(op.isSuccess());

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using com.daltedor.sharepoint.sidebar;
 using Daltedor.Harmony.Config;
@@ -13,26 +12,17 @@ namespace Harmony.Tests.Engine
     // user's Prefs key (022 frmPreview.addResponse, through RegistryManager).
     public class SidebarApiTests : IDisposable
     {
-        public SidebarApiTests()
-        {
-            EmbeddedEngine.Start();
-            Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Prefs").Dispose();
-        }
-
         public void Dispose()
         {
-            using (RegistryKey prefs = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Prefs", true))
+            using (RegistryKey prefs = Registry.CurrentUser.OpenSubKey(Profile.PrefsPath, true))
                 prefs.DeleteValue("previewResponse42", false);
         }
-
-        // The API of a sidebar view (made only by SideBarViewPart; the preview calls do not use the view).
-        private static SidebarAPI api() =>
-            (SidebarAPI)System.Activator.CreateInstance(typeof(SidebarAPI), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { null }, null);
 
         [Fact]
         public void AScriptWaitsForTheAnswerItExpectsFromThePreviewAndThenClearsIt()
         {
-            SidebarAPI sidebar = api();
+            // The API the sidebar view hands its scripts.
+            var sidebar = (SidebarAPI)EmbeddedEngine.View().getISidebarImpl();
             RegistryManager.SetPrefKeyValue("previewResponse42", "NotSupported");
             var preview = new Thread(() =>
             {

@@ -52,6 +52,14 @@ namespace Harmony.Tests.Engine
             settle();
         }
 
+        // The fake site in the sidebar's configuration as the add-site dialog leaves it (with Windows sign-in), once the
+        // engine's jobs for it have run.
+        internal static void addSite()
+        {
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            settle();
+        }
+
         // The page's "Add": the add-site dialog opens over the session's list; the user types the address and presses
         // OK, and Cancel when the dialog stays (the address is refused). The site's fields come back, none when refused.
         private static string[] add(int session, string url)

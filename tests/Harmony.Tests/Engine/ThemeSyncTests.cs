@@ -51,6 +51,8 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
+                // Outlook's own theme again, after another one (the same theme twice changes nothing).
+                setTheme(Outlook.AddIn.ThemeManager.Theme == "Black" ? "Blue" : "Black", Outlook.AddIn.IsO2K7, window);
                 setTheme(Outlook.AddIn.ThemeManager.Theme, Outlook.AddIn.IsO2K7, window);
             }
         }

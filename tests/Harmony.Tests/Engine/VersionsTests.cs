@@ -18,20 +18,13 @@ namespace Harmony.Tests.Engine
             EmbeddedEngine.Start();
         }
 
-        // The tab runs the operation with the sidebar's dialogs as the parent of its error box; headless there are none.
-        private sealed class Retrieve : RetrieveVersionsOperation
-        {
-            internal Retrieve(DocumentItem doc) : base(doc, null) { }
-            protected internal override org.eclipse.swt.widgets.Shell initShell() => null;
-        }
-
         [Fact]
         public void VersionHistory_ListsTheServersVersionsOldestFirstWithTheirAuthors()
         {
             var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
             _sp.Answer(r => null);
 
-            var op = new Retrieve(doc);
+            var op = new RetrieveVersionsOperation(doc, EmbeddedEngine.View());
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());

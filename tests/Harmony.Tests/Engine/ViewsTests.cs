@@ -29,13 +29,6 @@ namespace Harmony.Tests.Engine
             return factory;
         }
 
-        // The view was deleted after the user's confirmation; headless no sidebar shows the library's default view next.
-        private sealed class DeleteView : DeleteViewOperation
-        {
-            internal DeleteView(LibraryViewFactory views, LibraryView view) : base(null, views, view, false) { }
-            protected internal override OperationBase onGetNextOperation() => null;
-        }
-
         [Fact]
         public void DeleteView_RemovesThePersonalViewOnTheServer()
         {
@@ -44,7 +37,7 @@ namespace Harmony.Tests.Engine
             LibraryView mine = factory.getViews().Single(v => v.getDisplayName() == "Mine");
             _sp.Answer(r => null);
 
-            var op = new DeleteView(factory, mine);
+            var op = new DeleteViewOperation(EmbeddedEngine.View(), factory, mine, false);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
 
             Assert.True(op.isSuccess());
