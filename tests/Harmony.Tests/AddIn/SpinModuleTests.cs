@@ -131,11 +131,14 @@ namespace Harmony.Tests.AddIn
                 });
                 var registration = Proxy<IRegistrationManager>(new Dictionary<string, object> { { "InstallGuid", "guid-1" } });
 
-                new UsageReporter(Harmony(new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true)), registration);
+                var reporter = new UsageReporter(Harmony(new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true)), registration);
 
                 Assert.True(answered.Wait(20000));
                 for (int i = 0; i < 100 && Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus != "disabled"; i++)
                     System.Threading.Thread.Sleep(50);
+                // The report ends by clearing the usage counters (deleting the profile's Usage key), which the engine
+                // writes meanwhile: the report is over before the next test.
+                lock (reporter) { }
             }
             try
             {

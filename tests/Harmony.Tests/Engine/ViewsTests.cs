@@ -53,6 +53,18 @@ namespace Harmony.Tests.Engine
         public void SaveAsListViewFromTheWindowsViewMenuAddsTheView() => StandaloneSidebar.Run(() =>
         {
             StandaloneSidebar.InLibrary();
+            // The item is enabled once the view's handler for it knows the library's views.
+            StandaloneSidebar.Until(() =>
+            {
+                bool enabled = false;
+                StandaloneSidebar.OnUi(() =>
+                {
+                    org.eclipse.swt.widgets.Menu menu = viewMenu().getMenu();
+                    menu.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
+                    enabled = menu.getItems().First(i => i.getText().Replace("&", "") == com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView).isEnabled();
+                });
+                return enabled;
+            });
             StandaloneSidebar.OnUi(() =>
             {
                 // What the user does in the dialog while it is open: names the view and presses OK.
@@ -64,13 +76,15 @@ namespace Harmony.Tests.Engine
                     name.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event());
                     dialog.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
                 }));
-                org.eclipse.swt.widgets.MenuItem view = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
-                    .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
-                StandaloneSidebar.Choose(view.getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView);
+                StandaloneSidebar.Choose(viewMenu().getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView);
             });
             StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("library") == "a/Docs" &&
                 (string)v.Attribute("name") == "Plans view" && (string)v.Attribute("personal") == "true"));
         });
+
+        // On the UI thread: the window's View menu.
+        private static org.eclipse.swt.widgets.MenuItem viewMenu() => StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+            .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
 
         // The server refusing the delete (a list's default view stays) is an error with the server's message, and the
         // views stay as they were.
