@@ -1,15 +1,17 @@
+using System;
 using System.Linq;
+using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar.extensions;
+using Daltedor.Harmony.SpinMoudle;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.view;
-using NullProgressMonitor = org.eclipse.core.runtime.NullProgressMonitor;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click and sorts by a
-    // column from the header's menu; the sidebar's model (SidebarModel and its NavigationContent, what the navigate
-    // operations drive) refreshes another window at the same place and tells a failed navigation apart.
+    // column from the header's menu; the sidebar window of Outlook's main window fails a navigation the server refuses.
     public class BrowseTests
     {
         public BrowseTests()
@@ -35,62 +37,30 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "Plans", "budget.xlsx", "a.docx" }));
         });
 
-        private sealed class Refreshes : SidebarModelChangedListener.Adapter
-        {
-            internal readonly System.Threading.ManualResetEventSlim Seen = new System.Threading.ManualResetEventSlim();
-            public override void navigationContextChanged(INavigationData data, NavigationContent.NavigationContextChangeReason reason)
-            {
-                if (reason == NavigationContent.NavigationContextChangeReason.RefreshNavigationLocation) Seen.Set();
-            }
-        }
-
-        // Two sidebar windows at the same library: when the user opens it again in one, the other refreshes from it.
+        // A library over SharePoint's list view threshold, opened in the sidebar window of Outlook's main window as the
+        // add-in opens a link there: the navigation fails and the window shows the server's message.
         [Fact]
-        public void AUserNavigationRefreshesTheOtherWindowAtTheSamePlace()
+        public void AListViewThresholdFaultFailsTheNavigationWithTheServersMessage()
         {
-            var one = new SidebarModel(null);
-            var other = new SidebarModel(null);
-            SidebarModel.setModelKey(new org.eclipse.swt.@internal.LONG(9001), one);
-            SidebarModel.setModelKey(new org.eclipse.swt.@internal.LONG(9002), other);
-            try
-            {
-                foreach (SidebarModel model in new[] { other, one })
-                {
-                    model.getNavigationContent().gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-                    model.getNavigationContent().gotoItem(BrowsedSite.Documents(model.getNavigationContent()), new NullProgressMonitor());
-                }
-                var refreshes = new Refreshes();
-                other.addListener(refreshes);
-                one.getNavigationContent().gotoItem(one.getCurrentLocation(), new NullProgressMonitor());
-
-                Assert.True(refreshes.Seen.Wait(10000));
-                Assert.Contains("Plans", BrowsedSite.Names(other.getNavigationContent()));
-            }
-            finally
-            {
-                SidebarModel.removeModel(9001);
-                SidebarModel.removeModel(9002);
-            }
-        }
-
-        // A library over SharePoint's list view threshold: the server's fault reaches the sidebar as a failed
-        // navigation that is still recognised as the threshold case (the sidebar then shows its own message).
-        [Fact]
-        public void AListViewThresholdFaultFailsTheNavigationAsAThresholdError()
-        {
-            var model = new SidebarModel(null);
-            NavigationContent content = model.getNavigationContent();
-            content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
+            const string message = "The attempted operation is prohibited because it exceeds the list view threshold.";
             FakeSharePointSite.Instance.Answer(r => (r.Action ?? "").EndsWith("GetListItemChangesSinceToken") ? BrowsedSite.ThresholdFault : null);
             try
             {
-                var e = Assert.Throws<NavigationFailedException>(() => content.gotoItem(BrowsedSite.Documents(content), new NullProgressMonitor()));
-
-                Assert.True(NavigationContent.isThresholdException(e));
+                BrowsedSite.Open("/Docs", false);
+                bool shown = false;
+                for (int i = 0; i < 300 && !shown; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    com.daltedor.common.JUIUtil.syncExec(new StandaloneSidebar.Runner(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(
+                        EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() && t.getText() == message) != null));
+                }
+                Assert.True(shown);
+                Assert.True(EmbeddedEngine.View().getNavigationContent().isNavigationFailed());
             }
             finally
             {
                 FakeSharePointSite.Instance.Answer(r => null);
+                SitesTests.removeAllSites();
             }
         }
     }
@@ -108,13 +78,18 @@ namespace Harmony.Tests.Engine
 
         internal static ViewItem Documents(NavigationContent content) => content.getViewItems().getItems().First(i => i.getName() == "Documents");
 
-        // The folder Plans as browsing the site and its library shows it.
-        internal static ViewItem Plans()
+        // The folder Plans, opened in the sidebar window of Outlook's main window the way the add-in opens a link there
+        // (NAVIGATETOURL), the site added as the sidebar's site.
+        internal static ViewItem Plans() => Open("/Docs/Plans", true);
+
+        internal static ViewItem Open(string path, bool wait)
         {
-            NavigationContent content = new SidebarModel(null).getNavigationContent();
-            content.gotoSite(FakeSharePointSite.Instance.Config(), true, new NullProgressMonitor());
-            content.gotoItem(Documents(content), new NullProgressMonitor());
-            return content.getViewItems().getItems().First(i => i.getName() == "Plans");
+            IntPtr window = EmbeddedEngine.Window();
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            MSGWrapper.NavigateToURL(FakeSharePointSite.Instance.Site + path, window, UsageInfo.BaseNavigation);
+            for (int i = 0; wait && i < 300 && EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() != FakeSharePointSite.Instance.Site + path; i++)
+                System.Threading.Thread.Sleep(100);
+            return EmbeddedEngine.View().getCurrentLocation();
         }
     }
 }

@@ -2,16 +2,29 @@ using System;
 using System.Collections.Generic;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.events;
+using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.sidebar.social.cache;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // The people tab's Colleagues view (J25) lists what the social server cache's ColleaguesManager reads from the
-    // social site's user profile service for the signed-in user.
-    public class PeopleTabTests
+    // The people tab's Colleagues view (J25) lists what the running engine's social server cache (the sidebar's site is
+    // its social server) reads through its ColleaguesManager from the site's user profile service for the signed-in user.
+    public class PeopleTabTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
+        private readonly ColleaguesManager _colleagues;
+
+        public PeopleTabTests()
+        {
+            EmbeddedEngine.Start();
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
+            SitesTests.settle();
+            _colleagues = UserProfileHelper.getSocialServerCache().getColleaguesManager();
+        }
+
+        public void Dispose() => SitesTests.removeAllSites();
 
         private sealed class Heard : java.lang.Object, IEventListener
         {
@@ -19,48 +32,43 @@ namespace Harmony.Tests.Engine
             public void handleEvent(Event e) => Types.Add(e.getType());
         }
 
-        // The social site's colleagues of the signed-in user (Ann), as the people tab's cache reads them.
-        private static ColleaguesManager colleaguesOfAnn()
-        {
-            EmbeddedEngine.Start();
-            ContentSite site = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null);
-            return new UserProfilesCache(site).getColleaguesManager();
-        }
-
         [Fact]
         public void TheColleaguesViewListsTheUsersColleagues()
         {
-            ColleaguesManager manager = colleaguesOfAnn();
-
-            UserProperties bob = Assert.Single(manager.getColleagues(false), c => PredefinedUserProperties.getAccountName(c) == "corp\\bob");
+            UserProperties bob = Assert.Single(_colleagues.getColleagues(false), c => PredefinedUserProperties.getAccountName(c) == "corp\\bob");
 
             Assert.Equal("Bob Ray", PredefinedUserProperties.getDisplayName(bob));
             Assert.Equal("bob@corp.test", PredefinedUserProperties.getEMail(bob));
-            Assert.True(manager.isColleague("CORP\\BOB"));
+            Assert.True(_colleagues.isColleague("CORP\\BOB"));
         }
 
-        // Cy added as a colleague elsewhere (another session's business card) reaches this view with its next refresh.
+        // Cy added as a colleague elsewhere (another client of the site) reaches this view with its next refresh.
         [Fact]
         public void ARefreshTellsTheViewOnlyWhenTheListChanged()
         {
-            ColleaguesManager manager = colleaguesOfAnn();
-            int count = manager.getColleagues(false).Length;
+            int count = _colleagues.getColleagues(true).Length;
             var heard = new Heard();
-            manager.addListener(heard);
-
-            manager.getColleagues(true);
-            Assert.Empty(heard.Types);
-
-            UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
-            UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
+            _colleagues.addListener(heard);
             try
             {
-                Assert.Equal(count + 1, manager.getColleagues(true).Length);
-                Assert.Single(heard.Types);
+                _colleagues.getColleagues(true);
+                Assert.Empty(heard.Types);
+
+                UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
+                UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
+                try
+                {
+                    Assert.Equal(count + 1, _colleagues.getColleagues(true).Length);
+                    Assert.Single(heard.Types);
+                }
+                finally
+                {
+                    elsewhere.removeColleague(cy);
+                }
             }
             finally
             {
-                elsewhere.removeColleague(cy);
+                _colleagues.removeListener(heard);
             }
         }
     }

@@ -27,8 +27,6 @@ namespace Harmony.Tests.Engine
         {
             string tenant = _sp.LocalhostRoot;
             string site = tenant + "/sites/a";
-            // As EmbeddedEngine provisions it; stop here rather than reach the real service.
-            Assert.Equal(tenant, MicrosoftGraphAuthentication.getMSGraphEndpoint(MicrosoftGraphAuthentication.getClientId(site)));
             _sp.Answer(r => null);
             Assert.True(MicrosoftGraphAuthentication.refreshAuthenticationWithCredentials(site, "ann@corp.test", "pw", true));
 

@@ -1,20 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
-using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.model;
-using com.daltedor.sharepoint.sidebar.plugins;
-using com.daltedor.sharepoint.sidebar.services;
-using com.daltedor.sharepoint.view;
-using Obvaro.SDK;
+using com.daltedor.sharepoint.sidebar.favorites;
+using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // J6 upload: a file dropped on a folder of the sidebar window (StandaloneSidebar) is put into the folder on the
-    // SharePoint stand-in; the sidebar's files uploader (what the upload operations run, with the upload handlers of the
-    // plug-ins in the running engine) fails the upload the server refuses.
+    // SharePoint stand-in; an upload the add-in asks of the sidebar window of Outlook's main window into a folder gone
+    // from the server fails.
     public class UploadTests : IDisposable
     {
         private readonly string _file = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"), "report.txt");
@@ -27,16 +23,6 @@ namespace Harmony.Tests.Engine
         }
 
         public void Dispose() => Directory.Delete(Path.GetDirectoryName(_file), true);
-
-        private FilesUploader upload(ViewItem folder)
-        {
-            // A file chosen for upload, as the sidebar describes it when no plug-in supplies its own data.
-            var files = new java.util.ArrayList();
-            files.add(new UploadFileData(DnDFileProvider.createFromFile(_file, "report.txt", ""), OverwriteAction.Choose, UploadMethod.SideBarUpload));
-            var uploader = new FilesUploader(new SideBarViewPart().getUIOperationCtx(), folder, 1);
-            Assert.False(uploader.upload(files, new org.eclipse.core.runtime.NullProgressMonitor()));
-            return uploader;
-        }
 
         // A file dragged from outside and dropped on the folder Plans of the sidebar window: it is written into the folder,
         // then the sidebar checks it out to set its title and checks it in again.
@@ -60,19 +46,27 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // A folder another user removed after the sidebar showed it: the server refuses the file and the upload fails.
+        // A folder another user removed after the sidebar showed it, chosen as the place to save a mail to (the add-in's
+        // UploadEMailMessage): the upload stops, and the add-in is told the location cannot be reached.
         [Fact]
-        public void AFileTheServerRefusesFailsTheUpload()
+        public void AFolderRemovedOnTheServerFailsTheUploadAsUnreachable()
         {
             Directory.CreateDirectory(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
-            NavigationContent content = new SidebarModel(null).getNavigationContent();
-            content.gotoSite(FakeSharePointSite.Instance.Config(), true, new org.eclipse.core.runtime.NullProgressMonitor());
-            content.gotoItem(BrowsedSite.Documents(content), new org.eclipse.core.runtime.NullProgressMonitor());
-            content.gotoItem(content.getViewItems().getItems().First(i => i.getName() == "Plans"), new org.eclipse.core.runtime.NullProgressMonitor());
-            ViewItem old = content.getViewItems().getItems().First(i => i.getName() == "Old");
-            Directory.Delete(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
+            try
+            {
+                string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Open("/Docs/Plans/Old", true)));
+                Directory.Delete(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
 
-            Assert.Throws<UploadOperationFailedException>(() => upload(old));
+                var e = Assert.Throws<Daltedor.Native.MessageException>(() => MSGWrapper.UploadEMailMessage(_file, "report.txt", location, true, "Default",
+                    false, false, false, EmbeddedEngine.Window()));
+
+                Assert.Equal("The email cannot be saved because the SharePoint location Team A > Documents > Plans > Old cannot be reached.", e.Message);
+                Assert.False(Directory.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old")));
+            }
+            finally
+            {
+                SitesTests.removeAllSites();
+            }
         }
     }
 }
