@@ -20,12 +20,6 @@ namespace Harmony.Tests.Engine
             EmbeddedEngine.Start();
         }
 
-        static SocialActivitiesTests()
-        {
-            // The common plug-in's start-up gives the worker threads the user's language.
-            com.daltedor.common.JUIUtil.LCID = com.daltedor.utils.CultureUtils.getCurrentThreadLCID();
-        }
-
         private class Source : java.lang.Object, IActivitySource
         {
             private readonly string _key;

@@ -1,5 +1,6 @@
 using System.Linq;
-using com.daltedor.contentlibrary.sharepoint;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.services.microsoftgraph;
 using com.daltedor.social;
 using com.daltedor.utils;
@@ -30,7 +31,9 @@ namespace Harmony.Tests.Engine
             _sp.Answer(r => null);
             Assert.True(MicrosoftGraphAuthentication.refreshAuthenticationWithCredentials(site, "ann@corp.test", "pw", true));
 
-            var groups = (IOffice365GroupsManager)new SPSite(site, null, null, null, null).getManager("IOffice365GroupsManager");
+            // The tenant's site as the sidebar opens a site of its configuration.
+            ISiteConfiguration config = SiteConfiguration.createSyncedSiteConfiguration("Sales", site, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true);
+            var groups = (IOffice365GroupsManager)SiteHelper.createViewItemFromUrl(config, site).getSite().getManager("IOffice365GroupsManager");
             IOffice365Group team = Assert.Single(groups.getGroups(false));
             IOffice365TeamChannel channel = Assert.Single(team.getTeamChannels(false, true));
             // A channel member mentioned as the channel's mentions list makes it (a user, principal type 1).

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using com.daltedor.contentlibrary;
 using com.daltedor.obvaro.bridge.outlook;
 using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
 using com.daltedor.sharepoint.sidebar.messaging;
-using com.daltedor.sharepoint.sidebar.social.cache;
+using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.utils;
 using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
 using YammerPlugin = Obvaro.BrowserHost.YammerPlugin;
@@ -58,18 +58,26 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // The status box of the personal control (UpdateStatusOperation) posts through the social server cache's
-        // MicroBloggerManager; a SharePoint 2013+ site takes it as a status post of the user's feed.
+        // The status box of the personal control (UpdateStatusOperation) posts through the running engine's social server
+        // cache (the sidebar's site is its social server) and its MicroBloggerManager; a SharePoint 2013+ site takes it as
+        // a status post of the user's feed.
         [Fact]
         public void AStatusIsPostedToTheUsersFeed()
         {
-            ContentSite site = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null);
-            var blogger = new MicroBloggerManager(site.getMicroBloggerManager());
+            EmbeddedEngine.Start();
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
+            try
+            {
+                SitesTests.settle();
+                UserProfileHelper.getSocialServerCache().getMicroBloggerManager().updateStatus("Ann's out of office", null);
 
-            blogger.updateStatus("Ann's out of office", null);
-
-            Assert.Equal("Ann's out of office", (string)Sp.Data().Elements("user").First().Attribute("status"));
-            Assert.Equal("Ann's out of office", Sp.Data().Elements("post").Last().Value);
+                Assert.Equal("Ann's out of office", (string)Sp.Data().Elements("user").First().Attribute("status"));
+                Assert.Equal("Ann's out of office", Sp.Data().Elements("post").Last().Value);
+            }
+            finally
+            {
+                SitesTests.removeAllSites();
+            }
         }
     }
 }
