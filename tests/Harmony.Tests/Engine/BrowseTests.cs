@@ -79,8 +79,13 @@ namespace Harmony.Tests.Engine
         internal static ViewItem Documents(NavigationContent content) => content.getViewItems().getItems().First(i => i.getName() == "Documents");
 
         // The folder Plans, opened in the sidebar window of Outlook's main window the way the add-in opens a link there
-        // (NAVIGATETOURL), the site added as the sidebar's site.
-        internal static ViewItem Plans() => Open("/Docs/Plans", true);
+        // (NAVIGATETOURL), the site added as the sidebar's site for that and removed again.
+        internal static ViewItem Plans()
+        {
+            ViewItem plans = Open("/Docs/Plans", true);
+            SitesTests.removeAllSites();
+            return plans;
+        }
 
         internal static ViewItem Open(string path, bool wait)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using com.daltedor.common;
 using com.daltedor.obvaro.bridge.outlook;
 using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
 using com.daltedor.sharepoint.sidebar.messaging;
@@ -24,37 +25,41 @@ namespace Harmony.Tests.Engine
             public string commandSync(string commandName, string[] commandArgs) => commandName + ":" + string.Join(",", commandArgs);
         }
 
-        // A web tab's browser host (BrowserHost, as BrowserHostTab makes it) starts harmon.ie.BrowserHost.exe (021) on
-        // the page; the program reads the command line with BrowserHostArgs and sends the page's commands to the
-        // sidebar listener it names, under the host's context.
+        // A web tab's browser host (BrowserHost, as BrowserHostTab makes it in the sidebar window of Outlook's main window)
+        // starts harmon.ie.BrowserHost.exe (021) on the page; the program reads the command line with BrowserHostArgs and
+        // sends the page's commands to the window's listener it names, under the host's context.
         [Fact]
         public void AWebTabRunsTheBrowserHostOnItsPageAndAnswersThePagesCommands()
         {
-            EmbeddedEngine.Start();
+            long listener = EmbeddedEngine.Window().ToInt64();
             using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
-            using (var sidebar = new SidebarPart())
             {
                 Shell shell = null;
                 BrowserHost host = null;
-                SidebarPart.OnUiThread(() =>
+                JUIUtil.syncExec(new StandaloneSidebar.Runner(() =>
                 {
                     shell = new Shell();
-                    host = new BrowserHost(sidebar.Part, new Composite(shell, 0), BrowserHostPlugins.YammerPlugin, new Tab(), false, true);
+                    host = new BrowserHost(EmbeddedEngine.View(), new Composite(shell, 0), BrowserHostPlugins.YammerPlugin, new Tab(), false, true);
                     host.navigate("https://www.yammer.test/embed?network=corp");
-                });
+                }));
+                try
+                {
+                    BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
+                    Assert.Equal(listener, args.OwnerHWND.ToInt64());
+                    Assert.Equal("https://www.yammer.test/embed?network=corp", args.Url);
+                    Assert.Equal(host.getInstanceId(), args.ExternalContext);
+                    Assert.False(args.AllowContextMenu);
+                    Assert.True(args.HideJsErrors && args.SendCommandSync);
+                    Assert.IsType<YammerPlugin>(Assert.Single(args.plugins));
+                    Assert.Null(args.authArgs);
 
-                BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
-                Assert.Equal(sidebar.ListenerId, args.OwnerHWND.ToInt64());
-                Assert.Equal("https://www.yammer.test/embed?network=corp", args.Url);
-                Assert.Equal(host.getInstanceId(), args.ExternalContext);
-                Assert.False(args.AllowContextMenu);
-                Assert.True(args.HideJsErrors && args.SendCommandSync);
-                Assert.IsType<YammerPlugin>(Assert.Single(args.plugins));
-                Assert.Null(args.authArgs);
-
-                IDirectMessage send = SidebarMessageBridge.GetDirectHandler(args.OwnerHWND.ToInt64(), "SENDCOMMANDSYNC");
-                Assert.Equal("getGroups:corp", send.Handle(new[] { args.ExternalContext, "getGroups", "corp" }));
-                SidebarPart.OnUiThread(shell.dispose);
+                    IDirectMessage send = SidebarMessageBridge.GetDirectHandler(args.OwnerHWND.ToInt64(), "SENDCOMMANDSYNC");
+                    Assert.Equal("getGroups:corp", send.Handle(new[] { args.ExternalContext, "getGroups", "corp" }));
+                }
+                finally
+                {
+                    JUIUtil.syncExec(new StandaloneSidebar.Runner(shell.dispose));
+                }
             }
         }
 
