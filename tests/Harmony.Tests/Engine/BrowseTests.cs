@@ -74,8 +74,6 @@ namespace Harmony.Tests.Engine
             "<detail><errorstring xmlns=\"" + SharePoint.Server.SoapNs + "\">The attempted operation is prohibited because it exceeds the list view threshold.</errorstring>" +
             "<errorcode xmlns=\"" + SharePoint.Server.SoapNs + "\">0x80070024</errorcode></detail></soap:Fault></soap:Body></soap:Envelope>";
 
-        internal static string[] Names(NavigationContent content) => content.getViewItems().getItems().Select(i => i.getName()).ToArray();
-
         internal static ViewItem Documents(NavigationContent content) => content.getViewItems().getItems().First(i => i.getName() == "Documents");
 
         // The folder Plans, opened in the sidebar window of Outlook's main window the way the add-in opens a link there
