@@ -75,6 +75,7 @@ namespace Harmony.Tests.AddIn
             {
                 Assert.Equal(350, NewExplorerSidebar().LastNormalWidth);
 
+                keys.setProperty("LastWidth", null); // a sidebar closed at the default stores it under the current key
                 keys.setProperty("LastNormalWidth", 300);
                 Assert.Equal(300, NewExplorerSidebar().LastNormalWidth);
                 Assert.Equal(300, keys.getIntProperty("LastWidth"));
