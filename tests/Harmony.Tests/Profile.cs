@@ -15,6 +15,10 @@ namespace Harmony.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Prepare()
         {
+            // Once, in the runner's domain: the domains the engine's window tests open later load this module too, while
+            // the add-in and its engine use the profile.
+            if (!AppDomain.CurrentDomain.IsDefaultAppDomain())
+                return;
             using (RegistryKey harmony = Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Harmony"))
                 harmony.SetValue("IP Server", 1);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor\Harmony\Registration", false);

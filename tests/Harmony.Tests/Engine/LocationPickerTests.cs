@@ -27,9 +27,7 @@ namespace Harmony.Tests.Engine
         public void TheSiteClickedInTheTreeIsTheDialogsChoice()
         {
             EmbeddedEngine.Start();
-            IConfigurationProvider provider = ExtensionsHelper.getConfigurationProvider();
-            ISiteConfiguration site = FakeSharePointSite.Instance.Config();
-            provider.addSiteConfiguration(site);
+            SitesTests.addSite();
             BaseViewItem chosen = null;
             try
             {
@@ -50,7 +48,7 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                provider.removeSiteConfiguration(site);
+                SitesTests.removeAllSites();
             }
             Assert.Equal("Team A", Assert.IsType<SiteConfigViewItem>(chosen).getConfiguration().getFriendlyName());
         }

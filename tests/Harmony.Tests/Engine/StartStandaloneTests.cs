@@ -14,9 +14,6 @@ namespace Harmony.Tests.Engine
         public void LoaderRunsTheApplicationWhoseWindowHoldsTheSidebarView()
         {
             string root = Path.Combine(Path.GetTempPath(), "sidebar-start-" + Guid.NewGuid().ToString("N"));
-            // The engine keeps its settings under HKCU\Software\Daltedor; a key this run makes goes afterwards.
-            bool hadSettings;
-            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Daltedor")) hadSettings = key != null;
             AppDomain domain = Harmony.Tests.Eclipse.Isolated.Create("standalone");
             try
             {
@@ -29,7 +26,6 @@ namespace Harmony.Tests.Engine
             finally
             {
                 AppDomain.Unload(domain);
-                if (!hadSettings) Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor", false);
                 try { Directory.Delete(root, true); } catch (IOException) { }
             }
         }
