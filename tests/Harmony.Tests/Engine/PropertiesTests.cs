@@ -12,13 +12,25 @@ namespace Harmony.Tests.Engine
 {
     // J13 item properties: the properties form opens on items the sidebar first re-reads from the site, and the
     // values edited in it are submitted to the list item through the Lists service.
-    public class PropertiesTests
+    public class PropertiesTests : IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
 
         public PropertiesTests()
         {
             EmbeddedEngine.Start();
+        }
+
+        // The form the operation opened over the sidebar's document list is closed again, as its Cancel closes it.
+        public void Dispose()
+        {
+            SitesTests.settle();
+            JUIUtil.syncExec(new StandaloneSidebar.Runner(() =>
+            {
+                PropertiesTabContainer form;
+                while ((form = StandaloneSidebar.Find<PropertiesTabContainer>(EmbeddedEngine.View().getSite().getShell())) != null)
+                    form.close(null, null);
+            }));
         }
 
         [Fact]

@@ -39,6 +39,8 @@ namespace Harmony.Tests.Engine
 
             var op = new DeleteViewOperation(EmbeddedEngine.View(), factory, mine, false);
             Assert.True(op.start(OperationBase.ExecuteMode.Sync));
+            // The sidebar then shows the library's default view.
+            SitesTests.settle();
 
             Assert.True(op.isSuccess());
             FakeSharePointSite.Request delete = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/ProcessQuery"));
