@@ -46,6 +46,9 @@ namespace Harmony.Tests.Engine
                 Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 SidebarConfiguration.Licensed.setValue(true);
                 EmailConfiguration2.EnableTitusIntegration.setValue(true);
+                // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
+                Settings.setProperty("Interval", null, "30");
+                Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));
                 // The tenant's services are read once, by the first sign-in helper; later tests swap the add-in's settings
                 // while the engine still opens windows.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(com.daltedor.sharepoint.services.microsoftgraph.MicrosoftGraphAuthentication).TypeHandle);
