@@ -18,6 +18,10 @@ namespace Harmony.Tests.Config
         private readonly RegistrySettings _provisioned;
         private readonly MergedSettings _merged;
 
+        // The provider and edition in force before (the add-in's, once it has started), put back after each test.
+        private static readonly ISettingsProvider Outer = BaseConfigurationElement.MainProvider;
+        private static readonly bool OuterEnterprise = TestConfig.New("edition", null).Enterprise;
+
         /// <summary>
         /// The usage catalogue's own readers bind to the provider current when it is first
         /// touched (under Mono even when a method using it is compiled): keep them off the real
@@ -39,7 +43,7 @@ namespace Harmony.Tests.Config
 
         public void Dispose()
         {
-            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
+            BaseConfigurationElement.InitializeSettingsProvider(Outer, OuterEnterprise);
             Registry.CurrentUser.DeleteSubKeyTree(_root, false);
         }
 
@@ -47,6 +51,7 @@ namespace Harmony.Tests.Config
         private class TestConfig : BaseConfigurationElement<TestConfig>
         {
             public static TestConfig New(string key, string defVal) { return Create(key, defVal); }
+            public bool Enterprise => IsEnterpise();
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 // An application domain of its own for a test that starts the sidebar engine: the launcher keeps its state in statics
-// and Java system properties for the life of the process.
+// and Java system properties for the life of the process. A program the add-in starts as a process of its own runs in
+// one too.
 using System;
 using System.IO;
 
@@ -13,6 +14,26 @@ namespace Harmony.Tests.Eclipse
             string tests = typeof(Isolated).Assembly.Location;
             var setup = new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" };
             return AppDomain.CreateDomain(name, null, setup);
+        }
+
+        // Runs the body in a domain of its own (left loaded: unloading a domain that had windows can take Mono down).
+        internal static void Run(string name, CrossAppDomainDelegate body)
+        {
+            Create(name).DoCallBack(new Guarded(body).Call);
+        }
+
+        // xunit's failures do not cross domains: they come back as their text.
+        [Serializable]
+        private sealed class Guarded
+        {
+            private readonly CrossAppDomainDelegate _body;
+            internal Guarded(CrossAppDomainDelegate body) { _body = body; }
+
+            public void Call()
+            {
+                try { _body(); }
+                catch (Exception e) { throw new Exception(e.ToString()); }
+            }
         }
     }
 }

@@ -87,9 +87,20 @@ namespace Harmony.Tests.Utils
             Assert.Same(AzureApplicationInfo.getAzureApplication(MicrosoftCloudServiceType.Germany),
                         AzureApplicationInfo.getAzureApplication("https://x.sharepoint.de/sites/a?b=1", null));
 
-            Office365AuthHelpers.initOffice365AuthHelpers("intra.example.com; ", "Global");
-            Assert.True(Office365AuthHelpers.isOffice365Url("https://portal.INTRA.example.com/sites/a"));
-            Assert.False(Office365AuthHelpers.isOffice365Url("https://portal.example.org/sites/a"));
+            var cloud = MicrosoftCloudServiceType.Default;
+            try
+            {
+                Office365AuthHelpers.initOffice365AuthHelpers("intra.example.com; ", "Global");
+                Assert.True(Office365AuthHelpers.isOffice365Url("https://portal.INTRA.example.com/sites/a"));
+                Assert.False(Office365AuthHelpers.isOffice365Url("https://portal.example.org/sites/a"));
+            }
+            finally
+            {
+                // The domains and cloud as the settings give them (BaseConfigurationElement's start).
+                Office365AuthHelpers.initOffice365AuthHelpers(com.daltedor.configurations.Office365Configuration.Office365CustomDomains.getValue(),
+                    com.daltedor.configurations.Office365Configuration.MicrosoftCloudService.getValue());
+                MicrosoftCloudServiceType.Default = cloud;
+            }
         }
 
         private class CodedException : Exception, ExceptionErrorCode
