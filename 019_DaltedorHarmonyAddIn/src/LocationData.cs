@@ -33,7 +33,7 @@ namespace Daltedor.Harmony.AddIn
                 return;
 
             // The current separator is tried first, then '^', then '?'. For example,
-            // "Mod^user^data" gives 1 part with '§' and 3 parts with '^'.
+            // "Mod^user^data" gives 1 part with the current separator and 3 parts with '^'.
             var data = serialized.Split(Separator);
             if (data.Length != 3) // fall back to the previous version's separator for backward compatibility
                 data = serialized.Split(PreviousVersionSeparator);
@@ -113,7 +113,7 @@ namespace Daltedor.Harmony.AddIn
             return Key;
         }
 
-        private const char Separator = '§';
+        private const char Separator = Daltedor.Harmony.Utils.MailUtils.LocationDataSeparator;
         private const char PreviousVersionSeparator = '^';
         private const char OldVersionSeparator = '?';
         private const int OriginalLength = 3;

@@ -593,14 +593,11 @@ namespace Daltedor.Harmony.SpinMoudle.Preferences {
 			cbRecentViewEnabled.TextAlign = System.Drawing.ContentAlignment.TopLeft;
 
 			decimal origMinimum = this.nmrViewPageSize.Minimum;
-			// Value is assigned before the minimum is lowered. A stored value below the designer
-			// minimum therefore still goes through the old range check.
-			this.nmrViewPageSize.Value = (_viewPageSize =
-				MSGWrapper.GetViewPageSize());
 			// The minimum is lowered when the stored page size is below it, so setting Value does
 			// not throw. For example, a stored size of 50 makes the minimum 50 and the increment
 			// 50. A stored size of 300 keeps a minimum of 100 and an increment of 100.
-			this.nmrViewPageSize.Minimum = Math.Min(origMinimum, this.nmrViewPageSize.Value);
+			this.nmrViewPageSize.Minimum = Math.Min(origMinimum, _viewPageSize = MSGWrapper.GetViewPageSize());
+			this.nmrViewPageSize.Value = _viewPageSize;
 			this.nmrViewPageSize.Increment = Math.Min(this.nmrViewPageSize.Increment, this.nmrViewPageSize.Value);
 			// The page size can be edited only when it is not read-only and the recent view is
 			// enabled.

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.obvaro.bridge;
@@ -15,7 +14,6 @@ using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.SpinMoudle.OutlookRules;
 using Microsoft.Office.Interop.Outlook;
 using ProxySettings = Daltedor.Harmony.Preferences.ProxySettings;
-using Module = Daltedor.Harmony.SpinMoudle.Module;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
@@ -69,7 +67,7 @@ namespace Harmony.Tests.AddIn
             }
 
             var sent = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items.Cast<MailItem>()
-                .Single(m => m.To == Resource("RegistrationEmail"));
+                .Single(m => m.To == Daltedor.Harmony.SpinMoudle.Properties.Resources.RegistrationEmail);
             Assert.Contains(module.Name, sent.Subject);
             Assert.EndsWith(module.RegistrationManager.InstallGuid, sent.Subject);
             Assert.Contains(module.Name, sent.HTMLBody);
@@ -262,12 +260,6 @@ namespace Harmony.Tests.AddIn
         private static FolderClass Subfolder(object folder, string name)
         {
             return ((MAPIFolder)folder).Folders.Cast<FolderClass>().Single(f => f.Name == name);
-        }
-
-        private static string Resource(string name)
-        {
-            return (string)typeof(Module).Assembly.GetType("Daltedor.Harmony.SpinMoudle.Properties.Resources")
-                .GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
         }
     }
 }

@@ -1,55 +1,78 @@
+using System;
 using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using com.daltedor.usagelogs;
 using Daltedor.Harmony;
 using Mixpanel;
 using Xunit;
-using static Harmony.Tests.AddIn.HarmonySaveAttachmentsTests;
 
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// A10 start-up telemetry: at the add-in's start (see Outlook) Init's handlers opened the analytics gate for the
-    /// user's address, analytics being on; what it then hands on (event names and the identity) is seen by a recording
-    /// client put in place of the analytics stand-in; after exit it keeps events back. The user has a licence (see
-    /// EmbeddedEngine), so the chat service got no trial contact (no network).
+    /// user's address, analytics being on; what it then posts (event names and the identity) is seen by a local
+    /// server the analytics client's address setting points at; after exit it keeps events back. The user has a
+    /// licence (see EmbeddedEngine), so the chat service got no trial contact (no network).
     /// </summary>
-    public class StartupTelemetryTests : System.IDisposable
+    public class StartupTelemetryTests
     {
-        private const BindingFlags Private = BindingFlags.Static | BindingFlags.NonPublic;
-
-        public void Dispose()
-        {
-            MixpanelGate.Shutdown();
-            Gate("_theClient", null);
-        }
-
         [Fact]
         public void AtStartUp_TheGateOpenedForTheUsersAddress_HandsEventsOnUnderIt_AndKeepsThemBackAfterExit()
         {
             Outlook.Start();
-            Assert.NotNull(Gate("_theClient"));
-
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            string address = MixpanelClient.ServerUrl;
             var events = new List<string>();
-            Gate("_theClient", Fake<IMixpanelClient>(("Track", a => { lock (events) events.Add(a[0] + " for " + a[1]); return null; })));
-            MixpanelGate.Track(new Search());
-            for (int i = 0; i < 100 && events.Count == 0; i++)
-                System.Threading.Thread.Sleep(20);
-            Outlook.AddIn.FireEvent(new OnHarmonyExit(true));
-            MixpanelGate.Track(new Search());
-            System.Threading.Thread.Sleep(200);
+            using (var server = new HttpListener())
+            {
+                server.Prefixes.Add(url);
+                server.Start();
+                MixpanelClient.ServerUrl = url;
+                try
+                {
+                    server.BeginGetContext(Received, Tuple.Create(server, events));
+                    MixpanelGate.Track(new Search());
+                    for (int i = 0; i < 100 && !Searches(events).Any(); i++)
+                        System.Threading.Thread.Sleep(50);
+                    Outlook.AddIn.FireEvent(new OnHarmonyExit(true));
+                    MixpanelGate.Track(new Search());
+                    System.Threading.Thread.Sleep(200);
+                }
+                finally
+                {
+                    MixpanelClient.ServerUrl = address;
+                }
+            }
 
-            Assert.Equal(new[] { "Search for dana@contoso.example" }, events);
+            Assert.Contains("\"distinct_id\":\"dana@contoso.example\"", Assert.Single(Searches(events)));
         }
 
-        private static object Gate(string field)
+        private static List<string> Searches(List<string> events)
         {
-            return typeof(MixpanelGate).GetField(field, Private).GetValue(null);
+            lock (events) return events.FindAll(e => e.Contains("\"event\":\"Search\""));
         }
 
-        private static void Gate(string field, object value)
+        /// <summary>Each post the analytics client makes: its message, decoded from the "data=" form body.</summary>
+        private static void Received(IAsyncResult result)
         {
-            typeof(MixpanelGate).GetField(field, Private).SetValue(null, value);
+            var (server, events) = (Tuple<HttpListener, List<string>>)result.AsyncState;
+            HttpListenerContext context;
+            try { context = server.EndGetContext(result); } catch (Exception) { return; }
+            server.BeginGetContext(Received, result.AsyncState);
+            using (var body = new System.IO.StreamReader(context.Request.InputStream))
+            {
+                string form = body.ReadToEnd();
+                lock (events) events.Add(Encoding.UTF8.GetString(Convert.FromBase64String(form.Substring("data=".Length))));
+            }
+            byte[] reply = Encoding.ASCII.GetBytes("1");
+            context.Response.OutputStream.Write(reply, 0, reply.Length);
+            context.Response.Close();
         }
     }
 }
