@@ -88,6 +88,7 @@ namespace Harmony.Tests.AddIn
             Assert.Equal("Daltedor.Harmony.SpinMoudle.Module", Outlook.Module.GetType().FullName);
             Assert.IsType<com.daltedor.sharepoint.sidebar.messaging.WindowsMessageListener>(SidebarMessageBridge.GetHandler(0));
             Assert.Equal("Spin engine", org.eclipse.swt.widgets.Display.getDefault().getThread().getName());
+            Assert.Equal(0L, com.daltedor.sharepoint.sidebar.rcphost.Application.getEmbeddedParentPid()); // no host process to watch
             Assert.True(Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(Outlook.Explorer.Handle))
                 .OfType<Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx>().Single().Parent.Visible));
             // The module's sidebar panel asked the engine for its sidebar window (OPENNEWWINDOW): the engine's shell is
