@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.settings;
@@ -129,7 +126,7 @@ namespace Harmony.Tests.AddIn
                     t.Result.Response.OutputStream.Write(reply, 0, reply.Length);
                     t.Result.Response.Close();
                 });
-                var registration = Proxy<IRegistrationManager>(new Dictionary<string, object> { { "InstallGuid", "guid-1" } });
+                var registration = Fake.Of<IRegistrationManager>(new Dictionary<string, object> { { "InstallGuid", "guid-1" } });
 
                 var reporter = new UsageReporter(Harmony(new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true)), registration);
 
@@ -167,36 +164,10 @@ namespace Harmony.Tests.AddIn
         private static IHarmony Harmony(Application app)
         {
             ISettingsProvider settings = new EmptySettings();
-            var config = Proxy<IConfigurationProvider>(new Dictionary<string, object> {
+            var config = Fake.Of<IConfigurationProvider>(new Dictionary<string, object> {
                 { "BrandingConfiguration", new BrandingConfiguration(settings, false) }, { "Settings", settings },
                 { "EmailConfiguration", new Daltedor.Harmony.Preferences.EmailConfiguration(settings) } });
-            return Proxy<IHarmony>(new Dictionary<string, object> { { "Application", app }, { "ConfigurationProvider", config } });
-        }
-
-        private static T Proxy<T>(IDictionary<string, object> values)
-        {
-            return (T)new Answering(typeof(T), values).GetTransparentProxy();
-        }
-
-        /// <summary>
-        /// Answers the named properties with the given values and other members with defaults.
-        /// </summary>
-        private class Answering : RealProxy
-        {
-            private readonly IDictionary<string, object> _values;
-
-            public Answering(Type type, IDictionary<string, object> values) : base(type) { _values = values; }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                string name = call.MethodName.StartsWith("get_") ? call.MethodName.Substring(4) : call.MethodName;
-                Type type = ((MethodInfo)call.MethodBase).ReturnType;
-                object value;
-                if (!_values.TryGetValue(name, out value) && type.IsValueType && type != typeof(void))
-                    value = Activator.CreateInstance(type);
-                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
-            }
+            return Fake.Of<IHarmony>(new Dictionary<string, object> { { "Application", app }, { "ConfigurationProvider", config } });
         }
     }
 

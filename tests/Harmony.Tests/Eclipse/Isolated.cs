@@ -24,7 +24,7 @@ namespace Harmony.Tests.Eclipse
 
         // xunit's failures do not cross domains: they come back as their text.
         [Serializable]
-        private sealed class Guarded
+        internal sealed class Guarded
         {
             private readonly CrossAppDomainDelegate _body;
             internal Guarded(CrossAppDomainDelegate body) { _body = body; }

@@ -28,21 +28,7 @@ namespace Harmony.Tests.Engine
                     _domain.DoCallBack(Start);
                 }
             }
-            _domain.DoCallBack(new Guarded(body).Call);
-        }
-
-        // xunit's failures do not cross domains: they come back as their text.
-        [Serializable]
-        private sealed class Guarded
-        {
-            private readonly CrossAppDomainDelegate _body;
-            internal Guarded(CrossAppDomainDelegate body) { _body = body; }
-
-            public void Call()
-            {
-                try { _body(); }
-                catch (Exception e) { throw new Exception(e.ToString()); }
-            }
+            _domain.DoCallBack(new Harmony.Tests.Eclipse.Isolated.Guarded(body).Call);
         }
 
         // In the window's domain: the sidebar view.
