@@ -29,6 +29,11 @@ namespace SharePoint
                     return Soap(method, "<GetUpdatedFormDigestInformationResult><DigestValue>0x" + Guid.NewGuid().ToString("N").ToUpperInvariant() + "," +
                                         DateTime.UtcNow.ToString("dd MMM yyyy HH:mm:ss") + " -0000</DigestValue><TimeoutSeconds>1800</TimeoutSeconds><WebFullUrl>" + Esc(url) +
                                         "</WebFullUrl></GetUpdatedFormDigestInformationResult>");
+                case "GetObjectIdFromUrl":
+                    string found = PathOf(P(call, "objectUrl"));
+                    if (found == null || !found.Contains("/")) return Fault("Cannot find an object at the given address.", "0x80070002");
+                    return Soap(method, "<GetObjectIdFromUrlResult><ObjectId ListId=\"" + Store.Id("list:" + Store.LibraryOf(found)) + "\"" +
+                                        (found.Split('/').Length > 2 ? " ListItemId=\"" + (string)Store.Item(found).Attribute("id") + "\"" : "") + " File=\"" + !Store.IsFolder(found) + "\" /></GetObjectIdFromUrlResult>");
                 case "GetSiteUrl":
                     return Soap(method, "<GetSiteUrlResult>0</GetSiteUrlResult><siteUrl>" + Esc(url) + "</siteUrl><siteId>" + Store.Id("site:" + site) + "</siteId>");
                 case "GetVersions":
