@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.services
             Read = 1,
             Edit = 2,
             Owner = 3,
-            Contribute = 4,
+            Contribute = Edit,
             Full = 5,
             Custom = 6
         }
@@ -62,7 +62,6 @@ namespace com.daltedor.sharepoint.services
                 case AccessEnum.Read:
                     return SharingRole.View;
                 case AccessEnum.Edit:
-                case AccessEnum.Contribute:
                     return SharingRole.Edit;
                 case AccessEnum.Owner:
                 case AccessEnum.Full:

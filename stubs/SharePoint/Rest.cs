@@ -1,6 +1,6 @@
 // The stand-in server's REST services (_api, odata=verbose JSON; search answers in OData XML) and the client object
-// model endpoint (_vti_bin/client.svc/ProcessQuery): search over the Store's names and fields, a library's views,
-// content types and permissions, an item's sharing, following and the user's feed.
+// model endpoint (_vti_bin/client.svc/ProcessQuery): search over the Store's names and fields and its people, a library's
+// views, content types and permissions, an item's sharing and the document sharing manager, following and the user's feed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +37,8 @@ namespace SharePoint
                 case "social.following/stopfollowing":
                 case "social.following/isfollowed":
                     return Follow(r, site, rest.Substring(17).ToLowerInvariant());
+                case "sp.sharing.documentsharingmanager.updatedocumentsharinginfo":
+                    return UpdateSharing(r);
                 case "social.feed/my/feed/post":
                     XElement me = Store.Me;
                     var post = new XElement("post", new XAttribute("by", Store.Account(me)), new XAttribute("time", Store.Now), Json(r.Body, "ContentText") ?? "");
@@ -53,17 +55,46 @@ namespace SharePoint
                     .Where(f => (string)f.Attribute("by") == Store.Account(Store.Me) && ((1 << (int)f.Attribute("type")) & int.Parse(followed.Groups[1].Value)) != 0)
                     .Select(f => "{\"ActorType\":" + (string)f.Attribute("type") + ",\"Name\":" + Js((string)f.Attribute("name")) + "," +
                                  ((int)f.Attribute("type") == 0 ? "\"AccountName\":" : "\"ContentUri\":") + Js((string)f.Attribute("id")) + "}")) + "]}}}");
-            Match item = Regex.Match(rest, "^GetItemById\\(Id='?(\\d+)'?\\)/ResetRoleInheritance\\(\\)$", RegexOptions.IgnoreCase);
+            Match item = Regex.Match(rest, "^GetItemById\\(Id='?(\\d+)'?\\)/(ResetRoleInheritance\\(\\)|GetObjectSharingInformation)$", RegexOptions.IgnoreCase);
             if (item.Success && r.Method == "POST")
             {
-                // The item inherits its library's permissions again: whatever it was shared with is gone.
                 string path = Store.ItemById(library, item.Groups[1].Value);
                 if (path == null) return Error(404, "Item does not exist. It may have been deleted by another user.");
+                if (item.Groups[2].Value == "GetObjectSharingInformation")
+                    return new Reply("{\"d\":{\"CanBeShared\":true,\"CanBeUnshared\":true,\"CanManagePermissions\":true,\"SharedWithUsersCollection\":{\"results\":[" +
+                        string.Join(",", Store.Item(path).Elements("share").Select(share => Store.User((string)share.Attribute("with"))).Where(u => u != null).Select(u =>
+                            "{\"LoginName\":" + Js(Store.Account(u)) + ",\"Name\":" + Js((string)u.Attribute("name")) + ",\"Email\":" + Js((string)u.Attribute("email")) +
+                            ",\"HasEditPermission\":" + (Role(path, u) == "Edit" ? "true" : "false") + ",\"HasViewPermission\":true}")) + "]}}}");
+                // The item inherits its library's permissions again: whatever it was shared with is gone.
                 Store.Item(path).Elements("share").Remove();
                 Store.Changed();
                 return new Reply("{\"d\":{\"ResetRoleInheritance\":null}}");
             }
             return NotFound;
+        }
+
+        // What an item is shared with a user as ("Read" or "Edit"); null when it is not.
+        private string Role(string path, XElement user) =>
+            (string)Store.Item(path).Elements("share").FirstOrDefault(s => Store.User((string)s.Attribute("with")) == user)?.Attribute("role");
+
+        // The document sharing manager: each user is given the role asked for on the item (1 view, 2 edit), or loses
+        // what the item was shared with them as (0).
+        private Reply UpdateSharing(Request r)
+        {
+            string path = PathOf(Json(r.Body, "resourceAddress"));
+            if (path == null) return Error(404, "File Not Found.");
+            var results = new List<string>();
+            foreach (Match assignment in Regex.Matches(r.Body, "\\{[^{}]*\"UserId\"[^{}]*\\}"))
+            {
+                XElement user = Store.User(Json(assignment.Value, "UserId"));
+                if (user == null) return Error(400, "The user " + Json(assignment.Value, "UserId") + " does not exist.");
+                Store.Item(path).Elements("share").Where(s => Store.User((string)s.Attribute("with")) == user).Remove();
+                string role = Json(assignment.Value, "Role");
+                if (role != "0") Store.Item(path).Add(new XElement("share", new XAttribute("with", Store.Account(user)), new XAttribute("role", role == "2" ? "Edit" : "Read")));
+                results.Add("{\"Status\":true,\"User\":" + Js(Store.Account(user)) + "}");
+            }
+            Store.Changed();
+            return new Reply("{\"d\":{\"UpdateDocumentSharingInfo\":{\"results\":[" + string.Join(",", results) + "]}}}");
         }
 
         private static Reply Results(IEnumerable<string> objects) => new Reply("{\"d\":{\"results\":[" + string.Join(",", objects) + "]}}");
@@ -97,7 +128,21 @@ namespace SharePoint
         {
             var terms = Regex.Matches(query, "(\"[^\"]*\"|[^\\s\"])+").Cast<Match>().Select(m => m.Value).Where(t => t != "AND").ToArray();
             var hits = new List<Dictionary<string, string>>();
-            foreach (string site in Store.Sites())
+            // The people result source: the users whose properties hold one of the OR-ed terms.
+            bool people = (r.Body + Uri.UnescapeDataString(r.Url.Query)).IndexOf("B09A7990-05EA-4AF9-81EF-EDFAB16C4E31", StringComparison.OrdinalIgnoreCase) >= 0;
+            if (people)
+            {
+                foreach (XElement user in Store.State.Elements("user"))
+                {
+                    var person = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+                    {
+                        ["AccountName"] = Store.Account(user), ["WorkEmail"] = (string)user.Attribute("email"), ["PreferredName"] = (string)user.Attribute("name"),
+                        ["Path"] = r.Base + "/person.aspx?accountname=" + Uri.EscapeDataString(Store.Account(user))
+                    };
+                    if (Regex.Split(query.Trim('(', ')'), " OR ").Any(t => Holds(t.Trim('(', ')'), person, new Dictionary<string, string>()))) hits.Add(person);
+                }
+            }
+            foreach (string site in people ? new string[0] : Store.Sites())
             {
                 var web = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
                 {
