@@ -1,61 +1,86 @@
+using System.IO;
 using System.Linq;
+using com.daltedor.configurations;
+using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.services.microsoftgraph;
-using com.daltedor.social;
 using com.daltedor.utils;
+using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J12 Teams: posting a mail's card to a channel of one of the user's teams, as PostCardToChannel does, through
-    // the Microsoft 365 site's groups manager and the Microsoft Graph calls it makes. The tenant (its site, its Graph
-    // service and its sign-in service) is FakeSharePointSite by the name localhost, set before the engine starts the way
-    // an administrator points the program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see
-    // EmbeddedEngine); the user signs in with a name and password as MicrosoftGraphServicesHelper does for a site
-    // configured with them.
-    public class TeamsTests
+    // J12 Teams: the sidebar's drill-down tab (a page in the browser host, there while the social server is a Microsoft
+    // 365 site whose teams and channels the user chose to see) shares a mail with a channel of one of the user's teams:
+    // the page sends DRILL_DOWN_SEND_TEAMS_POST through the host program, and the tab posts the mail's card to the
+    // channel through the Microsoft Graph. The tenant (its site, its Graph service and its sign-in service) is
+    // FakeSharePointSite by the name localhost, set before the engine starts the way an administrator points the
+    // program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see EmbeddedEngine); the user signs
+    // in with a name and password as MicrosoftGraphServicesHelper does for a site configured with them.
+    public class TeamsTests : System.IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
+        private readonly string _teams, _channelDrops;
 
         public TeamsTests()
         {
             EmbeddedEngine.Start();
+            _teams = Office365Configuration.SupportMicrosoftTeams.getSettingsValue();
+            _channelDrops = EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getSettingsValue();
         }
 
-        [Fact]
-        public void AMailsCardPostedToAChannelOfTheUsersTeamGoesToThatChannelWithTheUsersToken()
+        public void Dispose()
         {
-            string tenant = _sp.LocalhostRoot;
-            string site = tenant + "/sites/a";
-            _sp.Answer(r => null);
+            SitesTests.removeAllSites();
+            Office365Configuration.SupportMicrosoftTeams.setValue(_teams ?? Office365Configuration.SupportMicrosoftTeams.getDefaultValue());
+            EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(_channelDrops ?? EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getDefaultValue());
+        }
+
+        // The post goes to the channel as from the user, mentions the channel and carries the mail's card with its
+        // attachment; a channel the team does not have gets nothing, and the page sees the failure.
+        [Fact]
+        public void AMailSharedFromTheDrillDownPageIsPostedToTheChannelAsTheUser()
+        {
+            string site = _sp.LocalhostRoot + "/sites/a";
             Assert.True(MicrosoftGraphAuthentication.refreshAuthenticationWithCredentials(site, "ann@corp.test", "pw", true));
+            Office365Configuration.SupportMicrosoftTeams.setValue("true");
+            EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue("true");
+            using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
+            {
+                // The drill-down page beside the program (the program only records how it is started).
+                string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
+                Directory.CreateDirectory(clients);
+                File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
+                Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(SiteConfiguration.createSyncedSiteConfiguration("Sales", site, false,
+                    ISiteConfiguration.ePreviewStatus.Default, false, null, false, true)));
+                SitesTests.settle();
+                BrowserHostArgs page = BrowserHostArgs.Parse(program.Arguments());
+                Assert.StartsWith(Path.Combine(clients, "drilldown.html?host=sidebar"), page.Url);
+                _sp.Answer(r => null);
+                System.Func<string, string> send = channel => SidebarMessageBridge.GetDirectHandler(page.OwnerHWND.ToInt64(), "SENDCOMMANDSYNC").Handle(new[] {
+                    page.ExternalContext, "DRILL_DOWN_SEND_TEAMS_POST", "{\"teamId\":\"T1\",\"channelId\":\"" + channel + "\",\"subject\":\"Q3 plan\",\"emailFrom\":\"Bob Ray\"," +
+                    "\"createdAt\":\"2020-01-02T03:04:00Z\",\"url\":\"\",\"attachments\":[{\"id\":\"1\",\"name\":\"plan.docx\",\"url\":\"" + site + "/Shared Documents/General/plan.docx\"}]," +
+                    "\"selectedAttachmentId\":\"\"}" });
 
-            // The tenant's site as the sidebar opens a site of its configuration.
-            ISiteConfiguration config = SiteConfiguration.createSyncedSiteConfiguration("Sales", site, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true);
-            var groups = (IOffice365GroupsManager)SiteHelper.createViewItemFromUrl(config, site).getSite().getManager("IOffice365GroupsManager");
-            IOffice365Group team = Assert.Single(groups.getGroups(false));
-            IOffice365TeamChannel channel = Assert.Single(team.getTeamChannels(false, true));
-            // A channel member mentioned as the channel's mentions list makes it (a user, principal type 1).
-            var mentioned = new ISharingAssignment[] { new SharingAssignment("U7", 3, 1, 1, "Ann Lee", null) };
-            var mail = new EmailDetails("Q3 plan", "", "Bob Ray", "", "See the plan", false, mentioned, null);
-            bool posted = channel.sendAdaptiveCard("<at id=\"0\">Ann Lee</at> please read", mail, new string[0][]);
+                Assert.Equal(SideBarMessages_DoNotTranslate.SuccessJsonResponse, send("C1"));
 
-            Assert.True(posted);
-            Assert.Equal("Sales", team.getDisplayName());
-            FakeSharePointSite.Request post = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/messages"));
-            Assert.Equal("/beta/teams/T1/channels/C1/messages", post.Path);
-            // The server took the post as from the user the sign-in service granted the token to.
-            Assert.StartsWith("Bearer ", post.Authorization);
-            Assert.Equal("ann@corp.test", (string)_sp.Data().Element("team").Element("channel").Elements("message").Last().Attribute("from"));
-            var body = ExtJson.readJson(post.Body);
-            Assert.Equal("<at id=\"0\">Ann Lee</at> please read<br/><attachment id=\"74d20c7f34aa4a7fb74e2b30004247c5\"></attachment>",
-                ExtJson.getString(body, "body.content"));
-            var card = (System.Collections.Generic.IDictionary<string, object>)ExtJson.getArray(body, "attachments")[0];
-            Assert.Equal("application/vnd.microsoft.card.adaptive", ExtJson.getString(card, "contentType"));
-            Assert.Contains("\"text\":\"Q3 plan\"", ExtJson.getString(card, "content"));
-            Assert.Contains("\"text\":\"Sent by Bob Ray, at \"", ExtJson.getString(card, "content"));
-            Assert.Contains("mentions: [{\"id\":0,\"mentionText\":\"Ann Lee\",\"mentioned\":{\"user\":{\"id\":\"U7\"", post.Body);
+                FakeSharePointSite.Request post = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/messages"));
+                Assert.Equal("/beta/teams/T1/channels/C1/messages", post.Path);
+                // The server took the post as from the user the sign-in service granted the token to.
+                Assert.Equal("ann@corp.test", (string)_sp.Data().Element("team").Element("channel").Elements("message").Last().Attribute("from"));
+                var body = ExtJson.readJson(post.Body);
+                Assert.Equal("<at id=0>General</at> a file was shared<br/><attachment id=\"74d20c7f34aa4a7fb74e2b30004247c5\"></attachment>", ExtJson.getString(body, "body.content"));
+                string card = ExtJson.getString((System.Collections.Generic.IDictionary<string, object>)ExtJson.getArray(body, "attachments")[0], "content");
+                Assert.Contains("\"text\":\"Q3 plan\"", card);
+                Assert.Contains("\"text\":\"Sent by Bob Ray, at 01/02/2020 03:04\"", card);
+                Assert.Contains("\"text\": \"plan.docx\"", card);
+                Assert.Contains("mentions: [{\"id\":0,\"mentionText\":\"General\",\"mentioned\":{\"conversation\":{\"id\":\"C1\"", post.Body);
+
+                _sp.Answer(r => null);
+                Assert.ThrowsAny<System.Exception>(() => send("C9"));
+                Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("/messages"));
+            }
         }
     }
 }
