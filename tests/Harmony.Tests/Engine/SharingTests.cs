@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J21 sharing: when a mail is sent, the add-in (LinkSharingService's auto-sharer, through MSGWrapper) asks the sidebar
+    // J10/J21 sharing: when a mail is sent, the add-in (LinkSharingService's auto-sharer, through MSGWrapper) asks the sidebar
     // window of its Outlook window to share the mail's links to SharePoint documents with its recipients. With the ad hoc
     // sharing policy on Auto the engine resolves the recipients by e-mail (people search) and shares each document, with
     // the policy's default access, with those who cannot open it yet, through the site's file share manager.

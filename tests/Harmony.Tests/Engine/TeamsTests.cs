@@ -33,6 +33,7 @@ namespace Harmony.Tests.Engine
         public void Dispose()
         {
             SitesTests.removeAllSites();
+            MicrosoftGraphAuthentication.resetAuthInfo(_sp.LocalhostRoot, true);
             Office365Configuration.SupportMicrosoftTeams.setValue(_teams ?? Office365Configuration.SupportMicrosoftTeams.getDefaultValue());
             EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(_channelDrops ?? EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getDefaultValue());
         }
