@@ -1,70 +1,96 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using com.daltedor.common;
 using com.daltedor.configurations;
-using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.dialogs.viewmodels;
-using com.daltedor.sharepoint.sidebar.operations;
-using com.daltedor.sharepoint.view;
+using com.daltedor.sharepoint.sidebar.dialogs;
+using org.eclipse.jface.dialogs;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J22 workflows: the start-workflow dialog's model lists the K2 processes of the configured K2 server, and the
-    // start operation starts the chosen one on the selected SharePoint item.
-    public class WorkflowTests : IDisposable
+    // J22 workflows: with K2 integration on and the K2 server the administrator provisions, Start Workflow in a
+    // document's context menu in the sidebar window (StandaloneSidebar) opens the start-workflow dialog, which lists the
+    // K2 processes; the one the user picks is started on the item with the reference the user typed.
+    public class WorkflowTests
     {
-        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
-
-        public WorkflowTests()
-        {
-            EmbeddedEngine.Start();
-            // The K2 server address, as the administrator provisions it.
-            K2Configuration.K2WebServiceUrl.setOverride(_sp.Root + "k2");
-        }
-
-        public void Dispose()
-        {
-            K2Configuration.K2WebServiceUrl.setOverride(null);
-        }
-
         private const string Definitions = "<ProcessDefinitions xmlns=\"http://schemas.k2.com/process/d1\">" +
                                            "<ProcessDefinition FullName=\"Approvals.Review\" Name=\"Review\" /></ProcessDefinitions>";
 
-        private K2StartWorkflowViewModel chooseReview(Func<FakeSharePointSite.Request, string> startReply)
+        // In the sidebar window: K2 answering with its processes and the reply to the start; Start Workflow chosen on
+        // a.docx, the process Review picked, the reference typed and OK pressed. The texts of the message boxes that
+        // showed until the start reached K2 come back.
+        private static List<string> startReviewFromTheMenuOfADocument(string startReply)
         {
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => r.Path.EndsWith("/Process/Definitions") ? Definitions : r.Path.EndsWith("/StartInstance") ? startReply(r) : null);
-            var model = new K2StartWorkflowViewModel(doc);
-            K2Workflow review = Assert.Single(model.getWorkflows());
-            model.setWorkflow(review, "Plan review");
-            return model;
+            K2Configuration.K2Integration.setValue(true);
+            K2Configuration.K2WebServiceUrl.setValue(FakeSharePointSite.Instance.Root + "k2");
+            var user = new User();
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                FakeSharePointSite.Instance.Answer(r => r.Path.EndsWith("/Process/Definitions") ? Definitions : r.Path.EndsWith("/StartInstance") ? startReply : null);
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Display.getDefault().addFilter(SWT.Show, user);
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.K2StartWorkFlowContextMenu);
+                });
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Taken().Any(r => r.Path.EndsWith("/StartInstance")));
+                SitesTests.settle();
+                StandaloneSidebar.OnUi(() => { });
+                return user.Messages;
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, user));
+                K2Configuration.K2Integration.setValue((string)null);
+                K2Configuration.K2WebServiceUrl.setValue((string)null);
+            }
+        }
+
+        // Picks the first process in the start-workflow dialog, types the reference and presses OK; notes the message
+        // boxes.
+        private sealed class User : java.lang.Object, Listener
+        {
+            internal readonly List<string> Messages = new List<string>();
+
+            public void handleEvent(Event e)
+            {
+                if (e.widget is Shell shell && shell.getData() is StartWorkflowDialog dialog)
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        Table table = dialog.getTableViewer().getTable();
+                        table.setSelection(0);
+                        table.notifyListeners(SWT.Selection, new Event { item = table.getItem(0) });
+                        StandaloneSidebar.Find<Text>(shell).setText("Plan review");
+                        shell.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                    }));
+                else if (e.widget is Shell box && box.getData() is IconAndMessageDialog)
+                    StandaloneSidebar.Find<Label>(box, l => { Messages.Add(l.getText()); return false; });
+            }
         }
 
         [Fact]
-        public void StartWorkflow_StartsTheChosenProcessOnTheItem()
+        public void StartWorkflowFromTheMenuOfADocumentStartsTheChosenProcessOnIt() => StandaloneSidebar.Run(() =>
         {
-            var model = chooseReview(r => "<ProcessInstance xmlns=\"http://schemas.k2.com/process/d1\" ID=\"9\" />");
+            Assert.Empty(startReviewFromTheMenuOfADocument("<ProcessInstance xmlns=\"http://schemas.k2.com/process/d1\" ID=\"9\" />"));
 
-            var op = new StartWorkflowOperation(null, model);
-            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
-
-            Assert.True(op.isSuccess());
-            FakeSharePointSite.Request start = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/StartInstance"));
+            FakeSharePointSite.Request start = Assert.Single(FakeSharePointSite.Instance.Taken(), r => r.Path.EndsWith("/StartInstance"));
             Assert.Equal("/k2/K2Services/REST.svc/Process/Definitions(Approvals.Review)/StartInstance", start.Path);
             Assert.Contains("Folio=\"Plan review\"", start.Body);
             Assert.Contains("<DataField Name=\"ItemId\">1</DataField>", start.Body);
-        }
+        });
 
-        // K2 refusing the start is an error carrying K2's own message.
+        // K2 refusing the start is an error box carrying K2's own message.
         [Fact]
-        public void StartWorkflow_RefusedByK2_IsAnErrorWithK2sMessage()
+        public void StartWorkflow_RefusedByK2_ShowsK2sMessage() => StandaloneSidebar.Run(() =>
         {
-            var model = chooseReview(r => "<Failure><Message>No rights to start Review</Message></Failure>");
+            List<string> messages = startReviewFromTheMenuOfADocument("<Failure><Message>No rights to start Review</Message></Failure>");
 
-            var e = Assert.Throws<K2Exception>(() => model.startWorkflow());
-
-            Assert.Equal("No rights to start Review", e.Message);
-        }
+            Assert.Contains(messages, m => m.Contains("No rights to start Review"));
+        });
     }
 }
