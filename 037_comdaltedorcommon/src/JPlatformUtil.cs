@@ -5,9 +5,11 @@ namespace com.daltedor.common
     /// <summary>Facts about the machine and the installation.</summary>
     public class JPlatformUtil : java.lang.Object
     {
+        /// <summary>The sidebar is built for Windows (SWT's win32 port, the native libraries beside it); under Mono the
+        /// stand-ins play Windows.</summary>
         public static bool isWindows()
         {
-            return System.Environment.OSVersion.Platform == System.PlatformID.Win32NT;
+            return true;
         }
 
         /// <summary>Whether the code runs inside a Jazz team server (its repository service bundle is installed).</summary>
@@ -33,7 +35,7 @@ namespace com.daltedor.common
         /// <summary>Whether the .NET Framework 4 the helper programs need is installed.</summary>
         public static bool isDotNetFrameworkInstalled()
         {
-            if (!isWindows()) return System.Type.GetType("Mono.Runtime") != null;
+            if (System.Type.GetType("Mono.Runtime") != null) return true;
             object install = readRegistry(RegistryHive.LocalMachine, "SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full", "Install");
             return install is int i && i == 1;
         }

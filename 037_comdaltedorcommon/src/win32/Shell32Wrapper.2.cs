@@ -37,9 +37,10 @@ namespace com.daltedor.common.win32
             return Encoding.UTF8.GetString(data);
         }
 
+        /// <summary>The user's locale (.NET takes its culture from the user default locale).</summary>
         public static long GetUserLCID()
         {
-            return GetUserDefaultLCID();
+            return System.Globalization.CultureInfo.CurrentCulture.LCID;
         }
 
         /// <summary>The cookies WinINet holds for the url ("name=value; ..."), or null.</summary>
@@ -142,9 +143,6 @@ namespace com.daltedor.common.win32
             public IntPtr hIcon;
             public IntPtr hProcess;
         }
-
-        [DllImport("kernel32.dll")]
-        private static extern int GetUserDefaultLCID();
 
         [DllImport("kernel32.dll", EntryPoint = "OpenProcess")]
         private static extern IntPtr OpenProcessNative(int access, bool inherit, int processId);

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Threading;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.messaging;
+using Daltedor.Native;
+using Harmony.Tests.Programs;
+using org.eclipse.swt.widgets;
+using Xunit;
 
 namespace Harmony.Tests.Engine
 {
@@ -44,31 +46,41 @@ namespace Harmony.Tests.Engine
         }
     }
 
-    // The sidebar view as far as its own message listener goes (the engine's window, with the rest of the view, cannot
-    // open headless): the listener is joined to the view and started on the UI thread the way the view's init does it.
-    internal sealed class SidebarPart : IDisposable
+    // Work on the sidebar engine's UI thread.
+    internal static class SidebarPart
     {
-        private sealed class Ui : java.lang.Object, java.lang.Runnable
+        internal static void OnUiThread(Action action) => JUIUtil.syncExec(new StandaloneSidebar.Runner(action));
+    }
+
+    // J24 document preview: Show Preview chosen in the context menu of a document in the sidebar window starts the preview
+    // program beside the engine (harmon.ie.Preview.exe, a process of its own) on the item; the sidebar finds its window,
+    // which shows the item, and closes it.
+    public class PreviewTests
+    {
+        public PreviewTests()
         {
-            private readonly Action _action;
-            internal Ui(Action action) { _action = action; }
-            public void run() => _action();
+            EmbeddedEngine.Start();
         }
 
-        internal readonly SideBarViewPart Part = (SideBarViewPart)FormatterServices.GetUninitializedObject(typeof(SideBarViewPart));
-        internal readonly WindowsMessageListener Listener = new WindowsMessageListener();
-
-        internal SidebarPart()
+        [Fact]
+        public void ShowPreviewFromTheContextMenuOfADocumentOpensThePreviewWindowOnIt() => StandaloneSidebar.Run(() =>
         {
-            typeof(SideBarViewPart).GetField("_listener", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Part, Listener);
-            Listener.setSidebar(Part);
-            OnUiThread(Listener.startListening);
-        }
+            // The preview keeps its window's handle, its owner and the keep-open choice in the preferences.
+            using (new KeptKey(@"Software\Daltedor\Prefs", "previewWindowHandle", "previewWindowIsModal", "previewPopupOwnerWindowHandle",
+                "previewProcessMemory", "KeepPreviewWindowOpen"))
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.ShowPreview);
+                });
+                Wait.Until(() => PreviewWindowHandler.findPreviewWindow().value != 0
+                    && Win32.FindWindowEx(new IntPtr(PreviewWindowHandler.findPreviewWindow().value), IntPtr.Zero, null, "a.docx") != IntPtr.Zero);
 
-        internal long ListenerId => long.Parse(Listener.getListenerId());
-
-        internal static void OnUiThread(Action action) => JUIUtil.syncExec(new Ui(action));
-
-        public void Dispose() => OnUiThread(Listener.dispose);
+                // Closed as the sidebar closes it (its window's message loop ends).
+                PreviewWindowHandler.syncClose();
+            }
+        });
     }
 }

@@ -48,8 +48,9 @@ namespace Harmony.Tests.Engine
                 Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(settings, false);
                 try { Directory.Delete(root, true); } catch (IOException) { }
             };
-            var engine = new Thread(() => EclipseLoader.Program.Main(new[] { "-install", root,
-                "-configuration", Path.Combine(root, "configuration"), "-data", Path.Combine(root, "workspace") })) { IsBackground = true };
+            // The library path is the folder with the programs beside the engine, as the add-in's start gives it.
+            var engine = new Thread(() => EclipseLoader.Program.Main(new[] { "-install", root, "-configuration", Path.Combine(root, "configuration"),
+                "-data", Path.Combine(root, "workspace"), "-daltedor.library.path", AppDomain.CurrentDomain.BaseDirectory })) { IsBackground = true };
             engine.SetApartmentState(ApartmentState.STA);
             engine.Start();
             Until(() =>

@@ -19,6 +19,7 @@ namespace java.lang
         public Process exec(string[] cmdarray)
         {
             if (cmdarray == null || cmdarray.Length == 0) throw new IllegalArgumentException("Empty command");
+            if (isProgram(cmdarray[0])) return new Process(cmdarray);
             var psi = new global::System.Diagnostics.ProcessStartInfo(cmdarray[0])
             {
                 UseShellExecute = false,
@@ -35,6 +36,15 @@ namespace java.lang
             psi.Arguments = args.ToString();
             try { return new Process(global::System.Diagnostics.Process.Start(psi)); }
             catch (global::System.ComponentModel.Win32Exception e) { throw new java.io.IOException("Cannot run program \"" + cmdarray[0] + "\": " + e.Message, e); }
+        }
+
+        // A .NET program (a managed .exe) off Windows: the Windows stand-in's desktop is this process's, so the program runs
+        // on a thread of this process (java.lang.Process), where the caller sees its windows.
+        private static bool isProgram(string file)
+        {
+            if (global::System.IO.Path.DirectorySeparatorChar == '\\' || !file.EndsWith(".exe", global::System.StringComparison.OrdinalIgnoreCase) || !global::System.IO.File.Exists(file)) return false;
+            try { return global::System.Reflection.AssemblyName.GetAssemblyName(file) != null; }
+            catch (global::System.BadImageFormatException) { return false; }
         }
 
         private static string quote(string arg) =>

@@ -111,7 +111,7 @@ namespace java.lang
         [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern global::System.IntPtr LoadLibrary(string fileName);
 
-        [DllImport("libdl")]
+        [DllImport("libdl.so.2")]
         private static extern global::System.IntPtr dlopen(string fileName, int flags);
     }
 }

@@ -1,8 +1,9 @@
 // Stand-in for org.eclipse.swt.internal.win32.OS (SWT's Win32 bindings). There is no Windows here: window, message,
 // registry and hook calls answer as if no such window/key/message exists, except that putting a window into another
-// (SetParent), a window's parent and its place on the screen are asked of the Windows stand-in (stubs/Windows, bound
-// by Eclipse.dll.config), where the embedded sidebar's shell goes into the add-in's panel; memory calls work on
-// process memory; atoms, window messages and clipboard formats are numbered in a process-wide table.
+// (SetParent), a window's parent, whether it is enabled and its place on the screen are asked of the Windows stand-in
+// (stubs/Windows, bound by Eclipse.dll.config), where the embedded sidebar's shell goes into the add-in's panel and the
+// preview program's window is found; memory calls work on process memory; atoms, window messages and clipboard formats
+// are numbered in a process-wide table.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -75,7 +76,8 @@ namespace org.eclipse.swt.@internal.win32
         [DllImport("user32.dll")]
         public static extern long SetParent(long hWndChild, long hWndNewParent);
         public static long WindowFromPoint(POINT lpPoint) => 0;
-        public static bool IsWindowEnabled(long hWnd) => false;
+        [DllImport("user32.dll")]
+        public static extern bool IsWindowEnabled(long hWnd);
         public static bool IsWindowVisible(long hWnd) => false;
         public static bool IsIconic(long hWnd) => false;
         public static bool ShowWindow(long hWnd, int nCmdShow) => false;
