@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		}
 
 		public ViewItemAction(SideBarBreadcrumbs.ViewItemsCrumbsModel model, ViewItem viewItem, bool preferRefresh, string text)
-			: base(text)
+			: base(text ?? viewItem.getName())
 		{
 			_model = model;
 			_vi = viewItem;
