@@ -93,7 +93,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 
 		public virtual bool isUpdateMode()
 		{
-			return getPeopleToolBar().getUpdatesMode();
+			return _toolBar != null && getPeopleToolBar().getUpdatesMode();
 		}
 
 		#endregion

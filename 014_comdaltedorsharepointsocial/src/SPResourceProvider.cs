@@ -1102,7 +1102,7 @@ namespace com.daltedor.sharepoint.social
 
             public virtual string getString(SocialProvider prop)
             {
-                if (prop == SocialProvider.EnableMicroBlogging || prop == SocialProvider.SupportsActivityStream)
+                if (prop == SocialProvider.Enabled || prop == SocialProvider.EnableMicroBlogging || prop == SocialProvider.SupportsActivityStream)
                 {
                     return "true";
                 }

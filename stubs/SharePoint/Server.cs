@@ -126,6 +126,7 @@ namespace SharePoint
                 if (path.EndsWith("/_vti_bin/_vti_aut/author.dll")) return Author(r, name);
                 if (path.EndsWith("/_vti_bin/client.svc/ProcessQuery")) return ProcessQuery(r, name);
                 if (path.Contains("/_vti_bin/") && r.Action != null) return Soap(r, name);
+                if (path.EndsWith("/_layouts/activityfeed.aspx") || path.EndsWith("/_layouts/15/activityfeed.aspx")) return ActivityFeed(r, name);
                 int api = path.IndexOf("/_api/", StringComparison.OrdinalIgnoreCase);
                 if (api >= 0) return Rest(r, name, path.Substring(api + 6));
                 if (r.Method == "PUT") return Put(r, path);

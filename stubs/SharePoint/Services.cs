@@ -1,6 +1,6 @@
 // The stand-in server's smaller web services: Authentication (Windows sign-in), Webs, Sites (the form digest), SiteData,
-// Versions (a document's versions as the Store keeps them) and the user profile service (profiles and colleagues of
-// the Store's users).
+// Versions (a document's versions as the Store keeps them), the user profile service (profiles and colleagues of
+// the Store's users) and the site's activity feed (the colleague additions the Store records, as Atom).
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -80,12 +80,34 @@ namespace SharePoint
                     if (colleague == null) return Fault("A user with the account name " + P(call, "colleagueAccountName") + " could not be found.", "0x80070057");
                     Store.State.Elements("colleague").Where(mine).Where(c => (string)c.Attribute("account") == Store.Account(colleague)).Remove();
                     var added = new XElement("colleague", new XAttribute("of", account), new XAttribute("account", Store.Account(colleague)),
-                        new XAttribute("group", P(call, "group") ?? "General"), new XAttribute("workgroup", P(call, "isInWorkGroup") ?? "false"));
+                        new XAttribute("group", P(call, "group") ?? "General"), new XAttribute("workgroup", P(call, "isInWorkGroup") ?? "false"),
+                        new XAttribute("added", DateTime.UtcNow));
                     if (method == "AddColleague") Store.State.Add(added);
                     Store.Changed();
                     return Soap(method, method == "AddColleague" ? "<AddColleagueResult>" + Contact(added) + "</AddColleagueResult>" : "", ProfileNs);
             }
             return NotFound;
+        }
+
+        // The site's activity feed (Atom): the colleague additions of one publisher, or (consolidated) of the signed-in
+        // user and the user's colleagues, newest first, each dated when AddColleague recorded it.
+        private Reply ActivityFeed(Request r, string site)
+        {
+            var one = System.Text.RegularExpressions.Regex.Match(r.Url.Query, "[?&]publisher=([^&]*)");
+            string me = Store.Account(Store.Me);
+            Func<string, bool> publisher = a => one.Success ? string.Equals(a, Uri.UnescapeDataString(one.Groups[1].Value), StringComparison.OrdinalIgnoreCase)
+                : string.Equals(a, me, StringComparison.OrdinalIgnoreCase) || Store.State.Elements("colleague").Any(c =>
+                    string.Equals((string)c.Attribute("of"), me, StringComparison.OrdinalIgnoreCase) && string.Equals((string)c.Attribute("account"), a, StringComparison.OrdinalIgnoreCase));
+            var entries = Store.State.Elements("colleague").Select(c => new { c, added = (DateTime?)c.Attribute("added") })
+                .Where(e => e.added != null && publisher((string)e.c.Attribute("of"))).OrderByDescending(e => e.added);
+            return new Reply("<feed xmlns=\"http://www.w3.org/2005/Atom\"><title>Activities</title>" + string.Concat(entries.Select(e =>
+            {
+                XElement by = Store.User((string)e.c.Attribute("of")), added = Store.User((string)e.c.Attribute("account"));
+                return "<entry><id>" + e.added.Value.Ticks + "</id><updated>" + e.added.Value.ToUniversalTime().ToString("yyyy-MM-dd'T'HH:mm:ss'Z'") + "</updated><ActivityType>ColleagueAddition</ActivityType>" +
+                       "<author><name>" + Esc((string)by.Attribute("name")) + "</name><AccountName>" + Esc(Store.Account(by)) + "</AccountName><email>" + Esc((string)by.Attribute("email")) +
+                       "</email></author><Link><Title>" + Esc((string)added.Attribute("name")) + "</Title><Uri>" + Esc(r.Base + "/sites/" + site + "/Person.aspx?accountname=" + Store.Account(added)) +
+                       "</Uri></Link></entry>";
+            })) + "</feed>");
         }
 
         private static string Property(string name, string value) =>

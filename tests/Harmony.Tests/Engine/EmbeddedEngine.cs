@@ -28,7 +28,8 @@ namespace Harmony.Tests.Engine
         // first-run removal of the browser's sign-in cookies is done), whose tenant's Graph and sign-in services (read
         // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user installed a
         // licence (so the analytics' chat service makes no trial contact: no network), with the Titus classification
-        // integration on (OnSendTests), and with the engine's configuration and data areas in a temp folder.
+        // integration on (OnSendTests), with the social tab on (the people tab's Updates feed, SocialActivitiesTests), and
+        // with the engine's configuration and data areas in a temp folder.
         internal static void PrepareProfile()
         {
             lock (Gate)
@@ -46,6 +47,7 @@ namespace Harmony.Tests.Engine
                 Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                 SidebarConfiguration.Licensed.setValue(true);
                 EmailConfiguration2.EnableTitusIntegration.setValue(true);
+                SocialConfiguration.EnableSocialTab.setValue(true);
                 // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
                 Settings.setProperty("Interval", null, "30");
                 Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));

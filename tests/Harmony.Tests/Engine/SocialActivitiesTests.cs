@@ -1,99 +1,110 @@
+using System;
 using System.Collections.Concurrent;
+using System.Linq;
+using com.daltedor.contentlibrary;
+using com.daltedor.sharepoint.sidebar.adapters;
 using com.daltedor.sharepoint.sidebar.events;
 using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.social.profile.sidebar.activities;
 using com.daltedor.sharepoint.social.profile.sidebar.activities.events;
-using com.daltedor.sharepoint.social.profile.sidebar.activities.sources;
-using Obvaro.SDK;
-using Obvaro.SDK.Social.Internal;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // The people tab's activity feed (J25/J26): the ActivityManager asks its sources and hands the views one event per
-    // query, typed as an update (merged into the list), or as an error when no source could answer.
-    public class SocialActivitiesTests
+    // The people tab's Updates feed (J25/J26): in the sidebar window the user opens the people tab's Updates view and
+    // refreshes it; the feed the people tab installed when the sidebar started (its activity manager, the site being
+    // the social server) reads the site's activity feed and hands the view the activities.
+    public class SocialActivitiesTests : IDisposable
     {
-        // The engine's parts run in the started engine (its extension registry and settings).
+        private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
+        private readonly ActivityManager _feed;
+        private readonly Heard _heard = new Heard();
+        private com.daltedor.sharepoint.sidebar.tabs.ISidebarTab _shownTab;
+
         public SocialActivitiesTests()
         {
             EmbeddedEngine.Start();
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
+            SitesTests.settle();
+            _feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<ActivityManager>.Value, true);
+            _feed.addListener(_heard);
+            SidebarPart.OnUiThread(() => _shownTab = EmbeddedEngine.View().getSelectedTab());
         }
 
-        private class Source : java.lang.Object, IActivitySource
+        public void Dispose()
         {
-            private readonly string _key;
-            private readonly IUserActivity[] _items;
-
-            internal Source(string key, params IUserActivity[] items)
-            {
-                _key = key;
-                _items = items;
-            }
-
-            public string getSourceKey() => _key;
-            public void ensureInitailized() { }
-            public ActivitySourceResult getActivities(FeedGetParams fgp) => _items == null ? throw new System.InvalidOperationException("server down") : new ActivitySourceResult(_items);
-            public bool isUpdated(RefreshType rt) => false;
-            public java.util.List getSupportedActivityTypes() => null;
-            public Boolean3 isActivityTypeInFilter(IFeedItemView ifiv, IWrappedMap iwm) => Boolean3.None;
-            public bool hasNextPageInFeed(FeedGetParams fgp) => false;
-            public object getMaxNextPageDescriptor(object obj1, object obj2) => null;
+            _feed.removeListener(_heard);
+            if (_shownTab != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(_shownTab));
+            SitesTests.removeAllSites();
         }
 
-        private class Manager : ActivityManager
+        private sealed class Heard : java.lang.Object, IEventListener
         {
             internal readonly BlockingCollection<ActivityEvent> Events = new BlockingCollection<ActivityEvent>();
+            public void handleEvent(Event e) => Events.Add((ActivityEvent)e);
+        }
 
-            internal Manager(params IActivitySource[] sources)
+        // The user's refresh of the Updates view (the people tab's refresh) and the feed's answer to it, which reloads the
+        // view's list.
+        private IUserActivity[] refreshUpdates()
+        {
+            SidebarPart.OnUiThread(() =>
             {
-                foreach (IActivitySource source in sources)
+                var sidebar = EmbeddedEngine.View();
+                var people = (ViewsTab)sidebar.getPeopleTab();
+                sidebar.selectPeopleTab();
+                people.setSelectedView(people.getViewById("Updates"));
+                people.refresh();
+            });
+            while (true)
+            {
+                Assert.True(_heard.Events.TryTake(out ActivityEvent e, 30000));
+                if ("true".Equals(e.getActivityData().getFeedGetParams().props.getProperty("com.daltedor.sharepoint.social.UserRefresh")))
                 {
-                    addSource(source);
+                    Assert.Same(ActivityEventType.RELOAD, e.getType());
+                    return (IUserActivity[])e.getActivityData().getActivities().toArray(new IUserActivity[0]);
                 }
-                addListener(new Listener(this));
-            }
-
-            internal ActivityEvent fetch()
-            {
-                fetchActivities(new FeedGetParams(new RefreshType.NewUpdates()));
-                Assert.True(Events.TryTake(out ActivityEvent e, 10000));
-                return e;
-            }
-
-            private class Listener : java.lang.Object, IEventListener
-            {
-                private readonly Manager _manager;
-                internal Listener(Manager manager) { _manager = manager; }
-                public void handleEvent(Event e) => _manager.Events.Add((ActivityEvent)e);
             }
         }
 
-        private static IUserActivity activity(long id, string sourceKey)
-        {
-            UserSelectionInfo user = new UserSelectionInfo("ann@corp.com", null, "CORP\\ann", "Ann", null);
-            return new UserActivity(id, sourceKey, user, "DocumentUpdates", new IActivityParam[0], new java.util.Date(), "updated", null);
-        }
+        private static int annAddedCy(IUserActivity[] activities) =>
+            activities.Count(a => a.getUserInfo().getDisplayName() == "Ann Lee" && a.ToString().Contains("Cy Dee"));
 
+        // Ann adds Cy as a colleague elsewhere (another client of the site): the feed shows that activity once more.
         [Fact]
-        public void TheSourcesItemsReachTheViewsAsOneUpdate()
+        public void TheUpdatesViewShowsTheSitesActivities()
         {
-            Manager manager = new Manager(new Source("Feed", activity(1, "Feed")), new Source("Documents", activity(2, "Documents")));
-
-            ActivityEvent e = manager.fetch();
-
-            Assert.Same(ActivityEventType.UPDATE, e.getType());
-            Assert.Equal(2, e.getActivityData().getActivities().size());
-            Assert.True(e.getActivityData().getSourceKeys().contains("Documents"));
+            int before = annAddedCy(refreshUpdates());
+            UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
+            UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
+            try
+            {
+                Assert.Equal(before + 1, annAddedCy(refreshUpdates()));
+            }
+            finally
+            {
+                elsewhere.removeColleague(cy);
+            }
         }
 
+        // The activities read before stay in the feed when the server's feed then fails (an answer that is no feed).
         [Fact]
-        public void NoSourceAnsweringEndsTheQueryWithAnErrorAndItemsOfUnknownSourcesAreDropped()
+        public void AFailedFeedKeepsTheActivitiesReadBefore()
         {
-            Assert.Same(ActivityEventType.ERROR, new Manager(new Source("Feed", null)).fetch().getType());
-
-            ActivityEvent e = new Manager(new Source("Feed", activity(1, "Feed"), activity(2, "Removed"))).fetch();
-            Assert.Equal(1, e.getActivityData().getActivities().size());
+            UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
+            elsewhere.removeColleague(elsewhere.addColleague("corp\\cy", "Team", 0, true));
+            int shown = annAddedCy(refreshUpdates());
+            Sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? "Service Unavailable" : null);
+            try
+            {
+                Assert.Equal(shown, annAddedCy(refreshUpdates()));
+                Assert.Contains(Sp.Taken(), r => r.Path.Contains("/activityfeed.aspx"));
+            }
+            finally
+            {
+                Sp.Answer(r => null);
+            }
         }
     }
 }

@@ -193,6 +193,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		protected internal virtual void registerView(IView view, int index)
 		{
+			view.registerAdapterFactories(_servicesKey);
 			if (index < 0 || index > _viewsTab.size())
 			{
 				_viewsTab.add(view);
