@@ -8,7 +8,7 @@
  * by the Eclipse stand-in's Display, so the window calls go there through Mono's embedding API: messages reach the
  * windows' own WndProc code, and a handle neither knows names no window (IsWindow false, an empty rectangle, messages
  * answered 0). The desktop is Windows Forms' root, handle 0. Message names are
- * registered from 0xC000 up; hooks are accepted and never fire. Events and waits work within the process, and cookies
+ * registered from 0xC000 up; keyboard hooks see the keystrokes keybd_event makes on their thread. Events and waits work within the process, and cookies
  * are kept in a store of the process.
  * Mono binds it to the declarations through the dllmap entries of Harmony.dll.config and the programs' .config files;
  * .ci/run builds it with the C compiler.
@@ -561,11 +561,61 @@ int RegisterWindowMessage(const wchar *name)
     return 0xC000 + i;
 }
 
+/* Hooks are kept with the thread they watch. A keyboard hook (WH_KEYBOARD) of a thread is called with each keystroke
+   keybd_event makes there, the thread being the one that reads it; other hooks are kept and never called. */
+typedef LRESULT (*HookProc)(int code, intptr_t wparam, intptr_t lparam);
+typedef struct Hook { intptr_t id; int type; HookProc proc; unsigned thread; struct Hook *next; } Hook;
+static Hook *hooks;
 static intptr_t last_hook;
 
-intptr_t SetWindowsHookEx(int type, void *proc, intptr_t module, int thread) { return __sync_add_and_fetch(&last_hook, 1); }
-BOOL UnhookWindowsHookEx(intptr_t hook) { return hook != 0; }
+unsigned GetCurrentThreadId(void);
+
+intptr_t SetWindowsHookEx(int type, void *proc, intptr_t module, int thread)
+{
+    Hook *h = calloc(1, sizeof *h);
+    h->id = __sync_add_and_fetch(&last_hook, 1), h->type = type, h->proc = (HookProc)proc;
+    h->thread = thread ? (unsigned)thread : GetCurrentThreadId();
+    pthread_mutex_lock(&lock);
+    h->next = hooks, hooks = h;
+    pthread_mutex_unlock(&lock);
+    return h->id;
+}
+
+BOOL UnhookWindowsHookEx(intptr_t id)
+{
+    Hook **h, *found = NULL;
+    pthread_mutex_lock(&lock);
+    for (h = &hooks; *h && (*h)->id != id; h = &(*h)->next);
+    if (*h) found = *h, *h = found->next;
+    pthread_mutex_unlock(&lock);
+    free(found);
+    return found != NULL;
+}
+
 LRESULT CallNextHookEx(intptr_t hook, int code, intptr_t wparam, intptr_t lparam) { return 0; }
+
+/* A key pressed (or, with KEYEVENTF_KEYUP, released): the keyboard state is Windows Forms' own (what
+   Control.ModifierKeys reads), then the thread's keyboard hooks see the key with its repeat count of 1, its scan code
+   and, released, its transition bits. */
+void keybd_event(unsigned char vk, unsigned char scan, unsigned flags, uintptr_t extra)
+{
+    int up = flags & 2, n = 0, i;
+    HookProc procs[16];
+    Hook *h;
+    void *c;
+    MonoObject *keyboard = NULL, *table = NULL;
+    IN_FORMS(
+        if ((c = forms_class("XplatUIX11")))
+            mono_field_static_get_value(mono_class_vtable(mono_domain_get(), c), mono_class_get_field_from_name(c, "Keyboard"), &keyboard);
+        field(keyboard, "key_state_table", &table);
+        if (table) *mono_array_addr_with_size(table, 1, vk) = up ? 0 : 0x80);
+    pthread_mutex_lock(&lock);
+    for (h = hooks; h && n < 16; h = h->next)
+        if (h->type == 2 && h->thread == GetCurrentThreadId()) procs[n++] = h->proc;
+    pthread_mutex_unlock(&lock);
+    for (i = 0; i < n; i++)
+        procs[i](0, vk, 1 | scan << 16 | (up ? 0xC0000000u : 0));
+}
 
 /* ---- user32: the screen ---- */
 

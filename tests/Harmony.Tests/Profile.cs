@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using Microsoft.Win32;
 
 namespace Harmony.Tests
@@ -19,6 +21,13 @@ namespace Harmony.Tests
             // the add-in and its engine use the profile.
             if (!AppDomain.CurrentDomain.IsDefaultAppDomain())
                 return;
+            // Mono keeps one entry for equal registry handles (same key, same access) and drops it when any of them is
+            // closed: closing one writable handle to a key marks every other "for deletion", as the add-in's settings key
+            // once the engine has written a value in Prefs. Windows keeps handles apart; so does this table.
+            var handles = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler")?.GetField("key_to_handler", BindingFlags.Static | BindingFlags.NonPublic);
+            if (handles != null)
+                lock (handles.DeclaringType)
+                    handles.SetValue(null, new Hashtable((IDictionary)handles.GetValue(null)));
             using (RegistryKey harmony = Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Harmony"))
                 harmony.SetValue("IP Server", 1);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor\Harmony\Registration", false);

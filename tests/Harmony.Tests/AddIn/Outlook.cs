@@ -90,5 +90,27 @@ namespace Harmony.Tests.AddIn
         internal static void Run(Action action) => _ui.Invoke(action);
 
         internal static T Run<T>(Func<T> function) => (T)_ui.Invoke(function);
+
+        /// <summary>Starts the action on Outlook's UI thread without waiting, as for a click that opens a modal window.</summary>
+        internal static void Post(Action action) => _ui.BeginInvoke(action);
+
+        /// <summary>The add-in's settings under these keys, put back when disposed (a key that was not there goes again).</summary>
+        internal static IDisposable Settings(params string[] keys)
+        {
+            var settings = AddIn.ConfigurationProvider.Settings;
+            var values = keys.Select(settings.getValue).ToArray();
+            return new Restore(() =>
+            {
+                for (int i = 0; i < keys.Length; i++)
+                    if (settings.getValue(keys[i]) != values[i]) settings.setValue(keys[i], values[i]);
+            });
+        }
+
+        private sealed class Restore : IDisposable
+        {
+            private readonly Action _restore;
+            public Restore(Action restore) { _restore = restore; }
+            public void Dispose() => _restore();
+        }
     }
 }

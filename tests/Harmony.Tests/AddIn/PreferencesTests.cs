@@ -1,67 +1,69 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
-using com.daltedor.configurations;
-using com.daltedor.settings;
 using Daltedor.Harmony.AddIn.Preferences;
-using Daltedor.Harmony.Preferences;
-using Microsoft.Win32;
-using BrandingConfiguration = Daltedor.Harmony.Preferences.BrandingConfiguration;
-using EmailConfiguration = Daltedor.Harmony.Preferences.EmailConfiguration;
+using Microsoft.Office.Core;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// A3 preferences dialog: its built-in Advanced tab, applied with the dialog's Apply button,
-    /// stores the save-message-on-send choice and the send button state it implies. Settings live
-    /// under a scratch HKCU key. (The dialog is shown modeless; Outlook opens it modally. From the
-    /// add-in's start, see Outlook, its ribbon button stays disabled until the engine has initialized
-    /// a sidebar window, which the Eclipse stand-in does not open yet.)
+    /// A3 preferences dialog, opened from the ribbon's preferences button of the add-in's start (see Outlook): the
+    /// save-message-on-send choice of its Advanced tab, applied with the dialog's Apply button, is stored with the send
+    /// button state it implies. The settings it changes are put back.
     /// </summary>
-    public class PreferencesTests : IDisposable
+    public class PreferencesTests
     {
-        private readonly string _root = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
-
-        public void Dispose()
+        private class Control : IRibbonControl
         {
-            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
-            Registry.CurrentUser.DeleteSubKeyTree(_root, false);
+            public string Id => "PreferencesLauncher";
+            public object Context => Outlook.Explorer;
+            public string Tag => null;
         }
 
         [Fact]
         public void ApplyStoresTheSaveOnSendChoiceAndTheButtonStateItImplies()
         {
-            var settings = SidebarTests.NewSettings(_root);
-            var email = new EmailConfiguration(settings);
-            var config = Fake.Of<IConfigurationProvider>(new Dictionary<string, object> {
-                { "BrandingConfiguration", new BrandingConfiguration(settings, false) }, { "EmailConfiguration", email }, { "Settings", settings } });
-
-            using (var form = new HarmonyPreferncesForm(config))
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var email = Outlook.AddIn.ConfigurationProvider.EmailConfiguration;
+            using (Outlook.Settings("PromptToSaveEmailOnSend", @"PromptToSaveEmailOnSend\ButtonState"))
             {
-                form.Show();
-                var prefs = (Control)typeof(HarmonyPreferncesForm).GetField("_advancedPrefs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                var choice = (ComboBox)prefs.GetType().GetField("cmbSaveOnSend", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(prefs);
-                var apply = typeof(HarmonyPreferncesForm).GetMethod("propertiesApply_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new Control())));
+                Outlook.Post(() => Outlook.AddIn.Button_Action(new Control()));
+                HarmonyPreferncesForm form = null;
+                for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
+                    form = Outlook.Run(() => Application.OpenForms.OfType<HarmonyPreferncesForm>().SingleOrDefault());
+                Assert.NotNull(form);
+                Func<string, System.Windows.Forms.Control> find = name => form.Controls.Find(name, true).Single();
+                try
+                {
+                    var choice = (ComboBox)Outlook.Run(() => find("cmbSaveOnSend"));
+                    Outlook.Run(() => // the user opens the Advanced tab
+                    {
+                        var tab = choice.Parent;
+                        while (!(tab is TabPage)) tab = tab.Parent;
+                        ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                    });
+                    Action<string> apply = value => Outlook.Run(() =>
+                    {
+                        choice.SelectedItem = choice.Items.Cast<SaveOnSendValues>().Single(v => v.RegValue == value);
+                        ((Button)find("propertiesApply")).PerformClick();
+                    });
 
-                choice.SelectedItem = FindValue(choice, "always");
-                apply.Invoke(form, new object[] { form, EventArgs.Empty });
-                Assert.Equal("always", email.PromptToSaveEmailOnSend);
-                Assert.True(email.SaveOnSendButtonState);
+                    apply("always");
+                    Assert.Equal("always", email.PromptToSaveEmailOnSend);
+                    Assert.True(email.SaveOnSendButtonState);
 
-                choice.SelectedItem = FindValue(choice, "never");
-                apply.Invoke(form, new object[] { form, EventArgs.Empty });
-                Assert.Equal("never", email.PromptToSaveEmailOnSend);
-                Assert.False(email.SaveOnSendButtonState);
+                    apply("never");
+                    Assert.Equal("never", email.PromptToSaveEmailOnSend);
+                    Assert.False(email.SaveOnSendButtonState);
+                }
+                finally
+                {
+                    Outlook.Run(() => ((Button)find("propertiesCancel")).PerformClick());
+                }
             }
-        }
-
-        private static SaveOnSendValues FindValue(ComboBox box, string value)
-        {
-            foreach (SaveOnSendValues item in box.Items)
-                if (item.RegValue == value) return item;
-            throw new ArgumentException(value);
         }
     }
 }
