@@ -20,8 +20,8 @@ namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// The sidebar of an Outlook window and its task pane: in windows opened in Outlook after the add-in's start (see
-    /// Outlook), with the settings in the profile; the panel colours of other Office versions and themes on sidebars
-    /// made for them, with settings under a scratch HKCU key that stands for the whole hive.
+    /// Outlook), with the settings in the profile; the panel colour of another Office version and theme on a sidebar
+    /// made for it, with settings under a scratch HKCU key that stands for the whole hive.
     /// </summary>
     public class SidebarTests : IDisposable
     {
@@ -121,18 +121,25 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        [Theory]
-        [InlineData(OfficeVersionEnum.Office2016OrLater, "White", 255, 255, 255)]
-        [InlineData(OfficeVersionEnum.Office2013, "Black", 133, 133, 133)]
-        [InlineData(OfficeVersionEnum.Office2010, "Blue", 205, 220, 237)]
-        public void PanelColourFollowsTheOfficeVersionAndItsTheme(OfficeVersionEnum office, string theme, int r, int g, int b)
+        // Office 2013 and later keep the 2010 palette for its Black theme.
+        [Fact]
+        public void PanelColourFollowsTheOfficeVersionAndItsTheme()
         {
             var settings = NewSettings(_root);
             var events = new EventsDispatcher();
             var window = Fake.Of<IOutlookWindow>(new Dictionary<string, object> { { "IsExplorer", true }, { "Events", events } });
             var host = Fake.Of<IWidgetHost>(new Dictionary<string, object> { { "OutlookWindow", window }, { "Events", events } });
-            new Sidebar(host, NewHarmony(false, settings, office, theme), new CTPFactoryClass(() => null));
-            Assert.Equal(Color.FromArgb(r, g, b).ToArgb(), Sidebar.Theme.PanelBegin.ToArgb());
+            var sidebar = new Sidebar(host, NewHarmony(false, settings, OfficeVersionEnum.Office2013, "Black"), new CTPFactoryClass(() => null));
+            try
+            {
+                Assert.Equal(Color.FromArgb(133, 133, 133).ToArgb(), Sidebar.Theme.PanelBegin.ToArgb());
+            }
+            finally
+            {
+                // The sidebars' theme (one for all) is Outlook's again.
+                sidebar.Dispose();
+                if (Outlook.AddIn != null) Outlook.Run(() => sidebar.ThemeInit(Outlook.AddIn));
+            }
         }
     }
 

@@ -11,7 +11,7 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click and sorts by a
-    // column from the header's menu.
+    // column from the header's menu; the sidebar window of Outlook's main window fails a navigation the server refuses.
     public class BrowseTests
     {
         public BrowseTests()
@@ -36,6 +36,49 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.OnUi(() => StandaloneSidebar.ChooseFromMenu(5, 2, SideBarMessages.SortDescending));
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "Plans", "budget.xlsx", "a.docx" }));
         });
+
+        // A library over SharePoint's list view threshold, opened in the sidebar window of Outlook's main window as the
+        // add-in opens a link there: the server refuses to list it (a SOAP fault, which the stand-in never gives), the
+        // navigation fails and the window shows the server's message. The fault marks that library to be read as a stream
+        // (on SharePoint 2019 and later), remembered per library in the settings; those values are removed again.
+        [Fact]
+        public void AListViewThresholdFaultFailsTheNavigationWithTheServersMessage()
+        {
+            const string message = "The attempted operation is prohibited because it exceeds the list view threshold.";
+            var stream = NavigationConfiguration.GetChangesUsingStream;
+            string[] before = stream.getValueNames();
+            FakeSharePointSite.Instance.Answer(r => (r.Action ?? "").EndsWith("GetListItemChangesSinceToken") ? ThresholdFault(message) : null);
+            try
+            {
+                BrowsedSite.Open("/Docs", false);
+                bool shown = false;
+                for (int i = 0; i < 300 && !shown; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    com.daltedor.common.JUIUtil.syncExec(new StandaloneSidebar.Runner(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(
+                        EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() && t.getText() == message) != null));
+                }
+                Assert.True(shown);
+                Assert.True(EmbeddedEngine.View().getNavigationContent().isNavigationFailed());
+                Assert.Single(stream.getValueNames().Except(before), library => stream.isTrueFor(library));
+            }
+            finally
+            {
+                FakeSharePointSite.Instance.Answer(r => null);
+                SitesTests.removeAllSites();
+                foreach (string library in stream.getValueNames().Except(before))
+                {
+                    stream.setValueFor(library, false);
+                    stream.setProperty(library, null);
+                }
+            }
+        }
+
+        private static string ThresholdFault(string message) =>
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><soap:Fault>" +
+            "<faultcode>soap:Server</faultcode><faultstring>Exception of type 'Microsoft.SharePoint.SoapServer.SoapServerException' was thrown.</faultstring>" +
+            "<detail><errorstring xmlns=\"" + SharePoint.Server.SoapNs + "\">" + message + "</errorstring>" +
+            "<errorcode xmlns=\"" + SharePoint.Server.SoapNs + "\">0x80070024</errorcode></detail></soap:Fault></soap:Body></soap:Envelope>";
     }
 
     // The sample site as the sidebar browses it: the library "Documents" holds the folder Plans, a.docx and budget.xlsx.

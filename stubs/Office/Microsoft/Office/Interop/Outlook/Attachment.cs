@@ -38,6 +38,7 @@ namespace Microsoft.Office.Interop.Outlook
         public int Position { get; }
         public string DisplayName { get; set; }
         public string FileName { get; }
+        /// <summary>The linked file's path; only a link (olByReference) has one.</summary>
         public string PathName { get; }
         public OlAttachmentType Type { get; }
         public PropertyAccessor PropertyAccessor { get; }

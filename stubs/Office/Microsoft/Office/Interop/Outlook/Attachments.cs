@@ -32,7 +32,8 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 var path = (string)Source;
                 a = new AttachmentClass(this, type, Path.GetFileName(path), DisplayName as string,
-                    type == OlAttachmentType.olByReference ? null : File.ReadAllBytes(path), path, position);
+                    type == OlAttachmentType.olByReference ? null : File.ReadAllBytes(path),
+                    type == OlAttachmentType.olByReference ? path : null, position);
             }
             List.Add(a);
             Item.OnAttachmentAdd(a);
