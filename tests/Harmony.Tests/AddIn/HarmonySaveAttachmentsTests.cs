@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using System.Windows.Forms;
 using Daltedor.Harmony.AddIn.SaveAttachments;
@@ -79,10 +76,7 @@ namespace Harmony.Tests.AddIn
             });
         }
 
-        // Under Mono, disposing a writable handle of HKCU\Software\Daltedor\Prefs (the engine's writes through the Java
-        // registry stand-in, the profile's set-up) invalidates the handle the add-in's settings keep open, and the
-        // dialog's OK then fails writing the user's choices; this test waits for that to be mended.
-        [Fact(Skip = "The add-in's settings handle of Prefs goes stale under Mono once another handle of it is disposed")]
+        [Fact]
         public void TheRibbonButtonSavesTheSelectedMailsAttachmentIntoTheFolderTheSidebarShows()
         {
             BrowsedSite.Open("/Docs/Plans", true);
@@ -147,35 +141,6 @@ namespace Harmony.Tests.AddIn
             finally
             {
                 HarmonyConfig.IsAllowedToRun = true;
-            }
-        }
-
-        /// <summary>
-        /// (SpinModuleRibbonTests' fakes.) An object of interface T answering the named methods (property getters as
-        /// get_X) and returning defaults for the rest; the first answer given for a name wins.
-        /// </summary>
-        internal static T Fake<T>(params (string, Func<object[], object>)[] calls) where T : class
-        {
-            return (T)new FakeProxy(typeof(T), calls).GetTransparentProxy();
-        }
-
-        private class FakeProxy : RealProxy
-        {
-            private readonly (string, Func<object[], object>)[] _calls;
-
-            public FakeProxy(Type type, (string, Func<object[], object>)[] calls) : base(type)
-            {
-                _calls = calls;
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var answer = _calls.FirstOrDefault(c => c.Item1 == call.MethodName).Item2;
-                var type = ((MethodInfo)call.MethodBase).ReturnType;
-                var result = answer != null ? answer(call.Args)
-                    : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
         }
 
