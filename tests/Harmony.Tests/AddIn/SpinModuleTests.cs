@@ -209,7 +209,10 @@ namespace Harmony.Tests.AddIn
         internal class Listener : ISidebarMessageBridge
         {
             public readonly Dictionary<string, Func<string[], string>> Answers = new Dictionary<string, Func<string[], string>>();
-            public readonly List<Tuple<string, string[]>> Calls = new List<Tuple<string, string[]>>();
+            private readonly List<Tuple<string, string[]>> _calls = new List<Tuple<string, string[]>>();
+
+            /// <summary>The calls so far (a copy: the module's threads go on calling).</summary>
+            public List<Tuple<string, string[]>> Calls { get { lock (_calls) return _calls.ToList(); } }
 
             public IDirectMessage GetDirectMessageHandler(string msgName)
             {
@@ -229,7 +232,7 @@ namespace Harmony.Tests.AddIn
 
                 public string Handle(string[] msgsParams)
                 {
-                    lock (_listener.Calls) _listener.Calls.Add(Tuple.Create(_name, msgsParams));
+                    lock (_listener._calls) _listener._calls.Add(Tuple.Create(_name, msgsParams));
                     return _listener.Answers[_name](msgsParams);
                 }
             }
