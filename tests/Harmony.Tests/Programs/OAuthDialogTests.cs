@@ -1,5 +1,5 @@
 using System;
-using System.Text;
+using System.Linq;
 using System.Threading;
 using com.daltedor.common;
 using com.daltedor.obvaro.data;
@@ -32,17 +32,11 @@ namespace Harmony.Tests.Programs
             Assert.Equal(IntPtr.Zero, TopLevelWindow(ctx.Title));
         }
 
+        // The dialog among the process's open windows, by its title (read as the window keeps it, without asking X).
         private static IntPtr TopLevelWindow(string title)
         {
-            IntPtr found = IntPtr.Zero;
-            Win32.EnumWindows((hwnd, lparam) =>
-            {
-                var text = new StringBuilder(1024);
-                Win32.InternalGetWindowText(hwnd, text, text.Capacity);
-                if (text.ToString() == title) found = hwnd;
-                return found == IntPtr.Zero;
-            });
-            return found;
+            var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray().FirstOrDefault(f => f.Text == title);
+            return dialog != null && dialog.IsHandleCreated && dialog.Visible ? dialog.Handle : IntPtr.Zero;
         }
     }
 }
