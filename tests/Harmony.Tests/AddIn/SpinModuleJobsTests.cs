@@ -149,7 +149,7 @@ namespace Harmony.Tests.AddIn
                 proxy.HttpProxy = "proxy.contoso.example";
                 proxy.httpProxyPort = 8080;
                 proxy.Save();
-                Until(() => !engine.isSystemProxiesEnabled());
+                Until(() => !engine.isSystemProxiesEnabled() && engine.getProxyDataForHost("contoso.example", "HTTP") != null);
 
                 Assert.Equal("proxy.contoso.example", engine.getProxyDataForHost("contoso.example", "HTTP").getHost());
                 Assert.Equal(8080, engine.getProxyDataForHost("contoso.example", "HTTP").getPort());
