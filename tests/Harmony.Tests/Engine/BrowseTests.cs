@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using com.daltedor.configurations;
+using com.daltedor.utils;
 using com.daltedor.sharepoint.sidebar.extensions;
 using Daltedor.Harmony.SpinMoudle;
 using com.daltedor.sharepoint.sidebar;
@@ -46,7 +47,9 @@ namespace Harmony.Tests.Engine
         {
             const string message = "The attempted operation is prohibited because it exceeds the list view threshold.";
             var stream = NavigationConfiguration.GetChangesUsingStream;
-            string[] before = stream.getValueNames();
+            // Libraries an earlier test's fault marked start unmarked here, and get their values back afterwards.
+            var before = stream.getValueNames().ToDictionary(library => library, library => stream.getProperty(library));
+            foreach (string library in before.Keys) stream.setValueFor(library, false);
             FakeSharePointSite.Instance.Answer(r => (r.Action ?? "").EndsWith("GetListItemChangesSinceToken") ? ThresholdFault(message) : null);
             try
             {
@@ -60,16 +63,16 @@ namespace Harmony.Tests.Engine
                 }
                 Assert.True(shown);
                 Assert.True(EmbeddedEngine.View().getNavigationContent().isNavigationFailed());
-                Assert.Single(stream.getValueNames().Except(before), library => stream.isTrueFor(library));
+                Assert.Single(stream.getValueNames(), library => stream.isTrueFor(library));
             }
             finally
             {
                 FakeSharePointSite.Instance.Answer(r => null);
                 SitesTests.removeAllSites();
-                foreach (string library in stream.getValueNames().Except(before))
+                foreach (string library in stream.getValueNames())
                 {
-                    stream.setValueFor(library, false);
-                    stream.setProperty(library, null);
+                    stream.setValueFor(library, before.TryGetValue(library, out string value) && value.IsTrue());
+                    stream.setProperty(library, value);
                 }
             }
         }
