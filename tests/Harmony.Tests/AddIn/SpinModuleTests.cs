@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.bridge.outlook;
-using com.daltedor.settings;
 using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
-using Daltedor.Harmony.SpinMoudle;
+using Daltedor.Harmony.Config;
 using Daltedor.Native;
 using BrandingConfiguration = Daltedor.Harmony.Preferences.BrandingConfiguration;
-using IConfigurationProvider = Daltedor.Harmony.Preferences.IConfigurationProvider;
 using Microsoft.Office.Interop.Outlook;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
@@ -103,49 +102,35 @@ namespace Harmony.Tests.AddIn
             Assert.Equal(new[] { "" }, window.Calls[1].Item2);
         }
 
-        // The start's own report goes to the status service the installation names (not on this machine); this reporter
-        // is pointed at a local one.
+        // The module's reporter, as the add-in's Init made it, posts the user's usage to the status service the
+        // installation names (its setting pointed at the stand-in on this machine) and keeps the status it answers: the
+        // installation refused, the add-in counts as blocked.
         [Fact]
         public void UsageReport_PostsTheUsersUsageAndKeepsTheStatusTheServerReturns()
         {
-            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            port.Start();
-            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/status/";
-            port.Stop();
-            Daltedor.Harmony.Config.HarmonyConfig.EntRestServiceURlDefault = url;
-            string status = Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus, request = null;
-            using (var server = new System.Net.HttpListener())
+            const string key = @"HKEY_CURRENT_USER\Software\Daltedor\Harmony";
+            object url = Registry.GetValue(key, "IP Server URL", null), stored = Registry.GetValue(key, "IP Server Status", null);
+            string status = HarmonyConfig.EnterpriseStatus;
+            using (var server = new Analytics.StatusServer())
             {
-                server.Prefixes.Add(url);
-                server.Start();
-                var answered = server.GetContextAsync().ContinueWith(t =>
+                Registry.SetValue(key, "IP Server URL", server.Url);
+                try
                 {
-                    using (var body = new System.IO.StreamReader(t.Result.Request.InputStream))
-                        request = body.ReadToEnd();
-                    byte[] reply = System.Text.Encoding.UTF8.GetBytes("{\"status\":\"disabled\"}");
-                    t.Result.Response.OutputStream.Write(reply, 0, reply.Length);
-                    t.Result.Response.Close();
-                });
-                var registration = Fake.Of<IRegistrationManager>(new Dictionary<string, object> { { "InstallGuid", "guid-1" } });
+                    Outlook.Module.UsageReporter.Report(true);
 
-                var reporter = new UsageReporter(Harmony(new ApplicationClass("Dana Reyes", "dana@contoso.example", exchange: true)), registration);
-
-                Assert.True(answered.Wait(20000));
-                for (int i = 0; i < 100 && Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus != "disabled"; i++)
-                    System.Threading.Thread.Sleep(50);
-                // The report ends by clearing the usage counters (deleting the profile's Usage key), which the engine
-                // writes meanwhile: the report is over before the next test.
-                lock (reporter) { }
-            }
-            try
-            {
-                Assert.Contains("\"dana@contoso.example\"", request);
-                Assert.Contains("\"guid-1\"", request);
-                Assert.Equal("disabled", Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus);
-            }
-            finally
-            {
-                Daltedor.Harmony.Config.HarmonyConfig.EnterpriseStatus = status;
+                    Assert.Contains(server.Received, r => r.Contains("\"email\":\"dana@contoso.example\"")
+                                                         && r.Contains("\"uuid\":\"" + Outlook.Module.RegistrationManager.InstallGuid + "\""));
+                    Assert.True(Outlook.AddIn.IsBlocked);
+                }
+                finally
+                {
+                    HarmonyConfig.EnterpriseStatus = status;
+                    using (var harmony = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony", true))
+                    {
+                        if (url == null) harmony.DeleteValue("IP Server URL", false); else harmony.SetValue("IP Server URL", url);
+                        if (stored == null) harmony.DeleteValue("IP Server Status", false);
+                    }
+                }
             }
         }
 
@@ -159,15 +144,6 @@ namespace Harmony.Tests.AddIn
         private PlayedEngine.Listener Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
         {
             return _engine.Listen(owner, answers);
-        }
-
-        private static IHarmony Harmony(Application app)
-        {
-            ISettingsProvider settings = new EmptySettings();
-            var config = Fake.Of<IConfigurationProvider>(new Dictionary<string, object> {
-                { "BrandingConfiguration", new BrandingConfiguration(settings, false) }, { "Settings", settings },
-                { "EmailConfiguration", new Daltedor.Harmony.Preferences.EmailConfiguration(settings) } });
-            return Fake.Of<IHarmony>(new Dictionary<string, object> { { "Application", app }, { "ConfigurationProvider", config } });
         }
     }
 
