@@ -73,6 +73,9 @@ namespace Harmony.Tests.AddIn
             string width = keys.getProperty("LastNormalWidth"), deprecated = keys.getProperty("LastWidth");
             try
             {
+                // A width a sidebar stored earlier in the run (closing at another width) is not this test's start.
+                keys.setProperty("LastWidth", null);
+                keys.setProperty("LastNormalWidth", null);
                 Assert.Equal(350, NewExplorerSidebar().LastNormalWidth);
 
                 keys.setProperty("LastWidth", null); // a sidebar closed at the default stores it under the current key
