@@ -1,6 +1,7 @@
 // The stand-in server's REST services (_api, odata=verbose JSON; search answers in OData XML) and the client object
 // model endpoint (_vti_bin/client.svc/ProcessQuery): search over the Store's names and fields and its people, a library's
-// views, content types and permissions, an item's sharing and the document sharing manager, following and the user's feed.
+// views, content types and permissions, an item's sharing, the document sharing manager and the people picker, following and
+// the user's feed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,6 +40,8 @@ namespace SharePoint
                     return Follow(r, site, rest.Substring(17).ToLowerInvariant());
                 case "sp.sharing.documentsharingmanager.updatedocumentsharinginfo":
                     return UpdateSharing(r);
+                case "sp.ui.applicationpages.clientpeoplepickerwebserviceinterface.clientpeoplepickersearchuser":
+                    return PeoplePicker(r);
                 case "social.feed/my/feed/post":
                     XElement me = Store.Me;
                     var post = new XElement("post", new XAttribute("by", Store.Account(me)), new XAttribute("time", Store.Now), Json(r.Body, "ContentText") ?? "");
@@ -95,6 +98,21 @@ namespace SharePoint
             }
             Store.Changed();
             return new Reply("{\"d\":{\"UpdateDocumentSharingInfo\":{\"results\":[" + string.Join(",", results) + "]}}}");
+        }
+
+        // The people picker: the users (when the principal types asked for hold users) whose account, e-mail or name, or a
+        // word of the name, begins with the query, at most as many as asked for. The entities come as one JSON string.
+        private Reply PeoplePicker(Request r)
+        {
+            string query = (Json(r.Body, "QueryString") ?? "").Trim();
+            bool users = query.Length > 0 && (int.Parse(Json(r.Body, "PrincipalType") ?? "15") & 1) != 0;
+            var found = Store.State.Elements("user").Where(u => users && new[] { Store.Account(u), Store.Account(u).Substring(Store.Account(u).IndexOf('\\') + 1),
+                    (string)u.Attribute("email"), (string)u.Attribute("name") }.Concat(((string)u.Attribute("name")).Split(' '))
+                .Any(v => v != null && v.StartsWith(query, StringComparison.OrdinalIgnoreCase)))
+                .Take(int.Parse(Json(r.Body, "MaximumEntitySuggestions") ?? "30"));
+            return new Reply("{\"d\":{\"ClientPeoplePickerSearchUser\":" + Js("[" + string.Join(",", found.Select(u => "{\"Key\":" + Js(Store.Account(u)) +
+                ",\"DisplayText\":" + Js((string)u.Attribute("name")) + ",\"IsResolved\":true,\"EntityType\":\"User\",\"EntityData\":{\"Email\":" +
+                Js((string)u.Attribute("email")) + ",\"PrincipalType\":\"User\"}}")) + "]") + "}}");
         }
 
         private static Reply Results(IEnumerable<string> objects) => new Reply("{\"d\":{\"results\":[" + string.Join(",", objects) + "]}}");

@@ -1,10 +1,16 @@
 using System;
 using System.Linq;
+using com.daltedor.common;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.view;
 using com.daltedor.social;
 using Daltedor.Harmony.SpinMoudle;
+using org.eclipse.jface.dialogs;
+using org.eclipse.swt;
+using org.eclipse.swt.custom;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -30,12 +36,7 @@ namespace Harmony.Tests.Engine
 
         public void Dispose()
         {
-            // Cy's access goes again, through the site's file share manager.
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            IFileShareManager shares = SiteHelper.getFileShareManager(doc.getSite());
-            IListEntry entry = shares.getFullEntry(doc.getContentNode(), false);
-            foreach (ISharingAssignment share in shares.getSharedWith(entry).Where(s => s.Id == "corp\\cy"))
-                shares.removeShare(entry, share);
+            removeCysShare();
             EmailConfiguration2.AdHocShareAction.setValue(_sharing ?? EmailConfiguration2.AdHocShareAction.getDefaultValue());
             EmailConfiguration2.AdHocShareDefaultAccess.setValue(_access ?? EmailConfiguration2.AdHocShareDefaultAccess.getDefaultValue());
             SitesTests.removeAllSites();
@@ -55,5 +56,118 @@ namespace Harmony.Tests.Engine
             Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Edit" },
                 _sp.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with") + ":" + (string)s.Attribute("role")));
         }
+
+        // Cy's access to a.docx goes again, through the site's file share manager.
+        internal static void removeCysShare()
+        {
+            var doc = (DocumentItem)FakeSharePointSite.Instance.Item("/Docs/a.docx");
+            IFileShareManager shares = SiteHelper.getFileShareManager(doc.getSite());
+            IListEntry entry = shares.getFullEntry(doc.getContentNode(), false);
+            foreach (ISharingAssignment share in shares.getSharedWith(entry).Where(s => s.Id == "corp\\cy"))
+                shares.removeShare(entry, share);
+        }
+    }
+
+    // J21 sharing from the sidebar window (StandaloneSidebar): Share in a document's context menu opens the share dialog,
+    // whose people picker searches the site's people as the user types; the person picked gets the access chosen once
+    // Share is pressed. Sharing Details in the same menu opens the dialog listing whom the document is shared with.
+    public class SharingFromTheMenuTests
+    {
+        // The user at the dialog the menu opens, until the test is done: the Eclipse stand-in's dialogs return once nothing
+        // is pending on the UI thread, and these dialogs wait for jobs of their own (loading the sharing, the search).
+        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, IDisposable
+        {
+            private volatile bool _done;
+
+            public void run()
+            {
+                if (_done) return;
+                System.Threading.Thread.Sleep(10);
+                JUIUtil.asyncExec(this);
+            }
+
+            public void Dispose() => _done = true;
+        }
+
+        // In the sidebar window: the menu's item chosen on a.docx, and the shell of the dialog it opens.
+        private static Shell openFromTheMenuOfADocument<T>(string menu, AtTheDialog user)
+        {
+            StandaloneSidebar.InLibrary();
+            StandaloneSidebar.OnUi(() => StandaloneSidebar.Select("a.docx"));
+            JUIUtil.asyncExec(user);
+            JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+            {
+                TreeItem row = StandaloneSidebar.Row("a.docx");
+                StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, menu);
+            }));
+            return Shown(() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is T));
+        }
+
+        // What the UI shows once it shows it.
+        private static TWidget Shown<TWidget>(Func<TWidget> find) where TWidget : class
+        {
+            TWidget found = null;
+            StandaloneSidebar.Until(() =>
+            {
+                StandaloneSidebar.OnUi(() => found = find());
+                return found != null;
+            });
+            return found;
+        }
+
+        // Cy is found by the start of her name, picked from the suggestions and given the first access offered (read).
+        [Fact]
+        public void ShareFromTheMenuOfADocumentSharesItWithThePersonPicked() => StandaloneSidebar.Run(() =>
+        {
+            var user = new AtTheDialog();
+            try
+            {
+                Shell dialog = openFromTheMenuOfADocument<SPShareDialog>(SideBarMessages.ShareMenu, user);
+                StyledText search = Shown(() => StandaloneSidebar.Find<StyledText>(dialog));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    search.setFocus();
+                    search.insert("Cy D");
+                });
+                Table suggestions = Shown(() => Display.getDefault().getShells().Where(s => s.getParent() == dialog && s.isVisible())
+                    .Select(s => StandaloneSidebar.Find<Table>(s)).FirstOrDefault(t => t != null && t.getItemCount() > 0));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    suggestions.setSelection(suggestions.getItems().ToList().FindIndex(i => i.getText() == "Cy Dee <cy@corp.test>"));
+                    suggestions.notifyListeners(SWT.DefaultSelection, new Event());
+                    Assert.True(dialog.getDefaultButton().isEnabled());
+                    dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                });
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Kept("/Docs/a.docx").Elements("share").Count() == 2);
+
+                Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Read" },
+                    FakeSharePointSite.Instance.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with") + ":" + (string)s.Attribute("role")));
+            }
+            finally
+            {
+                user.Dispose();
+                SitesTests.settle();
+                SharingTests.removeCysShare();
+            }
+        });
+
+        // The sample's a.docx is shared with Bob.
+        [Fact]
+        public void SharingDetailsFromTheMenuOfADocumentListsWhomItIsSharedWith() => StandaloneSidebar.Run(() =>
+        {
+            using (var user = new AtTheDialog())
+            {
+                Shell dialog = openFromTheMenuOfADocument<SharingDetailsDialog>(SideBarMessages.SharingDetailsMenu, user);
+                Table table = Shown(() => StandaloneSidebar.Find<Table>(dialog, t => t.getItemCount() > 0));
+                string[] rows = null;
+                StandaloneSidebar.OnUi(() =>
+                {
+                    rows = table.getItems().Select(i => i.getText(0)).ToArray();
+                    StandaloneSidebar.Find<Button>(dialog, b => b.getText() == IDialogConstants.CLOSE_LABEL).notifyListeners(SWT.Selection, new Event());
+                });
+
+                Assert.Equal(new[] { "Bob Ray" }, rows);
+            }
+        });
     }
 }
