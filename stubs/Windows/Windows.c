@@ -463,6 +463,17 @@ static intptr_t find_window(intptr_t parent, intptr_t after, const wchar *klass,
     return 0;
 }
 
+/* The window with the keyboard focus when it is one of the calling thread's windows, else 0: Windows Forms keeps one
+   focus window for all its threads (XplatUI.GetFocus), Windows one for each thread. */
+static intptr_t focus_window(void)
+{
+    MonoObject *focus = forms("XplatUI", "GetFocus", 0, NULL), *queue = NULL, *thread = NULL;
+    intptr_t hwnd = focus ? UNBOX(intptr_t, focus) : 0;
+    field(window(hwnd), "queue", &queue);
+    field(queue, "thread", &thread);
+    return thread && thread == mono_thread_current() ? hwnd : 0;
+}
+
 /* GWL_STYLE and GWL_EXSTYLE: the styles the window was created with. */
 static int window_long(intptr_t hwnd, int index)
 {
@@ -478,6 +489,7 @@ BOOL IsWindowVisible(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsVisible", hwn
 BOOL IsWindowEnabled(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsEnabled", hwnd)); return r; }
 intptr_t GetParent(intptr_t hwnd) { intptr_t r; IN_FORMS(r = parent_of(hwnd)); return r; }
 intptr_t GetDesktopWindow(void) { return 0; }
+intptr_t GetFocus(void) { intptr_t r; IN_FORMS(r = focus_window()); return r; }
 int GetClassName(intptr_t hwnd, wchar *buffer, int size) { int r; IN_FORMS(r = class_name(hwnd, buffer, size)); return r; }
 int InternalGetWindowText(intptr_t hwnd, wchar *buffer, int size) { int r; IN_FORMS(r = window_text(hwnd, buffer, size)); return r; }
 int GetWindowLongW(intptr_t hwnd, int index) { int r; IN_FORMS(r = window_long(hwnd, index)); return r; }
@@ -615,6 +627,34 @@ void keybd_event(unsigned char vk, unsigned char scan, unsigned flags, uintptr_t
     pthread_mutex_unlock(&lock);
     for (i = 0; i < n; i++)
         procs[i](0, vk, 1 | scan << 16 | (up ? 0xC0000000u : 0));
+}
+
+/* ---- user32: the cursor ---- */
+
+/* The system cursors the programs load (no module given: IDC_ARROW, IDC_HAND) are Windows Forms' own. */
+intptr_t LoadCursor(intptr_t module, int id)
+{
+    const char *name = module ? NULL : id == 32512 ? "get_Arrow" : id == 32649 ? "get_Hand" : NULL;
+    intptr_t r;
+    IN_FORMS(r = name ? handle_of(forms("Cursors", name, 0, NULL)) : 0);
+    return r;
+}
+
+/* The cursor is shown over the window the pointer is in (Windows Forms' last pointer window) until a window sets its
+   own; the cursor shown before. */
+intptr_t SetCursor(intptr_t cursor)
+{
+    intptr_t previous = 0, under = 0;
+    void *c, *vtable;
+    IN_FORMS(
+        if ((c = forms_class("XplatUIX11")))
+        {
+            vtable = mono_class_vtable(mono_domain_get(), c);
+            mono_field_static_get_value(vtable, mono_class_get_field_from_name(c, "LastCursorHandle"), &previous);
+            mono_field_static_get_value(vtable, mono_class_get_field_from_name(c, "LastPointerWindow"), &under);
+        }
+        if (window(under)) forms("XplatUI", "SetCursor", 2, (void *[]){ &under, &cursor }));
+    return previous;
 }
 
 /* ---- user32: the screen ---- */

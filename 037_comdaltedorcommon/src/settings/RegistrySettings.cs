@@ -274,8 +274,9 @@ namespace com.daltedor.common.settings
 
 		public virtual ISettingsProvider createProvider(int root, string key)
 		{
-			// Any root number outside the four listed maps to the last, fallback root.
-			RootKey registryRoot = root == int.MinValue ? RootKey.__n8ddc590901122d6dab91139f :
+			// The default root (RegistryRootKeys.HKEY_DEFAULT) keeps this provider's root, as the add-in's own settings
+			// do; any other root number outside the four listed maps to the last, fallback root.
+			RootKey registryRoot = root == RegistryRootKeys.HKEY_DEFAULT ? _root : root == int.MinValue ? RootKey.__n8ddc590901122d6dab91139f :
 				root == unchecked(-2147483647) ? RootKey.__n85be260f79a36e5d0697fc86 :
 			    root == unchecked(-2147483646) ? RootKey.__n342a65885e25447c31c7b416 :
 				root == unchecked(-2147483643) ? RootKey.__n0feae23b76bfc3591ede9043 : RootKey.__n8b554544acf042fa428f4169;

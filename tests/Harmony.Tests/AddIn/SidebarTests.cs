@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -11,6 +12,7 @@ using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.Preferences;
+using Daltedor.Utils;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
@@ -91,6 +93,39 @@ namespace Harmony.Tests.AddIn
                 keys.setProperty("LastNormalWidth", width);
                 keys.setProperty("LastWidth", deprecated);
             }
+        }
+
+        [Fact]
+        public void TheTitlesCollapseButtonNarrowsTheTaskPaneToTheCollapsedWidth()
+        {
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var keys = IHarmonyConfiguration.SidebarExplorer;
+            string mode = keys.getProperty(Sidebar.SidebarModeValueName);
+            var explorer = Outlook.Run(() => (ExplorerClass)Outlook.Application.OpenExplorer());
+            try
+            {
+                var sidebar = Outlook.Run(() => (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar);
+                Outlook.Run(() => Descendants(Control.FromHandle(sidebar.Handle)).OfType<ToolStrip>()
+                    .Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[7].PerformClick()); // collapse
+                Assert.Equal(SidebarMode.Collapsed, sidebar.SidebarMode);
+                Assert.Equal(sidebar.CollapsedWidth, Outlook.Run(() => Descendants(Control.FromHandle(explorer.Handle))
+                    .OfType<TaskPaneSidebarAx>().Single().Parent.Width));
+                // The collapsed panel shows, and with it the collapsed main window's tip.
+                global::Harmony.Tests.Programs.Wait.Until(() => Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().Any()));
+                Assert.Equal(Sidebar.fixMSProductName(Daltedor.Harmony.OutlookSidebar.Properties.DisplayStrings.InfoTip_CollapsedExplorerMessage),
+                    Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().Single().Message));
+            }
+            finally
+            {
+                Outlook.Run(() => { foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList()) tip.Close(); });
+                Outlook.Run(() => explorer.Close());
+                keys.setProperty(Sidebar.SidebarModeValueName, mode);
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         [Fact]

@@ -18,6 +18,9 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void ACalloutIsShownInTheAddInsTipWindowWithItsTextAndPlace()
         {
+            // One tip shows at a time: one left open (a collapsed sidebar's) is closed first.
+            foreach (var open in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList())
+                open.Invoke(new System.Windows.Forms.MethodInvoker(open.Close));
             NotificationsFactory.CreatedAutoMailHeaderMappingCallout.showCallout("Mapped", "Mail fields are saved as columns", "Got it",
                 "More", "https://help.test/mapping", new org.eclipse.swt.graphics.Point(12, 40), "BottomLeft", java.lang.Boolean.TRUE);
 
