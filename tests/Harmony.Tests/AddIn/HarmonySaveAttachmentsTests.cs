@@ -14,10 +14,9 @@ using Xunit;
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// A1 save attachments: in Outlook's main window (see Outlook) the user selects a sent mail with an attachment; the
-    /// ribbon's Save Attachments button is offered by the add-in's ribbon callback as its rules say. (The button's action
-    /// through the dialog hung now and then in the full suite: the add-in asked a sidebar to hide and waited for its
-    /// answer; left for a next stop.)
+    /// A1 save attachments: in Outlook's main window (see Outlook) the user selects a sent mail with an attachment and
+    /// presses the ribbon's Save Attachments button; the dialog opens with the folder the window's sidebar shows as its
+    /// location and the attachment checked; on OK the attachment is put into that folder on the SharePoint stand-in.
     /// </summary>
     public class HarmonySaveAttachmentsTests : IDisposable
     {
@@ -75,6 +74,46 @@ namespace Harmony.Tests.AddIn
                 Outlook.Explorer.Select(mail);
                 return mail;
             });
+        }
+
+        [Fact]
+        public void TheRibbonButtonSavesTheSelectedMailsAttachmentIntoTheFolderTheSidebarShows()
+        {
+            BrowsedSite.Open("/Docs/Plans", true);
+            SelectSentMail("figures.txt");
+
+            string location = null;
+            Exception failed = null;
+            var user = new Thread(() =>
+            {
+                // The user reads the dialog's location and presses OK.
+                SaveAttachmentsForm form = null;
+                for (int i = 0; i < 300 && (form = System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().FirstOrDefault()) == null; i++)
+                    Thread.Sleep(100);
+                try
+                {
+                    form?.Invoke((MethodInvoker)(() =>
+                    {
+                        location = form.Controls.Find("lblSelectedLocation", true).Single().Text;
+                        ((Button)form.Controls.Find("btnOk", true).Single()).PerformClick();
+                    }));
+                }
+                catch (Exception e)
+                {
+                    failed = e;
+                    form.Invoke((MethodInvoker)form.Close);
+                }
+            });
+            user.Start();
+            Outlook.Run(() => Outlook.AddIn.Button_Action(_button));
+            user.Join();
+            Assert.Null(failed);
+
+            Assert.Contains("Plans", location);
+            string saved = FakeSharePointSite.Instance.Disk("/Docs/Plans/figures.txt");
+            for (int i = 0; i < 300 && !File.Exists(saved); i++)
+                Thread.Sleep(100);
+            Assert.Equal("figures", File.ReadAllText(saved));
         }
 
         // Rights-protected mail (do not forward; protected content comes as one message.rpmsg attachment) is not saved,
