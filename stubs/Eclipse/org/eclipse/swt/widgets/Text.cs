@@ -28,7 +28,8 @@ namespace org.eclipse.swt.widgets
             return (style & (SWT.H_SCROLL | SWT.V_SCROLL)) != 0 ? style | SWT.MULTI : style | SWT.SINGLE;
         }
 
-        /// <summary>Replaces start..end with the new text after Verify listeners agree, then sends Modify.</summary>
+        /// <summary>Replaces start..end with the new text after Verify listeners agree, then sends Modify, the same text too
+        /// (Windows' edit control tells of every WM_SETTEXT).</summary>
         private void replace(int start, int end, string newText)
         {
             if (isListening(SWT.Verify))
@@ -45,7 +46,6 @@ namespace org.eclipse.swt.widgets
             }
             var result = text.Substring(0, start) + newText + text.Substring(end);
             if (result.Length > limit) result = result.Substring(0, limit);
-            if (result == text) return;
             text = result;
             selStart = selEnd = System.Math.Min(start + newText.Length, text.Length);
             sendEvent(SWT.Modify);
