@@ -54,6 +54,55 @@ namespace Harmony.Tests.AddIn
             }
         }
 
+        // A message saved to the folder Plans carries that location (as the save leaves it); the user selects it while the
+        // sidebar of Outlook's main window shows another folder and presses Show Location: a popup shows the folder's
+        // path, and a left click on its link opens the folder in the sidebar and closes the popup.
+        [Fact]
+        public void ShowLocation_ShowsWhereTheSelectedMessageWasSaved_AndItsLinkOpensThatFolderInTheSidebar()
+        {
+            EmbeddedEngine.Start();
+            var mail = Received("Saved plans");
+            var explorer = Outlook.Explorer;
+            var show = new RibbonControl("ShowLocationButton", explorer);
+            string plans = FakeSharePointSite.Instance.Site + "/Docs/Plans";
+            string mode = IHarmonyConfiguration.SidebarExplorer.getProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName);
+            try
+            {
+                BrowsedSite.Open("/Docs/Plans", true);
+                mail.PropertyAccessor.SetProperty(Daltedor.Harmony.Utils.MailUtils.SharePointLocation, Daltedor.Harmony.Utils.MailUtils.SerializeLocationData(
+                    Outlook.Module.Name, string.Empty, Daltedor.Harmony.SpinMoudle.MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window())));
+                BrowsedSite.Open("/Docs", true);
+                Outlook.Run(() => explorer.Select(mail));
+
+                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(show)));
+                Outlook.Run(() => Outlook.AddIn.Button_Action(show));
+                var popup = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Harmony.SaveAttachments.ShowLocationButtonInfo>().Single());
+                var link = Outlook.Run(() => popup.Controls.OfType<LinkLabel>().Single());
+                Assert.Equal("Team A > Documents > Plans", Outlook.Run(() => link.Text));
+                IntPtr handle = Outlook.Run(() => link.Handle);
+                IntPtr point = (IntPtr)((8 << 16) | 8);
+                Outlook.Run(() => { SendMessage(handle, LeftButtonDown, (IntPtr)1, point); SendMessage(handle, LeftButtonUp, IntPtr.Zero, point); });
+                for (int i = 0; i < 100 && EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() != plans; i++)
+                    System.Threading.Thread.Sleep(100);
+
+                Assert.Equal(plans, EmbeddedEngine.View().getCurrentLocation().getFullUrl());
+                Assert.True(Outlook.Run(() => popup.IsDisposed));
+            }
+            finally
+            {
+                IHarmonyConfiguration.SidebarExplorer.setProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName, mode);
+                SitesTests.removeAllSites();
+                Outlook.Run(() =>
+                {
+                    foreach (var popup in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Harmony.SaveAttachments.ShowLocationButtonInfo>().ToArray())
+                        popup.Close();
+                    explorer.Select();
+                    mail.Delete(); // to Deleted Items, and out of it
+                    mail.Delete();
+                });
+            }
+        }
+
         // The user presses Ctrl+Alt with the letters the settings name (E minimizes, H expands) in Outlook's main window:
         // the module's keyboard hook sets the active window's sidebar mode; a key released or without Alt does nothing.
         [Fact]
@@ -83,9 +132,13 @@ namespace Harmony.Tests.AddIn
         }
 
         private const uint KeyUp = 2;
+        private const int LeftButtonDown = 0x0201, LeftButtonUp = 0x0202;
 
         [System.Runtime.InteropServices.DllImport("Windows")]
         private static extern void keybd_event(byte key, byte scan, uint flags, UIntPtr extra);
+
+        [System.Runtime.InteropServices.DllImport("Windows")]
+        private static extern IntPtr SendMessage(IntPtr window, int message, IntPtr wParam, IntPtr lParam);
 
         private class RibbonControl : IRibbonControl
         {
