@@ -3,7 +3,9 @@
 // with the windows' sessions and the engine behind them.
 // The hot-keys are typed as keystrokes (keybd_event), which the module's keyboard hook sees.
 using System;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using com.daltedor.configurations;
 using Daltedor.Harmony;
@@ -53,6 +55,45 @@ namespace Harmony.Tests.AddIn
                 Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(control("SaveMessageMenu", Outlook.Explorer))));
             }
         }
+
+        // The sidebar of Outlook's main window shows the folder Plans; the user selects a message and picks that folder from
+        // the Save Message menu's recent locations: the message is put there without the dialog and marked with the
+        // location, so Show Location is offered for it.
+        [Fact]
+        public void SaveMessageMenu_SavesTheSelectedMessageToARecentLocation_AndMarksItWithIt()
+        {
+            EmbeddedEngine.Start();
+            string folder = FakeSharePointSite.Instance.Disk("/Docs/Plans");
+            string[] before = Directory.GetFiles(folder);
+            var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+            var recent = settings.RecentLocations;
+            string target = settings.LastTargetLocation;
+            var mail = Received("Plan review");
+            var explorer = Outlook.Explorer;
+            try
+            {
+                BrowsedSite.Open("/Docs/Plans", true);
+                Outlook.Run(() => explorer.Select(mail));
+                string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu", explorer)));
+                string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; Documents &gt; Plans\"").Groups[1].Value;
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new RibbonControl(item, explorer)));
+                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))));
+
+                Assert.Equal(new[] { "Plan review.msg" }, Directory.GetFiles(folder).Except(before).Select(Path.GetFileName));
+                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))));
+            }
+            finally
+            {
+                SitesTests.removeAllSites();
+                foreach (string file in Directory.GetFiles(folder).Except(before))
+                    File.Delete(file);
+                settings.RecentLocations = recent;
+                settings.LastTargetLocation = target;
+                settings.Save();
+                Outlook.Run(() => { explorer.Select(); mail.Delete(); mail.Delete(); });
+            }
+        }
+
 
         // A message saved to the folder Plans carries that location (as the save leaves it); the user selects it while the
         // sidebar of Outlook's main window shows another folder and presses Show Location: a popup shows the folder's
