@@ -23,6 +23,7 @@ namespace Harmony.Tests.WebEngines
                 Assert.True(webView2.isTrue("IAuthenticationDialogBridge.Supports365Preview"));
             }
             Assert.Null(DynLoader.GetWebFactory("Daltedor.WebView2", new WebOptions()));
+            Assert.Null(DynLoader.GetWebFactory("Daltedor.NoSuchEngine", new WebOptions()));
 
             using (IWebFactory engine = DynLoader.GetWebFactory(new WebOptions()))
             {
