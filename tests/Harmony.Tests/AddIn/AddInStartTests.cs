@@ -34,7 +34,6 @@ namespace Harmony.Tests.AddIn
             _outlook.Quit();
             foreach (var name in _registered)
                 Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + @"\" + name, false);
-            BaseConfigurationElement.InitializeSettingsProvider(new com.daltedor.settings.EmptySettings(), false);
             if (!_hadDaltedorKey)
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor", false);
         }
@@ -118,12 +117,16 @@ namespace Harmony.Tests.AddIn
             _outlook.ConnectAddIn(new OtherAddIn(), "Daltedor.GoogleDocsAddIn", GoogleDocsGuid);
             var addin = new HarmonyAddIn();
 
-            var entry = _outlook.ConnectAddIn(addin, "Daltedor.HarmonyAddIn", SharePointGuid);
+            // This add-in's connection makes its own shared settings provider.
+            using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+            {
+                var entry = _outlook.ConnectAddIn(addin, "Daltedor.HarmonyAddIn", SharePointGuid);
 
-            Assert.True(entry.Connect);
-            Assert.False(addin.ShouldBeLoaded);
-            Assert.Null(addin.Modules);
-            Assert.False(addin.HarmonyGroup_Visible(new Control("HarmonyGroup")));
+                Assert.True(entry.Connect);
+                Assert.False(addin.ShouldBeLoaded);
+                Assert.Null(addin.Modules);
+                Assert.False(addin.HarmonyGroup_Visible(new Control("HarmonyGroup")));
+            }
         }
 
         [Fact]

@@ -31,12 +31,12 @@ namespace Harmony.Tests.AddIn
 
         public void Dispose()
         {
-            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
             Registry.CurrentUser.DeleteSubKeyTree(_root, false);
         }
 
         /// <summary>
-        /// Prefs and every key derived from them (Software\Daltedor\...) under HKCU\root.
+        /// Prefs and every key derived from them (Software\Daltedor\...) under HKCU\root, made the shared provider (the
+        /// caller puts back the one it found, Config.SettingsTests.KeepSharedProvider).
         /// </summary>
         internal static RegistrySettings NewSettings(string root)
         {
@@ -163,20 +163,23 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void PanelColourFollowsTheOfficeVersionAndItsTheme()
         {
-            var settings = NewSettings(_root);
-            var events = new EventsDispatcher();
-            var window = Fake.Of<IOutlookWindow>(new Dictionary<string, object> { { "IsExplorer", true }, { "Events", events } });
-            var host = Fake.Of<IWidgetHost>(new Dictionary<string, object> { { "OutlookWindow", window }, { "Events", events } });
-            var sidebar = new Sidebar(host, NewHarmony(false, settings, OfficeVersionEnum.Office2013, "Black"), new CTPFactoryClass(() => null));
-            try
+            using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
             {
-                Assert.Equal(Color.FromArgb(133, 133, 133).ToArgb(), Sidebar.Theme.PanelBegin.ToArgb());
-            }
-            finally
-            {
-                // The sidebars' theme (one for all) is Outlook's again.
-                sidebar.Dispose();
-                if (Outlook.AddIn != null) Outlook.Run(() => sidebar.ThemeInit(Outlook.AddIn));
+                var settings = NewSettings(_root);
+                var events = new EventsDispatcher();
+                var window = Fake.Of<IOutlookWindow>(new Dictionary<string, object> { { "IsExplorer", true }, { "Events", events } });
+                var host = Fake.Of<IWidgetHost>(new Dictionary<string, object> { { "OutlookWindow", window }, { "Events", events } });
+                var sidebar = new Sidebar(host, NewHarmony(false, settings, OfficeVersionEnum.Office2013, "Black"), new CTPFactoryClass(() => null));
+                try
+                {
+                    Assert.Equal(Color.FromArgb(133, 133, 133).ToArgb(), Sidebar.Theme.PanelBegin.ToArgb());
+                }
+                finally
+                {
+                    // The sidebars' theme (one for all) is Outlook's again.
+                    sidebar.Dispose();
+                    if (Outlook.AddIn != null) Outlook.Run(() => sidebar.ThemeInit(Outlook.AddIn));
+                }
             }
         }
     }

@@ -1,6 +1,4 @@
 using System;
-using com.daltedor.configurations;
-using com.daltedor.settings;
 using Daltedor.Harmony.Viral;
 using Microsoft.Win32;
 using Xunit;
@@ -13,17 +11,19 @@ namespace Harmony.Tests.AddIn
 
         public void Dispose()
         {
-            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
             Registry.CurrentUser.DeleteSubKeyTree(_root, false);
         }
 
         [Fact]
         public void ChosenReminderIsStoredAsThatManyDaysFromTodaysMidnight()
         {
-            var strategy = new TimeBasedPopupStrategy(SidebarTests.NewHarmony(false, SidebarTests.NewSettings(_root)));
-            strategy.SetNextPopupTime(NextPopupTime.NextWeek);
+            using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+            {
+                var strategy = new TimeBasedPopupStrategy(SidebarTests.NewHarmony(false, SidebarTests.NewSettings(_root)));
+                strategy.SetNextPopupTime(NextPopupTime.NextWeek);
 
-            Assert.Equal(DateTime.Today.AddDays(7), Module.GetRegDate("NextPopupTime", DateTime.MinValue));
+                Assert.Equal(DateTime.Today.AddDays(7), Module.GetRegDate("NextPopupTime", DateTime.MinValue));
+            }
         }
     }
 }

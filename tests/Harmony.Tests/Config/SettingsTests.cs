@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using com.daltedor.configurations;
 using com.daltedor.settings;
 using Microsoft.Win32;
@@ -9,7 +8,7 @@ namespace Harmony.Tests.Config
 {
     /// <summary>
     /// Registry-backed settings (HKCU, under a scratch key) and the configuration rules the jobs
-    /// read through them. All tests that swap the shared MainProvider live in this one class.
+    /// read through them.
     /// </summary>
     public class SettingsTests : IDisposable
     {
@@ -18,20 +17,7 @@ namespace Harmony.Tests.Config
         private readonly RegistrySettings _provisioned;
         private readonly MergedSettings _merged;
 
-        // The provider and edition in force before (the add-in's, once it has started), put back after each test.
-        private static readonly ISettingsProvider Outer = BaseConfigurationElement.MainProvider;
-        private static readonly bool OuterEnterprise = TestConfig.New("edition", null).Enterprise;
-
-        /// <summary>
-        /// The usage catalogue's own readers bind to the provider current when it is first
-        /// touched (under Mono even when a method using it is compiled): keep them off the real
-        /// registry.
-        /// </summary>
-        static SettingsTests()
-        {
-            BaseConfigurationElement.InitializeSettingsProvider(new EmptySettings(), false);
-            RuntimeHelpers.RunClassConstructor(typeof(UsageConfiguration).TypeHandle);
-        }
+        private readonly IDisposable _outer = KeepSharedProvider();
 
         public SettingsTests()
         {
@@ -43,8 +29,22 @@ namespace Harmony.Tests.Config
 
         public void Dispose()
         {
-            BaseConfigurationElement.InitializeSettingsProvider(Outer, OuterEnterprise);
+            _outer.Dispose();
             Registry.CurrentUser.DeleteSubKeyTree(_root, false);
+        }
+
+        /// <summary>
+        /// The shared provider and edition in force now (the add-in's, once it has started), put back when disposed:
+        /// taken by a test before it swaps them.
+        /// </summary>
+        internal static IDisposable KeepSharedProvider() => new Restore(BaseConfigurationElement.MainProvider, TestConfig.New("edition", null).Enterprise);
+
+        private sealed class Restore : IDisposable
+        {
+            private readonly ISettingsProvider _provider;
+            private readonly bool _enterprise;
+            public Restore(ISettingsProvider provider, bool enterprise) { _provider = provider; _enterprise = enterprise; }
+            public void Dispose() => BaseConfigurationElement.InitializeSettingsProvider(_provider, _enterprise);
         }
 
         /// <summary>Makes fresh elements, so no cache survives from another test.</summary>

@@ -40,27 +40,32 @@ namespace Harmony.Tests.Engine
                 EventHandler cleanUp = (s, e) => { try { Directory.Delete(Root, true); } catch (IOException) { } };
                 AppDomain.CurrentDomain.ProcessExit += cleanUp;
                 AppDomain.CurrentDomain.DomainUnload += cleanUp;
-                BaseConfigurationElement.InitializeSettingsProvider(Settings, true);
-                Settings.setProperty(@"BrowserAuthentication\remove-login-cookies-on-first-run", null, "false");
-                Office365Configuration.Office365GraphClientId.setValue(FakeSharePointSite.TenantClientId);
-                Office365Configuration.Office365GraphEndpoint.setValue(FakeSharePointSite.Instance.LocalhostRoot);
-                Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
-                SidebarConfiguration.Licensed.setValue(true);
-                EmailConfiguration2.EnableTitusIntegration.setValue(true);
-                SocialConfiguration.EnableSocialTab.setValue(true);
-                // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
-                Settings.setProperty("Interval", null, "30");
-                Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));
-                // The tenant's services are read once, by the first sign-in helper; later tests swap the add-in's settings
-                // while the engine still opens windows.
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(com.daltedor.sharepoint.services.microsoftgraph.MicrosoftGraphAuthentication).TypeHandle);
+                // Written through the provider the add-in's start makes next (its ConfigurationProvider, of the edition
+                // the profile gives), the one found put back.
+                using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+                {
+                    BaseConfigurationElement.InitializeSettingsProvider(Daltedor.Harmony.Config.HarmonyConfig.IsEnterprise);
+                    Settings.setProperty(@"BrowserAuthentication\remove-login-cookies-on-first-run", null, "false");
+                    Office365Configuration.Office365GraphClientId.setValue(FakeSharePointSite.TenantClientId);
+                    Office365Configuration.Office365GraphEndpoint.setValue(FakeSharePointSite.Instance.LocalhostRoot);
+                    Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
+                    SidebarConfiguration.Licensed.setValue(true);
+                    EmailConfiguration2.EnableTitusIntegration.setValue(true);
+                    SocialConfiguration.EnableSocialTab.setValue(true);
+                    // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
+                    Settings.setProperty("Interval", null, "30");
+                    Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));
+                    // The tenant's services are read once, by the first sign-in helper; other tests swap the shared
+                    // provider for a while, as the engine may still be starting.
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(com.daltedor.sharepoint.services.microsoftgraph.MicrosoftGraphAuthentication).TypeHandle);
+                }
                 java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
             }
         }
 
         // Starts Outlook with the add-in once per process, waits for its engine and the sidebar window of Outlook's main
-        // window, and points both sides' settings at the profile again (tests in between may have swapped the add-in's).
+        // window.
         internal static void Start() => Window();
 
         // The sidebar window the engine opened in Outlook's main window at the add-in's start (SpinControl's
@@ -68,19 +73,11 @@ namespace Harmony.Tests.Engine
         internal static IntPtr Window()
         {
             Harmony.Tests.AddIn.Outlook.WaitForEngine();
-            lock (Gate)
-            {
-                BaseConfigurationElement.InitializeSettingsProvider(Settings, true);
-                com.daltedor.common.Activator.setSettingsProvider(Settings, false);
-                // The sign-in helper reads its first-run flag once, here from the profile; later tests swap the
-                // add-in's settings while engine jobs still run.
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(OAuthHelper).TypeHandle);
-                var control = Harmony.Tests.AddIn.Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((Daltedor.Harmony.IWidgetHost)
-                    Harmony.Tests.AddIn.Outlook.AddIn.GetOutlookWindow(Harmony.Tests.AddIn.Outlook.Explorer)).GetWidget(Harmony.Tests.AddIn.Outlook.Module).Control);
-                control.WaitInitialized();
-                Assert.NotEqual(IntPtr.Zero, control.MsgHandle);
-                return control.MsgHandle;
-            }
+            var control = Harmony.Tests.AddIn.Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((Daltedor.Harmony.IWidgetHost)
+                Harmony.Tests.AddIn.Outlook.AddIn.GetOutlookWindow(Harmony.Tests.AddIn.Outlook.Explorer)).GetWidget(Harmony.Tests.AddIn.Outlook.Module).Control);
+            control.WaitInitialized();
+            Assert.NotEqual(IntPtr.Zero, control.MsgHandle);
+            return control.MsgHandle;
         }
 
         // That window's sidebar view.
