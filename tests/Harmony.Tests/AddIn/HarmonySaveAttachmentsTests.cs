@@ -132,6 +132,7 @@ namespace Harmony.Tests.AddIn
 
             SelectSentMail("figures.txt");
             Assert.True(enabled());
+            bool allowedToRun = HarmonyConfig.IsAllowedToRun;
             HarmonyConfig.IsAllowedToRun = false;
             try
             {
@@ -139,7 +140,7 @@ namespace Harmony.Tests.AddIn
             }
             finally
             {
-                HarmonyConfig.IsAllowedToRun = true;
+                HarmonyConfig.IsAllowedToRun = allowedToRun;
             }
         }
 

@@ -15,9 +15,11 @@ namespace Harmony.Tests.AddIn
     {
         private const string MarkedByTitus = "http://schemas.microsoft.com/mapi/string/{a94e2d1d-bd8c-4945-b94e-ed6e225de3cf}/MarkedByTitus";
 
+        private readonly bool _allowedToRun = HarmonyConfig.IsAllowedToRun;
+
         public void Dispose()
         {
-            HarmonyConfig.IsAllowedToRun = true;
+            HarmonyConfig.IsAllowedToRun = _allowedToRun;
         }
 
         private static MailItem Mail(string subject)
