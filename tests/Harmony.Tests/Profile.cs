@@ -9,7 +9,7 @@ namespace Harmony.Tests
     // written its settings: the shared settings key HKCU\Software\Daltedor\Prefs exists (the engine's
     // RegistryPreferences and the add-in's RegistryManager open it without creating it), the installation is marked
     // enterprise ("IP Server") and its user has not registered yet. Made before any test runs; what this run made (the whole Software\Daltedor key when
-    // there was none) goes when the process ends, as the other scratch keys do.
+    // there was none) goes when the process ends, as the other scratch keys do, and the flag and registrations are put back.
     internal static class Profile
     {
         internal const string PrefsPath = @"Software\Daltedor\Prefs";
@@ -28,17 +28,53 @@ namespace Harmony.Tests
             if (handles != null)
                 lock (handles.DeclaringType)
                     handles.SetValue(null, new Hashtable((IDictionary)handles.GetValue(null)));
+            bool hadDaltedor;
+            using (RegistryKey daltedor = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor"))
+                hadDaltedor = daltedor != null;
+            Action putBack = Saved(@"Software\Daltedor\Harmony\Registration");
             using (RegistryKey harmony = Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Harmony"))
+            {
+                object server = harmony.GetValue("IP Server");
+                RegistryValueKind kind = server == null ? RegistryValueKind.DWord : harmony.GetValueKind("IP Server");
+                putBack += () =>
+                {
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Daltedor\Harmony"))
+                        if (server == null) key.DeleteValue("IP Server", false);
+                        else key.SetValue("IP Server", server, kind);
+                };
                 harmony.SetValue("IP Server", 1);
+            }
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor\Harmony\Registration", false);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => putBack();
             using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(PrefsPath))
                 if (existing != null)
                     return;
-            string made = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor") == null ? @"Software\Daltedor" : PrefsPath;
+            string made = hadDaltedor ? PrefsPath : @"Software\Daltedor";
             Registry.CurrentUser.CreateSubKey(PrefsPath).Dispose();
             EventHandler cleanUp = (s, e) => Registry.CurrentUser.DeleteSubKeyTree(made, false);
             AppDomain.CurrentDomain.ProcessExit += cleanUp;
             AppDomain.CurrentDomain.DomainUnload += cleanUp;
+        }
+
+        // Puts the key back as it is now (its values and subkeys), or removes it when there is none.
+        private static Action Saved(string path)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
+            {
+                if (key == null)
+                    return () => Registry.CurrentUser.DeleteSubKeyTree(path, false);
+                Action putBack = () => Registry.CurrentUser.DeleteSubKeyTree(path, false);
+                foreach (string name in key.GetValueNames())
+                {
+                    object value = key.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+                    RegistryValueKind kind = key.GetValueKind(name);
+                    putBack += () => { using (RegistryKey made = Registry.CurrentUser.CreateSubKey(path)) made.SetValue(name, value, kind); };
+                }
+                putBack += () => Registry.CurrentUser.CreateSubKey(path).Dispose();
+                foreach (string name in key.GetSubKeyNames())
+                    putBack += Saved(path + "\\" + name);
+                return putBack;
+            }
         }
     }
 }
