@@ -39,8 +39,12 @@ namespace Harmony.Tests.AddIn
                 EmbeddedEngine.PrepareProfile();
                 // The add-in's loader bases its domain in the add-in's folder, where its XmlConfigurator attribute reads
                 // log4net.config; the tests run in the runner's domain, so the add-in's configuration is read from there.
+                // Then, as the loader does (ManagedAggregator), the log goes to the user's data folder, which settles that
+                // folder first: an enterprise profile's folder is moved to the roaming one and its logs back, once, before
+                // the add-in logs (moved later, a line logged meanwhile starts a new log and the moved one stays behind).
                 log4net.Config.XmlConfigurator.Configure(new System.IO.FileInfo(System.IO.Path.Combine(
                     System.IO.Path.GetDirectoryName(typeof(HarmonyAddIn).Assembly.Location), "log4net.config")));
+                Daltedor.Harmony.Config.LogHandler.FixLogFileLocation(null);
                 var connected = new ManualResetEvent(false);
                 Exception failed = null;
                 var thread = new Thread(() =>
