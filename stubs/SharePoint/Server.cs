@@ -1,6 +1,6 @@
 // The stand-in SharePoint server's HTTP side: it takes each request on its listener, finds the site it is for and hands
-// it to the service the address names (Lists.cs, Services.cs, Rest.cs, FrontPage.cs, Graph.cs); every answer is
-// computed from the Store under one lock. What no service here answers gets a 404.
+// it to the service the address names (Lists.cs, Services.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs);
+// every answer is computed from the Store under one lock. What no service here answers gets a 404.
 using System;
 using System.IO;
 using System.Linq;
@@ -126,6 +126,7 @@ namespace SharePoint
                 if (path.EndsWith("/_vti_bin/_vti_aut/author.dll")) return Author(r, name);
                 if (path.EndsWith("/_vti_bin/client.svc/ProcessQuery")) return ProcessQuery(r, name);
                 if (path.Contains("/_vti_bin/") && r.Action != null) return Soap(r, name);
+                if (path.EndsWith("/PermissionsReportService.asmx")) return PermissionsReport(r);
                 if (path.EndsWith("/_layouts/activityfeed.aspx") || path.EndsWith("/_layouts/15/activityfeed.aspx")) return ActivityFeed(r, name);
                 int api = path.IndexOf("/_api/", StringComparison.OrdinalIgnoreCase);
                 if (api >= 0) return Rest(r, name, path.Substring(api + 6));
