@@ -534,6 +534,26 @@ BOOL EnumWindows(EnumProc proc, intptr_t lparam)
     return 1;
 }
 
+/* Every window below the given one (its children, theirs and so on). */
+BOOL EnumChildWindows(intptr_t parent, EnumProc proc, intptr_t lparam)
+{
+    intptr_t list[1024];
+    int i, n = 0;
+    IN_FORMS(if (parent && is_window(parent)) { n = children(parent, list, 1024); for (i = 0; i < n; i++) n += children(list[i], list + n, 1024 - n); });
+    for (i = 0; i < n && proc(list[i], lparam); i++);
+    return 1;
+}
+
+/* A Windows Forms window takes input or not (XplatUI.EnableWindow); nonzero when it was disabled before. */
+BOOL EnableWindow(intptr_t hwnd, BOOL enable)
+{
+    BOOL was = 0;
+    char on = enable != 0;
+    void *args[] = { &hwnd, &on };
+    IN_FORMS(if (window(hwnd)) { was = !flag("IsEnabled", hwnd); forms("XplatUI", "EnableWindow", 2, args); });
+    return was;
+}
+
 /* ---- user32: messages ---- */
 
 LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { LRESULT r; IN_FORMS(r = send_message(hwnd, msg, wparam, lparam)); return r; }
