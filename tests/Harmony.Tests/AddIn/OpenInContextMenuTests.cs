@@ -1,4 +1,8 @@
+using System;
 using System.Linq;
+using com.daltedor.configurations;
+using Daltedor.Harmony;
+using Harmony.Tests.Engine;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
@@ -9,13 +13,22 @@ namespace Harmony.Tests.AddIn
     /// A4 "Open in" context menu from the add-in's start (see Outlook): in an open message window, the link under the
     /// caret in the message's Word editor, with links rewritten by the mail provider's safe-links protection unwrapped
     /// to the address they stand for, is offered when the window's validators accept it (the module's asks the engine
-    /// whether it knows the link; the engine's main listener is played here, see PlayedEngine). (Picking it waits for
-    /// the window's sidebar session, which needs the engine's sidebar window: the Eclipse stand-in does not open it
-    /// yet. The navigation it ends in is the window's link click, see SpinModuleTests.)
+    /// whether the link is on a site of its list: the SharePoint stand-in's site, added for the test, with the default
+    /// to the social server turned off as in LinksTests). Picking it opens the message window's sidebar on the link.
     /// </summary>
     [Collection("SidebarMessageBridge")]
-    public class OpenInContextMenuTests
+    public class OpenInContextMenuTests : IDisposable
     {
+        private readonly string _site = FakeSharePointSite.Instance.Site;
+
+        public OpenInContextMenuTests()
+        {
+            EmbeddedEngine.Start();
+            NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
+        }
+
+        public void Dispose() => NavigationConfiguration.AllowDefaultToSocialServer.setOverride(null);
+
         private class Control : IRibbonControl
         {
             public Control(object context) { Context = context; }
@@ -24,34 +37,61 @@ namespace Harmony.Tests.AddIn
             public string Tag => null;
         }
 
-        /// <summary>Opens a message with the html and right-clicks in it: whether the menu offers "Open in", and the link asked about.</summary>
-        private static (bool Shown, string Link) OpenIn(string html)
+        /// <summary>Opens a message with a link to href and right-clicks in it: whether the menu offers "Open in"; then,
+        /// with pick, picks it and gives the address the message window's sidebar shows.</summary>
+        private static (bool Shown, string Shows) OpenIn(string href, bool pick = false)
         {
-            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
-            using (var engine = new PlayedEngine())
+            var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+            mail.HTMLBody = "<html><body><a href=\"" + href + "\">the doc</a> and more text</body></html>";
+            Outlook.Run(() => mail.Display());
+            var inspector = mail.GetInspector;
+            var window = Outlook.Run(() => (IWidgetHost)Outlook.AddIn.GetOutlookWindow(inspector));
+            var keys = IHarmonyConfiguration.SidebarInspector;
+            string mode = keys.getProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName);
+            try
             {
-                var main = engine.Listen(0, ("ISKNOWNLINK", p => p[0].StartsWith("https://contoso.example/") ? "1" : "0"));
-                var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
-                mail.HTMLBody = "<html><body>" + html + " and more text</body></html>";
-                Outlook.Run(() => mail.Display());
-                bool shown = Outlook.Run(() => Outlook.AddIn.Button_Visible(new Control(mail.GetInspector)));
-                Outlook.Run(() => mail.GetInspector.Close(OlInspectorClose.olDiscard));
-                return (shown, main.Calls.Select(c => c.Item2[0]).SingleOrDefault());
+                if (pick)
+                {
+                    // The window's sidebar opened before the site is listed: the engine fails to build a sidebar part
+                    // while a site is listed (see the report on SideBarBreadcrumbs.AllFavoritesModel).
+                    Outlook.Run(() => window.SetSidebarMode(SidebarMode.Normal));
+                    Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control).WaitInitialized();
+                }
+                SitesTests.addSite();
+                bool shown = Outlook.Run(() => Outlook.AddIn.Button_Visible(new Control(inspector)));
+                if (!pick) return (shown, null);
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new Control(inspector)));
+                var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
+                var view = ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)com.daltedor.obvaro.bridge.outlook.SidebarMessageBridge
+                    .GetHandler(control.MsgHandle.ToInt64())).getSidebar();
+                for (int i = 0; i < 300 && view.getCurrentLocation()?.getFullUrl() != href; i++)
+                    System.Threading.Thread.Sleep(100);
+                return (shown, view.getCurrentLocation()?.getFullUrl());
+            }
+            finally
+            {
+                Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
+                keys.setProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName, mode);
+                SitesTests.removeAllSites();
             }
         }
 
         [Fact]
-        public void KnownLinkUnderTheCaretIsOffered_SafeLinksUnwrapped()
+        public void ALinkOnAListedSiteUnderTheCaretIsOffered_SafeLinksUnwrapped()
         {
-            Assert.Equal((true, "https://contoso.example/sites/team/Docs/a.docx"),
-                OpenIn("<a href=\"https://contoso.example/sites/team/Docs/a.docx\">the doc</a>"));
-            Assert.Equal((true, "https://contoso.example/sites/team/Docs/a%20b.docx"),
-                OpenIn("<a href=\"https://eur01.safelinks.protection.outlook.com/?url=https%3A%2F%2Fcontoso.example%2Fsites%2Fteam%2FDocs%2Fa%20b.docx&amp;data=05%7C01\">the doc</a>"));
-            // a protection link without a url parameter stays as it is, as does a url parameter elsewhere
-            Assert.Equal((false, "https://eur01.safelinks.protection.outlook.com/?data=1"),
-                OpenIn("<a href=\"https://eur01.safelinks.protection.outlook.com/?data=1\">the doc</a>"));
-            Assert.Equal((false, "https://elsewhere.example/r?url=https://contoso.example"),
-                OpenIn("<a href=\"https://elsewhere.example/r?url=https%3A%2F%2Fcontoso.example\">the doc</a>"));
+            Assert.True(OpenIn(_site + "/Docs/a.docx").Shown);
+            Assert.True(OpenIn("https://eur01.safelinks.protection.outlook.com/?url=" + Uri.EscapeDataString(_site + "/Docs/a b.docx") + "&amp;data=05%7C01").Shown);
+            // a link elsewhere, a protection link without a url parameter, and a url parameter on another host stay as
+            // they are: none is on the site
+            Assert.False(OpenIn("https://elsewhere.example/sites/a/Docs/a.docx").Shown);
+            Assert.False(OpenIn("https://eur01.safelinks.protection.outlook.com/?data=1").Shown);
+            Assert.False(OpenIn("https://elsewhere.example/r?url=" + Uri.EscapeDataString(_site + "/Docs/a.docx")).Shown);
+        }
+
+        [Fact]
+        public void PickingIt_OpensTheMessageWindowsSidebarOnTheLink()
+        {
+            Assert.Equal((true, _site + "/Docs/Plans"), OpenIn(_site + "/Docs/Plans", true));
         }
     }
 }

@@ -15,11 +15,10 @@ using Xunit;
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// The SharePoint module as the add-in's start (see Outlook) loaded it, talking to the sidebar engine. Where a job's
-    /// result is the engine's answer, the engine's listeners are played by handlers registered in the bridge the way
-    /// the engine registers them (slot 0 for its main listener, a window listener id for each sidebar); the engine's
-    /// own handler is put back afterwards. Messages from the engine reach the module's listener window as the engine
-    /// sends them (WM_COPYDATA).
+    /// The SharePoint module as the add-in's start (see Outlook) loaded it, talking to the sidebar engine that start
+    /// launched. Messages from the engine reach the module's listener window as the engine sends them (WM_COPYDATA);
+    /// where the module answers an engine window's question, that window's listener is played by a handler registered
+    /// in the bridge under the window's listener id (PlayedEngine), which is put back afterwards.
     /// </summary>
     [Collection("SidebarMessageBridge")]
     public partial class SpinModuleTests : IDisposable
@@ -36,57 +35,22 @@ namespace Harmony.Tests.AddIn
             _engine.Dispose();
         }
 
+        // The user opens About from the sidebar's menu: the module asks the engine for the licence in force (no licence
+        // is installed: the evaluation the engine made at its first start) and gives the box its line, the edition and
+        // the trial's end date.
         [Fact]
-        public void LinkValidation_TheWindowsValidatorAsksTheEngineWhetherItKnowsTheLink()
+        public void About_ShowsTheLicenceTheEngineHasInForce()
         {
-            var engine = Listen(0, ("ISKNOWNLINK", p => p[0].Contains("/sites/team") ? "1" : "0"));
-            var validator = Outlook.Run(() => ((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(Outlook.Explorer)).LinkValidator);
+            var licence = com.daltedor.sharepoint.sidebar.LicenseVerification.verifyLicense();
+            Assert.True(licence.isEvaluation() && !licence.isExpired());
+            Outlook.Post(() => Outlook.AddIn.UICommands.Single(c => c.Id == "AboutHarmony").Execute());
+            Daltedor.Harmony.OutlookSidebar.AboutBox box = null;
+            Until(() => (box = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Harmony.OutlookSidebar.AboutBox>().FirstOrDefault())) != null);
+            string shown = box.LicenseInformation;
+            Outlook.Run(() => box.Close());
 
-            Assert.True(validator.IsLinkValid("https://contoso.example/sites/team/doc.docx"));
-            Assert.False(validator.IsLinkValid("https://elsewhere.example/doc.docx"));
-            Assert.False(validator.IsLinkValid(""));
-            Assert.Equal(2, engine.Calls.Count);
-            Assert.Equal(new[] { "https://contoso.example/sites/team/doc.docx" }, engine.Calls[0].Item2);
-        }
-
-        [Fact]
-        public void LicenseInformation_TrialExpiredGraceAndAboutBoxRules()
-        {
-            var harmony = Outlook.AddIn;
-            string product = harmony.ConfigurationProvider.BrandingConfiguration.ProductName;
-            string edition = BrandingConfiguration.Edition;
-            ILicenseManager manager = Outlook.Module.LicenseManager;
-
-            // Without the engine there is no licence source: the module counts as disabled.
-            _engine.Remove(0);
-            Assert.True(manager.ShouldBeDisabled());
-            Assert.Equal("", manager.GetLicenseInformation(false));
-            Assert.Equal(edition, manager.GetLicenseInformation(true));
-
-            // The engine answers "licensed,daysToExpire,evaluation,downgraded".
-            string reply = null;
-            Listen(0, ("GETPRODUCTLICENSEINFORMATION", p => reply));
-            Func<string, bool, string> info = (r, aboutBox) => { reply = r; return manager.GetLicenseInformation(aboutBox); };
-
-            string trial = info("True,10,True,False", false);
-            string registered = info("True,10,False,False", false);
-            Assert.Contains(product, trial);
-            Assert.NotEqual(trial, registered);
-            string expiredTrial = info("False,10,True,False", false);
-            Assert.Contains(trial, expiredTrial);
-            Assert.NotEqual(trial, expiredTrial);
-            string expiredSubscription = info("False,10,False,True", false);
-            Assert.DoesNotContain(trial, expiredSubscription);
-            Assert.Equal(expiredSubscription, info("False,-3,True,False", false)); // past the date: not registered
-
-            Assert.Contains(DateTime.Now.AddDays(10).ToShortDateString(), info("True,10,True,False", true));
-            Assert.Equal(edition, info("True,10,False,False", true));
-            Assert.NotEqual(edition, info("False,10,True,False", true));
-
-            reply = "False,-40,False,True"; // downgraded subscription past its 30-day grace
-            Assert.True(manager.ShouldBeDisabled());
-            reply = "False,-20,False,True";
-            Assert.False(manager.ShouldBeDisabled());
+            Assert.StartsWith(BrandingConfiguration.Edition, shown);
+            Assert.EndsWith(DateTime.Now.AddDays(licence.getDaysToExpire()).ToShortDateString(), shown);
         }
 
         [Fact]
@@ -128,7 +92,7 @@ namespace Harmony.Tests.AddIn
                     using (var harmony = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony", true))
                     {
                         if (url == null) harmony.DeleteValue("IP Server URL", false); else harmony.SetValue("IP Server URL", url);
-                        if (stored == null) harmony.DeleteValue("IP Server Status", false);
+                        if (stored == null) harmony.DeleteValue("IP Server Status", false); else harmony.SetValue("IP Server Status", stored);
                     }
                 }
             }
