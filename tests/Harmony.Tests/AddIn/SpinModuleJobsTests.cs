@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.obvaro.bridge;
+using com.daltedor.obvaro.bridge.outlook;
 using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.OutlookSidebar;
@@ -20,26 +21,44 @@ namespace Harmony.Tests.AddIn
 {
     public partial class SpinModuleTests
     {
+        // Outlook's main window's sidebar shows the folder Plans; the user opens a message from there and opens the
+        // message window's sidebar: the window was given a copy of the main window's sidebar model (CREATEMODEL), so the
+        // engine's sidebar window for it (OPENNEWWINDOW) opens on Plans too. Closing the message closes that window and
+        // drops its model (REMOVEMODEL).
         [Fact]
-        public void AMessageWindowGetsAnEngineModelUnderTheLastActiveWindow_ItsLinksOpenInTheSidebar_ClosingDropsTheModel()
+        public void AMessageWindowsSidebarOpensWhereTheMainWindowsSidebarIs_AndGoesWithTheWindow()
         {
-            var engine = Listen(0, ("CREATEMODEL", p => ""), ("REMOVEMODEL", p => ""), ("NAVIGATETOURL", p => ""));
-            var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
-            mail.Subject = "Per-window binding";
-            string explorer = Outlook.Explorer.Handle.ToString();
-
+            string plans = Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true).getFullUrl();
+            var mail = Received("Per-window binding");
             Outlook.Run(() => Outlook.Explorer.Activate());
             Outlook.Run(() => mail.Display());
-            string window = ((InspectorClass)mail.GetInspector).Handle.ToString();
-            Until(() => engine.Calls.Any(c => c.Item1 == "CREATEMODEL"));
-            Outlook.Run(() => ((InterceptorBase<Inspector>)Outlook.AddIn.GetOutlookWindow(mail.GetInspector))
-                .NavigateTo("https://contoso.example/sites/team/a.docx", com.daltedor.configurations.UsageInfo.CopyLink));
-            Outlook.Run(() => mail.GetInspector.Close(OlInspectorClose.olDiscard));
+            var inspector = mail.GetInspector;
+            var window = Outlook.Run(() => (IWidgetHost)Outlook.AddIn.GetOutlookWindow(inspector));
+            long handle = ((InspectorClass)inspector).Handle.ToInt64();
+            string mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
+            try
+            {
+                Outlook.Run(() => window.SetSidebarMode(SidebarMode.Normal)); // the ribbon's toggle
+                var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
+                control.WaitInitialized();
+                var listener = (com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64());
+                Until(() => listener.getSidebar().getCurrentLocation()?.getFullUrl() == plans);
 
-            Assert.Equal(new[] { "CREATEMODEL", "NAVIGATETOURL", "REMOVEMODEL" }, engine.Calls.Select(c => c.Item1));
-            Assert.Equal(new[] { explorer, window }, engine.Calls[0].Item2);
-            Assert.Equal(new[] { "https://contoso.example/sites/team/a.docx" }, engine.Calls[1].Item2);
-            Assert.Equal(new[] { window }, engine.Calls[2].Item2);
+                Assert.Equal(plans, listener.getSidebar().getCurrentLocation()?.getFullUrl());
+                var shell = listener.getSidebar().getSite().getShell();
+                Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
+                Until(() => shell.isDisposed());
+                Assert.True(shell.isDisposed());
+                Assert.Null(com.daltedor.sharepoint.sidebar.model.SidebarModel.getModel(new com.daltedor.common.ExtLONG(handle)));
+            }
+            finally
+            {
+                if (Outlook.Application.Inspectors.Cast<Inspector>().Contains(inspector))
+                    Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
+                IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
+                Harmony.Tests.Engine.SitesTests.removeAllSites();
+                Outlook.Run(() => { mail.Delete(); mail.Delete(); }); // to Deleted Items, and out of it
+            }
         }
 
         [Fact]
