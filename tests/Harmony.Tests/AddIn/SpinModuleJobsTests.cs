@@ -22,38 +22,63 @@ namespace Harmony.Tests.AddIn
     public partial class SpinModuleTests
     {
         // Outlook's main window's sidebar shows the folder Plans; the user opens a message from there and opens the
-        // message window's sidebar: the window was given a copy of the main window's sidebar model (CREATEMODEL), so the
-        // engine's sidebar window for it (OPENNEWWINDOW) opens on Plans too. Closing the message closes that window and
-        // drops its model (REMOVEMODEL).
+        // message window's sidebar (the engine's window for it, OPENNEWWINDOW), which opens at its start location. The
+        // window was given a copy of the main window's sidebar model with its history (CREATEMODEL), so the engine
+        // shows and enables the back button on the message window's own toolbar (ShowNavigationButton,
+        // EnableNavigationButton), and the user's click on it (NAVIGATIONBUTTONPRESSED) takes that sidebar to Plans.
+        // Closing the message closes the engine's window and drops its model (REMOVEMODEL).
         [Fact]
-        public void AMessageWindowsSidebarOpensWhereTheMainWindowsSidebarIs_AndGoesWithTheWindow()
+        public void AMessageWindowsSidebar_ItsBackButtonGoesWhereTheMainWindowsSidebarWas_AndItGoesWithTheWindow()
         {
+            Harmony.Tests.Engine.SitesTests.addSite();
             string plans = Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true).getFullUrl();
-            var mail = Received("Per-window binding");
-            Outlook.Run(() => Outlook.Explorer.Activate());
-            Outlook.Run(() => mail.Display());
-            var inspector = mail.GetInspector;
-            var window = Outlook.Run(() => (IWidgetHost)Outlook.AddIn.GetOutlookWindow(inspector));
-            long handle = ((InspectorClass)inspector).Handle.ToInt64();
-            string mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
-            try
+            MessageSidebar("Plans", (inspector, window, view) =>
             {
-                Outlook.Run(() => window.SetSidebarMode(SidebarMode.Normal)); // the ribbon's toggle
-                var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
-                control.WaitInitialized();
-                var listener = (com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64());
-                Until(() => listener.getSidebar().getCurrentLocation()?.getFullUrl() == plans);
+                var back = Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(((InterceptorBase<Inspector>)window).Sidebar.Handle))
+                    .OfType<System.Windows.Forms.ToolStrip>().Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[(int)NavigationButton.Back]);
+                Until(() => Outlook.Run(() => back.Available && back.Enabled));
+                Assert.True(Outlook.Run(() => back.Available && back.Enabled));
+                Outlook.Run(() => back.PerformClick());
+                Until(() => view.getCurrentLocation()?.getFullUrl() == plans);
+                Assert.Equal(plans, view.getCurrentLocation()?.getFullUrl());
 
-                Assert.Equal(plans, listener.getSidebar().getCurrentLocation()?.getFullUrl());
-                var shell = listener.getSidebar().getSite().getShell();
+                long handle = ((InspectorClass)inspector).Handle.ToInt64();
+                var shell = view.getSite().getShell();
                 Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
                 Until(() => shell.isDisposed());
                 Assert.True(shell.isDisposed());
                 Assert.Null(com.daltedor.sharepoint.sidebar.model.SidebarModel.getModel(new com.daltedor.common.ExtLONG(handle)));
+            });
+        }
+
+        /// <summary>
+        /// A message Dana received, opened from Outlook's main window, and its window's sidebar opened (the ribbon's
+        /// toggle) once the engine's window for it has gone to its start location (a step on the history it shares
+        /// with the main window's); the site the main window's sidebar was opened on, the message and the sidebar mode
+        /// are put back afterwards.
+        /// </summary>
+        private static void MessageSidebar(string subject, Action<Inspector, IOutlookWindow, com.daltedor.sharepoint.sidebar.SideBarViewPart> job)
+        {
+            var mail = Received(subject);
+            string mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
+            int step = Harmony.Tests.Engine.EmbeddedEngine.View().getModel().getNavigationHistory().getCursor();
+            Inspector inspector = null;
+            try
+            {
+                Outlook.Run(() => Outlook.Explorer.Activate());
+                Outlook.Run(() => mail.Display());
+                inspector = mail.GetInspector;
+                var window = Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector));
+                Outlook.Run(() => ((IWidgetHost)window).SetSidebarMode(SidebarMode.Normal));
+                var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((IWidgetHost)window).GetWidget(Outlook.Module).Control);
+                control.WaitInitialized();
+                var view = ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
+                Until(() => view.getModel().getNavigationHistory().getCursor() > step);
+                job(inspector, window, view);
             }
             finally
             {
-                if (Outlook.Application.Inspectors.Cast<Inspector>().Contains(inspector))
+                if (inspector != null && Outlook.Application.Inspectors.Cast<Inspector>().Contains(inspector))
                     Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
                 IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
                 Harmony.Tests.Engine.SitesTests.removeAllSites();
@@ -181,49 +206,6 @@ namespace Harmony.Tests.AddIn
                 proxy.Save();
                 Until(() => engine.isSystemProxiesEnabled());
             }
-        }
-
-        // The engine's answer to a window's OPENNEWWINDOW (its sidebar window and that window's listener) is played: the
-        // Eclipse stand-in does not open the sidebar window yet. Tab out of the sidebar's title is a dialog key, which
-        // the test fires as the title does.
-        [Fact]
-        public void AMessageWindowsSidebar_HandsItsButtonsTabAndMessageToItsSidebarWindowsListener_AndFollowsTheEnginesButtonCommands()
-        {
-            Listen(0, ("OPENNEWWINDOW", p => "5151,77"), ("CLOSEWINDOW", p => ""));
-            var sidebar = Listen(77, ("RESIZESIDEBAR", p => ""), ("OUTLOOKITEMSELECTED", p => ""), ("NAVIGATIONBUTTONPRESSED", p => ""),
-                ("SETFOCUSONSIDEBAR", p => ""));
-            var mail = Received("Plans");
-            Outlook.Run(() => mail.Display());
-            var inspector = mail.GetInspector;
-            var window = Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector));
-            string handle = window.MainWindow.ToString(), mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
-            bool people = SocialConfiguration.ShowPeopleIntegration.isTrue();
-            SocialConfiguration.ShowPeopleIntegration.setValue(true); // the people integration the selection feeds
-            // The user opens the message window's sidebar (the ribbon's toggle).
-            Outlook.Run(() => ((IWidgetHost)window).SetSidebarMode(SidebarMode.Normal));
-            IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
-            Until(() => sidebar.Calls.Any(c => c.Item1 == "OUTLOOKITEMSELECTED"));
-            SocialConfiguration.ShowPeopleIntegration.setValue(people);
-
-            FromEngine("ShowNavigationButton", handle, "2", "true");
-            FromEngine("EnableNavigationButton", handle, "2", "true");
-            FromEngine("SetFocusToNavigationButton", handle, "2");
-            FromEngine("EnableNavigationButton", "1", "2", "false"); // another window's
-            var history = Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(((InterceptorBase<Inspector>)window).Sidebar.Handle))
-                .OfType<System.Windows.Forms.ToolStrip>().Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[2]);
-            Assert.True(history.Available && history.Enabled && history.Selected);
-            Outlook.Run(() => history.PerformClick());
-            Outlook.Run(() => window.FireEvent(new SidebarTabToJava(false)));
-            window.IsDummy = true; // as a message reopened for its properties is
-            FromEngine("CloseDummyInspector", handle);
-
-            string[] selected = sidebar.Calls.First(c => c.Item1 == "OUTLOOKITEMSELECTED").Item2;
-            Assert.Equal(mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F"), selected[1]);
-            Assert.Equal(new[] { "Plans", "False", "1", "olMail" }, selected.Skip(2).Take(4));
-            Assert.Contains("dana@contoso.example", selected[6]);
-            Assert.Equal(new[] { "2", "0" }, sidebar.Calls.Single(c => c.Item1 == "NAVIGATIONBUTTONPRESSED").Item2.Take(2));
-            Assert.Equal(new[] { "Last" }, sidebar.Calls.Single(c => c.Item1 == "SETFOCUSONSIDEBAR").Item2);
-            Assert.DoesNotContain(inspector, Outlook.Application.Inspectors.Cast<Inspector>());
         }
 
         [Fact]
