@@ -119,31 +119,48 @@ namespace Harmony.Tests.AddIn
                 Assert.Contains("Dana Reyes, Contoso<img src=\"" + new Uri(signatures).AbsoluteUri + "/Dana_files/logo.png\"", sent.HTMLBody);
         }
 
+        // The sidebar's add-to-favourites dialog, on OK with a new Outlook folder chosen, has the add-in make a drop
+        // folder for the SharePoint folder Plans (the engine's Outlook connector); the user moves a message into it:
+        // the module, connected to the engine's favourite for Plans (CONNECTRULESTOFOLDER), uploads the message there.
+        // A name already bound to another address gets a folder of its own.
         [Fact]
-        public void DropFolders_AreMadeUnderTheProductFolderPerAddress_FollowedThroughTheEngine_AndReleased()
+        public void DropFolder_AMessageMovedIntoItIsUploadedToItsSharePointFolder()
         {
-            var engine = Listen(0, ("CONNECTRULESTOFOLDER", p => "favorite-1"), ("DISCONNECTRULESFOLDER", p => ""));
-            const string plans = "https://contoso.example/sites/team/Docs/Plans", other = "https://contoso.example/sites/team/Docs/Other";
-            FolderTracker tracker = Outlook.Module.FolderTracker;
+            var site = Harmony.Tests.Engine.FakeSharePointSite.Instance;
+            string plans = site.Site + "/Docs/Plans", other = site.Site + "/Docs", disk = site.Disk("/Docs/Plans");
+            string[] before = Directory.GetFiles(disk);
+            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
+            // the product's folder, made with the first drop folder if it was not there
+            Func<FolderClass[]> dropFolders = () => ((MAPIFolder)Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent).Folders
+                .Cast<FolderClass>().Where(f => f.Name == Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName)
+                .SelectMany(f => f.Folders.Cast<FolderClass>()).ToArray();
+            var mail = Received("Dropped plans");
+            Harmony.Tests.Engine.SitesTests.addSite();
+            try
+            {
+                Assert.True(connector.createOutlookRulesFolder("Plans", plans, "Plans", false));
+                Assert.True(connector.createOutlookRulesFolder("Plans", other, "Documents", false));
+                Outlook.Run(() => mail.Move(dropFolders().Single(f => f.Name == "Plans")));
+                for (int i = 0; i < 300 && Directory.GetFiles(disk).Length == before.Length; i++)
+                    Thread.Sleep(100);
 
-            Assert.True(tracker.CreateFolder("Plans", plans, "Plans", true));
-            Assert.True(tracker.CreateFolder("Plans", other, "Other", false)); // the name is bound to another address
-
-            var root = Subfolder(Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent,
-                Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName);
-            Assert.Equal(plans, Subfolder(root, "Plans").WebViewURL);
-            Assert.Equal(other, Subfolder(root, "Plans (2)").WebViewURL);
-            Assert.Equal(1, root.Items.Count); // the notice of the first folder
-            Assert.Equal("Plans (2)", tracker.GetFolderNameForUrl(other)[0]);
-
-            // The sidebar initialized, the module's queue connects each folder it follows to the engine's favourite.
-            Until(() => engine.Calls.Count(c => c.Item1 == "CONNECTRULESTOFOLDER") == 2);
-            Assert.Equal(new[] { plans, "0" }, engine.Calls.Single(c => c.Item1 == "CONNECTRULESTOFOLDER" && c.Item2[0] == plans).Item2);
-
-            Assert.True(tracker.StopFollowingFolder(plans));
-            Assert.Equal(new[] { plans }, engine.Calls.Single(c => c.Item1 == "DISCONNECTRULESFOLDER").Item2);
-            Assert.Equal("", Subfolder(root, "Plans").WebViewURL);
-            Assert.Null(tracker.GetFolderNameForUrl(plans));
+                string uploaded = Path.GetFileName(Assert.Single(Directory.GetFiles(disk).Except(before)));
+                Assert.StartsWith("Dropped plans_", uploaded); // the name stamped with the time of the upload
+                Assert.EndsWith(".msg", uploaded);
+                Assert.Equal(other, dropFolders().Single(f => f.Name == "Plans (2)").WebViewURL);
+            }
+            finally
+            {
+                var tracker = Outlook.Module.FolderTracker;
+                foreach (var folder in dropFolders().Where(f => f.Name == "Plans" || f.Name == "Plans (2)"))
+                {
+                    tracker.StopFollowingFolder(folder.WebViewURL);
+                    Outlook.Run(() => { folder.Delete(); folder.Delete(); }); // to Deleted Items, and out of it
+                }
+                foreach (string file in Directory.GetFiles(disk).Except(before))
+                    File.Delete(file);
+                Harmony.Tests.Engine.SitesTests.removeAllSites();
+            }
         }
 
         [Fact]
