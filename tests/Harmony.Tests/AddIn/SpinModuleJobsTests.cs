@@ -180,12 +180,13 @@ namespace Harmony.Tests.AddIn
             string id = (string)mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F");
             Outlook.Run(() => Outlook.Explorer.Select(mail));
             var bridge = BridgeContainer.GetBridge<IMailPropertiesBridge>();
+            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
 
-            FromEngine("StartDnDToObvaro", "drag-1", "false");
+            connector.startDnDToObvaro("drag-1", false); // the user drags the mail into the sidebar
             var fields = bridge.resolveFields("drag-1", id, 256 | 128 | 512);
             string[] attachments = bridge.getVisibleAttachments("drag-1", id);
             var unknown = bridge.resolveFields("drag-1", "<other@contoso.example>", 256);
-            FromEngine("FinishDnDToObvaro", "drag-1");
+            connector.finishDnDToObvaro("drag-1");
 
             Assert.Equal(new[] { "EntryId", "BodyFormat", "IsMailItem" }, fields.Select(f => f.Name));
             Assert.Equal(new[] { mail.EntryID, "HTML", "True" }, fields.Select(f => f.Value));
@@ -225,16 +226,18 @@ namespace Harmony.Tests.AddIn
             }
         }
 
+        // The engine, through its Outlook connector, has Outlook open a new mail, an error report to support with the
+        // logs, and a notice of a failed share in the product's folder.
         [Fact]
         public void EngineCommands_OpenANewMail_AnErrorReportToSupportWithTheLogs_AndANoticeInTheProductFolder()
         {
-            var engine = Listen(42, ("MessageWithResult-9", p => ""));
+            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
             var inspectors = Outlook.Application.Inspectors;
             int open = inspectors.Count;
 
-            FromEngine("CreateOutlookMail", "Team lunch", "<p>Friday?</p>");
-            FromEngine("GenerateErrorReport", "Collage failed", "<p>trace</p>");
-            FromEngine("MessageWithResult", "NotifyAdHocShareFailed", "MessageWithResult-9", "42", "Sharing failed", "<p>No personal site</p>");
+            connector.generateMail("Team lunch", "<p>Friday?</p>");
+            connector.generateErrorReport("Collage failed", "<p>trace</p>");
+            connector.notifyAdHocShareFailed("Sharing failed", "<p>No personal site</p>");
 
             var mail = (MailItem)inspectors[open + 1].CurrentItem;
             var report = (MailItem)inspectors[open + 2].CurrentItem;
@@ -251,7 +254,6 @@ namespace Harmony.Tests.AddIn
             string body = notice.HTMLBody;
             notice.Delete(); // the product folder's notices are counted elsewhere
             Assert.Contains("No personal site", body);
-            Assert.Equal("MessageWithResult-9", engine.Calls.Single().Item1);
         }
 
         /// <summary>A message Dana sent herself, as it is in her inbox.</summary>

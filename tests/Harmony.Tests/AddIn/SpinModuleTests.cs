@@ -16,23 +16,14 @@ namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// The SharePoint module as the add-in's start (see Outlook) loaded it, talking to the sidebar engine that start
-    /// launched. Messages from the engine reach the module's listener window as the engine sends them (WM_COPYDATA);
-    /// where the module answers an engine window's question, that window's listener is played by a handler registered
-    /// in the bridge under the window's listener id (PlayedEngine), which is put back afterwards.
+    /// launched; what the engine asks or tells Outlook goes through the engine's own Outlook connector.
     /// </summary>
     [Collection("SidebarMessageBridge")]
-    public partial class SpinModuleTests : IDisposable
+    public partial class SpinModuleTests
     {
-        private readonly PlayedEngine _engine = new PlayedEngine();
-
         public SpinModuleTests()
         {
             global::Harmony.Tests.Engine.EmbeddedEngine.Start();
-        }
-
-        public void Dispose()
-        {
-            _engine.Dispose();
         }
 
         // The user opens About from the sidebar's menu: the module asks the engine for the licence in force (no licence
@@ -53,17 +44,15 @@ namespace Harmony.Tests.AddIn
             Assert.EndsWith(DateTime.Now.AddDays(licence.getDaysToExpire()).ToShortDateString(), shown);
         }
 
+        // The engine asks Outlook through its Outlook connector (a MessageWithResult the module answers to the asking
+        // listener): the user's address; a question the module does not know is answered empty.
         [Fact]
-        public void EngineCommand_WithResultIsAnsweredToTheAskingListener()
+        public void EngineQuestion_IsAnsweredToTheAskingListener()
         {
-            var window = Listen(42, ("MessageWithResult-7", p => ""), ("MessageWithResult-8", p => ""));
+            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
 
-            FromEngine("MessageWithResult", "GetCurrentUserEmailAddress", "MessageWithResult-7", "42");
-            FromEngine("MessageWithResult", "NoSuchCommand", "MessageWithResult-8", "42", "x");
-
-            Assert.Equal(new[] { "dana@contoso.example" }, window.Calls[0].Item2);
-            Assert.Equal("MessageWithResult-8", window.Calls[1].Item1);
-            Assert.Equal(new[] { "" }, window.Calls[1].Item2);
+            Assert.Equal("dana@contoso.example", connector.getCurrentUserEmailAddress());
+            Assert.Equal("", connector.sendToOutlook("NoSuchCommand", "x"));
         }
 
         // The module's reporter, as the add-in's Init made it, posts the user's usage to the status service the
@@ -94,86 +83,6 @@ namespace Harmony.Tests.AddIn
                         if (url == null) harmony.DeleteValue("IP Server URL", false); else harmony.SetValue("IP Server URL", url);
                         if (stored == null) harmony.DeleteValue("IP Server Status", false); else harmony.SetValue("IP Server Status", stored);
                     }
-                }
-            }
-        }
-
-        /// <summary>A message the engine sends the module's listener window (Win32APIWrapper.SendCopyDataMessage).</summary>
-        private static void FromEngine(params string[] message)
-        {
-            var listener = (DisposableNativeWindow)BridgeContainer.GetBridge<IMailPropertiesBridge>();
-            com.daltedor.common.win32.Win32APIWrapper.SendCopyDataMessage(0, listener.Handle.ToInt64(), string.Join("\uFFF1", message));
-        }
-
-        private PlayedEngine.Listener Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
-        {
-            return _engine.Listen(owner, answers);
-        }
-    }
-
-    /// <summary>
-    /// The engine's listeners played by handlers registered in the bridge the way the engine registers them (slot 0
-    /// for its main listener, a window listener id for each sidebar); disposing puts back what held each slot.
-    /// </summary>
-    internal sealed class PlayedEngine : IDisposable
-    {
-        private readonly Dictionary<long, ISidebarMessageBridge> _previous = new Dictionary<long, ISidebarMessageBridge>();
-
-        /// <summary>A listener that answers the messages it knows and records every call.</summary>
-        internal Listener Listen(long owner, params (string Name, Func<string[], string> Answer)[] answers)
-        {
-            var listener = new Listener();
-            foreach (var a in answers)
-                listener.Answers[a.Name] = a.Answer;
-            Remove(owner);
-            SidebarMessageBridge.SetHandler(owner, listener);
-            return listener;
-        }
-
-        /// <summary>No listener in the slot.</summary>
-        internal void Remove(long owner)
-        {
-            if (!_previous.ContainsKey(owner)) _previous[owner] = SidebarMessageBridge.GetHandler(owner);
-            SidebarMessageBridge.RemoveHandler(owner);
-        }
-
-        public void Dispose()
-        {
-            foreach (long owner in _previous.Keys)
-            {
-                if (_previous[owner] != null) SidebarMessageBridge.SetHandler(owner, _previous[owner]);
-                else SidebarMessageBridge.RemoveHandler(owner);
-            }
-        }
-
-        internal class Listener : ISidebarMessageBridge
-        {
-            public readonly Dictionary<string, Func<string[], string>> Answers = new Dictionary<string, Func<string[], string>>();
-            private readonly List<Tuple<string, string[]>> _calls = new List<Tuple<string, string[]>>();
-
-            /// <summary>The calls so far (a copy: the module's threads go on calling).</summary>
-            public List<Tuple<string, string[]>> Calls { get { lock (_calls) return _calls.ToList(); } }
-
-            public IDirectMessage GetDirectMessageHandler(string msgName)
-            {
-                return Answers.ContainsKey(msgName) ? new Message(this, msgName) : null;
-            }
-
-            private class Message : IDirectMessage
-            {
-                private readonly Listener _listener;
-                private readonly string _name;
-
-                public Message(Listener listener, string name)
-                {
-                    _listener = listener;
-                    _name = name;
-                }
-
-                public string Handle(string[] msgsParams)
-                {
-                    lock (_listener._calls) _listener._calls.Add(Tuple.Create(_name, msgsParams));
-                    return _listener.Answers[_name](msgsParams);
                 }
             }
         }
