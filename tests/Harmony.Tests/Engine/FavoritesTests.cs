@@ -1,44 +1,58 @@
-using com.daltedor.sharepoint.sidebar;
+using System.Linq;
+using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
-using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.view;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J16 favorites: a favorite made of a sidebar location goes into the engine's favorites list, is kept in the
-    // user's settings where the next session's list finds it, and leads back to the location on the site.
+    // J16 favorites, in the sidebar window (StandaloneSidebar): a library the user opens again and again is suggested as a
+    // favorite (the SP edition's branding shows no favorites star or button, so this is where its user adds one); Yes
+    // opens the Add to Favorites dialog, and once that is confirmed the library is in the user's favorites list.
     public class FavoritesTests
     {
-        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
-
-        public FavoritesTests()
-        {
-            EmbeddedEngine.Start();
-        }
+        private static Shell dialog<T>() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is T && s.isVisible());
 
         [Fact]
-        public void AddedFavorite_IsKeptInTheSettingsAndLeadsBackToTheLocation()
+        public void ALibraryOpenedAgainAndAgainIsSuggestedAndAddedAsAFavorite() => StandaloneSidebar.Run(() =>
         {
-            ViewItem library = _sp.Item("/Docs");
             ProvisionedFavoriteList favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
-            IFavorite added = favorites.addNewFavorite(Favorite.create(library));
+            IFavorite added = null;
+            StandaloneSidebar.InLibrary();
             try
             {
-                var nextSession = new ProvisionedFavoriteList(EmbeddedEngine.Settings, "FavoriteList");
-                IFavorite kept = nextSession.findByLocation(_sp.Site + "/Docs");
-                Assert.NotNull(kept);
-                Assert.Equal("Documents", kept.getTitle());
+                using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                {
+                    JUIUtil.asyncExec(user);
+                    Shell suggestion = null;
+                    // The suggestion comes at the third visit of a location (later ones once one was declined).
+                    for (int visit = 0; visit < 30 && suggestion == null; visit++)
+                    {
+                        StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("..")));
+                        StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("Shared Documents"));
+                        JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("Documents"))));
+                        StandaloneSidebar.Until(() =>
+                        {
+                            StandaloneSidebar.OnUi(() => suggestion = dialog<SuggestFavoriteDialog>());
+                            return suggestion != null || StandaloneSidebar.Rows().Contains("a.docx");
+                        });
+                    }
+                    Assert.NotNull(suggestion);
+                    StandaloneSidebar.OnUi(() => suggestion.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
+                    Shell add = SharingFromTheMenuTests.Shown(() => dialog<AddToFavoritesDialog>());
+                    StandaloneSidebar.OnUi(() => add.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
+                    added = SharingFromTheMenuTests.Shown(() => favorites.findByLocation(FakeSharePointSite.Instance.Site + "/Docs"));
+                }
 
-                ViewItem location = SiteHelper.getFolder(kept, _sp.Config(), UserProfileHelper.CacheRefreshLevel.iui);
-                Assert.IsType<LibraryItem>(location);
-                Assert.Equal(library.getLibrary().getId(), location.getLibrary().getId());
+                Assert.Equal("Team A > Documents", added.getTitle());
             }
             finally
             {
-                favorites.removeFavorite(added);
+                if (added != null) favorites.removeFavorite(added);
             }
-        }
+        });
     }
 }

@@ -75,7 +75,7 @@ namespace Harmony.Tests.Engine
     {
         // The user at the dialog the menu opens, until the test is done: the Eclipse stand-in's dialogs return once nothing
         // is pending on the UI thread, and these dialogs wait for jobs of their own (loading the sharing, the search).
-        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, IDisposable
+        internal sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, IDisposable
         {
             private volatile bool _done;
 
@@ -104,7 +104,7 @@ namespace Harmony.Tests.Engine
         }
 
         // What the UI shows once it shows it.
-        private static TWidget Shown<TWidget>(Func<TWidget> find) where TWidget : class
+        internal static TWidget Shown<TWidget>(Func<TWidget> find) where TWidget : class
         {
             TWidget found = null;
             StandaloneSidebar.Until(() =>
