@@ -28,7 +28,8 @@ namespace Harmony.Tests.Engine
         // first-run removal of the browser's sign-in cookies is done), whose tenant's Graph and sign-in services (read
         // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user installed a
         // licence (so the analytics' chat service makes no trial contact: no network), with the Titus classification
-        // integration on (OnSendTests), with the social tab on (the people tab's Updates feed, SocialActivitiesTests), and
+        // integration on (OnSendTests), with the social tab on (the people tab's Updates feed, SocialActivitiesTests) and its people views (the add-in then hands
+        // the engine the contacts of the mails Outlook sends, SidebarStoresTests), and
         // with the engine's configuration and data areas in a temp folder.
         internal static void PrepareProfile()
         {
@@ -52,6 +53,7 @@ namespace Harmony.Tests.Engine
                     SidebarConfiguration.Licensed.setValue(true);
                     EmailConfiguration2.EnableTitusIntegration.setValue(true);
                     SocialConfiguration.EnableSocialTab.setValue(true);
+                    SocialConfiguration.EnablePeopleViews.setValue(true);
                     // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
                     Settings.setProperty("Interval", null, "30");
                     Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));

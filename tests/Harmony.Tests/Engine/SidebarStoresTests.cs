@@ -14,6 +14,9 @@ using com.daltedor.sharepoint.sidebar.providers.updates;
 using com.daltedor.sharepoint.sidebar.social;
 using ikvm.@internal;
 using Xunit;
+using Outlook = Harmony.Tests.AddIn.Outlook;
+using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
+using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 
 namespace Harmony.Tests.Engine
 {
@@ -42,27 +45,38 @@ namespace Harmony.Tests.Engine
             public void addProfile(UserProperties up) => Profiles.Add(new UserProfile2(new[] { up }));
         }
 
-        // The add-in's mail bridge hands the contacts of each mail Outlook sends or receives to the engine's mail
-        // listener (the people tab's Recent view listens to it); they are kept, and the view's query lists them.
+        // A mail the user sends from Outlook: the add-in's mail bridge (on Outlook's ItemSend) resolves its recipient and
+        // hands the contact to the engine's mail listener (the people tab's Recent view listens to it); it is kept, and
+        // the view's query lists it as a contact the user sent to.
         [Fact]
-        public void ContactsOfTheMailOutlookSeesAreTheRecentContacts()
+        public void TheRecipientOfAMailSentFromOutlookIsARecentContact()
         {
             var listener = (MailListener)IServiceRegistry.instance.getGlobalService(ClassLiteral<IMailListener>.Value);
             var heard = new Heard();
             listener.addListener(heard);
-            var carol = new Contact("carol@corp.test", "Carol Fox", "Buyer", "Sales", null, null, "corp\\carol", null, null);
-            // A mail from carol after the engine's first launch.
-            carol.addActivity(DateTime.Now.AddMinutes(1), ActivityType.From);
+            var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+            // The view lists the mail since its first query (the engine's first launch date is taken then); activity times
+            // are kept to the second.
+            service<MailProvider>().createRecentMailQuery().runQuery(null, new Found());
+            System.Threading.Thread.Sleep(1000);
+            try
+            {
+                mail.To = "carol@corp.test";
+                mail.Subject = "Prices";
+                Outlook.Run(() => mail.Send());
+                Assert.True(heard.Events.TryTake(out Event stored, 30000));
 
-            listener.onMessage(MessageSourceType.Recieve, new IContact[] { carol });
-            Assert.True(heard.Events.TryTake(out Event stored, 30000));
-
-            Assert.Equal("Carol Fox", Assert.Single((IContact[])stored.getData()).getDisplayName());
-            var found = new Found();
-            service<MailProvider>().createRecentMailQuery().runQuery(null, found);
-            UserProfile2 profile = Assert.Single(found.Profiles, p => p.getEMail() == "carol@corp.test");
-            Assert.Equal("Buyer", profile.getJobTitle());
-            Assert.Equal(ActivityType.From, profile.getLastActivity().getActivityType());
+                Assert.Equal("carol@corp.test", Assert.Single((IContact[])stored.getData()).getObvaroId());
+                var found = new Found();
+                service<MailProvider>().createRecentMailQuery().runQuery(null, found);
+                UserProfile2 profile = Assert.Single(found.Profiles, p => p.getEMail() == "carol@corp.test");
+                Assert.Equal(ActivityType.To, profile.getLastActivity().getActivityType());
+            }
+            finally
+            {
+                listener.removeListener(heard);
+                Outlook.Run(() => { mail.Delete(); mail.Delete(); });
+            }
         }
 
         private static IFeedItem item(int id, DateTime updated) =>
