@@ -1,78 +1,152 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using com.daltedor.common;
-using com.daltedor.contentlibrary.metadata;
-using com.daltedor.sharepoint.sidebar.operations;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.properties.form;
-using com.daltedor.sharepoint.view;
+using org.eclipse.swt;
+using org.eclipse.swt.layout;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J13 item properties: the properties form opens on items the sidebar first re-reads from the site, and the
-    // values edited in it are submitted to the list item through the Lists service.
-    public class PropertiesTests : IDisposable
+    // J13 item properties, from a document's context menu in the sidebar window (StandaloneSidebar): View Properties
+    // re-reads the item from the site and opens the properties form over the documents table, laid out as its model
+    // asks; Edit Properties opens it with editors, and Save writes the edited values to the list item.
+    public class PropertiesTests
     {
-        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
-
         public PropertiesTests()
         {
             EmbeddedEngine.Start();
         }
 
-        // The form the operation opened over the sidebar's document list is closed again, as its Cancel closes it.
-        public void Dispose()
+        // The form the menu opened, once the sidebar shows it.
+        private static PropertiesForm shownForm()
         {
-            SitesTests.settle();
-            JUIUtil.syncExec(new StandaloneSidebar.Runner(() =>
+            PropertiesForm form = null;
+            StandaloneSidebar.Until(() =>
             {
-                PropertiesTabContainer form;
-                while ((form = StandaloneSidebar.Find<PropertiesTabContainer>(EmbeddedEngine.View().getSite().getShell())) != null)
-                    form.close(null, null);
-            }));
+                StandaloneSidebar.OnUi(() => form = StandaloneSidebar.Find<PropertiesForm>(StandaloneSidebar.View.getSite().getShell(), f => f.isVisible()));
+                return form != null;
+            });
+            return form;
         }
 
-        [Fact]
-        public void OpenProperties_ReReadsTheItemByItsId()
+        // The form closed again, as its Cancel closes it.
+        private static void closeForms() => StandaloneSidebar.OnUi(() =>
         {
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => null);
+            PropertiesTabContainer container;
+            while ((container = StandaloneSidebar.Find<PropertiesTabContainer>(StandaloneSidebar.View.getSite().getShell())) != null)
+                container.close(null, null);
+        });
 
-            var op = new OpenItemFullPropertiesOperation(EmbeddedEngine.View(), PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc);
-            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
-
-            Assert.True(op.isSuccess());
-            Assert.Contains(_sp.Taken(), r => (r.Action ?? "").EndsWith("GetListItems") && r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">1</Value></Eq>"));
-        }
-
-        // An item that is gone from the site by the time its properties are opened fails the operation.
-        [Fact]
-        public void OpenProperties_OfAnItemGoneFromTheServer_Fails()
+        private static void chooseOn(string document, string menu) => StandaloneSidebar.OnUi(() =>
         {
-            File.WriteAllText(_sp.Disk("/Docs/gone.txt"), "draft");
-            var doc = (DocumentItem)_sp.Item("/Docs/gone.txt");
-            File.Delete(_sp.Disk("/Docs/gone.txt"));
+            TreeItem row = StandaloneSidebar.Select(document);
+            StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, menu);
+        });
 
-            var op = new OpenItemFullPropertiesOperation(EmbeddedEngine.View(), PropertiesTabContainer.PropertiesMode.PropertiesDocView, doc);
-            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
+        // The texts the controls below the composite show.
+        private static IEnumerable<string> texts(Composite parent) => parent.getChildren().SelectMany(c =>
+            c is Composite composite && !(c is Text) ? texts(composite) : new[] { (c as Label)?.getText() ?? (c as Text)?.getText() });
 
-            Assert.False(op.isSuccess());
-        }
+        // The panel of the form that holds the label.
+        private static Composite panelWith(Composite parent, string label) =>
+            parent.getChildren().OfType<Label>().Any(l => l.getText() == label) ? parent
+                : parent.getChildren().OfType<Composite>().Select(c => panelWith(c, label)).FirstOrDefault(p => p != null);
 
-        // What the form's save does for each item: set the edited field and submit the item's metadata.
+        // The form shows a.docx's title; its header has the version and size in one right-aligned row, its footer the
+        // created/modified lines in rows of three cells (date, then who).
         [Fact]
-        public void EditedTitle_IsWrittenToTheListItem()
+        public void ViewPropertiesFromTheMenuOfADocumentShowsItsPropertiesReReadByItsId() => StandaloneSidebar.Run(() =>
         {
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => null);
+            StandaloneSidebar.InLibrary();
+            try
+            {
+                FakeSharePointSite.Instance.Answer(r => null);
+                chooseOn("a.docx", SideBarMessages.ViewProperties);
+                PropertiesForm form = shownForm();
 
-            MetadataItem metadata = doc.getMetadata();
-            ((StringValue)metadata.getFieldValue("Title")).setValue("Plan B");
-            metadata.submit();
+                Assert.Contains(FakeSharePointSite.Instance.Taken(), r => (r.Action ?? "").EndsWith("GetListItems") &&
+                    r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">1</Value></Eq>"));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Assert.Contains("Plan", texts(form));
+                    Composite header = panelWith(form, "Version"), footer = panelWith(form, "Modified");
+                    Assert.Equal(header.getChildren().Length, ((GridLayout)header.getLayout()).numColumns);
+                    Assert.Equal(SWT.END, ((GridData)header.getLayoutData()).horizontalAlignment);
+                    Assert.Equal(3, ((GridLayout)footer.getLayout()).numColumns);
+                });
+            }
+            finally
+            {
+                closeForms();
+            }
+        });
 
-            Assert.Equal("Plan B", _sp.Kept("/Docs/a.docx").Elements("field").Single(f => (string)f.Attribute("name") == "Title").Value);
-            Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("author.dll"));
-        }
+        // A document another user deleted after the sidebar listed it: re-reading it fails, the window says it could not be
+        // opened, and no form opens.
+        [Fact]
+        public void ViewPropertiesOfADocumentGoneFromTheServerFailsWithoutAForm() => StandaloneSidebar.Run(() =>
+        {
+            new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/gone.txt", "PUT", "draft");
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("gone.txt"));
+                File.Delete(FakeSharePointSite.Instance.Disk("/Docs/gone.txt"));
+                FakeSharePointSite.Instance.Answer(r => null);
+                chooseOn("gone.txt", SideBarMessages.ViewProperties);
+                string message = JTextUtil.format(SideBarMessages.OpenItemOperationErrorMessage, "gone.txt");
+                StandaloneSidebar.Until(() =>
+                {
+                    bool shown = false;
+                    StandaloneSidebar.OnUi(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(StandaloneSidebar.View.getSite().getShell(),
+                        t => t.isVisible() && t.getText().Contains(message)) != null);
+                    return shown;
+                });
+
+                StandaloneSidebar.OnUi(() => Assert.Null(StandaloneSidebar.Find<PropertiesForm>(StandaloneSidebar.View.getSite().getShell())));
+            }
+            finally
+            {
+                File.Delete(FakeSharePointSite.Instance.Disk("/Docs/gone.txt"));
+                closeForms();
+            }
+        });
+
+        // The title typed into the form's Title editor is written to a.docx's list item on Save (the title is set back).
+        [Fact]
+        public void EditPropertiesFromTheMenuWritesTheEditedTitleOnSave() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            try
+            {
+                chooseOn("a.docx", SideBarMessages.EditProperties);
+                PropertiesForm form = shownForm();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Text title = StandaloneSidebar.Find<Text>(form, t => t.getText() == "Plan" && t.getEditable());
+                    title.setText("Plan B");
+                    title.notifyListeners(SWT.Modify, new Event());
+                    StandaloneSidebar.Find<Button>(form, b => b.getData() is CustomItemFormsEditModel.BaseSaveAction).notifyListeners(SWT.Selection, new Event());
+                });
+                StandaloneSidebar.Until(() => title() == "Plan B");
+            }
+            finally
+            {
+                closeForms();
+                var doc = (com.daltedor.sharepoint.view.DocumentItem)FakeSharePointSite.Instance.Item("/Docs/a.docx");
+                if (FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") != null) doc.getDocument().undoCheckOut();
+                com.daltedor.contentlibrary.metadata.MetadataItem metadata = doc.getMetadata();
+                ((com.daltedor.contentlibrary.metadata.StringValue)metadata.getFieldValue("Title")).setValue("Plan");
+                metadata.submit();
+            }
+        });
+
+        private static string title() =>
+            FakeSharePointSite.Instance.Kept("/Docs/a.docx").Elements("field").Single(f => (string)f.Attribute("name") == "Title").Value;
     }
 }
