@@ -10,7 +10,7 @@ namespace Harmony.Tests.Engine
 {
     // J20 views: the library's views come from the site; the window's Save as List View adds one, and the delete-view
     // operation removes a personal view on the server (through the client object model) and checks, by reading the
-    // views again, that it is gone.
+    // views again, that it is gone. The views the tests add are removed again.
     public class ViewsTests
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -29,24 +29,42 @@ namespace Harmony.Tests.Engine
             return factory;
         }
 
+        // A personal view made for the test (the sample's "Mine" stays) is deleted; it is removed afterwards if it stayed.
         [Fact]
         public void DeleteView_RemovesThePersonalViewOnTheServer()
         {
             LibraryViewFactory factory = views();
-            Assert.Equal(new[] { "All Documents", "Mine" }, factory.getViews().Select(v => v.getDisplayName()).OrderBy(n => n));
-            LibraryView mine = factory.getViews().Single(v => v.getDisplayName() == "Mine");
-            _sp.Answer(r => null);
+            string[] before = factory.getViews().Select(v => v.getDisplayName()).ToArray();
+            factory.createServerView(factory.getViews().First(v => v.getDisplayName() == "All Documents"), "Old view", true);
+            try
+            {
+                factory = views();
+                LibraryView old = factory.getViews().Single(v => v.getDisplayName() == "Old view");
+                _sp.Answer(r => null);
 
-            var op = new DeleteViewOperation(EmbeddedEngine.View(), factory, mine, false);
-            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
-            // The sidebar then shows the library's default view.
-            SitesTests.settle();
+                var op = new DeleteViewOperation(EmbeddedEngine.View(), factory, old, false);
+                Assert.True(op.start(OperationBase.ExecuteMode.Sync));
+                // The sidebar then shows the library's default view.
+                SitesTests.settle();
 
-            Assert.True(op.isSuccess());
-            FakeSharePointSite.Request delete = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/ProcessQuery"));
-            Assert.Contains("<Method Name=\"DeleteObject\"", delete.Body);
-            Assert.Contains(":list:" + _sp.Item("/Docs").getLibrary().getId().Trim('{', '}') + ":view:66666666-6666-6666-6666-666666666666\"", delete.Body);
-            Assert.Equal(new[] { "All Documents" }, factory.getViews().Select(v => v.getDisplayName()));
+                Assert.True(op.isSuccess());
+                FakeSharePointSite.Request delete = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/ProcessQuery"));
+                Assert.Contains("<Method Name=\"DeleteObject\"", delete.Body);
+                Assert.Equal(before, factory.getViews().Select(v => v.getDisplayName()));
+                Assert.DoesNotContain(_sp.Data().Elements("view"), v => (string)v.Attribute("name") == "Old view");
+            }
+            finally
+            {
+                removeView("Old view");
+            }
+        }
+
+        // The view of the name removed from the server if it is there.
+        private void removeView(string name)
+        {
+            if (!_sp.Data().Elements("view").Any(v => (string)v.Attribute("name") == name)) return;
+            LibraryViewFactory factory = views();
+            factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == name));
         }
 
         // View > Save as List View in the sidebar window (StandaloneSidebar), at the library: the view the user names in
@@ -80,8 +98,19 @@ namespace Harmony.Tests.Engine
                 }));
                 StandaloneSidebar.Choose(viewMenu().getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView);
             });
-            StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("library") == "a/Docs" &&
-                (string)v.Attribute("name") == "Plans view" && (string)v.Attribute("personal") == "true"));
+            try
+            {
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("library") == "a/Docs" &&
+                    (string)v.Attribute("name") == "Plans view" && (string)v.Attribute("personal") == "true"));
+            }
+            finally
+            {
+                // The window shows the library's default view again, and the view is removed.
+                LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
+                StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
+                if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Plans view"))
+                    factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Plans view"));
+            }
         });
 
         // On the UI thread: the window's View menu.
