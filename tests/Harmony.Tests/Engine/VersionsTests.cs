@@ -1,38 +1,80 @@
-using System;
-using com.daltedor.common;
-using com.daltedor.contentlibrary;
+using System.Linq;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory;
-using com.daltedor.sharepoint.view;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J14 version history: the version history tab's operation reads a document's versions from the site's Versions
-    // service and hands them on oldest first, each with its author as the site's user list names them.
+    // J14 version history: Version History from a document's context menu in the sidebar window (StandaloneSidebar)
+    // opens a dialog that reads the document's versions from the site's Versions service and shows a card for each,
+    // newest first, with its comment and its author as the site's user list names them.
     public class VersionsTests
     {
-        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
-
         public VersionsTests()
         {
             EmbeddedEngine.Start();
         }
 
         [Fact]
-        public void VersionHistory_ListsTheServersVersionsOldestFirstWithTheirAuthors()
+        public void VersionHistoryFromTheMenuOfADocumentShowsTheServersVersions() => StandaloneSidebar.Run(() =>
         {
-            var doc = (DocumentItem)_sp.Item("/Docs/a.docx");
-            _sp.Answer(r => null);
+            StandaloneSidebar.InLibrary();
+            FakeSharePointSite.Instance.Answer(r => null);
+            Shell dialog = null;
+            VersionInfoCard[] cards = null;
+            var user = new AtTheDialog();
+            try
+            {
+                com.daltedor.common.JUIUtil.asyncExec(user);
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuVersionHistory);
+                }));
+                StandaloneSidebar.Until(() =>
+                {
+                    StandaloneSidebar.OnUi(() =>
+                    {
+                        dialog = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.VersionHistory);
+                        cards = dialog == null ? new VersionInfoCard[0] : all<VersionInfoCard>(dialog).ToArray();
+                    });
+                    return cards.Length == 2;
+                });
 
-            var op = new RetrieveVersionsOperation(doc, EmbeddedEngine.View());
-            Assert.True(op.start(OperationBase.ExecuteMode.Sync));
+                Assert.Contains(FakeSharePointSite.Instance.Taken(), r => (r.Action ?? "").EndsWith("GetVersions") && r.Body.Contains("<fileName>Docs/a.docx</fileName>"));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Assert.Equal(new[] { "2.0", "1.0" }, cards.OrderBy(c => c.toDisplay(0, 0).y).Select(c => c.getVersionInfo().getVersion()));
+                    VersionInfoCard first = cards.Single(c => c.getVersionInfo().getVersion() == "1.0");
+                    Assert.Contains("Draft", all<Text>(first).Select(t => t.getText()));
+                    Assert.Contains("Ann Lee", all<Label>(first).Select(l => l.getText()));
+                });
+            }
+            finally
+            {
+                user.Dispose();
+            }
+        });
 
-            Assert.True(op.isSuccess());
-            Assert.Contains(_sp.Taken(), r => (r.Action ?? "").EndsWith("GetVersions") && r.Body.Contains("<fileName>Docs/a.docx</fileName>"));
-            VersionInfo[] versions = op.getUpdatedVersions();
-            Assert.Equal(new[] { "1.0", "2.0" }, Array.ConvertAll(versions, v => v.getVersion()));
-            Assert.Equal(new[] { "Draft", "Final" }, Array.ConvertAll(versions, v => v.getComments()));
-            Assert.Equal("Ann Lee", versions[0].getCreatedBy().getDisplayName());
+        // The user at the dialog the menu opens, until the test is done: the Eclipse stand-in's dialogs return once
+        // nothing is pending on the UI thread, and this one waits for the versions.
+        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, System.IDisposable
+        {
+            private volatile bool _done;
+
+            public void run()
+            {
+                if (_done) return;
+                System.Threading.Thread.Sleep(10);
+                com.daltedor.common.JUIUtil.asyncExec(this);
+            }
+
+            public void Dispose() => _done = true;
         }
+
+        // On the UI thread: the controls of the type below the composite.
+        private static System.Collections.Generic.IEnumerable<T> all<T>(Composite parent) where T : Control =>
+            parent.getChildren().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(c is Composite composite ? all<T>(composite) : new T[0]));
     }
 }
