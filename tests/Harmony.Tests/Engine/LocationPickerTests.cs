@@ -1,56 +1,93 @@
-using System;
-using com.daltedor.sharepoint.sidebar.dialogs;
-using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.model;
-using com.daltedor.sharepoint.view;
+using System.Linq;
+using com.daltedor.sharepoint.sidebar;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J9 pick a location: the location dialog's tree lists the configured sites; the one the user clicks becomes the
-    // dialog's choice (its path field and the location it hands back).
+    // J9 pick a location: Go to Location in the sidebar window (StandaloneSidebar; F4, the handler the sidebar gives the
+    // window's action bars) opens the location dialog at the folder shown; the folder the user selects in its tree and
+    // takes with Enter is opened in the sidebar.
     public class LocationPickerTests
     {
-        private static Tree findTree(Composite parent)
+        // The user at the dialog, until the test is done: the Eclipse stand-in's dialogs return once nothing is pending
+        // on the UI thread, and this one loads its tree in jobs of its own.
+        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, System.IDisposable
         {
-            foreach (Control child in parent.getChildren())
+            private volatile bool _done;
+
+            public void run()
             {
-                Tree tree = child as Tree ?? (child is Composite ? findTree((Composite)child) : null);
-                if (tree != null) return tree;
+                if (_done) return;
+                System.Threading.Thread.Sleep(10);
+                com.daltedor.common.JUIUtil.asyncExec(this);
             }
-            return null;
+
+            public void Dispose() => _done = true;
+        }
+
+        public LocationPickerTests()
+        {
+            EmbeddedEngine.Start();
+        }
+
+        // Go to Location (F4) as the sidebar hands it to the window.
+        private static org.eclipse.jface.action.IAction handler() =>
+            StandaloneSidebar.View.getViewSite().getActionBars().getGlobalActionHandler(ActionsManager.NAVIGATION2LOCATION_ID);
+
+        // On the UI thread: the item of the path, each level above it opened as a click on its expander opens it (null
+        // while a level is still loading).
+        private static TreeItem expand(Tree tree, TreeItem[] items, params string[] path)
+        {
+            TreeItem found = items.FirstOrDefault(i => i.getText() == path[0]);
+            if (found == null || path.Length == 1) return found;
+            if (!found.getExpanded())
+            {
+                tree.notifyListeners(SWT.Expand, new Event { item = found });
+                found.setExpanded(true);
+            }
+            return expand(tree, found.getItems(), path.Skip(1).ToArray());
         }
 
         [Fact]
-        public void TheSiteClickedInTheTreeIsTheDialogsChoice()
+        public void TheFolderTakenInGoToLocationsTreeIsOpenedInTheSidebar() => StandaloneSidebar.Run(() =>
         {
-            EmbeddedEngine.Start();
-            SitesTests.addSite();
-            BaseViewItem chosen = null;
+            // The site is one of the user's sites (the dialog's tree lists those).
+            com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = FakeSharePointSite.Instance.Config();
+            com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(site);
+            var user = new AtTheDialog();
             try
             {
-                SidebarPart.OnUiThread(() =>
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => handler().isEnabled());
+                com.daltedor.common.JUIUtil.asyncExec(user);
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => handler().run()));
+                Tree tree = null;
+                TreeItem plans = null;
+                StandaloneSidebar.Until(() =>
                 {
-                    var shell = new Shell();
-                    var dialog = new Navigate2LocationDialog((string)null, null, shell, shell, new SidebarTreeContentProvider.SelectUploadLocationProvider());
-                    dialog.setBlockOnOpen(false);
-                    dialog.open();
-                    Tree tree = findTree(dialog.getShell());
-                    for (DateTime end = DateTime.Now.AddSeconds(20); !(tree.getItemCount() > 0 && tree.getItem(0).getData() is ISiteConfiguration) && DateTime.Now < end;)
-                        if (!shell.getDisplay().readAndDispatch()) System.Threading.Thread.Sleep(20);
-                    tree.setSelection(tree.getItem(0));
-                    tree.notifyListeners(SWT.Selection, new Event { item = tree.getItem(0) });
-                    chosen = dialog.getSelectedItem();
-                    shell.dispose();
+                    StandaloneSidebar.OnUi(() =>
+                    {
+                        Shell dialog = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.Navigate2LocationTitle);
+                        tree = dialog == null ? null : StandaloneSidebar.Find<Tree>(dialog);
+                        plans = tree == null ? null : expand(tree, tree.getItems(), "Team A", "Documents", "Plans");
+                    });
+                    return plans != null;
                 });
+                StandaloneSidebar.OnUi(() =>
+                {
+                    tree.setSelection(plans);
+                    tree.notifyListeners(SWT.Selection, new Event { item = plans });
+                    tree.notifyListeners(SWT.KeyDown, new Event { keyCode = SWT.CR, character = '\r' });
+                });
+                StandaloneSidebar.Until(() => StandaloneSidebar.View.getCurrentLocation()?.getFullUrl() == FakeSharePointSite.Instance.Site + "/Docs/Plans");
             }
             finally
             {
-                SitesTests.removeAllSites();
+                user.Dispose();
+                com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().removeSiteConfiguration(site);
             }
-            Assert.Equal("Team A", Assert.IsType<SiteConfigViewItem>(chosen).getConfiguration().getFriendlyName());
-        }
+        });
     }
 }
