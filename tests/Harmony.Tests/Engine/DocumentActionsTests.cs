@@ -26,14 +26,20 @@ namespace Harmony.Tests.Engine
         {
             StandaloneSidebar.InLibrary();
             DocumentItem doc = null;
-            StandaloneSidebar.OnUi(() =>
+            try
             {
-                TreeItem row = StandaloneSidebar.Select("a.docx");
-                doc = (DocumentItem)row.getData();
-                StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuCheckOut);
-            });
-            StandaloneSidebar.Until(() => (string)FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") == "corp\\ann");
-            doc.getDocument().undoCheckOut();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    doc = (DocumentItem)row.getData();
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuCheckOut);
+                });
+                StandaloneSidebar.Until(() => (string)FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") == "corp\\ann");
+            }
+            finally
+            {
+                if (FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") != null) doc.getDocument().undoCheckOut();
+            }
         });
 
         // A document selected in the library (opened with a double-click, so the table was built again for it) and File >

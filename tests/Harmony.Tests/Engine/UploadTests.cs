@@ -43,6 +43,12 @@ namespace Harmony.Tests.Engine
             finally
             {
                 Directory.Delete(Path.GetDirectoryName(file), true);
+                // The uploaded file is deleted from the server again, as the sidebar deletes it (not asking).
+                if (File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/report.txt")))
+                {
+                    StandaloneSidebar.View.delete(new[] { (com.daltedor.sharepoint.view.ViewItem)FakeSharePointSite.Instance.Item("/Docs/Plans/report.txt") }, false);
+                    StandaloneSidebar.Until(() => !File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/report.txt")));
+                }
             }
         });
 
