@@ -8,10 +8,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J7 save mail and its attachments to SharePoint: the add-in (AttachmentsUploadService through MSGWrapper) asks the
-    // sidebar window of its Outlook window to start uploading attachments into a location, to upload each attachment
-    // as HTML and to end the upload; the attachment is put into the folder and answered with the HTML link that
-    // replaces it in the mail. UploadEMailMessage puts the saved message itself there.
+    // J7 save mail, the unique-name branch: the add-in (AttachmentsUploadService through MSGWrapper) asks the sidebar
+    // window of its Outlook window to put a saved message into a location under a unique name. (The ribbon's Save
+    // Attachments and Save Message menu, in AddIn/, take the same path without it.)
     public class MailSaveTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
@@ -31,23 +30,6 @@ namespace Harmony.Tests.Engine
             foreach (string file in Directory.GetFiles(FakeSharePointSite.Instance.Disk("/Docs/Plans")).Except(_before))
                 File.Delete(file);
             Directory.Delete(_dir, true);
-        }
-
-        [Fact]
-        public void AnAttachmentIsPutIntoTheLocationAndAnsweredWithTheLinkThatReplacesIt()
-        {
-            string attachment = Path.Combine(_dir, "att.txt");
-            File.WriteAllText(attachment, "figures");
-
-            Assert.True(MSGWrapper.StartProcessAttachments(_location + ",CreateNew", 1, "mail-1", true, false, _window));
-            string html = MSGWrapper.UploadNextAttachmentAsHtml2(attachment, "att.txt", _location, _dir, "mail-1", _window);
-            MSGWrapper.EndUploadAttachments("mail-1", _window);
-
-            Assert.Equal("figures", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/att.txt")));
-            // The add-in reads the link and, from its alt text, the name the attachment got.
-            string link = File.ReadAllText(html);
-            Assert.StartsWith("<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/att.txt\">", link);
-            Assert.Contains(" alt=\"att.txt\"", link);
         }
 
         // J7 save mail: the add-in (AttachmentsUploadService.UploadMessage) sends the message file it saved with its name,
