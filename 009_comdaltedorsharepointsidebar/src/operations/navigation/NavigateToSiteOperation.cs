@@ -212,8 +212,9 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		protected internal override  void  onUISuccess()
 		{
 			// Saves the configuration only if the flag was set at construction and the current
-			// configuration has since resolved.
-			if (shouldUpdateSite && ((IAuthentication) _siteConfig).isResolved())
+			// configuration has since resolved. The navigation home with no site configured has
+			// none to save (its failing here skipped onUIFinally, so the UI stayed disabled).
+			if (shouldUpdateSite && _siteConfig != null && ((IAuthentication) _siteConfig).isResolved())
 			{
 				ExtensionsHelper.getConfigurationProvider().updateSiteConfiguration(_siteConfig, false, true, true);
 			}
