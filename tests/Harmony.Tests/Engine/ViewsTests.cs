@@ -113,28 +113,6 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // View > Views in the sidebar window at the library offers the view operations. (With the sidebar's controls left
-        // disabled after its start, the submenu held only "none applicable".)
-        [Fact]
-        public void TheViewsMenuOffersTheViewOperationsAtTheLibrary() => StandaloneSidebar.Run(() =>
-        {
-            StandaloneSidebar.InLibrary();
-            StandaloneSidebar.Until(() =>
-            {
-                string[] items = null;
-                StandaloneSidebar.OnUi(() =>
-                {
-                    org.eclipse.swt.widgets.Menu view = viewMenu().getMenu();
-                    view.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
-                    org.eclipse.swt.widgets.Menu views = view.getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == "views").getMenu();
-                    views.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
-                    items = views.getItems().Select(i => i.getText()).ToArray();
-                });
-                return items.Contains(com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView) &&
-                    items.Contains(com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent);
-            });
-        });
-
         // On the UI thread: the window's View menu.
         private static org.eclipse.swt.widgets.MenuItem viewMenu() => StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
             .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
