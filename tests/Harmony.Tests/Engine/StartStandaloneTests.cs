@@ -25,7 +25,9 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                AppDomain.Unload(domain);
+                // The domain is left loaded, as Isolated.Run leaves its own: unloading waits for ever on a job thread the
+                // stopped engine strands in a finally block (its view's update to a display no thread runs any more) or
+                // on Mono's timer thread, where a process's end would simply take them.
                 try { Directory.Delete(root, true); } catch (IOException) { }
             }
         }
