@@ -17,22 +17,6 @@ namespace Harmony.Tests.AddIn
 {
     public class VerifyLinksTests
     {
-        // The user at the dialog, until the test has read it: the Eclipse stand-in's dialogs return (OK) once nothing is
-        // pending on the engine's UI thread.
-        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, IDisposable
-        {
-            private volatile bool _done;
-
-            public void run()
-            {
-                if (_done) return;
-                Thread.Sleep(10);
-                JUIUtil.asyncExec(this);
-            }
-
-            public void Dispose() => _done = true;
-        }
-
         // The user writes to Bob and Cy with a link to a.docx, which the site shares with Bob only, and presses Verify
         // Links: the dialog names Cy as the recipient who cannot open the link, and the link by its text.
         [Fact]
@@ -44,7 +28,7 @@ namespace Harmony.Tests.AddIn
             IProperties sites = ContentSiteConnection.getProperties();
             sites.setProperty("config.site.VerifyRecipientsAccess", "true");
             var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
-            var user = new AtTheDialog();
+            var user = new SharingFromTheMenuTests.AtTheDialog();
             try
             {
                 using (Outlook.Settings("ShowVerifyLinksRibbonButton"))

@@ -11,22 +11,6 @@ namespace Harmony.Tests.Engine
     // takes with Enter is opened in the sidebar.
     public class LocationPickerTests
     {
-        // The user at the dialog, until the test is done: the Eclipse stand-in's dialogs return once nothing is pending
-        // on the UI thread, and this one loads its tree in jobs of its own.
-        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, System.IDisposable
-        {
-            private volatile bool _done;
-
-            public void run()
-            {
-                if (_done) return;
-                System.Threading.Thread.Sleep(10);
-                com.daltedor.common.JUIUtil.asyncExec(this);
-            }
-
-            public void Dispose() => _done = true;
-        }
-
         public LocationPickerTests()
         {
             EmbeddedEngine.Start();
@@ -56,7 +40,7 @@ namespace Harmony.Tests.Engine
             // The site is one of the user's sites (the dialog's tree lists those).
             com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = FakeSharePointSite.Instance.Config();
             com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(site);
-            var user = new AtTheDialog();
+            var user = new SharingFromTheMenuTests.AtTheDialog(); // this dialog loads its tree in jobs of its own
             try
             {
                 StandaloneSidebar.InLibrary();

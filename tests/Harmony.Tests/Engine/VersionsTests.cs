@@ -23,7 +23,7 @@ namespace Harmony.Tests.Engine
             FakeSharePointSite.Instance.Answer(r => null);
             Shell dialog = null;
             VersionInfoCard[] cards = null;
-            var user = new AtTheDialog();
+            var user = new SharingFromTheMenuTests.AtTheDialog(); // the dialog waits for the versions
             try
             {
                 com.daltedor.common.JUIUtil.asyncExec(user);
@@ -56,22 +56,6 @@ namespace Harmony.Tests.Engine
                 user.Dispose();
             }
         });
-
-        // The user at the dialog the menu opens, until the test is done: the Eclipse stand-in's dialogs return once
-        // nothing is pending on the UI thread, and this one waits for the versions.
-        private sealed class AtTheDialog : java.lang.Object, java.lang.Runnable, System.IDisposable
-        {
-            private volatile bool _done;
-
-            public void run()
-            {
-                if (_done) return;
-                System.Threading.Thread.Sleep(10);
-                com.daltedor.common.JUIUtil.asyncExec(this);
-            }
-
-            public void Dispose() => _done = true;
-        }
 
         // On the UI thread: the controls of the type below the composite.
         private static System.Collections.Generic.IEnumerable<T> all<T>(Composite parent) where T : Control =>
