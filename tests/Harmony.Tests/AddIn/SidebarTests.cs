@@ -2,18 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using com.daltedor.configurations;
-using com.daltedor.settings;
 using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.OutlookSidebar;
-using Daltedor.Harmony.Preferences;
+using Daltedor.Native;
 using Daltedor.Utils;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
 using Xunit;
@@ -22,39 +17,10 @@ namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// The sidebar of an Outlook window and its task pane: in windows opened in Outlook after the add-in's start (see
-    /// Outlook), with the settings in the profile; the panel colour of another Office version and theme on a sidebar
-    /// made for it, with settings under a scratch HKCU key that stands for the whole hive.
+    /// Outlook), with the settings in the profile.
     /// </summary>
-    public class SidebarTests : IDisposable
+    public class SidebarTests
     {
-        private readonly string _root = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(_root, false);
-        }
-
-        /// <summary>
-        /// Prefs and every key derived from them (Software\Daltedor\...) under HKCU\root, made the shared provider (the
-        /// caller puts back the one it found, Config.SettingsTests.KeepSharedProvider).
-        /// </summary>
-        internal static RegistrySettings NewSettings(string root)
-        {
-            var settings = new RegistrySettings(Registry.CurrentUser.CreateSubKey(root), @"Software\Daltedor\Prefs");
-            BaseConfigurationElement.InitializeSettingsProvider(settings, false);
-            return settings;
-        }
-
-        internal static IHarmony NewHarmony(bool enterprise, ISettingsProvider settings,
-            OfficeVersionEnum office = OfficeVersionEnum.Office2016OrLater, string theme = "White")
-        {
-            var branding = new Daltedor.Harmony.Preferences.BrandingConfiguration(settings, enterprise);
-            var config = Fake.Of<IConfigurationProvider>(new Dictionary<string, object> { { "BrandingConfiguration", branding }, { "Settings", settings } });
-            return Fake.Of<IHarmony>(new Dictionary<string, object> {
-                { "IsEnterprise", enterprise }, { "OfficeType", office }, { "ConfigurationProvider", config }, { "Events", new EventsDispatcher() },
-                { "ThemeManager", Fake.Of<IThemeManager>(new Dictionary<string, object> { { "Theme", theme } }) } });
-        }
-
         /// <summary>The sidebar of a main window the user opens now; the window is closed again.</summary>
         private static Sidebar NewExplorerSidebar()
         {
@@ -159,55 +125,38 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        // Office 2013 and later keep the 2010 palette for its Black theme.
+        // A theme the user picks in Office is written to Office's Common key and told to every top-level window
+        // (WM_MSO_BROADCASTCHANGE); the add-in's theme manager reads it again and the sidebar's panel takes its colour.
+        // Office 2013 and later keep the 2010 palette for the Black theme.
         [Fact]
-        public void PanelColourFollowsTheOfficeVersionAndItsTheme()
+        public void PanelColourFollowsTheOfficeTheme()
         {
-            using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var explorer = Outlook.Run(() => (ExplorerClass)Outlook.Application.OpenExplorer());
+            var common = @"Software\Microsoft\Office\" + Outlook.AddIn.MajorVersion + @"\Common";
+            var kept = new global::Harmony.Tests.Programs.KeptKey(common, "Theme");
+            var theme = Outlook.AddIn.ThemeManager.Theme;
+            try
             {
-                var settings = NewSettings(_root);
-                var events = new EventsDispatcher();
-                var window = Fake.Of<IOutlookWindow>(new Dictionary<string, object> { { "IsExplorer", true }, { "Events", events } });
-                var host = Fake.Of<IWidgetHost>(new Dictionary<string, object> { { "OutlookWindow", window }, { "Events", events } });
-                var sidebar = new Sidebar(host, NewHarmony(false, settings, OfficeVersionEnum.Office2013, "Black"), new CTPFactoryClass(() => null));
-                try
-                {
-                    Assert.Equal(Color.FromArgb(133, 133, 133).ToArgb(), Sidebar.Theme.PanelBegin.ToArgb());
-                }
-                finally
-                {
-                    // The sidebars' theme (one for all) is Outlook's again.
-                    sidebar.Dispose();
-                    if (Outlook.AddIn != null) Outlook.Run(() => sidebar.ThemeInit(Outlook.AddIn));
-                }
+                var sidebar = Outlook.Run(() => (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar);
+                using (var key = Registry.CurrentUser.OpenSubKey(common, true)) key.SetValue("Theme", 3);
+                OfficeThemeChanged("Black");
+                Assert.Equal(Color.FromArgb(133, 133, 133), Outlook.Run(() => Descendants(Control.FromHandle(sidebar.Handle))
+                    .Single(c => c.GetType().Name == "ContentPanel").BackColor));
+            }
+            finally
+            {
+                kept.Dispose();
+                OfficeThemeChanged(theme);
+                Outlook.Run(() => explorer.Close());
             }
         }
-    }
 
-    /// <summary>
-    /// An interface implementation answering the named properties with the given values and every
-    /// other member with its default (events are accepted and never raised).
-    /// </summary>
-    internal class Fake : RealProxy
-    {
-        private readonly IDictionary<string, object> _values;
-
-        private Fake(Type type, IDictionary<string, object> values) : base(type) { _values = values; }
-
-        public static T Of<T>(IDictionary<string, object> values)
+        private static void OfficeThemeChanged(string theme)
         {
-            return (T)new Fake(typeof(T), values).GetTransparentProxy();
-        }
-
-        public override IMessage Invoke(IMessage msg)
-        {
-            var call = (IMethodCallMessage)msg;
-            var name = call.MethodName.StartsWith("get_") ? call.MethodName.Substring(4) : call.MethodName;
-            var type = ((MethodInfo)call.MethodBase).ReturnType;
-            object value;
-            if (!_values.TryGetValue(name, out value) && type.IsValueType && type != typeof(void))
-                value = Activator.CreateInstance(type);
-            return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            var message = (WindowsMessages)Win32.RegisterWindowMessage("WM_MSO_BROADCASTCHANGE");
+            Win32.EnumWindows((window, _) => { Win32.PostMessage(window, message, IntPtr.Zero, IntPtr.Zero); return true; });
+            global::Harmony.Tests.Programs.Wait.Until(() => Outlook.Run(() => Outlook.AddIn.ThemeManager.Theme) == theme);
         }
     }
 }

@@ -1,26 +1,22 @@
 using System;
 using Daltedor.Harmony.Viral;
-using Microsoft.Win32;
+using Harmony.Tests.Programs;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
 {
-    public class ViralTests : IDisposable
+    // The viral popup's reminder choice, for the add-in as Outlook started it. Nothing in the tree shows the popup (031
+    // has no module for the add-in to load and nothing implements IInviteFriendsForms, which the popup's reminder list
+    // calls), so the strategy the choice goes to is made here.
+    public class ViralTests
     {
-        private readonly string _root = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(_root, false);
-        }
-
         [Fact]
         public void ChosenReminderIsStoredAsThatManyDaysFromTodaysMidnight()
         {
-            using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+            Outlook.Start();
+            using (new KeptKey(@"Software\Daltedor\Harmony\Viral", "NextPopupTime"))
             {
-                var strategy = new TimeBasedPopupStrategy(SidebarTests.NewHarmony(false, SidebarTests.NewSettings(_root)));
-                strategy.SetNextPopupTime(NextPopupTime.NextWeek);
+                new TimeBasedPopupStrategy(Outlook.AddIn).SetNextPopupTime(NextPopupTime.NextWeek);
 
                 Assert.Equal(DateTime.Today.AddDays(7), Module.GetRegDate("NextPopupTime", DateTime.MinValue));
             }
