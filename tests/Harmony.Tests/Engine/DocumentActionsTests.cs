@@ -1,19 +1,17 @@
 using System.IO;
 using System.Linq;
-using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.view;
+using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
-    // file out on the server; the server's refusal (the file is checked out to another user) is an error of the item.
+    // file out on the server; the server's refusal (the file is checked out to another user) is shown in an error box.
     public class DocumentActionsTests
     {
-        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
-
         public DocumentActionsTests()
         {
             EmbeddedEngine.Start();
@@ -60,15 +58,46 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.Until(() => !File.Exists(FakeSharePointSite.Instance.Disk("/Docs/old.txt")) && !StandaloneSidebar.Rows().Contains("old.txt"));
         });
 
-        // The server refusing the check-out (budget.xlsx is checked out to Bob) is an error of the item, with the reason.
+        // Bob checked a.docx out after the window listed it: the server refuses the user's Check Out from its context menu
+        // (answered as the server answers while another user holds the file) and the error box says it is checked out.
         [Fact]
-        public void CheckOut_RefusedByTheServer_IsAnErrorSayingTheDocumentIsCheckedOut()
+        public void CheckOutFromTheContextMenu_RefusedByTheServer_ShowsThatTheDocumentIsCheckedOut() => StandaloneSidebar.Run(() =>
         {
-            var doc = (DocumentItem)_sp.Item("/Docs/budget.xlsx");
+            StandaloneSidebar.InLibrary();
+            var boxes = new MessageBoxes();
+            FakeSharePointSite.Instance.Answer(r => r.Action != null && r.Action.EndsWith("/CheckOutFile")
+                ? "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><CheckOutFileResponse xmlns=\"" +
+                  SharePoint.Server.SoapNs + "\"><CheckOutFileResult>false</CheckOutFileResult></CheckOutFileResponse></soap:Body></soap:Envelope>"
+                : null);
+            try
+            {
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Display.getDefault().addFilter(SWT.Show, boxes);
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuCheckOut);
+                });
+                StandaloneSidebar.Until(() => boxes.Texts.Any(t => t.Contains("a.docx")));
 
-            var e = Assert.Throws<ContentLibraryException>(() => doc.getDocument().checkOutFile(false));
+                Assert.Contains(boxes.Texts, t => t.Contains("a.docx") && t.Contains("already checked out"));
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, boxes));
+                FakeSharePointSite.Instance.Answer(r => null);
+            }
+        });
 
-            Assert.Equal("The item is already checked out and cannot be overwritten.", e.Message);
+        // The texts of the message boxes shown.
+        private sealed class MessageBoxes : java.lang.Object, Listener
+        {
+            internal readonly System.Collections.Concurrent.ConcurrentQueue<string> Texts = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+            public void handleEvent(Event e)
+            {
+                if (e.widget is Shell box && box.getData() is org.eclipse.jface.dialogs.IconAndMessageDialog)
+                    StandaloneSidebar.Find<Label>(box, l => { Texts.Enqueue(l.getText()); return false; });
+            }
         }
     }
 }
