@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Xml;
 using com.daltedor.contentlibrary;
 using com.daltedor.contentlibrary.metadata;
+using com.daltedor.sharepoint.view;
 using Xunit;
-using Library = com.daltedor.contentlibrary.ContentLibrary;
 
 namespace Harmony.Tests.ContentLibrary
 {
@@ -42,8 +39,11 @@ namespace Harmony.Tests.ContentLibrary
         [Fact]
         public void ViewCreator_FindsTheListByIdAddsTheViewAndUpdatesItLast()
         {
+            // The SharePoint stand-in's library Docs, as the sidebar makes it from a document's address.
+            Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var library = ((DocumentItem)Harmony.Tests.Engine.FakeSharePointSite.Instance.Item("/Docs/a.docx")).getLibrary();
             var creator = new ViewCreator();
-            creator.ContentLibrary = (Library)new LibraryStub("{6ad3c1f0-0000-4000-8000-000000000001}").GetTransparentProxy();
+            creator.ContentLibrary = library;
             creator.ContentTypeName = "Invoice";
             creator.Title = "Invoices";
             creator.Fields.Add("LinkFilename");
@@ -64,7 +64,7 @@ namespace Harmony.Tests.ContentLibrary
             Assert.Equal(Id(current), web.Attributes["ParentId"].Value);
             Assert.Equal(Id(web), lists.Attributes["ParentId"].Value);
             Assert.Equal(Id(lists), getById.Attributes["ParentId"].Value);
-            Assert.Equal("{6ad3c1f0-0000-4000-8000-000000000001}", getById.SelectSingleNode("q:Parameters/q:Parameter[@Type='Guid']", ns).InnerText);
+            Assert.Equal(((ContentNode)library).getId(), getById.SelectSingleNode("q:Parameters/q:Parameter[@Type='Guid']", ns).InnerText);
             Assert.Equal(Id(getById), views.Attributes["ParentId"].Value);
             Assert.Equal(Id(views), add.Attributes["ParentId"].Value);
 
@@ -145,35 +145,6 @@ namespace Harmony.Tests.ContentLibrary
             Assert.Equal(Id(getTerms), query.Attributes["ObjectPathId"].Value);
             Assert.Equal("true", query.SelectSingleNode("q:ChildItemQuery/@SelectAllProperties", ns).Value);
             Assert.NotNull(query.SelectSingleNode("q:ChildItemQuery/q:Properties/q:Property[@Name='TermSet' and @SelectAll='true']", ns));
-        }
-
-        /// <summary>
-        /// A library that knows only its id; every other call returns the default value.
-        /// </summary>
-        private sealed class LibraryStub : RealProxy, IRemotingTypeInfo
-        {
-            private readonly string _id;
-
-            public LibraryStub(string id) : base(typeof(Library))
-            {
-                _id = id;
-            }
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o)
-            {
-                return fromType.IsAssignableFrom(typeof(Library));
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-                object result = call.MethodName == "getId" ? _id
-                              : returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }
