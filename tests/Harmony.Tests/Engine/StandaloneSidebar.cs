@@ -41,6 +41,8 @@ namespace Harmony.Tests.Engine
             string settings = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
             com.daltedor.configurations.BaseConfigurationElement.InitializeSettingsProvider(
                 new com.daltedor.settings.MergedSettings(new com.daltedor.common.settings.RegistrySettings(ca.beq.util.win32.registry.RootKey.HKEY_CURRENT_USER, settings), null), true);
+            // K2 integration as an installation with it has it from the start (the sidebar makes its K2 tab then).
+            com.daltedor.configurations.K2Configuration.K2Integration.setValue(true);
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
             AppDomain.CurrentDomain.DomainUnload += (s, e) =>
