@@ -143,7 +143,7 @@ namespace SharePoint
         }
 
         private static string View(string id, string name, string page, string library, bool personal) =>
-            "<View Name=\"" + id + "\"" + (personal ? " Personal=\"TRUE\"" : "") + (page == "AllItems" ? " DefaultView=\"TRUE\"" : "") + " Type=\"HTML\" DisplayName=\"" + Esc(name) +
+            "<View Name=\"" + id + "\"" + (personal ? " Personal=\"TRUE\"" : "") + (page == "AllItems" ? " DefaultView=\"TRUE\"" : "") + " Type=\"HTML\" ContentTypeID=\"0x\" DisplayName=\"" + Esc(name) +
             "\" Url=\"/sites/" + Esc(library) + "/Forms/" + Esc(page) + ".aspx\" BaseViewID=\"1\"><Query><OrderBy><FieldRef Name=\"FileLeafRef\" /></OrderBy></Query><ViewFields>" +
             "<FieldRef Name=\"FileLeafRef\" /><FieldRef Name=\"Modified\" /><FieldRef Name=\"Editor\" /></ViewFields><RowLimit Paged=\"TRUE\">30</RowLimit></View>";
 

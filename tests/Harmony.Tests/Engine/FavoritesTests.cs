@@ -47,7 +47,8 @@ namespace Harmony.Tests.Engine
                     added = SharingFromTheMenuTests.Shown(() => favorites.findByLocation(FakeSharePointSite.Instance.Site + "/Docs"));
                 }
 
-                Assert.Equal("Team A > Documents", added.getTitle());
+                // The title the dialog suggests: the location's path and the view it shows.
+                Assert.Equal("Team A > Documents (All Documents)", added.getTitle());
             }
             finally
             {

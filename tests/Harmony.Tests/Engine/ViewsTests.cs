@@ -2,15 +2,13 @@ using System;
 using System.Linq;
 using com.daltedor.common;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.sidebar.@internal.actions;
-using com.daltedor.sharepoint.view;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J20 views: the library's views come from the site; the window's Save as List View adds one, and the delete-view
-    // operation removes a personal view on the server (through the client object model) and checks, by reading the
-    // views again, that it is gone. The views the tests add are removed again.
+    // J20 views: the library's views come from the site; in the sidebar window, View > Save as List View adds one and
+    // View > Views > Delete Current View removes the personal view shown on the server (through the client object model).
+    // The views the tests add are removed again.
     public class ViewsTests
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -29,42 +27,62 @@ namespace Harmony.Tests.Engine
             return factory;
         }
 
-        // A personal view made for the test (the sample's "Mine" stays) is deleted; it is removed afterwards if it stayed.
+        // View > Views > Delete Current View in the sidebar window, at the library showing a personal view the user chose
+        // from the same submenu, once the user says Yes: the view is removed on the server and the window shows the
+        // library's default view again. The view is made for the test (the sample's "Mine" stays).
         [Fact]
-        public void DeleteView_RemovesThePersonalViewOnTheServer()
+        public void DeleteCurrentViewFromTheViewsMenuRemovesThePersonalViewOnTheServer() => StandaloneSidebar.Run(() =>
         {
-            LibraryViewFactory factory = views();
-            string[] before = factory.getViews().Select(v => v.getDisplayName()).ToArray();
+            StandaloneSidebar.InLibrary();
+            LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
             factory.createServerView(factory.getViews().First(v => v.getDisplayName() == "All Documents"), "Old view", true);
+            org.eclipse.swt.widgets.Listener user = new AnswersYes();
             try
             {
-                factory = views();
-                LibraryView old = factory.getViews().Single(v => v.getDisplayName() == "Old view");
-                _sp.Answer(r => null);
-
-                var op = new DeleteViewOperation(EmbeddedEngine.View(), factory, old, false);
-                Assert.True(op.start(OperationBase.ExecuteMode.Sync));
-                // The sidebar then shows the library's default view.
-                SitesTests.settle();
-
-                Assert.True(op.isSuccess());
-                FakeSharePointSite.Request delete = Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/ProcessQuery"));
-                Assert.Contains("<Method Name=\"DeleteObject\"", delete.Body);
-                Assert.Equal(before, factory.getViews().Select(v => v.getDisplayName()));
-                Assert.DoesNotContain(_sp.Data().Elements("view"), v => (string)v.Attribute("name") == "Old view");
+                StandaloneSidebar.Until(() => offered("Old view"));
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.Choose(viewsMenu(), "Old view"));
+                StandaloneSidebar.Until(() => offered(com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    org.eclipse.swt.widgets.Display.getCurrent().addFilter(org.eclipse.swt.SWT.Show, user);
+                    StandaloneSidebar.Choose(viewsMenu(), com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent);
+                });
+                StandaloneSidebar.Until(() => !FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Old view") &&
+                    StandaloneSidebar.View.getNavigationContent().getBaseView()?.getDisplayName() == "All Documents");
             }
             finally
             {
-                removeView("Old view");
+                StandaloneSidebar.OnUi(() => org.eclipse.swt.widgets.Display.getCurrent().removeFilter(org.eclipse.swt.SWT.Show, user));
+                SitesTests.settle();
+                if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Old view"))
+                {
+                    StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
+                    factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Old view"));
+                }
             }
+        });
+
+        // Whether View > Views offers the item, enabled (the submenu offers nothing while the window is busy).
+        private static bool offered(string text)
+        {
+            bool enabled = false;
+            StandaloneSidebar.OnUi(() =>
+            {
+                org.eclipse.swt.widgets.Menu views = viewsMenu();
+                views.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
+                enabled = views.getItems().Any(i => i.getText().Replace("&", "") == text && i.isEnabled());
+            });
+            return enabled;
         }
 
-        // The view of the name removed from the server if it is there.
-        private void removeView(string name)
+        // Says Yes to the question box that shows (its default button).
+        private sealed class AnswersYes : java.lang.Object, org.eclipse.swt.widgets.Listener
         {
-            if (!_sp.Data().Elements("view").Any(v => (string)v.Attribute("name") == name)) return;
-            LibraryViewFactory factory = views();
-            factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == name));
+            public void handleEvent(org.eclipse.swt.widgets.Event e)
+            {
+                if (e.widget is org.eclipse.swt.widgets.Shell box && box.getData() is org.eclipse.jface.dialogs.IconAndMessageDialog)
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => box.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event())));
+            }
         }
 
         // View > Save as List View in the sidebar window (StandaloneSidebar), at the library: the view the user names in
@@ -116,6 +134,14 @@ namespace Harmony.Tests.Engine
         // On the UI thread: the window's View menu.
         private static org.eclipse.swt.widgets.MenuItem viewMenu() => StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
             .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
+
+        // On the UI thread: the View menu's Views submenu, as opening the View menu gives it.
+        private static org.eclipse.swt.widgets.Menu viewsMenu()
+        {
+            org.eclipse.swt.widgets.Menu view = viewMenu().getMenu();
+            view.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
+            return view.getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == "views").getMenu();
+        }
 
         // The server refusing the delete (a list's default view stays) is an error with the server's message, and the
         // views stay as they were.
