@@ -178,6 +178,9 @@ namespace Daltedor.Harmony.OutlookSidebar {
                     _tipVisible = false;
                 }
             };
+            // A tip goes with the window that owns it (a message window closed) without FormClosed; the next tip
+            // can be shown then too.
+            tip.HandleDestroyed += delegate { lock (this) { _tipVisible = false; } };
 
             // The flag is set before Show, so calls made during Show see the tip as visible.
             lock (this) {

@@ -7,6 +7,10 @@ using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.view;
 using com.daltedor.social;
 using Daltedor.Harmony.SpinMoudle;
+using Outlook = Harmony.Tests.AddIn.Outlook;
+using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
+using OlInspectorClose = Microsoft.Office.Interop.Outlook.OlInspectorClose;
+using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 using org.eclipse.jface.dialogs;
 using org.eclipse.swt;
 using org.eclipse.swt.custom;
@@ -15,27 +19,36 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J10/J21 sharing: when a mail is sent, the add-in (LinkSharingService's auto-sharer, through MSGWrapper) asks the sidebar
-    // window of its Outlook window to share the mail's links to SharePoint documents with its recipients. With the ad hoc
-    // sharing policy on Auto the engine resolves the recipients by e-mail (people search) and shares each document, with
-    // the policy's default access, with those who cannot open it yet, through the site's file share manager.
+    // J10/J21 sharing: when a mail is sent from its window, the add-in's on-send path (LinkSharingService's auto-sharer,
+    // through MSGWrapper) asks the sidebar of that window to share the mail's links to SharePoint documents with its
+    // recipients, and sends the mail once they are shared. With the ad hoc sharing policy on Auto the engine resolves
+    // the recipients by e-mail (people search) and shares each document, with the policy's default access, with those
+    // who cannot open it yet, through the site's file share manager.
     // (Stop Sharing is not offered for SharePoint items: its sharing provider supports no stop-sharing, as it gives no
     // name, confirmation or menu text for it.)
     public class SharingTests : IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
         private readonly string _sharing, _access;
+        private readonly MailItem _mail;
 
         public SharingTests()
         {
             EmbeddedEngine.Start();
             _sharing = EmailConfiguration2.AdHocShareAction.getSettingsValue();
             _access = EmailConfiguration2.AdHocShareDefaultAccess.getSettingsValue();
-            SitesTests.addSite();
+            // The sidebar of Outlook's window at the library; a message's window's sidebar starts where that one is.
+            BrowsedSite.Open("/Docs", true);
+            _mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
         }
 
         public void Dispose()
         {
+            Outlook.Run(() =>
+            {
+                if (!_mail.Sent) _mail.Close(OlInspectorClose.olDiscard);
+                else { _mail.Delete(); _mail.Delete(); }
+            });
             removeCysShare();
             EmailConfiguration2.AdHocShareAction.setValue(_sharing ?? EmailConfiguration2.AdHocShareAction.getDefaultValue());
             EmailConfiguration2.AdHocShareDefaultAccess.setValue(_access ?? EmailConfiguration2.AdHocShareDefaultAccess.getDefaultValue());
@@ -48,11 +61,14 @@ namespace Harmony.Tests.Engine
         {
             AdHocShareEnum.Auto.ToSettings();
             AdHocShareDefaultAccess.Edit.ToSettings();
+            _mail.To = "bob@corp.test; cy@corp.test";
+            _mail.HTMLBody = "<p>See <a href=\"" + _sp.Site + "/Docs/a.docx\">a.docx</a></p>";
+            Outlook.Run(() => _mail.Display());
 
-            Assert.True(MSGWrapper.AutoShareLinks(new[] { _sp.Site + "/Docs/a.docx" }, new[] { "Bob Ray", "Cy Dee" },
-                new[] { "bob@corp.test", "cy@corp.test" }, EmbeddedEngine.Window()));
-            SitesTests.settle();
+            Outlook.Run(() => _mail.Send());
+            for (int i = 0; i < 300 && !_mail.Sent; i++) System.Threading.Thread.Sleep(100);
 
+            Assert.True(_mail.Sent);
             Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Edit" },
                 _sp.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with") + ":" + (string)s.Attribute("role")));
         }
