@@ -16,7 +16,9 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// A1 save attachments: in Outlook's main window (see Outlook) the user selects a sent mail with an attachment and
     /// presses the ribbon's Save Attachments button; the dialog opens with the folder the window's sidebar shows as its
-    /// location and the attachment checked; on OK the attachment is put into that folder on the SharePoint stand-in.
+    /// location and the attachment checked; on OK the attachment is put into that folder on the SharePoint stand-in and,
+    /// with the dialog's option to replace attachments with links on (as it is by default), the mail shows the link to
+    /// the saved file in its place.
     /// </summary>
     public class HarmonySaveAttachmentsTests : IDisposable
     {
@@ -80,9 +82,10 @@ namespace Harmony.Tests.AddIn
         public void TheRibbonButtonSavesTheSelectedMailsAttachmentIntoTheFolderTheSidebarShows()
         {
             BrowsedSite.Open("/Docs/Plans", true);
-            SelectSentMail("figures.txt");
+            MailItem mail = SelectSentMail("figures.txt");
 
             string location = null;
+            bool replace = false;
             Exception failed = null;
             var user = new Thread(() =>
             {
@@ -95,6 +98,7 @@ namespace Harmony.Tests.AddIn
                     form?.Invoke((MethodInvoker)(() =>
                     {
                         location = form.Controls.Find("lblSelectedLocation", true).Single().Text;
+                        replace = ((CheckBox)form.Controls.Find("chkBxReplace", true).Single()).Checked;
                         ((Button)form.Controls.Find("btnOk", true).Single()).PerformClick();
                     }));
                 }
@@ -114,6 +118,12 @@ namespace Harmony.Tests.AddIn
             for (int i = 0; i < 300 && !File.Exists(saved); i++)
                 Thread.Sleep(100);
             Assert.Equal("figures", File.ReadAllText(saved));
+            string link = "<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/figures.txt\">figures.txt</a>";
+            for (int i = 0; i < 300 && !Outlook.Run(() => mail.HTMLBody).Contains(link); i++)
+                Thread.Sleep(100);
+            Assert.True(replace);
+            Assert.Contains(link, Outlook.Run(() => mail.HTMLBody));
+            Assert.Equal(0, Outlook.Run(() => mail.Attachments.Count));
         }
 
         // Rights-protected mail (do not forward; protected content comes as one message.rpmsg attachment) is not saved,
