@@ -123,21 +123,17 @@ namespace Harmony.Tests.Engine
                 Tree().notifyListeners(type, new Event { button = 1, x = x, y = y, time = time++ });
         }
 
-        // On the UI thread: a drop of files from outside (SWT's file transfer) on the row.
+        // On the UI thread: files dragged from another program (a file list, CF_HDROP) onto the row and dropped there, as
+        // the system hands the drag to the table's drop target.
         internal static void DropFiles(TreeItem row, params string[] files)
         {
             var target = (org.eclipse.swt.dnd.DropTarget)Tree().getData(org.eclipse.swt.dnd.DND.DROP_TARGET_KEY);
-            Type dndEvent = typeof(org.eclipse.swt.dnd.DropTarget).Assembly.GetType("org.eclipse.swt.dnd.DNDEvent");
-            var e = (Event)System.Activator.CreateInstance(dndEvent, true);
-            org.eclipse.swt.dnd.TransferData type = org.eclipse.swt.dnd.FileTransfer.getInstance().getSupportedTypes()[0];
-            dndEvent.GetField("dataType").SetValue(e, type);
-            dndEvent.GetField("dataTypes").SetValue(e, new[] { type });
-            dndEvent.GetField("operations").SetValue(e, org.eclipse.swt.dnd.DND.DROP_COPY | org.eclipse.swt.dnd.DND.DROP_MOVE);
+            org.eclipse.swt.dnd.TransferData[] dragged = org.eclipse.swt.dnd.FileTransfer.getInstance().getSupportedTypes();
+            org.eclipse.swt.dnd.FileTransfer.getInstance().javaToNative(files, dragged[0]);
             org.eclipse.swt.graphics.Point at = Tree().toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
-            e.x = at.x; e.y = at.y; e.item = row; e.detail = org.eclipse.swt.dnd.DND.DROP_COPY; e.data = files;
-            // SWT's own event types (DND.DragEnter, DragOver, DropAccept, Drop).
-            foreach (int t in new[] { 2002, 2004, 2007, 2006 })
-                target.notifyListeners(t, e);
+            int effects = org.eclipse.swt.dnd.DND.DROP_COPY | org.eclipse.swt.dnd.DND.DROP_MOVE;
+            target.DragEnter(dragged, 0, at.x, at.y, effects);
+            Assert.NotEqual(org.eclipse.swt.dnd.DND.DROP_NONE, target.Drop(dragged, 0, at.x, at.y, effects));
         }
 
         // On the UI thread: a right-click at the point of the table (the menu it shows), then a click on the item.
