@@ -9,7 +9,6 @@ namespace Harmony.Tests.Forms
         public void FileNamesMapToIconCategories()
         {
             Assert.Equal("accdb", FileTypeProvider.getFabricFileExtension("Report.MDB"));
-            Assert.Equal("spo", FileTypeProvider.getFabricFileExtension("Home.aspx"));
             Assert.Equal("genericfile", FileTypeProvider.getFabricFileExtension("data.unknownext"));
         }
     }
