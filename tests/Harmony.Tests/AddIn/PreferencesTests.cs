@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using com.daltedor.configurations;
 using Daltedor.Harmony.AddIn.Preferences;
 using Microsoft.Office.Core;
 using Xunit;
@@ -9,9 +10,9 @@ using Xunit;
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// A3 preferences dialog, opened from the ribbon's preferences button of the add-in's start (see Outlook): the
-    /// save-message-on-send choice of its Advanced tab, applied with the dialog's Apply button, is stored with the send
-    /// button state it implies. The settings it changes are put back.
+    /// A3 preferences dialog, opened from the ribbon's preferences button of the add-in's start (see Outlook), with the
+    /// tabs the add-in and the SharePoint module give it; what the user chose on a tab is stored when the dialog's Apply
+    /// button is pressed. The settings changed are put back.
     /// </summary>
     public class PreferencesTests
     {
@@ -22,29 +23,49 @@ namespace Harmony.Tests.AddIn
             public string Tag => null;
         }
 
+        // The dialog opened from the ribbon; the user's work on it (on Outlook's thread, with the dialog's controls by
+        // name), then Cancel.
+        private static void InTheDialog(Action<Func<string, System.Windows.Forms.Control>> work)
+        {
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new Control())));
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new Control()));
+            HarmonyPreferncesForm form = null;
+            for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
+                form = Outlook.Run(() => Application.OpenForms.OfType<HarmonyPreferncesForm>().SingleOrDefault());
+            Assert.NotNull(form);
+            Func<string, System.Windows.Forms.Control> find = name => form.Controls.Find(name, true).Single();
+            try
+            {
+                work(find);
+            }
+            finally
+            {
+                Outlook.Run(() => ((Button)find("propertiesCancel")).PerformClick());
+            }
+        }
+
+        // The user opens the tab that holds the control.
+        private static void OpenTabOf(System.Windows.Forms.Control control)
+        {
+            var tab = control.Parent;
+            while (!(tab is TabPage)) tab = tab.Parent;
+            ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control parent) =>
+            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        // The save-message-on-send choice of the Advanced tab is stored with the send button state it implies.
         [Fact]
         public void ApplyStoresTheSaveOnSendChoiceAndTheButtonStateItImplies()
         {
-            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
             var email = Outlook.AddIn.ConfigurationProvider.EmailConfiguration;
             using (Outlook.Settings("PromptToSaveEmailOnSend", @"PromptToSaveEmailOnSend\ButtonState"))
-            {
-                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new Control())));
-                Outlook.Post(() => Outlook.AddIn.Button_Action(new Control()));
-                HarmonyPreferncesForm form = null;
-                for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
-                    form = Outlook.Run(() => Application.OpenForms.OfType<HarmonyPreferncesForm>().SingleOrDefault());
-                Assert.NotNull(form);
-                Func<string, System.Windows.Forms.Control> find = name => form.Controls.Find(name, true).Single();
-                try
+                InTheDialog(find =>
                 {
                     var choice = (ComboBox)Outlook.Run(() => find("cmbSaveOnSend"));
-                    Outlook.Run(() => // the user opens the Advanced tab
-                    {
-                        var tab = choice.Parent;
-                        while (!(tab is TabPage)) tab = tab.Parent;
-                        ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
-                    });
+                    Outlook.Run(() => OpenTabOf(choice));
                     Action<string> apply = value => Outlook.Run(() =>
                     {
                         choice.SelectedItem = choice.Items.Cast<SaveOnSendValues>().Single(v => v.RegValue == value);
@@ -58,11 +79,38 @@ namespace Harmony.Tests.AddIn
                     apply("never");
                     Assert.Equal("never", email.PromptToSaveEmailOnSend);
                     Assert.False(email.SaveOnSendButtonState);
-                }
-                finally
+                });
+        }
+
+        // How documents open (the module's General tab): the default left as it is stores nothing; the other choice is
+        // stored.
+        [Fact]
+        public void ApplyStoresHowDocumentsOpen_OnlyWhenItDiffersFromTheDefault()
+        {
+            string stored = SidebarConfiguration.OpenDocumentsMode.getValue();
+            SidebarConfiguration.OpenDocumentsMode.setValue((string)null);
+            try
+            {
+                InTheDialog(find =>
                 {
-                    Outlook.Run(() => ((Button)find("propertiesCancel")).PerformClick());
-                }
+                    // (the designer names its label, not the box, "cmbDocLinks")
+                    var choice = Outlook.Run(() => All(find("propertiesApply").FindForm()).OfType<Daltedor.Windows.Forms.SettingsComboBox<OpenDocumentsMode>>().Single());
+                    Outlook.Run(() => OpenTabOf(choice));
+                    Assert.Equal(0, Outlook.Run(() => choice.SelectedIndex)); // Browser, the default
+                    Outlook.Run(() => ((Button)find("propertiesApply")).PerformClick());
+                    Assert.Null(SidebarConfiguration.OpenDocumentsMode.getValue());
+
+                    Outlook.Run(() =>
+                    {
+                        choice.SelectedIndex = 1;
+                        ((Button)find("propertiesApply")).PerformClick();
+                    });
+                    Assert.Equal("Desktop", SidebarConfiguration.OpenDocumentsMode.getValue());
+                });
+            }
+            finally
+            {
+                SidebarConfiguration.OpenDocumentsMode.setValue(stored);
             }
         }
     }
