@@ -1,6 +1,5 @@
 using System.Linq;
 using com.daltedor.usagelogs;
-using Daltedor.Harmony;
 using Mixpanel;
 using Xunit;
 
@@ -9,13 +8,14 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// A10 start-up telemetry: at the add-in's start (see Outlook) Init's handlers opened the analytics gate for the
     /// user's address, analytics being on; what it then posts (event names and the identity) reaches the analytics
-    /// service's stand-in, which the client's address setting points at; after exit it keeps events back. The user has a
-    /// licence (see EmbeddedEngine), so the chat service got no trial contact (no network).
+    /// service's stand-in, which the client's address setting points at. The user has a licence (see EmbeddedEngine), so
+    /// the chat service got no trial contact (no network). (The gate's shutdown at the add-in's exit is not fired here: it
+    /// would stay shut for the rest of the process.)
     /// </summary>
     public class StartupTelemetryTests
     {
         [Fact]
-        public void AtStartUp_TheGateOpenedForTheUsersAddress_HandsEventsOnUnderIt_AndKeepsThemBackAfterExit()
+        public void AtStartUp_TheGateOpenedForTheUsersAddress_HandsEventsOnUnderIt()
         {
             Outlook.Start();
             string address = MixpanelClient.ServerUrl;
@@ -28,9 +28,6 @@ namespace Harmony.Tests.AddIn
                     MixpanelGate.Track(new Search());
                     for (int i = 0; i < 100 && !Searches(server).Any(); i++)
                         System.Threading.Thread.Sleep(50);
-                    Outlook.AddIn.FireEvent(new OnHarmonyExit(true));
-                    MixpanelGate.Track(new Search());
-                    System.Threading.Thread.Sleep(200);
                     searches = Searches(server);
                 }
                 finally
