@@ -11,27 +11,35 @@ namespace Harmony.Tests.Engine
     public class PreferencesTests
     {
         // The refresh interval of the activities feed: an interval below five minutes (other than "never") is saved as
-        // five minutes.
+        // five minutes. The stored interval is put back.
         [Fact]
         public void ActivitiesInterval_SetOnThePage_IsSavedOnOkWithinItsLimits() => StandaloneSidebar.Run(() =>
         {
+            string stored = SocialConfiguration.ActivitiesInterval.getValue();
             SocialConfiguration.ActivitiesInterval.setValue(60);
-            StandaloneSidebar.OnUi(() =>
+            try
             {
-                // What the user does in the dialog while it is open.
-                Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                StandaloneSidebar.OnUi(() =>
                 {
-                    Shell dialog = Display.getCurrent().getActiveShell();
-                    Spinner interval = StandaloneSidebar.Find<Spinner>(dialog);
-                    Assert.Equal(60, interval.getSelection());
-                    interval.setSelection(2);
-                    interval.notifyListeners(SWT.Selection, new Event());
-                    dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
-                }));
-                var viewMenu = (MenuManager)StandaloneSidebar.View.getViewSite().getActionBars().getMenuManager();
-                StandaloneSidebar.Choose(viewMenu.createContextMenu(StandaloneSidebar.Tree()), "Preferences...");
-            });
-            StandaloneSidebar.Until(() => SocialConfiguration.ActivitiesInterval.getInt() == 5);
+                    // What the user does in the dialog while it is open.
+                    Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        Shell dialog = Display.getCurrent().getActiveShell();
+                        Spinner interval = StandaloneSidebar.Find<Spinner>(dialog);
+                        Assert.Equal(60, interval.getSelection());
+                        interval.setSelection(2);
+                        interval.notifyListeners(SWT.Selection, new Event());
+                        dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                    }));
+                    var viewMenu = (MenuManager)StandaloneSidebar.View.getViewSite().getActionBars().getMenuManager();
+                    StandaloneSidebar.Choose(viewMenu.createContextMenu(StandaloneSidebar.Tree()), "Preferences...");
+                });
+                StandaloneSidebar.Until(() => SocialConfiguration.ActivitiesInterval.getInt() == 5);
+            }
+            finally
+            {
+                SocialConfiguration.ActivitiesInterval.setValue(stored);
+            }
         });
     }
 }
