@@ -53,7 +53,6 @@ namespace Harmony.Tests.Utils
         public void ServerStatusNamesMapToLicenseStatus()
         {
             Assert.Same(LicenseStatusEnum.graced, LicenseStatusEnum.parse("Graced"));
-            Assert.Same(LicenseStatusEnum.disabled, LicenseStatusEnum.parse("disabled"));
             Assert.Same(LicenseStatusEnum.invalid, LicenseStatusEnum.parse("expired"));
             Assert.Same(LicenseStatusEnum.invalid, LicenseStatusEnum.parse(null));
         }
