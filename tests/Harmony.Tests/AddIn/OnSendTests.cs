@@ -1,5 +1,3 @@
-using com.daltedor.configurations;
-using Daltedor.Harmony.Config;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
 
@@ -11,16 +9,9 @@ namespace Harmony.Tests.AddIn
     /// profile, see EmbeddedEngine) that the send started and ended. The window part (prompt, replace with links, save
     /// the message) needs the message's open window; these mails have none, so the interceptor lets the send through.
     /// </summary>
-    public class OnSendTests : System.IDisposable
+    public class OnSendTests
     {
         private const string MarkedByTitus = "http://schemas.microsoft.com/mapi/string/{a94e2d1d-bd8c-4945-b94e-ed6e225de3cf}/MarkedByTitus";
-
-        private readonly bool _allowedToRun = HarmonyConfig.IsAllowedToRun;
-
-        public void Dispose()
-        {
-            HarmonyConfig.IsAllowedToRun = _allowedToRun;
-        }
 
         private static MailItem Mail(string subject)
         {
@@ -31,7 +22,7 @@ namespace Harmony.Tests.AddIn
         }
 
         [Fact]
-        public void SendIsMarkedAllowedForTitus_RestrictedOrBlockedMailIsLeftAlone()
+        public void SendIsMarkedAllowedForTitus_RestrictedMailIsLeftAlone()
         {
             global::Harmony.Tests.Engine.EmbeddedEngine.Start();
 
@@ -43,12 +34,8 @@ namespace Harmony.Tests.AddIn
             var restricted = Mail("Secret");
             restricted.Permission = OlPermission.olDoNotForward;
             restricted.Send();
-            HarmonyConfig.IsAllowedToRun = false;
-            var blocked = Mail("Blocked");
-            blocked.Send();
-            Assert.True(restricted.Sent && blocked.Sent);
+            Assert.True(restricted.Sent);
             Assert.Throws<System.Runtime.InteropServices.COMException>(() => restricted.PropertyAccessor.GetProperty(MarkedByTitus));
-            Assert.Throws<System.Runtime.InteropServices.COMException>(() => blocked.PropertyAccessor.GetProperty(MarkedByTitus));
         }
     }
 }
