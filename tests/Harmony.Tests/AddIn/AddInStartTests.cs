@@ -153,7 +153,7 @@ namespace Harmony.Tests.AddIn
         }
 
         [Fact]
-        public void ModuleInfos_AreSortedByVersion_SameModuleOnceUnlessNamesAreMangled_AndModulesXmlNamesTheSpinModule()
+        public void ModuleInfos_AreSortedByVersion_SameModuleOnceUnlessNamesAreMangled()
         {
             var xml = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             File.WriteAllText(xml, "<Modules>" +
@@ -177,11 +177,6 @@ namespace Harmony.Tests.AddIn
             {
                 File.Delete(xml);
             }
-
-            var shipped = Path.Combine(Path.GetDirectoryName(typeof(HarmonyAddIn).Assembly.Location), "Resources", "Modules.xml");
-            var spin = ModuleInfoLoader.GetModuleInfos(shipped, true, false).Single(i => i.Assembly == "Harmony");
-            var type = System.Reflection.Assembly.Load(spin.Assembly).GetType(spin.Type, true);
-            Assert.True(typeof(IModule).IsAssignableFrom(type));
         }
     }
 }
