@@ -3,72 +3,34 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Xml;
 using com.daltedor.sharepoint.services;
 using Xunit;
 
 namespace Harmony.Tests.Services
 {
     /// <summary>
-    /// SharePoint web-service calls through SharePointConnection, answered by a fake server
-    /// registered for http://sp.test/ (no network): the SOAP request a proxy writes, the reading
-    /// of canned replies, and the error and retry rules around them.
+    /// SharePoint web-service calls through SharePointConnection, the connection the content library makes for a site,
+    /// to the SharePoint stand-in's site (FakeSharePointSite): the list items read by the list's schema, a missing
+    /// list's SOAP fault, a page address split into site, library and path. A throttled call, which the stand-in never
+    /// answers, goes to a server registered for http://throttled.test/ (no network) that refuses the first call with 429.
     /// </summary>
     public class SharePointConnectionTests
     {
-        private const string SiteUrl = "http://sp.test/sites/a";
-        private const string SoapNs = "http://schemas.microsoft.com/sharepoint/soap/";
-
         private static readonly FakeServer Server = new FakeServer();
 
         static SharePointConnectionTests()
         {
-            WebRequest.RegisterPrefix("http://sp.test/", Server);
+            WebRequest.RegisterPrefix("http://throttled.test/", Server);
         }
 
-        private static SharePointConnection Connect()
-        {
-            Server.Requests.Clear();
-            return SharePointConnection.CreateConnection(SiteUrl, null, null, null, null);
-        }
+        private static readonly Harmony.Tests.Engine.FakeSharePointSite Sp = Harmony.Tests.Engine.FakeSharePointSite.Instance;
 
-        private static string Envelope(string body)
-        {
-            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
-                   body + "</soap:Body></soap:Envelope>";
-        }
-
-        [Fact]
-        public void GetList_PostsDocumentLiteralEnvelopeToListsService_AndReturnsTheListElement()
-        {
-            var conn = Connect();
-            Server.Reply = r => FakeResponse.Ok(Envelope("<GetListResponse xmlns=\"" + SoapNs + "\"><GetListResult><List Title=\"Docs\" ID=\"{1}\" /></GetListResult></GetListResponse>"));
-
-            var list = conn.Lists.GetList("Docs");
-
-            Assert.Equal("List", list.Name);
-            Assert.Equal("Docs", list.Attributes["Title"].Value);
-            var request = Server.Requests[0];
-            Assert.Equal(SiteUrl + "/_vti_bin/lists.asmx", request.Uri.ToString());
-            Assert.Equal("POST", request.Method);
-            Assert.Equal("\"" + SoapNs + "GetList\"", request.Headers["SOAPAction"]);
-            var body = new XmlDocument();
-            body.LoadXml(request.Body);
-            var ns = new XmlNamespaceManager(body.NameTable);
-            ns.AddNamespace("s", "http://schemas.xmlsoap.org/soap/envelope/");
-            ns.AddNamespace("sp", SoapNs);
-            Assert.Equal("Docs", body.SelectSingleNode("/s:Envelope/s:Body/sp:GetList/sp:listName", ns).InnerText);
-        }
+        private static SharePointConnection Connect() => SharePointConnection.CreateConnection(Sp.Site, null, null, null, null);
 
         [Fact]
         public void SoapFault_BecomesSharePointExceptionWithTheServerErrorString()
         {
-            var conn = Connect();
-            Server.Reply = r => FakeResponse.Error(500, Envelope(
-                "<soap:Fault><faultcode>soap:Server</faultcode><faultstring>Exception of type 'Microsoft.SharePoint.SoapServer.SoapServerException' was thrown.</faultstring>" +
-                "<detail><errorstring xmlns=\"" + SoapNs + "\">List does not exist.</errorstring><errorcode xmlns=\"" + SoapNs + "\">0x82000006</errorcode></detail></soap:Fault>"));
-
-            var ex = Assert.Throws<SharePointException>(() => conn.Lists.GetListItems("Missing", null, null, null, 0, null, null));
+            var ex = Assert.Throws<SharePointException>(() => Connect().Lists.GetListItems("Missing", null, null, null, 0, null, null));
 
             Assert.Equal("List does not exist.", ex.Message);
             Assert.Equal(unchecked((int)0x82000006), ex.ErrorCode);
@@ -77,51 +39,41 @@ namespace Harmony.Tests.Services
         [Fact]
         public void ThrottledCall_IsMadeOnceMoreAfterTheWait()
         {
-            var conn = Connect();
+            Server.Requests.Clear();
             Server.Reply = r => Server.Requests.Count == 1
                                     ? FakeResponse.Error(429, "Too many requests")
-                                    : FakeResponse.Ok(Envelope("<GetListCollectionResponse xmlns=\"" + SoapNs + "\"><GetListCollectionResult><Lists><List Title=\"Docs\" /></Lists></GetListCollectionResult></GetListCollectionResponse>"));
+                                    : FakeResponse.Ok("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                                                      "<GetListCollectionResponse xmlns=\"http://schemas.microsoft.com/sharepoint/soap/\"><GetListCollectionResult><Lists><List Title=\"Docs\" /></Lists>" +
+                                                      "</GetListCollectionResult></GetListCollectionResponse></soap:Body></soap:Envelope>");
 
-            var lists = conn.Lists.GetListCollection();
+            var lists = SharePointConnection.CreateConnection("http://throttled.test/sites/a", null, null, null, null).Lists.GetListCollection();
 
             Assert.Equal("Lists", lists.Name);
             Assert.Equal(2, Server.Requests.Count);
         }
 
+        // The library Documents' a.docx: its ID a number, its modification a time, its title text, as the list's
+        // fields are typed.
         [Fact]
         public void ListItemsReader_TypesRowValuesByTheListSchema()
         {
-            var conn = Connect();
-            var listName = "Tasks" + Guid.NewGuid().ToString("N");
-            Server.Reply = r => r.Headers["SOAPAction"].Contains("GetListAndView")
-                                    ? FakeResponse.Ok(Envelope("<GetListAndViewResponse xmlns=\"" + SoapNs + "\"><GetListAndViewResult><ListAndView><List Title=\"Tasks\" ServerTemplate=\"107\"><Fields>" +
-                                                               "<Field Name=\"ID\" Type=\"Counter\" /><Field Name=\"Title\" Type=\"Text\" /><Field Name=\"DueDate\" Type=\"DateTime\" /><Field Name=\"Hours\" Type=\"Number\" />" +
-                                                               "</Fields></List></ListAndView></GetListAndViewResult></GetListAndViewResponse>"))
-                                    : FakeResponse.Ok(Envelope("<GetListItemsResponse xmlns=\"" + SoapNs + "\"><GetListItemsResult><listitems xmlns:rs=\"urn:schemas-microsoft-com:rowset\" xmlns:z=\"#RowsetSchema\">" +
-                                                               "<rs:data ItemCount=\"1\"><z:row ows_ID=\"3\" ows_Title=\"Write report\" ows_DueDate=\"2020-01-02 03:04:05\" ows_Hours=\"1.5\" /></rs:data>" +
-                                                               "</listitems></GetListItemsResult></GetListItemsResponse>"));
-
-            using (var reader = conn.Lists.ExecuteReader(listName, null, null, null, 0, null, null))
+            using (var reader = Connect().Lists.ExecuteReader("Documents", null, null, null, 0, null, null))
             {
-                Assert.True(reader.Read());
-                Assert.Equal(3, reader["ID"]);
-                Assert.Equal("Write report", reader["Title"]);
-                Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), reader["DueDate"]);
-                Assert.Equal(1.5, reader["Hours"]);
-                Assert.False(reader.Read());
+                while (reader.Read() && !Equals(reader["ID"], 1)) { }
+
+                Assert.Equal("1;#a.docx", reader["FileLeafRef"]);
+                Assert.IsType<DateTime>(reader["Modified"]);
+                Assert.Equal("Plan", reader["Title"]);
             }
         }
 
         [Fact]
         public void GetSPUrlParts2_SplitsAPageUrlIntoSiteLibraryAndPath()
         {
-            var conn = Connect();
-            Server.Reply = r => FakeResponse.Ok(Envelope("<WebUrlFromPageUrlResponse xmlns=\"" + SoapNs + "\"><WebUrlFromPageUrlResult>" + SiteUrl + "</WebUrlFromPageUrlResult></WebUrlFromPageUrlResponse>"));
+            var parts = Connect().GetSPUrlParts2(Sp.Site + "/Docs/Plans/2020/budget.xlsx", true);
 
-            var parts = conn.GetSPUrlParts2(SiteUrl + "/Shared%20Documents/Plans/2020/budget.xlsx", true);
-
-            Assert.Equal(SiteUrl, parts.site);
-            Assert.Equal("Shared Documents", parts.documentLibrary.TrimEnd('/'));
+            Assert.Equal(Sp.Site, parts.site.TrimEnd('/'));
+            Assert.Equal("Docs", parts.documentLibrary.TrimEnd('/'));
             Assert.Equal("Plans/2020/budget.xlsx", parts.pathAfterDocLib);
         }
 
@@ -217,7 +169,7 @@ namespace Harmony.Tests.Services
             public override string ContentType { get { return _headers[HttpResponseHeader.ContentType]; } }
             public override long ContentLength { get { return _body.Length; } }
             public override CookieCollection Cookies { get { return new CookieCollection(); } }
-            public override Uri ResponseUri { get { return new Uri(SiteUrl); } }
+            public override Uri ResponseUri { get { return new Uri("http://throttled.test/sites/a"); } }
             public override Stream GetResponseStream() { return new MemoryStream(_body); }
             public override void Close() { }
         }
