@@ -1,4 +1,3 @@
-using com.daltedor.sharepoint.sidebar;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
@@ -23,7 +22,7 @@ namespace Harmony.Tests.Engine
             {
                 string favorite = MSGWrapper.ConnectRulesToFolder(folder, false);
 
-                Assert.Equal(folder, SiteHelper.fromBase64(favorite).getFullUrl());
+                Assert.Equal(folder, MSGWrapper.GetFullUrl(favorite));
                 Assert.True(MSGWrapper.HasFavoriteForUrl(folder));
                 Assert.False(MSGWrapper.HasFavoriteForUrl(FakeSharePointSite.Instance.Site + "/Docs/Other"));
             }

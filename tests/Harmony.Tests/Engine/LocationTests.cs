@@ -1,13 +1,11 @@
-using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.favorites;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J9 locations for Outlook: the sidebar hands the add-in a SharePoint location as a serialized favourite (the
-    // location picker's and the mail upload's answer); the add-in reads it back field by field (MSGWrapper.GetFullUrl,
-    // GetTitle, GetShortBreadCrumbs ..., each a GETFAVORITEFIELD).
+    // J9 locations for Outlook: the sidebar hands the add-in a SharePoint location as a serialized favourite (here the
+    // folder its window shows, GETCURRENTLOCATION, as the save dialog's attachments service asks for it); the add-in
+    // reads it back field by field (MSGWrapper.GetFullUrl, GetTitle, GetShortBreadCrumbs ..., each a GETFAVORITEFIELD).
     public class LocationTests
     {
         public LocationTests()
@@ -18,7 +16,16 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void AFolderLocationIsReadBackFieldByField()
         {
-            string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Plans()));
+            string location;
+            try
+            {
+                BrowsedSite.Open("/Docs/Plans", true);
+                location = MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window());
+            }
+            finally
+            {
+                SitesTests.removeAllSites();
+            }
 
             Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans", MSGWrapper.GetFullUrl(location));
             Assert.Equal("Plans", MSGWrapper.GetTitle(location));

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.favorites;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
@@ -15,13 +13,15 @@ namespace Harmony.Tests.Engine
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
         private readonly IntPtr _window = EmbeddedEngine.Window();
-        private readonly string _location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Plans()));
+        private readonly string _location;
         private readonly string[] _before = Directory.GetFiles(FakeSharePointSite.Instance.Disk("/Docs/Plans"));
 
         public MailSaveTests()
         {
             Directory.CreateDirectory(_dir);
-            SitesTests.addSite();
+            // The folder Plans, as the sidebar of the Outlook window hands it to the add-in (the save dialog's location).
+            BrowsedSite.Open("/Docs/Plans", true);
+            _location = MSGWrapper.GetCurrentLocation(true, _window);
         }
 
         public void Dispose()
@@ -50,7 +50,7 @@ namespace Harmony.Tests.Engine
             Assert.Equal("<message><subject>Plan review</subject></message>", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/" + name)));
             Assert.Equal(new[] { "", name }, reply.Skip(1));
             Assert.StartsWith((string)FakeSharePointSite.Instance.Kept("/Docs/Plans/" + name).Attribute("id") + ";", reply[0]);
-            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/" + name, SiteHelper.fromBase64(reply[0].Substring(reply[0].IndexOf(';') + 1)).getFullUrl());
+            Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans/" + name, MSGWrapper.GetFullUrl(reply[0].Substring(reply[0].IndexOf(';') + 1)));
         }
     }
 }

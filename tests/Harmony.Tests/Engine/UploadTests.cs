@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.favorites;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
@@ -60,7 +59,8 @@ namespace Harmony.Tests.Engine
             Directory.CreateDirectory(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
             try
             {
-                string location = SiteHelper.toBase64(Favorite.create(BrowsedSite.Open("/Docs/Plans/Old", true)));
+                BrowsedSite.Open("/Docs/Plans/Old", true);
+                string location = MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window());
                 Directory.Delete(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
 
                 var e = Assert.Throws<Daltedor.Native.MessageException>(() => MSGWrapper.UploadEMailMessage(_file, "report.txt", location, true, "Default",
