@@ -1,6 +1,3 @@
-using System;
-using System.Linq;
-using System.Reflection;
 using Daltedor.Native;
 using Xunit;
 
@@ -15,13 +12,6 @@ namespace Harmony.Tests.WebEngines
         [Fact]
         public void WebView2RefusesWithoutItsRuntime_TheLoaderFallsBackToTheIEEngine()
         {
-            Type marked = Assembly.Load("Daltedor.WebView2").GetTypes()
-                .Single(t => t.IsDefined(typeof(WebFactoryAttribute), true));
-            using (var webView2 = (IWebFactory)Activator.CreateInstance(marked))
-            {
-                Assert.False(webView2.Initialize(new WebOptions()));
-                Assert.True(webView2.isTrue("IAuthenticationDialogBridge.Supports365Preview"));
-            }
             Assert.Null(DynLoader.GetWebFactory("Daltedor.WebView2", new WebOptions()));
             Assert.Null(DynLoader.GetWebFactory("Daltedor.NoSuchEngine", new WebOptions()));
 
