@@ -87,7 +87,7 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void ApplyStoresHowDocumentsOpen_OnlyWhenItDiffersFromTheDefault()
         {
-            string stored = SidebarConfiguration.OpenDocumentsMode.getValue();
+            string stored = SidebarConfiguration.OpenDocumentsMode.getSettingsValue();
             SidebarConfiguration.OpenDocumentsMode.setValue((string)null);
             try
             {

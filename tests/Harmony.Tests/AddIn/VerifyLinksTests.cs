@@ -26,6 +26,7 @@ namespace Harmony.Tests.AddIn
             // Whether sites check recipients' access is taken from the settings at the engine's first connection to a
             // site, once per process; the suite's engine has connected since its start.
             IProperties sites = ContentSiteConnection.getProperties();
+            object verify = sites.getProperty("config.site.VerifyRecipientsAccess");
             sites.setProperty("config.site.VerifyRecipientsAccess", "true");
             var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
             var user = new SharingFromTheMenuTests.AtTheDialog();
@@ -74,7 +75,7 @@ namespace Harmony.Tests.AddIn
             finally
             {
                 user.Dispose();
-                sites.setProperty("config.site.VerifyRecipientsAccess", null);
+                sites.setProperty("config.site.VerifyRecipientsAccess", verify);
                 Outlook.Run(() =>
                 {
                     // The tip the message window's sidebar showed (one tip at a time is shown).

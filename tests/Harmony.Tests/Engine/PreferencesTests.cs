@@ -15,7 +15,7 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void ActivitiesInterval_SetOnThePage_IsSavedOnOkWithinItsLimits() => StandaloneSidebar.Run(() =>
         {
-            string stored = SocialConfiguration.ActivitiesInterval.getValue();
+            string stored = SocialConfiguration.ActivitiesInterval.getSettingsValue();
             SocialConfiguration.ActivitiesInterval.setValue(60);
             try
             {

@@ -25,6 +25,7 @@ namespace Harmony.Tests.Engine
         // showed until the start reached K2 come back.
         private static List<string> startReviewFromTheMenuOfADocument(string startReply)
         {
+            string integration = K2Configuration.K2Integration.getSettingsValue(), service = K2Configuration.K2WebServiceUrl.getSettingsValue();
             K2Configuration.K2Integration.setValue(true);
             K2Configuration.K2WebServiceUrl.setValue(FakeSharePointSite.Instance.Root + "k2");
             var user = new User();
@@ -46,8 +47,8 @@ namespace Harmony.Tests.Engine
             finally
             {
                 StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, user));
-                K2Configuration.K2Integration.setValue((string)null);
-                K2Configuration.K2WebServiceUrl.setValue((string)null);
+                K2Configuration.K2Integration.setValue(integration);
+                K2Configuration.K2WebServiceUrl.setValue(service);
             }
         }
 
