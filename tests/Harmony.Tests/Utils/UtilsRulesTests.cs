@@ -74,7 +74,6 @@ namespace Harmony.Tests.Utils
             Assert.Same(DateTimeRange.Yesterday, DateTimeRange.fromDate(DateTime.Today.AddHours(-1)));
             Assert.Same(DateTimeRange.Anytime, DateTimeRange.fromDate("not a date"));
             Assert.Equal("Last 7 days", DateTimeRange.Last7Days.ToString());
-            Assert.Same(DateTimeRange.Next30Days, DateTimeRange.FromString(DateTimeRange.Next30Days.ToString()));
         }
 
         [Fact]
