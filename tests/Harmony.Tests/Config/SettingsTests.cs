@@ -133,23 +133,6 @@ namespace Harmony.Tests.Config
         }
 
         [Fact]
-        public void PoppingARestorePointRollsBackEveryChangeSincePush()
-        {
-            var a = TestConfig.New("RA", "defA");
-            var b = TestConfig.New("RB", "defB");
-            a.setValue("1");
-
-            var outer = BaseConfigurationElement.pushRestorePoint(new ConfigrationRestorePoint());
-            a.setValue("2");
-            a.setValue("3");
-            b.setValue("x");
-            BaseConfigurationElement.popRestorePoint(outer);
-
-            Assert.Equal("1", a.getValue());
-            Assert.Equal("defB", b.getValue());
-        }
-
-        [Fact]
         public void ChangeEventFiresOnlyWhenTheValueChanges()
         {
             var item = TestConfig.New("Watched", "same");

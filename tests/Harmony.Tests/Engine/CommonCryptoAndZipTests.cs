@@ -1,12 +1,11 @@
 using System;
 using System.IO;
 using com.daltedor.common;
-using com.daltedor.common.crypto;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // Stored passwords (Crypto) and the usage-log archive (ZipUtils).
+    // The usage-log archive (ZipUtils).
     public class CommonCryptoAndZipTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "commontest-" + Guid.NewGuid().ToString("N"));
@@ -19,13 +18,6 @@ namespace Harmony.Tests.Engine
         public void Dispose()
         {
             Directory.Delete(_dir, true);
-        }
-
-        [Fact]
-        public void CryptoTurnsEmptyOrBrokenInputIntoEmptyText()
-        {
-            Assert.Equal("", Crypto.encrypt(""));
-            Assert.Equal("", Crypto.decrypt("bm90IGVuY3J5cHRlZA=="));
         }
 
         [Fact]

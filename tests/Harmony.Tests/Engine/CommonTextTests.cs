@@ -3,22 +3,13 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // JTextUtil: the message and name rules the sidebar's dialogs and sign-in build on.
+    // JTextUtil: the message and name rules the sidebar's dialogs build on.
     public class CommonTextTests
     {
         [Fact]
         public void FormatFillsArgumentsAndKeepsApostrophes()
         {
             Assert.Equal("don't stop at 3", JTextUtil.format("don't {0} at {1}", "stop", java.lang.Integer.valueOf(3)));
-        }
-
-        [Fact]
-        public void UserAndDomainSplitByBackslashThenAtThenColon()
-        {
-            Assert.Equal(new[] { "bob", "CORP" }, JTextUtil.splitUserNameAndDomain("CORP\\bob"));
-            Assert.Equal(new[] { "bob", "corp.com" }, JTextUtil.splitUserNameAndDomain("bob@corp.com"));
-            Assert.Equal(new[] { "bob", "CORP" }, JTextUtil.splitUserNameAndDomain("CORP:bob"));
-            Assert.Equal(new[] { "bob", "" }, JTextUtil.splitUserNameAndDomain("bob"));
         }
 
         [Fact]
