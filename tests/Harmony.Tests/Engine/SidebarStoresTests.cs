@@ -64,7 +64,10 @@ namespace Harmony.Tests.Engine
                 mail.To = "carol@corp.test";
                 mail.Subject = "Prices";
                 Outlook.Run(() => mail.Send());
-                Assert.True(heard.Events.TryTake(out Event stored, 30000));
+                // (the contacts of mails handled before this one may still be on their way to the listener)
+                Event stored;
+                do Assert.True(heard.Events.TryTake(out stored, 30000));
+                while (((IContact[])stored.getData()).All(c => c.getObvaroId() != "carol@corp.test"));
 
                 Assert.Equal("carol@corp.test", Assert.Single((IContact[])stored.getData()).getObvaroId());
                 var found = new Found();
