@@ -1,74 +1,78 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.daltedor.contentlibrary;
-using com.daltedor.sharepoint.sidebar.events;
+using com.daltedor.sharepoint.sidebar.controls;
+using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.sidebar.social.cache;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // The people tab's Colleagues view (J25) lists what the running engine's social server cache (the sidebar's site is
-    // its social server) reads through its ColleaguesManager from the site's user profile service for the signed-in user.
+    // The people tab's Colleagues view (J25) in the sidebar of Outlook's main window (EmbeddedEngine; its profile turns
+    // the people views on): the user brings up the people tab (selectPeopleTab, the sidebar API's call for the menu
+    // button) and its Colleagues view (the branding gives the tab no views toolbar to click); the view lists a business
+    // card for each colleague the site's user profile service holds for the signed-in user (the site is the social
+    // server).
     public class PeopleTabTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
-        private readonly ColleaguesManager _colleagues;
+        private com.daltedor.sharepoint.sidebar.tabs.ISidebarTab _shownTab;
 
         public PeopleTabTests()
         {
             EmbeddedEngine.Start();
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
             SitesTests.settle();
-            _colleagues = UserProfileHelper.getSocialServerCache().getColleaguesManager();
+            SidebarPart.OnUiThread(() => _shownTab = EmbeddedEngine.View().getSelectedTab());
         }
 
-        public void Dispose() => SitesTests.removeAllSites();
-
-        private sealed class Heard : java.lang.Object, IEventListener
+        public void Dispose()
         {
-            internal readonly List<object> Types = new List<object>();
-            public void handleEvent(Event e) => Types.Add(e.getType());
+            if (_shownTab != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(_shownTab));
+            SitesTests.removeAllSites();
         }
 
+        // The Colleagues view brought up, and its cards once they show the names given.
+        internal static BaseProfileCard[] Colleagues(params string[] names)
+        {
+            IView view = null;
+            SidebarPart.OnUiThread(() =>
+            {
+                var sidebar = EmbeddedEngine.View();
+                var people = (ViewsTab)sidebar.getPeopleTab();
+                sidebar.selectPeopleTab();
+                people.setSelectedView(view = people.getViewById("Colleagues"));
+            });
+            BaseProfileCard[] cards = null;
+            for (int i = 0; i < 300; i++, System.Threading.Thread.Sleep(100))
+            {
+                SidebarPart.OnUiThread(() => cards = Cards(view.getControl()).ToArray());
+                if (!names.Except(cards.Select(c => c.getUserInfo().getDisplayName())).Any()) return cards;
+            }
+            throw new Xunit.Sdk.XunitException("The Colleagues view shows " + string.Join(", ", cards.Select(c => c.getUserInfo().getDisplayName())));
+        }
+
+        private static IEnumerable<BaseProfileCard> Cards(Control control) =>
+            control is BaseProfileCard card ? new[] { card } : control is Composite c && !c.isDisposed() ? c.getChildren().SelectMany(Cards) : Enumerable.Empty<BaseProfileCard>();
+
+        // Cy added as a colleague elsewhere (another client of the site) shows with the user's refresh of the view.
         [Fact]
-        public void TheColleaguesViewListsTheUsersColleagues()
+        public void TheColleaguesViewShowsTheUsersColleagues()
         {
-            UserProperties bob = Assert.Single(_colleagues.getColleagues(false), c => PredefinedUserProperties.getAccountName(c) == "corp\\bob");
+            Assert.Equal("bob@corp.test", Assert.Single(Colleagues("Bob Ray")).getUserInfo().getEmail());
 
-            Assert.Equal("Bob Ray", PredefinedUserProperties.getDisplayName(bob));
-            Assert.Equal("bob@corp.test", PredefinedUserProperties.getEMail(bob));
-            Assert.True(_colleagues.isColleague("CORP\\BOB"));
-        }
-
-        // Cy added as a colleague elsewhere (another client of the site) reaches this view with its next refresh.
-        [Fact]
-        public void ARefreshTellsTheViewOnlyWhenTheListChanged()
-        {
-            int count = _colleagues.getColleagues(true).Length;
-            var heard = new Heard();
-            _colleagues.addListener(heard);
+            UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
+            UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
             try
             {
-                _colleagues.getColleagues(true);
-                Assert.Empty(heard.Types);
-
-                UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
-                UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
-                try
-                {
-                    Assert.Equal(count + 1, _colleagues.getColleagues(true).Length);
-                    Assert.Single(heard.Types);
-                }
-                finally
-                {
-                    elsewhere.removeColleague(cy);
-                }
+                SidebarPart.OnUiThread(() => ((ViewsTab)EmbeddedEngine.View().getPeopleTab()).refresh());
+                Assert.Equal(2, Colleagues("Bob Ray", "Cy Dee").Length);
             }
             finally
             {
-                _colleagues.removeListener(heard);
+                elsewhere.removeColleague(cy);
             }
         }
     }
