@@ -4,7 +4,7 @@ using System.Xml;
 using com.daltedor.utils;
 
 namespace com.daltedor.contentlibrary.sharepoint {
-    partial class SPSearchResultUserProfile : UserProfile {
+    partial class SPSearchResultUserProfile : UserProfile, ContentUserProperties {
         private readonly ContentSite _spSite;
         private readonly DateTime _creationTime;
         private readonly Dictionary<string, string> _properties;

@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.social.profile
 			}
 			else
 			{
-				string label  = SocialProvider.SocialMySiteAddToNetworkAction.getString();
+				string label  = SocialProvider.FollowActionTitle.getString();
 
 				ProfileAction action  = new AddColleagueAction(FabricImages.AddToCollleagues, label, label, profileCard, leftBottomCorner, shell);
 

@@ -1,63 +1,105 @@
 using System;
-using System.Collections.Generic;
-using com.daltedor.sharepoint.sidebar.events;
-using com.daltedor.sharepoint.sidebar.events.bizcard.follow;
+using System.Linq;
+using com.daltedor.common;
+using com.daltedor.contentlibrary;
+using com.daltedor.sharepoint.sidebar.controls;
+using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.sharepoint.sidebar.social.cache;
-using com.daltedor.social;
+using com.daltedor.sharepoint.social.dialogs;
+using org.eclipse.swt;
+using org.eclipse.swt.custom;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // Business card actions (J26): Follow on a person's card goes through the running engine's social server cache (the
-    // sidebar's site is its social server) and its FollowManager to the site's social.following service, and the card
-    // and feeds hear of it by a FollowEvent.
+    // Business card actions (J26) in the sidebar of Outlook's main window: the user finds Cy with the people tab's search
+    // (its Search view, the search box, Enter), opens the more-actions menu of Cy's card and takes its add action
+    // (AddColleagueOperation, titled Follow where the site follows people: the card's follow), then OKs the colleague
+    // dialog once it has the user's groups; the site's user profile service then holds Cy as the user's colleague.
     public class BizcardTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
-        private readonly Heard _heard = new Heard();
-        private readonly FollowManager _follows;
+        private com.daltedor.sharepoint.sidebar.tabs.ISidebarTab _shownTab;
 
         public BizcardTests()
         {
             EmbeddedEngine.Start();
             ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
             SitesTests.settle();
-            _follows = UserProfileHelper.getSocialServerCache().getFollowManager();
-            _follows.addListener(_heard);
+            SidebarPart.OnUiThread(() => _shownTab = EmbeddedEngine.View().getSelectedTab());
         }
 
         public void Dispose()
         {
-            _follows.removeListener(_heard);
-            if (_follows.isFollowed(Constants.PROFILES_LIST_ID, "corp\\bob")) _follows.unfollow(Constants.PROFILES_LIST_ID, "corp\\bob");
+            if (_shownTab != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(_shownTab));
+            UserProfileManager profiles = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
+            foreach (UserProperties cy in profiles.getColleagues().Where(c => PredefinedUserProperties.getAccountName(c) == "corp\\cy"))
+                profiles.removeColleague(cy);
+            com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerCache().getColleaguesManager().getColleagues(true);
             SitesTests.removeAllSites();
         }
 
-        private sealed class Heard : java.lang.Object, IEventListener
+        private static T Shown<T>(Func<T> find) where T : class
         {
-            internal readonly List<FollowEvent> Events = new List<FollowEvent>();
-            public void handleEvent(Event e) => Events.Add((FollowEvent)e);
+            T found = null;
+            for (int i = 0; i < 300 && found == null; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() => found = find());
+            Assert.NotNull(found);
+            return found;
+        }
+
+        private sealed class Listener : java.lang.Object, org.eclipse.swt.widgets.Listener
+        {
+            private readonly Action<Event> _handle;
+            internal Listener(Action<Event> handle) { _handle = handle; }
+            public void handleEvent(Event e) => _handle(e);
+        }
+
+        // The more-actions menu of Cy's card in the people tab's search results, as a click on the card's More shows it.
+        private static Menu cardMenuOfCy()
+        {
+            IView search = null;
+            SidebarPart.OnUiThread(() =>
+            {
+                var sidebar = EmbeddedEngine.View();
+                var people = (ViewsTab)sidebar.getPeopleTab();
+                sidebar.selectPeopleTab();
+                people.setSelectedView(search = people.getViewById("Search"));
+                sidebar.openSearch();
+                var box = StandaloneSidebar.Find<StyledText>(sidebar.getNavigationControl());
+                box.setText("Cy");
+                box.notifyListeners(SWT.KeyUp, new Event { keyCode = SWT.CR, character = '\r' });
+            });
+            BaseProfileCard card = Shown(() => PeopleTabTests.Cards(search.getControl()).FirstOrDefault(c => c.getUserInfo().getDisplayName() == "Cy Dee"));
+            Menu menu = null;
+            var shown = new Listener(e => menu = (Menu)e.widget);
+            SidebarPart.OnUiThread(() =>
+            {
+                card.getDisplay().addFilter(SWT.Show, shown);
+                var more = StandaloneSidebar.Find<ClickableLabel>(card, l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.ProfileActionsControl_MoreActions);
+                more.notifyListeners(SWT.MouseDown, new Event { button = 1 });
+                more.notifyListeners(SWT.MouseUp, new Event { button = 1 });
+                card.getDisplay().removeFilter(SWT.Show, shown);
+            });
+            return menu;
         }
 
         [Fact]
-        public void FollowingAPersonAsksTheSiteAndTellsTheCard()
+        public void TheCardsAddActionMakesThePersonAColleagueOnTheSite()
         {
-            _follows.follow(Constants.PROFILES_LIST_ID, "corp\\bob");
+            Menu menu = cardMenuOfCy();
+            using (var user = new SharingFromTheMenuTests.AtTheDialog())
+            {
+                JUIUtil.asyncExec(user);
+                JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => menu.getItems()
+                    .First(i => i.getText() == com.daltedor.sharepoint.social.profile.Messages.AddColleague).notifyListeners(SWT.Selection, new Event())));
+                Button ok = Shown(() => Display.getDefault().getShells().Where(s => s.getData() is AddEditColleagueDialog)
+                    .SelectMany(PeopleTabTests.Descendants).OfType<Button>().FirstOrDefault(b => b.getText() == org.eclipse.jface.dialogs.IDialogConstants.OK_LABEL && b.isEnabled()));
+                SidebarPart.OnUiThread(() => ok.notifyListeners(SWT.Selection, new Event()));
 
-            Assert.True(_follows.isFollowed(Constants.PROFILES_LIST_ID, "corp\\bob"));
-            FollowEvent e = Assert.Single(_heard.Events);
-            Assert.Same(FollowEventType.ResourceFollowed, e.getType());
-            Assert.Equal("corp\\bob", ((FollowData)e.getData()).getResourceId());
-        }
-
-        [Fact]
-        public void AFollowTheSiteRefusesTellsNoOne()
-        {
-            Assert.ThrowsAny<Exception>(() => _follows.follow(Constants.FILES_LIST_ID, Sp.Site + "/Docs/gone.docx"));
-
-            Assert.Empty(_heard.Events);
+                Shown(() => Sp.Data().Elements("colleague").FirstOrDefault(c => (string)c.Attribute("of") == "corp\\ann" && (string)c.Attribute("account") == "corp\\cy"));
+            }
         }
     }
 }

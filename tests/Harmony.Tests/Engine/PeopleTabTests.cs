@@ -54,8 +54,10 @@ namespace Harmony.Tests.Engine
             throw new Xunit.Sdk.XunitException("The Colleagues view shows " + string.Join(", ", cards.Select(c => c.getUserInfo().getDisplayName())));
         }
 
-        private static IEnumerable<BaseProfileCard> Cards(Control control) =>
-            control is BaseProfileCard card ? new[] { card } : control is Composite c && !c.isDisposed() ? c.getChildren().SelectMany(Cards) : Enumerable.Empty<BaseProfileCard>();
+        internal static IEnumerable<Control> Descendants(Control control) =>
+            new[] { control }.Concat(control is Composite c && !c.isDisposed() ? c.getChildren().SelectMany(Descendants) : Enumerable.Empty<Control>());
+
+        internal static IEnumerable<BaseProfileCard> Cards(Control control) => Descendants(control).OfType<BaseProfileCard>();
 
         // Cy added as a colleague elsewhere (another client of the site) shows with the user's refresh of the view.
         [Fact]
@@ -73,6 +75,7 @@ namespace Harmony.Tests.Engine
             finally
             {
                 elsewhere.removeColleague(cy);
+                com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerCache().getColleaguesManager().getColleagues(true);
             }
         }
     }
