@@ -14,9 +14,10 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // Business card actions (J26) in the sidebar of Outlook's main window: the user finds Cy with the people tab's search
-    // (its Search view, the search box, Enter), opens the more-actions menu of Cy's card and takes its add action
-    // (AddColleagueOperation, titled Follow where the site follows people: the card's follow), then OKs the colleague
-    // dialog once it has the user's groups; the site's user profile service then holds Cy as the user's colleague.
+    // (its Search view, selected as in PeopleTabTests; the search box, Enter), opens the more-actions menu of Cy's card
+    // and takes its add action (AddColleagueOperation, titled Follow where the site follows people: the card's follow),
+    // then OKs the colleague dialog once it has the user's groups; the site's user profile service then holds Cy as the
+    // user's colleague.
     public class BizcardTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;

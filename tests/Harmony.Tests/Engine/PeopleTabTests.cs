@@ -12,9 +12,10 @@ namespace Harmony.Tests.Engine
 {
     // The people tab's Colleagues view (J25) in the sidebar of Outlook's main window (EmbeddedEngine; its profile turns
     // the people views on): the user brings up the people tab (selectPeopleTab, the sidebar API's call for the menu
-    // button) and its Colleagues view (the branding gives the tab no views toolbar to click); the view lists a business
-    // card for each colleague the site's user profile service holds for the signed-in user (the site is the social
-    // server).
+    // button) and its Colleagues view, selected as the tab's views toolbar selects it (the branding gives the tab no
+    // toolbar, and this window's tab, made before any site was configured, stays in its Updates mode); the view lists a
+    // business card for each colleague the site's user profile service holds for the signed-in user (the site is the
+    // social server).
     public class PeopleTabTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
