@@ -7,6 +7,7 @@ using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.social.dialogs;
 using org.eclipse.swt;
+using org.eclipse.jface.dialogs;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -72,19 +73,36 @@ namespace Harmony.Tests.Engine
                 box.setText("Cy");
                 box.notifyListeners(SWT.KeyUp, new Event { keyCode = SWT.CR, character = '\r' });
             });
-            BaseProfileCard card = Shown(() => PeopleTabTests.Cards(search.getControl()).FirstOrDefault(c => c.getUserInfo().getDisplayName() == "Cy Dee"));
+            // The card found and clicked at once: the results' rows are made again at each refresh of the list.
             Menu menu = null;
             var shown = new Listener(e => menu = (Menu)e.widget);
-            SidebarPart.OnUiThread(() =>
+            return Shown(() =>
             {
-                card.getDisplay().addFilter(SWT.Show, shown);
-                var more = StandaloneSidebar.Find<ClickableLabel>(card, l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.ProfileActionsControl_MoreActions);
+                BaseProfileCard card = PeopleTabTests.Cards(search.getControl()).FirstOrDefault(c => !c.isDisposed() && c.getUserInfo().getDisplayName() == "Cy Dee");
+                var more = card == null ? null : StandaloneSidebar.Find<ClickableLabel>(card, l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.ProfileActionsControl_MoreActions);
+                if (more == null) return null;
+                more.getDisplay().addFilter(SWT.Show, shown);
                 more.notifyListeners(SWT.MouseDown, new Event { button = 1 });
                 more.notifyListeners(SWT.MouseUp, new Event { button = 1 });
-                card.getDisplay().removeFilter(SWT.Show, shown);
+                more.getDisplay().removeFilter(SWT.Show, shown);
+                return menu;
             });
-            return menu;
         }
+
+        // On the UI thread, kept busy by the user at the dialogs: the card menu's add action, then OK in the colleague
+        // dialog once it has the user's groups.
+        private static void addFromTheMenu(Menu menu, SharingFromTheMenuTests.AtTheDialog user)
+        {
+            JUIUtil.asyncExec(user);
+            JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => menu.getItems()
+                .First(i => i.getText() == com.daltedor.sharepoint.social.profile.Messages.AddColleague).notifyListeners(SWT.Selection, new Event())));
+            Button ok = Shown(() => Display.getDefault().getShells().Where(s => s.getData() is AddEditColleagueDialog)
+                .SelectMany(PeopleTabTests.Descendants).OfType<Button>().FirstOrDefault(b => b.getText() == IDialogConstants.OK_LABEL && b.isEnabled()));
+            SidebarPart.OnUiThread(() => ok.notifyListeners(SWT.Selection, new Event()));
+        }
+
+        private static bool cyIsAnnsColleague() =>
+            Sp.Data().Elements("colleague").Any(c => (string)c.Attribute("of") == "corp\\ann" && (string)c.Attribute("account") == "corp\\cy");
 
         [Fact]
         public void TheCardsAddActionMakesThePersonAColleagueOnTheSite()
@@ -92,14 +110,41 @@ namespace Harmony.Tests.Engine
             Menu menu = cardMenuOfCy();
             using (var user = new SharingFromTheMenuTests.AtTheDialog())
             {
-                JUIUtil.asyncExec(user);
-                JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => menu.getItems()
-                    .First(i => i.getText() == com.daltedor.sharepoint.social.profile.Messages.AddColleague).notifyListeners(SWT.Selection, new Event())));
-                Button ok = Shown(() => Display.getDefault().getShells().Where(s => s.getData() is AddEditColleagueDialog)
-                    .SelectMany(PeopleTabTests.Descendants).OfType<Button>().FirstOrDefault(b => b.getText() == org.eclipse.jface.dialogs.IDialogConstants.OK_LABEL && b.isEnabled()));
-                SidebarPart.OnUiThread(() => ok.notifyListeners(SWT.Selection, new Event()));
+                addFromTheMenu(menu, user);
 
-                Shown(() => Sp.Data().Elements("colleague").FirstOrDefault(c => (string)c.Attribute("of") == "corp\\ann" && (string)c.Attribute("account") == "corp\\cy"));
+                Shown(() => cyIsAnnsColleague() ? menu : null);
+            }
+        }
+
+        // An add the site refuses (an answer that is no SOAP reply): the operation's failure dialog tells the user, and
+        // the site holds no new colleague.
+        [Fact]
+        public void AnAddTheSiteRefusesIsReportedToTheUser()
+        {
+            Menu menu = cardMenuOfCy();
+            Sp.Answer(r => (r.Action ?? "").EndsWith("AddColleague") ? "Service Unavailable" : null);
+            try
+            {
+                using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                {
+                    addFromTheMenu(menu, user);
+                    Shell failure = Shown(() => Display.getDefault().getShells().FirstOrDefault(s =>
+                        s.getText() == com.daltedor.sharepoint.sidebar.operations.Messages.NotifyingOperation_OperationFailed && s.isVisible()));
+                    string told = null;
+                    SidebarPart.OnUiThread(() =>
+                    {
+                        told = string.Join(" ", PeopleTabTests.Descendants(failure).OfType<Label>().Select(l => l.getText()));
+                        PeopleTabTests.Descendants(failure).OfType<Button>().First(b => b.getText() == IDialogConstants.OK_LABEL).notifyListeners(SWT.Selection, new Event());
+                    });
+
+                    Assert.Contains(com.daltedor.sharepoint.social.profile.Messages.FailedToAddColleague, told);
+                    Assert.Contains(Sp.Taken(), r => (r.Action ?? "").EndsWith("AddColleague"));
+                    Assert.False(cyIsAnnsColleague());
+                }
+            }
+            finally
+            {
+                Sp.Answer(r => null);
             }
         }
     }
