@@ -264,8 +264,10 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			{
 				_persistentTabs.add((object)tab);
 			}
+			// Only shown tabs are in the list that selection walks (onSelect, onActivate) and getTab looks in.
 			if (!tab.shouldHide())
 			{
+				_tabList.add((object)tab);
 			}
 		}
 
