@@ -1,15 +1,18 @@
 using System;
 using System.Linq;
-using com.daltedor.common;
+using com.daltedor.configurations;
 using com.daltedor.obvaro.bridge.outlook;
+using com.daltedor.sharepoint.sidebar;
 using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
 using com.daltedor.sharepoint.sidebar.messaging;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.social;
-using com.daltedor.utils;
 using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
-using YammerPlugin = Obvaro.BrowserHost.YammerPlugin;
-using org.eclipse.swt.widgets;
+using BasePlugin = Obvaro.BrowserHost.BasePlugin;
+using Daltedor.Harmony;
+using Daltedor.Harmony.OutlookSidebar;
+using Microsoft.Office.Interop.Outlook;
+using Outlook = Harmony.Tests.AddIn.Outlook;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -19,47 +22,48 @@ namespace Harmony.Tests.Engine
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
 
-        // The tab behind the page (YammerTab answers the page's synchronous commands).
-        private sealed class Tab : java.lang.Object, SendCommandOperationSync.Listener
-        {
-            public string commandSync(string commandName, string[] commandArgs) => commandName + ":" + string.Join(",", commandArgs);
-        }
-
-        // A web tab's browser host (BrowserHost, as BrowserHostTab makes it in the sidebar window of Outlook's main window)
-        // starts harmon.ie.BrowserHost.exe (021) on the page; the program reads the command line with BrowserHostArgs and
-        // sends the page's commands to the window's listener it names, under the host's context.
+        // The K2 worklist tab (K2Tab, a BrowserHostTab) of a message window's sidebar, made at that sidebar's start with K2
+        // integration and its worklist page provisioned, runs harmon.ie.BrowserHost.exe (021) on the page once the user
+        // selects it: on the window's listener, under the context of the tab's browser host, which the listener's
+        // SENDCOMMAND(SYNC) handlers find in the sidebar. (K2Tab answers no page command: BrowserHostTab's commandSync.)
         [Fact]
-        public void AWebTabRunsTheBrowserHostOnItsPageAndAnswersThePagesCommands()
+        public void AWebTabRunsTheBrowserHostOnItsPageForItsSidebar()
         {
-            long listener = EmbeddedEngine.Window().ToInt64();
-            using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
+            EmbeddedEngine.Start();
+            string k2 = K2Configuration.K2Integration.getSettingsValue(), worklist = K2Configuration.K2WorklistUrl.getSettingsValue();
+            string mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
+            K2Configuration.K2Integration.setValue(true);
+            K2Configuration.K2WorklistUrl.setValue(Sp.Root + "k2/worklist");
+            Inspector inspector = null;
+            try
             {
-                Shell shell = null;
-                BrowserHost host = null;
-                JUIUtil.syncExec(new StandaloneSidebar.Runner(() =>
+                using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
                 {
-                    shell = new Shell();
-                    host = new BrowserHost(EmbeddedEngine.View(), new Composite(shell, 0), BrowserHostPlugins.YammerPlugin, new Tab(), false, true);
-                    host.navigate("https://www.yammer.test/embed?network=corp");
-                }));
-                try
-                {
-                    BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
-                    Assert.Equal(listener, args.OwnerHWND.ToInt64());
-                    Assert.Equal("https://www.yammer.test/embed?network=corp", args.Url);
-                    Assert.Equal(host.getInstanceId(), args.ExternalContext);
-                    Assert.False(args.AllowContextMenu);
-                    Assert.True(args.HideJsErrors && args.SendCommandSync);
-                    Assert.IsType<YammerPlugin>(Assert.Single(args.plugins));
-                    Assert.Null(args.authArgs);
+                    var mail = Outlook.Run(() => (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem));
+                    Outlook.Run(() => mail.Display());
+                    inspector = mail.GetInspector;
+                    var window = Outlook.Run(() => (IWidgetHost)Outlook.AddIn.GetOutlookWindow(inspector));
+                    Outlook.Run(() => window.SetSidebarMode(SidebarMode.Normal));
+                    var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
+                    control.WaitInitialized();
+                    var view = ((MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
+                    SidebarPart.OnUiThread(() => view.selectTab(view.getTab(SideBarMessages_DoNotTranslate.K2TabName)));
 
-                    IDirectMessage send = SidebarMessageBridge.GetDirectHandler(args.OwnerHWND.ToInt64(), "SENDCOMMANDSYNC");
-                    Assert.Equal("getGroups:corp", send.Handle(new[] { args.ExternalContext, "getGroups", "corp" }));
+                    BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
+                    Assert.Equal(control.MsgHandle.ToInt64(), args.OwnerHWND.ToInt64());
+                    Assert.Equal(Sp.Root + "k2/worklist", args.Url);
+                    Assert.IsType<BrowserHost>(view.getProperties().getProperty(args.ExternalContext));
+                    Assert.False(args.AllowContextMenu || args.SendCommandSync);
+                    Assert.True(args.HideJsErrors);
+                    Assert.IsType<BasePlugin>(Assert.Single(args.plugins));
                 }
-                finally
-                {
-                    JUIUtil.syncExec(new StandaloneSidebar.Runner(shell.dispose));
-                }
+            }
+            finally
+            {
+                if (inspector != null) Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
+                IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
+                K2Configuration.K2Integration.setValue(k2);
+                K2Configuration.K2WorklistUrl.setValue(worklist);
             }
         }
 
