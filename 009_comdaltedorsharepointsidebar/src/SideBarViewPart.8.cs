@@ -123,6 +123,7 @@ namespace com.daltedor.sharepoint.sidebar
                 // The listener is tied to the wrapper's lifetime, so it is removed when the
                 // wrapper is disposed.
                 com.daltedor.common.JUIUtil.ensureDisposed(_wrap, com.daltedor.sharepoint.sidebar.social.SocialServerTracker.addListener(new SideBarViewPart.fh(this)));
+                addAccelerators();
                 _menuExtender = new com.daltedor.sharepoint.sidebar.toolkit.MenuExtender(this);
                 _cursor = new com.daltedor.sharepoint.sidebar.controls.CursorSuspender();
                 com.daltedor.sharepoint.sidebar.extensions.ISelectionUIProvider selectionUIProvider = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getSelectionUIProvider();
@@ -179,6 +180,30 @@ namespace com.daltedor.sharepoint.sidebar
         public virtual object getServiceHelperKey()
         {
             return _servicesHelper.getKey();
+        }
+
+        // The sidebar's shortcuts (fj) see the keys of all shells first, as a display filter; the filter goes with the
+        // wrapper, as the social server listener above does.
+        private void addAccelerators()
+        {
+            SideBarViewPart.fj accelerators = new SideBarViewPart.fj(this);
+            _wrap.getDisplay().addFilter(org.eclipse.swt.SWT.KeyDown, accelerators);
+            _wrap.addDisposeListener(new SideBarViewPart.AcceleratorsRemover(accelerators));
+        }
+
+        private sealed class AcceleratorsRemover : java.lang.Object, org.eclipse.swt.events.DisposeListener
+        {
+            private readonly org.eclipse.swt.widgets.Listener _accelerators;
+
+            internal AcceleratorsRemover(org.eclipse.swt.widgets.Listener accelerators)
+            {
+                _accelerators = accelerators;
+            }
+
+            public void widgetDisposed(org.eclipse.swt.events.DisposeEvent e)
+            {
+                e.display.removeFilter(org.eclipse.swt.SWT.KeyDown, _accelerators);
+            }
         }
 
         [LineNumberTable(new byte[] { 157, 117, 98, 115, 121 })]

@@ -11,8 +11,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click and sorts by a
-    // column from the header's menu; the sidebar window of Outlook's main window fails a navigation the server refuses.
+    // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click, sorts by a
+    // column from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's main window fails a
+    // navigation the server refuses.
     public class BrowseTests
     {
         public BrowseTests()
@@ -36,6 +37,17 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.InLibrary();
             StandaloneSidebar.OnUi(() => StandaloneSidebar.ChooseFromMenu(5, 2, SideBarMessages.SortDescending));
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "Plans", "budget.xlsx", "a.docx" }));
+        });
+
+        // Alt+Left pressed on the documents table, a key as SWT delivers it (through the display's filters): the window
+        // goes back to the site the library was opened from.
+        [Fact]
+        public void AltLeftOnTheTableGoesBackToTheSite() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            StandaloneSidebar.OnUi(() => StandaloneSidebar.Tree().notifyListeners(org.eclipse.swt.SWT.KeyDown,
+                new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.ARROW_LEFT, stateMask = org.eclipse.swt.SWT.ALT }));
+            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
         });
 
         // A library over SharePoint's list view threshold, opened in the sidebar window of Outlook's main window as the
