@@ -46,6 +46,14 @@ namespace Harmony.Tests
             }
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor\Harmony\Registration", false);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => putBack();
+            // The runner is stopped with SIGTERM (it does not end by itself once the engine ran), on which Mono ends the
+            // process without telling its domains: the process is ended as an exit instead, so the clean-ups run.
+            Type signal = Type.GetType("Mono.Unix.UnixSignal, Mono.Posix, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
+            if (signal != null)
+            {
+                var term = (System.Threading.WaitHandle)Activator.CreateInstance(signal, Enum.Parse(signal.Assembly.GetType("Mono.Unix.Native.Signum"), "SIGTERM"));
+                new System.Threading.Thread(() => { term.WaitOne(); Environment.Exit(143); }) { IsBackground = true }.Start();
+            }
             using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(PrefsPath))
                 if (existing != null)
                     return;

@@ -37,15 +37,19 @@ namespace Harmony.Tests.Engine
         private static void Start()
         {
             string root = Path.Combine(Path.GetTempPath(), "sidebar-window-" + Guid.NewGuid().ToString("N"));
-            // The settings the add-in would share with the engine: a scratch key, gone with the domain.
-            string settings = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
+            // The settings the add-in would share with the engine (eclipse-clr's start sets up none for the configuration
+            // elements: the engine's start gives only the common plug-in its provider, on the shared Prefs key, which
+            // the embedded engine of this process uses): a scratch key, gone when the process ends.
+            string settings = @"Software\HarmonyTests-" + Guid.NewGuid().ToString("N");
             com.daltedor.configurations.BaseConfigurationElement.InitializeSettingsProvider(
                 new com.daltedor.settings.MergedSettings(new com.daltedor.common.settings.RegistrySettings(ca.beq.util.win32.registry.RootKey.HKEY_CURRENT_USER, settings), null), true);
             // K2 integration as an installation with it has it from the start (the sidebar makes its K2 tab then).
             com.daltedor.configurations.K2Configuration.K2Integration.setValue(true);
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
-            AppDomain.CurrentDomain.DomainUnload += (s, e) =>
+            // The domain is left loaded (see Isolated), so it is never unloaded: the process's end is told to every
+            // domain, this one too.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
             {
                 Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(settings, false);
                 try { Directory.Delete(root, true); } catch (IOException) { }
