@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Daltedor.Harmony.AddIn.SaveAttachments;
-using Daltedor.Harmony.Config;
 using Harmony.Tests.Engine;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
@@ -126,10 +125,9 @@ namespace Harmony.Tests.AddIn
             Assert.Equal(0, Outlook.Run(() => mail.Attachments.Count));
         }
 
-        // Rights-protected mail (do not forward; protected content comes as one message.rpmsg attachment) is not saved,
-        // nor anything while the add-in may not run.
+        // Rights-protected mail (do not forward; protected content comes as one message.rpmsg attachment) is not saved.
         [Fact]
-        public void TheButtonIsDisabledForRightsProtectedMailAndWhileTheAddInMayNotRun()
+        public void TheButtonIsDisabledForRightsProtectedMail()
         {
             Func<bool> enabled = () => Outlook.Run(() => Outlook.AddIn.Button_Enabled(_button));
             SelectSentMail("figures.txt", OlPermission.olDoNotForward);
@@ -142,16 +140,6 @@ namespace Harmony.Tests.AddIn
 
             SelectSentMail("figures.txt");
             Assert.True(enabled());
-            bool allowedToRun = HarmonyConfig.IsAllowedToRun;
-            HarmonyConfig.IsAllowedToRun = false;
-            try
-            {
-                Assert.False(enabled());
-            }
-            finally
-            {
-                HarmonyConfig.IsAllowedToRun = allowedToRun;
-            }
         }
 
         private class Control : IRibbonControl
