@@ -70,6 +70,10 @@ namespace Harmony.Tests.Engine
         // The view showing the site's home (its libraries).
         internal static void AtSite()
         {
+            // What an earlier test started in the window ends first (its jobs, then what they hand the UI thread): a
+            // refresh after a delete would take the view back to the folder it was at.
+            Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+            OnUi(() => { });
             FakeSharePointSite.Instance.Answer(r => null);
             ((SidebarAPI)View.getISidebarImpl()).navigateTo(FakeSharePointSite.Instance.Config(), false);
             Until(() => Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
