@@ -21,9 +21,9 @@ namespace Harmony.Tests.Engine
 {
     // J10/J21 sharing: when a mail is sent from its window, the add-in's on-send path (LinkSharingService's auto-sharer,
     // through MSGWrapper) asks the sidebar of that window to share the mail's links to SharePoint documents with its
-    // recipients, and sends the mail once they are shared. With the ad hoc sharing policy on Auto the engine resolves
-    // the recipients by e-mail (people search) and shares each document, with the policy's default access, with those
-    // who cannot open it yet, through the site's file share manager.
+    // recipients, and sends the mail once the sidebar has taken them on. With the ad hoc sharing policy on Auto the engine
+    // answers at once and then resolves the recipients by e-mail (people search) and shares each document, with the
+    // policy's default access, with those who cannot open it yet, through the site's file share manager.
     // (Stop Sharing is not offered for SharePoint items: its sharing provider supports no stop-sharing, as it gives no
     // name, confirmation or menu text for it.)
     public class SharingTests : IDisposable
@@ -69,8 +69,10 @@ namespace Harmony.Tests.Engine
             for (int i = 0; i < 300 && !_mail.Sent; i++) System.Threading.Thread.Sleep(100);
 
             Assert.True(_mail.Sent);
-            Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Edit" },
-                _sp.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with") + ":" + (string)s.Attribute("role")));
+            // The engine answers before it shares (outside Prompt mode the mail is not held), so Cy's access comes just after.
+            Func<string[]> shares = () => _sp.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with") + ":" + (string)s.Attribute("role")).ToArray();
+            for (int i = 0; i < 300 && shares().Length < 2; i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Edit" }, shares());
         }
 
         // Cy's access to a.docx goes again, through the site's file share manager.
