@@ -1,12 +1,15 @@
 // The stand-in server's file side: documents read (GET) and written (PUT, a new version when the file was there), and
 // the FrontPage Server Extensions RPC the client finds through _vti_inf.html, of which it calls "move document" to
-// rename, move and copy files and folders.
+// rename, move and copy files and folders, and "set document meta-info" to set a file's fields (a library whose Lists
+// update failed once takes this way from then on).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 namespace SharePoint
 {
@@ -44,13 +47,15 @@ namespace SharePoint
             return new Reply("", existed ? 200 : 201);
         }
 
-        // An author.dll call: "method=<name>:<version>&name=value&..." in the FrontPage encoding (URL-encoded values whose
-        // special characters carry a backslash).
+        // An author.dll call: "method=<name>:<version>&name=value&..." in the FrontPage encoding (URL-encoded names and
+        // values, the values' special characters carrying a backslash).
         private Reply Author(Request r, string site)
         {
-            var args = r.Body.TrimEnd('\n').Split('&').Select(p => p.Split(new[] { '=' }, 2))
-                .ToDictionary(p => p[0], p => p.Length < 2 ? "" : Regex.Replace(WebUtility.UrlDecode(p[1]), "\\\\(.)", "$1"));
+            var raw = r.Body.TrimEnd('\n').Split('&').Select(p => p.Split(new[] { '=' }, 2))
+                .ToDictionary(p => WebUtility.UrlDecode(p[0]), p => p.Length < 2 ? "" : WebUtility.UrlDecode(p[1]));
+            var args = raw.ToDictionary(a => a.Key, a => Regex.Replace(a.Value, "\\\\(.)", "$1"));
             string method = args.TryGetValue("method", out string m) ? m.Split(':')[0] : "";
+            if (method == "set document meta-info") return MetaInfo(method, SitePath(site, args["document_name"]), raw["meta_info"]);
             if (method != "move document") return Rpc(method, "The method " + method + " is not supported by this server.");
             string from = SitePath(site, args["oldUrl"]);
             string to = args["newUrl"].Trim('/');
@@ -67,6 +72,27 @@ namespace SharePoint
             Store.Touch(target);
             Store.Changed();
             return Rpc(method, null, "<p>message=successfully renamed URL '" + args["oldUrl"] + "' as '" + args["newUrl"] + "'\n<p>oldUrl=" + args["oldUrl"] + "\n<p>newUrl=" + args["newUrl"] + "\n");
+        }
+
+        // The fields of a file set by "set document meta-info": "[name;SW|value;...]", the title as vti_title, the
+        // separators within a value carrying a backslash.
+        private Reply MetaInfo(string method, string path, string info)
+        {
+            if (path == null || Store.IsFolder(path)) return Rpc(method, "The file does not exist.");
+            var parts = new List<string> { "" };
+            for (int i = 1; i < info.Length - 1; i++)
+                if (info[i] == '\\') parts[parts.Count - 1] += info[++i];
+                else if (info[i] == ';') parts.Add("");
+                else parts[parts.Count - 1] += info[i];
+            XElement item = Store.Item(path);
+            for (int i = 0; i + 1 < parts.Count; i += 2)
+            {
+                string name = parts[i] == "vti_title" ? "Title" : parts[i];
+                if (!Computed.Contains(name)) Store.SetField(item, name, parts[i + 1].Substring(parts[i + 1].IndexOf('|') + 1));
+            }
+            Store.Touch(path);
+            Store.Changed();
+            return Rpc(method, null, "<p>document=\n<ul>\n<li>document_name=" + WebUtility.HtmlEncode(path) + "\n</ul>\n");
         }
 
         private static Reply Rpc(string method, string error, string result = "") =>
