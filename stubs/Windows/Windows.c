@@ -554,6 +554,25 @@ BOOL EnableWindow(intptr_t hwnd, BOOL enable)
     return was;
 }
 
+/* Activates a Windows Forms window (XplatUI.Activate); the window active before, 0 for a handle that names none. */
+intptr_t SetActiveWindow(intptr_t hwnd)
+{
+    intptr_t previous = 0;
+    void *args[] = { &hwnd };
+    MonoObject *active;
+    IN_FORMS(if (window(hwnd)) { active = forms("XplatUI", "GetActive", 0, NULL); previous = active ? UNBOX(intptr_t, active) : 0; forms("XplatUI", "Activate", 1, args); });
+    return previous;
+}
+
+/* Brings a Windows Forms window to the front and activates it (XplatUI.SetForegroundWindow); nonzero when it names one. */
+BOOL SetForegroundWindow(intptr_t hwnd)
+{
+    BOOL known;
+    void *args[] = { &hwnd };
+    IN_FORMS(if ((known = window(hwnd) != NULL)) forms("XplatUI", "SetForegroundWindow", 1, args));
+    return known;
+}
+
 /* ---- user32: messages ---- */
 
 LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { LRESULT r; IN_FORMS(r = send_message(hwnd, msg, wparam, lparam)); return r; }

@@ -1,24 +1,89 @@
+using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.view;
+using Daltedor.Native;
 using Daltedor.Utils;
+using Harmony.Tests.Engine;
+using Harmony.Tests.Programs;
 using Obvaro.OAuthDialog;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Sdk
 {
-    public class BrowserDialogTests
+    // J21 sharing on a Microsoft 365 site: Share in a document's context menu, in the sidebar of Outlook's main window,
+    // hands the document to the site's own share page, opened at that page's size in the add-in's browser dialog through
+    // the dialog bridge the SharePoint module registered at the add-in's start (ShareOperation.shareUsingSharePointOnline);
+    // the page's script sizes and closes the dialog. (Mono's browser control loads no page, so the page's address is not
+    // seen.) The sample site counts as a Microsoft 365 site by the tenant's custom domains setting (its host).
+    public class BrowserDialogTests : IDisposable
     {
-        [Fact]
-        public void PageScriptResizesTheClientAreaAndKeepsAnAxisGivenANegativeSize()
+        private readonly string _domains = Office365Configuration.Office365CustomDomains.getSettingsValue();
+
+        public BrowserDialogTests()
         {
-            using (var form = new Form { ClientSize = new Size(300, 200) })
+            EmbeddedEngine.Start();
+            SitesTests.removeAllSites();
+            Domains(new Uri(FakeSharePointSite.Instance.Root).Host);
+        }
+
+        public void Dispose()
+        {
+            Domains(_domains);
+            SitesTests.removeAllSites();
+        }
+
+        // The custom domains setting, taken in as the settings' start takes it.
+        private static void Domains(string domains)
+        {
+            Office365Configuration.Office365CustomDomains.setValue(domains ?? Office365Configuration.Office365CustomDomains.getDefaultValue());
+            com.daltedor.utils.Office365AuthHelpers.initOffice365AuthHelpers(Office365Configuration.Office365CustomDomains.getValue(),
+                Office365Configuration.MicrosoftCloudService.getValue());
+        }
+
+        [Fact]
+        public void ShareFromTheMenuOfADocumentOnAMicrosoft365SiteOpensTheSitesSharePageInTheBrowserDialog()
+        {
+            BrowsedSite.Open("/Docs", true);
+            TreeItem row = null;
+            Wait.Until(() =>
             {
-                var external = new BrowserDialog.FormObvaZoandler(form);
+                SidebarPart.OnUiThread(() => row = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
+                    .FirstOrDefault(i => (i.getData() as BaseViewItem)?.getName() == "a.docx"));
+                return row != null;
+            });
+            SidebarPart.OnUiThread(() =>
+            {
+                Tree tree = row.getParent();
+                tree.setSelection(row);
+                tree.notifyListeners(SWT.Selection, new Event { item = row });
+                org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
+                tree.notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
+                StandaloneSidebar.Choose(tree.getMenu(), SideBarMessages.ShareMenu);
+            });
 
-                external.resizeTo(-1, 250);
+            // The share page's script, through the dialog's window.external: it sizes the dialog to its content (a
+            // negative width keeps the dialog's) and closes it.
+            BrowserDialog dialog = null;
+            Wait.Until(() => (dialog = Application.OpenForms.Cast<Form>().ToArray().OfType<BrowserDialog>().FirstOrDefault(f => f.IsHandleCreated && f.Visible)) != null);
+            var page = (BrowserDialog.FormObvaZoandler)dialog.Controls.OfType<DynWebView>().Single().ObjectForScripting;
+            Size before = Size.Empty, after = Size.Empty;
+            dialog.Invoke((MethodInvoker)(() =>
+            {
+                before = dialog.ClientSize;
+                page.resizeTo(-1, 250);
+                after = dialog.ClientSize;
+                page.close();
+            }));
+            Wait.Until(() => dialog.IsDisposed);
 
-                Assert.Equal(new Size(300, UIUtil.scale(250)), form.ClientSize);
-            }
+            Assert.Equal(new Size(480, 484), before);
+            Assert.Equal(new Size(before.Width, UIUtil.scale(250)), after);
         }
     }
 }
