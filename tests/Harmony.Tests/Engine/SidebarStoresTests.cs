@@ -3,11 +3,14 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.feed;
 using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 using com.daltedor.sharepoint.sidebar.adapters;
+using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.sidebar.externaltabs.views;
+using com.daltedor.sharepoint.social.profile.sidebar.activities;
+using com.daltedor.sharepoint.social.profile.sidebar.activities.events;
 using com.daltedor.sharepoint.sidebar.events;
 using com.daltedor.sharepoint.sidebar.providers.mail;
 using com.daltedor.sharepoint.sidebar.providers.updates;
@@ -82,26 +85,69 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        private static IFeedItem item(int id, DateTime updated) =>
-            FeedItem.fromXml("<entry><Id>" + id + "</Id><Updated>" + updated.ToString("yyyy-MM-ddTHH:mm:ssZ") + "</Updated><Title>T" + id + "</Title></entry>");
+        // Bob's colleague addition in the site's activity feed, as the server words it.
+        private static string bobAdded(DateTime added, string account, string name) =>
+            "<entry><id>" + added.Ticks + "</id><updated>" + added.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'") + "</updated><ActivityType>ColleagueAddition</ActivityType>" +
+            "<author><name>Bob Ray</name><AccountName>corp\\bob</AccountName><email>bob@corp.test</email></author><Link><Title>" + name + "</Title><Uri>" +
+            FakeSharePointSite.Instance.Site + "/Person.aspx?accountname=" + account + "</Uri></Link></entry>";
 
-        // The activity feeds keep the items of a source for its user, read back newest first up to the maximum, and
-        // drop those older than the persistence period; the documents' activities are kept and counted per person.
-        [Fact]
-        public void FeedItemsAndDocumentActivitiesAreKeptAndPruned()
+        // The user's refresh of the people tab's Updates view, and the activities the feed then hands the view.
+        private static IUserActivity[] refreshUpdates(BlockingCollection<Event> heard)
         {
-            var feeds = service<INewsFeedRepository>();
-            string source = "Feed_" + Guid.NewGuid().ToString("N");
-            feeds.persistData(source, "corp\\ann", item(1, DateTime.UtcNow.AddDays(-40)), item(2, DateTime.UtcNow.AddDays(-1)), item(3, DateTime.UtcNow));
-            feeds.persistData(source, "corp\\ann", item(3, DateTime.UtcNow));
+            SidebarPart.OnUiThread(() =>
+            {
+                var people = (ViewsTab)EmbeddedEngine.View().getPeopleTab();
+                EmbeddedEngine.View().selectPeopleTab();
+                people.setSelectedView(people.getViewById("Updates"));
+                people.refresh();
+            });
+            while (true)
+            {
+                Assert.True(heard.TryTake(out Event taken, 30000));
+                var e = (ActivityEvent)taken;
+                if ("true".Equals(e.getActivityData().getFeedGetParams().props.getProperty(UserProfileHelper.UserRefreshKey)))
+                    return (IUserActivity[])e.getActivityData().getActivities().toArray(new IUserActivity[0]);
+            }
+        }
 
-            Assert.Equal(new[] { "3", "2" }, feeds.getFeedItems(source, "corp\\ann", 2).Select(i => i.getPropertyStringValue("Id")));
-            Assert.Empty(feeds.getFeedItems(source, "corp\\bob", 10));
-            java.util.Calendar cutoff = java.util.Calendar.getInstance();
-            cutoff.add(java.util.Calendar.DATE, -30);
-            feeds.deleteOldFeedItems(cutoff);
-            Assert.Equal(new[] { "3", "2" }, feeds.getFeedItems(source, "corp\\ann", 10).Select(i => i.getPropertyStringValue("Id")));
+        // The Updates view's refresh keeps the feed's activities (NewsFeedActivitySource), so they still show while the
+        // server's feed fails, but the next refresh drops those older than the persistence period (30 days).
+        [Fact]
+        public void TheUpdatesFeedKeepsItsActivitiesForThePersistencePeriod()
+        {
+            var sp = FakeSharePointSite.Instance;
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(sp.Config());
+            SitesTests.settle();
+            var feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value, true);
+            var heard = new Heard();
+            feed.addListener(heard);
+            com.daltedor.sharepoint.sidebar.tabs.ISidebarTab shown = null;
+            SidebarPart.OnUiThread(() => shown = EmbeddedEngine.View().getSelectedTab());
+            Func<IUserActivity[], string, int> byBob = (all, name) => all.Count(a => a.getUserInfo().getDisplayName() == "Bob Ray" && a.ToString().Contains(name));
+            try
+            {
+                sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? "<feed xmlns=\"http://www.w3.org/2005/Atom\"><title>Activities</title>" +
+                    bobAdded(DateTime.UtcNow.AddDays(-1), "corp\\ann", "Ann Lee") + bobAdded(DateTime.UtcNow.AddDays(-40), "corp\\cy", "Cy Dee") + "</feed>" : null);
+                Assert.Equal(1, byBob(refreshUpdates(heard.Events), "Cy Dee"));
+                sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? "Service Unavailable" : null);
 
+                IUserActivity[] kept = refreshUpdates(heard.Events);
+                Assert.Equal(1, byBob(kept, "Ann Lee"));
+                Assert.Equal(0, byBob(kept, "Cy Dee"));
+            }
+            finally
+            {
+                sp.Answer(r => null);
+                feed.removeListener(heard);
+                if (shown != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(shown));
+                SitesTests.removeAllSites();
+            }
+        }
+
+        // The documents' activities are kept and counted per person (not yet entered from a followed location's refresh).
+        [Fact]
+        public void DocumentActivitiesAreKeptAndCountedPerPerson()
+        {
             var activities = service<ActivitiesRepository>();
             string site = "https://portal.test/" + Guid.NewGuid().ToString("N");
             java.util.Date now = new java.util.Date();
