@@ -22,9 +22,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
         protected internal override void handle(Shell dlgShell, String[] msgParams)
         {
 
-            ProvisionedMailHeaderMappingList headerMapping = MailIntegrationConfiguration.getMailIntegrationConfiguration().getMailHeaderMappingList();
-            MailHeadersMappingDialog dlg = new MailHeadersMappingDialog(headerMapping, dlgShell);
-            dlg.open();
+            MailIntegrationConfiguration configuration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
+            MailHeadersMappingDialog dlg = new MailHeadersMappingDialog(configuration.getMailHeaderMappingList(), dlgShell);
+            if (dlg.open() == Window.OK) MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
         }
     }
 }

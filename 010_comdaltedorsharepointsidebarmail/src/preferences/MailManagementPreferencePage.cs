@@ -597,10 +597,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			public override void widgetSelected(SelectionEvent e)
 			{
 				// The mapping dialog works on the list from the configuration. Nothing is added to
-				// _changes, so savePreferences doesn't touch it.
+				// _changes, so savePreferences doesn't touch it; its OK tells the columns at once.
 				ProvisionedMailHeaderMappingList mappingList = getConfig(_page).getMailHeaderMappingList();
 				MailHeadersMappingDialog dialog = new MailHeadersMappingDialog(mappingList, _page.getShell());
-				dialog.open();
+				if (dialog.open() == org.eclipse.jface.window.Window.OK) MailIntegrationConfiguration.saveMailIntegrationConfiguration(getConfig(_page));
 			}
 		}
 
