@@ -224,8 +224,21 @@ namespace SharePoint
                 case "IsNull": return actual.Length == 0;
                 case "IsNotNull": return actual.Length > 0;
                 case "In": return condition.Element("Values").Elements("Value").Any(e => any(c => string.Equals(c, e.Value, StringComparison.OrdinalIgnoreCase)));
+                case "Gt": return actual.Length > 0 && Compare(actual, v) > 0;
             }
             return false;
+        }
+
+        // A field's value against a CAML value: a DateTime one (a date, or <Today OffsetDays="n"/>) as the dates the rows give
+        // (UTC), any other as text.
+        private static int Compare(string actual, XElement value)
+        {
+            if ((string)value.Attribute("Type") != "DateTime") return string.Compare(actual, value.Value, StringComparison.OrdinalIgnoreCase);
+            XElement today = value.Element("Today");
+            var styles = System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal;
+            DateTime limit = today != null ? DateTime.UtcNow.Date.AddDays((int?)today.Attribute("OffsetDays") ?? 0)
+                : DateTime.Parse(value.Value, System.Globalization.CultureInfo.InvariantCulture, styles);
+            return DateTime.Parse(actual, System.Globalization.CultureInfo.InvariantCulture, styles).CompareTo(limit);
         }
 
         // The fields a client may set; the others are the server's own.

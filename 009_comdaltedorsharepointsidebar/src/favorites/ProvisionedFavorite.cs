@@ -190,7 +190,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		{
 			setBool("Follow", follow);
 			setBool("FollowSubFolders", subFolders);
-			changed("Follow");
+			changed("FollowedModified");
 		}
 
 		public virtual string getBreadCrumbs() { return get("BreadCrumbs"); }
@@ -228,7 +228,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		public virtual void setTitle(string title)
 		{
 			set("Title", title);
-			changed("Title");
+			changed("TitleModified");
 		}
 
 		public virtual string getLibraryViewId() { return get("LibraryViewId"); }

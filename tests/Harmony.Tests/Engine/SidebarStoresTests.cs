@@ -7,7 +7,9 @@ using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 using com.daltedor.sharepoint.sidebar.adapters;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.social.profile.sidebar.activities;
 using com.daltedor.sharepoint.social.profile.sidebar.activities.events;
@@ -144,19 +146,36 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // The documents' activities are kept and counted per person (not yet entered from a followed location's refresh).
+        // A library the user follows (the favorites menu's Follow): the Updates view's refresh reads the library's changes
+        // since the last refresh and keeps them as the documents' activities (WSDocumentsActivitySource), which the view
+        // then lists from the store: the documents created or edited in the library, by whom.
         [Fact]
-        public void DocumentActivitiesAreKeptAndCountedPerPerson()
+        public void TheUpdatesViewListsTheChangesOfAFollowedLibrary()
         {
-            var activities = service<ActivitiesRepository>();
-            string site = "https://portal.test/" + Guid.NewGuid().ToString("N");
-            java.util.Date now = new java.util.Date();
-            activities.addActivities(
-                new PersistedDocumentActivity(0, "dan@corp.test", "corp\\dan", "Dan Ross", null, "fav", site + "/Docs/a.docx", "a.docx", 1, now),
-                new PersistedDocumentActivity(0, "dan@corp.test", "corp\\dan", "Dan Ross", null, "fav", site + "/Docs/b.docx", "b.docx", 2, now));
+            var sp = FakeSharePointSite.Instance;
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(sp.Config());
+            SitesTests.settle();
+            var feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value, true);
+            var heard = new Heard();
+            feed.addListener(heard);
+            var favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
+            IFavorite library = null;
+            try
+            {
+                library = favorites.addNewFavorite(SiteHelper.createFavoriteFromUrl(sp.Config(), sp.Site + "/Docs", null, null));
+                library.setResolved();
+                library.follow(true, true);
+                SitesTests.settle();
+                IUserActivity[] all = refreshUpdates(heard.Events);
 
-            Assert.Equal(new[] { "a.docx", "b.docx" }, activities.getActivitiesByEmail("DAN@corp.test", site).Select(a => a.getDocName()).OrderBy(n => n));
-            Assert.Contains(activities.getDocumentsSuggestions(), c => c.getObvaroId() == "dan@corp.test" && c.getActivityCount() >= 2);
+                Assert.Contains(all, a => a.getUserInfo().getDisplayName() == "Bob Ray" && a.ToString().Contains("budget.xlsx"));
+            }
+            finally
+            {
+                if (library != null) favorites.removeFavorite(library);
+                feed.removeListener(heard);
+                SitesTests.removeAllSites();
+            }
         }
 
         // A taxonomy field's term set read from the server is kept for its site (SPFieldInfoTaxonomy through the
