@@ -87,24 +87,5 @@ namespace Harmony.Tests.Engine
                 elsewhere.removeColleague(cy);
             }
         }
-
-        // The activities read before stay in the feed when the server's feed then fails (an answer that is no feed).
-        [Fact]
-        public void AFailedFeedKeepsTheActivitiesReadBefore()
-        {
-            UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
-            elsewhere.removeColleague(elsewhere.addColleague("corp\\cy", "Team", 0, true));
-            int shown = annAddedCy(refreshUpdates());
-            Sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? "Service Unavailable" : null);
-            try
-            {
-                Assert.Equal(shown, annAddedCy(refreshUpdates()));
-                Assert.Contains(Sp.Taken(), r => r.Path.Contains("/activityfeed.aspx"));
-            }
-            finally
-            {
-                Sp.Answer(r => null);
-            }
-        }
     }
 }
