@@ -140,9 +140,13 @@ namespace Harmony.Tests.AddIn
             {
                 Assert.True(connector.createOutlookRulesFolder("Plans", plans, "Plans", false));
                 Assert.True(connector.createOutlookRulesFolder("Plans", other, "Documents", false));
-                Outlook.Run(() => mail.Move(dropFolders().Single(f => f.Name == "Plans")));
-                for (int i = 0; i < 300 && Directory.GetFiles(disk).Length == before.Length; i++)
+                var drop = dropFolders().Single(f => f.Name == "Plans");
+                Outlook.Run(() => mail.Move(drop));
+                // the upload over (its fields set), the module takes the message out of the drop folder
+                for (int i = 0; i < 300 && Outlook.Run(() => drop.Items.Count) > 0; i++)
                     Thread.Sleep(100);
+                Assert.Contains(Outlook.Run(() => Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderDeletedItems)
+                    .Items.Cast<MailItem>().Select(m => m.Subject).ToArray()), s => s == "Dropped plans"); // uploaded, not in Conflicts
 
                 string uploaded = Path.GetFileName(Assert.Single(Directory.GetFiles(disk).Except(before)));
                 Assert.StartsWith("Dropped plans_", uploaded); // the name stamped with the time of the upload
