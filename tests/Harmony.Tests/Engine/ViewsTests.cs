@@ -57,6 +57,7 @@ namespace Harmony.Tests.Engine
                 if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Old view"))
                 {
                     StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
+                    SitesTests.settle();
                     factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Old view"));
                 }
             }
@@ -123,9 +124,12 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                // The window shows the library's default view again, and the view is removed.
+                // The window shows the library's default view again, and then the view is removed (a view removed while
+                // the window still reads the library through it has the window read it again and again, without end).
+                SitesTests.settle();
                 LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
                 StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
+                SitesTests.settle();
                 if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Plans view"))
                     factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Plans view"));
             }
