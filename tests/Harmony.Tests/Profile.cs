@@ -17,17 +17,18 @@ namespace Harmony.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Prepare()
         {
-            // Once, in the runner's domain: the domains the engine's window tests open later load this module too, while
-            // the add-in and its engine use the profile.
-            if (!AppDomain.CurrentDomain.IsDefaultAppDomain())
-                return;
             // Mono keeps one entry for equal registry handles (same key, same access) and drops it when any of them is
             // closed: closing one writable handle to a key marks every other "for deletion", as the add-in's settings key
-            // once the engine has written a value in Prefs. Windows keeps handles apart; so does this table.
+            // once the engine has written a value in Prefs. Windows keeps handles apart; so does this table,
+            // in every domain (each has its own), the sidebar window's too.
             var handles = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler")?.GetField("key_to_handler", BindingFlags.Static | BindingFlags.NonPublic);
             if (handles != null)
                 lock (handles.DeclaringType)
                     handles.SetValue(null, new Hashtable((IDictionary)handles.GetValue(null)));
+            // Once, in the runner's domain: the domains the engine's window tests open later load this module too, while
+            // the add-in and its engine use the profile.
+            if (!AppDomain.CurrentDomain.IsDefaultAppDomain())
+                return;
             bool hadDaltedor;
             using (RegistryKey daltedor = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor"))
                 hadDaltedor = daltedor != null;
