@@ -93,6 +93,17 @@ namespace Harmony.Tests.Engine
             "<author><name>Bob Ray</name><AccountName>corp\\bob</AccountName><email>bob@corp.test</email></author><Link><Title>" + name + "</Title><Uri>" +
             FakeSharePointSite.Instance.Site + "/Person.aspx?accountname=" + account + "</Uri></Link></entry>";
 
+        // The site added (the people tab's social server) and the feed's events heard from then on.
+        private static Heard listenToTheFeed(FakeSharePointSite sp, out ActivityManager feed)
+        {
+            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(sp.Config());
+            SitesTests.settle();
+            feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value, true);
+            var heard = new Heard();
+            feed.addListener(heard);
+            return heard;
+        }
+
         // The user's refresh of the people tab's Updates view, and the activities the feed then hands the view.
         private static IUserActivity[] refreshUpdates(BlockingCollection<Event> heard)
         {
@@ -118,11 +129,7 @@ namespace Harmony.Tests.Engine
         public void TheUpdatesFeedKeepsItsActivitiesForThePersistencePeriod()
         {
             var sp = FakeSharePointSite.Instance;
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(sp.Config());
-            SitesTests.settle();
-            var feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value, true);
-            var heard = new Heard();
-            feed.addListener(heard);
+            Heard heard = listenToTheFeed(sp, out ActivityManager feed);
             com.daltedor.sharepoint.sidebar.tabs.ISidebarTab shown = null;
             SidebarPart.OnUiThread(() => shown = EmbeddedEngine.View().getSelectedTab());
             Func<IUserActivity[], string, int> byBob = (all, name) => all.Count(a => a.getUserInfo().getDisplayName() == "Bob Ray" && a.ToString().Contains(name));
@@ -153,11 +160,7 @@ namespace Harmony.Tests.Engine
         public void TheUpdatesViewListsTheChangesOfAFollowedLibrary()
         {
             var sp = FakeSharePointSite.Instance;
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(sp.Config());
-            SitesTests.settle();
-            var feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value, true);
-            var heard = new Heard();
-            feed.addListener(heard);
+            Heard heard = listenToTheFeed(sp, out ActivityManager feed);
             var favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
             IFavorite library = null;
             try
