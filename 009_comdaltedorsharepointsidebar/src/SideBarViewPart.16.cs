@@ -319,8 +319,8 @@ namespace com.daltedor.sharepoint.sidebar
 					_applicationListener = JUIUtil.EMBEDDED_WINDOW ? new WindowsMessageListener() : (MessageListener)new EmptyWindowsMessageListener();
 					// Direct commands (JDirectMessage.handleCommand) find their listeners in its properties.
 					com.daltedor.common.messages.JDirectMessage.setGlobalApplicationMessageListener(_applicationListener);
-					// The cookie handlers the bundles declare (006 BrowserCookies) serve every site connection, and hear
-					// the sign-in dialog's StoreCookie through this listener.
+					// The cookie handlers the bundles declare (006 BrowserCookies) serve every site connection (their StoreCookie
+					// handler listens here).
 					foreach (org.eclipse.core.runtime.IConfigurationElement element in org.eclipse.core.runtime.Platform.getExtensionRegistry().getConfigurationElementsFor("com.daltedor.sharepoint.cookieshelper.cookieHandlers"))
 						com.daltedor.contentlibrary.ContentSiteConnection.addHandler((com.daltedor.contentlibrary.ContentSiteCookieHandler)element.createExecutableExtension("class"));
 				}
