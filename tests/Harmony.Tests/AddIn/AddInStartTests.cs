@@ -18,14 +18,13 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// The COM add-in as the Outlook stand-in starts it (see Outlook), its ribbon, and the module
     /// list it loads from Modules.xml and the Addins registry key. The add-in keeps its settings in
-    /// the user's registry under Software\Daltedor, which is removed afterwards when a test made it.
+    /// the user's registry under Software\Daltedor (the test profile's); the entries a test registers go again.
     /// </summary>
     public class AddInStartTests : IDisposable
     {
         private const string SharePointGuid = "{AE725767-D442-496E-867D-4650BD155BF5}";
         private const string GoogleDocsGuid = "{6B4F2C2A-5D0B-4C43-9E0E-2F4D8E5C1A77}";
         private const string AddinsKey = @"Software\Daltedor\Harmony\Addins";
-        private readonly bool _hadDaltedorKey = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor") != null;
         private readonly List<string> _registered = new List<string>();
         private readonly ApplicationClass _outlook = new ApplicationClass();
 
@@ -34,8 +33,6 @@ namespace Harmony.Tests.AddIn
             _outlook.Quit();
             foreach (var name in _registered)
                 Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + @"\" + name, false);
-            if (!_hadDaltedorKey)
-                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Daltedor", false);
         }
 
         /// <summary>An entry under the Addins key, as a module installer writes it.</summary>

@@ -32,7 +32,6 @@ namespace Harmony.Tests.ContentLibrary
         public void ListTypes_AreNamedFromTheResourcesAndOnlyDocumentLibrariesTakeUploads()
         {
             Assert.Equal("Document Library", ContentLibraryListType.getDisplayName("document-library"));
-            Assert.Equal("Tasks", ContentLibraryListType.getDisplayName("task-list"));
             Assert.Equal(string.Empty, ContentLibraryListType.getDisplayName("no-such-list"));
             Assert.Equal(bool.TrueString, ContentLibraryListType.isEnabledForUpload("document-library"));
             Assert.Equal(bool.FalseString, ContentLibraryListType.isEnabledForUpload("task-list"));

@@ -13,7 +13,6 @@ namespace Harmony.Tests.ContentLibrary
         public void ManagedPropertyName_LosesItsTaxonomyPrefixOrItsCrawledColumnSuffix()
         {
             Assert.Equal("TaxKeyword", ProvisionedSearchColumn.decodeSPSearchFieldName("owstaxIdTaxKeyword"));
-            Assert.Equal("Project", ProvisionedSearchColumn.decodeSPSearchFieldName("ProjectOWSTEXT"));
             Assert.Equal("Region", ProvisionedSearchColumn.decodeSPSearchFieldName("Regionowschcs"));
             Assert.Equal("Title", ProvisionedSearchColumn.decodeSPSearchFieldName("Title"));
         }

@@ -99,17 +99,6 @@ namespace Harmony.Tests.Engine
     // The sample site as the sidebar browses it: the library "Documents" holds the folder Plans, a.docx and budget.xlsx.
     internal static class BrowsedSite
     {
-        internal static ViewItem Documents(NavigationContent content) => content.getViewItems().getItems().First(i => i.getName() == "Documents");
-
-        // The folder Plans, opened in the sidebar window of Outlook's main window the way the add-in opens a link there
-        // (NAVIGATETOURL), the site added as the sidebar's site for that and removed again.
-        internal static ViewItem Plans()
-        {
-            ViewItem plans = Open("/Docs/Plans", true);
-            SitesTests.removeAllSites();
-            return plans;
-        }
-
         internal static ViewItem Open(string path, bool wait)
         {
             IntPtr window = EmbeddedEngine.Window();

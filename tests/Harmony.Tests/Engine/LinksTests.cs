@@ -10,7 +10,8 @@ namespace Harmony.Tests.Engine
 {
     // J10 links in mail: when a mail is sent from its window, the add-in (LinkSharingService) asks the engine whether to
     // share the links of the mail (MSGWrapper.ShouldAutoShareLinks); only links into a site the sidebar knows are shared,
-    // and only while the ad hoc sharing policy is on; otherwise the mail goes out at once. The site is the sidebar's
+    // and only while the ad hoc sharing policy is on. In Prompt mode a mail whose links would be shared waits for the
+    // sender's choice, so a mail sent at once had none to share. The site is the sidebar's
     // social server too, which by default makes every link known; here the administrator has turned that off
     // (AllowDefaultToSocialServer).
     public class LinksTests
@@ -26,7 +27,7 @@ namespace Harmony.Tests.Engine
         {
             string sharing = EmailConfiguration2.AdHocShareAction.getSettingsValue();
             SitesTests.addSite();
-            AdHocShareEnum.Auto.ToSettings();
+            AdHocShareEnum.Prompt.ToSettings();
             NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
             try
             {
@@ -34,13 +35,14 @@ namespace Harmony.Tests.Engine
 
                 AdHocShareEnum.No.ToSettings();
                 Assert.True(sentAtOnce(FakeSharePointSite.Instance.Site + "/Docs/a.docx"));
+                SitesTests.settle();
                 Assert.Equal(new[] { "corp\\bob" },
                     FakeSharePointSite.Instance.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with")));
             }
             finally
             {
                 NavigationConfiguration.AllowDefaultToSocialServer.setOverride(null);
-                EmailConfiguration2.AdHocShareAction.setValue(sharing ?? EmailConfiguration2.AdHocShareAction.getDefaultValue());
+                EmailConfiguration2.AdHocShareAction.setValue(sharing);
                 SharingTests.removeCysShare();
                 SitesTests.removeAllSites();
             }

@@ -50,8 +50,8 @@ namespace Harmony.Tests.Engine
                 else { _mail.Delete(); _mail.Delete(); }
             });
             removeCysShare();
-            EmailConfiguration2.AdHocShareAction.setValue(_sharing ?? EmailConfiguration2.AdHocShareAction.getDefaultValue());
-            EmailConfiguration2.AdHocShareDefaultAccess.setValue(_access ?? EmailConfiguration2.AdHocShareDefaultAccess.getDefaultValue());
+            EmailConfiguration2.AdHocShareAction.setValue(_sharing);
+            EmailConfiguration2.AdHocShareDefaultAccess.setValue(_access);
             SitesTests.removeAllSites();
         }
 

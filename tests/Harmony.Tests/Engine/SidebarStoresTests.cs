@@ -153,7 +153,7 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // A library the user follows (the favorites menu's Follow): the Updates view's refresh reads the library's changes
+        // A library the user follows (a favourite as the Add to Favorites dialog leaves it, Follow checked): the Updates view's refresh reads the library's changes
         // since the last refresh and keeps them as the documents' activities (WSDocumentsActivitySource), which the view
         // then lists from the store: the documents created or edited in the library, by whom.
         [Fact]

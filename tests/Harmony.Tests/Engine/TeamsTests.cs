@@ -34,8 +34,8 @@ namespace Harmony.Tests.Engine
         {
             SitesTests.removeAllSites();
             MicrosoftGraphAuthentication.resetAuthInfo(_sp.LocalhostRoot, true);
-            Office365Configuration.SupportMicrosoftTeams.setValue(_teams ?? Office365Configuration.SupportMicrosoftTeams.getDefaultValue());
-            EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(_channelDrops ?? EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getDefaultValue());
+            Office365Configuration.SupportMicrosoftTeams.setValue(_teams);
+            EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(_channelDrops);
         }
 
         // The post goes to the channel as from the user, mentions the channel and carries the mail's card with its

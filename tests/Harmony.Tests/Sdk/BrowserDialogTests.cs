@@ -41,7 +41,7 @@ namespace Harmony.Tests.Sdk
         // The custom domains setting, taken in as the settings' start takes it.
         private static void Domains(string domains)
         {
-            Office365Configuration.Office365CustomDomains.setValue(domains ?? Office365Configuration.Office365CustomDomains.getDefaultValue());
+            Office365Configuration.Office365CustomDomains.setValue(domains);
             com.daltedor.utils.Office365AuthHelpers.initOffice365AuthHelpers(Office365Configuration.Office365CustomDomains.getValue(),
                 Office365Configuration.MicrosoftCloudService.getValue());
         }
