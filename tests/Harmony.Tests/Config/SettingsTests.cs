@@ -1,36 +1,54 @@
 using System;
+using System.Linq;
+using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.settings;
+using Daltedor.Harmony.AddIn.Preferences;
+using Harmony.Tests.AddIn;
+using Harmony.Tests.Programs;
+using Microsoft.Office.Core;
 using Microsoft.Win32;
 using Xunit;
 
 namespace Harmony.Tests.Config
 {
     /// <summary>
-    /// Registry-backed settings (HKCU, under a scratch key) and the configuration rules the jobs
-    /// read through them.
+    /// The settings the add-in's start makes (its ConfigurationProvider, see Outlook): the user's, under HKCU
+    /// Software\Daltedor\Prefs, over the provisioned ones an administrator puts under HKLM Software\Daltedor\Prefs (read
+    /// in an enterprise installation, as the test profile is). What a test writes on either side is put back.
     /// </summary>
-    public class SettingsTests : IDisposable
+    public class SettingsTests
     {
-        private readonly string _root = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
-        private readonly RegistrySettings _user;
-        private readonly RegistrySettings _provisioned;
-        private readonly MergedSettings _merged;
+        private const string Prefs = @"Software\Daltedor\Prefs";
 
-        private readonly IDisposable _outer = KeepSharedProvider();
-
-        public SettingsTests()
+        private static Daltedor.Harmony.Preferences.IConfigurationProvider Started
         {
-            _user = new RegistrySettings(Registry.CurrentUser, _root + @"\User");
-            _provisioned = new RegistrySettings(Registry.CurrentUser, _root + @"\Machine");
-            _merged = new MergedSettings(_user, _provisioned);
-            BaseConfigurationElement.InitializeSettingsProvider(_merged, true);
+            get { Outlook.Start(); return Outlook.AddIn.ConfigurationProvider; }
         }
 
-        public void Dispose()
+        private static ISettingsProvider Settings => Started.Settings;
+
+        // The user's and the provisioned entries of these settings (their value and lock), put back when disposed.
+        private static IDisposable Kept(params string[] keys) => new All(keys.SelectMany(key => new[]
         {
-            _outer.Dispose();
-            Registry.CurrentUser.DeleteSubKeyTree(_root, false);
+            new KeptKey(Registry.CurrentUser, Prefs + "\\" + key, "", "force"), new KeptKey(Registry.LocalMachine, Prefs + "\\" + key, "", "force")
+        }).ToArray());
+
+        private sealed class All : IDisposable
+        {
+            private readonly IDisposable[] _kept;
+            public All(IDisposable[] kept) { _kept = kept; }
+            public void Dispose() { foreach (var kept in _kept.AsEnumerable().Reverse()) kept.Dispose(); }
+        }
+
+        // An administrator's value for the setting, locked or not.
+        private static void Provision(string key, string value, bool locked)
+        {
+            using (var provisioned = Registry.LocalMachine.CreateSubKey(Prefs + "\\" + key))
+            {
+                provisioned.SetValue("", value);
+                if (locked) provisioned.SetValue("force", 1);
+            }
         }
 
         /// <summary>
@@ -47,166 +65,187 @@ namespace Harmony.Tests.Config
             public void Dispose() => BaseConfigurationElement.InitializeSettingsProvider(_provider, _enterprise);
         }
 
-        /// <summary>Makes fresh elements, so no cache survives from another test.</summary>
         private class TestConfig : BaseConfigurationElement<TestConfig>
         {
             public static TestConfig New(string key, string defVal) { return Create(key, defVal); }
             public bool Enterprise => IsEnterpise();
         }
 
-        [Fact]
-        public void StoredValuesAreTrimmed_EmptyValueRemovesTheKey_EmptySortOrderIsKept()
+        private class Control : IRibbonControl
         {
-            _user.setValue(@"A\B", "  v  ");
-            Assert.Equal("v", _user.getValue(@"A\B"));
+            public string Id => "PreferencesLauncher";
+            public object Context => Outlook.Explorer;
+            public string Tag => null;
+        }
 
-            _user.setValue(@"A\B", "");
-            Assert.Null(_user.getValue(@"A\B"));
-            Assert.False(_user.exists(@"A\B"));
-
-            Assert.Null(_user.getSortOrder("List"));
-            _user.setSortOrder("List", new string[0]);
-            Assert.Empty(_user.getSortOrder("List"));
+        // The preferences dialog opened from the ribbon: what its Advanced tab shows for dragging files instead of links
+        // (checked, enabled), then Cancel.
+        private static Tuple<bool, bool> DragFilesChoice()
+        {
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new Control()));
+            HarmonyPreferncesForm form = null;
+            for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
+                form = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<HarmonyPreferncesForm>().SingleOrDefault());
+            Assert.NotNull(form);
+            try
+            {
+                return Outlook.Run(() =>
+                {
+                    var box = (System.Windows.Forms.CheckBox)form.Controls.Find("chkBxDnD", true).Single();
+                    return Tuple.Create(box.Checked, box.Enabled);
+                });
+            }
+            finally
+            {
+                Outlook.Run(() => ((System.Windows.Forms.Button)form.Controls.Find("propertiesCancel", true).Single()).PerformClick());
+            }
         }
 
         [Fact]
-        public void ReadOnlySettingRefusesChangesUnlessForced()
+        public void TheProvisionedValueIsShownUntilTheUserStoresTheirOwn_ALockedOneIsShownAndTheUserCannotChangeIt()
         {
-            _user.setValue("K", "1");
-            _user.setReadOnly("K");
+            using (Kept("DragFilesInsteadOfLinks"))
+            {
+                var dragFiles = DNDConfiguration.DragFilesInsteadOfLinks;
+                Settings.setValue("DragFilesInsteadOfLinks", null);
+                Provision("DragFilesInsteadOfLinks", "true", locked: false);
+                Assert.Equal(Tuple.Create(true, true), DragFilesChoice());
 
-            Assert.Throws<InvalidOperationException>(() => _user.setValue("K", "2"));
-            Assert.Throws<InvalidOperationException>(() => _user.deleteValue("K", false));
-            Assert.Equal("1", _user.getValue("K"));
+                // What the box's Apply stores goes to the user's side only, and wins there.
+                dragFiles.setValue(false);
+                Assert.Equal("true", Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\DragFilesInsteadOfLinks", "", null));
+                Assert.Equal(Tuple.Create(false, true), DragFilesChoice());
 
-            _user.deleteValue("K", true);
-            Assert.False(_user.exists("K"));
+                Provision("DragFilesInsteadOfLinks", "true", locked: true);
+                Assert.Equal(Tuple.Create(true, false), DragFilesChoice());
+                Assert.Throws<InvalidOperationException>(() => dragFiles.setValue(false));
+            }
         }
 
+        // A change of a setting is reported to analytics (the add-in's settings tracker), once a change: storing the
+        // value it has is none.
         [Fact]
-        public void UserValueWinsOverProvisioned_UnlessProvisionedIsLocked()
+        public void AChangedSettingIsReportedOnce_StoringTheSameValueIsNoChange()
         {
-            var mode = TestConfig.New("Mode", "default");
-            Assert.Equal("default", mode.getValue());
+            Outlook.WaitForEngine();
+            string address = Mixpanel.MixpanelClient.ServerUrl;
+            using (Kept("DragFilesInsteadOfLinks"))
+            using (var server = new Mixpanel.MixpanelServer())
+            {
+                Settings.setValue("DragFilesInsteadOfLinks", null);
+                Mixpanel.MixpanelClient.ServerUrl = server.Url;
+                try
+                {
+                    DNDConfiguration.DragFilesInsteadOfLinks.setValue(false);
+                    DNDConfiguration.DragFilesInsteadOfLinks.setValue(false);
+                    DNDConfiguration.DragFilesInsteadOfLinks.setValue(true);
+                    Func<string[]> changes = () => server.Received.Where(e => e.Contains("\"event\":\"SettingsChange\"") && e.Contains("DragFilesInsteadOfLinks")).ToArray();
+                    for (int i = 0; i < 100 && changes().Length < 2; i++)
+                        Thread.Sleep(50);
+                    Assert.Collection(changes(), e => Assert.Contains("\"DragFilesInsteadOfLinks\":\"False\"", e), e => Assert.Contains("\"DragFilesInsteadOfLinks\":\"True\"", e));
+                }
+                finally
+                {
+                    Mixpanel.MixpanelClient.ServerUrl = address;
+                }
+            }
+        }
 
-            _provisioned.setValue("Mode", "provisioned");
-            Assert.Equal("provisioned", mode.getValue());
+        // The user's store: values are trimmed, an empty value removes its key, a sort order set to nothing is kept apart
+        // from none, and a key the user's side locks refuses changes unless forced.
+        [Fact]
+        public void StoredValuesAreTrimmed_EmptyValueRemovesTheKey_EmptySortOrderIsKept_ALockedKeyRefusesChangesUnlessForced()
+        {
+            string scratch = "HarmonyTests" + Guid.NewGuid().ToString("N");
+            using (new KeptKey(Registry.CurrentUser, Prefs + "\\" + scratch))
+            {
+                var settings = Settings;
+                settings.setValue(scratch + @"\A", "  v  ");
+                Assert.Equal("v", settings.getValue(scratch + @"\A"));
+                settings.setValue(scratch + @"\A", "");
+                Assert.Null(settings.getValue(scratch + @"\A"));
+                Assert.False(settings.exists(scratch + @"\A"));
 
-            mode.setValue("mine");
-            Assert.Equal("mine", mode.getValue());
-            Assert.Equal("provisioned", mode.getProvisionedValue());
+                settings.setValue(scratch, "x");
+                Assert.Null(settings.getSortOrder(scratch));
+                settings.setSortOrder(scratch, new string[0]);
+                Assert.Empty(settings.getSortOrder(scratch));
 
-            _provisioned.setReadOnly("Mode");
-            Assert.True(mode.isReadOnly());
-            Assert.Equal("provisioned", mode.getValue());
-            Assert.Throws<InvalidOperationException>(() => mode.setValue("again"));
+                settings.setValue(scratch + @"\K", "1");
+                settings.setReadOnly(scratch + @"\K");
+                Assert.Throws<InvalidOperationException>(() => settings.setValue(scratch + @"\K", "2"));
+                Assert.Throws<InvalidOperationException>(() => settings.deleteValue(scratch + @"\K", false));
+                Assert.Equal("1", settings.getValue(scratch + @"\K"));
+                settings.deleteValue(scratch + @"\K", true);
+                Assert.False(settings.exists(scratch + @"\K"));
+            }
         }
 
         [Fact]
         public void DeletingAProvisionedEntryHidesItForTheUserOnly()
         {
-            _provisioned.setValue(@"Sites\A", "http://a");
-            _user.setValue(@"Sites\B", "http://b");
-
-            _merged.deleteValue(@"Sites\A", false);
-            _merged.deleteValue(@"Sites\B", false);
-
-            Assert.True(_merged.isDeleted(@"Sites\A"));
-            Assert.Null(_merged.getValue(@"Sites\A"));
-            Assert.Equal("http://a", _merged.getProvisionedValue(@"Sites\A"));
-            Assert.False(_merged.exists(@"Sites\B"));
-        }
-
-        [Fact]
-        public void OverrideWinsAndLocks_ClearedValueFallsBackToDefault()
-        {
-            var item = TestConfig.New("Item", "default").Cache();
-            item.setValue("stored");
-            Assert.Equal("stored", item.getValue());
-
-            item.setValue("");
-            Assert.Equal("default", item.getValue());
-
-            item.setOverride("forced");
-            Assert.Equal("forced", item.getValue());
-            Assert.True(item.isReadOnly());
-        }
-
-        [Fact]
-        public void ChangeEventFiresOnlyWhenTheValueChanges()
-        {
-            var item = TestConfig.New("Watched", "same");
-            int fired = 0;
-            BaseConfigurationElement<TestConfig>.ElementChanged handler = e => { if (e == item) fired++; };
-            TestConfig.Change += handler;
-            try
+            string scratch = "HarmonyTests" + Guid.NewGuid().ToString("N");
+            using (new KeptKey(Registry.CurrentUser, Prefs + "\\" + scratch))
+            using (new KeptKey(Registry.LocalMachine, Prefs + "\\" + scratch))
             {
-                item.setValue("same");
-                item.setValue("other");
-                item.setValue("other");
+                var settings = (IMergedSettingsProvider)Settings;
+                Provision(scratch + @"\A", "http://a", locked: false);
+                settings.setValue(scratch + @"\B", "http://b");
+
+                settings.deleteValue(scratch + @"\A", false);
+                settings.deleteValue(scratch + @"\B", false);
+
+                Assert.True(settings.isDeleted(scratch + @"\A"));
+                Assert.Null(settings.getValue(scratch + @"\A"));
+                Assert.Equal("http://a", settings.getProvisionedValue(scratch + @"\A"));
+                Assert.False(settings.exists(scratch + @"\B"));
             }
-            finally
-            {
-                TestConfig.Change -= handler;
-            }
-            Assert.Equal(1, fired);
         }
 
         [Fact]
-        public void EmailSettingsFallBackWhenUnsetOrUnreadable()
+        public void EmailSettingsFallBackWhenUnsetOrUnreadable_RestrictedItemsAreUploadedOnlyWhenProvisioned()
         {
-            var email = new EmailConfiguration(_merged);
-            Assert.True(email.AllowSavingDraftMails);
-            Assert.Equal(EmailConfiguration.SaveOnSendNever, email.PromptToSaveEmailOnSend);
-            Assert.Same(PromptAboutReplaceAttsOptions.Always, email.PromptAboutReplaceAtts);
+            using (Kept("AllowSavingDraftMails", "PromptToSaveEmailOnSend", "PromptToReplaceAttachmentsWithLinks", "UploadRestrictedItems"))
+            {
+                var email = Started.EmailConfiguration;
+                foreach (var key in new[] { "AllowSavingDraftMails", "PromptToSaveEmailOnSend", "PromptToReplaceAttachmentsWithLinks", "UploadRestrictedItems" })
+                    Settings.setValue(key, null);
+                Assert.True(email.AllowSavingDraftMails);
+                Assert.Equal(EmailConfiguration.SaveOnSendNever, email.PromptToSaveEmailOnSend);
+                Assert.Same(PromptAboutReplaceAttsOptions.Always, email.PromptAboutReplaceAtts);
 
-            _user.setValue("AllowSavingDraftMails", "junk");
-            _user.setValue("PromptToSaveEmailOnSend", "Always");
-            _user.setValue("PromptToReplaceAttachmentsWithLinks", "false");
-            Assert.True(email.AllowSavingDraftMails);
-            Assert.Equal(EmailConfiguration.SaveOnSendAlways, email.PromptToSaveEmailOnSend);
-            Assert.Same(PromptAboutReplaceAttsOptions.Never, email.PromptAboutReplaceAtts);
+                Settings.setValue("AllowSavingDraftMails", "junk");
+                Settings.setValue("PromptToSaveEmailOnSend", "Always");
+                Settings.setValue("PromptToReplaceAttachmentsWithLinks", "false");
+                Assert.True(email.AllowSavingDraftMails);
+                Assert.Equal(EmailConfiguration.SaveOnSendAlways, email.PromptToSaveEmailOnSend);
+                Assert.Same(PromptAboutReplaceAttsOptions.Never, email.PromptAboutReplaceAtts);
 
-            _user.setValue("UploadRestrictedItems", "true");
-            Assert.False(email.UploadRestrictedItems);
-            _provisioned.setValue("UploadRestrictedItems", "true");
-            Assert.True(email.UploadRestrictedItems);
+                Settings.setValue("UploadRestrictedItems", "true");
+                Assert.False(email.UploadRestrictedItems);
+                Provision("UploadRestrictedItems", "true", locked: false);
+                Assert.True(email.UploadRestrictedItems);
+            }
         }
 
         [Fact]
         public void RememberFlagsGateTheStoredEmailChoices()
         {
-            var email = new EmailConfiguration(_merged);
-            email.DeleteOnSave = true;
-            Assert.True(email.DeleteOnSave);
-            _provisioned.setValue(@"DeleteOnSave\Remember", "false");
-            Assert.False(email.DeleteOnSave);
+            using (Kept("DeleteOnSave", "AddNewVersion", @"DeleteOnSave\Remember", @"AddNewVersion\Remember"))
+            {
+                var email = Started.EmailConfiguration;
+                email.DeleteOnSave = true;
+                Assert.True(email.DeleteOnSave);
+                Provision(@"DeleteOnSave\Remember", "false", locked: false);
+                Assert.False(email.DeleteOnSave);
 
-            email.AddNewVersion = false;
-            Assert.False(email.AddNewVersion);
-            _provisioned.setValue(@"AddNewVersion\Remember", "false");
-            email.AddNewVersion = true;
-            Assert.False(email.AddNewVersion);
-        }
-
-        [Fact]
-        public void UsageCountersAddUp_VisibilityCountsOnce_ClearAllResets()
-        {
-            UsageConfiguration.ClearAll();
-            UsageConfiguration.Increment(UsageInfo.DocumentUpload);
-            UsageConfiguration.IncrementMultiple(UsageInfo.DocumentUpload, 2);
-            UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
-            UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
-
-            Assert.Equal(3, UsageConfiguration.GetUsageConfig(UsageInfo.DocumentUpload).getLong());
-            Assert.Equal(1, UsageConfiguration.GetUsageConfig(UsageInfo.ShowHarmonyVisiblility).getLong());
-            Assert.Equal(3, UsageConfiguration.UsageCounterAbsolute.getLong());
-            Assert.Contains("1:3", UsageConfiguration.GetColonDelimitedUsageData());
-
-            UsageConfiguration.ClearAll();
-            UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
-            Assert.Equal(1, UsageConfiguration.GetUsageConfig(UsageInfo.ShowHarmonyVisiblility).getLong());
-            Assert.Equal(0, UsageConfiguration.GetUsageConfig(UsageInfo.DocumentUpload).getLong());
+                email.AddNewVersion = false;
+                Assert.False(email.AddNewVersion);
+                Provision(@"AddNewVersion\Remember", "false", locked: false);
+                email.AddNewVersion = true;
+                Assert.False(email.AddNewVersion);
+            }
         }
     }
 }

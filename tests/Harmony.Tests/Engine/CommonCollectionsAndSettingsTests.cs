@@ -1,21 +1,12 @@
 using System;
-using ca.beq.util.win32.registry;
 using com.daltedor.common.collections;
-using com.daltedor.common.settings;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // JColl grouping (items split by library) and the registry settings' rules (read-only keys, sort order).
-    public class CommonCollectionsAndSettingsTests : IDisposable
+    // JColl grouping (items split by library) and the engine's registry settings' rules (read-only keys, sort order).
+    public class CommonCollectionsAndSettingsTests
     {
-        private readonly string _root = @"Software\HarmonyTests\" + Guid.NewGuid().ToString("N");
-
-        public void Dispose()
-        {
-            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(_root, false);
-        }
-
         private class FirstLetter : java.lang.Object, Transformer
         {
             public object transform(object item) => ((string)item).Length == 0 ? null : ((string)item).Substring(0, 1);
@@ -32,29 +23,33 @@ namespace Harmony.Tests.Engine
             Assert.Equal(1, JColl.split(new object[] { "apple", "" }, false, new FirstLetter()).size());
         }
 
+        // The engine's user settings (its start gives the common plug-in a provider: the user's, under HKCU
+        // Software\Daltedor\Prefs, over the provisioned ones): a key locked there refuses deletion unless forced; a sort
+        // order set to nothing is told from none.
         [Fact]
-        public void ReadOnlySettingRefusesChangesUnlessForced()
+        public void LockedSettingRefusesDeletionUnlessForced_SortOrderTellsNeverSetFromSetToNothing()
         {
-            var settings = new RegistrySettings(RootKey.HKEY_CURRENT_USER, _root);
-            settings.setValue("Site", "https://h/sites/a");
-            settings.setReadOnly("Site");
-            Assert.True(settings.isReadOnly("Site"));
-            Assert.Throws<java.lang.IllegalArgumentException>(() => settings.deleteValue("Site", false));
-            Assert.Equal("https://h/sites/a", settings.getValue("Site"));
-            settings.deleteValue("Site", true);
-            Assert.False(settings.exists("Site"));
-        }
+            EmbeddedEngine.Start();
+            var settings = com.daltedor.common.Activator.getSettingsProvider();
+            string scratch = "HarmonyTests" + Guid.NewGuid().ToString("N");
+            using (new Harmony.Tests.Programs.KeptKey(@"Software\Daltedor\Prefs\" + scratch))
+            {
+                settings.setValue(scratch + @"\Site", "https://h/sites/a");
+                settings.setReadOnly(scratch + @"\Site");
+                Assert.True(settings.isReadOnly(scratch + @"\Site"));
+                Assert.Throws<java.lang.IllegalArgumentException>(() => settings.deleteValue(scratch + @"\Site", false));
+                Assert.Equal("https://h/sites/a", settings.getValue(scratch + @"\Site"));
+                settings.deleteValue(scratch + @"\Site", true);
+                Assert.False(settings.exists(scratch + @"\Site"));
 
-        [Fact]
-        public void SortOrderTellsNeverSetFromSetToNothing()
-        {
-            var settings = new RegistrySettings(RootKey.HKEY_CURRENT_USER, _root);
-            settings.setValue("Views", "x");
-            Assert.Null(settings.getSortOrder("Views"));
-            settings.setSortOrder("Views", new string[0]);
-            Assert.Empty(settings.getSortOrder("Views"));
-            settings.setSortOrder("Views", new[] { "b", "a" });
-            Assert.Equal(new[] { "b", "a" }, settings.getSortOrder("Views"));
+                var user = ((com.daltedor.settings.IMergedSettingsProvider)settings).getUserProvider();
+                user.setValue(scratch + @"\Views", "x");
+                Assert.Null(user.getSortOrder(scratch + @"\Views"));
+                user.setSortOrder(scratch + @"\Views", new string[0]);
+                Assert.Empty(user.getSortOrder(scratch + @"\Views"));
+                user.setSortOrder(scratch + @"\Views", new[] { "b", "a" });
+                Assert.Equal(new[] { "b", "a" }, user.getSortOrder(scratch + @"\Views"));
+            }
         }
     }
 }
