@@ -247,5 +247,31 @@ namespace Harmony.Tests.Config
                 Assert.False(email.AddNewVersion);
             }
         }
+
+        // The usage counters (under the user's Prefs\Usage, read by the module's usage report, which clears them once sent).
+        // (One no job of other tests counts, and not their running total: jobs of earlier tests may still count meanwhile.)
+        [Fact]
+        public void UsageCountersAddUp_VisibilityCountsOnce_ClearAllResets()
+        {
+            Outlook.Start();
+            // (each counter is a value named by its position, the absolute counter's 999 the last)
+            using (new KeptKey(Prefs + @"\Usage", Enumerable.Range(0, 1000).Select(i => i.ToString()).ToArray()))
+            {
+                UsageConfiguration.ClearAll();
+                UsageConfiguration.Increment(UsageInfo.CopyLinkWithDocumentID);
+                UsageConfiguration.IncrementMultiple(UsageInfo.CopyLinkWithDocumentID, 2);
+                UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
+                UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
+
+                Assert.Equal(3, UsageConfiguration.GetUsageConfig(UsageInfo.CopyLinkWithDocumentID).getLong());
+                Assert.Equal(1, UsageConfiguration.GetUsageConfig(UsageInfo.ShowHarmonyVisiblility).getLong());
+                Assert.Contains("9:3", UsageConfiguration.GetColonDelimitedUsageData());
+
+                UsageConfiguration.ClearAll();
+                UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
+                Assert.Equal(1, UsageConfiguration.GetUsageConfig(UsageInfo.ShowHarmonyVisiblility).getLong());
+                Assert.Equal(0, UsageConfiguration.GetUsageConfig(UsageInfo.CopyLinkWithDocumentID).getLong());
+            }
+        }
     }
 }
