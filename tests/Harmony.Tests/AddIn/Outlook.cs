@@ -19,6 +19,7 @@ namespace Harmony.Tests.AddIn
     {
         internal const string ProgId = "Daltedor.HarmonyAddIn";
         internal const string Guid = "{AE725767-D442-496E-867D-4650BD155BF5}";
+        private const string HarmonyKey = @"HKEY_CURRENT_USER\Software\Daltedor\Harmony";
         private static readonly object Gate = new object();
         private static Control _ui;
 
@@ -27,6 +28,12 @@ namespace Harmony.Tests.AddIn
         internal static HarmonyAddIn AddIn { get; private set; }
         /// <summary>Whether Init ran to its end (it ends by raising OnHarmonyInit).</summary>
         internal static bool Initialized { get; private set; }
+
+        /// <summary>
+        /// The licence-status service the installation names ("IP Server URL", which HarmonyConfig reads once a process):
+        /// the stand-in on this machine, one for the process, made before the add-in's Init reports to it.
+        /// </summary>
+        internal static Analytics.StatusServer StatusServer { get; private set; }
 
         /// <summary>The SharePoint module the add-in loaded from Modules.xml.</summary>
         internal static Module Module => AddIn.Modules.OfType<Module>().Single();
@@ -45,6 +52,19 @@ namespace Harmony.Tests.AddIn
                 log4net.Config.XmlConfigurator.Configure(new System.IO.FileInfo(System.IO.Path.Combine(
                     System.IO.Path.GetDirectoryName(typeof(HarmonyAddIn).Assembly.Location), "log4net.config")));
                 Daltedor.Harmony.Config.LogHandler.FixLogFileLocation(null);
+                // The setting is put back when the process ends.
+                object statusUrl = Microsoft.Win32.Registry.GetValue(HarmonyKey, "IP Server URL", null);
+                StatusServer = new Analytics.StatusServer();
+                Microsoft.Win32.Registry.SetValue(HarmonyKey, "IP Server URL", StatusServer.Url);
+                AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+                {
+                    using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony", true))
+                    {
+                        if (key == null) return;
+                        if (statusUrl == null) key.DeleteValue("IP Server URL", false);
+                        else key.SetValue("IP Server URL", statusUrl);
+                    }
+                };
                 var connected = new ManualResetEvent(false);
                 Exception failed = null;
                 var thread = new Thread(() =>

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.bridge.outlook;
+using com.daltedor.utils;
 using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.Config;
 using Daltedor.Native;
 using BrandingConfiguration = Daltedor.Harmony.Preferences.BrandingConfiguration;
 using Microsoft.Office.Interop.Outlook;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
@@ -55,36 +55,26 @@ namespace Harmony.Tests.AddIn
             Assert.Equal("", connector.sendToOutlook("NoSuchCommand", "x"));
         }
 
-        // The module's reporter, as the add-in's Init made it, posts the user's usage to the status service the
-        // installation names (its setting pointed at the stand-in on this machine) and keeps the status it answers: the
-        // installation refused, the add-in counts as blocked.
+        // At its start (the add-in's Init; else at the first sidebar's licence check) the module's reporter posts the
+        // user's usage to the licence-status service the installation names (its setting points at the stand-in Outlook's
+        // start made): the user's address, the installation, an enterprise (not free) one, the add-in's statistics and
+        // the usage counters. The service refuses the installation (invalid): no status is kept from it and the usage
+        // stays counted for a later report.
         [Fact]
-        public void UsageReport_PostsTheUsersUsageAndKeepsTheStatusTheServerReturns()
+        public void UsageReport_AtStartPostsTheUsersUsageToTheStatusService()
         {
-            const string key = @"HKEY_CURRENT_USER\Software\Daltedor\Harmony";
-            object url = Registry.GetValue(key, "IP Server URL", null), stored = Registry.GetValue(key, "IP Server Status", null);
-            string status = HarmonyConfig.EnterpriseStatus;
-            using (var server = new Analytics.StatusServer())
-            {
-                Registry.SetValue(key, "IP Server URL", server.Url);
-                try
-                {
-                    Outlook.Module.UsageReporter.Report(true);
+            string[] posts = null;
+            Until(() => (posts = Outlook.StatusServer.Received).Length > 0);
+            var json = posts.First().readJson();
 
-                    Assert.Contains(server.Received, r => r.Contains("\"email\":\"dana@contoso.example\"")
-                                                         && r.Contains("\"uuid\":\"" + Outlook.Module.RegistrationManager.InstallGuid + "\""));
-                    Assert.True(Outlook.AddIn.IsBlocked);
-                }
-                finally
-                {
-                    HarmonyConfig.EnterpriseStatus = status;
-                    using (var harmony = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony", true))
-                    {
-                        if (url == null) harmony.DeleteValue("IP Server URL", false); else harmony.SetValue("IP Server URL", url);
-                        if (stored == null) harmony.DeleteValue("IP Server Status", false); else harmony.SetValue("IP Server Status", stored);
-                    }
-                }
-            }
+            Assert.Equal("dana@contoso.example", json.getString("email"));
+            Assert.Equal(Outlook.Module.RegistrationManager.InstallGuid, json.getString("uuid"));
+            Assert.False((bool)json["free"]);
+            Assert.Equal(Outlook.AddIn.Statistics.OfficeVersion, json.getString("office_version"));
+            Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, ((IDictionary<string, object>)json.getArray("screen_stats")[0]).getInt("width"));
+            Assert.InRange(json.getLong("links_delta", -1), 0, long.MaxValue);
+            Assert.InRange(json.getLong("usage_data_delta", -1), 0, long.Parse(com.daltedor.configurations.UsageConfiguration.GetOldCountersSum()));
+            Assert.NotEqual(LicenseStatusEnum.invalid.ToString(), HarmonyConfig.EnterpriseStatus);
         }
     }
 }
