@@ -6,6 +6,8 @@ using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.social.dialogs;
+using com.daltedor.sharepoint.social.profile.sidebar.activities;
+using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
 using org.eclipse.swt;
 using org.eclipse.jface.dialogs;
 using org.eclipse.swt.custom;
@@ -147,5 +149,51 @@ namespace Harmony.Tests.Engine
                 Sp.Answer(r => null);
             }
         }
+
+        // The person of a document in the sidebar window (StandaloneSidebar): a click on the Modified By cell of Bob's
+        // budget.xlsx in the library Documents, which the user follows, opens Bob's full card (ProfileLinkProvider), whose
+        // documents section (ProfileActivitiesControl: ProfileDocumentActivitiesSource, on the followed locations it reads
+        // at its start) reads the library's changes and lists those Bob made, not Ann's a.docx.
+        [Fact]
+        public void APersonCellOpensTheCardWithTheDocumentsThePersonChanged() => StandaloneSidebar.Run(() =>
+        {
+            var config = ExtensionsHelper.getConfigurationProvider();
+            var site = Sp.Config();
+            config.addSiteConfiguration(site);
+            var favorites = config.getFavoriteList();
+            var library = favorites.addNewFavorite(com.daltedor.sharepoint.sidebar.SiteHelper.createFavoriteFromUrl(site, Sp.Site + "/Docs", null, null));
+            library.setResolved();
+            library.follow(true, true);
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Tree tree = StandaloneSidebar.Tree();
+                    var cell = StandaloneSidebar.Select("budget.xlsx").getBounds(Array.FindIndex(tree.getColumns(), c => c.getText() == "Modified By"));
+                    foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
+                        tree.notifyListeners(type, new Event { button = 1, x = cell.x + 2, y = cell.y + 2 });
+                });
+                string[] lines = null;
+                StandaloneSidebar.Until(() =>
+                {
+                    StandaloneSidebar.OnUi(() =>
+                    {
+                        var documents = StandaloneSidebar.Find<ProfileActivitiesControl>(StandaloneSidebar.View.getSite().getShell());
+                        lines = documents == null ? new string[0] : PeopleTabTests.Descendants(documents).OfType<ActivityParamsControl>().Select(l => l.getText()).ToArray();
+                    });
+                    return lines.Length > 0;
+                });
+
+                Assert.Contains(lines, l => l.Contains("budget.xlsx"));
+                Assert.DoesNotContain(lines, l => l.Contains("a.docx"));
+            }
+            finally
+            {
+                favorites.removeFavorite(library);
+                config.removeSiteConfiguration(site);
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.View.selectDocumentTab());
+            }
+        });
     }
 }

@@ -45,6 +45,9 @@ namespace Harmony.Tests.Engine
                 new com.daltedor.settings.MergedSettings(new com.daltedor.common.settings.RegistrySettings(ca.beq.util.win32.registry.RootKey.HKEY_CURRENT_USER, settings), null), true);
             // K2 integration as an installation with it has it from the start (the sidebar makes its K2 tab then).
             com.daltedor.configurations.K2Configuration.K2Integration.setValue(true);
+            // The social tab on, as in the add-in's profile (EmbeddedEngine): the window makes its people tab, where a
+            // person's card opens.
+            com.daltedor.configurations.SocialConfiguration.EnableSocialTab.setValue(true);
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
             // The domain is left loaded (see Isolated), so it is never unloaded: the process's end is told to every

@@ -10,8 +10,22 @@ namespace org.eclipse.swt.custom
         public bool grabHorizontal, grabVertical;
         private readonly Composite parent;
         private Control editor;
+        private readonly Listener relayout;
 
-        public ControlEditor(Composite parent) { this.parent = parent; }
+        // The editor follows its cell as the composite is resized (a grid's column takes the grid's width then).
+        public ControlEditor(Composite parent)
+        {
+            this.parent = parent;
+            relayout = new Relayout(this);
+            parent.addListener(SWT.Resize, relayout);
+        }
+
+        private sealed class Relayout : java.lang.Object, Listener
+        {
+            private readonly ControlEditor owner;
+            internal Relayout(ControlEditor owner) { this.owner = owner; }
+            public void handleEvent(Event e) => owner.layout();
+        }
 
         /// <summary>Where the editor goes within the given cell, by alignment, grab and minimum size.</summary>
         protected internal virtual Rectangle computeBounds(Rectangle cell)
@@ -46,6 +60,7 @@ namespace org.eclipse.swt.custom
 
         public virtual void dispose()
         {
+            if (!parent.isDisposed()) parent.removeListener(SWT.Resize, relayout);
             editor = null;
         }
     }
