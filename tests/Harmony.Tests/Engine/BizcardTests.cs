@@ -159,11 +159,18 @@ namespace Harmony.Tests.Engine
         {
             var config = ExtensionsHelper.getConfigurationProvider();
             var site = Sp.Config();
-            config.addSiteConfiguration(site);
             var favorites = config.getFavoriteList();
-            var library = favorites.addNewFavorite(com.daltedor.sharepoint.sidebar.SiteHelper.createFavoriteFromUrl(site, Sp.Site + "/Docs", null, null));
-            library.setResolved();
-            library.follow(true, true);
+            com.daltedor.sharepoint.sidebar.favorites.IFavorite library = null;
+            // On the window's UI thread, once the jobs the site's addition starts have ended: Mono's registry keys are
+            // not safe to open from several threads while they change.
+            StandaloneSidebar.OnUi(() => config.addSiteConfiguration(site));
+            StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+            StandaloneSidebar.OnUi(() =>
+            {
+                library = favorites.addNewFavorite(com.daltedor.sharepoint.sidebar.SiteHelper.createFavoriteFromUrl(site, Sp.Site + "/Docs", null, null));
+                library.setResolved();
+                library.follow(true, true);
+            });
             try
             {
                 StandaloneSidebar.InLibrary();
@@ -190,9 +197,12 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                favorites.removeFavorite(library);
-                config.removeSiteConfiguration(site);
-                StandaloneSidebar.OnUi(() => StandaloneSidebar.View.selectDocumentTab());
+                StandaloneSidebar.OnUi(() =>
+                {
+                    favorites.removeFavorite(library);
+                    config.removeSiteConfiguration(site);
+                    StandaloneSidebar.View.selectDocumentTab();
+                });
             }
         });
     }

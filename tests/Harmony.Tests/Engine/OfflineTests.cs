@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using com.daltedor.sharepoint.sidebar.extensions;
 using Microsoft.Win32;
@@ -30,7 +31,10 @@ namespace Harmony.Tests.Engine
             finally
             {
                 SitesTests.removeAllSites();
-                Registry.CurrentUser.DeleteSubKeyTree(made, false);
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\SyncEngines\Providers\OneDrive\Team", false);
+                // The keys above it go when the process ends: Mono keeps the keys a domain opened in that domain, and the
+                // sidebar window's domain, which reads them, would go on reading a key deleted from here.
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => Registry.CurrentUser.DeleteSubKeyTree(made, false);
             }
         }
     }
