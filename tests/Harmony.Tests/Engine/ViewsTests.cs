@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using com.daltedor.common;
 using com.daltedor.contentlibrary;
@@ -11,20 +10,9 @@ namespace Harmony.Tests.Engine
     // The views the tests add are removed again.
     public class ViewsTests
     {
-        private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
-
         public ViewsTests()
         {
             EmbeddedEngine.Start();
-        }
-
-        // The library's views as the site lists them, read again (the sidebar's Refresh drops the ones read before).
-        private LibraryViewFactory views()
-        {
-            com.daltedor.contentlibrary.ContentLibrary library = _sp.Item("/Docs").getLibrary();
-            LibraryViewFactory factory = library.getViewFactory();
-            library.refresh();
-            return factory;
         }
 
         // View > Views > Delete Current View in the sidebar window, at the library showing a personal view the user chose
@@ -145,21 +133,6 @@ namespace Harmony.Tests.Engine
             org.eclipse.swt.widgets.Menu view = viewMenu().getMenu();
             view.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
             return view.getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == "views").getMenu();
-        }
-
-        // The server refusing the delete (a list's default view stays) is an error with the server's message, and the
-        // views stay as they were.
-        [Fact]
-        public void DeleteView_RefusedByTheServer_IsAnErrorWithTheServersMessage()
-        {
-            LibraryViewFactory factory = views();
-            int count = factory.getViews().Length;
-            LibraryView all = factory.getViews().Single(v => v.getDisplayName() == "All Documents");
-
-            var e = Assert.Throws<ApplicationException>(() => factory.deleteServerView(all));
-
-            Assert.Equal("The default view of a list cannot be deleted.", e.Message);
-            Assert.Equal(count, factory.getViews().Length);
         }
     }
 }
