@@ -45,17 +45,25 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void DeleteFromTheWindowsMenuDeletesTheSelectedDocument() => StandaloneSidebar.Run(() =>
         {
+            string old = FakeSharePointSite.Instance.Disk("/Docs/old.txt");
             new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/old.txt", "PUT", "old");
-            StandaloneSidebar.InLibrary();
-            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("old.txt"));
-            StandaloneSidebar.OnUi(() =>
+            try
             {
-                StandaloneSidebar.Select("old.txt");
-                MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
-                    .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
-                StandaloneSidebar.Choose(file.getMenu(), "Delete");
-            });
-            StandaloneSidebar.Until(() => !File.Exists(FakeSharePointSite.Instance.Disk("/Docs/old.txt")) && !StandaloneSidebar.Rows().Contains("old.txt"));
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("old.txt"));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    StandaloneSidebar.Select("old.txt");
+                    MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+                        .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
+                    StandaloneSidebar.Choose(file.getMenu(), "Delete");
+                });
+                StandaloneSidebar.Until(() => !File.Exists(old) && !StandaloneSidebar.Rows().Contains("old.txt"));
+            }
+            finally
+            {
+                File.Delete(old);
+            }
         });
 
         // Bob checked a.docx out after the window listed it: the server refuses the user's Check Out from its context menu
