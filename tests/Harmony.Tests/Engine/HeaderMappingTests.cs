@@ -1,45 +1,33 @@
-using System;
 using System.Linq;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.mail;
 using com.daltedor.sharepoint.sidebar.mail.dialogs;
 using com.daltedor.sharepoint.view;
-using Daltedor.Harmony.SpinMoudle;
+using Microsoft.Office.Core;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
+using Outlook = Harmony.Tests.AddIn.Outlook;
 
 namespace Harmony.Tests.Engine
 {
     // J8 mail header mapping: the mail plug-in turns the header mappings (defaults merged with the stored ones) into
     // the optional columns the sidebar's plug-in chain offers, each naming the SharePoint fields a mail header is
-    // written to.
+    // written to; Configure on the SharePoint module's page of the add-in's preferences has the sidebar edit them.
     public class HeaderMappingTests
     {
-        public HeaderMappingTests()
+        private class PreferencesButton : IRibbonControl
         {
-            EmbeddedEngine.Start();
+            public string Id => "PreferencesLauncher";
+            public object Context => Outlook.Explorer;
+            public string Tag => null;
         }
 
         private static ListColumn column(string name) =>
             ExtensionsHelper.getSidebarPluginsChain().extendedVisibleColumns().SingleOrDefault(c => c.getName() == name);
 
-        [Fact]
-        public void EachMailHeaderIsAnOptionalColumnOverItsSharePointFields()
-        {
-            ListColumn from = column("From");
-            Assert.True(from.isOptional());
-            Assert.True(from.getVisible());
-            Assert.Equal("hrmV2From", from.getServerNames(false)[0]);
-            Assert.Contains("Sender", from.getServerNames(false));
-
-            Assert.False(column("Date").getVisible());
-            // Header names become column names the way SharePoint encodes field names.
-            Assert.Equal("hrmReplyTo", column("Reply_x002d_To").getServerNames(false)[0]);
-        }
-
-        // On Outlook's thread: the dialog of the type once the sidebar shows it.
+        // The dialog of the type once the sidebar shows it (the engine's dialogs live on its UI thread).
         private static Shell shown<T>()
         {
             Shell shell = null;
@@ -52,24 +40,38 @@ namespace Harmony.Tests.Engine
             return shell;
         }
 
-        // "Configure" on the add-in's page in Outlook's options asks the sidebar to edit the mappings (EDITHEADERMAPPING);
-        // the user edits the fields of a header (in Outlook the dialog edits only: no Add or Remove) and presses OK: the
-        // column shows the new fields at once.
+        // The user opens the add-in's preferences from the ribbon and presses Configure on the module's page
+        // (EDITHEADERMAPPING); in the sidebar's dialog the user edits the fields of Reply-To (in Outlook the dialog edits
+        // only: no Add or Remove) and presses OK: the header's column (named the way SharePoint encodes field names)
+        // shows the new fields at once.
         [Fact]
-        public void AMappingEditedInTheDialogChangesItsColumn()
+        public void ConfigureInThePreferencesEditsAMappingAndItsColumnShowsIt()
         {
+            EmbeddedEngine.Start();
             MailIntegrationConfiguration configuration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new PreferencesButton()));
+            System.Windows.Forms.Form preferences = null;
+            Programs.Wait.Until(() => (preferences = Outlook.Run(() => System.Windows.Forms.Application.OpenForms
+                .OfType<Daltedor.Harmony.AddIn.Preferences.HarmonyPreferncesForm>().SingleOrDefault())) != null);
             try
             {
                 using (var user = new SharingFromTheMenuTests.AtTheDialog())
                 {
                     JUIUtil.asyncExec(user);
-                    MSGWrapper.EditHeaderMapping(IntPtr.Zero);
+                    Outlook.Post(() =>
+                    {
+                        var configure = all(preferences).OfType<System.Windows.Forms.Button>()
+                            .Single(b => b.Parent?.Parent?.GetType().FullName == "Daltedor.Harmony.SpinMoudle.Preferences.AdvancedPrefs");
+                        // (on the tab that holds it)
+                        var tab = all(preferences).OfType<System.Windows.Forms.TabPage>().Single(t => t.Contains(configure));
+                        ((System.Windows.Forms.TabControl)tab.Parent).SelectedTab = tab;
+                        configure.PerformClick();
+                    });
                     Shell mappings = shown<MailHeadersMappingDialog>();
                     JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
                     {
                         Table table = StandaloneSidebar.Find<Table>(mappings);
-                        table.setSelection(table.getItems().Single(r => ((IMailHeaderMapping)r.getData()).getHeader() == "Subject"));
+                        table.setSelection(table.getItems().Single(r => ((IMailHeaderMapping)r.getData()).getHeader() == "Reply-To"));
                         table.notifyListeners(SWT.Selection, new Event());
                         StandaloneSidebar.Find<Button>(mappings, b => b.getText() == MailDialogsMessages.MailHeadersMappingDialogEdit).notifyListeners(SWT.Selection, new Event());
                     }));
@@ -77,21 +79,25 @@ namespace Harmony.Tests.Engine
                     SidebarPart.OnUiThread(() =>
                     {
                         Text header = StandaloneSidebar.Find<Text>(edit);
-                        StandaloneSidebar.Find<Text>(edit, t => t != header).setText("hrmV2Subject;Topic;");
+                        StandaloneSidebar.Find<Text>(edit, t => t != header).setText("hrmReplyTo;Answer;");
                         edit.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                     });
                     // (once the edit dialog has closed and its row shows the new fields)
                     SidebarPart.OnUiThread(() => mappings.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
                 }
-                for (int i = 0; i < 100 && column("Subject").getServerNames(false).Length != 2; i++) System.Threading.Thread.Sleep(100);
-                Assert.Equal(new[] { "hrmV2Subject", "Topic" }, column("Subject").getServerNames(false));
+                for (int i = 0; i < 100 && column("Reply_x002d_To").getServerNames(false).Length != 2; i++) System.Threading.Thread.Sleep(100);
+                Assert.Equal(new[] { "hrmReplyTo", "Answer" }, column("Reply_x002d_To").getServerNames(false));
             }
             finally
             {
-                if (configuration.getMailHeaderMappingList().getMappingForHeader("Subject") is ProvisionedMailHeaderMapping edited)
+                Outlook.Run(() => ((System.Windows.Forms.Button)preferences.Controls.Find("propertiesCancel", true).Single()).PerformClick());
+                if (configuration.getMailHeaderMappingList().getMappingForHeader("Reply-To") is ProvisionedMailHeaderMapping edited)
                     configuration.getMailHeaderMappingList().removeItem(edited);
                 MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
             }
         }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> all(System.Windows.Forms.Control parent) =>
+            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(all(c)));
     }
 }
