@@ -31,8 +31,8 @@ namespace Harmony.Tests.AddIn
 
         private class Control : IRibbonControl
         {
-            public Control(object context) { Context = context; }
-            public string Id => "OpenInObvaroMenuItem";
+            public Control(object context, string id = "OpenInObvaroMenuItem") { Context = context; Id = id; }
+            public string Id { get; }
             public object Context { get; }
             public string Tag => null;
         }
@@ -54,7 +54,7 @@ namespace Harmony.Tests.AddIn
                 {
                     // The window's sidebar opened before the site is listed: the engine fails to build a sidebar part
                     // while a site is listed (see the report on SideBarBreadcrumbs.AllFavoritesModel).
-                    Outlook.Run(() => window.SetSidebarMode(SidebarMode.Normal));
+                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new Control(inspector, "OuterShowHarmony"), true)); // the ribbon's toggle
                     Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control).WaitInitialized();
                 }
                 SitesTests.addSite();

@@ -69,7 +69,7 @@ namespace Harmony.Tests.AddIn
                 Outlook.Run(() => mail.Display());
                 inspector = mail.GetInspector;
                 var window = Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector));
-                Outlook.Run(() => ((IWidgetHost)window).SetSidebarMode(SidebarMode.Normal));
+                Outlook.Run(() => Outlook.AddIn.Button_Toggle(new RibbonControl("ShowHarmony", inspector), true));
                 var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((IWidgetHost)window).GetWidget(Outlook.Module).Control);
                 control.WaitInitialized();
                 var view = ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();

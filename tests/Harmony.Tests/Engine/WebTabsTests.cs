@@ -43,10 +43,11 @@ namespace Harmony.Tests.Engine
                     Outlook.Run(() => mail.Display());
                     inspector = mail.GetInspector;
                     var window = Outlook.Run(() => (IWidgetHost)Outlook.AddIn.GetOutlookWindow(inspector));
-                    Outlook.Run(() => window.SetSidebarMode(SidebarMode.Normal));
+                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new RibbonControl("OuterShowHarmony", inspector), true)); // the ribbon's toggle
                     var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
                     control.WaitInitialized();
                     var view = ((MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
+                    // the user selects it (the tab control takes no click of its own: the sidebar selects its tabs)
                     SidebarPart.OnUiThread(() => view.selectTab(view.getTab(SideBarMessages_DoNotTranslate.K2TabName)));
 
                     BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
@@ -87,6 +88,14 @@ namespace Harmony.Tests.Engine
             {
                 SitesTests.removeAllSites();
             }
+        }
+
+        private class RibbonControl : Microsoft.Office.Core.IRibbonControl
+        {
+            public RibbonControl(string id, object context) { Id = id; Context = context; }
+            public string Id { get; }
+            public object Context { get; }
+            public string Tag => null;
         }
     }
 }
