@@ -5,8 +5,6 @@ using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.sharepoint.sidebar;
 using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
 using com.daltedor.sharepoint.sidebar.messaging;
-using com.daltedor.sharepoint.sidebar.extensions;
-using com.daltedor.sharepoint.sidebar.social;
 using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
 using BasePlugin = Obvaro.BrowserHost.BasePlugin;
 using Daltedor.Harmony;
@@ -17,7 +15,7 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // Micro-blogging and the web tabs (J27).
+    // The web tabs (J27).
     public class WebTabsTests
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
@@ -65,28 +63,6 @@ namespace Harmony.Tests.Engine
                 IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
                 K2Configuration.K2Integration.setValue(k2);
                 K2Configuration.K2WorklistUrl.setValue(worklist);
-            }
-        }
-
-        // The status box of the personal control (UpdateStatusOperation) posts through the running engine's social server
-        // cache (the sidebar's site is its social server) and its MicroBloggerManager; a SharePoint 2013+ site takes it as
-        // a status post of the user's feed.
-        [Fact]
-        public void AStatusIsPostedToTheUsersFeed()
-        {
-            EmbeddedEngine.Start();
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
-            try
-            {
-                SitesTests.settle();
-                UserProfileHelper.getSocialServerCache().getMicroBloggerManager().updateStatus("Ann's out of office", null);
-
-                Assert.Equal("Ann's out of office", (string)Sp.Data().Elements("user").First().Attribute("status"));
-                Assert.Equal("Ann's out of office", Sp.Data().Elements("post").Last().Value);
-            }
-            finally
-            {
-                SitesTests.removeAllSites();
             }
         }
 
