@@ -230,34 +230,65 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        // The engine, through its Outlook connector, has Outlook open a new mail, an error report to support with the
-        // logs, and a notice of a failed share in the product's folder.
+        // A page of the sidebar (its drill-down page, there while the social server is a Microsoft 365 site with teams, as
+        // in TeamsTests) asks for a new mail and for an error report (COLLAGE_CREATE_MAIL, COLLAGE_ERROR_REPORT): Outlook
+        // opens a new mail, and an error report to support with the logs. The engine's notice of a failed share goes to
+        // the product's folder (nothing in the engine sends it: its Outlook connector is called).
         [Fact]
         public void EngineCommands_OpenANewMail_AnErrorReportToSupportWithTheLogs_AndANoticeInTheProductFolder()
         {
-            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
+            Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var sp = Harmony.Tests.Engine.FakeSharePointSite.Instance;
+            string teams = Office365Configuration.SupportMicrosoftTeams.getSettingsValue(), channelDrops = EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getSettingsValue();
+            string zip = Path.Combine(Daltedor.Harmony.Config.HarmonyConfig.UserLocalDataPath, "obvaro.logs.zip");
             var inspectors = Outlook.Application.Inspectors;
             int open = inspectors.Count;
+            Office365Configuration.SupportMicrosoftTeams.setValue("true");
+            EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue("true");
+            try
+            {
+                using (var program = new Harmony.Tests.Engine.RecordingProgram("harmon.ie.BrowserHost.exe"))
+                {
+                    string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
+                    Directory.CreateDirectory(clients);
+                    File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
+                    com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(
+                        com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createSyncedSiteConfiguration("Sales", sp.LocalhostRoot + "/sites/a", false,
+                        com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.Default, false, null, false, true));
+                    Harmony.Tests.Engine.SitesTests.settle();
+                    var page = Obvaro.BrowserHost.BrowserHostArgs.Parse(program.Arguments());
+                    Action<string, string, string> send = (command, subject, body) => SidebarMessageBridge.GetDirectHandler(page.OwnerHWND.ToInt64(), "SENDCOMMAND")
+                        .Handle(new[] { page.ExternalContext, command, subject, body });
+                    send("COLLAGE_CREATE_MAIL", "Team lunch", "<p>Friday?</p>");
+                    Until(() => inspectors.Count == open + 1);
+                    send("COLLAGE_ERROR_REPORT", "Collage failed", "<p>trace</p>");
+                    Until(() => inspectors.Count == open + 2);
+                }
+                com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector().notifyAdHocShareFailed("Sharing failed", "<p>No personal site</p>");
 
-            connector.generateMail("Team lunch", "<p>Friday?</p>");
-            connector.generateErrorReport("Collage failed", "<p>trace</p>");
-            connector.notifyAdHocShareFailed("Sharing failed", "<p>No personal site</p>");
-
-            var mail = (MailItem)inspectors[open + 1].CurrentItem;
-            var report = (MailItem)inspectors[open + 2].CurrentItem;
-            Outlook.Run(() => { report.GetInspector.Close(OlInspectorClose.olDiscard); mail.GetInspector.Close(OlInspectorClose.olDiscard); });
-            Assert.Equal("Team lunch", mail.Subject);
-            Assert.Contains("Friday?", mail.HTMLBody);
-            Assert.Equal(0, mail.Attachments.Count);
-            Assert.Equal("Collage failed", report.Subject);
-            Assert.Equal(SupportEmailConfiguration.MainPageSupportEmail.getValue(), report.To);
-            Assert.Equal("obvaro.logs.zip", report.Attachments[1].FileName);
-            var root = Subfolder(Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent,
-                Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName);
-            var notice = root.Items.Cast<MailItem>().Single(i => i.Subject == "Sharing failed");
-            string body = notice.HTMLBody;
-            notice.Delete(); // the product folder's notices are counted elsewhere
-            Assert.Contains("No personal site", body);
+                var mail = (MailItem)inspectors[open + 1].CurrentItem;
+                var report = (MailItem)inspectors[open + 2].CurrentItem;
+                Outlook.Run(() => { report.GetInspector.Close(OlInspectorClose.olDiscard); mail.GetInspector.Close(OlInspectorClose.olDiscard); });
+                Assert.Equal("Team lunch", mail.Subject);
+                Assert.Contains("Friday?", mail.HTMLBody);
+                Assert.Equal(0, mail.Attachments.Count);
+                Assert.Equal("Collage failed", report.Subject);
+                Assert.Equal(SupportEmailConfiguration.MainPageSupportEmail.getValue(), report.To);
+                Assert.Equal("obvaro.logs.zip", report.Attachments[1].FileName);
+                var root = Subfolder(Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent,
+                    Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName);
+                var notice = root.Items.Cast<MailItem>().Single(i => i.Subject == "Sharing failed");
+                string body = notice.HTMLBody;
+                notice.Delete(); // the product folder's notices are counted elsewhere
+                Assert.Contains("No personal site", body);
+            }
+            finally
+            {
+                Harmony.Tests.Engine.SitesTests.removeAllSites();
+                Office365Configuration.SupportMicrosoftTeams.setValue(teams ?? Office365Configuration.SupportMicrosoftTeams.getDefaultValue());
+                EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(channelDrops ?? EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getDefaultValue());
+                File.Delete(zip);
+            }
         }
 
         /// <summary>A message Dana sent herself, as it is in her inbox.</summary>
