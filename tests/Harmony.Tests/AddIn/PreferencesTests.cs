@@ -25,7 +25,7 @@ namespace Harmony.Tests.AddIn
 
         // The dialog opened from the ribbon; the user's work on it (on Outlook's thread, with the dialog's controls by
         // name), then Cancel.
-        private static void InTheDialog(Action<Func<string, System.Windows.Forms.Control>> work)
+        internal static void InTheDialog(Action<Func<string, System.Windows.Forms.Control>> work)
         {
             global::Harmony.Tests.Engine.EmbeddedEngine.Start();
             Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new Control())));
@@ -46,7 +46,7 @@ namespace Harmony.Tests.AddIn
         }
 
         // The user opens the tab that holds the control.
-        private static void OpenTabOf(System.Windows.Forms.Control control)
+        internal static void OpenTabOf(System.Windows.Forms.Control control)
         {
             var tab = control.Parent;
             while (!(tab is TabPage)) tab = tab.Parent;

@@ -199,6 +199,8 @@ namespace Harmony.Tests.AddIn
             Assert.Empty(bridge.resolveFields("drag-1", id, 256));
         }
 
+        // The user sets a manual HTTP proxy on the preferences dialog's Network Connections page (its Advanced tab's
+        // network button): the engine, which had Outlook's (the system's) proxy from the start, follows.
         [Fact]
         public void OnceTheEngineIsAvailable_ItHasOutlooksProxy_AndLaterProxySavesFollow()
         {
@@ -211,10 +213,22 @@ namespace Harmony.Tests.AddIn
             Assert.True(engine.isProxiesEnabled() && engine.isSystemProxiesEnabled());
             try
             {
-                proxy.ProxySettingsType = Daltedor.Harmony.Preferences.ProxySettingsType.UseManual;
-                proxy.HttpProxy = "proxy.contoso.example";
-                proxy.httpProxyPort = 8080;
-                proxy.Save();
+                PreferencesTests.InTheDialog(find =>
+                {
+                    var network = (System.Windows.Forms.Button)Outlook.Run(() => find("btnNetwork"));
+                    Outlook.Run(() => PreferencesTests.OpenTabOf(network));
+                    Outlook.Post(() => network.PerformClick());
+                    System.Windows.Forms.Form page = null;
+                    Until(() => (page = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Harmony.AddIn.Preferences.NetworkConnectionsForm>().SingleOrDefault())) != null);
+                    Outlook.Run(() =>
+                    {
+                        ((System.Windows.Forms.RadioButton)page.Controls.Find("useManualProxySettings", true).Single()).Checked = true;
+                        var boxes = Descendants(page.Controls.Find("prxySttngsHttp", true).Single()).OfType<System.Windows.Forms.TextBox>().ToArray();
+                        boxes[0].Text = "proxy.contoso.example";
+                        boxes[1].Text = "8080";
+                        ((System.Windows.Forms.Button)page.Controls.Find("btnOK", true).Single()).PerformClick();
+                    });
+                });
                 Until(() => !engine.isSystemProxiesEnabled() && engine.getProxyDataForHost("contoso.example", "HTTP") != null);
 
                 Assert.Equal("proxy.contoso.example", engine.getProxyDataForHost("contoso.example", "HTTP").getHost());
