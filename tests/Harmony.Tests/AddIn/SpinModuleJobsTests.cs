@@ -119,10 +119,11 @@ namespace Harmony.Tests.AddIn
                 Assert.Contains("Dana Reyes, Contoso<img src=\"" + new Uri(signatures).AbsoluteUri + "/Dana_files/logo.png\"", sent.HTMLBody);
         }
 
-        // The sidebar's add-to-favourites dialog, on OK with a new Outlook folder chosen, has the add-in make a drop
-        // folder for the SharePoint folder Plans (the engine's Outlook connector); the user moves a message into it:
-        // the module, connected to the engine's favourite for Plans (CONNECTRULESTOFOLDER), uploads the message there.
-        // A name already bound to another address gets a folder of its own.
+        // The engine's Outlook connector has the add-in make a drop folder for the SharePoint folder Plans, the call the
+        // sidebar's add-to-favourites dialog makes on OK with a new Outlook folder chosen (the dialog is not driven here:
+        // its call is made directly); the user moves a message into it: the module, connected to the engine's favourite
+        // for Plans (CONNECTRULESTOFOLDER), uploads the message there. A name already bound to another address gets a
+        // folder of its own.
         [Fact]
         public void DropFolder_AMessageMovedIntoItIsUploadedToItsSharePointFolder()
         {
@@ -186,7 +187,9 @@ namespace Harmony.Tests.AddIn
             var bridge = BridgeContainer.GetBridge<IMailPropertiesBridge>();
             var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
 
-            connector.startDnDToObvaro("drag-1", false); // the user drags the mail into the sidebar
+            // Called as the sidebar of the main window calls it when a file named as an attachment of the selected mail is
+            // dropped on it (SideBarViewPart.startMovingItemsFromOutlookToObvaro); the bridge is asked directly.
+            connector.startDnDToObvaro("drag-1", false);
             var fields = bridge.resolveFields("drag-1", id, 256 | 128 | 512);
             string[] attachments = bridge.getVisibleAttachments("drag-1", id);
             var unknown = bridge.resolveFields("drag-1", "<other@contoso.example>", 256);
