@@ -7,10 +7,10 @@ namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// A10 start-up telemetry: at the add-in's start (see Outlook) Init's handlers opened the analytics gate for the
-    /// user's address, analytics being on; what it then posts (event names and the identity) reaches the analytics
-    /// service's stand-in, which the client's address setting points at. The user has a licence (see EmbeddedEngine), so
-    /// the chat service got no trial contact (no network). (The gate's shutdown at the add-in's exit is not fired here: it
-    /// would stay shut for the rest of the process.)
+    /// user's address, analytics being on; what it then posts (event names, the identity and the user's trial state)
+    /// reaches the analytics service's stand-in, which the client's address setting points at. The user has installed no
+    /// licence (see EmbeddedEngine), so the events say trial. (The gate's shutdown at the add-in's exit is not fired here:
+    /// it would stay shut for the rest of the process.)
     /// </summary>
     public class StartupTelemetryTests
     {
@@ -36,7 +36,9 @@ namespace Harmony.Tests.AddIn
                 }
             }
 
-            Assert.Contains("\"distinct_id\":\"dana@contoso.example\"", Assert.Single(searches));
+            string search = Assert.Single(searches);
+            Assert.Contains("\"distinct_id\":\"dana@contoso.example\"", search);
+            Assert.Contains("\"$Trial\":true", search);
         }
 
         private static string[] Searches(MixpanelServer server) => server.Received.Where(e => e.Contains("\"event\":\"Search\"")).ToArray();

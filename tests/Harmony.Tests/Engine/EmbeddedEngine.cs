@@ -26,11 +26,13 @@ namespace Harmony.Tests.Engine
 
         // The profile the add-in and its engine start in (see Profile), one whose engine has run before (the
         // first-run removal of the browser's sign-in cookies is done), whose tenant's Graph and sign-in services (read
-        // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user installed a
-        // licence (so the analytics' chat service makes no trial contact: no network), with the Titus classification
-        // integration on (OnSendTests), with the social tab on (the people tab's Updates feed, SocialActivitiesTests) and its people views (the add-in then hands
-        // the engine the contacts of the mails Outlook sends, SidebarStoresTests), and
-        // with the engine's configuration and data areas in a temp folder.
+        // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user has installed no
+        // licence (a trial user: the analytics' chat service's trial contact goes to its fixed address, which the product
+        // gives no setting for, and fails quietly offline), with the Titus classification integration on (OnSendTests),
+        // with the social tab on (the people tab's Updates feed, SocialActivitiesTests) and its people views (the add-in
+        // then hands the engine the contacts of the mails Outlook sends, SidebarStoresTests), and with the engine's
+        // configuration and data areas in a temp folder. The values are not put back: the tests run in a fresh HOME (a
+        // clean machine's), where the Software\Daltedor key is Profile's, removed when the process ends.
         internal static void PrepareProfile()
         {
             lock (Gate)
@@ -50,7 +52,6 @@ namespace Harmony.Tests.Engine
                     Office365Configuration.Office365GraphClientId.setValue(FakeSharePointSite.TenantClientId);
                     Office365Configuration.Office365GraphEndpoint.setValue(FakeSharePointSite.Instance.LocalhostRoot);
                     Office365Configuration.Office365GraphLoginUrl.setValue(FakeSharePointSite.Instance.LocalhostRoot);
-                    SidebarConfiguration.Licensed.setValue(true);
                     EmailConfiguration2.EnableTitusIntegration.setValue(true);
                     SocialConfiguration.EnableSocialTab.setValue(true);
                     SocialConfiguration.EnablePeopleViews.setValue(true);
