@@ -377,8 +377,10 @@ namespace Daltedor.Harmony.SpinMoudle
         public static string InstallLicense(string licPath)
         {
             // Waits without a timeout and processes other messages while it waits, so license
-            // installation is never cut short.
-            return SendToSidebar(IntPtr.Zero, true, MessageTimeOut.TIMEOUT_INFINITE, "INSTALLLICENSE", licPath);
+            // installation is never cut short. A refusal is answered as the engine replied it (the error marker and its
+            // message), which the licence page shows, rather than thrown.
+            try { return SendToSidebar(IntPtr.Zero, true, MessageTimeOut.TIMEOUT_INFINITE, "INSTALLLICENSE", licPath); }
+            catch (MessageException e) { return MessageException.ErrorPrefix + e.Message; }
         }
 
         public static string OpenNewWindow(bool isExplorerWindow, IntPtr topParent, IntPtr directParent, bool isCompose)

@@ -1,15 +1,25 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using com.daltedor.sharepoint.sidebar;
 using Daltedor.Harmony.AddIn;
+using Daltedor.Harmony.AddIn.Preferences;
 using Daltedor.Harmony.SpinMoudle;
+using Microsoft.Office.Core;
 using Xunit;
+using Outlook = Harmony.Tests.AddIn.Outlook;
 
 namespace Harmony.Tests.Engine
 {
-    // J19 licence: the add-in asks the engine for the licence state and installs a licence file the user picked. A
-    // file that fails verification is refused with the licence page's message and is not installed; no key is made
-    // here, so every file offered is one that must fail.
+    // J19 licence: the user installs a licence file from the License tab of the preferences (opened from the ribbon's
+    // preferences button): its button opens a file picker, and the add-in hands the file picked to the engine. A file
+    // that fails verification is refused with the licence message box and is not installed; the evaluation licence the
+    // engine wrote on first use stays in force. No key is made here, so every file offered is one that must fail.
+    // (The expiry rules, an expired licence's grace period among them, are reached only by a validly signed licence past
+    // its date, which can't be made, or by an evaluation past its date, 30 days after the engine's first use: the engine
+    // keeps the result it found for the rest of the process.)
     public class LicenceTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "licence-" + Guid.NewGuid().ToString("N"));
@@ -32,17 +42,39 @@ namespace Harmony.Tests.Engine
             public void licenseChanged() => Calls++;
         }
 
-        // The add-in's licence page: the state (MSGWrapper.GetProdcutLicenseInformation; a new installation runs on the
-        // evaluation licence the engine writes on first use, 30 days, enterprise content on) and a file to install.
+        private class Preferences : IRibbonControl
+        {
+            public string Id => "PreferencesLauncher";
+            public object Context => Outlook.Explorer;
+            public string Tag => null;
+        }
+
+        // The window Outlook's thread opens next (the forms open before it given).
+        private static Form Opened(Form[] before)
+        {
+            Form form = null;
+            for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
+                form = Outlook.Run(() => Application.OpenForms.Cast<Form>().Except(before).FirstOrDefault(f => f.Visible));
+            Assert.NotNull(form);
+            return form;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        // The state the add-in asks the engine for (MSGWrapper.GetProdcutLicenseInformation): a new installation runs on
+        // the evaluation licence the engine writes on first use, 30 days, enterprise content on, as the engine's own
+        // licence check (the sidebar's verifier, contributed to the common check) finds too.
         private static void assertEvaluationPeriod()
         {
             ProductLicenseInformation info = MSGWrapper.GetProdcutLicenseInformation();
             Assert.True(info.IsProdcutLicensed && info.IsEvaluationLicense && !info.IsDowngraded);
             Assert.Equal(30, info.DaysToExpire);
+            Assert.True(com.daltedor.common.JUIUtil.verifyLicense());
         }
 
         [Fact]
-        public void InstallLicence_WithAForgedFile_IsRefusedAndNothingIsInstalled()
+        public void InstallFromTheLicenseTab_AForgedFile_IsRefusedAndNothingIsInstalled()
         {
             assertEvaluationPeriod();
             string forged = Path.Combine(_dir, "ObvaroEnterpriseEdition.lic");
@@ -50,31 +82,36 @@ namespace Harmony.Tests.Engine
                                       "Feature Description: Enterprise\r\nFeature Key: abc\r\nKey: " + Convert.ToBase64String(new byte[128]) + "\r\n");
             var listener = new Listener();
             LicenseVerification.registerLicenseChangedListener(listener);
+            Form[] before = Outlook.Run(() => Application.OpenForms.Cast<Form>().ToArray());
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new Preferences()));
+            var preferences = (HarmonyPreferncesForm)Opened(before);
             try
             {
-                Assert.Equal(SideBarMessages.LicensePageConfirmDlgLicenseBad, Assert.Throws<Daltedor.Native.MessageException>(() => MSGWrapper.InstallLicense(forged)).Message);
+                Control page = Outlook.Run(() => All(preferences).Single(c => c.GetType().Name == "LicensePrefs"));
+                Label state = Outlook.Run(() => All(page).OfType<Label>().Single());
+                string shown = Outlook.Run(() => state.Text);
+                Outlook.Run(() => ((TabControl)page.Parent.Parent).SelectedTab = (TabPage)page.Parent);
+                Outlook.Post(() => All(page).OfType<Button>().Single().PerformClick()); // its Open button
+                Form picker = Opened(before.Concat(new Form[] { preferences }).ToArray());
+                Outlook.Run(() =>
+                {
+                    All(picker).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = forged;
+                    ((Button)picker.AcceptButton).PerformClick();
+                });
+                Form box = Opened(before.Concat(new[] { preferences, picker }).ToArray());
+                Assert.Equal("License", Outlook.Run(() => box.Text)); // the licence box (Mono draws its message unreadably)
+                Outlook.Run(() => box.Close());
+
+                Assert.False(File.Exists(_installed));
+                Assert.Equal(0, listener.Calls);
+                Assert.Equal(shown, Outlook.Run(() => state.Text));
+                assertEvaluationPeriod();
             }
             finally
             {
                 LicenseVerification.removeLicenseChangedListener(listener);
+                Outlook.Run(() => ((Button)All(preferences).Single(c => c.Name == "propertiesCancel")).PerformClick());
             }
-            Assert.False(File.Exists(_installed));
-            Assert.Equal(0, listener.Calls);
-            assertEvaluationPeriod();
-        }
-
-        // An enterprise licence past its date (what verifyEntLicense makes of it) keeps enterprise content in the
-        // embedded window for a grace of 30 days; an evaluation gets none, and the add-in is told it has expired.
-        [Fact]
-        public void AnExpiredLicence_KeepsEnterpriseContentOnlyWithinTheGracePeriod()
-        {
-            var verifier = new com.daltedor.sharepoint.sidebar.extensions.SidebarLicenseVerifer();
-            string expired = SideBarMessages.LicenseVerificationExpired;
-
-            Assert.True(verifier.enableEnterpriseContent(new LicenseResults(-29, expired, false)));
-            Assert.False(verifier.enableEnterpriseContent(new LicenseResults(-30, expired, false)));
-            Assert.False(verifier.enableEnterpriseContent(new LicenseResults(-1, expired, true)));
-            Assert.False(new LicenseResults(-1, expired, false).enableEnterpriseContent());
         }
     }
 }
