@@ -17,21 +17,6 @@ namespace Harmony.Tests.License
 
         public void Dispose() { Directory.Delete(_dir, true); }
 
-        private static string Block(string code, string expires, string signature)
-        {
-            return "Licence for tests\r\n[LicenseBlock]\r\nID: 1\r\nExpiration date: " + expires +
-                   "\r\nFeature Code: " + code + "\r\nFeature Description: Test feature\r\nFeature Key: abc\r\n" +
-                   "Key: " + signature + "\r\n";
-        }
-
-        /// <summary>Base64 of 128 bytes: the shape of a real signature, but not made with the key.</summary>
-        private static string ForgedSignature()
-        {
-            var bytes = new byte[128];
-            new Random(7).NextBytes(bytes);
-            return Convert.ToBase64String(bytes);
-        }
-
         [Fact]
         public void MissingLicenceFileIsRefused()
         {
@@ -44,33 +29,19 @@ namespace Harmony.Tests.License
             Assert.Contains("does not exist", msg[0]);
         }
 
-        // An expired or badly dated block stops at the signature check too: the expiry rule is reached only by a validly
-        // signed file, which can't be made without the private key.
-        [Theory]
-        [InlineData("unreadable")]
-        [InlineData("forged")]
-        public void LicenceFileThatFailsVerificationIsRefused(string kind)
+        // A file with no licence block in it: no feature is found. (A signed-looking block, forged, stops at the signature
+        // check, which LicenceTests reach through the add-in's License tab; the expiry rule is
+        // reached only by a validly signed file, which can't be made without the private key.)
+        [Fact]
+        public void UnreadableLicenceFileIsRefused()
         {
-            string code = "Feature" + kind;
-            string content = kind == "unreadable" ? "garbage\r\nFeature Code: " + code + "\r\n" : Block(code, "12/31/2099", ForgedSignature());
-            string file = Path.Combine(_dir, code + ".lic");
-            File.WriteAllText(file, content);
+            string file = Path.Combine(_dir, "FeatureA.lic");
+            File.WriteAllText(file, "garbage\r\nFeature Code: FeatureA\r\n");
 
             var check = new LicenseCheck { LicenseFile = file };
             var msg = new string[1];
-            var info = new LicensedFeatureInfo[1];
-            int hr = check.CheckLicense(code, msg, info);
-
-            if (kind == "unreadable")
-            {
-                Assert.Equal(LicenseCheck.HR_E_FAIL, hr);
-                Assert.Equal("cannot be found", msg[0]);
-            }
-            else
-            {
-                Assert.Equal(LicenseCheck.HR_E_ABORT, hr);
-                Assert.Equal("is corrupted", msg[0]);
-            }
+            Assert.Equal(LicenseCheck.HR_E_FAIL, check.CheckLicense("FeatureA", msg, new LicensedFeatureInfo[1]));
+            Assert.Equal("cannot be found", msg[0]);
         }
     }
 }
