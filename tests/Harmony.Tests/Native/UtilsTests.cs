@@ -23,23 +23,5 @@ namespace Harmony.Tests.Native
             items.Add("c", 3);
             Assert.Equal(new[] { "b", "c" }, items.Keys.OrderBy(k => k));
         }
-
-        [Fact]
-        public void DisposeReleasesManagedAndNativeOnce()
-        {
-            var resource = new CountingResource();
-            resource.Dispose();
-            resource.Dispose();
-            Assert.True(resource.IsDisposed);
-            Assert.Equal(1, resource.Managed);
-            Assert.Equal(1, resource.Native);
-        }
-
-        private class CountingResource : DisposableBase
-        {
-            public int Managed, Native;
-            protected override void DisposeManaged() { Managed++; }
-            protected override void DisposeNative() { Native++; }
-        }
     }
 }

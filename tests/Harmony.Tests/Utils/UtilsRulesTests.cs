@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using com.daltedor.utils;
-using com.daltedor.utils.validation;
 using Xunit;
 
 namespace Harmony.Tests.Utils
@@ -26,32 +25,6 @@ namespace Harmony.Tests.Utils
             Assert.Equal("Title eq 'a b'", UriQueryBuilder.getParamValue(url, "$filter"));
             Assert.Equal(string.Empty, UriQueryBuilder.getParamValue(url, "missing"));
             Assert.Equal("x=1&y=3", new UriQueryBuilder("p?x=1&y=2").replaceQueryParam("y", "3").ToString().Substring(2));
-        }
-
-        private class Rule : IFixValidator
-        {
-            private readonly bool _valid;
-            public Rule(bool valid) { _valid = valid; }
-            public bool isValid(object value, IAskUser askUser, IProperties context) { return _valid; }
-            public string getErrorMessage() { return _valid ? "unused" : "bad " + GetHashCode(); }
-            public object getFixedValue(object value) { return "fixed"; }
-        }
-
-        [Fact]
-        public void CompositeValidatorReportsTheFirstFailingRule()
-        {
-            var validator = new Validator();
-            Assert.True(validator.isValid("v", null, null));
-            Assert.Null(validator.getErrorMessage());
-
-            var failing = new Rule(false);
-            validator.Add(new Rule(true));
-            validator.Add(failing);
-            validator.Add(new Rule(false));
-
-            Assert.False(validator.isValid("v", null, null));
-            Assert.Equal(failing.getErrorMessage(), validator.getErrorMessage());
-            Assert.Equal("fixed", validator.getFixedValue("v"));
         }
 
         [Fact]

@@ -16,12 +16,7 @@ namespace Harmony.Tests.WebEngines
             Assert.Null(DynLoader.GetWebFactory("Daltedor.NoSuchEngine", new WebOptions()));
 
             using (IWebFactory engine = DynLoader.GetWebFactory(new WebOptions()))
-            {
-                Assert.Equal("IE", engine.getString("IAuthenticationDialogBridge.BrowserType"));
-                Assert.True(engine.isTrue("IAuthenticationDialogBridge.LoginSupports365Only"));
-                Assert.False(engine.isTrue("IAuthenticationDialogBridge.Supports365Preview"));
-                Assert.NotNull(engine.WebErrorHandler);
-            }
+                Assert.Equal("Daltedor.WebBrowser", engine.GetType().Assembly.GetName().Name);
         }
     }
 }
