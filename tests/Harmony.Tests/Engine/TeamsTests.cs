@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using com.daltedor.configurations;
-using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.services.microsoftgraph;
@@ -13,11 +12,12 @@ namespace Harmony.Tests.Engine
 {
     // J12 Teams: the sidebar's drill-down tab (a page in the browser host, there while the social server is a Microsoft
     // 365 site whose teams and channels the user chose to see) shares a mail with a channel of one of the user's teams:
-    // the page sends DRILL_DOWN_SEND_TEAMS_POST through the host program, and the tab posts the mail's card to the
-    // channel through the Microsoft Graph. The tenant (its site, its Graph service and its sign-in service) is
+    // the page sends DRILL_DOWN_SEND_TEAMS_POST through the host program (a window message to the sidebar's listener),
+    // and the tab posts the mail's card to the channel through the Microsoft Graph. The tenant (its site, its Graph service and its sign-in service) is
     // FakeSharePointSite by the name localhost, set before the engine starts the way an administrator points the
     // program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see EmbeddedEngine); the user signs
-    // in with a name and password as MicrosoftGraphServicesHelper does for a site configured with them.
+    // in with a name and password as MicrosoftGraphServicesHelper does for a site configured with them (its social
+    // server handler, which would do it when such a site becomes the social server, is registered nowhere).
     public class TeamsTests : System.IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -39,7 +39,7 @@ namespace Harmony.Tests.Engine
         }
 
         // The post goes to the channel as from the user, mentions the channel and carries the mail's card with its
-        // attachment; a channel the team does not have gets nothing, and the page sees the failure.
+        // attachment; a channel the team does not have gets nothing, and the host gets no answer.
         [Fact]
         public void AMailSharedFromTheDrillDownPageIsPostedToTheChannelAsTheUser()
         {
@@ -48,6 +48,7 @@ namespace Harmony.Tests.Engine
             Office365Configuration.SupportMicrosoftTeams.setValue("true");
             EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue("true");
             using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
+            using (var host = new Daltedor.Native.MessageHandler())
             {
                 // The drill-down page beside the program (the program only records how it is started).
                 string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
@@ -59,10 +60,11 @@ namespace Harmony.Tests.Engine
                 BrowserHostArgs page = BrowserHostArgs.Parse(program.Arguments());
                 Assert.StartsWith(Path.Combine(clients, "drilldown.html?host=sidebar"), page.Url);
                 _sp.Answer(r => null);
-                System.Func<string, string> send = channel => SidebarMessageBridge.GetDirectHandler(page.OwnerHWND.ToInt64(), "SENDCOMMANDSYNC").Handle(new[] {
+                // The page's command as the host program hands it on: a window message to the sidebar's listener.
+                System.Func<string, string> send = channel => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMANDSYNC",
                     page.ExternalContext, "DRILL_DOWN_SEND_TEAMS_POST", "{\"teamId\":\"T1\",\"channelId\":\"" + channel + "\",\"subject\":\"Q3 plan\",\"emailFrom\":\"Bob Ray\"," +
                     "\"createdAt\":\"2020-01-02T03:04:00Z\",\"url\":\"\",\"attachments\":[{\"id\":\"1\",\"name\":\"plan.docx\",\"url\":\"" + site + "/Shared Documents/General/plan.docx\"}]," +
-                    "\"selectedAttachmentId\":\"\"}" });
+                    "\"selectedAttachmentId\":\"\"}");
 
                 Assert.Equal(SideBarMessages_DoNotTranslate.SuccessJsonResponse, send("C1"));
 
@@ -79,7 +81,7 @@ namespace Harmony.Tests.Engine
                 Assert.Contains("mentions: [{\"id\":0,\"mentionText\":\"General\",\"mentioned\":{\"conversation\":{\"id\":\"C1\"", post.Body);
 
                 _sp.Answer(r => null);
-                Assert.ThrowsAny<System.Exception>(() => send("C9"));
+                Assert.Equal("", send("C9"));
                 Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("/messages"));
             }
         }
