@@ -42,17 +42,10 @@ namespace Harmony.Tests.Engine
             public void handleEvent(Event e) => Events.Add(e);
         }
 
-        private sealed class Found : java.lang.Object, QueryOperator
-        {
-            internal readonly List<UserProfile2> Profiles = new List<UserProfile2>();
-            public void runOperator(UserProfileSet ups) { }
-            public void addProfile(UserProfile2 up) => Profiles.Add(up);
-            public void addProfile(UserProperties up) => Profiles.Add(new UserProfile2(new[] { up }));
-        }
-
         // A mail the user sends from Outlook: the add-in's mail bridge (on Outlook's ItemSend) resolves its recipient and
-        // hands the contact to the engine's mail listener (the people tab's Recent view listens to it); it is kept, and
-        // the view's query lists it as a contact the user sent to.
+        // hands the contact to the engine's mail listener; it is kept, and a business card for the address (the card's
+        // resolver, UserSelectionInfoResolverFactory) finds it as a contact the user sent to. (The people tab's Recent
+        // view, whose query lists such contacts, is never shown: this branding gives SocialTabContentsEnabled no value.)
         [Fact]
         public void TheRecipientOfAMailSentFromOutlookIsARecentContact()
         {
@@ -60,10 +53,6 @@ namespace Harmony.Tests.Engine
             var heard = new Heard();
             listener.addListener(heard);
             var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
-            // The view lists the mail since its first query (the engine's first launch date is taken then); activity times
-            // are kept to the second.
-            service<MailProvider>().createRecentMailQuery().runQuery(null, new Found());
-            System.Threading.Thread.Sleep(1000);
             try
             {
                 mail.To = "carol@corp.test";
@@ -75,10 +64,7 @@ namespace Harmony.Tests.Engine
                 while (((IContact[])stored.getData()).All(c => c.getObvaroId() != "carol@corp.test"));
 
                 Assert.Equal("carol@corp.test", Assert.Single((IContact[])stored.getData()).getObvaroId());
-                var found = new Found();
-                service<MailProvider>().createRecentMailQuery().runQuery(null, found);
-                UserProfile2 profile = Assert.Single(found.Profiles, p => p.getEMail() == "carol@corp.test");
-                Assert.Equal(ActivityType.To, profile.getLastActivity().getActivityType());
+                Assert.Equal(ActivityType.To, service<MailProvider>().getContact("carol@corp.test").getLastActivity().getActivityType());
             }
             finally
             {
