@@ -114,7 +114,7 @@ namespace Harmony.Tests.AddIn
 
             Assert.Contains("Plans", location);
             string saved = FakeSharePointSite.Instance.Disk("/Docs/Plans/figures.txt");
-            for (int i = 0; i < 300 && !File.Exists(saved); i++)
+            for (int i = 0; i < 300 && !(File.Exists(saved) && new FileInfo(saved).Length > 0); i++) // written once made
                 Thread.Sleep(100);
             Assert.Equal("figures", File.ReadAllText(saved));
             string link = "<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/figures.txt\">figures.txt</a>";
