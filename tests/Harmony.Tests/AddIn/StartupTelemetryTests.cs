@@ -1,5 +1,8 @@
+using System.IO;
 using System.Linq;
+using Daltedor.Harmony.SpinMoudle;
 using Harmony.Tests.Engine;
+using Microsoft.Office.Interop.Outlook;
 using Mixpanel;
 using Xunit;
 
@@ -9,7 +12,8 @@ namespace Harmony.Tests.AddIn
     /// A10 telemetry: at the add-in's start (see Outlook) Init's handlers opened the analytics gate for the user's
     /// address, analytics being on; a user action the sidebar tracks (its MixpanelUserActionTracker, registered in the
     /// sidebar bundle's plugin.xml) then reaches the analytics service's stand-in, which the client's address setting
-    /// points at, under that address and with the user's trial state. The user has installed no licence (see
+    /// points at, under that address and with the user's trial state; so does an upload (the sidebar's
+    /// MixpanelUploadHandler, registered there too). The user has installed no licence (see
     /// EmbeddedEngine), so the events say trial. (The gate's shutdown at the add-in's exit is not fired here: it would
     /// stay shut for the rest of the process.)
     /// </summary>
@@ -40,6 +44,39 @@ namespace Harmony.Tests.AddIn
                 finally
                 {
                     MixpanelClient.ServerUrl = address;
+                    SitesTests.removeAllSites();
+                }
+            }
+        }
+
+        // A mail the add-in saves to the folder Plans (its UploadEMailMessage, as UploadTests sends it) is reported as an
+        // upload of an e-mail.
+        [Fact]
+        public void SavingAMailIsReportedAsAnEmailUpload()
+        {
+            EmbeddedEngine.Start();
+            string address = MixpanelClient.ServerUrl, file = Path.GetTempFileName();
+            var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+            mail.Subject = "Plans review";
+            mail.SaveAs(file);
+            using (var server = new MixpanelServer())
+            {
+                MixpanelClient.ServerUrl = server.Url;
+                try
+                {
+                    BrowsedSite.Open("/Docs/Plans", true);
+                    MSGWrapper.UploadEMailMessage(file, "Plans review.msg", MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window()), true, "Default",
+                        false, false, false, EmbeddedEngine.Window());
+                    for (int i = 0; i < 100 && !server.Received.Any(e => e.Contains("\"event\":\"Upload Transaction\"")); i++)
+                        System.Threading.Thread.Sleep(50);
+                    string upload = Assert.Single(server.Received, e => e.Contains("\"event\":\"Upload Transaction\""));
+                    Assert.Contains("\"UploadType\":\"Email\"", upload);
+                }
+                finally
+                {
+                    MixpanelClient.ServerUrl = address;
+                    File.Delete(file);
+                    File.Delete(FakeSharePointSite.Instance.Disk("/Docs/Plans/Plans review.msg"));
                     SitesTests.removeAllSites();
                 }
             }
