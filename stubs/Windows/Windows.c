@@ -164,11 +164,17 @@ static int ascii(const char *name, wchar *buffer, int size)
     return n;
 }
 
-/* Windows Forms' record of the window (Hwnd), or NULL for a handle that names none. */
+/* Windows Forms' record of the window (Hwnd), or NULL for a handle that names none: a destroyed window, or one whose
+   thread has ended (Windows destroys a thread's windows then; Windows Forms keeps them, and their messages would wait). */
 static MonoObject *window(intptr_t hwnd)
 {
     void *args[] = { &hwnd };
-    return hwnd ? forms("Hwnd", "ObjectFromHandle", 1, args) : NULL;
+    MonoObject *w = hwnd ? forms("Hwnd", "ObjectFromHandle", 1, args) : NULL, *queue = NULL, *thread = NULL, *alive = NULL;
+    char zombie = 0;
+    field(w, "zombie", &zombie);
+    field(w, "queue", &queue);
+    field(queue, "thread", &thread);
+    return w && !zombie && (!thread || ((alive = invoke(thread, "get_IsAlive", 0, NULL)) && UNBOX(char, alive))) ? w : NULL;
 }
 
 static intptr_t handle_of(MonoObject *hwnd)
@@ -194,12 +200,10 @@ static int forms_children(intptr_t parent, intptr_t *list, int max)
     entries = table ? invoke(invoke(table, "Clone", 0, NULL), "GetEnumerator", 0, NULL) : NULL;
     while (count < max && entries && (more = invoke(entries, "MoveNext", 0, NULL)) && UNBOX(char, more))
     {
-        char zombie = 1;
         intptr_t handle = handle_of(hwnd = invoke(entries, "get_Value", 0, NULL));
         up = NULL;
-        field(hwnd, "zombie", &zombie);
         field(hwnd, "parent", &up);
-        if ((key = invoke(entries, "get_Key", 0, NULL)) && UNBOX(intptr_t, key) == handle && !zombie && handle_of(up) == parent)
+        if ((key = invoke(entries, "get_Key", 0, NULL)) && UNBOX(intptr_t, key) == handle && window(handle) && handle_of(up) == parent)
             list[count++] = handle;
     }
     return count;

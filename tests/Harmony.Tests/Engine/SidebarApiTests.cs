@@ -1,41 +1,36 @@
-using System;
-using System.Threading;
 using com.daltedor.sharepoint.sidebar;
-using Daltedor.Harmony.Config;
-using Microsoft.Win32;
+using com.daltedor.sharepoint.view;
+using Harmony.Tests.Programs;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // The automation API (J32, SidebarAPI, handed to test runners as the sidebar context): a script that opened a
-    // preview waits for the preview program's answers, which the program appends under "previewResponse<id>" in the
-    // user's Prefs key (022 frmPreview.addResponse, through RegistryManager).
-    public class SidebarApiTests : IDisposable
+    // The automation API (J32, SidebarAPI, handed to test runners as the sidebar context): a script opens a preview of a
+    // document, waits for the answer of the preview program (started beside the engine), which appends its answers under
+    // "previewResponse<id>" in the user's Prefs key (022 frmPreview.addResponse), closes the preview and clears them.
+    public class SidebarApiTests
     {
-        public void Dispose()
-        {
-            using (RegistryKey prefs = Registry.CurrentUser.OpenSubKey(Profile.PrefsPath, true))
-                prefs.DeleteValue("previewResponse42", false);
-        }
-
         [Fact]
-        public void AScriptWaitsForTheAnswerItExpectsFromThePreviewAndThenClearsIt()
+        public void AScriptWaitsForTheAnswerOfThePreviewItOpenedAndThenClearsIt() => StandaloneSidebar.Run(() =>
         {
-            // The API the sidebar view hands its scripts.
-            var sidebar = (SidebarAPI)EmbeddedEngine.View().getISidebarImpl();
-            RegistryManager.SetPrefKeyValue("previewResponse42", "NotSupported");
-            var preview = new Thread(() =>
+            using (new KeptKey(Profile.PrefsPath, "previewWindowHandle", "previewWindowIsModal", "previewPopupOwnerWindowHandle",
+                "previewProcessMemory", "KeepPreviewWindowOpen"))
             {
-                Thread.Sleep(300);
-                RegistryManager.SetPrefKeyValue("previewResponse42", "NotSupported,Loaded");
-            });
-            preview.Start();
+                StandaloneSidebar.AtSite();
+                var sidebar = (SidebarAPI)StandaloneSidebar.View.getISidebarImpl();
+                sidebar.navigateTo(sidebar.getViewItemByName("Shared Documents"));
+                sidebar.navigateTo(sidebar.getViewItemByName("General"));
+                var image = (DocumentItem)sidebar.getViewItemByName("logo.png");
 
-            Assert.Equal("NotSupported,Loaded", sidebar.waitPreviewResponse("42", "Loaded", 10));
-            preview.Join();
+                string id = sidebar.showPreview(image);
+                string answer = sidebar.waitPreviewResponse(id, null, 30);
+                sidebar.closePreview();
+                StandaloneSidebar.Until(() => !sidebar.isPreviewOpen());
+                sidebar.deletePreviewResponse(id);
 
-            sidebar.deletePreviewResponse("42");
-            Assert.Equal("", sidebar.waitPreviewResponse("42", null, 0.1));
-        }
+                Assert.StartsWith("previewtype_image" + image.getAccessUrl(), answer);
+                Assert.Equal("", sidebar.waitPreviewResponse(id, null, 0.1));
+            }
+        });
     }
 }
