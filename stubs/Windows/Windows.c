@@ -712,6 +712,9 @@ BOOL SetProcessDPIAware(void) { return 1; }
 
 unsigned GetCurrentThreadId(void) { return (unsigned)syscall(SYS_gettid); }
 
+/* No library is loaded by its name here (there is no LoadLibrary): ERROR_MOD_NOT_FOUND. */
+intptr_t GetModuleHandleW(const wchar *name) { errno = 126; return 0; }
+
 /* A handle is one of these: an event (named or not) or a process. Errors are reported through errno, where Mono reads
    the last error, as Windows' error codes. */
 typedef struct Object { int pid; BOOL manual, signalled; wchar *name; pthread_cond_t changed; struct Object *next; } Object;
