@@ -336,9 +336,9 @@ namespace com.daltedor.contentlibrary.sharepoint
                         if (!s_LibCache.ContainsKey(library.getUrl()))
                             s_LibCache[library.getUrl()] = new SPDocLibCacheItem(library);
                     }
-                    // A library matches either by URL prefix or by an id equal to the parsed
+                    // A library matches either by URL prefix (escaped or not) or by an id equal to the parsed
                     // documentLibrary part.
-                    if (WebHelpers.urlStartsWith(spUrl, library.getUrl()) || (library.getId() == parts.documentLibrary))
+                    if (WebHelpers.urlStartsWith(spUrl, library.getUrl(), true) || (library.getId() == parts.documentLibrary))
                         return library;
                 }
 

@@ -12,8 +12,8 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click, sorts by a
-    // column from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's main window fails a
-    // navigation the server refuses.
+    // column from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's main window opens a
+    // link into a library and fails a navigation the server refuses.
     public class BrowseTests
     {
         public BrowseTests()
@@ -49,6 +49,21 @@ namespace Harmony.Tests.Engine
                 new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.ARROW_LEFT, stateMask = org.eclipse.swt.SWT.ALT }));
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
         });
+
+        // A link opened in the sidebar (the add-in's NAVIGATETOURL) into a library whose name has a space: the link's
+        // address comes escaped, the library's own not, and the sidebar still finds the library and opens the folder.
+        [Fact]
+        public void ALinkIntoALibraryWhoseNameHasASpaceOpensThatFolder()
+        {
+            try
+            {
+                Assert.Equal(FakeSharePointSite.Instance.Site + "/Shared Documents/General", BrowsedSite.Open("/Shared Documents/General", true)?.getFullUrl());
+            }
+            finally
+            {
+                SitesTests.removeAllSites();
+            }
+        }
 
         // A library over SharePoint's list view threshold, opened in the sidebar window of Outlook's main window as the
         // add-in opens a link there: the server refuses to list it (a SOAP fault, which the stand-in never gives), the
