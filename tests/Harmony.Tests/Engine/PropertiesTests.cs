@@ -57,8 +57,9 @@ namespace Harmony.Tests.Engine
             parent.getChildren().OfType<Label>().Any(l => l.getText() == label) ? parent
                 : parent.getChildren().OfType<Composite>().Select(c => panelWith(c, label)).FirstOrDefault(p => p != null);
 
-        // The form shows a.docx's title; its header has the version and size in one right-aligned row, its footer the
-        // created/modified lines in rows of three cells (date, then who).
+        // The form shows budget.xlsx's title; its header has the version and size in one right-aligned row, its footer the
+        // created/modified lines in rows of three cells (date, then who). budget.xlsx is checked out (to Bob): the header's
+        // icon is the document's own with the check-out overlay the workbench's decorators (DocumentItemDecorator) put on it.
         [Fact]
         public void ViewPropertiesFromTheMenuOfADocumentShowsItsPropertiesReReadByItsId() => StandaloneSidebar.Run(() =>
         {
@@ -66,14 +67,16 @@ namespace Harmony.Tests.Engine
             try
             {
                 FakeSharePointSite.Instance.Answer(r => null);
-                chooseOn("a.docx", SideBarMessages.ViewProperties);
+                chooseOn("budget.xlsx", SideBarMessages.ViewProperties);
                 PropertiesForm form = shownForm();
 
                 Assert.Contains(FakeSharePointSite.Instance.Taken(), r => (r.Action ?? "").EndsWith("GetListItems") &&
-                    r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">1</Value></Eq>"));
+                    r.Body.Contains("<Eq><FieldRef Name=\"ID\" /><Value Type=\"Integer\">2</Value></Eq>"));
                 StandaloneSidebar.OnUi(() =>
                 {
-                    Assert.Contains("Plan", texts(form));
+                    Assert.Contains("Budget", texts(form));
+                    var budget = (com.daltedor.sharepoint.view.BaseViewItem)StandaloneSidebar.Row("budget.xlsx").getData();
+                    Assert.NotSame(budget.getImage(ImgType.General), StandaloneSidebar.Find<Label>(form, l => l.getImage() != null).getImage());
                     Composite header = panelWith(form, "Version"), footer = panelWith(form, "Modified");
                     Assert.Equal(header.getChildren().Length, ((GridLayout)header.getLayout()).numColumns);
                     Assert.Equal(SWT.END, ((GridData)header.getLayoutData()).horizontalAlignment);

@@ -1,4 +1,4 @@
-// Stand-in for org.eclipse.ui.internal.decorators.DecoratorManager (the Eclipse workbench): the workbench's label decorators: those contributed to org.eclipse.ui.decorators with a class, applied in turn
+// Stand-in for org.eclipse.ui.internal.decorators.DecoratorManager (the Eclipse workbench): the workbench's label decorators: those contributed to org.eclipse.ui.decorators with a class and on (state="true"), applied in turn
 using System.Collections.Generic;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.viewers;
@@ -22,7 +22,7 @@ namespace org.eclipse.ui.@internal.decorators
             IExtensionRegistry registry = Platform.getExtensionRegistry();
             if (registry == null) return decorators;
             foreach (IConfigurationElement e in registry.getConfigurationElementsFor("org.eclipse.ui.decorators"))
-                if (e.getAttribute("class") != null && e.getAttribute("enabled") != "false" && e.createExecutableExtension("class") is ILabelDecorator d)
+                if (e.getAttribute("class") != null && e.getAttribute("state") == "true" && e.createExecutableExtension("class") is ILabelDecorator d)
                     decorators.Add(d);
             return decorators;
         }
