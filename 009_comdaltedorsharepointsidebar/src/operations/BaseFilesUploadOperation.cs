@@ -509,12 +509,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				: base(a, b, c, d)
 			{
 				this.@this = bfuo;
+				// The base constructor asked isBackgroundUpload before the outer operation was set: asked again.
+				_disableUI = _withProgress = !isBackgroundUpload();
 				return;
 			}
 
 			protected internal override bool isBackgroundUpload()
 			{
-				return this.@this._isBackgroundUpload;
+				return this.@this != null && this.@this._isBackgroundUpload;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

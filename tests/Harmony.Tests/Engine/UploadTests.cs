@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.view;
 using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
@@ -23,8 +24,9 @@ namespace Harmony.Tests.Engine
 
         public void Dispose() => Directory.Delete(Path.GetDirectoryName(_file), true);
 
-        // A file dragged from outside and dropped on the folder Plans of the sidebar window: it is written into the folder,
-        // then the sidebar checks it out to set its title and checks it in again.
+        // A file dragged from outside and dropped on the folder Plans of the sidebar window (the row the user clicked): it is
+        // written into the folder, then the sidebar checks it out to set its title, checks it in again, and goes into the
+        // folder with the file selected.
         [Fact]
         public void AFileDroppedOnAFolderIsPutIntoIt() => StandaloneSidebar.Run(() =>
         {
@@ -34,10 +36,17 @@ namespace Harmony.Tests.Engine
             try
             {
                 StandaloneSidebar.InLibrary();
-                StandaloneSidebar.OnUi(() => StandaloneSidebar.DropFiles(StandaloneSidebar.Row("Plans"), file));
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DropFiles(StandaloneSidebar.Select("Plans"), file));
                 StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("item").Any(i => (string)i.Attribute("path") == "a/Docs/Plans/report.txt" &&
                     i.Attribute("checkout") == null && i.Elements("field").Any(f => (string)f.Attribute("name") == "Title" && f.Value == "report")));
                 Assert.Equal("quarterly figures", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/report.txt")));
+                // Then the sidebar goes into the folder and selects the file there.
+                string[] selected = null;
+                StandaloneSidebar.Until(() =>
+                {
+                    StandaloneSidebar.OnUi(() => selected = StandaloneSidebar.Tree().getSelection().Select(r => (r.getData() as BaseViewItem)?.getName()).ToArray());
+                    return StandaloneSidebar.View.getCurrentLocation()?.getFullUrl() == FakeSharePointSite.Instance.Site + "/Docs/Plans" && selected.SequenceEqual(new[] { "report.txt" });
+                });
             }
             finally
             {
