@@ -1,6 +1,7 @@
 // The stand-in SharePoint server's HTTP side: it takes each request on its listener, finds the site it is for and hands
 // it to the service the address names (Lists.cs, Services.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs);
-// every answer is computed from the Store under one lock. What no service here answers gets a 404.
+// every answer is computed from the Store under one lock. What no service here answers gets a 404. The sites of a host
+// that signs in through the browser refuse requests without a sign-in cookie (SignIn.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -27,6 +28,7 @@ namespace SharePoint
             public string Body;
             public string Digest;
             public string Authorization;
+            public string Cookie;
 
             // The scheme and host the client used, e.g. http://127.0.0.1:8080.
             public string Base => Url.GetLeftPart(UriPartial.Authority);
@@ -39,6 +41,7 @@ namespace SharePoint
             public int Status = 200;
             public string Type;
             public byte[] Body;
+            public readonly WebHeaderCollection Headers = new WebHeaderCollection();
 
             public Reply(string body, int status = 200)
             {
@@ -88,7 +91,8 @@ namespace SharePoint
                 Path = ctx.Request.Url.PathAndQuery,
                 Action = ctx.Request.Headers["SOAPAction"]?.Trim('"'),
                 Digest = ctx.Request.Headers["X-RequestDigest"],
-                Authorization = ctx.Request.Headers["Authorization"]
+                Authorization = ctx.Request.Headers["Authorization"],
+                Cookie = ctx.Request.Headers["Cookie"]
             };
             using (var bytes = new MemoryStream())
             {
@@ -106,6 +110,7 @@ namespace SharePoint
             Log?.WriteLine(reply.Status + " " + r);
             ctx.Response.StatusCode = reply.Status;
             ctx.Response.ContentType = reply.Type;
+            ctx.Response.Headers.Add(reply.Headers);
             ctx.Response.ContentLength64 = reply.Body.Length;
             ctx.Response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
             ctx.Response.Close();
@@ -123,6 +128,7 @@ namespace SharePoint
                 Match site = Regex.Match(path, "^/sites/([^/]+)");
                 string name = site.Success ? Store.Find(site.Groups[1].Value) : null;
                 if (name == null || name.Contains("/")) return NotFound;
+                if (!SignedIn(r)) return SignInRequired(r, site.Value);
                 if (path.EndsWith("/_vti_bin/_vti_aut/author.dll")) return Author(r, name);
                 if (path.EndsWith("/_vti_bin/client.svc/ProcessQuery")) return ProcessQuery(r, name);
                 if (path.Contains("/_vti_bin/") && r.Action != null) return Soap(r, name);

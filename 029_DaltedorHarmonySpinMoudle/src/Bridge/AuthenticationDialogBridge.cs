@@ -91,12 +91,13 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
                                                        try
                                                        {
                                                            // A parent handle that no longer names a live window
-                                                           // is replaced by no parent.
+                                                           // is replaced by no parent (no owner, not a window
+                                                           // wrapper of handle 0).
                                                            var hwnd = ctx.ParentHwnd != null ? TextUtil.ParseIntPtr(ctx.ParentHwnd) : IntPtr.Zero;
                                                            if (!Win32.IsWindow(hwnd)) hwnd = IntPtr.Zero;
                                                            using (var dialog = new OAuthDialog(ctx, _webFactory))
                                                            {
-                                                               dialog.Show(new Win32WindowWrapper(hwnd));
+                                                               dialog.Show(hwnd != IntPtr.Zero ? new Win32WindowWrapper(hwnd) : null);
                                                                dialog.TopMost = true;
                                                                // Pumps messages by hand until the dialog is closed
                                                                // or returns something other than None or Retry.
