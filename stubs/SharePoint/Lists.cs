@@ -22,6 +22,7 @@ namespace SharePoint
         {
             new[] { "ID", "{1d22ea11-1e32-424e-89ab-9fedbadb6ce1}", "ID", "Counter" },
             new[] { "Title", "{fa564e0f-0c70-4ab9-b863-0177e6ddd247}", "Title", "Text" },
+            new[] { "DocIcon", "{081c6e4c-5c14-4f20-b23e-1a71ceb6a67c}", "Type", "Computed" },
             new[] { "FileLeafRef", "{8553196d-ec8d-4564-9861-3dbe931050c8}", "Name", "File" },
             new[] { "FileRef", "{94f89715-e097-4e8b-ba79-ea02aa8b7adb}", "URL Path", "Lookup" },
             new[] { "FSObjType", "{30bb605f-5bae-48fe-b4e3-1f81d9772af9}", "Item Type", "Lookup" },
@@ -145,7 +146,7 @@ namespace SharePoint
         private static string View(string id, string name, string page, string library, bool personal) =>
             "<View Name=\"" + id + "\"" + (personal ? " Personal=\"TRUE\"" : "") + (page == "AllItems" ? " DefaultView=\"TRUE\"" : "") + " Type=\"HTML\" ContentTypeID=\"0x\" DisplayName=\"" + Esc(name) +
             "\" Url=\"/sites/" + Esc(library) + "/Forms/" + Esc(page) + ".aspx\" BaseViewID=\"1\"><Query><OrderBy><FieldRef Name=\"FileLeafRef\" /></OrderBy></Query><ViewFields>" +
-            "<FieldRef Name=\"FileLeafRef\" /><FieldRef Name=\"Modified\" /><FieldRef Name=\"Editor\" /></ViewFields><RowLimit Paged=\"TRUE\">30</RowLimit></View>";
+            "<FieldRef Name=\"DocIcon\" /><FieldRef Name=\"FileLeafRef\" /><FieldRef Name=\"Modified\" /><FieldRef Name=\"Editor\" /></ViewFields><RowLimit Paged=\"TRUE\">30</RowLimit></View>";
 
         // An item's fields as a row gives them (lookups as "id;#value").
         internal Dictionary<string, string> Values(string path)
@@ -161,6 +162,7 @@ namespace SharePoint
                 ["FileRef"] = id + ";#sites/" + path,
                 ["FileDirRef"] = id + ";#sites/" + Store.Parent(path),
                 ["FSObjType"] = id + ";#" + (folder ? 1 : 0),
+                ["DocIcon"] = folder ? null : Path.GetExtension(path).TrimStart('.'),
                 ["Modified"] = info.LastWriteTimeUtc.ToString("yyyy-MM-dd HH:mm:ss"),
                 ["Created"] = info.CreationTimeUtc.ToString("yyyy-MM-dd HH:mm:ss"),
                 ["Author"] = Store.Lookup((string)item.Attribute("author")),

@@ -28,6 +28,13 @@ namespace Harmony.Tests.Engine
             Assert.Equal(new[] { "..", "Plans", "a.docx", "budget.xlsx" }, StandaloneSidebar.Rows().OrderBy(n => n, System.StringComparer.Ordinal));
             StandaloneSidebar.OnUi(() => Assert.IsType<FolderItem>(StandaloneSidebar.Row("Plans").getData()));
             Assert.Equal("Documents", StandaloneSidebar.View.getCurrentLocation().getName());
+            // The Type column shows each document's own (decorated) icon: budget.xlsx's, checked out to Bob, is not a.docx's.
+            StandaloneSidebar.OnUi(() =>
+            {
+                int type = Array.FindIndex(StandaloneSidebar.Tree().getColumns(), c => (c.getData() as TableVisibleColumn)?.getName(true) == "Type");
+                var docx = StandaloneSidebar.Row("a.docx").getImage(type);
+                Assert.NotEqual(docx, StandaloneSidebar.Row("budget.xlsx").getImage(type) ?? docx);
+            });
         });
 
         // Sort Descending from the Name column's header menu: the documents come in the reverse order, below the folder.
@@ -35,7 +42,8 @@ namespace Harmony.Tests.Engine
         public void SortDescendingFromTheNameColumnsMenuSortsTheRows() => StandaloneSidebar.Run(() =>
         {
             StandaloneSidebar.InLibrary();
-            StandaloneSidebar.OnUi(() => StandaloneSidebar.ChooseFromMenu(5, 2, SideBarMessages.SortDescending));
+            StandaloneSidebar.OnUi(() => StandaloneSidebar.ChooseFromMenu(StandaloneSidebar.Row("a.docx").getBounds(
+                Array.FindIndex(StandaloneSidebar.Tree().getColumns(), c => c.getText() == "Name")).x + 2, 2, SideBarMessages.SortDescending));
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "Plans", "budget.xlsx", "a.docx" }));
         });
 

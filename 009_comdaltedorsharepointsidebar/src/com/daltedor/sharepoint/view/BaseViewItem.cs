@@ -213,9 +213,12 @@ namespace com.daltedor.sharepoint.view
 			return "";
 		}
 
+		/// <summary>
+		/// Image of the icon column (Type): the item's own image; none for other columns.
+		/// </summary>
 		public virtual Image getImageForColumn(string columnName)
 		{
-			return null;
+			return ListVisibleColumns.TYPEICON_COLUMN.Equals(columnName) ? getImage(ImgType.General) : null;
 		}
 
 		public virtual StyleRange[] getStyleRanges(string columnName)
