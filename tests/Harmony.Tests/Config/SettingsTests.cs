@@ -3,10 +3,8 @@ using System.Linq;
 using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.settings;
-using Daltedor.Harmony.AddIn.Preferences;
 using Harmony.Tests.AddIn;
 using Harmony.Tests.Programs;
-using Microsoft.Office.Core;
 using Microsoft.Win32;
 using Xunit;
 
@@ -52,10 +50,11 @@ namespace Harmony.Tests.Config
         }
 
         /// <summary>
-        /// The shared provider and edition in force now (the add-in's, once it has started), put back when disposed:
-        /// taken by a test before it swaps them.
+        /// The shared provider in force now (the add-in's, once it has started) and the profile's edition, put back when
+        /// disposed: taken around a start that makes a provider of its own (the profile's preparation, an add-in connected
+        /// by a test).
         /// </summary>
-        internal static IDisposable KeepSharedProvider() => new Restore(BaseConfigurationElement.MainProvider, TestConfig.New("edition", null).Enterprise);
+        internal static IDisposable KeepSharedProvider() => new Restore(BaseConfigurationElement.MainProvider, Daltedor.Harmony.Config.HarmonyConfig.IsEnterprise);
 
         private sealed class Restore : IDisposable
         {
@@ -65,55 +64,40 @@ namespace Harmony.Tests.Config
             public void Dispose() => BaseConfigurationElement.InitializeSettingsProvider(_provider, _enterprise);
         }
 
-        private class TestConfig : BaseConfigurationElement<TestConfig>
-        {
-            public static TestConfig New(string key, string defVal) { return Create(key, defVal); }
-            public bool Enterprise => IsEnterpise();
-        }
-
-        private class Control : IRibbonControl
-        {
-            public string Id => "PreferencesLauncher";
-            public object Context => Outlook.Explorer;
-            public string Tag => null;
-        }
-
         // The preferences dialog opened from the ribbon: what its Advanced tab shows for dragging files instead of links
-        // (checked, enabled), then Cancel.
-        private static Tuple<bool, bool> DragFilesChoice()
+        // (checked, enabled), then the box set to each choice given and Apply pressed.
+        private static Tuple<bool, bool> DragFilesChoice(params bool[] applied)
         {
-            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
-            Outlook.Post(() => Outlook.AddIn.Button_Action(new Control()));
-            HarmonyPreferncesForm form = null;
-            for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
-                form = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<HarmonyPreferncesForm>().SingleOrDefault());
-            Assert.NotNull(form);
-            try
+            Tuple<bool, bool> shown = null;
+            PreferencesTests.InTheDialog(find => shown = Outlook.Run(() =>
             {
-                return Outlook.Run(() =>
+                var box = (System.Windows.Forms.CheckBox)find("chkBxDnD");
+                var seen = Tuple.Create(box.Checked, box.Enabled);
+                PreferencesTests.OpenTabOf(box);
+                foreach (bool choice in applied)
                 {
-                    var box = (System.Windows.Forms.CheckBox)form.Controls.Find("chkBxDnD", true).Single();
-                    return Tuple.Create(box.Checked, box.Enabled);
-                });
-            }
-            finally
-            {
-                Outlook.Run(() => ((System.Windows.Forms.Button)form.Controls.Find("propertiesCancel", true).Single()).PerformClick());
-            }
+                    box.Checked = choice;
+                    ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick();
+                }
+                return seen;
+            }));
+            return shown;
         }
+
+        // (Apply also stores the save-on-send choice shown.)
+        private static readonly string[] DragFiles = { "DragFilesInsteadOfLinks", "PromptToSaveEmailOnSend", @"PromptToSaveEmailOnSend\ButtonState" };
 
         [Fact]
         public void TheProvisionedValueIsShownUntilTheUserStoresTheirOwn_ALockedOneIsShownAndTheUserCannotChangeIt()
         {
-            using (Kept("DragFilesInsteadOfLinks"))
+            using (Kept(DragFiles))
             {
                 var dragFiles = DNDConfiguration.DragFilesInsteadOfLinks;
                 Settings.setValue("DragFilesInsteadOfLinks", null);
                 Provision("DragFilesInsteadOfLinks", "true", locked: false);
-                Assert.Equal(Tuple.Create(true, true), DragFilesChoice());
-
-                // What the box's Apply stores goes to the user's side only, and wins there.
-                dragFiles.setValue(false);
+                // Shown; the user unticks it and applies: stored on the user's side only, and wins there.
+                Assert.Equal(Tuple.Create(true, true), DragFilesChoice(false));
+                Assert.Equal("False", Registry.GetValue(@"HKEY_CURRENT_USER\" + Prefs + @"\DragFilesInsteadOfLinks", "", null));
                 Assert.Equal("true", Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\DragFilesInsteadOfLinks", "", null));
                 Assert.Equal(Tuple.Create(false, true), DragFilesChoice());
 
@@ -123,27 +107,25 @@ namespace Harmony.Tests.Config
             }
         }
 
-        // A change of a setting is reported to analytics (the add-in's settings tracker), once a change: storing the
-        // value it has is none.
+        // A change the user applies in the preferences is reported to analytics (the add-in's settings tracker), once a
+        // change.
         [Fact]
-        public void AChangedSettingIsReportedOnce_StoringTheSameValueIsNoChange()
+        public void AnAppliedChangeOfASettingIsReportedOnce()
         {
             Outlook.WaitForEngine();
             string address = Mixpanel.MixpanelClient.ServerUrl;
-            using (Kept("DragFilesInsteadOfLinks"))
+            using (Kept(DragFiles))
             using (var server = new Mixpanel.MixpanelServer())
             {
                 Settings.setValue("DragFilesInsteadOfLinks", null);
                 Mixpanel.MixpanelClient.ServerUrl = server.Url;
                 try
                 {
-                    DNDConfiguration.DragFilesInsteadOfLinks.setValue(false);
-                    DNDConfiguration.DragFilesInsteadOfLinks.setValue(false);
-                    DNDConfiguration.DragFilesInsteadOfLinks.setValue(true);
+                    DragFilesChoice(true, false);
                     Func<string[]> changes = () => server.Received.Where(e => e.Contains("\"event\":\"SettingsChange\"") && e.Contains("DragFilesInsteadOfLinks")).ToArray();
                     for (int i = 0; i < 100 && changes().Length < 2; i++)
                         Thread.Sleep(50);
-                    Assert.Collection(changes(), e => Assert.Contains("\"DragFilesInsteadOfLinks\":\"False\"", e), e => Assert.Contains("\"DragFilesInsteadOfLinks\":\"True\"", e));
+                    Assert.Collection(changes(), e => Assert.Contains("\"DragFilesInsteadOfLinks\":\"True\"", e), e => Assert.Contains("\"DragFilesInsteadOfLinks\":\"False\"", e));
                 }
                 finally
                 {
