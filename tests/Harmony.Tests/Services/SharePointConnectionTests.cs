@@ -9,10 +9,10 @@ using Xunit;
 namespace Harmony.Tests.Services
 {
     /// <summary>
-    /// SharePoint web-service calls through SharePointConnection, the connection the content library makes for a site,
-    /// to the SharePoint stand-in's site (FakeSharePointSite): the list items read by the list's schema, a missing
-    /// list's SOAP fault, a page address split into site, library and path. A throttled call, which the stand-in never
-    /// answers, goes to a server registered for http://throttled.test/ (no network) that refuses the first call with 429.
+    /// SharePoint web-service calls through SharePointConnection, the connection the content library makes for a site:
+    /// a throttled call, which the SharePoint stand-in never answers, goes to a server registered for
+    /// http://throttled.test/ (no network) that refuses the first call with 429. (Faults, list items and page
+    /// addresses are taken by the browse tests, Engine/BrowseTests.)
     /// </summary>
     public class SharePointConnectionTests
     {
@@ -21,19 +21,6 @@ namespace Harmony.Tests.Services
         static SharePointConnectionTests()
         {
             WebRequest.RegisterPrefix("http://throttled.test/", Server);
-        }
-
-        private static readonly Harmony.Tests.Engine.FakeSharePointSite Sp = Harmony.Tests.Engine.FakeSharePointSite.Instance;
-
-        private static SharePointConnection Connect() => SharePointConnection.CreateConnection(Sp.Site, null, null, null, null);
-
-        [Fact]
-        public void SoapFault_BecomesSharePointExceptionWithTheServerErrorString()
-        {
-            var ex = Assert.Throws<SharePointException>(() => Connect().Lists.GetListItems("Missing", null, null, null, 0, null, null));
-
-            Assert.Equal("List does not exist.", ex.Message);
-            Assert.Equal(unchecked((int)0x82000006), ex.ErrorCode);
         }
 
         [Fact]
@@ -50,31 +37,6 @@ namespace Harmony.Tests.Services
 
             Assert.Equal("Lists", lists.Name);
             Assert.Equal(2, Server.Requests.Count);
-        }
-
-        // The library Documents' a.docx: its ID a number, its modification a time, its title text, as the list's
-        // fields are typed.
-        [Fact]
-        public void ListItemsReader_TypesRowValuesByTheListSchema()
-        {
-            using (var reader = Connect().Lists.ExecuteReader("Documents", null, null, null, 0, null, null))
-            {
-                while (reader.Read() && !Equals(reader["ID"], 1)) { }
-
-                Assert.Equal("1;#a.docx", reader["FileLeafRef"]);
-                Assert.IsType<DateTime>(reader["Modified"]);
-                Assert.Equal("Plan", reader["Title"]);
-            }
-        }
-
-        [Fact]
-        public void GetSPUrlParts2_SplitsAPageUrlIntoSiteLibraryAndPath()
-        {
-            var parts = Connect().GetSPUrlParts2(Sp.Site + "/Docs/Plans/2020/budget.xlsx", true);
-
-            Assert.Equal(Sp.Site, parts.site.TrimEnd('/'));
-            Assert.Equal("Docs", parts.documentLibrary.TrimEnd('/'));
-            Assert.Equal("Plans/2020/budget.xlsx", parts.pathAfterDocLib);
         }
 
         internal sealed class FakeServer : IWebRequestCreate
@@ -103,11 +65,6 @@ namespace Harmony.Tests.Services
             }
 
             public Uri Uri { get; private set; }
-
-            public string Body
-            {
-                get { return Encoding.UTF8.GetString(_body.ToArray()); }
-            }
 
             public override Uri RequestUri { get { return Uri; } }
             public override string Method { get; set; }
