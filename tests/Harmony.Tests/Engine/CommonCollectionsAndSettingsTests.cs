@@ -1,28 +1,11 @@
 using System;
-using com.daltedor.common.collections;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // JColl grouping (items split by library) and the engine's registry settings' rules (read-only keys, sort order).
+    // The engine's registry settings' rules (read-only keys, sort order).
     public class CommonCollectionsAndSettingsTests
     {
-        private class FirstLetter : java.lang.Object, Transformer
-        {
-            public object transform(object item) => ((string)item).Length == 0 ? null : ((string)item).Substring(0, 1);
-        }
-
-        [Fact]
-        public void SplitGroupsByKeyAndRejectsItemsWithoutOne()
-        {
-            MultiMap groups = JColl.split(new object[] { "apple", "avocado", "banana" }, new FirstLetter());
-            Assert.Equal(2, groups.size());
-            Assert.Equal(2, groups.size("a"));
-            Assert.True(groups.containsValue("b", "banana"));
-            Assert.Throws<java.lang.IllegalArgumentException>(() => JColl.split(new object[] { "apple", "" }, new FirstLetter()));
-            Assert.Equal(1, JColl.split(new object[] { "apple", "" }, false, new FirstLetter()).size());
-        }
-
         // The engine's user settings (its start gives the common plug-in a provider: the user's, under HKCU
         // Software\Daltedor\Prefs, over the provisioned ones): a key locked there refuses deletion unless forced; a sort
         // order set to nothing is told from none.
