@@ -7,13 +7,15 @@ using Daltedor.Harmony.SpinMoudle;
 using org.eclipse.jface.dialogs;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
+using Harmony.Tests.AddIn;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J17 site list: the add-in's sites page edits the engine's configured sites through a site-list session
-    // (MSGWrapper): it opens a session on a copy of the list, adds a site with the engine's add-site dialog, reads and
-    // removes entries, and commits the copy, which the configuration provider saves.
+    // J17 site list: the SharePoint module's sites page (in the preferences dialog opened from the ribbon) edits the
+    // engine's configured sites through a site-list session (MSGWrapper): it opens a session on a copy of the list, adds
+    // a site with the engine's add-site dialog, removes entries, and commits the copy on Apply, which the configuration
+    // provider saves.
     public class SitesTests : IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -60,8 +62,10 @@ namespace Harmony.Tests.Engine
             settle();
         }
 
-        // The page's "Add": the add-site dialog opens over the session's list; the user types the address and presses
-        // OK, and Cancel when the dialog stays (the address is refused). The site's fields come back, none when refused.
+        // The page's "Add" (MSGWrapper.AddSite, sent here as the page sends it: the page itself asks for its top-level
+        // window, GetAncestor, which the Windows stand-in lacks): the add-site dialog opens over the session's list; the
+        // user types the address and presses OK, and Cancel when the dialog stays (the address is refused). The site's
+        // fields come back, none when refused.
         private static string[] add(int session, string url)
         {
             var user = new User(url);
@@ -77,7 +81,7 @@ namespace Harmony.Tests.Engine
         }
 
         [Fact]
-        public void ASiteAddedInASessionIsSavedOnceCommitted_AndAnotherSessionRemovesIt()
+        public void ASiteAddedInASessionIsSavedOnceCommitted()
         {
             int[] session = openSession();
             Assert.Equal(0, session[1]);
@@ -88,17 +92,32 @@ namespace Harmony.Tests.Engine
             MSGWrapper.UpdateSitesList(session[0]);
             MSGWrapper.EndSitesSession(session[0]);
             Assert.Equal(1, new ConfigurationProvider().getSiteConfigurations(1).size());
+        }
 
-            session = openSession();
-            Assert.Equal(1, session[1]);
-            Assert.Equal(new[] { "New Site", _sp.Site, "false", "false" }, MSGWrapper.GetSite(session[0], 0));
-            MSGWrapper.RemoveSite(session[0], 0);
-            Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
-            MSGWrapper.UpdateSitesList(session[0]);
-            MSGWrapper.EndSitesSession(session[0]);
-
-            Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
-            Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
+        // On the sites page of the preferences dialog opened from the ribbon, Remove, answered Yes, takes the site off
+        // the page but not yet off the configuration; Apply saves the list without it (the dialog's Cancel then ends the
+        // page's session).
+        [Fact]
+        public void ASiteRemovedOnTheSitesPageIsGoneOnceApplied()
+        {
+            addSite();
+            AddIn.PreferencesTests.InTheDialog(find =>
+            {
+                var list = (System.Windows.Forms.ListView)Outlook.Run(() => find("sitesUIList"));
+                Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(list));
+                Outlook.Run(() => list.Items[0].Selected = true);
+                Outlook.Post(() => ((System.Windows.Forms.Button)find("btnRemove")).PerformClick());
+                System.Windows.Forms.Form box = null;
+                for (int i = 0; i < 200 && box == null; i++, System.Threading.Thread.Sleep(50))
+                    box = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox")));
+                Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Yes").PerformClick());
+                Assert.Equal(0, Outlook.Run(() => list.Items.Count));
+                Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
+                Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
+                settle();
+                Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
+                Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
+            });
         }
 
         // Outside the widget editions the sidebar holds one visible site: a second one is refused.
