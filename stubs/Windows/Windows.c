@@ -393,10 +393,9 @@ static Adopted *adoption(intptr_t child)
     return a;
 }
 
-/* The parent of a child window, the owner of an owned one. */
-static intptr_t parent_of(intptr_t hwnd)
+/* The parent of a child window, and (with_owner) the owner of an owned one. */
+static intptr_t parent_or_owner(intptr_t hwnd, char with_owner)
 {
-    char with_owner = 1;
     void *args[] = { &hwnd, &with_owner };
     MonoObject *result = window(hwnd) ? forms("XplatUI", "GetParent", 2, args) : NULL;
     Adopted *a;
@@ -409,6 +408,8 @@ static intptr_t parent_of(intptr_t hwnd)
     }
     return result ? UNBOX(intptr_t, result) : 0;
 }
+
+static intptr_t parent_of(intptr_t hwnd) { return parent_or_owner(hwnd, 1); }
 
 static BOOL flag(const char *method, intptr_t hwnd)
 {
@@ -493,6 +494,16 @@ BOOL IsWindowVisible(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsVisible", hwn
 BOOL IsWindowEnabled(intptr_t hwnd) { BOOL r; IN_FORMS(r = flag("IsEnabled", hwnd)); return r; }
 intptr_t GetParent(intptr_t hwnd) { intptr_t r; IN_FORMS(r = parent_of(hwnd)); return r; }
 intptr_t GetDesktopWindow(void) { return 0; }
+
+/* GA_PARENT (1): the parent; GA_ROOT (2): the top of the parents; GA_ROOTOWNER (3): the top of the parents and owners. */
+intptr_t GetAncestor(intptr_t hwnd, unsigned flags)
+{
+    intptr_t up = hwnd, next;
+    IN_FORMS(if (!is_window(hwnd)) up = 0;
+             else if (flags == 1) up = parent_or_owner(hwnd, 0);
+             else while ((next = parent_or_owner(up, flags == 3))) up = next);
+    return up;
+}
 intptr_t GetFocus(void) { intptr_t r; IN_FORMS(r = focus_window()); return r; }
 int GetClassName(intptr_t hwnd, wchar *buffer, int size) { int r; IN_FORMS(r = class_name(hwnd, buffer, size)); return r; }
 int InternalGetWindowText(intptr_t hwnd, wchar *buffer, int size) { int r; IN_FORMS(r = window_text(hwnd, buffer, size)); return r; }

@@ -62,17 +62,15 @@ namespace Harmony.Tests.Engine
             settle();
         }
 
-        // The page's "Add" (MSGWrapper.AddSite, sent here as the page sends it: the page itself asks for its top-level
-        // window, GetAncestor, which the Windows stand-in lacks): the add-site dialog opens over the session's list; the
-        // user types the address and presses OK, and Cancel when the dialog stays (the address is refused). The site's
-        // fields come back, none when refused.
-        private static string[] add(int session, string url)
+        // The user at the engine's add-site dialog while the action runs: types the address and presses OK, and Cancel
+        // when the dialog stays (the address is refused).
+        private static void atTheAddSiteDialog(string url, Action action)
         {
             var user = new User(url);
             JUIUtil.syncExec(new User.Filter(user, true));
             try
             {
-                return MSGWrapper.AddSite(session, IntPtr.Zero);
+                action();
             }
             finally
             {
@@ -80,18 +78,26 @@ namespace Harmony.Tests.Engine
             }
         }
 
+        // On the sites page of the preferences dialog opened from the ribbon, Add opens the engine's add-site dialog over
+        // the page's session: the page lists the site, "New Site" until the user gives it a title; the same address
+        // again is refused; Apply saves the list.
         [Fact]
-        public void ASiteAddedInASessionIsSavedOnceCommitted()
+        public void ASiteAddedOnTheSitesPageIsSavedOnceApplied()
         {
-            int[] session = openSession();
-            Assert.Equal(0, session[1]);
-            // The dialog names a new site "New Site" until the user gives it a title.
-            Assert.Equal(new[] { "New Site", _sp.Site }, add(session[0], _sp.Site + "/").Take(2));
-            // The same address again is refused.
-            Assert.Empty(add(session[0], _sp.Site));
-            MSGWrapper.UpdateSitesList(session[0]);
-            MSGWrapper.EndSitesSession(session[0]);
-            Assert.Equal(1, new ConfigurationProvider().getSiteConfigurations(1).size());
+            AddIn.PreferencesTests.InTheDialog(find =>
+            {
+                var list = (System.Windows.Forms.ListView)Outlook.Run(() => find("sitesUIList"));
+                var add = (System.Windows.Forms.Button)Outlook.Run(() => find("btnAdd"));
+                Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(list));
+                atTheAddSiteDialog(_sp.Site + "/", () => Outlook.Run(() => add.PerformClick()));
+                Assert.Equal(new[] { "New Site" }, Outlook.Run(() => list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToArray()));
+                atTheAddSiteDialog(_sp.Site, () => Outlook.Run(() => add.PerformClick()));
+                Assert.Equal(1, Outlook.Run(() => list.Items.Count));
+                Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
+                Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
+                settle();
+                Assert.Equal(1, new ConfigurationProvider().getSiteConfigurations(1).size());
+            });
         }
 
         // On the sites page of the preferences dialog opened from the ribbon, Remove, answered Yes, takes the site off
@@ -111,6 +117,8 @@ namespace Harmony.Tests.Engine
                 for (int i = 0; i < 200 && box == null; i++, System.Threading.Thread.Sleep(50))
                     box = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox")));
                 Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Yes").PerformClick());
+                // The page removes the row once the box has returned.
+                for (int i = 0; i < 200 && Outlook.Run(() => list.Items.Count) > 0; i++) System.Threading.Thread.Sleep(50);
                 Assert.Equal(0, Outlook.Run(() => list.Items.Count));
                 Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
                 Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
