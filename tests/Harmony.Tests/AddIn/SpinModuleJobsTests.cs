@@ -99,24 +99,27 @@ namespace Harmony.Tests.AddIn
                 Directory.CreateDirectory(signatures);
                 File.WriteAllText(Path.Combine(signatures, "Dana.htm"), "<p>Dana Reyes, Contoso<img src=\"Dana_files/logo.png\"></p>");
             }
-            try
-            {
-                // The user registers (twice: the second time sends nothing).
-                Outlook.Run(() => module.RegistrationManager.Register("dana@contoso.example"));
-                Outlook.Run(() => module.RegistrationManager.Register("dana@contoso.example"));
-            }
-            finally
-            {
-                if (made) Directory.Delete(madeRoot, true);
-            }
-
-            var sent = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items.Cast<MailItem>()
-                .Single(m => m.To == Daltedor.Harmony.SpinMoudle.Properties.Resources.RegistrationEmail);
-            Assert.Contains(module.Name, sent.Subject);
-            Assert.EndsWith(module.RegistrationManager.InstallGuid, sent.Subject);
-            Assert.Contains(module.Name, sent.HTMLBody);
-            if (made) // the user's only signature, its pictures pointed at the signature folder
-                Assert.Contains("Dana Reyes, Contoso<img src=\"" + new Uri(signatures).AbsoluteUri + "/Dana_files/logo.png\"", sent.HTMLBody);
+            MailItem sent = null;
+            using (new Harmony.Tests.Programs.KeptKey(@"Software\Daltedor", "EncodedEmail"))
+            using (new Harmony.Tests.Programs.KeptKey(@"Software\Daltedor\Harmony\Registration\" + module.Name, "Registered"))
+                try
+                {
+                    // The user registers (twice: the second time sends nothing).
+                    Outlook.Run(() => module.RegistrationManager.Register("dana@contoso.example"));
+                    Outlook.Run(() => module.RegistrationManager.Register("dana@contoso.example"));
+                    sent = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items.Cast<MailItem>()
+                        .Single(m => m.To == Daltedor.Harmony.SpinMoudle.Properties.Resources.RegistrationEmail);
+                    Assert.Contains(module.Name, sent.Subject);
+                    Assert.EndsWith(module.RegistrationManager.InstallGuid, sent.Subject);
+                    Assert.Contains(module.Name, sent.HTMLBody);
+                    if (made) // the user's only signature, its pictures pointed at the signature folder
+                        Assert.Contains("Dana Reyes, Contoso<img src=\"" + new Uri(signatures).AbsoluteUri + "/Dana_files/logo.png\"", sent.HTMLBody);
+                }
+                finally
+                {
+                    if (made) Directory.Delete(madeRoot, true);
+                    if (sent != null) Outlook.Run(() => { sent.Delete(); sent.Delete(); }); // to Deleted Items, and out of it
+                }
         }
 
         // The engine's Outlook connector has the add-in make a drop folder for the SharePoint folder Plans, the call the
@@ -179,27 +182,36 @@ namespace Harmony.Tests.AddIn
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "plans.docx");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, "x");
-            draft.Attachments.Add(file);
-            draft.Send();
-            var mail = app.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Single(m => m.Subject == draft.Subject);
-            string id = (string)mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F");
-            Outlook.Run(() => Outlook.Explorer.Select(mail));
-            var bridge = BridgeContainer.GetBridge<IMailPropertiesBridge>();
-            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
+            MailItem mail = null;
+            try
+            {
+                draft.Attachments.Add(file);
+                draft.Send();
+                mail = app.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Single(m => m.Subject == draft.Subject);
+                string id = (string)mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F");
+                Outlook.Run(() => Outlook.Explorer.Select(mail));
+                var bridge = BridgeContainer.GetBridge<IMailPropertiesBridge>();
+                var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
 
-            // Called as the sidebar of the main window calls it when a file named as an attachment of the selected mail is
-            // dropped on it (SideBarViewPart.startMovingItemsFromOutlookToObvaro); the bridge is asked directly.
-            connector.startDnDToObvaro("drag-1", false);
-            var fields = bridge.resolveFields("drag-1", id, 256 | 128 | 512);
-            string[] attachments = bridge.getVisibleAttachments("drag-1", id);
-            var unknown = bridge.resolveFields("drag-1", "<other@contoso.example>", 256);
-            connector.finishDnDToObvaro("drag-1");
+                // Called as the sidebar of the main window calls it when a file named as an attachment of the selected mail
+                // is dropped on it (SideBarViewPart.startMovingItemsFromOutlookToObvaro); the bridge is asked directly.
+                connector.startDnDToObvaro("drag-1", false);
+                var fields = bridge.resolveFields("drag-1", id, 256 | 128 | 512);
+                string[] attachments = bridge.getVisibleAttachments("drag-1", id);
+                var unknown = bridge.resolveFields("drag-1", "<other@contoso.example>", 256);
+                connector.finishDnDToObvaro("drag-1");
 
-            Assert.Equal(new[] { "EntryId", "BodyFormat", "IsMailItem" }, fields.Select(f => f.Name));
-            Assert.Equal(new[] { mail.EntryID, "HTML", "True" }, fields.Select(f => f.Value));
-            Assert.Equal(new[] { "plans.docx" }, attachments);
-            Assert.Empty(unknown);
-            Assert.Empty(bridge.resolveFields("drag-1", id, 256));
+                Assert.Equal(new[] { "EntryId", "BodyFormat", "IsMailItem" }, fields.Select(f => f.Name));
+                Assert.Equal(new[] { mail.EntryID, "HTML", "True" }, fields.Select(f => f.Value));
+                Assert.Equal(new[] { "plans.docx" }, attachments);
+                Assert.Empty(unknown);
+                Assert.Empty(bridge.resolveFields("drag-1", id, 256));
+            }
+            finally
+            {
+                Outlook.Run(() => { draft.Delete(); draft.Delete(); mail?.Delete(); mail?.Delete(); }); // to Deleted Items, and out of it
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
         }
 
         // The user sets a manual HTTP proxy on the preferences dialog's Network Connections page (its Advanced tab's
@@ -302,19 +314,20 @@ namespace Harmony.Tests.AddIn
             finally
             {
                 Harmony.Tests.Engine.SitesTests.removeAllSites();
-                Office365Configuration.SupportMicrosoftTeams.setValue(teams ?? Office365Configuration.SupportMicrosoftTeams.getDefaultValue());
-                EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(channelDrops ?? EmailConfiguration2.ChannelDnDSavesToTeamMailbox.getDefaultValue());
+                Office365Configuration.SupportMicrosoftTeams.setValue(teams);
+                EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(channelDrops);
                 File.Delete(zip);
             }
         }
 
-        /// <summary>A message Dana sent herself, as it is in her inbox.</summary>
+        /// <summary>A message Dana sent herself, as it is in her inbox (its copy in Sent Items deleted).</summary>
         private static MailItem Received(string subject)
         {
             var draft = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
             draft.To = "dana@contoso.example";
             draft.Subject = subject;
             draft.Send();
+            Outlook.Run(() => { draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
             return Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == subject);
         }
 
