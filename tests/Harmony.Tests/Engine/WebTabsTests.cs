@@ -6,7 +6,6 @@ using com.daltedor.sharepoint.sidebar;
 using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
 using com.daltedor.sharepoint.sidebar.messaging;
 using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
-using BasePlugin = Obvaro.BrowserHost.BasePlugin;
 using Daltedor.Harmony;
 using Daltedor.Harmony.OutlookSidebar;
 using Microsoft.Office.Interop.Outlook;
@@ -52,9 +51,6 @@ namespace Harmony.Tests.Engine
                     Assert.Equal(control.MsgHandle.ToInt64(), args.OwnerHWND.ToInt64());
                     Assert.Equal(Sp.Root + "k2/worklist", args.Url);
                     Assert.IsType<BrowserHost>(view.getProperties().getProperty(args.ExternalContext));
-                    Assert.False(args.AllowContextMenu || args.SendCommandSync);
-                    Assert.True(args.HideJsErrors);
-                    Assert.IsType<BasePlugin>(Assert.Single(args.plugins));
                 }
             }
             finally

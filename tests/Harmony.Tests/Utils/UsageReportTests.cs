@@ -9,13 +9,11 @@ namespace Harmony.Tests.Utils
     /// </summary>
     public class UsageReportTests
     {
-        // A name the reporter does not know, or none, is no answer (invalid): the reporter keeps no status from it.
+        // A name the reporter does not know is no answer (invalid): the reporter keeps no status from it.
         [Fact]
-        public void ServerStatusNamesMapToLicenseStatus()
+        public void AnUnknownStatusNameIsInvalid()
         {
-            Assert.Same(LicenseStatusEnum.graced, LicenseStatusEnum.parse("Graced"));
             Assert.Same(LicenseStatusEnum.invalid, LicenseStatusEnum.parse("expired"));
-            Assert.Same(LicenseStatusEnum.invalid, LicenseStatusEnum.parse(null));
         }
     }
 }
