@@ -11,7 +11,7 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// A9 UI commands of the sidebar menu as the add-in's start made them (see Outlook): ordered by weight, and
     /// "Send logs" opening a new mail to the support address with the zipped logs, which the add-in writes with the
-    /// log configuration of its folder. (Options, help and About open windows or a browser and are not run here.)
+    /// log configuration of its folder. (Options and help open windows or a browser and are not run here; About: SpinModuleTests.)
     /// </summary>
     public class UICommandsTests
     {

@@ -28,7 +28,7 @@ namespace Harmony.Tests.Engine
             Assert.Equal(new[] { "..", "Plans", "a.docx", "budget.xlsx" }, StandaloneSidebar.Rows().OrderBy(n => n, System.StringComparer.Ordinal));
             StandaloneSidebar.OnUi(() => Assert.IsType<FolderItem>(StandaloneSidebar.Row("Plans").getData()));
             Assert.Equal("Documents", StandaloneSidebar.View.getCurrentLocation().getName());
-            // The Type column shows each document's own (decorated) icon: budget.xlsx's, checked out to Bob, is not a.docx's.
+            // The Type column shows an icon for budget.xlsx, not the one it shows for a.docx.
             StandaloneSidebar.OnUi(() =>
             {
                 int type = Array.FindIndex(StandaloneSidebar.Tree().getColumns(), c => (c.getData() as TableVisibleColumn)?.getName(true) == "Type");

@@ -82,7 +82,6 @@ namespace Harmony.Tests.Engine
                         StandaloneSidebar.Find<Text>(edit, t => t != header).setText("hrmReplyTo;Answer;");
                         edit.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                     });
-                    // (once the edit dialog has closed and its row shows the new fields)
                     SidebarPart.OnUiThread(() => mappings.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
                 }
                 for (int i = 0; i < 100 && column("Reply_x002d_To").getServerNames(false).Length != 2; i++) System.Threading.Thread.Sleep(100);

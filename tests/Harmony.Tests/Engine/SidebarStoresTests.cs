@@ -25,8 +25,8 @@ using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 
 namespace Harmony.Tests.Engine
 {
-    // The services the engine installs when it starts (the people tab's recent contacts and suggestions, the business
-    // card's queries, the activity feeds, the kept term sets), each reached the way its callers fetch it.
+    // The services the engine installs when it starts (the recent contacts kept from sent mails, the activity feeds, the
+    // kept term sets), each reached the way its callers fetch it.
     public class SidebarStoresTests
     {
         public SidebarStoresTests()
@@ -139,9 +139,9 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // A library the user follows (a favourite as the Add to Favorites dialog leaves it, Follow checked): the Updates view's refresh reads the library's changes
-        // since the last refresh and keeps them as the documents' activities (WSDocumentsActivitySource), which the view
-        // then lists from the store: the documents created or edited in the library, by whom.
+        // A library the user follows (a favourite as the Add to Favorites dialog leaves it, Follow checked): the Updates
+        // view's refresh reads the library's changes since the last refresh and keeps them as the documents' activities
+        // (WSDocumentsActivitySource), which the feed hands the view: the documents created or edited there, by whom.
         [Fact]
         public void TheUpdatesViewListsTheChangesOfAFollowedLibrary()
         {

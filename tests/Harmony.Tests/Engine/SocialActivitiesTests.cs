@@ -12,9 +12,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // The people tab's Updates feed (J25/J26): in the sidebar window the user opens the people tab's Updates view and
-    // refreshes it; the feed the people tab installed when the sidebar started (its activity manager, the site being
-    // the social server) reads the site's activity feed and hands the view the activities.
+    // The people tab's Updates feed (J25/J26): in the sidebar of Outlook's main window the user opens the people tab's
+    // Updates view and refreshes it; the feed the people tab installed when the sidebar started (its activity manager,
+    // the site being the social server) reads the site's activity feed and hands the view the activities.
     public class SocialActivitiesTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
