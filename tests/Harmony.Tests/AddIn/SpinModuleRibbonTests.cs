@@ -62,58 +62,28 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void SaveMessageMenu_SavesTheSelectedMessageToARecentLocation_AndMarksItWithIt()
         {
-            EmbeddedEngine.Start();
-            string folder = FakeSharePointSite.Instance.Disk("/Docs/Plans");
-            string[] before = Directory.GetFiles(folder);
-            var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
-            var recent = settings.RecentLocations;
-            string target = settings.LastTargetLocation;
-            var mail = Received("Plan review");
-            var explorer = Outlook.Explorer;
-            try
+            using (var saved = new SavedToPlans("Plan review"))
             {
-                BrowsedSite.Open("/Docs/Plans", true);
-                Outlook.Run(() => explorer.Select(mail));
-                string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu", explorer)));
-                string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; Documents &gt; Plans\"").Groups[1].Value;
-                Outlook.Run(() => Outlook.AddIn.Button_Action(new RibbonControl(item, explorer)));
-                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))));
-
-                Assert.Equal(new[] { "Plan review.msg" }, Directory.GetFiles(folder).Except(before).Select(Path.GetFileName));
-                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))));
-            }
-            finally
-            {
-                SitesTests.removeAllSites();
-                foreach (string file in Directory.GetFiles(folder).Except(before))
-                    File.Delete(file);
-                settings.RecentLocations = recent;
-                settings.LastTargetLocation = target;
-                settings.Save();
-                Outlook.Run(() => { explorer.Select(); mail.Delete(); mail.Delete(); });
+                Assert.Equal(new[] { "Plan review.msg" }, saved.Added.Select(Path.GetFileName));
+                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", Outlook.Explorer))));
             }
         }
 
-
-        // A message saved to the folder Plans carries that location (as the save leaves it); the user selects it while the
-        // sidebar of Outlook's main window shows another folder and presses Show Location: a popup shows the folder's
-        // path, and a left click on its link opens the folder in the sidebar and closes the popup.
+        // A message saved to the folder Plans (as above); the user selects it while the sidebar of Outlook's main window
+        // shows another folder and presses Show Location: a popup shows the folder's path, and a left click on its link
+        // opens the folder in the sidebar and closes the popup.
         [Fact]
         public void ShowLocation_ShowsWhereTheSelectedMessageWasSaved_AndItsLinkOpensThatFolderInTheSidebar()
         {
-            EmbeddedEngine.Start();
-            var mail = Received("Saved plans");
             var explorer = Outlook.Explorer;
             var show = new RibbonControl("ShowLocationButton", explorer);
             string plans = FakeSharePointSite.Instance.Site + "/Docs/Plans";
             string mode = IHarmonyConfiguration.SidebarExplorer.getProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName);
+            using (var saved = new SavedToPlans("Saved plans"))
             try
             {
-                BrowsedSite.Open("/Docs/Plans", true);
-                mail.PropertyAccessor.SetProperty(Daltedor.Harmony.Utils.MailUtils.SharePointLocation, Daltedor.Harmony.Utils.MailUtils.SerializeLocationData(
-                    Outlook.Module.Name, string.Empty, Daltedor.Harmony.SpinMoudle.MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window())));
                 BrowsedSite.Open("/Docs", true);
-                Outlook.Run(() => explorer.Select(mail));
+                Outlook.Run(() => { explorer.Select(); explorer.Select(saved.Mail); });
 
                 Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(show)));
                 Outlook.Run(() => Outlook.AddIn.Button_Action(show));
@@ -132,15 +102,57 @@ namespace Harmony.Tests.AddIn
             finally
             {
                 IHarmonyConfiguration.SidebarExplorer.setProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName, mode);
-                SitesTests.removeAllSites();
                 Outlook.Run(() =>
                 {
                     foreach (var popup in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Harmony.SaveAttachments.ShowLocationButtonInfo>().ToArray())
                         popup.Close();
-                    explorer.Select();
-                    mail.Delete(); // to Deleted Items, and out of it
-                    mail.Delete();
                 });
+            }
+        }
+
+        /// <summary>
+        /// A message Dana sent herself, saved the way the user saves it: she selects it in Outlook's main window while its
+        /// sidebar shows the folder Plans and picks that folder from the Save Message menu's recent locations; ready once
+        /// the save has marked the message (Show Location offered). Dispose takes away the saved file, the message, the
+        /// sidebar's sites and the recent locations the save changed.
+        /// </summary>
+        internal sealed class SavedToPlans : IDisposable
+        {
+            private readonly string _folder = FakeSharePointSite.Instance.Disk("/Docs/Plans");
+            private readonly string[] _before;
+            private readonly System.Collections.Specialized.StringCollection _recent;
+            private readonly string _target;
+            public readonly MailItem Mail;
+
+            public SavedToPlans(string subject)
+            {
+                EmbeddedEngine.Start();
+                var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+                _before = Directory.GetFiles(_folder);
+                _recent = settings.RecentLocations;
+                _target = settings.LastTargetLocation;
+                Mail = Received(subject);
+                var explorer = Outlook.Explorer;
+                BrowsedSite.Open("/Docs/Plans", true);
+                Outlook.Run(() => explorer.Select(Mail));
+                string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu", explorer)));
+                string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; Documents &gt; Plans\"").Groups[1].Value;
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new RibbonControl(item, explorer)));
+                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))));
+            }
+
+            public string[] Added => Directory.GetFiles(_folder).Except(_before).ToArray();
+
+            public void Dispose()
+            {
+                SitesTests.removeAllSites();
+                foreach (string file in Added)
+                    File.Delete(file);
+                var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+                settings.RecentLocations = _recent;
+                settings.LastTargetLocation = _target;
+                settings.Save();
+                Outlook.Run(() => { Outlook.Explorer.Select(); Mail.Delete(); Mail.Delete(); });
             }
         }
 
