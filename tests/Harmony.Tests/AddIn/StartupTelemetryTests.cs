@@ -1,8 +1,5 @@
-using System.IO;
 using System.Linq;
-using Daltedor.Harmony.SpinMoudle;
 using Harmony.Tests.Engine;
-using Microsoft.Office.Interop.Outlook;
 using Mixpanel;
 using Xunit;
 
@@ -49,35 +46,26 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        // A mail the add-in saves to the folder Plans (its UploadEMailMessage, as UploadTests sends it) is reported as an
-        // upload of an e-mail.
+        // A message the user saves to the folder Plans from the Save Message menu (SpinModuleTests.SavedToPlans) is reported
+        // as an upload of an e-mail from the ribbon.
         [Fact]
         public void SavingAMailIsReportedAsAnEmailUpload()
         {
-            EmbeddedEngine.Start();
-            string address = MixpanelClient.ServerUrl, file = Path.GetTempFileName();
-            var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
-            mail.Subject = "Plans review";
-            mail.SaveAs(file);
+            string address = MixpanelClient.ServerUrl;
             using (var server = new MixpanelServer())
             {
                 MixpanelClient.ServerUrl = server.Url;
                 try
                 {
-                    BrowsedSite.Open("/Docs/Plans", true);
-                    MSGWrapper.UploadEMailMessage(file, "Plans review.msg", MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window()), true, "Default",
-                        false, false, false, EmbeddedEngine.Window());
-                    for (int i = 0; i < 100 && !server.Received.Any(e => e.Contains("\"event\":\"Upload Transaction\"")); i++)
-                        System.Threading.Thread.Sleep(50);
+                    using (new SpinModuleTests.SavedToPlans("Plans review"))
+                        for (int i = 0; i < 100 && !server.Received.Any(e => e.Contains("\"event\":\"Upload Transaction\"")); i++)
+                            System.Threading.Thread.Sleep(50);
                     string upload = Assert.Single(server.Received, e => e.Contains("\"event\":\"Upload Transaction\""));
-                    Assert.Contains("\"UploadType\":\"Email\"", upload);
+                    Assert.Contains("\"UploadMethod\":\"Ribbon\",\"UploadType\":\"Email\"", upload);
                 }
                 finally
                 {
                     MixpanelClient.ServerUrl = address;
-                    File.Delete(file);
-                    File.Delete(FakeSharePointSite.Instance.Disk("/Docs/Plans/Plans review.msg"));
-                    SitesTests.removeAllSites();
                 }
             }
         }
