@@ -62,7 +62,7 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void SaveMessageMenu_SavesTheSelectedMessageToARecentLocation_AndMarksItWithIt()
         {
-            using (var saved = new SavedToPlans("Plan review"))
+            using (var saved = new SavedFromTheMenu("Plan review"))
             {
                 Assert.Equal(new[] { "Plan review.msg" }, saved.Added.Select(Path.GetFileName));
                 Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", Outlook.Explorer))));
@@ -79,7 +79,7 @@ namespace Harmony.Tests.AddIn
             var show = new RibbonControl("ShowLocationButton", explorer);
             string plans = FakeSharePointSite.Instance.Site + "/Docs/Plans";
             string mode = IHarmonyConfiguration.SidebarExplorer.getProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName);
-            using (var saved = new SavedToPlans("Saved plans"))
+            using (var saved = new SavedFromTheMenu("Saved plans"))
             try
             {
                 BrowsedSite.Open("/Docs", true);
@@ -112,39 +112,49 @@ namespace Harmony.Tests.AddIn
 
         /// <summary>
         /// A message Dana sent herself, saved the way the user saves it: she selects it in Outlook's main window while its
-        /// sidebar shows the folder Plans and picks that folder from the Save Message menu's recent locations; ready once
-        /// the save has marked the message (Show Location offered). Dispose takes away the saved file, the message, the
-        /// sidebar's sites and the recent locations the save changed.
+        /// sidebar shows the folder (path in the sample library, Plans by default) and picks that folder from the Save
+        /// Message menu's recent locations; ready once the save has marked the message (Show Location offered) or has
+        /// shown a message box. shown runs once the sidebar shows the folder. Dispose closes a message box left open and
+        /// takes away the saved file, the message, the sidebar's sites and the recent locations the save changed.
         /// </summary>
-        internal sealed class SavedToPlans : IDisposable
+        internal sealed class SavedFromTheMenu : IDisposable
         {
-            private readonly string _folder = FakeSharePointSite.Instance.Disk("/Docs/Plans");
+            private readonly string _folder;
             private readonly string[] _before;
             private readonly System.Collections.Specialized.StringCollection _recent;
             private readonly string _target;
             public readonly MailItem Mail;
 
-            public SavedToPlans(string subject)
+            public SavedFromTheMenu(string subject, string path = "/Docs/Plans", Action shown = null)
             {
                 EmbeddedEngine.Start();
                 var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+                _folder = FakeSharePointSite.Instance.Disk(path);
                 _before = Directory.GetFiles(_folder);
                 _recent = settings.RecentLocations;
                 _target = settings.LastTargetLocation;
                 Mail = Received(subject);
                 var explorer = Outlook.Explorer;
-                BrowsedSite.Open("/Docs/Plans", true);
+                BrowsedSite.Open(path, true);
+                shown?.Invoke();
                 Outlook.Run(() => explorer.Select(Mail));
                 string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu", explorer)));
-                string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; Documents &gt; Plans\"").Groups[1].Value;
+                string label = ("Team A > Documents" + path.Substring("/Docs".Length).Replace("/", " > ")).Replace(">", "&gt;");
+                string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"" + label + "\"").Groups[1].Value;
                 Outlook.Run(() => Outlook.AddIn.Button_Action(new RibbonControl(item, explorer)));
-                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))));
+                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))
+                    || System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Modal)));
             }
 
-            public string[] Added => Directory.GetFiles(_folder).Except(_before).ToArray();
+            public string[] Added => Directory.Exists(_folder) ? Directory.GetFiles(_folder).Except(_before).ToArray() : new string[0];
 
             public void Dispose()
             {
+                Outlook.Run(() =>
+                {
+                    foreach (Form box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                        box.Close();
+                });
                 SitesTests.removeAllSites();
                 foreach (string file in Added)
                     File.Delete(file);

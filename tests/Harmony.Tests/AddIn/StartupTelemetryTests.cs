@@ -46,7 +46,7 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        // A message the user saves to the folder Plans from the Save Message menu (SpinModuleTests.SavedToPlans) is reported
+        // A message the user saves to the folder Plans from the Save Message menu (SpinModuleTests.SavedFromTheMenu) is reported
         // as an upload of an e-mail from the ribbon.
         [Fact]
         public void SavingAMailIsReportedAsAnEmailUpload()
@@ -57,7 +57,7 @@ namespace Harmony.Tests.AddIn
                 MixpanelClient.ServerUrl = server.Url;
                 try
                 {
-                    using (new SpinModuleTests.SavedToPlans("Plans review"))
+                    using (new SpinModuleTests.SavedFromTheMenu("Plans review"))
                         for (int i = 0; i < 100 && !server.Received.Any(e => e.Contains("\"event\":\"Upload Transaction\"")); i++)
                             System.Threading.Thread.Sleep(50);
                     string upload = Assert.Single(server.Received, e => e.Contains("\"event\":\"Upload Transaction\""));

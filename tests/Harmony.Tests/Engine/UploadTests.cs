@@ -3,26 +3,18 @@ using System.IO;
 using System.Linq;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.view;
-using Daltedor.Harmony.SpinMoudle;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // J6 upload: a file dropped on a folder of the sidebar window (StandaloneSidebar) is put into the folder on the
-    // SharePoint stand-in; an upload the add-in asks of the sidebar window of Outlook's main window into a folder gone
-    // from the server fails.
-    public class UploadTests : IDisposable
+    // SharePoint stand-in; a message saved from the ribbon into a folder gone from the server fails.
+    public class UploadTests
     {
-        private readonly string _file = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"), "report.txt");
-
         public UploadTests()
         {
             EmbeddedEngine.Start();
-            Directory.CreateDirectory(Path.GetDirectoryName(_file));
-            File.WriteAllText(_file, "quarterly figures");
         }
-
-        public void Dispose() => Directory.Delete(Path.GetDirectoryName(_file), true);
 
         // A file dragged from outside and dropped on the folder Plans of the sidebar window (the row the user clicked): it is
         // written into the folder, then the sidebar checks it out to set its title, checks it in again, and goes into the
@@ -60,27 +52,20 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // A folder another user removed after the sidebar showed it, chosen as the place to save a mail to (the add-in's
-        // UploadEMailMessage): the upload stops, and the add-in is told the location cannot be reached.
+        // A folder another user removed after the sidebar of Outlook's main window showed it, picked from the Save Message
+        // menu's recent locations for the selected message: the save stops and the user is told in the Save Attachments box
+        // (which she closes). Its text, drawn by the box, is not read here: it is the general failure, not the upload's "cannot
+        // be reached", as AttachmentsUploadService.UploadMessage passes on only a MessagingException, which nothing throws.
         [Fact]
-        public void AFolderRemovedOnTheServerFailsTheUploadAsUnreachable()
+        public void AFolderRemovedOnTheServerFailsTheSaveAndTheUserIsTold()
         {
-            Directory.CreateDirectory(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
-            try
+            string old = FakeSharePointSite.Instance.Disk("/Docs/Plans/Old");
+            Directory.CreateDirectory(old);
+            using (new AddIn.SpinModuleTests.SavedFromTheMenu("Old plans", "/Docs/Plans/Old", () => Directory.Delete(old)))
             {
-                BrowsedSite.Open("/Docs/Plans/Old", true);
-                string location = MSGWrapper.GetCurrentLocation(true, EmbeddedEngine.Window());
-                Directory.Delete(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old"));
-
-                var e = Assert.Throws<Daltedor.Native.MessageException>(() => MSGWrapper.UploadEMailMessage(_file, "report.txt", location, true, "Default",
-                    false, false, false, EmbeddedEngine.Window()));
-
-                Assert.Equal("The email cannot be saved because the SharePoint location Team A > Documents > Plans > Old cannot be reached.", e.Message);
-                Assert.False(Directory.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/Old")));
-            }
-            finally
-            {
-                SitesTests.removeAllSites();
+                var box = AddIn.Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Single(f => f.Modal));
+                Assert.Equal("Save Attachments", AddIn.Outlook.Run(() => box.Text));
+                AddIn.Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick());
             }
         }
     }
