@@ -6,8 +6,9 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J9 pick a location: Go to Location in the sidebar window (StandaloneSidebar; F4, the handler the sidebar gives the
-    // window's action bars) opens the location dialog at the folder shown; the folder the user selects in its tree and
+    // J9 pick a location: F4 pressed on the documents table of the sidebar in Outlook's main window (the embedded window
+    // has no key bindings: the table runs the action whose accelerator the key is, ActionsManager.runAccelerator; the
+    // standalone window binds F4 nowhere) opens the Go to Location dialog; the folder the user selects in its tree and
     // takes with Enter is opened in the sidebar.
     public class LocationPickerTests
     {
@@ -15,10 +16,6 @@ namespace Harmony.Tests.Engine
         {
             EmbeddedEngine.Start();
         }
-
-        // Go to Location (F4) as the sidebar hands it to the window.
-        private static org.eclipse.jface.action.IAction handler() =>
-            StandaloneSidebar.View.getViewSite().getActionBars().getGlobalActionHandler(ActionsManager.NAVIGATION2LOCATION_ID);
 
         // On the UI thread: the item of the path, each level above it opened as a click on its expander opens it (null
         // while a level is still loading).
@@ -35,43 +32,57 @@ namespace Harmony.Tests.Engine
         }
 
         [Fact]
-        public void TheFolderTakenInGoToLocationsTreeIsOpenedInTheSidebar() => StandaloneSidebar.Run(() =>
+        public void TheFolderTakenInGoToLocationsTreeIsOpenedInTheSidebar()
         {
-            // The site is one of the user's sites (the dialog's tree lists those).
-            com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = FakeSharePointSite.Instance.Config();
-            com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(site);
             var user = new SharingFromTheMenuTests.AtTheDialog(); // this dialog loads its tree in jobs of its own
             try
             {
-                StandaloneSidebar.InLibrary();
-                StandaloneSidebar.Until(() => handler().isEnabled());
-                com.daltedor.common.JUIUtil.asyncExec(user);
-                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => handler().run()));
-                Tree tree = null;
-                TreeItem plans = null;
-                StandaloneSidebar.Until(() =>
+                BrowsedSite.Open("/Docs", true); // the site is one of the user's sites (the dialog's tree lists those)
+                Tree table = null, tree = null;
+                TreeItem row = null, plans = null;
+                for (int i = 0; i < 300 && row == null; i++)
                 {
-                    StandaloneSidebar.OnUi(() =>
+                    System.Threading.Thread.Sleep(100);
+                    SidebarPart.OnUiThread(() =>
+                    {
+                        table = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                        row = table.getItems().FirstOrDefault(r => (r.getData() as com.daltedor.sharepoint.view.BaseViewItem)?.getName() == "Plans");
+                    });
+                }
+                Assert.NotNull(row);
+                SidebarPart.OnUiThread(() =>
+                {
+                    table.setSelection(row);
+                    table.notifyListeners(SWT.Selection, new Event { item = row });
+                });
+                com.daltedor.common.JUIUtil.asyncExec(user);
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => table.notifyListeners(SWT.KeyDown, new Event { keyCode = SWT.F4 })));
+                for (int i = 0; i < 300 && plans == null; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    SidebarPart.OnUiThread(() =>
                     {
                         Shell dialog = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.Navigate2LocationTitle);
                         tree = dialog == null ? null : StandaloneSidebar.Find<Tree>(dialog);
                         plans = tree == null ? null : expand(tree, tree.getItems(), "Team A", "Documents", "Plans");
                     });
-                    return plans != null;
-                });
-                StandaloneSidebar.OnUi(() =>
+                }
+                Assert.NotNull(plans);
+                SidebarPart.OnUiThread(() =>
                 {
                     tree.setSelection(plans);
                     tree.notifyListeners(SWT.Selection, new Event { item = plans });
                     tree.notifyListeners(SWT.KeyDown, new Event { keyCode = SWT.CR, character = '\r' });
                 });
-                StandaloneSidebar.Until(() => StandaloneSidebar.View.getCurrentLocation()?.getFullUrl() == FakeSharePointSite.Instance.Site + "/Docs/Plans");
+                for (int i = 0; i < 300 && EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() != FakeSharePointSite.Instance.Site + "/Docs/Plans"; i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Plans", EmbeddedEngine.View().getCurrentLocation().getFullUrl());
             }
             finally
             {
                 user.Dispose();
-                com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().removeSiteConfiguration(site);
+                SitesTests.removeAllSites();
             }
-        });
+        }
     }
 }
