@@ -57,7 +57,7 @@ namespace Daltedor.Harmony.SpinMoudle
                     openApplicationPage,
                     false, forceUniqueName, ((SpinControl)_windowInterceptor.Widget.Control).MsgHandle).FirstOrDefault();
             }
-            catch (MessagingException e)
+            catch (Daltedor.Native.MessageException e)
             {
                 throw new UploadingServiceException(e.Message, e);
             }
@@ -162,7 +162,7 @@ namespace Daltedor.Harmony.SpinMoudle
                 return MSGWrapper.StartProcessAttachments(serialize,
                     attachmentCount, operationKey, true, send, widget.MsgHandle);
             }
-            catch (MessagingException e)
+            catch (Daltedor.Native.MessageException e)
             {
                 throw new UploadingServiceException(e.Message, e);
             }

@@ -54,8 +54,8 @@ namespace Harmony.Tests.Engine
 
         // A folder another user removed after the sidebar of Outlook's main window showed it, picked from the Save Message
         // menu's recent locations for the selected message: the save stops and the user is told in the Save Attachments box
-        // (which she closes). Its text, drawn by the box, is not read here: it is the general failure, not the upload's "cannot
-        // be reached", as AttachmentsUploadService.UploadMessage passes on only a MessagingException, which nothing throws.
+        // (which she closes). Its text, the engine's reason (the location cannot be reached), is drawn by the box and not
+        // read here.
         [Fact]
         public void AFolderRemovedOnTheServerFailsTheSaveAndTheUserIsTold()
         {
