@@ -66,10 +66,8 @@ namespace Harmony.Tests.Engine
             IView search = null;
             SidebarPart.OnUiThread(() =>
             {
+                PeopleTabTests.ShowView("Search", out search);
                 var sidebar = EmbeddedEngine.View();
-                var people = (ViewsTab)sidebar.getPeopleTab();
-                sidebar.selectPeopleTab();
-                people.setSelectedView(search = people.getViewById("Search"));
                 sidebar.openSearch();
                 var box = StandaloneSidebar.Find<StyledText>(sidebar.getNavigationControl());
                 box.setText("Cy");

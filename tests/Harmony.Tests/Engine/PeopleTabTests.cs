@@ -35,17 +35,21 @@ namespace Harmony.Tests.Engine
             SitesTests.removeAllSites();
         }
 
+        // On the UI thread: the people tab of the sidebar in Outlook's main window brought up at the view with that id.
+        internal static ViewsTab ShowView(string id, out IView view)
+        {
+            var sidebar = EmbeddedEngine.View();
+            var people = (ViewsTab)sidebar.getPeopleTab();
+            sidebar.selectPeopleTab();
+            people.setSelectedView(view = people.getViewById(id));
+            return people;
+        }
+
         // The Colleagues view brought up, and its cards once they show the names given.
         internal static BaseProfileCard[] Colleagues(params string[] names)
         {
             IView view = null;
-            SidebarPart.OnUiThread(() =>
-            {
-                var sidebar = EmbeddedEngine.View();
-                var people = (ViewsTab)sidebar.getPeopleTab();
-                sidebar.selectPeopleTab();
-                people.setSelectedView(view = people.getViewById("Colleagues"));
-            });
+            SidebarPart.OnUiThread(() => ShowView("Colleagues", out view));
             BaseProfileCard[] cards = null;
             for (int i = 0; i < 300; i++, System.Threading.Thread.Sleep(100))
             {

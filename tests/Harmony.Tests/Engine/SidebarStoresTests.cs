@@ -95,10 +95,7 @@ namespace Harmony.Tests.Engine
         {
             SidebarPart.OnUiThread(() =>
             {
-                var people = (ViewsTab)EmbeddedEngine.View().getPeopleTab();
-                EmbeddedEngine.View().selectPeopleTab();
-                people.setSelectedView(people.getViewById("Updates"));
-                people.refresh();
+                PeopleTabTests.ShowView("Updates", out IView updates).refresh();
             });
             while (true)
             {

@@ -51,11 +51,7 @@ namespace Harmony.Tests.Engine
         {
             SidebarPart.OnUiThread(() =>
             {
-                var sidebar = EmbeddedEngine.View();
-                var people = (ViewsTab)sidebar.getPeopleTab();
-                sidebar.selectPeopleTab();
-                people.setSelectedView(people.getViewById("Updates"));
-                people.refresh();
+                PeopleTabTests.ShowView("Updates", out IView updates).refresh();
             });
             while (true)
             {
