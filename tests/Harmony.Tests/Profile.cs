@@ -8,7 +8,7 @@ namespace Harmony.Tests
     // The user profile the tests run in, made to look like one of an enterprise installation where the add-in has
     // written its settings: the shared settings key HKCU\Software\Daltedor\Prefs exists (the engine's
     // RegistryPreferences and the add-in's RegistryManager open it without creating it), the installation is marked
-    // enterprise ("IP Server") and its user has not registered yet. Made before any test runs; what this run made (the whole Software\Daltedor key when
+    // enterprise ("IP Server") and its user has not registered yet nor installed a licence. Made before any test runs; what this run made (the whole Software\Daltedor key when
     // there was none) goes when the process ends, as the other scratch keys do, and the flag and registrations are put back.
     internal static class Profile
     {
@@ -55,6 +55,9 @@ namespace Harmony.Tests
                 var term = (System.Threading.WaitHandle)Activator.CreateInstance(signal, Enum.Parse(signal.Assembly.GetType("Mono.Unix.Native.Signum"), "SIGTERM"));
                 new System.Threading.Thread(() => { term.WaitOne(); Environment.Exit(143); }) { IsBackground = true }.Start();
             }
+            // The user has installed no licence: a 'Licensed' flag an earlier run left in this profile goes until the end.
+            putBack += Saved(PrefsPath + @"\Licensed");
+            Registry.CurrentUser.DeleteSubKeyTree(PrefsPath + @"\Licensed", false);
             using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(PrefsPath))
                 if (existing != null)
                     return;
