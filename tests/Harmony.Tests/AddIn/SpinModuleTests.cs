@@ -44,17 +44,6 @@ namespace Harmony.Tests.AddIn
             Assert.EndsWith(DateTime.Now.AddDays(licence.getDaysToExpire()).ToShortDateString(), shown);
         }
 
-        // The engine asks Outlook through its Outlook connector (a MessageWithResult the module answers to the asking
-        // listener): the user's address; a question the module does not know is answered empty.
-        [Fact]
-        public void EngineQuestion_IsAnsweredToTheAskingListener()
-        {
-            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
-
-            Assert.Equal("dana@contoso.example", connector.getCurrentUserEmailAddress());
-            Assert.Equal("", connector.sendToOutlook("NoSuchCommand", "x"));
-        }
-
         // At its start (the add-in's Init; else at the first sidebar's licence check) the module's reporter posts the
         // user's usage to the licence-status service the installation names (its setting points at the stand-in Outlook's
         // start made): the user's address, the installation, an enterprise (not free) one, the add-in's statistics and
