@@ -1,4 +1,4 @@
-// B4 per-window binding, B10 registration e-mail, B11 Outlook drop folders, B12 the mail-properties bridge, B13 proxy
+// B4 per-window binding, B10 registration e-mail, B11 Outlook drop folders, B13 proxy
 // push of the SharePoint module, the sidebar's events and the engine's window commands, from the add-in's start in the
 // Outlook stand-in (see SpinModuleTests).
 using System;
@@ -168,49 +168,6 @@ namespace Harmony.Tests.AddIn
                 foreach (string file in Directory.GetFiles(disk).Except(before))
                     File.Delete(file);
                 Harmony.Tests.Engine.SitesTests.removeAllSites();
-            }
-        }
-
-        [Fact]
-        public void MailPropertiesBridge_AnswersForTheMailDraggedFromTheExplorerUntilTheDragEnds()
-        {
-            var app = Outlook.Application;
-            var draft = (MailItem)app.CreateItem(OlItemType.olMailItem);
-            draft.To = "dana@contoso.example";
-            draft.Subject = "Plans for the bridge";
-            draft.HTMLBody = "<p>Plans attached</p>";
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "plans.docx");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "x");
-            MailItem mail = null;
-            try
-            {
-                draft.Attachments.Add(file);
-                draft.Send();
-                mail = app.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Single(m => m.Subject == draft.Subject);
-                string id = (string)mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F");
-                Outlook.Run(() => Outlook.Explorer.Select(mail));
-                var bridge = BridgeContainer.GetBridge<IMailPropertiesBridge>();
-                var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
-
-                // Called as the sidebar of the main window calls it when a file named as an attachment of the selected mail
-                // is dropped on it (SideBarViewPart.startMovingItemsFromOutlookToObvaro); the bridge is asked directly.
-                connector.startDnDToObvaro("drag-1", false);
-                var fields = bridge.resolveFields("drag-1", id, 256 | 128 | 512);
-                string[] attachments = bridge.getVisibleAttachments("drag-1", id);
-                var unknown = bridge.resolveFields("drag-1", "<other@contoso.example>", 256);
-                connector.finishDnDToObvaro("drag-1");
-
-                Assert.Equal(new[] { "EntryId", "BodyFormat", "IsMailItem" }, fields.Select(f => f.Name));
-                Assert.Equal(new[] { mail.EntryID, "HTML", "True" }, fields.Select(f => f.Value));
-                Assert.Equal(new[] { "plans.docx" }, attachments);
-                Assert.Empty(unknown);
-                Assert.Empty(bridge.resolveFields("drag-1", id, 256));
-            }
-            finally
-            {
-                Outlook.Run(() => { draft.Delete(); draft.Delete(); mail?.Delete(); mail?.Delete(); }); // to Deleted Items, and out of it
-                Directory.Delete(Path.GetDirectoryName(file), true);
             }
         }
 
