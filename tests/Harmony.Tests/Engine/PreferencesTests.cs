@@ -1,3 +1,4 @@
+using System.Linq;
 using com.daltedor.configurations;
 using org.eclipse.jface.action;
 using org.eclipse.swt;
@@ -6,8 +7,8 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J18 preference pages: Preferences... in the sidebar window's view menu (StandaloneSidebar) opens the sidebar's
-    // preferences page, which saves what the user set when the dialog's OK runs its performOk.
+    // J18 preference pages: Preferences... in the File menu of the sidebar window's menu bar (StandaloneSidebar) opens the
+    // sidebar's preferences page, which saves what the user set when the dialog's OK runs its performOk.
     public class PreferencesTests
     {
         // The refresh interval of the activities feed: an interval below five minutes (other than "never") is saved as
@@ -31,8 +32,9 @@ namespace Harmony.Tests.Engine
                         interval.notifyListeners(SWT.Selection, new Event());
                         dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                     }));
-                    var viewMenu = (MenuManager)StandaloneSidebar.View.getViewSite().getActionBars().getMenuManager();
-                    StandaloneSidebar.Choose(viewMenu.createContextMenu(StandaloneSidebar.Tree()), "Preferences...");
+                    MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+                        .First(i => (i.getData() as MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
+                    StandaloneSidebar.Choose(file.getMenu(), "Preferences...");
                 });
                 StandaloneSidebar.Until(() => SocialConfiguration.ActivitiesInterval.getInt() == 5);
             }
