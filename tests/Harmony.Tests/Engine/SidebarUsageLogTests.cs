@@ -1,12 +1,19 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.sidebar.controls;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // The usage log (J30): with usage logs provisioned, the engine's start sets up its usage log, and a user's action
-    // (adding a site) is written as a CSV row under the header, in the workspace's usage-log folder.
+    // (adding a site with "Click to add a site", the crumb the sidebar in Outlook shows at its home while it has no
+    // site) is written as a CSV row under the header, in the workspace's usage-log folder.
     public class SidebarUsageLogTests : IDisposable
     {
         public SidebarUsageLogTests()
@@ -22,11 +29,47 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void AddingASiteIsWrittenAsACsvRowUnderTheHeader()
         {
-            SitesTests.addSite();
+            string log = Directory.GetFiles(Path.Combine(EmbeddedEngine.Root, "workspace", "Daltedor Usage Logs"), "UsageLog_*.0.csv").Single();
+            int before = File.ReadAllText(log).Length;
+            // The sidebar at its home, once the bar shows the crumb.
+            SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
+            SitesTests.settle();
+            Func<ClickableLabel> crumb = () => StandaloneSidebar.Find<ClickableLabel>(EmbeddedEngine.View().getSite().getShell(),
+                l => l.isVisible() && l.getText() == SideBarMessages.SitesClickToAdd);
+            bool shown = false;
+            for (int i = 0; i < 300 && !shown; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() => shown = crumb() != null);
+            Assert.True(shown, "The sidebar's home offers no site to add");
+            var box = new AnswersOk();
+            SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, box));
+            try
+            {
+                SitesTests.AtTheAddSiteDialog(() => SidebarPart.OnUiThread(() =>
+                {
+                    ClickableLabel add = crumb();
+                    add.notifyListeners(SWT.MouseDown, new Event { button = 1, x = 2, y = 2 });
+                    add.notifyListeners(SWT.MouseUp, new Event { button = 1, x = 2, y = 2 });
+                }));
+            }
+            finally
+            {
+                SidebarPart.OnUiThread(() => Display.getDefault().removeFilter(SWT.Show, box));
+            }
 
-            string text = File.ReadAllText(Directory.GetFiles(Path.Combine(EmbeddedEngine.Root, "workspace", "Daltedor Usage Logs"), "UsageLog_*.0.csv").Single());
+            string text = File.ReadAllText(log);
             Assert.Equal(0, text.LastIndexOf(Header));
-            Assert.Matches(DateTime.Now.ToString("yyyy-MM-dd") + ",Add new site,[^,\n]+,[^,\n]+," + FakeSharePointSite.Instance.Site + "$", text);
+            Assert.Matches(new Regex("^" + DateTime.Now.ToString("yyyy-MM-dd") + ",Add new site,[^,\n]+,[^,\n]+," + Regex.Escape(FakeSharePointSite.Instance.Site) + "\r?$",
+                RegexOptions.Multiline), text.Substring(before));
+        }
+
+        // Presses OK on the message box that shows (the one telling the site was added).
+        private sealed class AnswersOk : java.lang.Object, Listener
+        {
+            public void handleEvent(Event e)
+            {
+                if (e.widget is Shell box && box.getData() is org.eclipse.jface.dialogs.IconAndMessageDialog)
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => box.getDefaultButton().notifyListeners(SWT.Selection, new Event())));
+            }
         }
     }
 }

@@ -78,6 +78,9 @@ namespace Harmony.Tests.Engine
             }
         }
 
+        // The user at the engine's add-site dialog while the action runs, giving the fake site's address.
+        internal static void AtTheAddSiteDialog(Action action) => atTheAddSiteDialog(FakeSharePointSite.Instance.Site, action);
+
         // On the sites page of the preferences dialog opened from the ribbon, Add opens the engine's add-site dialog over
         // the page's session: the page lists the site, "New Site" until the user gives it a title; the same address
         // again is refused; Apply saves the list.
