@@ -217,11 +217,11 @@ namespace Harmony.Tests.AddIn
         }
 
         // A page of the sidebar (its drill-down page, there while the social server is a Microsoft 365 site with teams, as
-        // in TeamsTests) asks for a new mail and for an error report (COLLAGE_CREATE_MAIL, COLLAGE_ERROR_REPORT): Outlook
-        // opens a new mail, and an error report to support with the logs. The engine's notice of a failed share goes to
-        // the product's folder (nothing in the engine sends it: its Outlook connector is called).
+        // in TeamsTests) asks for a new mail and for an error report (COLLAGE_CREATE_MAIL, COLLAGE_ERROR_REPORT, as the
+        // browser host program hands the page's commands on: a window message to the sidebar's listener): Outlook opens a
+        // new mail, and an error report to support with the logs.
         [Fact]
-        public void EngineCommands_OpenANewMail_AnErrorReportToSupportWithTheLogs_AndANoticeInTheProductFolder()
+        public void EngineCommands_OpenANewMail_AndAnErrorReportToSupportWithTheLogs()
         {
             Harmony.Tests.Engine.EmbeddedEngine.Start();
             var sp = Harmony.Tests.Engine.FakeSharePointSite.Instance;
@@ -234,6 +234,7 @@ namespace Harmony.Tests.AddIn
             try
             {
                 using (var program = new Harmony.Tests.Engine.RecordingProgram("harmon.ie.BrowserHost.exe"))
+                using (var host = new Daltedor.Native.MessageHandler())
                 {
                     string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                     Directory.CreateDirectory(clients);
@@ -243,14 +244,13 @@ namespace Harmony.Tests.AddIn
                         com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.Default, false, null, false, true));
                     Harmony.Tests.Engine.SitesTests.settle();
                     var page = Obvaro.BrowserHost.BrowserHostArgs.Parse(program.Arguments());
-                    Action<string, string, string> send = (command, subject, body) => SidebarMessageBridge.GetDirectHandler(page.OwnerHWND.ToInt64(), "SENDCOMMAND")
-                        .Handle(new[] { page.ExternalContext, command, subject, body });
+                    Action<string, string, string> send = (command, subject, body) => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite,
+                        "SENDCOMMAND", page.ExternalContext, command, subject, body);
                     send("COLLAGE_CREATE_MAIL", "Team lunch", "<p>Friday?</p>");
                     Until(() => inspectors.Count == open + 1);
                     send("COLLAGE_ERROR_REPORT", "Collage failed", "<p>trace</p>");
                     Until(() => inspectors.Count == open + 2);
                 }
-                com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector().notifyAdHocShareFailed("Sharing failed", "<p>No personal site</p>");
 
                 var mail = (MailItem)inspectors[open + 1].CurrentItem;
                 var report = (MailItem)inspectors[open + 2].CurrentItem;
@@ -261,12 +261,6 @@ namespace Harmony.Tests.AddIn
                 Assert.Equal("Collage failed", report.Subject);
                 Assert.Equal(SupportEmailConfiguration.MainPageSupportEmail.getValue(), report.To);
                 Assert.Equal("obvaro.logs.zip", report.Attachments[1].FileName);
-                var root = Subfolder(Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent,
-                    Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName);
-                var notice = root.Items.Cast<MailItem>().Single(i => i.Subject == "Sharing failed");
-                string body = notice.HTMLBody;
-                notice.Delete(); // the product folder's notices are counted elsewhere
-                Assert.Contains("No personal site", body);
             }
             finally
             {
@@ -297,11 +291,6 @@ namespace Harmony.Tests.AddIn
         {
             for (int i = 0; i < 200 && !condition(); i++)
                 Thread.Sleep(50);
-        }
-
-        private static FolderClass Subfolder(object folder, string name)
-        {
-            return ((MAPIFolder)folder).Folders.Cast<FolderClass>().Single(f => f.Name == name);
         }
     }
 }

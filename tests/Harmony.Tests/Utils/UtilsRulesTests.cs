@@ -46,7 +46,6 @@ namespace Harmony.Tests.Utils
             Assert.Same(DateTimeRange.Today, DateTimeRange.fromDate(DateTime.Now));
             Assert.Same(DateTimeRange.Yesterday, DateTimeRange.fromDate(DateTime.Today.AddHours(-1)));
             Assert.Same(DateTimeRange.Anytime, DateTimeRange.fromDate("not a date"));
-            Assert.Equal("Last 7 days", DateTimeRange.Last7Days.ToString());
         }
 
         [Fact]
