@@ -26,15 +26,16 @@ namespace Harmony.Tests.AddIn
             global::Harmony.Tests.Engine.EmbeddedEngine.Start();
         }
 
-        // The user opens About from the sidebar's menu: the module asks the engine for the licence in force (no licence
-        // is installed: the evaluation the engine made at its first start) and gives the box its line, the edition and
-        // the trial's end date.
+        // The user opens About from the options drop-down of the sidebar in Outlook's main window: the module asks the
+        // engine for the licence in force (no licence is installed: the evaluation the engine made at its first start)
+        // and gives the box its line, the edition and the trial's end date.
         [Fact]
         public void About_ShowsTheLicenceTheEngineHasInForce()
         {
             var licence = com.daltedor.sharepoint.sidebar.LicenseVerification.verifyLicense();
             Assert.True(licence.isEvaluation() && !licence.isExpired());
-            Outlook.Post(() => Outlook.AddIn.UICommands.Single(c => c.Id == "AboutHarmony").Execute());
+            var about = UICommandsTests.OptionsMenu().Single(i => i.Text == Daltedor.Harmony.AddIn.Properties.DisplayStrings.About);
+            Outlook.Post(() => about.PerformClick());
             Daltedor.Harmony.OutlookSidebar.AboutBox box = null;
             Until(() => (box = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Harmony.OutlookSidebar.AboutBox>().FirstOrDefault())) != null);
             string shown = box.LicenseInformation;

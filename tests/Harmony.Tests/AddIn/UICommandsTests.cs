@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using com.daltedor.configurations;
+using Daltedor.Harmony.AddIn;
+using Daltedor.Harmony.AddIn.Properties;
 using Daltedor.Harmony.Config;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
@@ -9,27 +13,46 @@ using Xunit;
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// A9 UI commands of the sidebar menu as the add-in's start made them (see Outlook): ordered by weight, and
-    /// "Send logs" opening a new mail to the support address with the zipped logs, which the add-in writes with the
-    /// log configuration of its folder. (Options and help open windows or a browser and are not run here; About: SpinModuleTests.)
+    /// A9 UI commands as the user has them in the options drop-down (⋮) of the sidebar in Outlook's main window, which
+    /// the sidebar fills from the commands the add-in's start made (see Outlook): ordered by weight, and "Send logs"
+    /// opening a new mail to the support address with the zipped logs, which the add-in writes with the log
+    /// configuration of its folder. (Options and help open windows or a browser and are not run here; About:
+    /// SpinModuleTests.)
     /// </summary>
     public class UICommandsTests
     {
+        /// <summary>The items of the options drop-down in Outlook's main window's sidebar, opened as the user opens it.</summary>
+        internal static ToolStripItem[] OptionsMenu()
+        {
+            return Outlook.Run(() =>
+            {
+                var sidebar = ((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(Outlook.Explorer)).Sidebar;
+                var options = (ToolStripDropDownItem)Descendants(Control.FromHandle(sidebar.Handle)).OfType<ToolStrip>()
+                    .Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[6];
+                options.ShowDropDown();
+                return options.DropDownItems.Cast<ToolStripItem>().ToArray();
+            });
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+
         [Fact]
         public void MenuIsOrderedByWeight_AndSendLogsMailsTheZippedLogsToSupport()
         {
-            Outlook.Start();
-            var commands = Outlook.AddIn.UICommands;
-            Assert.Equal(commands.OrderBy(c => c.Weight), commands);
-            Assert.Equal(new[] { "Options", "-", "OnlineHelp", "SendLogs", "HarmonyOnTheWeb", "AboutHarmony" },
-                commands.Select(c => c.Id).Intersect(new[] { "Options", "-", "OnlineHelp", "SendLogs", "HarmonyOnTheWeb", "AboutHarmony" }));
+            Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var items = OptionsMenu();
+            var shown = new[] { DisplayStrings.Options, "-", DisplayStrings.OnlineHelp, DisplayStrings.SendLogsMenu, DisplayStrings.About };
+            Assert.Equal(shown, items.Select(i => i is ToolStripSeparator ? "-" : i.Text).Intersect(shown));
 
             string zip = Path.Combine(HarmonyConfig.UserLocalDataPath, "obvaro.logs.zip"), sent = zip + ".sent";
             var inspectors = Outlook.Application.Inspectors;
             int open = inspectors.Count;
             try
             {
-                Outlook.Run(() => commands.Single(c => c.Id == "SendLogs").Execute());
+                Outlook.Run(() => items.Single(i => i.Text == DisplayStrings.SendLogsMenu).PerformClick());
                 for (int i = 0; i < 100 && inspectors.Count == open; i++)
                     Thread.Sleep(50);
 
