@@ -126,8 +126,10 @@ namespace Harmony.Tests.AddIn
             }
         }
 
+        // Office asks the add-in for each window kind's ribbon; its labels come from the items of their id (the suffix
+        // after '_' names the item). A selection the user changes in the main window refreshes the ribbon.
         [Fact]
-        public void Ribbon_IsServedPerWindowKindWithTheProductName_ItsControlsReachTheItemsOfTheirId_AndItIsRefreshedOnRequest()
+        public void Ribbon_IsServedPerWindowKindWithTheProductName_ItsLabelsComeFromTheItemsOfTheirId_AndASelectionRefreshesIt()
         {
             Outlook.Start();
             var addin = Outlook.AddIn;
@@ -138,15 +140,21 @@ namespace Harmony.Tests.AddIn
             Assert.Contains("id=\"SaveMessageMenu\"", explorerUi);
             Assert.Contains("id=\"CheckSaveMessageButton_NewMail__btn\"", addin.GetCustomUI("Microsoft.Outlook.Mail.Compose"));
             Assert.Equal(string.Empty, addin.GetCustomUI("Microsoft.Outlook.Contact"));
-
-            // The add-in's own items and those the module registered at Init; an id's suffix after '_' names the item.
-            Assert.IsType<ShowHarmonyButton>(addin.GetRibbonItemById("ShowHarmony"));
-            Assert.Equal("Daltedor.Harmony.SaveAttachments.SaveMessageMenu", addin.GetRibbonItemById("SaveMessageMenu").GetType().FullName);
             Assert.Equal("Save Message", addin.Button_Label(new Control("SaveMessageButton_Explorer")));
             Assert.Equal(string.Empty, addin.Button_Label(new Control("SaveMessageMenuX")));
+
+            var draft = Outlook.Run(() => (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem));
+            Outlook.Run(() => draft.Save()); // in Drafts
             int invalidations = Outlook.Application.Ribbon.Invalidations;
-            addin.Invalidate();
-            Assert.Equal(invalidations + 1, Outlook.Application.Ribbon.Invalidations);
+            try
+            {
+                Outlook.Run(() => Outlook.Explorer.Select(draft));
+                Assert.Equal(invalidations + 1, Outlook.Application.Ribbon.Invalidations);
+            }
+            finally
+            {
+                Outlook.Run(() => { Outlook.Explorer.Select(); draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
+            }
         }
 
         [Fact]
