@@ -27,15 +27,22 @@ namespace Harmony.Tests.AddIn
             global::Harmony.Tests.Engine.EmbeddedEngine.Start();
 
             var mail = Mail("Report");
-            mail.Send();
-            Assert.True(mail.Sent);
-            Assert.Equal("allow", mail.PropertyAccessor.GetProperty(MarkedByTitus));
-
             var restricted = Mail("Secret");
-            restricted.Permission = OlPermission.olDoNotForward;
-            restricted.Send();
-            Assert.True(restricted.Sent);
-            Assert.Throws<System.Runtime.InteropServices.COMException>(() => restricted.PropertyAccessor.GetProperty(MarkedByTitus));
+            try
+            {
+                mail.Send();
+                Assert.True(mail.Sent);
+                Assert.Equal("allow", mail.PropertyAccessor.GetProperty(MarkedByTitus));
+
+                restricted.Permission = OlPermission.olDoNotForward;
+                restricted.Send();
+                Assert.True(restricted.Sent);
+                Assert.Throws<System.Runtime.InteropServices.COMException>(() => restricted.PropertyAccessor.GetProperty(MarkedByTitus));
+            }
+            finally
+            {
+                Outlook.Run(() => { mail.Delete(); mail.Delete(); restricted.Delete(); restricted.Delete(); });
+            }
         }
     }
 }
