@@ -31,8 +31,8 @@ namespace Harmony.Tests.Engine
         // gives no setting for, and fails quietly offline), with the Titus classification integration on (OnSendTests),
         // with the social tab on (the people tab's Updates feed, SocialActivitiesTests) and its people views (the add-in
         // then hands the engine the contacts of the mails Outlook sends, SidebarStoresTests), and with the engine's
-        // configuration and data areas in a temp folder. The values are not put back: the tests run in a fresh HOME (a
-        // clean machine's), where the Software\Daltedor key is Profile's, removed when the process ends.
+        // configuration and data areas in a temp folder. Each value goes back as found when the process ends (one the
+        // profile had not, removed).
         internal static void PrepareProfile()
         {
             lock (Gate)
@@ -43,6 +43,19 @@ namespace Harmony.Tests.Engine
                 EventHandler cleanUp = (s, e) => { try { Directory.Delete(Root, true); } catch (IOException) { } };
                 AppDomain.CurrentDomain.ProcessExit += cleanUp;
                 AppDomain.CurrentDomain.DomainUnload += cleanUp;
+                Action putBack = null;
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => putBack();
+                Action<string, string> keep = (key, name) =>
+                {
+                    string found = Settings.getProperty(key, name);
+                    putBack += () => Settings.setProperty(key, name, found);
+                };
+                keep(@"BrowserAuthentication\remove-login-cookies-on-first-run", null);
+                putBack += new global::Harmony.Tests.Programs.KeptKey(Profile.PrefsPath + @"\BrowserAuthentication").Dispose;
+                foreach (string name in new[] { "ClientId", "GraphAPIUrl", "LoginUrl" })
+                    keep("Office365GraphInfo", name);
+                foreach (string key in new[] { "EnableTitusIntegration", "EnableSocialTab", "EnablePeopleViews", "Interval", "UsageLogsTargetFolder" })
+                    keep(key, null);
                 // Written through the provider the add-in's start makes next (its ConfigurationProvider, of the edition
                 // the profile gives), the one found put back.
                 using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
