@@ -58,14 +58,28 @@ namespace Harmony.Tests.AddIn
 
         // The sidebar of Outlook's main window shows the folder Plans; the user selects a message and picks that folder from
         // the Save Message menu's recent locations: the message is put there without the dialog and marked with the
-        // location, so Show Location is offered for it.
+        // location, so Show Location is offered for it; the save is reported (telemetry, see StartupTelemetryTests) as an
+        // upload of an e-mail from the ribbon.
         [Fact]
         public void SaveMessageMenu_SavesTheSelectedMessageToARecentLocation_AndMarksItWithIt()
         {
-            using (var saved = new SavedFromTheMenu("Plan review"))
+            string address = Mixpanel.MixpanelClient.ServerUrl;
+            using (var server = new Mixpanel.MixpanelServer())
+            try
             {
-                Assert.Equal(new[] { "Plan review.msg" }, saved.Added.Select(Path.GetFileName));
-                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", Outlook.Explorer))));
+                Mixpanel.MixpanelClient.ServerUrl = server.Url;
+                using (var saved = new SavedFromTheMenu("Plan review"))
+                {
+                    Assert.Equal(new[] { "Plan review.msg" }, saved.Added.Select(Path.GetFileName));
+                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", Outlook.Explorer))));
+                    Func<string, bool> upload = e => e.Contains("\"event\":\"Upload Transaction\"");
+                    Until(() => server.Received.Any(upload));
+                    Assert.Contains("\"UploadMethod\":\"Ribbon\",\"UploadType\":\"Email\"", Assert.Single(server.Received, e => upload(e)));
+                }
+            }
+            finally
+            {
+                Mixpanel.MixpanelClient.ServerUrl = address;
             }
         }
 

@@ -10,9 +10,9 @@ namespace Harmony.Tests.AddIn
     /// address, analytics being on; a user action the sidebar tracks (its MixpanelUserActionTracker, registered in the
     /// sidebar bundle's plugin.xml) then reaches the analytics service's stand-in, which the client's address setting
     /// points at, under that address and with the user's trial state; so does an upload (the sidebar's
-    /// MixpanelUploadHandler, registered there too). The user has installed no licence (see
-    /// EmbeddedEngine), so the events say trial. (The gate's shutdown at the add-in's exit is not fired here: it would
-    /// stay shut for the rest of the process.)
+    /// MixpanelUploadHandler, registered there too; see SpinModuleTests' Save Message menu test). The user has installed
+    /// no licence (see EmbeddedEngine), so the events say trial. (The gate's shutdown at the add-in's exit is not fired
+    /// here: it would stay shut for the rest of the process.)
     /// </summary>
     public class StartupTelemetryTests
     {
@@ -42,30 +42,6 @@ namespace Harmony.Tests.AddIn
                 {
                     MixpanelClient.ServerUrl = address;
                     SitesTests.removeAllSites();
-                }
-            }
-        }
-
-        // A message the user saves to the folder Plans from the Save Message menu (SpinModuleTests.SavedFromTheMenu) is reported
-        // as an upload of an e-mail from the ribbon.
-        [Fact]
-        public void SavingAMailIsReportedAsAnEmailUpload()
-        {
-            string address = MixpanelClient.ServerUrl;
-            using (var server = new MixpanelServer())
-            {
-                MixpanelClient.ServerUrl = server.Url;
-                try
-                {
-                    using (new SpinModuleTests.SavedFromTheMenu("Plans review"))
-                        for (int i = 0; i < 100 && !server.Received.Any(e => e.Contains("\"event\":\"Upload Transaction\"")); i++)
-                            System.Threading.Thread.Sleep(50);
-                    string upload = Assert.Single(server.Received, e => e.Contains("\"event\":\"Upload Transaction\""));
-                    Assert.Contains("\"UploadMethod\":\"Ribbon\",\"UploadType\":\"Email\"", upload);
-                }
-                finally
-                {
-                    MixpanelClient.ServerUrl = address;
                 }
             }
         }
