@@ -15,9 +15,10 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// A1 save attachments: in Outlook's main window (see Outlook) the user selects a sent mail with an attachment and
     /// presses the ribbon's Save Attachments button; the dialog opens with the folder the window's sidebar shows as its
-    /// location and the attachment checked; on OK the attachment is put into that folder on the SharePoint stand-in and,
-    /// with the dialog's option to replace attachments with links on (as it is by default), the mail shows the link to
-    /// the saved file in its place.
+    /// location (its breadcrumbs, read from the engine: the sidebar's GETCURRENTLOCATION, then its fields) and the
+    /// attachment checked; on OK the attachment is put into that folder on the SharePoint stand-in and, with the
+    /// dialog's option to replace attachments with links on (as it is by default), the mail shows the link to the saved
+    /// file in its place.
     /// </summary>
     public class HarmonySaveAttachmentsTests : IDisposable
     {
@@ -112,7 +113,7 @@ namespace Harmony.Tests.AddIn
             user.Join();
             Assert.Null(failed);
 
-            Assert.Contains("Plans", location);
+            Assert.Equal("Team A > Documents > Plans", location);
             string saved = FakeSharePointSite.Instance.Disk("/Docs/Plans/figures.txt");
             for (int i = 0; i < 300 && !(File.Exists(saved) && new FileInfo(saved).Length > 0); i++) // written once made
                 Thread.Sleep(100);
