@@ -17,7 +17,7 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // Business card actions (J26) in the sidebar of Outlook's main window: the user finds Cy with the people tab's search
-    // (its Search view, selected as in PeopleTabTests; the search box, Enter), opens the more-actions menu of Cy's card
+    // (its Search view, selected as in PeopleTabTests; Ctrl+F, the search box, Enter), opens the more-actions menu of Cy's card
     // and takes its add action (AddColleagueOperation, titled Follow where the site follows people: the card's follow),
     // then OKs the colleague dialog once it has the user's groups; the site's user profile service then holds Cy as the
     // user's colleague.
@@ -67,9 +67,8 @@ namespace Harmony.Tests.Engine
             SidebarPart.OnUiThread(() =>
             {
                 PeopleTabTests.ShowView("Search", out search);
-                var sidebar = EmbeddedEngine.View();
-                sidebar.openSearch();
-                var box = StandaloneSidebar.Find<StyledText>(sidebar.getNavigationControl());
+                PeopleTabTests.Press(search.getControl(), 'f', SWT.CTRL);
+                var box = (StyledText)search.getControl().getDisplay().getFocusControl();
                 box.setText("Cy");
                 box.notifyListeners(SWT.KeyUp, new Event { keyCode = SWT.CR, character = '\r' });
             });

@@ -4,18 +4,17 @@ using System.Linq;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
-using com.daltedor.sharepoint.sidebar.extensions;
+using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
     // The people tab's Colleagues view (J25) in the sidebar of Outlook's main window (EmbeddedEngine; its profile turns
-    // the people views on): the user brings up the people tab (selectPeopleTab, the sidebar API's call for the menu
-    // button) and its Colleagues view, selected as the tab's views toolbar selects it (the branding gives the tab no
-    // toolbar, and this window's tab, made before any site was configured, stays in its Updates mode); the view lists a
-    // business card for each colleague the site's user profile service holds for the signed-in user (the site is the
-    // social server).
+    // the people views on): the user, at the site's library Documents, brings up the people tab with Alt+P and its
+    // Colleagues view, selected as the tab's views toolbar selects it (the branding gives the tab no toolbar, and this
+    // window's tab, made before any site was configured, stays in its Updates mode); the view lists a business card for
+    // each colleague the site's user profile service holds for the signed-in user (the site is the social server).
     public class PeopleTabTests : IDisposable
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
@@ -24,7 +23,7 @@ namespace Harmony.Tests.Engine
         public PeopleTabTests()
         {
             EmbeddedEngine.Start();
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
+            BrowsedSite.Open("/Docs", true);
             SitesTests.settle();
             SidebarPart.OnUiThread(() => _shownTab = EmbeddedEngine.View().getSelectedTab());
         }
@@ -35,14 +34,31 @@ namespace Harmony.Tests.Engine
             SitesTests.removeAllSites();
         }
 
-        // On the UI thread: the people tab of the sidebar in Outlook's main window brought up at the view with that id.
+        // On the UI thread: the people tab of the sidebar in Outlook's main window brought up with Alt+P at the view with
+        // that id (set as its toolbar item would: this branding gives SocialToolBarEnabled no value, so there is none).
         internal static ViewsTab ShowView(string id, out IView view)
         {
             var sidebar = EmbeddedEngine.View();
             var people = (ViewsTab)sidebar.getPeopleTab();
-            sidebar.selectPeopleTab();
+            Press(StandaloneSidebar.Find<Tree>(sidebar.getSite().getShell()), 'p', SWT.ALT);
             people.setSelectedView(view = people.getViewById(id));
             return people;
+        }
+
+        // On the UI thread: a key pressed in a control of the sidebar, as SWT delivers it (the sidebar's shortcuts see it).
+        internal static void Press(Control control, char key, int modifiers)
+        {
+            control.forceFocus();
+            control.notifyListeners(SWT.KeyDown, new Event { keyCode = key, stateMask = modifiers });
+        }
+
+        // On the UI thread: a click on the refresh button of the sidebar's navigation panel (it refreshes the selected tab;
+        // it shows once the documents tab has been at a location other than home, and stays while another tab shows).
+        internal static void Refresh()
+        {
+            var button = StandaloneSidebar.Find<ClickableLabel>(EmbeddedEngine.View().getNavigationPanel(), l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.NavigationPanel_RefreshTooltip);
+            foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
+                button.notifyListeners(type, new Event { button = 1 });
         }
 
         // The Colleagues view brought up, and its cards once they show the names given.
@@ -64,7 +80,8 @@ namespace Harmony.Tests.Engine
 
         internal static IEnumerable<BaseProfileCard> Cards(Control control) => Descendants(control).OfType<BaseProfileCard>();
 
-        // Cy added as a colleague elsewhere (another client of the site) shows with the user's refresh of the view.
+        // Cy added as a colleague elsewhere (another client of the site) shows with the user's refresh (the navigation
+        // panel's button).
         [Fact]
         public void TheColleaguesViewShowsTheUsersColleagues()
         {
@@ -74,7 +91,7 @@ namespace Harmony.Tests.Engine
             UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
             try
             {
-                SidebarPart.OnUiThread(() => ((ViewsTab)EmbeddedEngine.View().getPeopleTab()).refresh());
+                SidebarPart.OnUiThread(Refresh);
                 Assert.Equal(2, Colleagues("Bob Ray", "Cy Dee").Length);
             }
             finally

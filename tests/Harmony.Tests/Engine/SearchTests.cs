@@ -8,7 +8,8 @@ namespace Harmony.Tests.Engine
     // come back as the library's items.
     public class SearchTests
     {
-        // The user types in the search box of the sidebar window, at the library, and presses Enter.
+        // The user, at the library, presses Ctrl+F in the sidebar window's table, types in the search box it focuses and
+        // presses Enter.
         [Fact]
         public void EnterInTheSearchBoxShowsTheLibrarysHits() => StandaloneSidebar.Run(() =>
         {
@@ -17,8 +18,8 @@ namespace Harmony.Tests.Engine
             FakeSharePointSite.Instance.Answer(r => null);
             StandaloneSidebar.OnUi(() =>
             {
-                StandaloneSidebar.View.openSearch();
-                var box = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(StandaloneSidebar.View.getNavigationControl());
+                PeopleTabTests.Press(StandaloneSidebar.Tree(), 'f', org.eclipse.swt.SWT.CTRL);
+                var box = (org.eclipse.swt.custom.StyledText)StandaloneSidebar.Tree().getDisplay().getFocusControl();
                 box.setText("budget");
                 box.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.CR, character = '\r' });
             });

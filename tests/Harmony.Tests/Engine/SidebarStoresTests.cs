@@ -79,10 +79,11 @@ namespace Harmony.Tests.Engine
             "<author><name>Bob Ray</name><AccountName>corp\\bob</AccountName><email>bob@corp.test</email></author><Link><Title>" + name + "</Title><Uri>" +
             FakeSharePointSite.Instance.Site + "/Person.aspx?accountname=" + account + "</Uri></Link></entry>";
 
-        // The site added (the people tab's social server) and the feed's events heard from then on.
+        // The user at the site's library Documents (the site added: the people tab's social server) and the feed's events
+        // heard from then on.
         private static Heard listenToTheFeed(FakeSharePointSite sp, out ActivityManager feed)
         {
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(sp.Config());
+            BrowsedSite.Open("/Docs", true);
             SitesTests.settle();
             feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ClassLiteral<ActivityManager>.Value, true);
             var heard = new Heard();
@@ -90,12 +91,13 @@ namespace Harmony.Tests.Engine
             return heard;
         }
 
-        // The user's refresh of the people tab's Updates view, and the activities the feed then hands the view.
+        // The user's refresh of the people tab's Updates view (the navigation panel's button), and the activities the feed then hands the view.
         private static IUserActivity[] refreshUpdates(BlockingCollection<Event> heard)
         {
             SidebarPart.OnUiThread(() =>
             {
-                PeopleTabTests.ShowView("Updates", out IView updates).refresh();
+                PeopleTabTests.ShowView("Updates", out IView updates);
+                PeopleTabTests.Refresh();
             });
             while (true)
             {

@@ -4,7 +4,6 @@ using System.Linq;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.adapters;
 using com.daltedor.sharepoint.sidebar.events;
-using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.social.profile.sidebar.activities;
 using com.daltedor.sharepoint.social.profile.sidebar.activities.events;
@@ -25,7 +24,7 @@ namespace Harmony.Tests.Engine
         public SocialActivitiesTests()
         {
             EmbeddedEngine.Start();
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
+            BrowsedSite.Open("/Docs", true);
             SitesTests.settle();
             _feed = (ActivityManager)IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<ActivityManager>.Value, true);
             _feed.addListener(_heard);
@@ -45,13 +44,14 @@ namespace Harmony.Tests.Engine
             public void handleEvent(Event e) => Events.Add((ActivityEvent)e);
         }
 
-        // The user's refresh of the Updates view (the people tab's refresh) and the feed's answer to it, which reloads the
-        // view's list.
+        // The user's refresh of the Updates view (the navigation panel's button, at the library the user opened first) and
+        // the feed's answer to it, which reloads the view's list.
         private IUserActivity[] refreshUpdates()
         {
             SidebarPart.OnUiThread(() =>
             {
-                PeopleTabTests.ShowView("Updates", out IView updates).refresh();
+                PeopleTabTests.ShowView("Updates", out IView updates);
+                PeopleTabTests.Refresh();
             });
             while (true)
             {
