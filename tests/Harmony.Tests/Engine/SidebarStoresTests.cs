@@ -148,6 +148,8 @@ namespace Harmony.Tests.Engine
             Heard heard = listenToTheFeed(sp, out ActivityManager feed);
             var favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
             IFavorite library = null;
+            com.daltedor.sharepoint.sidebar.tabs.ISidebarTab shown = null;
+            SidebarPart.OnUiThread(() => shown = EmbeddedEngine.View().getSelectedTab());
             try
             {
                 library = favorites.addNewFavorite(SiteHelper.createFavoriteFromUrl(sp.Config(), sp.Site + "/Docs", null, null));
@@ -162,6 +164,7 @@ namespace Harmony.Tests.Engine
             {
                 if (library != null) favorites.removeFavorite(library);
                 feed.removeListener(heard);
+                if (shown != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(shown));
                 SitesTests.removeAllSites();
             }
         }
