@@ -72,9 +72,11 @@ namespace com.daltedor.common
             return ext.Length == 0 ? "" : "." + ext;
         }
 
+        /// <summary>The part after the last separator without its extension, e.g. "a" for "C:/logs/a.csv".</summary>
         public static string getFileNameWithoutExtension(string name)
         {
             if (name == null) return null;
+            name = getFileName(name);
             int dot = extensionDot(name);
             return dot < 0 ? name : name.Substring(0, dot);
         }

@@ -13,7 +13,8 @@ namespace Harmony.Tests.Engine
 {
     // The usage log (J30): with usage logs provisioned, the engine's start sets up its usage log, and a user's action
     // (adding a site with "Click to add a site", the crumb the sidebar in Outlook shows at its home while it has no
-    // site) is written as a CSV row under the header, in the workspace's usage-log folder.
+    // site) is written as a CSV row under the header, in the workspace's usage-log folder; the user sends the usage
+    // information to the provisioned folder as a zip of those CSVs.
     public class SidebarUsageLogTests : IDisposable
     {
         public SidebarUsageLogTests()
@@ -60,6 +61,38 @@ namespace Harmony.Tests.Engine
             Assert.Equal(0, text.LastIndexOf(Header));
             Assert.Matches(new Regex("^" + DateTime.Now.ToString("yyyy-MM-dd") + ",Add new site,[^,\n]+,[^,\n]+," + Regex.Escape(FakeSharePointSite.Instance.Site) + "\r?$",
                 RegexOptions.Multiline), text.Substring(before));
+        }
+
+        // "Send Usage Information" in the Help menu of the menu bar of the sidebar window in Outlook (shown while the usage
+        // log is kept) zips the usage-log CSVs, each under its name, and copies the zip to the provisioned target folder.
+        // The folder and the zips go at the end.
+        [Fact]
+        public void SendUsageInformationCopiesTheZippedLogsToTheTargetFolder()
+        {
+            string logs = Path.Combine(EmbeddedEngine.Root, "workspace", "Daltedor Usage Logs"), sent = Path.Combine(EmbeddedEngine.Root, "sent");
+            Directory.CreateDirectory(sent);
+            try
+            {
+                SidebarPart.OnUiThread(() =>
+                {
+                    MenuItem help = EmbeddedEngine.View().getSite().getShell().getMenuBar().getItems()
+                        .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_HELP);
+                    StandaloneSidebar.Choose(help.getMenu(), com.daltedor.sharepoint.sidebar.rcphost.RcpHostMessages.MainMenuSendUsageInfo);
+                });
+                // Each entry's name and text.
+                string[] zipped;
+                using (var archive = new ICSharpCode.SharpZipLib.Zip.ZipFile(Directory.GetFiles(sent).Single()))
+                    zipped = archive.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>()
+                        .Select(e => e.Name + "\n" + new StreamReader(archive.GetInputStream(e)).ReadToEnd()).ToArray();
+                Assert.Equal(Directory.GetFiles(logs, "UsageLog_*.csv").Select(csv => Path.GetFileName(csv) + "\n" + File.ReadAllText(csv)).OrderBy(e => e),
+                    zipped.OrderBy(e => e));
+            }
+            finally
+            {
+                Directory.Delete(sent, true);
+                foreach (string zip in Directory.GetFiles(logs, "*.zip"))
+                    File.Delete(zip);
+            }
         }
 
         // Presses OK on the message box that shows (the one telling the site was added).
