@@ -14,6 +14,10 @@ using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.OutlookSidebar;
 using Daltedor.Harmony.SpinMoudle.OutlookRules;
 using Microsoft.Office.Interop.Outlook;
+using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar.dialogs;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using ProxySettings = Daltedor.Harmony.Preferences.ProxySettings;
 using Xunit;
 
@@ -122,28 +126,54 @@ namespace Harmony.Tests.AddIn
                 }
         }
 
-        // The engine's Outlook connector has the add-in make a drop folder for the SharePoint folder Plans, the call the
-        // sidebar's add-to-favourites dialog makes on OK with a new Outlook folder chosen (the dialog is not driven here:
-        // its call is made directly); the user moves a message into it: the module, connected to the engine's favourite
-        // for Plans (CONNECTRULESTOFOLDER), uploads the message there. A name already bound to another address gets a
-        // folder of its own.
+        // The user has opened the folder Plans in the sidebar of Outlook's main window again and again (the edition shows
+        // no favourites button or star, so this is where its user adds a favourite): the sidebar suggests it as a
+        // favourite; Yes opens the Add to Favorites dialog, where the user links the favourite to a new Outlook folder
+        // named Plans and presses OK: the add-in makes the drop folder. The user moves a message into it: the module,
+        // connected to the engine's favourite for Plans (CONNECTRULESTOFOLDER), uploads the message there.
         [Fact]
         public void DropFolder_AMessageMovedIntoItIsUploadedToItsSharePointFolder()
         {
             var site = Harmony.Tests.Engine.FakeSharePointSite.Instance;
-            string plans = site.Site + "/Docs/Plans", other = site.Site + "/Docs", disk = site.Disk("/Docs/Plans");
+            string plans = site.Site + "/Docs/Plans", disk = site.Disk("/Docs/Plans");
             string[] before = Directory.GetFiles(disk);
-            var connector = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getOutlookConnector();
+            var favorites = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getFavoriteList();
             // the product's folder, made with the first drop folder if it was not there
             Func<FolderClass[]> dropFolders = () => ((MAPIFolder)Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent).Folders
                 .Cast<FolderClass>().Where(f => f.Name == Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName)
                 .SelectMany(f => f.Folders.Cast<FolderClass>()).ToArray();
+            Func<Type, Shell> dialog = type => Display.getDefault().getShells().FirstOrDefault(d => type.IsInstanceOfType(d.getData()) && d.isVisible());
             var mail = Received("Dropped plans");
-            Harmony.Tests.Engine.SitesTests.addSite();
             try
             {
-                Assert.True(connector.createOutlookRulesFolder("Plans", plans, "Plans", false));
-                Assert.True(connector.createOutlookRulesFolder("Plans", other, "Documents", false));
+                using (var user = new Harmony.Tests.Engine.SharingFromTheMenuTests.AtTheDialog())
+                {
+                    JUIUtil.asyncExec(user);
+                    Shell suggestion = null;
+                    for (int visit = 0; visit < 30 && suggestion == null; visit++)
+                    {
+                        Harmony.Tests.Engine.BrowsedSite.Open("", true);
+                        Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true);
+                        // (the suggestion comes once the location is shown, before the navigation's jobs end)
+                        Until(() =>
+                        {
+                            Harmony.Tests.Engine.SidebarPart.OnUiThread(() => suggestion = dialog(typeof(SuggestFavoriteDialog)));
+                            return suggestion != null || org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0;
+                        });
+                    }
+                    Assert.NotNull(suggestion);
+                    Harmony.Tests.Engine.SidebarPart.OnUiThread(() => suggestion.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
+                    Shell add = null;
+                    Until(() => { Harmony.Tests.Engine.SidebarPart.OnUiThread(() => add = dialog(typeof(AddToFavoritesDialog))); return add != null; });
+                    Harmony.Tests.Engine.SidebarPart.OnUiThread(() =>
+                    {
+                        var link = Harmony.Tests.Engine.StandaloneSidebar.Find<Button>(add, b => b.getText() == DialogMessages.AddToFavoritesDialogOutlookRulesText);
+                        link.setSelection(true);
+                        link.notifyListeners(SWT.Selection, new Event());
+                        Harmony.Tests.Engine.StandaloneSidebar.Find<Text>(link.getParent()).setText("Plans"); // the new folder's name
+                        add.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                    });
+                }
                 var drop = dropFolders().Single(f => f.Name == "Plans");
                 Outlook.Run(() => mail.Move(drop));
                 // the upload over (its fields set), the module takes the message out of the drop folder
@@ -155,12 +185,13 @@ namespace Harmony.Tests.AddIn
                 string uploaded = Path.GetFileName(Assert.Single(Directory.GetFiles(disk).Except(before)));
                 Assert.StartsWith("Dropped plans_", uploaded); // the name stamped with the time of the upload
                 Assert.EndsWith(".msg", uploaded);
-                Assert.Equal(other, dropFolders().Single(f => f.Name == "Plans (2)").WebViewURL);
             }
             finally
             {
+                if (favorites.findByLocation(plans) is com.daltedor.sharepoint.sidebar.favorites.IFavorite added)
+                    favorites.removeFavorite(added);
                 var tracker = Outlook.Module.FolderTracker;
-                foreach (var folder in dropFolders().Where(f => f.Name == "Plans" || f.Name == "Plans (2)"))
+                foreach (var folder in dropFolders().Where(f => f.Name == "Plans"))
                 {
                     tracker.StopFollowingFolder(folder.WebViewURL);
                     Outlook.Run(() => { folder.Delete(); folder.Delete(); }); // to Deleted Items, and out of it

@@ -16,14 +16,19 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly AccountsClass _accounts = new AccountsClass();
         private readonly List<AddressEntryClass> _addressBook = new List<AddressEntryClass>();
 
-        /// <summary>On an Exchange mailbox the user is an Exchange directory entry.</summary>
+        /// <summary>On an Exchange mailbox the user is an Exchange directory entry; the mailbox is kept in Cached Exchange
+        /// Mode, as Outlook sets an Exchange account up (its store offline-capable: PR_STORE_OFFLINE).</summary>
         internal NameSpaceClass(ApplicationClass app, string userName, string smtpAddress, bool exchange)
         {
             App = app;
             CurrentUserEntry = AddressEntryFor(userName, smtpAddress);
             CurrentUserEntry.IsExchange = exchange;
             var store = new StoreClass(this, "Mailbox - " + userName);
-            if (exchange) store.ExchangeStoreType = OlExchangeStoreType.olPrimaryExchangeMailbox;
+            if (exchange)
+            {
+                store.ExchangeStoreType = OlExchangeStoreType.olPrimaryExchangeMailbox;
+                store.Props.SetProperty(PropertyAccessorClass.Tag(0x6632, "000B"), true);
+            }
             _stores.List.Add(store);
             _accounts.List.Add(new AccountClass(this, smtpAddress, CurrentUserEntry));
         }
