@@ -1,10 +1,14 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using com.daltedor.common;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.services.microsoftgraph;
 using com.daltedor.utils;
+using Harmony.Tests.AddIn;
 using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
 using Xunit;
 
@@ -15,9 +19,9 @@ namespace Harmony.Tests.Engine
     // the page sends DRILL_DOWN_SEND_TEAMS_POST through the host program (a window message to the sidebar's listener),
     // and the tab posts the mail's card to the channel through the Microsoft Graph. The tenant (its site, its Graph service and its sign-in service) is
     // FakeSharePointSite by the name localhost, set before the engine starts the way an administrator points the
-    // program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see EmbeddedEngine); the user signs
-    // in with a name and password as MicrosoftGraphServicesHelper does for a site configured with them (its social
-    // server handler, which would do it when such a site becomes the social server, is registered nowhere).
+    // program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see EmbeddedEngine). The user's site
+    // has a name and password (as the add-site dialog stores them) and the fbj property; when it becomes the social
+    // server, MicrosoftGraphServicesHelper's social server handler signs in to the Graph with them.
     public class TeamsTests : System.IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -44,7 +48,6 @@ namespace Harmony.Tests.Engine
         public void AMailSharedFromTheDrillDownPageIsPostedToTheChannelAsTheUser()
         {
             string site = _sp.LocalhostRoot + "/sites/a";
-            Assert.True(MicrosoftGraphAuthentication.refreshAuthenticationWithCredentials(site, "ann@corp.test", "pw", true));
             Office365Configuration.SupportMicrosoftTeams.setValue("true");
             EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue("true");
             using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
@@ -54,11 +57,22 @@ namespace Harmony.Tests.Engine
                 string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                 Directory.CreateDirectory(clients);
                 File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
-                Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(SiteConfiguration.createSyncedSiteConfiguration("Sales", site, false,
-                    ISiteConfiguration.ePreviewStatus.Default, false, null, false, true)));
+                ISiteConfiguration config = SiteConfiguration.createSyncedSiteConfiguration("Sales", site, false,
+                    ISiteConfiguration.ePreviewStatus.Default, false, null, false, false);
+                config.setUsername("ann@corp.test");
+                config.setPassword("pw");
+                ISiteConfiguration.Properties.fbj.setProperty(config, "true");
+                Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config));
                 SitesTests.settle();
                 BrowserHostArgs page = BrowserHostArgs.Parse(program.Arguments());
                 Assert.StartsWith(Path.Combine(clients, "drilldown.html?host=sidebar"), page.Url);
+                // The user opens the teams and channels from the page; the sidebar reads the user's teams anew (its home,
+                // started by the same change of sites, may have read them while the sign-in was still running). Had the
+                // handler not signed in, the sidebar would ask the user to sign in now (the add-in's dialog): the user closes it.
+                host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMAND", page.ExternalContext, "DRILL_DOWN_OPEN_FAVORITES");
+                JUIUtil.syncExec(new StandaloneSidebar.Runner(() => { }));
+                for (var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager(); jobs.find(null).Length > 0; Thread.Sleep(50))
+                    Outlook.Run(() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close()));
                 _sp.Answer(r => null);
                 // The page's command as the host program hands it on: a window message to the sidebar's listener.
                 System.Func<string, string> send = channel => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMANDSYNC",
