@@ -20,19 +20,19 @@ namespace com.daltedor.sharepoint.sidebar.actions
 	/// </summary>
 	[ActionInformation(new object[]
 	{
-		64,
+		(byte)64,
 		"Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation;",
 		"name",
 		new object[]
 		{
-			101,
+			(byte)101,
 			"Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation+ActionNames, com/daltedor/sharepoint/sidebar, Version=0/0/0/0, Culture=neutral, PublicKeyToken=null;",
 			"DeleteItems"
 		},
 		"type",
 		new object[]
 		{
-			101,
+			(byte)101,
 			"Lcom/daltedor/sharepoint/sidebar/actions/ActionInformation+ActionType, com/daltedor/sharepoint/sidebar, Version=0/0/0/0, Culture=neutral, PublicKeyToken=null;",
 			"Delete"
 		},

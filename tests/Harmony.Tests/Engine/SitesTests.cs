@@ -131,17 +131,53 @@ namespace Harmony.Tests.Engine
             });
         }
 
-        // Outside the widget editions the sidebar holds one visible site: a second one is refused.
+        // Outside the widget editions the sidebar holds one visible site: with a site configured, a second one added from
+        // the menu of the Sites row at the sidebar's home in Outlook's main window is refused, and the user is told.
         [Fact]
         public void SecondSite_IsRefused()
         {
-            IConfigurationProvider provider = ExtensionsHelper.getConfigurationProvider();
-            Assert.True(provider.addSiteConfiguration(_sp.Config()));
+            addSite();
+            SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
+            settle();
+            string told = null;
+            var box = new OnShow(e =>
+            {
+                if (e.widget is Shell shell && shell.getData() is IconAndMessageDialog)
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        told = StandaloneSidebar.Find<Label>(shell, l => l.getText().Length > 0).getText();
+                        shell.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                    }));
+            });
+            SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, box));
+            try
+            {
+                atTheAddSiteDialog(_sp.Root + "sites/b", () => SidebarPart.OnUiThread(() =>
+                {
+                    Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                    TreeItem row = tree.getItems().First(i => i.getData() is com.daltedor.sharepoint.view.AllSharePointSitesViewItem);
+                    tree.setSelection(row);
+                    tree.notifyListeners(SWT.Selection, new Event { item = row });
+                    org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds().x + 2, row.getBounds().y + 2);
+                    tree.notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
+                    StandaloneSidebar.Choose(tree.getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.SitesComboAddSite);
+                }));
+            }
+            finally
+            {
+                SidebarPart.OnUiThread(() => Display.getDefault().removeFilter(SWT.Show, box));
+            }
 
-            Assert.False(provider.addSiteConfiguration(SiteConfiguration.createSyncedSiteConfiguration("Team B", _sp.Root + "sites/b",
-                false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, true)));
-
+            Assert.Equal(JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.SiteNotSuccessfullyAdded, "New Site"), told);
             Assert.Equal(1, openSession()[1]);
+        }
+
+        // Runs the action for each widget shown.
+        private sealed class OnShow : java.lang.Object, Listener
+        {
+            private readonly Action<Event> _action;
+            internal OnShow(Action<Event> action) { _action = action; }
+            public void handleEvent(Event e) => _action(e);
         }
 
         // Types the address into the add-site dialog when it shows, presses OK, and Cancel when the dialog stays.
