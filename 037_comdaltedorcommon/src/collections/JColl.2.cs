@@ -43,6 +43,12 @@ namespace com.daltedor.common.collections
             return output;
         }
 
+        /// <summary>Adds to cnt each item, transformed (as addAll(cnt, items) and the sidebar's list of sites call it).</summary>
+        public static Collection addAll(Collection cnt, Iterable items, Transformer transformer)
+        {
+            return collect(items, transformer, cnt, null);
+        }
+
         /// <summary>Whether the predicate holds for every item; true for null or empty input.</summary>
         public static bool areAll(Iterable items, Predicate predicate)
         {

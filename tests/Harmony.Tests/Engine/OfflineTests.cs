@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
-using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.view;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Microsoft.Win32;
 using Xunit;
 
@@ -8,7 +10,7 @@ namespace Harmony.Tests.Engine
 {
     // J23 offline: a library the OneDrive client syncs under the user's "SharePoint" folder (the client's mount points in
     // HKCU\Software\SyncEngines\Providers\OneDrive) gives the sidebar, once a site is configured, its offline site on
-    // that folder, listed after the configured sites.
+    // that folder, listed with the configured sites under Sites at the sidebar's home (the rows sorted by name).
     public class OfflineTests
     {
         [Fact]
@@ -24,12 +26,29 @@ namespace Harmony.Tests.Engine
             SitesTests.addSite();
             try
             {
-                object[] sites = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1 | 4).toArray();
+                // The Sites row at the sidebar's home in Outlook's main window, expanded.
+                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
+                SitesTests.settle();
+                string[] shown = null;
+                for (int i = 0; i < 300 && !(shown?.Length > 1); i++, System.Threading.Thread.Sleep(100))
+                    SidebarPart.OnUiThread(() =>
+                    {
+                        Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                        TreeItem row = tree.getItems().First(r => r.getData() is AllSharePointSitesViewItem);
+                        if (!row.getExpanded()) tree.notifyListeners(SWT.Expand, new Event { item = row });
+                        row.setExpanded(true);
+                        shown = row.getItems().Where(r => r.getData() is SiteConfigViewItem).Select(r => r.getText()).ToArray();
+                    });
 
-                Assert.Equal(new[] { FakeSharePointSite.Instance.Site, "file:///C:/Users/ann/SharePoint" }, sites.Select(s => ((ISiteConfiguration)s).getSiteUrl()));
+                Assert.Equal(new[] { com.daltedor.sharepoint.sidebar.SideBarMessages.SitesDefaultName_SharePointOffline, FakeSharePointSite.Instance.Config().getFriendlyName() }, shown);
             }
             finally
             {
+                // The Sites row's first expansion shows the sort callout in the add-in's tip window, made on the sidebar's
+                // UI thread: closed there.
+                for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(100))
+                    foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().ToList())
+                        if (tip.Message == com.daltedor.sharepoint.sidebar.SideBarMessages.SortCalloutText) SidebarPart.OnUiThread(() => tip.Close());
                 SitesTests.removeAllSites();
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\SyncEngines\Providers\OneDrive\Team", false);
                 // The keys above it go when the process ends: Mono keeps the keys a domain opened in that domain, and the
