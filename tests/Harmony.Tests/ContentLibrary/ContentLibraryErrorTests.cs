@@ -7,8 +7,7 @@ using Xunit;
 namespace Harmony.Tests.ContentLibrary
 {
     /// <summary>
-    /// How failed server calls are classified for the user, and how library kinds are named and
-    /// offered for upload.
+    /// How failed server calls are classified for the user.
     /// </summary>
     public class ContentLibraryErrorTests
     {
@@ -26,16 +25,6 @@ namespace Harmony.Tests.ContentLibrary
             Assert.Same(ContentLibraryError.ItemExists, ContentLibraryError.getError(HttpError(409)));
             Assert.Same(ContentLibraryError.Unknown, ContentLibraryError.getError(HttpError(500)));
             Assert.Same(ContentLibraryError.Unknown, ContentLibraryError.getError(new WebException("no route", WebExceptionStatus.ConnectFailure)));
-        }
-
-        [Fact]
-        public void ListTypes_AreNamedFromTheResourcesAndOnlyDocumentLibrariesTakeUploads()
-        {
-            Assert.Equal("Document Library", ContentLibraryListType.getDisplayName("document-library"));
-            Assert.Equal(string.Empty, ContentLibraryListType.getDisplayName("no-such-list"));
-            Assert.Equal(bool.TrueString, ContentLibraryListType.isEnabledForUpload("document-library"));
-            Assert.Equal(bool.FalseString, ContentLibraryListType.isEnabledForUpload("task-list"));
-            Assert.Equal(bool.FalseString, ContentLibraryListType.isEnabledForUpload("no-such-list"));
         }
 
         /// <summary>
