@@ -601,7 +601,7 @@ namespace Daltedor.Harmony.SpinMoudle
                 case "CreateOutlookRuleFolder":
                     return folderTracker.CreateFolder(args[0], args[1],args[2], com.daltedor.utils.Utils.IsTrue(args[3])).ToString();
                 case "AttachOutlookRuleFolder":
-                    return folderTracker.AddSyncFolder(args[0], args[1], args[2], args[3], com.daltedor.utils.Utils.IsTrue(args[3])).ToString();
+                    return folderTracker.AddSyncFolder(args[0], args[1], args[2], args[3], com.daltedor.utils.Utils.IsTrue(args[4])).ToString();
                 case "GetOutlookRuleFolderNameForUrl":
                     return ArrayToString(folderTracker.GetFolderNameForUrl(args[0]));
                 case "GetOutlookRuleFolderEntryIdForUrl" :

@@ -68,7 +68,12 @@ namespace Harmony.Tests.Engine
             {
                 PeopleTabTests.ShowView("Search", out search);
                 PeopleTabTests.Press(search.getControl(), 'f', SWT.CTRL);
-                var box = (StyledText)search.getControl().getDisplay().getFocusControl();
+            });
+            StyledText box = null;
+            for (int i = 0; i < 100 && box == null; i++, System.Threading.Thread.Sleep(50))
+                SidebarPart.OnUiThread(() => box = search.getControl().getDisplay().getFocusControl() as StyledText);
+            SidebarPart.OnUiThread(() =>
+            {
                 box.setText("Cy");
                 box.notifyListeners(SWT.KeyUp, new Event { keyCode = SWT.CR, character = '\r' });
             });

@@ -16,10 +16,16 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.InLibrary();
             string library = StandaloneSidebar.View.getCurrentLocation().getLibrary().getId();
             FakeSharePointSite.Instance.Answer(r => null);
+            SitesTests.settle();
+            StandaloneSidebar.OnUi(() => PeopleTabTests.Press(StandaloneSidebar.Tree(), 'f', org.eclipse.swt.SWT.CTRL));
+            org.eclipse.swt.custom.StyledText box = null;
+            StandaloneSidebar.Until(() =>
+            {
+                StandaloneSidebar.OnUi(() => box = StandaloneSidebar.Tree().getDisplay().getFocusControl() as org.eclipse.swt.custom.StyledText);
+                return box != null;
+            });
             StandaloneSidebar.OnUi(() =>
             {
-                PeopleTabTests.Press(StandaloneSidebar.Tree(), 'f', org.eclipse.swt.SWT.CTRL);
-                var box = (org.eclipse.swt.custom.StyledText)StandaloneSidebar.Tree().getDisplay().getFocusControl();
                 box.setText("budget");
                 box.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.CR, character = '\r' });
             });
