@@ -145,6 +145,7 @@ namespace Harmony.Tests.AddIn
 
             var draft = Outlook.Run(() => (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem));
             Outlook.Run(() => draft.Save()); // in Drafts
+            System.Threading.Thread.Sleep(600); // the refresh the add-in repeats 400 ms after an earlier selection, over
             int invalidations = Outlook.Application.Ribbon.Invalidations;
             try
             {

@@ -64,14 +64,14 @@ namespace Harmony.Tests.Engine
         private static Menu cardMenuOfCy()
         {
             IView search = null;
-            SidebarPart.OnUiThread(() =>
-            {
-                PeopleTabTests.ShowView("Search", out search);
-                PeopleTabTests.Press(search.getControl(), 'f', SWT.CTRL);
-            });
-            StyledText box = null;
+            SidebarPart.OnUiThread(() => PeopleTabTests.ShowView("Search", out search));
+            StyledText box = null; // (Ctrl+F does nothing while the search panel is not shown yet)
             for (int i = 0; i < 100 && box == null; i++, System.Threading.Thread.Sleep(50))
-                SidebarPart.OnUiThread(() => box = search.getControl().getDisplay().getFocusControl() as StyledText);
+                SidebarPart.OnUiThread(() =>
+                {
+                    PeopleTabTests.Press(search.getControl(), 'f', SWT.CTRL);
+                    box = search.getControl().getDisplay().getFocusControl() as StyledText;
+                });
             SidebarPart.OnUiThread(() =>
             {
                 box.setText("Cy");

@@ -34,7 +34,8 @@ namespace Harmony.Tests.Engine
                     SidebarPart.OnUiThread(() =>
                     {
                         Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
-                        TreeItem row = tree.getItems().First(r => r.getData() is AllSharePointSitesViewItem);
+                        TreeItem row = tree.getItems().FirstOrDefault(r => r.getData() is AllSharePointSitesViewItem);
+                        if (row == null) return; // not drawn yet
                         if (!row.getExpanded()) tree.notifyListeners(SWT.Expand, new Event { item = row });
                         row.setExpanded(true);
                         shown = row.getItems().Where(r => r.getData() is SiteConfigViewItem).Select(r => r.getText()).ToArray();

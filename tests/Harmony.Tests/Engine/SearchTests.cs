@@ -17,11 +17,14 @@ namespace Harmony.Tests.Engine
             string library = StandaloneSidebar.View.getCurrentLocation().getLibrary().getId();
             FakeSharePointSite.Instance.Answer(r => null);
             SitesTests.settle();
-            StandaloneSidebar.OnUi(() => PeopleTabTests.Press(StandaloneSidebar.Tree(), 'f', org.eclipse.swt.SWT.CTRL));
-            org.eclipse.swt.custom.StyledText box = null;
+            org.eclipse.swt.custom.StyledText box = null; // (Ctrl+F does nothing while the search panel is not shown yet)
             StandaloneSidebar.Until(() =>
             {
-                StandaloneSidebar.OnUi(() => box = StandaloneSidebar.Tree().getDisplay().getFocusControl() as org.eclipse.swt.custom.StyledText);
+                StandaloneSidebar.OnUi(() =>
+                {
+                    PeopleTabTests.Press(StandaloneSidebar.Tree(), 'f', org.eclipse.swt.SWT.CTRL);
+                    box = StandaloneSidebar.Tree().getDisplay().getFocusControl() as org.eclipse.swt.custom.StyledText;
+                });
                 return box != null;
             });
             StandaloneSidebar.OnUi(() =>

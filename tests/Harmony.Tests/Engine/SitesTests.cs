@@ -139,6 +139,10 @@ namespace Harmony.Tests.Engine
             addSite();
             SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
             settle();
+            bool drawn = false; // the Sites row
+            for (int i = 0; i < 300 && !drawn; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() => drawn = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
+                    .Any(r => r.getData() is com.daltedor.sharepoint.view.AllSharePointSitesViewItem));
             string told = null;
             var box = new OnShow(e =>
             {

@@ -71,7 +71,8 @@ namespace Harmony.Tests.Engine
                 // handler not signed in, the sidebar would ask the user to sign in now (the add-in's dialog): the user closes it.
                 host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMAND", page.ExternalContext, "DRILL_DOWN_OPEN_FAVORITES");
                 JUIUtil.syncExec(new StandaloneSidebar.Runner(() => { }));
-                for (var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager(); jobs.find(null).Length > 0; Thread.Sleep(50))
+                var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
+                for (int i = 0; i < 1200 && jobs.find(null).Length > 0; i++, Thread.Sleep(50))
                     Outlook.Run(() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close()));
                 _sp.Answer(r => null);
                 // The page's command as the host program hands it on: a window message to the sidebar's listener.
