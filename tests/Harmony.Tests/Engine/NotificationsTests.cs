@@ -1,38 +1,69 @@
 using System.Linq;
-using com.daltedor.sharepoint.sidebar.services;
+using System.Threading;
+using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.view;
 using Daltedor.Utils;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // Callouts (J29): the engine's one-time callouts go to the add-in's tip window through the IAdvancedInfoTip bridge
-    // the add-in registers (029 InboundMessageListener), which reads the values with InfoTipParams and shows the tip.
+    // Callouts (J29): once a site is configured, expanding the Sites row at the sidebar's home in Outlook's main window
+    // shows the sort callout (SortCallout, registered in the sidebar bundle's plugin.xml) under the row, in the add-in's
+    // tip window through the IAdvancedInfoTip bridge the add-in registers (029 InboundMessageListener). The add-in shows one
+    // tip at a time and skips this one for good only once the user closed it with "don't show again" (its InfoTipManager
+    // keeps that under SortCallout_v1 in the CalloutManager settings); closed from code, it shows at the next expansion.
     public class NotificationsTests
     {
-        // The engine's parts run in the started engine (its extension registry and settings).
-        public NotificationsTests()
+        [Fact]
+        public void ExpandingTheSitesRowAtHome_ShowsTheSortCalloutUnderTheRow()
         {
             EmbeddedEngine.Start();
+            // One tip shows at a time: one left open (a collapsed sidebar's, another expansion's) is closed first.
+            CloseTips();
+            SitesTests.addSite();
+            try
+            {
+                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
+                SitesTests.settle();
+                org.eclipse.swt.graphics.Point under = null;
+                for (int i = 0; i < 300 && under == null; i++, Thread.Sleep(100))
+                    SidebarPart.OnUiThread(() =>
+                    {
+                        Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                        TreeItem row = tree.getItems().FirstOrDefault(r => r.getData() is AllSharePointSitesViewItem);
+                        if (row == null) return; // not drawn yet
+                        tree.notifyListeners(SWT.Expand, new Event { item = row });
+                        row.setExpanded(true);
+                        org.eclipse.swt.graphics.Rectangle bounds = row.getBounds();
+                        under = tree.toDisplay(bounds.x - JUIUtil.scale(12), bounds.y + bounds.height);
+                    });
+                InfoTip tip = null;
+                for (int i = 0; i < 50 && tip == null; i++, Thread.Sleep(100))
+                    tip = System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().FirstOrDefault();
+
+                Assert.Equal(new[] { SideBarMessages.GenericCalloutTitle, SideBarMessages.SortCalloutText, SideBarMessages.GenericCalloutButton },
+                    new[] { tip?.Title, tip?.Message, tip?.ButtonText });
+                Assert.Equal(new System.Drawing.Point(under.x, under.y), tip.PointTo);
+                Assert.Equal(PointerLocation.TopLeft, tip.PointerLocation);
+            }
+            finally
+            {
+                CloseTips();
+                SitesTests.removeAllSites();
+            }
         }
 
-        [Fact]
-        public void ACalloutIsShownInTheAddInsTipWindowWithItsTextAndPlace()
+        // Each tip is closed on the thread that made it: the sidebar's UI thread (whose loop takes no Invoke) or the add-in's.
+        private static void CloseTips()
         {
-            // One tip shows at a time: one left open (a collapsed sidebar's) is closed first.
-            foreach (var open in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList())
-                open.Invoke(new System.Windows.Forms.MethodInvoker(open.Close));
-            NotificationsFactory.CreatedAutoMailHeaderMappingCallout.showCallout("Mapped", "Mail fields are saved as columns", "Got it",
-                "More", "https://help.test/mapping", new org.eclipse.swt.graphics.Point(12, 40), "BottomLeft", java.lang.Boolean.TRUE);
-
-            var tip = System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().Single();
-            tip.Close();
-            Assert.Equal("Mapped", tip.Title);
-            Assert.Equal("Mail fields are saved as columns", tip.Message);
-            Assert.Equal(new System.Drawing.Point(12, 40), tip.PointTo);
-            Assert.Equal(PointerLocation.BottomLeft, tip.PointerLocation);
-            Assert.Equal("https://help.test/mapping", tip.LinkURL);
-            Assert.Equal("Got it", tip.ButtonText);
-            Assert.True(tip.SlickLook);
+            foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList())
+            {
+                SidebarPart.OnUiThread(() => { if (!tip.InvokeRequired) tip.Close(); });
+                if (!tip.IsDisposed) tip.Invoke(new System.Windows.Forms.MethodInvoker(tip.Close));
+            }
         }
     }
 }
