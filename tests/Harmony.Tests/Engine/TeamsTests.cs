@@ -63,7 +63,15 @@ namespace Harmony.Tests.Engine
                 config.setPassword("pw");
                 ISiteConfiguration.Properties.fbj.setProperty(config, "true");
                 Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config));
-                SitesTests.settle();
+                // The sidebar's jobs (its home reads the user's teams, which may race the sign-in and ask the user to sign in:
+                // the user closes that dialog).
+                var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
+                System.Action settle = () =>
+                {
+                    for (int i = 0; i < 1200 && jobs.find(null).Length > 0; i++, Thread.Sleep(50))
+                        Outlook.Run(() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close()));
+                };
+                settle();
                 BrowserHostArgs page = BrowserHostArgs.Parse(program.Arguments());
                 Assert.StartsWith(Path.Combine(clients, "drilldown.html?host=sidebar"), page.Url);
                 // The user opens the teams and channels from the page; the sidebar reads the user's teams anew (its home,
@@ -71,9 +79,7 @@ namespace Harmony.Tests.Engine
                 // handler not signed in, the sidebar would ask the user to sign in now (the add-in's dialog): the user closes it.
                 host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMAND", page.ExternalContext, "DRILL_DOWN_OPEN_FAVORITES");
                 JUIUtil.syncExec(new StandaloneSidebar.Runner(() => { }));
-                var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
-                for (int i = 0; i < 1200 && jobs.find(null).Length > 0; i++, Thread.Sleep(50))
-                    Outlook.Run(() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close()));
+                settle();
                 _sp.Answer(r => null);
                 // The page's command as the host program hands it on: a window message to the sidebar's listener.
                 System.Func<string, string> send = channel => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMANDSYNC",
