@@ -119,34 +119,42 @@ namespace SharePoint
                                 "</rs:data></listitems></" + method + "Result>");
         }
 
-        private string ListXml(string library)
+        // A library's list, its fields the columns every library has, the site columns of the content types added to it, and
+        // the fields its items keep (as text); without the content types' columns when not typed.
+        private string ListXml(string library) => ListXml(library, true);
+
+        private string ListXml(string library, bool typed)
         {
             string url = "/sites/" + library;
+            XElement[] columns = typed ? ListTypes(library).SelectMany(t => t.Elements("link")).Select(l => Column(library.Split('/')[0], (string)l.Attribute("name")))
+                .Where(c => c != null).Distinct().ToArray() : new XElement[0];
             var extra = Store.State.Elements("item").Where(i => Store.LibraryOf((string)i.Attribute("path")) == library).SelectMany(i => i.Elements("field"))
-                .Select(f => (string)f.Attribute("name")).Where(n => Columns.All(c => c[0] != n)).Distinct();
+                .Select(f => (string)f.Attribute("name")).Where(n => Columns.All(c => c[0] != n) && columns.All(c => (string)c.Attribute("name") != n)).Distinct();
             return "<List ID=\"" + Store.Id("list:" + library) + "\" Title=\"" + Esc(Store.Title("library", library)) + "\" BaseType=\"1\" ServerTemplate=\"101\" DefaultViewUrl=\"" +
                    Esc(url) + "/Forms/AllItems.aspx\" WebFullUrl=\"/sites/" + Esc(Store.LibraryOf(library).Split('/')[0]) + "\" RootFolder=\"" + Esc(url) +
                    "\" EnableVersioning=\"True\" EnableMinorVersion=\"False\" EnableModeration=\"False\" ItemCount=\"" + Store.Children(library, true).Count() + "\"><Fields>" +
-                   string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3]))) + string.Concat(extra.Select(n => Field(n, Store.Id("field:" + n), n, "Text"))) + "</Fields></List>";
+                   string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3]))) + string.Concat(columns.Select(ColumnField)) +
+                   string.Concat(extra.Select(n => Field(n, Store.Id("field:" + n), n, "Text"))) + "</Fields></List>";
         }
 
         internal static string Field(string name, string id, string display, string type) =>
             "<Field ID=\"" + id + "\" Name=\"" + Esc(name) + "\" StaticName=\"" + Esc(name) + "\" DisplayName=\"" + Esc(display) + "\" Type=\"" + type + "\"" +
             (type == "User" ? " List=\"UserInfo\"" : "") + (name == "FileLeafRef" ? " Required=\"TRUE\"" : "") +
-            (name == "Title" || type == "Text" && name != "_UIVersionString" ? "" : " ReadOnly=\"TRUE\"") + " />";
+            (name == "Title" || type == "Text" && name != "_UIVersionString" || Columns.All(c => c[0] != name) ? "" : " ReadOnly=\"TRUE\"") + " />";
 
         // The library's views: its default view "All Documents", then the views the Store keeps for it.
         internal IEnumerable<string> Views(string library)
         {
             yield return View(Store.Id("view:" + library), "All Documents", "AllItems", library, false);
             foreach (XElement view in Store.State.Elements("view").Where(v => (string)v.Attribute("library") == library))
-                yield return View((string)view.Attribute("id"), (string)view.Attribute("name"), (string)view.Attribute("name"), library, (bool?)view.Attribute("personal") == true);
+                yield return View((string)view.Attribute("id"), (string)view.Attribute("name"), (string)view.Attribute("name"), library, (bool?)view.Attribute("personal") == true,
+                    ((string)view.Attribute("fields"))?.Split(','));
         }
 
-        private static string View(string id, string name, string page, string library, bool personal) =>
+        private static string View(string id, string name, string page, string library, bool personal, string[] fields = null) =>
             "<View Name=\"" + id + "\"" + (personal ? " Personal=\"TRUE\"" : "") + (page == "AllItems" ? " DefaultView=\"TRUE\"" : "") + " Type=\"HTML\" ContentTypeID=\"0x\" DisplayName=\"" + Esc(name) +
             "\" Url=\"/sites/" + Esc(library) + "/Forms/" + Esc(page) + ".aspx\" BaseViewID=\"1\"><Query><OrderBy><FieldRef Name=\"FileLeafRef\" /></OrderBy></Query><ViewFields>" +
-            "<FieldRef Name=\"DocIcon\" /><FieldRef Name=\"FileLeafRef\" /><FieldRef Name=\"Modified\" /><FieldRef Name=\"Editor\" /></ViewFields><RowLimit Paged=\"TRUE\">30</RowLimit></View>";
+            string.Concat((fields ?? new[] { "DocIcon", "FileLeafRef", "Modified", "Editor" }).Select(f => "<FieldRef Name=\"" + Esc(f) + "\" />")) + "</ViewFields><RowLimit Paged=\"TRUE\">30</RowLimit></View>";
 
         // An item's fields as a row gives them (lookups as "id;#value").
         internal Dictionary<string, string> Values(string path)

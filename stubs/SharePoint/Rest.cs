@@ -1,7 +1,7 @@
 // The stand-in server's REST services (_api, odata=verbose JSON; search answers in OData XML) and the client object
 // model endpoint (_vti_bin/client.svc/ProcessQuery): search over the Store's names and fields and its people, a library's
-// views, content types and permissions, an item's sharing, the document sharing manager and the people picker, following and
-// the user's feed.
+// views, content types and permissions, the site's columns and content types, an item's sharing, the document sharing
+// manager and the people picker, following and the user's feed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,10 +15,12 @@ namespace SharePoint
     {
         private Reply Rest(Request r, string site, string call)
         {
-            Match list = Regex.Match(call, "^web/lists/getbyid\\(id='\\{?([^'}]*)\\}?'\\)/?(.*)$", RegexOptions.IgnoreCase);
-            string library = list.Success ? Store.Libraries(site).FirstOrDefault(l => Store.Id("list:" + l).Trim('{', '}').Equals(list.Groups[1].Value, StringComparison.OrdinalIgnoreCase)) : null;
+            Match list = Regex.Match(call, "^web/lists(?:/getbyid\\(id=|\\()'\\{?([^'}]*)\\}?'\\)/?(.*)$", RegexOptions.IgnoreCase);
+            string library = list.Success ? LibraryById(site, list.Groups[1].Value) : null;
             string rest = list.Success ? list.Groups[2].Value : call;
             if (list.Success && library == null) return Error(404, "List does not exist.");
+            Reply types = ContentTypes(r, site, library, list.Success ? rest : Regex.Replace(call, "^web/", "", RegexOptions.IgnoreCase));
+            if (types != null) return types;
             switch (rest.ToLowerInvariant())
             {
                 case "search":
@@ -29,9 +31,6 @@ namespace SharePoint
                     return Search(r, Regex.Match(Uri.UnescapeDataString(r.Url.Query), "querytext='([^']*)'", RegexOptions.IgnoreCase).Groups[1].Value, true);
                 case "views":
                     return Results(Views(library).Select(v => "{\"HtmlSchemaXml\":" + Js(v) + "}"));
-                case "contenttypes":
-                    return Results(new[] { "{\"Id\":{\"StringValue\":\"" + DocumentType + "\"},\"Name\":\"Document\",\"Description\":\"\",\"SchemaXml\":" +
-                                           Js("<ContentType ID=\"" + DocumentType + "\" Name=\"Document\">" + Regex.Match(ListXml(library), "<Fields>.*</Fields>").Value + "</ContentType>") + "}" });
                 case "effectivebasepermissions":
                     return new Reply("{\"d\":{\"EffectiveBasePermissions\":{\"High\":\"2147483647\",\"Low\":\"4294967295\"}}}");
                 case "social.following/follow":
@@ -221,55 +220,191 @@ namespace SharePoint
                    values.Values.Any(v => v != null && v.IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0 && !v.Contains(";#sites/"));
         }
 
-        // The client object model: DeleteObject on a view that its identity names (the default view stays), and Add on the
-        // Views of a list that its identity names (a view of the library with the title given, personal or shared).
+        internal string LibraryById(string site, string id) =>
+            Store.Libraries(site).FirstOrDefault(l => Store.Id("list:" + l).Trim('{', '}').Equals(id.Trim('{', '}'), StringComparison.OrdinalIgnoreCase));
+
+        // The content types of a library: those of the site added to it (each a copy under an id of its own).
+        internal IEnumerable<XElement> ListTypes(string library) => Store.State.Elements("contenttype").Where(t => (string)t.Attribute("library") == library);
+
+        // A site column by internal name (or title).
+        internal XElement Column(string site, string name) =>
+            Store.State.Elements("column").FirstOrDefault(c => (string)c.Attribute("site") == site &&
+                (string.Equals((string)c.Attribute("name"), name, StringComparison.OrdinalIgnoreCase) || (string)c.Attribute("title") == name));
+
+        internal static string ColumnField(XElement column) =>
+            Field((string)column.Attribute("name"), (string)column.Attribute("id"), (string)column.Attribute("title"), (string)column.Attribute("type"));
+
+        private static string TypeJson(XElement type, string fields) =>
+            "{\"StringId\":" + Js((string)type.Attribute("id")) + ",\"Id\":{\"StringValue\":" + Js((string)type.Attribute("id")) + "},\"Name\":" + Js((string)type.Attribute("name")) +
+            ",\"Description\":" + Js((string)type.Attribute("description") ?? "") + ",\"Group\":" + Js((string)type.Attribute("group")) + ",\"Hidden\":" +
+            ((bool?)type.Attribute("hidden") == true ? "true" : "false") + ",\"SchemaXml\":" + Js("<ContentType ID=\"" + Esc((string)type.Attribute("id")) + "\" Name=\"" +
+            Esc((string)type.Attribute("name")) + "\"><Fields>" + fields + "</Fields></ContentType>") + "}";
+
+        // Whether an object passes the address's OData $filter, one "P eq 'v'" or "startswith(P, 'v')" on its properties.
+        private static bool Filter(Request r, Func<string, string> property)
+        {
+            string filter = Regex.Match(Uri.UnescapeDataString(r.Url.Query), "[?&]\\$filter=([^&]*)").Groups[1].Value.Trim();
+            Match test = Regex.Match(filter, "^(?:(\\w+) eq '(.*)'|startswith\\((\\w+), *'(.*)'\\))$");
+            if (!test.Success) return filter.Length == 0;
+            string actual = property(test.Groups[1].Success ? test.Groups[1].Value : test.Groups[3].Value) ?? "";
+            return test.Groups[1].Success ? string.Equals(actual, test.Groups[2].Value.Replace("''", "'"), StringComparison.OrdinalIgnoreCase)
+                : actual.StartsWith(test.Groups[4].Value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        // The site's columns (web/AvailableFields, made by fields/createFieldAsXml from a field's schema) and content types
+        // (web/AvailableContentTypes, made by the client object model), and a library's content types: Document, and the
+        // site's types added by lists(id)/contentTypes/addAvailableContentType(id), shown or hidden by a MERGE on their address.
+        private Reply ContentTypes(Request r, string site, string library, string call)
+        {
+            Match m = Regex.Match(call, "^(AvailableContentTypes|contentTypes|AvailableFields|fields/createFieldAsXml)(/addAvailableContentType)?(?:\\('([^']*)'\\))?$", RegexOptions.IgnoreCase);
+            if (!m.Success || (library != null) != m.Groups[1].Value.Equals("contentTypes", StringComparison.OrdinalIgnoreCase)) return null;
+            string what = m.Groups[1].Value.ToLowerInvariant(), id = m.Groups[3].Success ? m.Groups[3].Value : null;
+            Func<XElement, string> columnJson = c => "{\"InternalName\":" + Js((string)c.Attribute("name")) + ",\"StaticName\":" + Js((string)c.Attribute("name")) +
+                                                     ",\"Title\":" + Js((string)c.Attribute("title")) + ",\"Id\":" + Js(((string)c.Attribute("id")).Trim('{', '}')) +
+                                                     ",\"TypeAsString\":" + Js((string)c.Attribute("type")) + "}";
+            if (what == "availablefields")
+                return Results(Store.State.Elements("column").Where(c => (string)c.Attribute("site") == site && Filter(r, p => p == "InternalName" ? (string)c.Attribute("name") : null)).Select(columnJson));
+            if (what == "fields/createfieldasxml")
+            {
+                XElement schema = XElement.Parse(Json(r.Body, "SchemaXml"));
+                string name = (string)schema.Attribute("StaticName") ?? (string)schema.Attribute("Name");
+                if (Column(site, name) != null) return Error(500, "A duplicate field name \"" + name + "\" was found.");
+                var column = new XElement("column", new XAttribute("site", site), new XAttribute("name", name), new XAttribute("id", "{" + ((string)schema.Attribute("ID") ?? Guid.NewGuid().ToString()).Trim('{', '}') + "}"),
+                    new XAttribute("title", (string)schema.Attribute("DisplayName") ?? name), new XAttribute("type", (string)schema.Attribute("Type") ?? "Text"));
+                Store.State.Add(column);
+                Store.Changed();
+                return new Reply("{\"d\":" + columnJson(column) + "}");
+            }
+            XElement[] siteTypes = Store.State.Elements("contenttype").Where(t => (string)t.Attribute("site") == site).ToArray();
+            if (m.Groups[2].Success)
+            {
+                XElement parent = siteTypes.FirstOrDefault(t => string.Equals((string)t.Attribute("id"), id, StringComparison.OrdinalIgnoreCase));
+                if (parent == null) return Error(404, "The content type does not exist.");
+                var added = new XElement(parent);
+                added.SetAttributeValue("site", null);
+                added.SetAttributeValue("library", library);
+                added.SetAttributeValue("id", (string)parent.Attribute("id") + "00" + Guid.NewGuid().ToString("N").ToUpperInvariant());
+                Store.State.Add(added);
+                Store.Changed();
+                return new Reply("{\"d\":" + TypeJson(added, "") + "}");
+            }
+            // Each type with its fields: a library's Document has the library's own, another type the columns every
+            // library has and its site columns.
+            var types = (library == null ? siteTypes : new[] { new XElement("contenttype", new XAttribute("id", DocumentType), new XAttribute("name", "Document")) }.Concat(ListTypes(library)))
+                .Select(t => new { Type = t, Json = TypeJson(t, (string)t.Attribute("id") == DocumentType ? Regex.Match(ListXml(library, false), "<Fields>(.*)</Fields>").Groups[1].Value :
+                    (library == null ? "" : string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3])))) +
+                    string.Concat(t.Elements("link").Select(l => Column(site, (string)l.Attribute("name"))).Where(c => c != null).Select(ColumnField))) }).ToArray();
+            if (id == null)
+                return Results(types.Where(t => Filter(r, p => (string)t.Type.Attribute(p == "StringId" ? "id" : p.ToLowerInvariant()))).Select(t => t.Json));
+            var type = types.FirstOrDefault(t => string.Equals((string)t.Type.Attribute("id"), id, StringComparison.OrdinalIgnoreCase));
+            if (type == null) return Error(404, "The content type does not exist.");
+            if (r.Method != "POST") return new Reply("{\"d\":" + type.Json + "}");
+            type.Type.SetAttributeValue("hidden", Json(r.Body, "Hidden") == "true");
+            Store.Changed();
+            return new Reply("", 204);
+        }
+
+        // The client object model: each object path of the request is resolved once to what it names (the web; its lists,
+        // fields and content types; a list by id or identity and its views; a site column by internal name or title; a
+        // content type's field links), Add on views, content types and field links making the object in the Store. The
+        // actions run in order until one fails: ObjectPath, ObjectIdentityQuery (a view made answers its identity),
+        // SetProperty (a field link's Hidden; a view's others are taken as given), Update, and DeleteObject on a view (the
+        // default view stays).
         private Reply ProcessQuery(Request r, string site)
         {
             XElement request = XElement.Parse(r.Body);
             XNamespace ns = request.Name.Namespace;
             XElement[] paths = request.Element(ns + "ObjectPaths")?.Elements().ToArray() ?? new XElement[0];
-            Func<string, XElement> pathOf = id => paths.FirstOrDefault(p => (string)p.Attribute("Id") == id);
-            var added = new Dictionary<XElement, string>();
+            var resolved = new Dictionary<string, object>();
+            var identities = new Dictionary<object, string>();
             var results = new List<string>();
             string error = null;
+            bool changed = false;
+            object resolve(string id)
+            {
+                if (resolved.TryGetValue(id ?? "", out object known)) return known;
+                XElement path = paths.FirstOrDefault(p => (string)p.Attribute("Id") == id) ?? throw new InvalidOperationException("The object path " + id + " is not in the request.");
+                string kind = path.Name.LocalName, name = (string)path.Attribute("Name") ?? "", parentName = (string)paths.FirstOrDefault(p => (string)p.Attribute("Id") == (string)path.Attribute("ParentId"))?.Attribute("Name");
+                object parent = path.Attribute("ParentId") == null ? null : resolve((string)path.Attribute("ParentId"));
+                Func<string, XElement> property = n => path.Descendants(ns + "Property").FirstOrDefault(p => (string)p.Attribute("Name") == n);
+                Match identity = Regex.Match(kind == "Identity" ? name : "", ":list:([^:]+)(?::view:([^:]+))?$");
+                object found;
+                if (identity.Success && !identity.Groups[2].Success || kind == "Method" && name == "GetById" && "Lists".Equals(parent))
+                {
+                    string list = identity.Success ? identity.Groups[1].Value : path.Element(ns + "Parameters")?.Element(ns + "Parameter")?.Value ?? "";
+                    found = LibraryById(site, list) ?? throw new InvalidOperationException("List does not exist.");
+                    identities[found] = identity.Success ? name : "740c6a0b-85e2-48a0-a494-e0f1759d4aa7:site:" + Store.Id("site:" + site).Trim('{', '}') + ":web:" +
+                                                                  Store.Id("web:" + site).Trim('{', '}') + ":list:" + list.Trim('{', '}');
+                }
+                else if (identity.Success)
+                    found = Store.State.Elements("view").FirstOrDefault(v => ((string)v.Attribute("id")).Trim('{', '}').Equals(identity.Groups[2].Value, StringComparison.OrdinalIgnoreCase)) ??
+                            throw new InvalidOperationException(Store.Libraries(site).Any(l => Store.Id("view:" + l).Trim('{', '}').Equals(identity.Groups[2].Value, StringComparison.OrdinalIgnoreCase))
+                                ? "The default view of a list cannot be deleted." : "The view does not exist.");
+                else if (kind == "StaticProperty" && name == "Current" || kind == "Property" && (name == "Web" && "Current".Equals(parent) ||
+                                                                                               "Web".Equals(parent) && (name == "Lists" || name == "Fields" || name == "ContentTypes")))
+                    found = name;
+                else if (kind == "Property" && (name == "Views" && parent is string && identities.ContainsKey(parent) || name == "FieldLinks" && (parent as XElement)?.Name == "contenttype"))
+                    found = parent;
+                else if (kind == "Method" && name == "GetByInternalNameOrTitle" && "Fields".Equals(parent))
+                {
+                    string column = path.Element(ns + "Parameters")?.Element(ns + "Parameter")?.Value;
+                    found = Column(site, column) ?? throw new InvalidOperationException("Column '" + column + "' does not exist. It may have been deleted by another user.");
+                }
+                else if (kind == "Method" && name == "Add" && parentName == "Views" && parent is string library)
+                {
+                    string made = Guid.NewGuid().ToString();
+                    var view = new XElement("view", new XAttribute("library", library), new XAttribute("id", "{" + made + "}"), new XAttribute("name", property("Title")?.Value ?? ""),
+                        new XAttribute("personal", property("PersonalView")?.Value == "true"));
+                    string[] fields = property("ViewFields")?.Elements(ns + "Object").Select(o => o.Value).ToArray() ?? new string[0];
+                    if (fields.Length > 0) view.SetAttributeValue("fields", string.Join(",", fields));
+                    Store.State.Add(found = view);
+                    identities[view] = identities[library] + ":view:" + made;
+                    changed = true;
+                }
+                else if (kind == "Method" && name == "Add" && "ContentTypes".Equals(parent))
+                {
+                    Func<string, string> value = n => property(n)?.Value ?? "";
+                    if (Store.State.Elements("contenttype").Any(t => (string)t.Attribute("site") == site && (string.Equals((string)t.Attribute("id"), value("Id"), StringComparison.OrdinalIgnoreCase) ||
+                                                                                                              string.Equals((string)t.Attribute("name"), value("Name"), StringComparison.OrdinalIgnoreCase))))
+                        throw new InvalidOperationException("A duplicate content type \"" + value("Name") + "\" was found.");
+                    Store.State.Add(found = new XElement("contenttype", new XAttribute("site", site), new XAttribute("id", value("Id")), new XAttribute("name", value("Name")),
+                        new XAttribute("group", value("Group")), new XAttribute("description", value("Description")), new XAttribute("hidden", value("Hidden") == "true")));
+                    changed = true;
+                }
+                else if (kind == "Method" && name == "Add" && parentName == "FieldLinks" && parent is XElement type)
+                {
+                    var column = resolve((string)property("Field")?.Attribute("ObjectPathId")) as XElement;
+                    if (column?.Name != "column") throw new InvalidOperationException("The field link names no field.");
+                    type.Add(found = new XElement("link", new XAttribute("name", (string)column.Attribute("name"))));
+                    changed = true;
+                }
+                else throw new InvalidOperationException("This server does not support the " + name + " object path.");
+                return resolved[id] = found;
+            }
             foreach (XElement action in request.Element(ns + "Actions")?.Elements() ?? new XElement[0])
             {
-                XElement target = pathOf((string)action.Attribute("ObjectPathId"));
-                string identity = (string)target?.Attribute("Name") ?? "";
-                Match view = Regex.Match(identity, ":list:([^:]+):view:([^:]+)$");
-                XElement views = target?.Name.LocalName == "Method" && identity == "Add" ? pathOf((string)target.Attribute("ParentId")) : target;
-                string listIdentity = views?.Name.LocalName == "Property" && (string)views.Attribute("Name") == "Views" ? (string)pathOf((string)views.Attribute("ParentId"))?.Attribute("Name") ?? "" : "";
-                Match list = Regex.Match(listIdentity, ":list:([^:]+)$");
-                if (list.Success)
+                try
                 {
-                    if (views != target && !added.ContainsKey(target))
-                    {
-                        string library = Store.Libraries(site).FirstOrDefault(l => Store.Id("list:" + l).Trim('{', '}').Equals(list.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
-                        Func<string, string> property = name => target.Descendants(ns + "Property").FirstOrDefault(p => (string)p.Attribute("Name") == name)?.Value;
-                        string id = Guid.NewGuid().ToString();
-                        Store.State.Add(new XElement("view", new XAttribute("library", library), new XAttribute("id", "{" + id + "}"), new XAttribute("name", property("Title")),
-                            new XAttribute("personal", property("PersonalView") == "true")));
-                        Store.Changed();
-                        added[target] = listIdentity + ":view:" + id;
-                    }
-                    if (action.Name.LocalName == "ObjectIdentityQuery" && added.TryGetValue(target, out string created))
-                        results.Add((string)action.Attribute("Id") + ",{\"_ObjectType_\":\"SP.View\",\"_ObjectIdentity_\":" + Js(created) + "}");
+                    object target = resolve((string)action.Attribute("ObjectPathId"));
+                    string name = (string)action.Attribute("Name");
+                    bool view = (target as XElement)?.Name == "view";
+                    if (action.Name.LocalName == "ObjectIdentityQuery" && identities.TryGetValue(target, out string identity))
+                        results.Add((string)action.Attribute("Id") + ",{\"_ObjectType_\":\"SP.View\",\"_ObjectIdentity_\":" + Js(identity) + "}");
+                    else if (action.Name.LocalName == "SetProperty" && name == "Hidden" && (target as XElement)?.Name == "link")
+                        ((XElement)target).SetAttributeValue("hidden", action.Element(ns + "Parameter")?.Value == "true");
+                    else if (action.Name.LocalName == "Method" && name == "DeleteObject" && view)
+                        ((XElement)target).Remove();
+                    else if (!(action.Name.LocalName == "ObjectPath" || action.Name.LocalName == "SetProperty" && view || action.Name.LocalName == "Method" && name == "Update"))
+                        throw new InvalidOperationException("This server does not support the " + (name ?? action.Name.LocalName) + " call.");
+                    changed |= action.Name.LocalName != "ObjectPath" && action.Name.LocalName != "ObjectIdentityQuery";
                 }
-                else if ((string)action.Attribute("Name") != "DeleteObject" || !view.Success)
-                    error = "This server does not support the " + (string)action.Attribute("Name") + " call.";
-                else
+                catch (InvalidOperationException e)
                 {
-                    XElement kept = Store.State.Elements("view").FirstOrDefault(v => ((string)v.Attribute("id")).Trim('{', '}').Equals(view.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
-                    if (kept == null)
-                        error = Store.Libraries(site).Any(l => Store.Id("view:" + l).Trim('{', '}').Equals(view.Groups[2].Value, StringComparison.OrdinalIgnoreCase))
-                            ? "The default view of a list cannot be deleted." : "The view does not exist.";
-                    else
-                    {
-                        kept.Remove();
-                        Store.Changed();
-                    }
+                    error = e.Message;
+                    break;
                 }
             }
+            if (changed) Store.Changed();
             return new Reply("[{\"SchemaVersion\":\"15.0.0.0\",\"LibraryVersion\":\"16.0.0.0\",\"ErrorInfo\":" +
                              (error == null ? "null" : "{\"ErrorMessage\":" + Js(error) + ",\"ErrorCode\":-2147024891}") + "}" + string.Concat(results.Select(x => "," + x)) + "]");
         }

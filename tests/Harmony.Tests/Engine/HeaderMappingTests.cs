@@ -1,10 +1,17 @@
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using com.daltedor.common;
+using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.mail;
 using com.daltedor.sharepoint.sidebar.mail.dialogs;
+using com.daltedor.sharepoint.sidebar.mail.outlook.extensions;
 using com.daltedor.sharepoint.view;
 using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Outlook;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -14,12 +21,14 @@ namespace Harmony.Tests.Engine
 {
     // J8 mail header mapping: the mail plug-in turns the header mappings (defaults merged with the stored ones) into
     // the optional columns the sidebar's plug-in chain offers, each naming the SharePoint fields a mail header is
-    // written to; Configure on the SharePoint module's page of the add-in's preferences has the sidebar edit them.
+    // written to; Configure on the SharePoint module's page of the add-in's preferences has the sidebar edit them. Where
+    // the policy allows, a message saved into a library without header columns has the sidebar offer to add them.
     public class HeaderMappingTests
     {
-        private class PreferencesButton : IRibbonControl
+        private class RibbonControl : IRibbonControl
         {
-            public string Id => "PreferencesLauncher";
+            public RibbonControl(string id) { Id = id; }
+            public string Id { get; }
             public object Context => Outlook.Explorer;
             public string Tag => null;
         }
@@ -49,7 +58,7 @@ namespace Harmony.Tests.Engine
         {
             EmbeddedEngine.Start();
             MailIntegrationConfiguration configuration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
-            Outlook.Post(() => Outlook.AddIn.Button_Action(new PreferencesButton()));
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new RibbonControl("PreferencesLauncher")));
             System.Windows.Forms.Form preferences = null;
             Programs.Wait.Until(() => (preferences = Outlook.Run(() => System.Windows.Forms.Application.OpenForms
                 .OfType<Daltedor.Harmony.AddIn.Preferences.HarmonyPreferncesForm>().SingleOrDefault())) != null);
@@ -93,6 +102,96 @@ namespace Harmony.Tests.Engine
                 if (configuration.getMailHeaderMappingList().getMappingForHeader("Reply-To") is ProvisionedMailHeaderMapping edited)
                     configuration.getMailHeaderMappingList().removeItem(edited);
                 MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
+            }
+        }
+
+        // The policy offers the header columns everywhere (1). The user selects a message Dana sent herself and, while the
+        // sidebar of Outlook's main window shows a library without them (Mail, new), picks it from the Save Message menu's
+        // recent locations; the sidebar asks and she presses Yes: the site gets the header columns and the content type
+        // Email linking them, the library gets the type and its view of the columns, a callout says so, and the message is
+        // saved there (its columns stay empty: adding the headers as metadata is off by default).
+        [Fact]
+        public void AMessageSavedIntoALibraryWithoutHeaderColumns_YesAddsTheEmailTypeWithThemAndItsView()
+        {
+            EmbeddedEngine.Start();
+            var site = FakeSharePointSite.Instance;
+            var policy = SidebarConfiguration.AutoEmailHeaderMappingBehavior;
+            string stored = policy.keyExists() ? policy.getSettingsValue() : null;
+            var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+            var recent = settings.RecentLocations;
+            string target = settings.LastTargetLocation;
+            Directory.CreateDirectory(site.Disk("/Mail"));
+            MailItem mail = null;
+            closeTips(); // (the add-in shows one at a time)
+            try
+            {
+                policy.setValue("1");
+                var draft = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+                draft.To = "dana@contoso.example";
+                draft.Subject = "Header columns";
+                draft.Send();
+                Outlook.Run(() => { draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
+                mail = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == "Header columns");
+                using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                {
+                    JUIUtil.asyncExec(user);
+                    BrowsedSite.Open("/Mail", true);
+                    Outlook.Run(() => Outlook.Explorer.Select(mail));
+                    string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu")));
+                    string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; Mail\"").Groups[1].Value;
+                    Outlook.Post(() => Outlook.AddIn.Button_Action(new RibbonControl(item)));
+                    Shell consent = shown<AutoMailHeaderMappingUserConsentDialog>();
+                    SidebarPart.OnUiThread(() => StandaloneSidebar.Find<Button>(consent, b => b.getText() == SideBarMessages.AutoEMHYesText).notifyListeners(SWT.Selection, new Event()));
+                    // (then the message is put there, checked out, given its title and checked in)
+                    for (int i = 0; i < 300 && !site.Data().Elements("item").Any(e => (string)e.Attribute("path") == "a/Mail/Header columns.msg" && e.Attribute("checkout") == null &&
+                                                                                      e.Elements("field").Any()); i++)
+                        System.Threading.Thread.Sleep(100);
+                }
+                XElement data = site.Data();
+                XElement email = data.Elements("contenttype").Single(t => (string)t.Attribute("site") == "a" && (string)t.Attribute("name") == "Email");
+                Assert.Equal(new[] { "hrmV2To", "hrmV2From", "hrmV2Cc", "hrmV2Subject", "hrmV2Recieved", "hrmV2ConversationTopic", "hrmV2ConversationIndex", "hrmV2HasAttachments", "hrmV2MailPreviewData" },
+                             email.Elements("link").Select(l => (string)l.Attribute("name")));
+                Assert.Equal(new[] { "hrmV2ConversationIndex", "hrmV2MailPreviewData" }, email.Elements("link").Where(l => (string)l.Attribute("hidden") == "true").Select(l => (string)l.Attribute("name")));
+                Assert.Equal("DateTime", (string)data.Elements("column").Single(c => (string)c.Attribute("name") == "hrmV2Recieved").Attribute("type"));
+                Assert.Contains(data.Elements("contenttype"), t => (string)t.Attribute("library") == "a/Mail" && ((string)t.Attribute("id")).StartsWith((string)email.Attribute("id")) &&
+                                                                   (string)t.Attribute("hidden") == "false");
+                Assert.Equal("DocIcon,hrmV2HasAttachments,FileLeafRef,hrmV2From,hrmV2To,hrmV2Recieved",
+                             (string)data.Elements("view").Single(v => (string)v.Attribute("library") == "a/Mail" && (string)v.Attribute("name") == SideBarMessages.AutoEMHViewName).Attribute("fields"));
+                Assert.NotNull(site.Kept("/Mail/Header columns.msg"));
+                // and the sidebar tells her in a callout (the add-in's tip window)
+                Daltedor.Utils.InfoTip tip = null;
+                for (int i = 0; i < 50 && tip == null; i++, System.Threading.Thread.Sleep(100))
+                    tip = System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().FirstOrDefault();
+                Assert.Equal(new[] { SideBarMessages.CreatedEMHTitle, SideBarMessages.CreatedEMHText }, new[] { tip?.Title, tip?.Message });
+            }
+            finally
+            {
+                Outlook.Run(() =>
+                {
+                    foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
+                        box.Close();
+                });
+                closeTips();
+                SitesTests.removeAllSites();
+                // The library goes, and with it what the server keeps for it (its content type and view); the site's
+                // columns and content type stay, read by this job alone.
+                Directory.Delete(site.Disk("/Mail"), true);
+                settings.RecentLocations = recent;
+                settings.LastTargetLocation = target;
+                settings.Save();
+                if (mail != null) Outlook.Run(() => { Outlook.Explorer.Select(); mail.Delete(); mail.Delete(); });
+                if (stored == null) policy.deleteKey();
+                else policy.setValue(stored);
+            }
+        }
+
+        // The add-in's tip windows, each closed on the thread that made it (the sidebar's UI thread or the add-in's).
+        private static void closeTips()
+        {
+            foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().ToList())
+            {
+                SidebarPart.OnUiThread(() => { if (!tip.InvokeRequired) tip.Close(); });
+                if (!tip.IsDisposed) tip.Invoke(new System.Windows.Forms.MethodInvoker(tip.Close));
             }
         }
 
