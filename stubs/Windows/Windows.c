@@ -627,6 +627,23 @@ int RegisterWindowMessage(const wchar *name)
     return 0xC000 + i;
 }
 
+/* Clipboard formats are names of the same table, so a format one program registers has the same id in another. */
+int RegisterClipboardFormatW(const wchar *name) { return RegisterWindowMessage(name); }
+
+/* Global memory: a block keeps its size before the bytes, for GlobalSize; locking gives the bytes (they never move).
+   What one program hands another in it (a drag's data) is read and freed through the same calls. */
+intptr_t GlobalAlloc(unsigned flags, size_t size)
+{
+    size_t *block = flags & 0x40 ? calloc(1, sizeof *block + size) : malloc(sizeof *block + size);
+    if (!block) return 0;
+    *block = size;
+    return (intptr_t)(block + 1);
+}
+void *GlobalLock(intptr_t mem) { return (void *)mem; }
+BOOL GlobalUnlock(intptr_t mem) { return 0; }
+size_t GlobalSize(intptr_t mem) { return mem ? ((size_t *)mem)[-1] : 0; }
+intptr_t GlobalFree(intptr_t mem) { if (mem) free((size_t *)mem - 1); return 0; }
+
 /* Hooks are kept with the thread they watch. A keyboard hook (WH_KEYBOARD) of a thread is called with each keystroke
    keybd_event makes there, the thread being the one that reads it; other hooks are kept and never called. */
 typedef LRESULT (*HookProc)(int code, intptr_t wparam, intptr_t lparam);

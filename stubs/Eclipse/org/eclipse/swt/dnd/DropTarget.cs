@@ -61,6 +61,13 @@ namespace org.eclipse.swt.dnd
             return offered.Length == 0 ? DND.DROP_NONE : send(DND.DragEnter, keyState, x, y, effects).detail;
         }
 
+        // The same for another program's data object, whose formats OLE lists (see OleProxy).
+        public virtual int DragEnter(System.Runtime.InteropServices.ComTypes.IDataObject dataObject, int keyState, int x, int y, int effects) =>
+            DragEnter(@internal.ole.win32.OleProxy.Formats(dataObject), keyState, x, y, effects);
+
+        public virtual int Drop(System.Runtime.InteropServices.ComTypes.IDataObject dataObject, int keyState, int x, int y, int effects) =>
+            Drop(@internal.ole.win32.OleProxy.Formats(dataObject), keyState, x, y, effects);
+
         public virtual int DragOver(int keyState, int x, int y, int effects) =>
             offered == null || offered.Length == 0 ? DND.DROP_NONE : send(DND.DragOver, keyState, x, y, effects).detail;
 

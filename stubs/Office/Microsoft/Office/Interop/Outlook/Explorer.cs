@@ -1,5 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.Outlook.Explorer (the Outlook object model; Outlook is the host program).
-// A main window: the items of the current folder in a list; picking items changes the Selection.
+// A main window: the items of the current folder in a list; picking items changes the Selection, dragging them gives
+// them as files (DragData).
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -77,6 +78,9 @@ namespace Microsoft.Office.Interop.Outlook
             _attachments = new Attachment[0];
             SelectionChange?.Invoke();
         }
+
+        /// <summary>Host action: the user drags the selected items out of the list; what Outlook hands to the system's drag.</summary>
+        public System.Runtime.InteropServices.ComTypes.IDataObject DragSelection() => new DragData(_selected.Cast<OlItemClass>().ToArray());
 
         /// <summary>Host action: the user selects attachments of the selected item in the reading pane.</summary>
         public void SelectAttachments(params Attachment[] attachments) => _attachments = attachments;

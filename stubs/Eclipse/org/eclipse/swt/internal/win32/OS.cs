@@ -2,8 +2,8 @@
 // registry and hook calls answer as if no such window/key/message exists, except that putting a window into another
 // (SetParent), a window's parent, whether it is enabled and its place on the screen are asked of the Windows stand-in
 // (stubs/Windows, bound by Eclipse.dll.config), where the embedded sidebar's shell goes into the add-in's panel and the
-// preview program's window is found; memory calls work on process memory; atoms, window messages and clipboard formats
-// are numbered in a process-wide table.
+// preview program's window is found; memory calls work on process memory; atoms and window messages are numbered in a
+// process-wide table, clipboard formats by the Windows stand-in.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -61,7 +61,10 @@ namespace org.eclipse.swt.@internal.win32
 
         public static int GlobalAddAtom(TCHAR lpString) => register(lpString);
         public static int RegisterWindowMessage(TCHAR lpString) => register(lpString);
-        public static int RegisterClipboardFormat(TCHAR lpszFormat) => register(lpszFormat);
+        // Clipboard formats are numbered by the Windows stand-in, as other programs' drags name them.
+        public static int RegisterClipboardFormat(TCHAR lpszFormat) => lpszFormat == null ? 0 : RegisterClipboardFormatW(lpszFormat.toString(0, lpszFormat.strlen()));
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern int RegisterClipboardFormatW(string lpszFormat);
 
         // ---- windows (none but the Windows stand-in's) ----
         public static long FindWindow(TCHAR lpClassName, TCHAR lpWindowName) => 0;
