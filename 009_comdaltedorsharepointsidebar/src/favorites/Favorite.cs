@@ -433,9 +433,11 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 			return JTextUtil.valOrDefault(fav.getBreadCrumbs(), fav.getTitle());
 		}
 
+		// Whether the favorite can be followed, as its site's provider tells (the add dialog offers Follow then, checked).
 		public static bool followed(IFavorite fav)
 		{
-			return fav != null && fav.isFollow();
+			IResourceProvider provider = fav == null ? null : ResourceHelper.instance().getEnabledProvider(getFavoriteServerType(fav));
+			return provider != null && provider.supportsFollowing(fav);
 		}
 
 		public static string getFavoriteServerType(IFavorite fav)

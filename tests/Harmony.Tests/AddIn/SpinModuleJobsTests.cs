@@ -126,11 +126,11 @@ namespace Harmony.Tests.AddIn
                 }
         }
 
-        // The user has opened the folder Plans in the sidebar of Outlook's main window again and again (the edition shows
-        // no favourites button or star, so this is where its user adds a favourite): the sidebar suggests it as a
-        // favourite; Yes opens the Add to Favorites dialog, where the user links the favourite to a new Outlook folder
-        // named Plans and presses OK: the add-in makes the drop folder. The user moves a message into it: the module,
-        // connected to the engine's favourite for Plans (CONNECTRULESTOFOLDER), uploads the message there.
+        // The user has the folder Plans in the sidebar of Outlook's main window and adds it to the favourites (the View
+        // menu's Favorites, Add to Favorites: Engine/AddToFavorites); in the Add to Favorites dialog the user links the
+        // favourite to a new Outlook folder named Plans and presses OK: the add-in makes the drop folder. The user moves a
+        // message into it: the module, connected to the engine's favourite for Plans (CONNECTRULESTOFOLDER), uploads the
+        // message there.
         [Fact]
         public void DropFolder_AMessageMovedIntoItIsUploadedToItsSharePointFolder()
         {
@@ -142,38 +142,17 @@ namespace Harmony.Tests.AddIn
             Func<FolderClass[]> dropFolders = () => ((MAPIFolder)Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent).Folders
                 .Cast<FolderClass>().Where(f => f.Name == Outlook.AddIn.ConfigurationProvider.BrandingConfiguration.ProductName)
                 .SelectMany(f => f.Folders.Cast<FolderClass>()).ToArray();
-            Func<Type, Shell> dialog = type => Display.getDefault().getShells().FirstOrDefault(d => type.IsInstanceOfType(d.getData()) && d.isVisible());
             var mail = Received("Dropped plans");
             try
             {
-                using (var user = new Harmony.Tests.Engine.SharingFromTheMenuTests.AtTheDialog())
+                Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true);
+                Harmony.Tests.Engine.AddToFavorites.FromTheViewMenu(Harmony.Tests.Engine.EmbeddedEngine.View(), add =>
                 {
-                    JUIUtil.asyncExec(user);
-                    Shell suggestion = null;
-                    for (int visit = 0; visit < 30 && suggestion == null; visit++)
-                    {
-                        Harmony.Tests.Engine.BrowsedSite.Open("", true);
-                        Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true);
-                        // (the suggestion comes once the location is shown, before the navigation's jobs end)
-                        Until(() =>
-                        {
-                            Harmony.Tests.Engine.SidebarPart.OnUiThread(() => suggestion = dialog(typeof(SuggestFavoriteDialog)));
-                            return suggestion != null || org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0;
-                        });
-                    }
-                    Assert.NotNull(suggestion);
-                    Harmony.Tests.Engine.SidebarPart.OnUiThread(() => suggestion.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
-                    Shell add = null;
-                    Until(() => { Harmony.Tests.Engine.SidebarPart.OnUiThread(() => add = dialog(typeof(AddToFavoritesDialog))); return add != null; });
-                    Harmony.Tests.Engine.SidebarPart.OnUiThread(() =>
-                    {
-                        var link = Harmony.Tests.Engine.StandaloneSidebar.Find<Button>(add, b => b.getText() == DialogMessages.AddToFavoritesDialogOutlookRulesText);
-                        link.setSelection(true);
-                        link.notifyListeners(SWT.Selection, new Event());
-                        Harmony.Tests.Engine.StandaloneSidebar.Find<Text>(link.getParent()).setText("Plans"); // the new folder's name
-                        add.getDefaultButton().notifyListeners(SWT.Selection, new Event());
-                    });
-                }
+                    var link = Harmony.Tests.Engine.StandaloneSidebar.Find<Button>(add, b => b.getText() == DialogMessages.AddToFavoritesDialogOutlookRulesText);
+                    link.setSelection(true);
+                    link.notifyListeners(SWT.Selection, new Event());
+                    Harmony.Tests.Engine.StandaloneSidebar.Find<Text>(link.getParent()).setText("Plans"); // the new folder's name
+                });
                 var drop = dropFolders().Single(f => f.Name == "Plans");
                 Outlook.Run(() => mail.Move(drop));
                 // the upload over (its fields set), the module takes the message out of the drop folder

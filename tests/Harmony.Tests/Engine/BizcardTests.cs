@@ -44,7 +44,7 @@ namespace Harmony.Tests.Engine
             SitesTests.removeAllSites();
         }
 
-        private static T Shown<T>(Func<T> find) where T : class
+        internal static T Shown<T>(Func<T> find) where T : class
         {
             T found = null;
             for (int i = 0; i < 300 && found == null; i++, System.Threading.Thread.Sleep(100))
@@ -153,29 +153,23 @@ namespace Harmony.Tests.Engine
         }
 
         // The person of a document in the sidebar window (StandaloneSidebar): a click on the Modified By cell of Bob's
-        // budget.xlsx in the library Documents, which the user follows, opens Bob's full card (ProfileLinkProvider), whose
-        // documents section (ProfileActivitiesControl: ProfileDocumentActivitiesSource, on the followed locations it reads
-        // at its start) reads the library's changes and lists those Bob made, not Ann's a.docx.
+        // budget.xlsx in the library Documents, which the user follows (AddToFavorites, Follow checked), opens Bob's full
+        // card (ProfileLinkProvider), whose documents section (ProfileActivitiesControl: ProfileDocumentActivitiesSource, on
+        // the followed locations it reads at its start) reads the library's changes and lists those Bob made, not Ann's a.docx.
         [Fact]
         public void APersonCellOpensTheCardWithTheDocumentsThePersonChanged() => StandaloneSidebar.Run(() =>
         {
             var config = ExtensionsHelper.getConfigurationProvider();
             var site = Sp.Config();
-            var favorites = config.getFavoriteList();
             com.daltedor.sharepoint.sidebar.favorites.IFavorite library = null;
             // On the window's UI thread, once the jobs the site's addition starts have ended: Mono's registry keys are
             // not safe to open from several threads while they change.
             StandaloneSidebar.OnUi(() => config.addSiteConfiguration(site));
             StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
-            StandaloneSidebar.OnUi(() =>
-            {
-                library = favorites.addNewFavorite(com.daltedor.sharepoint.sidebar.SiteHelper.createFavoriteFromUrl(site, Sp.Site + "/Docs", null, null));
-                library.setResolved();
-                library.follow(true, true);
-            });
             try
             {
                 StandaloneSidebar.InLibrary();
+                library = AddToFavorites.FromTheViewMenu(StandaloneSidebar.View);
                 StandaloneSidebar.OnUi(() =>
                 {
                     Tree tree = StandaloneSidebar.Tree();
@@ -201,7 +195,7 @@ namespace Harmony.Tests.Engine
             {
                 StandaloneSidebar.OnUi(() =>
                 {
-                    favorites.removeFavorite(library);
+                    if (library != null) config.getFavoriteList().removeFavorite(library);
                     config.removeSiteConfiguration(site);
                     StandaloneSidebar.View.selectDocumentTab();
                 });

@@ -7,7 +7,6 @@ using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 using com.daltedor.sharepoint.sidebar.adapters;
-using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
@@ -138,7 +137,7 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // A library the user follows (a favourite as the Add to Favorites dialog leaves it, Follow checked): the Updates
+        // A library the user follows (added to the favourites in the Add to Favorites dialog, Follow checked): the Updates
         // view's refresh reads the library's changes since the last refresh and keeps them as the documents' activities
         // (WSDocumentsActivitySource), which the feed hands the view: the documents created or edited there, by whom.
         [Fact]
@@ -152,9 +151,7 @@ namespace Harmony.Tests.Engine
             SidebarPart.OnUiThread(() => shown = EmbeddedEngine.View().getSelectedTab());
             try
             {
-                library = favorites.addNewFavorite(SiteHelper.createFavoriteFromUrl(sp.Config(), sp.Site + "/Docs", null, null));
-                library.setResolved();
-                library.follow(true, true);
+                library = AddToFavorites.FromTheViewMenu(EmbeddedEngine.View());
                 SitesTests.settle();
                 IUserActivity[] all = refreshUpdates(heard.Events);
 
