@@ -10,8 +10,8 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J16 favorites, in the sidebar window (StandaloneSidebar): a library the user opens again and again is suggested as a
-    // favorite (the SP edition's branding shows no favorites star or button, so this is where its user adds one); Yes
-    // opens the Add to Favorites dialog, and once that is confirmed the library is in the user's favorites list.
+    // favorite (besides View > Favorites > Add to Favorites: the SP edition's branding shows no favorites star or button);
+    // Yes opens the Add to Favorites dialog, and once that is confirmed the library is in the user's favorites list.
     public class FavoritesTests
     {
         private static Shell dialog<T>() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is T && s.isVisible());
