@@ -745,7 +745,7 @@ namespace com.daltedor.sharepoint.sidebar
 								// The label depends on two flags, whether the favorite is
 								// currently followed and whether it is a list rather than a
 								// document library. A null list type counts as a document library.
-								string text = (!favorite.isFollow()) ? ((!flag6) ? SideBarMessages.UnfollowListUpdates : SideBarMessages.FollowListUpdates) : ((!flag6) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
+								string text = (!favorite.isFollow()) ? ((!flag6) ? SideBarMessages.FollowLibraryUpdates : SideBarMessages.FollowListUpdates) : ((!flag6) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
 								arrayList.@add((object)new FavoritesMenuActionsProvider.FollowToggleAction(this, text, favorite));
 							}
 							bool flag7 = SideBarViewPart.bzx(_owner).canDelete(favorite);

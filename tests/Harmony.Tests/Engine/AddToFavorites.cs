@@ -19,16 +19,8 @@ namespace Harmony.Tests.Engine
         internal static IFavorite FromTheViewMenu(SideBarViewPart view, Action<Shell> fill = null)
         {
             string location = null, add = SideBarMessages.AddToFavorites.Replace("&", "");
-            // (the menus offer nothing while the window is busy, as with the location's loading)
-            Menu favorites = BizcardTests.Shown(() =>
-            {
-                location = view.getCurrentLocation().getFullUrl();
-                Menu menu = submenu(view.getSite().getShell().getMenuBar(), org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
-                menu.notifyListeners(SWT.Show, new Event());
-                menu = submenu(menu, "favorites");
-                menu.notifyListeners(SWT.Show, new Event());
-                return menu.getItems().Any(i => i.getText().Replace("&", "") == add) ? menu : null;
-            });
+            Menu favorites = Menu(view, add);
+            SidebarPart.OnUiThread(() => location = view.getCurrentLocation().getFullUrl());
             using (var user = new SharingFromTheMenuTests.AtTheDialog())
             {
                 JUIUtil.asyncExec(user);
@@ -42,6 +34,18 @@ namespace Harmony.Tests.Engine
                 return BizcardTests.Shown(() => ExtensionsHelper.getConfigurationProvider().getFavoriteList().findByLocation(location));
             }
         }
+
+        // The window's View, Favorites menu (the favourites' menu: FavoritesMenuActionsProvider), shown once it offers the item.
+        internal static Menu Menu(SideBarViewPart view, string item) =>
+            // (the menus offer nothing while the window is busy, as with the location's loading)
+            BizcardTests.Shown(() =>
+            {
+                Menu menu = submenu(view.getSite().getShell().getMenuBar(), org.eclipse.ui.IWorkbenchActionConstants.M_VIEW);
+                menu.notifyListeners(SWT.Show, new Event());
+                menu = submenu(menu, "favorites");
+                menu.notifyListeners(SWT.Show, new Event());
+                return menu.getItems().Any(i => i.getText().Replace("&", "") == item) ? menu : null;
+            });
 
         private static Menu submenu(Menu menu, string id) =>
             menu.getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == id).getMenu();

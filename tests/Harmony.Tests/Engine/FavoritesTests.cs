@@ -1,5 +1,6 @@
 using System.Linq;
 using com.daltedor.common;
+using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.sidebar.favorites;
@@ -53,6 +54,37 @@ namespace Harmony.Tests.Engine
             finally
             {
                 if (added != null) favorites.removeFavorite(added);
+            }
+        });
+
+        // The favourites' menu (View > Favorites) at a library the user follows (added there, Follow checked, its site
+        // added): Stop following library updates unfollows it, and the menu then offers to follow it again.
+        [Fact]
+        public void AFollowedLibraryIsUnfollowedFromTheFavoritesMenu() => StandaloneSidebar.Run(() =>
+        {
+            var config = ExtensionsHelper.getConfigurationProvider();
+            var site = FakeSharePointSite.Instance.Config();
+            IFavorite library = null;
+            StandaloneSidebar.OnUi(() => config.addSiteConfiguration(site));
+            StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                library = AddToFavorites.FromTheViewMenu(StandaloneSidebar.View);
+                string unfollow = SideBarMessages.UnfollowLibraryUpdates.Replace("&", "");
+                Menu menu = AddToFavorites.Menu(StandaloneSidebar.View, unfollow);
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.Choose(menu, unfollow));
+
+                Assert.False(library.isFollow());
+                AddToFavorites.Menu(StandaloneSidebar.View, SideBarMessages.FollowLibraryUpdates.Replace("&", ""));
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() =>
+                {
+                    if (library != null) config.getFavoriteList().removeFavorite(library);
+                    config.removeSiteConfiguration(site);
+                });
             }
         });
     }
