@@ -215,7 +215,20 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			return _entryId;
 		}
 
-		public virtual string UniqueID => _entryId;
+		/// <summary>
+		/// The message's Internet message id, by which Outlook finds it among the items dragged (see
+		/// ProcessItemsAfterUpload).
+		/// </summary>
+		public virtual string UniqueID => _message == null ? null : _message.getMessageID();
+
+		/// <summary>
+		/// Dragged with "move e-mail on drag" (the drop tags it DragMoveWithObvaro): Outlook deletes
+		/// the mail once it is uploaded.
+		/// </summary>
+		public override bool deleteItemAfterDnD()
+		{
+			return UploadMethod == UploadMethod.DragMoveWithObvaro;
+		}
 
 		public virtual bool IsAttachment
 		{
