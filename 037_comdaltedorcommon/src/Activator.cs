@@ -48,10 +48,12 @@ namespace com.daltedor.common
             return _settingsProvider;
         }
 
-        /// <param name="provisioned">whether provisioned (machine) settings are merged in; the provider already holds them</param>
+        /// <summary>The engine's settings, for the configuration elements too (the add-in's start set them to the same keys).</summary>
+        /// <param name="provisioned">whether provisioned (machine) settings are merged in</param>
         public static void setSettingsProvider(ISettingsProvider provider, bool provisioned)
         {
             _settingsProvider = provider;
+            com.daltedor.configurations.BaseConfigurationElement.InitializeSettingsProvider(provider, provisioned);
         }
 
         public static void setRegistryHKLM(ISettingsProvider settings)

@@ -24,6 +24,9 @@ namespace Harmony.Tests.Engine
             {
                 if (_domain == null)
                 {
+                    // The embedded engine of this process reads the provisioned settings too (an enterprise profile): it
+                    // is up, with them read, before the window's start provisions its own (Start).
+                    EmbeddedEngine.Start();
                     _domain = Harmony.Tests.Eclipse.Isolated.Create("sidebar window");
                     _domain.DoCallBack(Start);
                 }
@@ -37,24 +40,22 @@ namespace Harmony.Tests.Engine
         private static void Start()
         {
             string root = Path.Combine(Path.GetTempPath(), "sidebar-window-" + Guid.NewGuid().ToString("N"));
-            // The settings the add-in would share with the engine (eclipse-clr's start sets up none for the configuration
-            // elements: the engine's start gives only the common plug-in its provider, on the shared Prefs key, which
-            // the embedded engine of this process uses): a scratch key, gone when the process ends.
-            string settings = @"Software\HarmonyTests-" + Guid.NewGuid().ToString("N");
-            com.daltedor.configurations.BaseConfigurationElement.InitializeSettingsProvider(
-                new com.daltedor.settings.MergedSettings(new com.daltedor.common.settings.RegistrySettings(ca.beq.util.win32.registry.RootKey.HKEY_CURRENT_USER, settings), null), true);
-            // K2 integration as an installation with it has it from the start (the sidebar makes its K2 tab then).
-            com.daltedor.configurations.K2Configuration.K2Integration.setValue(true);
-            // The social tab on, as in the add-in's profile (EmbeddedEngine): the window makes its people tab, where a
-            // person's card opens.
-            com.daltedor.configurations.SocialConfiguration.EnableSocialTab.setValue(true);
+            // K2 integration and the social tab on, as an installation with them has them from the start: provisioned
+            // (HKLM Software\Daltedor\Prefs, which the program reads beside the user's settings). The window then makes
+            // its K2 tab and its people tab, where a person's card opens, and keeps both settings for its life; the
+            // machine's values go back once it is up.
+            var provisioned = new[] { "K2Integration", "EnableSocialTab" }.Select(name =>
+            {
+                var kept = new Harmony.Tests.Programs.KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + "\\" + name, "");
+                new com.daltedor.common.settings.ProvisionedRegistrySettings().setValue(name, "true");
+                return kept;
+            }).ToList();
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
             // The domain is left loaded (see Isolated), so it is never unloaded: the process's end is told to every
             // domain, this one too.
             AppDomain.CurrentDomain.ProcessExit += (s, e) =>
             {
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(settings, false);
                 try { Directory.Delete(root, true); } catch (IOException) { }
             };
             // The library path is the folder with the programs beside the engine, as the add-in's start gives it.
@@ -62,12 +63,19 @@ namespace Harmony.Tests.Engine
                 "-data", Path.Combine(root, "workspace"), "-daltedor.library.path", AppDomain.CurrentDomain.BaseDirectory })) { IsBackground = true };
             engine.SetApartmentState(ApartmentState.STA);
             engine.Start();
-            Until(() =>
+            try
             {
-                var workbench = org.eclipse.ui.@internal.Workbench.getInstance();
-                workbench?.getDisplay().syncExec(new Runner(() => View = workbench.getActiveWorkbenchWindow()?.getActivePage()?.getActivePart() as SideBarViewPart));
-                return View != null && View.getSharepointExplorer() != null;
-            });
+                Until(() =>
+                {
+                    var workbench = org.eclipse.ui.@internal.Workbench.getInstance();
+                    workbench?.getDisplay().syncExec(new Runner(() => View = workbench.getActiveWorkbenchWindow()?.getActivePage()?.getActivePart() as SideBarViewPart));
+                    return View != null && View.getSharepointExplorer() != null;
+                });
+            }
+            finally
+            {
+                provisioned.ForEach(kept => kept.Dispose());
+            }
         }
 
         // The view showing the site's home (its libraries).

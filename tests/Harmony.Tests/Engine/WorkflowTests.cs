@@ -12,9 +12,10 @@ using Xunit;
 
 namespace Harmony.Tests.Engine
 {
-    // J22 workflows: with K2 integration on and the K2 server the administrator provisions, Start Workflow in a
-    // document's context menu in the sidebar window (StandaloneSidebar) opens the start-workflow dialog, which lists the
-    // K2 processes; the one the user picks is started on the item with the reference the user typed.
+    // J22 workflows: with K2 integration on (the sidebar window has it from its start) and the K2 server the administrator
+    // provisions, Start Workflow in a document's context menu in the sidebar window (StandaloneSidebar) opens the
+    // start-workflow dialog, which lists the K2 processes; the one the user picks is started on the item with the
+    // reference the user typed.
     public class WorkflowTests
     {
         private const string Definitions = "<ProcessDefinitions xmlns=\"http://schemas.k2.com/process/d1\">" +
@@ -25,8 +26,7 @@ namespace Harmony.Tests.Engine
         // showed until the start reached K2 come back.
         private static List<string> startReviewFromTheMenuOfADocument(string startReply)
         {
-            string integration = K2Configuration.K2Integration.getSettingsValue(), service = K2Configuration.K2WebServiceUrl.getSettingsValue();
-            K2Configuration.K2Integration.setValue(true);
+            string service = K2Configuration.K2WebServiceUrl.getSettingsValue();
             K2Configuration.K2WebServiceUrl.setValue(FakeSharePointSite.Instance.Root + "k2");
             var user = new User();
             try
@@ -47,7 +47,6 @@ namespace Harmony.Tests.Engine
             finally
             {
                 StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, user));
-                K2Configuration.K2Integration.setValue(integration);
                 K2Configuration.K2WebServiceUrl.setValue(service);
             }
         }
