@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar;
@@ -13,6 +14,8 @@ namespace Harmony.Tests.Engine
     // J16 favorites, in the sidebar window (StandaloneSidebar): a library the user opens again and again is suggested as a
     // favorite (besides View > Favorites > Add to Favorites: the SP edition's branding shows no favorites star or button);
     // Yes opens the Add to Favorites dialog, and once that is confirmed the library is in the user's favorites list.
+    // The window counts the visits of each location for its life and prompts when one reaches the threshold, which grows
+    // with each prompt (3, 9, 27, 81): the library is the test's own, made on the site for it, so no other test visited it.
     public class FavoritesTests
     {
         private static Shell dialog<T>() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is T && s.isVisible());
@@ -22,38 +25,41 @@ namespace Harmony.Tests.Engine
         {
             ProvisionedFavoriteList favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
             IFavorite added = null;
+            string library = FakeSharePointSite.Instance.Disk("/Visited");
             StandaloneSidebar.InLibrary();
+            Directory.CreateDirectory(library);
             try
             {
                 using (var user = new SharingFromTheMenuTests.AtTheDialog())
                 {
                     JUIUtil.asyncExec(user);
                     Shell suggestion = null;
-                    // The suggestion comes at the third visit of a location (later ones once one was declined).
-                    for (int visit = 0; visit < 30 && suggestion == null; visit++)
+                    for (int visit = 0; visit < 81 && suggestion == null; visit++)
                     {
                         StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("..")));
-                        StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("Shared Documents"));
-                        JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("Documents"))));
+                        StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("Visited"));
+                        JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("Visited"))));
                         StandaloneSidebar.Until(() =>
                         {
                             StandaloneSidebar.OnUi(() => suggestion = dialog<SuggestFavoriteDialog>());
-                            return suggestion != null || StandaloneSidebar.Rows().Contains("a.docx");
+                            return suggestion != null || StandaloneSidebar.Rows().Contains("..");
                         });
                     }
                     Assert.NotNull(suggestion);
                     StandaloneSidebar.OnUi(() => suggestion.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
                     Shell add = SharingFromTheMenuTests.Shown(() => dialog<AddToFavoritesDialog>());
                     StandaloneSidebar.OnUi(() => add.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
-                    added = SharingFromTheMenuTests.Shown(() => favorites.findByLocation(FakeSharePointSite.Instance.Site + "/Docs"));
+                    added = SharingFromTheMenuTests.Shown(() => favorites.findByLocation(FakeSharePointSite.Instance.Site + "/Visited"));
                 }
 
                 // The title the dialog suggests: the location's path and the view it shows.
-                Assert.Equal("Team A > Documents (All Documents)", added.getTitle());
+                Assert.Equal("Team A > Visited (All Documents)", added.getTitle());
             }
             finally
             {
                 if (added != null) favorites.removeFavorite(added);
+                Directory.Delete(library, true);
+                StandaloneSidebar.AtSite();
             }
         });
 
