@@ -17,16 +17,16 @@ namespace Harmony.Tests.Engine
 
         // View > Views > Delete Current View in the sidebar window, at the library showing a personal view the user chose
         // from the same submenu, once the user says Yes: the view is removed on the server and the window shows the
-        // library's default view again. The view is made for the test (the sample's "Mine" stays).
+        // library's default view again. The user saved the view for the test (the sample's "Mine" stays).
         [Fact]
         public void DeleteCurrentViewFromTheViewsMenuRemovesThePersonalViewOnTheServer() => StandaloneSidebar.Run(() =>
         {
             StandaloneSidebar.InLibrary();
             LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
-            factory.createServerView(factory.getViews().First(v => v.getDisplayName() == "All Documents"), "Old view", true);
             org.eclipse.swt.widgets.Listener user = new AnswersYes();
             try
             {
+                saveAsListView("Old view");
                 StandaloneSidebar.Until(() => offered("Old view"));
                 StandaloneSidebar.OnUi(() => StandaloneSidebar.Choose(viewsMenu(), "Old view"));
                 StandaloneSidebar.Until(() => offered(com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent));
@@ -80,6 +80,27 @@ namespace Harmony.Tests.Engine
         public void SaveAsListViewFromTheWindowsViewMenuAddsTheView() => StandaloneSidebar.Run(() =>
         {
             StandaloneSidebar.InLibrary();
+            try
+            {
+                saveAsListView("Plans view");
+            }
+            finally
+            {
+                // The window shows the library's default view again, and then the view is removed (a view removed while
+                // the window still reads the library through it has the window read it again and again, without end).
+                SitesTests.settle();
+                LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
+                StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
+                SitesTests.settle();
+                if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Plans view"))
+                    factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Plans view"));
+            }
+        });
+
+        // View > Save as List View at the library, the view named in the dialog and OK pressed, until the library has the
+        // personal view on the server.
+        private static void saveAsListView(string view)
+        {
             // The item is enabled once the view's handler for it knows the library's views.
             StandaloneSidebar.Until(() =>
             {
@@ -99,29 +120,15 @@ namespace Harmony.Tests.Engine
                 {
                     org.eclipse.swt.widgets.Shell dialog = org.eclipse.swt.widgets.Display.getCurrent().getActiveShell();
                     var name = StandaloneSidebar.Find<org.eclipse.swt.widgets.Text>(dialog);
-                    name.setText("Plans view");
+                    name.setText(view);
                     name.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event());
                     dialog.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
                 }));
                 StandaloneSidebar.Choose(viewMenu().getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.MenuSaveAsListView);
             });
-            try
-            {
-                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("library") == "a/Docs" &&
-                    (string)v.Attribute("name") == "Plans view" && (string)v.Attribute("personal") == "true"));
-            }
-            finally
-            {
-                // The window shows the library's default view again, and then the view is removed (a view removed while
-                // the window still reads the library through it has the window read it again and again, without end).
-                SitesTests.settle();
-                LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
-                StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
-                SitesTests.settle();
-                if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Plans view"))
-                    factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Plans view"));
-            }
-        });
+            StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("library") == "a/Docs" &&
+                (string)v.Attribute("name") == view && (string)v.Attribute("personal") == "true"));
+        }
 
         // On the UI thread: the window's View menu.
         private static org.eclipse.swt.widgets.MenuItem viewMenu() => StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
