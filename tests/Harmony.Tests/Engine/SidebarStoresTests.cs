@@ -103,12 +103,16 @@ namespace Harmony.Tests.Engine
                 Assert.True(heard.TryTake(out Event taken, 30000));
                 var e = (ActivityEvent)taken;
                 if ("true".Equals(e.getActivityData().getFeedGetParams().props.getProperty(UserProfileHelper.UserRefreshKey)))
+                {
+                    Assert.Same(ActivityEventType.RELOAD, e.getType());
                     return (IUserActivity[])e.getActivityData().getActivities().toArray(new IUserActivity[0]);
+                }
             }
         }
 
-        // The Updates view's refresh keeps the feed's activities (NewsFeedActivitySource), so they still show while the
-        // server's feed fails, but the next refresh drops those older than the persistence period (30 days).
+        // The people tab's Updates feed (J25/J26): the user's refresh of the Updates view shows the site's activity feed,
+        // and keeps its activities (NewsFeedActivitySource), so they still show while the server's feed fails, but the
+        // next refresh drops those older than the persistence period (30 days).
         [Fact]
         public void TheUpdatesFeedKeepsItsActivitiesForThePersistencePeriod()
         {
