@@ -63,10 +63,10 @@ namespace Harmony.Tests.AddIn
                 using (var archive = new ICSharpCode.SharpZipLib.Zip.ZipFile(sent))
                 using (var log = new StreamReader(archive.GetInputStream(archive.GetEntry("Harmony.log"))))
                     Assert.Contains("INFO  Daltedor.Harmony.AddIn.HarmonyAddIn - Connected to Outlook", log.ReadToEnd());
-                Outlook.Run(() => inspectors[inspectors.Count].Close(OlInspectorClose.olDiscard));
             }
             finally
             {
+                if (inspectors.Count > open) Outlook.Run(() => inspectors[inspectors.Count].Close(OlInspectorClose.olDiscard));
                 File.Delete(zip);
                 File.Delete(sent);
             }
