@@ -26,8 +26,7 @@ namespace Harmony.Tests.Engine
             SitesTests.addSite();
             try
             {
-                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
-                SitesTests.settle();
+                SitesTests.goHome();
                 org.eclipse.swt.graphics.Point under = null;
                 for (int i = 0; i < 300 && under == null; i++, Thread.Sleep(100))
                     SidebarPart.OnUiThread(() =>

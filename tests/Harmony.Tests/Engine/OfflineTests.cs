@@ -27,8 +27,7 @@ namespace Harmony.Tests.Engine
             try
             {
                 // The Sites row at the sidebar's home in Outlook's main window, expanded.
-                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
-                SitesTests.settle();
+                SitesTests.goHome();
                 string[] shown = null;
                 for (int i = 0; i < 300 && !(shown?.Length > 1); i++, System.Threading.Thread.Sleep(100))
                     SidebarPart.OnUiThread(() =>

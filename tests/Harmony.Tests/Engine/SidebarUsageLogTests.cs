@@ -33,8 +33,7 @@ namespace Harmony.Tests.Engine
             string log = Directory.GetFiles(Path.Combine(EmbeddedEngine.Root, "workspace", "Daltedor Usage Logs"), "UsageLog_*.0.csv").Single();
             int before = File.ReadAllText(log).Length;
             // The sidebar at its home, once the bar shows the crumb.
-            SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
-            SitesTests.settle();
+            SitesTests.goHome();
             Func<ClickableLabel> crumb = () => StandaloneSidebar.Find<ClickableLabel>(EmbeddedEngine.View().getSite().getShell(),
                 l => l.isVisible() && l.getText() == SideBarMessages.SitesClickToAdd);
             bool shown = false;

@@ -54,6 +54,21 @@ namespace Harmony.Tests.Engine
             settle();
         }
 
+        // The sidebar in Outlook's main window taken to its home as the user takes it there: the Home button of its
+        // toolbar, which shows away from the home only (at the home, nothing to do).
+        internal static void goHome()
+        {
+            settle();
+            SidebarPart.OnUiThread(() =>
+            {
+                ToolBar bar = EmbeddedEngine.View().getSidebarToolbar().getCoolBar().getToolBar();
+                if (bar.isVisible())
+                    bar.getItems().Single(i => (i.getData() as org.eclipse.jface.action.ActionContributionItem)?.getAction() is com.daltedor.sharepoint.sidebar.controls.SideBarBreadcrumbs.NavigateHome)
+                        .notifyListeners(SWT.Selection, new Event());
+            });
+            settle();
+        }
+
         // The fake site in the sidebar's configuration as the add-site dialog leaves it (with Windows sign-in), once the
         // engine's jobs for it have run.
         internal static void addSite()
@@ -137,8 +152,7 @@ namespace Harmony.Tests.Engine
         public void SecondSite_IsRefused()
         {
             addSite();
-            SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
-            settle();
+            goHome();
             bool drawn = false; // the Sites row
             for (int i = 0; i < 300 && !drawn; i++, System.Threading.Thread.Sleep(100))
                 SidebarPart.OnUiThread(() => drawn = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
