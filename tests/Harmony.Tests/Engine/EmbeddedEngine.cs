@@ -29,7 +29,7 @@ namespace Harmony.Tests.Engine
         // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user has installed no
         // licence (a trial user: the analytics' chat service's trial contact goes to its fixed address, which the product
         // gives no setting for, and fails quietly offline), with the Titus classification integration on (OnSendTests),
-        // with the social tab on (the people tab's Updates feed, SocialActivitiesTests) and its people views (the add-in
+        // with the social tab on (the people tab's Updates feed, SidebarStoresTests) and its people views (the add-in
         // then hands the engine the contacts of the mails Outlook sends, SidebarStoresTests), and with the engine's
         // configuration and data areas in a temp folder. Each value goes back as found when the process ends (one the
         // profile had not, removed).
