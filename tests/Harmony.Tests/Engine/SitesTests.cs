@@ -170,16 +170,28 @@ namespace Harmony.Tests.Engine
             SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, box));
             try
             {
-                atTheAddSiteDialog(_sp.Root + "sites/b", () => SidebarPart.OnUiThread(() =>
+                // (right-clicked again while the sidebar, busy after going home, has no row or no enabled Add Site yet)
+                atTheAddSiteDialog(_sp.Root + "sites/b", () =>
                 {
-                    Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
-                    TreeItem row = tree.getItems().First(i => i.getData() is com.daltedor.sharepoint.view.AllSharePointSitesViewItem);
-                    tree.setSelection(row);
-                    tree.notifyListeners(SWT.Selection, new Event { item = row });
-                    org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds().x + 2, row.getBounds().y + 2);
-                    tree.notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
-                    StandaloneSidebar.Choose(tree.getMenu(), com.daltedor.sharepoint.sidebar.SideBarMessages.SitesComboAddSite);
-                }));
+                    bool chosen = false;
+                    for (int i = 0; i < 100 && !chosen; i++, System.Threading.Thread.Sleep(100))
+                        SidebarPart.OnUiThread(() =>
+                        {
+                            Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                            TreeItem row = tree.getItems().FirstOrDefault(r => r.getData() is com.daltedor.sharepoint.view.AllSharePointSitesViewItem);
+                            if (row == null) return;
+                            tree.setSelection(row);
+                            tree.notifyListeners(SWT.Selection, new Event { item = row });
+                            org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds().x + 2, row.getBounds().y + 2);
+                            tree.notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
+                            Menu menu = tree.getMenu();
+                            menu.setVisible(true);
+                            chosen = menu.getItems().Any(m => m.getText().Replace("&", "") == com.daltedor.sharepoint.sidebar.SideBarMessages.SitesComboAddSite && m.isEnabled());
+                            menu.setVisible(false);
+                            if (chosen) StandaloneSidebar.Choose(menu, com.daltedor.sharepoint.sidebar.SideBarMessages.SitesComboAddSite);
+                        });
+                    Assert.True(chosen);
+                });
             }
             finally
             {
