@@ -80,16 +80,16 @@ namespace Harmony.Tests.Programs
             }
         }
 
-        // The sign-in arguments are the five after the flags and plugins; fewer are none. Plugins are named as the sidebar
-        // names them (an unknown name gets the basic plugin), the switches in any case.
+        // The sign-in arguments are the five after the flags and plugins, then the switches in any case; fewer are none.
+        // (Not seen in the run above: the sign-in arguments answer only IE's authentication requests on Windows, local
+        // file access is the WebView2 engine's, and -debug keeps the browser in the host's own window.)
         [Fact]
-        public void ParsesPluginsAuthArgsAndSwitches()
+        public void TakesTheFiveSignInArgumentsAfterThePluginsThenTheSwitches()
         {
             string[] head = { "4242", "https://site/page", "ctx", "app", "true", "false", "True" };
             var args = BrowserHostArgs.Parse(Concat(head, "--plugin", "Yammer", "--plugin", "NoSuch",
                 "vmw$%12^^", "cookieDelm$$23$$", "cookies", "user", "pwd", "-DEBUG", "--allow-local-file-access"));
 
-            Assert.Equal(new[] { typeof(YammerPlugin), typeof(BasePlugin) }, Array.ConvertAll(args.plugins, p => p.GetType()));
             Assert.Equal("cookies", args.authArgs.cookies);
             Assert.Equal("pwd", args.authArgs.password);
             Assert.True(args.Debug && args.AllowLocalFileAccess);

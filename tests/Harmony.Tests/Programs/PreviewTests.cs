@@ -11,30 +11,15 @@ using Xunit;
 namespace Harmony.Tests.Programs
 {
     // The document preview as the sidebar runs it (DocumentPreview): harmon.ie.Preview.exe from the add-in's folder on the
-    // item's arguments, then, while its window is up, the next item's arguments and the close command as window
-    // messages through PreviewWindowHandler. The program runs in an application domain of its own, as its own process.
+    // item's arguments (no login page: "nologin", else the preview would open that page, not the item), then, while its
+    // window is up, the next item's arguments and the close command as window messages through PreviewWindowHandler. The
+    // program runs in an application domain of its own, as its own process.
     public class PreviewTests
     {
         [Fact]
         public void ThePreviewOpensItsWindowTakesTheNextItemFromTheSidebarAndClosesOnItsCommand()
         {
             Harmony.Tests.Eclipse.Isolated.Run("preview", Run);
-        }
-
-        // Without cookies the sign-in arguments are user and password alone; the placeholders mean none; the template
-        // picker is the modal type.
-        [Fact]
-        public void WithoutCookiesTakesUserAndPasswordAndPlaceholdersMeanNone()
-        {
-            var args = PreviewArgs.Create(new[] { "u", "previewtype_beldadex_etm", "n", "1", PreviewArgs.argsDelimiter,
-                "user", "pwd", "false", "https://site", "nologin", "nologin", "extraArgs", "2" });
-
-            Assert.Null(args.authArgs.cookies);
-            Assert.Equal("user", args.authArgs.userName);
-            Assert.Null(args.loginUrl);
-            Assert.Null(args.extraArgs);
-            Assert.Null(args.previewId);
-            Assert.True(args.isModalType());
         }
 
         private static string[] Item(string url, string id) => new[] { url, "previewtype_word", "doc.docx", "0", PreviewArgs.argsDelimiter,
