@@ -1,26 +1,13 @@
-using System;
 using Daltedor.Native;
 using Xunit;
 
 namespace Harmony.Tests.Native
 {
+    // The error paths of the add-in's messages to the sidebar (what they carry on the way shows in every job's test).
     public class MessageHandlerTests
     {
         [Fact]
-        public void ParamsAreSerializedAndSplitBackOnTheSeparator()
-        {
-            string[] wire = MessageHandler.ToStringParams(new object[] { "name", true, false, null, 42, DayOfWeek.Tuesday, new[] { "a", "b" } });
-            Assert.Equal(new[] { "name", "1", "0", "", "42", "2", "a\uFFF0b" }, wire);
-
-            string message = string.Join(MessageListener.Separator.ToString(), wire);
-            Assert.Equal(wire, MessageHandler.ToStringArray(message));
-            Assert.Empty(MessageHandler.ToStringArray(""));
-
-            Assert.Throws<MessageException>(() => MessageHandler.ToStringParams(new object[] { 1.5 }));
-        }
-
-        [Fact]
-        public void FailedReplyIsRecognisedAndCarriesItsArguments()
+        public void FailedReplyIsRecognisedAndCarriesItsArguments_AValueTheWireCannotCarryIsRefused()
         {
             string reply = MessageException.ErrorPrefix + "Denied\uFFF1site\uFFF1user";
 
@@ -33,6 +20,8 @@ namespace Harmony.Tests.Native
             Assert.Equal("Denied", e.Message);
             Assert.Equal("user", e.getArg(1));
             Assert.Null(e.getArg(2));
+
+            Assert.Throws<MessageException>(() => MessageHandler.ToStringParams(new object[] { 1.5 }));
         }
     }
 }
