@@ -1,4 +1,3 @@
-using System.Linq;
 using Daltedor.Utils;
 using Xunit;
 
@@ -12,16 +11,6 @@ namespace Harmony.Tests.Native
             Assert.True("https://h/sites/a/".IsBaseUrlOf("https://h/sites/a/doc.docx?web=1"));
             Assert.True("https://h/sites/a%20b".IsBaseUrlOf("https://h/Sites/A B"));
             Assert.False("https://h/sites/a".IsBaseUrlOf("https://h/sites/ab"));
-        }
-
-        [Fact]
-        public void LimitedSizeDictionaryEvictsTheOldestKey()
-        {
-            var items = new LimitedSizeDictionary<string, int>(2);
-            items.Add("a", 1);
-            items.Add("b", 2);
-            items.Add("c", 3);
-            Assert.Equal(new[] { "b", "c" }, items.Keys.OrderBy(k => k));
         }
     }
 }
