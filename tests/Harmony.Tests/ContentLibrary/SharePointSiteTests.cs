@@ -5,8 +5,8 @@ using Xunit;
 namespace Harmony.Tests.ContentLibrary
 {
     /// <summary>
-    /// Which site factory an address is given to, and how the "id;#text" values of a list reply
-    /// are split.
+    /// Which site factory an address is given to, and the "id;#text" values of a list reply that
+    /// lack a part (the split of a whole one shows in the version history and the person card).
     /// </summary>
     public class SharePointSiteTests
     {
@@ -20,10 +20,8 @@ namespace Harmony.Tests.ContentLibrary
         }
 
         [Fact]
-        public void CombinedListValues_SplitIntoIdAndText()
+        public void CombinedListValues_WithoutTextAreEmpty_WithoutIdNameNoUser()
         {
-            Assert.Equal("Ann Lee", DocumentListReader.GetSPCombinedValue("12;#Ann Lee"));
-            Assert.Equal(12, DocumentListReader.GetSPCombinedId("12;#Ann Lee"));
             Assert.Equal(string.Empty, DocumentListReader.GetSPCombinedValue("12;#"));
             Assert.Equal("plain", DocumentListReader.GetSPCombinedValue("plain"));
             Assert.Equal(-1, DocumentListReader.GetSPCombinedId("plain"));
