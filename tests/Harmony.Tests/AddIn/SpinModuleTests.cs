@@ -27,13 +27,11 @@ namespace Harmony.Tests.AddIn
         }
 
         // The user opens About from the options drop-down of the sidebar in Outlook's main window: the module asks the
-        // engine for the licence in force (no licence is installed: the evaluation the engine made at its first start)
-        // and gives the box its line, the edition and the trial's end date.
+        // engine for the licence in force (no licence is installed: the 30-day evaluation the engine made at its first
+        // start, see Engine.LicenceTests) and gives the box its line, the edition and the trial's end date.
         [Fact]
         public void About_ShowsTheLicenceTheEngineHasInForce()
         {
-            var licence = com.daltedor.sharepoint.sidebar.LicenseVerification.verifyLicense();
-            Assert.True(licence.isEvaluation() && !licence.isExpired());
             var about = UICommandsTests.OptionsMenu().Single(i => i.Text == Daltedor.Harmony.AddIn.Properties.DisplayStrings.About);
             Outlook.Post(() => about.PerformClick());
             Daltedor.Harmony.OutlookSidebar.AboutBox box = null;
@@ -42,7 +40,7 @@ namespace Harmony.Tests.AddIn
             Outlook.Run(() => box.Close());
 
             Assert.StartsWith(BrandingConfiguration.Edition, shown);
-            Assert.EndsWith(DateTime.Now.AddDays(licence.getDaysToExpire()).ToShortDateString(), shown);
+            Assert.EndsWith(DateTime.Now.AddDays(30).ToShortDateString(), shown);
         }
 
         // At its start (the add-in's Init; else at the first sidebar's licence check) the module's reporter posts the
@@ -62,7 +60,9 @@ namespace Harmony.Tests.AddIn
             Assert.False((bool)json["free"]);
             Assert.Equal(Outlook.AddIn.Statistics.OfficeVersion, json.getString("office_version"));
             Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, ((IDictionary<string, object>)json.getArray("screen_stats")[0]).getInt("width"));
-            Assert.InRange(json.getLong("links_delta", -1), 0, long.MaxValue);
+            // The counts go as numbers; refused, they are kept, so what was posted is still counted (tests may add more).
+            var links = com.daltedor.configurations.UsageConfiguration.GetUsageConfig(com.daltedor.configurations.UsageInfo.LinksGenerated).GetValue();
+            Assert.InRange(json.getLong("links_delta", -1), 0, long.Parse(links ?? "0"));
             Assert.InRange(json.getLong("usage_data_delta", -1), 0, long.Parse(com.daltedor.configurations.UsageConfiguration.GetOldCountersSum()));
             Assert.NotEqual(LicenseStatusEnum.invalid.ToString(), HarmonyConfig.EnterpriseStatus);
         }
