@@ -21,15 +21,15 @@ namespace Harmony.Tests.AddIn
     /// </summary>
     public class SidebarTests
     {
-        /// <summary>The sidebar of a main window the user opens now; the window is closed again.</summary>
-        private static Sidebar NewExplorerSidebar()
+        /// <summary>The width of the sidebar's task pane in a main window the user opens now; the window is closed again.</summary>
+        private static int NewExplorerPaneWidth()
         {
             return Outlook.Run(() =>
             {
-                var explorer = Outlook.Application.OpenExplorer();
-                var sidebar = (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar;
+                var explorer = (ExplorerClass)Outlook.Application.OpenExplorer();
+                int width = Descendants(Control.FromHandle(explorer.Handle)).OfType<TaskPaneSidebarAx>().Single().Parent.Width;
                 explorer.Close();
-                return sidebar;
+                return width;
             });
         }
 
@@ -44,15 +44,15 @@ namespace Harmony.Tests.AddIn
                 // A width a sidebar stored earlier in the run (closing at another width) is not this test's start.
                 keys.setProperty("LastWidth", null);
                 keys.setProperty("LastNormalWidth", null);
-                Assert.Equal(350, NewExplorerSidebar().LastNormalWidth);
+                Assert.Equal(350, NewExplorerPaneWidth());
 
                 keys.setProperty("LastWidth", null); // a sidebar closed at the default stores it under the current key
                 keys.setProperty("LastNormalWidth", 300);
-                Assert.Equal(300, NewExplorerSidebar().LastNormalWidth);
+                Assert.Equal(300, NewExplorerPaneWidth());
                 Assert.Equal(300, keys.getIntProperty("LastWidth"));
 
                 keys.setProperty("LastWidth", 420);
-                Assert.Equal(420, NewExplorerSidebar().LastNormalWidth);
+                Assert.Equal(420, NewExplorerPaneWidth());
             }
             finally
             {
