@@ -601,7 +601,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                     SiteHelper.updateSocialServer(config);
                 }
 
-                if (!isForceUpdate && !_sitesConfiguration.updateSiteConfiguration(config)) {
+                if (!_sitesConfiguration.updateSiteConfiguration(config) && !isForceUpdate) {
                     return;
                 }
 

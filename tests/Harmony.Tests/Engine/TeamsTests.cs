@@ -9,6 +9,10 @@ using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.services.microsoftgraph;
 using com.daltedor.utils;
 using Harmony.Tests.AddIn;
+using Harmony.Tests.Programs;
+using Microsoft.Win32;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
 using Xunit;
 
@@ -20,12 +24,16 @@ namespace Harmony.Tests.Engine
     // and the tab posts the mail's card to the channel through the Microsoft Graph. The tenant (its site, its Graph service and its sign-in service) is
     // FakeSharePointSite by the name localhost, set before the engine starts the way an administrator points the
     // program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see EmbeddedEngine). The user's site
-    // has a name and password (as the add-site dialog stores them) and the fbj property; when it becomes the social
-    // server, MicrosoftGraphServicesHelper's social server handler signs in to the Graph with them.
+    // is an administrator's (provisioned, with the fbj property) that the user opened and gave a name and password for
+    // in the dialog the sidebar opens; when it becomes the social server, MicrosoftGraphServicesHelper's social server
+    // handler signs in to the Graph with them.
     public class TeamsTests : System.IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
         private readonly string _teams, _channelDrops;
+        // The administrator's sites and the user's entries of them (the sidebar keeps the user's choices there).
+        private const string Prefs = Profile.PrefsPath + @"\Sites";
+        private readonly KeptKey _provisioned = new KeptKey(Registry.LocalMachine, Prefs, "Sales"), _users = new KeptKey(Prefs, "Sales");
 
         public TeamsTests()
         {
@@ -37,6 +45,8 @@ namespace Harmony.Tests.Engine
         public void Dispose()
         {
             SitesTests.removeAllSites();
+            _provisioned.Dispose();
+            _users.Dispose();
             MicrosoftGraphAuthentication.resetAuthInfo(_sp.LocalhostRoot, true);
             Office365Configuration.SupportMicrosoftTeams.setValue(_teams);
             EmailConfiguration2.ChannelDnDSavesToTeamMailbox.setValue(_channelDrops);
@@ -57,12 +67,27 @@ namespace Harmony.Tests.Engine
                 string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                 Directory.CreateDirectory(clients);
                 File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
-                ISiteConfiguration config = SiteConfiguration.createSyncedSiteConfiguration("Sales", site, false,
-                    ISiteConfiguration.ePreviewStatus.Default, false, null, false, false);
-                config.setUsername("ann@corp.test");
-                config.setPassword("pw");
-                ISiteConfiguration.Properties.fbj.setProperty(config, "true");
-                Assert.True(ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config));
+                // The administrator's site (HKLM Software\Daltedor\Prefs\Sites\Sales: address, server type, and fbj),
+                // which the sidebar takes when the user goes to its home; the user opens it and gives a name and password.
+                using (var key = Registry.LocalMachine.CreateSubKey(Prefs + @"\Sales"))
+                {
+                    key.SetValue("url", site);
+                    key.SetValue("serverType", "SharePoint");
+                }
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\Sales\fbj", "", "true");
+                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
+                SitesTests.settle();
+                var user = new SignIn("ann@corp.test", "pw");
+                SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, user));
+                try
+                {
+                    var sales = (ISiteConfiguration)ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).get(0);
+                    SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateTo(sales));
+                }
+                finally
+                {
+                    SidebarPart.OnUiThread(() => Display.getDefault().removeFilter(SWT.Show, user));
+                }
                 // The sidebar's jobs (its home reads the user's teams, which may race the sign-in and ask the user to sign in:
                 // the user closes that dialog).
                 var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
@@ -104,6 +129,30 @@ namespace Harmony.Tests.Engine
                 _sp.Answer(r => null);
                 Assert.Equal("", send("C9"));
                 Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("/messages"));
+            }
+        }
+
+        // The user at the dialog the sidebar opens for a site it has no name and password for: types them and presses OK.
+        private sealed class SignIn : java.lang.Object, Listener, java.lang.Runnable
+        {
+            private readonly string _name, _password;
+            private Shell _dialog;
+            internal SignIn(string name, string password) { _name = name; _password = password; }
+
+            public void handleEvent(Event e)
+            {
+                if (e.widget is Shell shell && shell.getData() is com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog)
+                {
+                    _dialog = shell;
+                    JUIUtil.asyncExec(this);
+                }
+            }
+
+            public void run()
+            {
+                StandaloneSidebar.Find<Text>(_dialog, t => t.getEditable() && (t.getStyle() & SWT.PASSWORD) == 0).setText(_name);
+                StandaloneSidebar.Find<Text>(_dialog, t => (t.getStyle() & SWT.PASSWORD) != 0).setText(_password);
+                _dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
             }
         }
     }
