@@ -56,16 +56,22 @@ namespace Harmony.Tests.Engine
 
         // The sidebar in Outlook's main window taken to its home as the user takes it there: the Home button of its
         // toolbar, which shows away from the home only (at the home, nothing to do).
+        // (Pressed again if a navigation still pending, such as to a site just added, takes the sidebar away after all.)
         internal static void goHome()
         {
-            settle();
-            SidebarPart.OnUiThread(() =>
+            for (int home = 0, i = 0; home < 3 && i < 100; i++, System.Threading.Thread.Sleep(200))
             {
-                ToolBar bar = EmbeddedEngine.View().getSidebarToolbar().getCoolBar().getToolBar();
-                if (bar.isVisible())
-                    bar.getItems().Single(i => (i.getData() as org.eclipse.jface.action.ActionContributionItem)?.getAction() is com.daltedor.sharepoint.sidebar.controls.SideBarBreadcrumbs.NavigateHome)
-                        .notifyListeners(SWT.Selection, new Event());
-            });
+                settle();
+                bool away = false;
+                SidebarPart.OnUiThread(() =>
+                {
+                    ToolBar bar = EmbeddedEngine.View().getSidebarToolbar().getCoolBar().getToolBar();
+                    if (away = bar.isVisible())
+                        bar.getItems().Single(b => (b.getData() as org.eclipse.jface.action.ActionContributionItem)?.getAction() is com.daltedor.sharepoint.sidebar.controls.SideBarBreadcrumbs.NavigateHome)
+                            .notifyListeners(SWT.Selection, new Event());
+                });
+                home = away ? 0 : home + 1;
+            }
             settle();
         }
 
