@@ -77,9 +77,11 @@ namespace Harmony.Tests.Sdk
             {
                 before = dialog.ClientSize;
                 page.resizeTo(-1, 250);
-                after = dialog.ClientSize;
-                page.close();
             }));
+            // (the X server may report the window's earlier size once more before the new one)
+            for (int i = 0; i < 40 && after.Height != UIUtil.scale(250); i++, System.Threading.Thread.Sleep(50))
+                dialog.Invoke((MethodInvoker)(() => after = dialog.ClientSize));
+            dialog.Invoke((MethodInvoker)(() => page.close()));
             Wait.Until(() => dialog.IsDisposed);
 
             Assert.Equal(new Size(480, 484), before);
