@@ -38,6 +38,7 @@ namespace Daltedor.Harmony.SpinMoudle
             BackColor = _module.GetSpinBackground(_module.Harmony.ThemeManager.Theme);
             _blockTester = _module.UsageReporter.CreateLicenseBlockTester(this);
             SpinManager.SpinAvailable += OnSpinAvailable;
+            _module.Harmony.ThemeManager.ThemeChanged += OnThemeChanged;
             _host.AddHandler<SidebarButtonClick>(OnSidebarButtonClick);
             _host.AddHandler<SidebarTabToJava>(OnSidebarTabToJava);
             _host.AddHandler<SelectionArgs>(OnSelectionChanged);
@@ -144,6 +145,7 @@ namespace Daltedor.Harmony.SpinMoudle
             if (disposing)
             {
                 SpinManager.SpinAvailable -= OnSpinAvailable;
+                _module.Harmony.ThemeManager.ThemeChanged -= OnThemeChanged;
                 _host.RemoveHandler<SidebarButtonClick>(OnSidebarButtonClick);
                 _host.RemoveHandler<SidebarTabToJava>(OnSidebarTabToJava);
                 _host.RemoveHandler<SelectionArgs>(OnSelectionChanged);
@@ -196,6 +198,15 @@ namespace Daltedor.Harmony.SpinMoudle
             // The engine keeps its popups clear of Outlook's command-bar popups.
             if (_popupHook == null)
                 _popupHook = new PopupTraceHook((uint)AppDomain.GetCurrentThreadId(), popup => MSGWrapper.PopupCreated(popup, Win32.GetParent(popup)), MSGWrapper.PopupDestroyed);
+        }
+
+        /// <summary>
+        /// Office's theme changed: this window's sidebar takes its colour (SETTHEME to its listener).
+        /// </summary>
+        private void OnThemeChanged(object sender, EventArgs e)
+        {
+            if (MsgHandle != IntPtr.Zero)
+                MSGWrapper.SetTheme(_module.Harmony.ThemeManager.Theme, _module.Harmony.IsO2K7, MsgHandle);
         }
 
         private void OnSidebarButtonClick(object sender, SidebarButtonClick e)
