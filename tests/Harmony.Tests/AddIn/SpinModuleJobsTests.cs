@@ -34,7 +34,6 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void AMessageWindowsSidebar_ItsBackButtonGoesWhereTheMainWindowsSidebarWas_AndItGoesWithTheWindow()
         {
-            Harmony.Tests.Engine.SitesTests.addSite();
             string plans = Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true).getFullUrl();
             MessageSidebar("Plans", (inspector, window, view) =>
             {
@@ -249,10 +248,7 @@ namespace Harmony.Tests.AddIn
                     string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                     Directory.CreateDirectory(clients);
                     File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
-                    com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(
-                        com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createSyncedSiteConfiguration("Sales", sp.LocalhostRoot + "/sites/a", false,
-                        com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.Default, false, null, false, true));
-                    Harmony.Tests.Engine.SitesTests.settle();
+                    Harmony.Tests.Engine.SitesTests.addSite("Sales", sp.LocalhostRoot + "/sites/a");
                     var page = Obvaro.BrowserHost.BrowserHostArgs.Parse(program.Arguments());
                     Action<string, string, string> send = (command, subject, body) => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite,
                         "SENDCOMMAND", page.ExternalContext, command, subject, body);

@@ -29,8 +29,7 @@ namespace Harmony.Tests.Engine
         public BizcardTests()
         {
             EmbeddedEngine.Start();
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(Sp.Config());
-            SitesTests.settle();
+            SitesTests.addSite();
             SidebarPart.OnUiThread(() => _shownTab = EmbeddedEngine.View().getSelectedTab());
         }
 

@@ -125,7 +125,7 @@ namespace Harmony.Tests.Engine
         internal static ViewItem Open(string path, bool wait)
         {
             IntPtr window = EmbeddedEngine.Window();
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            SitesTests.addSite();
             MSGWrapper.NavigateToURL(FakeSharePointSite.Instance.Site + path, window, UsageInfo.BaseNavigation);
             for (int i = 0; wait && i < 300 && EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() != FakeSharePointSite.Instance.Site + path; i++)
                 System.Threading.Thread.Sleep(100);

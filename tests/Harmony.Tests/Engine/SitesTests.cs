@@ -75,19 +75,26 @@ namespace Harmony.Tests.Engine
             settle();
         }
 
-        // The fake site in the sidebar's configuration as the add-site dialog leaves it (with Windows sign-in), once the
-        // engine's jobs for it have run.
-        internal static void addSite()
+        // The fake site (or the given address) added as the user adds it on the sites page of the add-in's preferences:
+        // Add (the engine's add-site dialog: the address, the title, Windows sign-in, OK), then Apply; once the engine's
+        // jobs for it have run. A site already in the list is not added again.
+        internal static void addSite(string title = "Team A", string url = null)
         {
-            ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(FakeSharePointSite.Instance.Config());
+            url = url ?? FakeSharePointSite.Instance.Site;
+            if (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(33).toArray().Cast<ISiteConfiguration>().Any(c => c.getSiteUrl() == url))
+                return;
+            int[] session = openSession();
+            atTheAddSiteDialog(url, () => MSGWrapper.AddSite(session[0], IntPtr.Zero), title);
+            MSGWrapper.UpdateSitesList(session[0]);
+            MSGWrapper.EndSitesSession(session[0]);
             settle();
         }
 
-        // The user at the engine's add-site dialog while the action runs: types the address and presses OK, and Cancel
-        // when the dialog stays (the address is refused).
-        private static void atTheAddSiteDialog(string url, Action action)
+        // The user at the engine's add-site dialog while the action runs: types the address (and the title, choosing
+        // Windows sign-in, when given) and presses OK, and Cancel when the dialog stays (the address is refused).
+        private static void atTheAddSiteDialog(string url, Action action, string title = null)
         {
-            var user = new User(url);
+            var user = new User(url, title);
             JUIUtil.syncExec(new User.Filter(user, true));
             try
             {
@@ -219,10 +226,10 @@ namespace Harmony.Tests.Engine
         // Types the address into the add-site dialog when it shows, presses OK, and Cancel when the dialog stays.
         private sealed class User : java.lang.Object, Listener, java.lang.Runnable
         {
-            private readonly string _url;
+            private readonly string _url, _title;
             private Shell _dialog;
 
-            internal User(string url) { _url = url; }
+            internal User(string url, string title) { _url = url; _title = title; }
 
             public void handleEvent(Event e)
             {
@@ -236,6 +243,15 @@ namespace Harmony.Tests.Engine
             public void run()
             {
                 StandaloneSidebar.Find<Text>(_dialog).setText(_url);
+                if (_title != null)
+                {
+                    StandaloneSidebar.Find<Text>(_dialog, t => t.getParent().getChildren().TakeWhile(c => c != t).LastOrDefault() is Label l
+                        && l.getText() == DialogMessages.MainPageSiteTitle).setText(_title);
+                    Button windows = StandaloneSidebar.Find<Button>(_dialog, b => b.getText().Replace("&", "") == com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationCredentialsWindows.Replace("&", ""));
+                    foreach (Button radio in windows.getParent().getChildren().OfType<Button>().Where(b => (b.getStyle() & SWT.RADIO) != 0))
+                        radio.setSelection(radio == windows);
+                    windows.notifyListeners(SWT.Selection, new Event());
+                }
                 _dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                 if (!_dialog.isDisposed())
                     StandaloneSidebar.Find<Button>(_dialog, b => b.getText() == IDialogConstants.CANCEL_LABEL).notifyListeners(SWT.Selection, new Event());
