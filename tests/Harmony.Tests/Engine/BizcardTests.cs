@@ -159,12 +159,8 @@ namespace Harmony.Tests.Engine
         public void APersonCellOpensTheCardWithTheDocumentsThePersonChanged() => StandaloneSidebar.Run(() =>
         {
             var config = ExtensionsHelper.getConfigurationProvider();
-            var site = Sp.Config();
+            var site = SitesTests.addSiteInTheWindow();
             com.daltedor.sharepoint.sidebar.favorites.IFavorite library = null;
-            // On the window's UI thread, once the jobs the site's addition starts have ended: Mono's registry keys are
-            // not safe to open from several threads while they change.
-            StandaloneSidebar.OnUi(() => config.addSiteConfiguration(site));
-            StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
             try
             {
                 StandaloneSidebar.InLibrary();

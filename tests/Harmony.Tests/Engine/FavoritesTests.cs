@@ -69,10 +69,8 @@ namespace Harmony.Tests.Engine
         public void AFollowedLibraryIsUnfollowedFromTheFavoritesMenu() => StandaloneSidebar.Run(() =>
         {
             var config = ExtensionsHelper.getConfigurationProvider();
-            var site = FakeSharePointSite.Instance.Config();
+            var site = SitesTests.addSiteInTheWindow();
             IFavorite library = null;
-            StandaloneSidebar.OnUi(() => config.addSiteConfiguration(site));
-            StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
             try
             {
                 StandaloneSidebar.InLibrary();

@@ -57,7 +57,7 @@ namespace Harmony.Tests.Engine
         // The sidebar in Outlook's main window taken to its home as the user takes it there: the Home button of its
         // toolbar, which shows away from the home only (at the home, nothing to do).
         // (Pressed again if a navigation still pending, such as to a site just added, takes the sidebar away after all.)
-        internal static void goHome()
+        internal static void goHome(com.daltedor.sharepoint.sidebar.SideBarViewPart view = null)
         {
             for (int home = 0, i = 0; home < 3 && i < 100; i++, System.Threading.Thread.Sleep(200))
             {
@@ -65,7 +65,7 @@ namespace Harmony.Tests.Engine
                 bool away = false;
                 SidebarPart.OnUiThread(() =>
                 {
-                    ToolBar bar = EmbeddedEngine.View().getSidebarToolbar().getCoolBar().getToolBar();
+                    ToolBar bar = (view ?? EmbeddedEngine.View()).getSidebarToolbar().getCoolBar().getToolBar();
                     if (away = bar.isVisible())
                         bar.getItems().Single(b => (b.getData() as org.eclipse.jface.action.ActionContributionItem)?.getAction() is com.daltedor.sharepoint.sidebar.controls.SideBarBreadcrumbs.NavigateHome)
                             .notifyListeners(SWT.Selection, new Event());
@@ -88,6 +88,37 @@ namespace Harmony.Tests.Engine
             MSGWrapper.UpdateSitesList(session[0]);
             MSGWrapper.EndSitesSession(session[0]);
             settle();
+        }
+
+        // In the sidebar window's domain (StandaloneSidebar.Run): the fake site added as the window's user adds it, from
+        // "Click to add a site" at the window's home (the add-site dialog as above; the box telling it was added OKed).
+        // The site as added, once the jobs for it have run.
+        internal static ISiteConfiguration addSiteInTheWindow()
+        {
+            goHome(StandaloneSidebar.View);
+            var box = new OnShow(e =>
+            {
+                if (e.widget is Shell shell && shell.getData() is IconAndMessageDialog)
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => shell.getDefaultButton().notifyListeners(SWT.Selection, new Event())));
+            });
+            SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, box));
+            try
+            {
+                Func<com.daltedor.sharepoint.sidebar.controls.ClickableLabel> crumb = () => StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(
+                    StandaloneSidebar.View.getSite().getShell(), l => l.isVisible() && l.getText() == com.daltedor.sharepoint.sidebar.SideBarMessages.SitesClickToAdd);
+                StandaloneSidebar.Until(() => { bool shown = false; SidebarPart.OnUiThread(() => shown = crumb() != null); return shown; });
+                atTheAddSiteDialog(FakeSharePointSite.Instance.Site, () => SidebarPart.OnUiThread(() =>
+                {
+                    foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
+                        crumb().notifyListeners(type, new Event { button = 1, x = 2, y = 2 });
+                }), "Team A");
+            }
+            finally
+            {
+                SidebarPart.OnUiThread(() => Display.getDefault().removeFilter(SWT.Show, box));
+            }
+            settle();
+            return ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(33).toArray().Cast<ISiteConfiguration>().Single(c => c.getSiteUrl() == FakeSharePointSite.Instance.Site);
         }
 
         // The user at the engine's add-site dialog while the action runs: types the address (and the title, choosing
