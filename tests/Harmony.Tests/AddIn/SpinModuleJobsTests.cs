@@ -166,8 +166,9 @@ namespace Harmony.Tests.AddIn
             }
             finally
             {
+                Harmony.Tests.Engine.SitesTests.settle(); // (removed on the sidebar's thread, as in SidebarStoresTests)
                 if (favorites.findByLocation(plans) is com.daltedor.sharepoint.sidebar.favorites.IFavorite added)
-                    favorites.removeFavorite(added);
+                    Harmony.Tests.Engine.SidebarPart.OnUiThread(() => favorites.removeFavorite(added));
                 var tracker = Outlook.Module.FolderTracker;
                 foreach (var folder in dropFolders().Where(f => f.Name == "Plans"))
                 {

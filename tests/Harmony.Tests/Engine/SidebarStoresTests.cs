@@ -163,7 +163,10 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                if (library != null) favorites.removeFavorite(library);
+                // (on the sidebar's thread once its jobs are done, as the sidebar removes one: the engine writes the
+                // favourite's keys there meanwhile)
+                SitesTests.settle();
+                if (library != null) SidebarPart.OnUiThread(() => favorites.removeFavorite(library));
                 feed.removeListener(heard);
                 if (shown != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(shown));
                 SitesTests.removeAllSites();
