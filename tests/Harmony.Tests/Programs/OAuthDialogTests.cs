@@ -8,20 +8,16 @@ using com.daltedor.sharepoint.sidebar.extensions;
 using Daltedor.Harmony.SpinMoudle;
 using Daltedor.Native;
 using Harmony.Tests.Engine;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Harmony.Tests.Programs
 {
     // The sign-in dialog as the sidebar opens it: a Microsoft 365 site that signs in through the browser, whose server
-    // refuses requests that carry no sign-in cookie, is provisioned by an administrator and opened by the user from the
-    // sidebar's home; the engine connects to it, and the sidebar's cookie handler (BrowserCookies) asks the add-in's dialog bridge, which the SharePoint module registered at
+    // refuses requests that carry no sign-in cookie, is added to the sidebar's sites; the engine connects to it, and the
+    // sidebar's cookie handler (BrowserCookies) asks the add-in's dialog bridge, which the SharePoint module registered at
     // the add-in's start, to sign in, and waits while the dialog is up.
     public class OAuthDialogTests
     {
-        // The administrator's sites and the user's entries of them.
-        private const string Sites = Harmony.Tests.Profile.PrefsPath + @"\Sites";
-
         // The user closes the dialog; opening a link to the site in the sidebar of Outlook's main window asks again, the
         // user closes it again, and the sidebar shows that the location cannot be reached.
         [Fact]
@@ -32,23 +28,14 @@ namespace Harmony.Tests.Programs
             var sp = FakeSharePointSite.Instance;
             string site = sp.LocalhostRoot + "/sites/a";
             sp.SignInHost = "localhost";
-            using (new KeptKey(Registry.LocalMachine, Sites, "Team A"))
-            using (new KeptKey(Sites, "Team A"))
             try
             {
-                // The administrator's site, signed in to through the browser (HKLM Software\Daltedor\Prefs\Sites\Team A),
-                // which the sidebar takes when the user goes to its home; the user opens it.
-                using (var key = Registry.LocalMachine.CreateSubKey(Sites + @"\Team A"))
-                {
-                    key.SetValue("url", site);
-                    key.SetValue("serverType", "SharePoint");
-                    key.SetValue("BrowserAuthentication", "1");
-                }
-                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
-                SitesTests.settle();
-                var teamA = (ISiteConfiguration)ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).get(0);
-                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateTo(teamA));
+                ISiteConfiguration config = SiteConfiguration.createSyncedSiteConfiguration("Team A", site, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, false);
+                config.setBrowserAuthentication(true);
+                var adding = new Thread(() => ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config));
+                adding.Start();
                 CloseSignIn(site);
+                Assert.True(adding.Join(30000));
 
                 MSGWrapper.NavigateToURL(site + "/Docs", window, UsageInfo.BaseNavigation);
                 CloseSignIn(site);
