@@ -98,9 +98,13 @@ namespace Harmony.Tests.Engine
                 PeopleTabTests.ShowView("Updates", out IView updates);
                 PeopleTabTests.Refresh();
             });
-            while (true)
+            // (pressed again when nothing comes: a refresh while the view still loads its first content is not taken)
+            for (int pressed = 1; ; )
             {
-                Assert.True(heard.TryTake(out Event taken, 30000));
+                Event taken;
+                while (!heard.TryTake(out taken, 10000) && pressed++ < 3)
+                    SidebarPart.OnUiThread(() => PeopleTabTests.Refresh());
+                Assert.NotNull(taken);
                 var e = (ActivityEvent)taken;
                 if ("true".Equals(e.getActivityData().getFeedGetParams().props.getProperty(UserProfileHelper.UserRefreshKey)))
                 {

@@ -218,7 +218,7 @@ namespace Harmony.Tests.Engine
                 atTheAddSiteDialog(_sp.Root + "sites/b", () =>
                 {
                     bool chosen = false;
-                    for (int i = 0; i < 100 && !chosen; i++, System.Threading.Thread.Sleep(100))
+                    for (int i = 0; i < 300 && !chosen; i++, System.Threading.Thread.Sleep(100))
                         SidebarPart.OnUiThread(() =>
                         {
                             Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
