@@ -122,7 +122,7 @@ namespace Harmony.Tests.Engine
             string target = settings.LastTargetLocation;
             Directory.CreateDirectory(site.Disk("/Mail"));
             MailItem mail = null;
-            closeTips(); // (the add-in shows one at a time)
+            NotificationsTests.CloseTips(); // (the add-in shows one at a time)
             try
             {
                 policy.setValue("1");
@@ -171,7 +171,7 @@ namespace Harmony.Tests.Engine
                     foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
                         box.Close();
                 });
-                closeTips();
+                NotificationsTests.CloseTips();
                 SitesTests.removeAllSites();
                 // The library goes, and with it what the server keeps for it (its content type and view); the site's
                 // columns and content type stay, read by this job alone.
@@ -182,16 +182,6 @@ namespace Harmony.Tests.Engine
                 if (mail != null) Outlook.Run(() => { Outlook.Explorer.Select(); mail.Delete(); mail.Delete(); });
                 if (stored == null) policy.deleteKey();
                 else policy.setValue(stored);
-            }
-        }
-
-        // The add-in's tip windows, each closed on the thread that made it (the sidebar's UI thread or the add-in's).
-        private static void closeTips()
-        {
-            foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().ToList())
-            {
-                SidebarPart.OnUiThread(() => { if (!tip.InvokeRequired) tip.Close(); });
-                if (!tip.IsDisposed) tip.Invoke(new System.Windows.Forms.MethodInvoker(tip.Close));
             }
         }
 

@@ -56,7 +56,7 @@ namespace Harmony.Tests.Engine
         }
 
         // Each tip is closed on the thread that made it: the sidebar's UI thread (whose loop takes no Invoke) or the add-in's.
-        private static void CloseTips()
+        internal static void CloseTips()
         {
             foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList())
             {
