@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using com.daltedor.configurations;
 using Microsoft.Office.Interop.Outlook;
 using org.eclipse.swt.dnd;
 using org.eclipse.swt.widgets;
@@ -11,24 +12,67 @@ namespace Harmony.Tests.Engine
 {
     // J6/J7 mail drag: a mail selected in Outlook's explorer, dragged onto a folder of the sidebar window in Outlook's main
     // window, is uploaded there as a .msg file (Outlook gives the drag's items as file descriptors, FileGroupDescriptor and
-    // FileContents, read by the sidebar's FileDescriptorTransfer).
+    // FileContents, a message's contents as a structured storage, saved to a file by the sidebar's FileDescriptorTransfer).
     public class MailDragTests
     {
         // Copied by default (the drop answers copy, so Outlook keeps the mail): the file "<subject>.msg" in the folder Plans
-        // holds the mail as Outlook saves it.
+        // is the mail's message file (the product's reader finds the mail's Internet message id in it).
         [Fact]
         public void AMailDraggedOntoAFolderIsUploadedThereAsMsg()
         {
+            DragOntoPlans((mail, uploaded) =>
+            {
+                Harmony.Tests.Programs.Wait.Until(() => File.Exists(uploaded));
+                var message = new com.daltedor.common.win32.mapi.Message(uploaded);
+                try { Assert.Equal(Outlook.Run(() => mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F")), message.getMessageID()); }
+                finally { message.dispose(); }
+                Assert.Contains(mail, Outlook.Run(() => Inbox().Items.Cast<MailItem>().ToArray()));
+            });
+        }
+
+        // With "move e-mail on drag" checked on the preferences' Advanced tab, the mail is uploaded and then moved out of
+        // the Inbox by the add-in (found among the dragged items by the Internet message id read from the uploaded .msg):
+        // Outlook deletes it to Deleted Items.
+        [Fact]
+        public void WithMoveEmailOnDrag_TheUploadedMailLeavesTheInbox()
+        {
+            string stored = DNDConfiguration.MoveEmailOnDrag.getSettingsValue();
+            try
+            {
+                AddIn.PreferencesTests.InTheDialog(find => Outlook.Run(() =>
+                {
+                    ((System.Windows.Forms.CheckBox)find("chkBxMove")).Checked = true;
+                    ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick();
+                }));
+                DragOntoPlans((mail, uploaded) =>
+                {
+                    Harmony.Tests.Programs.Wait.Until(() => File.Exists(uploaded) && !Outlook.Run(() => Inbox().Items.Cast<MailItem>().Contains(mail)));
+                    Assert.Same(Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderDeletedItems), Outlook.Run(() => mail.Parent));
+                });
+            }
+            finally
+            {
+                DNDConfiguration.MoveEmailOnDrag.setValue(stored);
+            }
+        }
+
+        private static MAPIFolder Inbox() => Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+
+        // A mail received in the Inbox, selected in the explorer and dragged over the row Plans of the sidebar's tree and
+        // dropped there, as the system hands the drag to the tree's drop target (the drop answers copy: with "move e-mail
+        // on drag" the add-in moves the mail itself); then the check, with the mail and the uploaded file's path. The
+        // uploaded file and the mail are deleted after.
+        private static void DragOntoPlans(Action<MailItem, string> check)
+        {
             EmbeddedEngine.Start();
             string uploaded = FakeSharePointSite.Instance.Disk("/Docs/Plans/Dragged plans.msg");
-            string saved = Path.GetTempFileName();
             var draft = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
             draft.To = "dana@contoso.example";
             draft.Subject = "Dragged plans";
             draft.Body = "The plans for the quarter.";
             draft.Send();
             Outlook.Run(() => { draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
-            MailItem mail = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == "Dragged plans");
+            MailItem mail = Inbox().Items.Cast<MailItem>().Last(m => m.Subject == "Dragged plans");
             try
             {
                 BrowsedSite.Open("/Docs", true);
@@ -42,7 +86,6 @@ namespace Harmony.Tests.Engine
                     SidebarPart.OnUiThread(() => { tree = EmbeddedEngine.View().getSharepointExplorer().getTree(); row = plans(); });
                     return row != null;
                 });
-                // Dragged over the row Plans and dropped there, as the system hands the drag to the table's drop target.
                 int done = DND.DROP_NONE;
                 SidebarPart.OnUiThread(() =>
                 {
@@ -52,14 +95,10 @@ namespace Harmony.Tests.Engine
                     done = target.Drop(dragged, 0, at.x, at.y, DND.DROP_COPY | DND.DROP_MOVE);
                 });
                 Assert.Equal(DND.DROP_COPY, done);
-                Harmony.Tests.Programs.Wait.Until(() => File.Exists(uploaded));
-                Outlook.Run(() => mail.SaveAs(saved, OlSaveAsType.olMSG));
-                Harmony.Tests.Programs.Wait.Until(() => File.ReadAllBytes(uploaded).SequenceEqual(File.ReadAllBytes(saved)));
-                Assert.Contains(mail, Outlook.Run(() => Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().ToArray()));
+                check(mail, uploaded);
             }
             finally
             {
-                File.Delete(saved);
                 // The uploaded file is deleted from the server again, as the sidebar deletes it (not asking).
                 if (File.Exists(uploaded))
                 {
@@ -67,7 +106,11 @@ namespace Harmony.Tests.Engine
                     Harmony.Tests.Programs.Wait.Until(() => !File.Exists(uploaded));
                 }
                 SitesTests.removeAllSites();
-                Outlook.Run(() => { Outlook.Explorer.Select(); mail.Delete(); mail.Delete(); });
+                Outlook.Run(() =>
+                {
+                    Outlook.Explorer.Select();
+                    for (int i = 0; i < 2 && mail.Parent is MAPIFolder; i++) mail.Delete(); // to Deleted Items, and out of it
+                });
             }
         }
     }

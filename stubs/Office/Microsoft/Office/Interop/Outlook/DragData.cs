@@ -1,8 +1,10 @@
 // Helper of the Outlook stand-in (no Outlook type): what Outlook hands to the system's drag when items are dragged out of
 // its explorer (an OLE data object): the items as files, one "<subject>.msg" each, named in FileGroupDescriptor(W) (global
-// memory) and given by index in FileContents, the message file SaveAs(olMSG) writes (see MsgFile). Outlook itself gives
-// a message's contents as a structured storage, which has no stand-in here: here they come as a stream.
+// memory) and given by index in FileContents as a structured storage (a COM IStorage) holding the message as an Outlook
+// message file (MS-OXMSG) does: its property stream and, of its variable-length properties, the message class and the
+// Internet message id (no other property, recipient or attachment: the stand-in's SaveAs form is MsgFile's own).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -12,37 +14,51 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public class DragData : Com.IDataObject
     {
-        private const int DV_E_FORMATETC = unchecked((int)0x80040064), FD_FILESIZE = 0x40;
+        private const int DV_E_FORMATETC = unchecked((int)0x80040064);
         private static readonly short Ansi = Register("FileGroupDescriptor"), Wide = Register("FileGroupDescriptorW"), Contents = Register("FileContents");
+        private const string PropertyStream = "__properties_version1.0";
+        private static readonly int[] StringProperties = { 0x001A, 0x1035 };
         private readonly string[] _names;
-        private readonly byte[][] _files;
+        private readonly Dictionary<string, byte[]>[] _files;
 
         internal DragData(OlItemClass[] items)
         {
             _names = items.Select(i => new string((i.Subject ?? "").Where(c => c >= ' ' && "\\/:*?\"<>|".IndexOf(c) < 0).ToArray()).Trim())
                 .Select(n => (n.Length == 0 ? "Untitled" : n) + ".msg").ToArray();
-            _files = items.Select(MsgFile.ToBytes).ToArray();
+            _files = items.Select(Streams).ToArray();
+        }
+
+        // A top-level message's property stream is a 32-byte header (reserved, next recipient and attachment ids, their
+        // counts: all 0 here) and a 16-byte entry per property (none here: the sidebar reads the fixed-length ones only);
+        // a string property (type 001F) is a stream "__substg1.0_<id><type>" of its UTF-16LE text.
+        private static Dictionary<string, byte[]> Streams(OlItemClass item)
+        {
+            var streams = new Dictionary<string, byte[]> { [PropertyStream] = new byte[32] };
+            foreach (int id in StringProperties)
+                if (item.Props.Get(PropertyAccessorClass.Tag(id, "001F")) is string value)
+                    streams["__substg1.0_" + id.ToString("X4") + "001F"] = Encoding.Unicode.GetBytes(value);
+            return streams;
         }
 
         public Com.IEnumFORMATETC EnumFormatEtc(Com.DATADIR direction) => new Formats(new[]
         {
-            Format(Ansi, Com.TYMED.TYMED_HGLOBAL, -1), Format(Wide, Com.TYMED.TYMED_HGLOBAL, -1), Format(Contents, Com.TYMED.TYMED_ISTREAM, -1)
+            Format(Ansi, Com.TYMED.TYMED_HGLOBAL, -1), Format(Wide, Com.TYMED.TYMED_HGLOBAL, -1), Format(Contents, Com.TYMED.TYMED_ISTORAGE, -1)
         }, 0);
 
         public int QueryGetData(ref Com.FORMATETC format) =>
             (format.cfFormat == Ansi || format.cfFormat == Wide) && (format.tymed & Com.TYMED.TYMED_HGLOBAL) != 0
-            || format.cfFormat == Contents && (format.tymed & Com.TYMED.TYMED_ISTREAM) != 0 && format.lindex >= 0 && format.lindex < _files.Length ? 0 : DV_E_FORMATETC;
+            || format.cfFormat == Contents && (format.tymed & Com.TYMED.TYMED_ISTORAGE) != 0 && format.lindex >= 0 && format.lindex < _files.Length ? 0 : DV_E_FORMATETC;
 
-        /// <summary>The descriptors (a count, then a FILEDESCRIPTOR of 332 bytes, or 592 wide, per file: flags, size, name) in
-        /// global memory the receiver frees; an item's contents as a stream.</summary>
+        /// <summary>The descriptors (a count, then a FILEDESCRIPTOR of 332 bytes, or 592 wide, per file: flags, name; no size,
+        /// a storage has none) in global memory the receiver frees; an item's contents as a storage.</summary>
         public void GetData(ref Com.FORMATETC format, out Com.STGMEDIUM medium)
         {
             if (QueryGetData(ref format) != 0) throw new COMException("Format not offered.", DV_E_FORMATETC);
             medium = new Com.STGMEDIUM();
             if (format.cfFormat == Contents)
             {
-                medium.tymed = Com.TYMED.TYMED_ISTREAM;
-                medium.unionmember = Marshal.GetComInterfaceForObject(new Stream(_files[format.lindex]), typeof(Com.IStream));
+                medium.tymed = Com.TYMED.TYMED_ISTORAGE;
+                medium.unionmember = Marshal.GetComInterfaceForObject(new Storage(_files[format.lindex]), typeof(IStorage));
                 return;
             }
             bool wide = format.cfFormat == Wide;
@@ -50,8 +66,6 @@ namespace Microsoft.Office.Interop.Outlook
             BitConverter.GetBytes(_files.Length).CopyTo(bytes, 0);
             for (int i = 0, at = 4; i < _files.Length; i++, at += wide ? 592 : 332)
             {
-                BitConverter.GetBytes(FD_FILESIZE).CopyTo(bytes, at);
-                BitConverter.GetBytes(_files[i].Length).CopyTo(bytes, at + 68);
                 byte[] name = (wide ? Encoding.Unicode : Encoding.Default).GetBytes(_names[i]);
                 Array.Copy(name, 0, bytes, at + 72, Math.Min(name.Length, wide ? 518 : 259));
             }
@@ -101,6 +115,72 @@ namespace Microsoft.Office.Interop.Outlook
             public int Skip(int celt) { _next = Math.Min(_all.Length, _next + celt); return _next < _all.Length ? 0 : 1; }
             public int Reset() { _next = 0; return 0; }
             public void Clone(out Com.IEnumFORMATETC newEnum) => newEnum = new Formats(_all, _next);
+        }
+
+        // COM's IStorage as far as it is called: OpenStream (slot 4) and EnumElements (11); the others keep their slots.
+        [ComVisible(true), Guid("0000000B-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+        private interface IStorage
+        {
+            void CreateStream();
+            [PreserveSig] int OpenStream([MarshalAs(UnmanagedType.LPWStr)] string name, IntPtr reserved1, int mode, int reserved2, out Com.IStream stream);
+            void CreateStorage(); void OpenStorage(); void CopyTo(); void MoveElementTo(); void Commit(); void Revert();
+            [PreserveSig] int EnumElements(int reserved1, IntPtr reserved2, int reserved3, out IEnumSTATSTG elements);
+        }
+
+        // COM's IEnumSTATSTG: Next (slot 3), an element at a time.
+        [ComVisible(true), Guid("0000000D-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+        private interface IEnumSTATSTG
+        {
+            [PreserveSig] int Next(int count, out Com.STATSTG element, out int fetched);
+        }
+
+        // An item's message: its streams by name, each read from the start when opened.
+        private sealed class Storage : IStorage
+        {
+            private const int STG_E_FILENOTFOUND = unchecked((int)0x80030002);
+            private readonly Dictionary<string, byte[]> _streams;
+
+            internal Storage(Dictionary<string, byte[]> streams) { _streams = streams; }
+
+            public int OpenStream(string name, IntPtr reserved1, int mode, int reserved2, out Com.IStream stream)
+            {
+                stream = _streams.TryGetValue(name, out var bytes) ? new Stream(bytes) : null;
+                return stream == null ? STG_E_FILENOTFOUND : 0;
+            }
+
+            public int EnumElements(int reserved1, IntPtr reserved2, int reserved3, out IEnumSTATSTG elements)
+            {
+                elements = new Elements(_streams.ToArray());
+                return 0;
+            }
+
+            void IStorage.CreateStream() => throw new NotSupportedException();
+            void IStorage.CreateStorage() => throw new NotSupportedException();
+            void IStorage.OpenStorage() => throw new NotSupportedException();
+            void IStorage.CopyTo() => throw new NotSupportedException();
+            void IStorage.MoveElementTo() => throw new NotSupportedException();
+            void IStorage.Commit() => throw new NotSupportedException();
+            void IStorage.Revert() => throw new NotSupportedException();
+        }
+
+        // A storage's streams (type 2), one at a time.
+        private sealed class Elements : IEnumSTATSTG
+        {
+            private readonly KeyValuePair<string, byte[]>[] _all;
+            private int _next;
+
+            internal Elements(KeyValuePair<string, byte[]>[] all) { _all = all; }
+
+            public int Next(int count, out Com.STATSTG element, out int fetched)
+            {
+                element = default;
+                fetched = _next < _all.Length ? 1 : 0;
+                if (fetched == 0) return 1;
+                element.pwcsName = _all[_next].Key;
+                element.type = 2;
+                element.cbSize = _all[_next++].Value.Length;
+                return 0;
+            }
         }
 
         // An item's contents, read from the start.

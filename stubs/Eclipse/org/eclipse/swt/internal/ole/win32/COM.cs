@@ -1,5 +1,6 @@
 // Stand-in for org.eclipse.swt.internal.ole.win32.COM (COM/OLE entry points). There is no COM here: object creation
-// and structured storage fail with the usual HRESULTs; BSTRs and memory copies work on process memory.
+// fails with the usual HRESULT; structured storage is compound files (Docfile); BSTRs and memory copies work on process
+// memory.
 using System.Runtime.InteropServices;
 
 namespace org.eclipse.swt.@internal.ole.win32
@@ -41,9 +42,15 @@ namespace org.eclipse.swt.@internal.ole.win32
 
         public static int CoCreateInstance(GUID rclsid, long pUnkOuter, int dwClsContext, GUID riid, long[] ppv) => REGDB_E_CLASSNOTREG;
 
-        public static int StgCreateDocfile(char[] pwcsName, int grfMode, int reserved, long[] ppstgOpen) => E_NOTIMPL;
+        /// <summary>A new compound file at the path, replacing any file there, open for writing (grfMode is not read).</summary>
+        public static int StgCreateDocfile(char[] pwcsName, int grfMode, int reserved, long[] ppstgOpen) =>
+            Docfile.open(() => OpenMcdf.RootStorage.Create(path(pwcsName), OpenMcdf.Version.V3, OpenMcdf.StorageModeFlags.None), ppstgOpen);
 
-        public static int StgOpenStorage(char[] pwcsName, long pstgPriority, int grfMode, long snbExclude, int reserved, long[] ppstgOpen) => E_NOTIMPL;
+        /// <summary>The compound file at the path, open for reading (grfMode is not read).</summary>
+        public static int StgOpenStorage(char[] pwcsName, long pstgPriority, int grfMode, long snbExclude, int reserved, long[] ppstgOpen) =>
+            Docfile.open(() => OpenMcdf.RootStorage.OpenRead(path(pwcsName), OpenMcdf.StorageModeFlags.None), ppstgOpen);
+
+        private static string path(char[] name) => new string(name).TrimEnd('\0');
 
         public static long SysAllocString(char[] sz)
         {

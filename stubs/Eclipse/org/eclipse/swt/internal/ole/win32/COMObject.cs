@@ -27,10 +27,17 @@ namespace org.eclipse.swt.@internal.ole.win32
             address = 0;
         }
 
-        internal static int call(int index, long address, params long[] args)
+        /// <summary>The object at the address, or null.</summary>
+        internal static COMObject find(long address)
         {
             COMObject o;
             lock (objects) objects.TryGetValue(address, out o);
+            return o;
+        }
+
+        internal static int call(int index, long address, params long[] args)
+        {
+            COMObject o = find(address);
             if (o == null) return COM.E_NOTIMPL;
             return (int)o.invoke(index, args);
         }

@@ -2,7 +2,7 @@
 // target here. The source's data object (a COM object of .NET's interop) is known by its COM address; its formats are
 // listed as SWT lists them for its transfers, and its data is fetched in the format asked: a global memory medium is
 // copied into this program's memory, a stream medium is handed on as a stream here (a COMObject whose IStream calls go
-// to the source's stream).
+// to the source's stream), a storage medium as a storage here (its streams copied into a compound file in memory).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -60,7 +60,56 @@ namespace org.eclipse.swt.@internal.ole.win32
                 medium.unionField = new Stream(stream).getAddress();
                 return COM.S_OK;
             }
+            if (got.tymed == Com.TYMED.TYMED_ISTORAGE)
+            {
+                var copy = OpenMcdf.RootStorage.CreateInMemory(OpenMcdf.Version.V3, OpenMcdf.StorageModeFlags.None);
+                try { pull(got.unionmember, copy); }
+                catch (COMException e) { copy.Dispose(); return e.ErrorCode; }
+                finally { Marshal.Release(got.unionmember); }
+                medium.unionField = new Docfile.Storage(copy).getAddress();
+                return COM.S_OK;
+            }
             return COM.DV_E_FORMATETC;
+        }
+
+        private delegate int EnumElements(IntPtr self, int reserved1, IntPtr reserved2, int reserved3, out IntPtr elements);
+        private delegate int Next(IntPtr self, int count, out Com.STATSTG element, out int fetched);
+        private delegate int OpenStream(IntPtr self, [MarshalAs(UnmanagedType.LPWStr)] string name, IntPtr reserved1, int mode, int reserved2, out IntPtr stream);
+
+        // The method at a slot of a COM object's vtable.
+        private static T slot<T>(IntPtr com, int index) => Marshal.GetDelegateForFunctionPointer<T>(Marshal.ReadIntPtr(Marshal.ReadIntPtr(com), index * IntPtr.Size));
+
+        // The source's streams, listed by its IStorage.EnumElements (slot 11) and IEnumSTATSTG.Next (3), opened by
+        // IStorage.OpenStream (4) and read, into the storage here (a dragged message's storage holds streams).
+        private static void pull(IntPtr source, OpenMcdf.Storage into)
+        {
+            Marshal.ThrowExceptionForHR(slot<EnumElements>(source, 11)(source, 0, IntPtr.Zero, 0, out IntPtr list));
+            try
+            {
+                while (slot<Next>(list, 3)(list, 1, out Com.STATSTG element, out int fetched) == COM.S_OK && fetched == 1)
+                {
+                    if (element.type != 2) continue;
+                    Marshal.ThrowExceptionForHR(slot<OpenStream>(source, 4)(source, element.pwcsName, IntPtr.Zero, COM.STGM_SHARE_EXCLUSIVE, 0, out IntPtr found));
+                    var stream = (Com.IStream)Marshal.GetObjectForIUnknown(found);
+                    Marshal.Release(found);
+                    using (var to = into.CreateStream(element.pwcsName))
+                    {
+                        var bytes = new byte[4096];
+                        IntPtr read = Marshal.AllocHGlobal(4);
+                        try
+                        {
+                            int n;
+                            do
+                            {
+                                stream.Read(bytes, bytes.Length, read);
+                                to.Write(bytes, 0, n = Marshal.ReadInt32(read));
+                            } while (n > 0);
+                        }
+                        finally { Marshal.FreeHGlobal(read); }
+                    }
+                }
+            }
+            finally { Marshal.Release(list); }
         }
 
         [DllImport("kernel32.dll")]
