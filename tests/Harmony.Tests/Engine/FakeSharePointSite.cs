@@ -76,6 +76,19 @@ namespace Harmony.Tests.Engine
 
         internal XElement Kept(string path) => Data().Elements("item").Single(i => (string)i.Attribute("path") == "a" + path);
 
+        // Puts the server's data back as a test found it (Data()), but for the items first seen since that are still there:
+        // they keep the ids they were given (as the next id and the change number go on).
+        internal void Restore(XElement found)
+        {
+            lock (Gate)
+            {
+                XElement[] seen = Store.State.Elements("item").Where(i => Store.Find((string)i.Attribute("path")) == (string)i.Attribute("path") &&
+                                                                          found.Elements("item").All(f => (string)f.Attribute("path") != (string)i.Attribute("path"))).ToArray();
+                Store.State.ReplaceNodes(found.Nodes(), seen);
+                Store.Changed();
+            }
+        }
+
         // Starts a test: forgets the earlier requests and answers first with the given function (null = the server).
         internal void Answer(Func<Request, string> reply)
         {

@@ -120,6 +120,7 @@ namespace Harmony.Tests.Engine
             var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
             var recent = settings.RecentLocations;
             string target = settings.LastTargetLocation;
+            XElement found = site.Data();
             Directory.CreateDirectory(site.Disk("/Mail"));
             MailItem mail = null;
             NotificationsTests.CloseTips(); // (the add-in shows one at a time)
@@ -173,9 +174,9 @@ namespace Harmony.Tests.Engine
                 });
                 NotificationsTests.CloseTips();
                 SitesTests.removeAllSites();
-                // The library goes, and with it what the server keeps for it (its content type and view); the site's
-                // columns and content type stay, read by this job alone.
+                // The library and the message go, and what the server keeps of them and of the site's new columns and type.
                 Directory.Delete(site.Disk("/Mail"), true);
+                site.Restore(found);
                 settings.RecentLocations = recent;
                 settings.LastTargetLocation = target;
                 settings.Save();
