@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.Outlook.Explorer (the Outlook object model; Outlook is the host program).
 // A main window: the items of the current folder in a list; picking items changes the Selection, dragging them gives
-// them as files (DragData).
+// them as files (DragData); a mail written in its reading pane is its inline response.
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -41,6 +41,8 @@ namespace Microsoft.Office.Interop.Outlook
         public Selection Selection => new SelectionClass(_selected);
         public AttachmentSelection AttachmentSelection => new AttachmentSelectionClass(_attachments, _selected.Length > 0 ? _selected[0] : null);
         public IntPtr Handle => Window.Handle;
+        /// <summary>The mail the user writes in the reading pane (a reply, or a draft opened there); null while none.</summary>
+        public object ActiveInlineResponse { get; private set; }
         internal bool IsOpen => _form != null && !_form.IsDisposed;
 
         internal Form Window
@@ -81,6 +83,9 @@ namespace Microsoft.Office.Interop.Outlook
 
         /// <summary>Host action: the user drags the selected items out of the list; what Outlook hands to the system's drag.</summary>
         public System.Runtime.InteropServices.ComTypes.IDataObject DragSelection() => new DragData(_selected.Cast<OlItemClass>().ToArray());
+
+        /// <summary>Host action: the user writes the mail in the reading pane; null: it is sent or discarded.</summary>
+        public void WriteInline(MailItem mail) => ActiveInlineResponse = mail;
 
         /// <summary>Host action: the user selects attachments of the selected item in the reading pane.</summary>
         public void SelectAttachments(params Attachment[] attachments) => _attachments = attachments;
