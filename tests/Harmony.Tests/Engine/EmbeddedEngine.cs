@@ -97,6 +97,18 @@ namespace Harmony.Tests.Engine
         }
 
         // That window's sidebar view.
+        // On the sidebar's thread: the user right-clicks the row of the sidebar's tree (which selects it) and picks the
+        // menu's item.
+        internal static void ChooseOnRow(org.eclipse.swt.widgets.TreeItem row, string item)
+        {
+            org.eclipse.swt.widgets.Tree tree = row.getParent();
+            tree.setSelection(row);
+            tree.notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event { item = row });
+            org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
+            tree.notifyListeners(org.eclipse.swt.SWT.MenuDetect, new org.eclipse.swt.widgets.Event { x = at.x, y = at.y });
+            StandaloneSidebar.Choose(tree.getMenu(), item);
+        }
+
         internal static com.daltedor.sharepoint.sidebar.SideBarViewPart View() =>
             ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(Window().ToInt64())).getSidebar();
     }

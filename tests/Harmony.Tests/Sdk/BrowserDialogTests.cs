@@ -10,7 +10,6 @@ using Daltedor.Utils;
 using Harmony.Tests.Engine;
 using Harmony.Tests.Programs;
 using Obvaro.OAuthDialog;
-using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
 
@@ -57,15 +56,7 @@ namespace Harmony.Tests.Sdk
                     .FirstOrDefault(i => (i.getData() as BaseViewItem)?.getName() == "a.docx"));
                 return row != null;
             });
-            SidebarPart.OnUiThread(() =>
-            {
-                Tree tree = row.getParent();
-                tree.setSelection(row);
-                tree.notifyListeners(SWT.Selection, new Event { item = row });
-                org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
-                tree.notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
-                StandaloneSidebar.Choose(tree.getMenu(), SideBarMessages.ShareMenu);
-            });
+            SidebarPart.OnUiThread(() => EmbeddedEngine.ChooseOnRow(row, SideBarMessages.ShareMenu));
 
             // The share page's script, through the dialog's window.external: it sizes the dialog to its content (a
             // negative width keeps the dialog's) and closes it.
