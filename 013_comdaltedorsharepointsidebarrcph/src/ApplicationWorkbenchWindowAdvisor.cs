@@ -257,9 +257,9 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 					global::org.eclipse.ui.dialogs.PreferencesUtil.createPreferenceDialogOn(global::com.daltedor.common.JUIUtil.getActiveShell(), "com.daltedor.sharepoint.preferences.preferences.SharePointPreferencePage", null, null).open();
 					break;
 				case TRAY_EXIT_APPLICATION:
-					// Closing the workbench is the tray's way to quit. The window's own close
-					// button only hides it.
-					getWindowConfigurer().getWorkbenchConfigurer().getWorkbench().close();
+					// The tray's way to quit (the window's own close button only hides it): the
+					// process's shutdown, which the advisor's preShutdown waits for to close the workbench.
+					global::com.daltedor.common.ProcessUtils.shutdown();
 					break;
 			}
 		}

@@ -1,9 +1,11 @@
-// J1/J2: the sidebar engine started the way eclipse-clr.exe starts it (EclipseLoader.Program.Main -> Equinox launcher
-// -> the bundles embedded in Harmony.dll -> the rcphost Application -> the workbench), in an AppDomain of its own since
-// the framework adaptor allows one instance per process.
+// J2: the standalone sidebar (eclipse-clr.exe's start, as StandaloneSidebar starts it) quit the way its user quits it:
+// Exit in the system tray icon's menu. In an AppDomain of its own, since the framework adaptor allows one instance per
+// process and StandaloneSidebar's window stays up for the other tests.
 using System;
 using System.IO;
 using System.Threading;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -11,16 +13,15 @@ namespace Harmony.Tests.Engine
     public class StartStandaloneTests
     {
         [Fact]
-        public void LoaderRunsTheApplicationWhoseWindowHoldsTheSidebarView()
+        public void ExitInTheTrayMenuEndsTheProgram()
         {
             string root = Path.Combine(Path.GetTempPath(), "sidebar-start-" + Guid.NewGuid().ToString("N"));
             AppDomain domain = Harmony.Tests.Eclipse.Isolated.Create("standalone");
             try
             {
                 domain.SetData("root", root);
-                domain.DoCallBack(StartAndStop);
-                Assert.Equal("com.daltedor.sharepoint.sidebar.SideBarViewPart", domain.GetData("view"));
-                Assert.True((bool)domain.GetData("built"));
+                domain.DoCallBack(StartAndExit);
+                Assert.True((bool)domain.GetData("exited"));
                 Assert.True((bool)domain.GetData("ended"));
             }
             finally
@@ -32,7 +33,7 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        private static void StartAndStop()
+        private static void StartAndExit()
         {
             string root = (string)AppDomain.CurrentDomain.GetData("root");
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
@@ -43,30 +44,32 @@ namespace Harmony.Tests.Engine
             engine.IsBackground = true;
             engine.Start();
 
-            com.daltedor.sharepoint.sidebar.SideBarViewPart view = null;
-            for (int i = 0; i < 600 && view == null && engine.IsAlive; i++)
+            // Once the window shows the sidebar: a right-click on the tray icon (the menu it shows), then Exit.
+            bool exited = false;
+            for (int i = 0; i < 600 && !exited && engine.IsAlive; i++)
             {
                 Thread.Sleep(100);
                 org.eclipse.ui.IWorkbench workbench = org.eclipse.ui.@internal.Workbench.getInstance();
-                if (workbench == null) continue;
-                workbench.getDisplay().syncExec(new Probe(() =>
+                workbench?.getDisplay().syncExec(new StandaloneSidebar.Runner(() =>
                 {
-                    foreach (org.eclipse.ui.IWorkbenchWindow window in workbench.getWorkbenchWindows())
-                        foreach (org.eclipse.ui.IViewPart part in ((org.eclipse.ui.@internal.WorkbenchPage)window.getActivePage())?.getViews() ?? new org.eclipse.ui.IViewPart[0])
-                            view = view ?? part as com.daltedor.sharepoint.sidebar.SideBarViewPart;
+                    if (!(workbench.getActiveWorkbenchWindow()?.getActivePage()?.getActivePart() is com.daltedor.sharepoint.sidebar.SideBarViewPart)) return;
+                    Display display = workbench.getDisplay();
+                    var shown = new Shown();
+                    display.addFilter(SWT.Show, shown);
+                    display.getSystemTray().getItem(0).notifyListeners(SWT.MenuDetect, new Event());
+                    display.removeFilter(SWT.Show, shown);
+                    StandaloneSidebar.Choose(shown.Menu, com.daltedor.sharepoint.sidebar.rcphost.RcpHostMessages.SystemTrayExit);
+                    exited = true;
                 }));
             }
-            AppDomain.CurrentDomain.SetData("view", view?.getViewSite().getId());
-            AppDomain.CurrentDomain.SetData("built", view?.getSharepointExplorer() != null);
-            com.daltedor.common.ProcessUtils.shutdown();
+            AppDomain.CurrentDomain.SetData("exited", exited);
             AppDomain.CurrentDomain.SetData("ended", engine.Join(30000));
         }
 
-        private sealed class Probe : java.lang.Object, java.lang.Runnable
+        private sealed class Shown : java.lang.Object, Listener
         {
-            private readonly Action _action;
-            internal Probe(Action action) { _action = action; }
-            public void run() => _action();
+            internal Menu Menu;
+            public void handleEvent(Event e) => Menu = e.widget as Menu ?? Menu;
         }
     }
 }

@@ -13,6 +13,13 @@ namespace org.eclipse.swt.widgets
             this.style = style;
         }
 
+        public virtual TrayItem getItem(int index)
+        {
+            checkWidget();
+            if (index < 0 || index >= items.Count) SWT.error(SWT.ERROR_INVALID_RANGE);
+            return items[index];
+        }
+
         internal override void releaseChildren()
         {
             foreach (var i in items.ToArray()) i.dispose();
