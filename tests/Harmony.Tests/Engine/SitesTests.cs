@@ -155,10 +155,10 @@ namespace Harmony.Tests.Engine
                 Assert.Equal(new[] { "New Site" }, Outlook.Run(() => list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToArray()));
                 atTheAddSiteDialog(_sp.Site, () => Outlook.Run(() => add.PerformClick()));
                 Assert.Equal(1, Outlook.Run(() => list.Items.Count));
-                Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
+                Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
                 Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
                 settle();
-                Assert.Equal(1, new ConfigurationProvider().getSiteConfigurations(1).size());
+                Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
             });
         }
 
@@ -186,7 +186,6 @@ namespace Harmony.Tests.Engine
                 Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
                 settle();
                 Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
-                Assert.Equal(0, new ConfigurationProvider().getSiteConfigurations(1).size());
             });
         }
 
