@@ -52,9 +52,14 @@ namespace Harmony.Tests.AddIn
                     mail.Delete();
                 }
             });
+            // The saved attachments deleted from the server again, as the sidebar deletes them (not asking).
+            string[] saved = Directory.GetFiles(FakeSharePointSite.Instance.Disk("/Docs/Plans")).Except(_before).ToArray();
+            if (saved.Length > 0)
+            {
+                EmbeddedEngine.View().delete(saved.Select(f => FakeSharePointSite.Instance.Item("/Docs/Plans/" + Path.GetFileName(f))).ToArray(), false);
+                Harmony.Tests.Programs.Wait.Until(() => !saved.Any(File.Exists));
+            }
             SitesTests.removeAllSites();
-            foreach (string file in Directory.GetFiles(FakeSharePointSite.Instance.Disk("/Docs/Plans")).Except(_before))
-                File.Delete(file);
         }
 
         /// <summary>A mail the user sent, with a text file attached, selected in the main window.</summary>

@@ -175,9 +175,16 @@ namespace Harmony.Tests.AddIn
                     tracker.StopFollowingFolder(folder.WebViewURL);
                     Outlook.Run(() => { folder.Delete(); folder.Delete(); }); // to Deleted Items, and out of it
                 }
-                foreach (string file in Directory.GetFiles(disk).Except(before))
-                    File.Delete(file);
+                // The uploaded message deleted from the server again, as the sidebar deletes it (not asking); the message
+                // out of the mailbox, wherever it was left.
+                string[] uploaded = Directory.GetFiles(disk).Except(before).ToArray();
+                if (uploaded.Length > 0)
+                {
+                    Harmony.Tests.Engine.EmbeddedEngine.View().delete(uploaded.Select(f => site.Item("/Docs/Plans/" + Path.GetFileName(f))).ToArray(), false);
+                    Harmony.Tests.Programs.Wait.Until(() => !uploaded.Any(File.Exists));
+                }
                 Harmony.Tests.Engine.SitesTests.removeAllSites();
+                Outlook.Run(() => { mail.Delete(); mail.Delete(); });
             }
         }
 

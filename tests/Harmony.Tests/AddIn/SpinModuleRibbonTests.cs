@@ -133,7 +133,7 @@ namespace Harmony.Tests.AddIn
         /// </summary>
         internal sealed class SavedFromTheMenu : IDisposable
         {
-            private readonly string _folder;
+            private readonly string _path, _folder;
             private readonly string[] _before;
             private readonly System.Collections.Specialized.StringCollection _recent;
             private readonly string _target;
@@ -143,6 +143,7 @@ namespace Harmony.Tests.AddIn
             {
                 EmbeddedEngine.Start();
                 var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+                _path = path;
                 _folder = FakeSharePointSite.Instance.Disk(path);
                 _before = Directory.GetFiles(_folder);
                 _recent = settings.RecentLocations;
@@ -169,9 +170,14 @@ namespace Harmony.Tests.AddIn
                     foreach (Form box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                         box.Close();
                 });
+                // The saved file deleted from the server again, as the sidebar deletes it (not asking).
+                string[] added = Added;
+                if (added.Length > 0)
+                {
+                    EmbeddedEngine.View().delete(added.Select(f => FakeSharePointSite.Instance.Item(_path + "/" + Path.GetFileName(f))).ToArray(), false);
+                    Harmony.Tests.Programs.Wait.Until(() => !added.Any(File.Exists));
+                }
                 SitesTests.removeAllSites();
-                foreach (string file in Added)
-                    File.Delete(file);
                 var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
                 settings.RecentLocations = _recent;
                 settings.LastTargetLocation = _target;

@@ -61,11 +61,21 @@ namespace Harmony.Tests.Engine
         {
             string old = FakeSharePointSite.Instance.Disk("/Docs/Plans/Old");
             Directory.CreateDirectory(old);
-            using (new AddIn.SpinModuleTests.SavedFromTheMenu("Old plans", "/Docs/Plans/Old", () => Directory.Delete(old)))
+            try
             {
-                var box = AddIn.Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Single(f => f.Modal));
-                Assert.Equal("Save Attachments", AddIn.Outlook.Run(() => box.Text));
-                AddIn.Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick());
+                using (new AddIn.SpinModuleTests.SavedFromTheMenu("Old plans", "/Docs/Plans/Old", () => Directory.Delete(old)))
+                {
+                    var box = AddIn.Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Single(f => f.Modal));
+                    Assert.Equal("Save Attachments", AddIn.Outlook.Run(() => box.Text));
+                    AddIn.Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick());
+                }
+            }
+            finally
+            {
+                // The server forgets the folder too (its item kept its id): there again, deleted as the sidebar deletes it.
+                Directory.CreateDirectory(old);
+                EmbeddedEngine.View().delete(new[] { FakeSharePointSite.Instance.Item("/Docs/Plans/Old") }, false);
+                Harmony.Tests.Programs.Wait.Until(() => !Directory.Exists(old));
             }
         }
     }

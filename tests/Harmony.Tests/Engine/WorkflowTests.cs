@@ -23,8 +23,8 @@ namespace Harmony.Tests.Engine
 
         // In the sidebar window: K2 answering with its processes and the reply to the start; Start Workflow chosen on
         // a.docx, the process Review picked, the reference typed and OK pressed. The texts of the message boxes that
-        // showed until the start reached K2 come back.
-        private static List<string> startReviewFromTheMenuOfADocument(string startReply)
+        // showed until the start reached K2 are checked before the server answers on its own again.
+        private static void startReviewFromTheMenuOfADocument(string startReply, Action<List<string>> check)
         {
             string service = K2Configuration.K2WebServiceUrl.getSettingsValue();
             K2Configuration.K2WebServiceUrl.setValue(FakeSharePointSite.Instance.Root + "k2");
@@ -42,12 +42,13 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Taken().Any(r => r.Path.EndsWith("/StartInstance")));
                 SitesTests.settle();
                 StandaloneSidebar.OnUi(() => { });
-                return user.Messages;
+                check(user.Messages);
             }
             finally
             {
                 StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, user));
                 K2Configuration.K2WebServiceUrl.setValue(service);
+                FakeSharePointSite.Instance.Answer(r => null);
             }
         }
 
@@ -76,21 +77,20 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void StartWorkflowFromTheMenuOfADocumentStartsTheChosenProcessOnIt() => StandaloneSidebar.Run(() =>
         {
-            Assert.Empty(startReviewFromTheMenuOfADocument("<ProcessInstance xmlns=\"http://schemas.k2.com/process/d1\" ID=\"9\" />"));
-
-            FakeSharePointSite.Request start = Assert.Single(FakeSharePointSite.Instance.Taken(), r => r.Path.EndsWith("/StartInstance"));
-            Assert.Equal("/k2/K2Services/REST.svc/Process/Definitions(Approvals.Review)/StartInstance", start.Path);
-            Assert.Contains("Folio=\"Plan review\"", start.Body);
-            Assert.Contains("<DataField Name=\"ItemId\">1</DataField>", start.Body);
+            startReviewFromTheMenuOfADocument("<ProcessInstance xmlns=\"http://schemas.k2.com/process/d1\" ID=\"9\" />", messages =>
+            {
+                Assert.Empty(messages);
+                FakeSharePointSite.Request start = Assert.Single(FakeSharePointSite.Instance.Taken(), r => r.Path.EndsWith("/StartInstance"));
+                Assert.Equal("/k2/K2Services/REST.svc/Process/Definitions(Approvals.Review)/StartInstance", start.Path);
+                Assert.Contains("Folio=\"Plan review\"", start.Body);
+                Assert.Contains("<DataField Name=\"ItemId\">1</DataField>", start.Body);
+            });
         });
 
         // K2 refusing the start is an error box carrying K2's own message.
         [Fact]
         public void StartWorkflow_RefusedByK2_ShowsK2sMessage() => StandaloneSidebar.Run(() =>
-        {
-            List<string> messages = startReviewFromTheMenuOfADocument("<Failure><Message>No rights to start Review</Message></Failure>");
-
-            Assert.Contains(messages, m => m.Contains("No rights to start Review"));
-        });
+            startReviewFromTheMenuOfADocument("<Failure><Message>No rights to start Review</Message></Failure>",
+                messages => Assert.Contains(messages, m => m.Contains("No rights to start Review"))));
     }
 }
