@@ -14,13 +14,13 @@ namespace Harmony.Tests.Engine
     // The sidebar's jobs' SharePoint: the stand-in server of stubs/SharePoint, started once on a scratch copy of its
     // sample folder (the site /sites/a, "Team A", with the libraries Docs, "Documents", and Shared Documents, the team
     // Sales' drive). It records every request; a test may answer first with a reply of its own where it checks a fault
-    // the server never gives (a SOAP fault) or a server that is not SharePoint (K2).
+    // the server never gives (a SOAP fault, throttling) or a server that is not SharePoint (K2).
     internal sealed class FakeSharePointSite : SharePoint.Server
     {
         internal static readonly FakeSharePointSite Instance = Launch();
 
         private readonly List<Request> _requests = new List<Request>();
-        private Func<Request, string> _reply = r => null;
+        private Func<Request, Reply> _reply = r => null;
         internal readonly string Folder;
         internal readonly string Root;
         // The same server by the name localhost: the Microsoft 365 tenant's Graph and sign-in services (their host must
@@ -90,7 +90,10 @@ namespace Harmony.Tests.Engine
         }
 
         // Starts a test: forgets the earlier requests and answers first with the given function (null = the server).
-        internal void Answer(Func<Request, string> reply)
+        internal void Answer(Func<Request, string> reply) => AnswerWith(r => reply(r) is string body ? new Reply(body) : null);
+
+        // The same with a reply of its own (e.g. a status the server never gives).
+        internal void AnswerWith(Func<Request, Reply> reply)
         {
             lock (_requests) _requests.Clear();
             _reply = reply;
@@ -104,8 +107,7 @@ namespace Harmony.Tests.Engine
         protected override Reply Answer(Request r)
         {
             lock (_requests) _requests.Add(r);
-            string scripted = _reply(r);
-            return scripted != null ? new Reply(scripted) : base.Answer(r);
+            return _reply(r) ?? base.Answer(r);
         }
     }
 }
