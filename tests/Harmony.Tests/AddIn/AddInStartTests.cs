@@ -26,11 +26,9 @@ namespace Harmony.Tests.AddIn
         private const string GoogleDocsGuid = "{6B4F2C2A-5D0B-4C43-9E0E-2F4D8E5C1A77}";
         private const string AddinsKey = @"Software\Daltedor\Harmony\Addins";
         private readonly List<string> _registered = new List<string>();
-        private readonly ApplicationClass _outlook = new ApplicationClass();
 
         public void Dispose()
         {
-            _outlook.Quit();
             foreach (var name in _registered)
                 Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + @"\" + name, false);
         }
@@ -110,19 +108,27 @@ namespace Harmony.Tests.AddIn
         {
             RegisterModule("SharePoint", "1.0", SharePointGuid);
             RegisterModule("GoogleDocs", "2.0", GoogleDocsGuid);
-            _outlook.OpenExplorer();
-            _outlook.ConnectAddIn(new OtherAddIn(), "Daltedor.GoogleDocsAddIn", GoogleDocsGuid);
-            var addin = new HarmonyAddIn();
-
-            // This add-in's connection makes its own shared settings provider.
-            using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+            var outlook = new ApplicationClass(); // a second Outlook, with both add-ins
+            try
             {
-                var entry = _outlook.ConnectAddIn(addin, "Daltedor.HarmonyAddIn", SharePointGuid);
+                outlook.OpenExplorer();
+                outlook.ConnectAddIn(new OtherAddIn(), "Daltedor.GoogleDocsAddIn", GoogleDocsGuid);
+                var addin = new HarmonyAddIn();
 
-                Assert.True(entry.Connect);
-                Assert.False(addin.ShouldBeLoaded);
-                Assert.Null(addin.Modules);
-                Assert.False(addin.HarmonyGroup_Visible(new Control("HarmonyGroup")));
+                // This add-in's connection makes its own shared settings provider.
+                using (global::Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
+                {
+                    var entry = outlook.ConnectAddIn(addin, "Daltedor.HarmonyAddIn", SharePointGuid);
+
+                    Assert.True(entry.Connect);
+                    Assert.False(addin.ShouldBeLoaded);
+                    Assert.Null(addin.Modules);
+                    Assert.False(addin.HarmonyGroup_Visible(new Control("HarmonyGroup")));
+                }
+            }
+            finally
+            {
+                outlook.Quit();
             }
         }
 

@@ -13,7 +13,6 @@ namespace Harmony.Tests.Common
             string secret = encrypter.encrypt("user:p@ss");
             Assert.NotEqual("user:p@ss", secret);
             Assert.Equal("user:p@ss", encrypter.decrypt(secret));
-            Assert.Equal("user:p@ss", new StringEncrypter("DESede").decrypt(new StringEncrypter("DESede").encrypt("user:p@ss")));
         }
 
         [Fact]

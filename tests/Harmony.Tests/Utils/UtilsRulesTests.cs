@@ -84,7 +84,7 @@ namespace Harmony.Tests.Utils
         {
             var wrapped = new Exception("outer", new CodedException { ErrorCode = 5 });
             Assert.Equal(5, ExceptionUtils.getErrorCode(wrapped));
-            Assert.NotEmpty(ExceptionUtils.getNetWebExceptionMessage(new WebException("x", WebExceptionStatus.NameResolutionFailure)));
+            Assert.Equal("The server name could not be resolved.", ExceptionUtils.getNetWebExceptionMessage(new WebException("x", WebExceptionStatus.NameResolutionFailure)));
             Assert.Empty(ExceptionUtils.getNetWebExceptionMessage(new WebException("x", WebExceptionStatus.ProtocolError)));
         }
     }
