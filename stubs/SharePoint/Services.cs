@@ -1,6 +1,7 @@
 // The stand-in server's smaller web services: Authentication (Windows sign-in), Webs, Sites (the form digest), SiteData,
-// Versions (a document's versions as the Store keeps them), the user profile service (profiles and colleagues of
-// the Store's users) and the site's activity feed (the colleague additions the Store records, as Atom).
+// Versions (a document's versions as the Store keeps them, and an earlier one restored), the user profile service
+// (profiles and colleagues of the Store's users) and the site's activity feed (the colleague additions the Store
+// records, as Atom).
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -37,18 +38,30 @@ namespace SharePoint
                 case "GetSiteUrl":
                     return Soap(method, "<GetSiteUrlResult>0</GetSiteUrlResult><siteUrl>" + Esc(url) + "</siteUrl><siteId>" + Store.Id("site:" + site) + "</siteId>");
                 case "GetVersions":
+                case "RestoreVersion":
                     string path = SitePath(site, P(call, "fileName"));
                     if (path == null) return Fault("File Not Found.", "0x80070002");
                     XElement item = Store.Item(path);
+                    if (method == "RestoreVersion")
+                    {
+                        // The earlier version's content becomes the file's, as a new version (the current one goes into
+                        // the history); the answer lists the versions then.
+                        XElement earlier = item.Elements("version").FirstOrDefault(v => (string)v.Attribute("label") == P(call, "fileVersion"));
+                        if (earlier == null) return Fault("Version does not exist.", "0x80070002");
+                        Store.NewVersion(item, "");
+                        System.IO.File.WriteAllBytes(Store.Disk(path), Convert.FromBase64String(earlier.Value));
+                        Store.Touch(path);
+                        Store.Changed();
+                    }
                     var file = new System.IO.FileInfo(Store.Disk(path));
                     string rest = path.Substring(site.Length + 1);
-                    return Soap(method, "<GetVersionsResult><results>" +
+                    return Soap(method, "<" + method + "Result><results>" +
                         Version("@" + (string)item.Attribute("version"), url + "/" + rest, file.LastWriteTimeUtc.ToString("M/d/yyyy h:mm tt", System.Globalization.CultureInfo.InvariantCulture),
                             (string)item.Attribute("editor") ?? (string)item.Attribute("author"), file.Length.ToString(), (string)item.Attribute("comment")) +
                         string.Concat(item.Elements("version").Reverse().Select(v => Version((string)v.Attribute("label"),
                             url + "/_vti_history/" + 512 * int.Parse(((string)v.Attribute("label")).Split('.')[0]) + "/" + rest,
                             (string)v.Attribute("created"), (string)v.Attribute("by"), (string)v.Attribute("size"), (string)v.Attribute("comment")))) +
-                        "</results></GetVersionsResult>");
+                        "</results></" + method + "Result>");
             }
             return null;
         }

@@ -1,9 +1,9 @@
 // Stand-in for a SharePoint server's content database. The folder served holds the content: each top-level folder is a
 // site (/sites/<name>), each folder below it a document library, then folders and files; a file's bytes are the
 // document. What the file system does not keep is in the plain data file state.xml beside the sites: item ids and
-// fields, check-outs and versions, sharing, extra views, site columns and content types (and their copies in libraries),
-// the users (the first one is the signed-in user), colleagues, follows, posts and the Microsoft 365 teams with their
-// channels and messages. It is written back on every change.
+// fields, check-outs and versions (with their content), sharing, extra views, site columns and content types (and
+// their copies in libraries), the users (the first one is the signed-in user), colleagues, follows, posts and the
+// Microsoft 365 teams with their channels and messages. It is written back on every change.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -130,7 +130,7 @@ namespace SharePoint
             else Directory.SetLastWriteTimeUtc(Disk(path), DateTime.UtcNow);
         }
 
-        // The current version goes into the history and the item gets the next major one.
+        // The current version goes into the history (with its content, in base64) and the item gets the next major one.
         internal void NewVersion(XElement item, string comment)
         {
             string path = (string)item.Attribute("path");
@@ -138,7 +138,8 @@ namespace SharePoint
             item.Add(new XElement("version", new XAttribute("label", (string)item.Attribute("version")),
                 new XAttribute("created", info.LastWriteTimeUtc.ToString("M/d/yyyy h:mm tt", CultureInfo.InvariantCulture)),
                 new XAttribute("by", (string)item.Attribute("editor") ?? (string)item.Attribute("author")),
-                new XAttribute("size", info.Exists ? info.Length : 0), new XAttribute("comment", (string)item.Attribute("comment") ?? "")));
+                new XAttribute("size", info.Exists ? info.Length : 0), new XAttribute("comment", (string)item.Attribute("comment") ?? ""),
+                info.Exists ? Convert.ToBase64String(File.ReadAllBytes(info.FullName)) : ""));
             int major = int.Parse(((string)item.Attribute("version")).Split('.')[0], CultureInfo.InvariantCulture);
             item.SetAttributeValue("version", (major + 1) + ".0");
             item.SetAttributeValue("comment", comment);

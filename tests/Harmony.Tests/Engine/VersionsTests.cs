@@ -1,6 +1,11 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory;
+using org.eclipse.jface.dialogs;
+using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Xunit;
 
@@ -8,7 +13,8 @@ namespace Harmony.Tests.Engine
 {
     // J14 version history: Version History from a document's context menu in the sidebar window (StandaloneSidebar)
     // opens a dialog that reads the document's versions from the site's Versions service and shows a card for each,
-    // newest first, with its comment and its author as the site's user list names them.
+    // newest first, with its comment and its author as the site's user list names them. Restore in an earlier version's
+    // card menu, once confirmed, makes that version the document's content again, as a new version.
     public class VersionsTests
     {
         public VersionsTests()
@@ -19,28 +25,10 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void VersionHistoryFromTheMenuOfADocumentShowsTheServersVersions() => StandaloneSidebar.Run(() =>
         {
-            StandaloneSidebar.InLibrary();
-            FakeSharePointSite.Instance.Answer(r => null);
-            Shell dialog = null;
-            VersionInfoCard[] cards = null;
             var user = new SharingFromTheMenuTests.AtTheDialog(); // the dialog waits for the versions
             try
             {
-                com.daltedor.common.JUIUtil.asyncExec(user);
-                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
-                {
-                    TreeItem row = StandaloneSidebar.Select("a.docx");
-                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuVersionHistory);
-                }));
-                StandaloneSidebar.Until(() =>
-                {
-                    StandaloneSidebar.OnUi(() =>
-                    {
-                        dialog = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.VersionHistory);
-                        cards = dialog == null ? new VersionInfoCard[0] : all<VersionInfoCard>(dialog).ToArray();
-                    });
-                    return cards.Length == 2;
-                });
+                VersionInfoCard[] cards = openVersionHistory(user);
 
                 Assert.Contains(FakeSharePointSite.Instance.Taken(), r => (r.Action ?? "").EndsWith("GetVersions") && r.Body.Contains("<fileName>Docs/a.docx</fileName>"));
                 StandaloneSidebar.OnUi(() =>
@@ -56,6 +44,87 @@ namespace Harmony.Tests.Engine
                 user.Dispose();
             }
         });
+
+        // Restore in the more-actions menu of version 1.0's card, answered Yes: the server's a.docx has that version's
+        // content again, as its new version 3.0, which the dialog then lists first.
+        [Fact]
+        public void RestoreFromTheMenuOfAnEarlierVersionGivesTheDocumentThatVersionsContent() => StandaloneSidebar.Run(() =>
+        {
+            FakeSharePointSite site = FakeSharePointSite.Instance;
+            XElement found = site.Data();
+            string file = site.Disk("/Docs/a.docx");
+            byte[] content = File.ReadAllBytes(file), draft = Convert.FromBase64String(site.Kept("/Docs/a.docx").Element("version").Value);
+            DateTime written = File.GetLastWriteTimeUtc(file);
+            var user = new SharingFromTheMenuTests.AtTheDialog();
+            try
+            {
+                VersionInfoCard first = openVersionHistory(user).Single(c => c.getVersionInfo().getVersion() == "1.0");
+                var shown = new MenuShown();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    var more = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(first,
+                        l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.ProfileActionsControl_MoreActions);
+                    more.getDisplay().addFilter(SWT.Show, shown);
+                    more.notifyListeners(SWT.MouseDown, new Event { button = 1 });
+                    more.notifyListeners(SWT.MouseUp, new Event { button = 1 });
+                    more.getDisplay().removeFilter(SWT.Show, shown);
+                });
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => shown.Menu.getItems()
+                    .First(i => i.getText() == com.daltedor.sharepoint.sidebar.properties.Messages.VersionInfoActionsProvider_RestoreDocument).notifyListeners(SWT.Selection, new Event())));
+                Button yes = SharingFromTheMenuTests.Shown(() => Display.getDefault().getShells().Where(s => s.getData() is IconAndMessageDialog)
+                    .SelectMany(PeopleTabTests.Descendants).OfType<Button>().FirstOrDefault(b => b.getText() == IDialogConstants.YES_LABEL));
+                StandaloneSidebar.OnUi(() => yes.notifyListeners(SWT.Selection, new Event()));
+
+                VersionInfoCard[] cards = versionCards(3);
+                Assert.Equal("3.0", (string)site.Kept("/Docs/a.docx").Attribute("version"));
+                Assert.Equal(draft, File.ReadAllBytes(file));
+                StandaloneSidebar.OnUi(() => Assert.Equal("3.0", cards.OrderBy(c => c.toDisplay(0, 0).y).First().getVersionInfo().getVersion()));
+            }
+            finally
+            {
+                user.Dispose();
+                StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+                File.WriteAllBytes(file, content);
+                File.SetLastWriteTimeUtc(file, written);
+                site.Restore(found);
+            }
+        });
+
+        // In the sidebar window, kept busy by the user at the dialog: Version History chosen in the context menu of a.docx,
+        // and the cards of its two versions once the dialog it opens shows them.
+        private static VersionInfoCard[] openVersionHistory(SharingFromTheMenuTests.AtTheDialog user)
+        {
+            StandaloneSidebar.InLibrary();
+            com.daltedor.common.JUIUtil.asyncExec(user);
+            com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+            {
+                TreeItem row = StandaloneSidebar.Select("a.docx");
+                StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuVersionHistory);
+            }));
+            return versionCards(2);
+        }
+
+        // The version history dialog's cards once it shows that many.
+        private static VersionInfoCard[] versionCards(int count)
+        {
+            VersionInfoCard[] cards = null;
+            StandaloneSidebar.Until(() =>
+            {
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Shell dialog = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.VersionHistory);
+                    cards = dialog == null ? new VersionInfoCard[0] : all<VersionInfoCard>(dialog).ToArray();
+                });
+                return cards.Length == count;
+            });
+            return cards;
+        }
+
+        private sealed class MenuShown : java.lang.Object, Listener
+        {
+            internal Menu Menu;
+            public void handleEvent(Event e) => Menu = (Menu)e.widget;
+        }
 
         // On the UI thread: the controls of the type below the composite.
         private static System.Collections.Generic.IEnumerable<T> all<T>(Composite parent) where T : Control =>
