@@ -1,7 +1,7 @@
 // The stand-in server's smaller web services: Authentication (Windows sign-in), Webs, Sites (the form digest), SiteData,
-// Versions (a document's versions as the Store keeps them, and an earlier one restored), the user profile service
-// (profiles and colleagues of the Store's users) and the site's activity feed (the colleague additions the Store
-// records, as Atom).
+// Versions (a document's versions as the Store keeps them, an earlier one restored or deleted), the user profile
+// service (profiles and colleagues of the Store's users) and the site's activity feed (the colleague additions the
+// Store records, as Atom).
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -39,20 +39,22 @@ namespace SharePoint
                     return Soap(method, "<GetSiteUrlResult>0</GetSiteUrlResult><siteUrl>" + Esc(url) + "</siteUrl><siteId>" + Store.Id("site:" + site) + "</siteId>");
                 case "GetVersions":
                 case "RestoreVersion":
+                case "DeleteVersion":
                     string path = SitePath(site, P(call, "fileName"));
                     if (path == null) return Fault("File Not Found.", "0x80070002");
                     XElement item = Store.Item(path);
+                    // An earlier version restored (its content becomes the file's, as a new version: the current one goes
+                    // into the history) or deleted; the answer lists the versions then.
+                    XElement earlier = item.Elements("version").FirstOrDefault(v => (string)v.Attribute("label") == P(call, "fileVersion"));
+                    if (method != "GetVersions" && earlier == null) return Fault("Version does not exist.", "0x80070002");
+                    if (method == "DeleteVersion") earlier.Remove();
                     if (method == "RestoreVersion")
                     {
-                        // The earlier version's content becomes the file's, as a new version (the current one goes into
-                        // the history); the answer lists the versions then.
-                        XElement earlier = item.Elements("version").FirstOrDefault(v => (string)v.Attribute("label") == P(call, "fileVersion"));
-                        if (earlier == null) return Fault("Version does not exist.", "0x80070002");
                         Store.NewVersion(item, "");
                         System.IO.File.WriteAllBytes(Store.Disk(path), Convert.FromBase64String(earlier.Value));
                         Store.Touch(path);
-                        Store.Changed();
                     }
+                    if (method != "GetVersions") Store.Changed();
                     var file = new System.IO.FileInfo(Store.Disk(path));
                     string rest = path.Substring(site.Length + 1);
                     return Soap(method, "<" + method + "Result><results>" +

@@ -58,22 +58,7 @@ namespace Harmony.Tests.Engine
             var user = new SharingFromTheMenuTests.AtTheDialog();
             try
             {
-                VersionInfoCard first = openVersionHistory(user).Single(c => c.getVersionInfo().getVersion() == "1.0");
-                var shown = new MenuShown();
-                StandaloneSidebar.OnUi(() =>
-                {
-                    var more = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(first,
-                        l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.ProfileActionsControl_MoreActions);
-                    more.getDisplay().addFilter(SWT.Show, shown);
-                    more.notifyListeners(SWT.MouseDown, new Event { button = 1 });
-                    more.notifyListeners(SWT.MouseUp, new Event { button = 1 });
-                    more.getDisplay().removeFilter(SWT.Show, shown);
-                });
-                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => shown.Menu.getItems()
-                    .First(i => i.getText() == com.daltedor.sharepoint.sidebar.properties.Messages.VersionInfoActionsProvider_RestoreDocument).notifyListeners(SWT.Selection, new Event())));
-                Button yes = SharingFromTheMenuTests.Shown(() => Display.getDefault().getShells().Where(s => s.getData() is IconAndMessageDialog)
-                    .SelectMany(PeopleTabTests.Descendants).OfType<Button>().FirstOrDefault(b => b.getText() == IDialogConstants.YES_LABEL));
-                StandaloneSidebar.OnUi(() => yes.notifyListeners(SWT.Selection, new Event()));
+                chooseForTheEarlierVersion(user, com.daltedor.sharepoint.sidebar.properties.Messages.VersionInfoActionsProvider_RestoreDocument);
 
                 VersionInfoCard[] cards = versionCards(3);
                 Assert.Equal("3.0", (string)site.Kept("/Docs/a.docx").Attribute("version"));
@@ -89,6 +74,51 @@ namespace Harmony.Tests.Engine
                 site.Restore(found);
             }
         });
+
+        // Delete in the more-actions menu of version 1.0's card, answered Yes: the server keeps version 2.0 of a.docx
+        // alone, and the dialog lists it alone.
+        [Fact]
+        public void DeleteFromTheMenuOfAnEarlierVersionRemovesItFromTheServer() => StandaloneSidebar.Run(() =>
+        {
+            XElement found = FakeSharePointSite.Instance.Data();
+            var user = new SharingFromTheMenuTests.AtTheDialog();
+            try
+            {
+                chooseForTheEarlierVersion(user, com.daltedor.sharepoint.sidebar.properties.Messages.VersionInfoActionsProvider_DeleteDocument);
+
+                VersionInfoCard[] cards = versionCards(1);
+                Assert.Empty(FakeSharePointSite.Instance.Kept("/Docs/a.docx").Elements("version"));
+                StandaloneSidebar.OnUi(() => Assert.Equal("2.0", cards[0].getVersionInfo().getVersion()));
+            }
+            finally
+            {
+                user.Dispose();
+                StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+                FakeSharePointSite.Instance.Restore(found);
+            }
+        });
+
+        // The user at the dialog: the action chosen in the more-actions menu of version 1.0's card, and the question it
+        // asks answered Yes.
+        private static void chooseForTheEarlierVersion(SharingFromTheMenuTests.AtTheDialog user, string action)
+        {
+            VersionInfoCard first = openVersionHistory(user).Single(c => c.getVersionInfo().getVersion() == "1.0");
+            var shown = new MenuShown();
+            StandaloneSidebar.OnUi(() =>
+            {
+                var more = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(first,
+                    l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.ProfileActionsControl_MoreActions);
+                more.getDisplay().addFilter(SWT.Show, shown);
+                more.notifyListeners(SWT.MouseDown, new Event { button = 1 });
+                more.notifyListeners(SWT.MouseUp, new Event { button = 1 });
+                more.getDisplay().removeFilter(SWT.Show, shown);
+            });
+            com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => shown.Menu.getItems()
+                .First(i => i.getText() == action).notifyListeners(SWT.Selection, new Event())));
+            Button yes = SharingFromTheMenuTests.Shown(() => Display.getDefault().getShells().Where(s => s.getData() is IconAndMessageDialog)
+                .SelectMany(PeopleTabTests.Descendants).OfType<Button>().FirstOrDefault(b => b.getText() == IDialogConstants.YES_LABEL));
+            StandaloneSidebar.OnUi(() => yes.notifyListeners(SWT.Selection, new Event()));
+        }
 
         // In the sidebar window, kept busy by the user at the dialog: Version History chosen in the context menu of a.docx,
         // and the cards of its two versions once the dialog it opens shows them.
