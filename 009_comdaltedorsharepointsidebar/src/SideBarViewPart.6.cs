@@ -296,14 +296,16 @@ namespace com.daltedor.sharepoint.sidebar
 
 		private void initContentTypesCache(INavigationData newCtx)
 		{
+			// New offers the library's folder types and those that make a new document (none outside a library).
+			initContentTypes();
 			if (!newCtx.isNavigationFailed())
 			{
 				ContentLibrary library = newCtx.getLibrary();
 				if (library != null)
 				{
-					// Called only for its side effect of loading content types into the library's
-					// cache; the result is ignored.
-					library.getContentTypes((ContentTaskProgress)null);
+					ContentType[] types = library.getContentTypes((ContentTaskProgress)null);
+					_folderContentTypes = System.Array.FindAll(types, type => type.isFolder());
+					_newItemContentTypes = System.Array.FindAll(types, type => type.isNewDocument());
 				}
 			}
 		}

@@ -563,7 +563,8 @@ namespace com.daltedor.sharepoint.sidebar
         {
             // The prefix check is ordinal and case-sensitive. Icons starting with "ListItemIcon"
             // come from the list icon font and all others from the file icon font.
-            string icon = contentTp.getIcon();
+            // A type without an icon of its own (a document library's folder) shows the folder's.
+            string icon = contentTp.getIcon() ?? "Folder";
             if (icon.StartsWith("ListItemIcon", StringComparison.Ordinal))
             {
                 return com.daltedor.common.FabricImages.FabricImageType.Internal.getImageKey(icon);

@@ -252,7 +252,7 @@ namespace SharePoint
         }
 
         // The site's columns (web/AvailableFields, made by fields/createFieldAsXml from a field's schema) and content types
-        // (web/AvailableContentTypes, made by the client object model), and a library's content types: Document, and the
+        // (web/AvailableContentTypes, made by the client object model), and a library's content types: Document, Folder and the
         // site's types added by lists(id)/contentTypes/addAvailableContentType(id), shown or hidden by a MERGE on their address.
         private Reply ContentTypes(Request r, string site, string library, string call)
         {
@@ -290,7 +290,8 @@ namespace SharePoint
             }
             // Each type with its fields: a library's Document has the library's own, another type the columns every
             // library has and its site columns.
-            var types = (library == null ? siteTypes : new[] { new XElement("contenttype", new XAttribute("id", DocumentType), new XAttribute("name", "Document")) }.Concat(ListTypes(library)))
+            var types = (library == null ? siteTypes : new[] { new XElement("contenttype", new XAttribute("id", DocumentType), new XAttribute("name", "Document")),
+                                                                  new XElement("contenttype", new XAttribute("id", FolderType), new XAttribute("name", "Folder")) }.Concat(ListTypes(library)))
                 .Select(t => new { Type = t, Json = TypeJson(t, (string)t.Attribute("id") == DocumentType ? Regex.Match(ListXml(library, false), "<Fields>(.*)</Fields>").Groups[1].Value :
                     (library == null ? "" : string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3])))) +
                     string.Concat(t.Elements("link").Select(l => Column(site, (string)l.Attribute("name"))).Where(c => c != null).Select(ColumnField))) }).ToArray();
@@ -309,7 +310,8 @@ namespace SharePoint
         // content type's field links), Add on views, content types and field links making the object in the Store. The
         // actions run in order until one fails: ObjectPath, ObjectIdentityQuery (a view made answers its identity),
         // SetProperty (a field link's Hidden; a view's others are taken as given), Update, and DeleteObject on a view (the
-        // default view stays).
+        // default view stays). A list's AddItem makes a folder (the one kind of item a library takes this way), given its
+        // fields by SetFieldValue and read back by a Query.
         private Reply ProcessQuery(Request r, string site)
         {
             XElement request = XElement.Parse(r.Body);
@@ -345,6 +347,15 @@ namespace SharePoint
                     found = name;
                 else if (kind == "Property" && (name == "Views" && parent is string && identities.ContainsKey(parent) || name == "FieldLinks" && (parent as XElement)?.Name == "contenttype"))
                     found = parent;
+                else if (kind == "Method" && name == "AddItem" && parent is string into && identities.ContainsKey(into))
+                {
+                    string folder = property("FolderUrl") == null ? into : PathOf(property("FolderUrl").Value) ?? throw new InvalidOperationException("The folder does not exist."), leaf = property("LeafName")?.Value ?? "";
+                    if (property("UnderlyingObjectType")?.Value != "1" || leaf.Length == 0) throw new InvalidOperationException("Only folders can be made in a document library.");
+                    if (Store.Find(folder + "/" + leaf) != null) throw new InvalidOperationException("A file or folder with the name " + leaf + " already exists.");
+                    Directory.CreateDirectory(Store.Disk(folder + "/" + leaf));
+                    found = Store.Item(folder + "/" + leaf);
+                    changed = true;
+                }
                 else if (kind == "Method" && name == "GetByInternalNameOrTitle" && "Fields".Equals(parent))
                 {
                     string column = path.Element(ns + "Parameters")?.Element(ns + "Parameter")?.Value;
@@ -394,6 +405,14 @@ namespace SharePoint
                         ((XElement)target).SetAttributeValue("hidden", action.Element(ns + "Parameter")?.Value == "true");
                     else if (action.Name.LocalName == "Method" && name == "DeleteObject" && view)
                         ((XElement)target).Remove();
+                    else if (action.Name.LocalName == "Method" && name == "SetFieldValue" && (target as XElement)?.Name == "item")
+                    {
+                        string[] values = action.Descendants(ns + "Parameter").Select(p => p.Value).ToArray();
+                        if (!Computed.Contains(values[0])) Store.SetField((XElement)target, values[0], values[1]);
+                    }
+                    else if (action.Name.LocalName == "Query" && target is XElement item && item.Name == "item")
+                        results.Add((string)action.Attribute("Id") + ",{\"_ObjectType_\":\"SP.ListItem\",\"FileSystemObjectType\":" + (Store.IsFolder((string)item.Attribute("path")) ? 1 : 0) +
+                                    ",\"Id\":" + (string)item.Attribute("id") + ",\"ContentTypeId\":" + Js(Store.Field(item, "ContentTypeId") ?? (Store.IsFolder((string)item.Attribute("path")) ? FolderType : DocumentType)) + "}");
                     else if (!(action.Name.LocalName == "ObjectPath" || action.Name.LocalName == "SetProperty" && view || action.Name.LocalName == "Method" && name == "Update"))
                         throw new InvalidOperationException("This server does not support the " + (name ?? action.Name.LocalName) + " call.");
                     changed |= action.Name.LocalName != "ObjectPath" && action.Name.LocalName != "ObjectIdentityQuery";

@@ -10,6 +10,8 @@ namespace Harmony.Tests.Engine
 {
     // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
     // file out on the server; the server's refusal (the file is checked out to another user) is shown in an error box.
+    // Delete in the window's File menu, Rename in a document's context menu and File > New > Folder change the library on
+    // the server and in the table.
     public class DocumentActionsTests
     {
         public DocumentActionsTests()
@@ -54,15 +56,63 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.OnUi(() =>
                 {
                     StandaloneSidebar.Select("old.txt");
-                    MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
-                        .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
-                    StandaloneSidebar.Choose(file.getMenu(), "Delete");
+                    StandaloneSidebar.Choose(FileMenu(), "Delete");
                 });
                 StandaloneSidebar.Until(() => !File.Exists(old) && !StandaloneSidebar.Rows().Contains("old.txt"));
             }
             finally
             {
-                File.Delete(old);
+                Delete("/Docs/old.txt");
+            }
+        });
+
+        // Rename chosen in the context menu of a document, "final" typed in the name box the menu opens (the extension is
+        // kept): the file has the new name on the server and in the table.
+        [Fact]
+        public void RenameFromTheContextMenuOfADocumentRenamesIt() => StandaloneSidebar.Run(() =>
+        {
+            new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/draft.txt", "PUT", "draft");
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("draft.txt"));
+                EnterName(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("draft.txt");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Rename);
+                }, "final");
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("final.txt") && !StandaloneSidebar.Rows().Contains("draft.txt"));
+                Assert.Equal("draft", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/final.txt")));
+                Assert.DoesNotContain(FakeSharePointSite.Instance.Data().Elements("item"), i => (string)i.Attribute("path") == "a/Docs/draft.txt");
+            }
+            finally
+            {
+                Delete("/Docs/draft.txt", "/Docs/final.txt");
+            }
+        });
+
+        // File > New > Folder in the window's menu in the library, "Minutes" typed in the name box: the folder is made on
+        // the server, and the table lists it, selected.
+        [Fact]
+        public void NewFolderFromTheWindowsFileMenuMakesTheFolder() => StandaloneSidebar.Run(() =>
+        {
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                EnterName(() => StandaloneSidebar.Choose(FileMenu().getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() ==
+                                                                                              org.eclipse.ui.IWorkbenchActionConstants.M_NEW).getMenu(), "Folder"), "Minutes");
+                StandaloneSidebar.Until(() =>
+                {
+                    string[] selected = null;
+                    StandaloneSidebar.OnUi(() => selected = StandaloneSidebar.Tree().getSelection().Select(r => (r.getData() as BaseViewItem)?.getName()).ToArray());
+                    return selected.SequenceEqual(new[] { "Minutes" });
+                });
+                Assert.True(Directory.Exists(FakeSharePointSite.Instance.Disk("/Docs/Minutes")));
+                Assert.NotNull(FakeSharePointSite.Instance.Kept("/Docs/Minutes"));
+            }
+            finally
+            {
+                Delete("/Docs/Minutes");
             }
         });
 
@@ -95,6 +145,49 @@ namespace Harmony.Tests.Engine
                 FakeSharePointSite.Instance.Answer(r => null);
             }
         });
+
+        // On the UI thread: the window's File menu, filled as it is when shown.
+        private static Menu FileMenu()
+        {
+            MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+                .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
+            file.getMenu().setVisible(true);
+            file.getMenu().notifyListeners(SWT.Show, new Event());
+            return file.getMenu();
+        }
+
+        // The user's click (run on the UI thread) opens a name box: the name typed in it and OK pressed.
+        private static void EnterName(System.Action click, string name)
+        {
+            using (var user = new SharingFromTheMenuTests.AtTheDialog())
+            {
+                com.daltedor.common.JUIUtil.asyncExec(user);
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(click));
+                Text box = SharingFromTheMenuTests.Shown(() => Display.getDefault().getShells().Where(s => s.getData() is org.eclipse.jface.dialogs.InputDialog)
+                    .Select(s => StandaloneSidebar.Find<Text>(s)).FirstOrDefault());
+                StandaloneSidebar.OnUi(() =>
+                {
+                    box.setText(name);
+                    box.getShell().getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                });
+                StandaloneSidebar.Until(() =>
+                {
+                    bool closed = false;
+                    StandaloneSidebar.OnUi(() => closed = box.isDisposed());
+                    return closed;
+                });
+            }
+        }
+
+        // What a test made on the server deleted again as the sidebar deletes (not asking).
+        private static void Delete(params string[] paths)
+        {
+            foreach (string path in paths.Where(p => FakeSharePointSite.Instance.Data().Elements("item").Any(i => (string)i.Attribute("path") == "a" + p)))
+            {
+                StandaloneSidebar.View.delete(new[] { (ViewItem)FakeSharePointSite.Instance.Item(path) }, false);
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("item").All(i => (string)i.Attribute("path") != "a" + path));
+            }
+        }
 
         // The texts of the message boxes shown.
         private sealed class MessageBoxes : java.lang.Object, Listener
