@@ -75,6 +75,31 @@ namespace Harmony.Tests.Engine
             settle();
         }
 
+        // The user at the sidebar's home in Outlook's main window opens the site from the Sites row: expands the row and
+        // double-clicks the site's row (the row's callout closed).
+        internal static void openSiteAtHome(string url)
+        {
+            bool opened = false;
+            for (int i = 0; i < 300 && !opened; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() =>
+                {
+                    Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                    TreeItem sites = tree.getItems().FirstOrDefault(r => r.getData() is com.daltedor.sharepoint.view.AllSharePointSitesViewItem);
+                    if (sites == null) return; // not drawn yet
+                    if (!sites.getExpanded()) tree.notifyListeners(SWT.Expand, new Event { item = sites });
+                    sites.setExpanded(true);
+                    TreeItem row = sites.getItems().FirstOrDefault(r => (r.getData() as com.daltedor.sharepoint.view.SiteConfigViewItem)?.getAccessUrl() == url);
+                    if (opened = row != null)
+                    {
+                        tree.setSelection(row);
+                        tree.notifyListeners(SWT.Selection, new Event { item = row });
+                        StandaloneSidebar.DoubleClick(row);
+                    }
+                });
+            Assert.True(opened);
+            NotificationsTests.CloseTips();
+        }
+
         // The fake site (or the given address) added as the user adds it on the sites page of the add-in's preferences:
         // Add (the engine's add-site dialog: the address, the title, Windows sign-in, OK), then Apply; once the engine's
         // jobs for it have run. A site already in the list is not added again.

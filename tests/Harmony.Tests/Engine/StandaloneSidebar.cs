@@ -139,7 +139,7 @@ namespace Harmony.Tests.Engine
         {
             int x = row.getBounds().x + 2, y = row.getBounds().y + 2, time = Environment.TickCount;
             foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp, SWT.MouseDown, SWT.MouseDoubleClick, SWT.MouseUp })
-                Tree().notifyListeners(type, new Event { button = 1, x = x, y = y, time = time++ });
+                row.getParent().notifyListeners(type, new Event { button = 1, x = x, y = y, time = time++ });
         }
 
         // On the UI thread: files dragged from another program (a file list, CF_HDROP) onto the row and dropped there, as

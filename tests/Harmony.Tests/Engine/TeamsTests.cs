@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using com.daltedor.common;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.services.microsoftgraph;
 using com.daltedor.utils;
 using Harmony.Tests.AddIn;
@@ -68,7 +67,8 @@ namespace Harmony.Tests.Engine
                 Directory.CreateDirectory(clients);
                 File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
                 // The administrator's site (HKLM Software\Daltedor\Prefs\Sites\Sales: address, server type, and fbj),
-                // which the sidebar takes when the user goes to its home; the user opens it and gives a name and password.
+                // which the sidebar reads when it goes to its home (as at its start: its Home button shows away from the home
+                // only); the user opens it from the home's Sites row and gives a name and password.
                 using (var key = Registry.LocalMachine.CreateSubKey(Prefs + @"\Sales"))
                 {
                     key.SetValue("url", site);
@@ -76,13 +76,11 @@ namespace Harmony.Tests.Engine
                 }
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\Sales\fbj", "", "true");
                 SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
-                SitesTests.settle();
                 var user = new SignIn("ann@corp.test", "pw");
                 SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, user));
                 try
                 {
-                    var sales = (ISiteConfiguration)ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).get(0);
-                    SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateTo(sales));
+                    SitesTests.openSiteAtHome(site);
                 }
                 finally
                 {
