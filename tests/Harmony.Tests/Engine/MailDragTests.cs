@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using com.daltedor.configurations;
@@ -16,16 +17,20 @@ namespace Harmony.Tests.Engine
     public class MailDragTests
     {
         // Copied by default (the drop answers copy, so Outlook keeps the mail): the file "<subject>.msg" in the folder Plans
-        // is the mail's message file (the product's reader finds the mail's Internet message id in it).
+        // holds the mail as Outlook saves it.
         [Fact]
         public void AMailDraggedOntoAFolderIsUploadedThereAsMsg()
         {
             DragOntoPlans((mail, uploaded) =>
             {
-                Harmony.Tests.Programs.Wait.Until(() => File.Exists(uploaded));
-                var message = new com.daltedor.common.win32.mapi.Message(uploaded);
-                try { Assert.Equal(Outlook.Run(() => mail.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1035001F")), message.getMessageID()); }
-                finally { message.dispose(); }
+                string saved = Path.GetTempFileName();
+                try
+                {
+                    Outlook.Run(() => mail.SaveAs(saved, OlSaveAsType.olMSG));
+                    Harmony.Tests.Programs.Wait.Until(() => File.Exists(uploaded) && new FileInfo(uploaded).Length == new FileInfo(saved).Length);
+                    Assert.Equal(Streams(saved), Streams(uploaded));
+                }
+                finally { File.Delete(saved); }
                 Assert.Contains(mail, Outlook.Run(() => Inbox().Items.Cast<MailItem>().ToArray()));
             });
         }
@@ -54,6 +59,21 @@ namespace Harmony.Tests.Engine
             {
                 DNDConfiguration.MoveEmailOnDrag.setValue(stored);
             }
+        }
+
+        // A compound file's streams by name (not the file's bytes: its root entry keeps the time it was written).
+        private static Dictionary<string, string> Streams(string path)
+        {
+            using (var file = OpenMcdf.RootStorage.OpenRead(path))
+                return file.EnumerateEntries().ToDictionary(e => e.Name, e =>
+                {
+                    using (var stream = file.OpenStream(e.Name))
+                    using (var bytes = new MemoryStream())
+                    {
+                        stream.CopyTo(bytes);
+                        return Convert.ToBase64String(bytes.ToArray());
+                    }
+                });
         }
 
         private static MAPIFolder Inbox() => Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);

@@ -1,10 +1,8 @@
 // Helper of the Outlook stand-in (no Outlook type): what Outlook hands to the system's drag when items are dragged out of
 // its explorer (an OLE data object): the items as files, one "<subject>.msg" each, named in FileGroupDescriptor(W) (global
-// memory) and given by index in FileContents as a structured storage (a COM IStorage) holding the message as an Outlook
-// message file (MS-OXMSG) does: its property stream and, of its variable-length properties, the message class and the
-// Internet message id (no other property, recipient or attachment: the stand-in's SaveAs form is MsgFile's own).
+// memory) and given by index in FileContents as a structured storage (a COM IStorage): the message file SaveAs(olMSG)
+// writes (see MsgFile), opened as a storage.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -16,28 +14,14 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private const int DV_E_FORMATETC = unchecked((int)0x80040064);
         private static readonly short Ansi = Register("FileGroupDescriptor"), Wide = Register("FileGroupDescriptorW"), Contents = Register("FileContents");
-        private const string PropertyStream = "__properties_version1.0";
-        private static readonly int[] StringProperties = { 0x001A, 0x1035 };
         private readonly string[] _names;
-        private readonly Dictionary<string, byte[]>[] _files;
+        private readonly byte[][] _files;
 
         internal DragData(OlItemClass[] items)
         {
             _names = items.Select(i => new string((i.Subject ?? "").Where(c => c >= ' ' && "\\/:*?\"<>|".IndexOf(c) < 0).ToArray()).Trim())
                 .Select(n => (n.Length == 0 ? "Untitled" : n) + ".msg").ToArray();
-            _files = items.Select(Streams).ToArray();
-        }
-
-        // A top-level message's property stream is a 32-byte header (reserved, next recipient and attachment ids, their
-        // counts: all 0 here) and a 16-byte entry per property (none here: the sidebar reads the fixed-length ones only);
-        // a string property (type 001F) is a stream "__substg1.0_<id><type>" of its UTF-16LE text.
-        private static Dictionary<string, byte[]> Streams(OlItemClass item)
-        {
-            var streams = new Dictionary<string, byte[]> { [PropertyStream] = new byte[32] };
-            foreach (int id in StringProperties)
-                if (item.Props.Get(PropertyAccessorClass.Tag(id, "001F")) is string value)
-                    streams["__substg1.0_" + id.ToString("X4") + "001F"] = Encoding.Unicode.GetBytes(value);
-            return streams;
+            _files = items.Select(MsgFile.ToBytes).ToArray();
         }
 
         public Com.IEnumFORMATETC EnumFormatEtc(Com.DATADIR direction) => new Formats(new[]
@@ -58,7 +42,7 @@ namespace Microsoft.Office.Interop.Outlook
             if (format.cfFormat == Contents)
             {
                 medium.tymed = Com.TYMED.TYMED_ISTORAGE;
-                medium.unionmember = Marshal.GetComInterfaceForObject(new Storage(_files[format.lindex]), typeof(IStorage));
+                medium.unionmember = Marshal.GetComInterfaceForObject(new Storage(OpenMcdf.RootStorage.Open(new System.IO.MemoryStream(_files[format.lindex]))), typeof(IStorage));
                 return;
             }
             bool wide = format.cfFormat == Wide;
@@ -134,23 +118,30 @@ namespace Microsoft.Office.Interop.Outlook
             [PreserveSig] int Next(int count, out Com.STATSTG element, out int fetched);
         }
 
-        // An item's message: its streams by name, each read from the start when opened.
+        // An item's message file as a storage; a stream is read from the start when opened.
         private sealed class Storage : IStorage
         {
             private const int STG_E_FILENOTFOUND = unchecked((int)0x80030002);
-            private readonly Dictionary<string, byte[]> _streams;
+            private readonly OpenMcdf.Storage _storage;
 
-            internal Storage(Dictionary<string, byte[]> streams) { _streams = streams; }
+            internal Storage(OpenMcdf.Storage storage) { _storage = storage; }
 
             public int OpenStream(string name, IntPtr reserved1, int mode, int reserved2, out Com.IStream stream)
             {
-                stream = _streams.TryGetValue(name, out var bytes) ? new Stream(bytes) : null;
-                return stream == null ? STG_E_FILENOTFOUND : 0;
+                stream = null;
+                if (!_storage.TryOpenStream(name, out var found)) return STG_E_FILENOTFOUND;
+                using (found)
+                using (var bytes = new System.IO.MemoryStream())
+                {
+                    found.CopyTo(bytes);
+                    stream = new Stream(bytes.ToArray());
+                }
+                return 0;
             }
 
             public int EnumElements(int reserved1, IntPtr reserved2, int reserved3, out IEnumSTATSTG elements)
             {
-                elements = new Elements(_streams.ToArray());
+                elements = new Elements(_storage.EnumerateEntries().ToArray());
                 return 0;
             }
 
@@ -163,22 +154,22 @@ namespace Microsoft.Office.Interop.Outlook
             void IStorage.Revert() => throw new NotSupportedException();
         }
 
-        // A storage's streams (type 2), one at a time.
+        // A storage's elements (type 1 a storage, 2 a stream), one at a time.
         private sealed class Elements : IEnumSTATSTG
         {
-            private readonly KeyValuePair<string, byte[]>[] _all;
+            private readonly OpenMcdf.EntryInfo[] _all;
             private int _next;
 
-            internal Elements(KeyValuePair<string, byte[]>[] all) { _all = all; }
+            internal Elements(OpenMcdf.EntryInfo[] all) { _all = all; }
 
             public int Next(int count, out Com.STATSTG element, out int fetched)
             {
                 element = default;
                 fetched = _next < _all.Length ? 1 : 0;
                 if (fetched == 0) return 1;
-                element.pwcsName = _all[_next].Key;
-                element.type = 2;
-                element.cbSize = _all[_next++].Value.Length;
+                element.pwcsName = _all[_next].Name;
+                element.type = _all[_next].Type == OpenMcdf.EntryType.Storage ? 1 : 2;
+                element.cbSize = _all[_next++].Length;
                 return 0;
             }
         }

@@ -1,7 +1,11 @@
-// Helper of the Outlook stand-in (no Outlook type): the stand-in's message file. SaveAs(olMSG) writes an item as
-// XML (fields, recipients, attachments, properties); OpenSharedItem and embedded messages read it back.
-// Text and HTML saves write the body only.
+// Helper of the Outlook stand-in (no Outlook type): the stand-in's message file, SaveAs(olMSG)'s and a dragged item's.
+// A compound file, as an Outlook message file (MS-OXMSG) is: its property stream with the fixed-length properties and a
+// stream "__substg1.0_<id><type>" per string or binary property, of those the property accessor answers among the
+// ones a reader of message files reads (no recipient or attachment storages); and the whole item as XML (fields,
+// recipients, attachments, properties) in a stream of the stand-in's own, which OpenSharedItem, embedded messages and
+// Redemption's GetMessageFromMsgFile read back. Text and HTML saves write the body only.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -19,7 +23,46 @@ namespace Microsoft.Office.Interop.Outlook
             else File.WriteAllBytes(path, ToBytes(item));
         }
 
+        // The stand-in's own stream is named as a binary property (0x67F0, of the ids MAPI leaves to a store provider): a
+        // reader of message files takes any other name but the property stream's for a storage of recipients or attachments.
+        private const string Own = "__substg1.0_67F00102", PropertyStream = "__properties_version1.0";
+
+        // Subject, body, sender, times, importance, message class and id, conversation: what a reader of messages reads.
+        private static readonly int[] Wanted = { 0x0017, 0x001A, 0x0026, 0x0036, 0x0037, 0x0039, 0x0050, 0x0070, 0x0071, 0x0C1A, 0x0C1E, 0x0C1F,
+            0x0E06, 0x0E1B, 0x1000, 0x1035, 0x1039, 0x1042, 0x3007, 0x3008, 0x3013, 0x3016, 0x5909, 0x5D01, 0xFA49 };
+
         public static byte[] ToBytes(OlItemClass item)
+        {
+            // A top-level message's property stream: a 32-byte header (reserved, next recipient and attachment ids, their
+            // counts: all 0 here), then per fixed-length property 16 bytes: tag (type, id), flags (readable, writable), value.
+            var streams = new Dictionary<string, byte[]>();
+            var fixedOnes = new MemoryStream();
+            fixedOnes.Write(new byte[32], 0, 32);
+            foreach (int id in Wanted)
+            {
+                var value = item.Props.Get(PropertyAccessorClass.Tag(id));
+                if (value is string text) streams["__substg1.0_" + id.ToString("X4") + "001F"] = Encoding.Unicode.GetBytes(text);
+                else if (value is byte[] bytes) streams["__substg1.0_" + id.ToString("X4") + "0102"] = bytes;
+                else
+                {
+                    var (type, data) = value is int i ? (0x0003, BitConverter.GetBytes((long)i)) : value is bool f ? (0x000B, BitConverter.GetBytes(f ? 1L : 0L))
+                        : value is DateTime t && t.Year >= 1601 ? (0x0040, BitConverter.GetBytes(t.ToFileTimeUtc())) : value is double d ? (0x0005, BitConverter.GetBytes(d)) : (0, null);
+                    if (data == null) continue;
+                    fixedOnes.Write(BitConverter.GetBytes(id << 16 | type), 0, 4);
+                    fixedOnes.Write(BitConverter.GetBytes(6), 0, 4);
+                    fixedOnes.Write(data, 0, 8);
+                }
+            }
+            streams[PropertyStream] = fixedOnes.ToArray();
+            streams[Own] = Xml(item);
+            var file = new MemoryStream();
+            using (var root = OpenMcdf.RootStorage.Create(file, OpenMcdf.Version.V3, OpenMcdf.StorageModeFlags.LeaveOpen))
+                foreach (var s in streams)
+                    using (var to = root.CreateStream(s.Key)) to.Write(s.Value, 0, s.Value.Length);
+            return file.ToArray();
+        }
+
+        private static byte[] Xml(OlItemClass item)
         {
             var x = new XElement("message",
                 new XAttribute("class", (int)item.Class), new XAttribute("messageClass", item.MessageClass ?? ""),
@@ -42,8 +85,13 @@ namespace Microsoft.Office.Interop.Outlook
         public static OlItemClass FromBytes(NameSpaceClass session, byte[] bytes)
         {
             XElement x;
-            try { x = XElement.Parse(Encoding.UTF8.GetString(bytes)); }
-            catch (System.Xml.XmlException e) { throw new InvalidDataException("Not a message file.", e); }
+            try
+            {
+                using (var root = OpenMcdf.RootStorage.Open(new MemoryStream(bytes)))
+                using (var own = root.OpenStream(Own))
+                    x = XElement.Load(own);
+            }
+            catch (Exception e) when (e is System.Xml.XmlException || e is IOException || e is FormatException) { throw new InvalidDataException("Not a message file.", e); }
             var itemClass = (OlObjectClass)(int)x.Attribute("class");
             var item = itemClass == OlObjectClass.olAppointment ? (OlItemClass)new AppointmentItemClass(session) : new MailItemClass(session) { Class = itemClass };
             item.MessageClass = (string)x.Attribute("messageClass");
