@@ -46,7 +46,9 @@ namespace Harmony.Tests.Engine
             {
                 AddIn.PreferencesTests.InTheDialog(find => Outlook.Run(() =>
                 {
-                    ((System.Windows.Forms.CheckBox)find("chkBxMove")).Checked = true;
+                    var move = (System.Windows.Forms.CheckBox)find("chkBxMove");
+                    AddIn.PreferencesTests.OpenTabOf(move);
+                    move.Checked = true;
                     ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick();
                 }));
                 DragOntoPlans((mail, uploaded) =>
