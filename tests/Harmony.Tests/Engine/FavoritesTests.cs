@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using Microsoft.Win32;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.dialogs;
@@ -89,6 +91,39 @@ namespace Harmony.Tests.Engine
                     if (library != null) config.getFavoriteList().removeFavorite(library);
                     config.removeSiteConfiguration(site);
                 });
+            }
+        });
+
+        // Delete Favorite in the favourites' menu at a library the user added there, confirmed with Yes: the favourite
+        // is gone from the menu (which offers to add the library again) and from the settings the engine keeps (the
+        // profile's registry, Prefs\FavoriteList).
+        [Fact]
+        public void AFavoriteIsDeletedFromTheFavoritesMenu() => StandaloneSidebar.Run(() =>
+        {
+            ProvisionedFavoriteList favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
+            StandaloneSidebar.InLibrary();
+            var library = (ProvisionedFavorite)AddToFavorites.FromTheViewMenu(StandaloneSidebar.View);
+            string key = Profile.PrefsPath + "\\" + library.getPath();
+            Func<bool> kept = () => { using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key)) return k != null; };
+            try
+            {
+                Assert.True(kept());
+                string delete = SideBarMessages.DeleteFavorite.Replace("&", "");
+                Menu menu = AddToFavorites.Menu(StandaloneSidebar.View, delete);
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Assert.Contains(menu.getItems(), i => i.getText().Replace("&", "") == library.getTitle());
+                    StandaloneSidebar.Choose(menu, delete);
+                });
+
+                menu = AddToFavorites.Menu(StandaloneSidebar.View, SideBarMessages.AddToFavorites.Replace("&", ""));
+                StandaloneSidebar.OnUi(() => Assert.DoesNotContain(menu.getItems(), i => i.getText().Replace("&", "") == library.getTitle()));
+                Assert.Null(favorites.findByLocation(library.getFullUrl()));
+                Assert.False(kept());
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => { if (favorites.findByLocation(library.getFullUrl()) != null) favorites.removeFavorite(library); });
             }
         });
     }
