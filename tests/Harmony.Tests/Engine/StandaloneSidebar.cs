@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.sharepoint.view;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
@@ -31,7 +32,23 @@ namespace Harmony.Tests.Engine
                     _domain.DoCallBack(Start);
                 }
             }
-            _domain.DoCallBack(new Harmony.Tests.Eclipse.Isolated.Guarded(body).Call);
+            try
+            {
+                _domain.DoCallBack(new Harmony.Tests.Eclipse.Isolated.Guarded(body).Call);
+            }
+            finally
+            {
+                _domain.DoCallBack(PutBack);
+            }
+        }
+
+        // In the window's domain: the site AtSite added for the test, removed again.
+        private static ISiteConfiguration _added;
+
+        private static void PutBack()
+        {
+            if (_added != null) OnUi(() => ExtensionsHelper.getConfigurationProvider().removeSiteConfiguration(_added));
+            _added = null;
         }
 
         // In the window's domain: the sidebar view.
@@ -78,7 +95,9 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // The view showing the site's home (its libraries).
+        // The view showing the site's home (its libraries), opened as the user opens it: the toolbar's Home, then a
+        // double-click on the site's row under the Sites row, expanded. A window with no site gets it first as its user
+        // adds it (SitesTests.addSiteInTheWindow), removed again once the test has run (Run).
         internal static void AtSite()
         {
             // What an earlier test started in the window ends first (its jobs, then what they hand the UI thread): a
@@ -86,7 +105,32 @@ namespace Harmony.Tests.Engine
             Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
             OnUi(() => { });
             FakeSharePointSite.Instance.Answer(r => null);
-            ((SidebarAPI)View.getISidebarImpl()).navigateTo(FakeSharePointSite.Instance.Config(), false);
+            if (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).isEmpty())
+                _added = SitesTests.addSiteInTheWindow();
+            SitesTests.goHome(View);
+            Func<TreeItem> site = () =>
+            {
+                TreeItem sites = Tree().getItems().FirstOrDefault(i => i.getData() is AllSharePointSitesViewItem);
+                if (sites != null && !sites.getExpanded())
+                {
+                    Tree().notifyListeners(SWT.Expand, new Event { item = sites });
+                    sites.setExpanded(true);
+                }
+                return sites?.getItems().FirstOrDefault(i => (i.getData() as SiteConfigViewItem)?.getConfiguration().getSiteUrl() == FakeSharePointSite.Instance.Site);
+            };
+            bool shown = false;
+            Until(() =>
+            {
+                OnUi(() => shown = site() != null);
+                return shown && org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0;
+            });
+            OnUi(() =>
+            {
+                TreeItem row = site();
+                Tree().setSelection(row);
+                Tree().notifyListeners(SWT.Selection, new Event { item = row });
+                DoubleClick(row);
+            });
             Until(() => Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
         }
 
