@@ -27,8 +27,13 @@ namespace Harmony.Tests.Engine
             try
             {
                 saveAsListView("Old view");
-                StandaloneSidebar.Until(() => offered("Old view"));
-                StandaloneSidebar.OnUi(() => StandaloneSidebar.Choose(viewsMenu(), "Old view"));
+                // (chosen as soon as offered: a job of the window may fill the submenu again in between)
+                bool chosen = false;
+                StandaloneSidebar.Until(() =>
+                {
+                    StandaloneSidebar.OnUi(() => { if (!chosen && (chosen = offered("Old view"))) StandaloneSidebar.Choose(viewsMenu(), "Old view"); });
+                    return chosen;
+                });
                 StandaloneSidebar.Until(() => offered(com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent));
                 StandaloneSidebar.OnUi(() =>
                 {

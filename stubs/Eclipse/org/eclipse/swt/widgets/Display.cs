@@ -164,13 +164,17 @@ namespace org.eclipse.swt.widgets
                 long t = now();
                 foreach (var timer in timers.ToArray())
                     if (timer.Key <= t) { due.Add(timer.Value); timers.Remove(timer); }
+            }
+            // (the queued runnable is taken once the timers have run: a timer that throws leaves it queued)
+            foreach (var r in due) run(r);
+            lock (queueLock)
+            {
                 if (asyncQueue.Count > 0)
                 {
                     next = asyncQueue.First.Value;
                     asyncQueue.RemoveFirst();
                 }
             }
-            foreach (var r in due) run(r);
             if (next != null) run(next);
             return due.Count > 0 || next != null;
         }
