@@ -99,8 +99,21 @@ namespace Harmony.Tests.Engine
             try
             {
                 StandaloneSidebar.InLibrary();
-                EnterName(() => StandaloneSidebar.Choose(FileMenu().getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() ==
-                                                                                              org.eclipse.ui.IWorkbenchActionConstants.M_NEW).getMenu(), "Folder"), "Minutes");
+                System.Func<Menu> newMenu = () => FileMenu().getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() ==
+                                                                          org.eclipse.ui.IWorkbenchActionConstants.M_NEW).getMenu();
+                // (File > New offers Folder once the window knows the library's content types)
+                StandaloneSidebar.Until(() =>
+                {
+                    bool offered = false;
+                    StandaloneSidebar.OnUi(() =>
+                    {
+                        Menu menu = newMenu();
+                        menu.notifyListeners(SWT.Show, new Event());
+                        offered = menu.getItems().Any(i => i.getText().Replace("&", "") == "Folder" && i.isEnabled());
+                    });
+                    return offered;
+                });
+                EnterName(() => StandaloneSidebar.Choose(newMenu(), "Folder"), "Minutes");
                 StandaloneSidebar.Until(() =>
                 {
                     string[] selected = null;
