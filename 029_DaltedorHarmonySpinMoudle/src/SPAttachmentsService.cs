@@ -62,7 +62,8 @@ namespace Daltedor.Harmony.SpinMoudle
         }
 
         /// <summary>
-        /// The sidebar's current folder, when it accepts uploads, goes first in the list.
+        /// The sidebar's current folder, when it accepts uploads, goes first in the list, then the
+        /// location last picked in this window.
         /// </summary>
         public IList<ILocation> AdditionalLocations
         {
@@ -72,6 +73,8 @@ namespace Daltedor.Harmony.SpinMoudle
                 ILocation current = CreateAttachmentsLocation(string.Empty, MSGWrapper.GetCurrentLocation(true, MsgHandle));
                 if (current != null)
                     locations.Add(current);
+                if (_lastTarget != null && !locations.Contains(_lastTarget))
+                    locations.Add(_lastTarget);
                 _fixedLocationsNumber = locations.Count;
                 return locations;
             }

@@ -1,13 +1,23 @@
+using System;
+using System.IO;
+using System.Linq;
+using Daltedor.Harmony.AddIn.SaveAttachments;
+using Harmony.Tests.Engine;
 using Microsoft.Office.Interop.Outlook;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
 using Xunit;
+using Button = System.Windows.Forms.Button;
+using Form = System.Windows.Forms.Form;
+using Wait = Harmony.Tests.Programs.Wait;
 
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
     /// A6 on-send interception from the add-in's start (see Outlook): Outlook's ItemSend reaches the OnSendInterceptor
     /// Init made, which tells its listeners (the Titus classification listener, the integration being on in the
-    /// profile, see EmbeddedEngine) that the send started and ended. The window part (prompt, replace with links, save
-    /// the message) needs the message's open window; these mails have none, so the interceptor lets the send through.
+    /// profile, see EmbeddedEngine) that the send started and ended. Mails without an open window are let through; a mail
+    /// sent from its window with save-on-send on is saved to SharePoint where the user says.
     /// </summary>
     public class OnSendTests
     {
@@ -43,6 +53,102 @@ namespace Harmony.Tests.AddIn
             {
                 Outlook.Run(() => { mail.Delete(); mail.Delete(); restricted.Delete(); restricted.Delete(); });
             }
+        }
+
+        // The user writes a mail in its window, turns save-on-send on in the window's ribbon and sends it: the add-in asks
+        // where to save it; the user browses to the folder Plans in the sidebar's location picker and says Yes: the mail
+        // goes out and is saved in Plans.
+        [Fact]
+        public void SaveOnSendToggledInTheMailsWindowSavesTheSentMailWhereTheUserPicks()
+        {
+            EmbeddedEngine.Start();
+            var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+            var recent = settings.RecentLocations;
+            string target = settings.LastTargetLocation;
+            string saved = FakeSharePointSite.Instance.Disk("/Docs/Plans/Saved on send.msg");
+            var mail = Mail("Saved on send");
+            Shell picker = null;
+            var user = new SharingFromTheMenuTests.AtTheDialog(); // the picker loads its tree in jobs of its own
+            using (Outlook.Settings(@"PromptToSaveEmailOnSend\ButtonState", @"PromptToSaveEmailOnSend\SaveAndOpen", "ReplaceAttachmentsWithLinks", @"VerifyRecipientsAccess\Checked"))
+            try
+            {
+                BrowsedSite.Open("/Docs", true); // the site is one of the user's sites (the picker's tree lists those)
+                Outlook.Run(() => mail.Display());
+                Outlook.Run(() => Outlook.AddIn.Button_Toggle(new Control("CheckSaveMessageButton_NewMail__btn", mail.GetInspector), true));
+                Outlook.Post(() => mail.Send());
+                SaveAttachmentsForm form = null;
+                Wait.Until(() => (form = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().FirstOrDefault())) != null);
+                Func<string, System.Windows.Forms.Control> find = name => form.Controls.Find(name, true).Single();
+                // The user reads the prompt once the window's sidebar, started for it, has loaded (the prompt asks that
+                // sidebar for its folder on Outlook's thread, which Mono's Windows stand-in cannot reach back meanwhile).
+                SitesTests.settle();
+                com.daltedor.common.JUIUtil.asyncExec(user);
+                Outlook.Post(() => ((Button)find("btnBrowse")).PerformClick());
+                org.eclipse.swt.widgets.Tree tree = null;
+                TreeItem plans = null;
+                Wait.Until(() =>
+                {
+                    SidebarPart.OnUiThread(() =>
+                    {
+                        picker = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getData() is com.daltedor.sharepoint.sidebar.dialogs.ILocationPickerDialog);
+                        tree = picker == null ? null : StandaloneSidebar.Find<org.eclipse.swt.widgets.Tree>(picker);
+                        plans = tree == null ? null : Expand(tree, tree.getItems(), "Team A", "Documents", "Plans");
+                    });
+                    return plans != null;
+                });
+                SidebarPart.OnUiThread(() =>
+                {
+                    tree.setSelection(plans);
+                    tree.notifyListeners(SWT.Selection, new Event { item = plans });
+                    picker.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                });
+                Wait.Until(() => Outlook.Run(() => find("lblSelectedLocation").Text) == "Team A > Documents > Plans");
+                Outlook.Run(() => ((Button)find("btnYes")).PerformClick());
+
+                Wait.Until(() => mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0);
+            }
+            finally
+            {
+                SidebarPart.OnUiThread(() => { if (picker != null && !picker.isDisposed()) picker.close(); });
+                user.Dispose();
+                Outlook.Run(() => { foreach (Form open in System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().ToArray()) open.Close(); });
+                Outlook.Run(() =>
+                {
+                    if (!mail.Sent) mail.Close(OlInspectorClose.olDiscard);
+                    else { mail.Delete(); mail.Delete(); } // to Deleted Items, and out of it
+                });
+                // The saved message is deleted from the server again, as the sidebar deletes it (not asking).
+                if (File.Exists(saved))
+                {
+                    EmbeddedEngine.View().delete(new[] { FakeSharePointSite.Instance.Item("/Docs/Plans/Saved on send.msg") }, false);
+                    Wait.Until(() => !File.Exists(saved));
+                }
+                SitesTests.removeAllSites();
+                settings.RecentLocations = recent;
+                settings.LastTargetLocation = target;
+                settings.Save();
+            }
+        }
+
+        // On the engine's UI thread: the item of the path, each level above it opened as a click on its expander opens it.
+        private static TreeItem Expand(org.eclipse.swt.widgets.Tree tree, TreeItem[] items, params string[] path)
+        {
+            TreeItem found = items.FirstOrDefault(i => i.getText() == path[0]);
+            if (found == null || path.Length == 1) return found;
+            if (!found.getExpanded())
+            {
+                tree.notifyListeners(SWT.Expand, new Event { item = found });
+                found.setExpanded(true);
+            }
+            return Expand(tree, found.getItems(), path.Skip(1).ToArray());
+        }
+
+        private class Control : Microsoft.Office.Core.IRibbonControl
+        {
+            public Control(string id, object context) { Id = id; Context = context; }
+            public string Id { get; }
+            public object Context { get; }
+            public string Tag => null;
         }
     }
 }
