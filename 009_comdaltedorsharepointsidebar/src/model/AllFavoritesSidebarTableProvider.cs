@@ -371,7 +371,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				if (JUIUtil.notDisposed(this.owner.viewer.getTree()))
 				{
-					((DocumentsViewer)this.owner.viewer).refresh(AllSharePointSitesViewItem.instance, false);
+					// The root shows its rows only while a site exists (getChildren), so the first site
+					// added, or the last removed, refreshes the root too.
+					if ((this.owner.viewer.getTree().getItemCount() == 0) == JColl.hasElements(this.owner.navContent.getModel().getSiteConfigurations()))
+						this.owner.viewer.refresh();
+					else
+						((DocumentsViewer)this.owner.viewer).refresh(AllSharePointSitesViewItem.instance, false);
 				}
 			}
 
