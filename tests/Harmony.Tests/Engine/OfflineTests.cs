@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using com.daltedor.configurations;
 using com.daltedor.sharepoint.view;
+using Daltedor.Harmony.SpinMoudle;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Microsoft.Win32;
@@ -26,7 +28,10 @@ namespace Harmony.Tests.Engine
             SitesTests.addSite();
             try
             {
-                // The Sites row at the sidebar's home in Outlook's main window, expanded.
+                // The Sites row at the sidebar's home in Outlook's main window, expanded; the user goes there from the site
+                // (opened by a link through the add-in) with the toolbar's Home button. (An earlier test may leave the
+                // sidebar on a location it could not reach, which shows no toolbar and no rows.)
+                MSGWrapper.NavigateToURL(FakeSharePointSite.Instance.Site, EmbeddedEngine.Window(), UsageInfo.BaseNavigation);
                 SitesTests.goHome();
                 string[] shown = null;
                 for (int i = 0; i < 300 && !(shown?.Length > 1); i++, System.Threading.Thread.Sleep(100))
