@@ -54,11 +54,14 @@ namespace Harmony.Tests.Engine
 
         // On the UI thread: a click on the refresh button of the sidebar's navigation panel (it refreshes the selected tab;
         // it shows once the documents tab has been at a location other than home, and stays while another tab shows).
-        internal static void Refresh()
+        // Whether it was enabled: a disabled button takes no press.
+        internal static bool Refresh()
         {
             var button = StandaloneSidebar.Find<ClickableLabel>(EmbeddedEngine.View().getNavigationPanel(), l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.NavigationPanel_RefreshTooltip);
+            if (!button.isEnabled()) return false;
             foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
                 button.notifyListeners(type, new Event { button = 1 });
+            return true;
         }
 
         // The Colleagues view brought up, and its cards once they show the names given.
@@ -91,7 +94,7 @@ namespace Harmony.Tests.Engine
             UserProperties cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
             try
             {
-                SidebarPart.OnUiThread(Refresh);
+                SidebarPart.OnUiThread(() => Refresh());
                 Assert.Equal(2, Colleagues("Bob Ray", "Cy Dee").Length);
             }
             finally

@@ -91,20 +91,18 @@ namespace Harmony.Tests.Engine
         }
 
         // The user's refresh of the people tab's Updates view (the navigation panel's button), and the activities the feed then hands the view.
+        // Pressed once, as the user would: with the button enabled (a disabled one takes no press) and the view done loading.
         private static IUserActivity[] refreshUpdates(BlockingCollection<Event> heard)
         {
-            SidebarPart.OnUiThread(() =>
+            IView updates = null;
+            SidebarPart.OnUiThread(() => PeopleTabTests.ShowView("Updates", out updates));
+            bool ready = false;
+            for (int i = 0; i < 600 && !ready; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() => ready = updates.isActive() && !updates.isBusy() && PeopleTabTests.Refresh());
+            Assert.True(ready, "The Updates view's refresh could not be pressed.");
+            while (true)
             {
-                PeopleTabTests.ShowView("Updates", out IView updates);
-                PeopleTabTests.Refresh();
-            });
-            // (pressed again when nothing comes: a refresh while the view still loads its first content is not taken)
-            for (int pressed = 1; ; )
-            {
-                Event taken;
-                while (!heard.TryTake(out taken, 10000) && pressed++ < 3)
-                    SidebarPart.OnUiThread(() => PeopleTabTests.Refresh());
-                Assert.NotNull(taken);
+                Assert.True(heard.TryTake(out Event taken, 120000), "The Updates view's refresh brought no activities.");
                 var e = (ActivityEvent)taken;
                 if ("true".Equals(e.getActivityData().getFeedGetParams().props.getProperty(UserProfileHelper.UserRefreshKey)))
                 {
@@ -127,8 +125,10 @@ namespace Harmony.Tests.Engine
             Func<IUserActivity[], string, int> byBob = (all, name) => all.Count(a => a.getUserInfo().getDisplayName() == "Bob Ray" && a.ToString().Contains(name));
             try
             {
-                sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? "<feed xmlns=\"http://www.w3.org/2005/Atom\"><title>Activities</title>" +
-                    bobAdded(DateTime.UtcNow.AddDays(-1), "corp\\ann", "Ann Lee") + bobAdded(DateTime.UtcNow.AddDays(-40), "corp\\cy", "Cy Dee") + "</feed>" : null);
+                // (built once: the server's entries keep their ids from one request to the next)
+                string activities = "<feed xmlns=\"http://www.w3.org/2005/Atom\"><title>Activities</title>" +
+                    bobAdded(DateTime.UtcNow.AddDays(-1), "corp\\ann", "Ann Lee") + bobAdded(DateTime.UtcNow.AddDays(-40), "corp\\cy", "Cy Dee") + "</feed>";
+                sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? activities : null);
                 Assert.Equal(1, byBob(refreshUpdates(heard.Events), "Cy Dee"));
                 sp.Answer(r => r.Path.Contains("/activityfeed.aspx") ? "Service Unavailable" : null);
 
