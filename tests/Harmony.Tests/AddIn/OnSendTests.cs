@@ -92,7 +92,7 @@ namespace Harmony.Tests.AddIn
                     {
                         picker = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getData() is com.daltedor.sharepoint.sidebar.dialogs.ILocationPickerDialog);
                         tree = picker == null ? null : StandaloneSidebar.Find<org.eclipse.swt.widgets.Tree>(picker);
-                        plans = tree == null ? null : Expand(tree, tree.getItems(), "Team A", "Documents", "Plans");
+                        plans = tree == null ? null : Harmony.Tests.Engine.LocationPickerTests.expand(tree, tree.getItems(), "Team A", "Documents", "Plans");
                     });
                     return plans != null;
                 });
@@ -128,19 +128,6 @@ namespace Harmony.Tests.AddIn
                 settings.LastTargetLocation = target;
                 settings.Save();
             }
-        }
-
-        // On the engine's UI thread: the item of the path, each level above it opened as a click on its expander opens it.
-        private static TreeItem Expand(org.eclipse.swt.widgets.Tree tree, TreeItem[] items, params string[] path)
-        {
-            TreeItem found = items.FirstOrDefault(i => i.getText() == path[0]);
-            if (found == null || path.Length == 1) return found;
-            if (!found.getExpanded())
-            {
-                tree.notifyListeners(SWT.Expand, new Event { item = found });
-                found.setExpanded(true);
-            }
-            return Expand(tree, found.getItems(), path.Skip(1).ToArray());
         }
 
         private class Control : Microsoft.Office.Core.IRibbonControl

@@ -19,7 +19,7 @@ namespace Harmony.Tests.Engine
 
         // On the UI thread: the item of the path, each level above it opened as a click on its expander opens it (null
         // while a level is still loading).
-        private static TreeItem expand(Tree tree, TreeItem[] items, params string[] path)
+        internal static TreeItem expand(Tree tree, TreeItem[] items, params string[] path)
         {
             TreeItem found = items.FirstOrDefault(i => i.getText() == path[0]);
             if (found == null || path.Length == 1) return found;
