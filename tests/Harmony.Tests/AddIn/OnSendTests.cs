@@ -75,12 +75,14 @@ namespace Harmony.Tests.AddIn
                 BrowsedSite.Open("/Docs", true); // the site is one of the user's sites (the picker's tree lists those)
                 Outlook.Run(() => mail.Display());
                 Outlook.Run(() => Outlook.AddIn.Button_Toggle(new Control("CheckSaveMessageButton_NewMail__btn", mail.GetInspector), true));
+                // The user sends, and reads the prompt, once the window's sidebar, started for it, has loaded (the prompt
+                // asks that sidebar for its folder on Outlook's thread, which the engine cannot reach back meanwhile under
+                // Mono: its wait in syncExec handles no message sent to it, as an STA thread's wait does on Windows).
+                SitesTests.settle();
                 Outlook.Post(() => mail.Send());
                 SaveAttachmentsForm form = null;
                 Wait.Until(() => (form = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().FirstOrDefault())) != null);
                 Func<string, System.Windows.Forms.Control> find = name => form.Controls.Find(name, true).Single();
-                // The user reads the prompt once the window's sidebar, started for it, has loaded (the prompt asks that
-                // sidebar for its folder on Outlook's thread, which Mono's Windows stand-in cannot reach back meanwhile).
                 SitesTests.settle();
                 com.daltedor.common.JUIUtil.asyncExec(user);
                 Outlook.Post(() => ((Button)find("btnBrowse")).PerformClick());
