@@ -76,7 +76,9 @@ namespace Harmony.Tests.AddIn
                 var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((IWidgetHost)window).GetWidget(Outlook.Module).Control);
                 control.WaitInitialized();
                 var view = ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
-                Until(() => view.getModel().getNavigationHistory().getCursor() > step);
+                // There once the start location (the home: no location) shows, not once its step is on the history: a
+                // back pressed in between is undone when the home shows.
+                Until(() => view.getModel().getNavigationHistory().getCursor() > step && view.getCurrentLocation() == null);
                 job(inspector, window, view);
             }
             finally

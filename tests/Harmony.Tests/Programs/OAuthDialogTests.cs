@@ -54,6 +54,9 @@ namespace Harmony.Tests.Programs
             {
                 sp.SignInHost = null;
                 SitesTests.removeAllSites();
+                // The user goes home: the page of a location that cannot be reached has no toolbar and no rows, and the
+                // next test (the class order changes between runs) would find the sidebar there.
+                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
             }
         }
 
