@@ -569,6 +569,17 @@ BOOL EnableWindow(intptr_t hwnd, BOOL enable)
     return was;
 }
 
+/* Hides a Windows Forms window (SW_HIDE) or shows it (any other command), as XplatUI.SetVisible does; nonzero when it
+   was visible before. */
+BOOL ShowWindow(intptr_t hwnd, int cmd)
+{
+    BOOL was = 0;
+    char visible = cmd != 0, activate = 0;
+    void *args[] = { &hwnd, &visible, &activate };
+    IN_FORMS(if (window(hwnd)) { was = flag("IsVisible", hwnd); forms("XplatUI", "SetVisible", 3, args); });
+    return was;
+}
+
 /* Activates a Windows Forms window (XplatUI.Activate); the window active before, 0 for a handle that names none. */
 intptr_t SetActiveWindow(intptr_t hwnd)
 {

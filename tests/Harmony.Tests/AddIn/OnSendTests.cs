@@ -113,7 +113,8 @@ namespace Harmony.Tests.AddIn
             {
                 SidebarPart.OnUiThread(() => { if (picker != null && !picker.isDisposed()) picker.close(); });
                 user.Dispose();
-                Outlook.Run(() => { foreach (Form open in System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().ToArray()) open.Close(); });
+                // (and the warning the add-in shows when the sent mail's window closes while its sidebar is still busy)
+                Outlook.Run(() => { foreach (Form open in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f is SaveAttachmentsForm || f.GetType().Name == "MessageBoxForm").ToArray()) open.Close(); });
                 Outlook.Run(() =>
                 {
                     if (!mail.Sent) mail.Close(OlInspectorClose.olDiscard);
