@@ -65,10 +65,10 @@ namespace com.daltedor.sharepoint.sidebar.controls {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void openUpdateCredentialsDialog(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration oldConfig) {
             com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration siteConfiguration;
-            // When fbn holds for the old configuration, the site is treated as new and added from
+            // When the old configuration is a temporary one, the site is treated as new and added from
             // its URL with the trailing slash removed, so a URL that differs only by that slash is
             // added in one form.
-            if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbn.isTrue(oldConfig)) {
+            if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsTemporaryConfiguration.isTrue(oldConfig)) {
                 siteConfiguration = dmn.addNewSite(com.daltedor.common.JFileUtil.removeTrailingSlash(oldConfig.getSiteUrl()));
             } else {
                 siteConfiguration = com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog.editSite(dmn.getDialogsShell(), 
@@ -82,7 +82,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 dmn.getNavigationContent().setSiteConfiguration(siteConfiguration);
                 // Credential propagation to other saved sites runs only for an edited site, never
                 // for a newly added one.
-                if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbn.isFalse(oldConfig)) {
+                if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsTemporaryConfiguration.isFalse(oldConfig)) {
                     this.updateCredentials(oldConfig, siteConfiguration);
                 }
 
@@ -250,7 +250,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 // On an authorization error for an unregistered URL, the credentials button is
                 // relabelled to add the site. The error is then no longer treated as unreachable,
                 // so the offline action does not apply to it.
-                if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbn.isTrue(siteConfig)) {
+                if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsTemporaryConfiguration.isTrue(siteConfig)) {
                     this._updateCredentialsLabel.setText(SideBarMessages.URLPointsToUnregisteredSite);
                     this._updateCredentialsButton.setText(SideBarMessages.SitesAddSite);
                     showCredentials = 1;

@@ -591,8 +591,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			if (this._initialSiteConf != null)
 			{
-				// A preset configuration counts as temporary only when its fbn property is true.
-				return (tempOnly && !global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbn.isTrue(this._initialSiteConf)) ? null : this._initialSiteConf;
+				// A preset configuration counts as temporary only when it is marked temporary.
+				return (tempOnly && !global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsTemporaryConfiguration.isTrue(this._initialSiteConf)) ? null : this._initialSiteConf;
 			}
 			try
 			{

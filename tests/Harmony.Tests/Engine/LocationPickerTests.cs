@@ -8,8 +8,9 @@ namespace Harmony.Tests.Engine
 {
     // J9 pick a location: F4 pressed on the documents table of the sidebar in Outlook's main window (the embedded window
     // has no key bindings: the table runs the action whose accelerator the key is, ActionsManager.runAccelerator; the
-    // standalone window binds F4 nowhere) opens the Go to Location dialog; the folder the user selects in its tree and
-    // takes with Enter is opened in the sidebar.
+    // standalone window binds F4 nowhere) opens the Go to Location dialog; its tree, greyed while it opens its way to the
+    // sidebar's location, is then usable with that location selected; the folder the user selects in it and takes with
+    // Enter is opened in the sidebar.
     public class LocationPickerTests
     {
         public LocationPickerTests()
@@ -32,14 +33,14 @@ namespace Harmony.Tests.Engine
         }
 
         [Fact]
-        public void TheFolderTakenInGoToLocationsTreeIsOpenedInTheSidebar()
+        public void GoToLocationOpensAtTheSidebarsLocationAndTheFolderTakenThereIsOpened()
         {
             var user = new SharingFromTheMenuTests.AtTheDialog(); // this dialog loads its tree in jobs of its own
             try
             {
                 BrowsedSite.Open("/Docs", true); // the site is one of the user's sites (the dialog's tree lists those)
                 Tree table = null, tree = null;
-                TreeItem row = null, plans = null;
+                TreeItem row = null, here = null, plans = null;
                 for (int i = 0; i < 300 && row == null; i++)
                 {
                     System.Threading.Thread.Sleep(100);
@@ -57,15 +58,21 @@ namespace Harmony.Tests.Engine
                 });
                 com.daltedor.common.JUIUtil.asyncExec(user);
                 com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => table.notifyListeners(SWT.KeyDown, new Event { keyCode = SWT.F4 })));
-                for (int i = 0; i < 300 && plans == null; i++)
+                for (int i = 0; i < 300 && here == null; i++)
                 {
                     System.Threading.Thread.Sleep(100);
                     SidebarPart.OnUiThread(() =>
                     {
                         Shell dialog = Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.Navigate2LocationTitle);
                         tree = dialog == null ? null : StandaloneSidebar.Find<Tree>(dialog);
-                        plans = tree == null ? null : expand(tree, tree.getItems(), "Team A", "Documents", "Plans");
+                        here = tree != null && tree.isEnabled() ? tree.getSelection().SingleOrDefault() : null;
                     });
+                }
+                Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs", (here?.getData() as com.daltedor.sharepoint.view.BaseViewItem)?.getFullUrl());
+                for (int i = 0; i < 300 && plans == null; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    SidebarPart.OnUiThread(() => plans = expand(tree, new[] { here }, "Documents", "Plans"));
                 }
                 Assert.NotNull(plans);
                 SidebarPart.OnUiThread(() =>
@@ -80,6 +87,7 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
+                SidebarPart.OnUiThread(() => Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.Navigate2LocationTitle)?.close());
                 user.Dispose();
                 SitesTests.removeAllSites();
             }

@@ -139,7 +139,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		[LineNumberTable(133)]
 		protected internal override SidebarErrorHandler.ErrorStyle getErroStyle()
 		{
-			return (!ISiteConfiguration.Properties.fbn.isFalse(_conf)) ? base.getErroStyle() : SidebarErrorHandler.ErrorStyle.fdb;
+			return (!ISiteConfiguration.Properties.IsTemporaryConfiguration.isFalse(_conf)) ? base.getErroStyle() : SidebarErrorHandler.ErrorStyle.fdb;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
