@@ -749,7 +749,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
 			// Site keys beyond the first 24. Each one is a key of its own in the local and central
 			// settings, like the constants above.
-			private static readonly string[] extraKeys = new string[] { "ParentUniqueID", "PropIsOffice365_SSO", "IsPersonalDocumentsSite", "EscapeUrlCharacters", "XPRESS", "SHAREPOINT_PROVISIONED", "PROP_MY_SITE", "PROP_IS_SOCIAL_SERVER", "PROP_CUSTOM_BRANDING", "IS_ADD_CLOUD_SITE", "NEVER_REMEMBER", "FEDERATED_LOGIN", "ContainsMultipleSiteCollections", "showConfigurationAfterPageLoad", "UseSiteUrlInErrors", "DoNotUseProperSiteName", "OfficeOnline", "SupportsSharing", "inviteExternalUsersEnabled", "far", "fat", "faw", "faz", "fbb", "fbc", "fbh", "fbi", "fbj", "fbk", "fbo", "fbp", "__n7d29ba537b145b07fbf5cccd" };
+			private static readonly string[] extraKeys = new string[] { "ParentUniqueID", "PropIsOffice365_SSO", "IsPersonalDocumentsSite", "EscapeUrlCharacters", "XPRESS", "SHAREPOINT_PROVISIONED", "PROP_MY_SITE", "PROP_IS_SOCIAL_SERVER", "PROP_CUSTOM_BRANDING", "IS_ADD_CLOUD_SITE", "NEVER_REMEMBER", "FEDERATED_LOGIN", "ContainsMultipleSiteCollections", "showConfigurationAfterPageLoad", "UseSiteUrlInErrors", "DoNotUseProperSiteName", "OfficeOnline", "SupportsSharing", "inviteExternalUsersEnabled", "far", "fat", "faw", "faz", "fbb", "fbc", "fbh", "fbi", "fbj", "fbk", "fbn", "fbo", "fbp", "__n7d29ba537b145b07fbf5cccd" };
 
 			private static Properties extra(string name)
 			{
@@ -815,6 +815,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			public static Properties fbj => extra("fbj");
 
 			public static Properties fbk => extra("fbk");
+
+			public static Properties fbn => extra("fbn");
 
 			public static Properties fbo => extra("fbo");
 
