@@ -17,7 +17,7 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // Business card actions (J26) in the sidebar of Outlook's main window: the user finds Cy with the people tab's search
-    // (its Search view, selected as in PeopleTabTests; Ctrl+F, the search box, Enter), opens the more-actions menu of Cy's card
+    // (its Search view; Ctrl+F, the search box, Enter), opens the more-actions menu of Cy's card
     // and takes its add action (AddColleagueOperation, titled Follow where the site follows people: the card's follow),
     // then OKs the colleague dialog once it has the user's groups; the site's user profile service then holds Cy as the
     // user's colleague.
@@ -25,6 +25,7 @@ namespace Harmony.Tests.Engine
     {
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
         private com.daltedor.sharepoint.sidebar.tabs.ISidebarTab _shownTab;
+        private IView _shownView;
 
         public BizcardTests()
         {
@@ -35,6 +36,7 @@ namespace Harmony.Tests.Engine
 
         public void Dispose()
         {
+            if (_shownView != null) SidebarPart.OnUiThread(() => ((ViewsTab)EmbeddedEngine.View().getPeopleTab()).setSelectedView(_shownView));
             if (_shownTab != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(_shownTab));
             UserProfileManager profiles = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
             foreach (UserProperties cy in profiles.getColleagues().Where(c => PredefinedUserProperties.getAccountName(c) == "corp\\cy"))
@@ -60,10 +62,15 @@ namespace Harmony.Tests.Engine
         }
 
         // The more-actions menu of Cy's card in the people tab's search results, as a click on the card's More shows it.
-        private static Menu cardMenuOfCy()
+        private Menu cardMenuOfCy()
         {
             IView search = null;
-            SidebarPart.OnUiThread(() => PeopleTabTests.ShowView("Search", out search));
+            // (selected by the program: no control shows the Search view in this branding; the tab's own view put back after)
+            SidebarPart.OnUiThread(() =>
+            {
+                ViewsTab people = PeopleTabTests.ShowPeople(EmbeddedEngine.View(), out _shownView);
+                people.setSelectedView(search = people.getViewById("Search"));
+            });
             StyledText box = null; // (Ctrl+F does nothing while the search panel is not shown yet)
             for (int i = 0; i < 100 && box == null; i++, System.Threading.Thread.Sleep(50))
                 SidebarPart.OnUiThread(() =>

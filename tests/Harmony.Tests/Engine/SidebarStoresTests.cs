@@ -95,10 +95,11 @@ namespace Harmony.Tests.Engine
         private static IUserActivity[] refreshUpdates(BlockingCollection<Event> heard)
         {
             IView updates = null;
-            SidebarPart.OnUiThread(() => PeopleTabTests.ShowView("Updates", out updates));
+            SidebarPart.OnUiThread(() => PeopleTabTests.ShowPeople(EmbeddedEngine.View(), out updates)); // (the window's tab, in its Updates mode)
+            Assert.Equal("Updates", updates?.getId());
             bool ready = false;
             for (int i = 0; i < 600 && !ready; i++, System.Threading.Thread.Sleep(100))
-                SidebarPart.OnUiThread(() => ready = updates.isActive() && !updates.isBusy() && PeopleTabTests.Refresh());
+                SidebarPart.OnUiThread(() => ready = updates.isActive() && !updates.isBusy() && PeopleTabTests.Refresh(EmbeddedEngine.View()));
             Assert.True(ready, "The Updates view's refresh could not be pressed.");
             while (true)
             {

@@ -62,7 +62,7 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        private class RibbonControl : Microsoft.Office.Core.IRibbonControl
+        internal class RibbonControl : Microsoft.Office.Core.IRibbonControl
         {
             public RibbonControl(string id, object context) { Id = id; Context = context; }
             public string Id { get; }
