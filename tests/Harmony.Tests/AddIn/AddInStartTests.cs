@@ -18,25 +18,25 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// The COM add-in as the Outlook stand-in starts it (see Outlook), its ribbon, and the module
     /// list it loads from Modules.xml and the Addins registry key. The add-in keeps its settings in
-    /// the user's registry under Software\Daltedor (the test profile's); the entries a test registers go again.
+    /// the user's registry under Software\Daltedor (the test profile's); the entries a test registers are put back as they were.
     /// </summary>
     public class AddInStartTests : IDisposable
     {
         private const string SharePointGuid = "{AE725767-D442-496E-867D-4650BD155BF5}";
         private const string GoogleDocsGuid = "{6B4F2C2A-5D0B-4C43-9E0E-2F4D8E5C1A77}";
         private const string AddinsKey = @"Software\Daltedor\Harmony\Addins";
-        private readonly List<string> _registered = new List<string>();
+        private readonly List<Harmony.Tests.Programs.KeptKey> _registered = new List<Harmony.Tests.Programs.KeptKey>();
 
         public void Dispose()
         {
-            foreach (var name in _registered)
-                Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + @"\" + name, false);
+            _registered.Reverse();
+            _registered.ForEach(kept => kept.Dispose());
         }
 
         /// <summary>An entry under the Addins key, as a module installer writes it.</summary>
         private void RegisterModule(string name, string version, string guid, string friendlyName = null)
         {
-            _registered.Add(name);
+            _registered.Add(new Harmony.Tests.Programs.KeptKey(AddinsKey + @"\" + name, "Assembly", "FriendlyName", "Path", "Type", "Version", "Guid"));
             using (var key = Registry.CurrentUser.CreateSubKey(AddinsKey + @"\" + name))
             {
                 key.SetValue("Assembly", "TestModules");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Daltedor.Harmony.Utils;
 using Microsoft.Win32;
@@ -9,7 +10,8 @@ namespace Harmony.Tests.AddIn
     /// <summary>
     /// A11 registry upkeep at start: per-user COM class registrations (of the mail library and the
     /// sidebar control) whose server file is gone are removed; ones whose file exists, or that
-    /// name no class id, stay. The class ids are fresh, and every key made here is removed.
+    /// name no class id, stay. The class ids are fresh; what the machine had of these keys is put back, and every key
+    /// made here is removed.
     /// </summary>
     public class RegistryUpkeepTests : IDisposable
     {
@@ -18,16 +20,19 @@ namespace Harmony.Tests.AddIn
         private readonly string _liveId = Guid.NewGuid().ToString("B");
         private readonly string _server = Path.GetTempFileName();
 
+        private readonly List<Programs.KeptKey> _kept = new List<Programs.KeptKey>();
+
         public void Dispose()
         {
-            foreach (var key in new[] { "Redemption.SafeTaskItem", "Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx", "Redemption.SafeJournalItem",
-                                        @"CLSID\" + _orphanId, @"CLSID\" + _liveId })
-                Registry.CurrentUser.DeleteSubKeyTree(Classes + key, false);
+            _kept.Reverse();
+            _kept.ForEach(kept => kept.Dispose());
             File.Delete(_server);
         }
 
-        private static void Register(string progId, string clsId, string valueName, string server)
+        private void Register(string progId, string clsId, string valueName, string server)
         {
+            _kept.Add(new Programs.KeptKey(Classes + progId + @"\clsid", ""));
+            _kept.Add(new Programs.KeptKey(Classes + @"CLSID\" + clsId + @"\InprocServer32", valueName ?? ""));
             using (var key = Registry.CurrentUser.CreateSubKey(Classes + progId + @"\clsid"))
                 key.SetValue(null, clsId);
             using (var key = Registry.CurrentUser.CreateSubKey(Classes + @"CLSID\" + clsId + @"\InprocServer32"))
@@ -40,7 +45,7 @@ namespace Harmony.Tests.AddIn
             Assert.Null(Registry.CurrentUser.OpenSubKey(Classes + "Redemption.SafeTaskItem"));
             Register("Redemption.SafeTaskItem", _orphanId, null, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dll"));
             Register("Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx", _liveId, "CodeBase", _server);
-            Registry.CurrentUser.CreateSubKey(Classes + "Redemption.SafeJournalItem").Close();
+            _kept.Add(new Programs.KeptKey(Classes + "Redemption.SafeJournalItem"));
 
             RedemptionCleaner.CleanOrphanRegistryKeys();
 
