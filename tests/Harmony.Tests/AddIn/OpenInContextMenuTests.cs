@@ -20,14 +20,16 @@ namespace Harmony.Tests.AddIn
     public class OpenInContextMenuTests : IDisposable
     {
         private readonly string _site = FakeSharePointSite.Instance.Site;
+        private readonly string _social;
 
         public OpenInContextMenuTests()
         {
             EmbeddedEngine.Start();
+            _social = NavigationConfiguration.AllowDefaultToSocialServer.getOverride();
             NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
         }
 
-        public void Dispose() => NavigationConfiguration.AllowDefaultToSocialServer.setOverride(null);
+        public void Dispose() => NavigationConfiguration.AllowDefaultToSocialServer.setOverride(_social);
 
         private class Control : IRibbonControl
         {

@@ -26,6 +26,7 @@ namespace Harmony.Tests.Engine
         public void OnlyLinksIntoAConfiguredSiteAreSharedAndOnlyWhileSharingIsOn()
         {
             string sharing = EmailConfiguration2.AdHocShareAction.getSettingsValue();
+            string social = NavigationConfiguration.AllowDefaultToSocialServer.getOverride();
             SitesTests.addSite();
             AdHocShareEnum.Prompt.ToSettings();
             NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
@@ -41,7 +42,7 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                NavigationConfiguration.AllowDefaultToSocialServer.setOverride(null);
+                NavigationConfiguration.AllowDefaultToSocialServer.setOverride(social);
                 EmailConfiguration2.AdHocShareAction.setValue(sharing);
                 SharingTests.removeCysShare();
                 SitesTests.removeAllSites();
