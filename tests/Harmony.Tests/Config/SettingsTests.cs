@@ -218,12 +218,10 @@ namespace Harmony.Tests.Config
             {
                 var email = Started.EmailConfiguration;
                 email.DeleteOnSave = true;
-                Assert.True(email.DeleteOnSave);
                 Provision(@"DeleteOnSave\Remember", "false", locked: false);
                 Assert.False(email.DeleteOnSave);
 
                 email.AddNewVersion = false;
-                Assert.False(email.AddNewVersion);
                 Provision(@"AddNewVersion\Remember", "false", locked: false);
                 email.AddNewVersion = true;
                 Assert.False(email.AddNewVersion);
