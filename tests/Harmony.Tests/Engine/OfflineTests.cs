@@ -25,7 +25,8 @@ namespace Harmony.Tests.Engine
                 library.SetValue("MountPoint", @"C:\Users\ann\SharePoint\Team - Documents");
                 library.SetValue("UrlNamespace", FakeSharePointSite.Instance.Site + "/Docs/");
             }
-            SitesTests.addSite();
+            const string title = "Team A"; // as the user typed it when adding the site
+            SitesTests.addSite(title);
             try
             {
                 // The Sites row at the sidebar's home in Outlook's main window, expanded; the user goes there from the site
@@ -45,7 +46,7 @@ namespace Harmony.Tests.Engine
                         shown = row.getItems().Where(r => r.getData() is SiteConfigViewItem).Select(r => r.getText()).ToArray();
                     });
 
-                Assert.Equal(new[] { com.daltedor.sharepoint.sidebar.SideBarMessages.SitesDefaultName_SharePointOffline, FakeSharePointSite.Instance.Config().getFriendlyName() }, shown);
+                Assert.Equal(new[] { com.daltedor.sharepoint.sidebar.SideBarMessages.SitesDefaultName_SharePointOffline, title }, shown);
             }
             finally
             {
