@@ -64,7 +64,7 @@ namespace Harmony.Tests.Engine
             var provisioned = new[] { "K2Integration", "EnableSocialTab" }.Select(name =>
             {
                 var kept = new Harmony.Tests.Programs.KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + "\\" + name, "");
-                new com.daltedor.common.settings.ProvisionedRegistrySettings().setValue(name, "true");
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Profile.PrefsPath + "\\" + name)) key.SetValue("", "true");
                 return kept;
             }).ToList();
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
