@@ -1,49 +1,57 @@
 using System;
-using System.IO;
-using System.Net;
-using com.daltedor.contentlibrary;
+using System.Linq;
+using Harmony.Tests.Engine;
+using Harmony.Tests.Programs;
 using Xunit;
 
 namespace Harmony.Tests.ContentLibrary
 {
     /// <summary>
-    /// How failed server calls are classified for the user.
+    /// A failed server call as the user meets it: in the sidebar of Outlook's main window, at the library Documents, the
+    /// user double-clicks the folder Plans while the server refuses its listing with an HTTP status. The navigation fails
+    /// and the window names the site it could not reach, with the status read out: a status it knows by name, a server
+    /// error, any other status. (A refusal the server explains, a SOAP fault, shows the server's message: BrowseTests.)
     /// </summary>
-    public class ContentLibraryErrorTests
+    public class ContentLibraryErrorTests : IDisposable
     {
-        private static WebException HttpError(int status)
+        public ContentLibraryErrorTests() => EmbeddedEngine.Start();
+
+        public void Dispose()
         {
-            return new WebException("The remote server returned an error.", null, WebExceptionStatus.ProtocolError, new StatusResponse((HttpStatusCode)status));
+            FakeSharePointSite.Instance.Answer(r => null);
+            SitesTests.removeAllSites();
         }
 
-        [Fact]
-        public void GetError_ClassifiesTheHttpStatusOfAFailedCall()
+        [Theory]
+        [InlineData(404, "The item was not found (404 Not Found).")]
+        [InlineData(502, "The server returned error 502.")]
+        [InlineData(410, "The server returned HTTP error 410.")]
+        public void AFolderWhoseListingTheServerRefusesFailsWithTheSiteAndTheStatusShown(int status, string details)
         {
-            Assert.Same(ContentLibraryError.UsernameOrPasswordIncorrect, ContentLibraryError.getError(HttpError(401)));
-            Assert.Same(ContentLibraryError.Forbidden, ContentLibraryError.getError(HttpError(403)));
-            Assert.Same(ContentLibraryError.ItemNotFound, ContentLibraryError.getError(new Exception("wrapped", HttpError(404))));
-            Assert.Same(ContentLibraryError.ItemExists, ContentLibraryError.getError(HttpError(409)));
-            Assert.Same(ContentLibraryError.Unknown, ContentLibraryError.getError(HttpError(500)));
-            Assert.Same(ContentLibraryError.Unknown, ContentLibraryError.getError(new WebException("no route", WebExceptionStatus.ConnectFailure)));
-        }
-
-        /// <summary>
-        /// An HTTP response that carries only a status. Marked obsolete so it may call the obsolete
-        /// HttpWebResponse constructor.
-        /// </summary>
-        [Obsolete("test double")]
-        private sealed class StatusResponse : HttpWebResponse
-        {
-            private readonly HttpStatusCode _status;
-
-            public StatusResponse(HttpStatusCode status)
+            BrowsedSite.Open("/Docs", true);
+            Func<org.eclipse.swt.widgets.TreeItem> plans = () => EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
+                .FirstOrDefault(i => (i.getData() as com.daltedor.sharepoint.view.BaseViewItem)?.getName() == "Plans");
+            Wait.Until(() => OnUi(() => plans() != null));
+            FakeSharePointSite.Instance.AnswerWith(r => r.Action != null ? new SharePoint.Server.Reply("Refused", status) : null);
+            SidebarPart.OnUiThread(() =>
             {
-                _status = status;
-            }
+                var row = plans();
+                row.getParent().setSelection(row);
+                row.getParent().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event { item = row });
+                StandaloneSidebar.DoubleClick(row);
+            });
 
-            public override HttpStatusCode StatusCode { get { return _status; } }
-            public override Stream GetResponseStream() { return new MemoryStream(); }
-            public override void Close() { }
+            string message = "Failed to connect to Team A (" + FakeSharePointSite.Instance.Site + ").\nMore details: " + details;
+            Wait.Until(() => OnUi(() => StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(EmbeddedEngine.View().getSite().getShell(),
+                t => t.isVisible() && t.getText() == message) != null));
+            Assert.True(EmbeddedEngine.View().getNavigationContent().isNavigationFailed());
+        }
+
+        private static bool OnUi(Func<bool> check)
+        {
+            bool result = false;
+            SidebarPart.OnUiThread(() => result = check());
+            return result;
         }
     }
 }
