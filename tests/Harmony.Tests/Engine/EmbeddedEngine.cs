@@ -26,7 +26,7 @@ namespace Harmony.Tests.Engine
 
         // The profile the add-in and its engine start in (see Profile), one whose engine has run before (the
         // first-run removal of the browser's sign-in cookies is done), whose tenant's Graph and sign-in services (read
-        // once when the engine starts) are the fake server by the name localhost (TeamsTests), whose user has installed no
+        // once, at their first use) are the fake server by the name localhost (TeamsTests), whose user has installed no
         // licence (a trial user: the analytics' chat service's trial contact goes to its fixed address, which the product
         // gives no setting for, and fails quietly offline), with the Titus classification integration on (OnSendTests),
         // with the social tab on (the people tab's Updates feed, SidebarStoresTests) and its people views (the add-in
@@ -71,9 +71,6 @@ namespace Harmony.Tests.Engine
                     // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
                     Settings.setProperty("Interval", null, "30");
                     Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));
-                    // The tenant's services are read once, by the first sign-in helper; other tests swap the shared
-                    // provider for a while, as the engine may still be starting.
-                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(com.daltedor.sharepoint.services.microsoftgraph.MicrosoftGraphAuthentication).TypeHandle);
                 }
                 java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
