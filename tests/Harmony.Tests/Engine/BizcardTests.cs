@@ -61,14 +61,14 @@ namespace Harmony.Tests.Engine
             public void handleEvent(Event e) => _handle(e);
         }
 
-        // The more-actions menu of Cy's card in the people tab's search results, as a click on the card's More shows it.
-        private Menu cardMenuOfCy()
+        // The people tab's search for Cy (Ctrl+F, the search box, Enter); its view, and the view the tab showed before.
+        internal static IView SearchCy(out IView shownView)
         {
-            IView search = null;
+            IView search = null, shown = null;
             // (selected by the program: no control shows the Search view in this branding; the tab's own view put back after)
             SidebarPart.OnUiThread(() =>
             {
-                ViewsTab people = PeopleTabTests.ShowPeople(EmbeddedEngine.View(), out _shownView);
+                ViewsTab people = PeopleTabTests.ShowPeople(EmbeddedEngine.View(), out shown);
                 people.setSelectedView(search = people.getViewById("Search"));
             });
             StyledText box = null; // (Ctrl+F does nothing while the search panel is not shown yet)
@@ -83,6 +83,14 @@ namespace Harmony.Tests.Engine
                 box.setText("Cy");
                 box.notifyListeners(SWT.KeyUp, new Event { keyCode = SWT.CR, character = '\r' });
             });
+            shownView = shown;
+            return search;
+        }
+
+        // The more-actions menu of Cy's card in the people tab's search results, as a click on the card's More shows it.
+        private Menu cardMenuOfCy()
+        {
+            IView search = SearchCy(out _shownView);
             // The card found and clicked at once: the results' rows are made again at each refresh of the list.
             Menu menu = null;
             var shown = new Listener(e => menu = (Menu)e.widget);

@@ -33,8 +33,6 @@ namespace Harmony.Tests.Engine
             EmbeddedEngine.Start();
         }
 
-        private static T service<T>() => (T)IServiceRegistry.instance.getGlobalService(ClassLiteral<T>.Value);
-
         private sealed class Heard : java.lang.Object, IEventListener
         {
             internal readonly BlockingCollection<Event> Events = new BlockingCollection<Event>();
@@ -42,33 +40,42 @@ namespace Harmony.Tests.Engine
         }
 
         // A mail the user sends from Outlook: the add-in's mail bridge (on Outlook's ItemSend) resolves its recipient and
-        // hands the contact to the engine's mail listener; it is kept, and a business card for the address (the card's
-        // resolver, UserSelectionInfoResolverFactory) finds it as a contact the user sent to. (The people tab's Recent
-        // view, whose query lists such contacts, is never shown: this branding gives SocialTabContentsEnabled no value.)
+        // hands the contact to the engine, which keeps it; when the user then finds Cy with the people tab's search (its
+        // view selected by the program, see BizcardTests), the search adds what the mails tell of the people found
+        // (MailProvider's search query), and Cy's card has the mail sent to Cy as Cy's last activity. (The people tab's Recent view, whose query lists such contacts, is never
+        // shown: this branding gives SocialTabContentsEnabled no value.)
         [Fact]
-        public void TheRecipientOfAMailSentFromOutlookIsARecentContact()
+        public void TheRecipientOfAMailSentFromOutlookIsFoundAsSentToInThePeopleSearch()
         {
-            var listener = (MailListener)IServiceRegistry.instance.getGlobalService(ClassLiteral<IMailListener>.Value);
-            var heard = new Heard();
-            listener.addListener(heard);
+            SitesTests.addSite();
+            com.daltedor.sharepoint.sidebar.tabs.ISidebarTab shownTab = null;
+            IView shownView = null;
+            SidebarPart.OnUiThread(() => shownTab = EmbeddedEngine.View().getSelectedTab());
             var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
             try
             {
-                mail.To = "carol@corp.test";
+                mail.To = "cy@corp.test";
                 mail.Subject = "Prices";
                 Outlook.Run(() => mail.Send());
-                // (the contacts of mails handled before this one may still be on their way to the listener)
-                Event stored;
-                do Assert.True(heard.Events.TryTake(out stored, 30000));
-                while (((IContact[])stored.getData()).All(c => c.getObvaroId() != "carol@corp.test"));
 
-                Assert.Equal("carol@corp.test", Assert.Single((IContact[])stored.getData()).getObvaroId());
-                Assert.Equal(ActivityType.To, service<MailProvider>().getContact("carol@corp.test").getLastActivity().getActivityType());
+                // (searched again until the contact has reached the engine)
+                bool sentTo = false;
+                for (int i = 0; i < 20 && !sentTo; i++)
+                {
+                    var search = BizcardTests.SearchCy(out IView was);
+                    shownView = shownView ?? was;
+                    for (int j = 0; j < 30 && !sentTo; j++, System.Threading.Thread.Sleep(100))
+                        SidebarPart.OnUiThread(() => sentTo = PeopleTabTests.Cards(search.getControl()).Any(c => !c.isDisposed() && c.getUserInfo().getDisplayName() == "Cy Dee"
+                            && c.getUserInfo().getProfile2()?.getLastActivity()?.getActivityType() == ActivityType.To));
+                }
+                Assert.True(sentTo);
             }
             finally
             {
-                listener.removeListener(heard);
                 Outlook.Run(() => { mail.Delete(); mail.Delete(); });
+                if (shownView != null) SidebarPart.OnUiThread(() => ((ViewsTab)EmbeddedEngine.View().getPeopleTab()).setSelectedView(shownView));
+                if (shownTab != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(shownTab));
+                SitesTests.removeAllSites();
             }
         }
 
