@@ -101,15 +101,15 @@ namespace Harmony.Tests.Engine
         }
 
         // The fake site (or the given address) added as the user adds it on the sites page of the add-in's preferences:
-        // Add (the engine's add-site dialog: the address, the title, Windows sign-in, OK), then Apply; once the engine's
-        // jobs for it have run. A site already in the list is not added again.
-        internal static void addSite(string title = "Team A", string url = null)
+        // Add (the engine's add-site dialog: the address, the title, Windows sign-in or, when asked, sign-in through the
+        // browser, OK), then Apply; once the engine's jobs for it have run. A site already in the list is not added again.
+        internal static void addSite(string title = "Team A", string url = null, bool browser = false)
         {
             url = url ?? FakeSharePointSite.Instance.Site;
             if (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(33).toArray().Cast<ISiteConfiguration>().Any(c => c.getSiteUrl() == url))
                 return;
             int[] session = openSession();
-            atTheAddSiteDialog(url, () => MSGWrapper.AddSite(session[0], IntPtr.Zero), title);
+            atTheAddSiteDialog(url, () => MSGWrapper.AddSite(session[0], IntPtr.Zero), title, browser);
             MSGWrapper.UpdateSitesList(session[0]);
             MSGWrapper.EndSitesSession(session[0]);
             settle();
@@ -147,10 +147,10 @@ namespace Harmony.Tests.Engine
         }
 
         // The user at the engine's add-site dialog while the action runs: types the address (and the title, choosing
-        // Windows sign-in, when given) and presses OK, and Cancel when the dialog stays (the address is refused).
-        private static void atTheAddSiteDialog(string url, Action action, string title = null)
+        // Windows or browser sign-in, when given) and presses OK, and Cancel when the dialog stays (the address is refused).
+        private static void atTheAddSiteDialog(string url, Action action, string title = null, bool browser = false)
         {
-            var user = new User(url, title);
+            var user = new User(url, title, browser);
             JUIUtil.syncExec(new User.Filter(user, true));
             try
             {
@@ -282,9 +282,10 @@ namespace Harmony.Tests.Engine
         private sealed class User : java.lang.Object, Listener, java.lang.Runnable
         {
             private readonly string _url, _title;
+            private readonly bool _browser;
             private Shell _dialog;
 
-            internal User(string url, string title) { _url = url; _title = title; }
+            internal User(string url, string title, bool browser) { _url = url; _title = title; _browser = browser; }
 
             public void handleEvent(Event e)
             {
@@ -302,10 +303,12 @@ namespace Harmony.Tests.Engine
                 {
                     StandaloneSidebar.Find<Text>(_dialog, t => t.getParent().getChildren().TakeWhile(c => c != t).LastOrDefault() is Label l
                         && l.getText() == DialogMessages.MainPageSiteTitle).setText(_title);
-                    Button windows = StandaloneSidebar.Find<Button>(_dialog, b => b.getText().Replace("&", "") == com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationCredentialsWindows.Replace("&", ""));
-                    foreach (Button radio in windows.getParent().getChildren().OfType<Button>().Where(b => (b.getStyle() & SWT.RADIO) != 0))
-                        radio.setSelection(radio == windows);
-                    windows.notifyListeners(SWT.Selection, new Event());
+                    string choice = _browser ? com.daltedor.sharepoint.sidebar.SideBarMessages.Authentication_UseBrowserAuthentication
+                        : com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationCredentialsWindows;
+                    Button chosen = StandaloneSidebar.Find<Button>(_dialog, b => b.getVisible() && b.getText().Replace("&", "") == choice.Replace("&", ""));
+                    foreach (Button radio in chosen.getParent().getChildren().OfType<Button>().Where(b => (b.getStyle() & SWT.RADIO) != 0))
+                        radio.setSelection(radio == chosen);
+                    chosen.notifyListeners(SWT.Selection, new Event());
                 }
                 _dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                 if (!_dialog.isDisposed())

@@ -4,7 +4,6 @@ using System.Threading;
 using com.daltedor.common;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.sidebar.extensions;
 using Daltedor.Harmony.SpinMoudle;
 using Daltedor.Native;
 using Harmony.Tests.Engine;
@@ -12,41 +11,41 @@ using Xunit;
 
 namespace Harmony.Tests.Programs
 {
-    // The sign-in dialog as the sidebar opens it: a Microsoft 365 site that signs in through the browser, whose server
-    // refuses requests that carry no sign-in cookie, is added to the sidebar's sites; the engine connects to it, and the
-    // sidebar's cookie handler (BrowserCookies) asks the add-in's dialog bridge, which the SharePoint module registered at
-    // the add-in's start, to sign in, and waits while the dialog is up.
+    // The sign-in dialog as the sidebar opens it: the user adds a site that signs in through the browser, whose server
+    // refuses requests that carry no sign-in cookie, on the sites page of the add-in's preferences; the engine connects to
+    // it (it becomes the social server, whose profile the sidebar reads), and the sidebar's cookie handler
+    // (BrowserCookies) asks the add-in's dialog bridge, which the SharePoint module registered at the add-in's start, to
+    // sign in, and waits while the dialog is up.
     public class OAuthDialogTests
     {
-        // The user closes the dialog; opening a link to the site in the sidebar of Outlook's main window asks again, the
-        // user closes it again, and the sidebar shows that the location cannot be reached.
+        // The user closes the dialog each time it opens while the sidebar takes the site in; a link to the site opened in
+        // the sidebar of Outlook's main window then shows that the location cannot be reached (a dialog opened meanwhile
+        // is closed too).
         [Fact]
         public void TheSignInDialogOpensForTheSiteAndClosedByTheUserLeavesItSignedOut()
         {
             IntPtr window = EmbeddedEngine.Window();
             SitesTests.removeAllSites();
+            SitesTests.goHome();
             var sp = FakeSharePointSite.Instance;
             string site = sp.LocalhostRoot + "/sites/a";
             sp.SignInHost = "localhost";
             try
             {
-                ISiteConfiguration config = SiteConfiguration.createSyncedSiteConfiguration("Team A", site, false, ISiteConfiguration.ePreviewStatus.Default, false, null, false, false);
-                config.setBrowserAuthentication(true);
-                var adding = new Thread(() => ExtensionsHelper.getConfigurationProvider().addSiteConfiguration(config));
+                // The user adds the site on the sites page of the add-in's preferences, choosing sign-in through the browser.
+                var adding = new Thread(() => SitesTests.addSite("Team A", site, browser: true));
                 adding.Start();
-                CloseSignIn(site);
-                Assert.True(adding.Join(30000));
+                Assert.True(CloseSignInUntil(site, () => !adding.IsAlive));
 
                 MSGWrapper.NavigateToURL(site + "/Docs", window, UsageInfo.BaseNavigation);
-                CloseSignIn(site);
                 string message = JTextUtil.format(SideBarMessages.LocationNotAccessible, site + "/Docs");
                 bool shown = false;
-                for (int i = 0; i < 300 && !shown; i++)
+                CloseSignInUntil(site, () =>
                 {
-                    Thread.Sleep(100);
                     JUIUtil.syncExec(new StandaloneSidebar.Runner(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(
                         EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() && t.getText() == message) != null));
-                }
+                    return shown;
+                });
                 Assert.True(shown);
                 Assert.True(EmbeddedEngine.View().getNavigationContent().isNavigationFailed());
             }
@@ -54,10 +53,26 @@ namespace Harmony.Tests.Programs
             {
                 sp.SignInHost = null;
                 SitesTests.removeAllSites();
-                // The user goes home: the page of a location that cannot be reached has no toolbar and no rows, and the
-                // next test (the class order changes between runs) would find the sidebar there.
-                SidebarPart.OnUiThread(() => EmbeddedEngine.View().getUserOperations().navigateHome());
+                // The user goes back (Alt+Left) to the home the link was opened from: the page of a location that cannot be
+                // reached has no toolbar and no rows, and the next test (the class order changes between runs) would find
+                // the sidebar there.
+                SidebarPart.OnUiThread(() => StandaloneSidebar.Find<org.eclipse.swt.widgets.Tree>(EmbeddedEngine.View().getSite().getShell()).notifyListeners(
+                    org.eclipse.swt.SWT.KeyDown, new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.ARROW_LEFT, stateMask = org.eclipse.swt.SWT.ALT }));
+                SitesTests.goHome();
             }
+        }
+
+        // The user closes each sign-in dialog the sidebar opens for the site until done (in 60 s); whether one opened.
+        private static bool CloseSignInUntil(string site, Func<bool> done)
+        {
+            bool asked = false;
+            for (int i = 0; i < 600 && !done(); i++, Thread.Sleep(100))
+                if (TopLevelWindow(site) != IntPtr.Zero)
+                {
+                    CloseSignIn(site);
+                    asked = true;
+                }
+            return asked;
         }
 
         // The user closes the sign-in dialog the sidebar opened for the site (its title names the site).
