@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using com.daltedor.common;
-using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.externaltabs.views;
 using com.daltedor.sharepoint.sidebar.extensions;
@@ -26,6 +25,7 @@ namespace Harmony.Tests.Engine
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
         private com.daltedor.sharepoint.sidebar.tabs.ISidebarTab _shownTab;
         private IView _shownView;
+        private readonly System.Xml.Linq.XElement _found = Sp.Data();
 
         public BizcardTests()
         {
@@ -38,10 +38,10 @@ namespace Harmony.Tests.Engine
         {
             if (_shownView != null) SidebarPart.OnUiThread(() => ((ViewsTab)EmbeddedEngine.View().getPeopleTab()).setSelectedView(_shownView));
             if (_shownTab != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(_shownTab));
-            UserProfileManager profiles = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
-            foreach (UserProperties cy in profiles.getColleagues().Where(c => PredefinedUserProperties.getAccountName(c) == "corp\\cy"))
-                profiles.removeColleague(cy);
-            com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerCache().getColleaguesManager().getColleagues(true);
+            bool added = cyIsAnnsColleague();
+            Sp.Restore(_found);
+            // (the engine's colleagues, to which the card's add put Cy, read again as the user has them read: no Cy left)
+            if (added) PeopleTabTests.InAMessageWindow(sidebar => PeopleTabTests.Refreshed(sidebar, "Bob Ray"));
             SitesTests.removeAllSites();
         }
 

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using com.daltedor.configurations;
-using com.daltedor.contentlibrary;
 using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.controls;
@@ -15,7 +15,6 @@ using Microsoft.Office.Interop.Outlook;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using Outlook = Harmony.Tests.AddIn.Outlook;
-using UserProperties = com.daltedor.contentlibrary.UserProperties;
 using Xunit;
 
 namespace Harmony.Tests.Engine
@@ -33,8 +32,6 @@ namespace Harmony.Tests.Engine
         public PeopleTabTests()
         {
             EmbeddedEngine.Start();
-            BrowsedSite.Open("/Docs", true);
-            SitesTests.settle();
         }
 
         public void Dispose() => SitesTests.removeAllSites();
@@ -58,17 +55,17 @@ namespace Harmony.Tests.Engine
 
         // On the UI thread: a click on the refresh button of the sidebar's navigation panel (it refreshes the selected tab;
         // it shows once the documents tab has been at a location other than home, and stays while another tab shows).
-        // Whether it was enabled: a disabled button takes no press.
+        // Whether it was there and enabled: a disabled button takes no press.
         internal static bool Refresh(SideBarViewPart sidebar)
         {
             var button = StandaloneSidebar.Find<ClickableLabel>(sidebar.getNavigationPanel(), l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.NavigationPanel_RefreshTooltip);
-            if (!button.isEnabled()) return false;
+            if (button == null || !button.isEnabled()) return false;
             foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
                 button.notifyListeners(type, new Event { button = 1 });
             return true;
         }
 
-        // The Colleagues view brought up in the sidebar, and its cards once they show the names given.
+        // The Colleagues view brought up in the sidebar, and its cards once they show the names given (only those; null: any).
         private static BaseProfileCard[] Colleagues(SideBarViewPart sidebar, params string[] names)
         {
             IView view = null;
@@ -78,7 +75,7 @@ namespace Harmony.Tests.Engine
             for (int i = 0; i < 300; i++, System.Threading.Thread.Sleep(100))
             {
                 SidebarPart.OnUiThread(() => cards = Cards(view.getControl()).ToArray());
-                if (!names.Except(cards.Select(c => c.getUserInfo().getDisplayName())).Any()) return cards;
+                if (names == null ? cards.Length > 0 : names.OrderBy(n => n).SequenceEqual(cards.Select(c => c.getUserInfo().getDisplayName()).OrderBy(n => n))) return cards;
             }
             throw new Xunit.Sdk.XunitException("The Colleagues view shows " + string.Join(", ", cards.Select(c => c.getUserInfo().getDisplayName())));
         }
@@ -88,15 +85,26 @@ namespace Harmony.Tests.Engine
 
         internal static IEnumerable<BaseProfileCard> Cards(Control control) => Descendants(control).OfType<BaseProfileCard>();
 
-        // Cy added as a colleague elsewhere (another client of the site) shows with the user's refresh (the navigation
-        // panel's button).
-        [Fact]
-        public void TheColleaguesViewShowsTheUsersColleagues()
+        // The user's refresh (the navigation panel's button) of the Colleagues view once it shows, then its cards once they
+        // show the names given: the engine's colleagues read again from the site.
+        internal static BaseProfileCard[] Refreshed(SideBarViewPart sidebar, params string[] names)
         {
+            Colleagues(sidebar, null);
+            bool pressed = false;
+            for (int i = 0; i < 300 && !pressed; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() => pressed = Refresh(sidebar));
+            Assert.True(pressed, "The refresh could not be pressed.");
+            return Colleagues(sidebar, names);
+        }
+
+        // A job in the sidebar of a message window (the ribbon's Show toggle), taken by the add-in to the site's Documents
+        // (the refresh shows away from home) once the main window's sidebar is there; the window closed after.
+        internal static void InAMessageWindow(Action<SideBarViewPart> job)
+        {
+            BrowsedSite.Open("/Docs", true);
+            SitesTests.settle();
             string mode = IHarmonyConfiguration.SidebarInspector.getProperty(Sidebar.SidebarModeValueName);
             Inspector inspector = null;
-            UserProfileManager elsewhere = ContentSiteConnection.createSite("SharePoint", Sp.Site, new SimpleSiteCredentials("ann", "pw", "corp"), null, null).getUserProfileManager();
-            UserProperties cy = null;
             try
             {
                 var mail = Outlook.Run(() => (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem));
@@ -107,25 +115,38 @@ namespace Harmony.Tests.Engine
                 var control = Outlook.Run(() => (SpinControl)window.GetWidget(Outlook.Module).Control);
                 control.WaitInitialized();
                 var sidebar = ((MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
-                MSGWrapper.NavigateToURL(Sp.Site + "/Docs", control.MsgHandle, UsageInfo.BaseNavigation); // (refresh shows away from home)
-                for (int i = 0; i < 300 && sidebar.getModel().getSiteConfiguration() == null; i++)
-                    System.Threading.Thread.Sleep(100);
-                Assert.Equal("bob@corp.test", Assert.Single(Colleagues(sidebar, "Bob Ray")).getUserInfo().getEmail());
-
-                cy = elsewhere.addColleague("corp\\cy", "Team", 0, true);
-                bool pressed = false;
-                for (int i = 0; i < 300 && !pressed; i++, System.Threading.Thread.Sleep(100))
-                    SidebarPart.OnUiThread(() => pressed = Refresh(sidebar));
-                Assert.True(pressed, "The refresh could not be pressed.");
-                Assert.Equal(2, Colleagues(sidebar, "Bob Ray", "Cy Dee").Length);
+                MSGWrapper.NavigateToURL(Sp.Site + "/Docs", control.MsgHandle, UsageInfo.BaseNavigation);
+                bool there = false;
+                for (int i = 0; i < 300 && !there; i++, System.Threading.Thread.Sleep(100))
+                    SidebarPart.OnUiThread(() => there = sidebar.getCurrentLocation()?.getFullUrl() == Sp.Site + "/Docs" && StandaloneSidebar.Find<Tree>(sidebar.getSite().getShell()) != null);
+                job(sidebar);
             }
             finally
             {
-                if (cy != null) elsewhere.removeColleague(cy);
-                com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerCache().getColleaguesManager().getColleagues(true);
                 if (inspector != null) Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
                 IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
             }
         }
+
+        // Cy made Ann's colleague on the site by another client (the server's data changed) shows with the user's refresh;
+        // the refresh after the data is put back leaves the engine no Cy.
+        [Fact]
+        public void TheColleaguesViewShowsTheUsersColleagues() => InAMessageWindow(sidebar =>
+        {
+            XElement found = Sp.Data();
+            try
+            {
+                Assert.Equal("bob@corp.test", Assert.Single(Colleagues(sidebar, "Bob Ray")).getUserInfo().getEmail());
+                XElement changed = Sp.Data();
+                changed.Add(new XElement("colleague", new XAttribute("of", "corp\\ann"), new XAttribute("account", "corp\\cy"), new XAttribute("group", "Team")));
+                Sp.Restore(changed);
+                Refreshed(sidebar, "Bob Ray", "Cy Dee");
+            }
+            finally
+            {
+                Sp.Restore(found);
+                Refreshed(sidebar, "Bob Ray");
+            }
+        });
     }
 }
