@@ -89,6 +89,9 @@ namespace Harmony.Tests.Engine
             {
                 SidebarPart.OnUiThread(() => Display.getCurrent().getShells().FirstOrDefault(s => !s.isDisposed() && s.getText() == SideBarMessages.Navigate2LocationTitle)?.close());
                 user.Dispose();
+                // The folder taken under the dialog's entry for the location's site (a temporary configuration named by
+                // its URL) stays the sidebar's location: the user leaves it for the home, so a later link to it opens it anew.
+                SitesTests.goHome();
                 SitesTests.removeAllSites();
             }
         }
