@@ -13,7 +13,9 @@ namespace Harmony.Tests.Eclipse
         {
             string tests = typeof(Isolated).Assembly.Location;
             var setup = new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" };
-            return AppDomain.CreateDomain(name, null, setup);
+            AppDomain domain = AppDomain.CreateDomain(name, null, setup);
+            domain.DoCallBack(Profile.KeepHandlesApart);
+            return domain;
         }
 
         // Runs the body in a domain of its own (left loaded: unloading a domain that had windows can take Mono down).
