@@ -126,6 +126,9 @@ namespace Harmony.Tests.Engine
         {
             IntPtr window = EmbeddedEngine.Window();
             SitesTests.addSite();
+            // A sidebar an earlier test left there goes home first, so that the wait below is for this link's navigation.
+            if (wait && EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() == FakeSharePointSite.Instance.Site + path)
+                SitesTests.goHome();
             MSGWrapper.NavigateToURL(FakeSharePointSite.Instance.Site + path, window, UsageInfo.BaseNavigation);
             for (int i = 0; wait && i < 300 && EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() != FakeSharePointSite.Instance.Site + path; i++)
                 System.Threading.Thread.Sleep(100);
