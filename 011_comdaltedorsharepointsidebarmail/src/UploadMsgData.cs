@@ -230,6 +230,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			return UploadMethod == UploadMethod.DragMoveWithObvaro;
 		}
 
+		/// <summary>
+		/// A message asks for the library's mail content type (ChooseContentType.getSpecialContentType).
+		/// </summary>
+		public override bool hasSpecialContentType()
+		{
+			return true;
+		}
+
 		public virtual bool IsAttachment
 		{
 			get { return _isAttachment; }

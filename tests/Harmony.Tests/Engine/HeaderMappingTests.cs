@@ -33,9 +33,6 @@ namespace Harmony.Tests.Engine
             public string Tag => null;
         }
 
-        private static ListColumn column(string name) =>
-            ExtensionsHelper.getSidebarPluginsChain().extendedVisibleColumns().SingleOrDefault(c => c.getName() == name);
-
         // The dialog of the type once the sidebar shows it (the engine's dialogs live on its UI thread).
         private static Shell shown<T>()
         {
@@ -50,11 +47,12 @@ namespace Harmony.Tests.Engine
         }
 
         // The user opens the add-in's preferences from the ribbon and presses Configure on the module's page
-        // (EDITHEADERMAPPING); in the sidebar's dialog the user edits the fields of Reply-To (in Outlook the dialog edits
-        // only: no Add or Remove) and presses OK: the header's column (named the way SharePoint encodes field names)
-        // shows the new fields at once.
+        // (EDITHEADERMAPPING); in the sidebar's dialog the user edits the fields of From (in Outlook the dialog edits only:
+        // no Add or Remove) to the header column of Cc, presses OK and closes the preferences. With adding the headers as
+        // metadata on (as an administrator sets it), a message she then saves into a library with the header columns (see
+        // below) has its sender in that column.
         [Fact]
-        public void ConfigureInThePreferencesEditsAMappingAndItsColumnShowsIt()
+        public void ConfigureInThePreferencesEditsAMappingAndASavedMessageHasTheHeaderInItsNewColumn()
         {
             EmbeddedEngine.Start();
             MailIntegrationConfiguration configuration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
@@ -80,7 +78,7 @@ namespace Harmony.Tests.Engine
                     JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
                     {
                         Table table = StandaloneSidebar.Find<Table>(mappings);
-                        table.setSelection(table.getItems().Single(r => ((IMailHeaderMapping)r.getData()).getHeader() == "Reply-To"));
+                        table.setSelection(table.getItems().Single(r => ((IMailHeaderMapping)r.getData()).getHeader() == "From"));
                         table.notifyListeners(SWT.Selection, new Event());
                         StandaloneSidebar.Find<Button>(mappings, b => b.getText() == MailDialogsMessages.MailHeadersMappingDialogEdit).notifyListeners(SWT.Selection, new Event());
                     }));
@@ -88,18 +86,25 @@ namespace Harmony.Tests.Engine
                     SidebarPart.OnUiThread(() =>
                     {
                         Text header = StandaloneSidebar.Find<Text>(edit);
-                        StandaloneSidebar.Find<Text>(edit, t => t != header).setText("hrmReplyTo;Answer;");
+                        StandaloneSidebar.Find<Text>(edit, t => t != header).setText("hrmV2Cc");
                         edit.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                     });
                     SidebarPart.OnUiThread(() => mappings.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
+                    SidebarPart.OnUiThread(() => { }); // (the dialog closed)
                 }
-                for (int i = 0; i < 100 && column("Reply_x002d_To").getServerNames(false).Length != 2; i++) System.Threading.Thread.Sleep(100);
-                Assert.Equal(new[] { "hrmReplyTo", "Answer" }, column("Reply_x002d_To").getServerNames(false));
+                Outlook.Run(() => ((System.Windows.Forms.Button)preferences.Controls.Find("propertiesCancel", true).Single()).PerformClick());
+                using (new Programs.KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + @"\AddMetadata", ""))
+                {
+                    Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Profile.PrefsPath + @"\AddMetadata", "", "true");
+                    savedIntoANewLibrary("Mapped", "Mapped headers", data =>
+                        Assert.StartsWith(Outlook.Application.Session.CurrentUser.Name, (string)data.Elements("item").Single(i => (string)i.Attribute("path") == "a/Mapped/Mapped headers.msg")
+                                                                   .Elements("field").SingleOrDefault(f => (string)f.Attribute("name") == "hrmV2Cc")));
+                }
             }
             finally
             {
-                Outlook.Run(() => ((System.Windows.Forms.Button)preferences.Controls.Find("propertiesCancel", true).Single()).PerformClick());
-                if (configuration.getMailHeaderMappingList().getMappingForHeader("Reply-To") is ProvisionedMailHeaderMapping edited)
+                Outlook.Run(() => { if (!preferences.IsDisposed) preferences.Close(); });
+                if (configuration.getMailHeaderMappingList().getMappingForHeader("From") is ProvisionedMailHeaderMapping edited)
                     configuration.getMailHeaderMappingList().removeItem(edited);
                 MailIntegrationConfiguration.saveMailIntegrationConfiguration(configuration);
             }
@@ -114,41 +119,8 @@ namespace Harmony.Tests.Engine
         public void AMessageSavedIntoALibraryWithoutHeaderColumns_YesAddsTheEmailTypeWithThemAndItsView()
         {
             EmbeddedEngine.Start();
-            var site = FakeSharePointSite.Instance;
-            var policy = SidebarConfiguration.AutoEmailHeaderMappingBehavior;
-            string stored = policy.keyExists() ? policy.getSettingsValue() : null;
-            var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
-            var recent = settings.RecentLocations;
-            string target = settings.LastTargetLocation;
-            XElement found = site.Data();
-            Directory.CreateDirectory(site.Disk("/Mail"));
-            MailItem mail = null;
-            NotificationsTests.CloseTips(); // (the add-in shows one at a time)
-            try
+            savedIntoANewLibrary("Mail", "Header columns", data =>
             {
-                policy.setValue("1");
-                var draft = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
-                draft.To = "dana@contoso.example";
-                draft.Subject = "Header columns";
-                draft.Send();
-                Outlook.Run(() => { draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
-                mail = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == "Header columns");
-                using (var user = new SharingFromTheMenuTests.AtTheDialog())
-                {
-                    JUIUtil.asyncExec(user);
-                    BrowsedSite.Open("/Mail", true);
-                    Outlook.Run(() => Outlook.Explorer.Select(mail));
-                    string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu")));
-                    string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; Mail\"").Groups[1].Value;
-                    Outlook.Post(() => Outlook.AddIn.Button_Action(new RibbonControl(item)));
-                    Shell consent = shown<AutoMailHeaderMappingUserConsentDialog>();
-                    SidebarPart.OnUiThread(() => StandaloneSidebar.Find<Button>(consent, b => b.getText() == SideBarMessages.AutoEMHYesText).notifyListeners(SWT.Selection, new Event()));
-                    // (then the message is put there, checked out, given its title and checked in)
-                    for (int i = 0; i < 300 && !site.Data().Elements("item").Any(e => (string)e.Attribute("path") == "a/Mail/Header columns.msg" && e.Attribute("checkout") == null &&
-                                                                                      e.Elements("field").Any()); i++)
-                        System.Threading.Thread.Sleep(100);
-                }
-                XElement data = site.Data();
                 XElement email = data.Elements("contenttype").Single(t => (string)t.Attribute("site") == "a" && (string)t.Attribute("name") == "Email");
                 Assert.Equal(new[] { "hrmV2To", "hrmV2From", "hrmV2Cc", "hrmV2Subject", "hrmV2Recieved", "hrmV2ConversationTopic", "hrmV2ConversationIndex", "hrmV2HasAttachments", "hrmV2MailPreviewData" },
                              email.Elements("link").Select(l => (string)l.Attribute("name")));
@@ -158,12 +130,54 @@ namespace Harmony.Tests.Engine
                                                                    (string)t.Attribute("hidden") == "false");
                 Assert.Equal("DocIcon,hrmV2HasAttachments,FileLeafRef,hrmV2From,hrmV2To,hrmV2Recieved",
                              (string)data.Elements("view").Single(v => (string)v.Attribute("library") == "a/Mail" && (string)v.Attribute("name") == SideBarMessages.AutoEMHViewName).Attribute("fields"));
-                Assert.NotNull(site.Kept("/Mail/Header columns.msg"));
+                Assert.NotNull(FakeSharePointSite.Instance.Kept("/Mail/Header columns.msg"));
                 // and the sidebar tells her in a callout (the add-in's tip window)
                 Daltedor.Utils.InfoTip tip = null;
                 for (int i = 0; i < 50 && tip == null; i++, System.Threading.Thread.Sleep(100))
                     tip = System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().FirstOrDefault();
                 Assert.Equal(new[] { SideBarMessages.CreatedEMHTitle, SideBarMessages.CreatedEMHText }, new[] { tip?.Title, tip?.Message });
+            });
+        }
+
+        // The user selects a message she sent herself with the subject, saves it into a new library as above (Yes), and the
+        // check sees the server's data once it is saved; all is put back after.
+        private static void savedIntoANewLibrary(string library, string subject, System.Action<XElement> check)
+        {
+            var site = FakeSharePointSite.Instance;
+            var policy = SidebarConfiguration.AutoEmailHeaderMappingBehavior;
+            string stored = policy.keyExists() ? policy.getSettingsValue() : null;
+            var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
+            var recent = settings.RecentLocations;
+            string target = settings.LastTargetLocation;
+            XElement found = site.Data();
+            Directory.CreateDirectory(site.Disk("/" + library));
+            MailItem mail = null;
+            NotificationsTests.CloseTips(); // (the add-in shows one at a time)
+            try
+            {
+                policy.setValue("1");
+                var draft = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
+                draft.To = "dana@contoso.example";
+                draft.Subject = subject;
+                draft.Send();
+                Outlook.Run(() => { draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
+                mail = Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == subject);
+                using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                {
+                    JUIUtil.asyncExec(user);
+                    BrowsedSite.Open("/" + library, true);
+                    Outlook.Run(() => Outlook.Explorer.Select(mail));
+                    string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu")));
+                    string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; " + library + "\"").Groups[1].Value;
+                    Outlook.Post(() => Outlook.AddIn.Button_Action(new RibbonControl(item)));
+                    Shell consent = shown<AutoMailHeaderMappingUserConsentDialog>();
+                    SidebarPart.OnUiThread(() => StandaloneSidebar.Find<Button>(consent, b => b.getText() == SideBarMessages.AutoEMHYesText).notifyListeners(SWT.Selection, new Event()));
+                    // (then the message is put there, checked out, given its title and checked in)
+                    for (int i = 0; i < 300 && !site.Data().Elements("item").Any(e => (string)e.Attribute("path") == "a/" + library + "/" + subject + ".msg" && e.Attribute("checkout") == null &&
+                                                                                      e.Elements("field").Any()); i++)
+                        System.Threading.Thread.Sleep(100);
+                }
+                check(site.Data());
             }
             finally
             {
@@ -175,7 +189,7 @@ namespace Harmony.Tests.Engine
                 NotificationsTests.CloseTips();
                 SitesTests.removeAllSites();
                 // The library and the message go, and what the server keeps of them and of the site's new columns and type.
-                Directory.Delete(site.Disk("/Mail"), true);
+                Directory.Delete(site.Disk("/" + library), true);
                 site.Restore(found);
                 settings.RecentLocations = recent;
                 settings.LastTargetLocation = target;
