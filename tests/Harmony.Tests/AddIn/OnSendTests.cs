@@ -107,7 +107,17 @@ namespace Harmony.Tests.AddIn
                 Wait.Until(() => Outlook.Run(() => find("lblSelectedLocation").Text) == "Team A > Documents > Plans");
                 Outlook.Run(() => ((Button)find("btnYes")).PerformClick());
 
-                Wait.Until(() => mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0);
+                // (the sidebar then shows Plans and, if its visits there, in this test and earlier ones, reach the count at
+                // which it suggests a favorite (3, 9, ...), asks her to add it: she says no; the mail goes out once answered)
+                Wait.Until(() =>
+                {
+                    SidebarPart.OnUiThread(() =>
+                    {
+                        foreach (Shell suggestion in Display.getCurrent().getShells().Where(s => s.getData() is com.daltedor.sharepoint.sidebar.dialogs.SuggestFavoriteDialog && s.isVisible()))
+                            suggestion.close();
+                    });
+                    return mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0;
+                });
             }
             finally
             {
