@@ -48,6 +48,11 @@ namespace Harmony.Tests
                 var term = (System.Threading.WaitHandle)Activator.CreateInstance(signal, Enum.Parse(signal.Assembly.GetType("Mono.Unix.Native.Signum"), "SIGTERM"));
                 new System.Threading.Thread(() => { term.WaitOne(); Environment.Exit(143); }) { IsBackground = true }.Start();
             }
+            // The administrator's key (HKLM Software\Daltedor\Prefs) is there too: the add-in's start holds it open for the
+            // process (its RegistrySettings), and Mono drops a held key for good once the key is deleted, as a test's KeptKey
+            // made before that start deleted it with the keys it made above it (no provisioned value was seen after that).
+            var machine = new Programs.KeptKey(Registry.LocalMachine, PrefsPath);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => machine.Dispose();
             // The user has installed no licence: a 'Licensed' flag an earlier run left in this profile goes until the end.
             putBack += Saved(PrefsPath + @"\Licensed");
             Registry.CurrentUser.DeleteSubKeyTree(PrefsPath + @"\Licensed", false);
