@@ -18,9 +18,9 @@ namespace Harmony.Tests.Programs
     // sign in, and waits while the dialog is up.
     public class OAuthDialogTests
     {
-        // The user closes the dialog each time it opens while the sidebar takes the site in; a link to the site opened in
-        // the sidebar of Outlook's main window then shows that the location cannot be reached (a dialog opened meanwhile
-        // is closed too).
+        // The user closes the dialog each time it opens while the sidebar takes the site in (it may come only after the site
+        // is added); a link to the site opened in the sidebar of Outlook's main window then shows that the location cannot
+        // be reached (a dialog opened meanwhile is closed too).
         [Fact]
         public void TheSignInDialogOpensForTheSiteAndClosedByTheUserLeavesItSignedOut()
         {
@@ -35,17 +35,18 @@ namespace Harmony.Tests.Programs
                 // The user adds the site on the sites page of the add-in's preferences, choosing sign-in through the browser.
                 var adding = new Thread(() => SitesTests.addSite("Team A", site, browser: true));
                 adding.Start();
-                Assert.True(CloseSignInUntil(site, () => !adding.IsAlive));
+                bool asked = CloseSignInUntil(site, () => !adding.IsAlive);
 
                 MSGWrapper.NavigateToURL(site + "/Docs", window, UsageInfo.BaseNavigation);
                 string message = JTextUtil.format(SideBarMessages.LocationNotAccessible, site + "/Docs");
                 bool shown = false;
-                CloseSignInUntil(site, () =>
+                asked |= CloseSignInUntil(site, () =>
                 {
                     JUIUtil.syncExec(new StandaloneSidebar.Runner(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(
                         EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() && t.getText() == message) != null));
                     return shown;
                 });
+                Assert.True(asked, "No sign-in dialog opened.");
                 Assert.True(shown);
                 Assert.True(EmbeddedEngine.View().getNavigationContent().isNavigationFailed());
             }
