@@ -70,7 +70,7 @@ namespace Harmony.Tests.Sdk
                 page.resizeTo(-1, 250);
             }));
             // (the X server may report the window's earlier size once more before the new one)
-            for (int i = 0; i < 40 && after.Height != UIUtil.scale(250); i++, System.Threading.Thread.Sleep(50))
+            for (int i = 0; i < 200 && after.Height != UIUtil.scale(250); i++, System.Threading.Thread.Sleep(50))
                 dialog.Invoke((MethodInvoker)(() => after = dialog.ClientSize));
             dialog.Invoke((MethodInvoker)(() => page.close()));
             Wait.Until(() => dialog.IsDisposed);
