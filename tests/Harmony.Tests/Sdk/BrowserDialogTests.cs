@@ -64,6 +64,9 @@ namespace Harmony.Tests.Sdk
             Wait.Until(() => (dialog = Application.OpenForms.Cast<Form>().ToArray().OfType<BrowserDialog>().FirstOrDefault(f => f.IsHandleCreated && f.Visible)) != null);
             var page = (BrowserDialog.FormObvaZoandler)dialog.Controls.OfType<DynWebView>().Single().ObjectForScripting;
             Size before = Size.Empty, after = Size.Empty;
+            // (the page's script runs once the dialog is up: the X server's late report of the shown dialog's size, taken
+            // after a resize, would put the earlier size back)
+            System.Threading.Thread.Sleep(2000);
             dialog.Invoke((MethodInvoker)(() =>
             {
                 before = dialog.ClientSize;
