@@ -238,7 +238,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			if (this.canOpenApplicationPage(new ViewItem[]
 			{
-				ViewItem.createViewItem((ContentNode)doc, this.getCurrentSiteConfiguration())
+				ViewItem.createViewItem((ContentNode)doc, SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)doc).getSite()).getUrl(), 1))
 			}))
 			{
 				string applicationPageFullUrl = this.getApplicationPageFullUrl(doc);
