@@ -55,11 +55,13 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        // The user writes a mail in its window, turns save-on-send on in the window's ribbon and sends it: the add-in asks
-        // where to save it; the user browses to the folder Plans in the sidebar's location picker and says Yes: the mail
-        // goes out and is saved in Plans.
+        // The user writes a mail in its window, picks Save and Open in the Save menu of the window's ribbon and sends it:
+        // the add-in asks where to save it; the user browses to the folder Plans in the sidebar's location picker and says
+        // Yes: the mail goes out, is saved in Plans, and the saved item's page (the site's application page, set by the
+        // administrator) opens in the desktop's browser (here a program of the test's, first on PATH as the desktop's
+        // opener, that writes down the address it was given).
         [Fact]
-        public void SaveOnSendToggledInTheMailsWindowSavesTheSentMailWhereTheUserPicks()
+        public void SaveAndOpenPickedInTheMailsWindowSavesTheSentMailWhereTheUserPicks_AndOpensItsPage()
         {
             EmbeddedEngine.Start();
             var settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
@@ -69,12 +71,20 @@ namespace Harmony.Tests.AddIn
             var mail = Mail("Saved on send");
             Shell picker = null;
             var user = new SharingFromTheMenuTests.AtTheDialog(); // the picker loads its tree in jobs of its own
-            using (Outlook.Settings(@"PromptToSaveEmailOnSend\ButtonState", @"PromptToSaveEmailOnSend\SaveAndOpen", "ReplaceAttachmentsWithLinks", @"VerifyRecipientsAccess\Checked"))
+            string desktop = Path.Combine(Path.GetTempPath(), "desktop-" + Guid.NewGuid().ToString("N")), opened = Path.Combine(desktop, "opened");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            using (Outlook.Settings(@"PromptToSaveEmailOnSend\ButtonState", @"PromptToSaveEmailOnSend\SaveAndOpen", "ReplaceAttachmentsWithLinks", @"VerifyRecipientsAccess\Checked", "OpenApplicationPage", "DefaultApplicationPage"))
             try
             {
+                Directory.CreateDirectory(desktop);
+                File.WriteAllText(Path.Combine(desktop, "xdg-open"), "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"" + opened + "\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(desktop, "xdg-open") + "\"").WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", desktop + ":" + path);
+                Outlook.AddIn.ConfigurationProvider.Settings.setValue("OpenApplicationPage", "true");
+                Outlook.AddIn.ConfigurationProvider.Settings.setValue("DefaultApplicationPage", "SitePages/Item.aspx?ID={ItemId}");
                 BrowsedSite.Open("/Docs", true); // the site is one of the user's sites (the picker's tree lists those)
                 Outlook.Run(() => mail.Display());
-                Outlook.Run(() => Outlook.AddIn.Button_Toggle(new Control("CheckSaveMessageButton_NewMail__btn", mail.GetInspector), true));
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new Control("CheckSaveMessageButton_NewMail_SaveAndOpen", mail.GetInspector)));
                 // The user sends, and reads the prompt, once the window's sidebar, started for it, has loaded (the prompt
                 // asks that sidebar for its folder on Outlook's thread, which the engine cannot reach back meanwhile under
                 // Mono: its wait in syncExec handles no message sent to it, as an STA thread's wait does on Windows).
@@ -116,8 +126,9 @@ namespace Harmony.Tests.AddIn
                         foreach (Shell suggestion in Display.getCurrent().getShells().Where(s => s.getData() is com.daltedor.sharepoint.sidebar.dialogs.SuggestFavoriteDialog && s.isVisible()))
                             suggestion.close();
                     });
-                    return mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0;
+                    return mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0 && File.Exists(opened);
                 });
+                Assert.Equal(FakeSharePointSite.Instance.Site + "/SitePages/Item.aspx?ID=" + (string)FakeSharePointSite.Instance.Kept("/Docs/Plans/Saved on send.msg").Attribute("id"), File.ReadAllText(opened));
             }
             finally
             {
@@ -140,6 +151,8 @@ namespace Harmony.Tests.AddIn
                 settings.RecentLocations = recent;
                 settings.LastTargetLocation = target;
                 settings.Save();
+                Environment.SetEnvironmentVariable("PATH", path);
+                if (Directory.Exists(desktop)) Directory.Delete(desktop, true);
             }
         }
 

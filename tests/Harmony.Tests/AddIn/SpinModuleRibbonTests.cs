@@ -19,9 +19,9 @@ namespace Harmony.Tests.AddIn
 {
     public partial class SpinModuleTests
     {
-        // In a new message's window the save-on-send toggle turns saving (and opening the saved page) on for that window's
-        // session and keeps the choice for the next message; Save Message follows the setting that hides it, and Verify
-        // Links the one that shows it.
+        // In a new message's window the save-on-send toggle turns saving on for that window's session and keeps the choice
+        // for the next message (Save and Open from its menu: see OnSendTests); Save Message follows the setting that hides
+        // it, and Verify Links the one that shows it.
         [Fact]
         public void SaveOnSendToggle_TurnsSavingOnForTheWindowsSession_AndTheButtonsFollowTheirHideAndShowSettings()
         {
@@ -35,12 +35,11 @@ namespace Harmony.Tests.AddIn
                 try
                 {
                     Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Pressed(control("CheckSaveMessageButton_NewMail__btn", inspector))));
-                    Outlook.Run(() => Outlook.AddIn.Button_Action(control("CheckSaveMessageButton_NewMail_SaveAndOpen", inspector)));
+                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(control("CheckSaveMessageButton_NewMail__btn", inspector), true));
                     var session = (IAttachmentsProcessingSession3)Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector).CurrentSession);
                     Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Pressed(control("CheckSaveMessageButton_NewMail__btn", inspector))));
-                    Assert.True(session.SaveMessage && session.OpenApplicationPageAfterSave);
-                    var email = Outlook.AddIn.ConfigurationProvider.EmailConfiguration;
-                    Assert.True(email.SaveOnSendButtonState && email.SaveAndOpenOnSend);
+                    Assert.True(session.SaveMessage);
+                    Assert.True(Outlook.AddIn.ConfigurationProvider.EmailConfiguration.SaveOnSendButtonState);
 
                     Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(control("VerifyLinksAccessButton", inspector))));
                     Outlook.AddIn.ConfigurationProvider.Settings.setValue("ShowVerifyLinksRibbonButton", "true");
