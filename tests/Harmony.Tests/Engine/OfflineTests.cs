@@ -19,7 +19,11 @@ namespace Harmony.Tests.Engine
         public void ALibrarySyncedUnderTheSharePointFolder_IsListedAsTheOfflineSite()
         {
             EmbeddedEngine.Start();
-            string made = Registry.CurrentUser.OpenSubKey(@"Software\SyncEngines") == null ? @"Software\SyncEngines" : @"Software\SyncEngines\Providers\OneDrive\Team";
+            // The keys above the library's, as found, go back when the process ends: Mono keeps the keys a domain opened in
+            // that domain, and the sidebar window's domain, which reads them, would go on reading a key deleted from here.
+            var above = new Programs.KeptKey(@"Software\SyncEngines\Providers\OneDrive");
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => above.Dispose();
+            var kept = new Programs.KeptKey(@"Software\SyncEngines\Providers\OneDrive\Team", "MountPoint", "UrlNamespace");
             using (RegistryKey library = Registry.CurrentUser.CreateSubKey(@"Software\SyncEngines\Providers\OneDrive\Team"))
             {
                 library.SetValue("MountPoint", @"C:\Users\ann\SharePoint\Team - Documents");
@@ -56,10 +60,7 @@ namespace Harmony.Tests.Engine
                     foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().ToList())
                         if (tip.Message == com.daltedor.sharepoint.sidebar.SideBarMessages.SortCalloutText) SidebarPart.OnUiThread(() => tip.Close());
                 SitesTests.removeAllSites();
-                Registry.CurrentUser.DeleteSubKeyTree(@"Software\SyncEngines\Providers\OneDrive\Team", false);
-                // The keys above it go when the process ends: Mono keeps the keys a domain opened in that domain, and the
-                // sidebar window's domain, which reads them, would go on reading a key deleted from here.
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => Registry.CurrentUser.DeleteSubKeyTree(made, false);
+                kept.Dispose();
             }
         }
     }
