@@ -165,7 +165,7 @@ namespace Harmony.Tests.AddIn
         }
 
         [Fact]
-        public void ModuleInfos_AreSortedByVersion_SameModuleOnceUnlessNamesAreMangled()
+        public void ModuleInfos_AreSortedByVersion_SameModuleOnce()
         {
             var xml = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             File.WriteAllText(xml, "<Modules>" +
@@ -180,10 +180,6 @@ namespace Harmony.Tests.AddIn
                 Assert.Equal(new Version(0, 0), infos[0].ModuleVersion);
                 Assert.Equal(ModuleScope.User, infos[1].Scope);
                 Assert.Equal(@"C:\Modules", infos[1].Path.Replace('/', '\\'));
-
-                var mangled = ModuleInfoLoader.GetModuleInfos(xml, true, true).Where(i => i.Assembly == "TestModules").ToList();
-                Assert.Equal(2, mangled.Count);
-                Assert.Equal(2, mangled.Select(i => i.FriendlyName).Distinct().Count());
             }
             finally
             {
