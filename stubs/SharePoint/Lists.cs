@@ -119,8 +119,9 @@ namespace SharePoint
                                 "</rs:data></listitems></" + method + "Result>");
         }
 
-        // A library's list, its fields the columns every library has, the site columns of the content types added to it, and
-        // the fields its items keep (as text); without the content types' columns when not typed.
+        // A library's list, its fields the columns every library has, the site columns of the content types added to it, the
+        // library's own columns (their schema as the Store keeps it) and the fields its items keep (as text); without the
+        // content types' columns when not typed.
         private string ListXml(string library) => ListXml(library, true);
 
         private string ListXml(string library, bool typed)
@@ -128,12 +129,14 @@ namespace SharePoint
             string url = "/sites/" + library;
             XElement[] columns = typed ? ListTypes(library).SelectMany(t => t.Elements("link")).Select(l => Column(library.Split('/')[0], (string)l.Attribute("name")))
                 .Where(c => c != null).Distinct().ToArray() : new XElement[0];
+            XElement[] own = Store.Entry("library", library)?.Elements("Field").ToArray() ?? new XElement[0];
             var extra = Store.State.Elements("item").Where(i => Store.LibraryOf((string)i.Attribute("path")) == library).SelectMany(i => i.Elements("field"))
-                .Select(f => (string)f.Attribute("name")).Where(n => Columns.All(c => c[0] != n) && columns.All(c => (string)c.Attribute("name") != n)).Distinct();
+                .Select(f => (string)f.Attribute("name")).Where(n => Columns.All(c => c[0] != n) && columns.All(c => (string)c.Attribute("name") != n) &&
+                                                                   own.All(f => (string)f.Attribute("Name") != n)).Distinct();
             return "<List ID=\"" + Store.Id("list:" + library) + "\" Title=\"" + Esc(Store.Title("library", library)) + "\" BaseType=\"1\" ServerTemplate=\"101\" DefaultViewUrl=\"" +
                    Esc(url) + "/Forms/AllItems.aspx\" WebFullUrl=\"/sites/" + Esc(Store.LibraryOf(library).Split('/')[0]) + "\" RootFolder=\"" + Esc(url) +
                    "\" EnableVersioning=\"True\" EnableMinorVersion=\"False\" EnableModeration=\"False\" ItemCount=\"" + Store.Children(library, true).Count() + "\"><Fields>" +
-                   string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3]))) + string.Concat(columns.Select(ColumnField)) +
+                   string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3]))) + string.Concat(columns.Select(ColumnField)) + string.Concat(own.Select(f => f.ToString(SaveOptions.DisableFormatting))) +
                    string.Concat(extra.Select(n => Field(n, Store.Id("field:" + n), n, "Text"))) + "</Fields></List>";
         }
 

@@ -1,5 +1,5 @@
 // The stand-in SharePoint server's HTTP side: it takes each request on its listener, finds the site it is for and hands
-// it to the service the address names (Lists.cs, Services.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs);
+// it to the service the address names (Lists.cs, Services.cs, Taxonomy.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs);
 // every answer is computed from the Store under one lock. What no service here answers gets a 404. The sites of a host
 // that signs in through the browser refuse requests without a sign-in cookie (SignIn.cs).
 using System;
@@ -149,6 +149,7 @@ namespace SharePoint
             XElement call = XDocument.Parse(r.Body).Descendants().FirstOrDefault(e => e.Name.LocalName == method);
             if (call == null) return NotFound;
             if (r.Action.StartsWith(ProfileNs)) return Profiles(r, site, method, call);
+            if (r.Action.StartsWith(TaxonomyNs)) return Taxonomy(method, call);
             return Lists(r, site, method, call) ?? Services(r, site, method, call) ?? NotFound;
         }
 

@@ -2,8 +2,9 @@
 // site (/sites/<name>), each folder below it a document library, then folders and files; a file's bytes are the
 // document. What the file system does not keep is in the plain data file state.xml beside the sites: item ids and
 // fields, check-outs and versions (with their content), sharing, extra views, site columns and content types (and
-// their copies in libraries), the users (the first one is the signed-in user), colleagues, follows, posts and the
-// Microsoft 365 teams with their channels and messages. It is written back on every change.
+// their copies in libraries), a library's own columns (their field schema), the term store's term sets, the users (the
+// first one is the signed-in user), colleagues, follows, posts and the Microsoft 365 teams with their channels and
+// messages. It is written back on every change.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
