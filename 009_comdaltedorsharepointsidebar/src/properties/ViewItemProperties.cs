@@ -137,8 +137,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		}
 
 		/// <summary>
-		/// Runs the field's validator on value; an invalid value is reported to the user and
-		/// refused.
+		/// Runs the field's validator on value as the field would take it (the editor's value
+		/// decoded, as directSetPropertyValue sets it); an invalid value is reported to the user
+		/// and refused.
 		/// </summary>
 		public virtual bool validate(object value, BasePropertyUIItem uiItem)
 		{
@@ -147,7 +148,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				return false;
 			}
 			IValidator validator = uiItem.getValidator();
-			if (validator == null || validator.isValid(value, null, null))
+			if (validator == null || validator.isValid(uiItem.decodeValueWithoutDeleted(value), null, null))
 			{
 				return true;
 			}

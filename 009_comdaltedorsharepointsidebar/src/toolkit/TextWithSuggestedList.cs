@@ -209,10 +209,6 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		{
 			applyText(_text.getText());
 			_owner.applyValue(reason);
-			if (isFocusLost)
-			{
-				_owner.onFocusLost();
-			}
 		}
 
 		protected internal virtual void applyText(string text)
