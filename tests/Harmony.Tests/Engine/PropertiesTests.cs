@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using com.daltedor.common;
+using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
+using com.daltedor.obvaro.bridge;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.properties.form;
 using org.eclipse.swt;
+using org.eclipse.swt.custom;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -146,6 +150,61 @@ namespace Harmony.Tests.Engine
                 com.daltedor.contentlibrary.metadata.MetadataItem metadata = doc.getMetadata();
                 ((com.daltedor.contentlibrary.metadata.StringValue)metadata.getFieldValue("Title")).setValue("Plan");
                 metadata.submit();
+            }
+        });
+
+        // The library's managed metadata column Region (its term set Regions in the site's term store): the user types "EM"
+        // in its editor, the term set read from the server suggests EMEA, and Enter takes it; Save writes the term (label
+        // and id) to a.docx's list item, and the term set is kept for the site in the sidebar's store, in the user's language.
+        [Fact]
+        public void EditPropertiesSetsAManagedMetadataTermTakenFromTheSuggestions() => StandaloneSidebar.Run(() =>
+        {
+            var sp = FakeSharePointSite.Instance;
+            XElement found = sp.Data();
+            StandaloneSidebar.InLibrary();
+            try
+            {
+                chooseOn("a.docx", SideBarMessages.EditProperties);
+                PropertiesForm form = shownForm();
+                StyledText typed = null;
+                StandaloneSidebar.OnUi(() =>
+                {
+                    typed = StandaloneSidebar.Find<StyledText>(panelWith(form, "Region"), t => t.getEditable());
+                    typed.setFocus();
+                    typed.insert("EM");
+                });
+                Table suggestions = null;
+                Button save = null;
+                StandaloneSidebar.Until(() =>
+                {
+                    StandaloneSidebar.OnUi(() => suggestions = typed.getDisplay().getShells().Where(s => s.isVisible() && s.getParent() == typed.getShell()).Select(s => StandaloneSidebar.Find<Table>(s))
+                        .FirstOrDefault(t => t != null && t.getItemCount() > 0));
+                    return suggestions != null;
+                });
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Assert.Equal(new[] { "EMEA" }, suggestions.getItems().Select(i => i.getText()));
+                    typed.notifyListeners(SWT.KeyDown, new Event { character = '\r' });
+                    save = StandaloneSidebar.Find<Button>(form, b => b.getData() is CustomItemFormsEditModel.BaseSaveAction);
+                    save.setFocus();
+                });
+                // (the click on Save takes the focus first: the editor, losing it, applies the term it holds)
+                StandaloneSidebar.OnUi(() => save.notifyListeners(SWT.Selection, new Event()));
+                StandaloneSidebar.Until(() => (string)sp.Kept("/Docs/a.docx").Elements("field").SingleOrDefault(f => (string)f.Attribute("name") == "RegionTaxHTField0") ==
+                                              "EMEA|219e7f3b-d844-4df9-9b9d-fc4899875efa");
+
+                var store = BridgeContainer.GetBridge<IViewItemPersister>();
+                var kept = new SPCustomTermSet("e8d0de09-8b88-46b3-b85f-e8aaeafa4a5d");
+                StandaloneSidebar.Until(() => store.readTerms(kept, sp.Site + "/", System.Globalization.CultureInfo.CurrentUICulture.Name));
+                Assert.Equal("Regions", kept.getName());
+                Assert.Equal(new[] { "Americas", "EMEA" }, kept.getTermsData().Select(t => t.getLabel()).OrderBy(l => l));
+            }
+            finally
+            {
+                closeForms();
+                var doc = (com.daltedor.sharepoint.view.DocumentItem)sp.Item("/Docs/a.docx");
+                if (sp.Kept("/Docs/a.docx").Attribute("checkout") != null) doc.getDocument().undoCheckOut();
+                sp.Restore(found);
             }
         });
 

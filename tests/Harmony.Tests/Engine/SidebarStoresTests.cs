@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using com.daltedor.contentlibrary;
-using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
-using com.daltedor.obvaro.bridge;
 using com.daltedor.obvaro.data;
 using com.daltedor.sharepoint.sidebar.adapters;
 using com.daltedor.sharepoint.sidebar.extensions;
@@ -24,8 +22,8 @@ using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 
 namespace Harmony.Tests.Engine
 {
-    // The services the engine installs when it starts (the recent contacts kept from sent mails, the activity feeds, the
-    // kept term sets), each reached the way its callers fetch it.
+    // The services the engine installs when it starts (the recent contacts kept from sent mails, the activity feeds), each
+    // reached the way its callers fetch it. (The kept term sets: PropertiesTests' managed metadata test.)
     public class SidebarStoresTests
     {
         public SidebarStoresTests()
@@ -183,28 +181,6 @@ namespace Harmony.Tests.Engine
                 if (shown != null) SidebarPart.OnUiThread(() => EmbeddedEngine.View().selectTab(shown));
                 SitesTests.removeAllSites();
             }
-        }
-
-        // A taxonomy field's term set read from the server is kept for its site (SPFieldInfoTaxonomy through the
-        // IViewItemPersister bridge) and read back from there the next time, in the same language only.
-        [Fact]
-        public void ATermSetIsKeptForItsSite()
-        {
-            IViewItemPersister store = BridgeContainer.GetBridge<IViewItemPersister>();
-            var termSet = new SPCustomTermSet("{" + Guid.NewGuid() + "}");
-            termSet.setName("Regions");
-            termSet.setServerTimeStanp(42);
-            var emea = (ICustomTermData)termSet.addTerm("Regions", Guid.NewGuid().ToString(), "EMEA", "EMEA", "Europe and Africa", true);
-            termSet.setOrder(emea, 1);
-
-            store.saveTerms(termSet, "https://portal.test/sites/a", "en-US");
-
-            var read = new SPCustomTermSet(termSet.getTermSetId());
-            Assert.True(store.readTerms(read, "https://portal.test/sites/a", "en-US"));
-            Assert.Equal("Regions", read.getName());
-            Assert.Equal(42L, read.getServerTimeStanp());
-            Assert.Equal("EMEA", Assert.Single(read.getTermsData()).getLabel());
-            Assert.False(store.readTerms(new SPCustomTermSet(termSet.getTermSetId()), "https://portal.test/sites/a", "de-DE"));
         }
     }
 }
