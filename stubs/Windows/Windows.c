@@ -325,12 +325,35 @@ static LRESULT swt_set_text(MonoObject *text, const wchar *value)
     return args[0] != NULL;
 }
 
+/* The engine's windows put into another window (SetParent), as the sidebar's shell is put into the add-in's panel, and
+   Windows Forms windows put into an engine window, as the browser host's browser is put into the sidebar's panel. */
+typedef struct Adopted { intptr_t child, parent; struct Adopted *next; } Adopted;
+static Adopted *adopted;
+
+static Adopted *adoption(intptr_t child)
+{
+    Adopted *a;
+    for (a = adopted; a && a->child != child; a = a->next);
+    return a;
+}
+
 /* The windows whose parent is the given one (0: the top-level windows): Windows Forms' and the engine's. */
 static int children(intptr_t parent, intptr_t *list, int max)
 {
     MonoObject *widget = parent ? swt_widget(parent) : NULL, *display;
-    int n;
-    if (widget) return is_a(widget, "Composite") ? swt_handles(invoke(widget, "getChildren", 0, NULL), list, max) : 0;
+    int n, i, m;
+    Adopted *a;
+    if (widget)
+    {
+        n = is_a(widget, "Composite") ? swt_handles(invoke(widget, "getChildren", 0, NULL), list, max) : 0;
+        pthread_mutex_lock(&lock);
+        for (m = n, a = adopted; a && m < max; a = a->next)
+            if (a->parent == parent) list[m++] = a->child;
+        pthread_mutex_unlock(&lock);
+        for (i = n; i < m; i++)
+            if (window(list[i])) list[n++] = list[i];
+        return n;
+    }
     n = forms_children(parent, list, max);
     return parent || !(display = swt_display()) ? n : n + swt_handles(invoke(display, "getShells", 0, NULL), list + n, max - n);
 }
@@ -382,31 +405,21 @@ static int window_text(intptr_t hwnd, wchar *buffer, int size)
     return copy_string(text, buffer, size);
 }
 
-/* The engine's windows put into another window (SetParent), as the sidebar's shell is put into the add-in's panel. */
-typedef struct Adopted { intptr_t child, parent; struct Adopted *next; } Adopted;
-static Adopted *adopted;
-
-static Adopted *adoption(intptr_t child)
-{
-    Adopted *a;
-    for (a = adopted; a && a->child != child; a = a->next);
-    return a;
-}
-
 /* The parent of a child window, and (with_owner) the owner of an owned one. */
 static intptr_t parent_or_owner(intptr_t hwnd, char with_owner)
 {
     void *args[] = { &hwnd, &with_owner };
     MonoObject *result = window(hwnd) ? forms("XplatUI", "GetParent", 2, args) : NULL;
+    intptr_t up = result ? UNBOX(intptr_t, result) : 0;
     Adopted *a;
-    if (!result && swt_widget(hwnd))
+    if (!up && (result || swt_widget(hwnd)))
     {
         pthread_mutex_lock(&lock);
         a = adoption(hwnd);
+        up = a ? a->parent : 0;
         pthread_mutex_unlock(&lock);
-        return a ? a->parent : 0;
     }
-    return result ? UNBOX(intptr_t, result) : 0;
+    return up;
 }
 
 static intptr_t parent_of(intptr_t hwnd) { return parent_or_owner(hwnd, 1); }
@@ -515,13 +528,14 @@ BOOL ScreenToClient(intptr_t hwnd, int *point) { BOOL r; IN_FORMS(r = screen_to_
 BOOL SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags) { BOOL r; IN_FORMS(r = set_window_pos(hwnd, after, x, y, cx, cy, flags)); return r; }
 intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title) { intptr_t r; IN_FORMS(r = find_window(parent, after, klass, title)); return r; }
 
-/* Puts an engine window into another window; the previous parent (0: the desktop). */
+/* Puts an engine window into another window, or a Windows Forms window into an engine window; the previous parent (0:
+   the desktop). */
 intptr_t SetParent(intptr_t child, intptr_t parent)
 {
     BOOL known;
     intptr_t previous = 0;
     Adopted *a;
-    IN_FORMS(known = swt_widget(child) && is_window(parent));
+    IN_FORMS(known = (swt_widget(child) || (window(child) && swt_widget(parent))) && is_window(parent));
     if (!known) return 0;
     pthread_mutex_lock(&lock);
     if (!(a = adoption(child))) a = calloc(1, sizeof *a), a->child = child, a->next = adopted, adopted = a;

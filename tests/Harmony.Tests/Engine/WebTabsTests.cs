@@ -3,12 +3,17 @@ using System.Linq;
 using com.daltedor.configurations;
 using com.daltedor.obvaro.bridge.outlook;
 using com.daltedor.sharepoint.sidebar;
-using BrowserHost = com.daltedor.sharepoint.sidebar.controls.BrowserHost;
 using com.daltedor.sharepoint.sidebar.messaging;
-using BrowserHostArgs = Obvaro.BrowserHost.BrowserHostArgs;
+using com.daltedor.sharepoint.sidebar.tabs;
 using Daltedor.Harmony;
 using Daltedor.Harmony.OutlookSidebar;
+using DynWebView = Daltedor.Native.DynWebView;
+using Win32 = Daltedor.Native.Win32;
+using Harmony.Tests.Programs;
 using Microsoft.Office.Interop.Outlook;
+using org.eclipse.swt.graphics;
+using org.eclipse.swt.widgets;
+using Control = System.Windows.Forms.Control;
 using Outlook = Harmony.Tests.AddIn.Outlook;
 using Xunit;
 
@@ -20,11 +25,13 @@ namespace Harmony.Tests.Engine
         private static readonly FakeSharePointSite Sp = FakeSharePointSite.Instance;
 
         // The K2 worklist tab (K2Tab, a BrowserHostTab) of a message window's sidebar, made at that sidebar's start with K2
-        // integration and its worklist page provisioned, runs harmon.ie.BrowserHost.exe (021) on the page once the user
-        // selects it: on the window's listener, under the context of the tab's browser host, which the listener's
-        // SENDCOMMAND(SYNC) handlers find in the sidebar. (K2Tab answers no page command: BrowserHostTab's commandSync.)
+        // integration and its worklist page provisioned, shows its page once the user selects it: its browser host control
+        // runs harmon.ie.BrowserHost.exe (021) beside the engine, which hands its browser window to the window's listener
+        // (HOSTWINDOW), and the control puts that window into the tab and sizes it to its panel (SET_SIZE). When the
+        // message window closes, the control closes the host (CLOSE) and the window goes with it. (The page's address is not
+        // seen: Mono's browser control has no engine and loads nothing.)
         [Fact]
-        public void AWebTabRunsTheBrowserHostOnItsPageForItsSidebar()
+        public void AWebTabShowsTheBrowserHostsWindowUntilItsMessageWindowCloses()
         {
             EmbeddedEngine.Start();
             string k2 = K2Configuration.K2Integration.getSettingsValue(), worklist = K2Configuration.K2WorklistUrl.getSettingsValue();
@@ -32,9 +39,15 @@ namespace Harmony.Tests.Engine
             K2Configuration.K2Integration.setValue(true);
             K2Configuration.K2WorklistUrl.setValue(Sp.Root + "k2/worklist");
             Inspector inspector = null;
+            // The host runs in this process (Runtime.exec): it sets its browser's DPI feature for its program name, makes
+            // the shared settings provider its own and renames the log's file.
+            var log = log4net.LogManager.GetRepository().GetAppenders().OfType<log4net.Appender.FileAppender>().First(a => a.Name == "file");
+            string logFile = log.File;
             try
             {
-                using (var program = new RecordingProgram("harmon.ie.BrowserHost.exe"))
+                using (new KeptKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_96DPI_PIXEL",
+                    System.IO.Path.GetFileName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName)))
+                using (Harmony.Tests.Config.SettingsTests.KeepSharedProvider())
                 {
                     var mail = Outlook.Run(() => (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem));
                     Outlook.Run(() => mail.Display());
@@ -44,18 +57,31 @@ namespace Harmony.Tests.Engine
                     var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
                     control.WaitInitialized();
                     var view = ((MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
+                    var tab = (SidebarTab)view.getTab(SideBarMessages_DoNotTranslate.K2TabName);
                     // the user selects it (the tab control takes no click of its own: the sidebar selects its tabs)
-                    SidebarPart.OnUiThread(() => view.selectTab(view.getTab(SideBarMessages_DoNotTranslate.K2TabName)));
+                    SidebarPart.OnUiThread(() => view.selectTab(tab));
 
-                    BrowserHostArgs args = BrowserHostArgs.Parse(program.Arguments());
-                    Assert.Equal(control.MsgHandle.ToInt64(), args.OwnerHWND.ToInt64());
-                    Assert.Equal(Sp.Root + "k2/worklist", args.Url);
-                    Assert.IsType<BrowserHost>(view.getProperties().getProperty(args.ExternalContext));
+                    // The host's browser, a window below the tab's, as large as the panel it was put into.
+                    IntPtr browser = IntPtr.Zero;
+                    Wait.Until(() =>
+                    {
+                        Win32.EnumChildWindows(new IntPtr(tab.getControl().handle), (child, _) =>
+                            (browser = Control.FromHandle(child) is DynWebView ? child : IntPtr.Zero) == IntPtr.Zero, IntPtr.Zero);
+                        Rectangle panel = null;
+                        SidebarPart.OnUiThread(() => panel = ((Composite)tab.getControl().getDisplay().findWidget(Win32.GetParent(browser).ToInt64()))?.getClientArea());
+                        return panel != null && Control.FromHandle(browser).Size == new System.Drawing.Size(panel.width, panel.height);
+                    });
+
+                    Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
+                    inspector = null;
+                    Wait.Until(() => !Win32.IsWindow(browser));
                 }
             }
             finally
             {
                 if (inspector != null) Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
+                log.File = logFile;
+                log.ActivateOptions();
                 IHarmonyConfiguration.SidebarInspector.setProperty(Sidebar.SidebarModeValueName, mode);
                 K2Configuration.K2Integration.setValue(k2);
                 K2Configuration.K2WorklistUrl.setValue(worklist);
