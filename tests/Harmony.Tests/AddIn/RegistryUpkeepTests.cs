@@ -1,16 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Daltedor.Harmony.Utils;
+using System.Threading;
+using Daltedor.Harmony.AddIn;
+using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
 {
     /// <summary>
-    /// A11 registry upkeep at start: per-user COM class registrations (of the mail library and the
-    /// sidebar control) whose server file is gone are removed; ones whose file exists, or that
-    /// name no class id, stay. The class ids are fresh; what the machine had of these keys is put back, and every key
+    /// A11 registry upkeep at start (the add-in's Init, once Outlook has connected it): per-user COM class registrations
+    /// (of the mail library and the sidebar control) whose server file is gone are removed; ones whose file exists, or
+    /// that name no class id, stay. The class ids are fresh; what the machine had of these keys is put back, and every key
     /// made here is removed.
     /// </summary>
     public class RegistryUpkeepTests : IDisposable
@@ -39,6 +41,30 @@ namespace Harmony.Tests.AddIn
                 key.SetValue(valueName, server);
         }
 
+        // Outlook started with the add-in, which it connects as at start-up, and quit again. Its Init loads the SharePoint
+        // module, whose engine and bridges are the process's (the test Outlook's, see Outlook): this Outlook runs in a
+        // domain of its own, as its own process, whose engine stays there until the process ends (Outlook's quit leaves
+        // it to the process's end).
+        private static void StartOutlookAndQuit()
+        {
+            Exception failed = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    var outlook = new ApplicationClass();
+                    outlook.OpenExplorer();
+                    try { outlook.ConnectAddIn(new HarmonyAddIn(), Outlook.ProgId, Outlook.Guid); }
+                    finally { outlook.Quit(); }
+                }
+                catch (Exception e) { failed = e; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failed != null) throw new InvalidOperationException("Outlook did not start.", failed);
+        }
+
         [Fact]
         public void ClassWhoseServerFileIsGoneIsRemoved_OthersStay()
         {
@@ -46,8 +72,11 @@ namespace Harmony.Tests.AddIn
             Register("Redemption.SafeTaskItem", _orphanId, null, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dll"));
             Register("Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx", _liveId, "CodeBase", _server);
             _kept.Add(new Programs.KeptKey(Classes + "Redemption.SafeJournalItem"));
+            // The installation's licence-status service off ("0"): this Outlook reports to none.
+            _kept.Add(new Programs.KeptKey(@"Software\Daltedor\Harmony", "IP Server URL"));
+            Registry.SetValue(@"HKEY_CURRENT_USER\Software\Daltedor\Harmony", "IP Server URL", "0");
 
-            RedemptionCleaner.CleanOrphanRegistryKeys();
+            Harmony.Tests.Eclipse.Isolated.Run("outlook start", StartOutlookAndQuit);
 
             Assert.Null(Registry.CurrentUser.OpenSubKey(Classes + "Redemption.SafeTaskItem"));
             Assert.Null(Registry.CurrentUser.OpenSubKey(Classes + @"CLSID\" + _orphanId));
