@@ -44,9 +44,18 @@ namespace Harmony.Tests.AddIn
         // Outlook started with the add-in, which it connects as at start-up, and quit again. Its Init loads the SharePoint
         // module, whose engine and bridges are the process's (the test Outlook's, see Outlook): this Outlook runs in a
         // domain of its own, as its own process, whose engine stays there until the process ends (Outlook's quit leaves
-        // it to the process's end).
+        // it to the process's end). The engine's areas are a folder of its own (as the test Outlook's, see
+        // EmbeddedEngine.PrepareProfile), removed when the process ends.
         private static void StartOutlookAndQuit()
         {
+            string root = Path.Combine(Path.GetTempPath(), "outlook-start-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "configuration"));
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                try { Directory.Delete(root, true); } catch (IOException) { }
+            };
+            java.lang.System.setProperty("osgi.configuration.area", Path.Combine(root, "configuration"));
+            java.lang.System.setProperty("osgi.instance.area", Path.Combine(root, "workspace"));
             Exception failed = null;
             var thread = new Thread(() =>
             {
