@@ -77,13 +77,12 @@ namespace Harmony.Tests.AddIn
         [Fact]
         public void ClassWhoseServerFileIsGoneIsRemoved_OthersStay()
         {
+            // (the test Outlook first: it points the installation's licence-status service at this machine's, see Outlook)
+            Outlook.Start();
             Assert.Null(Registry.CurrentUser.OpenSubKey(Classes + "Redemption.SafeTaskItem"));
             Register("Redemption.SafeTaskItem", _orphanId, null, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dll"));
             Register("Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx", _liveId, "CodeBase", _server);
             _kept.Add(new Programs.KeptKey(Classes + "Redemption.SafeJournalItem"));
-            // The installation's licence-status service off ("0"): this Outlook reports to none.
-            _kept.Add(new Programs.KeptKey(@"Software\Daltedor\Harmony", "IP Server URL"));
-            Registry.SetValue(@"HKEY_CURRENT_USER\Software\Daltedor\Harmony", "IP Server URL", "0");
 
             Harmony.Tests.Eclipse.Isolated.Run("outlook start", StartOutlookAndQuit);
 
