@@ -3,9 +3,12 @@ using System.Linq;
 using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.settings;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.view;
 using Harmony.Tests.AddIn;
 using Harmony.Tests.Programs;
 using Microsoft.Win32;
+using org.eclipse.swt.widgets;
 using Xunit;
 
 namespace Harmony.Tests.Config
@@ -228,30 +231,60 @@ namespace Harmony.Tests.Config
             }
         }
 
-        // The usage counters (under the user's Prefs\Usage, read by the module's usage report, which clears them once sent).
-        // (One no job of other tests counts, and not their running total: jobs of earlier tests may still count meanwhile.)
+        // The usage counters (under the user's Prefs\Usage, read by the module's usage report, which clears them once a
+        // report is accepted; the status service here accepts none, so nothing clears them). The user copies a.docx's link
+        // twice from Copy in its context menu in the sidebar of Outlook's main window: that counter goes up by two. Outlook
+        // asks twice whether the ribbon's Show button is visible: its visibility counts once in the add-in's life (so once
+        // an earlier ask in this process has counted, it stays). (Earlier tests' jobs may still count meanwhile: only the
+        // counters these jobs raise, against their values before.)
         [Fact]
-        public void UsageCountersAddUp_VisibilityCountsOnce_ClearAllResets()
+        public void UsageCounters_EachCopyOfALinkCounts_ShowButtonsVisibilityCountsOnce()
         {
-            Outlook.Start();
+            Engine.EmbeddedEngine.Start();
+            var clipboard = Engine.EmbeddedEngine.View().getClipboard();
+            bool empty = clipboard.getAvailableTypeNames().Length == 0;
             // (each counter is a value named by its position, the absolute counter's 999 the last)
             using (new KeptKey(Prefs + @"\Usage", Enumerable.Range(0, 1000).Select(i => i.ToString()).ToArray()))
             {
-                UsageConfiguration.ClearAll();
-                UsageConfiguration.Increment(UsageInfo.CopyLinkWithDocumentID);
-                UsageConfiguration.IncrementMultiple(UsageInfo.CopyLinkWithDocumentID, 2);
-                UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
-                UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
+                try
+                {
+                    Engine.BrowsedSite.Open("/Docs", true);
+                    TreeItem row = null;
+                    Wait.Until(() =>
+                    {
+                        Engine.SidebarPart.OnUiThread(() => row = Engine.EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
+                            .FirstOrDefault(r => (r.getData() as BaseViewItem)?.getName() == "a.docx"));
+                        return row != null;
+                    });
+                    Func<UsageInfo, long> count = info => UsageConfiguration.GetUsageConfig(info).getLong();
+                    long copies = count(UsageInfo.CopyLink), shown = count(UsageInfo.ShowHarmonyVisiblility);
+                    // (Copy opens its submenu)
+                    for (int i = 0; i < 2; i++)
+                        Engine.SidebarPart.OnUiThread(() =>
+                        {
+                            Engine.EmbeddedEngine.ChooseOnRow(row, SideBarMessages.Copy);
+                            Engine.StandaloneSidebar.Choose(row.getParent().getMenu().getItems().First(m => m.getText() == SideBarMessages.Copy).getMenu(), SideBarMessages.CopyLink);
+                        });
+                    Assert.Equal(copies + 2, count(UsageInfo.CopyLink));
 
-                Assert.Equal(3, UsageConfiguration.GetUsageConfig(UsageInfo.CopyLinkWithDocumentID).getLong());
-                Assert.Equal(1, UsageConfiguration.GetUsageConfig(UsageInfo.ShowHarmonyVisiblility).getLong());
-                Assert.Contains("9:3", UsageConfiguration.GetColonDelimitedUsageData());
-
-                UsageConfiguration.ClearAll();
-                UsageConfiguration.Increment(UsageInfo.ShowHarmonyVisiblility);
-                Assert.Equal(1, UsageConfiguration.GetUsageConfig(UsageInfo.ShowHarmonyVisiblility).getLong());
-                Assert.Equal(0, UsageConfiguration.GetUsageConfig(UsageInfo.CopyLinkWithDocumentID).getLong());
+                    for (int i = 0; i < 2; i++)
+                        Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(new Control("ShowHarmony", Outlook.Explorer))));
+                    Assert.Equal(Math.Max(shown, 1), count(UsageInfo.ShowHarmonyVisiblility));
+                }
+                finally
+                {
+                    if (empty) clipboard.clearContents();
+                    Engine.SitesTests.removeAllSites();
+                }
             }
+        }
+
+        private sealed class Control : Microsoft.Office.Core.IRibbonControl
+        {
+            public Control(string id, object context) { Id = id; Context = context; }
+            public string Id { get; }
+            public object Context { get; }
+            public string Tag => null;
         }
     }
 }
