@@ -14,22 +14,23 @@ namespace Harmony.Tests.AddIn
     /// caret in the message's Word editor, with links rewritten by the mail provider's safe-links protection unwrapped
     /// to the address they stand for, is offered when the window's validators accept it (the module's asks the engine
     /// whether the link is on a site of its list: the SharePoint stand-in's site, added for the test, with the default
-    /// to the social server turned off as in LinksTests). Picking it opens the message window's sidebar on the link.
+    /// to the social server turned off by the administrator, as in LinksTests). Picking it opens the message window's
+    /// sidebar on the link.
     /// </summary>
     [Collection("SidebarMessageBridge")]
     public class OpenInContextMenuTests : IDisposable
     {
         private readonly string _site = FakeSharePointSite.Instance.Site;
-        private readonly string _social;
+        private readonly Programs.KeptKey _social;
 
         public OpenInContextMenuTests()
         {
             EmbeddedEngine.Start();
-            _social = NavigationConfiguration.AllowDefaultToSocialServer.getOverride();
-            NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
+            _social = new Programs.KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + @"\AllowDefaultToSocialServer", "");
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Profile.PrefsPath + @"\AllowDefaultToSocialServer", "", "false");
         }
 
-        public void Dispose() => NavigationConfiguration.AllowDefaultToSocialServer.setOverride(_social);
+        public void Dispose() => _social.Dispose();
 
         private class Control : IRibbonControl
         {

@@ -13,7 +13,7 @@ namespace Harmony.Tests.Engine
     // and only while the ad hoc sharing policy is on. In Prompt mode a mail whose links would be shared waits for the
     // sender's choice, so a mail sent at once had none to share. The site is the sidebar's
     // social server too, which by default makes every link known; here the administrator has turned that off
-    // (AllowDefaultToSocialServer).
+    // (AllowDefaultToSocialServer, under HKLM).
     public class LinksTests
     {
         public LinksTests()
@@ -26,10 +26,10 @@ namespace Harmony.Tests.Engine
         public void OnlyLinksIntoAConfiguredSiteAreSharedAndOnlyWhileSharingIsOn()
         {
             string sharing = EmailConfiguration2.AdHocShareAction.getSettingsValue();
-            string social = NavigationConfiguration.AllowDefaultToSocialServer.getOverride();
+            var social = new Programs.KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + @"\AllowDefaultToSocialServer", "");
             SitesTests.addSite();
             AdHocShareEnum.Prompt.ToSettings();
-            NavigationConfiguration.AllowDefaultToSocialServer.setOverride("false");
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Profile.PrefsPath + @"\AllowDefaultToSocialServer", "", "false");
             try
             {
                 Assert.True(sentAtOnce("http://elsewhere.test/a.docx"));
@@ -42,7 +42,7 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                NavigationConfiguration.AllowDefaultToSocialServer.setOverride(social);
+                social.Dispose();
                 EmailConfiguration2.AdHocShareAction.setValue(sharing);
                 SharingTests.removeCysShare();
                 SitesTests.removeAllSites();
