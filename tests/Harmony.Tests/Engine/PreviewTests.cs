@@ -53,8 +53,9 @@ namespace Harmony.Tests.Engine
     }
 
     // J24 document preview: Show Preview chosen in the context menu of a document in the sidebar window starts the preview
-    // program beside the engine (harmon.ie.Preview.exe, a process of its own) on the item; the sidebar finds its window,
-    // which shows the item, and closes it.
+    // program beside the engine (harmon.ie.Preview.exe, its Main as a process of its own) on the item; the sidebar finds its
+    // window, which shows the item; Show Preview on another document while it is open hands the window that item (a window
+    // message through PreviewWindowHandler), which it shows; the sidebar closes it.
     public class PreviewTests
     {
         public PreviewTests()
@@ -75,8 +76,18 @@ namespace Harmony.Tests.Engine
                     TreeItem row = StandaloneSidebar.Select("a.docx");
                     StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.ShowPreview);
                 });
-                Wait.Until(() => PreviewWindowHandler.findPreviewWindow().value != 0
-                    && Win32.FindWindowEx(new IntPtr(PreviewWindowHandler.findPreviewWindow().value), IntPtr.Zero, null, "a.docx") != IntPtr.Zero);
+                Func<string, Func<bool>> shows = name => () => PreviewWindowHandler.findPreviewWindow().value != 0
+                    && Win32.FindWindowEx(new IntPtr(PreviewWindowHandler.findPreviewWindow().value), IntPtr.Zero, null, name) != IntPtr.Zero;
+                Wait.Until(shows("a.docx"));
+                long window = PreviewWindowHandler.findPreviewWindow().value;
+
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("budget.xlsx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.ShowPreview);
+                });
+                Wait.Until(shows("budget.xlsx"));
+                Assert.Equal(window, PreviewWindowHandler.findPreviewWindow().value);
 
                 // Closed as the sidebar closes it (its window's message loop ends).
                 PreviewWindowHandler.syncClose();
