@@ -66,10 +66,15 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void ShowPreviewFromTheContextMenuOfADocumentOpensThePreviewWindowOnIt() => StandaloneSidebar.Run(() =>
         {
-            // The preview keeps its window's handle, its owner and the keep-open choice in the preferences.
+            // The preview keeps its window's handle, its owner and the keep-open choice in the preferences. The program runs
+            // in this process (the stand-in of Runtime.exec, java.lang.Process), whose memory it reports: the administrator's
+            // limit on it (PreviewProcessMaxMemMB) is raised, else the sidebar would start it again for the next item.
             using (new KeptKey(@"Software\Daltedor\Prefs", "previewWindowHandle", "previewWindowIsModal", "previewPopupOwnerWindowHandle",
                 "previewProcessMemory", "KeepPreviewWindowOpen"))
+            using (new KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + @"\PreviewProcessMaxMemMB", ""))
+            try
             {
+                Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Profile.PrefsPath + @"\PreviewProcessMaxMemMB", "", "100000");
                 StandaloneSidebar.InLibrary();
                 StandaloneSidebar.OnUi(() =>
                 {
@@ -88,7 +93,9 @@ namespace Harmony.Tests.Engine
                 });
                 Wait.Until(shows("budget.xlsx"));
                 Assert.Equal(window, PreviewWindowHandler.findPreviewWindow().value);
-
+            }
+            finally
+            {
                 // Closed as the sidebar closes it (its window's message loop ends).
                 PreviewWindowHandler.syncClose();
             }
