@@ -13,7 +13,7 @@ namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click, sorts by a
     // column from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's main window opens a
-    // link into a library and fails a navigation the server refuses.
+    // link into a library, shows a change on the server at the user's refresh and fails a navigation the server refuses.
     public class BrowseTests
     {
         public BrowseTests()
@@ -109,6 +109,42 @@ namespace Harmony.Tests.Engine
                     stream.setValueFor(library, before.TryGetValue(library, out string value) && value.IsTrue());
                     stream.setProperty(library, value);
                 }
+            }
+        }
+
+        // A document added to the library by another client (the server's change number moves on) while the sidebar of
+        // Outlook's main window shows the library: the user's refresh (the navigation panel's button) asks for the changes
+        // since the listing's change token, is told the token is no longer valid, reads the library again and lists it.
+        [Fact]
+        public void TheUsersRefreshListsADocumentAddedOnTheServer()
+        {
+            FakeSharePointSite sp = FakeSharePointSite.Instance;
+            System.Xml.Linq.XElement found = sp.Data();
+            string added = sp.Disk("/Docs/added.txt");
+            Func<string[]> rows = () =>
+            {
+                string[] names = null;
+                SidebarPart.OnUiThread(() => names = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems().Select(i => (i.getData() as BaseViewItem)?.getName()).ToArray());
+                return names;
+            };
+            try
+            {
+                BrowsedSite.Open("/Docs", true);
+                for (int i = 0; i < 300 && !rows().Contains("a.docx"); i++) System.Threading.Thread.Sleep(100);
+                System.IO.File.WriteAllText(added, "added");
+                sp.Restore(sp.Data());
+                bool pressed = false;
+                for (int i = 0; i < 300 && !pressed; i++, System.Threading.Thread.Sleep(100))
+                    SidebarPart.OnUiThread(() => pressed = PeopleTabTests.Refresh(EmbeddedEngine.View()));
+                Assert.True(pressed, "The refresh could not be pressed.");
+                for (int i = 0; i < 300 && !rows().Contains("added.txt"); i++) System.Threading.Thread.Sleep(100);
+                Assert.Contains("added.txt", rows());
+            }
+            finally
+            {
+                System.IO.File.Delete(added);
+                sp.Restore(found);
+                SitesTests.removeAllSites();
             }
         }
 
