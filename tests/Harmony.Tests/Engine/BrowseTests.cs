@@ -130,15 +130,14 @@ namespace Harmony.Tests.Engine
             try
             {
                 BrowsedSite.Open("/Docs", true);
-                for (int i = 0; i < 300 && !rows().Contains("a.docx"); i++) System.Threading.Thread.Sleep(100);
+                Harmony.Tests.Programs.Wait.Until(() => rows().Contains("a.docx"));
                 System.IO.File.WriteAllText(added, "added");
                 sp.Restore(sp.Data());
                 bool pressed = false;
                 for (int i = 0; i < 300 && !pressed; i++, System.Threading.Thread.Sleep(100))
                     SidebarPart.OnUiThread(() => pressed = PeopleTabTests.Refresh(EmbeddedEngine.View()));
                 Assert.True(pressed, "The refresh could not be pressed.");
-                for (int i = 0; i < 300 && !rows().Contains("added.txt"); i++) System.Threading.Thread.Sleep(100);
-                Assert.Contains("added.txt", rows());
+                Harmony.Tests.Programs.Wait.Until(() => rows().Contains("added.txt"));
             }
             finally
             {
