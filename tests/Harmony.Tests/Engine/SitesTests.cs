@@ -148,7 +148,7 @@ namespace Harmony.Tests.Engine
 
         // The user at the engine's add-site dialog while the action runs: types the address (and the title, choosing
         // Windows or browser sign-in, when given) and presses OK, and Cancel when the dialog stays (the address is refused).
-        private static void atTheAddSiteDialog(string url, Action action, string title = null, bool browser = false)
+        internal static void atTheAddSiteDialog(string url, Action action, string title = null, bool browser = false)
         {
             var user = new User(url, title, browser);
             JUIUtil.syncExec(new User.Filter(user, true));

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using com.daltedor.common;
-using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
-using Daltedor.Harmony.SpinMoudle;
 using Daltedor.Native;
 using Harmony.Tests.Engine;
 using Xunit;
@@ -19,12 +19,12 @@ namespace Harmony.Tests.Programs
     public class OAuthDialogTests
     {
         // The user closes the dialog each time it opens while the sidebar takes the site in (it may come only after the site
-        // is added); a link to the site opened in the sidebar of Outlook's main window then shows that the location cannot
-        // be reached (a dialog opened meanwhile is closed too).
+        // is added); the site opened from its row at the home of the sidebar of Outlook's main window then shows that it
+        // cannot be reached (among the details of the failed connection; a dialog opened meanwhile is closed too).
         [Fact]
         public void TheSignInDialogOpensForTheSiteAndClosedByTheUserLeavesItSignedOut()
         {
-            IntPtr window = EmbeddedEngine.Window();
+            EmbeddedEngine.Start();
             SitesTests.removeAllSites();
             SitesTests.goHome();
             var sp = FakeSharePointSite.Instance;
@@ -32,18 +32,26 @@ namespace Harmony.Tests.Programs
             sp.SignInHost = "localhost";
             try
             {
-                // The user adds the site on the sites page of the add-in's preferences, choosing sign-in through the browser.
-                var adding = new Thread(() => SitesTests.addSite("Team A", site, browser: true));
-                adding.Start();
-                bool asked = CloseSignInUntil(site, () => !adding.IsAlive);
+                // The user adds the site on the sites page of the add-in's preferences: Add, the add-site dialog choosing
+                // sign-in through the browser, Apply.
+                var adding = Task.Run(() => AddIn.PreferencesTests.InTheDialog(find =>
+                {
+                    var add = (Button)AddIn.Outlook.Run(() => find("btnAdd"));
+                    AddIn.Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(add));
+                    SitesTests.atTheAddSiteDialog(site, () => AddIn.Outlook.Run(() => add.PerformClick()), "Team A", browser: true);
+                    AddIn.Outlook.Run(() => ((Button)find("propertiesApply")).PerformClick());
+                    SitesTests.settle();
+                }));
+                bool asked = CloseSignInUntil(site, () => adding.IsCompleted);
+                adding.Wait();
 
-                MSGWrapper.NavigateToURL(site + "/Docs", window, UsageInfo.BaseNavigation);
-                string message = JTextUtil.format(SideBarMessages.LocationNotAccessible, site + "/Docs");
+                SitesTests.openSiteAtHome(site);
+                string message = JTextUtil.format(SideBarMessages.LocationNotAccessible, site);
                 bool shown = false;
                 asked |= CloseSignInUntil(site, () =>
                 {
                     JUIUtil.syncExec(new StandaloneSidebar.Runner(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(
-                        EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() && t.getText() == message) != null));
+                        EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() && t.getText().Contains(message)) != null));
                     return shown;
                 });
                 Assert.True(asked, "No sign-in dialog opened.");
@@ -54,7 +62,7 @@ namespace Harmony.Tests.Programs
             {
                 sp.SignInHost = null;
                 SitesTests.removeAllSites();
-                // The user goes back (Alt+Left) to the home the link was opened from: the page of a location that cannot be
+                // The user goes back (Alt+Left) to the home the site was opened from: the page of a location that cannot be
                 // reached has no toolbar and no rows, and the next test (the class order changes between runs) would find
                 // the sidebar there.
                 SidebarPart.OnUiThread(() => StandaloneSidebar.Find<org.eclipse.swt.widgets.Tree>(EmbeddedEngine.View().getSite().getShell()).notifyListeners(
