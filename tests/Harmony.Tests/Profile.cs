@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
 
@@ -53,6 +54,20 @@ namespace Harmony.Tests
             // made before that start deleted it with the keys it made above it (no provisioned value was seen after that).
             var machine = new Programs.KeptKey(Registry.LocalMachine, PrefsPath);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => machine.Dispose();
+            // The add-in's start marks it in Outlook's list of add-ins never to disable, as on an installation; the mark goes
+            // back as found when the process ends. So does the list of recent files that Mono's file dialog keeps when the
+            // user opens one (the licence file from the preferences' License tab), and the user settings the add-in's jobs
+            // save (the program's user.config, in a folder of the program's maker in the user's local data) go with that
+            // folder when this run made it.
+            var resiliency = new Programs.KeptKey(@"Software\Microsoft\Office\16.0\Outlook\Resiliency\DoNotDisableAddinList", "Outlook.Sidebar.AddInShim");
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => resiliency.Dispose();
+            string recent = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".recently-used");
+            byte[] recentlyUsed = File.Exists(recent) ? File.ReadAllBytes(recent) : null;
+            putBack += () => { if (recentlyUsed == null) File.Delete(recent); else File.WriteAllBytes(recent, recentlyUsed); };
+            string maker = Assembly.GetEntryAssembly()?.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company;
+            maker = string.IsNullOrEmpty(maker) ? null : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), maker);
+            if (maker != null && !Directory.Exists(maker))
+                putBack += () => { if (Directory.Exists(maker)) Directory.Delete(maker, true); };
             // The user has installed no licence: a 'Licensed' flag an earlier run left in this profile goes until the end.
             putBack += Saved(PrefsPath + @"\Licensed");
             Registry.CurrentUser.DeleteSubKeyTree(PrefsPath + @"\Licensed", false);
