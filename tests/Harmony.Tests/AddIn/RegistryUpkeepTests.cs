@@ -56,6 +56,7 @@ namespace Harmony.Tests.AddIn
             };
             java.lang.System.setProperty("osgi.configuration.area", Path.Combine(root, "configuration"));
             java.lang.System.setProperty("osgi.instance.area", Path.Combine(root, "workspace"));
+            java.lang.System.setProperty("osgi.user.area", root);
             Exception failed = null;
             var thread = new Thread(() =>
             {

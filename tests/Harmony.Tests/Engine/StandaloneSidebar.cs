@@ -77,7 +77,7 @@ namespace Harmony.Tests.Engine
             };
             // The library path is the folder with the programs beside the engine, as the add-in's start gives it.
             var engine = new Thread(() => EclipseLoader.Program.Main(new[] { "-install", root, "-configuration", Path.Combine(root, "configuration"),
-                "-data", Path.Combine(root, "workspace"), "-daltedor.library.path", AppDomain.CurrentDomain.BaseDirectory })) { IsBackground = true };
+                "-data", Path.Combine(root, "workspace"), "-user", root, "-daltedor.library.path", AppDomain.CurrentDomain.BaseDirectory })) { IsBackground = true };
             engine.SetApartmentState(ApartmentState.STA);
             engine.Start();
             try

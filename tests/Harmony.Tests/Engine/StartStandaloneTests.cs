@@ -28,8 +28,9 @@ namespace Harmony.Tests.Engine
             {
                 // The domain is left loaded, as Isolated.Run leaves its own: unloading waits for ever on a job thread the
                 // stopped engine strands in a finally block (its view's update to a display no thread runs any more) or
-                // on Mono's timer thread, where a process's end would simply take them.
-                try { Directory.Delete(root, true); } catch (IOException) { }
+                // on Mono's timer thread, where a process's end would simply take them. That job still writes the engine's log
+                // in its folder, which goes when the process ends.
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(root, true); } catch (IOException) { } };
             }
         }
 
@@ -39,7 +40,7 @@ namespace Harmony.Tests.Engine
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
             var engine = new Thread(() => EclipseLoader.Program.Main(new[] { "-install", root,
-                "-configuration", Path.Combine(root, "configuration"), "-data", Path.Combine(root, "workspace") }));
+                "-configuration", Path.Combine(root, "configuration"), "-data", Path.Combine(root, "workspace"), "-user", root }));
             engine.SetApartmentState(ApartmentState.STA);
             engine.IsBackground = true;
             engine.Start();
