@@ -74,6 +74,7 @@ namespace Harmony.Tests.Engine
                 }
                 java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
+                java.lang.System.setProperty("osgi.user.area", Root);
             }
         }
 
