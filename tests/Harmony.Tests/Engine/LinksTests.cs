@@ -1,5 +1,7 @@
 using System.Linq;
 using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.view;
 using Daltedor.Harmony.SpinMoudle;
 using Outlook = Harmony.Tests.AddIn.Outlook;
 using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
@@ -45,6 +47,45 @@ namespace Harmony.Tests.Engine
                 social.Dispose();
                 EmailConfiguration2.AdHocShareAction.setValue(sharing);
                 SharingTests.removeCysShare();
+                SitesTests.removeAllSites();
+            }
+        }
+
+        // Copy Link with Document ID, chosen in the Copy submenu of agenda.txt's context menu in the sidebar (its library,
+        // Shared Documents, keeps document ids): the clipboard holds the HTML link to the document's id address (its
+        // _dlc_DocIdUrl, as links prefer document ids here) named by its id (_dlc_DocId).
+        [Fact]
+        public void CopyLinkWithDocumentIdCopiesTheDocumentsIdLink()
+        {
+            string prefer = UploadConfiguration.PreferDocumentIDs.getSettingsValue();
+            var preferKey = new Programs.KeptKey(Profile.PrefsPath + @"\PreferDocumentIDs", "");
+            var clipboard = EmbeddedEngine.View().getClipboard();
+            bool empty = clipboard.getAvailableTypeNames().Length == 0;
+            try
+            {
+                UploadConfiguration.PreferDocumentIDs.setValue(true);
+                BrowsedSite.Open("/Shared Documents/General", true);
+                org.eclipse.swt.widgets.TreeItem row = null;
+                Programs.Wait.Until(() =>
+                {
+                    SidebarPart.OnUiThread(() => row = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
+                        .FirstOrDefault(r => (r.getData() as BaseViewItem)?.getName() == "agenda.txt"));
+                    return row != null;
+                });
+                SidebarPart.OnUiThread(() =>
+                {
+                    EmbeddedEngine.ChooseOnRow(row, SideBarMessages.Copy);
+                    StandaloneSidebar.Choose(row.getParent().getMenu().getItems().First(m => m.getText() == SideBarMessages.Copy).getMenu(),
+                        SideBarMessages.CopyLinkWithDocumentID);
+                });
+                Assert.StartsWith("<A href=\"http://sharepoint.corp.test/sites/a/_layouts/15/DocIdRedir.aspx?ID=TEAMA-5-3\">TEAMA-5-3</A>",
+                    (string)clipboard.getContents(org.eclipse.swt.dnd.HTMLTransfer.getInstance()));
+            }
+            finally
+            {
+                UploadConfiguration.PreferDocumentIDs.setValue(prefer); // (its cached value)
+                preferKey.Dispose();
+                if (empty) clipboard.clearContents();
                 SitesTests.removeAllSites();
             }
         }
