@@ -4,7 +4,6 @@ using System.Threading;
 using com.daltedor.configurations;
 using com.daltedor.settings;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.view;
 using Harmony.Tests.AddIn;
 using Harmony.Tests.Programs;
 using Microsoft.Win32;
@@ -249,26 +248,15 @@ namespace Harmony.Tests.Config
                 try
                 {
                     Engine.BrowsedSite.Open("/Docs", true);
-                    TreeItem row = null;
-                    Wait.Until(() =>
-                    {
-                        Engine.SidebarPart.OnUiThread(() => row = Engine.EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
-                            .FirstOrDefault(r => (r.getData() as BaseViewItem)?.getName() == "a.docx"));
-                        return row != null;
-                    });
+                    TreeItem row = Engine.EmbeddedEngine.ListedRow("a.docx");
                     Func<UsageInfo, long> count = info => UsageConfiguration.GetUsageConfig(info).getLong();
                     long copies = count(UsageInfo.CopyLink), shown = count(UsageInfo.ShowHarmonyVisiblility);
-                    // (Copy opens its submenu)
                     for (int i = 0; i < 2; i++)
-                        Engine.SidebarPart.OnUiThread(() =>
-                        {
-                            Engine.EmbeddedEngine.ChooseOnRow(row, SideBarMessages.Copy);
-                            Engine.StandaloneSidebar.Choose(row.getParent().getMenu().getItems().First(m => m.getText() == SideBarMessages.Copy).getMenu(), SideBarMessages.CopyLink);
-                        });
+                        Engine.EmbeddedEngine.ChooseCopy(row, SideBarMessages.CopyLink);
                     Assert.Equal(copies + 2, count(UsageInfo.CopyLink));
 
                     for (int i = 0; i < 2; i++)
-                        Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(new Control("ShowHarmony", Outlook.Explorer))));
+                        Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(new Engine.WebTabsTests.RibbonControl("ShowHarmony", Outlook.Explorer))));
                     Assert.Equal(Math.Max(shown, 1), count(UsageInfo.ShowHarmonyVisiblility));
                 }
                 finally
@@ -277,14 +265,6 @@ namespace Harmony.Tests.Config
                     Engine.SitesTests.removeAllSites();
                 }
             }
-        }
-
-        private sealed class Control : Microsoft.Office.Core.IRibbonControl
-        {
-            public Control(string id, object context) { Id = id; Context = context; }
-            public string Id { get; }
-            public object Context { get; }
-            public string Tag => null;
         }
     }
 }

@@ -107,6 +107,27 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.Choose(tree.getMenu(), item);
         }
 
+        // The row of that window's sidebar listing named so, once it is listed.
+        internal static org.eclipse.swt.widgets.TreeItem ListedRow(string name)
+        {
+            org.eclipse.swt.widgets.TreeItem row = null;
+            Harmony.Tests.Programs.Wait.Until(() =>
+            {
+                SidebarPart.OnUiThread(() => row = System.Linq.Enumerable.FirstOrDefault(View().getSharepointExplorer().getTree().getItems(),
+                    r => (r.getData() as com.daltedor.sharepoint.view.BaseViewItem)?.getName() == name));
+                return row != null;
+            });
+            return row;
+        }
+
+        // The user right-clicks the row and picks the entry of the menu's Copy submenu.
+        internal static void ChooseCopy(org.eclipse.swt.widgets.TreeItem row, string entry) => SidebarPart.OnUiThread(() =>
+        {
+            ChooseOnRow(row, com.daltedor.sharepoint.sidebar.SideBarMessages.Copy);
+            StandaloneSidebar.Choose(System.Linq.Enumerable.First(row.getParent().getMenu().getItems(),
+                m => m.getText() == com.daltedor.sharepoint.sidebar.SideBarMessages.Copy).getMenu(), entry);
+        });
+
         internal static com.daltedor.sharepoint.sidebar.SideBarViewPart View() =>
             ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(Window().ToInt64())).getSidebar();
     }

@@ -1,7 +1,6 @@
 using System.Linq;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
-using com.daltedor.sharepoint.view;
 using Daltedor.Harmony.SpinMoudle;
 using Outlook = Harmony.Tests.AddIn.Outlook;
 using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
@@ -65,19 +64,7 @@ namespace Harmony.Tests.Engine
             {
                 UploadConfiguration.PreferDocumentIDs.setValue(true);
                 BrowsedSite.Open("/Shared Documents/General", true);
-                org.eclipse.swt.widgets.TreeItem row = null;
-                Programs.Wait.Until(() =>
-                {
-                    SidebarPart.OnUiThread(() => row = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
-                        .FirstOrDefault(r => (r.getData() as BaseViewItem)?.getName() == "agenda.txt"));
-                    return row != null;
-                });
-                SidebarPart.OnUiThread(() =>
-                {
-                    EmbeddedEngine.ChooseOnRow(row, SideBarMessages.Copy);
-                    StandaloneSidebar.Choose(row.getParent().getMenu().getItems().First(m => m.getText() == SideBarMessages.Copy).getMenu(),
-                        SideBarMessages.CopyLinkWithDocumentID);
-                });
+                EmbeddedEngine.ChooseCopy(EmbeddedEngine.ListedRow("agenda.txt"), SideBarMessages.CopyLinkWithDocumentID);
                 Assert.StartsWith("<A href=\"http://sharepoint.corp.test/sites/a/_layouts/15/DocIdRedir.aspx?ID=TEAMA-5-3\">TEAMA-5-3</A>",
                     (string)clipboard.getContents(org.eclipse.swt.dnd.HTMLTransfer.getInstance()));
             }
