@@ -325,6 +325,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// Unhooks the view-configuration handler when the widget is disposed, so no
 				// callback reaches a disposed view.
 				ViewConfiguration.removeHandler(SideBarViewPart.cbb(sideBar));
+				ExtensionsHelper.getConfigurationProvider().removeChangeListener((java.beans.PropertyChangeListener)SideBarViewPart.cbb(sideBar));
 				return;
 			}
 		}

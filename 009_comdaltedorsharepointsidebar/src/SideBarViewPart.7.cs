@@ -151,6 +151,7 @@ namespace com.daltedor.sharepoint.sidebar
 			init(details);
 			_viewConfigurationSettingsChangedListener = new SideBarViewPart.fn(this);
 			ViewConfiguration.addHandler(_viewConfigurationSettingsChangedListener);
+			ExtensionsHelper.getConfigurationProvider().addChangeListener((java.beans.PropertyChangeListener)_viewConfigurationSettingsChangedListener);
 			// This listener and the sites-configuration listener are disposed together with the
 			// part, so they do not outlive it.
 			addDisposeListener(new SideBarViewPart.gg(this));

@@ -356,7 +356,7 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "init", "(Lorg.eclipse.ui.IViewSite;)V")]
-		internal partial class fn : global::com.daltedor.settings.SettingChangeListener
+		internal partial class fn : global::com.daltedor.settings.SettingChangeListener, global::java.beans.PropertyChangeListener
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
@@ -395,6 +395,26 @@ return evaluate((global::System.String) obj);
 		            global::com.daltedor.utils.Utils.rethrow(e);
 		        }
  						 
+			}
+
+			// The configuration provider's changes: the columns chosen in the visible columns dialog reach this window's
+			// listing.
+			public virtual void propertyChange(global::java.beans.PropertyChangeEvent evt)
+			{
+				if (global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.EVENT_VISIBLE_COLUMNS_CHANGED.Equals(evt.getPropertyName()))
+				{
+					this.sideBarViewPart.getModel().visibleColumnsConfigurationChanged();
+					this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.ConfigurationChange, (global::com.daltedor.settings.ISettingsEnum)null, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
+				}
+				// A changed site list drops this window's history of the sites no longer in it; the listing is shown
+				// again when the site it is at went from the list (or was changed there).
+				else if (global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.EVENT_CONFIGURATIONS_LIST_CHANGED.Equals(evt.getPropertyName()))
+				{
+					global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = this.sideBarViewPart.getModel().getSiteConfiguration();
+					this.sideBarViewPart.getNavigationContent().siteConfigurationChanged(global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.VisibleSites));
+					if (this.sideBarViewPart.getModel().getSiteConfiguration() != site)
+						this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.ConfigurationChange, (global::com.daltedor.settings.ISettingsEnum)null, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
+				}
 			}
 		}
 

@@ -98,13 +98,13 @@ namespace SharePoint
             string changes = "";
             if (method == "GetListItemChangesSinceToken")
             {
-                // A token names the change number it was given at: nothing changed since, or the client must read everything again.
-                // Without a token the list's schema comes first: the items are the whole content.
+                // A token names the change number it was given at: nothing changed since, or the list's schema as it is now and the
+                // client must read everything again. Without a token the list's schema comes first: the items are the whole content.
                 string token = P(call, "changeToken");
                 changes = "<Changes LastChangeToken=\"1;3;" + Store.Id("list:" + library) + ";" + DateTime.UtcNow.Ticks + ";" + Store.Change + "\"";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    changes += token.Substring(token.LastIndexOf(';') + 1) == Store.Change.ToString() ? " />" : "><Id ChangeType=\"InvalidToken\" /></Changes>";
+                    changes += token.Substring(token.LastIndexOf(';') + 1) == Store.Change.ToString() ? " />" : ">" + ListXml(library) + "<Id ChangeType=\"InvalidToken\" /></Changes>";
                     items = new string[0];
                 }
                 else changes += ">" + ListXml(library) + "</Changes>";

@@ -1,7 +1,7 @@
 // The stand-in server's REST services (_api, odata=verbose JSON; search answers in OData XML) and the client object
 // model endpoint (_vti_bin/client.svc/ProcessQuery): search over the Store's names and fields and its people, a library's
 // views, content types and permissions, the site's columns and content types, an item's sharing, the document sharing
-// manager and the people picker, following and the user's feed.
+// manager and the people picker, following and the user's feed, the term store's terms by id.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -311,7 +311,8 @@ namespace SharePoint
         // actions run in order until one fails: ObjectPath, ObjectIdentityQuery (a view made answers its identity),
         // SetProperty (a field link's Hidden; a view's others are taken as given), Update, and DeleteObject on a view (the
         // default view stays). A list's AddItem makes a folder (the one kind of item a library takes this way), given its
-        // fields by SetFieldValue and read back by a Query.
+        // fields by SetFieldValue and read back by a Query. The taxonomy session's default term store finds terms by id
+        // (GetTermsById), which a Query returns as a term collection.
         private Reply ProcessQuery(Request r, string site)
         {
             XElement request = XElement.Parse(r.Body);
@@ -389,6 +390,10 @@ namespace SharePoint
                     type.Add(found = new XElement("link", new XAttribute("name", (string)column.Attribute("name"))));
                     changed = true;
                 }
+                else if (kind == "StaticMethod" && name == "GetTaxonomySession" || kind == "Method" && name == "GetDefaultSiteCollectionTermStore" && "GetTaxonomySession".Equals(parent))
+                    found = name;
+                else if (kind == "Method" && name == "GetTermsById" && "GetDefaultSiteCollectionTermStore".Equals(parent))
+                    found = TermsById(path.Descendants(ns + "Object").Select(o => o.Value));
                 else throw new InvalidOperationException("This server does not support the " + name + " object path.");
                 return resolved[id] = found;
             }
@@ -413,6 +418,8 @@ namespace SharePoint
                     else if (action.Name.LocalName == "Query" && target is XElement item && item.Name == "item")
                         results.Add((string)action.Attribute("Id") + ",{\"_ObjectType_\":\"SP.ListItem\",\"FileSystemObjectType\":" + (Store.IsFolder((string)item.Attribute("path")) ? 1 : 0) +
                                     ",\"Id\":" + (string)item.Attribute("id") + ",\"ContentTypeId\":" + Js(Store.Field(item, "ContentTypeId") ?? (Store.IsFolder((string)item.Attribute("path")) ? FolderType : DocumentType)) + "}");
+                    else if (action.Name.LocalName == "Query" && target is XElement[] terms)
+                        results.Add((string)action.Attribute("Id") + "," + TermCollection(terms));
                     else if (!(action.Name.LocalName == "ObjectPath" || action.Name.LocalName == "SetProperty" && view || action.Name.LocalName == "Method" && name == "Update"))
                         throw new InvalidOperationException("This server does not support the " + (name ?? action.Name.LocalName) + " call.");
                     changed |= action.Name.LocalName != "ObjectPath" && action.Name.LocalName != "ObjectIdentityQuery";

@@ -1,8 +1,10 @@
 // The stand-in server's taxonomy client service (_vti_bin/TaxonomyClientService.asmx), GetTermSets: the term sets the
 // Store keeps (<termset id store name changed> with its <term id label parent> elements) asked for by term store and
 // term set id, each with its terms (labels, parent, path) in the export format SharePoint answers with; a set whose
-// change time the client already has (its time stamp) is not sent again.
+// change time the client already has (its time stamp) is not sent again. The client object model's GetTermsById (Rest.cs)
+// finds terms here too.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -35,6 +37,17 @@ namespace SharePoint
             return Soap(method, "<GetTermSetsResult>" + Esc("<Container><TermStore>" + container + "</TermStore></Container>") + "</GetTermSetsResult>" +
                                 "<serverTermSetTimeStampXml>" + Esc("<TSs>" + times + "</TSs>") + "</serverTermSetTimeStampXml>", TaxonomyNs);
         }
+
+        // The client object model's GetTermsById on the term store: the terms of its term sets with those ids, in the
+        // order asked, and their collection as a Query returns it (ids in the "/Guid(...)/" form, with the term set).
+        private XElement[] TermsById(IEnumerable<string> ids) =>
+            ids.SelectMany(id => Store.State.Elements("termset").Elements("term").Where(t => Guid.Parse((string)t.Attribute("id")) == Guid.Parse(id))).ToArray();
+
+        private static string TermCollection(XElement[] terms) =>
+            "{\"_ObjectType_\":\"SP.Taxonomy.TermCollection\",\"_Child_Items_\":[" + string.Join(",", terms.Select(t =>
+                "{\"_ObjectType_\":\"SP.Taxonomy.Term\",\"Id\":" + Js("/Guid(" + Guid.Parse((string)t.Attribute("id")) + ")/") + ",\"Name\":" + Js((string)t.Attribute("label")) +
+                ",\"Description\":\"\",\"PathOfTerm\":" + Js(TermPath(t.Parent, t)) + ",\"TermSet\":{\"_ObjectType_\":\"SP.Taxonomy.TermSet\",\"Id\":" +
+                Js("/Guid(" + Guid.Parse((string)t.Parent.Attribute("id")) + ")/") + ",\"Name\":" + Js((string)t.Parent.Attribute("name")) + "}}")) + "]}";
 
         // The labels from the set's top term down to the term, separated by ';'.
         private static string TermPath(XElement set, XElement term)

@@ -7,20 +7,23 @@
  * windows. Under Mono the former are kept by Windows Forms itself (System.Windows.Forms.XplatUI and Hwnd), the latter
  * by the Eclipse stand-in's Display, so the window calls go there through Mono's embedding API: messages reach the
  * windows' own WndProc code, and a handle neither knows names no window (IsWindow false, an empty rectangle, messages
- * answered 0). The desktop is Windows Forms' root, handle 0. Message names are
- * registered from 0xC000 up; keyboard hooks see the keystrokes keybd_event makes on their thread. Events and waits work within the process, and cookies
- * are kept in a store of the process.
+ * answered 0). The desktop is Windows Forms' root, handle 0. Message names are registered from 0xC000 up; a message
+ * sent to another thread's window waits until that thread takes it, in its message loop or in a wait, as on Windows;
+ * keyboard hooks see the keystrokes keybd_event makes on their thread. Events and waits work within the process, and
+ * cookies are kept in a store of the process.
  * Mono binds it to the declarations through the dllmap entries of Harmony.dll.config and the programs' .config files;
  * .ci/run builds it with the C compiler.
  */
 #include <errno.h>
 #include <pthread.h>
 #include <signal.h>
+#include <spawn.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <sys/syscall.h>
+#include <sys/wait.h>
 #include <time.h>
 #include <unistd.h>
 
@@ -69,6 +72,9 @@ extern void *mono_method_desc_new(const char *name, int include_namespace);
 extern void *mono_method_desc_search_in_class(void *desc, void *klass);
 extern void mono_method_desc_free(void *desc);
 extern void mono_threads_exit_gc_unsafe_region(void *cookie, void **stackdata);
+extern uint32_t mono_gchandle_new(MonoObject *obj, int pinned);
+extern MonoObject *mono_gchandle_get_target(uint32_t gchandle);
+extern void mono_gchandle_free(uint32_t gchandle);
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
@@ -221,27 +227,70 @@ static void set_field(MonoObject *obj, const char *name, void *value)
     mono_field_set_value(obj, mono_class_get_field_from_name(mono_object_get_class(obj), name), value);
 }
 
-/* A message to a window of another thread: Windows Forms hands the call to that thread's queue, as Control.Invoke
-   does (XplatUI.SendAsyncMethod), and the sender waits for the window procedure's result, as Windows' SendMessage
-   waits (Windows Forms' own SendMessage returns at once). */
-static MonoObject *send_across(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+static int thread_id(MonoObject *thread)
 {
-    void *domain = mono_domain_get(), *iter = NULL, *type, *c = mono_class_from_name(mono_get_corlib(), "System", "Delegate");
-    intptr_t values[] = { hwnd, msg, wparam, lparam };
-    MonoObject *result = new_forms("AsyncMethodResult"), *data = new_forms("AsyncMethodData"), *args = mono_array_new(domain, mono_get_object_class(), 4);
-    int i;
-    while ((type = mono_class_get_nested_types(forms_class("XplatUIX11"), &iter)) && strcmp(mono_class_get_name(type), "WndProcDelegate"));
-    void *method[] = { mono_type_get_object(domain, mono_class_get_type(type)),
-                       mono_method_get_object(domain, mono_class_get_method_from_name(forms_class("NativeWindow"), "WndProc", 4), NULL) };
-    for (i = 0; i < 4; i++)
-        mono_gc_wbarrier_set_arrayref(args, mono_array_addr_with_size(args, sizeof(void *), i),
-            i == 1 ? mono_value_box(domain, forms_class("Msg"), &msg) : mono_value_box(domain, mono_get_intptr_class(), &values[i]));
+    MonoObject *id = thread ? invoke(thread, "get_ManagedThreadId", 0, NULL) : NULL;
+    return id ? UNBOX(int, id) : 0;
+}
+
+/* A message to a window of another thread waits, as on Windows, among the messages sent to that thread until the
+   thread takes it: in its message loop, which a call handed to its Windows Forms queue wakes for them (as Control.Invoke
+   does, XplatUI.SendAsyncMethod), or in a wait that takes sent messages (a PeekMessage, its own SendMessage to another
+   thread). The sender waits for the window procedure's result, as Windows' SendMessage waits (Windows Forms' own
+   SendMessage returns at once). */
+typedef struct Sent { intptr_t hwnd, wparam, lparam; int msg, thread, taken; uint32_t result; struct Sent *next; } Sent;
+static Sent *sent;
+
+/* Delivers the messages other threads sent to the calling thread's windows; the count delivered. */
+static int deliver_sent(void)
+{
+    int me = thread_id(mono_thread_current()), count = 0, msg;
+    intptr_t hwnd, wparam, lparam, value;
+    Sent *s;
+    MonoObject *result, *answer;
+    for (;; count++)
+    {
+        pthread_mutex_lock(&lock);
+        for (s = sent; s && (s->thread != me || s->taken); s = s->next);
+        if (s) s->taken = 1, hwnd = s->hwnd, msg = s->msg, wparam = s->wparam, lparam = s->lparam, result = mono_gchandle_get_target(s->result);
+        pthread_mutex_unlock(&lock);
+        if (!s) return count;
+        void *args[] = { &hwnd, &msg, &wparam, &lparam };
+        answer = call(NULL, mono_class_get_method_from_name(forms_class("NativeWindow"), "WndProc", 4), args);
+        value = answer ? UNBOX(intptr_t, answer) : 0;
+        invoke(result, "Complete", 1, (void *[]){ mono_value_box(mono_domain_get(), mono_get_intptr_class(), &value) });
+    }
+}
+
+static void deliver(void) { IN_FORMS(deliver_sent()); }
+
+static MonoObject *send_across(MonoObject *thread, intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    void *domain = mono_domain_get(), *corlib = mono_get_corlib(), *d = mono_method_desc_new(":WaitOne(int)", 0);
+    void *wait = mono_method_desc_search_in_class(d, mono_class_from_name(corlib, "System.Threading", "WaitHandle"));
+    intptr_t wake = (intptr_t)deliver;
+    int slice = 10;
+    MonoObject *result = new_forms("AsyncMethodResult"), *data = new_forms("AsyncMethodData"), *done, *alive;
+    void *method[] = { &wake, mono_type_get_object(domain, mono_class_get_type(mono_class_from_name(corlib, "System.Threading", "ThreadStart"))) };
+    Sent s = { hwnd, wparam, lparam, msg, thread_id(thread), 0, mono_gchandle_new(result, 0), NULL }, **p;
+    mono_method_desc_free(d);
+    pthread_mutex_lock(&lock);
+    s.next = sent, sent = &s;
+    pthread_mutex_unlock(&lock);
     set_field(data, "Handle", &hwnd);
-    set_field(data, "Method", call(NULL, mono_class_get_method_from_name(c, "CreateDelegate", 2), method));
-    set_field(data, "Args", args);
-    set_field(data, "Result", result);
+    set_field(data, "Method", call(NULL, mono_class_get_method_from_name(mono_class_from_name(corlib, "System.Runtime.InteropServices", "Marshal"), "GetDelegateForFunctionPointer", 2), method));
     forms("XplatUI", "SendAsyncMethod", 1, (void *[]){ data });
-    return invoke(result, "EndInvoke", 0, NULL);
+    /* A thread that ends before it takes the message leaves it: the sender gets 0, as on Windows. */
+    while (!((done = invoke(result, "get_IsCompleted", 0, NULL)) && UNBOX(char, done)))
+        if (deliver_sent()) continue;
+        else if (!s.taken && !((alive = invoke(thread, "get_IsAlive", 0, NULL)) && UNBOX(char, alive))) break;
+        else call(invoke(result, "get_AsyncWaitHandle", 0, NULL), wait, (void *[]){ &slice });
+    pthread_mutex_lock(&lock);
+    for (p = &sent; *p != &s; p = &(*p)->next);
+    *p = s.next;
+    pthread_mutex_unlock(&lock);
+    mono_gchandle_free(s.result);
+    return (done = invoke(result, "get_IsCompleted", 0, NULL)) && UNBOX(char, done) ? invoke(result, "EndInvoke", 0, NULL) : NULL;
 }
 
 /* ---- the sidebar engine's windows ---- */
@@ -369,7 +418,7 @@ static LRESULT send_message(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lp
     field(hwnd_object, "queue", &queue);
     field(queue, "thread", &thread);
     if (hwnd_object)
-        result = thread && thread != mono_thread_current() ? send_across(hwnd, msg, wparam, lparam) : forms("XplatUI", "SendMessage", 4, args);
+        result = thread && thread != mono_thread_current() ? send_across(thread, hwnd, msg, wparam, lparam) : forms("XplatUI", "SendMessage", 4, args);
     return result ? UNBOX(intptr_t, result) : 0;
 }
 
@@ -626,10 +675,11 @@ void PostQuitMessage(int code)
 }
 
 /* Windows Forms queues its windows' messages itself: a peek has it dispatch what waits for this thread (messages
-   other threads sent included, as a peek dispatches them), and no message is left to hand back. */
+   other threads sent included, as a peek dispatches them), and no message is left to hand back. A peek for sent
+   messages alone (PM_QS_SENDMESSAGE) delivers those only. */
 BOOL PeekMessageW(void *msg, intptr_t hwnd, unsigned min, unsigned max, unsigned remove)
 {
-    IN_FORMS(forms("Application", "DoEvents", 0, NULL));
+    IN_FORMS(if (remove >> 16 == 0x40) deliver_sent(); else forms("Application", "DoEvents", 0, NULL));
     return 0;
 }
 
@@ -1045,4 +1095,43 @@ int InternetSetCookieEx(const wchar *url, const wchar *name, const wchar *data, 
 BOOL InternetGetCookieEx(const wchar *url, const wchar *name, wchar *buffer, unsigned *size, unsigned flags, intptr_t reserved)
 {
     return InternetGetCookieExW(url, name, buffer, size, flags, reserved);
+}
+
+/* ---- shell32 ---- */
+
+static void *reap(void *pid)
+{
+    waitpid((pid_t)(intptr_t)pid, NULL, 0);
+    return NULL;
+}
+
+/* Opens the file (a path or an address) with the program the desktop associates with it: the desktop's opener
+   xdg-open, found on PATH, is handed it and left to run, as the shell leaves the program it starts (the verb,
+   parameters and folder are not used). More than 32 once the opener started; SE_ERR_NOASSOC (31) when there is none. */
+intptr_t ShellExecuteW(intptr_t hwnd, const wchar *operation, const wchar *file, const wchar *parameters, const wchar *directory, int show)
+{
+    extern char **environ;
+    char *name, *p, *argv[3];
+    pid_t pid;
+    pthread_t reaper;
+    unsigned c;
+    int failed;
+    if (!file) return 2;
+    p = name = malloc(wcslen16(file) * 3 + 1);
+    for (; *file; file++) /* UTF-16 to UTF-8 */
+    {
+        c = *file;
+        if (c >= 0xD800 && c < 0xDC00 && file[1] >= 0xDC00 && file[1] < 0xE000) c = 0x10000 + ((c - 0xD800) << 10) + (*++file - 0xDC00);
+        if (c < 0x80) *p++ = (char)c;
+        else if (c < 0x800) *p++ = (char)(0xC0 | c >> 6), *p++ = (char)(0x80 | (c & 0x3F));
+        else if (c < 0x10000) *p++ = (char)(0xE0 | c >> 12), *p++ = (char)(0x80 | (c >> 6 & 0x3F)), *p++ = (char)(0x80 | (c & 0x3F));
+        else *p++ = (char)(0xF0 | c >> 18), *p++ = (char)(0x80 | (c >> 12 & 0x3F)), *p++ = (char)(0x80 | (c >> 6 & 0x3F)), *p++ = (char)(0x80 | (c & 0x3F));
+    }
+    *p = 0;
+    argv[0] = "xdg-open", argv[1] = name, argv[2] = NULL;
+    failed = posix_spawnp(&pid, "xdg-open", NULL, NULL, argv, environ);
+    free(name);
+    if (failed) return 31;
+    if (!pthread_create(&reaper, NULL, reap, (void *)(intptr_t)pid)) pthread_detach(reaper);
+    return 42;
 }

@@ -71,6 +71,9 @@ namespace Harmony.Tests
             // The user has installed no licence: a 'Licensed' flag an earlier run left in this profile goes until the end.
             putBack += Saved(PrefsPath + @"\Licensed");
             Registry.CurrentUser.DeleteSubKeyTree(PrefsPath + @"\Licensed", false);
+            // The sites the profile has in its settings (Prefs\Sites, or the marks hiding the administrator's there): the
+            // site list tests empty them (SitesTests.removeAllSites); they go back as found.
+            putBack += Saved(PrefsPath + @"\Sites");
             using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(PrefsPath))
                 if (existing != null)
                     return;

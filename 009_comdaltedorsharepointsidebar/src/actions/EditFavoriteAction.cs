@@ -123,7 +123,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public EditFavoriteAction(SideBarViewPart
             sidebar, BaseViewItem
-            item): this(sidebar, SideBarMessages.EditFavorite, AddToFavoritesDialog.FavoriteDialogMode.dwq, item)
+            item): this(sidebar, SideBarMessages.EditFavorite, AddToFavoritesDialog.FavoriteDialogMode.Edit, item)
         {
         }
 

@@ -64,14 +64,6 @@ namespace Harmony.Tests.AddIn
             public bool Connect { get; set; }
         }
 
-        private class Control : IRibbonControl
-        {
-            public Control(string id) { Id = id; }
-            public string Id { get; private set; }
-            public object Context { get { return null; } }
-            public string Tag { get { return null; } }
-        }
-
         [Fact]
         public void AtStartUp_InitRunsToItsEnd_TheModuleOfModulesXmlStartsTheEngineOnItsThread_AndTheExplorerGetsTheSidebarPane()
         {
@@ -83,7 +75,7 @@ namespace Harmony.Tests.AddIn
             Assert.IsType<com.daltedor.sharepoint.sidebar.messaging.WindowsMessageListener>(SidebarMessageBridge.GetHandler(0));
             Assert.Equal("Spin engine", org.eclipse.swt.widgets.Display.getDefault().getThread().getName());
             Assert.Equal(0L, com.daltedor.sharepoint.sidebar.rcphost.Application.getEmbeddedParentPid()); // no host process to watch
-            Assert.True(Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(Outlook.Explorer.Handle))
+            Assert.True(Outlook.Run(() => PreferencesTests.All(System.Windows.Forms.Control.FromHandle(Outlook.Explorer.Handle))
                 .OfType<Daltedor.Harmony.OutlookSidebar.TaskPaneSidebarAx>().Single().Parent.Visible));
             // The module's sidebar panel asked the engine for its sidebar window (OPENNEWWINDOW): the engine's shell is
             // put into the panel and fills it, the engine reported its sidebar initialized, and the window's session
@@ -96,11 +88,9 @@ namespace Harmony.Tests.AddIn
             com.daltedor.common.JUIUtil.syncExec(new Harmony.Tests.Engine.StandaloneSidebar.Runner(() => size = shell.getSize()));
             Assert.Equal(Outlook.Run(() => panel.Size), new System.Drawing.Size(size.x, size.y));
             Assert.NotNull(Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(Outlook.Explorer).CurrentSession));
-        }
-
-        private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
-        {
-            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+            // Outlook is told never to disable the add-in: the start puts it on Outlook's list of add-ins kept enabled.
+            using (var kept = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\16.0\Outlook\Resiliency\DoNotDisableAddinList"))
+                Assert.Equal(1, kept?.GetValue("Outlook.Sidebar.AddInShim"));
         }
 
         [Fact]
@@ -123,7 +113,7 @@ namespace Harmony.Tests.AddIn
                     Assert.True(entry.Connect);
                     Assert.False(addin.ShouldBeLoaded);
                     Assert.Null(addin.Modules);
-                    Assert.False(addin.HarmonyGroup_Visible(new Control("HarmonyGroup")));
+                    Assert.False(addin.HarmonyGroup_Visible(new Engine.WebTabsTests.RibbonControl("HarmonyGroup", null)));
                 }
             }
             finally
@@ -146,8 +136,8 @@ namespace Harmony.Tests.AddIn
             Assert.Contains("id=\"SaveMessageMenu\"", explorerUi);
             Assert.Contains("id=\"CheckSaveMessageButton_NewMail__btn\"", addin.GetCustomUI("Microsoft.Outlook.Mail.Compose"));
             Assert.Equal(string.Empty, addin.GetCustomUI("Microsoft.Outlook.Contact"));
-            Assert.Equal("Save Message", addin.Button_Label(new Control("SaveMessageButton_Explorer")));
-            Assert.Equal(string.Empty, addin.Button_Label(new Control("SaveMessageMenuX")));
+            Assert.Equal("Save Message", addin.Button_Label(new Engine.WebTabsTests.RibbonControl("SaveMessageButton_Explorer", null)));
+            Assert.Equal(string.Empty, addin.Button_Label(new Engine.WebTabsTests.RibbonControl("SaveMessageMenuX", null)));
 
             var draft = Outlook.Run(() => (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem));
             Outlook.Run(() => draft.Save()); // in Drafts

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Daltedor.Harmony.AddIn.SaveAttachments;
 using Harmony.Tests.Engine;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
 
@@ -27,7 +26,7 @@ namespace Harmony.Tests.AddIn
         private readonly Daltedor.Harmony.AddIn.Properties.Settings _settings = Daltedor.Harmony.AddIn.Properties.Settings.Default;
         private readonly System.Collections.Specialized.StringCollection _recent;
         private readonly string _lastTarget;
-        private readonly Control _button;
+        private readonly WebTabsTests.RibbonControl _button;
         private readonly List<MailItem> _mails = new List<MailItem>();
 
         public HarmonySaveAttachmentsTests()
@@ -35,7 +34,7 @@ namespace Harmony.Tests.AddIn
             EmbeddedEngine.Start();
             _recent = _settings.RecentLocations;
             _lastTarget = _settings.LastTargetLocation;
-            _button = new Control("SaveAttachmentsButton", Outlook.Explorer);
+            _button = new WebTabsTests.RibbonControl("SaveAttachmentsButton", Outlook.Explorer);
         }
 
         public void Dispose()
@@ -62,8 +61,8 @@ namespace Harmony.Tests.AddIn
             SitesTests.removeAllSites();
         }
 
-        /// <summary>A mail the user sent, with a text file attached, selected in the main window.</summary>
-        private MailItem SelectSentMail(string attachment, OlPermission permission = OlPermission.olUnrestricted)
+        /// <summary>A mail the user sent, with text files attached, selected in the main window.</summary>
+        private MailItem SelectSentMail(string attachment, OlPermission permission = OlPermission.olUnrestricted, params string[] more)
         {
             return Outlook.Run(() =>
             {
@@ -73,8 +72,11 @@ namespace Harmony.Tests.AddIn
                 mail.Permission = permission;
                 string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(dir);
-                File.WriteAllText(Path.Combine(dir, attachment), "figures");
-                mail.Attachments.Add(Path.Combine(dir, attachment));
+                foreach (string name in more.Prepend(attachment))
+                {
+                    File.WriteAllText(Path.Combine(dir, name), Path.GetFileNameWithoutExtension(name));
+                    mail.Attachments.Add(Path.Combine(dir, name));
+                }
                 Directory.Delete(dir, true); // the mail keeps the attachment's bytes
                 mail.Send();
                 _mails.Add(mail);
@@ -83,18 +85,17 @@ namespace Harmony.Tests.AddIn
             });
         }
 
-        [Fact]
-        public void TheRibbonButtonSavesTheSelectedMailsAttachmentIntoTheFolderTheSidebarShows()
+        /// <summary>
+        /// The user presses the control (on Outlook's thread); once the dialog shows she reads its location and its
+        /// option to replace attachments with links, and presses OK.
+        /// </summary>
+        private static (string, bool) PressAndConfirm(WebTabsTests.RibbonControl control)
         {
-            BrowsedSite.Open("/Docs/Plans", true);
-            MailItem mail = SelectSentMail("figures.txt");
-
             string location = null;
             bool replace = false;
             Exception failed = null;
             var user = new Thread(() =>
             {
-                // The user reads the dialog's location and presses OK.
                 SaveAttachmentsForm form = null;
                 for (int i = 0; i < 300 && (form = System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().FirstOrDefault()) == null; i++)
                     Thread.Sleep(100);
@@ -114,21 +115,76 @@ namespace Harmony.Tests.AddIn
                 }
             });
             user.Start();
-            Outlook.Run(() => Outlook.AddIn.Button_Action(_button));
+            Outlook.Run(() => Outlook.AddIn.Button_Action(control));
             user.Join();
             Assert.Null(failed);
+            return (location, replace);
+        }
+
+        /// <summary>The file saved into the folder Plans, once written (the upload makes it first, then writes it).</summary>
+        private static string SavedInPlans(string name)
+        {
+            string saved = FakeSharePointSite.Instance.Disk("/Docs/Plans/" + name);
+            for (int i = 0; i < 300 && !(File.Exists(saved) && new FileInfo(saved).Length > 0); i++)
+                Thread.Sleep(100);
+            return saved;
+        }
+
+        [Fact]
+        public void TheRibbonButtonSavesTheSelectedMailsAttachmentIntoTheFolderTheSidebarShows()
+        {
+            BrowsedSite.Open("/Docs/Plans", true);
+            MailItem mail = SelectSentMail("figures.txt");
+
+            var (location, replace) = PressAndConfirm(_button);
 
             Assert.Equal("Team A > Documents > Plans", location);
-            string saved = FakeSharePointSite.Instance.Disk("/Docs/Plans/figures.txt");
-            for (int i = 0; i < 300 && !(File.Exists(saved) && new FileInfo(saved).Length > 0); i++) // written once made
-                Thread.Sleep(100);
-            Assert.Equal("figures", File.ReadAllText(saved));
+            Assert.Equal("figures", File.ReadAllText(SavedInPlans("figures.txt")));
             string link = "<a href=\"" + FakeSharePointSite.Instance.Site + "/Docs/Plans/figures.txt\">figures.txt</a>";
             for (int i = 0; i < 300 && !Outlook.Run(() => mail.HTMLBody).Contains(link); i++)
                 Thread.Sleep(100);
             Assert.True(replace);
             Assert.Contains(link, Outlook.Run(() => mail.HTMLBody));
             Assert.Equal(0, Outlook.Run(() => mail.Attachments.Count));
+        }
+
+        // The same from Outlook's context menus, where Outlook hands the menu item what was right-clicked as its Context:
+        // the attachment the user selected in the reading pane (the attachment selection), only that one is checked and
+        // saved (and replaced by its link); the mail in the list (the selection), its message and attachments are
+        // checked and saved.
+        [Fact]
+        public void TheAttachmentsContextMenuSavesTheSelectedAttachment()
+        {
+            BrowsedSite.Open("/Docs/Plans", true);
+            MailItem mail = SelectSentMail("figures.txt", OlPermission.olUnrestricted, "notes.txt");
+            var item = Outlook.Run(() =>
+            {
+                Outlook.Explorer.SelectAttachments(mail.Attachments[2]);
+                return new WebTabsTests.RibbonControl("SaveAttachmentsMenuItem", Outlook.Explorer.AttachmentSelection);
+            });
+            Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(item)));
+
+            PressAndConfirm(item);
+
+            Assert.Equal("notes", File.ReadAllText(SavedInPlans("notes.txt")));
+            for (int i = 0; i < 300 && Outlook.Run(() => mail.Attachments.Count) > 1; i++)
+                Thread.Sleep(100);
+            Assert.Equal("figures.txt", Outlook.Run(() => Assert.Single(mail.Attachments.Cast<Attachment>()).FileName));
+            Assert.False(File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/figures.txt")));
+        }
+
+        [Fact]
+        public void TheMailContextMenuSavesTheMessage()
+        {
+            BrowsedSite.Open("/Docs/Plans", true);
+            SelectSentMail("figures.txt");
+            var item = Outlook.Run(() => new WebTabsTests.RibbonControl("SaveMessageMenuItem", Outlook.Explorer.Selection));
+            Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(item)));
+
+            PressAndConfirm(item);
+
+            Assert.True(new FileInfo(SavedInPlans("Figures.msg")).Length > 0);
+            Assert.Equal("figures", File.ReadAllText(SavedInPlans("figures.txt"))); // its attachments checked too
         }
 
         // Rights-protected mail (do not forward; protected content comes as one message.rpmsg attachment) is not saved.
@@ -146,14 +202,6 @@ namespace Harmony.Tests.AddIn
 
             SelectSentMail("figures.txt");
             Assert.True(enabled());
-        }
-
-        private class Control : IRibbonControl
-        {
-            public Control(string id, object context) { Id = id; Context = context; }
-            public string Id { get; }
-            public object Context { get; }
-            public string Tag => null;
         }
     }
 }

@@ -71,29 +71,19 @@ namespace Harmony.Tests.AddIn
             var mail = Mail("Saved on send");
             Shell picker = null;
             var user = new SharingFromTheMenuTests.AtTheDialog(); // the picker loads its tree in jobs of its own
-            string desktop = Path.Combine(Path.GetTempPath(), "desktop-" + Guid.NewGuid().ToString("N")), opened = Path.Combine(desktop, "opened");
-            string path = Environment.GetEnvironmentVariable("PATH");
+            using (var opener = new DocumentActionsTests.RecordingOpener())
             using (Outlook.Settings(@"PromptToSaveEmailOnSend\ButtonState", @"PromptToSaveEmailOnSend\SaveAndOpen", "ReplaceAttachmentsWithLinks", @"VerifyRecipientsAccess\Checked", "OpenApplicationPage", "DefaultApplicationPage"))
             try
             {
-                Directory.CreateDirectory(desktop);
-                File.WriteAllText(Path.Combine(desktop, "xdg-open"), "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"" + opened + "\"\n");
-                System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(desktop, "xdg-open") + "\"").WaitForExit();
-                Environment.SetEnvironmentVariable("PATH", desktop + ":" + path);
                 Outlook.AddIn.ConfigurationProvider.Settings.setValue("OpenApplicationPage", "true");
                 Outlook.AddIn.ConfigurationProvider.Settings.setValue("DefaultApplicationPage", "SitePages/Item.aspx?ID={ItemId}");
                 BrowsedSite.Open("/Docs", true); // the site is one of the user's sites (the picker's tree lists those)
                 Outlook.Run(() => mail.Display());
-                Outlook.Run(() => Outlook.AddIn.Button_Action(new Control("CheckSaveMessageButton_NewMail_SaveAndOpen", mail.GetInspector)));
-                // The user sends, and reads the prompt, once the window's sidebar, started for it, has loaded (the prompt
-                // asks that sidebar for its folder on Outlook's thread, which the engine cannot reach back meanwhile under
-                // Mono: its wait in syncExec handles no message sent to it, as an STA thread's wait does on Windows).
-                SitesTests.settle();
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl("CheckSaveMessageButton_NewMail_SaveAndOpen", mail.GetInspector)));
                 Outlook.Post(() => mail.Send());
                 SaveAttachmentsForm form = null;
                 Wait.Until(() => (form = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<SaveAttachmentsForm>().FirstOrDefault())) != null);
                 Func<string, System.Windows.Forms.Control> find = name => form.Controls.Find(name, true).Single();
-                SitesTests.settle();
                 com.daltedor.common.JUIUtil.asyncExec(user);
                 Outlook.Post(() => ((Button)find("btnBrowse")).PerformClick());
                 org.eclipse.swt.widgets.Tree tree = null;
@@ -126,9 +116,9 @@ namespace Harmony.Tests.AddIn
                         foreach (Shell suggestion in Display.getCurrent().getShells().Where(s => s.getData() is com.daltedor.sharepoint.sidebar.dialogs.SuggestFavoriteDialog && s.isVisible()))
                             suggestion.close();
                     });
-                    return mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0 && File.Exists(opened);
+                    return mail.Sent && File.Exists(saved) && new FileInfo(saved).Length > 0 && File.Exists(opener.Opened);
                 });
-                Assert.Equal(FakeSharePointSite.Instance.Site + "/SitePages/Item.aspx?ID=" + (string)FakeSharePointSite.Instance.Kept("/Docs/Plans/Saved on send.msg").Attribute("id"), File.ReadAllText(opened));
+                Assert.Equal(FakeSharePointSite.Instance.Site + "/SitePages/Item.aspx?ID=" + (string)FakeSharePointSite.Instance.Kept("/Docs/Plans/Saved on send.msg").Attribute("id"), File.ReadAllText(opener.Opened));
             }
             finally
             {
@@ -151,17 +141,7 @@ namespace Harmony.Tests.AddIn
                 settings.RecentLocations = recent;
                 settings.LastTargetLocation = target;
                 settings.Save();
-                Environment.SetEnvironmentVariable("PATH", path);
-                if (Directory.Exists(desktop)) Directory.Delete(desktop, true);
             }
-        }
-
-        private class Control : Microsoft.Office.Core.IRibbonControl
-        {
-            public Control(string id, object context) { Id = id; Context = context; }
-            public string Id { get; }
-            public object Context { get; }
-            public string Tag => null;
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using com.daltedor.configurations;
 using Daltedor.Harmony;
 using Harmony.Tests.Engine;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
 
@@ -32,14 +31,6 @@ namespace Harmony.Tests.AddIn
 
         public void Dispose() => _social.Dispose();
 
-        private class Control : IRibbonControl
-        {
-            public Control(object context, string id = "OpenInObvaroMenuItem") { Context = context; Id = id; }
-            public string Id { get; }
-            public object Context { get; }
-            public string Tag => null;
-        }
-
         /// <summary>Opens a message with a link to href and right-clicks in it: whether the menu offers "Open in"; then,
         /// with pick, picks it and gives the address the message window's sidebar shows.</summary>
         private static (bool Shown, string Shows) OpenIn(string href, bool pick = false)
@@ -57,17 +48,17 @@ namespace Harmony.Tests.AddIn
                 {
                     // The window's sidebar opened before the site is listed: the engine fails to build a sidebar part
                     // while a site is listed (see the report on SideBarBreadcrumbs.AllFavoritesModel).
-                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new Control(inspector, "OuterShowHarmony"), true)); // the ribbon's toggle
+                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new WebTabsTests.RibbonControl("OuterShowHarmony", inspector), true)); // the ribbon's toggle
                     Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control).WaitInitialized();
                 }
                 SitesTests.addSite();
-                bool shown = Outlook.Run(() => Outlook.AddIn.Button_Visible(new Control(inspector)));
+                bool shown = Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("OpenInObvaroMenuItem", inspector)));
                 if (!pick) return (shown, null);
-                Outlook.Run(() => Outlook.AddIn.Button_Action(new Control(inspector)));
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl("OpenInObvaroMenuItem", inspector)));
                 var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control);
                 var view = ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)com.daltedor.obvaro.bridge.outlook.SidebarMessageBridge
                     .GetHandler(control.MsgHandle.ToInt64())).getSidebar();
-                for (int i = 0; i < 300 && view.getCurrentLocation()?.getFullUrl() != href; i++)
+                for (int i = 0; i < 300 && view.getCurrentLocation()?.getFullUrl() != Uri.UnescapeDataString(href); i++)
                     System.Threading.Thread.Sleep(100);
                 return (shown, view.getCurrentLocation()?.getFullUrl());
             }
@@ -91,10 +82,12 @@ namespace Harmony.Tests.AddIn
             Assert.False(OpenIn("https://elsewhere.example/r?url=" + Uri.EscapeDataString(_site + "/Docs/a.docx")).Shown);
         }
 
+        // The link goes into a library whose name has a space: the link's address comes escaped, the library's own not,
+        // and the sidebar still finds the library and opens the folder.
         [Fact]
         public void PickingIt_OpensTheMessageWindowsSidebarOnTheLink()
         {
-            Assert.Equal((true, _site + "/Docs/Plans"), OpenIn(_site + "/Docs/Plans", true));
+            Assert.Equal((true, _site + "/Shared Documents/General"), OpenIn(_site + "/Shared%20Documents/General", true));
         }
     }
 }

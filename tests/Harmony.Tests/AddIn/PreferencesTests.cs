@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Forms;
 using com.daltedor.configurations;
 using Daltedor.Harmony.AddIn.Preferences;
-using Microsoft.Office.Core;
 using Xunit;
 
 namespace Harmony.Tests.AddIn
@@ -16,20 +15,13 @@ namespace Harmony.Tests.AddIn
     /// </summary>
     public class PreferencesTests
     {
-        private class Control : IRibbonControl
-        {
-            public string Id => "PreferencesLauncher";
-            public object Context => Outlook.Explorer;
-            public string Tag => null;
-        }
-
         // The dialog opened from the ribbon; the user's work on it (on Outlook's thread, with the dialog's controls by
         // name), then Cancel.
         internal static void InTheDialog(Action<Func<string, System.Windows.Forms.Control>> work)
         {
             global::Harmony.Tests.Engine.EmbeddedEngine.Start();
-            Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new Control())));
-            Outlook.Post(() => Outlook.AddIn.Button_Action(new Control()));
+            Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new Engine.WebTabsTests.RibbonControl("PreferencesLauncher", Outlook.Explorer))));
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new Engine.WebTabsTests.RibbonControl("PreferencesLauncher", Outlook.Explorer)));
             HarmonyPreferncesForm form = null;
             for (int i = 0; i < 200 && form == null; i++, Thread.Sleep(50))
                 form = Outlook.Run(() => Application.OpenForms.OfType<HarmonyPreferncesForm>().SingleOrDefault());
@@ -53,7 +45,7 @@ namespace Harmony.Tests.AddIn
             ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
         }
 
-        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control parent) =>
+        internal static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         // The save-message-on-send choice of the Advanced tab is stored with the send button state it implies.

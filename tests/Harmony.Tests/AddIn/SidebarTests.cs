@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,7 +26,7 @@ namespace Harmony.Tests.AddIn
             return Outlook.Run(() =>
             {
                 var explorer = (ExplorerClass)Outlook.Application.OpenExplorer();
-                int width = Descendants(Control.FromHandle(explorer.Handle)).OfType<TaskPaneSidebarAx>().Single().Parent.Width;
+                int width = PreferencesTests.All(Control.FromHandle(explorer.Handle)).OfType<TaskPaneSidebarAx>().Single().Parent.Width;
                 explorer.Close();
                 return width;
             });
@@ -71,10 +70,10 @@ namespace Harmony.Tests.AddIn
             try
             {
                 var sidebar = Outlook.Run(() => (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar);
-                Outlook.Run(() => Descendants(Control.FromHandle(sidebar.Handle)).OfType<ToolStrip>()
+                Outlook.Run(() => PreferencesTests.All(Control.FromHandle(sidebar.Handle)).OfType<ToolStrip>()
                     .Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[7].PerformClick()); // collapse
                 Assert.Equal(SidebarMode.Collapsed, sidebar.SidebarMode);
-                Assert.Equal(sidebar.CollapsedWidth, Outlook.Run(() => Descendants(Control.FromHandle(explorer.Handle))
+                Assert.Equal(sidebar.CollapsedWidth, Outlook.Run(() => PreferencesTests.All(Control.FromHandle(explorer.Handle))
                     .OfType<TaskPaneSidebarAx>().Single().Parent.Width));
                 // The collapsed panel shows, and with it the collapsed main window's tip.
                 global::Harmony.Tests.Programs.Wait.Until(() => Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().Any()));
@@ -89,9 +88,39 @@ namespace Harmony.Tests.AddIn
             }
         }
 
-        private static IEnumerable<Control> Descendants(Control control)
+        // The ribbon's show/hide toggle in a main window: off collapses the task pane to its strip, the toggle reads not
+        // pressed and the main windows' stored mode says so; on again opens the pane at its width.
+        [Fact]
+        public void TheRibbonsToggleCollapsesAndReopensTheSidebar_TheModeIsStored()
         {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+            global::Harmony.Tests.Engine.EmbeddedEngine.Start();
+            var keys = IHarmonyConfiguration.SidebarExplorer;
+            string mode = keys.getProperty(Sidebar.SidebarModeValueName), width = keys.getProperty("LastWidth");
+            keys.setProperty(Sidebar.SidebarModeValueName, "Normal");
+            var explorer = Outlook.Run(() => (ExplorerClass)Outlook.Application.OpenExplorer());
+            var toggle = new global::Harmony.Tests.Engine.WebTabsTests.RibbonControl("ShowHarmony", explorer);
+            Func<int> paneWidth = () => Outlook.Run(() => PreferencesTests.All(Control.FromHandle(explorer.Handle))
+                .OfType<TaskPaneSidebarAx>().Single().Parent.Width);
+            try
+            {
+                var sidebar = Outlook.Run(() => (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar);
+                Outlook.Run(() => Outlook.AddIn.Button_Toggle(toggle, false));
+                Assert.Equal(sidebar.CollapsedWidth, paneWidth());
+                Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Pressed(toggle)));
+                Assert.Equal("Collapsed", keys.getProperty(Sidebar.SidebarModeValueName));
+
+                Outlook.Run(() => Outlook.AddIn.Button_Toggle(toggle, true));
+                Assert.Equal(sidebar.LastNormalWidth, paneWidth());
+                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Pressed(toggle)));
+                Assert.Equal("Normal", keys.getProperty(Sidebar.SidebarModeValueName));
+            }
+            finally
+            {
+                Outlook.Run(() => { foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList()) tip.Close(); });
+                Outlook.Run(() => explorer.Close());
+                keys.setProperty(Sidebar.SidebarModeValueName, mode);
+                keys.setProperty("LastWidth", width);
+            }
         }
 
         [Fact]
@@ -141,7 +170,7 @@ namespace Harmony.Tests.AddIn
                 var sidebar = Outlook.Run(() => (Sidebar)((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(explorer)).Sidebar);
                 using (var key = Registry.CurrentUser.OpenSubKey(common, true)) key.SetValue("Theme", 3);
                 OfficeThemeChanged("Black");
-                Assert.Equal(Color.FromArgb(133, 133, 133), Outlook.Run(() => Descendants(Control.FromHandle(sidebar.Handle))
+                Assert.Equal(Color.FromArgb(133, 133, 133), Outlook.Run(() => PreferencesTests.All(Control.FromHandle(sidebar.Handle))
                     .Single(c => c.GetType().Name == "ContentPanel").BackColor));
             }
             finally

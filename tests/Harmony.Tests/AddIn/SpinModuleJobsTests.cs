@@ -2,7 +2,6 @@
 // push of the SharePoint module, the sidebar's events and the engine's window commands, from the add-in's start in the
 // Outlook stand-in (see SpinModuleTests).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -37,7 +36,7 @@ namespace Harmony.Tests.AddIn
             string plans = Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true).getFullUrl();
             MessageSidebar("Plans", (inspector, window, view) =>
             {
-                var back = Outlook.Run(() => Descendants(System.Windows.Forms.Control.FromHandle(((InterceptorBase<Inspector>)window).Sidebar.Handle))
+                var back = Outlook.Run(() => PreferencesTests.All(System.Windows.Forms.Control.FromHandle(((InterceptorBase<Inspector>)window).Sidebar.Handle))
                     .OfType<System.Windows.Forms.ToolStrip>().Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[(int)NavigationButton.Back]);
                 Until(() => Outlook.Run(() => back.Available && back.Enabled));
                 Assert.True(Outlook.Run(() => back.Available && back.Enabled));
@@ -72,7 +71,7 @@ namespace Harmony.Tests.AddIn
                 Outlook.Run(() => mail.Display());
                 inspector = mail.GetInspector;
                 var window = Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector));
-                Outlook.Run(() => Outlook.AddIn.Button_Toggle(new RibbonControl("ShowHarmony", inspector), true));
+                Outlook.Run(() => Outlook.AddIn.Button_Toggle(new Engine.WebTabsTests.RibbonControl("ShowHarmony", inspector), true));
                 var control = Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)((IWidgetHost)window).GetWidget(Outlook.Module).Control);
                 control.WaitInitialized();
                 var view = ((com.daltedor.sharepoint.sidebar.messaging.MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
@@ -127,11 +126,11 @@ namespace Harmony.Tests.AddIn
                 }
         }
 
-        // The user has the folder Plans in the sidebar of Outlook's main window and adds it to the favourites (the View
-        // menu's Favorites, Add to Favorites: Engine/AddToFavorites); in the Add to Favorites dialog the user links the
-        // favourite to a new Outlook folder named Plans and presses OK: the add-in makes the drop folder. The user moves a
-        // message into it: the module, connected to the engine's favourite for Plans (CONNECTRULESTOFOLDER), uploads the
-        // message there.
+        // The user opens the folder Plans in the sidebar of Outlook's main window often enough for the sidebar to suggest
+        // it as a favourite, and says Yes (Engine/AddToFavorites.FromTheSuggestion); in the Add to Favorites dialog the
+        // user links the favourite to a new Outlook folder named Plans and presses OK: the add-in makes the drop folder.
+        // The user moves a message into it: the module, connected to the engine's favourite for Plans
+        // (CONNECTRULESTOFOLDER), uploads the message there.
         [Fact]
         public void DropFolder_AMessageMovedIntoItIsUploadedToItsSharePointFolder()
         {
@@ -146,8 +145,7 @@ namespace Harmony.Tests.AddIn
             var mail = Received("Dropped plans");
             try
             {
-                Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true);
-                Harmony.Tests.Engine.AddToFavorites.FromTheViewMenu(Harmony.Tests.Engine.EmbeddedEngine.View(), add =>
+                Harmony.Tests.Engine.AddToFavorites.FromTheSuggestion("/Docs/Plans", add =>
                 {
                     var link = Harmony.Tests.Engine.StandaloneSidebar.Find<Button>(add, b => b.getText() == DialogMessages.AddToFavoritesDialogOutlookRulesText);
                     link.setSelection(true);
@@ -214,7 +212,7 @@ namespace Harmony.Tests.AddIn
                     Outlook.Run(() =>
                     {
                         ((System.Windows.Forms.RadioButton)page.Controls.Find("useManualProxySettings", true).Single()).Checked = true;
-                        var boxes = Descendants(page.Controls.Find("prxySttngsHttp", true).Single()).OfType<System.Windows.Forms.TextBox>().ToArray();
+                        var boxes = PreferencesTests.All(page.Controls.Find("prxySttngsHttp", true).Single()).OfType<System.Windows.Forms.TextBox>().ToArray();
                         boxes[0].Text = "proxy.contoso.example";
                         boxes[1].Text = "8080";
                         ((System.Windows.Forms.Button)page.Controls.Find("btnOK", true).Single()).PerformClick();
@@ -296,11 +294,6 @@ namespace Harmony.Tests.AddIn
             draft.Send();
             Outlook.Run(() => { draft.Delete(); draft.Delete(); }); // to Deleted Items, and out of it
             return Outlook.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Cast<MailItem>().Last(m => m.Subject == subject);
-        }
-
-        private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
-        {
-            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         private static void Until(Func<bool> condition)

@@ -11,7 +11,6 @@ using com.daltedor.configurations;
 using Daltedor.Harmony;
 using Daltedor.Harmony.AddIn;
 using Harmony.Tests.Engine;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Xunit;
 
@@ -29,29 +28,28 @@ namespace Harmony.Tests.AddIn
             var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
             Outlook.Run(() => mail.Display());
             var inspector = mail.GetInspector;
-            Func<string, object, RibbonControl> control = (id, window) => new RibbonControl(id, window);
             using (Outlook.Settings(@"PromptToSaveEmailOnSend\ButtonState", @"PromptToSaveEmailOnSend\SaveAndOpen", "HideSaveMessageButton", "ShowVerifyLinksRibbonButton"))
             {
                 try
                 {
-                    Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Pressed(control("CheckSaveMessageButton_NewMail__btn", inspector))));
-                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(control("CheckSaveMessageButton_NewMail__btn", inspector), true));
+                    Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Pressed(new WebTabsTests.RibbonControl("CheckSaveMessageButton_NewMail__btn", inspector))));
+                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new WebTabsTests.RibbonControl("CheckSaveMessageButton_NewMail__btn", inspector), true));
                     var session = (IAttachmentsProcessingSession3)Outlook.Run(() => Outlook.AddIn.GetOutlookWindow(inspector).CurrentSession);
-                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Pressed(control("CheckSaveMessageButton_NewMail__btn", inspector))));
+                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Pressed(new WebTabsTests.RibbonControl("CheckSaveMessageButton_NewMail__btn", inspector))));
                     Assert.True(session.SaveMessage);
                     Assert.True(Outlook.AddIn.ConfigurationProvider.EmailConfiguration.SaveOnSendButtonState);
 
-                    Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(control("VerifyLinksAccessButton", inspector))));
+                    Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("VerifyLinksAccessButton", inspector))));
                     Outlook.AddIn.ConfigurationProvider.Settings.setValue("ShowVerifyLinksRibbonButton", "true");
-                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(control("VerifyLinksAccessButton", inspector))));
+                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("VerifyLinksAccessButton", inspector))));
                 }
                 finally
                 {
                     Outlook.Run(() => inspector.Close(OlInspectorClose.olDiscard));
                 }
-                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(control("SaveMessageMenu", Outlook.Explorer))));
+                Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("SaveMessageMenu", Outlook.Explorer))));
                 Outlook.AddIn.ConfigurationProvider.EmailConfiguration.HideSaveMessageButton = true;
-                Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(control("SaveMessageMenu", Outlook.Explorer))));
+                Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("SaveMessageMenu", Outlook.Explorer))));
             }
         }
 
@@ -70,7 +68,7 @@ namespace Harmony.Tests.AddIn
                 using (var saved = new SavedFromTheMenu("Plan review"))
                 {
                     Assert.Equal(new[] { "Plan review.msg" }, saved.Added.Select(Path.GetFileName));
-                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", Outlook.Explorer))));
+                    Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Enabled(new WebTabsTests.RibbonControl("ShowLocationButton", Outlook.Explorer))));
                     Func<string, bool> upload = e => e.Contains("\"event\":\"Upload Transaction\"");
                     Until(() => server.Received.Any(upload));
                     Assert.Contains("\"UploadMethod\":\"Ribbon\",\"UploadType\":\"Email\"", Assert.Single(server.Received, e => upload(e)));
@@ -89,7 +87,7 @@ namespace Harmony.Tests.AddIn
         public void ShowLocation_ShowsWhereTheSelectedMessageWasSaved_AndItsLinkOpensThatFolderInTheSidebar()
         {
             var explorer = Outlook.Explorer;
-            var show = new RibbonControl("ShowLocationButton", explorer);
+            var show = new WebTabsTests.RibbonControl("ShowLocationButton", explorer);
             string plans = FakeSharePointSite.Instance.Site + "/Docs/Plans";
             string mode = IHarmonyConfiguration.SidebarExplorer.getProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName);
             using (var saved = new SavedFromTheMenu("Saved plans"))
@@ -152,11 +150,11 @@ namespace Harmony.Tests.AddIn
                 BrowsedSite.Open(path, true);
                 shown?.Invoke();
                 Outlook.Run(() => explorer.Select(Mail));
-                string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu", explorer)));
+                string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new WebTabsTests.RibbonControl("SaveMessageMenu", explorer)));
                 string label = ("Team A > Documents" + path.Substring("/Docs".Length).Replace("/", " > ")).Replace(">", "&gt;");
                 string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"" + label + "\"").Groups[1].Value;
-                Outlook.Run(() => Outlook.AddIn.Button_Action(new RibbonControl(item, explorer)));
-                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new RibbonControl("ShowLocationButton", explorer))
+                Outlook.Run(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl(item, explorer)));
+                Until(() => Outlook.Run(() => Outlook.AddIn.Button_Enabled(new WebTabsTests.RibbonControl("ShowLocationButton", explorer))
                     || System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Modal)));
             }
 
@@ -221,13 +219,5 @@ namespace Harmony.Tests.AddIn
 
         [System.Runtime.InteropServices.DllImport("Windows")]
         private static extern IntPtr SendMessage(IntPtr window, int message, IntPtr wParam, IntPtr lParam);
-
-        private class RibbonControl : IRibbonControl
-        {
-            public RibbonControl(string id, object context) { Id = id; Context = context; }
-            public string Id { get; }
-            public object Context { get; }
-            public string Tag => null;
-        }
     }
 }

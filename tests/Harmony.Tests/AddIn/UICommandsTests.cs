@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -27,16 +26,11 @@ namespace Harmony.Tests.AddIn
             return Outlook.Run(() =>
             {
                 var sidebar = ((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(Outlook.Explorer)).Sidebar;
-                var options = (ToolStripDropDownItem)Descendants(Control.FromHandle(sidebar.Handle)).OfType<ToolStrip>()
+                var options = (ToolStripDropDownItem)PreferencesTests.All(Control.FromHandle(sidebar.Handle)).OfType<ToolStrip>()
                     .Single(t => t.GetType().Name == "ContentPanelToolStrip").Items[6];
                 options.ShowDropDown();
                 return options.DropDownItems.Cast<ToolStripItem>().ToArray();
             });
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         [Fact]

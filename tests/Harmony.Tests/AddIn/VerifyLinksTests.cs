@@ -8,7 +8,6 @@ using com.daltedor.common;
 using com.daltedor.contentlibrary;
 using com.daltedor.utils;
 using Harmony.Tests.Engine;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -47,7 +46,7 @@ namespace Harmony.Tests.AddIn
                     Exception failed = null;
                     Outlook.Post(() =>
                     {
-                        try { Outlook.AddIn.Button_Action(new RibbonControl("VerifyLinksAccessButton", mail.GetInspector)); }
+                        try { Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl("VerifyLinksAccessButton", mail.GetInspector)); }
                         catch (Exception e) { failed = e; }
                     });
                     Shell dialog = null;
@@ -97,14 +96,6 @@ namespace Harmony.Tests.AddIn
                 if (child is Composite composite)
                     foreach (string below in Texts(composite)) yield return below;
             }
-        }
-
-        private class RibbonControl : IRibbonControl
-        {
-            public RibbonControl(string id, object context) { Id = id; Context = context; }
-            public string Id { get; }
-            public object Context { get; }
-            public string Tag => null;
         }
     }
 }

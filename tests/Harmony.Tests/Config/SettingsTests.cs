@@ -240,8 +240,7 @@ namespace Harmony.Tests.Config
         public void UsageCounters_EachCopyOfALinkCounts_ShowButtonsVisibilityCountsOnce()
         {
             Engine.EmbeddedEngine.Start();
-            var clipboard = Engine.EmbeddedEngine.View().getClipboard();
-            bool empty = clipboard.getAvailableTypeNames().Length == 0;
+            Action clipboardBack = Engine.LinksTests.KeptClipboard();
             // (each counter is a value named by its position, the absolute counter's 999 the last)
             using (new KeptKey(Prefs + @"\Usage", Enumerable.Range(0, 1000).Select(i => i.ToString()).ToArray()))
             {
@@ -261,7 +260,7 @@ namespace Harmony.Tests.Config
                 }
                 finally
                 {
-                    if (empty) clipboard.clearContents();
+                    clipboardBack();
                     Engine.SitesTests.removeAllSites();
                 }
             }

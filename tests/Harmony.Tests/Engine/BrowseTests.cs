@@ -12,8 +12,8 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click, sorts by a
-    // column from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's main window opens a
-    // link into a library, shows a change on the server at the user's refresh and fails a navigation the server refuses.
+    // column and filters one (J20) from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's
+    // main window shows a change on the server at the user's refresh and fails a navigation the server refuses.
     public class BrowseTests
     {
         public BrowseTests()
@@ -47,6 +47,37 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "Plans", "budget.xlsx", "a.docx" }));
         });
 
+        // Filter... from the Type column's header menu, Excel checked in the dialog and OK pressed: the table shows only the
+        // workbook (and the row up). The filter is cleared again.
+        [Fact]
+        public void FilterFromTheTypeColumnsMenuShowsOnlyTheCheckedType() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            try
+            {
+                StandaloneSidebar.OnUi(() =>
+                {
+                    // What the user does in the dialog while it is open: checks Excel and presses OK.
+                    org.eclipse.swt.widgets.Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        org.eclipse.swt.widgets.Shell dialog = org.eclipse.swt.widgets.Display.getCurrent().getActiveShell();
+                        var values = StandaloneSidebar.Find<org.eclipse.swt.widgets.Table>(dialog);
+                        var row = values.getItems().First(i => i.getText() == "Excel");
+                        row.setChecked(true);
+                        values.notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event { item = row, detail = org.eclipse.swt.SWT.CHECK });
+                        dialog.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
+                    }));
+                    StandaloneSidebar.ChooseFromMenu(StandaloneSidebar.Row("a.docx").getBounds(
+                        Array.FindIndex(StandaloneSidebar.Tree().getColumns(), c => c.getText() == "Type")).x + 2, 2, SideBarMessages.ApplyColumnFilter);
+                });
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "..", "budget.xlsx" }));
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.View.getSharepointExplorer().clearFilters());
+            }
+        });
+
         // Alt+Left pressed on the documents table, a key as SWT delivers it (through the display's filters): the window
         // goes back to the site the library was opened from.
         [Fact]
@@ -57,21 +88,6 @@ namespace Harmony.Tests.Engine
                 new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.ARROW_LEFT, stateMask = org.eclipse.swt.SWT.ALT }));
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
         });
-
-        // A link opened in the sidebar (the add-in's NAVIGATETOURL) into a library whose name has a space: the link's
-        // address comes escaped, the library's own not, and the sidebar still finds the library and opens the folder.
-        [Fact]
-        public void ALinkIntoALibraryWhoseNameHasASpaceOpensThatFolder()
-        {
-            try
-            {
-                Assert.Equal(FakeSharePointSite.Instance.Site + "/Shared Documents/General", BrowsedSite.Open("/Shared Documents/General", true)?.getFullUrl());
-            }
-            finally
-            {
-                SitesTests.removeAllSites();
-            }
-        }
 
         // A library over SharePoint's list view threshold, opened in the sidebar window of Outlook's main window as the
         // add-in opens a link there: the server refuses to list it (a SOAP fault, which the stand-in never gives), the
@@ -121,23 +137,17 @@ namespace Harmony.Tests.Engine
             FakeSharePointSite sp = FakeSharePointSite.Instance;
             System.Xml.Linq.XElement found = sp.Data();
             string added = sp.Disk("/Docs/added.txt");
-            Func<string[]> rows = () =>
-            {
-                string[] names = null;
-                SidebarPart.OnUiThread(() => names = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems().Select(i => (i.getData() as BaseViewItem)?.getName()).ToArray());
-                return names;
-            };
             try
             {
                 BrowsedSite.Open("/Docs", true);
-                Harmony.Tests.Programs.Wait.Until(() => rows().Contains("a.docx"));
+                Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.Rows().Contains("a.docx"));
                 System.IO.File.WriteAllText(added, "added");
                 sp.Restore(sp.Data());
                 bool pressed = false;
                 for (int i = 0; i < 300 && !pressed; i++, System.Threading.Thread.Sleep(100))
                     SidebarPart.OnUiThread(() => pressed = PeopleTabTests.Refresh(EmbeddedEngine.View()));
                 Assert.True(pressed, "The refresh could not be pressed.");
-                Harmony.Tests.Programs.Wait.Until(() => rows().Contains("added.txt"));
+                Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.Rows().Contains("added.txt"));
             }
             finally
             {

@@ -42,6 +42,30 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // A double-click on a.docx in the library opens it as the program opens a document of this site by default: it is
+        // downloaded and its local copy handed to the desktop's opener (the shell's, here the test's own program first on
+        // PATH, which writes down what it is handed). The copy goes again afterwards.
+        [Fact]
+        public void DoubleClickOnADocumentHandsItsDownloadedCopyToTheDesktopsOpener() => StandaloneSidebar.Run(() =>
+        {
+            string handed = null;
+            using (var opener = new RecordingOpener())
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("a.docx")));
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                handed = File.ReadAllText(opener.Opened);
+                Assert.Equal("a.docx", Path.GetFileName(handed));
+                Assert.True(File.Exists(handed), handed);
+                Assert.Equal(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx")), File.ReadAllBytes(handed));
+            }
+            finally
+            {
+                if (File.Exists(handed ?? "")) Directory.Delete(Path.GetDirectoryName(handed), true);
+            }
+        });
+
         // A document selected in the library (opened with a double-click, so the table was built again for it) and File >
         // Delete in the window's menu: the file is gone from the server and its row from the table.
         [Fact]
@@ -192,13 +216,40 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // What a test made on the server deleted again as the sidebar deletes (not asking).
+        // What a test made on the server deleted again as the sidebar deletes (not asking), once what the window was handed
+        // has run and its jobs have ended (a test stopped while its rename or new folder was on its way would otherwise find
+        // the old name or nothing to delete, and leave the new one on the server for the tests after it).
         private static void Delete(params string[] paths)
         {
+            StandaloneSidebar.OnUi(() => { });
+            StandaloneSidebar.JobsEnded();
             foreach (string path in paths.Where(p => FakeSharePointSite.Instance.Data().Elements("item").Any(i => (string)i.Attribute("path") == "a" + p)))
             {
                 StandaloneSidebar.View.delete(new[] { (ViewItem)FakeSharePointSite.Instance.Item(path) }, false);
                 StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("item").All(i => (string)i.Attribute("path") != "a" + path));
+            }
+        }
+
+        // The desktop's opener, a program of the test's first on PATH, that writes down what it is handed (in Opened);
+        // PATH and the program go again when disposed.
+        internal sealed class RecordingOpener : System.IDisposable
+        {
+            private readonly string _desktop = Path.Combine(Path.GetTempPath(), "desktop-" + System.Guid.NewGuid().ToString("N"));
+            private readonly string _path = System.Environment.GetEnvironmentVariable("PATH");
+            internal string Opened => Path.Combine(_desktop, "opened");
+
+            internal RecordingOpener()
+            {
+                Directory.CreateDirectory(_desktop);
+                File.WriteAllText(Path.Combine(_desktop, "xdg-open"), "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"" + Opened + "\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(_desktop, "xdg-open") + "\"").WaitForExit();
+                System.Environment.SetEnvironmentVariable("PATH", _desktop + ":" + _path);
+            }
+
+            public void Dispose()
+            {
+                System.Environment.SetEnvironmentVariable("PATH", _path);
+                Directory.Delete(_desktop, true);
             }
         }
 

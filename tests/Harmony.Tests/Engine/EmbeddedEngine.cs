@@ -54,7 +54,7 @@ namespace Harmony.Tests.Engine
                 putBack += new global::Harmony.Tests.Programs.KeptKey(Profile.PrefsPath + @"\BrowserAuthentication").Dispose;
                 foreach (string name in new[] { "ClientId", "GraphAPIUrl", "LoginUrl" })
                     keep("Office365GraphInfo", name);
-                foreach (string key in new[] { "EnableTitusIntegration", "EnableSocialTab", "EnablePeopleViews", "Interval", "UsageLogsTargetFolder" })
+                foreach (string key in new[] { "EnableTitusIntegration", "EnableSocialTab", "EnablePeopleViews", "Interval", "UsageLogsTargetFolder", "TargetEmail" })
                     keep(key, null);
                 // Written through the provider the add-in's start makes next (its ConfigurationProvider, of the edition
                 // the profile gives), the one found put back.
@@ -68,9 +68,11 @@ namespace Harmony.Tests.Engine
                     EmailConfiguration2.EnableTitusIntegration.setValue(true);
                     SocialConfiguration.EnableSocialTab.setValue(true);
                     SocialConfiguration.EnablePeopleViews.setValue(true);
-                    // Usage logs provisioned (a delivery interval and target folder), so the engine keeps its usage log.
+                    // Usage logs provisioned (a delivery interval, target folder and address), so the engine keeps its usage
+                    // log and the add-in's start offers Send Usage Information in its options drop-down.
                     Settings.setProperty("Interval", null, "30");
                     Settings.setProperty("UsageLogsTargetFolder", null, Path.Combine(Root, "sent"));
+                    Settings.setProperty("TargetEmail", null, "usage-logs@localhost");
                 }
                 java.lang.System.setProperty("osgi.configuration.area", Path.Combine(Root, "configuration"));
                 java.lang.System.setProperty("osgi.instance.area", Path.Combine(Root, "workspace"));
@@ -105,6 +107,15 @@ namespace Harmony.Tests.Engine
             org.eclipse.swt.graphics.Point at = tree.toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
             tree.notifyListeners(org.eclipse.swt.SWT.MenuDetect, new org.eclipse.swt.widgets.Event { x = at.x, y = at.y });
             StandaloneSidebar.Choose(tree.getMenu(), item);
+        }
+
+        // The names of that window's sidebar listing's rows.
+        internal static string[] Rows()
+        {
+            string[] names = null;
+            SidebarPart.OnUiThread(() => names = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(View().getSharepointExplorer().getTree().getItems(),
+                r => (r.getData() as com.daltedor.sharepoint.view.BaseViewItem)?.getName())));
+            return names;
         }
 
         // The row of that window's sidebar listing named so, once it is listed.

@@ -94,6 +94,44 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // Edit Favorite in the favourites' menu at a library the user added there: the dialog shows the favourite's name,
+        // the user types another and presses OK; the menu lists the favourite under the new name, which the settings the
+        // engine keeps (the profile's registry, Prefs\FavoriteList) hold.
+        [Fact]
+        public void AFavoriteIsRenamedWithEditFavorite() => StandaloneSidebar.Run(() =>
+        {
+            ProvisionedFavoriteList favorites = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
+            StandaloneSidebar.InLibrary();
+            var library = (ProvisionedFavorite)AddToFavorites.FromTheViewMenu(StandaloneSidebar.View);
+            string added = library.getTitle(), shown = null, renamed = "Plans and budgets";
+            try
+            {
+                string edit = SideBarMessages.EditFavorite.Replace("&", "");
+                Menu menu = AddToFavorites.Menu(StandaloneSidebar.View, edit);
+                using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                {
+                    JUIUtil.asyncExec(user);
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => StandaloneSidebar.Choose(menu, edit)));
+                    Shell edited = SharingFromTheMenuTests.Shown(() => dialog<AddToFavoritesDialog>());
+                    StandaloneSidebar.OnUi(() =>
+                    {
+                        Text name = StandaloneSidebar.Find<Text>(edited);
+                        shown = name.getText();
+                        name.setText(renamed);
+                        edited.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                    });
+                }
+
+                Assert.Equal(added, shown);
+                AddToFavorites.Menu(StandaloneSidebar.View, renamed);
+                Assert.Equal(renamed, Registry.GetValue(@"HKEY_CURRENT_USER\" + Profile.PrefsPath + "\\" + library.getPath() + "\\Title", "", null));
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => { if (favorites.findByLocation(library.getFullUrl()) != null) favorites.removeFavorite(library); });
+            }
+        });
+
         // Delete Favorite in the favourites' menu at a library the user added there, confirmed with Yes: the favourite
         // is gone from the menu (which offers to add the library again) and from the settings the engine keeps (the
         // profile's registry, Prefs\FavoriteList).

@@ -10,7 +10,6 @@ using com.daltedor.sharepoint.sidebar.mail;
 using com.daltedor.sharepoint.sidebar.mail.dialogs;
 using com.daltedor.sharepoint.sidebar.mail.outlook.extensions;
 using com.daltedor.sharepoint.view;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
@@ -25,26 +24,8 @@ namespace Harmony.Tests.Engine
     // the policy allows, a message saved into a library without header columns has the sidebar offer to add them.
     public class HeaderMappingTests
     {
-        private class RibbonControl : IRibbonControl
-        {
-            public RibbonControl(string id) { Id = id; }
-            public string Id { get; }
-            public object Context => Outlook.Explorer;
-            public string Tag => null;
-        }
-
         // The dialog of the type once the sidebar shows it (the engine's dialogs live on its UI thread).
-        private static Shell shown<T>()
-        {
-            Shell shell = null;
-            for (int i = 0; i < 300 && shell == null; i++)
-            {
-                System.Threading.Thread.Sleep(100);
-                SidebarPart.OnUiThread(() => shell = Display.getDefault().getShells().FirstOrDefault(s => s.getData() is T && !s.isDisposed()));
-            }
-            Assert.NotNull(shell);
-            return shell;
-        }
+        private static Shell shown<T>() => BizcardTests.Shown(() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is T && !s.isDisposed()));
 
         // The user opens the add-in's preferences from the ribbon and presses Configure on the module's page
         // (EDITHEADERMAPPING); in the sidebar's dialog the user edits the fields of From (in Outlook the dialog edits only:
@@ -56,7 +37,7 @@ namespace Harmony.Tests.Engine
         {
             EmbeddedEngine.Start();
             MailIntegrationConfiguration configuration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
-            Outlook.Post(() => Outlook.AddIn.Button_Action(new RibbonControl("PreferencesLauncher")));
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl("PreferencesLauncher", Outlook.Explorer)));
             System.Windows.Forms.Form preferences = null;
             Programs.Wait.Until(() => (preferences = Outlook.Run(() => System.Windows.Forms.Application.OpenForms
                 .OfType<Daltedor.Harmony.AddIn.Preferences.HarmonyPreferncesForm>().SingleOrDefault())) != null);
@@ -67,11 +48,9 @@ namespace Harmony.Tests.Engine
                     JUIUtil.asyncExec(user);
                     Outlook.Post(() =>
                     {
-                        var configure = all(preferences).OfType<System.Windows.Forms.Button>()
+                        var configure = AddIn.PreferencesTests.All(preferences).OfType<System.Windows.Forms.Button>()
                             .Single(b => b.Parent?.Parent?.GetType().FullName == "Daltedor.Harmony.SpinMoudle.Preferences.AdvancedPrefs");
-                        // (on the tab that holds it)
-                        var tab = all(preferences).OfType<System.Windows.Forms.TabPage>().Single(t => t.Contains(configure));
-                        ((System.Windows.Forms.TabControl)tab.Parent).SelectedTab = tab;
+                        AddIn.PreferencesTests.OpenTabOf(configure);
                         configure.PerformClick();
                     });
                     Shell mappings = shown<MailHeadersMappingDialog>();
@@ -167,9 +146,9 @@ namespace Harmony.Tests.Engine
                     JUIUtil.asyncExec(user);
                     BrowsedSite.Open("/" + library, true);
                     Outlook.Run(() => Outlook.Explorer.Select(mail));
-                    string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new RibbonControl("SaveMessageMenu")));
+                    string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new WebTabsTests.RibbonControl("SaveMessageMenu", Outlook.Explorer)));
                     string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; " + library + "\"").Groups[1].Value;
-                    Outlook.Post(() => Outlook.AddIn.Button_Action(new RibbonControl(item)));
+                    Outlook.Post(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl(item, Outlook.Explorer)));
                     Shell consent = shown<AutoMailHeaderMappingUserConsentDialog>();
                     SidebarPart.OnUiThread(() => StandaloneSidebar.Find<Button>(consent, b => b.getText() == SideBarMessages.AutoEMHYesText).notifyListeners(SWT.Selection, new Event()));
                     // (then the message is put there, checked out, given its title and checked in)
@@ -199,8 +178,5 @@ namespace Harmony.Tests.Engine
                 else policy.setValue(stored);
             }
         }
-
-        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> all(System.Windows.Forms.Control parent) =>
-            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(all(c)));
     }
 }

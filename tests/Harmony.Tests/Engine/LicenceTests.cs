@@ -7,7 +7,6 @@ using com.daltedor.sharepoint.sidebar;
 using Daltedor.Harmony.AddIn;
 using Daltedor.Harmony.AddIn.Preferences;
 using Daltedor.Harmony.SpinMoudle;
-using Microsoft.Office.Core;
 using Xunit;
 using Outlook = Harmony.Tests.AddIn.Outlook;
 
@@ -42,13 +41,6 @@ namespace Harmony.Tests.Engine
             public void licenseChanged() => Calls++;
         }
 
-        private class Preferences : IRibbonControl
-        {
-            public string Id => "PreferencesLauncher";
-            public object Context => Outlook.Explorer;
-            public string Tag => null;
-        }
-
         // The window Outlook's thread opens next (the forms open before it given).
         private static Form Opened(Form[] before)
         {
@@ -58,9 +50,6 @@ namespace Harmony.Tests.Engine
             Assert.NotNull(form);
             return form;
         }
-
-        private static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
-            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         // The state the add-in asks the engine for (MSGWrapper.GetProdcutLicenseInformation): a new installation runs on
         // the evaluation licence the engine writes on first use, 30 days, enterprise content on, as the engine's own
@@ -83,19 +72,19 @@ namespace Harmony.Tests.Engine
             var listener = new Listener();
             LicenseVerification.registerLicenseChangedListener(listener);
             Form[] before = Outlook.Run(() => Application.OpenForms.Cast<Form>().ToArray());
-            Outlook.Post(() => Outlook.AddIn.Button_Action(new Preferences()));
+            Outlook.Post(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl("PreferencesLauncher", Outlook.Explorer)));
             var preferences = (HarmonyPreferncesForm)Opened(before);
             try
             {
-                Control page = Outlook.Run(() => All(preferences).Single(c => c.GetType().Name == "LicensePrefs"));
-                Label state = Outlook.Run(() => All(page).OfType<Label>().Single());
+                Control page = Outlook.Run(() => AddIn.PreferencesTests.All(preferences).Single(c => c.GetType().Name == "LicensePrefs"));
+                Label state = Outlook.Run(() => AddIn.PreferencesTests.All(page).OfType<Label>().Single());
                 string shown = Outlook.Run(() => state.Text);
-                Outlook.Run(() => ((TabControl)page.Parent.Parent).SelectedTab = (TabPage)page.Parent);
-                Outlook.Post(() => All(page).OfType<Button>().Single().PerformClick()); // its Open button
+                Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(page));
+                Outlook.Post(() => AddIn.PreferencesTests.All(page).OfType<Button>().Single().PerformClick()); // its Open button
                 Form picker = Opened(before.Concat(new Form[] { preferences }).ToArray());
                 Outlook.Run(() =>
                 {
-                    All(picker).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = forged;
+                    AddIn.PreferencesTests.All(picker).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = forged;
                     ((Button)picker.AcceptButton).PerformClick();
                 });
                 Form box = Opened(before.Concat(new[] { preferences, picker }).ToArray());
@@ -110,7 +99,7 @@ namespace Harmony.Tests.Engine
             finally
             {
                 LicenseVerification.removeLicenseChangedListener(listener);
-                Outlook.Run(() => ((Button)All(preferences).Single(c => c.Name == "propertiesCancel")).PerformClick());
+                Outlook.Run(() => ((Button)AddIn.PreferencesTests.All(preferences).Single(c => c.Name == "propertiesCancel")).PerformClick());
             }
         }
     }

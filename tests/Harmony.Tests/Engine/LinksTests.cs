@@ -59,7 +59,7 @@ namespace Harmony.Tests.Engine
             string prefer = UploadConfiguration.PreferDocumentIDs.getSettingsValue();
             var preferKey = new Programs.KeptKey(Profile.PrefsPath + @"\PreferDocumentIDs", "");
             var clipboard = EmbeddedEngine.View().getClipboard();
-            bool empty = clipboard.getAvailableTypeNames().Length == 0;
+            System.Action clipboardBack = KeptClipboard();
             try
             {
                 UploadConfiguration.PreferDocumentIDs.setValue(true);
@@ -72,9 +72,22 @@ namespace Harmony.Tests.Engine
             {
                 UploadConfiguration.PreferDocumentIDs.setValue(prefer); // (its cached value)
                 preferKey.Dispose();
-                if (empty) clipboard.clearContents();
+                clipboardBack();
                 SitesTests.removeAllSites();
             }
+        }
+
+        // The sidebar's clipboard, its HTML and text as they are now: the action puts them back (emptied if it held neither).
+        internal static System.Action KeptClipboard()
+        {
+            var clipboard = EmbeddedEngine.View().getClipboard();
+            var transfers = new org.eclipse.swt.dnd.Transfer[] { org.eclipse.swt.dnd.HTMLTransfer.getInstance(), org.eclipse.swt.dnd.TextTransfer.getInstance() };
+            object[] kept = transfers.Select(t => clipboard.getContents(t)).ToArray();
+            return () =>
+            {
+                if (kept.All(k => k == null)) clipboard.clearContents();
+                else clipboard.setContents(kept.Where(k => k != null).ToArray(), transfers.Where((t, i) => kept[i] != null).ToArray());
+            };
         }
 
         // A mail to Cy with the link, sent from its window: whether Send sent it at once (not held while its links are

@@ -115,10 +115,19 @@ namespace Harmony.Tests.Engine
                 var control = Outlook.Run(() => (SpinControl)window.GetWidget(Outlook.Module).Control);
                 control.WaitInitialized();
                 var sidebar = ((MessageListener)SidebarMessageBridge.GetHandler(control.MsgHandle.ToInt64())).getSidebar();
+                // The link is taken once the window's sidebar has come up: its own first navigation (to its start
+                // location, still running when the window shows) is over, so the link's navigation does not race it.
+                bool up = false;
+                for (int i = 0; i < 300 && !up; i++, System.Threading.Thread.Sleep(100))
+                {
+                    SitesTests.settle();
+                    SidebarPart.OnUiThread(() => up = sidebar.isUIEnabled());
+                }
                 MSGWrapper.NavigateToURL(Sp.Site + "/Docs", control.MsgHandle, UsageInfo.BaseNavigation);
                 bool there = false;
                 for (int i = 0; i < 300 && !there; i++, System.Threading.Thread.Sleep(100))
                     SidebarPart.OnUiThread(() => there = sidebar.getCurrentLocation()?.getFullUrl() == Sp.Site + "/Docs" && StandaloneSidebar.Find<Tree>(sidebar.getSite().getShell()) != null);
+                Assert.True(there, "The message window's sidebar did not go to the link.");
                 job(sidebar);
             }
             finally

@@ -39,7 +39,7 @@ namespace Harmony.Tests.Engine
         }
 
         // The form closed again, as its Cancel closes it.
-        private static void closeForms() => StandaloneSidebar.OnUi(() =>
+        internal static void closeForms() => StandaloneSidebar.OnUi(() =>
         {
             PropertiesTabContainer container;
             while ((container = StandaloneSidebar.Find<PropertiesTabContainer>(StandaloneSidebar.View.getSite().getShell())) != null)
@@ -124,10 +124,12 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // The title typed into the form's Title editor is written to a.docx's list item on Save (the title is set back).
+        // The title typed into the form's Title editor is written to a.docx's list item on Save (the server's data is put back).
         [Fact]
         public void EditPropertiesFromTheMenuWritesTheEditedTitleOnSave() => StandaloneSidebar.Run(() =>
         {
+            var sp = FakeSharePointSite.Instance;
+            XElement found = sp.Data();
             StandaloneSidebar.InLibrary();
             try
             {
@@ -145,11 +147,9 @@ namespace Harmony.Tests.Engine
             finally
             {
                 closeForms();
-                var doc = (com.daltedor.sharepoint.view.DocumentItem)FakeSharePointSite.Instance.Item("/Docs/a.docx");
-                if (FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") != null) doc.getDocument().undoCheckOut();
-                com.daltedor.contentlibrary.metadata.MetadataItem metadata = doc.getMetadata();
-                ((com.daltedor.contentlibrary.metadata.StringValue)metadata.getFieldValue("Title")).setValue("Plan");
-                metadata.submit();
+                var doc = (com.daltedor.sharepoint.view.DocumentItem)sp.Item("/Docs/a.docx");
+                if (sp.Kept("/Docs/a.docx").Attribute("checkout") != null) doc.getDocument().undoCheckOut();
+                sp.Restore(found);
             }
         });
 

@@ -151,9 +151,10 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // A library the user follows (added to the favourites in the Add to Favorites dialog, Follow checked): the Updates
-        // view's refresh reads the library's changes since the last refresh and keeps them as the documents' activities
-        // (WSDocumentsActivitySource), which the feed hands the view: the documents created or edited there, by whom.
+        // A library the user follows (added to the favourites as the sidebar suggests it, in the Add to Favorites dialog,
+        // Follow checked): the Updates view's refresh reads the library's changes since the last refresh and keeps them as
+        // the documents' activities (WSDocumentsActivitySource), which the feed hands the view: the documents created or
+        // edited there, by whom.
         [Fact]
         public void TheUpdatesViewListsTheChangesOfAFollowedLibrary()
         {
@@ -165,7 +166,7 @@ namespace Harmony.Tests.Engine
             SidebarPart.OnUiThread(() => shown = EmbeddedEngine.View().getSelectedTab());
             try
             {
-                library = AddToFavorites.FromTheViewMenu(EmbeddedEngine.View());
+                library = AddToFavorites.FromTheSuggestion("/Docs");
                 SitesTests.settle();
                 IUserActivity[] all = refreshUpdates(heard.Events);
 

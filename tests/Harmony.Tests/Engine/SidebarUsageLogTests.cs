@@ -14,7 +14,7 @@ namespace Harmony.Tests.Engine
     // The usage log (J30): with usage logs provisioned, the engine's start sets up its usage log, and a user's action
     // (adding a site with "Click to add a site", the crumb the sidebar in Outlook shows at its home while it has no
     // site) is written as a CSV row under the header, in the workspace's usage-log folder; the user sends the usage
-    // information to the provisioned folder as a zip of those CSVs.
+    // information from the add-in's options drop-down, as a zip of those CSVs mailed and copied to the provisioned folder.
     public class SidebarUsageLogTests : IDisposable
     {
         public SidebarUsageLogTests()
@@ -62,22 +62,26 @@ namespace Harmony.Tests.Engine
                 RegexOptions.Multiline), text.Substring(before));
         }
 
-        // "Send Usage Information" in the Help menu of the menu bar of the sidebar window in Outlook (shown while the usage
-        // log is kept) zips the usage-log CSVs, each under its name, and copies the zip to the provisioned target folder.
-        // The folder and the zips go at the end.
+        // "Send Usage Information" in the options drop-down of the sidebar in Outlook's main window (offered by the add-in's
+        // start while usage logs are provisioned with an address, EmbeddedEngine.PrepareProfile) zips the usage-log CSVs,
+        // each under its name, opens a new mail to the provisioned address with the zip attached, and copies the zip to the
+        // provisioned target folder. The mail, the folder and the zips go at the end.
         [Fact]
-        public void SendUsageInformationCopiesTheZippedLogsToTheTargetFolder()
+        public void SendUsageInformationMailsAndCopiesTheZippedLogsToTheTargetFolder()
         {
             string logs = Path.Combine(EmbeddedEngine.Root, "workspace", "Daltedor Usage Logs"), sent = Path.Combine(EmbeddedEngine.Root, "sent");
             Directory.CreateDirectory(sent);
+            var inspectors = Harmony.Tests.AddIn.Outlook.Application.Inspectors;
+            int open = inspectors.Count;
             try
             {
-                SidebarPart.OnUiThread(() =>
-                {
-                    MenuItem help = EmbeddedEngine.View().getSite().getShell().getMenuBar().getItems()
-                        .First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_HELP);
-                    StandaloneSidebar.Choose(help.getMenu(), com.daltedor.sharepoint.sidebar.rcphost.RcpHostMessages.MainMenuSendUsageInfo);
-                });
+                var send = Harmony.Tests.AddIn.UICommandsTests.OptionsMenu().Single(i => i.Text == Daltedor.Harmony.SpinMoudle.Properties.DisplayStrings.Send_Usage_Information);
+                Harmony.Tests.AddIn.Outlook.Run(() => send.PerformClick());
+                Harmony.Tests.Programs.Wait.Until(() => inspectors.Count > open);
+                SidebarPart.OnUiThread(() => { }); // (the engine's operation, mail then folder, is done)
+                var mail = (Microsoft.Office.Interop.Outlook.MailItem)inspectors[inspectors.Count].CurrentItem;
+                Assert.Equal(EmbeddedEngine.Settings.getProperty("TargetEmail", null), mail.To);
+                Assert.Equal(com.daltedor.sharepoint.sidebar.logging.LoggingMessages.UsageLogFileName, mail.Attachments[1].FileName);
                 // Each entry's name and text.
                 string[] zipped;
                 using (var archive = new ICSharpCode.SharpZipLib.Zip.ZipFile(Directory.GetFiles(sent).Single()))
@@ -88,6 +92,8 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
+                if (inspectors.Count > open)
+                    Harmony.Tests.AddIn.Outlook.Run(() => inspectors[inspectors.Count].Close(Microsoft.Office.Interop.Outlook.OlInspectorClose.olDiscard));
                 Directory.Delete(sent, true);
                 foreach (string zip in Directory.GetFiles(logs, "*.zip"))
                     File.Delete(zip);

@@ -14,8 +14,8 @@ namespace Harmony.Tests.Engine
 {
     // J17 site list: the SharePoint module's sites page (in the preferences dialog opened from the ribbon) edits the
     // engine's configured sites through a site-list session (MSGWrapper): it opens a session on a copy of the list, adds
-    // a site with the engine's add-site dialog, removes entries, and commits the copy on Apply, which the configuration
-    // provider saves.
+    // a site with the engine's add-site dialog, edits one with the same dialog, removes entries, and commits the copy on
+    // Apply, which the configuration provider saves.
     public class SitesTests : IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
@@ -189,11 +189,14 @@ namespace Harmony.Tests.Engine
 
         // On the sites page of the preferences dialog opened from the ribbon, Remove, answered Yes, takes the site off
         // the page but not yet off the configuration; Apply saves the list without it (the dialog's Cancel then ends the
-        // page's session).
+        // page's session), and the sidebar of Outlook's main window, which showed the site, shows it no longer.
         [Fact]
         public void ASiteRemovedOnTheSitesPageIsGoneOnceApplied()
         {
             addSite();
+            goHome();
+            openSiteAtHome(_sp.Site);
+            Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.Rows().Contains("Documents"));
             AddIn.PreferencesTests.InTheDialog(find =>
             {
                 var list = (System.Windows.Forms.ListView)Outlook.Run(() => find("sitesUIList"));
@@ -211,6 +214,29 @@ namespace Harmony.Tests.Engine
                 Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
                 settle();
                 Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
+                Harmony.Tests.Programs.Wait.Until(() => !EmbeddedEngine.Rows().Contains("Documents"));
+            });
+        }
+
+        // On the sites page of the preferences dialog opened from the ribbon, Edit on the selected site opens the engine's
+        // site dialog on the page's session: the title the user gives it shows in the page's row at once, and is saved to
+        // the site's configuration on Apply only.
+        [Fact]
+        public void ASiteEditedOnTheSitesPageIsSavedOnceApplied()
+        {
+            addSite();
+            Func<string> saved = () => ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().Single().getFriendlyName();
+            AddIn.PreferencesTests.InTheDialog(find =>
+            {
+                var list = (System.Windows.Forms.ListView)Outlook.Run(() => find("sitesUIList"));
+                Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(list));
+                Outlook.Run(() => list.Items[0].Selected = true);
+                atTheAddSiteDialog(_sp.Site, () => Outlook.Run(() => ((System.Windows.Forms.Button)find("btnEdit")).PerformClick()), "Team B");
+                Assert.Equal(new[] { "Team B" }, Outlook.Run(() => list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToArray()));
+                Assert.Equal("Team A", saved());
+                Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
+                settle();
+                Assert.Equal("Team B", saved());
             });
         }
 

@@ -30,6 +30,8 @@ namespace Harmony.Tests.Engine
                     EmbeddedEngine.Start();
                     _domain = Harmony.Tests.Eclipse.Isolated.Create("sidebar window");
                     _domain.DoCallBack(Start);
+                    // The sites the window read from the user's settings at its start go too (PutBack).
+                    _domain.DoCallBack(PutBack);
                 }
             }
             try
@@ -42,13 +44,25 @@ namespace Harmony.Tests.Engine
             }
         }
 
-        // In the window's domain: the site AtSite added for the test, removed again.
-        private static ISiteConfiguration _added;
-
+        // In the window's domain, once the test's jobs have ended (waited for 30 s at most): a properties form the test
+        // left open (it covers the whole view, its toolbar and crumbs too, so no later test could take the view home or
+        // add a site) closed, the window taken home, and the sites it lists (the one AtSite added, and any the test's
+        // jobs added) removed again, so the next test (the first one too: see Run) starts at the home with none. Home
+        // comes first: a site removed while the window shows it has the window's configuration listener refresh the
+        // location on the provider's job, outside the sidebar's operations, and a Home pressed meanwhile can interleave
+        // with that refresh (the toolbar then hidden and the crumbs of no location: no way home for the next test).
         private static void PutBack()
         {
-            if (_added != null) OnUi(() => ExtensionsHelper.getConfigurationProvider().removeSiteConfiguration(_added));
-            _added = null;
+            if (View == null) return;
+            JobsEnded();
+            PropertiesTests.closeForms();
+            if (org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0)
+                SitesTests.goHome(View);
+            OnUi(() =>
+            {
+                foreach (ISiteConfiguration site in ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().ToArray())
+                    ExtensionsHelper.getConfigurationProvider().removeSiteConfiguration(site);
+            });
         }
 
         // In the window's domain: the sidebar view.
@@ -97,7 +111,7 @@ namespace Harmony.Tests.Engine
 
         // The view showing the site's home (its libraries), opened as the user opens it: the toolbar's Home, then a
         // double-click on the site's row under the Sites row, expanded. A window with no site gets it first as its user
-        // adds it (SitesTests.addSiteInTheWindow), removed again once the test has run (Run).
+        // adds it (SitesTests.addSiteInTheWindow), removed again once the test has run (PutBack).
         internal static void AtSite()
         {
             // What an earlier test started in the window ends first (its jobs, then what they hand the UI thread): a
@@ -106,7 +120,7 @@ namespace Harmony.Tests.Engine
             OnUi(() => { });
             FakeSharePointSite.Instance.Answer(r => null);
             if (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).isEmpty())
-                _added = SitesTests.addSiteInTheWindow();
+                SitesTests.addSiteInTheWindow();
             SitesTests.goHome(View);
             Func<TreeItem> site = () =>
             {
@@ -143,10 +157,27 @@ namespace Harmony.Tests.Engine
             Until(() => !new[] { "..", "Plans", "a.docx", "budget.xlsx" }.Except(Rows()).Any());
         }
 
+        // The window's jobs ended, waited for 30 s at most and without failing (for put-backs, which go on either way).
+        internal static void JobsEnded()
+        {
+            for (int i = 0; i < 300 && org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length > 0; i++) Thread.Sleep(100);
+        }
+
         internal static void Until(Func<bool> done)
         {
             for (int i = 0; i < 300 && !done(); i++) Thread.Sleep(100);
-            Assert.True(done(), "The sidebar window did not get there in time; it shows " + string.Join(", ", Rows()));
+            Assert.True(done(), "The sidebar window did not get there in time; it shows " + string.Join(", ", Rows()) + "; its jobs: " +
+                string.Join(", ", org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Select(j => j.GetType().Name)) + "; its sites: " +
+                string.Join(", ", ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(33).toArray().Cast<ISiteConfiguration>().Select(c => c.getSiteUrl())) +
+                "; " + State());
+        }
+
+        private static string State()
+        {
+            string state = null;
+            OnUi(() => state = "its location: " + View.getNavigationContent().getCurrentLocation()?.getName() + "; its toolbar shown: " +
+                View.getSidebarToolbar().getCoolBar().getToolBar().isVisible() + "; its tab: " + View.getSelectedTab()?.GetType().Name);
+            return state;
         }
 
         internal static void OnUi(Action action)

@@ -67,7 +67,7 @@ namespace Harmony.Tests.Engine
                 Directory.CreateDirectory(clients);
                 File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
                 // The user away from the home: at her own site, opened from the home's Sites row, which she then removes on
-                // the sites page (the sidebar stays at it). Outside the widget editions the sidebar holds one visible site: an
+                // the sites page (the sidebar then shows no location). Outside the widget editions the sidebar holds one visible site: an
                 // administrator's site joins only a list without one.
                 SitesTests.addSite();
                 SitesTests.goHome();

@@ -68,7 +68,8 @@ namespace Harmony.Tests.Engine
             finally
             {
                 user.Dispose();
-                StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+                // (waited for without failing: a wait that failed here would leave the server's versions changed)
+                StandaloneSidebar.JobsEnded();
                 File.WriteAllBytes(file, content);
                 File.SetLastWriteTimeUtc(file, written);
                 site.Restore(found);
@@ -93,7 +94,8 @@ namespace Harmony.Tests.Engine
             finally
             {
                 user.Dispose();
-                StandaloneSidebar.Until(() => org.eclipse.core.runtime.jobs.Job.getJobManager().find(null).Length == 0);
+                // (waited for without failing: a wait that failed here would leave the server's versions changed)
+                StandaloneSidebar.JobsEnded();
                 FakeSharePointSite.Instance.Restore(found);
             }
         });

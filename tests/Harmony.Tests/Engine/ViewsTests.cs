@@ -17,7 +17,8 @@ namespace Harmony.Tests.Engine
 
         // View > Views > Delete Current View in the sidebar window, at the library showing a personal view the user chose
         // from the same submenu, once the user says Yes: the view is removed on the server and the window shows the
-        // library's default view again. The user saved the view for the test (the sample's "Mine" stays).
+        // library's default view again. The user saved the view for the test with View > Save as List View, which adds it
+        // to the library on the server as a personal view (the sample's "Mine" stays).
         [Fact]
         public void DeleteCurrentViewFromTheViewsMenuRemovesThePersonalViewOnTheServer() => StandaloneSidebar.Run(() =>
         {
@@ -78,29 +79,6 @@ namespace Harmony.Tests.Engine
                     JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => box.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event())));
             }
         }
-
-        // View > Save as List View in the sidebar window (StandaloneSidebar), at the library: the view the user names in
-        // the dialog is added to the library on the server as a personal view.
-        [Fact]
-        public void SaveAsListViewFromTheWindowsViewMenuAddsTheView() => StandaloneSidebar.Run(() =>
-        {
-            StandaloneSidebar.InLibrary();
-            try
-            {
-                saveAsListView("Plans view");
-            }
-            finally
-            {
-                // The window shows the library's default view again, and then the view is removed (a view removed while
-                // the window still reads the library through it has the window read it again and again, without end).
-                SitesTests.settle();
-                LibraryViewFactory factory = StandaloneSidebar.View.getNavigationContent().getCurrentDocumentLibrary().getViewFactory();
-                StandaloneSidebar.View.getUserOperations().changeView(factory.getViews().First(v => v.getDisplayName() == "All Documents"));
-                SitesTests.settle();
-                if (FakeSharePointSite.Instance.Data().Elements("view").Any(v => (string)v.Attribute("name") == "Plans view"))
-                    factory.deleteServerView(factory.getViews().Single(v => v.getDisplayName() == "Plans view"));
-            }
-        });
 
         // View > Save as List View at the library, the view named in the dialog and OK pressed, until the library has the
         // personal view on the server.

@@ -49,14 +49,20 @@ namespace Harmony.Tests.Sdk
         public void ShareFromTheMenuOfADocumentOnAMicrosoft365SiteOpensTheSitesSharePageInTheBrowserDialog()
         {
             BrowsedSite.Open("/Docs", true);
-            TreeItem row = null;
+            // The row is found and chosen on in one go on the sidebar's thread: the sidebar builds a new tree for each
+            // change of its location's listing, so a row found in an earlier call may be gone (disposed) by the next.
             Wait.Until(() =>
             {
-                SidebarPart.OnUiThread(() => row = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
-                    .FirstOrDefault(i => (i.getData() as BaseViewItem)?.getName() == "a.docx"));
-                return row != null;
+                bool chosen = false;
+                SidebarPart.OnUiThread(() =>
+                {
+                    TreeItem row = EmbeddedEngine.View().getSharepointExplorer().getTree().getItems()
+                        .FirstOrDefault(i => (i.getData() as BaseViewItem)?.getName() == "a.docx");
+                    if (chosen = row != null)
+                        EmbeddedEngine.ChooseOnRow(row, SideBarMessages.ShareMenu);
+                });
+                return chosen;
             });
-            SidebarPart.OnUiThread(() => EmbeddedEngine.ChooseOnRow(row, SideBarMessages.ShareMenu));
 
             // The share page's script, through the dialog's window.external: it sizes the dialog to its content (a
             // negative width keeps the dialog's) and closes it.

@@ -1,5 +1,6 @@
 // Stand-in for org.eclipse.swt.widgets.Display (the UI thread's event loop: runs asyncExec/syncExec/timerExec
-// runnables from its queue in readAndDispatch, tracks shells, focus and display-wide filters/listeners).
+// runnables from its queue in readAndDispatch, tracks shells, focus and display-wide filters/listeners). An STA thread
+// waiting in syncExec takes the messages other threads send to its windows (the Windows stand-in's PeekMessage).
 using System.Collections.Generic;
 using System.Threading;
 using org.eclipse.swt.graphics;
@@ -97,7 +98,9 @@ namespace org.eclipse.swt.widgets
             wake();
         }
 
-        /// <summary>Runs the runnable on the UI thread and waits for it; on the UI thread itself it runs at once.</summary>
+        /// <summary>Runs the runnable on the UI thread and waits for it; on the UI thread itself it runs at once. An STA
+        /// thread (Outlook's) takes the messages other threads send to its windows while it waits, as the runtime's
+        /// waits on an STA thread do on Windows.</summary>
         public virtual void syncExec(java.lang.Runnable runnable)
         {
             if (isDisposed()) SWT.error(SWT.ERROR_DEVICE_DISPOSED);
@@ -107,17 +110,21 @@ namespace org.eclipse.swt.widgets
                 return;
             }
             var job = new SyncRunnable(runnable);
+            byte[] msg = Thread.CurrentThread.GetApartmentState() == ApartmentState.STA ? new byte[48] : null;
             asyncExec(job);
-            lock (job)
+            while (!job.done)
             {
-                while (!job.done)
-                {
-                    System.Threading.Monitor.Wait(job, 100);
-                    if (!job.done && isDisposed()) SWT.error(SWT.ERROR_DEVICE_DISPOSED);
-                }
+                lock (job) if (!job.done) System.Threading.Monitor.Wait(job, msg != null ? 10 : 100);
+                if (msg != null) PeekMessageW(msg, System.IntPtr.Zero, 0, 0, PM_QS_SENDMESSAGE);
+                if (!job.done && isDisposed()) SWT.error(SWT.ERROR_DEVICE_DISPOSED);
             }
             if (job.error != null) SWT.error(SWT.ERROR_FAILED_EXEC, job.error);
         }
+
+        private const int PM_QS_SENDMESSAGE = 0x400000;
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool PeekMessageW(byte[] msg, System.IntPtr hwnd, int min, int max, int remove);
 
         private sealed class SyncRunnable : java.lang.Object, java.lang.Runnable
         {

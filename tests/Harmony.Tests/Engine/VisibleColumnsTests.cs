@@ -1,0 +1,85 @@
+using System.Linq;
+using com.daltedor.common;
+using com.daltedor.configurations;
+using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.sidebar.dialogs;
+using com.daltedor.sharepoint.sidebar.extensions;
+using com.daltedor.sharepoint.view;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
+using Xunit;
+using Outlook = Harmony.Tests.AddIn.Outlook;
+
+namespace Harmony.Tests.Engine
+{
+    // The listing's columns: on the SharePoint module's page of the add-in's preferences the user picks the visible
+    // columns instead of each library's default view and has the sidebar's dialog choose them (EDITVISIBLECOLUMNS).
+    public class VisibleColumnsTests
+    {
+        // The sidebar of Outlook's main window lists the sample library. The user opens the preferences from the ribbon,
+        // picks "Use the visible columns", presses Columns..., checks Created By in the sidebar's dialog, presses OK there
+        // and applies the preferences: the listing shows a Created By column. Then, in the visible columns already, the
+        // user unchecks it the same way: the listing drops it (this time the dialog's OK alone tells the sidebar). The
+        // choice, the column and the site are put back.
+        [Fact]
+        public void ColumnsInThePreferencesChooseTheListingsColumns()
+        {
+            EmbeddedEngine.Start();
+            BrowsedSite.Open("/Shared Documents", true);
+            var useDefaultView = ViewConfiguration.UseDefaultView;
+            string stored = useDefaultView.keyExists() ? useDefaultView.getSettingsValue() : null, effective = useDefaultView.getValue();
+            ListColumn createdBy = ExtensionsHelper.getConfigurationProvider().getListVisibleColumns().getColumn(ListVisibleColumns.CREATEDBY_COLUMN, "SharePoint");
+            bool shown = createdBy.getVisible();
+            System.Func<bool> listed = () =>
+            {
+                bool found = false;
+                SidebarPart.OnUiThread(() => found = EmbeddedEngine.View().getSharepointExplorer().getTree().getColumns()
+                    .Any(c => (c.getData() as TableVisibleColumn)?.getName(true) == ListVisibleColumns.CREATEDBY_COLUMN));
+                return found;
+            };
+            try
+            {
+                Assert.False(listed());
+                AddIn.PreferencesTests.InTheDialog(find =>
+                {
+                    // Columns... on the page, Created By checked or unchecked in the sidebar's dialog, OK there, Apply.
+                    System.Action<bool> columns = check =>
+                    {
+                        using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                        {
+                            JUIUtil.asyncExec(user);
+                            Outlook.Post(() => ((System.Windows.Forms.Button)find("btnVisible")).PerformClick());
+                            Shell dialog = BizcardTests.Shown(() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is VisibleColumnsDialog && !s.isDisposed()));
+                            SidebarPart.OnUiThread(() =>
+                            {
+                                Table table = StandaloneSidebar.Find<Table>(dialog);
+                                TableItem row = table.getItems().Single(r => r.getText() == createdBy.getDisplayName());
+                                row.setChecked(check);
+                                table.notifyListeners(SWT.Selection, new Event { item = row, detail = SWT.CHECK });
+                                dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                            });
+                            SidebarPart.OnUiThread(() => { }); // (the dialog closed)
+                        }
+                        Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
+                    };
+                    Outlook.Run(() =>
+                    {
+                        AddIn.PreferencesTests.OpenTabOf(find("btnVisible"));
+                        ((System.Windows.Forms.RadioButton)find("rbUseVisibleColumns")).PerformClick();
+                    });
+                    columns(true);
+                    Programs.Wait.Until(listed);
+                    columns(false);
+                    Programs.Wait.Until(() => !listed());
+                });
+            }
+            finally
+            {
+                createdBy.setVisible(shown);
+                useDefaultView.setValue(effective); // (the listing follows it back)
+                if (stored == null) useDefaultView.deleteKey();
+                SitesTests.removeAllSites();
+            }
+        }
+    }
+}
