@@ -61,6 +61,14 @@ namespace Harmony.Tests
             // folder when this run made it.
             var resiliency = new Programs.KeptKey(@"Software\Microsoft\Office\16.0\Outlook\Resiliency\DoNotDisableAddinList", "Outlook.Sidebar.AddInShim");
             AppDomain.CurrentDomain.ProcessExit += (s, e) => resiliency.Dispose();
+            // The add-in writes that entry once per profile, as its mark under Software\Daltedor\Harmony\SetByObvaro tells:
+            // a mark an earlier run left (the entry it marks put back, so gone) would keep this run's start from writing the
+            // entry. The profile is one where the add-in has not marked it yet: the mark goes until the end, then back as
+            // found, before the entry (putBack runs first).
+            const string mark = @"Software\Microsoft\Office\16.0\Outlook\Resiliency\DoNotDisableAddinList\Outlook.Sidebar.AddInShim";
+            putBack += new Programs.KeptKey(@"Software\Daltedor\Harmony\SetByObvaro", mark).Dispose;
+            using (RegistryKey marks = Registry.CurrentUser.OpenSubKey(@"Software\Daltedor\Harmony\SetByObvaro", true))
+                marks.DeleteValue(mark, false);
             string recent = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".recently-used");
             byte[] recentlyUsed = File.Exists(recent) ? File.ReadAllBytes(recent) : null;
             putBack += () => { if (recentlyUsed == null) File.Delete(recent); else File.WriteAllBytes(recent, recentlyUsed); };
