@@ -126,7 +126,7 @@ namespace org.eclipse.swt
                 case ERROR_DEVICE_DISPOSED: case ERROR_FAILED_EXEC: case ERROR_IO: case ERROR_INVALID_IMAGE:
                 case ERROR_UNSUPPORTED_FORMAT: case ERROR_INVALID_SUBCLASS: case ERROR_FAILED_LOAD_LIBRARY:
                 case ERROR_NOT_IMPLEMENTED:
-                    throw new SWTException(code, message) { throwable = throwable };
+                    throw new SWTException(code, message, throwable);
             }
             throw new SWTError(code, message) { throwable = throwable };
         }

@@ -8,6 +8,9 @@ namespace org.eclipse.swt
 
         public SWTException(int code, string message) : base(message) { this.code = code; }
 
+        // The cause is the exception's inner one too, so a failure that the error reports (a runnable's) is seen with it.
+        public SWTException(int code, string message, System.Exception throwable) : base(message, throwable) { this.code = code; this.throwable = throwable; }
+
         public override System.Exception getCause() => throwable;
     }
 }
