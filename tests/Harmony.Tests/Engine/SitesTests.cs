@@ -102,14 +102,15 @@ namespace Harmony.Tests.Engine
 
         // The fake site (or the given address) added as the user adds it on the sites page of the add-in's preferences:
         // Add (the engine's add-site dialog: the address, the title, Windows sign-in or, when asked, sign-in through the
-        // browser, OK), then Apply; once the engine's jobs for it have run. A site already in the list is not added again.
-        internal static void addSite(string title = "Team A", string url = null, bool browser = false)
+        // browser or with the given user name and password, OK), then Apply; once the engine's jobs for it have run. A site
+        // already in the list is not added again.
+        internal static void addSite(string title = "Team A", string url = null, bool browser = false, string[] credentials = null)
         {
             url = url ?? FakeSharePointSite.Instance.Site;
             if (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(33).toArray().Cast<ISiteConfiguration>().Any(c => c.getSiteUrl() == url))
                 return;
             int[] session = openSession();
-            atTheAddSiteDialog(url, () => MSGWrapper.AddSite(session[0], IntPtr.Zero), title, browser);
+            atTheAddSiteDialog(url, () => MSGWrapper.AddSite(session[0], IntPtr.Zero), title, browser, credentials);
             MSGWrapper.UpdateSitesList(session[0]);
             MSGWrapper.EndSitesSession(session[0]);
             settle();
@@ -147,10 +148,11 @@ namespace Harmony.Tests.Engine
         }
 
         // The user at the engine's add-site dialog while the action runs: types the address (and the title, choosing
-        // Windows or browser sign-in, when given) and presses OK, and Cancel when the dialog stays (the address is refused).
-        internal static void atTheAddSiteDialog(string url, Action action, string title = null, bool browser = false)
+        // Windows or browser sign-in, when given; the user name and password of "Use these credentials", when given) and
+        // presses OK, and Cancel when the dialog stays (the address is refused).
+        internal static void atTheAddSiteDialog(string url, Action action, string title = null, bool browser = false, string[] credentials = null)
         {
-            var user = new User(url, title, browser);
+            var user = new User(url, title, browser, credentials);
             JUIUtil.syncExec(new User.Filter(user, true));
             try
             {
@@ -240,6 +242,19 @@ namespace Harmony.Tests.Engine
             });
         }
 
+        // A site added with "Use these credentials" but no user name or password, opened from the Sites row at the home of
+        // the sidebar of Outlook's main window: the site's dialog asks for them, and the site opens signed in with those
+        // the user gives, which its configuration keeps.
+        [Fact]
+        public void ASiteAddedWithoutCredentialsAsksForThemWhenOpened()
+        {
+            addSite(credentials: new[] { "", "" });
+            goHome();
+            atTheAddSiteDialog(_sp.Site, () => openSiteAtHome(_sp.Site), credentials: new[] { "bob", "secret" });
+            Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.Rows().Contains("Documents"));
+            Assert.Equal("bob", ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().Single().getUsername());
+        }
+
         // Outside the widget editions the sidebar holds one visible site: with a site configured, a second one added from
         // the menu of the Sites row at the sidebar's home in Outlook's main window is refused, and the user is told.
         [Fact]
@@ -309,9 +324,14 @@ namespace Harmony.Tests.Engine
         {
             private readonly string _url, _title;
             private readonly bool _browser;
+            private readonly string[] _credentials;
             private Shell _dialog;
 
-            internal User(string url, string title, bool browser) { _url = url; _title = title; _browser = browser; }
+            internal User(string url, string title, bool browser, string[] credentials) { _url = url; _title = title; _browser = browser; _credentials = credentials; }
+
+            // The dialog's text field that follows the label.
+            private Text field(string label) => StandaloneSidebar.Find<Text>(_dialog, t => t.getParent().getChildren().TakeWhile(c => c != t).LastOrDefault() is Label l
+                && l.getText().Replace("&", "") == label.Replace("&", ""));
 
             public void handleEvent(Event e)
             {
@@ -327,14 +347,19 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.Find<Text>(_dialog).setText(_url);
                 if (_title != null)
                 {
-                    StandaloneSidebar.Find<Text>(_dialog, t => t.getParent().getChildren().TakeWhile(c => c != t).LastOrDefault() is Label l
-                        && l.getText() == DialogMessages.MainPageSiteTitle).setText(_title);
+                    field(DialogMessages.MainPageSiteTitle).setText(_title);
                     string choice = _browser ? com.daltedor.sharepoint.sidebar.SideBarMessages.Authentication_UseBrowserAuthentication
+                        : _credentials != null ? com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationCredentialsCustom
                         : com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationCredentialsWindows;
                     Button chosen = StandaloneSidebar.Find<Button>(_dialog, b => b.getVisible() && b.getText().Replace("&", "") == choice.Replace("&", ""));
                     foreach (Button radio in chosen.getParent().getChildren().OfType<Button>().Where(b => (b.getStyle() & SWT.RADIO) != 0))
                         radio.setSelection(radio == chosen);
                     chosen.notifyListeners(SWT.Selection, new Event());
+                }
+                if (_credentials != null)
+                {
+                    field(com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationUsername).setText(_credentials[0]);
+                    field(com.daltedor.sharepoint.sidebar.SideBarMessages.AuthenticationPassword).setText(_credentials[1]);
                 }
                 _dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                 if (!_dialog.isDisposed())

@@ -160,7 +160,9 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		protected internal virtual  ISiteConfiguration editProvisionedSiteIfNeeded(ISiteConfiguration conf)
 		{
 			com.daltedor.sharepoint.sidebar.SiteHelper.unblockHost(conf);
-			return com.daltedor.sharepoint.sidebar.SiteHelper.editProvisionedSiteIfNeeded(conf, getDialogsShell());
+			// Forced as for a search on the site: a site whose sign-in lacks its user name or password
+			// has its credentials asked for before it is connected to.
+			return com.daltedor.sharepoint.sidebar.SiteHelper.editProvisionedSiteIfNeeded(conf, getDialogsShell(), true);
 		}
 		
 		[LineNumberTableAttribute(new byte[] { 159, 124, 98, 105, 131, 127, 0 })]
