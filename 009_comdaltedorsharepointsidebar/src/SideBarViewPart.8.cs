@@ -78,6 +78,7 @@ namespace com.daltedor.sharepoint.sidebar
                     {
                         _peopleTab.addListener(_tabListener);
                         _tabControl.addTab(_peopleTab);
+                        _peopleTab.createPersonalControl();
                         setPeopleTabMode();
                     }
                 }

@@ -161,9 +161,10 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 			}
 		}
 
+		/// <summary>The personal control (the user's name and micro-blogging action) sits in the toolbar's row.</summary>
 		protected internal override Composite getPersonalControlParent()
 		{
-			return null;
+			return _toolBarParent;
 		}
 
 		public override string getTabName()

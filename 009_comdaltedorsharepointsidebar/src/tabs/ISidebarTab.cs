@@ -23,6 +23,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 
 		IMicroBloggerInfo getMicroBloggerInfo();
 
+		void createPersonalControl();
+
 		Image getBreadCrumbsImage();
 
 		ISidebarTab.ShowIntegratedBizCardPolicy getShowIntegratedBizCardPolicy();

@@ -137,6 +137,17 @@ namespace Harmony.Tests.Engine
             }
         }
 
+        // The people tab of the message window's sidebar holds the personal control (the way to micro-blogging: the user's
+        // status and posts, MicroBloggerDialog), made for the signed-in user once the tab is built.
+        [Fact]
+        public void ThePeopleTabHoldsTheUsersPersonalControl() => InAMessageWindow(sidebar =>
+        {
+            string user = null;
+            for (int i = 0; i < 300 && user == null; i++, System.Threading.Thread.Sleep(100))
+                SidebarPart.OnUiThread(() => user = Descendants(((ViewsTab)sidebar.getPeopleTab()).getControl()).OfType<PersonalControl>().SingleOrDefault()?.getProfile()?.getAccountName());
+            Assert.Equal("corp\\ann", user);
+        });
+
         // Cy made Ann's colleague on the site by another client (the server's data changed) shows with the user's refresh;
         // the refresh after the data is put back leaves the engine no Cy.
         [Fact]
