@@ -30,7 +30,18 @@ namespace com.daltedor.sharepoint.services
 
         protected new object[] Invoke(string methodName, object[] parameters)
         {
-            return BaseServiceHooks.RetryWebCall(HooksHandler, Url, () => base.Invoke(methodName, parameters));
+            return BaseServiceHooks.RetryWebCall(HooksHandler, Url, () =>
+            {
+                try
+                {
+                    return base.Invoke(methodName, parameters);
+                }
+                // Mono's web services leave the status and its description out of the message of a refused call.
+                catch (WebException e) when (e.Response is HttpWebResponse r && e.Message.Contains("{0}"))
+                {
+                    throw new WebException(string.Format(e.Message, (int)r.StatusCode, r.StatusDescription), e.InnerException, e.Status, e.Response);
+                }
+            });
         }
     }
 }

@@ -312,7 +312,7 @@ namespace Harmony.Tests.Engine
         }
 
         // Runs the action for each widget shown.
-        private sealed class OnShow : java.lang.Object, Listener
+        internal sealed class OnShow : java.lang.Object, Listener
         {
             private readonly Action<Event> _action;
             internal OnShow(Action<Event> action) { _action = action; }

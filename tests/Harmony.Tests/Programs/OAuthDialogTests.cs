@@ -71,6 +71,58 @@ namespace Harmony.Tests.Programs
             }
         }
 
+        // A site whose server asks for forms sign-in outside the tenant (the sign-in host is the sites' own, 127.0.0.1), added
+        // with sign-in through the browser and opened from its row at the home: the sidebar's browser sign-in dialog opens (on
+        // the sign-in page the server's refusal names, X-Forms_Based_Auth_Required, not on the site, where it would close at
+        // once), and the refusal the site's connection failed with reads with its status.
+        [Fact]
+        public void TheBrowserSignInOpensOnTheSignInPageTheServerNames()
+        {
+            EmbeddedEngine.Start();
+            SitesTests.removeAllSites();
+            SitesTests.goHome();
+            var sp = FakeSharePointSite.Instance;
+            string shown = null;
+            var dialogs = new SitesTests.OnShow(e =>
+            {
+                if (e.widget is org.eclipse.swt.widgets.Shell s && s.getData() is com.daltedor.sharepoint.cookieshelper.BrowserCookies.BrowserDialogEx)
+                    shown = s.getText();
+            });
+            JUIUtil.syncExec(new StandaloneSidebar.Runner(() => org.eclipse.swt.widgets.Display.getDefault().addFilter(org.eclipse.swt.SWT.Show, dialogs)));
+            var connections = java.util.logging.Logger.getLogger(typeof(com.daltedor.sharepoint.sidebar.social.cache.UserProfilesCacheManager).FullName);
+            var failures = new Failures();
+            connections.addHandler(failures);
+            sp.SignInHost = "127.0.0.1";
+            try
+            {
+                SitesTests.addSite(browser: true);
+                shown = null; // (it opened as the sidebar took the site in too)
+                SitesTests.openSiteAtHome(sp.Site);
+                Wait.Until(() => shown != null);
+                Assert.StartsWith(sp.Site + " - ", shown);
+                Assert.True(failures.Messages.Contains("The request failed with HTTP status 403: Forbidden."), string.Join(" | ", failures.Messages));
+            }
+            finally
+            {
+                sp.SignInHost = null;
+                connections.removeHandler(failures);
+                JUIUtil.syncExec(new StandaloneSidebar.Runner(() => org.eclipse.swt.widgets.Display.getDefault().removeFilter(org.eclipse.swt.SWT.Show, dialogs)));
+                SitesTests.removeAllSites();
+                SidebarPart.OnUiThread(() => StandaloneSidebar.Find<org.eclipse.swt.widgets.Tree>(EmbeddedEngine.View().getSite().getShell()).notifyListeners(
+                    org.eclipse.swt.SWT.KeyDown, new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.ARROW_LEFT, stateMask = org.eclipse.swt.SWT.ALT }));
+                SitesTests.goHome();
+            }
+        }
+
+        // The messages of the failures logged (a failed connection to a site is logged with its cause).
+        private sealed class Failures : java.util.logging.Handler
+        {
+            internal readonly System.Collections.Concurrent.ConcurrentQueue<string> Messages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            public override void publish(java.util.logging.LogRecord record) { if (record.getThrown() != null) Messages.Enqueue(record.getThrown().Message); }
+            public override void flush() { }
+            public override void close() { }
+        }
+
         // The user closes each sign-in dialog the sidebar opens for the site until done (in 60 s); whether one opened.
         private static bool CloseSignInUntil(string site, Func<bool> done)
         {
