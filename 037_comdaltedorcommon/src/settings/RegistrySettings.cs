@@ -185,9 +185,9 @@ namespace com.daltedor.common.settings
 			for (Iterator it = rkey.subkeys(); it.hasNext(); )
 			{
 				RegistryKey innerKey = (RegistryKey)it.next();
-				// "CallUpgrade" subkeys are left out of this listing; getAllSubItemsList includes
-				// them.
-				if (innerKey.getName().Equals("CallUpgrade")) continue;
+				// "CallUpgrade" subkeys are left out of this listing, in any case (key names ignore it,
+				// and Mono's registry answers them in lower case); getAllSubItemsList includes them.
+				if (innerKey.getName().Equals("CallUpgrade", System.StringComparison.OrdinalIgnoreCase)) continue;
 				ret.add(innerKey.getName());
 			}
 			return (string[])ret.toArray(new string[ret.size()]);

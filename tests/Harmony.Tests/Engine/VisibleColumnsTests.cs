@@ -81,5 +81,28 @@ namespace Harmony.Tests.Engine
                 SitesTests.removeAllSites();
             }
         }
+
+        // Visible Columns... from a column header's menu in the sidebar window at the library: the dialog lists the built-in
+        // columns by their names (the search results' Icon and Site among them), and no setting of the columns' list (its
+        // upgrade mark, CallUpgrade, which Mono's registry names in lower case) as a column. Cancel leaves them as they were.
+        [Fact]
+        public void VisibleColumnsFromTheHeaderMenuListTheColumnsByName() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            string[] listed = null;
+            StandaloneSidebar.OnUi(() =>
+            {
+                Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                {
+                    Shell dialog = Display.getCurrent().getActiveShell();
+                    listed = StandaloneSidebar.Find<Table>(dialog).getItems().Select(r => r.getText()).ToArray();
+                    StandaloneSidebar.Find<Button>(dialog, b => b.getText() == org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL).notifyListeners(SWT.Selection, new Event());
+                }));
+                StandaloneSidebar.ChooseFromMenu(StandaloneSidebar.Row("a.docx").getBounds(0).x + 2, 2, SideBarMessages.VisibleColumns);
+            });
+            StandaloneSidebar.Until(() => listed != null);
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(listed), new System.Collections.Generic.HashSet<string> { "Icon", "Site", "Created By" });
+            Assert.Empty(listed.Intersect(new[] { "hrmAppIcon", "hrmSiteName", "callupgrade" }, System.StringComparer.OrdinalIgnoreCase));
+        });
     }
 }
