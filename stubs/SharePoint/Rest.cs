@@ -139,8 +139,9 @@ namespace SharePoint
         }
 
         // Keyword search over the sites and every library's items: each word must be in a name or one of the fields, each
-        // property restriction ("ListId":{...}, contentclass:sts_site, IsDocument:true, FileType:docx ...) must hold. The
-        // answer is OData XML for postquery and JSON for query.
+        // property restriction ("ListId":{...}, contentclass:sts_site, IsDocument:true, FileType:docx, a site's
+        // ("Path":"<url>") ...: P:v a value that begins with v, P=v the value v, -P=v any other) must hold. The answer is
+        // OData XML for postquery and JSON for query.
         private Reply Search(Request r, string query, bool json)
         {
             var terms = Regex.Matches(query, "(\"[^\"]*\"|[^\\s\"])+").Cast<Match>().Select(m => m.Value).Where(t => t != "AND").ToArray();
@@ -208,12 +209,14 @@ namespace SharePoint
 
         private static bool Holds(string term, Dictionary<string, string> cells, Dictionary<string, string> values)
         {
-            Match property = Regex.Match(term, "^\"?(\\w+)\"?:(.*)$");
+            Match property = Regex.Match(term.Trim('(', ')'), "^(-?)\"?(\\w+)\"?([:=])(.*)$");
             if (property.Success)
             {
-                string wanted = property.Groups[2].Value.Trim('"', '{', '}').TrimEnd('*');
-                string actual = cells.TryGetValue(property.Groups[1].Value, out string c) ? c : values.FirstOrDefault(v => v.Key.Equals(property.Groups[1].Value, StringComparison.OrdinalIgnoreCase)).Value;
-                return actual != null && actual.Trim('{', '}').StartsWith(wanted, StringComparison.OrdinalIgnoreCase);
+                string wanted = property.Groups[4].Value.Trim('"', '{', '}').TrimEnd('*');
+                string actual = cells.TryGetValue(property.Groups[2].Value, out string c) ? c : values.FirstOrDefault(v => v.Key.Equals(property.Groups[2].Value, StringComparison.OrdinalIgnoreCase)).Value;
+                bool holds = actual != null && (property.Groups[3].Value == "=" ? actual.Trim('{', '}').Equals(wanted, StringComparison.OrdinalIgnoreCase)
+                    : actual.Trim('{', '}').StartsWith(wanted, StringComparison.OrdinalIgnoreCase));
+                return holds != (property.Groups[1].Value == "-");
             }
             string word = term.Trim('"').TrimEnd('*');
             return cells["Path"].Substring(cells["Path"].LastIndexOf('/') + 1).IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0 ||

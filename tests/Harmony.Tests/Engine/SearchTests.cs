@@ -4,8 +4,8 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J5 search: Enter in the sidebar window's search box at a library searches the library through the chosen scope
-    // (the contributed ScopeCaller); the stand-in matches the words against its items' names and fields, and its hits
-    // come back as the library's items.
+    // (the contributed ScopeCaller), at a site the whole site; the stand-in matches the words against its items' names and
+    // fields, and its hits come back as the library's or the site's items.
     public class SearchTests
     {
         // The user, at the library, presses Ctrl+F in the sidebar window's table, types in the search box it focuses and
@@ -15,6 +15,23 @@ namespace Harmony.Tests.Engine
         {
             StandaloneSidebar.InLibrary();
             string library = StandaloneSidebar.View.getCurrentLocation().getLibrary().getId();
+            Search("budget", "budget.xlsx");
+            FakeSharePointSite.Request request = FakeSharePointSite.Instance.Taken().Single(r => r.Path.EndsWith("/_api/search/postquery") && r.Body.Contains("budget"));
+            Assert.Contains("'Querytext':'budget AND \"ListId\":" + library + "'", request.Body);
+        });
+
+        // The same at the site: the query keeps to the site's address and leaves out the kinds of lists and items that are
+        // not documents ("Path":"<site>", -"ContentClass"=...); the site's document and folder that hold the word show.
+        [Fact]
+        public void EnterInTheSearchBoxAtTheSiteShowsTheSitesHits() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.AtSite();
+            Search("plan", "Plans", "a.docx");
+        });
+
+        // Ctrl+F in the table, the words typed in the search box it focuses, Enter: the table shows the hits.
+        private static void Search(string words, params string[] hits)
+        {
             FakeSharePointSite.Instance.Answer(r => null);
             SitesTests.settle();
             org.eclipse.swt.custom.StyledText box = null; // (Ctrl+F does nothing while the search panel is not shown yet)
@@ -29,12 +46,10 @@ namespace Harmony.Tests.Engine
             });
             StandaloneSidebar.OnUi(() =>
             {
-                box.setText("budget");
+                box.setText(words);
                 box.notifyListeners(org.eclipse.swt.SWT.KeyUp, new org.eclipse.swt.widgets.Event { keyCode = org.eclipse.swt.SWT.CR, character = '\r' });
             });
-            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().SequenceEqual(new[] { "budget.xlsx" }));
-            FakeSharePointSite.Request request = FakeSharePointSite.Instance.Taken().Single(r => r.Path.EndsWith("/_api/search/postquery") && r.Body.Contains("budget"));
-            Assert.Contains("'Querytext':'budget AND \"ListId\":" + library + "'", request.Body);
-        });
+            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().OrderBy(n => n, System.StringComparer.Ordinal).SequenceEqual(hits));
+        }
     }
 }
