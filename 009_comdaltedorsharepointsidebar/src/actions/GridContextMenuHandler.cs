@@ -138,7 +138,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 				new EditPropertiesAction.ForDocsAndFolders(sidebar, currentViewItems),
 				new EditPropertiesAction.ForCustomItem(sidebar, currentViewItems),
 				new com.daltedor.sharepoint.sidebar.operations.CheckInOperation(sidebar, currentLocation, currentViewItems, com.daltedor.sharepoint.sidebar.operations.CheckInOperation.CheckinDialogBehavior.gnv).createAction(),
-				new com.daltedor.sharepoint.sidebar.operations.CheckOutOperation(sidebar, currentLocation, currentViewItems, false).createAction(),
+				new com.daltedor.sharepoint.sidebar.operations.CheckOutOperation(sidebar, currentLocation, currentViewItems, true).createAction(),
 				new com.daltedor.sharepoint.sidebar.operations.DiscardCheckoutOperation(sidebar, currentLocation, currentViewItems).createAction(),
 				new com.daltedor.sharepoint.sidebar.operations.PublishToMajorOperation(sidebar, currentViewItems).createAction(),
 				new com.daltedor.sharepoint.sidebar.operations.DeclareVirtualRecordOperation(sidebar, currentViewItems).createAction(),

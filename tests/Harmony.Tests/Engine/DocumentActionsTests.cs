@@ -20,7 +20,7 @@ namespace Harmony.Tests.Engine
         }
 
         // Check Out chosen in the context menu of a.docx in the sidebar window: the file is held for the user on the
-        // server until the check-out is undone.
+        // server until the check-out is undone, and the listing, refreshed, offers Check In for it and no Check Out.
         [Fact]
         public void CheckOutFromTheContextMenuOfADocumentChecksItOut() => StandaloneSidebar.Run(() =>
         {
@@ -35,6 +35,21 @@ namespace Harmony.Tests.Engine
                     StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuCheckOut);
                 });
                 StandaloneSidebar.Until(() => (string)FakeSharePointSite.Instance.Kept("/Docs/a.docx").Attribute("checkout") == "corp\\ann");
+                string[] offered = null;
+                StandaloneSidebar.Until(() =>
+                {
+                    StandaloneSidebar.OnUi(() =>
+                    {
+                        TreeItem row = StandaloneSidebar.Select("a.docx");
+                        org.eclipse.swt.graphics.Point at = StandaloneSidebar.Tree().toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
+                        StandaloneSidebar.Tree().notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
+                        Menu menu = StandaloneSidebar.Tree().getMenu();
+                        menu.setVisible(true);
+                        offered = menu.getItems().Where(i => i.isEnabled()).Select(i => i.getText().Replace("&", "")).ToArray();
+                        menu.setVisible(false);
+                    });
+                    return offered.Contains(SideBarMessages.MenuCheckIn) && !offered.Contains(SideBarMessages.MenuCheckOut);
+                });
             }
             finally
             {
