@@ -11,7 +11,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 	/// operators added to the set run in order on runQuery, each narrowing or extending the set,
 	/// and listeners hear of every addition, change and removal.
 	/// </summary>
-	public class UserProfileSet : java.lang.Object
+	public class UserProfileSet : java.lang.Object, org.eclipse.ui.services.IDisposable
 	{
 		private static readonly Logger Log = Logger.getLogger(typeof(UserProfileSet).FullName);
 

@@ -254,7 +254,7 @@ namespace Harmony.Tests.Engine
         }
 
         // The texts of the message boxes shown.
-        private sealed class MessageBoxes : java.lang.Object, Listener
+        internal sealed class MessageBoxes : java.lang.Object, Listener
         {
             internal readonly System.Collections.Concurrent.ConcurrentQueue<string> Texts = new System.Collections.Concurrent.ConcurrentQueue<string>();
 

@@ -46,7 +46,7 @@ namespace Harmony.Tests.Engine
         });
 
         // Restore in the more-actions menu of version 1.0's card, answered Yes: the server's a.docx has that version's
-        // content again, as its new version 3.0, which the dialog then lists first.
+        // content again, as its new version 3.0, which the dialog then lists first, and no box says it failed.
         [Fact]
         public void RestoreFromTheMenuOfAnEarlierVersionGivesTheDocumentThatVersionsContent() => StandaloneSidebar.Run(() =>
         {
@@ -56,6 +56,8 @@ namespace Harmony.Tests.Engine
             byte[] content = File.ReadAllBytes(file), draft = Convert.FromBase64String(site.Kept("/Docs/a.docx").Element("version").Value);
             DateTime written = File.GetLastWriteTimeUtc(file);
             var user = new SharingFromTheMenuTests.AtTheDialog();
+            var boxes = new DocumentActionsTests.MessageBoxes();
+            StandaloneSidebar.OnUi(() => Display.getDefault().addFilter(SWT.Show, boxes));
             try
             {
                 chooseForTheEarlierVersion(user, com.daltedor.sharepoint.sidebar.properties.Messages.VersionInfoActionsProvider_RestoreDocument);
@@ -64,9 +66,13 @@ namespace Harmony.Tests.Engine
                 Assert.Equal("3.0", (string)site.Kept("/Docs/a.docx").Attribute("version"));
                 Assert.Equal(draft, File.ReadAllBytes(file));
                 StandaloneSidebar.OnUi(() => Assert.Equal("3.0", cards.OrderBy(c => c.toDisplay(0, 0).y).First().getVersionInfo().getVersion()));
+                StandaloneSidebar.JobsEnded();
+                StandaloneSidebar.OnUi(() => { });
+                Assert.DoesNotContain(boxes.Texts, t => t.Contains(SideBarMessages.FailedToResporeDocumentVersion));
             }
             finally
             {
+                StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, boxes));
                 user.Dispose();
                 // (waited for without failing: a wait that failed here would leave the server's versions changed)
                 StandaloneSidebar.JobsEnded();
