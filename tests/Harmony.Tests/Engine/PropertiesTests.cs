@@ -124,13 +124,16 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // The title typed into the form's Title editor is written to a.docx's list item on Save (the server's data is put back).
+        // The title typed into the form's Title editor is written to a.docx's list item on Save, and the form closes without
+        // asking whether to discard the changes it saved (the server's data is put back).
         [Fact]
         public void EditPropertiesFromTheMenuWritesTheEditedTitleOnSave() => StandaloneSidebar.Run(() =>
         {
             var sp = FakeSharePointSite.Instance;
             XElement found = sp.Data();
             StandaloneSidebar.InLibrary();
+            var boxes = new DocumentActionsTests.MessageBoxes();
+            StandaloneSidebar.OnUi(() => Display.getDefault().addFilter(SWT.Show, boxes));
             try
             {
                 chooseOn("a.docx", SideBarMessages.EditProperties);
@@ -143,9 +146,13 @@ namespace Harmony.Tests.Engine
                     StandaloneSidebar.Find<Button>(form, b => b.getData() is CustomItemFormsEditModel.BaseSaveAction).notifyListeners(SWT.Selection, new Event());
                 });
                 StandaloneSidebar.Until(() => title() == "Plan B");
+                StandaloneSidebar.JobsEnded();
+                StandaloneSidebar.OnUi(() => { });
+                Assert.DoesNotContain(boxes.Texts, t => t.Contains(com.daltedor.sharepoint.sidebar.properties.PropertyMessages.FullPropertiesVerifyBeforeCancel));
             }
             finally
             {
+                StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, boxes));
                 closeForms();
                 var doc = (com.daltedor.sharepoint.view.DocumentItem)sp.Item("/Docs/a.docx");
                 if (sp.Kept("/Docs/a.docx").Attribute("checkout") != null) doc.getDocument().undoCheckOut();

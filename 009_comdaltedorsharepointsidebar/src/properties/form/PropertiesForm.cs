@@ -384,9 +384,17 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			return this;
 		}
 
+		/// <summary>Whether values edited in the form are not submitted yet (a save submits the items' metadata).</summary>
 		public virtual bool isModified()
 		{
-			return _modified;
+			foreach (ViewItem item in getViewItems())
+			{
+				if (_modified && item.getMetadata() != null && item.getMetadata().isDirty())
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		public virtual bool verifyClose()
