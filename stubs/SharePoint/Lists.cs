@@ -121,7 +121,7 @@ namespace SharePoint
 
         // A library's list, its fields the columns every library has, the site columns of the content types added to it, the
         // library's own columns (their schema as the Store keeps it) and the fields its items keep (as text); without the
-        // content types' columns when not typed.
+        // content types' columns when not typed. Its document template (DocTemplateUrl) is the one its Forms folder holds.
         private string ListXml(string library) => ListXml(library, true);
 
         private string ListXml(string library, bool typed)
@@ -135,7 +135,7 @@ namespace SharePoint
                                                                    own.All(f => (string)f.Attribute("Name") != n)).Distinct();
             return "<List ID=\"" + Store.Id("list:" + library) + "\" Title=\"" + Esc(Store.Title("library", library)) + "\" BaseType=\"1\" ServerTemplate=\"101\" DefaultViewUrl=\"" +
                    Esc(url) + "/Forms/AllItems.aspx\" WebFullUrl=\"/sites/" + Esc(Store.LibraryOf(library).Split('/')[0]) + "\" RootFolder=\"" + Esc(url) +
-                   "\" EnableVersioning=\"True\" EnableMinorVersion=\"False\" EnableModeration=\"False\" ItemCount=\"" + Store.Children(library, true).Count() + "\"><Fields>" +
+                   "\"" + (File.Exists(Store.Disk(library + "/Forms/template.dotx")) ? " DocTemplateUrl=\"" + Esc(url) + "/Forms/template.dotx\"" : "") + " EnableVersioning=\"True\" EnableMinorVersion=\"False\" EnableModeration=\"False\" ItemCount=\"" + Store.Children(library, true).Count() + "\"><Fields>" +
                    string.Concat(Columns.Select(c => Field(c[0], c[1], c[2], c[3]))) + string.Concat(columns.Select(ColumnField)) + string.Concat(own.Select(f => f.ToString(SaveOptions.DisableFormatting))) +
                    string.Concat(extra.Select(n => Field(n, Store.Id("field:" + n), n, "Text"))) + "</Fields></List>";
         }

@@ -77,11 +77,13 @@ namespace SharePoint
             return found.Length == 0 ? null : found;
         }
 
-        // The folders (first) and files below a folder, by name; with all their descendants when recursive.
+        // The folders (first) and files below a folder, by name; with all their descendants when recursive. A library's
+        // Forms folder (its document template, Forms/template.dotx) is SharePoint's own, not one of its items.
         internal IEnumerable<string> Children(string folder, bool recursive)
         {
             string dir = Disk(folder);
-            foreach (string sub in Directory.GetDirectories(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.OrdinalIgnoreCase))
+            foreach (string sub in Directory.GetDirectories(dir).Select(Path.GetFileName).Where(n => n != "Forms" || folder.Count(c => c == '/') != 1)
+                         .OrderBy(n => n, StringComparer.OrdinalIgnoreCase))
             {
                 yield return folder + "/" + sub;
                 if (recursive)

@@ -22,6 +22,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/stat.h>
 #include <sys/syscall.h>
 #include <sys/wait.h>
 #include <time.h>
@@ -924,6 +925,9 @@ unsigned WaitForSingleObject(Object *h, int milliseconds)
     return result;
 }
 
+/* user32's wait for a process started here to take input: it has none to wait for (0 at once). */
+unsigned WaitForInputIdle(Object *process, int milliseconds) { return 0; }
+
 /* ---- wininet: the process's cookie store ---- */
 
 /* A cookie as a server sets it: for its host (or, given a Domain, the domain and its subdomains) and the paths under
@@ -1105,33 +1109,114 @@ static void *reap(void *pid)
     return NULL;
 }
 
-/* Opens the file (a path or an address) with the program the desktop associates with it: the desktop's opener
-   xdg-open, found on PATH, is handed it and left to run, as the shell leaves the program it starts (the verb,
-   parameters and folder are not used). More than 32 once the opener started; SE_ERR_NOASSOC (31) when there is none. */
-intptr_t ShellExecuteW(intptr_t hwnd, const wchar *operation, const wchar *file, const wchar *parameters, const wchar *directory, int show)
+/* UTF-16 to UTF-8, in memory the caller frees. */
+static char *utf8(const wchar *s)
 {
-    extern char **environ;
-    char *name, *p, *argv[3];
-    pid_t pid;
-    pthread_t reaper;
+    char *text = malloc(wcslen16(s) * 3 + 1), *p = text;
     unsigned c;
-    int failed;
-    if (!file) return 2;
-    p = name = malloc(wcslen16(file) * 3 + 1);
-    for (; *file; file++) /* UTF-16 to UTF-8 */
+    for (; *s; s++)
     {
-        c = *file;
-        if (c >= 0xD800 && c < 0xDC00 && file[1] >= 0xDC00 && file[1] < 0xE000) c = 0x10000 + ((c - 0xD800) << 10) + (*++file - 0xDC00);
+        c = *s;
+        if (c >= 0xD800 && c < 0xDC00 && s[1] >= 0xDC00 && s[1] < 0xE000) c = 0x10000 + ((c - 0xD800) << 10) + (*++s - 0xDC00);
         if (c < 0x80) *p++ = (char)c;
         else if (c < 0x800) *p++ = (char)(0xC0 | c >> 6), *p++ = (char)(0x80 | (c & 0x3F));
         else if (c < 0x10000) *p++ = (char)(0xE0 | c >> 12), *p++ = (char)(0x80 | (c >> 6 & 0x3F)), *p++ = (char)(0x80 | (c & 0x3F));
         else *p++ = (char)(0xF0 | c >> 18), *p++ = (char)(0x80 | (c >> 12 & 0x3F)), *p++ = (char)(0x80 | (c >> 6 & 0x3F)), *p++ = (char)(0x80 | (c & 0x3F));
     }
     *p = 0;
-    argv[0] = "xdg-open", argv[1] = name, argv[2] = NULL;
-    failed = posix_spawnp(&pid, "xdg-open", NULL, NULL, argv, environ);
-    free(name);
-    if (failed) return 31;
+    return text;
+}
+
+/* Starts the program (a path, or a name found on PATH) with the arguments and leaves it to run, as the shell leaves the
+   program it starts; its id, or 0 when it could not start. */
+static pid_t start(const char *program, char **argv)
+{
+    extern char **environ;
+    pid_t pid;
+    pthread_t reaper;
+    if (posix_spawnp(&pid, program, NULL, NULL, argv, environ)) return 0;
     if (!pthread_create(&reaper, NULL, reap, (void *)(intptr_t)pid)) pthread_detach(reaper);
-    return 42;
+    return pid;
+}
+
+/* Opens the file (a path or an address) with the program the desktop associates with it: the desktop's opener
+   xdg-open, found on PATH, is handed it (the verb, parameters and folder are not used). More than 32 once the opener
+   started; SE_ERR_NOASSOC (31) when there is none. */
+intptr_t ShellExecuteW(intptr_t hwnd, const wchar *operation, const wchar *file, const wchar *parameters, const wchar *directory, int show)
+{
+    char *argv[3];
+    pid_t pid;
+    if (!file) return 2;
+    argv[0] = "xdg-open", argv[1] = utf8(file), argv[2] = NULL;
+    pid = start("xdg-open", argv);
+    free(argv[1]);
+    return pid ? 42 : 31;
+}
+
+/* The program the desktop opens a file with: its opener xdg-open, found on PATH, whatever the file's type (its path in
+   the buffer of MAX_PATH characters, and more than 32); SE_ERR_FNF (2) when the file is not there, SE_ERR_NOASSOC (31)
+   when there is no opener. The folder is not used: the file's path is whole. */
+intptr_t FindExecutableW(const wchar *file, const wchar *directory, wchar *result)
+{
+    char *name = utf8(file), found[4096];
+    const char *dir = getenv("PATH"), *end;
+    int there = access(name, F_OK) == 0;
+    free(name);
+    if (!there) return 2;
+    for (; dir && *dir; dir = *end ? end + 1 : end)
+    {
+        if (!(end = strchr(dir, ':'))) end = dir + strlen(dir);
+        snprintf(found, sizeof found, "%.*s/xdg-open", (int)(end - dir), dir);
+        if (end > dir && access(found, X_OK) == 0) return ascii(found, result, 260), 42;
+    }
+    return 31;
+}
+
+/* SHELLEXECUTEINFOW, its fields in their order. */
+typedef struct
+{
+    unsigned size, mask;
+    intptr_t hwnd;
+    const wchar *verb, *file, *parameters, *directory;
+    int show;
+    intptr_t instance;
+    void *id_list;
+    const wchar *klass;
+    intptr_t key;
+    unsigned hot_key;
+    intptr_t icon;
+    Object *process;
+} SHELLEXECUTEINFOW;
+
+/* Runs a program with the parameters, a command line (its words apart at spaces, a quoted part one word), or opens any
+   other file as ShellExecuteW does; with SEE_MASK_NOCLOSEPROCESS (0x40) the process started, to wait on. FALSE
+   (ERROR_NO_ASSOCIATION) when nothing started. */
+BOOL ShellExecuteExW(SHELLEXECUTEINFOW *info)
+{
+    char *file = utf8(info->file), *line = info->parameters ? utf8(info->parameters) : NULL, *argv[64], *p, *q;
+    int argc = 1, quoted = 0;
+    struct stat found;
+    pid_t pid;
+    argv[0] = file;
+    for (p = q = line; line && *p && argc < 63;)
+    {
+        while (*p == ' ') p++;
+        if (!*p) break;
+        argv[argc++] = q;
+        for (; *p && (quoted || *p != ' '); p++)
+            if (*p == '"') quoted = !quoted;
+            else *q++ = *p;
+        if (*p) p++;
+        *q++ = 0;
+    }
+    argv[argc] = NULL;
+    if (stat(file, &found) == 0 && S_ISREG(found.st_mode) && access(file, X_OK) == 0) pid = start(file, argv);
+    else argv[0] = "xdg-open", argv[1] = file, argv[2] = NULL, pid = start("xdg-open", argv);
+    pthread_mutex_lock(&lock);
+    info->process = pid && info->mask & 0x40 ? new_object(pid, 1, 0, NULL) : NULL;
+    pthread_mutex_unlock(&lock);
+    info->instance = pid ? 42 : 31;
+    errno = pid ? 0 : 1155;
+    free(file), free(line);
+    return pid != 0;
 }

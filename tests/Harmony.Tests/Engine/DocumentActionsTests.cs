@@ -123,21 +123,8 @@ namespace Harmony.Tests.Engine
             try
             {
                 StandaloneSidebar.InLibrary();
-                System.Func<Menu> newMenu = () => FileMenu().getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() ==
-                                                                          org.eclipse.ui.IWorkbenchActionConstants.M_NEW).getMenu();
-                // (File > New offers Folder once the window knows the library's content types)
-                StandaloneSidebar.Until(() =>
-                {
-                    bool offered = false;
-                    StandaloneSidebar.OnUi(() =>
-                    {
-                        Menu menu = newMenu();
-                        menu.notifyListeners(SWT.Show, new Event());
-                        offered = menu.getItems().Any(i => i.getText().Replace("&", "") == "Folder" && i.isEnabled());
-                    });
-                    return offered;
-                });
-                EnterName(() => StandaloneSidebar.Choose(newMenu(), "Folder"), "Minutes");
+                StandaloneSidebar.Until(() => NewMenuOffers("Folder"));
+                EnterName(() => StandaloneSidebar.Choose(NewMenu(), "Folder"), "Minutes");
                 StandaloneSidebar.Until(() =>
                 {
                     string[] selected = null;
@@ -152,6 +139,37 @@ namespace Harmony.Tests.Engine
                 Delete("/Docs/Minutes");
             }
         });
+
+        // The library's document template (Forms/template.dotx, its content type Document's) makes Document a new item:
+        // File > New lists it after Folder, and "Create a new item" on the window's toolbar drops a menu of it. Document chosen
+        // there hands the template's address to the program the desktop opens such a file with (its opener, here the test's
+        // own first on PATH), to make the new document from; the server serves the template there.
+        [Fact]
+        public void CreateANewItemOnTheToolbarHandsTheLibrarysTemplateToTheDesktopsProgram() => StandaloneSidebar.Run(() =>
+        {
+            using (var opener = new RecordingOpener())
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => NewMenuOffers("Document"));
+                var shown = new SidebarApiTests.ShownMenus();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Assert.Equal(new[] { "Folder", "Document" }, NewMenu().getItems().Select(i => i.getText().Replace("&", "")));
+                    Display.getDefault().addFilter(SWT.Show, shown);
+                    StandaloneSidebar.Find<ToolBar>(StandaloneSidebar.View.getSite().getShell(), b => b.getItems().Any(createNew)).getItems().First(createNew)
+                        .notifyListeners(SWT.Selection, new Event());
+                    Display.getDefault().removeFilter(SWT.Show, shown);
+                    StandaloneSidebar.Choose(shown.Last, "Document");
+                });
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                string template = File.ReadAllText(opener.Opened);
+                Assert.Equal(FakeSharePointSite.Instance.Site + "/Docs/Forms/template.dotx", template);
+                Assert.Equal(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/Forms/template.dotx")), new System.Net.WebClient().DownloadData(template));
+            }
+        });
+
+        private static bool createNew(ToolItem item) =>
+            (item.getData() as org.eclipse.jface.action.ActionContributionItem)?.getAction() is com.daltedor.sharepoint.sidebar.@internal.actions.NewDocumentAction;
 
         // Bob checked a.docx out after the window listed it: the server refuses the user's Check Out from its context menu
         // (answered as the server answers while another user holds the file) and the error box says it is checked out.
@@ -182,6 +200,23 @@ namespace Harmony.Tests.Engine
                 FakeSharePointSite.Instance.Answer(r => null);
             }
         });
+
+        // Whether File > New offers the item, which it does once the window knows the library's content types.
+        private static bool NewMenuOffers(string item)
+        {
+            bool offered = false;
+            StandaloneSidebar.OnUi(() =>
+            {
+                Menu menu = NewMenu();
+                menu.notifyListeners(SWT.Show, new Event());
+                offered = menu.getItems().Any(i => i.getText().Replace("&", "") == item && i.isEnabled());
+            });
+            return offered;
+        }
+
+        // On the UI thread: File > New in the window's menu.
+        private static Menu NewMenu() => FileMenu().getItems().First(i => (i.getData() as org.eclipse.jface.action.MenuManager)?.getId() ==
+                                                                     org.eclipse.ui.IWorkbenchActionConstants.M_NEW).getMenu();
 
         // On the UI thread: the window's File menu, filled as it is when shown.
         private static Menu FileMenu()

@@ -91,7 +91,7 @@ namespace Harmony.Tests.Engine
         }
 
         // The menu a button dropped down.
-        private sealed class ShownMenus : java.lang.Object, Listener
+        internal sealed class ShownMenus : java.lang.Object, Listener
         {
             internal Menu Last;
             public void handleEvent(Event e) => Last = e.widget as Menu ?? Last;
