@@ -308,7 +308,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
             private SideBarViewPart _sidebar;
             private bool _isToolbarAction;
 
-            public NavigateHome(SideBarViewPart sidebar, bool isToolbarAction)
+            /// <summary>The crumb reads "All Sites"; the toolbar's action gets its text where it is registered.</summary>
+            public NavigateHome(SideBarViewPart sidebar, bool isToolbarAction) : base(isToolbarAction ? null : SideBarMessages.AllSitesHome)
             {
                 _sidebar = sidebar;
                 _isToolbarAction = isToolbarAction;

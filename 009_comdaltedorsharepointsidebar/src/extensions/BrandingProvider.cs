@@ -189,12 +189,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                 keepParseEvents, fetchActivitesOnSourceAdded, refreshColleaguesOnPeopleSearchRefresh,
                 translateBooleanValues, addRecentPeopleInShareDialog, supportRecursiveView, handleBidiStrings
             };
-            // The further switches, without a built-in default, after the ones above.
+            // The further switches, after the ones above: on by default those the sidebar's own layout takes as on (the
+            // breadcrumbs shown, led by their home crumb), the others without a built-in default.
             BrandingProvider[] all = new BrandingProvider[allValues.Length + extraKeys.Length];
             global::System.Array.Copy(allValues, all, allValues.Length);
             for (int k = 0; k < extraKeys.Length; k++)
             {
-                all[allValues.Length + k] = new BrandingProvider(extraKeys[k], allValues.Length + k);
+                all[allValues.Length + k] = new BrandingProvider(extraKeys[k], allValues.Length + k, global::System.Array.IndexOf(extraKeysOn, extraKeys[k]) >= 0 ? "true" : null);
             }
             allValues = all;
         }
@@ -562,6 +563,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         }
 
         private static readonly string[] extraKeys = new string[] { "ewj", "DontHaveSiteHomeSite", "breadCrumbsActions", "evv", "socialOnlyMode", "evu", "euz", "SHOW_RECENT_PEOPLE", "SHOW_BRANDING_IN_HEADER_BANNER", "IsBranded", "showToolbarLinks", "showNewsFeedToolbar", "legacyMode", "keepSearchPanelClosed", "hideCopyCommandContextMenu", "ewu", "ewt", "ewl", "ewe", "ewb", "evz", "evx", "evs", "evj", "eva", "breadCrumbsPreviousSiteName", "__n8a7fad81ceaa400fca1fd952", "YammerNetwork", "YammerEnabled", "SupportsSharing", "SupportsPeopleSearch", "SupportsFollowing", "SocialToolBarEnabled", "SocialTabContentsEnabled", "SocialServerUrl", "SitesConfigurable", "Shown", "ShowFavorites", "ShowColleaguesTabs", "ShowBreadcrumbs", "SPConnectWidgetEnabled", "SECOND_FALSE", "SC_SP_ENHANCED_CREDENTIALS_SUPPORT_VISIBLE", "SC_ENABLE_FRIENDLY_CREDENTIALS", "PrivateLabelingEnabled", "NavigationHomeLocation", "IsRtlVersion", "IsRightToLeft", "HideGoUpLinkAtUppestLocation", "FolderUploadEnabled", "FALSE", "FABRIC_ICONS", "EnableSocialTab", "EnableSaveEmailSimplifySelections", "EnableSaveAsForFolders", "EnableActivityStream", "DynamicSidebarWidgetEnabled", "BRANDING", "BrandCondition", "AlwaysRestoreBreadcrumbs", "AllowUnlimitedSites", "AUTO_REFRESH_COLLEAGUES" };
+
+        private static readonly string[] extraKeysOn = new string[] { "breadCrumbsActions", "ShowBreadcrumbs" };
 
         private static BrandingProvider extra(string name)
         {

@@ -35,6 +35,7 @@ namespace Harmony.Tests.AddIn
         /// with pick, picks it and gives the address the message window's sidebar shows.</summary>
         private static (bool Shown, string Shows) OpenIn(string href, bool pick = false)
         {
+            SitesTests.addSite();
             var mail = (MailItem)Outlook.Application.CreateItem(OlItemType.olMailItem);
             mail.HTMLBody = "<html><body><a href=\"" + href + "\">the doc</a> and more text</body></html>";
             Outlook.Run(() => mail.Display());
@@ -44,14 +45,6 @@ namespace Harmony.Tests.AddIn
             string mode = keys.getProperty(Daltedor.Harmony.OutlookSidebar.Sidebar.SidebarModeValueName);
             try
             {
-                if (pick)
-                {
-                    // The window's sidebar opened before the site is listed: the engine fails to build a sidebar part
-                    // while a site is listed (see the report on SideBarBreadcrumbs.AllFavoritesModel).
-                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new WebTabsTests.RibbonControl("OuterShowHarmony", inspector), true)); // the ribbon's toggle
-                    Outlook.Run(() => (Daltedor.Harmony.SpinMoudle.SpinControl)window.GetWidget(Outlook.Module).Control).WaitInitialized();
-                }
-                SitesTests.addSite();
                 bool shown = Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("OpenInObvaroMenuItem", inspector)));
                 if (!pick) return (shown, null);
                 Outlook.Run(() => Outlook.AddIn.Button_Action(new WebTabsTests.RibbonControl("OpenInObvaroMenuItem", inspector)));

@@ -13,7 +13,8 @@ namespace Harmony.Tests.Engine
 {
     // J4 browsing: the sidebar window (StandaloneSidebar) opens the sample site's library on a double-click, sorts by a
     // column and filters one (J20) from the header's menu and goes back with Alt+Left; the sidebar window of Outlook's
-    // main window shows a change on the server at the user's refresh and fails a navigation the server refuses.
+    // main window shows a change on the server at the user's refresh, fails a navigation the server refuses and goes where
+    // a crumb of its bar leads.
     public class BrowseTests
     {
         public BrowseTests()
@@ -153,6 +154,34 @@ namespace Harmony.Tests.Engine
             {
                 System.IO.File.Delete(added);
                 sp.Restore(found);
+                SitesTests.removeAllSites();
+            }
+        }
+
+        // The sidebar of Outlook's main window in the library's folder Plans: a click on the library's crumb in its bar
+        // takes it to the library.
+        [Fact]
+        public void ClickingTheLibrarysCrumbGoesToTheLibrary()
+        {
+            try
+            {
+                BrowsedSite.Open("/Docs/Plans", true);
+                com.daltedor.sharepoint.sidebar.controls.ClickableLabel crumb = null;
+                Harmony.Tests.Programs.Wait.Until(() =>
+                {
+                    SidebarPart.OnUiThread(() => crumb = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(
+                        EmbeddedEngine.View().getNavigationControl().getBreadcrumbs().getControl(), l => l.isVisible() && l.getText() == "Documents"));
+                    return crumb != null;
+                });
+                SidebarPart.OnUiThread(() =>
+                {
+                    foreach (int type in new[] { org.eclipse.swt.SWT.MouseDown, org.eclipse.swt.SWT.MouseUp })
+                        crumb.notifyListeners(type, new org.eclipse.swt.widgets.Event { button = 1, x = 2, y = 2 });
+                });
+                Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() == FakeSharePointSite.Instance.Site + "/Docs");
+            }
+            finally
+            {
                 SitesTests.removeAllSites();
             }
         }
