@@ -8,8 +8,8 @@ namespace Harmony.Tests.Engine
     // come back as the library's items.
     public class SearchTests
     {
-        // The user, at the library, presses Ctrl+F in the sidebar window's table, types in the search box it focuses and
-        // presses Enter.
+        // The user, at the library, clicks the search button beside the sidebar window's crumbs, types in the search box it
+        // shows and focuses and presses Enter.
         [Fact]
         public void EnterInTheSearchBoxShowsTheLibrarysHits() => StandaloneSidebar.Run(() =>
         {
@@ -17,12 +17,13 @@ namespace Harmony.Tests.Engine
             string library = StandaloneSidebar.View.getCurrentLocation().getLibrary().getId();
             FakeSharePointSite.Instance.Answer(r => null);
             SitesTests.settle();
-            org.eclipse.swt.custom.StyledText box = null; // (Ctrl+F does nothing while the search panel is not shown yet)
+            org.eclipse.swt.custom.StyledText box = null; // (the button is enabled once the library's search scopes are set)
             StandaloneSidebar.Until(() =>
             {
                 StandaloneSidebar.OnUi(() =>
                 {
-                    PeopleTabTests.Press(StandaloneSidebar.Tree(), 'f', org.eclipse.swt.SWT.CTRL);
+                    foreach (int type in new[] { org.eclipse.swt.SWT.MouseDown, org.eclipse.swt.SWT.MouseUp })
+                        StandaloneSidebar.View.getNavigationControl().getSearchButton().notifyListeners(type, new org.eclipse.swt.widgets.Event { button = 1, x = 2, y = 2 });
                     box = StandaloneSidebar.Tree().getDisplay().getFocusControl() as org.eclipse.swt.custom.StyledText;
                 });
                 return box != null;
