@@ -81,7 +81,7 @@ namespace Harmony.Tests.Engine
                 using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Profile.PrefsPath + "\\" + name)) key.SetValue("", "true");
                 return kept;
             }).ToList();
-            Directory.CreateDirectory(Path.Combine(root, "configuration"));
+            // The configuration area is a new user's, a folder not there yet: the start makes it.
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
             // The domain is left loaded (see Isolated), so it is never unloaded: the process's end is told to every
             // domain, this one too.

@@ -1,6 +1,7 @@
 // Stand-in for org.eclipse.osgi.baseadaptor.BaseAdaptor (Equinox base adaptor): the framework adaptor named by the
 // osgi.adaptor property. It runs the hook configurators named by osgi.hook.configurators.include, makes bundle
-// files and class loaders through their hooks (falling back to its own), and owns the framework log.
+// files and class loaders through their hooks (falling back to its own), makes its storage in the configuration
+// area as the framework starts, and owns the framework log.
 using System;
 using org.eclipse.osgi.baseadaptor.bundlefile;
 using org.eclipse.osgi.baseadaptor.hooks;
@@ -31,7 +32,7 @@ namespace org.eclipse.osgi.baseadaptor
             }
         }
 
-        public virtual void frameworkStart(BundleContext context) { }
+        public virtual void frameworkStart(BundleContext context) { getBundleStoreRoot().mkdirs(); }
         public virtual void frameworkStop(BundleContext context) { }
 
         public virtual Bundle getBundle(long id) => framework?.getBundle(id);
