@@ -18,7 +18,10 @@ namespace Harmony.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Prepare()
         {
-            KeepHandlesApart();
+            // Mono's shared registry handles kept apart (build/RegistryHandles.cs). Mono runs a module's initializer in the
+            // first domain only: the domains the tests make (Eclipse.Isolated) call it too, the sidebar window's too, where
+            // the engine polls Prefs while other threads read it.
+            RegistryHandles.KeepApart();
             // Once, in the runner's domain: the domains the engine's window tests open later load this module too, while
             // the add-in and its engine use the profile.
             if (!AppDomain.CurrentDomain.IsDefaultAppDomain())
@@ -90,19 +93,6 @@ namespace Harmony.Tests
             EventHandler cleanUp = (s, e) => Registry.CurrentUser.DeleteSubKeyTree(made, false);
             AppDomain.CurrentDomain.ProcessExit += cleanUp;
             AppDomain.CurrentDomain.DomainUnload += cleanUp;
-        }
-
-        // Mono keeps one entry for equal registry handles (same key, same access) and drops it when any of them is
-        // closed: closing one writable handle to a key marks every other "for deletion", as the add-in's settings key
-        // once the engine has written a value in Prefs. Windows keeps handles apart; so does this table. Each domain has
-        // its own, and Mono runs a module's initializer in the first domain only: the domains the tests make
-        // (Eclipse.Isolated) run this too, the sidebar window's too, where the engine polls Prefs while other threads read it.
-        internal static void KeepHandlesApart()
-        {
-            var handles = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler")?.GetField("key_to_handler", BindingFlags.Static | BindingFlags.NonPublic);
-            if (handles != null)
-                lock (handles.DeclaringType)
-                    handles.SetValue(null, new Hashtable((IDictionary)handles.GetValue(null)));
         }
 
         // Puts the key back as it is now (its values and subkeys), or removes it when there is none.

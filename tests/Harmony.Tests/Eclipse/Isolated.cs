@@ -14,7 +14,7 @@ namespace Harmony.Tests.Eclipse
             string tests = typeof(Isolated).Assembly.Location;
             var setup = new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" };
             AppDomain domain = AppDomain.CreateDomain(name, null, setup);
-            domain.DoCallBack(Profile.KeepHandlesApart);
+            domain.DoCallBack(RegistryHandles.KeepApart);
             return domain;
         }
 
