@@ -473,9 +473,11 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		protected internal override void onSocialServerChangedStart()
 		{
 			// Home and virtual locations are rebuilt by navigating home when the social server
-			// changes.
+			// changes, but not over a navigation under way (the user's, to the site whose
+			// credentials given as it opens made it the social server): the later to end would win.
 			com.daltedor.sharepoint.sidebar.model.NavigationContent navigationContent = this._sidebar.getNavigationContent();
-			if (navigationContent.isTrue("IsHomeLocation") || (object)navigationContent.getBaseLocation() is com.daltedor.sharepoint.view.BaseViewItem.VirtualBaseViewItem)
+			if ((navigationContent.isTrue("IsHomeLocation") || (object)navigationContent.getBaseLocation() is com.daltedor.sharepoint.view.BaseViewItem.VirtualBaseViewItem)
+				&& this._sidebar.getModel().getJobManager().getJobTag() == null)
 			{
 				this._sidebar.getUserOperations().navigateHome();
 			}
