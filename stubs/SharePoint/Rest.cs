@@ -80,15 +80,17 @@ namespace SharePoint
             (string)Store.Item(path).Elements("share").FirstOrDefault(s => Store.User((string)s.Attribute("with")) == user)?.Attribute("role");
 
         // The document sharing manager: each user is given the role asked for on the item (1 view, 2 edit), or loses
-        // what the item was shared with them as (0).
+        // what the item was shared with them as (0). The user id all-shared-users stands for everyone the item is shared with.
         private Reply UpdateSharing(Request r)
         {
             string path = PathOf(Json(r.Body, "resourceAddress"));
             if (path == null) return Error(404, "File Not Found.");
             var results = new List<string>();
             foreach (Match assignment in Regex.Matches(r.Body, "\\{[^{}]*\"UserId\"[^{}]*\\}"))
+            foreach (XElement user in Json(assignment.Value, "UserId") == "all-shared-users"
+                         ? Store.Item(path).Elements("share").Select(s => Store.User((string)s.Attribute("with"))).Where(u => u != null).ToArray()
+                         : new[] { Store.User(Json(assignment.Value, "UserId")) })
             {
-                XElement user = Store.User(Json(assignment.Value, "UserId"));
                 if (user == null) return Error(400, "The user " + Json(assignment.Value, "UserId") + " does not exist.");
                 Store.Item(path).Elements("share").Where(s => Store.User((string)s.Attribute("with")) == user).Remove();
                 string role = Json(assignment.Value, "Role");

@@ -187,5 +187,31 @@ namespace Harmony.Tests.Engine
                 Assert.Equal(new[] { "Bob Ray" }, rows);
             }
         });
+
+        // Stop Sharing at the foot of the same dialog (a team site's), confirmed: a.docx is shared with no one any more.
+        [Fact]
+        public void StopSharingInSharingDetailsTakesEveryShareOfTheDocumentAway() => StandaloneSidebar.Run(() =>
+        {
+            System.Xml.Linq.XElement found = FakeSharePointSite.Instance.Data();
+            var user = new AtTheDialog();
+            try
+            {
+                Shell dialog = openFromTheMenuOfADocument<SharingDetailsDialog>(SideBarMessages.SharingDetailsMenu, user);
+                Shown(() => StandaloneSidebar.Find<Table>(dialog, t => t.getItemCount() > 0));
+                // The user leaves the dialog to its own once the button is pressed: the confirmation box takes its first answer, Yes.
+                StandaloneSidebar.OnUi(() =>
+                {
+                    user.Dispose();
+                    StandaloneSidebar.Find<Button>(dialog, b => b.getText() == ShareDialogMessages.SharingDetailsDialog_RemoveShare).notifyListeners(SWT.Selection, new Event());
+                });
+                StandaloneSidebar.Until(() => !FakeSharePointSite.Instance.Kept("/Docs/a.docx").Elements("share").Any());
+            }
+            finally
+            {
+                user.Dispose();
+                SitesTests.settle();
+                FakeSharePointSite.Instance.Restore(found);
+            }
+        });
     }
 }
