@@ -1,5 +1,6 @@
 // The stand-in SharePoint server's HTTP side: it takes each request on its listener, finds the site it is for and hands
-// it to the service the address names (Lists.cs, Services.cs, Taxonomy.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs);
+// it to the service the address names (Lists.cs, Services.cs, Taxonomy.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs,
+// and K2.cs, the K2 workflow server's service, under any address);
 // every answer is computed from the Store under one lock. What no service here answers gets a 404. The sites of a host
 // that signs in through the browser refuse requests without a sign-in cookie (SignIn.cs).
 using System;
@@ -125,6 +126,7 @@ namespace SharePoint
             {
                 if (path.EndsWith("/_vti_inf.html")) return FrontPageInfo();
                 if (path.StartsWith("/v1.0/") || path.StartsWith("/beta/") || path.EndsWith("/oauth2/v2.0/token")) return Graph(r, path);
+                if (path.IndexOf("/K2Services/REST.svc/", StringComparison.OrdinalIgnoreCase) >= 0) return K2(r, path);
                 Match site = Regex.Match(path, "^/sites/([^/]+)");
                 string name = site.Success ? Store.Find(site.Groups[1].Value) : null;
                 if (name == null || name.Contains("/")) return NotFound;

@@ -13,26 +13,24 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J22 workflows: with K2 integration on (the sidebar window has it from its start) and the K2 server the administrator
-    // provisions, Start Workflow in a document's context menu in the sidebar window (StandaloneSidebar) opens the
-    // start-workflow dialog, which lists the K2 processes; the one the user picks is started on the item with the
-    // reference the user typed.
+    // provisions (the SharePoint stand-in's K2 service, with the sample's process Review), Start Workflow in a document's
+    // context menu in the sidebar window (StandaloneSidebar) opens the start-workflow dialog, which lists the K2
+    // processes; the one the user picks is started on the item with the reference the user typed.
     public class WorkflowTests
     {
-        private const string Definitions = "<ProcessDefinitions xmlns=\"http://schemas.k2.com/process/d1\">" +
-                                           "<ProcessDefinition FullName=\"Approvals.Review\" Name=\"Review\" /></ProcessDefinitions>";
-
-        // In the sidebar window: K2 answering with its processes and the reply to the start; Start Workflow chosen on
+        // In the sidebar window: K2 answering the start with the given reply (null: K2 itself); Start Workflow chosen on
         // a.docx, the process Review picked, the reference typed and OK pressed. The texts of the message boxes that
-        // showed until the start reached K2 are checked before the server answers on its own again.
+        // showed until the start reached K2 are checked before the server answers on its own again, and its data put back.
         private static void startReviewFromTheMenuOfADocument(string startReply, Action<List<string>> check)
         {
             string service = K2Configuration.K2WebServiceUrl.getSettingsValue();
             K2Configuration.K2WebServiceUrl.setValue(FakeSharePointSite.Instance.Root + "k2");
             var user = new User();
+            System.Xml.Linq.XElement found = FakeSharePointSite.Instance.Data();
             try
             {
                 StandaloneSidebar.InLibrary();
-                FakeSharePointSite.Instance.Answer(r => r.Path.EndsWith("/Process/Definitions") ? Definitions : r.Path.EndsWith("/StartInstance") ? startReply : null);
+                FakeSharePointSite.Instance.Answer(r => r.Path.EndsWith("/StartInstance") ? startReply : null);
                 StandaloneSidebar.OnUi(() =>
                 {
                     Display.getDefault().addFilter(SWT.Show, user);
@@ -49,6 +47,7 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, user));
                 K2Configuration.K2WebServiceUrl.setValue(service);
                 FakeSharePointSite.Instance.Answer(r => null);
+                FakeSharePointSite.Instance.Restore(found);
             }
         }
 
@@ -77,13 +76,13 @@ namespace Harmony.Tests.Engine
         [Fact]
         public void StartWorkflowFromTheMenuOfADocumentStartsTheChosenProcessOnIt() => StandaloneSidebar.Run(() =>
         {
-            startReviewFromTheMenuOfADocument("<ProcessInstance xmlns=\"http://schemas.k2.com/process/d1\" ID=\"9\" />", messages =>
+            startReviewFromTheMenuOfADocument(null, messages =>
             {
                 Assert.Empty(messages);
-                FakeSharePointSite.Request start = Assert.Single(FakeSharePointSite.Instance.Taken(), r => r.Path.EndsWith("/StartInstance"));
-                Assert.Equal("/k2/K2Services/REST.svc/Process/Definitions(Approvals.Review)/StartInstance", start.Path);
-                Assert.Contains("Folio=\"Plan review\"", start.Body);
-                Assert.Contains("<DataField Name=\"ItemId\">1</DataField>", start.Body);
+                System.Xml.Linq.XElement started = Assert.Single(FakeSharePointSite.Instance.Data().Elements("instance"));
+                Assert.Equal("Approvals.Review", (string)started.Attribute("process"));
+                Assert.Equal("Plan review", (string)started.Attribute("folio"));
+                Assert.Equal("1", started.Elements("field").Single(f => (string)f.Attribute("name") == "ItemId").Value);
             });
         });
 
