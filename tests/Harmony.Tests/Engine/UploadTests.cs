@@ -52,6 +52,43 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // A file dropped on Plans, which holds a file of that name: in the box that asks, the user ticks "Add as a new
+        // version" and presses OK; the file on the server gets the dropped content as its next version.
+        [Fact]
+        public void AFileDroppedOnAFolderWithOneOfItsName_AddedAsANewVersion() => StandaloneSidebar.Run(() =>
+        {
+            new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/Plans/notes.txt", "PUT", "first");
+            string file = Path.Combine(Path.GetTempPath(), "drop-" + Guid.NewGuid().ToString("N"), "notes.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "second");
+            var user = new SharingFromTheMenuTests.AtTheDialog();
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                com.daltedor.common.JUIUtil.asyncExec(user);
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() => StandaloneSidebar.DropFiles(StandaloneSidebar.Select("Plans"), file)));
+                org.eclipse.swt.widgets.Shell box = SharingFromTheMenuTests.Shown(() => org.eclipse.swt.widgets.Display.getDefault().getShells()
+                    .FirstOrDefault(s => s.getData() is com.daltedor.common.ImprovedMessageDialog));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    var newVersion = StandaloneSidebar.Find<org.eclipse.swt.widgets.Button>(box, b => (b.getStyle() & org.eclipse.swt.SWT.CHECK) != 0);
+                    newVersion.setSelection(true);
+                    newVersion.notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
+                    box.getDefaultButton().notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
+                });
+                StandaloneSidebar.Until(() => File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/Plans/notes.txt")) == "second");
+                Assert.Equal("2.0", (string)FakeSharePointSite.Instance.Kept("/Docs/Plans/notes.txt").Attribute("version"));
+            }
+            finally
+            {
+                user.Dispose();
+                Directory.Delete(Path.GetDirectoryName(file), true);
+                StandaloneSidebar.JobsEnded();
+                StandaloneSidebar.View.delete(new[] { (com.daltedor.sharepoint.view.ViewItem)FakeSharePointSite.Instance.Item("/Docs/Plans/notes.txt") }, false);
+                StandaloneSidebar.Until(() => !File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/notes.txt")));
+            }
+        });
+
         // A folder another user removed after the sidebar of Outlook's main window showed it, picked from the Save Message
         // menu's recent locations for the selected message: the save stops and the user is told in the Save Attachments box
         // (which she closes). Its text, the engine's reason (the location cannot be reached), is drawn by the box and not

@@ -111,7 +111,8 @@ namespace org.eclipse.jface.window
         }
 
         /// <summary>Creates the window if needed and opens it. When it blocks, the events already queued are dispatched
-        /// (nobody is there to wait for) before the window is closed, as a modal loop would end.</summary>
+        /// (nobody is there to wait for) before the window, unless they closed it, is closed, as a modal loop would end
+        /// (a window closes once).</summary>
         public virtual int open()
         {
             if (shell == null || shell.isDisposed())
@@ -125,7 +126,7 @@ namespace org.eclipse.jface.window
             {
                 Display display = shell.getDisplay();
                 while (shell != null && !shell.isDisposed() && display.readAndDispatch()) { }
-                close();
+                if (shell != null && !shell.isDisposed()) close();
             }
             return returnCode;
         }
