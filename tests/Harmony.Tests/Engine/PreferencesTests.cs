@@ -8,7 +8,8 @@ using Xunit;
 namespace Harmony.Tests.Engine
 {
     // J18 preference pages: Preferences... in the File menu of the sidebar window's menu bar (StandaloneSidebar) opens the
-    // sidebar's preferences page, which saves what the user set when the dialog's OK runs its performOk.
+    // sidebar's preferences page, which saves what the user set when the dialog's OK runs its performOk; its other pages
+    // are picked in the dialog's page tree.
     public class PreferencesTests
     {
         // The refresh interval of the activities feed: an interval below five minutes (other than "never") is saved as
@@ -20,21 +21,13 @@ namespace Harmony.Tests.Engine
             SocialConfiguration.ActivitiesInterval.setValue(60);
             try
             {
-                StandaloneSidebar.OnUi(() =>
+                AtTheDialog(dialog =>
                 {
-                    // What the user does in the dialog while it is open.
-                    Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
-                    {
-                        Shell dialog = Display.getCurrent().getActiveShell();
-                        Spinner interval = StandaloneSidebar.Find<Spinner>(dialog);
-                        Assert.Equal(60, interval.getSelection());
-                        interval.setSelection(2);
-                        interval.notifyListeners(SWT.Selection, new Event());
-                        dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
-                    }));
-                    MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
-                        .First(i => (i.getData() as MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
-                    StandaloneSidebar.Choose(file.getMenu(), "Preferences...");
+                    Spinner interval = StandaloneSidebar.Find<Spinner>(dialog);
+                    Assert.Equal(60, interval.getSelection());
+                    interval.setSelection(2);
+                    interval.notifyListeners(SWT.Selection, new Event());
+                    dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
                 });
                 StandaloneSidebar.Until(() => SocialConfiguration.ActivitiesInterval.getInt() == 5);
             }
@@ -42,6 +35,33 @@ namespace Harmony.Tests.Engine
             {
                 SocialConfiguration.ActivitiesInterval.setValue(stored);
             }
+        });
+
+        // The License page picked in the dialog's page tree (below the sidebar's page): it shows the licence's state, here
+        // the evaluation's days left. The dialog is cancelled.
+        [Fact]
+        public void LicensePage_PickedInThePageTree_ShowsTheLicencesState() => StandaloneSidebar.Run(() =>
+        {
+            string shown = null;
+            AtTheDialog(dialog =>
+            {
+                Tree pages = StandaloneSidebar.Find<Tree>(dialog);
+                TreeItem license = pages.getItems().SelectMany(i => i.getItems()).Single(i => i.getText() == "License");
+                pages.setSelection(license);
+                pages.notifyListeners(SWT.Selection, new Event { item = license });
+                shown = StandaloneSidebar.Find<Label>(dialog, l => l.isVisible() && l.getText().Contains("evaluation"))?.getText();
+                StandaloneSidebar.Find<Button>(dialog, b => b.getText() == org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL).notifyListeners(SWT.Selection, new Event());
+            });
+            Assert.Contains("The evaluation period expires in", shown);
+        });
+
+        // Preferences... chosen in the window's File menu, and what the user does in the dialog while it is open.
+        private static void AtTheDialog(System.Action<Shell> user) => StandaloneSidebar.OnUi(() =>
+        {
+            Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() => user(Display.getCurrent().getActiveShell())));
+            MenuItem file = StandaloneSidebar.View.getSite().getShell().getMenuBar().getItems()
+                .First(i => (i.getData() as MenuManager)?.getId() == org.eclipse.ui.IWorkbenchActionConstants.M_FILE);
+            StandaloneSidebar.Choose(file.getMenu(), "Preferences...");
         });
     }
 }

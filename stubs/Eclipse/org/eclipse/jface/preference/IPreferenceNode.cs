@@ -10,6 +10,7 @@ namespace org.eclipse.jface.preference
         void disposeResources();
         IPreferenceNode findSubNode(string id);
         string getId();
+        string getLabelText();
         IPreferencePage getPage();
         IPreferenceNode[] getSubNodes();
         IPreferenceNode remove(string id);

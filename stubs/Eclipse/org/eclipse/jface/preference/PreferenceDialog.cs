@@ -1,4 +1,4 @@
-// Stand-in for org.eclipse.jface.preference.PreferenceDialog (JFace): a dialog listing preference pages in a tree, showing the selected page; OK runs performOk on every page made
+// Stand-in for org.eclipse.jface.preference.PreferenceDialog (JFace): a dialog listing preference pages in a tree (a Tree whose selection shows the page picked), showing the selected page; OK runs performOk on every page made
 using org.eclipse.swt;
 using System.Collections.Generic;
 using org.eclipse.swt.graphics;
@@ -12,6 +12,7 @@ namespace org.eclipse.jface.preference
         private readonly PreferenceManager preferenceManager;
         private IPreferencePage currentPage;
         private Composite pageContainer;
+        private Tree tree;
         private Point minimumPageSize = new Point(400, 400);
         private object selectedNode;
 
@@ -29,6 +30,12 @@ namespace org.eclipse.jface.preference
         protected internal override Control createDialogArea(Composite parent)
         {
             Composite composite = (Composite)base.createDialogArea(parent);
+            ((GridLayout)composite.getLayout()).numColumns = 2;
+            // The page tree: the manager's nodes under their parents, a node picked there shows its page.
+            tree = new Tree(composite, SWT.SINGLE | SWT.BORDER);
+            tree.setLayoutData(new GridData(GridData.FILL_VERTICAL));
+            foreach (IPreferenceNode root in preferenceManager.getRootSubNodes()) addItem(new TreeItem(tree, SWT.NONE), root);
+            tree.addListener(SWT.Selection, new PageSelection(this));
             pageContainer = new Composite(composite, SWT.NONE);
             pageContainer.setLayout(new FillLayout());
             GridData data = new GridData(GridData.FILL_BOTH);
@@ -41,8 +48,36 @@ namespace org.eclipse.jface.preference
                 IPreferenceNode[] roots = preferenceManager.getRootSubNodes();
                 if (roots.Length > 0) node = roots[0];
             }
-            if (node != null) showPage(node);
+            if (node != null && showPage(node)) tree.setSelection(findItem(tree.getItems(), node));
             return composite;
+        }
+
+        private static void addItem(TreeItem item, IPreferenceNode node)
+        {
+            item.setText(node.getLabelText() ?? node.getId());
+            item.setData(node);
+            foreach (IPreferenceNode child in node.getSubNodes()) addItem(new TreeItem(item, SWT.NONE), child);
+            item.setExpanded(true);
+        }
+
+        private static TreeItem findItem(TreeItem[] items, IPreferenceNode node)
+        {
+            foreach (TreeItem item in items)
+            {
+                TreeItem found = item.getData() == node ? item : findItem(item.getItems(), node);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private sealed class PageSelection : java.lang.Object, Listener
+        {
+            private readonly PreferenceDialog owner;
+            internal PageSelection(PreferenceDialog owner) { this.owner = owner; }
+            public void handleEvent(Event e)
+            {
+                if (e.item?.getData() is IPreferenceNode node) owner.showPage(node);
+            }
         }
 
         private IPreferenceNode findNode(string id)

@@ -42,6 +42,8 @@ namespace org.eclipse.jface.preference
 
         public virtual string getId() => id;
 
+        public virtual string getLabelText() => label;
+
         public virtual IPreferencePage getPage() => page;
 
         public virtual void setPage(IPreferencePage newPage) { page = newPage; }
