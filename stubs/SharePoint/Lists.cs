@@ -34,6 +34,7 @@ namespace SharePoint
             new[] { "_UIVersionString", "{dce8262a-3ae9-45aa-aab4-83bd75fb738a}", "Version", "Text" },
             new[] { "_CheckinComment", "{58014f77-5463-437b-ab67-eec79532da67}", "Check In Comment", "Lookup" },
             new[] { "File_x0020_Size", "{8fca95c0-9b7d-456f-8dae-b41ee2728b85}", "File Size", "Lookup" },
+            new[] { "FileSizeDisplay", "{78a07ba4-bda8-4357-9e0f-580d64487583}", "File Size", "Computed" },
             new[] { "UniqueId", "{4b1bf6c6-4f39-45ac-acd5-16fe7a214e5e}", "Unique Id", "Lookup" },
             new[] { "ContentTypeId", "{03e45e84-1992-4d42-9116-26f756012634}", "Content Type ID", "ContentTypeId" },
             new[] { "ContentType", "{c042a256-787d-4a6f-8a8a-cf6ab767f12d}", "Content Type", "Computed" }
@@ -182,6 +183,7 @@ namespace SharePoint
                 ["_UIVersionString"] = (string)item.Attribute("version"),
                 ["_CheckinComment"] = (string)item.Attribute("comment") == null ? null : id + ";#" + (string)item.Attribute("comment"),
                 ["File_x0020_Size"] = folder ? null : id + ";#" + ((FileInfo)info).Length,
+                ["FileSizeDisplay"] = folder ? null : ((FileInfo)info).Length.ToString(),
                 ["UniqueId"] = id + ";#" + (string)item.Attribute("uid"),
                 ["ContentTypeId"] = folder ? FolderType : DocumentType,
                 ["ContentType"] = folder ? "Folder" : "Document"

@@ -10,8 +10,8 @@ namespace Harmony.Tests.Engine
 {
     // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
     // file out on the server; the server's refusal (the file is checked out to another user) is shown in an error box.
-    // Delete in the window's File menu, Rename in a document's context menu and File > New > Folder change the library on
-    // the server and in the table.
+    // Delete in the window's File menu, Rename in a document's context menu, File > New > Folder and Copy Document then
+    // Paste on a folder change the library on the server and in the table.
     public class DocumentActionsTests
     {
         public DocumentActionsTests()
@@ -150,6 +150,31 @@ namespace Harmony.Tests.Engine
             finally
             {
                 Delete("/Docs/Minutes");
+            }
+        });
+
+        // Copy > Copy Document in the context menu of a.docx, then Paste in the context menu of the folder Plans: the
+        // document is put into the folder with its content.
+        [Fact]
+        public void CopyDocumentThenPasteOnAFolderPutsTheDocumentIntoIt() => StandaloneSidebar.Run(() =>
+        {
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Copy);
+                    StandaloneSidebar.Choose(StandaloneSidebar.Tree().getMenu().getItems().First(m => m.getText() == SideBarMessages.Copy).getMenu(), SideBarMessages.CopyDocument);
+                    row = StandaloneSidebar.Select("Plans");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Paste);
+                });
+                StandaloneSidebar.Until(() => File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/a.docx")) &&
+                    File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/Plans/a.docx")).SequenceEqual(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx"))));
+            }
+            finally
+            {
+                Delete("/Docs/Plans/a.docx");
             }
         });
 

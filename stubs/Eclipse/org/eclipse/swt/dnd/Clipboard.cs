@@ -1,5 +1,8 @@
-// Stand-in for org.eclipse.swt.dnd.Clipboard (the clipboard of this process: keeps the values set with their transfers).
+// Stand-in for org.eclipse.swt.dnd.Clipboard (the clipboard of this process: keeps the values set with their transfers,
+// and offers them, as OLE's clipboard does, through a data object whose GetData has the value's transfer convert it to
+// the format asked, such as a file's contents by its index).
 using System.Collections.Generic;
+using org.eclipse.swt.@internal.ole.win32;
 using org.eclipse.swt.widgets;
 
 namespace org.eclipse.swt.dnd
@@ -30,6 +33,7 @@ namespace org.eclipse.swt.dnd
             for (int i = 0; i < data.Length; i++)
                 if (data[i] == null || dataTypes[i] == null || !dataTypes[i].validate(data[i])) SWT.error(SWT.ERROR_INVALID_ARGUMENT);
             var items = new List<TransferData>();
+            var source = new DataObject((object[])data.Clone(), (Transfer[])dataTypes.Clone());
             for (int i = 0; i < data.Length; i++)
             {
                 var td = dataTypes[i].getSupportedTypes()[0];
@@ -38,6 +42,7 @@ namespace org.eclipse.swt.dnd
                 {
                     other.value = td.value;
                     other.result = td.result;
+                    other.pIDataObject = source.getAddress();
                     items.Add(other);
                 }
             }
@@ -45,6 +50,40 @@ namespace org.eclipse.swt.dnd
             {
                 contents.Clear();
                 contents.AddRange(items);
+                dataObject?.dispose();
+                dataObject = source;
+            }
+        }
+
+        private static DataObject dataObject;
+
+        // The clipboard's data object (OLE's IDataObject over the values set): GetData converts the value of the first
+        // transfer that takes the format asked, as the transfer converts it for OLE.
+        internal sealed class DataObject : COMObject
+        {
+            private readonly object[] data;
+            private readonly Transfer[] transfers;
+
+            internal DataObject(object[] data, Transfer[] transfers) : base(new int[0])
+            {
+                this.data = data;
+                this.transfers = transfers;
+            }
+
+            internal int GetData(FORMATETC format, STGMEDIUM medium)
+            {
+                var asked = new TransferData
+                {
+                    type = format.cfFormat, stgmedium = new STGMEDIUM(),
+                    formatetc = new FORMATETC { cfFormat = format.cfFormat, dwAspect = format.dwAspect, lindex = format.lindex, tymed = format.tymed }
+                };
+                int i = System.Array.FindIndex(transfers, t => t.isSupportedType(asked));
+                if (i < 0) return COM.DV_E_FORMATETC;
+                transfers[i].javaToNative(data[i], asked);
+                medium.tymed = asked.stgmedium.tymed;
+                medium.unionField = asked.stgmedium.unionField;
+                medium.pUnkForRelease = asked.stgmedium.pUnkForRelease;
+                return asked.result;
             }
         }
 
@@ -71,7 +110,12 @@ namespace org.eclipse.swt.dnd
         public virtual void clearContents(int clipboards)
         {
             checkWidget();
-            lock (contents) contents.Clear();
+            lock (contents)
+            {
+                contents.Clear();
+                dataObject?.dispose();
+                dataObject = null;
+            }
         }
 
         public virtual void dispose() { disposed = true; }
