@@ -178,6 +178,40 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // Save As... in the context menu of a.docx, a name in a folder of her own typed in the file dialog it opens and Save
+        // pressed: the document is downloaded to that file.
+        [Fact]
+        public void SaveAsFromTheContextMenuSavesTheDocumentWhereTheUserChose() => StandaloneSidebar.Run(() =>
+        {
+            string chosen = Path.Combine(Path.GetTempPath(), "saved-" + System.Guid.NewGuid().ToString("N"), "copy.docx");
+            Directory.CreateDirectory(Path.GetDirectoryName(chosen));
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuSaveAs);
+                }));
+                // (the UI thread waits in the dialog meanwhile: the wait asks nothing of it)
+                System.Windows.Forms.Form picker = null;
+                for (int i = 0; i < 300 && picker == null; i++, System.Threading.Thread.Sleep(100))
+                    picker = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Visible && f.Text == SideBarMessages.SaveAsTitle);
+                Assert.NotNull(picker);
+                picker.Invoke(new System.Action(() =>
+                {
+                    AddIn.PreferencesTests.All(picker).OfType<System.Windows.Forms.ComboBox>().Single(c => c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = chosen;
+                    ((System.Windows.Forms.Button)picker.AcceptButton).PerformClick();
+                }));
+                StandaloneSidebar.Until(() => File.Exists(chosen) && File.ReadAllBytes(chosen).SequenceEqual(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx"))));
+            }
+            finally
+            {
+                StandaloneSidebar.JobsEnded();
+                Directory.Delete(Path.GetDirectoryName(chosen), true);
+            }
+        });
+
         // Bob checked a.docx out after the window listed it: the server refuses the user's Check Out from its context menu
         // (answered as the server answers while another user holds the file) and the error box says it is checked out.
         [Fact]
