@@ -7,13 +7,15 @@
  * windows. Under Mono the former are kept by Windows Forms itself (System.Windows.Forms.XplatUI and Hwnd), the latter
  * by the Eclipse stand-in's Display, so the window calls go there through Mono's embedding API: messages reach the
  * windows' own WndProc code, and a handle neither knows names no window (IsWindow false, an empty rectangle, messages
- * answered 0). The desktop is Windows Forms' root, handle 0. Message names are registered from 0xC000 up; a message
+ * answered 0). The desktop is Windows Forms' root, handle 0; FindWindow and FindWindowEx also find the windows of the
+ * other processes on the same X display, which WM_SETTEXT reaches (see "the desktop's other processes"). Message names are registered from 0xC000 up; a message
  * sent to another thread's window waits until that thread takes it, in its message loop or in a wait, as on Windows;
  * keyboard hooks see the keystrokes keybd_event makes on their thread. Events and waits work within the process, and
  * cookies are kept in a store of the process.
  * Mono binds it to the declarations through the dllmap entries of Harmony.dll.config and the programs' .config files;
  * .ci/run builds it with the C compiler.
  */
+#include <dirent.h>
 #include <errno.h>
 #include <pthread.h>
 #include <signal.h>
@@ -22,8 +24,10 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/socket.h>
 #include <sys/stat.h>
 #include <sys/syscall.h>
+#include <sys/un.h>
 #include <sys/wait.h>
 #include <time.h>
 #include <unistd.h>
@@ -76,6 +80,12 @@ extern void mono_threads_exit_gc_unsafe_region(void *cookie, void **stackdata);
 extern uint32_t mono_gchandle_new(MonoObject *obj, int pinned);
 extern MonoObject *mono_gchandle_get_target(uint32_t gchandle);
 extern void mono_gchandle_free(uint32_t gchandle);
+extern void *mono_get_root_domain(void);
+extern MonoObject *mono_thread_attach(void *domain);
+extern void mono_thread_detach(MonoObject *thread);
+extern int mono_domain_get_id(void *domain);
+extern void *mono_domain_get_by_id(int id);
+extern int mono_domain_set(void *domain, int force);
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
@@ -306,10 +316,19 @@ static void *eclipse_class(const char *name)
     return image ? mono_class_from_name(image, "org.eclipse.swt.widgets", name) : NULL;
 }
 
+/* The application domains whose engine has a display (by id): the other processes' questions are answered in them. */
+static int engine_domains[8], engine_domain_count;
+
 static MonoObject *swt_display(void)
 {
     void *c = eclipse_class("Display"), *m = c ? mono_class_get_method_from_name(c, "existingDefault", 0) : NULL;
-    return m ? call(NULL, m, NULL) : NULL;
+    MonoObject *display = m ? call(NULL, m, NULL) : NULL;
+    int id = mono_domain_get_id(mono_domain_get()), i;
+    pthread_mutex_lock(&lock);
+    for (i = 0; display && i < engine_domain_count && engine_domains[i] != id; i++);
+    if (display && i == engine_domain_count && i < 8) engine_domains[engine_domain_count++] = id;
+    pthread_mutex_unlock(&lock);
+    return display;
 }
 
 /* The engine's widget with the handle, or NULL. */
@@ -430,15 +449,15 @@ static BOOL post_message(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lpara
     return result && UNBOX(char, result);
 }
 
-/* A window's class is the one its Windows Forms control is created with; an engine Text's is "Edit", another engine
-   widget's its SWT class. */
+/* A window's class is the one its Windows Forms control is created with; an engine Text's is "Edit", a Composite's (a
+   Shell's too) SWT's own window class "SWT_Window0", another engine widget's its SWT class. */
 static int class_name(intptr_t hwnd, wchar *buffer, int size)
 {
     void *args[] = { &hwnd };
     MonoObject *widget = window(hwnd) ? NULL : swt_widget(hwnd);
     if (widget)
     {
-        const char *name = is_a(widget, "Text") ? "Edit" : mono_class_get_name(mono_object_get_class(widget));
+        const char *name = is_a(widget, "Text") ? "Edit" : is_a(widget, "Composite") ? "SWT_Window0" : mono_class_get_name(mono_object_get_class(widget));
         return ascii(name, buffer, size);
     }
     MonoObject *control = window(hwnd) ? forms("Control", "FromHandle", 1, args) : NULL;
@@ -501,13 +520,42 @@ static BOOL screen_to_client(intptr_t hwnd, int *point)
     return window(hwnd) && (forms("XplatUI", "ScreenToClient", 3, args), 1);
 }
 
-/* Moves, sizes, orders, shows or hides the window as the SWP_ flags say. */
+/* The engine's windows made topmost (SetWindowPos after HWND_TOPMOST, until HWND_NOTOPMOST): their extended style has
+   WS_EX_TOPMOST. */
+static intptr_t topmost[64];
+static int topmost_count;
+
+static BOOL is_topmost(intptr_t hwnd)
+{
+    int i;
+    pthread_mutex_lock(&lock);
+    for (i = 0; i < topmost_count && topmost[i] != hwnd; i++);
+    pthread_mutex_unlock(&lock);
+    return hwnd && i < topmost_count;
+}
+
+static void set_topmost(intptr_t hwnd, BOOL on)
+{
+    int i;
+    pthread_mutex_lock(&lock);
+    for (i = 0; i < topmost_count && topmost[i] != hwnd; i++);
+    if (!on && i < topmost_count) topmost[i] = topmost[--topmost_count];
+    else if (on && i == topmost_count && topmost_count < 64) topmost[topmost_count++] = hwnd;
+    pthread_mutex_unlock(&lock);
+}
+
+/* Moves, sizes, orders, shows or hides the window as the SWP_ flags say; an engine window is only made topmost or not. */
 static BOOL set_window_pos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags)
 {
     RECT now;
     char top = after == 0, bottom = after == 1, visible = (flags & 0x40) != 0, activate = !(flags & 0x10);
     void *pos[] = { &hwnd, &x, &y, &cx, &cy }, *order[] = { &hwnd, &after, &top, &bottom }, *show[] = { &hwnd, &visible, &activate };
     intptr_t parent = parent_of(hwnd);
+    if (!window(hwnd) && swt_widget(hwnd))
+    {
+        if (after == -1 || after == -2) set_topmost(hwnd, after == -1);
+        return 1;
+    }
     if (!window_rect(hwnd, &now)) return 0;
     if (parent) screen_to_client(parent, &now.left);
     if (flags & 2) x = now.left, y = now.top;
@@ -542,12 +590,169 @@ static intptr_t focus_window(void)
     return thread && thread == mono_thread_current() ? hwnd : 0;
 }
 
-/* GWL_STYLE and GWL_EXSTYLE: the styles the window was created with. */
+/* GWL_STYLE and GWL_EXSTYLE: the styles the window was created with (and WS_EX_TOPMOST for an engine window made so). */
 static int window_long(intptr_t hwnd, int index)
 {
     int value = 0;
     if (index == -16 || index == -20) field(window(hwnd), index == -16 ? "initial_style" : "initial_ex_style", &value);
-    return value;
+    return index == -20 && is_topmost(hwnd) ? value | 0x8 : value;
+}
+
+/* ---- the desktop's other processes ---- */
+
+/* Windows' desktop is shared by the programs of the session: FindWindow finds another program's windows and a message
+   reaches them. Here a process knows its own windows, each in the application domain that made it, so each process
+   answers the other processes on the same desktop (X display), in each of its domains with an engine's display (that
+   engine's windows and the domain's Windows Forms windows), through a socket of its own in the desktop's folder,
+   /tmp/.windows-<uid>/<display>.<pid>: which of its windows below one of its own (0: the top-level ones) has a class and
+   title, and WM_SETTEXT to one of them. A window of another process has a handle here (from 0x7E000000 up) that names
+   the process and its handle there. */
+typedef struct { char op; int msg; intptr_t parent, after; wchar klass[256], text[512]; } Ask;
+typedef struct Remote { intptr_t handle, hwnd; int pid; struct Remote *next; } Remote;
+static Remote *remotes;
+static intptr_t next_remote = 0x7E000000;
+
+static void desktop_path(struct sockaddr_un *addr, int pid)
+{
+    const char *display = getenv("DISPLAY");
+    addr->sun_family = AF_UNIX;
+    snprintf(addr->sun_path, sizeof addr->sun_path, "/tmp/.windows-%d/%s.%d", (int)getuid(), display ? display : "", pid);
+}
+
+static Remote *remote(intptr_t handle)
+{
+    Remote *r;
+    pthread_mutex_lock(&lock);
+    for (r = remotes; r && r->handle != handle; r = r->next);
+    pthread_mutex_unlock(&lock);
+    return r;
+}
+
+static intptr_t remote_handle(int pid, intptr_t hwnd)
+{
+    Remote *r;
+    pthread_mutex_lock(&lock);
+    for (r = remotes; r && (r->pid != pid || r->hwnd != hwnd); r = r->next);
+    if (!r) r = calloc(1, sizeof *r), r->handle = next_remote++, r->hwnd = hwnd, r->pid = pid, r->next = remotes, remotes = r;
+    pthread_mutex_unlock(&lock);
+    return r->handle;
+}
+
+/* Answers one question in the domain of the slot (a window's handle there carries its slot above 32 bits). */
+static intptr_t answer(Ask *ask, int slot)
+{
+    intptr_t result, mask = 0xFFFFFFFF;
+    void *domain = slot < engine_domain_count ? mono_domain_get_by_id(engine_domains[slot]) : NULL;
+    if (!domain || !mono_domain_set(domain, 0)) return 0;
+    IN_FORMS(result = ask->op == 'F' ? find_window(ask->parent & mask, ask->after & mask, *ask->klass ? ask->klass : NULL, *ask->text ? ask->text : NULL)
+                                     : send_message(ask->parent & mask, ask->msg, 0, (intptr_t)ask->text));
+    return result && ask->op == 'F' ? result | (intptr_t)slot << 32 : result;
+}
+
+/* Answers one process's question on a thread of its own, the runtime's while it answers: a question below a window of
+   this process in that window's domain, another in each engine's domain until one answers. */
+static void *answer_one(void *connection)
+{
+    int client = (int)(intptr_t)connection, slot;
+    struct timeval wait = { 2, 0 };
+    intptr_t result = 0;
+    MonoObject *thread;
+    Ask ask;
+    setsockopt(client, SOL_SOCKET, SO_RCVTIMEO, &wait, sizeof wait);
+    if (recv(client, &ask, sizeof ask, MSG_WAITALL) == sizeof ask)
+    {
+        thread = mono_thread_attach(mono_get_root_domain());
+        if (ask.parent) result = answer(&ask, (int)(ask.parent >> 32));
+        else for (slot = 0; !result && slot < engine_domain_count; slot++) result = answer(&ask, slot);
+        mono_domain_set(mono_get_root_domain(), 0);
+        mono_thread_detach(thread);
+        send(client, &result, sizeof result, MSG_NOSIGNAL);
+    }
+    close(client);
+    return NULL;
+}
+
+/* Takes the other processes' questions, each answered on a thread of its own. */
+static void *answer_others(void *unused)
+{
+    struct sockaddr_un addr = { 0 };
+    int server = socket(AF_UNIX, SOCK_STREAM, 0), client;
+    pthread_t thread;
+    desktop_path(&addr, getpid());
+    *strrchr(addr.sun_path, '/') = 0;
+    mkdir(addr.sun_path, 0700);
+    desktop_path(&addr, getpid());
+    unlink(addr.sun_path);
+    if (bind(server, (struct sockaddr *)&addr, sizeof addr) || listen(server, 8)) return NULL;
+    for (;;)
+        if ((client = accept(server, NULL, NULL)) >= 0)
+        {
+            if (pthread_create(&thread, NULL, answer_one, (void *)(intptr_t)client)) close(client);
+            else pthread_detach(thread);
+        }
+        else if (errno != EINTR) return NULL;
+}
+
+static void stop_answering(void)
+{
+    struct sockaddr_un addr;
+    desktop_path(&addr, getpid());
+    unlink(addr.sun_path);
+}
+
+__attribute__((constructor)) static void start_answering(void)
+{
+    pthread_t thread;
+    if (!pthread_create(&thread, NULL, answer_others, NULL)) pthread_detach(thread), atexit(stop_answering);
+}
+
+/* Asks the other processes on the desktop (or the one with the pid): the first answer that names a window, as a handle
+   here for a window asked for. A process gone leaves a socket that refuses: it goes. */
+static intptr_t ask_others(Ask *ask, int pid)
+{
+    struct sockaddr_un addr;
+    struct timeval wait = { 2, 0 };
+    const char *display = getenv("DISPLAY");
+    size_t length = strlen(display ? display : "");
+    intptr_t result = 0;
+    char *dot;
+    DIR *dir;
+    struct dirent *entry;
+    int other, client;
+    desktop_path(&addr, 0);
+    *strrchr(addr.sun_path, '/') = 0;
+    for (dir = opendir(addr.sun_path); !result && dir && (entry = readdir(dir)); )
+    {
+        if (!(dot = strrchr(entry->d_name, '.')) || dot - entry->d_name != length || strncmp(entry->d_name, display ? display : "", length) ||
+            (other = atoi(dot + 1)) <= 0 || other == getpid() || (pid && other != pid) || (client = socket(AF_UNIX, SOCK_STREAM, 0)) < 0)
+            continue;
+        desktop_path(&addr, other);
+        setsockopt(client, SOL_SOCKET, SO_RCVTIMEO, &wait, sizeof wait);
+        if (connect(client, (struct sockaddr *)&addr, sizeof addr)) { if (errno == ECONNREFUSED) unlink(addr.sun_path); }
+        else if (send(client, ask, sizeof *ask, MSG_NOSIGNAL) == sizeof *ask && recv(client, &result, sizeof result, MSG_WAITALL) == sizeof result && result && ask->op == 'F')
+            result = remote_handle(other, result);
+        close(client);
+    }
+    if (dir) closedir(dir);
+    return result;
+}
+
+static void copy16(wchar *to, const wchar *from, size_t size)
+{
+    size_t n = from ? wcslen16(from) : 0;
+    if (n >= size) n = size - 1;
+    memcpy(to, from ? from : to, n * sizeof(wchar));
+    to[n] = 0;
+}
+
+/* FindWindowEx for the other processes: below a window of one of them, or among their top-level windows. */
+static intptr_t find_elsewhere(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title)
+{
+    Remote *up = parent ? remote(parent) : NULL, *previous = after ? remote(after) : NULL;
+    Ask ask = { 'F', 0, up ? up->hwnd : 0, previous && up && previous->pid == up->pid ? previous->hwnd : 0 };
+    copy16(ask.klass, klass, 256);
+    copy16(ask.text, title, 512);
+    return parent && !up ? 0 : ask_others(&ask, up ? up->pid : 0);
 }
 
 /* ---- user32: windows ---- */
@@ -576,7 +781,14 @@ intptr_t GetWindowLongPtrW(intptr_t hwnd, int index) { return 0; }
 BOOL GetWindowRect(intptr_t hwnd, RECT *rect) { BOOL r; IN_FORMS(r = window_rect(hwnd, rect)); return r; }
 BOOL ScreenToClient(intptr_t hwnd, int *point) { BOOL r; IN_FORMS(r = screen_to_client(hwnd, point)); return r; }
 BOOL SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags) { BOOL r; IN_FORMS(r = set_window_pos(hwnd, after, x, y, cx, cy, flags)); return r; }
-intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title) { intptr_t r; IN_FORMS(r = find_window(parent, after, klass, title)); return r; }
+/* This process's windows first, then the other processes'. */
+intptr_t FindWindowEx(intptr_t parent, intptr_t after, const wchar *klass, const wchar *title)
+{
+    intptr_t r = 0;
+    if (!remote(parent) && !remote(after)) IN_FORMS(r = find_window(parent, after, klass, title));
+    return r || (parent && !remote(parent)) ? r : find_elsewhere(parent, remote(after) ? after : 0, klass, title);
+}
+intptr_t FindWindowW(const wchar *klass, const wchar *title) { return FindWindowEx(0, 0, klass, title); }
 
 /* Puts an engine window into another window, or a Windows Forms window into an engine window; the previous parent (0:
    the desktop). */
@@ -665,7 +877,15 @@ BOOL SetForegroundWindow(intptr_t hwnd)
 
 /* ---- user32: messages ---- */
 
-LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { LRESULT r; IN_FORMS(r = send_message(hwnd, msg, wparam, lparam)); return r; }
+LRESULT SendMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    LRESULT r = 0;
+    Remote *other = remote(hwnd);
+    Ask ask = { 'S', msg, other ? other->hwnd : 0 };
+    if (!other) IN_FORMS(r = send_message(hwnd, msg, wparam, lparam));
+    else if (msg == 0x000C) copy16(ask.text, (const wchar *)lparam, 512), r = ask_others(&ask, other->pid);
+    return r;
+}
 LRESULT SendMessage(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { return SendMessageW(hwnd, msg, wparam, lparam); }
 BOOL PostMessageW(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { BOOL r; IN_FORMS(r = post_message(hwnd, msg, wparam, lparam)); return r; }
 

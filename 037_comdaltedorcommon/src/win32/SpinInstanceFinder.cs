@@ -15,7 +15,7 @@ namespace com.daltedor.common.win32 {
         public static global::org.eclipse.swt.@internal.LONG GetSWTWindow() {
             Log.log(global::java.util.logging.Level.FINE, "GetSWTWindow, looking for window \'SWT_Window0\'");
             global::org.eclipse.swt.@internal.win32.TCHAR lpClassName = new global::org.eclipse.swt.@internal.win32.TCHAR(0, "SWT_Window0", true);
-            global::org.eclipse.swt.@internal.win32.TCHAR lpWindowName = new global::org.eclipse.swt.@internal.win32.TCHAR(0, "harmon.ie ", true);
+            global::org.eclipse.swt.@internal.win32.TCHAR lpWindowName = new global::org.eclipse.swt.@internal.win32.TCHAR(0, global::com.daltedor.common.JTextUtil.getShortProdcutName() + " ", true);
             ExtLONG window = new ExtLONG(global::org.eclipse.swt.@internal.win32.OS.FindWindow(lpClassName, lpWindowName));
             Log.log(global::java.util.logging.Level.FINE, new global::java.lang.StringBuilder().append("GetSWTWindow, window handle: ").append(global::java.lang.String.valueOf(window.value)).toString());
             return window;

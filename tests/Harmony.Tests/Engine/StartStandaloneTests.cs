@@ -1,6 +1,7 @@
 // J2: the standalone sidebar (eclipse-clr.exe's start, as StandaloneSidebar starts it) quit the way its user quits it:
 // Exit in the system tray icon's menu. In an AppDomain of its own, since the framework adaptor allows one instance per
-// process and StandaloneSidebar's window stays up for the other tests.
+// process and StandaloneSidebar's window stays up for the other tests. A second start of the program while that window
+// runs shows it instead.
 using System;
 using System.IO;
 using System.Threading;
@@ -66,6 +67,50 @@ namespace Harmony.Tests.Engine
             AppDomain.CurrentDomain.SetData("exited", exited);
             AppDomain.CurrentDomain.SetData("ended", engine.Join(30000));
         }
+
+        // The user minimized the sidebar window (StandaloneSidebar; it goes to the tray, hidden) and starts the program again
+        // (eclipse-clr.exe, another process on the same desktop): the second start finds the window, has it shown, and
+        // ends without opening one of its own.
+        [Fact]
+        public void ASecondStartShowsTheRunningWindowAndEnds() => StandaloneSidebar.Run(() =>
+        {
+            Shell shell = null;
+            org.eclipse.swt.graphics.Rectangle bounds = null;
+            StandaloneSidebar.OnUi(() =>
+            {
+                shell = StandaloneSidebar.View.getSite().getShell();
+                bounds = shell.getBounds();
+                shell.setMinimized(true);
+                Assert.False(shell.isVisible());
+            });
+            string root = Path.Combine(Path.GetTempPath(), "second-start-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "configuration"));
+            var second = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", string.Join(" ", "\"" +
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "eclipse-clr.exe") + "\"", "-install", AppDomain.CurrentDomain.BaseDirectory, "-configuration", Path.Combine(root, "configuration"),
+                "-data", Path.Combine(root, "workspace"), "-user", root)) { UseShellExecute = false });
+            try
+            {
+                Assert.True(second.WaitForExit(60000), "the second start runs on");
+                Assert.Equal(0, second.ExitCode);
+                StandaloneSidebar.Until(() =>
+                {
+                    bool shown = false;
+                    StandaloneSidebar.OnUi(() => shown = shell.isVisible());
+                    return shown;
+                });
+            }
+            finally
+            {
+                if (!second.HasExited) second.Kill();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    shell.setMinimized(false);
+                    shell.setVisible(true);
+                    shell.setBounds(bounds);
+                });
+                Directory.Delete(root, true);
+            }
+        });
 
         private sealed class Shown : java.lang.Object, Listener
         {

@@ -1,8 +1,10 @@
 // Stand-in for org.eclipse.swt.internal.win32.OS (SWT's Win32 bindings). There is no Windows here: window, message,
 // registry and hook calls answer as if no such window/key/message exists, except that putting a window into another
-// (SetParent), a window's parent, whether it is enabled and its place on the screen are asked of the Windows stand-in
-// (stubs/Windows, bound by Eclipse.dll.config), where the embedded sidebar's shell goes into the add-in's panel and the
-// preview program's window is found; memory calls work on process memory; atoms and window messages are numbered in a
+// (SetParent), a window's parent, whether it is enabled and its place on the screen, finding a window by class and
+// title (FindWindow, this program's or another's on the desktop), its text set (WM_SETTEXT), its place in the z-order
+// (SetWindowPos) and its styles are asked of the Windows stand-in (stubs/Windows, bound by Eclipse.dll.config), where
+// the embedded sidebar's shell goes into the add-in's panel, the preview program's window is found and a second
+// standalone start finds the first's window; memory calls work on process memory; atoms and window messages are numbered in a
 // process-wide table, clipboard formats by the Windows stand-in.
 using System;
 using System.Collections.Generic;
@@ -67,7 +69,10 @@ namespace org.eclipse.swt.@internal.win32
         private static extern int RegisterClipboardFormatW(string lpszFormat);
 
         // ---- windows (none but the Windows stand-in's) ----
-        public static long FindWindow(TCHAR lpClassName, TCHAR lpWindowName) => 0;
+        public static long FindWindow(TCHAR lpClassName, TCHAR lpWindowName) => FindWindowW(text(lpClassName), text(lpWindowName));
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern long FindWindowW(string lpClassName, string lpWindowName);
+        private static string text(TCHAR tchar) => tchar?.toString(0, tchar.strlen());
         [DllImport("user32.dll")]
         public static extern long GetParent(long hWnd);
         public static long GetWindow(long hWnd, int uCmd) => 0;
@@ -84,11 +89,13 @@ namespace org.eclipse.swt.@internal.win32
         public static bool IsWindowVisible(long hWnd) => false;
         public static bool IsIconic(long hWnd) => false;
         public static bool ShowWindow(long hWnd, int nCmdShow) => false;
-        public static int GetWindowLong(long hWnd, int nIndex) => 0;
+        [DllImport("user32.dll", EntryPoint = "GetWindowLongW")]
+        public static extern int GetWindowLong(long hWnd, int nIndex);
         public static int SetWindowLong(long hWnd, int nIndex, int dwNewLong) => 0;
         public static long GetWindowLongPtr(long hWnd, int nIndex) => 0;
         public static long SetWindowLongPtr(long hWnd, int nIndex, long dwNewLong) => 0;
-        public static bool SetWindowPos(long hWnd, long hWndInsertAfter, int X, int Y, int cx, int cy, int uFlags) => false;
+        [DllImport("user32.dll")]
+        public static extern bool SetWindowPos(long hWnd, long hWndInsertAfter, int X, int Y, int cx, int cy, int uFlags);
         public static bool SetWindowText(long hWnd, TCHAR lpString) => false;
         public static int GetClassName(long hWnd, TCHAR lpClassName, int nMaxCount) => 0;
         [DllImport("user32.dll", EntryPoint = "GetWindowRect")]
@@ -120,7 +127,9 @@ namespace org.eclipse.swt.@internal.win32
 
         // ---- messages, input and hooks (no message queue) ----
         public static long SendMessage(long hWnd, int Msg, long wParam, long lParam) => 0;
-        public static long SendMessage(long hWnd, int Msg, long wParam, TCHAR lParam) => 0;
+        public static long SendMessage(long hWnd, int Msg, long wParam, TCHAR lParam) => SendMessageW(hWnd, Msg, wParam, text(lParam));
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern long SendMessageW(long hWnd, int Msg, long wParam, string lParam);
         public static long SendMessage(long hWnd, int Msg, long wParam, java.lang.Object lParam) => 0;
         public static bool PostMessage(long hWnd, int Msg, long wParam, long lParam) => false;
         public static bool PostThreadMessage(int idThread, int Msg, long wParam, long lParam) => false;
