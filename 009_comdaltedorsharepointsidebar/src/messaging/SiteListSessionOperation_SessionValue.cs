@@ -16,8 +16,8 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			public SessionValue(java.util.ArrayList list)
 			{
 				this.list = list;
-				// Snapshot of the list at session start, passed to the provider alongside the
-				// edited list on commit.
+				// Snapshot of the list at session start (then at each commit), passed to the
+				// provider alongside the edited list on commit.
 				this.initialList = (java.util.ArrayList) list.clone();
 			}
 		}

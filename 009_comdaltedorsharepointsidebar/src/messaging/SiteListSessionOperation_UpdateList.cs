@@ -31,6 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 					// Clones are passed so later session edits cannot alter what the provider
 					// received.
 					ExtensionsHelper.getConfigurationProvider().setSiteConfigurations((java.util.List) val.list.clone(), (java.util.List) val.initialList.clone());
+					val.initialList = (java.util.ArrayList) val.list.clone();
 				}
 			}
 		}

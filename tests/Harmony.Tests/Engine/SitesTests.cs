@@ -165,9 +165,24 @@ namespace Harmony.Tests.Engine
         // The user at the engine's add-site dialog while the action runs, giving the fake site's address.
         internal static void AtTheAddSiteDialog(Action action) => atTheAddSiteDialog(FakeSharePointSite.Instance.Site, action);
 
+        // On the sites page: the user selects its one row and presses Remove, answered Yes; the page removes the row once
+        // the box has returned.
+        private static void removeTheRow(Func<string, System.Windows.Forms.Control> find, System.Windows.Forms.ListView list)
+        {
+            Outlook.Run(() => list.Items[0].Selected = true);
+            Outlook.Post(() => ((System.Windows.Forms.Button)find("btnRemove")).PerformClick());
+            System.Windows.Forms.Form box = null;
+            for (int i = 0; i < 200 && box == null; i++, System.Threading.Thread.Sleep(50))
+                box = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox")));
+            Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Yes").PerformClick());
+            // The page removes the row once the box has returned.
+            for (int i = 0; i < 200 && Outlook.Run(() => list.Items.Count) > 0; i++) System.Threading.Thread.Sleep(50);
+            Assert.Equal(0, Outlook.Run(() => list.Items.Count));
+        }
+
         // On the sites page of the preferences dialog opened from the ribbon, Add opens the engine's add-site dialog over
         // the page's session: the page lists the site, "New Site" until the user gives it a title; the same address
-        // again is refused; Apply saves the list.
+        // again is refused; Apply saves the list, and again once the user has removed it there.
         [Fact]
         public void ASiteAddedOnTheSitesPageIsSavedOnceApplied()
         {
@@ -184,6 +199,11 @@ namespace Harmony.Tests.Engine
                 Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
                 settle();
                 Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
+                // Removed again on the page, still open, it goes on the next Apply.
+                removeTheRow(find, list);
+                Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
+                settle();
+                Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
             });
         }
 
@@ -201,15 +221,7 @@ namespace Harmony.Tests.Engine
             {
                 var list = (System.Windows.Forms.ListView)Outlook.Run(() => find("sitesUIList"));
                 Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(list));
-                Outlook.Run(() => list.Items[0].Selected = true);
-                Outlook.Post(() => ((System.Windows.Forms.Button)find("btnRemove")).PerformClick());
-                System.Windows.Forms.Form box = null;
-                for (int i = 0; i < 200 && box == null; i++, System.Threading.Thread.Sleep(50))
-                    box = Outlook.Run(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox")));
-                Outlook.Run(() => box.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Yes").PerformClick());
-                // The page removes the row once the box has returned.
-                for (int i = 0; i < 200 && Outlook.Run(() => list.Items.Count) > 0; i++) System.Threading.Thread.Sleep(50);
-                Assert.Equal(0, Outlook.Run(() => list.Items.Count));
+                removeTheRow(find, list);
                 Assert.Equal(1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
                 Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
                 settle();
