@@ -187,7 +187,7 @@ namespace com.daltedor.common.settings
 				RegistryKey innerKey = (RegistryKey)it.next();
 				// "CallUpgrade" subkeys are left out of this listing; getAllSubItemsList includes
 				// them.
-				if (innerKey.getName().Equals("CallUpgrade")) continue;
+				if (innerKey.getName().Equals("CallUpgrade", System.StringComparison.OrdinalIgnoreCase)) continue;
 				ret.add(innerKey.getName());
 			}
 			return (string[])ret.toArray(new string[ret.size()]);

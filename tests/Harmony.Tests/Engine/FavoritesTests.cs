@@ -133,8 +133,8 @@ namespace Harmony.Tests.Engine
         });
 
         // Delete Favorite in the favourites' menu at a library the user added there, confirmed with Yes: the favourite
-        // is gone from the menu (which offers to add the library again) and from the settings the engine keeps (the
-        // profile's registry, Prefs\FavoriteList).
+        // is gone from the menu (which offers to add the library again, and lists no favourite: the user has no other) and
+        // from the settings the engine keeps (the profile's registry, Prefs\FavoriteList).
         [Fact]
         public void AFavoriteIsDeletedFromTheFavoritesMenu() => StandaloneSidebar.Run(() =>
         {
@@ -154,14 +154,33 @@ namespace Harmony.Tests.Engine
                     StandaloneSidebar.Choose(menu, delete);
                 });
 
-                menu = AddToFavorites.Menu(StandaloneSidebar.View, SideBarMessages.AddToFavorites.Replace("&", ""));
-                StandaloneSidebar.OnUi(() => Assert.DoesNotContain(menu.getItems(), i => i.getText().Replace("&", "") == library.getTitle()));
+                string add = SideBarMessages.AddToFavorites.Replace("&", "");
+                menu = AddToFavorites.Menu(StandaloneSidebar.View, add);
+                StandaloneSidebar.OnUi(() => Assert.Equal(new[] { add }, menu.getItems().Select(i => i.getText().Replace("&", ""))));
                 Assert.Null(favorites.findByLocation(library.getFullUrl()));
                 Assert.False(kept());
             }
             finally
             {
                 StandaloneSidebar.OnUi(() => { if (favorites.findByLocation(library.getFullUrl()) != null) favorites.removeFavorite(library); });
+            }
+        });
+
+        // A favourite the user adds is also an Internet shortcut in the workspace's favourites folder, with its kind's
+        // icon, which the window's start put in the workspace.
+        [Fact]
+        public void AnAddedFavoriteIsAnInternetShortcutWithItsIcon() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            IFavorite library = AddToFavorites.FromTheViewMenu(StandaloneSidebar.View);
+            try
+            {
+                string icon = File.ReadAllLines(BizcardTests.Shown(() => library.getInternetLink())).Single(l => l.StartsWith("IconFile=")).Substring(9);
+                Assert.True(File.Exists(icon), icon);
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => ExtensionsHelper.getConfigurationProvider().getFavoriteList().removeFavorite(library));
             }
         });
     }
