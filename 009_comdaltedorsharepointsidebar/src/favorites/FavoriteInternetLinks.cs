@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		/// </summary>
 		internal static string favoritesRootPath = ObvaroRoamingPath + "\\" + "obvaro favorites" + "\\";
 
-		internal static string iconsRootPath = ObvaroRoamingPath + "\\" + "Icons" + "\\";
+		internal static string iconsRootPath = ObvaroRoamingPath + "\\" + "icons" + "\\";
 
 		private ProvisionedFavoriteList _favoriteList;
 
