@@ -10,12 +10,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 {
 	/// <summary>
 	/// Shares an item with Microsoft Teams. For an e-mail just saved to a channel's folder it opens
-	/// the dialog posting the e-mail card to that channel; otherwise it opens Teams' share page for
-	/// the item's address.
+	/// the dialog posting the e-mail card to that channel; otherwise it opens the share page
+	/// (ShareToTeamsOverride names its address) for the item's address.
 	/// </summary>
 	public class ShareToTeamsOperation : SidebarItemsOperation.ContextMenu
 	{
-		private const string TeamsShareUrl = "https://teams.microsoft.com/share?href={0}&msgText={1}";
+		private const string TeamsShareUrl = "{0}?href={1}&msgText={2}";
 
 		private readonly EmailDetails _email;
 
@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				ViewItem item = _items[0];
 				string message = JTextUtil.format(ShareDialogMessages.ShareToTeamsMessage, item.getName());
-				org.eclipse.swt.program.Program.launch(JTextUtil.format(TeamsShareUrl, JFileUtil.encodeUrl(item.getFullUrl()), JFileUtil.encodeUrl(message)));
+				org.eclipse.swt.program.Program.launch(JTextUtil.format(TeamsShareUrl, SidebarConfiguration.ShareToTeamsOverride.getValue(), JFileUtil.encodeUrl(item.getFullUrl()), JFileUtil.encodeUrl(message)));
 			}
 			return false;
 		}

@@ -11,13 +11,43 @@ namespace Harmony.Tests.Engine
     // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
     // file out on the server; the server's refusal (the file is checked out to another user) is shown in an error box.
     // Delete in the window's File menu, Rename in a document's context menu and File > New > Folder change the library on
-    // the server and in the table.
+    // the server and in the table. Share to Teams in a document's context menu opens the share page.
     public class DocumentActionsTests
     {
         public DocumentActionsTests()
         {
             EmbeddedEngine.Start();
         }
+
+        // Share to Teams chosen in the context menu of a.docx (Microsoft Teams support on) hands the desktop's opener (the
+        // test's own, as below) the share page at the address its setting names (ShareToTeamsOverride, here this machine),
+        // for the document's address and a message naming it; the page's own flow is the browser's.
+        [Fact]
+        public void ShareToTeamsFromTheContextMenuOfADocumentOpensTheSharePage() => StandaloneSidebar.Run(() =>
+        {
+            string teams = com.daltedor.configurations.Office365Configuration.SupportMicrosoftTeams.getSettingsValue();
+            string page = com.daltedor.configurations.SidebarConfiguration.ShareToTeamsOverride.getSettingsValue();
+            com.daltedor.configurations.Office365Configuration.SupportMicrosoftTeams.setValue("true");
+            com.daltedor.configurations.SidebarConfiguration.ShareToTeamsOverride.setValue(FakeSharePointSite.Instance.Root + "share");
+            using (var opener = new RecordingOpener())
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.ShareToTeamsOperationName);
+                });
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                Assert.Equal(FakeSharePointSite.Instance.Root + "share?href=" + System.Uri.EscapeDataString(FakeSharePointSite.Instance.Site + "/Docs/a.docx") +
+                    "&msgText=Take%20a%20look%20at%20a.docx", File.ReadAllText(opener.Opened));
+            }
+            finally
+            {
+                com.daltedor.configurations.Office365Configuration.SupportMicrosoftTeams.setValue(teams);
+                com.daltedor.configurations.SidebarConfiguration.ShareToTeamsOverride.setValue(page);
+            }
+        });
 
         // Check Out chosen in the context menu of a.docx in the sidebar window: the file is held for the user on the
         // server until the check-out is undone.
