@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using com.daltedor.configurations;
 using com.daltedor.sharepoint.view;
@@ -63,5 +64,42 @@ namespace Harmony.Tests.Engine
                 kept.Dispose();
             }
         }
+    }
+
+    // J23 offline from the sidebar window (StandaloneSidebar, where the OneDrive client is installed: its odopen handler):
+    // Sync to PC in a library's context menu at the site asks whether to keep the library as a favourite and hands the
+    // library's odopen:// address to the desktop's program for it (the OneDrive client), here the opener on PATH.
+    public class OfflineSyncFromTheMenuTests
+    {
+        [Fact]
+        public void SyncToPCFromTheMenuOfALibraryHandsItsOneDriveAddressOn() => StandaloneSidebar.Run(() =>
+        {
+            var favorites = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getFavoriteList();
+            object[] found = favorites.getFavorites().toArray();
+            using (var opener = new DocumentActionsTests.RecordingOpener())
+            try
+            {
+                StandaloneSidebar.AtSite();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("Documents");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(0).x + 2, row.getBounds(0).y + 2, com.daltedor.sharepoint.sidebar.SideBarMessages.SyncToOffline);
+                });
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                string handed = File.ReadAllText(opener.Opened);
+                Assert.StartsWith("odopen://", handed);
+                Assert.Contains(Uri.EscapeDataString("Documents"), handed);
+            }
+            finally
+            {
+                // The favourite the user kept the library as goes again.
+                SitesTests.settle();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    foreach (var added in favorites.getFavorites().toArray().Except(found).Cast<com.daltedor.sharepoint.sidebar.favorites.IFavorite>())
+                        favorites.removeFavorite(added);
+                });
+            }
+        });
     }
 }

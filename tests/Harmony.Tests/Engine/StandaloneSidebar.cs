@@ -81,6 +81,12 @@ namespace Harmony.Tests.Engine
                 using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Profile.PrefsPath + "\\" + name)) key.SetValue("", "true");
                 return kept;
             }).ToList();
+            // The OneDrive client is installed (its odopen handler, which the window reads once): it goes back when the
+            // process ends.
+            var oneDrive = new Harmony.Tests.Programs.KeptKey(Microsoft.Win32.Registry.ClassesRoot, @"odopen\shell\open\command", "");
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => oneDrive.Dispose();
+            using (var key = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(@"odopen\shell\open\command"))
+                key.SetValue("", "\"C:\\Program Files\\Microsoft OneDrive\\OneDrive.exe\" /url:\"%1\"");
             // The configuration area is a new user's, a folder not there yet: the start makes it.
             Directory.CreateDirectory(Path.Combine(root, "workspace"));
             // The domain is left loaded (see Isolated), so it is never unloaded: the process's end is told to every
