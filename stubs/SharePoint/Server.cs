@@ -95,10 +95,22 @@ namespace SharePoint
                 Authorization = ctx.Request.Headers["Authorization"],
                 Cookie = ctx.Request.Headers["Cookie"]
             };
-            using (var bytes = new MemoryStream())
+            // A client that drops its connection (a transfer cancelled) ends its own request only: a body cut short is not
+            // taken, and an answer the client is gone from is left.
+            try
             {
-                ctx.Request.InputStream.CopyTo(bytes);
-                r.Bytes = bytes.ToArray();
+                using (var bytes = new MemoryStream())
+                {
+                    ctx.Request.InputStream.CopyTo(bytes);
+                    r.Bytes = bytes.ToArray();
+                }
+                if (r.Bytes.Length < ctx.Request.ContentLength64) throw new IOException("The request's body was cut short.");
+            }
+            catch (Exception e) when (Dropped(e))
+            {
+                Log?.WriteLine("dropped " + r);
+                ctx.Response.Abort();
+                return;
             }
             r.Body = Encoding.UTF8.GetString(r.Bytes);
             Reply reply;
@@ -109,13 +121,23 @@ namespace SharePoint
                 reply = new Reply(e.Message, 500);
             }
             Log?.WriteLine(reply.Status + " " + r);
-            ctx.Response.StatusCode = reply.Status;
-            ctx.Response.ContentType = reply.Type;
-            ctx.Response.Headers.Add(reply.Headers);
-            ctx.Response.ContentLength64 = reply.Body.Length;
-            ctx.Response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
-            ctx.Response.Close();
+            try
+            {
+                ctx.Response.StatusCode = reply.Status;
+                ctx.Response.ContentType = reply.Type;
+                ctx.Response.Headers.Add(reply.Headers);
+                ctx.Response.ContentLength64 = reply.Body.Length;
+                ctx.Response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
+                ctx.Response.Close();
+            }
+            catch (Exception e) when (Dropped(e))
+            {
+                Log?.WriteLine("dropped " + r);
+                ctx.Response.Abort();
+            }
         }
+
+        private static bool Dropped(Exception e) => e is IOException || e is HttpListenerException || e is ObjectDisposedException;
 
         protected static readonly Reply NotFound = new Reply("404 NOT FOUND", 404);
 

@@ -112,6 +112,43 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // A large document's opening stopped while it downloads (its operation cancelled as the progress view's stop button
+        // cancels it, once the server has the request): the download drops its connection, nothing is handed on, and the
+        // site goes on serving: a.docx opens next.
+        [Fact]
+        public void ADownloadStoppedMidwayDropsOnlyItsOwnTransfer() => StandaloneSidebar.Run(() =>
+        {
+            string handed = null;
+            new System.Net.WebClient().UploadData(FakeSharePointSite.Instance.Site + "/Docs/big.docx", "PUT", new byte[64 << 20]);
+            using (var opener = new RecordingOpener())
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("big.docx"));
+                FakeSharePointSite.Instance.AnswerWith(r =>
+                {
+                    if (r.Method == "GET" && r.Path.EndsWith("/big.docx"))
+                        foreach (org.eclipse.core.runtime.jobs.Job job in org.eclipse.core.runtime.jobs.Job.getJobManager().find(null)) job.cancel();
+                    return null;
+                });
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("big.docx")));
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Taken().Any(r => r.Path.EndsWith("/big.docx")));
+                StandaloneSidebar.JobsEnded();
+                Assert.False(File.Exists(opener.Opened));
+                FakeSharePointSite.Instance.Answer(r => null);
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("a.docx")));
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                handed = File.ReadAllText(opener.Opened);
+                Assert.Equal(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx")), File.ReadAllBytes(handed));
+            }
+            finally
+            {
+                FakeSharePointSite.Instance.Answer(r => null);
+                if (File.Exists(handed ?? "")) Directory.Delete(Path.GetDirectoryName(handed), true);
+                Delete("/Docs/big.docx");
+            }
+        });
+
         // A document selected in the library (opened with a double-click, so the table was built again for it) and File >
         // Delete in the window's menu: the file is gone from the server and its row from the table.
         [Fact]
