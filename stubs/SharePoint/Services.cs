@@ -1,6 +1,6 @@
 // The stand-in server's smaller web services: Authentication (Windows sign-in), Webs, Sites (the form digest), SiteData,
 // Versions (a document's versions as the Store keeps them, an earlier one restored or deleted), the user profile
-// service (profiles and colleagues of the Store's users) and the site's activity feed (the colleague additions the
+// service (profiles, colleagues and links of the Store's users) and the site's activity feed (the colleague additions the
 // Store records, as Atom).
 using System;
 using System.Linq;
@@ -72,8 +72,9 @@ namespace SharePoint
             "<result version=\"" + Esc(label) + "\" url=\"" + Esc(url) + "\" created=\"" + Esc(created) + "\" createdBy=\"" + Esc(by) + "\" size=\"" + Esc(size) +
             "\" comments=\"" + Esc(comment) + "\" />";
 
-        // The user profile service: a profile by account name (empty for the signed-in user) and the colleagues the Store
-        // lists for a user, which AddColleague and RemoveColleague change.
+        // The user profile service: a profile by account name (empty for the signed-in user), the colleagues the Store
+        // lists for a user, which AddColleague and RemoveColleague change, and the user's links (My Links), which AddLink,
+        // UpdateLink and RemoveLink change (an id the user has no link with is a fault).
         private Reply Profiles(Request r, string site, string method, XElement call)
         {
             string account = P(call, "accountName");
@@ -100,6 +101,30 @@ namespace SharePoint
                     if (method == "AddColleague") Store.State.Add(added);
                     Store.Changed();
                     return Soap(method, method == "AddColleague" ? "<AddColleagueResult>" + Contact(added) + "</AddColleagueResult>" : "", ProfileNs);
+                case "GetUserLinks":
+                    return Soap(method, "<GetUserLinksResult>" + string.Concat(Store.State.Elements("link").Where(mine).Select(Link)) + "</GetUserLinksResult>", ProfileNs);
+                case "AddLink":
+                    // Each link gets the next link id of the server's, never one a removed link had.
+                    int next = (int?)Store.State.Attribute("nextLink") ?? 1;
+                    Store.State.SetAttributeValue("nextLink", next + 1);
+                    var link = new XElement("link", new XAttribute("of", account), new XAttribute("id", next),
+                        new XAttribute("name", P(call, "name") ?? ""), new XAttribute("url", P(call, "url") ?? ""), new XAttribute("group", P(call, "group") ?? ""),
+                        new XAttribute("privacy", P(call, "privacy") ?? "Public"));
+                    Store.State.Add(link);
+                    Store.Changed();
+                    return Soap(method, "<AddLinkResult>" + Link(link) + "</AddLinkResult>", ProfileNs);
+                case "UpdateLink":
+                case "RemoveLink":
+                    XElement data = call.Elements().FirstOrDefault(e => e.Name.LocalName == "data");
+                    string id = data != null ? P(data, "ID") : P(call, "id");
+                    XElement kept = Store.State.Elements("link").Where(mine).FirstOrDefault(l => (string)l.Attribute("id") == id);
+                    if (kept == null) return Fault("The link " + id + " does not exist.", "0x80131501");
+                    if (method == "RemoveLink") kept.Remove();
+                    else
+                        foreach (string name in new[] { "Name", "Url", "Group", "Privacy" })
+                            kept.SetAttributeValue(name.ToLowerInvariant(), P(data, name) ?? "");
+                    Store.Changed();
+                    return Soap(method, "", ProfileNs);
             }
             return NotFound;
         }
@@ -124,6 +149,11 @@ namespace SharePoint
                        "</Uri></Link></entry>";
             })) + "</feed>");
         }
+
+        // A link of the user's (My Links) as the service gives it.
+        private static string Link(XElement link) =>
+            "<QuickLinkData><Name>" + Esc((string)link.Attribute("name")) + "</Name><Group>" + Esc((string)link.Attribute("group")) + "</Group><Privacy>" +
+            Esc((string)link.Attribute("privacy")) + "</Privacy><Url>" + Esc((string)link.Attribute("url")) + "</Url><ID>" + (string)link.Attribute("id") + "</ID></QuickLinkData>";
 
         private static string Property(string name, string value) =>
             "<PropertyData><IsValueChanged>false</IsValueChanged><Name>" + name + "</Name><Values><ValueData><Value xsi:type=\"xsd:string\">" + Esc(value) +

@@ -182,6 +182,30 @@ namespace Harmony.Tests.Engine
             Assert.Equal(0, Outlook.Run(() => list.Items.Count));
         }
 
+        // With Share Locations on (the preferences' option), the site the user adds in the sidebar window, the social server
+        // once added, goes into the user's links (My Links) on it, in the group Sites, as the engine syncs its sites with them.
+        [Fact]
+        public void ASiteAddedInTheWindowGoesIntoTheUsersLinks() => StandaloneSidebar.Run(() =>
+        {
+            System.Xml.Linq.XElement found = FakeSharePointSite.Instance.Data();
+            com.daltedor.configurations.SocialConfiguration.ShareLocations.setValue(true);
+            try
+            {
+                addSiteInTheWindow();
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Data().Elements("link").Any(l => (string)l.Attribute("group") == "Sites" &&
+                                                                                               ((string)l.Attribute("url")).StartsWith(FakeSharePointSite.Instance.Site)));
+            }
+            finally
+            {
+                // The site leaves the list when the window is put back, as one never shared does.
+                com.daltedor.configurations.SocialConfiguration.ShareLocations.setValue(false);
+                settle();
+                foreach (ISiteConfiguration site in ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(41).toArray())
+                    site.setSyncOrigin(null);
+                FakeSharePointSite.Instance.Restore(found);
+            }
+        });
+
         // On the sites page of the preferences dialog opened from the ribbon, Add opens the engine's add-site dialog over
         // the page's session: the page lists the site, "New Site" until the user gives it a title; the same address
         // again is refused; Apply saves the list, and again once the user has removed it there.
