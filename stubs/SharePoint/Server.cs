@@ -1,5 +1,6 @@
 // The stand-in SharePoint server's HTTP side: it takes each request on its listener, finds the site it is for and hands
-// it to the service the address names (Lists.cs, Services.cs, Taxonomy.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs);
+// it to the service the address names (Lists.cs, Services.cs, Taxonomy.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs,
+// and K2.cs, the K2 workflow server's service, under any address);
 // every answer is computed from the Store under one lock. What no service here answers gets a 404. The sites of a host
 // that signs in through the browser refuse requests without a sign-in cookie (SignIn.cs).
 using System;
@@ -94,10 +95,22 @@ namespace SharePoint
                 Authorization = ctx.Request.Headers["Authorization"],
                 Cookie = ctx.Request.Headers["Cookie"]
             };
-            using (var bytes = new MemoryStream())
+            // A client that drops its connection (a transfer cancelled) ends its own request only: a body cut short is not
+            // taken, and an answer the client is gone from is left.
+            try
             {
-                ctx.Request.InputStream.CopyTo(bytes);
-                r.Bytes = bytes.ToArray();
+                using (var bytes = new MemoryStream())
+                {
+                    ctx.Request.InputStream.CopyTo(bytes);
+                    r.Bytes = bytes.ToArray();
+                }
+                if (r.Bytes.Length < ctx.Request.ContentLength64) throw new IOException("The request's body was cut short.");
+            }
+            catch (Exception e) when (Dropped(e))
+            {
+                Log?.WriteLine("dropped " + r);
+                ctx.Response.Abort();
+                return;
             }
             r.Body = Encoding.UTF8.GetString(r.Bytes);
             Reply reply;
@@ -108,13 +121,23 @@ namespace SharePoint
                 reply = new Reply(e.Message, 500);
             }
             Log?.WriteLine(reply.Status + " " + r);
-            ctx.Response.StatusCode = reply.Status;
-            ctx.Response.ContentType = reply.Type;
-            ctx.Response.Headers.Add(reply.Headers);
-            ctx.Response.ContentLength64 = reply.Body.Length;
-            ctx.Response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
-            ctx.Response.Close();
+            try
+            {
+                ctx.Response.StatusCode = reply.Status;
+                ctx.Response.ContentType = reply.Type;
+                ctx.Response.Headers.Add(reply.Headers);
+                ctx.Response.ContentLength64 = reply.Body.Length;
+                ctx.Response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
+                ctx.Response.Close();
+            }
+            catch (Exception e) when (Dropped(e))
+            {
+                Log?.WriteLine("dropped " + r);
+                ctx.Response.Abort();
+            }
         }
+
+        private static bool Dropped(Exception e) => e is IOException || e is HttpListenerException || e is ObjectDisposedException;
 
         protected static readonly Reply NotFound = new Reply("404 NOT FOUND", 404);
 
@@ -125,6 +148,7 @@ namespace SharePoint
             {
                 if (path.EndsWith("/_vti_inf.html")) return FrontPageInfo();
                 if (path.StartsWith("/v1.0/") || path.StartsWith("/beta/") || path.EndsWith("/oauth2/v2.0/token")) return Graph(r, path);
+                if (path.IndexOf("/K2Services/REST.svc/", StringComparison.OrdinalIgnoreCase) >= 0) return K2(r, path);
                 Match site = Regex.Match(path, "^/sites/([^/]+)");
                 string name = site.Success ? Store.Find(site.Groups[1].Value) : null;
                 if (name == null || name.Contains("/")) return NotFound;

@@ -10,14 +10,45 @@ namespace Harmony.Tests.Engine
 {
     // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
     // file out on the server; the server's refusal (the file is checked out to another user) is shown in an error box.
-    // Delete in the window's File menu, Rename in a document's context menu and File > New > Folder change the library on
-    // the server and in the table.
+    // Delete in the window's File menu, Rename in a document's context menu, File > New > Folder and Copy Document then
+    // Paste on a folder change the library on the server and in the table; Save As... saves a document where the user chose.
+    // Share to Teams in a document's context menu opens the share page.
     public class DocumentActionsTests
     {
         public DocumentActionsTests()
         {
             EmbeddedEngine.Start();
         }
+
+        // Share to Teams chosen in the context menu of a.docx (Microsoft Teams support on) hands the desktop's opener (the
+        // test's own, as below) the share page at the address its setting names (ShareToTeamsOverride, here this machine),
+        // for the document's address and a message naming it; the page's own flow is the browser's.
+        [Fact]
+        public void ShareToTeamsFromTheContextMenuOfADocumentOpensTheSharePage() => StandaloneSidebar.Run(() =>
+        {
+            string teams = com.daltedor.configurations.Office365Configuration.SupportMicrosoftTeams.getSettingsValue();
+            string page = com.daltedor.configurations.SidebarConfiguration.ShareToTeamsOverride.getSettingsValue();
+            com.daltedor.configurations.Office365Configuration.SupportMicrosoftTeams.setValue("true");
+            com.daltedor.configurations.SidebarConfiguration.ShareToTeamsOverride.setValue(FakeSharePointSite.Instance.Root + "share");
+            using (var opener = new RecordingOpener())
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.ShareToTeamsOperationName);
+                });
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                Assert.Equal(FakeSharePointSite.Instance.Root + "share?href=" + System.Uri.EscapeDataString(FakeSharePointSite.Instance.Site + "/Docs/a.docx") +
+                    "&msgText=Take%20a%20look%20at%20a.docx", File.ReadAllText(opener.Opened));
+            }
+            finally
+            {
+                com.daltedor.configurations.Office365Configuration.SupportMicrosoftTeams.setValue(teams);
+                com.daltedor.configurations.SidebarConfiguration.ShareToTeamsOverride.setValue(page);
+            }
+        });
 
         // Check Out chosen in the context menu of a.docx in the sidebar window: the file is held for the user on the
         // server until the check-out is undone, and the listing, refreshed, offers Check In for it and no Check Out.
@@ -78,6 +109,43 @@ namespace Harmony.Tests.Engine
             finally
             {
                 if (File.Exists(handed ?? "")) Directory.Delete(Path.GetDirectoryName(handed), true);
+            }
+        });
+
+        // A large document's opening stopped while it downloads (its operation cancelled as the progress view's stop button
+        // cancels it, once the server has the request): the download drops its connection, nothing is handed on, and the
+        // site goes on serving: a.docx opens next.
+        [Fact]
+        public void ADownloadStoppedMidwayDropsOnlyItsOwnTransfer() => StandaloneSidebar.Run(() =>
+        {
+            string handed = null;
+            new System.Net.WebClient().UploadData(FakeSharePointSite.Instance.Site + "/Docs/big.docx", "PUT", new byte[64 << 20]);
+            using (var opener = new RecordingOpener())
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("big.docx"));
+                FakeSharePointSite.Instance.AnswerWith(r =>
+                {
+                    if (r.Method == "GET" && r.Path.EndsWith("/big.docx"))
+                        foreach (org.eclipse.core.runtime.jobs.Job job in org.eclipse.core.runtime.jobs.Job.getJobManager().find(null)) job.cancel();
+                    return null;
+                });
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("big.docx")));
+                StandaloneSidebar.Until(() => FakeSharePointSite.Instance.Taken().Any(r => r.Path.EndsWith("/big.docx")));
+                StandaloneSidebar.JobsEnded();
+                Assert.False(File.Exists(opener.Opened));
+                FakeSharePointSite.Instance.Answer(r => null);
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("a.docx")));
+                StandaloneSidebar.Until(() => File.Exists(opener.Opened));
+                handed = File.ReadAllText(opener.Opened);
+                Assert.Equal(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx")), File.ReadAllBytes(handed));
+            }
+            finally
+            {
+                FakeSharePointSite.Instance.Answer(r => null);
+                if (File.Exists(handed ?? "")) Directory.Delete(Path.GetDirectoryName(handed), true);
+                Delete("/Docs/big.docx");
             }
         });
 
@@ -152,6 +220,65 @@ namespace Harmony.Tests.Engine
             finally
             {
                 Delete("/Docs/Minutes");
+            }
+        });
+
+        // Copy > Copy Document in the context menu of a.docx, then Paste in the context menu of the folder Plans: the
+        // document is put into the folder with its content.
+        [Fact]
+        public void CopyDocumentThenPasteOnAFolderPutsTheDocumentIntoIt() => StandaloneSidebar.Run(() =>
+        {
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Copy);
+                    StandaloneSidebar.Choose(StandaloneSidebar.Tree().getMenu().getItems().First(m => m.getText() == SideBarMessages.Copy).getMenu(), SideBarMessages.CopyDocument);
+                    row = StandaloneSidebar.Select("Plans");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Paste);
+                });
+                StandaloneSidebar.Until(() => File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/a.docx")) &&
+                    File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/Plans/a.docx")).SequenceEqual(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx"))));
+            }
+            finally
+            {
+                Delete("/Docs/Plans/a.docx");
+            }
+        });
+
+        // Save As... in the context menu of a.docx, a name in a folder of her own typed in the file dialog it opens and Save
+        // pressed: the document is downloaded to that file.
+        [Fact]
+        public void SaveAsFromTheContextMenuSavesTheDocumentWhereTheUserChose() => StandaloneSidebar.Run(() =>
+        {
+            string chosen = Path.Combine(Path.GetTempPath(), "saved-" + System.Guid.NewGuid().ToString("N"), "copy.docx");
+            Directory.CreateDirectory(Path.GetDirectoryName(chosen));
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                com.daltedor.common.JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("a.docx");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.MenuSaveAs);
+                }));
+                // (the UI thread waits in the dialog meanwhile: the wait asks nothing of it)
+                System.Windows.Forms.Form picker = null;
+                for (int i = 0; i < 300 && picker == null; i++, System.Threading.Thread.Sleep(100))
+                    picker = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Visible && f.Text == SideBarMessages.SaveAsTitle);
+                Assert.NotNull(picker);
+                picker.Invoke(new System.Action(() =>
+                {
+                    AddIn.PreferencesTests.All(picker).OfType<System.Windows.Forms.ComboBox>().Single(c => c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = chosen;
+                    ((System.Windows.Forms.Button)picker.AcceptButton).PerformClick();
+                }));
+                StandaloneSidebar.Until(() => File.Exists(chosen) && File.ReadAllBytes(chosen).SequenceEqual(File.ReadAllBytes(FakeSharePointSite.Instance.Disk("/Docs/a.docx"))));
+            }
+            finally
+            {
+                StandaloneSidebar.JobsEnded();
+                Directory.Delete(Path.GetDirectoryName(chosen), true);
             }
         });
 
