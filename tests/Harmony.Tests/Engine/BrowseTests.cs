@@ -167,10 +167,11 @@ namespace Harmony.Tests.Engine
             {
                 BrowsedSite.Open("/Docs/Plans", true);
                 com.daltedor.sharepoint.sidebar.controls.ClickableLabel crumb = null;
+                // (enabled: the link's navigation has ended, it keeps the sidebar disabled until then)
                 Harmony.Tests.Programs.Wait.Until(() =>
                 {
                     SidebarPart.OnUiThread(() => crumb = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(
-                        EmbeddedEngine.View().getNavigationControl().getBreadcrumbs().getControl(), l => l.isVisible() && l.getText() == "Documents"));
+                        EmbeddedEngine.View().getNavigationControl().getBreadcrumbs().getControl(), l => l.isVisible() && l.isEnabled() && l.getText() == "Documents"));
                     return crumb != null;
                 });
                 SidebarPart.OnUiThread(() =>
