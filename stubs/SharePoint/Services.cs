@@ -102,7 +102,7 @@ namespace SharePoint
                     Store.Changed();
                     return Soap(method, method == "AddColleague" ? "<AddColleagueResult>" + Contact(added) + "</AddColleagueResult>" : "", ProfileNs);
                 case "GetUserLinks":
-                    return Soap(method, "<GetUserLinksResult>" + string.Concat(Store.State.Elements("link").Where(mine).Select(Link)) + "</GetUserLinksResult>", ProfileNs);
+                    return Soap(method, "<GetUserLinksResult>" + string.Concat(Store.State.Elements("link").Where(mine).Select(l => Link(l))) + "</GetUserLinksResult>", ProfileNs);
                 case "AddLink":
                     // Each link gets the next link id of the server's, never one a removed link had.
                     int next = (int?)Store.State.Attribute("nextLink") ?? 1;
@@ -112,7 +112,7 @@ namespace SharePoint
                         new XAttribute("privacy", P(call, "privacy") ?? "Public"));
                     Store.State.Add(link);
                     Store.Changed();
-                    return Soap(method, "<AddLinkResult>" + Link(link) + "</AddLinkResult>", ProfileNs);
+                    return Soap(method, Link(link, "AddLinkResult"), ProfileNs);
                 case "UpdateLink":
                 case "RemoveLink":
                     XElement data = call.Elements().FirstOrDefault(e => e.Name.LocalName == "data");
@@ -150,10 +150,10 @@ namespace SharePoint
             })) + "</feed>");
         }
 
-        // A link of the user's (My Links) as the service gives it.
-        private static string Link(XElement link) =>
-            "<QuickLinkData><Name>" + Esc((string)link.Attribute("name")) + "</Name><Group>" + Esc((string)link.Attribute("group")) + "</Group><Privacy>" +
-            Esc((string)link.Attribute("privacy")) + "</Privacy><Url>" + Esc((string)link.Attribute("url")) + "</Url><ID>" + (string)link.Attribute("id") + "</ID></QuickLinkData>";
+        // A link of the user's (My Links) as the service gives it: an element of the list, or AddLink's result itself.
+        private static string Link(XElement link, string element = "QuickLinkData") =>
+            "<" + element + "><Name>" + Esc((string)link.Attribute("name")) + "</Name><Group>" + Esc((string)link.Attribute("group")) + "</Group><Privacy>" +
+            Esc((string)link.Attribute("privacy")) + "</Privacy><Url>" + Esc((string)link.Attribute("url")) + "</Url><ID>" + (string)link.Attribute("id") + "</ID></" + element + ">";
 
         private static string Property(string name, string value) =>
             "<PropertyData><IsValueChanged>false</IsValueChanged><Name>" + name + "</Name><Values><ValueData><Value xsi:type=\"xsd:string\">" + Esc(value) +
