@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         #region ConfigurationProvider
         /// <summary>
         /// Unless a widget allows several sites, at most one visible site with a connection factory
-        /// is allowed. An empty list, or one with only hidden sites, allows adding.
+        /// is allowed. An empty list, or one with only hidden or removed sites, allows adding.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool canAddSite(List configs) {
@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             }
     
             foreach (ISiteConfiguration config in configs) {
-                if (!config.isHidden() && ContentSiteConnection.getFactory(config.getServerType()) != null) {
+                if (!config.isRemoved() && ContentSiteConnection.getFactory(config.getServerType()) != null) {
                     return false;
                 }
             }

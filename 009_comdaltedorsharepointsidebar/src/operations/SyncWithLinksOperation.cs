@@ -54,16 +54,21 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					serverItems.put(link.getId(), item);
 				}
 			}
-			for (Iterator it = getLocalItems().iterator(); it.hasNext(); )
+			// Removed items go first (pass 0), so a link one still has stays its own and is not taken by the same item
+			// added again since.
+			List locals = getLocalItems();
+			for (int pass = 0; pass < 2; pass++)
+			for (Iterator it = locals.iterator(); it.hasNext(); )
 			{
 				ILocalSyncedItem local = (ILocalSyncedItem)it.next();
-				if (!local.shouldBeSynced())
+				bool removed = local.isRemoved() || local.isForceRemoved();
+				if (!local.shouldBeSynced() || removed != (pass == 0))
 				{
 					continue;
 				}
 				ISyncedItem server = getSame(serverItems, local);
 				SyncOrigin origin = local.getSyncOrigin();
-				if (local.isRemoved() || local.isForceRemoved())
+				if (removed)
 				{
 					if (isFromSameSource(origin))
 					{

@@ -54,7 +54,7 @@ namespace Harmony.Tests.Engine
                 putBack += new global::Harmony.Tests.Programs.KeptKey(Profile.PrefsPath + @"\BrowserAuthentication").Dispose;
                 foreach (string name in new[] { "ClientId", "GraphAPIUrl", "LoginUrl" })
                     keep("Office365GraphInfo", name);
-                foreach (string key in new[] { "EnableTitusIntegration", "EnableSocialTab", "EnablePeopleViews", "ShareLocations", "Interval", "UsageLogsTargetFolder", "TargetEmail" })
+                foreach (string key in new[] { "EnableTitusIntegration", "EnableSocialTab", "EnablePeopleViews", "Interval", "UsageLogsTargetFolder", "TargetEmail" })
                     keep(key, null);
                 // Written through the provider the add-in's start makes next (its ConfigurationProvider, of the edition
                 // the profile gives), the one found put back.
@@ -68,10 +68,6 @@ namespace Harmony.Tests.Engine
                     EmailConfiguration2.EnableTitusIntegration.setValue(true);
                     SocialConfiguration.EnableSocialTab.setValue(true);
                     SocialConfiguration.EnablePeopleViews.setValue(true);
-                    // Share Locations (the preferences' option) off: the tests add and remove the one site the edition
-                    // allows, and a site shared to the user's links stays behind, removed, and counts. Its test turns it
-                    // on (SitesTests.ASiteAddedInTheWindowGoesIntoTheUsersLinks).
-                    SocialConfiguration.ShareLocations.setValue(false);
                     // Usage logs provisioned (a delivery interval, target folder and address), so the engine keeps its usage
                     // log and the add-in's start offers Send Usage Information in its options drop-down.
                     Settings.setProperty("Interval", null, "30");

@@ -182,13 +182,13 @@ namespace Harmony.Tests.Engine
             Assert.Equal(0, Outlook.Run(() => list.Items.Count));
         }
 
-        // With Share Locations on (the preferences' option), the site the user adds in the sidebar window, the social server
-        // once added, goes into the user's links (My Links) on it, in the group Sites, as the engine syncs its sites with them.
+        // With Share Locations on (the preferences' option, on for a new user), the site the user adds in the sidebar
+        // window, the social server once added, goes into the user's links (My Links) on it, in the group Sites, as the
+        // engine syncs its sites with them.
         [Fact]
         public void ASiteAddedInTheWindowGoesIntoTheUsersLinks() => StandaloneSidebar.Run(() =>
         {
             System.Xml.Linq.XElement found = FakeSharePointSite.Instance.Data();
-            com.daltedor.configurations.SocialConfiguration.ShareLocations.setValue(true);
             try
             {
                 addSiteInTheWindow();
@@ -197,14 +197,35 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
-                // The site leaves the list when the window is put back, as one never shared does.
-                com.daltedor.configurations.SocialConfiguration.ShareLocations.setValue(false);
-                settle();
-                foreach (ISiteConfiguration site in ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(41).toArray())
-                    site.setSyncOrigin(null);
                 FakeSharePointSite.Instance.Restore(found);
             }
         });
+
+        // A site shared to the user's links (Share Locations on) removed on the sites page and added there again: it is
+        // listed again (the removed one, kept until the sync has taken its link off, counts no more against the one site
+        // the edition allows), and the user's links hold the site once, with the link of the site added again.
+        [Fact]
+        public void ASiteSharedToTheUsersLinksRemovedAndAddedAgainIsListedWithItsOwnLink()
+        {
+            System.Xml.Linq.XElement found = _sp.Data();
+            Func<string[]> links = () => _sp.Data().Elements("link").Where(l => (string)l.Attribute("group") == "Sites").Select(l => (string)l.Attribute("id")).ToArray();
+            try
+            {
+                addSite();
+                string[] first = links();
+                Assert.Single(first);
+                removeAllSites();
+                addSite();
+                Assert.Single(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray());
+                Assert.Single(links());
+                Assert.NotEqual(first, links());
+            }
+            finally
+            {
+                removeAllSites();
+                _sp.Restore(found);
+            }
+        }
 
         // On the sites page of the preferences dialog opened from the ribbon, Add opens the engine's add-site dialog over
         // the page's session: the page lists the site, "New Site" until the user gives it a title; the same address
