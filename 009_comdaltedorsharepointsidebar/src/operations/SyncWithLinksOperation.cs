@@ -54,8 +54,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					serverItems.put(link.getId(), item);
 				}
 			}
-			// Removed items go first (pass 0), so a link one still has stays its own and is not taken by the same item
-			// added again since.
+			// Removed items go first (pass 0): the link one still has (by its id) is taken off, not adopted by the same item
+			// added again since, and a link of the same address but another id stays that item's.
 			List locals = getLocalItems();
 			for (int pass = 0; pass < 2; pass++)
 			for (Iterator it = locals.iterator(); it.hasNext(); )
@@ -73,6 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					if (isFromSameSource(origin))
 					{
 						removeLinkAsync(local, origin.getId());
+						server = (ISyncedItem)serverItems.get(origin.getId());
 					}
 					if (server != null)
 					{

@@ -134,7 +134,8 @@ namespace Harmony.Tests.Engine
 
         // Delete Favorite in the favourites' menu at a library the user added there, confirmed with Yes: the favourite
         // is gone from the menu (which offers to add the library again, and lists no favourite: the user has no other) and
-        // from the settings the engine keeps (the profile's registry, Prefs\FavoriteList).
+        // from the settings the engine keeps (the profile's registry, Prefs\FavoriteList), where one shared to the user's
+        // links (Share Locations, on for a new user) stays hidden, for the sync to take its link off.
         [Fact]
         public void AFavoriteIsDeletedFromTheFavoritesMenu() => StandaloneSidebar.Run(() =>
         {
@@ -158,7 +159,7 @@ namespace Harmony.Tests.Engine
                 menu = AddToFavorites.Menu(StandaloneSidebar.View, add);
                 StandaloneSidebar.OnUi(() => Assert.Equal(new[] { add }, menu.getItems().Select(i => i.getText().Replace("&", ""))));
                 Assert.Null(favorites.findByLocation(library.getFullUrl()));
-                Assert.False(kept());
+                Assert.True(!kept() || library.isHidden());
             }
             finally
             {

@@ -203,22 +203,32 @@ namespace Harmony.Tests.Engine
 
         // A site shared to the user's links (Share Locations on) removed on the sites page and added there again: it is
         // listed again (the removed one, kept until the sync has taken its link off, counts no more against the one site
-        // the edition allows), and the user's links hold the site once, with the link of the site added again.
+        // the edition allows), and the user's links hold the site once, with the link of the site added again, which
+        // takes the title the user then gives the site there (Edit).
         [Fact]
         public void ASiteSharedToTheUsersLinksRemovedAndAddedAgainIsListedWithItsOwnLink()
         {
-            System.Xml.Linq.XElement found = _sp.Data();
-            Func<string[]> links = () => _sp.Data().Elements("link").Where(l => (string)l.Attribute("group") == "Sites").Select(l => (string)l.Attribute("id")).ToArray();
+            System.Xml.Linq.XElement found = _sp.Data(), none = new System.Xml.Linq.XElement(found);
+            Func<string[]> links = () => _sp.Data().Elements("link").Where(l => (string)l.Attribute("group") == "Sites")
+                .Select(l => (string)l.Attribute("id") + " " + (string)l.Attribute("name")).ToArray();
             try
             {
+                // A user with no links yet (the sites earlier tests shared may have left theirs).
+                System.Xml.Linq.Extensions.Remove(none.Elements("link"));
+                _sp.Restore(none);
                 addSite();
                 string[] first = links();
                 Assert.Single(first);
                 removeAllSites();
                 addSite();
-                Assert.Single(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray());
-                Assert.Single(links());
-                Assert.NotEqual(first, links());
+                int[] session = openSession();
+                atTheAddSiteDialog(_sp.Site, () => MSGWrapper.EditSite(session[0], IntPtr.Zero, 0), "Team B");
+                MSGWrapper.UpdateSitesList(session[0]);
+                MSGWrapper.EndSitesSession(session[0]);
+                settle();
+                Assert.Equal("Team B", ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().Single().getFriendlyName());
+                Assert.EndsWith(" Team B", Assert.Single(links()));
+                Assert.NotEqual(first[0].Split(' ')[0], links()[0].Split(' ')[0]);
             }
             finally
             {
