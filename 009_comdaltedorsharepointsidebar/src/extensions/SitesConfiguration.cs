@@ -313,7 +313,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
 		public virtual ISiteConfiguration getOfflineConfig()
 		{
-			// Refreshed first, so the result is null exactly when the list is empty.
+			// Refreshed first, so the result is null exactly when the list has no site not removed.
 			resetOffline();
 			return _offlineSite;
 		}
@@ -361,9 +361,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
 		private void resetOffline()
 		{
-			// The offline entry exists only while the list is non-empty. An existing one is kept
-			// rather than recreated.
-			if (_sites.size() == 0)
+			// The offline entry exists only while the list has a site not removed (one removed but kept
+			// for the sync is no site of the user's). An existing one is kept rather than recreated.
+			int sites = 0;
+			for (int i = 0; i < _sites.size(); i++) sites += ((ISiteConfiguration)_sites.get(i)).isRemoved() ? 0 : 1;
+			if (sites == 0)
 			{
 				_offlineSite = null;
 				return;

@@ -17,7 +17,7 @@ namespace Harmony.Tests.Engine
     public class OfflineTests
     {
         [Fact]
-        public void ALibrarySyncedUnderTheSharePointFolder_IsListedAsTheOfflineSite()
+        public void ALibrarySyncedUnderTheSharePointFolder_IsListedAsTheOfflineSite_UntilTheSiteIsRemoved()
         {
             EmbeddedEngine.Start();
             // The keys above the library's, as found, go back when the process ends: Mono keeps the keys a domain opened in
@@ -52,6 +52,15 @@ namespace Harmony.Tests.Engine
                     });
 
                 Assert.Equal(new[] { com.daltedor.sharepoint.sidebar.SideBarMessages.SitesDefaultName_SharePointOffline, title }, shown);
+                // The site removed (on the sites page; shared to the user's links, it is kept flagged for the sync), the
+                // offline site goes with it: the home offers to add a site again.
+                SitesTests.removeAllSites();
+                SitesTests.goHome();
+                bool offered = false;
+                for (int i = 0; i < 100 && !offered; i++, System.Threading.Thread.Sleep(100))
+                    SidebarPart.OnUiThread(() => offered = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(EmbeddedEngine.View().getSite().getShell(),
+                        l => l.isVisible() && l.getText() == com.daltedor.sharepoint.sidebar.SideBarMessages.SitesClickToAdd) != null);
+                Assert.True(offered, "The sidebar's home offers no site to add");
             }
             finally
             {
