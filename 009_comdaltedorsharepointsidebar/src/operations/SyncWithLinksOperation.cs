@@ -54,20 +54,26 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					serverItems.put(link.getId(), item);
 				}
 			}
-			for (Iterator it = getLocalItems().iterator(); it.hasNext(); )
+			// Removed items go first (pass 0): the link one still has (by its id) is taken off, not adopted by the same item
+			// added again since, and a link of the same address but another id stays that item's.
+			List locals = getLocalItems();
+			for (int pass = 0; pass < 2; pass++)
+			for (Iterator it = locals.iterator(); it.hasNext(); )
 			{
 				ILocalSyncedItem local = (ILocalSyncedItem)it.next();
-				if (!local.shouldBeSynced())
+				bool removed = local.isRemoved() || local.isForceRemoved();
+				if (!local.shouldBeSynced() || removed != (pass == 0))
 				{
 					continue;
 				}
 				ISyncedItem server = getSame(serverItems, local);
 				SyncOrigin origin = local.getSyncOrigin();
-				if (local.isRemoved() || local.isForceRemoved())
+				if (removed)
 				{
 					if (isFromSameSource(origin))
 					{
 						removeLinkAsync(local, origin.getId());
+						server = (ISyncedItem)serverItems.get(origin.getId());
 					}
 					if (server != null)
 					{
