@@ -15,6 +15,12 @@ namespace org.eclipse.ui.@internal
             this.workbench = workbench;
         }
 
+        // The label as the page's element holds it now (the sidebar's page renames itself through the element).
+        public override string getLabelText() => element.getAttribute("name");
+
+        private org.eclipse.core.@internal.registry.ConfigurationElementHandle getConfigurationElement() =>
+            (org.eclipse.core.@internal.registry.ConfigurationElementHandle)element;
+
         public override void createPage()
         {
             var page = (IPreferencePage)element.createExecutableExtension("class");

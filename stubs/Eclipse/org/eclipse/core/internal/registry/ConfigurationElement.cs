@@ -23,6 +23,7 @@ namespace org.eclipse.core.@internal.registry
         internal string getName() => _name;
         internal ConfigurationElementHandle[] getChildren() => _children;
         internal void setChildren(ConfigurationElementHandle[] children) { _children = children; }
+        private string[] getPropertiesAndValue() => _propertiesAndValue;
 
         internal string getAttribute(string name)
         {

@@ -13,5 +13,9 @@ namespace org.eclipse.ui.@internal.registry
         public IViewPart createView() => (IViewPart)configElement.createExecutableExtension("class");
 
         public string getId() => configElement.getAttribute("id");
+
+        // The element behind the view, as the workbench keeps it (the sidebar renames its view through it).
+        private org.eclipse.core.@internal.registry.ConfigurationElementHandle getConfigurationElement() =>
+            (org.eclipse.core.@internal.registry.ConfigurationElementHandle)configElement;
     }
 }
