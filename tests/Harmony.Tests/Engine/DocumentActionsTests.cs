@@ -10,8 +10,8 @@ namespace Harmony.Tests.Engine
 {
     // J15 document actions: Check Out from a document's context menu in the sidebar window (StandaloneSidebar) checks the
     // file out on the server; the server's refusal (the file is checked out to another user) is shown in an error box.
-    // Delete in the window's File menu, Rename in a document's context menu, File > New > Folder and Copy Document then
-    // Paste on a folder change the library on the server and in the table; Save As... saves a document where the user chose.
+    // Delete in the window's File menu, Rename in a document's context menu, File > New > Folder and Copy Document or Cut
+    // then Paste on a folder change the library on the server and in the table; Save As... saves a document where the user chose.
     // Share to Teams in a document's context menu opens the share page.
     public class DocumentActionsTests
     {
@@ -245,6 +245,33 @@ namespace Harmony.Tests.Engine
             finally
             {
                 Delete("/Docs/Plans/a.docx");
+            }
+        });
+
+        // Cut in the context menu of a document, then Paste in the context menu of the folder Plans: the document is moved
+        // into the folder (gone from where it was).
+        [Fact]
+        public void CutThenPasteOnAFolderMovesTheDocumentIntoIt() => StandaloneSidebar.Run(() =>
+        {
+            new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/moved.txt", "PUT", "moved");
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("moved.txt"));
+                StandaloneSidebar.OnUi(() =>
+                {
+                    TreeItem row = StandaloneSidebar.Select("moved.txt");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Cut);
+                    row = StandaloneSidebar.Select("Plans");
+                    StandaloneSidebar.ChooseFromMenu(row.getBounds(1).x + 2, row.getBounds(1).y + 2, SideBarMessages.Paste);
+                });
+                StandaloneSidebar.Until(() => File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/moved.txt")));
+                StandaloneSidebar.JobsEnded();
+                Assert.False(File.Exists(FakeSharePointSite.Instance.Disk("/Docs/moved.txt")));
+            }
+            finally
+            {
+                Delete("/Docs/moved.txt", "/Docs/Plans/moved.txt");
             }
         });
 

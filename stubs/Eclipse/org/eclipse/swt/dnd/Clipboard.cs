@@ -2,6 +2,7 @@
 // and offers them, as OLE's clipboard does, through a data object whose GetData has the value's transfer convert it to
 // the format asked, such as a file's contents by its index).
 using System.Collections.Generic;
+using System.Linq;
 using org.eclipse.swt.@internal.ole.win32;
 using org.eclipse.swt.widgets;
 
@@ -62,7 +63,7 @@ namespace org.eclipse.swt.dnd
         internal sealed class DataObject : COMObject
         {
             private readonly object[] data;
-            private readonly Transfer[] transfers;
+            internal readonly Transfer[] transfers;
 
             internal DataObject(object[] data, Transfer[] transfers) : base(new int[0])
             {
@@ -102,7 +103,8 @@ namespace org.eclipse.swt.dnd
         public virtual string[] getAvailableTypeNames()
         {
             checkWidget();
-            lock (contents) return contents.ConvertAll(t => "format " + t.type).ToArray();
+            // The names the formats were registered with (Transfer.registerType), as the system's clipboard gives them.
+            lock (contents) return dataObject == null ? new string[0] : dataObject.transfers.SelectMany(t => t.getTypeNames()).ToArray();
         }
 
         public virtual void clearContents() => clearContents(DND.CLIPBOARD);
