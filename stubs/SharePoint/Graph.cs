@@ -1,9 +1,11 @@
 // The stand-in server as the Microsoft 365 tenant's services: the sign-in service (a plain stand-in that grants any
 // user who asks a token naming them) and the Microsoft Graph calls of the Teams jobs: the user's teams, their
 // channels, a team's drive and a channel's files folder (libraries and folders of the Store) and channel messages,
-// kept in the Store. $batch runs each of its requests.
+// kept in the Store; and the user's recent files (the documents of the Store she changed, last changed first).
+// $batch runs each of its requests.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -52,6 +54,11 @@ namespace SharePoint
             if (call == "/me/joinedTeams" || call == "/me/teamwork/associatedTeams")
                 return new Reply("{\"value\":[" + string.Join(",", teams.Select(t => "{\"id\":" + Js((string)t.Attribute("id")) + ",\"displayName\":" + Js((string)t.Attribute("name")) +
                                                                                    ",\"isArchived\":false}")) + "]}");
+            XElement user = Store.User(me);
+            if (call == "/me/drive/recent")
+                return new Reply("{\"value\":[" + string.Join(",", Store.State.Elements("item").Where(i => File.Exists(Store.Disk((string)i.Attribute("path"))) && user != null &&
+                        Store.User((string)i.Attribute("editor") ?? "") == user).OrderByDescending(i => File.GetLastWriteTimeUtc(Store.Disk((string)i.Attribute("path"))))
+                    .Select(i => "{\"remoteItem\":" + RemoteItem(root, i) + "}")) + "]}");
             Match m = Regex.Match(call, "^/(?:teams|groups)/([^/]+)(?:/channels/([^/]+))?/(allChannels|drive|filesFolder|messages)$");
             XElement team = m.Success ? teams.FirstOrDefault(t => (string)t.Attribute("id") == m.Groups[1].Value) : null;
             XElement channel = team?.Elements("channel").FirstOrDefault(c => (string)c.Attribute("id") == m.Groups[2].Value);
@@ -76,6 +83,19 @@ namespace SharePoint
                     return new Reply("{\"id\":\"" + id + "\",\"createdDateTime\":\"" + DateTime.UtcNow.ToString("o") + "\"}", 201);
             }
             return new Reply("{\"error\":{\"code\":\"NotFound\",\"message\":\"No such resource: " + call.Replace("\"", "") + "\"}}", 404);
+        }
+
+        // A document as a drive item of its site's drive, with the fields the client reads.
+        private string RemoteItem(string root, XElement item)
+        {
+            string path = (string)item.Attribute("path");
+            var file = new FileInfo(Store.Disk(path));
+            Func<string, string> by = account => "{\"user\":{\"displayName\":" + Js((string)Store.User(account ?? "")?.Attribute("name") ?? account) + "}}";
+            return "{\"id\":" + Js((string)item.Attribute("id")) + ",\"name\":" + Js(Store.Name(path)) + ",\"size\":" + file.Length + ",\"file\":{}," +
+                   "\"webUrl\":" + Js(root + Uri.EscapeUriString("/sites/" + path)) + ",\"createdDateTime\":" + Js(file.CreationTimeUtc.ToString("yyyy-MM-ddTHH:mm:ssZ")) +
+                   ",\"createdBy\":" + by((string)item.Attribute("author")) + ",\"lastModifiedDateTime\":" + Js(file.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ssZ")) +
+                   ",\"lastModifiedBy\":" + by((string)item.Attribute("editor")) + ",\"sharepointIds\":{\"siteUrl\":" + Js(root + Uri.EscapeUriString("/sites/" + path.Split('/')[0])) +
+                   ",\"listId\":" + Js(Store.Id("list:" + Store.LibraryOf(path))) + ",\"listItemUniqueId\":" + Js((string)item.Attribute("uid")) + "}}";
         }
     }
 }

@@ -66,42 +66,7 @@ namespace Harmony.Tests.Engine
                 string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                 Directory.CreateDirectory(clients);
                 File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
-                // The user away from the home: at her own site, opened from the home's Sites row, which she then removes on
-                // the sites page (the sidebar then shows no location). Outside the widget editions the sidebar holds one visible site: an
-                // administrator's site joins only a list without one.
-                SitesTests.addSite();
-                SitesTests.goHome();
-                SitesTests.openSiteAtHome(_sp.Site);
-                SitesTests.removeAllSites();
-                // The administrator's site (HKLM Software\Daltedor\Prefs\Sites\Sales: address, server type, and fbj),
-                // which the sidebar reads when it goes to its home (as at its start): the user presses the Home button of its
-                // toolbar, opens the site from the home's Sites row and gives a name and password.
-                using (var key = Registry.LocalMachine.CreateSubKey(Prefs + @"\Sales"))
-                {
-                    key.SetValue("url", site);
-                    key.SetValue("serverType", "SharePoint");
-                }
-                Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\Sales\fbj", "", "true");
-                SitesTests.goHome();
-                var user = new SignIn("ann@corp.test", "pw");
-                SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, user));
-                try
-                {
-                    SitesTests.openSiteAtHome(site);
-                }
-                finally
-                {
-                    SidebarPart.OnUiThread(() => Display.getDefault().removeFilter(SWT.Show, user));
-                }
-                // The sidebar's jobs (its home reads the user's teams, which may race the sign-in and ask the user to sign in:
-                // the user closes that dialog).
-                var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
-                System.Action settle = () =>
-                {
-                    for (int i = 0; i < 1200 && jobs.find(null).Length > 0; i++, Thread.Sleep(50))
-                        Outlook.Run(() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close()));
-                };
-                settle();
+                AtTheAdministratorsSite(site);
                 BrowserHostArgs page = BrowserHostArgs.Parse(program.Arguments());
                 Assert.StartsWith(Path.Combine(clients, "drilldown.html?host=sidebar"), page.Url);
                 // The user opens the teams and channels from the page; the sidebar reads the user's teams anew (its home,
@@ -109,7 +74,7 @@ namespace Harmony.Tests.Engine
                 // handler not signed in, the sidebar would ask the user to sign in now (the add-in's dialog): the user closes it.
                 host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMAND", page.ExternalContext, "DRILL_DOWN_OPEN_FAVORITES");
                 JUIUtil.syncExec(new StandaloneSidebar.Runner(() => { }));
-                settle();
+                Settle();
                 _sp.Answer(r => null);
                 // The page's command as the host program hands it on: a window message to the sidebar's listener.
                 System.Func<string, string> send = channel => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMANDSYNC",
@@ -135,6 +100,72 @@ namespace Harmony.Tests.Engine
                 Assert.Equal("", send("C9"));
                 Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("/messages"));
             }
+        }
+
+        // The home's Recent row, with the user's documents there (Microsoft Teams support on) read through the Graph, lists
+        // the documents the user changed last (a.docx and agenda.txt) and no other's (budget.xlsx, changed by Bob).
+        [Fact]
+        public void TheHomesRecentRowListsTheDocumentsTheUserChanged()
+        {
+            Office365Configuration.SupportMicrosoftTeams.setValue("true");
+            AtTheAdministratorsSite(_sp.LocalhostRoot + "/sites/a");
+            SitesTests.goHome();
+            // The user expands the row (its rows come once the sidebar has read them).
+            string[] rows = null;
+            for (int i = 0; i < 300 && (rows == null || rows.Length == 0 || rows.Contains(null)); i++, Thread.Sleep(100))
+                SidebarPart.OnUiThread(() =>
+                {
+                    Tree tree = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                    TreeItem recent = tree.getItems().FirstOrDefault(r => r.getData() is com.daltedor.sharepoint.view.RecentLocationsViewItem);
+                    if (recent == null) return;
+                    if (!recent.getExpanded()) tree.notifyListeners(SWT.Expand, new Event { item = recent });
+                    recent.setExpanded(true);
+                    rows = recent.getItems().Select(r => (r.getData() as com.daltedor.sharepoint.view.BaseViewItem)?.getName()).ToArray();
+                });
+            Assert.Contains("a.docx", rows);
+            Assert.Contains("agenda.txt", rows);
+            Assert.DoesNotContain("budget.xlsx", rows);
+        }
+
+        // The user away from the home: at her own site, opened from the home's Sites row, which she then removes on
+        // the sites page (the sidebar then shows no location). Outside the widget editions the sidebar holds one visible site: an
+        // administrator's site joins only a list without one.
+        private void AtTheAdministratorsSite(string site)
+        {
+            SitesTests.addSite();
+            SitesTests.goHome();
+            SitesTests.openSiteAtHome(_sp.Site);
+            SitesTests.removeAllSites();
+            // The administrator's site (HKLM Software\Daltedor\Prefs\Sites\Sales: address, server type, and fbj),
+            // which the sidebar reads when it goes to its home (as at its start): the user presses the Home button of its
+            // toolbar, opens the site from the home's Sites row and gives a name and password.
+            using (var key = Registry.LocalMachine.CreateSubKey(Prefs + @"\Sales"))
+            {
+                key.SetValue("url", site);
+                key.SetValue("serverType", "SharePoint");
+            }
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\Sales\fbj", "", "true");
+            SitesTests.goHome();
+            var user = new SignIn("ann@corp.test", "pw");
+            SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, user));
+            try
+            {
+                SitesTests.openSiteAtHome(site);
+            }
+            finally
+            {
+                SidebarPart.OnUiThread(() => Display.getDefault().removeFilter(SWT.Show, user));
+            }
+            Settle();
+        }
+
+        // The sidebar's jobs (its home reads the user's teams, which may race the sign-in and ask the user to sign in:
+        // the user closes that dialog).
+        private static void Settle()
+        {
+            var jobs = org.eclipse.core.runtime.jobs.Job.getJobManager();
+            for (int i = 0; i < 1200 && jobs.find(null).Length > 0; i++, Thread.Sleep(50))
+                Outlook.Run(() => Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close()));
         }
 
         // The user at the dialog the sidebar opens for a site it has no name and password for: types them and presses OK.
