@@ -25,7 +25,8 @@ namespace Harmony.Tests.Engine
     // program at another cloud (Office365GraphInfo ClientId/GraphAPIUrl/LoginUrl, see EmbeddedEngine). The user's site
     // is an administrator's (provisioned, with the fbj property) that the user opened and gave a name and password for
     // in the dialog the sidebar opens; when it becomes the social server, MicrosoftGraphServicesHelper's social server
-    // handler signs in to the Graph with them.
+    // handler signs in to the Graph with them. With the same site, the home's Recent row lists the user's recent files,
+    // read through the Graph.
     public class TeamsTests : System.IDisposable
     {
         private readonly FakeSharePointSite _sp = FakeSharePointSite.Instance;
