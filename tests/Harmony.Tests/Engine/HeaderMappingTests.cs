@@ -118,9 +118,26 @@ namespace Harmony.Tests.Engine
             });
         }
 
+        // The sidebar used before: the site's home had been shown (its libraries listed) when the user opens it again and
+        // goes into the new library from there. With adding the headers as metadata on, the message she saves there (Yes)
+        // goes up as an Email with its headers, its subject in the column Subject.
+        [Fact]
+        public void AMessageSavedIntoALibraryOpenedFromTheSiteShownBefore_HasItsHeaders()
+        {
+            EmbeddedEngine.Start();
+            using (new Programs.KeptKey(Microsoft.Win32.Registry.LocalMachine, Profile.PrefsPath + @"\AddMetadata", ""))
+            {
+                Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Profile.PrefsPath + @"\AddMetadata", "", "true");
+                savedIntoANewLibrary("Kept", "Kept headers", data =>
+                    Assert.Equal("Kept headers", (string)data.Elements("item").Single(i => (string)i.Attribute("path") == "a/Kept/Kept headers.msg")
+                                                            .Elements("field").SingleOrDefault(f => (string)f.Attribute("name") == "hrmV2Subject")), true);
+            }
+        }
+
         // The user selects a message she sent herself with the subject, saves it into a new library as above (Yes), and the
-        // check sees the server's data once it is saved; all is put back after.
-        private static void savedIntoANewLibrary(string library, string subject, System.Action<XElement> check)
+        // check sees the server's data once it is saved; all is put back after. From the site: the library opened with a
+        // double-click on its row at the site's home, shown twice (the second time after Home).
+        private static void savedIntoANewLibrary(string library, string subject, System.Action<XElement> check, bool fromTheSite = false)
         {
             var site = FakeSharePointSite.Instance;
             var policy = SidebarConfiguration.AutoEmailHeaderMappingBehavior;
@@ -144,7 +161,20 @@ namespace Harmony.Tests.Engine
                 using (var user = new SharingFromTheMenuTests.AtTheDialog())
                 {
                     JUIUtil.asyncExec(user);
-                    BrowsedSite.Open("/" + library, true);
+                    BrowsedSite.Open(fromTheSite ? "" : "/" + library, true);
+                    if (fromTheSite)
+                    {
+                        BrowsedSite.Open("", true);
+                        TreeItem row = EmbeddedEngine.ListedRow(library);
+                        SidebarPart.OnUiThread(() =>
+                        {
+                            row.getParent().setSelection(row);
+                            row.getParent().notifyListeners(SWT.Selection, new Event { item = row });
+                            StandaloneSidebar.DoubleClick(row);
+                        });
+                        Programs.Wait.Until(() => EmbeddedEngine.View().getCurrentLocation()?.getFullUrl() == site.Site + "/" + library);
+                        SitesTests.settle();
+                    }
                     Outlook.Run(() => Outlook.Explorer.Select(mail));
                     string menu = Outlook.Run(() => Outlook.AddIn.Button_Content(new WebTabsTests.RibbonControl("SaveMessageMenu", Outlook.Explorer)));
                     string item = Regex.Match(menu, "id=\"(SaveMessageMenuButton_Recent_[^\"]+)\" label=\"Team A &gt; " + library + "\"").Groups[1].Value;

@@ -183,11 +183,11 @@ namespace com.daltedor.contentlibrary.sharepoint.providers {
             // Only a forced clear drops the built types and their cache entries.
             if (!force) return;
             lock (_contentTypeLock) {
+                // Removes the list-level entry (the library's, also when another instance built it)
+                // and each per-type entry so the next init fetches from the server.
+                SPCache.RemoveContentTypes(_library);
                 if (null == _contentTypesById)
                     return;
-                // Removes the list-level entry and each per-type entry so the next init fetches
-                // from the server.
-                SPCache.RemoveContentTypes(_library);
                 foreach (ContentType ct in _contentTypesById.getValues())
                     SPCache.RemoveListContentType(_library, ct.getID());
                 _contentTypesById = _contentTypesByName = null;
