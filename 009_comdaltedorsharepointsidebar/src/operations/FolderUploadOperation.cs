@@ -9,8 +9,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 {
 	/// <summary>
 	/// Uploads local folder trees: the folders are created under the target (existing ones are
-	/// reused) and the files in them are uploaded into the matching new folders, together with
-	/// the plain files of the upload.
+	/// reused) and the files of the upload are uploaded, those of a dropped folder into its new
+	/// folder (CreateFoldersChain); a folder given alone has its files listed here.
 	/// </summary>
 	public class FolderUploadOperation : ExtendedFilesUploadOperation
 	{
@@ -54,6 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void run()
 		{
 			RecursiveFoldersCreator creator = new RecursiveFoldersCreator((Folder)getTargetLocation().getContentNode());
+			bool listFiles = _filesToUpload.isEmpty();
 			for (Iterator it = _folders.iterator(); it.hasNext(); )
 			{
 				string path = (string)it.next();
@@ -70,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 						}
 					}
 				}
-				if (filePaths.size() > 0)
+				if (listFiles && filePaths.size() > 0)
 				{
 					ViewItem location = getTargetLocation().createViewItem(folder);
 					_filesToUpload.addAll(UploadFileData.createUploadFileData((string[])filePaths.toArray(new string[0]), location, Obvaro.SDK.UploadMethod.DragDropFolder));

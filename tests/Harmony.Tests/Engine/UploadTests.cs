@@ -52,6 +52,38 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // A folder Minutes 2026 with two files dragged from the desktop and dropped on Plans: the folder is made in Plans
+        // and the files are put into it, and only there.
+        [Fact]
+        public void AFolderDroppedOnAFolderIsPutIntoItOnce() => StandaloneSidebar.Run(() =>
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "drop-" + Guid.NewGuid().ToString("N"), "Minutes 2026");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "jan.txt"), "january");
+            File.WriteAllText(Path.Combine(folder, "feb.txt"), "february");
+            try
+            {
+                StandaloneSidebar.InLibrary();
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DropFiles(StandaloneSidebar.Select("Plans"), folder));
+                StandaloneSidebar.Until(() => new[] { "jan", "feb" }.All(name => FakeSharePointSite.Instance.Data().Elements("item").Any(i =>
+                    (string)i.Attribute("path") == "a/Docs/Plans/Minutes 2026/" + name + ".txt" && i.Attribute("checkout") == null && i.Elements("field").Any(f => (string)f.Attribute("name") == "Title"))));
+                StandaloneSidebar.JobsEnded();
+                Assert.Equal(new[] { "feb.txt", "jan.txt" }, Directory.GetFiles(FakeSharePointSite.Instance.Disk("/Docs/Plans/Minutes 2026")).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.False(File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/jan.txt")) || File.Exists(FakeSharePointSite.Instance.Disk("/Docs/Plans/feb.txt")));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(folder), true);
+                foreach (string path in new[] { "/Docs/Plans/Minutes 2026", "/Docs/Plans/jan.txt", "/Docs/Plans/feb.txt" })
+                {
+                    string disk = FakeSharePointSite.Instance.Disk(path);
+                    if (!File.Exists(disk) && !Directory.Exists(disk)) continue;
+                    StandaloneSidebar.View.delete(new[] { (com.daltedor.sharepoint.view.ViewItem)FakeSharePointSite.Instance.Item(path) }, false);
+                    StandaloneSidebar.Until(() => !File.Exists(disk) && !Directory.Exists(disk));
+                }
+            }
+        });
+
         // A file dropped on Plans, which holds a file of that name: in the box that asks, the user ticks "Add as a new
         // version" and presses OK; the file on the server gets the dropped content as its next version.
         [Fact]
