@@ -5,14 +5,15 @@ namespace com.daltedor.common.controls
 {
     /// <summary>
     /// Check box or radio button bound to a setting: it shows the setting (inverted when asked) and onApply writes
-    /// the choice back ("true"/"false"). A read-only setting, or one that is not allowed here, is shown disabled
-    /// and never written.
+    /// the choice back ("true"/"false"), the one kept as the user makes it, so a deferred apply writes it once the
+    /// button is disposed. A read-only setting, or one that is not allowed here, is shown disabled and never written.
     /// </summary>
-    public class SettingsButton : Button, IApplyListener
+    public class SettingsButton : Button, IApplyListener, Listener
     {
         private readonly ISettingsEnum _setting;
         private readonly bool _inverted;
         private bool _allowed = true;
+        private bool _selection;
 
         public SettingsButton(Composite parent, int style, ISettingsEnum setting) : this(parent, style, setting, false)
         {
@@ -24,6 +25,18 @@ namespace com.daltedor.common.controls
             _inverted = inverted;
             setSelection(JTextUtil.isTrue(setting) != inverted);
             setEnabled(!setting.isReadOnly());
+            addListener(org.eclipse.swt.SWT.Selection, this);
+        }
+
+        public override void setSelection(bool selected)
+        {
+            base.setSelection(selected);
+            _selection = getSelection();
+        }
+
+        public virtual void handleEvent(Event e)
+        {
+            _selection = getSelection();
         }
 
         protected internal override void checkSubclass()
@@ -45,7 +58,7 @@ namespace com.daltedor.common.controls
         public virtual void onApply()
         {
             if (!_allowed || _setting.isReadOnly()) return;
-            bool value = getSelection() != _inverted;
+            bool value = _selection != _inverted;
             if (value != JTextUtil.isTrue(_setting)) _setting.setValue(value ? "true" : "false");
         }
     }

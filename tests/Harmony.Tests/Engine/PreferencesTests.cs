@@ -62,6 +62,46 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // A check box of the page ("Only messages sent directly to me") ticked, OK: the page's apply, a job that here runs
+        // once the dialog has disposed its widgets (as it did for the user), saves it. The stored value is put back.
+        [Fact]
+        public void CheckBoxTickedOnThePage_IsSavedOnOkOnceTheDialogClosed() => StandaloneSidebar.Run(() =>
+        {
+            string stored = SocialConfiguration.OnlyDirectEmails.getSettingsValue();
+            SocialConfiguration.OnlyDirectEmails.setValue(false);
+            var held = new HeldUntilDisposed();
+            org.eclipse.core.runtime.jobs.Job.getJobManager().addJobChangeListener(held);
+            try
+            {
+                AtTheDialog(dialog =>
+                {
+                    Button box = StandaloneSidebar.Find<Button>(dialog, b => b.getText() == com.daltedor.sharepoint.preferences.PreferenceMessages.SharePointPreferencePage_OnlyDirectMessages);
+                    box.setSelection(true);
+                    box.notifyListeners(SWT.Selection, new Event());
+                    held.Box = box;
+                    dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                });
+                StandaloneSidebar.Until(() => SocialConfiguration.OnlyDirectEmails.isTrue());
+            }
+            finally
+            {
+                held.Box = null;
+                SocialConfiguration.OnlyDirectEmails.setValue(stored);
+            }
+        });
+
+        // Holds a job that starts while the box is shown until the box is disposed.
+        private class HeldUntilDisposed : org.eclipse.core.runtime.jobs.JobChangeAdapter
+        {
+            internal volatile Button Box;
+
+            public override void running(org.eclipse.core.runtime.jobs.IJobChangeEvent e)
+            {
+                Button box = Box;
+                if (box != null) System.Threading.SpinWait.SpinUntil(box.isDisposed, 10000);
+            }
+        }
+
         // The License page picked in the dialog's page tree (below the sidebar's page): it shows the licence's state, here
         // the evaluation's days left. The dialog is cancelled.
         [Fact]
