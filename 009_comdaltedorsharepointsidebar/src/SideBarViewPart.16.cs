@@ -65,7 +65,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// Shell data set on the host window once the embedded window is open.
 		/// </summary>
-		public const string WINDOW_OPENED = "com.daltedor.sharepoint.sidebar.WindowOpened";
+		public const string WINDOW_OPENED = "WINDOW_OPENED";
 
 		private static readonly java.util.logging.Logger Log = java.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<SideBarViewPart>.Value.getName());
 

@@ -185,8 +185,9 @@ namespace Harmony.Tests.AddIn
 
         // The user presses Ctrl+Alt with the letters the settings name (E minimizes, H expands) in Outlook's main window:
         // the module's keyboard hook sets the active window's sidebar mode; a key released or without Alt does nothing.
+        // Expanding also moves the focus into the sidebar's listing.
         [Fact]
-        public void Hotkeys_CtrlAltWithTheConfiguredLetterMinimizesOrExpandsTheActiveSidebar()
+        public void Hotkeys_CtrlAltWithTheConfiguredLetterMinimizesOrExpandsTheActiveSidebar_ExpandingFocusesIt()
         {
             EmbeddedEngine.Start();
             var sidebar = Outlook.Run(() => ((InterceptorBase<Explorer>)Outlook.AddIn.GetOutlookWindow(Outlook.Explorer)).Sidebar);
@@ -203,7 +204,11 @@ namespace Harmony.Tests.AddIn
                 Outlook.Run(() => Outlook.Explorer.Activate());
                 Assert.Equal(SidebarMode.Collapsed, press(new[] { Keys.ControlKey, Keys.Menu, Keys.E }));
                 Assert.Equal(SidebarMode.Collapsed, press(new[] { Keys.ControlKey, Keys.H }));
+                org.eclipse.swt.widgets.Tree listing = EmbeddedEngine.View().getSharepointExplorer().getTree();
+                SidebarPart.OnUiThread(() => listing.getShell().forceFocus());
                 Assert.Equal(SidebarMode.Normal, press(new[] { Keys.ControlKey, Keys.Menu, Keys.H }));
+                bool focused = false;
+                Harmony.Tests.Programs.Wait.Until(() => { SidebarPart.OnUiThread(() => focused = listing.isFocusControl()); return focused; });
             }
             finally
             {
