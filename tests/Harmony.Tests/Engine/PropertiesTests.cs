@@ -160,6 +160,57 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // A library with a required column (Department), new on the server: in the form of its document the required value
+        // emptied and the title changed, Save: "Required value missing." shows, nothing is written, and the form stays open
+        // with the user's edits (the library goes again, the server's data is put back).
+        [Fact]
+        public void EditPropertiesWithARequiredValueEmptiedWritesNothingAndStaysOpen() => StandaloneSidebar.Run(() =>
+        {
+            var sp = FakeSharePointSite.Instance;
+            XElement found = sp.Data(), required = sp.Data();
+            required.Add(XElement.Parse("<library path=\"a/Req\" title=\"Reviews\"><Field Type=\"Text\" ID=\"{5a1e5a1e-0000-4000-8000-000000000039}\" " +
+                                        "Name=\"Dept\" StaticName=\"Dept\" DisplayName=\"Department\" Required=\"TRUE\" /></library>"),
+                XElement.Parse("<item path=\"a/Req/r.txt\" id=\"1\" uid=\"{5a1e5a1e-0000-4000-8000-000000000040}\" author=\"corp\\ann\" version=\"1.0\">" +
+                               "<field name=\"Title\">Plan</field><field name=\"Dept\">Sales</field></item>"));
+            var boxes = new DocumentActionsTests.MessageBoxes();
+            StandaloneSidebar.OnUi(() => Display.getDefault().addFilter(SWT.Show, boxes));
+            try
+            {
+                StandaloneSidebar.AtSite();
+                Directory.CreateDirectory(sp.Disk("/Req"));
+                File.WriteAllText(sp.Disk("/Req/r.txt"), "draft");
+                sp.Restore(required);
+                StandaloneSidebar.OnUi(() => Assert.True(PeopleTabTests.Refresh(StandaloneSidebar.View)));
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("Reviews"));
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("Reviews")));
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("r.txt"));
+                chooseOn("r.txt", SideBarMessages.EditProperties);
+                PropertiesForm form = shownForm();
+                Text edited = null;
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Text dept = StandaloneSidebar.Find<Text>(form, t => t.getText() == "Sales" && t.getEditable());
+                    dept.setText("");
+                    dept.notifyListeners(SWT.Modify, new Event());
+                    edited = StandaloneSidebar.Find<Text>(form, t => t.getText() == "Plan" && t.getEditable());
+                    edited.setText("Plan B");
+                    edited.notifyListeners(SWT.Modify, new Event());
+                    StandaloneSidebar.Find<Button>(form, b => b.getData() is CustomItemFormsEditModel.BaseSaveAction).notifyListeners(SWT.Selection, new Event());
+                });
+                StandaloneSidebar.Until(() => boxes.Texts.Any(t => t.Contains("Required value missing.")));
+                StandaloneSidebar.JobsEnded();
+                Assert.Equal("Plan", (string)sp.Kept("/Req/r.txt").Elements("field").Single(f => (string)f.Attribute("name") == "Title"));
+                StandaloneSidebar.OnUi(() => Assert.Equal("Plan B", edited.getText()));
+            }
+            finally
+            {
+                StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, boxes));
+                closeForms();
+                if (Directory.Exists(sp.Disk("/Req"))) Directory.Delete(sp.Disk("/Req"), true);
+                sp.Restore(found);
+            }
+        });
+
         // The library's managed metadata column Region (its term set Regions in the site's term store): the user types "EM"
         // in its editor, the term set read from the server suggests EMEA, and Enter takes it; Save writes the term (label
         // and id) to a.docx's list item, and the term set is kept for the site in the sidebar's store, in the user's language.

@@ -340,16 +340,19 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			}
 		}
 
-		internal virtual void applyEditor(FieldPropertyDescriptor desc, CellEditor editor)
+		/// <summary>Sets the editor's value on the items; false when the value is refused.</summary>
+		internal virtual bool applyEditor(FieldPropertyDescriptor desc, CellEditor editor)
 		{
 			if (!editor.isValueValid() || !editor.isDirty())
 			{
-				return;
+				return true;
 			}
-			if (_model.getItemProps().directSetPropertyValue(desc, editor.getValue()))
+			bool applied = _model.getItemProps().directSetPropertyValue(desc, editor.getValue());
+			if (applied)
 			{
 				_modified = true;
 			}
+			return applied;
 		}
 
 		public virtual void close(OperationBase afterClose)
@@ -402,7 +405,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			return _model.verifyClose();
 		}
 
-		/// <summary>Applies the values typed in the open editors; false when one is not valid.</summary>
+		/// <summary>Applies the values typed in the open editors; false when one is not valid or is refused.</summary>
 		public virtual bool applyEditorValues(bool showErrors)
 		{
 			bool allValid = true;
@@ -425,7 +428,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 					}
 					continue;
 				}
-				applyEditor(desc, editor);
+				allValid = applyEditor(desc, editor) && allValid;
 			}
 			return allValid;
 		}
