@@ -2,7 +2,8 @@
 // it to the service the address names (Lists.cs, Services.cs, Taxonomy.cs, Rest.cs, FrontPage.cs, Graph.cs, PermissionsReport.cs,
 // and K2.cs, the K2 workflow server's service, under any address);
 // every answer is computed from the Store under one lock. What no service here answers gets a 404. The sites of a host
-// that signs in through the browser refuse requests without a sign-in cookie (SignIn.cs).
+// that signs in through the browser refuse requests without a sign-in cookie, which its sign-in page sets, and a wrong
+// password is refused (SignIn.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -149,10 +150,12 @@ namespace SharePoint
                 if (path.EndsWith("/_vti_inf.html")) return FrontPageInfo();
                 if (path.StartsWith("/v1.0/") || path.StartsWith("/beta/") || path.EndsWith("/oauth2/v2.0/token")) return Graph(r, path);
                 if (path.IndexOf("/K2Services/REST.svc/", StringComparison.OrdinalIgnoreCase) >= 0) return K2(r, path);
+                if (path == "/_forms/default.aspx") return SignInPage(r);
                 Match site = Regex.Match(path, "^/sites/([^/]+)");
                 string name = site.Success ? Store.Find(site.Groups[1].Value) : null;
                 if (name == null || name.Contains("/")) return NotFound;
                 if (!SignedIn(r)) return SignInRequired(r, site.Value);
+                if (!Authorized(r)) return PasswordRequired(r);
                 if (path.EndsWith("/_vti_bin/_vti_aut/author.dll")) return Author(r, name);
                 if (path.EndsWith("/_vti_bin/client.svc/ProcessQuery")) return ProcessQuery(r, name);
                 if (path.Contains("/_vti_bin/") && r.Action != null) return Soap(r, name);

@@ -117,9 +117,9 @@ namespace Harmony.Tests.Engine
         }
 
         // In the sidebar window's domain (StandaloneSidebar.Run): the fake site added as the window's user adds it, from
-        // "Click to add a site" at the window's home (the add-site dialog as above; the box telling it was added OKed).
-        // The site as added, once the jobs for it have run.
-        internal static ISiteConfiguration addSiteInTheWindow()
+        // "Click to add a site" at the window's home (the add-site dialog as above, with Windows or browser sign-in; the box
+        // telling it was added OKed). The site as added, once the jobs for it have run.
+        internal static ISiteConfiguration addSiteInTheWindow(bool browser = false)
         {
             goHome(StandaloneSidebar.View);
             var box = new OnShow(e =>
@@ -137,7 +137,7 @@ namespace Harmony.Tests.Engine
                 {
                     foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
                         crumb().notifyListeners(type, new Event { button = 1, x = 2, y = 2 });
-                }), "Team A");
+                }), "Team A", browser);
             }
             finally
             {
@@ -198,6 +198,26 @@ namespace Harmony.Tests.Engine
             finally
             {
                 FakeSharePointSite.Instance.Restore(found);
+            }
+        });
+
+        // A site whose server asks for forms sign-in (its sign-in host), added in the sidebar window with sign-in through the
+        // browser: the engine's sign-in dialog loads the sign-in page the server names, which signs the user in and returns
+        // to the site, the dialog closes and the engine takes the sign-in cookie, so the site opens from the Sites row at
+        // its libraries.
+        [Fact]
+        public void ASiteAddedInTheWindowWithBrowserSignInOpensSignedIn() => StandaloneSidebar.Run(() =>
+        {
+            FakeSharePointSite.Instance.SignInHost = "127.0.0.1";
+            try
+            {
+                addSiteInTheWindow(browser: true);
+                StandaloneSidebar.AtSite();
+            }
+            finally
+            {
+                FakeSharePointSite.Instance.SignInHost = null;
+                OAuthHelper.removeWininetCookies(FakeSharePointSite.Instance.Site);
             }
         });
 
@@ -320,6 +340,37 @@ namespace Harmony.Tests.Engine
             atTheAddSiteDialog(_sp.Site, () => openSiteAtHome(_sp.Site), credentials: new[] { "bob", "secret" });
             Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.Rows().Contains("Documents"));
             Assert.Equal("bob", ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().Single().getUsername());
+        }
+
+        // A site whose server asks for a user name and password, added with "Use these credentials" and a password that is
+        // not the user's, opened from the Sites row at the home of the sidebar of Outlook's main window: the server refuses
+        // the sign-in and the sidebar shows that the site cannot be reached, the user name or password being incorrect.
+        [Fact]
+        public void ASiteAddedWithAWrongPasswordShowsItIsIncorrectWhenOpened()
+        {
+            _sp.PasswordHost = "127.0.0.1";
+            try
+            {
+                addSite(credentials: new[] { "bob", "wrong" });
+                goHome();
+                openSiteAtHome(_sp.Site);
+                string message = JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.LocationNotAccessible, _sp.Site);
+                Harmony.Tests.Programs.Wait.Until(() =>
+                {
+                    bool shown = false;
+                    SidebarPart.OnUiThread(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() &&
+                        t.getText().Contains(message) && t.getText().Contains(com.daltedor.contentlibrary.Properties.ErrorMessages.Error_UsernameOrPasswordIncorrect)) != null);
+                    return shown;
+                });
+            }
+            finally
+            {
+                _sp.PasswordHost = null;
+                // Back (Alt+Left) to the home the site was opened from, which the next test finds.
+                SidebarPart.OnUiThread(() => StandaloneSidebar.Find<Tree>(EmbeddedEngine.View().getSite().getShell()).notifyListeners(
+                    SWT.KeyDown, new Event { keyCode = SWT.ARROW_LEFT, stateMask = SWT.ALT }));
+                goHome();
+            }
         }
 
         // Outside the widget editions the sidebar holds one visible site: with a site configured, a second one added from

@@ -74,7 +74,8 @@ namespace Harmony.Tests.Programs
         // A site whose server asks for forms sign-in outside the tenant (the sign-in host is the sites' own, 127.0.0.1), added
         // with sign-in through the browser and opened from its row at the home: the sidebar's browser sign-in dialog opens (on
         // the sign-in page the server's refusal names, X-Forms_Based_Auth_Required, not on the site, where it would close at
-        // once), and the refusal the site's connection failed with reads with its status.
+        // once; the page waits for the user, who does not sign in), and the refusal the site's connection failed with reads
+        // with its status.
         [Fact]
         public void TheBrowserSignInOpensOnTheSignInPageTheServerNames()
         {
@@ -93,6 +94,7 @@ namespace Harmony.Tests.Programs
             var failures = new Failures();
             connections.addHandler(failures);
             sp.SignInHost = "127.0.0.1";
+            sp.AnswerWith(r => r.Url.AbsolutePath == "/_forms/default.aspx" ? new SharePoint.Server.Reply("<html><form>Sign in</form></html>") : null);
             try
             {
                 SitesTests.addSite(browser: true);
@@ -105,6 +107,7 @@ namespace Harmony.Tests.Programs
             finally
             {
                 sp.SignInHost = null;
+                sp.AnswerWith(r => null);
                 connections.removeHandler(failures);
                 JUIUtil.syncExec(new StandaloneSidebar.Runner(() => org.eclipse.swt.widgets.Display.getDefault().removeFilter(org.eclipse.swt.SWT.Show, dialogs)));
                 SitesTests.removeAllSites();

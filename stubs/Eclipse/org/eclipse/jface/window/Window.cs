@@ -1,4 +1,4 @@
-// Stand-in for org.eclipse.jface.window.Window (JFace): a top-level window: makes its shell and contents, opens them and keeps a return code. No real UI: open() dispatches what is pending and returns the code set so far (OK unless the code set another)
+// Stand-in for org.eclipse.jface.window.Window (JFace): a top-level window: makes its shell and contents, opens them and keeps a return code. No real UI: open() dispatches what is pending (and what a browser in it loads) and returns the code set so far (OK unless the code set another)
 using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -110,9 +110,9 @@ namespace org.eclipse.jface.window
             close();
         }
 
-        /// <summary>Creates the window if needed and opens it. When it blocks, the events already queued are dispatched
-        /// (nobody is there to wait for) before the window, unless they closed it, is closed, as a modal loop would end
-        /// (a window closes once).</summary>
+        /// <summary>Creates the window if needed and opens it. When it blocks, the events already queued are dispatched, and
+        /// those to come while a browser in it loads a page (what it loads may close it), before the window, unless they
+        /// closed it, is closed (nobody is there to wait for), as a modal loop would end (a window closes once).</summary>
         public virtual int open()
         {
             if (shell == null || shell.isDisposed())
@@ -125,7 +125,7 @@ namespace org.eclipse.jface.window
             if (block)
             {
                 Display display = shell.getDisplay();
-                while (shell != null && !shell.isDisposed() && display.readAndDispatch()) { }
+                while (shell != null && !shell.isDisposed() && (display.readAndDispatch() || org.eclipse.swt.browser.Browser.loading(shell) && display.sleep())) { }
                 if (shell != null && !shell.isDisposed()) close();
             }
             return returnCode;
