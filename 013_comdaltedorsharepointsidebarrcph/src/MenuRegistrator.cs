@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using org.eclipse.jface.action;
 using org.eclipse.ui.views.markers;
 
@@ -12,6 +13,12 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 		private readonly IMenuManager _menu;
 
 		private readonly MnemonicAssigner _mnemonics;
+
+		/// <summary>
+		/// Each action's own text, as it was before this class first gave it a mnemonic: every
+		/// opening assigns from it, not from the text an earlier opening marked.
+		/// </summary>
+		private static readonly ConditionalWeakTable<IAction, string> _texts = new ConditionalWeakTable<IAction, string>();
 
 		public MenuRegistrator(IMenuManager menu)
 		{
@@ -47,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 				string text = action.getText();
 				if (text != null)
 				{
-					action.setText(_mnemonics.assign(text));
+					action.setText(_mnemonics.assign(_texts.GetValue(action, a => text)));
 				}
 				_menu.add(action);
 			}

@@ -57,6 +57,24 @@ namespace Harmony.Tests.Engine
             }
         });
 
+        // The View menu of the sidebar window opened again and again: its items read the same each time (Up, whose letter
+        // the menu's other items had taken, gained an '&' at each opening).
+        [Fact]
+        public void TheViewMenuReadsTheSameEachTimeItOpens() => StandaloneSidebar.Run(() =>
+        {
+            string[][] read = new string[3][];
+            StandaloneSidebar.OnUi(() =>
+            {
+                org.eclipse.swt.widgets.Menu menu = viewMenu().getMenu();
+                for (int i = 0; i < read.Length; i++)
+                {
+                    menu.notifyListeners(org.eclipse.swt.SWT.Show, new org.eclipse.swt.widgets.Event());
+                    read[i] = menu.getItems().Select(m => m.getText()).ToArray();
+                }
+            });
+            Assert.Equal(read[0], read[2]);
+        });
+
         // Whether View > Views offers the item, enabled (the submenu offers nothing while the window is busy).
         private static bool offered(string text)
         {

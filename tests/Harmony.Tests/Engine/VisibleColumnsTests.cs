@@ -83,8 +83,9 @@ namespace Harmony.Tests.Engine
         }
 
         // Visible Columns... from a column header's menu in the sidebar window at the library: the dialog lists the built-in
-        // columns by their names (the search results' Icon and Site among them), and no setting of the columns' list (its
-        // upgrade mark, CallUpgrade, which Mono's registry names in lower case) as a column. Cancel leaves them as they were.
+        // columns by their names (the search results' Icon and Site among them, the mail's Original Subject too), and no
+        // setting of the columns' list (its upgrade mark, CallUpgrade, which Mono's registry names in lower case) as a
+        // column. Cancel leaves them as they were.
         [Fact]
         public void VisibleColumnsFromTheHeaderMenuListTheColumnsByName() => StandaloneSidebar.Run(() =>
         {
@@ -101,8 +102,8 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.ChooseFromMenu(StandaloneSidebar.Row("a.docx").getBounds(0).x + 2, 2, SideBarMessages.VisibleColumns);
             });
             StandaloneSidebar.Until(() => listed != null);
-            Assert.Subset(new System.Collections.Generic.HashSet<string>(listed), new System.Collections.Generic.HashSet<string> { "Icon", "Site", "Created By" });
-            Assert.Empty(listed.Intersect(new[] { "hrmAppIcon", "hrmSiteName", "callupgrade" }, System.StringComparer.OrdinalIgnoreCase));
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(listed), new System.Collections.Generic.HashSet<string> { "Icon", "Site", "Created By", "Original Subject" });
+            Assert.Empty(listed.Intersect(new[] { "hrmAppIcon", "hrmSiteName", "callupgrade", "OriginalSubject" }, System.StringComparer.OrdinalIgnoreCase));
         });
     }
 }
