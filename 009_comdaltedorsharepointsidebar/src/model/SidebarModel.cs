@@ -88,12 +88,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 		}
 
 		/// <summary>
-		/// Copy for another window: same location and history, own listeners and handlers.
+		/// Copy for another window: same location, a copy of the history, own listeners and handlers.
 		/// </summary>
 		public override object clone()
 		{
 			SidebarModel copy = new SidebarModel(null);
-			copy._navigationHistory = _navigationHistory;
+			copy._navigationHistory = (NavigationHistory)_navigationHistory.clone();
 			copy._navigationContent = _navigationContent.cloneFor(copy);
 			copy._inDocumentsTab = _inDocumentsTab;
 			copy._data.putAll(_data);

@@ -53,10 +53,21 @@ namespace Harmony.Tests.AddIn
             });
         }
 
+        // The message window's sidebar, which went to its start location on a copy of the main window's history, leaves
+        // the main window's history as it was (its Back, its listeners) with none of its steps.
+        [Fact]
+        public void AMessageWindowsSidebar_KeepsItsStepsOffTheMainWindowsHistory()
+        {
+            Harmony.Tests.Engine.BrowsedSite.Open("/Docs/Plans", true);
+            var main = Harmony.Tests.Engine.EmbeddedEngine.View().getModel().getNavigationHistory();
+            var plans = main.current();
+            MessageSidebar("Plans", (inspector, window, view) => Assert.Same(plans, main.current()));
+        }
+
         /// <summary>
         /// A message Dana received, opened from Outlook's main window, and its window's sidebar opened (the ribbon's
-        /// toggle) once the engine's window for it has gone to its start location (a step on the history it shares
-        /// with the main window's); the site the main window's sidebar was opened on, the message and the sidebar mode
+        /// toggle) once the engine's window for it has gone to its start location (a step on its copy of the main
+        /// window's history); the site the main window's sidebar was opened on, the message and the sidebar mode
         /// are put back afterwards.
         /// </summary>
         private static void MessageSidebar(string subject, Action<Inspector, IOutlookWindow, com.daltedor.sharepoint.sidebar.SideBarViewPart> job)
