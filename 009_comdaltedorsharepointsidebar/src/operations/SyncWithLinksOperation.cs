@@ -72,8 +72,17 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				{
 					if (isFromSameSource(origin))
 					{
-						removeLinkAsync(local, origin.getId());
 						server = (ISyncedItem)serverItems.get(origin.getId());
+						if (links.containsKey(origin.getId()))
+						{
+							removeLinkAsync(local, origin.getId());
+						}
+						else if (!isOffline())
+						{
+							// Its link taken off (by an earlier sync), the entry kept for it goes: no longer synced, it is dropped.
+							local.setSyncOrigin(null);
+							deleteSyncedItem(local);
+						}
 					}
 					if (server != null)
 					{

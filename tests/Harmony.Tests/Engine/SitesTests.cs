@@ -204,7 +204,8 @@ namespace Harmony.Tests.Engine
         // A site shared to the user's links (Share Locations on) removed on the sites page and added there again: it is
         // listed again (the removed one, kept until the sync has taken its link off, counts no more against the one site
         // the edition allows), and the user's links hold the site once, with the link of the site added again, which
-        // takes the title the user then gives the site there (Edit).
+        // takes the title the user then gives the site there (Edit); the removed one, its link taken off, is asked to be
+        // taken off no more at that sync.
         [Fact]
         public void ASiteSharedToTheUsersLinksRemovedAndAddedAgainIsListedWithItsOwnLink()
         {
@@ -221,6 +222,7 @@ namespace Harmony.Tests.Engine
                 Assert.Single(first);
                 removeAllSites();
                 addSite();
+                _sp.Answer(r => null); // (the requests from here on)
                 int[] session = openSession();
                 atTheAddSiteDialog(_sp.Site, () => MSGWrapper.EditSite(session[0], IntPtr.Zero, 0), "Team B");
                 MSGWrapper.UpdateSitesList(session[0]);
@@ -229,6 +231,7 @@ namespace Harmony.Tests.Engine
                 Assert.Equal("Team B", ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().Single().getFriendlyName());
                 Assert.EndsWith(" Team B", Assert.Single(links()));
                 Assert.NotEqual(first[0].Split(' ')[0], links()[0].Split(' ')[0]);
+                Assert.DoesNotContain(_sp.Taken(), r => (r.Action ?? "").EndsWith("/RemoveLink"));
             }
             finally
             {
