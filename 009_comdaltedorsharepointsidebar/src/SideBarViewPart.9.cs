@@ -406,13 +406,16 @@ return evaluate((global::System.String) obj);
 					this.sideBarViewPart.getModel().visibleColumnsConfigurationChanged();
 					this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.ConfigurationChange, (global::com.daltedor.settings.ISettingsEnum)null, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
 				}
-				// A changed site list drops this window's history of the sites no longer in it; the listing is shown
-				// again when the site it is at went from the list (or was changed there).
+				// A changed site list drops this window's history of the sites no longer in it; the window goes home when
+				// the site it is at went from the list and none took its place (it is left at no location), and the
+				// listing is shown again when the site went for another (or was changed there).
 				else if (global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.EVENT_CONFIGURATIONS_LIST_CHANGED.Equals(evt.getPropertyName()))
 				{
 					global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = this.sideBarViewPart.getModel().getSiteConfiguration();
 					this.sideBarViewPart.getNavigationContent().siteConfigurationChanged(global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.VisibleSites));
-					if (this.sideBarViewPart.getModel().getSiteConfiguration() != site)
+					if (site != null && this.sideBarViewPart.getModel().getSiteConfiguration() == null)
+						this.sideBarViewPart.getUserOperations().navigateHome();
+					else if (this.sideBarViewPart.getModel().getSiteConfiguration() != site)
 						this.sideBarViewPart.getNavigationContent().refresh(RefreshLevel.ConfigurationChange, (global::com.daltedor.settings.ISettingsEnum)null, false, (global::org.eclipse.core.runtime.IProgressMonitor)new global::org.eclipse.core.runtime.NullProgressMonitor());
 				}
 			}

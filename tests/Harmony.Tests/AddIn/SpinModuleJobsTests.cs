@@ -267,7 +267,10 @@ namespace Harmony.Tests.AddIn
                     string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                     Directory.CreateDirectory(clients);
                     File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
-                    Harmony.Tests.Engine.SitesTests.addSite("Sales", sp.LocalhostRoot + "/sites/a");
+                    // (the sidebar's home, if it shows, reads the user's teams and asks the user to sign in: the user closes that)
+                    using (new Timer(_ => Outlook.Run(() => System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>()
+                        .Where(f => f.GetType().Name == "OAuthDialog").ToList().ForEach(f => f.Close())), null, 0, 200))
+                        Harmony.Tests.Engine.SitesTests.addSite("Sales", sp.LocalhostRoot + "/sites/a");
                     var page = Obvaro.BrowserHost.BrowserHostArgs.Parse(program.Arguments());
                     Action<string, string, string> send = (command, subject, body) => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite,
                         "SENDCOMMAND", page.ExternalContext, command, subject, body);

@@ -269,7 +269,8 @@ namespace Harmony.Tests.Engine
 
         // On the sites page of the preferences dialog opened from the ribbon, Remove, answered Yes, takes the site off
         // the page but not yet off the configuration; Apply saves the list without it (the dialog's Cancel then ends the
-        // page's session), and the sidebar of Outlook's main window, which showed the site, shows it no longer.
+        // page's session), and the sidebar of Outlook's main window, which showed the site, shows it no longer: it goes
+        // home, whose crumb offers to add a site.
         [Fact]
         public void ASiteRemovedOnTheSitesPageIsGoneOnceApplied()
         {
@@ -287,6 +288,13 @@ namespace Harmony.Tests.Engine
                 settle();
                 Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
                 Harmony.Tests.Programs.Wait.Until(() => !EmbeddedEngine.Rows().Contains("Documents"));
+                bool offered = false;
+                Harmony.Tests.Programs.Wait.Until(() =>
+                {
+                    SidebarPart.OnUiThread(() => offered = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(EmbeddedEngine.View().getSite().getShell(),
+                        l => l.isVisible() && l.getText() == com.daltedor.sharepoint.sidebar.SideBarMessages.SitesClickToAdd) != null);
+                    return offered;
+                });
             });
         }
 

@@ -66,22 +66,22 @@ namespace Harmony.Tests.Engine
                 string clients = Path.Combine(java.lang.System.getProperty("daltedor.library.path"), "clients");
                 Directory.CreateDirectory(clients);
                 File.WriteAllText(Path.Combine(clients, "drilldown.html"), "");
-                // The user away from the home: at her own site, opened from the home's Sites row, which she then removes on
-                // the sites page (the sidebar then shows no location). Outside the widget editions the sidebar holds one visible site: an
-                // administrator's site joins only a list without one.
+                // The user away from the home: at her own site, opened from the home's Sites row. The administrator's site
+                // (HKLM Software\Daltedor\Prefs\Sites\Sales: address, server type, and fbj), which the sidebar reads when it
+                // goes to its home (as at its start): the user removes her site on the sites page, and the sidebar goes home.
+                // Outside the widget editions the sidebar holds one visible site: an administrator's site joins only a list
+                // without one. The user opens the site from the home's Sites row and gives a name and password.
                 SitesTests.addSite();
                 SitesTests.goHome();
                 SitesTests.openSiteAtHome(_sp.Site);
-                SitesTests.removeAllSites();
-                // The administrator's site (HKLM Software\Daltedor\Prefs\Sites\Sales: address, server type, and fbj),
-                // which the sidebar reads when it goes to its home (as at its start): the user presses the Home button of its
-                // toolbar, opens the site from the home's Sites row and gives a name and password.
+                SitesTests.settle();
                 using (var key = Registry.LocalMachine.CreateSubKey(Prefs + @"\Sales"))
                 {
                     key.SetValue("url", site);
                     key.SetValue("serverType", "SharePoint");
                 }
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Prefs + @"\Sales\fbj", "", "true");
+                SitesTests.removeAllSites();
                 SitesTests.goHome();
                 var user = new SignIn("ann@corp.test", "pw");
                 SidebarPart.OnUiThread(() => Display.getDefault().addFilter(SWT.Show, user));
