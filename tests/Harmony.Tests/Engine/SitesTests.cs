@@ -224,7 +224,8 @@ namespace Harmony.Tests.Engine
         // A site shared to the user's links (Share Locations on) removed on the sites page and added there again: it is
         // listed again (the removed one, kept until the sync has taken its link off, counts no more against the one site
         // the edition allows), and the user's links hold the site once, with the link of the site added again, which
-        // takes the title the user then gives the site there (Edit).
+        // takes the title the user then gives the site there (Edit); the removed one, its link taken off, is asked to be
+        // taken off no more at that sync.
         [Fact]
         public void ASiteSharedToTheUsersLinksRemovedAndAddedAgainIsListedWithItsOwnLink()
         {
@@ -241,6 +242,7 @@ namespace Harmony.Tests.Engine
                 Assert.Single(first);
                 removeAllSites();
                 addSite();
+                _sp.Answer(r => null); // (the requests from here on)
                 int[] session = openSession();
                 atTheAddSiteDialog(_sp.Site, () => MSGWrapper.EditSite(session[0], IntPtr.Zero, 0), "Team B");
                 MSGWrapper.UpdateSitesList(session[0]);
@@ -249,6 +251,7 @@ namespace Harmony.Tests.Engine
                 Assert.Equal("Team B", ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).toArray().Cast<ISiteConfiguration>().Single().getFriendlyName());
                 Assert.EndsWith(" Team B", Assert.Single(links()));
                 Assert.NotEqual(first[0].Split(' ')[0], links()[0].Split(' ')[0]);
+                Assert.DoesNotContain(_sp.Taken(), r => (r.Action ?? "").EndsWith("/RemoveLink"));
             }
             finally
             {
@@ -286,7 +289,8 @@ namespace Harmony.Tests.Engine
 
         // On the sites page of the preferences dialog opened from the ribbon, Remove, answered Yes, takes the site off
         // the page but not yet off the configuration; Apply saves the list without it (the dialog's Cancel then ends the
-        // page's session), and the sidebar of Outlook's main window, which showed the site, shows it no longer.
+        // page's session), and the sidebar of Outlook's main window, which showed the site, shows it no longer: it goes
+        // home, whose crumb offers to add a site.
         [Fact]
         public void ASiteRemovedOnTheSitesPageIsGoneOnceApplied()
         {
@@ -304,6 +308,13 @@ namespace Harmony.Tests.Engine
                 settle();
                 Assert.Equal(0, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).size());
                 Harmony.Tests.Programs.Wait.Until(() => !EmbeddedEngine.Rows().Contains("Documents"));
+                bool offered = false;
+                Harmony.Tests.Programs.Wait.Until(() =>
+                {
+                    SidebarPart.OnUiThread(() => offered = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(EmbeddedEngine.View().getSite().getShell(),
+                        l => l.isVisible() && l.getText() == com.daltedor.sharepoint.sidebar.SideBarMessages.SitesClickToAdd) != null);
+                    return offered;
+                });
             });
         }
 
