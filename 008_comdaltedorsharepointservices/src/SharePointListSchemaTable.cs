@@ -67,7 +67,7 @@ namespace com.daltedor.sharepoint.services
                 Columns.Add((string)ColumnSpecs[i], (Type)ColumnSpecs[i + 1]);
         }
 
-        public NameValueCollection ListAttributes { get; set; }
+        public NameValueCollection ListAttributes { get; set; } = new NameValueCollection();
 
         public NameValueCollection ServerAttributes { get; set; }
 

@@ -232,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		public static ISiteConfiguration findSiteConfigurationForUrl(BaseViewItem item, string url)
 		{
-			ISiteConfiguration config = item is ViewItem ? ((ViewItem)item).getConfiguration() : null;
+			ISiteConfiguration config = item is ViewItem ? ((ViewItem)item).getConfiguration() : (item as SiteConfigViewItem)?.getConfiguration();
 			if (config != null && WebHelpers.urlStartsWith(url, config.getSiteUrl()))
 			{
 				return config;

@@ -13,11 +13,12 @@ namespace Harmony.Tests.Engine
 {
     // J23 offline: a library the OneDrive client syncs under the user's "SharePoint" folder (the client's mount points in
     // HKCU\Software\SyncEngines\Providers\OneDrive) gives the sidebar, once a site is configured, its offline site on
-    // that folder, listed with the configured sites under Sites at the sidebar's home (the rows sorted by name).
+    // that folder, listed with the configured sites under Sites at the sidebar's home (the rows sorted by name); its row,
+    // clicked and opened, lists the folder's libraries.
     public class OfflineTests
     {
         [Fact]
-        public void ALibrarySyncedUnderTheSharePointFolder_IsListedAsTheOfflineSite_UntilTheSiteIsRemoved()
+        public void ALibrarySyncedUnderTheSharePointFolder_IsListedAsTheOfflineSite_WhichOpensFromItsRow_UntilTheSiteIsRemoved()
         {
             EmbeddedEngine.Start();
             // The keys above the library's, as found, go back when the process ends: Mono keeps the keys a domain opened in
@@ -30,6 +31,9 @@ namespace Harmony.Tests.Engine
                 library.SetValue("MountPoint", @"C:\Users\ann\SharePoint\Team - Documents");
                 library.SetValue("UrlNamespace", FakeSharePointSite.Instance.Site + "/Docs/");
             }
+            // The client's folder, a Windows path: here relative to a folder made the working directory while the row opens.
+            string drive = Path.Combine(Path.GetTempPath(), "offline-" + Guid.NewGuid().ToString("N")), cwd = Environment.CurrentDirectory;
+            Directory.CreateDirectory(Path.Combine(drive, "C:", "Users", "ann", "SharePoint", "Team - Documents"));
             const string title = "Team A"; // as the user typed it when adding the site
             SitesTests.addSite(title);
             try
@@ -52,6 +56,11 @@ namespace Harmony.Tests.Engine
                     });
 
                 Assert.Equal(new[] { com.daltedor.sharepoint.sidebar.SideBarMessages.SitesDefaultName_SharePointOffline, title }, shown);
+                // Its row clicked (selected: the crumbs show its address) and opened: the folder's libraries are listed.
+                Environment.CurrentDirectory = drive;
+                SitesTests.openSiteAtHome("file:///C:/Users/ann/SharePoint");
+                Programs.Wait.Until(() => EmbeddedEngine.Rows().SequenceEqual(new[] { "Team - Documents" }));
+                Environment.CurrentDirectory = cwd;
                 // The site removed (on the sites page; shared to the user's links, it is kept flagged for the sync), the
                 // offline site goes with it: the home offers to add a site again.
                 SitesTests.removeAllSites();
@@ -69,8 +78,10 @@ namespace Harmony.Tests.Engine
                 for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(100))
                     foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<Daltedor.Utils.InfoTip>().ToList())
                         if (tip.Message == com.daltedor.sharepoint.sidebar.SideBarMessages.SortCalloutText) SidebarPart.OnUiThread(() => tip.Close());
+                Environment.CurrentDirectory = cwd;
                 SitesTests.removeAllSites();
                 kept.Dispose();
+                Directory.Delete(drive, true);
             }
         }
     }
