@@ -34,6 +34,7 @@ namespace Daltedor.Harmony.SpinMoudle
         private static Module _module;
         private static IntPtr _listener;
         private static Thread _engineThread;
+        private static ISidebarMessageBridge _engine;
         private static volatile bool _stopping;
 
         /// <summary>
@@ -96,8 +97,9 @@ namespace Daltedor.Harmony.SpinMoudle
             Started.Set();
             try
             {
-                if (IsSpinLoaded())
-                    MSGWrapper.Shutdown();
+                // The engine's listener as it registered: the module may have taken it from the bridges first.
+                if (_engine != null)
+                    _engine.GetDirectMessageHandler(SidebarMessageBridge.SHUTDOWN).Handle(new string[0]);
             }
             catch (Exception e)
             {
@@ -107,6 +109,7 @@ namespace Daltedor.Harmony.SpinMoudle
                 Log.Warn("The engine did not stop in time.");
             AppDomain.CurrentDomain.AssemblyResolve -= ResolveEngineAssembly;
             _engineThread = null;
+            _engine = null;
         }
 
         /// <summary>
@@ -174,6 +177,7 @@ namespace Daltedor.Harmony.SpinMoudle
                     }
                     Thread.Sleep(PollInterval);
                 }
+                _engine = SidebarMessageBridge.GetHandler(0L);
                 if (_stopping)
                     return;
                 MSGWrapper.SetOutlookListnerWindow(_listener.ToInt64().ToString());

@@ -93,6 +93,21 @@ namespace Harmony.Tests.AddIn
                 Assert.Equal(1, kept?.GetValue("Outlook.Sidebar.AddInShim"));
         }
 
+        // The user turns the add-in off (Outlook disconnects it, as closed by the user) in an Outlook of its own (see
+        // RegistryUpkeepTests): the SharePoint module's disposal stops the engine its start launched, whose thread ends.
+        [Fact]
+        public void TurnedOff_TheModuleStopsTheEngineItStarted()
+        {
+            Outlook.Start();
+            Harmony.Tests.Eclipse.Isolated.Run("add-in turned off", () => RegistryUpkeepTests.RunOutlook(entry =>
+            {
+                Daltedor.Harmony.SpinMoudle.SpinManager.blockUntilSpinStarts(); // the engine is available
+                java.lang.Thread engine = org.eclipse.swt.widgets.Display.getDefault().getThread();
+                entry.Connect = false;
+                Assert.False(engine.isAlive(), "The engine still runs.");
+            }));
+        }
+
         [Fact]
         public void WithTheOtherPackageAddInConnected_TheOneOfTheNewestModuleRuns_AndThisOneStaysIdle()
         {

@@ -46,7 +46,10 @@ namespace Harmony.Tests.AddIn
         // domain of its own, as its own process, whose engine stays there until the process ends (Outlook's quit leaves
         // it to the process's end). The engine's areas are a folder of its own (as the test Outlook's, see
         // EmbeddedEngine.PrepareProfile), removed when the process ends.
-        private static void StartOutlookAndQuit()
+        private static void StartOutlookAndQuit() => RunOutlook(entry => { });
+
+        // That Outlook, which runs the action on its thread with the add-in connected (its entry in COMAddIns), then quits.
+        internal static void RunOutlook(Action<Microsoft.Office.Core.COMAddIn> whileConnected)
         {
             string root = Path.Combine(Path.GetTempPath(), "outlook-start-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "configuration"));
@@ -64,7 +67,7 @@ namespace Harmony.Tests.AddIn
                 {
                     var outlook = new ApplicationClass();
                     outlook.OpenExplorer();
-                    try { outlook.ConnectAddIn(new HarmonyAddIn(), Outlook.ProgId, Outlook.Guid); }
+                    try { whileConnected(outlook.ConnectAddIn(new HarmonyAddIn(), Outlook.ProgId, Outlook.Guid)); }
                     finally { outlook.Quit(); }
                 }
                 catch (Exception e) { failed = e; }
