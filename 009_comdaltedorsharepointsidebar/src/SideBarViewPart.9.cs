@@ -408,8 +408,11 @@ return evaluate((global::System.String) obj);
 				}
 				// A changed site list drops this window's history of the sites no longer in it; the window goes home when
 				// the site it is at went from the list and none took its place (it is left at no location), and the
-				// listing is shown again when the site went for another (or was changed there).
+				// listing is shown again when the site went for another (or was changed there). The changes are taken one at a
+				// time: a second change beside a first would go home too, and the two would read the administrator's sites
+				// beside each other.
 				else if (global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.EVENT_CONFIGURATIONS_LIST_CHANGED.Equals(evt.getPropertyName()))
+				lock (this)
 				{
 					global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration site = this.sideBarViewPart.getModel().getSiteConfiguration();
 					this.sideBarViewPart.getNavigationContent().siteConfigurationChanged(global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.VisibleSites));

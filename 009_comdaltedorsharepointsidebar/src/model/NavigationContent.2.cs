@@ -143,11 +143,16 @@ namespace com.daltedor.sharepoint.sidebar.model
         public virtual void siteConfigurationChanged(List siteConfigurations)
         {
             // With no try/finally here, an exception leaves the previous navigation data in place
-            // and the copy is discarded.
-            NavigationContentData navigationData = getNavigationDataCopy();
-            navigationData.siteConfigurationChanged(siteConfigurations);
-            _navigationData = navigationData;
-            System.Threading.Thread.MemoryBarrier();
+            // and the copy is discarded. Data that a navigation put in place meanwhile is not put
+            // back: the change is made again on it.
+            NavigationContentData current, navigationData;
+            do
+            {
+                current = _navigationData;
+                navigationData = current.cloneFor(_model);
+                navigationData.siteConfigurationChanged(siteConfigurations);
+            }
+            while (System.Threading.Interlocked.CompareExchange(ref _navigationData, navigationData, current) != current);
         }
 
         public virtual void visibleColumnsConfigurationChanged()

@@ -57,9 +57,6 @@ namespace Harmony.Tests.Engine
         // The sidebar in Outlook's main window taken to its home as the user takes it there: the Home button of its
         // toolbar, which shows away from the home only (at the home, nothing to do).
         // (Pressed again if a navigation still pending, such as to a site just added, takes the sidebar away after all.)
-        // Left at no location, with no site (two changes of the site list run beside each other can put it back over the
-        // home: each writes back its copy of the navigation data, NavigationContent.siteConfigurationChanged), the user
-        // clicks the home crumb instead.
         internal static void goHome(com.daltedor.sharepoint.sidebar.SideBarViewPart view = null)
         {
             for (int home = 0, i = 0; home < 3 && i < 100; i++, System.Threading.Thread.Sleep(200))
@@ -68,16 +65,10 @@ namespace Harmony.Tests.Engine
                 bool away = false;
                 SidebarPart.OnUiThread(() =>
                 {
-                    var part = view ?? EmbeddedEngine.View();
-                    ToolBar bar = part.getSidebarToolbar().getCoolBar().getToolBar();
+                    ToolBar bar = (view ?? EmbeddedEngine.View()).getSidebarToolbar().getCoolBar().getToolBar();
                     if (away = bar.isVisible())
                         bar.getItems().Single(b => (b.getData() as org.eclipse.jface.action.ActionContributionItem)?.getAction() is com.daltedor.sharepoint.sidebar.controls.SideBarBreadcrumbs.NavigateHome)
                             .notifyListeners(SWT.Selection, new Event());
-                    else if (part.getNavigationContent().getCurrentLocation() == null && part.getModel().getSiteConfiguration() == null &&
-                             StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(part.getSite().getShell(),
-                                 l => l.isVisible() && l.getText() == com.daltedor.sharepoint.sidebar.SideBarMessages.AllSitesHome) is var crumb && crumb != null)
-                        foreach (int type in new[] { SWT.MouseDown, SWT.MouseUp })
-                            crumb.notifyListeners(type, new Event { button = 1, x = 2, y = 2 });
                 });
                 home = away ? 0 : home + 1;
             }
