@@ -71,6 +71,9 @@ namespace Harmony.Tests.Engine
                 {
                     StandaloneSidebar.OnUi(() =>
                     {
+                        offered = new string[0];
+                        // (the listing is read again after the check-out: the row may not be back yet)
+                        if (!StandaloneSidebar.Tree().getItems().Any(i => (i.getData() as BaseViewItem)?.getName() == "a.docx")) return;
                         TreeItem row = StandaloneSidebar.Select("a.docx");
                         org.eclipse.swt.graphics.Point at = StandaloneSidebar.Tree().toDisplay(row.getBounds(1).x + 2, row.getBounds(1).y + 2);
                         StandaloneSidebar.Tree().notifyListeners(SWT.MenuDetect, new Event { x = at.x, y = at.y });
