@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 
 		/// <summary>
 		/// Adds the actions in order, skipping null ones; a mnemonic already taken in this menu is
-		/// replaced by a free one.
+		/// replaced by a free one, or dropped where none is free.
 		/// </summary>
 		public virtual void add(IAction[] actions)
 		{
@@ -54,7 +54,11 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 				string text = action.getText();
 				if (text != null)
 				{
-					action.setText(_mnemonics.assign(_texts.GetValue(action, a => text)));
+					string given = _texts.GetValue(action, a => text);
+					// With no letter free, suggest puts '&' before the text as given (a literal '&'
+					// where it has a mnemonic): the item then goes without one.
+					char mnemonic = MnemonicAssigner.getMnemonic(_mnemonics.suggest(given));
+					action.setText(mnemonic != '\0' && !_mnemonics.isReserved(mnemonic) ? _mnemonics.assign(given) : MnemonicAssigner.withoutMnemonic(given));
 				}
 				_menu.add(action);
 			}

@@ -57,8 +57,8 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // The View menu of the sidebar window opened again and again: its items read the same each time (Up, whose letter
-        // the menu's other items had taken, gained an '&' at each opening).
+        // The View menu of the sidebar window opened again and again: its items read the same each time and none shows a
+        // literal '&' (Up, whose letters the menu's other items had taken, gained an '&' at each opening, then read '&&Up').
         [Fact]
         public void TheViewMenuReadsTheSameEachTimeItOpens() => StandaloneSidebar.Run(() =>
         {
@@ -73,6 +73,7 @@ namespace Harmony.Tests.Engine
                 }
             });
             Assert.Equal(read[0], read[2]);
+            Assert.DoesNotContain(read[2], t => t.Contains("&&"));
         });
 
         // Whether View > Views offers the item, enabled (the submenu offers nothing while the window is busy).
