@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading;
 using com.daltedor.common;
+using com.daltedor.configurations;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.view;
 using Daltedor.Utils;
@@ -18,12 +19,13 @@ namespace Harmony.Tests.Engine
     public class NotificationsTests
     {
         [Fact]
-        public void ExpandingTheSitesRowAtHome_ShowsTheSortCalloutUnderTheRow()
+        public void ExpandingTheSitesRowAtHome_ShowsTheSortCalloutUnderTheRow_GotItClosesIt()
         {
             EmbeddedEngine.Start();
             // One tip shows at a time: one left open (a collapsed sidebar's, another expansion's) is closed first.
             CloseTips();
             SitesTests.addSite();
+            string kept = SidebarConfiguration.CalloutManager.getProperty("SortCallout_v1");
             try
             {
                 SitesTests.goHome();
@@ -47,15 +49,25 @@ namespace Harmony.Tests.Engine
                     new[] { tip?.Title, tip?.Message, tip?.ButtonText });
                 Assert.Equal(new System.Drawing.Point(under.x, under.y), tip.PointTo);
                 Assert.Equal(PointerLocation.TopLeft, tip.PointerLocation);
+
+                // The user ticks "Do not show these tips" and clicks Got it, through the message loop of the tip's thread.
+                tip.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
+                {
+                    tip.Controls.OfType<System.Windows.Forms.CheckBox>().Single().Checked = true;
+                    tip.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == tip.ButtonText).PerformClick();
+                }));
+                Programs.Wait.Until(() => tip.IsDisposed);
+                Assert.Equal(bool.TrueString, SidebarConfiguration.CalloutManager.getProperty("SortCallout_v1"));
             }
             finally
             {
+                SidebarConfiguration.CalloutManager.setProperty("SortCallout_v1", kept);
                 CloseTips();
                 SitesTests.removeAllSites();
             }
         }
 
-        // Each tip is closed on the thread that made it: the sidebar's UI thread (whose loop takes no Invoke) or the add-in's.
+        // Each tip is closed on the thread that made it: the sidebar's UI thread (through its queue) or the add-in's.
         internal static void CloseTips()
         {
             foreach (var tip in System.Windows.Forms.Application.OpenForms.OfType<InfoTip>().ToList())

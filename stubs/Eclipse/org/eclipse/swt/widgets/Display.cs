@@ -1,5 +1,6 @@
 // Stand-in for org.eclipse.swt.widgets.Display (the UI thread's event loop: runs asyncExec/syncExec/timerExec
-// runnables from its queue in readAndDispatch, tracks shells, focus and display-wide filters/listeners). An STA thread
+// runnables from its queue in readAndDispatch, with the thread's Windows Forms messages, as SWT's loop on Windows dispatches
+// every message of the thread; tracks shells, focus and display-wide filters/listeners). An STA thread
 // waiting in syncExec takes the messages other threads send to its windows (the Windows stand-in's PeekMessage).
 using System.Collections.Generic;
 using System.Threading;
@@ -160,10 +161,12 @@ namespace org.eclipse.swt.widgets
 
         private static long now() => System.Diagnostics.Stopwatch.GetTimestamp() * 1000 / System.Diagnostics.Stopwatch.Frequency;
 
-        /// <summary>Runs the timers that are due and the next queued runnable; false when there was nothing to do.</summary>
+        /// <summary>Dispatches the thread's Windows Forms messages (while a form is open: Windows Forms needs an X display),
+        /// runs the timers that are due and the next queued runnable; false when there was no runnable to run.</summary>
         public virtual bool readAndDispatch()
         {
             checkDevice();
+            if (System.Windows.Forms.Application.OpenForms.Count > 0) System.Windows.Forms.Application.DoEvents();
             var due = new List<java.lang.Runnable>();
             java.lang.Runnable next = null;
             lock (queueLock)
@@ -194,7 +197,8 @@ namespace org.eclipse.swt.widgets
             catch (System.Exception e) { SWT.error(SWT.ERROR_FAILED_EXEC, e); }
         }
 
-        /// <summary>Blocks the UI thread until a runnable is queued, a timer is due or wake is called.</summary>
+        /// <summary>Blocks the UI thread until a runnable is queued, a timer is due or wake is called, at most 50 ms: a
+        /// Windows Forms message for the thread sets no wake, the next readAndDispatch takes it.</summary>
         public virtual bool sleep()
         {
             checkDevice();
@@ -209,7 +213,7 @@ namespace org.eclipse.swt.widgets
                     if (wait < 0 || left < wait) wait = (int)System.Math.Min(left, int.MaxValue);
                 }
             }
-            wakeEvent.WaitOne(wait < 0 ? 1000 : wait);
+            wakeEvent.WaitOne(wait < 0 || wait > 50 ? 50 : wait);
             return true;
         }
 
