@@ -73,6 +73,15 @@ namespace com.daltedor.sharepoint.sidebar
 			return _columnMenu.createContextMenu(ctrl);
 		}
 
+		/// <summary>
+		/// After each render the window's status panel shows the location's view and items count,
+		/// in place of the message a failed navigation left there.
+		/// </summary>
+		protected internal override void showItemsIndicator(INavigationData ctx)
+		{
+			_owner.getStatusPanel().showItemsIndicator(ctx, getViewer());
+		}
+
 		public virtual void selectionChanged(SelectionChangedEvent e)
 		{
 			fireSelectionEvent(e);

@@ -356,6 +356,8 @@ namespace Harmony.Tests.Engine
         // A site whose server asks for a user name and password, added with "Use these credentials" and a password that is
         // not the user's, opened from the Sites row at the home of the sidebar of Outlook's main window: the server refuses
         // the sign-in and the sidebar shows that the site cannot be reached, the user name or password being incorrect.
+        // With the right password given on the sites page (Edit, Apply), the site opens at the user's refresh, and once it
+        // is listed the message is gone (the table's listing hands the status panel its count).
         [Fact]
         public void ASiteAddedWithAWrongPasswordShowsItIsIncorrectWhenOpened()
         {
@@ -366,13 +368,28 @@ namespace Harmony.Tests.Engine
                 goHome();
                 openSiteAtHome(_sp.Site);
                 string message = JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.LocationNotAccessible, _sp.Site);
-                Harmony.Tests.Programs.Wait.Until(() =>
+                Func<bool> shown = () =>
                 {
-                    bool shown = false;
-                    SidebarPart.OnUiThread(() => shown = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() &&
+                    bool found = false;
+                    SidebarPart.OnUiThread(() => found = StandaloneSidebar.Find<org.eclipse.swt.custom.StyledText>(EmbeddedEngine.View().getSite().getShell(), t => t.isVisible() &&
                         t.getText().Contains(message) && t.getText().Contains(com.daltedor.contentlibrary.Properties.ErrorMessages.Error_UsernameOrPasswordIncorrect)) != null);
-                    return shown;
+                    return found;
+                };
+                Harmony.Tests.Programs.Wait.Until(shown);
+                AddIn.PreferencesTests.InTheDialog(find =>
+                {
+                    var list = (System.Windows.Forms.ListView)Outlook.Run(() => find("sitesUIList"));
+                    Outlook.Run(() => AddIn.PreferencesTests.OpenTabOf(list));
+                    Outlook.Run(() => list.Items[0].Selected = true);
+                    atTheAddSiteDialog(_sp.Site, () => Outlook.Run(() => ((System.Windows.Forms.Button)find("btnEdit")).PerformClick()), credentials: new[] { "bob", "secret" });
+                    Outlook.Run(() => ((System.Windows.Forms.Button)find("propertiesApply")).PerformClick());
+                    settle();
                 });
+                bool pressed = false;
+                for (int i = 0; i < 300 && !pressed; i++, System.Threading.Thread.Sleep(100))
+                    SidebarPart.OnUiThread(() => pressed = PeopleTabTests.Refresh(EmbeddedEngine.View()));
+                Harmony.Tests.Programs.Wait.Until(() => EmbeddedEngine.Rows().Contains("Documents"));
+                Harmony.Tests.Programs.Wait.Until(() => !shown());
             }
             finally
             {
