@@ -94,17 +94,23 @@ namespace Harmony.Tests.Engine
         });
 
         // A document another user deleted after the sidebar listed it: re-reading it fails, the window says it could not be
-        // opened, and no form opens.
+        // opened, and no form opens. The listing's refresh that follows (its items count takes the message's place) is held
+        // at the server until the message is seen.
         [Fact]
         public void ViewPropertiesOfADocumentGoneFromTheServerFailsWithoutAForm() => StandaloneSidebar.Run(() =>
         {
             new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/gone.txt", "PUT", "draft");
+            var held = new System.Threading.ManualResetEventSlim();
             try
             {
                 StandaloneSidebar.InLibrary();
                 StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("gone.txt"));
                 File.Delete(FakeSharePointSite.Instance.Disk("/Docs/gone.txt"));
-                FakeSharePointSite.Instance.Answer(r => null);
+                FakeSharePointSite.Instance.Answer(r =>
+                {
+                    if ((r.Action ?? "").EndsWith("GetListItemChangesSinceToken")) held.Wait();
+                    return null;
+                });
                 chooseOn("gone.txt", SideBarMessages.ViewProperties);
                 string message = JTextUtil.format(SideBarMessages.OpenItemOperationErrorMessage, "gone.txt");
                 StandaloneSidebar.Until(() =>
@@ -119,6 +125,8 @@ namespace Harmony.Tests.Engine
             }
             finally
             {
+                held.Set();
+                FakeSharePointSite.Instance.Answer(r => null);
                 File.Delete(FakeSharePointSite.Instance.Disk("/Docs/gone.txt"));
                 closeForms();
             }
