@@ -315,8 +315,9 @@ namespace SharePoint
         // content type's field links), Add on views, content types and field links making the object in the Store. The
         // actions run in order until one fails: ObjectPath, ObjectIdentityQuery (a view made answers its identity),
         // SetProperty (a field link's Hidden; a view's others are taken as given), Update, and DeleteObject on a view (the
-        // default view stays). A list's AddItem makes a folder (the one kind of item a library takes this way), given its
-        // fields by SetFieldValue and read back by a Query. The taxonomy session's default term store finds terms by id
+        // default view stays). A list's AddItem makes a folder (the one kind of item a library takes this way; a taken name is
+        // refused with SharePoint's code 0x8107090d in the message, after its native tag), given its fields by SetFieldValue
+        // and read back by a Query. The taxonomy session's default term store finds terms by id
         // (GetTermsById), which a Query returns as a term collection.
         private Reply ProcessQuery(Request r, string site)
         {
@@ -357,7 +358,7 @@ namespace SharePoint
                 {
                     string folder = property("FolderUrl") == null ? into : PathOf(property("FolderUrl").Value) ?? throw new InvalidOperationException("The folder does not exist."), leaf = property("LeafName")?.Value ?? "";
                     if (property("UnderlyingObjectType")?.Value != "1" || leaf.Length == 0) throw new InvalidOperationException("Only folders can be made in a document library.");
-                    if (Store.Find(folder + "/" + leaf) != null) throw new InvalidOperationException("A file or folder with the name " + leaf + " already exists.");
+                    if (Store.Find(folder + "/" + leaf) != null) throw new InvalidOperationException("<nativehr>0x8107090d</nativehr><nativestack></nativestack>A file or folder with the name " + leaf + " already exists.");
                     Directory.CreateDirectory(Store.Disk(folder + "/" + leaf));
                     found = Store.Item(folder + "/" + leaf);
                     changed = true;

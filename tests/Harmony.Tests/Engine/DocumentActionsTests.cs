@@ -201,8 +201,8 @@ namespace Harmony.Tests.Engine
             }
         });
 
-        // File > New > Folder in the window's menu in the library, "Minutes" typed in the name box: the folder is made on
-        // the server, and the table lists it, selected.
+        // File > New > Folder in the window's menu in the library, "Plans" (a folder there) typed in the name box: the box
+        // comes again, "Minutes" typed in it: the folder is made on the server, and the table lists it, selected.
         [Fact]
         public void NewFolderFromTheWindowsFileMenuMakesTheFolder() => StandaloneSidebar.Run(() =>
         {
@@ -210,7 +210,8 @@ namespace Harmony.Tests.Engine
             {
                 StandaloneSidebar.InLibrary();
                 StandaloneSidebar.Until(() => NewMenuOffers("Folder"));
-                EnterName(() => StandaloneSidebar.Choose(NewMenu(), "Folder"), "Minutes");
+                EnterName(() => StandaloneSidebar.Choose(NewMenu(), "Folder"), "Plans");
+                EnterName(() => { }, "Minutes");
                 StandaloneSidebar.Until(() =>
                 {
                     string[] selected = null;
