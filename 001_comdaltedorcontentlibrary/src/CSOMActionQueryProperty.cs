@@ -23,5 +23,12 @@ namespace com.daltedor.contentlibrary
         public bool SelectAll { get; set; }
 
         private CSOMActionQuery Query { get; set; }
+
+        [XmlElement("Query")]
+        public CSOMActionQuery QueryElement
+        {
+            get { return Query; }
+            set { Query = value; }
+        }
     }
 }
