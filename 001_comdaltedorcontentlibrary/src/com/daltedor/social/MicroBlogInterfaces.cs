@@ -229,11 +229,11 @@ namespace com.daltedor.social {
 			var ts1 =            p1.props.getString("updatedStamp");
 			var ts2 =            p2.props.getString("updatedStamp");
 			// When both carry an "updatedStamp", they are compared ordinally. p1 is returned only
-			// when its stamp sorts strictly before p2's, so equal stamps yield p2.
+			// when its stamp sorts strictly after p2's, so equal stamps yield p2.
 			if (ts1 != null && ts2 != null) {
 				if (StringComparer
 					    .Ordinal.
-					    Compare(ts1, ts2) <
+					    Compare(ts1, ts2) >
 				    0) {
 					return p1;
 				} else {
