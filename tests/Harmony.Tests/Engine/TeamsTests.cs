@@ -78,8 +78,9 @@ namespace Harmony.Tests.Engine
                 Settle();
                 _sp.Answer(r => null);
                 // The page's command as the host program hands it on: a window message to the sidebar's listener.
+                string subject = "Q3 plan";
                 System.Func<string, string> send = channel => host.SafeSendMessage(page.OwnerHWND, false, Daltedor.Native.MessageTimeOut.Infinite, "SENDCOMMANDSYNC",
-                    page.ExternalContext, "DRILL_DOWN_SEND_TEAMS_POST", "{\"teamId\":\"T1\",\"channelId\":\"" + channel + "\",\"subject\":\"Q3 plan\",\"emailFrom\":\"Bob Ray\"," +
+                    page.ExternalContext, "DRILL_DOWN_SEND_TEAMS_POST", "{\"teamId\":\"T1\",\"channelId\":\"" + channel + "\",\"subject\":\"" + subject + "\",\"emailFrom\":\"Bob Ray\"," +
                     "\"createdAt\":\"2020-01-02T03:04:00Z\",\"url\":\"\",\"attachments\":[{\"id\":\"1\",\"name\":\"plan.docx\",\"url\":\"" + site + "/Shared Documents/General/plan.docx\"}]," +
                     "\"selectedAttachmentId\":\"\"}");
 
@@ -89,6 +90,8 @@ namespace Harmony.Tests.Engine
                 Assert.Equal("/beta/teams/T1/channels/C1/messages", post.Path);
                 // The server took the post as from the user the sign-in service granted the token to.
                 Assert.Equal("ann@corp.test", (string)_sp.Data().Element("team").Element("channel").Elements("message").Last().Attribute("from"));
+                // The mention names the channel by the type Graph knows.
+                Assert.Contains("\"conversationIdentityType@odata.type\":\"#Microsoft.Teams.GraphSvc.conversationIdentityType\",\"conversationIdentityType\":\"channel\"", post.Body);
                 var body = ExtJson.readJson(post.Body);
                 Assert.Equal("<at id=0>General</at> a file was shared<br/><attachment id=\"74d20c7f34aa4a7fb74e2b30004247c5\"></attachment>", ExtJson.getString(body, "body.content"));
                 string card = ExtJson.getString((System.Collections.Generic.IDictionary<string, object>)ExtJson.getArray(body, "attachments")[0], "content");
@@ -100,6 +103,14 @@ namespace Harmony.Tests.Engine
                 _sp.Answer(r => null);
                 Assert.Equal("", send("C9"));
                 Assert.DoesNotContain(_sp.Taken(), r => r.Path.EndsWith("/messages"));
+
+                // A subject with quotes reaches the card as written: escaped once for the card's JSON.
+                _sp.Answer(r => null);
+                subject = "Q3 \\\"draft\\\"";
+                Assert.Equal(SideBarMessages_DoNotTranslate.SuccessJsonResponse, send("C1"));
+                card = ExtJson.getString((System.Collections.Generic.IDictionary<string, object>)ExtJson.getArray(ExtJson.readJson(
+                    Assert.Single(_sp.Taken(), r => r.Path.EndsWith("/messages")).Body), "attachments")[0], "content");
+                Assert.Contains("\"text\":\"Q3 \\\"draft\\\"\"", card);
             }
         }
 

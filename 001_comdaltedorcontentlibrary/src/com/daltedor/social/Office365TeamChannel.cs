@@ -227,8 +227,6 @@ namespace com.daltedor.social
             }
             else
             {
-                details.subject = MicrosoftGraphServices.escapeTextForCard(details.subject);
-                details.bodySnippet = MicrosoftGraphServices.escapeTextForCard(details.bodySnippet);
                 contentTemplate = AdaptiveCardContentEmailTemplate;
             }
 
@@ -269,11 +267,11 @@ namespace com.daltedor.social
                 // Drops the trailing comma. There is at least one entry, because this branch only
                 // runs with more than 3 attachments.
                 moreAttachments = moreAttachments.Substring(0, moreAttachments.Length - 1);
-                // Adds the "..." row when the list was cut off, that is, with 15 or more
+                // Adds the "..." row when the list was cut off, that is, with more than 15
                 // attachments.
-                if (!(attachmentsFilenames.Length < CardMaxAttachments))
+                if (attachmentsFilenames.Length > CardMaxAttachments)
                 {
-                    moreAttachments += ",{ \\\"type\\\": \\\"ColumnSet\\\", \\\"columns\\\": [ { \\\"type\\\": \\\"Column\\\", \\\"width\\\": \\\"stretch\\\", \\\"separator\\\": true, \\\"verticalContentAlignment\\\": \\\"center\\\", \\\"selectAction\\\": { \\\"type\\\": \\\"Action.OpenUrl\\\", \\\"url\\\": \\\"{7}\\\" }, \\\"items\\\": [ { \\\"type\\\": \\\"TextBlock\\\", \\\"text\\\": \\\"...\\\", \\\"weight\\\": \\\"Bolder\\\", \\\"wrap\\\": true } ] } ] }";
+                    moreAttachments += ",{ \"type\": \"ColumnSet\", \"columns\": [ { \"type\": \"Column\", \"width\": \"stretch\", \"separator\": true, \"verticalContentAlignment\": \"center\", \"selectAction\": { \"type\": \"Action.OpenUrl\", \"url\": \"{7}\" }, \"items\": [ { \"type\": \"TextBlock\", \"text\": \"...\", \"weight\": \"Bolder\", \"wrap\": true } ] } ] }";
                 }
 
                 moreAttachmentsStr = MoreAttachmentsTemplate.Replace("{0}", moreAttachments).Replace("{1}", DisplayStrings.ShowHideAttachments);
@@ -359,7 +357,7 @@ namespace com.daltedor.social
 
             // The type annotation and the "team" or "channel" value tell Graph what kind of
             // conversation is being mentioned.
-            conversation["conversationIdentityType@odata.type"] = "'#Microsoft.Teams.GraphSvc.conversationIdentityType";
+            conversation["conversationIdentityType@odata.type"] = "#Microsoft.Teams.GraphSvc.conversationIdentityType";
             conversation["conversationIdentityType"] = isTeam ? "team" : "channel";
             return jValue;
         }
