@@ -24,8 +24,7 @@ namespace com.daltedor.contentlibrary.feed
         }
 
         /// <summary>
-        /// Uses the first child of the document, so an XML declaration or comment before the root
-        /// element would be taken as the entry.
+        /// Uses the root element of the document as the entry.
         /// </summary>
         public static FeedItem fromXml(string xml) {
             XmlDocument doc = new XmlDocument();
@@ -33,19 +32,18 @@ namespace com.daltedor.contentlibrary.feed
             doc.LoadXml(xml);
             XmlNodeList list = doc.ChildNodes;
 
-            XmlNode entryNode = list.Item(0);
+            XmlNode entryNode = doc.DocumentElement;
             return new FeedItem(entryNode);
         }
 
         /// <summary>
-        /// Key is e.g. "list2name" for index 2 and "Name"; a missing key makes prop null and
-        /// InnerText throws.
+        /// Key is e.g. "list2name" for index 2 and "Name"; a missing key returns null.
         /// </summary>
         public string getListValue(int index, string propertyName) {
             XmlNode prop;            
             string nPropName = string.Format("List{0}{1}", index, propertyName);
             _properties.TryGetValue(nPropName.ToLowerInvariant(), out prop);
-            return prop.InnerText;
+            return prop != null ? prop.InnerText : null;
         }
 
         public object getPropertyValue(string propertyName) {
