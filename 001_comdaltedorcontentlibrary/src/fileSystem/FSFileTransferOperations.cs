@@ -31,7 +31,7 @@ namespace com.daltedor.contentlibrary.fileSystem
 				fileName = _targetDocName;
 			}
 			// The folder url is converted to a local path via Uri.LocalPath.
-			var simpleUrl = new Uri(Path.Combine(_targetFolder.getUrl(), fileName)).LocalPath;
+			var simpleUrl = Path.Combine(new Uri(_targetFolder.getUrl()).LocalPath, fileName);
             try
             {
                 using (var writeStream = File.Open(simpleUrl, FileMode.Create, FileAccess.Write))
@@ -53,7 +53,7 @@ namespace com.daltedor.contentlibrary.fileSystem
 		/// </summary>
 		public Document UpdateDocument(Document doc, Stream stream, string changeComment)
 			{
-			var simpleUrl = new Uri(doc.getUrl()).LocalPath;
+			var simpleUrl = Path.Combine(new Uri(doc.getParent().getUrl()).LocalPath, doc.getName());
 
 			using (var writeStream = File.Open(simpleUrl, FileMode.Create, FileAccess.Write))
 			{
