@@ -27,6 +27,7 @@ namespace com.daltedor.contentlibrary.fileSystem
         private readonly FsPath _path;
         private int _utcOffset = int.MinValue;
         private String _listUUID;
+        private readonly String _pathListUUID;
         OfflineFieldsSchema _libSchema;
         StringClosedDictionary<FieldDefinition> _fieldDefs;
         private readonly ContentSite _site;
@@ -44,7 +45,7 @@ namespace com.daltedor.contentlibrary.fileSystem
             _libAsFolder = new FsRootFolder(path, this, this);
             // A library path that starts with IdAsPath carries the list UUID after the prefix, so
             // the UUID is taken straight from the path and never looked up.
-            if (path.StartsWith(IdAsPath)) _listUUID = path.Substring(IdAsPath.Length);
+            if (path.StartsWith(IdAsPath)) _listUUID = _pathListUUID = path.Substring(IdAsPath.Length);
         }
 
         public Document uploadDocument(Folder folder, string docName, ContentType contentType, ContentInputStream inputStream, bool createNewName)
@@ -323,14 +324,14 @@ namespace com.daltedor.contentlibrary.fileSystem
         }
 
         /// <summary>
-        /// Clears the cached field definitions, the views and the UUID, so the next access reloads
-        /// them. The schema and content type maps are not cleared here.
+        /// Clears the cached field definitions, the views and the UUID (one the path carries is kept),
+        /// so the next access reloads them. The schema and content type maps are not cleared here.
         /// </summary>
         public void refresh()
         {
             if (_viewFactory != null) _viewFactory.reset();
             _fieldDefs = null;
-            _listUUID = null;
+            _listUUID = _pathListUUID;
         }
 
         public void refreshLookupValues()
@@ -596,7 +597,7 @@ namespace com.daltedor.contentlibrary.fileSystem
                 {
                     folder = new FsFolder(dirInfo.FullName, folder, this);
                 }
-                return isDir ? (ContentNode)folder : new FsDocument(id, folder, this);
+                return isDir ? (ContentNode)new FsFolder(path, folder, this) : new FsDocument(id, folder, this);
             }
             return null;
         }
