@@ -59,9 +59,9 @@ namespace com.daltedor.contentlibrary.fileSystem
         }
         public string createFolder(string relativeUrl)
         {
-            // File.Create makes an empty file, not a directory, and the returned stream is left
-            // open; callers get back the same string they passed in.
-            File.Create(relativeUrl);
+            // Creates the directory (and any missing parents); callers get back the same string
+            // they passed in.
+            Directory.CreateDirectory(relativeUrl);
             return relativeUrl;
         }
         public HeadResponse sendHeadRequest(string url)
