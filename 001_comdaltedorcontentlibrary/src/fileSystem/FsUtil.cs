@@ -31,14 +31,16 @@ namespace com.daltedor.contentlibrary.fileSystem
             try
             {
 
-                FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
-                BinaryReader br = new BinaryReader(fileStream);
+                using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
+                using (BinaryReader br = new BinaryReader(fileStream))
+                {
                 long numBytes = new FileInfo(path).Length;
                 // The cast to int limits a single read to files under 2 GB.
                 binaryReader = br.ReadBytes((int)numBytes);
                 fileStream.Close();
                 fileStream.Dispose();
                 br.Close();
+                }
             }
             catch (Exception e)
             {
