@@ -74,8 +74,9 @@ namespace com.daltedor.contentlibrary.metadata {
                 }
             } catch (SharePointException ex) {
                 // Only error code 500 is logged as "already exists"; other SharePointException
-                // codes pass without a log entry.
+                // codes are logged as errors.
                 if (ex.ErrorCode == 500) Logger.Info("Field \"{0}\" already exists", fld.Name);
+                else Logger.Error(ex, String.Format("Failed creating field \"{0}\"", fld.Name));
             } catch (Exception ex) {
                 Logger.Error(ex, "Failed creating a field");
             }
