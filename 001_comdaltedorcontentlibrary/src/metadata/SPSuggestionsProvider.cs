@@ -115,6 +115,7 @@ namespace com.daltedor.contentlibrary.metadata {
                     }
                 } catch (Exception e) {
                     Logger.Error(e, "Failed getting suggestions");
+                    return terms.ToArray();
                 }
                 _termsCache = terms.ToArray();
                 return _termsCache;
@@ -171,7 +172,8 @@ namespace com.daltedor.contentlibrary.metadata {
                             }
                         }
                     }
-                } catch (Exception) {
+                } catch (Exception e) {
+                    Logger.Error(e, "Failed resolving term ids");
                 }
             }
             return Coll.toArray<ITerm>(terms);
@@ -198,6 +200,9 @@ namespace com.daltedor.contentlibrary.metadata {
                     deserializedResponse.d.Content != null) {
                     // The new term is found by searching its label again and matching the returned
                     // id, ignoring case; a miss gives an empty array.
+                    lock (this) {
+                        _termsCache = null;
+                    }
                     ITerm[] termsStartsWith = GetAllTerms(label, MatchOptions.ExactMatch, 10);
                     foreach (ITerm term in termsStartsWith) {
                         // Only the first returned Content entry is compared.
