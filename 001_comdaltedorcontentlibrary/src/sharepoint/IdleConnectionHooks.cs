@@ -33,9 +33,9 @@ namespace com.daltedor.contentlibrary.sharepoint
 
         public override void OnGetWebRequest(WebRequest req)
         {
-            // The value toggles: it keeps the first HttpWebRequest and clears on the next request,
-            // so the field holds a request only on alternate calls.
-            _req = (_req == null) ? req as HttpWebRequest : null;
+            // Keeps the most recent HttpWebRequest,
+            // so the retry handler can close its connection group.
+            _req = req as HttpWebRequest;
             base.OnGetWebRequest(req);
         }
     }
