@@ -218,15 +218,21 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
         }
 
         /// <summary>
-        /// Reads the whole stream from position 0 in a single call. Returns null when fewer bytes
-        /// arrive than getSize() reports.
+        /// Reads the whole stream from position 0, repeating reads until it is complete. Returns
+        /// null when fewer bytes arrive than getSize() reports.
         /// </summary>
         private byte[] getContentInputStreamBytes(ContentInputStream content)
         {
             int size = (int)content.getSize();
             content.setPosition(0);
             byte[] bytes = new byte[size];
-            int readCount = content.read(bytes, 0, size);
+            int readCount = 0;
+            while (readCount < size)
+            {
+                int n = content.read(bytes, readCount, size - readCount);
+                if (n <= 0) break;
+                readCount += n;
+            }
             return size == readCount ? bytes : null;
         }
 
