@@ -60,7 +60,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
                 innerValue = sb.ToString();
             }
             else
-                innerValue = ((string)val[0]);
+                innerValue = val.Length == 0 ? string.Empty : ((string)val[0]);
 
             this.setNodeValue(innerValue);
         }
