@@ -52,7 +52,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
                 // The item-name column is written as the mail Subject with its extension removed,
                 // so "Report.docx" becomes "Report".
                 if(name == _itemNameKey)
-                    properties.Add(new com.daltedor.obvaro.data.MailProperty { Name = "Subject", Value = System.IO.Path.GetFileNameWithoutExtension(propertyValues[name].ToString()), Type = "String" });
+                    properties.Add(new com.daltedor.obvaro.data.MailProperty { Name = "Subject", Value = System.IO.Path.GetFileNameWithoutExtension((propertyValues[name] ?? String.Empty).ToString()), Type = "String" });
                 else
                 {
                     properties.Add(com.daltedor.obvaro.bridge.outlook.EWSProperties.CreateProperty(name, (propertyValues[name] ?? String.Empty).ToString()));
