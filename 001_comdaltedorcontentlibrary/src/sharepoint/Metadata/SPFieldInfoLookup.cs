@@ -226,6 +226,8 @@ internal class SPFieldInfoLookup : SPFieldInfoChoiceBase, LookupFieldDefinition
     {
         // The single placeholder is empty text for multi-value lookups and "(None)" otherwise.
         _choicesCache = new string[] { _multValues ? String.Empty : GetNoChoice() };
+        _choiceDocs.Clear();
+        _choiceDocs.Add(String.Empty);
         _hasEmptyChoices = true;
         return allwNone ? _choicesCache : new string[0];
     }
