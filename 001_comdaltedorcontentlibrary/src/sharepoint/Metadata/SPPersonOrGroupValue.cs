@@ -112,7 +112,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata {
         /// <summary>
         /// Matches an id directly followed by the same id, as in "5;#5".
         /// </summary>
-        private static readonly Regex IdIdsRegex = new Regex(@"(?<=^|;#)(\d+)(?=;#\1)", RegexOptions.Compiled);
+        private static readonly Regex IdIdsRegex = new Regex(@"(?<=^|;#)(\d+)(?=;#\1(?:$|;#))", RegexOptions.Compiled);
         /// <summary>
         /// True when the whole string holds only ids separated by ";#".
         /// </summary>
@@ -257,7 +257,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata {
             if (string.IsNullOrEmpty(userString)) return string.Empty;
 
             string[] parts = userString.Split(new string[] { Separator }, StringSplitOptions.None);
-            if (parts.Length == 1) return _impl.getStringValue(":Display:" + _name);
+            if (parts.Length == 1) return _impl.getStringValue(":Display:" + _name) ?? string.Empty;
 
             // The id goes into the pattern unescaped; the ids used here are digits only.
             Match mname = Regex.Match(userString, string.Format(@"(?:^|{0})(?:{1}{0})(.*?)(?:{0}|$)", Separator, id));
