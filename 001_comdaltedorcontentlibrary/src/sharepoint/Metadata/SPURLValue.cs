@@ -45,8 +45,8 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
         {
             if (string.IsNullOrEmpty(urlValue))
                 return string.Empty;
-            // The URL is everything before the first comma, even if no space follows it.
-            string[] parts = urlValue.Split(',');
+            // The URL is everything before the first comma that is followed by a space.
+            string[] parts = urlValue.Split(new[] { ", " }, StringSplitOptions.None);
             return parts.Length > 0 ? parts[0] : string.Empty;
         }
         protected string splitDescription(string urlValue)
