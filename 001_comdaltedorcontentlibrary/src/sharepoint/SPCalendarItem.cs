@@ -251,7 +251,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         {
             // Stops at the first ancestor that is a calendar library or belongs to one; returns
             // null if none is found.
-            for (ContentNode curr = this.getParent(); curr != null; curr = getParent())
+            for (ContentNode curr = this.getParent(); curr != null; curr = curr.getParent())
             {
                 if (curr is CalendarLibrary) return curr as CalendarLibrary;
                 else if (curr.getLibrary() is CalendarLibrary)
