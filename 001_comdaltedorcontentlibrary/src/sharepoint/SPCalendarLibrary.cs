@@ -247,12 +247,12 @@ namespace com.daltedor.contentlibrary.sharepoint
             if (!originalCalendarItem.getEventDate().Equals(startTime))
             {
                 newItemData.Add(SPCalendarItem.EVENT_DATE_KEY, startTime);
-                newItemData[SPCalendarItem.DURATION_KEY] = new TimeSpan(endTime.Ticks - startTime.Ticks).Minutes;
+                newItemData[SPCalendarItem.DURATION_KEY] = (int)new TimeSpan(endTime.Ticks - startTime.Ticks).TotalSeconds;
             }
             if (!originalCalendarItem.getEndTime().Equals(endTime))
             {
                 newItemData.Add(SPCalendarItem.END_DATE_KEY, endTime);
-                newItemData[SPCalendarItem.DURATION_KEY] = new TimeSpan(endTime.Ticks - startTime.Ticks).Minutes;
+                newItemData[SPCalendarItem.DURATION_KEY] = (int)new TimeSpan(endTime.Ticks - startTime.Ticks).TotalSeconds;
             }
             // Switching the all-day flag resends both dates even when they are unchanged, because
             // the converted values differ in Kind.
@@ -496,7 +496,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
 	class CalendarLibrarySegment : SPLibrarySegment 
 	{
-        private System.TimeZone _lastTimeZone;
+        private System.TimeZone _lastTimeZone = System.TimeZone.CurrentTimeZone;
 
         public CalendarLibrarySegment(SPCalendarLibrary lib)
             : base(new SPCalendarRequestBuilder(lib))
@@ -556,8 +556,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 		/// </summary>
 		public override void SynchServer()
 		{
-            // _lastTimeZone is never set while null, so this branch only runs if it was assigned
-            // elsewhere.
+            // _lastTimeZone holds the zone seen when the segment was created or last reset.
             if (_lastTimeZone != null && System.TimeZone.CurrentTimeZone.StandardName != _lastTimeZone.StandardName)
             {
                 _lastTimeZone = System.TimeZone.CurrentTimeZone;
