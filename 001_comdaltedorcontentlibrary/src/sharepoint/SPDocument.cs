@@ -477,7 +477,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                                 string[] choiceVals = (string[])choiceDef.getChoices(true);
                                 // The stored value is an index into the field's choice list.
                                 int ndx = CultureUtils.InvParseInt(val[0]);
-                                if (ContentSiteConnection.getPropertyFilter().isFiltered(field))
+                                if (ndx >= 0 && ndx < choiceVals.Length && ContentSiteConnection.getPropertyFilter().isFiltered(field))
                                     workflowBuff.Append(field.getDefinition().getDisplayName() + ": " + choiceVals[ndx] + "\n");
                             }
                         }
