@@ -1363,7 +1363,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
         internal class RecursiveAllItemsView : RecursiveScopeView
         {
-            public RecursiveAllItemsView(VFContentLibrary lib) : base(lib, DisplayStrings.ViewsMyCheckedOutDocs)
+            public RecursiveAllItemsView(VFContentLibrary lib) : base(lib, DisplayStrings.NoViewRecursive)
             {
             }
 
