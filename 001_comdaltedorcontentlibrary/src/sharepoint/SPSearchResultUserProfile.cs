@@ -192,10 +192,11 @@ namespace com.daltedor.contentlibrary.sharepoint {
             // fix bad url for personal sites
             var siteUrl = _spSite.getUrl();
             if (origUrl.StartsWith(siteUrl)) {
-                // This indexer throws when origUrl equals siteUrl exactly, because there is no
-                // character at that position.
-                if (origUrl[siteUrl.Length] == ':') {
-                    origUrl = siteUrl + origUrl.Substring(origUrl.IndexOf("/", siteUrl.Length));
+                // The length check skips the indexer when origUrl equals siteUrl exactly, because
+                // there is no character at that position.
+                if (origUrl.Length > siteUrl.Length && origUrl[siteUrl.Length] == ':') {
+                    var slash = origUrl.IndexOf("/", siteUrl.Length);
+                    origUrl = siteUrl + (slash >= 0 ? origUrl.Substring(slash) : String.Empty);
                 }
             }
 
