@@ -463,7 +463,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             {                
                 var siteUrl = ((RESTConnection)this.SharePointConnection).RootSite.TrimEnd('/');
                 var docServerRelativeUrl = url.Substring(siteUrl.Length);
-                var fileGuidData = getJsonResponse(string.Format(GetFileGuidByServerRelativeUrl, docServerRelativeUrl));
+                var fileGuidData = getJsonResponse(string.Format(GetFileGuidByServerRelativeUrl, Uri.EscapeDataString(docServerRelativeUrl.Replace("'", "''"))));
                 return siteUrl + string.Format(UrlPatternWopiFrameWithGuid, ExtJson.getString(fileGuidData, "d.UniqueId"));
             }
             catch (Exception e)
@@ -907,8 +907,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
         /// <summary>
         /// Fetches page after page, moving StartRow forward by the RowCount of each page until it
-        /// reaches TotalRows. A page with RowCount 0 and TotalRows still larger would recurse
-        /// without end.
+        /// reaches TotalRows. A page with RowCount 0 ends the paging.
         /// </summary>
         private List<object> getSiteCollectionsFromRestApi(List<object> items, int startRow)
         {
@@ -921,9 +920,10 @@ namespace com.daltedor.contentlibrary.sharepoint
                 if (resultSet == null)
                     return items;
                 items.AddRange((object[])ExtJson.getArray(resultSet, "Table.Rows.results"));
-                startRow += (int)resultSet["RowCount"];
+                var rowCount = (int)resultSet["RowCount"];
+                startRow += rowCount;
                 var totalRows = (int)resultSet["TotalRows"];
-                if (totalRows > startRow)
+                if (rowCount > 0 && totalRows > startRow)
                     return getSiteCollectionsFromRestApi(items, startRow);
             }
             catch (WebException webExc)
@@ -2022,7 +2022,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         public ISiteConfigData[] getProvisinedSitesConfig()
         {
             var configList = new List<ISiteConfigData>();
-            foreach (ServerLink serverLink in _sharePointConnection.PublishedLinks.GetLinks())
+            foreach (ServerLink serverLink in getConnection(true).PublishedLinks.GetLinks())
             {
                 if (serverLink.LinkType != SPSiteConfigData.SharePointSite || serverLink.IsMember || !serverLink.IsPublished)
                     continue;
