@@ -225,9 +225,10 @@ namespace com.daltedor.contentlibrary.sharepoint
                 var url = ((ContentNode)_spSite).getUrl();
                 if (origURL.StartsWith(url))
                 {
-                    if (origURL[url.Length] == ':')
+                    if (origURL.Length > url.Length && origURL[url.Length] == ':')
                     {
-                        origURL = url + origURL.Substring(origURL.IndexOf("/", url.Length));
+                        var slash = origURL.IndexOf("/", url.Length);
+                        origURL = url + (slash >= 0 ? origURL.Substring(slash) : String.Empty);
                     }
                 }
             }
