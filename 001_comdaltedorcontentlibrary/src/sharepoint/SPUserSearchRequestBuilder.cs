@@ -1,3 +1,4 @@
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -9,13 +10,13 @@ namespace com.daltedor.contentlibrary.sharepoint {
         /// A row limit of zero or below becomes 1500.
         /// </summary>
         public SPUserSearchRequestBuilder(string text, int rowLimit) : base(null, null, (rowLimit > 0) ? rowLimit : 1500) {
-            _text = text;
+            _text = SecurityElement.Escape(text);
         }
 
         public override XmlNode GetQuery() {
             // Matches users whose name, e-mail, first, last or title begins with the text, or
             // whose Name or Title contains "\" + text, so a bare account name after a domain
-            // prefix is found. The text is inserted unescaped into the XML.
+            // prefix is found. The text is XML-escaped before it is inserted.
             var query = "<Query><Where>" +
                         SPXmlUtils.FormatOrOperator(SPXmlUtils.FormatOrOperator(SPXmlUtils.FormatOrOperator(SPXmlUtils.FormatBeginsWith("ImnName", _text),
                                                                                                            SPXmlUtils.FormatBeginsWith("EMail", _text)),
@@ -35,7 +36,7 @@ namespace com.daltedor.contentlibrary.sharepoint {
 
             var sb = new StringBuilder();
             sb.Append(string.Format("<FieldRef Name=\"{0}\" />", "Name"));
-            sb.Append(string.Format("<FieldRef Name=\"{0}\" />", "Email"));
+            sb.Append(string.Format("<FieldRef Name=\"{0}\" />", "EMail"));
             sb.Append(string.Format("<FieldRef Name=\"{0}\" />", "Title"));
             sb.Append(string.Format("<FieldRef Name=\"{0}\" />", "ContentType"));
 
