@@ -1079,7 +1079,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         }
         /// <summary>
         /// Queries only the user IDs and account names missing from the cache. An ID that is cached
-        /// but lacks all requested extra fields is queried again.
+        /// but lacks any requested extra field is queried again.
         /// </summary>
         internal static void resolveUserInfos(ContentSite site, string userListName, string[] accountNames, List<string> fieldDefs, params long[] userIds)
         {
@@ -1101,7 +1101,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                     else if (Coll.notEmpty(fieldDefs))
                     {
                         var dictionary = SPCache.GetUserFields(site, userId.ToString());
-                        if (dictionary == null || !fieldDefs.Exists(field => dictionary.ContainsKey(field)))
+                        if (dictionary == null || !fieldDefs.TrueForAll(field => dictionary.ContainsKey(field)))
                             filteredUserIds.Add(userId);
                     }
                 }
@@ -1121,7 +1121,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 
                 var query = SPXmlUtils.GetCAMLQuery("Name", filteredNames.ToArray(), filteredUserIds.ToArray(), false);
 
-                resolveUserInfos(site, userListName, fieldDefs, query, filteredUserIds.Count);
+                resolveUserInfos(site, userListName, fieldDefs, query, filteredUserIds.Count + filteredNames.Count);
                 // Names still missing after the list query go to principal resolution. Failures
                 // there are logged and not thrown.
                 filteredNames.RemoveAll(name => SPCache.GetUserInfo(site, name) != null);
