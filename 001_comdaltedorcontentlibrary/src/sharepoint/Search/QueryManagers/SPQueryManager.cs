@@ -44,10 +44,10 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QueryManagers
             new SearchMetadata("Title", string.Empty, true, true, "System.String"),
             new SearchMetadata("Size", string.Empty, true, false, "System.Int64"),
             PathField,
-            new SearchMetadata("Rank", string.Empty, true, false, "System.DateTime"),
+            new SearchMetadata("Rank", string.Empty, true, false, "System.Double"),
             new SearchMetadata("Description", string.Empty, true, true, "System.String"),
-            new SearchMetadata("Created", string.Empty, true, false, "System.Double"),
-            new SearchMetadata("Write", string.Empty, true, false, "System.Double"),
+            new SearchMetadata("Created", string.Empty, true, false, "System.DateTime"),
+            new SearchMetadata("Write", string.Empty, true, false, "System.DateTime"),
             new SearchMetadata("SiteTemplate", string.Empty, true, false, "System.String"),
             new SearchMetadata("IsDocument", string.Empty, true, true, "System.Boolean"),
             ScopeField,
@@ -424,6 +424,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QueryManagers
 
                     Logger.Debug("SPQueryManager GetSearchItems-Produce: {0}", nodes.Length);
 
+                    monitor.done();
                     return new AllChildren(nodes);
                 }
             }
