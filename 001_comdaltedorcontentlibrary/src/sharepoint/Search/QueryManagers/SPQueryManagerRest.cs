@@ -216,13 +216,13 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QueryManagers
                         
                         double rank = 0;
                         // If the modified time is missing or unparsable, the item falls back to
-                        // the current time, assuming InvTryParse leaves the value alone on
-                        // failure.
+                        // the current time.
                         DateTime lmDate = DateTime.Now;
                         long size = 0;
 
                         CultureUtils.InvTryParse(resultItem["Rank"], out rank);
-                        CultureUtils.InvTryParse(resultItem["LastModifiedTime"], out lmDate);
+                        if (!CultureUtils.InvTryParse(resultItem["LastModifiedTime"], out lmDate))
+                            lmDate = DateTime.Now;
                         CultureUtils.InvTryParse(resultItem["Size"], out size);
 
                         int iID = 0;
