@@ -83,6 +83,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
 			{
 				iz.Pop();
 				_queryText.Append(")");
+				_addingFreeText = false;
 			}
 		}
 
