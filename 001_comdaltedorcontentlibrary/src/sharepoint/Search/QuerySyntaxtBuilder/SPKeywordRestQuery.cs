@@ -279,6 +279,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
         {
             // Path values are normalized and quoted, with single and double quotes escaped. GUID
             // fields are sent as they are, and every other field is JSON-encoded.
+            if (field != null && field.name == "AccountName") value = SPUtils.GetCleanAccountName(value);
             if (field != null) return field == SPQueryManager.PathField ? AddQoutes(WebHelpers.normalizeUrl(value, true).Replace("'", @"\'").Replace("\"", @"\""")) :
                                         field.type == typeof(Guid).FullName ? value :
                                         com.daltedor.utils.Utils.JSONEncodeWithUnicode(value);
