@@ -306,7 +306,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
                                 "                  </SupportedFormats>\r\n" +
                                 "                  <ResultProvider>{0}</ResultProvider>\r\n" +
                                 "                    {1}\r\n" +
-                                "                  <Range> <StartAt>1</StartAt> <Count>{2}</Count> </Range>\\n{3}\r\n" +
+                                "                  <Range> <StartAt>1</StartAt> <Count>{2}</Count> </Range>\r\n{3}\r\n" +
                                 "                </Query></QueryPacket>",
                     resultsProvider, mainQuery, rangeMax, getSearchOptions(_queryOptions));
         }
