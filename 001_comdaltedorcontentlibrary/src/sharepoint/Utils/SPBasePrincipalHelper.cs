@@ -210,6 +210,8 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
 		public override UserInfoData[] GetByName(string name)
 		{
 			var lst = new ArrayList();
+			if (Principals == null)
+				return new UserInfoData[0];
 			// The display name match is ordinal and ignores case, and every match is returned.
 			for (int i = 0; i < Principals.Length; i++)
 			{
