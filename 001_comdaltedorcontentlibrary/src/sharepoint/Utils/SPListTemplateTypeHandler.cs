@@ -364,26 +364,38 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
 
         public static String[] getExcludedListContentClasses()
         {
-            init();
-            return _excludedListContentClasses.ToArray();
+            lock (InitLock)
+            {
+                init();
+                return _excludedListContentClasses.ToArray();
+            }
         }
 
         public static String[] getExcludedListItemContentClasses()
         {
-            init();
-            return _excludedListItemContentClasses.ToArray();
+            lock (InitLock)
+            {
+                init();
+                return _excludedListItemContentClasses.ToArray();
+            }
         }
 
         public static String[] getExcludedListContentClasses2013()
         {
-            init();
-            return _excludedListContentClasses2013.ToArray();
+            lock (InitLock)
+            {
+                init();
+                return _excludedListContentClasses2013.ToArray();
+            }
         }
 
         public static String[] getExcludedListItemContentClasses2013()
         {
-            init();
-            return _excludedListItemContentClasses2013.ToArray();
+            lock (InitLock)
+            {
+                init();
+                return _excludedListItemContentClasses2013.ToArray();
+            }
         }
 
         public static Boolean isExcludedContentLibraryListType(ContentLibraryListType type)
@@ -403,29 +415,38 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
         /// </summary>
         public static Boolean isExcludedContentClass(String contentClass)
         {
-            init();
-            return _excludedListsFromSettingsProvider.Contains(contentClass)
-                || _excludedListItemsFromSettingsProvider.Contains(contentClass)
-                || _excludedListContentClasses.Contains(contentClass)
-                || _excludedListContentClasses2013.Contains(contentClass)
-                || _excludedListItemContentClasses.Contains(contentClass)
-                || _excludedListItemContentClasses2013.Contains(contentClass);
+            lock (InitLock)
+            {
+                init();
+                return _excludedListsFromSettingsProvider.Contains(contentClass)
+                    || _excludedListItemsFromSettingsProvider.Contains(contentClass)
+                    || _excludedListContentClasses.Contains(contentClass)
+                    || _excludedListContentClasses2013.Contains(contentClass)
+                    || _excludedListItemContentClasses.Contains(contentClass)
+                    || _excludedListItemContentClasses2013.Contains(contentClass);
+            }
         }
 
         public static Boolean isExcludedListContentClass(String contentClass)
         {
-            init();
-            return _excludedListsFromSettingsProvider.Contains(contentClass)
-                    || _excludedListContentClasses.Contains(contentClass)
-                    || _excludedListContentClasses2013.Contains(contentClass);
+            lock (InitLock)
+            {
+                init();
+                return _excludedListsFromSettingsProvider.Contains(contentClass)
+                        || _excludedListContentClasses.Contains(contentClass)
+                        || _excludedListContentClasses2013.Contains(contentClass);
+            }
         }
 
         public static Boolean isExcludedListItemContentClass(String contentClass)
         {
-            init();
-            return _excludedListItemsFromSettingsProvider.Contains(contentClass)
-                    || _excludedListItemContentClasses.Contains(contentClass)
-                    || _excludedListItemContentClasses2013.Contains(contentClass);
+            lock (InitLock)
+            {
+                init();
+                return _excludedListItemsFromSettingsProvider.Contains(contentClass)
+                        || _excludedListItemContentClasses.Contains(contentClass)
+                        || _excludedListItemContentClasses2013.Contains(contentClass);
+            }
         }
 
         /// <summary>
@@ -453,23 +474,22 @@ namespace com.daltedor.contentlibrary.sharepoint.Utils
         {
             if (serverTemplates.NotEmpty())
             {
-                // The fields are cleared outside the lock, so a reader on another thread can
-                // meanwhile find them null.
-                _includedListContentClasses = null;
-                _includedListContentClasses2013 = null;
-                _includedListItemContentClasses = null;
-                _includedListItemContentClasses2013 = null;
-                _excludedListContentClasses = null;
-                _excludedListContentClasses2013 = null;
-                _excludedListItemContentClasses = null;
-                _excludedListItemContentClasses2013 = null;
-
                 // Split does not trim, so a value with spaces around it fails to parse and is
                 // taken as a raw template.
                 ArrayList ARincluded = new ArrayList(serverTemplates.Split(','));
 
                 lock (InitLock)
                 {
+                    // The fields are cleared and rebuilt under the lock that readers also hold.
+                    _includedListContentClasses = null;
+                    _includedListContentClasses2013 = null;
+                    _includedListItemContentClasses = null;
+                    _includedListItemContentClasses2013 = null;
+                    _excludedListContentClasses = null;
+                    _excludedListContentClasses2013 = null;
+                    _excludedListItemContentClasses = null;
+                    _excludedListItemContentClasses2013 = null;
+
                     init(ARincluded);
                 }
             }
