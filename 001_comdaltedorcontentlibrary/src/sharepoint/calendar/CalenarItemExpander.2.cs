@@ -167,7 +167,7 @@ namespace com.daltedor.contentlibrary.sharepoint.calendar
 				{
 					counter++;
 					dateToLookAt = dateToLookAt.AddDays(1);
-					if (dateToLookAt.DayOfWeek == getBeginingWeekDate()) counter = 0;
+					if (dateToLookAt.DayOfWeek == getBeginingWeekDate()) counter = weekSize;
 					weekDayFound = _recData.isOnWeekDayOf(dateToLookAt.DayOfWeek);
 					if (weekDayFound) last++;
 				}
