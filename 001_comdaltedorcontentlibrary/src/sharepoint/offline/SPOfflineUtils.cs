@@ -89,9 +89,11 @@ namespace com.daltedor.contentlibrary.sharepoint.offline {
             url = WebHelpers.normalizeUrl(url, true, false, true);
             // Picks the best match among known online URLs; a URL not under any synced location
             // yields null.
-            String matchedUrl = WebHelpers.getBestMatchingUrl(new List<string>(_offlineLocationsMap.Keys).ToArray(), url);
-            if (_offlineLocationsMap.ContainsKey(matchedUrl))
-                return _offlineLocationsMap[matchedUrl];
+            lock (_cacheLocker) {
+                String matchedUrl = WebHelpers.getBestMatchingUrl(new List<string>(_offlineLocationsMap.Keys).ToArray(), url);
+                if (_offlineLocationsMap.ContainsKey(matchedUrl))
+                    return _offlineLocationsMap[matchedUrl];
+            }
             return null;
         }
 
@@ -110,7 +112,7 @@ namespace com.daltedor.contentlibrary.sharepoint.offline {
                 if (CultureUtils.NotEmpty(mountPoint) && CultureUtils.NotEmpty(namespace_) && !CultureUtils.ContainsIgnoreCase(namespace_, PersonalOneDriveUrlPattern)) {
                     // Also records the reverse mapping, keyed by the normalized URL, in the shared
                     // lookup map.
-                    _offlineLocationsMap[WebHelpers.normalizeUrl(namespace_, true, false, true)] = mountPoint;
+                    lock (_cacheLocker) _offlineLocationsMap[WebHelpers.normalizeUrl(namespace_, true, false, true)] = mountPoint;
                     mapping[mountPoint] = namespace_;
                 }
             }
@@ -182,7 +184,7 @@ namespace com.daltedor.contentlibrary.sharepoint.offline {
                 // Skips one trailing byte after each entry before the next one starts.
                 pos += 1;
 
-                _offlineLocationsMap[WebHelpers.normalizeUrl(onlinePath, true, false, true)] = localPath;
+                lock (_cacheLocker) _offlineLocationsMap[WebHelpers.normalizeUrl(onlinePath, true, false, true)] = localPath;
                 mappingTable[localPath] = onlinePath;
             }
 
