@@ -80,7 +80,7 @@ namespace com.daltedor.contentlibrary.sharepoint.providers
 
       // Reached when the stream API is in use or was just switched on; items are read as one
       // initial change set with no token.
-      var changes = this.getInitialChanges(r, null);
+      var changes = overriden == true ? this.getStreamChanges(r, null) : this.getInitialChanges(r, null);
 
       return changes.getUpdatedNodes();
     }
@@ -116,6 +116,12 @@ namespace com.daltedor.contentlibrary.sharepoint.providers
       }
 
 
+      return getStreamChanges(reqBuilder, token);
+    }
+
+    private ContentChanges getStreamChanges(IRequestBuilder reqBuilder, string token)
+    {
+      SPContentChanges retval;
       var itemsFetcher = new SPUtils.BaseItemsFetcher(reqBuilder.Folder, reqBuilder.Library);
 
       // The token holds a change part and a page part; a missing change part is replaced by a
