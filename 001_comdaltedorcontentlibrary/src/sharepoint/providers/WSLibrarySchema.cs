@@ -136,8 +136,8 @@ namespace com.daltedor.contentlibrary.sharepoint.providers {
             monitor.testCanceled();
             ContentTypeInfo[] nodes = null;
             try {
-                // Cancellation propagates, while any other failure is logged and leaves an empty
-                // content type set.
+                // Cancellation propagates, while any other failure is logged and yields an empty
+                // content type set for this call only.
                 nodes = SPCache.GetContentTypes(_library) ?? SPCache.SetContentTypes(_library, getContentTypeNodes(monitor));
             } catch (JobCanceledException)
             {
@@ -148,7 +148,9 @@ namespace com.daltedor.contentlibrary.sharepoint.providers {
             }
             monitor.done();
             lock (_contentTypeLock) {
-                setContentTypes(nodes ?? new ContentTypeInfo[0]);
+                setContentTypes(nodes);
+                if (null == _contentTypesById)
+                    return new StringClosedDictionary<ContentType>(new List<ContentType>(), ct => ct.getID());
                 return byId ? _contentTypesById : _contentTypesByName;
             }
         }
