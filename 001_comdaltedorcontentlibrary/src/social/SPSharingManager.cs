@@ -249,9 +249,10 @@ namespace com.daltedor.contentlibrary.social
 
         public bool isAvailable()
         {
-			// Always true with the shown GetHostSettings, which returns a new object on failure
-			// instead of null.
-			return (null != GetHostSettings());
+			// GetHostSettings returns a new object on failure instead of null, so only a cached
+			// successful fetch counts as available.
+			GetHostSettings();
+			return (null != _hostSettings);
 		}
 
         public virtual string getString(string propName)
