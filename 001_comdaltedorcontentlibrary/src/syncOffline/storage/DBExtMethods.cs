@@ -243,11 +243,19 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
 		internal static PreparedStatement prepareStatement(this Connection conn, string query, params object[] uParams)
 		{
 			PreparedStatement statement = conn.prepareStatement(query);
-			int v = 1;
-			foreach (object param in uParams)
+			try
 			{
-				if (v > statement.getParameterMetaData().getParameterCount()) break;
-				statement.setValue(v++, param);
+				int v = 1;
+				foreach (object param in uParams)
+				{
+					if (v > statement.getParameterMetaData().getParameterCount()) break;
+					statement.setValue(v++, param);
+				}
+			}
+			catch (Exception)
+			{
+				closeStatement(statement);
+				throw;
 			}
 			return statement;
 		}
