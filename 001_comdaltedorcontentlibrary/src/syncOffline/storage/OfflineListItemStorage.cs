@@ -90,7 +90,15 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
 
         public void deleteList(VFContentLibrary lib)
         {
-            database.executeUpdate(conn => destroyListOfflineStorage(conn, getListIdForSQL(lib)));
+            var listId = getListIdForSQL(lib);
+            database.executeUpdate(conn => destroyListOfflineStorage(conn, listId));
+            lock (CacheLock)
+            {
+                var urlCache = _cache["SELECT LIST_ID FROM LIST_INFO WHERE UPPER(URL)=UPPER(?)"];
+                foreach (var key in urlCache.Where(p => listId.Equals(p.Value)).Select(p => p.Key).ToList())
+                    urlCache.Remove(key);
+                _cache["LAST_SYNC"].Remove(listId);
+            }
         }
 
         #endregion
@@ -344,6 +352,7 @@ namespace com.daltedor.contentlibrary.syncOffline.storage
                 }
 
                 conn.executeUpdate("DELETE FROM \"{0}\" WHERE ID=?".format(listID), properties["ID"]);
+                conn.executeUpdate("DELETE FROM \"{0}_FILES\" WHERE \"ITEMID\"=?".format(listID), "{0}".format(item.getId()));
 
                 var values = new object[properties.Values.Count];
                 properties.Values.CopyTo(values, 0);
