@@ -121,10 +121,17 @@ namespace com.daltedor.contentlibrary.utils
                 {
                     _activeStream = _s1;
                     _s1.Position = _s1KnownLength = pos;
+                    if (_s2 != null && _s2.CanSeek)
+                        _s2.Position = 0;
                 }
                 else if (_activeStream == _s2 ||
                          pos >= _s1.Length)
                 {
+                    if (_activeStream == _s1)
+                    {
+                        _s1KnownLength = _s1.Length;
+                        _activeStream = _s2;
+                    }
                     _s2.Position = pos - _s1KnownLength;
                 }
                 else
