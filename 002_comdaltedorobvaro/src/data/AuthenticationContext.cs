@@ -44,8 +44,8 @@ namespace com.daltedor.obvaro.data
        public override string ToString()
         {
             return "{\"SiteUrl\": \"" + SiteUrl  
-                + "\", \"LoginUrl\": " + LoginUrl
-                + ", \"LoginHint\": \"" + LoginHint
+                + "\", \"LoginUrl\": \"" + LoginUrl
+                + "\", \"LoginHint\": \"" + LoginHint
                 + "\", \"LoginPrompt\": \"" + LoginPrompt
                 + "\", \"ClientId\": \"" + ClientId
                 + "\", \"FromAddCloud\": \"" + FromAddCloud
