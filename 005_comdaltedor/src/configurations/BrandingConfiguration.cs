@@ -124,9 +124,9 @@ namespace com.daltedor.configurations {
 		}
 
 		protected string getBrandingString(string subkey) {
-			string uiLanguage = System.Globalization.CultureInfo.CurrentCulture.Name;
+			string uiLanguage = System.Globalization.CultureInfo.CurrentUICulture.Name;
 			// A culture-specific value wins, for example "ProductName\Short\fr-FR", before the
-			// value without a culture; CurrentCulture is used, not the UI culture.
+			// value without a culture; the UI culture is used, not CurrentCulture.
 			return getBrandingValue(subkey + KeyNameSeparator + uiLanguage) ?? getBrandingValue(subkey);
 		}
 
