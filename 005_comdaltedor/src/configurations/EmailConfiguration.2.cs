@@ -259,10 +259,10 @@ namespace com.daltedor.configurations
 			get
 			{
 				var value = getValue(PromptToSaveEmailOnSendKey);
-				// A missing value reads as SaveOnSendNever. Any stored text is returned
+				// A missing or unrecognised value reads as SaveOnSendNever. Any other stored text is returned
 				// lower-cased, so callers can compare it ordinally against the SaveOnSend
 				// constants.
-				return value == null || (IsSaveOnSendAlways(value) && IsSaveOnSendRemember(value)) ? SaveOnSendNever :value.ToLowerInvariant();
+				return value == null || (!IsSaveOnSendAlways(value) && !IsSaveOnSendRemember(value)) ? SaveOnSendNever :value.ToLowerInvariant();
 			}
 			set
 			{
