@@ -224,11 +224,15 @@ namespace com.daltedor.configurations
             // ~i is the insertion point; zero means the URL sorts before every key, so no key can
             // be a prefix of it.
             if (~i == 0) return null;
-            // Keys are sorted case-insensitively, so the nearest key before the insertion point is
-            // the only candidate prefix. Example: keys "a/x" and "a/y" with lookup "a/x/doc" give
+            // Keys are sorted case-insensitively, so every candidate prefix sorts before the
+            // insertion point, the longest one nearest to it; sibling keys can sort in between, so
+            // keys are tested walking back. Example: keys "a/x" and "a/y" with lookup "a/x/doc" give
             // ~i = 1, and keys[0] "a/x" is tested as the containing group URL.
-            string firstGroup = keys[~i - 1];
-            if (WebHelpers.urlStartsWith(url, firstGroup)) return _groupsKeyCache[firstGroup];
+            for (int j = ~i - 1; j >= 0; j--)
+            {
+                string firstGroup = keys[j];
+                if (WebHelpers.urlStartsWith(url, firstGroup)) return _groupsKeyCache[firstGroup];
+            }
             return null;
         }
 
