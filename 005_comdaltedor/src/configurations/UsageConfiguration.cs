@@ -110,7 +110,10 @@ namespace com.daltedor.configurations
                 // example, adding 3 to such an item raises both its counter and the total by 3.
                 if (usageInfo.ToOrdinal() < UsageInfo.LinksGenerated.ToOrdinal())
                 {
-                    UsageCounterAbsolute.setValue(UsageCounterAbsolute.getLong() + addition);
+                    lock (UsageCounterAbsolute)
+                    {
+                        UsageCounterAbsolute.setValue(UsageCounterAbsolute.getLong() + addition);
+                    }
                 }
             }
         }
@@ -136,8 +139,9 @@ namespace com.daltedor.configurations
                     config = kvp.Value as UsageConfiguration;
                     if (config != null)
                     {
-                        // Convert.ToInt64 of a null string gives 0, so unset counters add nothing.
-                        oldCounterSum += Convert.ToInt64(config.GetValue());
+                        // Null or empty strings count as 0, so unset counters add nothing.
+                        string value = config.GetValue();
+                        oldCounterSum += String.IsNullOrEmpty(value) ? 0 : Convert.ToInt64(value);
                     }
                 }
             }
