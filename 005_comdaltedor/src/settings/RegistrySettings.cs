@@ -69,7 +69,7 @@ namespace com.daltedor.settings {
 			try {
 				if (_pathKey != null)
 					_pathKey.DeleteSubKeyTree(key);
-			} catch {}
+			} catch (ArgumentException) {}
 		}
 
 		public bool exists(String key) {
