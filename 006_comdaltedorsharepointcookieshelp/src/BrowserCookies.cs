@@ -116,6 +116,8 @@ namespace com.daltedor.sharepoint.cookieshelper
           url
         }));
             url = BrowserCookies.trimUrl(url);
+            lock (this._recursiveUrls)
+            {
             java.util.Iterator iterator = (java.util.Iterator)this._recursiveUrls.iterator();
             while (iterator.hasNext()) {
                 String str2 = (String)iterator.next();
@@ -130,6 +132,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     url = str2;
                     break;
                 }
+            }
             }
             while (true)
             {
@@ -284,8 +287,11 @@ namespace com.daltedor.sharepoint.cookieshelper
           url
         }));
             url = BrowserCookies.trimUrl(url);
-            if (isRecursive && !this._recursiveUrls.contains((object)url))
-                this._recursiveUrls.add((object)url);
+            lock (this._recursiveUrls)
+            {
+                if (isRecursive && !this._recursiveUrls.contains((object)url))
+                    this._recursiveUrls.add((object)url);
+            }
             BrowserCookies.HostInfo hostInfo = this.getCachedHostInfo(url);
             if (hostInfo != null)
             {
@@ -326,7 +332,10 @@ namespace com.daltedor.sharepoint.cookieshelper
           url
         }));
             url = BrowserCookies.trimUrl(url);
-            this._recursiveUrls.remove((object)url);
+            lock (this._recursiveUrls)
+            {
+                this._recursiveUrls.remove((object)url);
+            }
             BrowserCookies.HostInfo cachedHostInfo = this.getCachedHostInfo(url);
             if (cachedHostInfo == null)
                 return;
