@@ -9,6 +9,8 @@ namespace com.daltedor.sharepoint.cookieshelper
 {
     public partial class BrowserCookies
     {
+        private Shell _hiddenShell;
+
         public partial class BrowserDialogEx : BrowserDialog
         {
             private string _lastLocation;
@@ -90,7 +92,9 @@ namespace com.daltedor.sharepoint.cookieshelper
                 }
                 else
                 {
-                    this.bc._liveBrowser.setParent((Composite)new Shell());
+                    if (this.bc._hiddenShell == null || this.bc._hiddenShell.isDisposed())
+                        this.bc._hiddenShell = new Shell();
+                    this.bc._liveBrowser.setParent((Composite)this.bc._hiddenShell);
                     if (this.bc._keepBrowserLastLocation)
                         return;
                     this.bc._liveBrowser.setText("");
