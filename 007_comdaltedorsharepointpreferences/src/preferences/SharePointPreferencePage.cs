@@ -1027,6 +1027,8 @@ namespace com.daltedor.sharepoint.preferences.preferences
           if (sel > 0)
           {
             _sitesListView.setSelection(sel);
+            _btnUp.setEnabled(sel > 0);
+            _btnDown.setEnabled(sel < _sitesListView.getItemCount() - 1);
             _sitesListView.forceFocus();
           }
         }
@@ -1145,6 +1147,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         _cBoHideLimitedOrNoAccessSit.setLayoutData(fd2);
         
         registerAccessibilityListener();
+        initTooltip();
 
         _btnAdd = new Button(gpList, SWT.NONE);
         _btnAdd.setText(mnemonicsManager.assign(PreferenceMessages.MainPageAddSite));
