@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.services
             if (ex is System.Web.HttpException)
             {
                 System.Web.HttpException hEx = ((System.Web.HttpException)ex);
-                int code = hEx.ErrorCode;
+                int code = hEx.GetHttpCode();
                 b = (code == 404);
             }
             else if (ex is SharePointException)
@@ -82,7 +82,7 @@ namespace com.daltedor.sharepoint.services
             if (ex is System.Web.HttpException)
             {
                 System.Web.HttpException hEx = ((System.Web.HttpException)ex);
-                int code = hEx.ErrorCode;
+                int code = hEx.GetHttpCode();
                 // 403 Forbidden counts as access denied along with 401.
                 b = (code == 401 || code == 403);
             }
