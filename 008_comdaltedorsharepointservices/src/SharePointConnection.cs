@@ -972,13 +972,13 @@ namespace com.daltedor.sharepoint.services
                     var buf = new byte[4096];
                     using (var s = res.GetResponseStream())
                     {
-                        // The body is drained before the cookies are read. The cookies are only
-                        // taken while data is coming, so an empty body leaves the collection null.
+                        // The body is drained before the cookies are read. The cookies are taken
+                        // after draining, so an empty body still yields the login cookies.
                         if (s != null) while (s.Read(buf, 0, buf.Length) > 0)
                         {
-                            cookies = res.Cookies;
                         }
                     }
+                    cookies = res.Cookies;
                 }
             }
             catch (WebException)
@@ -1104,7 +1104,7 @@ namespace com.daltedor.sharepoint.services
                     if (CultureUtils.EqualsIgnoreCase(aryUrlPathSegs[nSkip], "_layouts/"))
                     {
                         //this is an edge case, working around SharePoint's  own mal-form URL for the "All Items" document viewer
-                        var ListId = UriQueryBuilder.getParamValue(uriUrlPathJustSite, "ListId");
+                        var ListId = UriQueryBuilder.getParamValue(uriUrlPath, "ListId");
 
                         // Resolves documents in the 'View all' page.
                         spUrlParts.documentLibrary = ListId;
