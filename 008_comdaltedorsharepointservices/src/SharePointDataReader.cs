@@ -255,11 +255,11 @@ namespace com.daltedor.sharepoint.services
             // is read.
             if (!(o is string)) throw new InvalidCastException("Type is " + o.GetType().ToString());
             string str = (string)o;
-            // Copies at most length characters from dataOffset; if dataOffset plus the count
-            // exceeds the string, CopyTo throws. The full length is returned, not the count
-            // copied.
-            str.CopyTo((int)dataOffset, buffer, bufferOffset, str.Length < length ? str.Length : length);
-            return str.Length;
+            // Copies at most length characters from dataOffset, stopping at the end of the string,
+            // and returns the count copied.
+            int count = Math.Min(str.Length - (int)dataOffset, length);
+            str.CopyTo((int)dataOffset, buffer, bufferOffset, count);
+            return count;
         }
 
         /// <summary>
