@@ -152,7 +152,7 @@ namespace com.daltedor.sharepoint.services
 
             var uri = new Uri(originalUrl);
             var newUri = new Uri(newUrl);
-            return newUri.Scheme + "://" + newUri.Host + uri.AbsolutePath;
+            return newUri.Scheme + "://" + newUri.Authority + uri.AbsolutePath;
         }
 
         internal static void HandleException(Exception exception)
