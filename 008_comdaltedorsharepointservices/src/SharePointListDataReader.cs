@@ -49,6 +49,13 @@ namespace com.daltedor.sharepoint.services
             return schema.GetSharePointListSchemaTable();
         }
 
+        private static XmlNode GetDataNode(XmlNode recordSet)
+        {
+            if (recordSet != null && recordSet.Name == "Changes")
+                return recordSet.NextSibling;
+            return recordSet;
+        }
+
         internal SharePointListDataReader(XmlNode recordSet, SharePointListSchema listSchema)
             : this(GetNextElement(recordSet), listSchema.GetSharePointListSchemaTable())
         {
@@ -61,7 +68,7 @@ namespace com.daltedor.sharepoint.services
         /// <param name="recordSet"></param>
         /// <param name="schemaTable"></param>
         public SharePointListDataReader(XmlNode recordSet, SharePointListSchemaTable schemaTable)
-            : base(schemaTable, Convert.ToInt32(GetXmlAttributeValue(recordSet, "ItemCount", "0")))
+            : base(schemaTable, Convert.ToInt32(GetXmlAttributeValue(GetDataNode(recordSet), "ItemCount", "0")))
         {
             if (recordSet == null) throw new ArgumentNullException("recordSet");
 
