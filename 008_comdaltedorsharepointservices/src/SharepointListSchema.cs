@@ -33,8 +33,8 @@ namespace com.daltedor.sharepoint.services
             public Type DataType;
 
             /// <summary>
-            /// Entries for attributes that had no matching column or failed conversion stay 0, so
-            /// AddRowFromField writes a null Value into column 0 for each such slot.
+            /// Entries for attributes that had no matching column or failed conversion stay 0 with a
+            /// null Value, and AddRowFromField skips such slots.
             /// </summary>
             public short[] ValueIndice;
 
@@ -68,8 +68,8 @@ namespace com.daltedor.sharepoint.services
 
         /// <summary>
         /// Holds strong references to the last few schema tables so the weak references in
-        /// _listSchemaTable are not cleared for recently used lists. Queue is not synchronized and
-        /// is touched here without a lock.
+        /// _listSchemaTable are not cleared for recently used lists. Queue is not synchronized, so
+        /// access to it is guarded by locking the queue itself.
         /// </summary>
         static readonly Queue _mostRecentSchemes = new Queue();
 
@@ -149,11 +149,14 @@ namespace com.daltedor.sharepoint.services
 
             // Read Target once into a local; reading it twice could see the table collected in
             // between.
-            Hashtable uniqueValues = (Hashtable)_uniqueVals.Target;
-            if (null == uniqueValues)
-                _uniqueVals.Target = uniqueValues = new Hashtable(1000);
+            lock (_uniqueVals)
+            {
+                Hashtable uniqueValues = (Hashtable)_uniqueVals.Target;
+                if (null == uniqueValues)
+                    _uniqueVals.Target = uniqueValues = new Hashtable(1000);
 
-            ParseSchema(listSchema, uniqueValues);
+                ParseSchema(listSchema, uniqueValues);
+            }
 
             // The view dictionaries must exist before SetView runs below.
             _userViews = new Dictionary<string, SharepointViewDescription[]>();
@@ -172,9 +175,10 @@ namespace com.daltedor.sharepoint.services
         {
             lock (_lockObject)
             {
-                // GetAttributeValue returns an empty string, never null, for a missing attribute,
-                // so the ?? fallback applies only if the attribute value itself is null.
-                _latestValidToken = GetAttributeValue(node, "LastChangeToken") ?? _latestValidToken;
+                // A missing attribute leaves the previous token in place.
+                XmlAttribute tokenAttr = node.Attributes["LastChangeToken"];
+                if (null != tokenAttr)
+                    _latestValidToken = tokenAttr.Value;
                 SharePointListSchemaTable table = (SharePointListSchemaTable)_listSchemaTable.Target;
                 if (null != table)
                     table.LatestChangeToken = _latestValidToken;
@@ -196,9 +200,12 @@ namespace com.daltedor.sharepoint.services
             _listSchemaTable.Target = cachedTable;
             // Enqueue even when rebuilding, so the newest table stays strongly referenced; with
             // more than 5 entries the oldest loses that reference.
-            _mostRecentSchemes.Enqueue(cachedTable);
-            if (_mostRecentSchemes.Count > _recentSchemeNum)
-                _mostRecentSchemes.Dequeue();
+            lock (_mostRecentSchemes)
+            {
+                _mostRecentSchemes.Enqueue(cachedTable);
+                if (_mostRecentSchemes.Count > _recentSchemeNum)
+                    _mostRecentSchemes.Dequeue();
+            }
 
             return (SharePointListSchemaTable)cachedTable;
         }
@@ -278,8 +285,8 @@ namespace com.daltedor.sharepoint.services
                 if (_views.ContainsKey(viewId))
                     return _views[viewId];
             }
-            // If the fetched view cannot be parsed, ParseView returns null and SetView then fails
-            // reading view.Id.
+            // If the fetched view cannot be parsed, ParseView returns null and SetView returns it
+            // without caching.
             return SetView(conn.Views.GetView(listName, viewId), null);
         }
 
@@ -412,7 +419,8 @@ namespace com.daltedor.sharepoint.services
         {
             DataRow row = schema.NewRow();
             for (int i = 0; i < field.ValueIndice.Length; i++)
-                row[field.ValueIndice[i]] = field.Values[i];
+                if (null != field.Values[i])
+                    row[field.ValueIndice[i]] = field.Values[i];
             if (null != field.ExtraData)
                 row[schema.ExtraDataColumn] = field.ExtraData;
             if (null != field.DataType)
@@ -448,13 +456,16 @@ namespace com.daltedor.sharepoint.services
         {
             // A schema without a Fields element throws a NullReferenceException here.
             XmlNode fieldsNode = listSchema["Fields"];
-            // Sized by all child nodes, so a non-element child yields a ListField with empty
-            // arrays and a null Name.
-            _listFields = new ListField[fieldsNode.ChildNodes.Count];
+            // Only element children become fields; comments and whitespace are skipped.
+            List<XmlNode> fieldNodes = new List<XmlNode>();
+            foreach (XmlNode child in fieldsNode.ChildNodes)
+                if (child.NodeType == XmlNodeType.Element)
+                    fieldNodes.Add(child);
+            _listFields = new ListField[fieldNodes.Count];
 
             for (int i = 0; i < _listFields.Length; i++)
             {
-                XmlNode node = fieldsNode.ChildNodes[i];
+                XmlNode node = fieldNodes[i];
                 ListField field = new ListField();
 
                 field.Values = new Object[node.Attributes.Count];
@@ -709,6 +720,8 @@ namespace com.daltedor.sharepoint.services
         public SharepointViewInfo SetView(XmlNode viewNode, string siteFixPath)
         {
             SharepointViewInfo view = ParseView(viewNode, siteFixPath);
+            if (null == view)
+                return null;
             lock (_viewLockObject)
             {
                 _views[view.Id] = view;
