@@ -179,8 +179,8 @@ namespace com.daltedor.sharepoint.services.frontpage {
                             var obj = sr.ReadToEnd().readJson().getJsonObj("error");
                             var code = obj.get("code");
                             // An error code starting with -2130575257 is treated as "the file
-                            // already exists", so the upload carries on and replaces its contents.
-                            if (!code.ToString().StartsWith("-2130575257")) //already exists to update
+                            // already exists", so with overwrite set the upload carries on and replaces its contents.
+                            if (!overwrite || !code.ToString().StartsWith("-2130575257")) //already exists to update
                                 throw;
 
                         } catch (Exception ex2) {
@@ -214,10 +214,10 @@ namespace com.daltedor.sharepoint.services.frontpage {
 
                 // A 404 is reported as a file blocked by the administrator, with status 589924.
                 if (response.StatusCode == HttpStatusCode.NotFound)
-                    return new FrontPageStatus(589924, string.Format(Properties.Messages.FileBlockedByAdmin, relativeFileUrl));
+                    using (response) return new FrontPageStatus(589924, string.Format(Properties.Messages.FileBlockedByAdmin, relativeFileUrl));
 
                 if (response.StatusCode == HttpStatusCode.Unauthorized) {
-                    return new FrontPageStatus(-1, "AccessDenied");
+                    using (response) return new FrontPageStatus(-1, "AccessDenied");
                 }
 
                 // The header has the form "status;url-encoded name". A missing header or a
@@ -232,7 +232,7 @@ namespace com.daltedor.sharepoint.services.frontpage {
                 if (errParts.Length > 1)
                     docName = HttpUtility.UrlDecode(errParts[1]).Trim();
 
-                return new FrontPageStatus(status, docName);
+                using (response) return new FrontPageStatus(status, docName);
             } catch (Exception ex) {
                 Logger.Error(ex, "RESTUploadDocument failed to upload '" + relativeFileUrl + "'");
                 throw;
@@ -293,10 +293,10 @@ namespace com.daltedor.sharepoint.services.frontpage {
                 if (resp2 == null) throw;
 
                 if (resp2.StatusCode == HttpStatusCode.NotFound)
-                    return new FrontPageStatus(589924, string.Format(Properties.Messages.FileBlockedByAdmin, relativeUrl));
+                    using (resp2) return new FrontPageStatus(589924, string.Format(Properties.Messages.FileBlockedByAdmin, relativeUrl));
 
                 if (resp2.StatusCode == HttpStatusCode.Unauthorized) {
-                    return new FrontPageStatus(-1, Properties.Messages.AccessDenied);
+                    using (resp2) return new FrontPageStatus(-1, Properties.Messages.AccessDenied);
                 }
 
                 string strErr = resp2.Headers["X-MSDAVEXT_Error"];
@@ -309,7 +309,7 @@ namespace com.daltedor.sharepoint.services.frontpage {
                 if (i1.Length > 1)
                     docName = HttpUtility.UrlDecode(i1[1]).Trim();
 
-                return new FrontPageStatus(status, docName);
+                using (resp2) return new FrontPageStatus(status, docName);
             }
         }
 
@@ -424,16 +424,18 @@ namespace com.daltedor.sharepoint.services.frontpage {
         }
 
         /// <summary>
-        /// The request is captured by the lambda. After the first try builds it, a retry reuses
-        /// that same request object.
+        /// The request is captured by the lambda. When none is passed in, each try builds a new
+        /// request object.
         /// </summary>
         private FrontPageStatus ExecuteCommand(
             Stream bodyStream, HttpWebRequest request, int numberOfParamsToFormat, string commandFormat, params string[] arguments
             ) {
+            long bodyStart = (bodyStream != null && bodyStream.CanSeek) ? bodyStream.Position : 0;
             return RetryFrontPageCall( 
                 () => {
-                    request = PrepareRequest(bodyStream, request, numberOfParamsToFormat, commandFormat, arguments);
-                    string responseStr = WebHelpers.GetResponseText(request);
+                    if (bodyStream != null && bodyStream.CanSeek) bodyStream.Position = bodyStart;
+                    var req = PrepareRequest(bodyStream, request, numberOfParamsToFormat, commandFormat, arguments);
+                    string responseStr = WebHelpers.GetResponseText(req);
                     return new FrontPageStatus(responseStr, m_Encoding);
                 });
         }
@@ -487,6 +489,8 @@ namespace com.daltedor.sharepoint.services.frontpage {
 
             FrontPageStatus fpStatus = RetryFrontPageCall(
                 () => {
+                    if (strmResponse1 != null) strmResponse1.Close();
+                    if (streamWrapper1 != null) streamWrapper1.Close();
                     var request = PrepareRequest(null, null, numberOfParamsToFormat, commandFormat, arguments);
                     string strResp = GetFPResponse(request, out  strmResponse1, out  streamWrapper1);
                     return new FrontPageStatus(strResp, m_Encoding);

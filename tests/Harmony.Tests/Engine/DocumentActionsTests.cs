@@ -177,15 +177,19 @@ namespace Harmony.Tests.Engine
         });
 
         // Rename chosen in the context menu of a document, "final" typed in the name box the menu opens (the extension is
-        // kept): the file has the new name on the server and in the table.
+        // kept): the file has the new name on the server and in the table. The server throttles the rename's first call
+        // (429 Too Many Requests): it is made once more after the wait.
         [Fact]
         public void RenameFromTheContextMenuOfADocumentRenamesIt() => StandaloneSidebar.Run(() =>
         {
             new System.Net.WebClient().UploadString(FakeSharePointSite.Instance.Site + "/Docs/draft.txt", "PUT", "draft");
+            FakeSharePointSite.Request refused = null;
             try
             {
                 StandaloneSidebar.InLibrary();
                 StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("draft.txt"));
+                FakeSharePointSite.Instance.AnswerWith(r => r.Path.EndsWith("/author.dll") && System.Threading.Interlocked.CompareExchange(ref refused, r, null) == null
+                    ? new SharePoint.Server.Reply("Too many requests", 429) : null);
                 EnterName(() =>
                 {
                     TreeItem row = StandaloneSidebar.Select("draft.txt");
@@ -194,9 +198,11 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("final.txt") && !StandaloneSidebar.Rows().Contains("draft.txt"));
                 Assert.Equal("draft", File.ReadAllText(FakeSharePointSite.Instance.Disk("/Docs/final.txt")));
                 Assert.DoesNotContain(FakeSharePointSite.Instance.Data().Elements("item"), i => (string)i.Attribute("path") == "a/Docs/draft.txt");
+                Assert.Contains(FakeSharePointSite.Instance.Taken(), r => r != refused && r.Path == refused.Path && r.Body == refused.Body);
             }
             finally
             {
+                FakeSharePointSite.Instance.Answer(r => null);
                 Delete("/Docs/draft.txt", "/Docs/final.txt");
             }
         });
