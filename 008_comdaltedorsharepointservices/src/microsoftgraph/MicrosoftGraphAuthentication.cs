@@ -193,7 +193,7 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
                 // Any failure, including a null token or one with fewer than two dot-separated
                 // parts, is logged and gives null.
                 var parts = token.Split('.');
-                var b64Str = parts[1];
+                var b64Str = parts[1].Replace('-', '+').Replace('_', '/');
                 // The token payload may lack base64 padding, and Convert.FromBase64String rejects
                 // a length that is not a multiple of 4.
                 var b64 = roundBase64String(b64Str);
