@@ -235,8 +235,8 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
 				WebHelpers.SetBody(request, "application/json", requestBody);
 				return request;
 			});
-			// Only 200 and 201 count as success, so a DELETE answered with 204 returns false.
-			return status == HttpStatusCode.OK || status == HttpStatusCode.Created;
+			// 200, 201 and 204 count as success.
+			return status == HttpStatusCode.OK || status == HttpStatusCode.Created || status == HttpStatusCode.NoContent;
 		}
 	}
 
