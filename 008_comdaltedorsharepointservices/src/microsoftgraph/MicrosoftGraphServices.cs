@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
         /// "top" is written without "$", unlike the other query strings.
         /// </summary>
         private const string ChannelMembers = "/teams/{0}/channels/{1}/members?top=999";
-        private const string GroupMember = "/groups/{0}/members/$ref/{1}";
+        private const string GroupMember = "/groups/{0}/members/{1}/$ref";
 
         public const string TeamChannels = "/teams/{0}/allChannels";
         private const string SharePointRootSite = "/sites/root";
@@ -211,7 +211,7 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
             String escapedText;
             // Backslash is escaped first. Otherwise the backslashes added for quotes would be
             // doubled again. For example, a"b becomes a\"b, not a\\"b.
-            escapedText = text.Replace("\\", "\\\\").Replace("'", "\\\'").Replace("\"", "\\\"");
+            escapedText = text.Replace("\\", "\\\\").Replace("'", "\\u0027").Replace("\"", "\\\"");
             return escapedText;
         }
         public static bool sendAdaptiveCardToTeamChannel(object clientId, string teamId, string channelId, string channelName, string text, string adaptiveCardContent, string mentioned)
@@ -221,8 +221,8 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
             // The same attachment id appears in the body's <attachment> tag and in the attachments
             // array. Both must match for the card to render inline. Placeholders are filled with
             // Replace rather than string.Format because the JSON braces would break Format. The
-            // "mentions" key is written unquoted.
-            var data = "{\"subject\":null,\"body\":{ \"contentType\":\"html\",\"content\":\"{0}<br/><attachment id=\\\"74d20c7f34aa4a7fb74e2b30004247c5\\\"></attachment>\"},\"attachments\":[{\"id\":\"74d20c7f34aa4a7fb74e2b30004247c5\",\"contentType\":\"application/vnd.microsoft.card.adaptive\",\"contentUrl\":null,\"content\":\"$content\",\"name\":null,\"thumbnailUrl\":null}], mentions: {1}}";
+            // "mentions" key is quoted like the other keys.
+            var data = "{\"subject\":null,\"body\":{ \"contentType\":\"html\",\"content\":\"{0}<br/><attachment id=\\\"74d20c7f34aa4a7fb74e2b30004247c5\\\"></attachment>\"},\"attachments\":[{\"id\":\"74d20c7f34aa4a7fb74e2b30004247c5\",\"contentType\":\"application/vnd.microsoft.card.adaptive\",\"contentUrl\":null,\"content\":\"$content\",\"name\":null,\"thumbnailUrl\":null}], \"mentions\": {1}}";
             // Order matters. "{0}" and "{1}" are replaced before "$content", so braces in the card
             // JSON are never read as placeholders. Text containing "{1}" or "$content" would still
             // be substituted by the later Replace calls.
@@ -320,7 +320,7 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
 				// Later pages are fetched with the caller's Accept header, not the one used for
 				// the first request.
 				var next = ExtJson.getString(json, OdataNextPage, false);
-				if (next.NotEmpty())
+				if (theBitterEnd && next.NotEmpty())
 				{
 					infoStr = getNextPage(next, requestAccept);
 				}

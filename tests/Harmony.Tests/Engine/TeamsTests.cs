@@ -98,7 +98,7 @@ namespace Harmony.Tests.Engine
                 Assert.Contains("\"text\":\"Q3 plan\"", card);
                 Assert.Contains("\"text\":\"Sent by Bob Ray, at 01/02/2020 03:04\"", card);
                 Assert.Contains("\"text\": \"plan.docx\"", card);
-                Assert.Contains("mentions: [{\"id\":0,\"mentionText\":\"General\",\"mentioned\":{\"conversation\":{\"id\":\"C1\"", post.Body);
+                Assert.Contains("\"mentions\": [{\"id\":0,\"mentionText\":\"General\",\"mentioned\":{\"conversation\":{\"id\":\"C1\"", post.Body);
 
                 _sp.Answer(r => null);
                 Assert.Equal("", send("C9"));
