@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar
             // The registry value is used only on IKVM. Otherwise, or when the value is absent, the
             // pattern comes from Utils.
             object obj = JRegUtil.readUserRegistryValue("Control Panel\\International", i == 0 ? "sLongDate" : "sShortDate");
-            return (((obj != null) && com.daltedor.common.JUIUtil.IKVM) ? Object.instancehelper_toString(obj) : Utils.getDateFormatString(true, false));
+            return (((obj != null) && com.daltedor.common.JUIUtil.IKVM) ? Object.instancehelper_toString(obj) : Utils.getDateFormatString(i != 0, false));
         }
 
         [LineNumberTable(new byte[]
