@@ -164,9 +164,9 @@ namespace com.daltedor.sharepoint.sidebar
                 return false;
             if (!java.lang.Object.instancehelper_equals((object)node.getId(), (object)otherNode.getId()))
                 return false;
-            // Only the other name is checked for null: a named item never equals a nameless one,
-            // but a nameless other matches on name whatever this name is.
-            if (otherItm.getName() != null && !java.lang.Object.instancehelper_equals((object)otherItm.getName(), (object)itm.getName()))
+            // Names are compared only when both items have one; a nameless item matches on name
+            // whatever the other name is.
+            if (otherItm.getName() != null && itm.getName() != null && !java.lang.Object.instancehelper_equals((object)otherItm.getName(), (object)itm.getName()))
                 return false;
             // Query nodes compare with their own equals; other nodes fall back to the URL after
             // the id matches.
