@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar
 			// fields. Every ancestor must be a GroupByViewItem because of the cast.
 			for (GroupByViewItem curItem = gbViewItem; curItem != null; curItem = (GroupByViewItem)curItem.getParent())
 			{
-				if (curItem.getGroupByField() != null && curItem.getGroupByField().getDefinition().isEditable())
+				if (curItem.getGroupByField() != null && curItem.getGroupByField().getDefinition() != null && curItem.getGroupByField().getDefinition().isEditable())
 				{
 					fieldsList.add(curItem.getGroupByField());
 				}
