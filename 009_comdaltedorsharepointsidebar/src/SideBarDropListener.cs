@@ -185,6 +185,10 @@ namespace com.daltedor.sharepoint.sidebar
         {
             // Captured once per drag and used as the fallback target in getTargetItem.
             this._currentLocation = this.m_parent.getCurrentLocation();
+            this._hoveredItem = null;
+            this._activateSecondaryAction = false;
+            this._activeHoverHandler = null;
+            this.cleanToolTip();
             base.dragEnter(@event);
         }
 
@@ -215,7 +219,7 @@ namespace com.daltedor.sharepoint.sidebar
             BaseViewItem item = null;
             // Captured before the try so a failure message can name the document that was to get a
             // new version.
-            if (this._activeHoverHandler != null)
+            if ((this._activeHoverHandler != null) && this._activateSecondaryAction)
             {
                 item = this._activeHoverHandler.getItem();
             }
