@@ -124,10 +124,11 @@ namespace com.daltedor.sharepoint.sidebar
 				public virtual void setPosition(long pos)
 				{
 					// A seek to the position already reached by reading is skipped; any other
-					// target is passed to the inner stream, but the byte count is not reset.
+					// target is passed to the inner stream, and the byte count follows it.
 					if (_sizeRead != pos)
 					{
 						_s.setPosition(pos);
+						_sizeRead = pos;
 					}
 				}
 
@@ -135,9 +136,8 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					int num = _s.read(buffer, off, len);
 					_sizeRead += num;
-					// The download is logged once, when the running total of bytes read first
-					// equals the item size; a zero-byte read never logs, and a seek that skips
-					// bytes can keep the total from matching.
+					// The download is logged when a read brings the position, which a seek
+					// moves too, to the item size; a zero-byte read never logs.
 					if (num != 0 && _sizeRead == items[0].getSize())
 					{
 						owner.sideBar.usageLogActivity(UsageInfo.DocumentDownload, items[0].getName(), null);
