@@ -346,9 +346,9 @@ namespace com.daltedor.sharepoint.sidebar
 				}
 				else if (type == TabEventType.ITEM_LOADING_COMPLETED)
 				{
-					// Once loading completes the user operation returns to the previous location
+					// Once loading completes refresh is enabled again, as after a failed load,
 					// and the top-level control is repainted.
-					this_0.getUserOperations().navigateBack();
+					this_0.getRefreshAction().setRefreshEnabled(enabled: true);
 					this_0.getTopLevelControl().redraw();
 				}
 				else if (type == TabEventType.TAB_DISPOSED)
