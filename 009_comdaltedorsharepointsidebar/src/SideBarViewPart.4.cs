@@ -356,7 +356,8 @@ namespace com.daltedor.sharepoint.sidebar{
 			// Keeps only what follows the last "//" for the display name, taken before
 			// normalization so the raw form is used. A URL with no "//" gives LastIndexOf -1, and
 			// the whole string is kept.
-			url = url.Substring(url.LastIndexOf("//") + 2);
+			int slashIdx = url.LastIndexOf("//");
+			url = slashIdx < 0 ? url : url.Substring(slashIdx + 2);
 			nodeSiteUrl = normalizeUrl(nodeSiteUrl, true);
 			var siteConfig = SiteHelper.resolveFullUrlConfiguration(nodeSiteUrl, true);
 			// A new configuration is built from the current site when none resolves or its
