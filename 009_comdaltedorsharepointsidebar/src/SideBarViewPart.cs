@@ -184,7 +184,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			global::com.daltedor.common.LogUtils.LogMethodInfo(global::com.daltedor.sharepoint.sidebar.SideBarViewPart.Log, "copyAddress", this.getItems4CopyPresentation(items));
 			global::org.eclipse.swt.dnd.HTMLTransfer hTMLTransfer = global::org.eclipse.swt.dnd.HTMLTransfer.getInstance();
-			string urls = this.formatItemURLs(items, false);
+			string urls = this.formatItemURLs(items, true);
 			if (urls == null)
 			{
 				return;
