@@ -321,8 +321,10 @@ namespace com.daltedor.sharepoint.sidebar
 		private java.util.Set fillContextMenuImpl(java.util.Set setIds)
 		{
 			Menu mainMenu = _sidebar.getSharepointExplorer().getViewer().getControl().getMenu();
-			mainMenu.addListener(SWT.Show, new AnonymousListener(this, mainMenu));
-			mainMenu.addListener(SWT.Hide, new AnonymousListener2(this, mainMenu));
+			Listener showListener = new AnonymousListener(this, mainMenu);
+			Listener hideListener = new AnonymousListener2(this, mainMenu);
+			mainMenu.addListener(SWT.Show, showListener);
+			mainMenu.addListener(SWT.Hide, hideListener);
 
 			Event eventShow = new Event();
 			eventShow.type = SWT.Show;
@@ -339,6 +341,8 @@ namespace com.daltedor.sharepoint.sidebar
 			eventHide.button = 2;
 
 			mainMenu.notifyListeners(SWT.Hide, eventHide);
+			mainMenu.removeListener(SWT.Show, showListener);
+			mainMenu.removeListener(SWT.Hide, hideListener);
 
 			for (int i = 0; i<mainMenu.getItemCount(); ++i)
 			{
