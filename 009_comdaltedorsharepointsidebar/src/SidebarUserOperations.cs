@@ -230,7 +230,27 @@ namespace com.daltedor.sharepoint.sidebar
                 string parentUrl = items[0].getParentUrl();
                 return this._sidebar.addConfigIfNeededAndGotoLocation(items[0], parentUrl, openSelected);
             }
-            return new NavigateAndSelectOperation(this._sidebar, items).start();
+            return (openSelected ? new OpenSelectedOperation(this._sidebar, items) : new NavigateAndSelectOperation(this._sidebar, items)).start();
+        }
+
+        /// <summary>
+        /// Selects the items in their real parent, then opens the first one selected there.
+        /// </summary>
+        sealed class OpenSelectedOperation : NavigateAndSelectOperation
+        {
+            internal OpenSelectedOperation(SideBarViewPart sidebar, ViewItem[] items) : base(sidebar, items)
+            {
+            }
+
+            protected internal override void onUISuccess()
+            {
+                base.onUISuccess();
+                ViewItem[] selectedItems = base._sidebar.getSharepointExplorer().getSelectedItems();
+                if (selectedItems != null && selectedItems.Length > 0)
+                {
+                    base._sidebar.getUserOperations().open(selectedItems[0]);
+                }
+            }
         }
 
         public virtual bool navigateTo(IFavorite fav)
