@@ -420,7 +420,7 @@ namespace com.daltedor.sharepoint.sidebar
 				return WebHelpers.getUrlWithNormalizedRootFolderPath(url, escapeSpecial);
 			}
 
-			return Pattern.compile("/:[a-z][a-z]+:/[aiz][a-z]+/").matcher(url).replaceFirst("/");
+			return Pattern.compile("/:[a-z]+:/[a-z]+/").matcher(url).replaceFirst("/");
 		}
 	}
 }
