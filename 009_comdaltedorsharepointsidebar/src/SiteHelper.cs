@@ -175,7 +175,10 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 			// The flag is set only after the non-interactive shortcuts, so those paths never leave
 			// it stuck at true. The finally block clears it even if the UI call throws.
-			SiteHelper._alreadyEditingProvisioning.@set(true);
+			if (!SiteHelper._alreadyEditingProvisioning.compareAndSet(false, true))
+			{
+				return siteConfig;
+			}
 			// Turns off the password prompt before the edit runs on the UI thread through
 			// syncExec, so the site is not asked for twice.
 			siteConfig.setAskForPassword(false);
