@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.adapters.impl
 			this._listeners = new global::java.util.ArrayList();
 		}
 		
-		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized | global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.Signature("<T:Ljava/lang/Object;>(Ljava/lang/Object;Ljava/lang/Class<TT;>;Z)TT;")]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] {
 159, 133, 97, 67, 115, 100, 100, 127, 1, 163, 
