@@ -1011,11 +1011,11 @@ namespace com
 					public virtual void clearChildrenCache(com.daltedor.contentlibrary.LibraryView view)
 					{
 						com.daltedor.contentlibrary.ContentNode node = _contentNode;
-						// Search hits are keyed by a node built from their access URL, as in
-						// fetchChildren, so the entry for the real location is the one removed.
+						// Search hits are keyed by a node built from their prepared navigation URL,
+						// as in fetchChildren, so the entry for the real location is the one removed.
 						if (_contentNode is com.daltedor.contentlibrary.search.SearchNode)
 						{
-						    node = com.daltedor.sharepoint.sidebar.SiteHelper.createContentNodeFromUrl(_configuration, _contentNode.getAccessUrl());
+						    node = com.daltedor.sharepoint.sidebar.SiteHelper.createContentNodeFromUrl(_configuration, com.daltedor.sharepoint.sidebar.operations.navigation.NavigateToUrl.prepareSearchUrlForNavigation(_contentNode.getAccessUrl()));
 						}
 						com.daltedor.sharepoint.sidebar.model.content.ContentDataKey key = new com.daltedor.sharepoint.sidebar.model.content.ContentDataKey(_configuration, node, view);
 						com.daltedor.sharepoint.sidebar.model.NavigationContent.getContentCache().setCachedItemList(key, null);
