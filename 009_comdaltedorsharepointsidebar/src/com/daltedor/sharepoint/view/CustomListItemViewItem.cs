@@ -87,8 +87,8 @@ namespace com.daltedor.sharepoint.view
         }
 
 		/// <summary>
-		/// The cast assumes the content node is a CustomListItem. Each call creates a new Image
-		/// from the descriptor.
+		/// The cast assumes the content node is a CustomListItem. The Image for the descriptor is
+		/// created once and shared through the JFace image registry.
 		/// </summary>
 		public override Image getImageForColumn(String columnName)
 		{
@@ -98,7 +98,13 @@ namespace com.daltedor.sharepoint.view
 				ImageDescriptor imageDescriptor = FabricImages.Attachment.getDescriptor();
 				if (imageDescriptor != null)
 				{
-					return imageDescriptor.createImage();
+					ImageRegistry registry = JFaceResources.getImageRegistry();
+					String key = "com.daltedor.sharepoint.view.CustomListItemViewItem.Attachments";
+					if (registry.getDescriptor(key) == null)
+					{
+						registry.put(key, imageDescriptor);
+					}
+					return registry.get(key);
 				}
 			}
 			return base.getImageForColumn(columnName);
