@@ -51,12 +51,11 @@ namespace com.daltedor.sharepoint.view
 		}
 
 		/// <summary>
-		/// The hash follows the wrapped folder, while equals compares folder names ignoring case,
-		/// so two items can be equal yet hash differently.
+		/// The hash follows the folder name ignoring case, matching equals.
 		/// </summary>
 		protected internal override int protectedHashCode()
 		{
-			return java.lang.Object.instancehelper_hashCode(this._folder);
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(this._folder.getName() ?? string.Empty);
 		}
 
 		public override ViewItemType getType()
