@@ -344,7 +344,7 @@ namespace com.daltedor.sharepoint.view
 		public override bool refresh(ViewItem item)
 		{
 			string groupByValue = GroupByViewItem.getGroupByValue(item, _grpChildFldName);
-			if (this._grpChildFldName != null && isExcludedFolder(item, groupByValue))
+			if (this._grpChildFldName != null && !isExcludedFolder(item, groupByValue))
 			{
 				return false;
 			}
