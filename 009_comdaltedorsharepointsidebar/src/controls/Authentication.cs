@@ -441,15 +441,15 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		}
 
 		/// <summary>
-		/// Each radio is switched only when its selection state equals the requested value.
-		/// Enabling turns on only the selected radios. Disabling turns off only the unselected
-		/// ones, so the chosen method keeps its enabled state.
+		/// Enabling turns on the radios again, except Windows while the site URL rules it out,
+		/// unless it is selected. Disabling turns off only the unselected ones, so the chosen
+		/// method keeps its enabled state.
 		/// </summary>
 		public override void setEnabled(bool enabled)
 		{
 			bool enabledValue = enabled;
 			base.setEnabled(enabledValue);
-			if (this.radioAuthBrowser.getSelection() == enabledValue)
+			if (enabledValue || !this.radioAuthBrowser.getSelection())
 			{
 				this.radioAuthBrowser.setEnabled(enabledValue);
 			}
@@ -457,7 +457,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				setEnableCustomCredentials(enabledValue);
 			}
-			if (this.radioAuthWindows.getSelection() == enabledValue)
+			else if (enabledValue)
+			{
+				this.radioAuthCustom.setEnabled(true);
+			}
+			if (enabledValue ? (this.radioAuthWindows.getSelection() || !_windowsAuthDisabledByUrl) : !this.radioAuthWindows.getSelection())
 			{
 				this.radioAuthWindows.setEnabled(enabledValue);
 			}
