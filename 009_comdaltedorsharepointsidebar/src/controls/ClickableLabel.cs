@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         protected internal virtual void onHoverStart()
         {
             var firstOrDefault = !this.isEnabled() ? this.getImage() : this.getHoverImage();
-            if (firstOrDefault != null)
+            if (firstOrDefault != null && this._regularImage == null)
             {
                 // The regular image is saved only when a swap happens, so onHoverEnd restores
                 // nothing if no hover image was set.
