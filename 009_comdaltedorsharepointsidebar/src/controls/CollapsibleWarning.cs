@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                     _toggleButton.setImage(expanded
                         ? FabricImages.icon_16x16_right_arrow.getImage()
                         : FabricImages.icon_16x16_down_arrow.getImage());
-                    _slideArea.setSize(bounds.width, expanded ? delta : 0);
+                    _slideArea.setSize(bounds.width, expanded ? 0 : delta);
                     _slideArea.setVisible(!expanded);
                     // Layout runs two levels up so containers around the banner take up the new
                     // height.
