@@ -403,9 +403,9 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                         }
                         object[] children = this.getSortedChildren(next);
                         // Descends through non-ViewItem nodes, such as groups, until a ViewItem is
-                        // reached. With direction -1 on 3 children, (3 - 1) % 3 = 2, so the last
-                        // child is taken. An empty node yields null.
-                        next = children.Length == 0 ? null : children[(children.Length + direction) % children.Length];
+                        // reached. With direction -1 on 3 children, 3 - 1 = 2, so the last
+                        // child is taken; direction 1 takes the first child. An empty node yields null.
+                        next = children.Length == 0 ? null : children[direction > 0 ? 0 : children.Length - 1];
                     }
                 }
             }
