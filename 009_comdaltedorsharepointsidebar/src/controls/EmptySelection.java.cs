@@ -100,6 +100,6 @@ public class EmptySelection : java.lang.Object, org.eclipse.jface.viewers.ITreeS
 	[LineNumberTable(73)]
 	public virtual List toList()
 	{
-		return null;
+		return Collections.emptyList();
 	}
 }
