@@ -245,7 +245,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             
             int showCredentials = 0;
             int locationUnreachable = ex is SideBarException && ((SideBarException)ex).isLocationUnreachable() ? 1 : 0;
-            if (SideBarViewPart.isUnauthorizedEx(ex)) {
+            if (SideBarViewPart.isUnauthorizedEx(ex) && this._updateCredentialsLabel != null) {
                 com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration siteConfig = dmn.getCurrentSiteConfiguration();
                 // On an authorization error for an unregistered URL, the credentials button is
                 // relabelled to add the site. The error is then no longer treated as unreachable,
@@ -293,6 +293,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             private org.eclipse.swt.widgets.Button _button;
             [Modifiers(Modifiers.Private | Modifiers.Final)]
             private Runnable _action;
+            private org.eclipse.swt.graphics.Color _enabledBackground;
             
             [LineNumberTable(new byte[] {
                 159, 88, 130, 144, 137, 152, 105, 152, 110, 109, 
@@ -338,10 +339,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 org.eclipse.swt.graphics.Color backgroundColor = e == 0 
                                                                  ? com.daltedor.common.JUIUtil.getSystemColor(34) 
                                                                  : (!com.daltedor.common.JUIUtil.isHighContrast() 
-                                                                    ? new org.eclipse.swt.graphics.Color(this.getDisplay(), 
-                                                                                                         new org.eclipse.swt.graphics.RGB(0, 
-                                                                                                                                          114, 
-                                                                                                                                          198)) 
+                                                                    ? this.getEnabledBackground() 
                                                                     : com.daltedor.common.JUIUtil.getSystemColor(34));
                 ((org.eclipse.swt.widgets.Control)this._button).setBackground(backgroundColor);
                 ((org.eclipse.swt.widgets.Control)this._button).setForeground(com.daltedor.common.JUIUtil.getSystemColor(e == 0 
@@ -350,6 +348,15 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                                                                                                                              ? 1 
                                                                                                                              : 30)));
                 ((org.eclipse.swt.widgets.Control)this._button).setEnabled(e != 0);
+            }
+
+            private org.eclipse.swt.graphics.Color getEnabledBackground() {
+                if (this._enabledBackground == null) {
+                    this._enabledBackground = new org.eclipse.swt.graphics.Color(this.getDisplay(), 
+                                                                                 new org.eclipse.swt.graphics.RGB(0, 114, 198));
+                    com.daltedor.common.JUIUtil.ensureDisposed(this._button, this._enabledBackground);
+                }
+                return this._enabledBackground;
             }
 
             [EnclosingMethod(null, "<init>", "(Lorg.eclipse.swt.widgets.Composite;ILjava.lang.String;Ljava.lang.Runnable;)V")]
