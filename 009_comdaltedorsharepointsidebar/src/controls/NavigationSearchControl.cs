@@ -96,7 +96,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
 				}
 			}
             // Runs for every item, including types that changed no crumbs.
-            _breadcrumbs.setEnabled(false);
+            _breadcrumbs.setEnabled(true);
 			layout(true);
 		}
 
