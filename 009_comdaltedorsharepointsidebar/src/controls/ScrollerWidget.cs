@@ -72,9 +72,17 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
     public virtual void removeListener(ScrollerWidgetListener l) => this._listeners.remove((object) l);
 
-    public virtual void scrollToNext() => this.showControl(this._layout.getShownControl() + 1);
+    public virtual void scrollToNext()
+    {
+      if (this._layout.getShownControl() + 1 < this.getChildren().Length)
+        this.showControl(this._layout.getShownControl() + 1);
+    }
 
-    public virtual void scrollToPrevious() => this.showControl(this._layout.getShownControl() - 1, 1);
+    public virtual void scrollToPrevious()
+    {
+      if (this._layout.getShownControl() > 0)
+        this.showControl(this._layout.getShownControl() - 1, 1);
+    }
 
     public virtual Control getShownControl() => this.getChildren()[this._layout.getShownControl()];
 
@@ -101,6 +109,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
       internal int _shownIndex;
       internal int _nextShownIndex;
       private float _offset;
+      internal int _generation;
       internal ScrollerWidget _widget;
 
       public ScrollLayout(ScrollerWidget widget)
@@ -129,6 +138,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
       private void scrollContents()
       {
         this.cancelTimer();
+        ++this._generation;
         this._inScrolling = true;
         // A java.util.Timer cannot be reused after cancel, so each slide gets a new one.
         this._time = new java.util.Timer("ScrollLayout");
@@ -200,7 +210,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
       {
         internal ScrollerWidget.ScrollLayout _layout;
 
-        internal ScrollTask(ScrollerWidget.ScrollLayout layout) => this._layout = layout;
+        internal int _generation;
+
+        internal ScrollTask(ScrollerWidget.ScrollLayout layout)
+        {
+          this._layout = layout;
+          this._generation = layout._generation;
+        }
 
         public override void runTask()
         {
@@ -233,6 +249,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
           /// </summary>
           public virtual void run()
           {
+            if (this._task._generation != this._task._layout._generation)
+              return;
             this._task._layout._widget.getChildren()[this._task._layout._nextShownIndex].setVisible(false);
             this._task._layout.setOffset(0.0f);
             // Iterates over a copy, so listeners may add or remove listeners while being notified.
@@ -253,6 +271,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
           public virtual void run()
           {
+            if (this._task._generation != this._task._layout._generation)
+              return;
             // Three steps of 0.33333334f bring the offset to about 1.0.
             this._task._layout.setOffset(this._task._layout.getOffset() + 0.33333334f);
             // The incoming child is made visible only after the first offset has been applied.
@@ -270,6 +290,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
           public virtual void run()
           {
+            if (this._task._generation != this._task._layout._generation)
+              return;
             // Sets the scrolling state back before layout(), so that the layout takes its
             // non-scrolling branch and hides all other children.
             this._task._layout._shownIndex = this._task._layout._nextShownIndex;
