@@ -236,7 +236,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             IComparable val2 = v2.getComparableValueForColumn(columnName, orderByFieldName);
             if (val1 == null)
             {
-                return -direction;
+                return val2 == null ? 0 : -direction;
             }
             else if (val2 == null)
             {
