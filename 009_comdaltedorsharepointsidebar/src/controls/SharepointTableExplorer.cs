@@ -390,7 +390,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		public override Set getSelectedItemsAsSet()
 		{
-			return ((IDocumentsSelection) getSelection()).getViewItems();
+			IDocumentsSelection selection = (IDocumentsSelection) getSelection();
+			return selection == null ? new HashSet() : selection.getViewItems();
 		}
 
 		protected internal virtual object[] getPathKeys(ISelection sel)
