@@ -602,7 +602,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		/// </summary>
 		public virtual bool isFavoriteLabelEnabled()
 		{
-			return _toggleFavorite.getImage().equals(FAVORITE_ON);
+			return JUIUtil.notDisposed(_toggleFavorite) && FAVORITE_ON.equals(_toggleFavorite.getImage());
 		}
 
 		/// <summary>
