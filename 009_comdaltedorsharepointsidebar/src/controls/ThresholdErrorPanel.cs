@@ -54,6 +54,14 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				this._errorTitle.setText(global::com.daltedor.sharepoint.sidebar.controls.Messages.ThresholdErrorTitle);
 				((global::org.eclipse.swt.custom.StyledText)this._errorText).setText(global::com.daltedor.sharepoint.sidebar.controls.Messages.ThresholdErrorMessage);
+				foreach (global::org.eclipse.swt.widgets.Listener listener in ((global::org.eclipse.swt.custom.StyledText)this._errorText).getListeners(global::org.eclipse.swt.custom.ST.PaintObject))
+				{
+					object eventListener = (listener is global::org.eclipse.swt.widgets.TypedListener) ? (object)((global::org.eclipse.swt.widgets.TypedListener)listener).getEventListener() : null;
+					if (eventListener is global::com.daltedor.sharepoint.sidebar.controls.ThresholdErrorPanel.ImagePaintListener)
+					{
+						((global::org.eclipse.swt.custom.StyledText)this._errorText).removePaintObjectListener((global::org.eclipse.swt.custom.PaintObjectListener)eventListener);
+					}
+				}
 				// Text must be set before inserting images because insertImage looks up the
 				// placeholder positions in the current text.
 				ThresholdErrorPanel.insertImage(this._errorText, global::com.daltedor.common.FabricImages.__nab8de1fbf4ac7e4ae1054484.getImage(), '\u0001');

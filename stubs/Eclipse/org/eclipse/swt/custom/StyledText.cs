@@ -255,9 +255,10 @@ namespace org.eclipse.swt.custom
 
         public virtual void addModifyListener(ModifyListener l) => addTypedListener(l, SWT.Modify);
 
-        private const int LineGetStyle = 3002, PaintObject = 3008;
+        private const int LineGetStyle = 3002, PaintObject = ST.PaintObject;
         public virtual void addLineStyleListener(LineStyleListener l) => addListener(LineGetStyle, new StyledTextListener(l));
         public virtual void addPaintObjectListener(PaintObjectListener l) => addListener(PaintObject, new StyledTextListener(l));
+        public virtual void removePaintObjectListener(PaintObjectListener l) => removeListener(PaintObject, (org.eclipse.swt.@internal.SWTEventListener)l);
 
         /// <summary>SWT's StyledTextListener: routes StyledText's own event types to their typed listeners.</summary>
         private sealed class StyledTextListener : TypedListener
