@@ -38,9 +38,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				// is brought to the top of the stack.
 				this.layout(true, true);
 				((global::com.daltedor.common.controls.StackLayoutContainer)this.getParent()).setTopControl(this);
-				// Returns false even after showing the panel, so callers see the same result as
-				// when the error was not handled.
-				return false;
+				// Returns true after showing the panel, so callers know the error was handled.
+				return true;
 			}
 		}
 		
