@@ -914,25 +914,6 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				_favorite.setResolved();
 				_favorite.setTitle(_favoriteTitle.getText());
-				_favorite.setOffline(_offlineSelected);
-				// The user decision flag records an explicit opt-out, so it is the inverse of the
-				// offline choice.
-				_favorite.setOfflineUserDecision(!_offlineSelected);
-				// Sync starts only for a favorite newly marked offline and already initialized.
-				// The sidebar's current item is reused when it is this location; otherwise the
-				// folder is looked up without a cache refresh.
-				if (_favorite.getOffline() && !_favorite.isOffline() && _favorite.isInitialized(true))
-				{
-					ViewItem currentLocation = _sidebar.getCurrentLocation();
-					if (currentLocation != null && _favorite.getFullUrl().Equals(currentLocation.getAccessUrl()))
-					{
-						_sidebar.syncToOffline(currentLocation);
-					}
-					else
-					{
-						_sidebar.syncToOffline(SiteHelper.getFolder(_favorite, UserProfileHelper.CacheRefreshLevel.None));
-					}
-				}
 				// Every early return leaves the dialog open; only reaching base.buttonPressed
 				// closes it with OK.
 				if (!outlookRulesOnOkValidate())
@@ -955,6 +936,25 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 						return;
 					}
 					_favorite.follow(_followFavorite, _followSubFolders);
+				}
+				_favorite.setOffline(_offlineSelected);
+				// The user decision flag records an explicit opt-out, so it is the inverse of the
+				// offline choice.
+				_favorite.setOfflineUserDecision(!_offlineSelected);
+				// Sync starts only for a favorite newly marked offline and already initialized.
+				// The sidebar's current item is reused when it is this location; otherwise the
+				// folder is looked up without a cache refresh.
+				if (_favorite.getOffline() && !_favorite.isOffline() && _favorite.isInitialized(true))
+				{
+					ViewItem currentLocation = _sidebar.getCurrentLocation();
+					if (currentLocation != null && _favorite.getFullUrl().Equals(currentLocation.getAccessUrl()))
+					{
+						_sidebar.syncToOffline(currentLocation);
+					}
+					else
+					{
+						_sidebar.syncToOffline(SiteHelper.getFolder(_favorite, UserProfileHelper.CacheRefreshLevel.None));
+					}
 				}
 			}
 			base.buttonPressed(buttonId);
@@ -1344,8 +1344,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					string[] folderIds = ExtensionsHelper.getOutlookConnector().getOutlookRuleFolderEntryIdByUrl(_dialog._favorite.getFullUrl());
 					if (JColl.hasElements(folderIds))
 					{
-						entryId = folderIds[1];
-						storeId = folderIds[0];
+						entryId = folderIds[0];
+						storeId = folderIds[1];
 					}
 				}
 				SelectOutlookFolderDialog folderDialog = new SelectOutlookFolderDialog(_dialog._btnBrowseForFolder.getShell(), entryId);
