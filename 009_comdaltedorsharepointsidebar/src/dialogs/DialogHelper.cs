@@ -39,9 +39,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 if (isRCNotEmbedded())
                 {
                     JUIUtil.openErrorMessageBox(DialogMessages.EditingSessionConfirmationDialogTitle, DialogMessages.EditingSessionConfirmationDialog, null);
-                    // The second dialog is not opened. The caller gets whatever return code it
-                    // already holds.
-                    return dialog.getReturnCode();
+                    // The second dialog is not opened. The caller gets a cancel return code.
+                    return global::org.eclipse.jface.window.Window.CANCEL;
                 }
             }
             if (JUIUtil.EMBEDDED_WINDOW)
@@ -110,12 +109,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 // 3. waiting for the dialog to be disposed
             	JUIUtil.syncExec(new CreateDialogRunnable(dialog));
 				// is block intent is true, get notified when the dialog is disposed
+				ReturnCodeDisposeListener disposeListener = null;
 				if (blocking)
 				{
                     // The listener goes on before the reparent request is sent, so a close that
                     // follows the request still reaches it. It copies the return code into res and
                     // wakes the wait below, so both must use the same array.
-                    dialog.buttonBar.addDisposeListener(new ReturnCodeDisposeListener(res, dialog));
+                    disposeListener = new ReturnCodeDisposeListener(res, dialog);
+                    dialog.buttonBar.addDisposeListener(disposeListener);
 				}
             	message.sendReparentDialogMessage(dialog);
 
@@ -130,7 +131,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					// The array is both the result slot and the lock object.
 					lock (res)
 					{
-						global::java.lang.Object.instancehelper_wait(res);
+						while (!disposeListener.disposed)
+						{
+							global::java.lang.Object.instancehelper_wait(res);
+						}
 					}
 				} catch (global::java.lang.InterruptedException ee) {
 					Log.log(Level.SEVERE, "", ee);
@@ -260,6 +264,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			[Modifiers(Modifiers.Private | Modifiers.Final | Modifiers.Synthetic)]
 			private Dialog dialog;
 			
+			internal bool disposed;
+			
 			[LineNumberTable(new byte[]{159, 142, 98, 239, 160, 80})]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal ReturnCodeDisposeListener(int[] iarr, Dialog d)
@@ -275,6 +281,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				result[0] = dialog.getReturnCode();
 				lock (result)
 				{
+					disposed = true;
 					global::java.lang.Object.instancehelper_notify(result);
 				}
 			}
