@@ -67,7 +67,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				// Built from the site URL and the item path when no frame URL was obtained,
 				// including for items that are not DocumentItem.
-				wopiFrameUrl = siteURL + "/_layouts/15/WopiFrame.aspx?sourcedoc=" + itemAccessURL + "&action=embedview";
+				wopiFrameUrl = siteURL + "/_layouts/15/WopiFrame.aspx?sourcedoc=" + Uri.EscapeDataString(itemAccessURL) + "&action=embedview";
 			}
 			global::java.lang.System.@out.println(wopiFrameUrl);
 			_browser.setUrl(wopiFrameUrl);
@@ -115,9 +115,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				Monitor[] monitors = shell.getDisplay().getMonitors();
 				if (monitors != null)
 				{
-					// Centering uses the first monitor and fixed 400 and 500 offsets rather than
-					// the scaled shell size.
-					shell.setLocation((monitors[0].getClientArea().width - 400) / 2, (monitors[0].getClientArea().height - 500) / 2);
+					// Centering uses the first monitor and the scaled shell size.
+					shell.setLocation((monitors[0].getClientArea().width - shell.getSize().x) / 2, (monitors[0].getClientArea().height - shell.getSize().y) / 2);
 				}
 			}
 		}
