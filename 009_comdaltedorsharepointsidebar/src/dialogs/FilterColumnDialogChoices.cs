@@ -415,6 +415,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                     // is toggled here by hand before the counter is adjusted.
                     item.setChecked(!item.getChecked());
                     dialog.handleCheckItem(item);
+                    dialog.checkSelectAll();
                 }
                 else
                     return;
