@@ -193,7 +193,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             asdf.setLayoutData(searchData);
             asdf.setLayout(new GridLayout(2, false) { marginHeight = 1, marginWidth = 1});
             asdf.setLayoutData(new GridData(SWT.FILL, GridData.CENTER, true, false));
-            asdf.setBackground(new Color(parent.getDisplay(), new RGB(255, 255, 255)));
+            asdf.setBackground(parent.getDisplay().getSystemColor(SWT.COLOR_WHITE));
             // INHERIT_FORCE makes the text field and clear icon paint with this composite's
             // background.
             asdf.setBackgroundMode(SWT.INHERIT_FORCE);
