@@ -89,7 +89,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		public virtual void tryToClose(bool performOk)
 		{
-			setReturnCode(performOk ? OK : CANCEL);
+			if (!_closeWhenFinishLoading)
+			{
+				setReturnCode(performOk ? OK : CANCEL);
+			}
 			if (!_itemsPopulating)
 			{
 				this.close();
@@ -216,7 +219,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		protected internal override Point getInitialLocation(Point initialSize){
 			SideBarViewPart part = SideBarViewPart.getSidebarForShell(_shell);
 			Control parent = _parent;
-			Point point = parent.toDisplay(parent.getLocation());
+			Point point = parent.toDisplay(0, 0);
 			point.y += 25;
 			return point;
 		}

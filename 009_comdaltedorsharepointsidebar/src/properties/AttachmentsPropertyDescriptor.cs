@@ -1024,7 +1024,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                     _enclosingInstance._removeToolTip = new global::org.eclipse.swt.widgets.ToolTip(_enclosingInstance._table.getShell(), global::org.eclipse.swt.SWT.NONE);
                     _enclosingInstance._removeToolTip.setMessage(SideBarMessages.MenuRemove);
                     _enclosingInstance._removeToolTip.setAutoHide(true);
-                    global::org.eclipse.swt.graphics.Point location = _enclosingInstance._table.toDisplay(_enclosingInstance._table.getLocation());
+                    global::org.eclipse.swt.graphics.Point location = _enclosingInstance._table.toDisplay(0, 0);
                     _enclosingInstance._removeToolTip.setLocation(location.x + me.x, location.y + me.y);
                     _enclosingInstance._removeToolTip.setVisible(true);
                 }

@@ -119,7 +119,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			}
 			SideBarViewPart sidebarForShell = SideBarViewPart.getSidebarForShell(getShell());
 			Composite parent = _control.getParent();
-			Point point = parent.toDisplay(parent.getLocation());
+			Point point = parent.toDisplay(0, 0);
 			// Places the dialog 25 pixels below the parent's on-screen position.
 			point.y += 25;
 			MicroBloggerDialog.ehf();

@@ -67,7 +67,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			}
 			SideBarViewPart sidebarForShell = SideBarViewPart.getSidebarForShell(getShell());
 			Control parent = _parent;
-			Point point = parent.toDisplay(parent.getLocation());
+			Point point = parent.toDisplay(0, 0);
 			point.y += 25;
 			MicroBloggerDialog.ehf();
 			MicroBloggerDialog microBloggerDialog = new MicroBloggerDialog(sidebarForShell.getDialogsShell(), point, null, _microBloggerInfo);

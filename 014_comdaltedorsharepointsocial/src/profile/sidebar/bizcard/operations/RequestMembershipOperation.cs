@@ -42,7 +42,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard.operations
 			SideBarViewPart sidebar = SideBarViewPart.getSidebarForShell(shell);
 			// The dialog is placed 25 pixels below the parent's location in display coordinates;
 			// for example a control at display y 300 opens the dialog at y 325.
-			Point point = _parent.toDisplay(_parent.getLocation());
+			Point point = _parent.toDisplay(0, 0);
 			point.y += 25;
 			RequestMembershipDialog dlg = new RequestMembershipDialog(shell, point, _communityEntry.getStringProperty(AtomManager.Title));
 			// The request text is kept only on OK and is then used by run(); a cancelled dialog
