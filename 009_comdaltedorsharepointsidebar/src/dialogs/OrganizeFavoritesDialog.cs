@@ -508,7 +508,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 						return Favorite.getImage(favorite);
 					}
 				}
-				else if (arg0 is ProvisionedFavoriteFolder && index == 0)
+				else if (arg0 is ProvisionedFavoriteFolder && index == (this._dialog._showFollowStatus ? 1 : 0))
 				{
 					return FabricImages.FolderImage.getImage();
 				}
