@@ -53,9 +53,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
             GridData layoutData = (GridData)composite.getLayoutData();
             GridLayout layout = (GridLayout)composite.getLayout();
-            // DialogContentWidth has already been scaled, and it is passed through JUIUtil.scale
-            // again together with the margins.
-            layoutData.widthHint = JUIUtil.scale(DialogContentWidth + layout.marginWidth * 2 + 70);
+            // DialogContentWidth has already been scaled, so only the margins and padding are
+            // passed through JUIUtil.scale.
+            layoutData.widthHint = DialogContentWidth + JUIUtil.scale(layout.marginWidth * 2 + 70);
 
             createTitle(composite);
             createNewVersionOption(composite);
@@ -368,8 +368,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 int textMaxLength = overrideVM.getChangeCommentTextMaxLength();
 
                 // Trim() is applied before the length is compared, so leading and trailing spaces
-                // do not count. A comment exactly at the maximum length is already rejected.
-                if (overrideVM.isOverwrite() && text.Trim().Length >= textMaxLength)
+                // do not count. A comment exactly at the maximum length is accepted.
+                if (overrideVM.isOverwrite() && text.Trim().Length > textMaxLength)
                 {
                     // The balloon is placed once, under the middle of the OK button, and is only
                     // shown or hidden after that. If the dialog is moved, the balloon does not
@@ -423,10 +423,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 setReturnCode(buttonId);
                 if (buttonId != IDialogConstants.CANCEL_ID && JColl.hasSingleElement(itemsConflictTable.getSelection()))
                 {
-                    // This reads the row's ModelKey data as a DocumentItem, so the selected row
-                    // has to be a non-folder row that got its data set below the folder check.
+                    // This reads the row's ModelKey data as a DocumentItem. An empty folder row
+                    // has no data and is skipped.
                     DocumentItem selecteDocumentItem = (DocumentItem)(itemsConflictTable.getSelection()[0]).getData(ModelKey);
-                    UploadFilesAdapter.setDocument((((OverrideBehaviorDialogViewModel)viewModel).getUploadItem()), selecteDocumentItem.getDocument());
+                    if (selecteDocumentItem != null)
+                    {
+                        UploadFilesAdapter.setDocument((((OverrideBehaviorDialogViewModel)viewModel).getUploadItem()), selecteDocumentItem.getDocument());
+                    }
                 }
                 close();
             }
