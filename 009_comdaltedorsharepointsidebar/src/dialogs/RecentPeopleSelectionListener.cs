@@ -12,6 +12,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private org.eclipse.swt.widgets.Combo permissionsCombo;
 
+		private org.eclipse.swt.widgets.Menu recentMenu;
+
 		internal RecentPeopleSelectionListener(ShareDialogBase owner, org.eclipse.swt.widgets.Combo permissionsCombo)
 		{
 			this.owner = owner;
@@ -25,7 +27,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		public override void widgetSelected(org.eclipse.swt.events.SelectionEvent e)
 		{
+			if (recentMenu != null && !recentMenu.isDisposed())
+			{
+				recentMenu.dispose();
+			}
 			global::org.eclipse.swt.widgets.Menu menu = new org.eclipse.swt.widgets.Menu((org.eclipse.swt.widgets.Control)ShareDialogBase.accessRecentPeopleBtn(owner));
+			recentMenu = menu;
 			org.eclipse.swt.widgets.MenuItem menuItem = new org.eclipse.swt.widgets.MenuItem(menu, 64);
 			menuItem.setText(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.ShareFilesDialog_RecentPeople);
 			org.eclipse.swt.widgets.Menu menu2 = new org.eclipse.swt.widgets.Menu(menu);
