@@ -198,6 +198,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				if (hasSomeNewUsers)
 				{
 					sendInvite.setSelection(true);
+					((ShareDialogBaseViewModel)viewModel).setInvitePeople(true);
 				}
                 if (((ShareDialogBaseModel)getModel()).isSharingWithExternalUsers())
                 {
