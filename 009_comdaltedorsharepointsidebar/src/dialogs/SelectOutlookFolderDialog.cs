@@ -179,6 +179,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		internal virtual void fillTree(IOutlookFoldersBridge bridge)
 		{
+			if (_tree.isDisposed())
+			{
+				return;
+			}
 			_empty.dispose();
 			_empty = null;
 			if (this._folders != null)
