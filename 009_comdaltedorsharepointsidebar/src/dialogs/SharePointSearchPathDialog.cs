@@ -664,7 +664,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			((org.eclipse.swt.widgets.Control)_lblBottomHint).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
 			string bottomHintText = _controller.getBottomHintText();
 			setBottomHint(bottomHintText);
-			((org.eclipse.swt.widgets.Control)_lblBottomHint).setForeground(new org.eclipse.swt.graphics.Color((org.eclipse.swt.graphics.Device)((org.eclipse.swt.widgets.Widget)_lblBottomHint).getDisplay(), 70, 70, 70));
+			org.eclipse.swt.graphics.Color hintColor = new org.eclipse.swt.graphics.Color((org.eclipse.swt.graphics.Device)((org.eclipse.swt.widgets.Widget)_lblBottomHint).getDisplay(), 70, 70, 70);
+			((org.eclipse.swt.widgets.Control)_lblBottomHint).setForeground(hintColor);
+			com.daltedor.common.JUIUtil.ensureDisposed(_lblBottomHint, hintColor);
 			object initialRootLocation = _providerField.getInitialRootLocation(false, false);
 			// The tree starts at the provider's initial root location, or at the controller's
 			// current site configuration when the provider has none.
