@@ -351,7 +351,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             
             /// <summary>
             /// The picker's config and hint text are updated before the query is built. If a
-            /// SearchException is thrown, those updates remain but no results action runs.
+            /// SearchException is thrown, the error is logged and the hint text and results are cleared.
             /// </summary>
             public override void onEnter(string text) {
                 try
@@ -379,8 +379,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
                     var querySiteItem = new QuerySiteItem(querySite, getConfiguration());
                     _picker._displaySearchResultsAction.run(querySiteItem);
                 }
-                catch (SearchException)
+                catch (SearchException searchException)
                 {
+                    Log.log(java.util.logging.Level.WARNING, new java.lang.StringBuilder("Search failed for ").append(text).toString(), searchException);
+                    _picker.bottomText = "";
+                    _picker._displaySearchResultsAction.run(null);
                 }
             }
             
