@@ -48,6 +48,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private Text extraContentLink;
 
+		private Color errorColor;
+
 		public SharingDetailsDialog(SideBarViewPart sidebar, SharingDetailsDialogViewModel
 			 viewModel) : base(sidebar, viewModel)
 		{
@@ -428,8 +430,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			disableUI();
 			string error = viewModel.getResourceProvider().getErrorMessage(e, defaultMessage);
 			sharingStatusLabel.setText(error);
-			Color color = new Color(Display.getDefault(), 251, 211, 210);
-			sharingStatusLabel.setBackground(color);
+			if (errorColor == null)
+			{
+				errorColor = new Color(Display.getDefault(), 251, 211, 210);
+				JUIUtil.ensureDisposed(sharingStatusLabel, errorColor);
+			}
+			sharingStatusLabel.setBackground(errorColor);
 			com.daltedor.common.JUIUtil.setItalicFont(sharingStatusLabel);
 			FormData formData = (FormData)sharingStatusLabel.getLayoutData();
 			formData.height = SWT.DEFAULT;
