@@ -221,9 +221,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			protected internal override void run()
 			{
+				// The term is read once: the UI thread may clear it while this job runs.
+				string term = SuggestedPeopleOfGroupProvider.accessTerm(provider);
 				// The results are copied into an ArrayList because the list from Arrays.asList has
 				// a fixed size and the extra rows are added to it later.
-				global::java.util.ArrayList arrayList = new global::java.util.ArrayList((global::java.util.Collection)global::java.util.Arrays.asList((object[])SuggestedPeopleOfGroupProvider.accessViewModel(provider).searchPeopleOrCommunity(SuggestedPeopleOfGroupProvider.accessTerm(provider), SuggestedPeopleOfGroupProvider.accessSearchScope(provider).getScope(), SuggestedPeopleOfGroupProvider.accessFastList(provider))));
+				global::java.util.ArrayList arrayList = new global::java.util.ArrayList((global::java.util.Collection)global::java.util.Arrays.asList((object[])(term == null ? new com.daltedor.social.ISharingAssignment[0] : SuggestedPeopleOfGroupProvider.accessViewModel(provider).searchPeopleOrCommunity(term, SuggestedPeopleOfGroupProvider.accessSearchScope(provider).getScope(), SuggestedPeopleOfGroupProvider.accessFastList(provider)))));
 				// syncExec blocks this job until the UI thread has run the callback, so the list
 				// is not touched from two threads at once.
 				com.daltedor.common.JUIUtil.syncExec((global::java.lang.Runnable)new SuggestedPeopleOfGroupProvider.SearchJob.ResultsRunnable(this, arrayList, callback));
@@ -248,13 +250,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				{
 					// The directory row appears only after a fast search, for a term at least the
 					// minimum length, and when there is option text to show.
-					if (SuggestedPeopleOfGroupProvider.accessFastList(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)) && SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job).shouldAddSearchDirectoryEntry() && global::java.lang.String.instancehelper_length(SuggestedPeopleOfGroupProvider.accessTerm(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job))) >= SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getMinSuggestionLength() && com.daltedor.common.JTextUtil.notEmpty(SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getSearchDirectoryOptionText()))
+					if (SuggestedPeopleOfGroupProvider.accessFastList(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)) && SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job).shouldAddSearchDirectoryEntry() && SuggestedPeopleOfGroupProvider.accessTerm(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)) != null && global::java.lang.String.instancehelper_length(SuggestedPeopleOfGroupProvider.accessTerm(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job))) >= SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getMinSuggestionLength() && com.daltedor.common.JTextUtil.notEmpty(SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getSearchDirectoryOptionText()))
 					{
 						results.add(new SuggestedPeopleOfGroupProvider.SearchDirectoryEntry(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job), SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getSearchDirectoryOptionText()));
 					}
 					// This is checked after the directory row may have been added, so "not found"
 					// shows only when there is neither a match nor a directory row.
-					if (results.size() == 0 && global::java.lang.String.instancehelper_length(SuggestedPeopleOfGroupProvider.accessTerm(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job))) >= SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getMinSuggestionLength())
+					if (results.size() == 0 && SuggestedPeopleOfGroupProvider.accessTerm(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)) != null && global::java.lang.String.instancehelper_length(SuggestedPeopleOfGroupProvider.accessTerm(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job))) >= SuggestedPeopleOfGroupProvider.accessViewModel(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)).getMinSuggestionLength())
 					{
 						results.add(new SuggestedPeopleOfGroupProvider.NotFoundEntry(SuggestedPeopleOfGroupProvider.SearchJob.accessProvider(job)));
 					}
