@@ -195,6 +195,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			object column = item.getData(DATA_COLUMN);
 			object width = item.getData(DATA_WIDTH);
 			object index = item.getData(DATA_INDEX);
+			bool boundToItem = _colWidthText.getData(DATA_ITEM) == (object) item;
 			
 			_fieldsTable.remove(i);
 			
@@ -205,6 +206,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			item.setData(DATA_INDEX, index);
 			item.setChecked(isChecked);
 			item.setGrayed(grayed);
+			if (boundToItem)
+			{
+				_colWidthText.setData(DATA_ITEM, item);
+			}
 			
 			_fieldsTable.setSelection(j);
 		}
@@ -307,7 +312,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			
 			org.eclipse.swt.layout.GridData buttonsContainerGD = new org.eclipse.swt.layout.GridData();
-			buttonsContainerGD.verticalAlignment = org.eclipse.swt.layout.GridData.HORIZONTAL_ALIGN_BEGINNING;
+			buttonsContainerGD.verticalAlignment = org.eclipse.swt.layout.GridData.BEGINNING;
 			buttonsContainer.setLayoutData(buttonsContainerGD);
 			
 			org.eclipse.swt.layout.GridData descriptionSectionGD = new org.eclipse.swt.layout.GridData();
@@ -602,6 +607,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				{
 					_dialog._fieldsTable.remove(index);
 				}
+				_dialog.resetBtnsEnableStatus();
 			}
 		}
 		

@@ -253,7 +253,7 @@ namespace Harmony.Tests.Engine
             MenuItem item = menu.getItems().First(i => i.getText().Replace("&", "") == text);
             Assert.True(item.isEnabled(), text);
             item.notifyListeners(SWT.Selection, new Event());
-            menu.setVisible(false);
+            if (!menu.isDisposed()) menu.setVisible(false); // (a change of the columns rebuilds the header's menu)
         }
 
         // On the UI thread: the first control of the type in the composite (that matches).

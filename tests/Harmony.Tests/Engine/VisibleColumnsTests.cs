@@ -105,5 +105,77 @@ namespace Harmony.Tests.Engine
             Assert.Subset(new System.Collections.Generic.HashSet<string>(listed), new System.Collections.Generic.HashSet<string> { "Icon", "Site", "Created By", "Original Subject" });
             Assert.Empty(listed.Intersect(new[] { "hrmAppIcon", "hrmSiteName", "callupgrade", "OriginalSubject" }, System.StringComparer.OrdinalIgnoreCase));
         });
+
+        // In the same dialog the user selects Created By, types 123 as its width, moves it up and down again and presses
+        // OK: the column is 123 wide. Its width is put back.
+        [Fact]
+        public void AWidthTypedBeforeMovingTheColumnIsKept() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            ListColumn createdBy = ExtensionsHelper.getConfigurationProvider().getListVisibleColumns().getColumn(ListVisibleColumns.CREATEDBY_COLUMN, "SharePoint");
+            int width = createdBy.getWidth();
+            bool closed = false;
+            try
+            {
+                StandaloneSidebar.OnUi(() =>
+                {
+                    Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        Shell dialog = Display.getCurrent().getActiveShell();
+                        Table table = StandaloneSidebar.Find<Table>(dialog);
+                        TableItem row = table.getItems().Single(r => r.getText() == createdBy.getDisplayName());
+                        table.setSelection(row);
+                        table.notifyListeners(SWT.Selection, new Event { item = row });
+                        StandaloneSidebar.Find<Text>(dialog, t => t.getEditable()).setText("123");
+                        foreach (string move in new[] { VisibleColumnsMessages.DialogMoveUp, VisibleColumnsMessages.DialogMoveDown })
+                            StandaloneSidebar.Find<Button>(dialog, b => b.getText().Replace("&", "") == move).notifyListeners(SWT.Selection, new Event());
+                        dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                        closed = true;
+                    }));
+                    StandaloneSidebar.ChooseFromMenu(StandaloneSidebar.Row("a.docx").getBounds(0).x + 2, 2, SideBarMessages.VisibleColumns);
+                });
+                StandaloneSidebar.Until(() => closed);
+                Assert.Equal(123, createdBy.getWidth());
+            }
+            finally
+            {
+                createdBy.setWidth(width);
+                ExtensionsHelper.getConfigurationProvider().raiseVisibleColumnsChanged();
+            }
+        });
+
+        // In the same dialog the user adds a column Budget, selects it and removes it: no row is selected any more, and Up
+        // is off (Up with no row ended the dialog). Cancel leaves the columns as they were.
+        [Fact]
+        public void UpIsOffOnceTheSelectedColumnIsRemoved() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            bool? up = null;
+            StandaloneSidebar.OnUi(() =>
+            {
+                Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                {
+                    Shell dialog = Display.getCurrent().getActiveShell();
+                    System.Func<string, Button> button = text => StandaloneSidebar.Find<Button>(dialog, b => b.getText().Replace("&", "") == text);
+                    Display.getCurrent().asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        Shell add = Display.getCurrent().getActiveShell();
+                        StandaloneSidebar.Find<Text>(add).setText("Budget");
+                        add.getDefaultButton().notifyListeners(SWT.Selection, new Event());
+                    }));
+                    button(VisibleColumnsMessages.DialogAdd).notifyListeners(SWT.Selection, new Event());
+                    Table table = StandaloneSidebar.Find<Table>(dialog);
+                    TableItem row = table.getItems().Single(r => r.getText() == "Budget");
+                    table.setSelection(row);
+                    table.notifyListeners(SWT.Selection, new Event { item = row });
+                    button(VisibleColumnsMessages.DialogRemove).notifyListeners(SWT.Selection, new Event());
+                    up = button(VisibleColumnsMessages.DialogMoveUp).isEnabled();
+                    button(org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL).notifyListeners(SWT.Selection, new Event());
+                }));
+                StandaloneSidebar.ChooseFromMenu(StandaloneSidebar.Row("a.docx").getBounds(0).x + 2, 2, SideBarMessages.VisibleColumns);
+            });
+            StandaloneSidebar.Until(() => up != null);
+            Assert.False(up.Value);
+        });
     }
 }
