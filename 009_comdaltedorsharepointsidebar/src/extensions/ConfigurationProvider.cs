@@ -1198,7 +1198,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
                 if (java.lang.String.instancehelper_equalsIgnoreCase(_columnName, "SubSites")) {
                     // Ascending puts sites with subsites shown before sites with them hidden.
-                    return (site1.getSubSitesHidden() == site2.getSubSitesHidden()) ? 0 : (site2.getSubSitesHidden() ? 1 : -1);
+                    return (site1.getSubSitesHidden() == site2.getSubSitesHidden()) ? 0 : (site1.getSubSitesHidden() ? 1 : -1);
                 }
 
                 // The column name is matched ignoring case. Any other column sorts by friendly
