@@ -292,7 +292,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				/// Read outside the lock by the fast path in initialize and written only inside it;
 				/// once true it is never reset.
 				/// </summary>
-				private bool _initialized;
+				private volatile bool _initialized;
 
 				/// <summary>
 				/// Subclasses put their one-time setup here and call initialize, not onInit, so the
