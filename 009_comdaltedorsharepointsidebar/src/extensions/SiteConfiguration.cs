@@ -1030,7 +1030,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
         override public int hashCode()
         {
-            return getSiteUrl().GetHashCode();
+            try { return URLDecoder.decode(getSiteUrl(), "UTF-8").GetHashCode(); }
+            catch (System.Exception) { return getSiteUrl().GetHashCode(); }
         }
 
 
