@@ -52,7 +52,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			if (item is ISiteConfiguration && ((ISiteConfiguration)item).getProvisioningSource() != null && ((ISiteConfiguration)item).getProvisioningSource() is global::com.daltedor.sharepoint.sidebar.provisioning.SocialProvisioningStore)
 			{
 				global::com.daltedor.sharepoint.sidebar.provisioning.SocialProvisioningStore socialProvisioningStore = (global::com.daltedor.sharepoint.sidebar.provisioning.SocialProvisioningStore)((ISiteConfiguration)item).getProvisioningSource();
-				if (socialProvisioningStore.fromSameSocialServer(socialServer))
+				if (!socialProvisioningStore.fromSameSocialServer(socialServer))
 				{
 					return true;
 				}
