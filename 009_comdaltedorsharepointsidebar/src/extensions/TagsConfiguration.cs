@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		[LineNumberTable(56)]
 		public virtual bool isUseDefaultViewReadOnly()
 		{
-			return isReadOnly(TagsPredicate);
+			return isReadOnly(TagsFilterUseViewScope);
 		}
 
 	}
