@@ -80,7 +80,8 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 			int num = refresh ? 1 : 0;
 			// The lookup keys on the toolbar's exact runtime class, not its superclasses, then on
 			// this source's full-screen mode.
-			global::java.lang.Class @class = (global::java.lang.Class)((global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(global::java.lang.Object.instancehelper_getClass(toolbar))).get(this._type);
+			global::java.util.Map map = (global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(global::java.lang.Object.instancehelper_getClass(toolbar));
+			global::java.lang.Class @class = (map == null) ? null : (global::java.lang.Class)map.get(this._type);
 			bool flag = @class != null;
 			if (flag)
 			{
