@@ -245,7 +245,10 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
         System.Threading.Monitor.Enter(__monitor2 = _valuesLock);
         try
         {
-            _values.put(key, (object) ((object) newValue == null ? nullValue : newValue));
+            if (_values.get(key) == null)
+            {
+                _values.put(key, (object) ((object) newValue == null ? nullValue : newValue));
+            }
         }
         finally{System.Threading.Monitor.Exit(__monitor2);}
         return newValue;
