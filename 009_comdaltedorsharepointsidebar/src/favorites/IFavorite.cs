@@ -437,6 +437,10 @@ namespace com.daltedor.sharepoint.sidebar.favorites
                 {
                     return com.daltedor.sharepoint.sidebar.SideBarMessages_DoNotTranslate.Favorite_Office365PrivateTeamChannel;
                 }
+                if (this == office365SharedTeamChannel)
+                {
+                    return com.daltedor.sharepoint.sidebar.SideBarMessages_DoNotTranslate.Favorite_Office365SharedTeamChannel;
+                }
 
                 // This calls the base Enum.toString, not the override below. Calling the override
                 // would loop back into toName.
