@@ -68,9 +68,9 @@ namespace com.daltedor.sharepoint.sidebar.@internal
 			}
 			if (num > 0L && _monitor != null)
 			{
-				// Each read reports its own bytes divided by 1024, so any read under 1024 bytes
-				// adds 0 units.
-				_monitor.worked(num / 1024);
+				// Each read reports the whole kilobytes that the running total has newly crossed,
+				// so small reads still add up.
+				_monitor.worked((int)(_total / 1024L - (_total - num) / 1024L));
 			}
 			return num;
 		}
