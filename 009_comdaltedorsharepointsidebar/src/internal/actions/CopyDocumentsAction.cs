@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         
         static CopyDocumentsAction() {
             com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.fqe();
-            Log = Logger.getLogger(ClassLiteral<com.daltedor.sharepoint.sidebar.@internal.actions.CopyAddressAction>.Value.getName(), getCallerID());
+            Log = Logger.getLogger(ClassLiteral<com.daltedor.sharepoint.sidebar.@internal.actions.CopyDocumentsAction>.Value.getName(), getCallerID());
         }
         
         protected internal override void doRun() {
