@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         static EditAction()
         {
-            Log = Logger.getLogger(ClassLiteral<CopyAddressAction>.Value.getName());
+            Log = Logger.getLogger(ClassLiteral<EditAction>.Value.getName());
         }
 
         /// <summary>
