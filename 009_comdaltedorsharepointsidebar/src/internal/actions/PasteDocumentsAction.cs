@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 	public class PasteDocumentsAction : SidebarItemAction
 	{
 		private static readonly Logger Log = Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle
-			(typeof(CopyAddressAction).TypeHandle).getName());
+			(typeof(PasteDocumentsAction).TypeHandle).getName());
 
 		public static bool canUpload(ViewItem item)
 		{

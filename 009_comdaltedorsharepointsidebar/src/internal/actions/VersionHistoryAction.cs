@@ -11,7 +11,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         static VersionHistoryAction()
         {
-            Log = java.util.logging.Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(CopyAddressAction).TypeHandle).getName());
+            Log = java.util.logging.Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(VersionHistoryAction).TypeHandle).getName());
         }
 
         /// <summary>
