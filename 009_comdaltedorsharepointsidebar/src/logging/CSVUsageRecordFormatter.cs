@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
 
 
         /// <summary>
-        /// If header have to be added to the log returns "Date,Operation,Windows User,SharePoint User,Location,Document or SrchTerm\n" otherwise return ""
+        /// If header have to be added to the log returns "Date,Operation,Windows User,SharePoint User,Location,Document or SrchTerm" otherwise return ""
         /// Determination is based on file size; if file empty or new returns Header
         /// </summary>
         /// <param name="h"></param>
@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
                 CSVUsageRecordFormatter.Log.warning("CSVUsageRecordFormatter.getHead failed to determine if need to add headers");
                 ;
             };
-            return head + ((isNewFile == 0) ? "" : "Date" + ',' + "Operation" + ',' + "Windows User" + ',' + "SharePoint User" + ',' + "Location" + ',' + "Document or SrchTerm\n");
+            return head + ((isNewFile == 0) ? "" : "Date" + ',' + "Operation" + ',' + "Windows User" + ',' + "SharePoint User" + ',' + "Location" + ',' + "Document or SrchTerm");
         }
 
         /// <summary>
@@ -90,6 +90,13 @@ namespace com.daltedor.sharepoint.sidebar.logging
             return null;
         }
 
+        private static String csvField(String v)
+        {
+            if (v == null || (v.IndexOf(',') < 0 && v.IndexOf('"') < 0 && v.IndexOf('\n') < 0 && v.IndexOf('\r') < 0))
+                return v;
+            return "\"" + v.Replace("\"", "\"\"") + "\"";
+        }
+
         public override string format(LogRecord record)
         {
             // Throws if the handler passes a record that is not a UsageLogRecord.
@@ -101,22 +108,22 @@ namespace com.daltedor.sharepoint.sidebar.logging
             s.append(Environment.NewLine);
             s.append(_dateFormat.format(date).Replace(',', " ".ToCharArray()[0]));
             s.append(',');
-            s.append(record.getMessage());
+            s.append(csvField(record.getMessage()));
             s.append(',');
-            s.append(uRec.getOsUserName());
+            s.append(csvField(uRec.getOsUserName()));
             s.append(',');
-            s.append(uRec.getUserName());
+            s.append(csvField(uRec.getUserName()));
             s.append(',');
-            s.append(uRec.getLocation());
+            s.append(csvField(uRec.getLocation()));
             // The document and search term columns are added only when they are non-empty, so a
             // row can have 5, 6 or 7 fields.
             if (false == JTextUtil.IsNullOrEmpty(uRec.getDocumentName())) {
                 s.append(',');
-                s.append(uRec.getDocumentName());
+                s.append(csvField(uRec.getDocumentName()));
             }
             if (false == JTextUtil.IsNullOrEmpty(uRec.getSearchTerm())) {
                 s.append(',');
-                s.append(uRec.getSearchTerm());
+                s.append(csvField(uRec.getSearchTerm()));
             };
             return s.toString();
         }

@@ -58,6 +58,7 @@ namespace Harmony.Tests.Engine
 
             string text = File.ReadAllText(log);
             Assert.Equal(0, text.LastIndexOf(Header));
+            Assert.DoesNotMatch(new Regex("^\r?$", RegexOptions.Multiline), text); // (no empty row, under the header or elsewhere)
             Assert.Matches(new Regex("^" + DateTime.Now.ToString("yyyy-MM-dd") + ",Add new site,[^,\n]+,[^,\n]+," + Regex.Escape(FakeSharePointSite.Instance.Site) + "\r?$",
                 RegexOptions.Multiline), text.Substring(before));
         }
