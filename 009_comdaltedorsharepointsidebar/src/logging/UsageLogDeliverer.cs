@@ -230,7 +230,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
             // _timerTask is static, so each call replaces the task that CancelAutomaticSending
             // cancels.
             _timerTask = new DeliveryTimerTask(this);
-            Timer timer = new Timer();
+            Timer timer = new Timer(true);
             var firstTime = getFirstTimeDelay(period);
 
             try
