@@ -60,7 +60,8 @@ namespace com.daltedor.sharepoint.sidebar.logging
             UsageLogManager.setLogger();
             // Scheduling uses the deliverer created inside setLogger, so the two calls must stay
             // in this order.
-            UsageLogManager._usageLogDeliverer.scheduleAutomaticalSending();
+            if (UsageLogManager._usageLogDeliverer != null)
+                UsageLogManager._usageLogDeliverer.scheduleAutomaticalSending();
         }
         
         private static UsageLogRecord createUsageLogRecord(global::System.String message, global::System.String location, global::System.String documentName, global::System.String spUser, global::System.String searchTerm)
