@@ -109,9 +109,10 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 		[IKVM.Attributes.LineNumberTable(new byte[] {159, 121, 162, 99, 125})]
 		public override int hashCode()
 		{
-			// Hashes the person object itself while equals compares Id and Title.
+			// Hashes the person's Id and Title, the same fields that equals compares.
 			int prime = 1;
-			prime = 31 * prime + ((_person != null) ? java.lang.Object.instancehelper_hashCode(_person) : 0);
+			prime = 31 * prime + ((_person != null && _person.Id != null) ? java.lang.String.instancehelper_hashCode(_person.Id) : 0);
+			prime = 31 * prime + ((_person != null && _person.Title != null) ? java.lang.String.instancehelper_hashCode(_person.Title) : 0);
 			return prime;
 		}
 
