@@ -143,7 +143,7 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 
 		private string createHtmlSnippet(string text)
 		{
-			// With no mentions the text comes back as is, not HTML-encoded.
+			// With no mentions the whole text is HTML-encoded as plain text.
 			if (_mentionsList.size() > 0)
 			{
 				string template = "<span class=\"vcard\"><span class=\"fn\">{0}</span><span class=\"x-lconn-userid\">{1}</span></span>";
@@ -167,7 +167,7 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 				result.Append(WebUtility.HtmlEncode(text.Substring(position)));
 				return result.ToString();
 			}
-			return text;
+			return WebUtility.HtmlEncode(text);
 		}
 
 		/// <summary>
