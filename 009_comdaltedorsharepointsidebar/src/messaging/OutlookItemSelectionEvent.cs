@@ -135,7 +135,14 @@ namespace com.daltedor.sharepoint.sidebar.messaging
         [LineNumberTable(89)]
         public override int hashCode()
         {
-            return base.hashCode();
+            int result = 17;
+            result = 31 * result + (_conversationIndex == null ? 0 : java.lang.String.instancehelper_hashCode(_conversationIndex));
+            result = 31 * result + (_messageId == null ? 0 : java.lang.String.instancehelper_hashCode(_messageId));
+            result = 31 * result + (_subject == null ? 0 : java.lang.String.instancehelper_hashCode(_subject));
+            result = 31 * result + (_isDraftMail ? 1 : 0);
+            result = 31 * result + _selectionCount;
+            result = 31 * result + (_outlookItemType == null ? 0 : java.lang.String.instancehelper_hashCode(_outlookItemType));
+            return result;
         }
 
         [LineNumberTable(new byte[] { 159, 140, 98, 26 })]
