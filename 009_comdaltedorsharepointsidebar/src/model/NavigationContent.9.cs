@@ -176,6 +176,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			    if (target is ContentQueryNode)
                 {
                     useDefaultView();
+                    this._uploadNavigationContent = null;
                     if (target is ContentSite)
                     {
                         string defaultSearchLibraryId = ((ContentSite)target).getString("site.DefaultSearchLibraryId");
