@@ -342,7 +342,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			protected internal override bool isContainer(BaseViewItem item)
 			{
 				// Only sites, and folders accepted by isFolderContainer, can expand.
-				return !(!isSite(item) && (!isFolder(item) || !isFolderContainer(item)));
+				return !(!isSite(item) && (!isFolder(item) || !((item is ViewItem) ? isFolderContainer((ViewItem)item) : isFolderContainer(item))));
 			}
 			
 			public override bool isDestinationItem(BaseViewItem item)
@@ -723,7 +723,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		
 		/// <summary>
 		/// Prefix match in iteration order: the first followed site whose URL starts the given URL
-		/// wins. That includes a followed parent of a sub-site.
+		/// at a path boundary wins. That includes a followed parent of a sub-site.
 		/// </summary>
 		private FavoriteViewItem getFollowedSite(string url)
 		{
@@ -731,7 +731,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 			while (iterator.hasNext())
 			{
 				FavoriteViewItem entry = (FavoriteViewItem)iterator.next();
-				if (url.StartsWith(entry.getFullUrl(), StringComparison.Ordinal))
+				string siteUrl = entry.getFullUrl();
+				if (url.StartsWith(siteUrl, StringComparison.Ordinal) && (url.Length == siteUrl.Length || siteUrl.EndsWith("/", StringComparison.Ordinal) || url[siteUrl.Length] == '/' || url[siteUrl.Length] == '?' || url[siteUrl.Length] == '#'))
 				{
 					return entry;
 				}
