@@ -259,7 +259,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			protected internal override OperationBase onGetNextOperation()
 			{
   			if (isSuccess())
-			    return new FilesUploadOperation((SideBarViewPart)_sidebar, _targetLocation, getFilesToUpload(), false);
+			{
+			    fileUploadOp = new FilesUploadOperation((SideBarViewPart)_sidebar, _targetLocation, getFilesToUpload(), false);
+			    return fileUploadOp;
+			}
 				if (hasErrorOccurred()) return new RefreshOperation(_sidebar, RefreshLevel.ItemsRefresh); // Avoid double refresh
 				return null;
 			}
