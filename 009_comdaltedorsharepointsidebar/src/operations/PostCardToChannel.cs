@@ -83,10 +83,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 
 		/// <summary>
-		/// Left empty, so a failed post gives no error prompt from this operation.
+		/// Tells the user that the post failed, as the sidebar reports a failed operation.
 		/// </summary>
 		protected internal override void onUIError(System.Exception e)
 		{
+			_sidebar.informOnFailure(e, SideBarMessages.SuggestPostChannelOperationError);
 		}
 
 		protected internal override void onUISuccess()
