@@ -234,6 +234,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			finally
 			{
