@@ -151,9 +151,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[Throws(new string[] { "java.lang.Throwable" })]
 		protected internal override void onFinally()
 		{
-			// This runs whether or not run threw, so the page always gets a result, with a null
-			// subject if the failure came before the subject was read.
-			SaveEmailToSharePointResult(_transactionId, _operationStatus, _operationStatusMessage, _subject);
+			// This runs whether or not run threw; after a failure the page gets the result here, with a
+			// null subject if the failure came before the subject was read. After success the upload
+			// step sends the result.
+			if (!isSuccess())
+			{
+				SaveEmailToSharePointResult(_transactionId, _operationStatus, _operationStatusMessage, _subject);
+			}
 		}
 
 		[LineNumberTable(new byte[] { 159, 107, 98, 137, 255, 6, 80 })]
@@ -226,6 +230,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			protected internal override void onFinally()
 			{
 				base.onFinally();
+				_owner.SaveEmailToSharePointResult(_owner._transactionId, _owner._operationStatus, _owner._operationStatusMessage, _owner._subject);
 			}
 		}
 	}
