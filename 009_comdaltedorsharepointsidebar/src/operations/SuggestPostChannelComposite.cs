@@ -88,7 +88,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			iconLabel.setImage(FabricImages.TeamsLogo16.getImage());
 			GridData gridData2 = new GridData(131072, 16777216, false, true);
 			((Control)iconLabel).setLayoutData(gridData2);
-			((Control)iconLabel).setForeground(new Color(Display.getCurrent(), 38, 185, 100));
+			Color color3 = new Color(Display.getCurrent(), 38, 185, 100);
+			((Control)iconLabel).setForeground(color3);
+			JUIUtil.ensureDisposed(this, color);
+			JUIUtil.ensureDisposed(this, color2);
+			JUIUtil.ensureDisposed(this, color3);
 			CLabel cLabel2 = new CLabel(composite2, 8388608);
 			GridData gridData3 = new GridData(16384, 16777216, true, true);
 			gridData3.heightHint = 50;
