@@ -223,7 +223,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
         	bool isReservedGroup = string.Equals(link.getGroup(), SideBarMessages_DoNotTranslate.FavoritesGroupName, StringComparison.OrdinalIgnoreCase)
         		|| string.Equals(link.getGroup(), SideBarMessages_DoNotTranslate.ListsGroupName, StringComparison.OrdinalIgnoreCase)
         		|| string.Equals(link.getGroup(), SideBarMessages_DoNotTranslate.SitesGroupName, StringComparison.OrdinalIgnoreCase);
-        	return !isReservedGroup;
+        	return !isReservedGroup && base.isValid(link);
         }
     }
 }
