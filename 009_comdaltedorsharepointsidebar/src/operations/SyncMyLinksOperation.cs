@@ -161,6 +161,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		public virtual bool isOriginFromSameGroup(SyncOrigin origin)
 		{
 			string fromOrigin = SyncMyLinksOperation.normalizeGroupName(SyncMyLinksOperation.getGroupFromOrigin(origin));
+			if (this._groups.contains(SyncMyLinksOperation.normalizeGroupName("true")))
+			{
+				return true;
+			}
 			return fromOrigin != null && this._groups.contains(fromOrigin);
 		}
 
