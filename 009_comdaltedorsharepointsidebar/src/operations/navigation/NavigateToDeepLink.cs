@@ -61,8 +61,9 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			this._team = Office365GroupsHelper.getOffice365Group(paramValue);
 			if (this._team == null)
 			{
-				string text2 = JTextUtil.format(SideBarMessages.DeepLinkChannelNotFound, new object[]
+				string text2 = JTextUtil.format(SideBarMessages.DeepLinkTeamNotFound, new object[]
 				{
+					paramValue,
 					this._url
 				});
 				throw new SideBarException(text2);
@@ -70,9 +71,8 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			this._channel = this._team.getTeamChannel(false, text);
 			if (this._channel == null)
 			{
-				string text3 = JTextUtil.format(SideBarMessages.DeepLinkTeamNotFound, new object[]
+				string text3 = JTextUtil.format(SideBarMessages.DeepLinkChannelNotFound, new object[]
 				{
-					this._team.getDisplayName(),
 					this._url
 				});
 				throw new SideBarException(text3);
