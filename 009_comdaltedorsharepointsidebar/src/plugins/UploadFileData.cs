@@ -268,8 +268,10 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 
 		public virtual void set_LocalPath(string localPath)
 		{
-			// Replaces the provider. The old one is not disposed here.
+			// Replaces the provider. The old one is disposed once the new one exists.
+			com.daltedor.common.DnDFileProvider oldProvider = _fileProvider;
 			_fileProvider = com.daltedor.common.DnDFileProvider.createFromFile(localPath, "", "");
+			com.daltedor.common.JUIUtil.safeDispose(oldProvider);
 		}
 
 		public virtual void dispose()
