@@ -170,7 +170,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			_userFilter = new Text(parent, 2052);
 			((Control)_userFilter).setLayoutData(new GridData(4, 4, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
-			_origFG = null;
+			_origFG = ((Control)_userFilter).getForeground();
 			_origFont = ((Control)_userFilter).getFont();
 			_watermarkFG = JUIUtil.getGrayTextColor();
 			_italicFont = JUIUtil.getItalicFont();
