@@ -45,12 +45,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		}
 
 		/// <summary>
-		/// Treats the locale as 24-hour when the calendar's maximum for field 10 exceeds 13.
+		/// Treats the locale as 24-hour when the regional date-time pattern uses a 24-hour hour field.
 		/// </summary>
 		private bool is24hours()
 		{
-			DateFormat regionalDateFormat = JTextUtil.getRegionalDateFormat(1);
-			if (regionalDateFormat.getCalendar().getMaximum(10) > 13)
+			DateFormat regionalDateFormat = GetFormatter();
+			if (regionalDateFormat is SimpleDateFormat && (((SimpleDateFormat)regionalDateFormat).toPattern().IndexOf('H') >= 0 || ((SimpleDateFormat)regionalDateFormat).toPattern().IndexOf('k') >= 0))
 			{
 				return true;
 			}
@@ -88,9 +88,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				return;
 			}
 			_calendar.setTime(dt);
-			// Field 10 is set here while the combo was seeded from field 11, so the combo value is
-			// applied as field 10.
-			_calendar.set(10, _hourCombo.getValue().intValue());
+			// The combo was seeded from field 11, so the combo value is applied as field 11.
+			_calendar.set(11, _hourCombo.getValue().intValue());
 			_calendar.set(12, _minCombo.getValue().intValue());
 			_value = GetFormatter().format(_calendar.getTime());
 		}
