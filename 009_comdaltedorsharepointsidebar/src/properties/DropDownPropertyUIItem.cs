@@ -222,7 +222,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
 		[MethodImpl(MethodImplOptions.NoInlining)/*sourceLine=155*/]
 		protected internal override bool isEmptyValue(object val)
 		{
-			return s_deleteValue.equals(val);
+			return s_emptyValue.equals(val);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)/*sourceLine=34*/]
