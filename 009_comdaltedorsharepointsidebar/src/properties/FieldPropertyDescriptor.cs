@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			// Any state other than SingleValue shows the "multiple values" notice, using the
 			// configured text when it is non-empty and the built-in message otherwise.
-			if (this._state != FieldPropertyDescriptor.MultiState.SingleValue)
+			if (this.getState() != FieldPropertyDescriptor.MultiState.SingleValue)
 			{
 				return (!com.daltedor.configurations.UploadConfiguration.SetMultipleValuesText.notEmpty()) ? PropertyMessages.MultipleValues : com.daltedor.configurations.UploadConfiguration.SetMultipleValuesText.getValue();
 			}
