@@ -45,9 +45,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			}
 			bool isHalf = hour % 2 == 1;
 			hour /= 2;
-			// Only the :00 slot maps to 12; index 1 gives hour 0, so it shows " 0:30" rather than
-			// "12:30".
-			if (hour == 0 && !isHalf)
+			// Both the :00 and :30 slots of hour 0 map to 12, so index 1 shows "12:30".
+			if (hour == 0)
 			{
 				hour = 12;
 			}
