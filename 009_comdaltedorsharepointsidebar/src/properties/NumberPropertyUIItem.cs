@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
         static NumberPropertyUIItem()
         {
-            Log = Logger.getLogger(ClassLiteral<CurrencyPropertyUIItem>.Value.getName());
+            Log = Logger.getLogger(ClassLiteral<NumberPropertyUIItem>.Value.getName());
         }
 
         public NumberPropertyUIItem(Field fieldInfo, ViewItemProperties owner) : base(fieldInfo, owner)
