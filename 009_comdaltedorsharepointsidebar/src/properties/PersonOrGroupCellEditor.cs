@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
         static PersonOrGroupCellEditor()
         {
-            Log = Logger.getLogger(ClassLiteral<DialogCellEditor>.Value.getName());
+            Log = Logger.getLogger(ClassLiteral<PersonOrGroupCellEditor>.Value.getName());
         }
 
         /// <summary>
