@@ -82,8 +82,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 						// to it.
 						operationBase = OperationBase.invokeOnGetNextOperation(op);
 					}
-					// A check-out must come first: the check-out is returned now and the label
-					// operation is held back, to run at the next step instead.
+					// A check-out that follows (a check-in that keeps the document checked out) waits:
+					// the label operation is returned now, while the document is checked in, and the
+					// check-out is held back, to run at the next step instead.
 					if (operationBase is CheckOutOperation)
 					{
 						OperationBase nextOp = operationBase;
