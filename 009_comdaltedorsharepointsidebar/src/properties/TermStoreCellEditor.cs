@@ -130,7 +130,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void onFocusLost()
 		{
-			// Leaving the editor applies the typed text, using reason 1.
+			// Leaving the editor applies the typed text as an update (reason 0), so leaving an
+			// untouched multi-value field sets nothing, while Enter (reason 1) clears it.
 			_suggestedList.invokeApplyValue(true, 0);
 		}
 		
