@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 this._themeTextColor = defaultColorManager.getTextColor();
                 this._themeArrowColor = defaultColorManager.getArrowColor();
                 this._themePreviousAndNextMonthForegroundColor = defaultColorManager.getPreviousAndNextMonthForegroundColor();
-                this._themeDisabledDayForegroundColor = defaultColorManager.getPreviousAndNextMonthForegroundColor();
+                this._themeDisabledDayForegroundColor = defaultColorManager.getDisabledDayForegroundColor();
             }
             else
             {
@@ -89,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 this._themeSelectedDayBorderColor = cSSColorManager.getColor("selected-day-border-color", new Color(display, 32, 32, 32));
                 this._themeSelectedDayColor = cSSColorManager.getColor("selected-day-color", new Color(display, 128, 128, 128));
                 // The text color is read from the plain "color" key, not from a "text-color" key.
-                this._themeTextColor = cSSColorManager.getColor("color", new Color(display, 255, 0, 0));
+                this._themeTextColor = cSSColorManager.getColor("color", new Color(display, 255, 255, 255));
                 this._themeArrowColor = cSSColorManager.getColor("arrow-color", new Color(display, 255, 255, 255));
                 this._themePreviousAndNextMonthForegroundColor = cSSColorManager.getColor("prev-next-month-color", new Color(display, 255, 255, 255));
                 this._themeDisabledDayForegroundColor = cSSColorManager.getColor("disabled-day-color", new Color(display, 32, 32, 32));
