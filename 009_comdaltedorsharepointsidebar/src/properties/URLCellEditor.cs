@@ -73,6 +73,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			}
 			string text = global::java.lang.Object.instancehelper_toString(value);
 			string[] text2 = global::java.lang.String.instancehelper_split(text, ", ");
+			if (text2.Length == 0)
+			{
+				return "";
+			}
 			return text2[0];
 		}
 		
@@ -197,7 +201,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			})]
 			public override void mouseDoubleClick(global::org.eclipse.swt.events.MouseEvent e)
 			{
-				URLCellEditor.accessBrowseTo(this._editor, this._editor.getValue());
+				// The first press of a double-click has already opened the link in mouseDown.
+				if (e.count == 1)
+				{
+					URLCellEditor.accessBrowseTo(this._editor, this._editor.getValue());
+				}
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -206,7 +214,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			})]
 			public override void mouseDown(global::org.eclipse.swt.events.MouseEvent e)
 			{
-				URLCellEditor.accessBrowseTo(this._editor, this._editor.getValue());
+				if (e.count == 1)
+				{
+					URLCellEditor.accessBrowseTo(this._editor, this._editor.getValue());
+				}
 			}
 
         }
