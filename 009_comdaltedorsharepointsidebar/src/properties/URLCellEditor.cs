@@ -47,13 +47,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				return "";
 			}
 			string text = global::java.lang.Object.instancehelper_toString(value);
-			string[] text2 = global::java.lang.String.instancehelper_split(text, ", ");
-			// Java split drops trailing empty pieces, so a value made only of separators such as
-			// ", " yields no pieces.
-			if (text2.Length == 0)
-			{
-				return "";
-			}
+			// Everything after the first ", " is the title, so a title that itself holds ", " is
+			// shown whole.
+			string[] text2 = global::java.lang.String.instancehelper_split(text, ", ", 2);
 			if (text2.Length < 2 || text2[1].Equals(""))
 			{
 				return text2[0];

@@ -36,8 +36,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				_desc = description;
 				_value = JTextUtil.nullToEmpty(initialValue);
 				// Splits on ", " only, so a URL that itself contains ", " loses its tail into the
-				// description; any parts after the second are dropped.
-				global::System.String[] values = _value.Split(new global::System.String[] { ", " }, StringSplitOptions.None);
+				// description; everything after the first ", " is kept as the description.
+				global::System.String[] values = _value.Split(new global::System.String[] { ", " }, 2, StringSplitOptions.None);
 				this._url = (values.Length > 0 && values[0] != null) ? values[0] : "";
 				this._urlDescription = (values.Length > 1 && values[1] != null) ? values[1] : "";
 				if (_urlDescription.Equals(""))

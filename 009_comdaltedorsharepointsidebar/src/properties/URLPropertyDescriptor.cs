@@ -171,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 130, 162, 114, 101, 103, 127, 3, 101 })]
 			public virtual string getText(object element)
 			{
-				string[] array = global::java.lang.String.instancehelper_split(global::java.lang.Object.instancehelper_toString(element), global::com.daltedor.sharepoint.sidebar.properties.URLPropertyDescriptor.Delimeters);
+				string[] array = global::java.lang.String.instancehelper_split(global::java.lang.Object.instancehelper_toString(element), global::com.daltedor.sharepoint.sidebar.properties.URLPropertyDescriptor.Delimeters, 2);
 				if (array.Length == 0)
 				{
 					return "";

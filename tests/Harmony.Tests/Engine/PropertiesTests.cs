@@ -7,6 +7,7 @@ using com.daltedor.common;
 using com.daltedor.contentlibrary.sharepoint.Metadata.Public;
 using com.daltedor.obvaro.bridge;
 using com.daltedor.sharepoint.sidebar;
+using com.daltedor.sharepoint.sidebar.properties;
 using com.daltedor.sharepoint.sidebar.properties.form;
 using org.eclipse.swt;
 using org.eclipse.swt.custom;
@@ -215,6 +216,53 @@ namespace Harmony.Tests.Engine
                 StandaloneSidebar.OnUi(() => Display.getDefault().removeFilter(SWT.Show, boxes));
                 closeForms();
                 if (Directory.Exists(sp.Disk("/Req"))) Directory.Delete(sp.Disk("/Req"), true);
+                sp.Restore(found);
+            }
+        });
+
+        // A library with a link column (Link), new on the server: its document's link, whose description holds a comma, is
+        // confirmed in its dialog as it stands, and Save writes it whole (the library goes again, the server's data is put back).
+        [Fact]
+        public void EditPropertiesConfirmingALinkInItsDialogWritesItWhole() => StandaloneSidebar.Run(() =>
+        {
+            var sp = FakeSharePointSite.Instance;
+            XElement found = sp.Data(), linked = sp.Data();
+            linked.Add(XElement.Parse("<library path=\"a/Refs\" title=\"References\"><Field Type=\"URL\" ID=\"{5a1e5a1e-0000-4000-8000-000000000041}\" " +
+                                      "Name=\"Link\" StaticName=\"Link\" DisplayName=\"Link\" Format=\"Hyperlink\" /></library>"),
+                XElement.Parse("<item path=\"a/Refs/r.txt\" id=\"1\" uid=\"{5a1e5a1e-0000-4000-8000-000000000042}\" author=\"corp\\ann\" version=\"1.0\">" +
+                               "<field name=\"Link\">https://example.com/plan, Plan, draft</field></item>"));
+            try
+            {
+                StandaloneSidebar.AtSite();
+                Directory.CreateDirectory(sp.Disk("/Refs"));
+                File.WriteAllText(sp.Disk("/Refs/r.txt"), "draft");
+                sp.Restore(linked);
+                StandaloneSidebar.OnUi(() => Assert.True(PeopleTabTests.Refresh(StandaloneSidebar.View)));
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("References"));
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.DoubleClick(StandaloneSidebar.Select("References")));
+                StandaloneSidebar.Until(() => StandaloneSidebar.Rows().Contains("r.txt"));
+                chooseOn("r.txt", SideBarMessages.EditProperties);
+                PropertiesForm form = shownForm();
+                using (var user = new SharingFromTheMenuTests.AtTheDialog())
+                {
+                    JUIUtil.asyncExec(user);
+                    JUIUtil.asyncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        Control[] cells = panelWith(form, "Link").getChildren();
+                        StandaloneSidebar.Find<Button>((Composite)cells[Array.FindIndex(cells, c => (c as Label)?.getText() == "Link") + 1]).notifyListeners(SWT.Selection, new Event());
+                    }));
+                    Shell dialog = SharingFromTheMenuTests.Shown(() => Display.getDefault().getShells().FirstOrDefault(s => s.getData() is URLInputDialog));
+                    StandaloneSidebar.OnUi(() => dialog.getDefaultButton().notifyListeners(SWT.Selection, new Event()));
+                }
+                StandaloneSidebar.OnUi(() => StandaloneSidebar.Find<Button>(form, b => b.getData() is CustomItemFormsEditModel.BaseSaveAction).notifyListeners(SWT.Selection, new Event()));
+                StandaloneSidebar.Until(() => form.isDisposed());
+                StandaloneSidebar.JobsEnded();
+                Assert.Equal("https://example.com/plan, Plan, draft", (string)sp.Kept("/Refs/r.txt").Elements("field").Single(f => (string)f.Attribute("name") == "Link"));
+            }
+            finally
+            {
+                closeForms();
+                if (Directory.Exists(sp.Disk("/Refs"))) Directory.Delete(sp.Disk("/Refs"), true);
                 sp.Restore(found);
             }
         });
