@@ -655,7 +655,8 @@ namespace com.daltedor.common
 					{
 						ImprovedMessageDialog.Log.log(Level.SEVERE, JTextUtil.format("Failed opening browser at: {0}. {1}", new object[]
 						{
-							text
+							text,
+							ex.Message
 						}), ex);
 					}
 				}

@@ -230,7 +230,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 						global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(e_, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 						// The failure is only logged at SEVERE and not rethrown, so the click
 						// simply does nothing visible.
-						global::com.daltedor.sharepoint.sidebar.properties.URLPropertyDescriptor.accessLog().log(global::java.util.logging.Level.SEVERE, JTextUtil.format("Failed opening browser at: {0}. {1}", new object[] { text }), e);
+						global::com.daltedor.sharepoint.sidebar.properties.URLPropertyDescriptor.accessLog().log(global::java.util.logging.Level.SEVERE, JTextUtil.format("Failed opening browser at: {0}. {1}", new object[] { text, e.Message }), e);
 					}
 				}
 			}
