@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
                 return new SidebarComboBoxCellEditor.DropDownValue(-1, "");
             // parseInt throws NumberFormatException if the stored code is not a plain integer;
             // nothing here catches it.
-            return new SidebarComboBoxCellEditor.DropDownValue(java.lang.Integer.parseInt(array[0]), "");
+            return new SidebarComboBoxCellEditor.DropDownValue(java.lang.Integer.parseInt(java.lang.String.instancehelper_trim(array[0])), "");
         }
 
         [LineNumberTable(new byte[] { 159, 135, 98, 109, 105, 125 })]

@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.view
 			}
 			ChoiceFieldDefinition choiceFieldDefinition = (ChoiceFieldDefinition)uiItem.getField().getDefinition();
 			string[] array2 = (string[])choiceFieldDefinition.getChoices(true);
-			return array2[Integer.parseInt(array[0])];
+			return array2[Integer.parseInt(array[0].Trim())];
 		}
 
 		public virtual string getRatingDisplayName(RatingUIItem uiItem)
