@@ -400,7 +400,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
 			public override bool isValidateAll()
 			{
-				return true;
+				return false;
 			}
 
 			public override string getProgressName()

@@ -405,8 +405,11 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			return _model.verifyClose();
 		}
 
-		/// <summary>Applies the values typed in the open editors; false when one is not valid or is refused.</summary>
-		public virtual bool applyEditorValues(bool showErrors)
+		/// <summary>
+		/// Applies the values typed in the open editors; false when one is not valid or is refused. Unless all fields
+		/// are validated, an editor the user left untouched is not checked.
+		/// </summary>
+		public virtual bool applyEditorValues(bool validateAll)
 		{
 			bool allValid = true;
 			java.util.Iterator it = _editors.iterator();
@@ -421,8 +424,12 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 				}
 				if (!editor.isValueValid())
 				{
+					if (!validateAll && !editor.isDirty())
+					{
+						continue;
+					}
 					allValid = false;
-					if (showErrors && editor.getErrorMessage() != null)
+					if (editor.getErrorMessage() != null)
 					{
 						JUIUtil.openErrorMessageBox(PropertyMessages.PropertyEditingTitle, editor.getErrorMessage(), getShell());
 					}
