@@ -66,6 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 			// Zero width hint lets the label wrap to the available width instead of widening the
 			// panel.
 			loadingLabelData.widthHint = 0;
+			label.setLayoutData(loadingLabelData);
 			label.start();
 		}
 
@@ -116,12 +117,12 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
                     return userProfile;
                 }
 			
-				// Without the creator's properties only the account-name test is possible. This
-				// returns null at the first profile whose account name fails, so later profiles
-				// are not checked.
+				// Without the creator's properties only the account-name test is possible. A
+				// profile whose account name fails is skipped, so later profiles are still
+				// checked.
 				if (userProperties == null)
 				{
-					return null;
+					continue;
 				}
 
 				com.daltedor.contentlibrary.UserProperty email;
