@@ -137,13 +137,13 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 						createdBy = new UserNameProperties(this, createdByUserName);
 					}
 					// Authors are deduplicated by account name, so several versions by one author
-					// add a single profile. When getCreatedBy is non-null the key is still the
-					// account name, which may be null; all such versions then share one null key
-					// and only the first is added.
-					if (!hashMap.containsKey(createdByUserName))
+					// add a single profile. When the account name is null the author object itself
+					// is the key.
+					object authorKey = createdByUserName != null ? (object)createdByUserName : createdBy;
+					if (!hashMap.containsKey(authorKey))
 					{
 						@operator.addProfile((UserProperties)createdBy);
-						hashMap.put(createdByUserName, createdBy);
+						hashMap.put(authorKey, createdBy);
 					}
 				}
 			}
