@@ -132,9 +132,9 @@ namespace com.daltedor.sharepoint.sidebar.providers
       }
       newSite.setFriendlyName(site.getName());
       newSite.setReadOnly(false);
-      // Parent identifier, "newSite" and the current milliseconds, e.g. "abc" at 123456 gives
-      // "abcnewSite123456".
-      newSite.setUniqueIdentifier((_config.getUniqueIdentifier() + "newSite" + new Date().getTime()));
+      // Parent identifier, "newSite" and a random UUID, e.g. "abc" gives "abcnewSite" followed
+      // by the UUID text.
+      newSite.setUniqueIdentifier((_config.getUniqueIdentifier() + "newSite" + UUID.randomUUID().toString()));
 
       // Marks the entry as discovered, not user-entered.
       return newSite.setProperty(ISiteConfiguration.Properties.SiteSource, ISiteConfiguration.Source.Discover.ToString());

@@ -10,6 +10,8 @@ namespace java.util
 
         private UUID(Guid guid) { _guid = guid; }
 
+        public static UUID randomUUID() => new UUID(Guid.NewGuid());
+
         /// <summary>Five dash-separated hex groups, as Java accepts them.</summary>
         public static UUID fromString(string name)
         {
