@@ -55,6 +55,24 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail{
                 listener.fireEvent(new MessageEvent(messageSourceType, listener._repository.persistData(contacts)));
             }
         }
+
+        private class DoneNotifier : LocalizedRunnable
+        {
+            private MailListener listener;
+
+            private MessageEvent messageEvent;
+
+            internal DoneNotifier(MailListener ml, MessageEvent me)
+            {
+                listener = ml;
+                messageEvent = me;
+            }
+
+            protected internal override void doRun()
+            {
+                listener.fireEvent(messageEvent);
+            }
+        }
         private static Logger Log;
 
         private ExecutorService _syncronizer;
@@ -76,10 +94,10 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail{
 
         public virtual void onDoneCollecting()
         {
-            // This is fired on the caller's thread, not queued on the worker, so it can reach
-            // subscribers before messages still waiting to be processed.
+            // This is queued on the worker, so it reaches subscribers only after messages
+            // submitted before it have been processed.
             MessageEvent messageEvent = new MessageEvent(4);
-            this.fireEvent(messageEvent);
+            this._syncronizer.submit(new MailListener.DoneNotifier(this, messageEvent));
         }
 
         public virtual void onMessage(int messageSourceType, IContact[] contacts)
