@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail {
                         if (s.Length >= 4) {
                             id = s[3];
                         }
-                        list.Add(new MockContact(this, displayName, email, id, jobTitle));
+                        list.Add(new MockContact(this, email, displayName, jobTitle, id));
                     }
                 }
             }
