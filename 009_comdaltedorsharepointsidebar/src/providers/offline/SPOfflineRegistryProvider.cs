@@ -133,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.offline
 							// A value name counts only when the path is followed directly by ':',
 							// so a path that is merely a prefix of a longer folder name is not
 							// taken as a match.
-							if (String.instancehelper_startsWith(valueName, path) && String.instancehelper_charAt(valueName, String.instancehelper_length(path)) == ':')
+							if (String.instancehelper_startsWith(valueName, path) && String.instancehelper_length(valueName) > String.instancehelper_length(path) && String.instancehelper_charAt(valueName, String.instancehelper_length(path)) == ':')
 							{
 								return true;
 							}
