@@ -454,6 +454,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.updates
 						preparedStatement = connection.prepareStatement(com.daltedor.sharepoint.sidebar.providers.mail.Messages.MailRepository_InsertContact);
 						preparedStatement.setString(1, userEmail);
 						preparedStatement.executeUpdate();
+						closeStatement(preparedStatement);
 					}
 					preparedStatement2 = connection.prepareStatement(com.daltedor.sharepoint.sidebar.providers.updates.Messages.ActivitiesRepository_AddActivity);
 					preparedStatement2.setString(1, userEmail);
