@@ -194,7 +194,14 @@ namespace com.daltedor.sharepoint.sidebar.providers.viewitems
           termSetId
         }));
       }
-      statement.executeBatch();
+      try
+      {
+        statement.executeBatch();
+      }
+      finally
+      {
+        closeStatement(statement);
+      }
     }
 
     /// <summary>
@@ -377,7 +384,14 @@ namespace com.daltedor.sharepoint.sidebar.providers.viewitems
           termSetId
         }));
       }
-      statement.executeBatch();
+      try
+      {
+        statement.executeBatch();
+      }
+      finally
+      {
+        closeStatement(statement);
+      }
     }
 
     private void clearTermSetTables(java.sql.Connection connection, string termSetId)
