@@ -229,8 +229,8 @@ namespace com.daltedor.sharepoint.sidebar.search.editor {
 			gc.setBackground(first);
 			gc.setForeground(second);
 			gc.fillGradientRectangle(bounds.x,bounds.y,bounds.width,bounds.height/2,true);
-			gc.setBackground(first);
-			gc.setForeground(second);
+			gc.setBackground(second);
+			gc.setForeground(first);
 			// The second half starts one pixel higher and is two taller so the halves overlap with
 			// no visible seam when the height is odd.
 			gc.fillGradientRectangle(bounds.x,bounds.y + bounds.height/2 - 1,bounds.width,bounds.height/2 + 2,true);
