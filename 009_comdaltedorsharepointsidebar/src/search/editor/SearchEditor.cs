@@ -205,6 +205,21 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			}
 		}
 
+		private class FocusOutEnabler : java.lang.Object, java.lang.Runnable
+		{
+			internal SearchEditor searchEditor;
+
+			internal FocusOutEnabler(SearchEditor searchEditor)
+			{
+				this.searchEditor = searchEditor;
+			}
+
+			public virtual void run()
+			{
+				searchEditor._enableFocusOut = true;
+			}
+		}
+
 		internal class AutoCompletionHelper : java.lang.Object
 		{
 			
@@ -284,7 +299,8 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 					{
                         try {
                             // FocusOutNotifier skips notifying while this is false. The finally
-                            // restores it even if sizing or showing throws.
+                            // restores it, after notifiers already queued have run, even if sizing
+                            // or showing throws.
                             searchEditor._enableFocusOut = false;
                             updateBounds();
                             _popup.redraw();
@@ -293,7 +309,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
                             }
                         }
                         finally {
-                            searchEditor._enableFocusOut = true;
+                            JUIUtil.asyncExec(new SearchEditor.FocusOutEnabler(searchEditor));
                         }
 					}
 					else
