@@ -80,11 +80,14 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
         }
 
         /// <summary>
-        /// Unlike the checks above, this assumes a scope is selected and throws when the current
-        /// scope is null.
+        /// With no scope selected, the watermark is empty.
         /// </summary>
         public virtual string getWatermark()
         {
+            if (_controller.getCurrentScope() == null)
+            {
+                return "";
+            }
             return _controller.getCurrentScope().getWatermark();
         }
 
