@@ -251,7 +251,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				{
 					this._uploadConfig.setAddNewVersion(behavior.overwrite);
 				}
-				else if (!this._uploadConfig.isOverwriteReadOnly())
+				else if (!versionedLib && !this._uploadConfig.isOverwriteReadOnly())
 				{
 					this._uploadConfig.setOverwrite(behavior.overwrite);
 				}
