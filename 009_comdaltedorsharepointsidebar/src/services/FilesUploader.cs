@@ -612,9 +612,9 @@ namespace com.daltedor.sharepoint.sidebar.services
 		{
 			// _curFileNumber counts every uploadFile call on this uploader from zero; the text
 			// shows it plus one. totalFiles follows fileNumber when more files arrive than
-			// announced: with _filesNum 2 and fileNumber 4, totalFiles is 4.
+			// announced: with _filesNum 2 and fileNumber 4, totalFiles is 5.
 			int fileNumber = this._curFileNumber++;
-			int totalFiles = Math.max(this._filesNum, fileNumber);
+			int totalFiles = Math.max(this._filesNum, fileNumber + 1);
 			Folder destination = UploadFilesAdapter.getDestinationFolder(fileData);
 			DnDFileProvider fileProvider;
 			try
@@ -769,6 +769,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 					});
 					string local1 = str;
 					string local2 = localPath.fileName;
+					JContentLibraryUtils.closeInputStream((ContentInputStream)progressiveInputStream);
 					throw new UploadOperationFailedException(local1, local2);
 				}
 				return (ContentInputStream)progressiveInputStream;
