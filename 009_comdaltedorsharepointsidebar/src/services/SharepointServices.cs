@@ -214,6 +214,11 @@ namespace com.daltedor.sharepoint.sidebar.services
 
                     catch (Exception e)
                     {
+                        try
+                        {
+                            doc = docPre.getRefreshedDocument();
+                        }
+                        catch (Exception) { }
                         Log.log(Level.SEVERE, "UpdateDocContentType failed", e);
                         String errMessage = SideBarMessages.CannotUpdateContentType + docName;
                         Exception cause = e;
@@ -897,7 +902,17 @@ namespace com.daltedor.sharepoint.sidebar.services
         {
             String message = JTextUtil.escapeFormat(SideBarMessages.DownloadingDocument, new object[] { getFileName(targetPath) });
             java.io.FileOutputStream output = new java.io.FileOutputStream(targetPath);
-            ContentInputStream input = library.getDownloadStream(downloadUrl);
+            ContentInputStream input;
+            try
+            {
+                input = library.getDownloadStream(downloadUrl);
+            }
+            catch (Exception)
+            {
+                output.close();
+                JFileUtil.try2RemoveFile(targetPath);
+                throw;
+            }
             bool completed = false;
             try
             {
