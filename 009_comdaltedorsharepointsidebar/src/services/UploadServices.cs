@@ -152,7 +152,8 @@ public class UpdateMetadata : UploadFilesAdapter.AlwaysEnabled {
                 SharepointServices.checkIn(document, SharepointServices.CheckInAction.ipv, comment, false);
               }
             }
-            catch (System.Exception) {
+            catch (System.Exception ex) {
+              Log.log(Level.SEVERE, "Check-in failed.", ex);
             }
             finally {
               UploadFilesAdapter.refreshDocument(iuploadItemData);
