@@ -326,7 +326,7 @@ namespace com.daltedor.sharepoint.sidebar.social
                             {
                                 string accountName = getUserFromAccount(profile.getAccountName());
                                 UserProfile2 userProfile = getProfileByUserName(accountName, serverConfig, false, true);
-                                if (null != userProfile)
+                                if (null != userProfile && null != userProfile.getProperty("PersonalSpace"))
                                 {
                                     profile = userProfile;
                                 }
@@ -911,7 +911,8 @@ namespace com.daltedor.sharepoint.sidebar.social
         {
             java.util.HashMap urlVarMap = new java.util.HashMap();
 
-            urlVarMap.put(SOCIAL_SITE, JWebUtil.getTopLevelSiteURL(getSocialSite().getAccessUrl()));
+            ContentSite socialSite = getSocialSite();
+            urlVarMap.put(SOCIAL_SITE, socialSite == null ? null : JWebUtil.getTopLevelSiteURL(socialSite.getAccessUrl()));
             urlVarMap.put(PERSONAL_SITE, getMySiteBaseUrl(profile));
             urlVarMap.put(ACCOUNT_NAME, (string)Utils.URLEncode(profile.getAccountName()));
             return urlVarMap;
@@ -954,7 +955,7 @@ namespace com.daltedor.sharepoint.sidebar.social
         public static string getMySiteBaseUrl(UserProfile2 profile)
         {
             ContentSite site = profile.getSite();
-            string url = JWebUtil.getTopLevelSiteURL(site.getUrl());
+            string url = site == null ? null : JWebUtil.getTopLevelSiteURL(site.getUrl());
             if (null == url || JTextUtil.isFalse(site, "config.site.SupportsMySite"))
             {
                 return null;
@@ -1267,7 +1268,7 @@ namespace com.daltedor.sharepoint.sidebar.social
                 Log.fine("orgChartURLPrefix: " + (orgChartURLPrefix != null ? orgChartURLPrefix : "NULL"));
                 if (JTextUtil.notEmpty(orgChartURLPrefix))
                 {
-                    mySite += JTextUtil.format("/{0}/", orgChartURLPrefix);
+                    mySite += JTextUtil.format("/{0}", JFileUtil.removeTrailingSlash(orgChartURLPrefix));
                 }
             }
 
