@@ -534,6 +534,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 					if (profile == null || !JString.instancehelper_equalsIgnoreCase(stats.getUserId(), profile.getUserId()))
 					{
 						rep.removeColleagueStatus(stats.getUserId());
+						oldStatusMap.remove(stats.getAccountName());
 					}
 				}
 				var iteridx = _map.values().iterator();
