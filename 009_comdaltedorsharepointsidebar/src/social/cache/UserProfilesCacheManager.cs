@@ -42,6 +42,16 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 		public virtual void clearCache()
 		{
 			this._serverCaches.clear();
+			this.resetPeopleSearchOverride();
+		}
+		
+		private void resetPeopleSearchOverride()
+		{
+			lock (this)
+			{
+				this._peopleSearchManagerOverride = null;
+				this._peopleSearchSocialConfig = null;
+			}
 		}
 		
 		public virtual bool isSocialServerCached()
@@ -265,6 +275,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 				// A proxy change invalidates every cached connection, and the next request
 				// reconnects.
 				this._owner._serverCaches.clear();
+				this._owner.resetPeopleSearchOverride();
 			}
 		}
 
