@@ -35,6 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 			66,
 			117
 		})]
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void putStatus(string accountName, string status, object date)
 		{
 			// Each call replaces any earlier note for the same account (case ignored), so only the
