@@ -154,9 +154,9 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 						// SiteItem. For example, a sub-site with no stored choice preselects its
 						// innermost scope.
 						int num2 = ((!((object)location is com.daltedor.sharepoint.view.SiteItem) || !com.daltedor.common.JWebUtil.isTopLevelSiteURL(location.getFullUrl())) ? 0 : 1);
-						if (this._enterpriseScopesChoice.containsKey(location.getFullUrl()))
+						if (siteConfiguration != null && this._enterpriseScopesChoice.containsKey(siteConfiguration.getSiteUrl()))
 						{
-							num2 = (((java.lang.Boolean)this._enterpriseScopesChoice.get(location.getFullUrl())).booleanValue() ? 1 : 0);
+							num2 = (((java.lang.Boolean)this._enterpriseScopesChoice.get(siteConfiguration.getSiteUrl())).booleanValue() ? 1 : 0);
 						}
 						// _lastSiteScope is set only by SidebarSiteSearchScope.onEnter. It is
 						// cleared when a folder or library scope is activated and on every
