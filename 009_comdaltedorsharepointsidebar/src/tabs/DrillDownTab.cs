@@ -256,7 +256,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 				});
 			}
 
-			IOffice365TeamChannel teamChannel = team.getTeamChannel(false, channelId);
+			IOffice365TeamChannel teamChannel = (team != null) ? team.getTeamChannel(false, channelId) : null;
 
 			if (teamChannel == null)
 			{
@@ -300,12 +300,17 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 				});
 			}
 
-			IOffice365TeamChannel teamChannel = team.getTeamChannel(false, channelId);
+			IOffice365TeamChannel teamChannel = (team != null) ? team.getTeamChannel(false, channelId) : null;
+
+			if (teamChannel == null)
+			{
+				return false;
+			}
 
 			EmailDetails details = new EmailDetails("", convertDateFormat(createdAt), from, "", "", false,
 				new ISharingAssignment[] { ChannelMentionsViewModel.createSharingAssignment(teamChannel) }, null);
 
-			return (teamChannel != null) && teamChannel.sendAdaptiveCard(formatMention(SideBarMessages.TeamsAdaptiveCardShareTextFile, teamChannel), details,
+			return teamChannel.sendAdaptiveCard(formatMention(SideBarMessages.TeamsAdaptiveCardShareTextFile, teamChannel), details,
 				(string[][])attachmentsSendingList.toArray(new string[0][]));
 		}
 
