@@ -29,6 +29,8 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 		private bool _updateTooltip;
 
+		private string _fullText;
+
 		public virtual void setComicsBackground(global::org.eclipse.swt.graphics.Color color)
 		{
 			_comicsBackground = color;
@@ -49,6 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 		public virtual void setFullText(string fullText)
 		{
+			_fullText = fullText;
 			AutoEllipsisListener.addAutoEllipsis((global::org.eclipse.swt.widgets.Control)this, fullText);
 		}
 
@@ -80,8 +83,9 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		private string getFlattenedText(string[] placeHolders)
 		{
 			string toolTipText = getToolTipText();
-			// An existing tooltip wins over _text. Its wrap newlines get replaced by spaces below.
-			string result = ( ( toolTipText != null ) ? toolTipText : _text );
+			// The flattened text is built from the full text, never from the shortened _text or the
+			// wrapped tooltip.
+			string result = _fullText;
 			string[] array = placeHolders;
 			int num = 0;
 			while (num < array.Length)
@@ -152,7 +156,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			}
 			if (_polygonHeight < 0)
 			{
-				_polygonHeight = 7 - bounds.y;
+				_polygonHeight = POLYGON_DEFAULT_SIZE;
 			}
 			int[] array = new int[6];
 			// Triangle (offset+width, bottom), (offset, bottom+height), (offset, bottom): a
