@@ -167,9 +167,8 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// d2i truncates toward zero, so 2.5 and 2.9 step back by the same two star widths. The
 			// fractional base covers the part-star.
 			int num2 = num - JUIUtil.scale(16) * ByteCodeHelper.d2i(this._currentPos);
-			// The offset built from scaled sizes is passed through scale once more before it is
-			// returned.
-			return JUIUtil.scale(num2);
+			// The offset is built from scaled sizes, so it is returned as it is.
+			return num2;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
