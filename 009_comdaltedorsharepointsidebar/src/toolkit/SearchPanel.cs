@@ -574,7 +574,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				// Draws a divider 2 px left of the toolbar, matching its horizontal indent, and
 				// another on the container's right edge.
 				paintEvent.gc.drawLine(bounds.x - 2, 0, bounds.x - 2, size.y);
-				paintEvent.gc.drawLine(size.x, 0, size.x, size.y);
+				paintEvent.gc.drawLine(size.x - 1, 0, size.x - 1, size.y);
 			}
 			
 			internal SearchPanel _panel;
