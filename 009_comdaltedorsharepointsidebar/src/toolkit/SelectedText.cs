@@ -122,7 +122,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// The range is taken before appending, so it starts at the old length. For "ab"
 			// followed by "cd", that is (2,2).
 			global::org.eclipse.swt.custom.StyleRange styleRange = GetRange(global::java.lang.String.instancehelper_length(_text.getText()), global::java.lang.String.instancehelper_length(text));
-			_text.setText(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)_text.getText())).append(text).toString());
+			_text.append(text);
 			_text.setStyleRange(styleRange);
 			_data.put(global::java.lang.Integer.toString(styleRange.start), data);
 		}

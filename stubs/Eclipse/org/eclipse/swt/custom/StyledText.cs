@@ -127,6 +127,9 @@ namespace org.eclipse.swt.custom
             modify(start, length, text);
         }
 
+        /// <summary>Adds the text at the end; the styles already set stay.</summary>
+        public virtual void append(string text) { replaceTextRange(getCharCount(), 0, text); }
+
         public virtual int getCharCount() { checkWidget(); return content.text.Length; }
         public virtual int getLineHeight() { checkWidget(); return new FontMetrics(getFont()).getHeight(); }
 
