@@ -303,6 +303,11 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                     ((GridData) progressPanel.getLayoutData()).heightHint =
                         3 * JUIUtil.getTextHeight(progressPanel) + HeightMargin;
                     _host.createInnerPanel(progressPanel);
+                    if (_host._disableProgressPanel)
+                    {
+                        _host.disposeInnerPanel();
+                        return;
+                    }
                     SidebarPanelsUtils.showPanel(progressPanel);
                 }
             }
