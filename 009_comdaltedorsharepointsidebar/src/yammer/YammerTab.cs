@@ -304,12 +304,13 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 		{
 			fireEvent(new TabEvent(TabEventType.SIDEBAR_ACTIVATED));
 			recordHistoryItem();
+			string savedNetwork = ((BaseConfigurationElement)SocialConfiguration.YammerNetwork).getValue();
 			setupNavigationToolbar();
 			if (_navigateOnActivate)
 			{
 				// Cleared before navigating so this first-time navigation happens only once.
 				_navigateOnActivate = false;
-				navigate(((BaseConfigurationElement)SocialConfiguration.YammerNetwork).getValue(), null);
+				navigate(savedNetwork, null);
 			}
 			else
 			{
