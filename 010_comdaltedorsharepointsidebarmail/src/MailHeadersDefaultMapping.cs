@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 		private const System.String SENSITIVITY_COLUMN_MAPPING = "hrmSensitivity;Sensitivity";
 		private const System.String CATEGORIES_COLUMN_MAPPING = "hrmCategories;Categories";
 		private const System.String MESSAGEID_COLUMN_MAPPING = "hrmMessageID;MessageID";
-		private const System.String CONVERSATION_ID_COLUMN_MAPPING = "hrmV2ConversationID;hrmV2ConversationID;ConversationID";
+		private const System.String CONVERSATION_ID_COLUMN_MAPPING = "hrmV2ConversationID;hrmConversationID;ConversationID";
 		private const System.String CONVERSATION_INDEX_COLUMN_MAPPING = "hrmV2ConversationIndex;hrmConversationIndex;hrmConversationIndexOWSTEXT;Conversation-Index;ConversationIndex";
 		private const System.String CONVERSATION_TOPIC_COLUMN_MAPPING = "hrmV2ConversationTopic;hrmConversationTopic;hrmConversationTopicOWSTEXT;Conversation-Topic;ConversationTopic";
 		private const System.String SAVED_SHAREPOINT_LOCATION_COLUMN_MAPPING = "SavedSharePointLocation";
