@@ -85,7 +85,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			_fieldsText.setLayoutData(gridData);
 			_fieldsText.setFont(font);
 
-			// Only edits to the fields text re-check the OK state.
+			// Edits to either text re-check the OK state.
+			_headerText.addModifyListener(new FieldsModifyListener(this));
 			_fieldsText.addModifyListener(new FieldsModifyListener(this));
 
 			if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(_headerValue))
