@@ -63,6 +63,21 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			}
 		}
 
+		private class SaveAsDefaultSelectionListener : SelectionAdapter
+		{
+			private SharePointPathDialogEx _owner;
+
+			internal SaveAsDefaultSelectionListener(SharePointPathDialogEx owner)
+			{
+				_owner = owner;
+			}
+
+			public override void widgetSelected(SelectionEvent e)
+			{
+				_owner._saveAsDefault = _owner._saveAsDefaultButton.getSelection();
+			}
+		}
+
 		protected internal override void setShellStyle(int style)
 		{
 			// In RCP mode outside an embedded window, the requested style is replaced by a fixed
@@ -109,6 +124,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				_saveAsDefaultButton = new Button(composite, 32);
 				_saveAsDefaultButton.setText(DialogMessages.SharePointPathDialogSaveAsDefault);
 				_saveAsDefaultButton.addMouseListener(new SaveAsDefaultMouseListener(this));
+				_saveAsDefaultButton.addSelectionListener(new SaveAsDefaultSelectionListener(this));
 			}
 			_explorer.getViewer().setInput(getInput());
 			if (isInitialSite())
