@@ -155,6 +155,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                 // The role is 2 only for Editable. A null level (Prompt mode) gives 1.
                 int sharingRole = (defaultAccessLevel != AccessLevel.Editable) ? 1 : 2;
                 List list = new ArrayList();
+                _unresolvedNamesList.clear();
                 Collection collection = UserProfileHelper.getCacheForServer(config).searchResolve(new string[0], _recipientAddresses);
                 // _recipientNames and _recipientAddresses are read as parallel arrays. The
                 // addresses array must be at least as long as the names array.
