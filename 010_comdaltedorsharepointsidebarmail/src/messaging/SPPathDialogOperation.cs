@@ -50,10 +50,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			if (_modalWindow.value == 0L && sideBarViewPart != null)
 			{
 				_dialogShell = sideBarViewPart.getDialogsShell();
+				_ownsDialogShell = false;
 			}
 			else
 			{
 				_dialogShell = MessageOperation.createEmbeddedShell(_modalWindow);
+				_ownsDialogShell = true;
 			}
 			IFavorite startLocation = getStartLocation();
 			Dialog dialog;
@@ -130,9 +132,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 
 		protected internal override void onUIFinally()
 		{
-			// The sidebar's shell is shared and is not disposed. Only a shell created for a
-			// nonzero handle is disposed here.
-			if (_modalWindow.value != 0L)
+			// The sidebar's shell is shared and is not disposed. Only an embedded shell created
+			// by this operation is disposed here.
+			if (_ownsDialogShell && _dialogShell != null)
 			{
 				_dialogShell.dispose();
 			}
@@ -160,6 +162,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		private ISiteConfiguration _initialConfig;
 
 		private Shell _dialogShell;
+
+		private bool _ownsDialogShell;
 
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
 		private static Logger Log;
