@@ -19,6 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		private com.daltedor.contentlibrary.Folder _targetFolder;
 		private bool _uiDisabled;
 		private bool _knownNumberOfAttachments;
+		private bool _ended;
 
 		public class BaseUploadAttachmentOperation : com.daltedor.sharepoint.sidebar.messaging.MessageOperation
 		{
@@ -571,6 +572,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void end()
 		{
+			this._ended = true;
 			java.lang.Object.instancehelper_notify(this);
 		}
 		private void initProgressMonitor(org.eclipse.core.runtime.IProgressMonitor progressMonitor)
@@ -588,7 +590,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		{
 			try
 			{
-				java.lang.Object.instancehelper_wait(this);
+				while (!this._ended)
+				{
+					java.lang.Object.instancehelper_wait(this);
+				}
 			}
 			catch (java.lang.InterruptedException ie)
 			{
