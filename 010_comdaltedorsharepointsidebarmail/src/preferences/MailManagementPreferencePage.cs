@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 				global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
 				gridLayout.numColumns = 1;
 				composite2.setLayout(gridLayout);
-				((Widget)composite2).setData(new global::org.eclipse.swt.layout.GridData(4, 128, true, false));
+				((Control)composite2).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 128, true, false));
 				MnemonicsManager mnemonicsManager = new MnemonicsManager(Log);
 				bool flag = _config.areLocationsEnabled();
 				// In an embedded window, only the attachment location and general groups are
