@@ -203,7 +203,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.view
                 if (JTextUtil.notEmpty(val))
                 {
                     sb.Append("<div style=\"align-items:stretch;flex:1\"><iframe " +
-                        "width=\"100%\" height=\"100%\" style=\"border:none;background:white;\"" +
+                        "width=\"100%\" height=\"100%\" sandbox=\"\" style=\"border:none;background:white;\"" +
                         " srcdoc=\"");
                     if (val!=null && val.Contains("src=\"cid:image"))
                         val = JWebUtil.removeImageTags(val);
