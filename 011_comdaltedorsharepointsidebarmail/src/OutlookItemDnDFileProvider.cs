@@ -87,13 +87,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 				{
 					if (com.daltedor.common.JTextUtil.IsNullOrEmpty(_fullPath))
 						throw new java.io.IOException(com.daltedor.sharepoint.sidebar.SideBarMessages.FileDoesNotExist);
-					// Repeated calls return the same cached stream.
-					if (_stream == null)
-					{
-						_stream = new com.daltedor.common.win32.FileContentInputStream(_fullPath);
-					}
+					// Each call returns a new stream; the latest one is kept so that dispose can close it.
+					com.daltedor.contentlibrary.ContentInputStream stream = new com.daltedor.common.win32.FileContentInputStream(_fullPath);
+					_stream = stream;
+					return stream;
 				}
-				return _stream;
 			}
 			catch (java.io.IOException)
 			{
