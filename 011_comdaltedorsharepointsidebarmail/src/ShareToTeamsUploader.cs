@@ -50,12 +50,16 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			if (((ICollection)data).Count == 1 && num == 0)
 			{
 				this._targetDoc = this.getFilesUploader().getTargetFolder().createViewItem((ContentNode)UploadFilesAdapter.getDocument((IUploadItemData)((IList)data)[0]));
-				// Email details are captured only for an uploaded message, so a file upload keeps
-				// whatever email details were recorded before.
+				// Email details are captured only for an uploaded message; a file upload clears
+				// any email details recorded before.
 				if (((IList)data)[0] as UploadMsgData != null)
 				{
 					UploadMsgData item = (UploadMsgData)((IList)data)[0];
 					this._uploadedEmailDetails = ExtensionsHelper.getSidebarPluginsChain().getViewItemHandler().createEmailDetails((DocumentItem)null, (global::Obvaro.SDK.IUploadItemData)item);
+				}
+				else
+				{
+					this._uploadedEmailDetails = null;
 				}
 			}
 			base.onAfterUpload(data, num != 0);
