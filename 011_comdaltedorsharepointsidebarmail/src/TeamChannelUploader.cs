@@ -171,6 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
             {
                 return;
             }
+            this.getViewPart().getPropertiesTabListener().removeListener((object)this);
             this.onAfterClose(afterClose);
             return;
         }
