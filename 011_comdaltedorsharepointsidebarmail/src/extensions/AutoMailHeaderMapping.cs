@@ -137,7 +137,8 @@ public class AutoMailHeaderMapping : com.daltedor.sharepoint.sidebar.services.Up
 
 	private void doneProgress()
 	{
-		_monitor.done();
+		if (_monitor != null)
+			_monitor.done();
 	}
 
 	internal virtual void setForLibrary(ContentLibrary library, String valueName, Boolean value)
@@ -200,6 +201,7 @@ public class AutoMailHeaderMapping : com.daltedor.sharepoint.sidebar.services.Up
 						    {
 							    JUIUtil.showMessageDialog(getUICtx().getShell(), SideBarMessages.AutoEMHDialogTitle, null, SideBarMessages.AutoEMHEmailExistsText, 
 								    MessageDialog.WARNING, new String[] { IDialogConstants.OK_LABEL }, null, 0, 0);
+							    doneProgress();
 							    return logReturn(false, "Email content type exists on site");
 						    }
 					    }
@@ -227,6 +229,7 @@ public class AutoMailHeaderMapping : com.daltedor.sharepoint.sidebar.services.Up
 					}
 					// Now add the content type to the folder.
 					mgr.addContentType(contentTypeId, library, viewFieldsOrdered, SideBarMessages.AutoEMHViewName);
+					doneProgress();
 					showCallout();
 					return logReturn(true, "Successfully added content type & view.");
 				}
@@ -414,7 +417,7 @@ public class AutoMailHeaderMapping : com.daltedor.sharepoint.sidebar.services.Up
 			{
 				com.daltedor.common.controls.StackLayoutContainer container = viewPart.getTopmostContainer();
 				position = "Center";
-				location = container.getLocation();
+				location = new Point(0, 0);
 				location.x += container.getSize().x / 2;
 				location.y += container.getSize().y / 2;
 				location = container.toDisplay(location);
