@@ -113,7 +113,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 					// of 10 becomes 12. The font is also made bold.
 					fontData.setHeight(fontData.getHeight() * 12 / 10);
 					fontData.setStyle(fontData.getStyle() | 1);
-					questionLabel.setFont(new Font(font.getDevice(), fontData));
+					Font boldFont = new Font(font.getDevice(), fontData);
+					questionLabel.setFont(boldFont);
+					JUIUtil.ensureDisposed(questionLabel, (Resource)boldFont);
 				}
 			}
 			Label detailsLabel = new Label(composite, 0);
@@ -199,9 +201,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 				
 				public virtual void run()
 				{
-					// The location is in dialog-relative coordinates and is converted to screen
-					// coordinates at run time. This uses the shell as it is when the timer fires.
-					NotificationsFactory.__nc518845ca4d5034b427fa92c.showCallout(SideBarMessages.GenericCalloutTitle, SideBarMessages.AutoEMHCalloutText, SideBarMessages.GenericCalloutButton, "", "", this._listener._dialog.getShell().toDisplay(this._location), "BottomLeft", java.lang.Boolean.valueOf(false));
+					// The location is relative to the checkbox's parent and is converted to screen
+					// coordinates at run time. This uses the parent as it is when the timer fires.
+					Button checkBox = this._listener._dialog._checkBox;
+					if (((Widget)checkBox).isDisposed())
+					{
+						return;
+					}
+					NotificationsFactory.__nc518845ca4d5034b427fa92c.showCallout(SideBarMessages.GenericCalloutTitle, SideBarMessages.AutoEMHCalloutText, SideBarMessages.GenericCalloutButton, "", "", ((Control)checkBox).getParent().toDisplay(this._location), "BottomLeft", java.lang.Boolean.valueOf(false));
 				}
 			}
 		}
