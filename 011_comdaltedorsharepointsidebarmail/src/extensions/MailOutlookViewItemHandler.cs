@@ -133,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 				accessUrl = handleQueryParams(parseUrlFile(item, accessUrl));
 				text = com.daltedor.common.JFileUtil.getFileExtension(accessUrl);
 				string topLevelSiteURL2 = com.daltedor.common.JTextUtil.nullToEmpty(com.daltedor.common.JWebUtil.getTopLevelSiteURL(accessUrl));
-				if (com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL2) || com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL) || (!java.lang.String.instancehelper_equalsIgnoreCase(".eml", text) && !java.lang.String.instancehelper_equalsIgnoreCase("msg", text)))
+				if (com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL2) || com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL) || (!java.lang.String.instancehelper_equalsIgnoreCase("eml", text) && !java.lang.String.instancehelper_equalsIgnoreCase("msg", text)))
 				{
 					return false;
 				}
@@ -145,14 +145,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 					return false;
 				}
 			}
-			else if (!java.lang.String.instancehelper_equalsIgnoreCase(".eml", text))
+			else if (!java.lang.String.instancehelper_equalsIgnoreCase("eml", text))
 			{
 				return false;
 			}
 			try
 			{
 				string text2 = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument(item, accessUrl, null, null);
-				if (java.lang.String.instancehelper_equalsIgnoreCase(".eml", text))
+				if (java.lang.String.instancehelper_equalsIgnoreCase("eml", text))
 				{
 					text2 = MailHelper.removeSPINPartFromEML(text2);
 				}
@@ -165,8 +165,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 				}
 				return false;
 			}
-			catch (global::System.Exception)
+			catch (global::System.Exception ex)
 			{
+				Log.log(java.util.logging.Level.SEVERE, com.daltedor.common.JTextUtil.format("Failed to open '{0}'", new object[1] { accessUrl }), ex);
 			}
 			return false;
 		}
