@@ -110,7 +110,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual void onFailure(int itemInd, int status, System.Exception e)
         {
-            _openFailed = false;
+            _openFailed = true;
         }
 
         /// <summary>
