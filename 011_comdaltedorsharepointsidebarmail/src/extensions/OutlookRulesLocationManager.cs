@@ -221,7 +221,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			/// </summary>
 			public virtual void updateMeatadataFromFavorite(IFavorite fav)
 			{
-				OutlookRulesLocationManager.FavoritesFoldersTracker.FolderInfo fi = (OutlookRulesLocationManager.FavoritesFoldersTracker.FolderInfo)_url2Info.get(fav.getFullUrl());
+				OutlookRulesLocationManager.FavoritesFoldersTracker.FolderInfo fi = (OutlookRulesLocationManager.FavoritesFoldersTracker.FolderInfo)_url2Info.get(SiteHelper.normalizeSPUrl(fav.getFullUrl()));
 				if (fi == null)
 				{
 					return;
