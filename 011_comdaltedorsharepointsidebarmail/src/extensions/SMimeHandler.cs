@@ -155,8 +155,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
             }
             else
             {
-                // Only one copy exists, so a single OK button is shown. OK maps to Unencrypted and
-                // anything else to Cancel.
+                // Only one copy exists, so a single OK button is shown. OK maps to the copy that
+                // exists and anything else to Cancel.
                 ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(MailDialogsMessages.SMimeHandlerDialogTitle, JTextUtil.format(msg.isSMimeEncrypted() ? MailDialogsMessages.SMimeHandlerMessageOnlyEncrypted : MailDialogsMessages.SMimeHandlerMessageOnlyDecrypted, new object[]
 				{
 					text
@@ -169,7 +169,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 }
                 else
                 {
-                    dialogChoices = SMimeHandler.DialogChoices.Unencrypted;
+                    dialogChoices = msg.isSMimeEncrypted() ? SMimeHandler.DialogChoices.Encrypted : SMimeHandler.DialogChoices.Unencrypted;
                 }
                 return dialogChoices;
             }
