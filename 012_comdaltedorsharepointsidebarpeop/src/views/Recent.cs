@@ -127,7 +127,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 						Calendar firstLaunchDate = this._socialConfiguration.getFirstLaunchDate();
 						// Before() is strict, so a contact whose last activity falls exactly on
 						// the first launch date is kept.
-						if (lastActivityDate.before(firstLaunchDate))
+						if ((lastActivityDate != null) && lastActivityDate.before(firstLaunchDate))
 						{
 							Recent.Log.finer(JTextUtil.format("Skipping over contact {0}, last activity was before first launch date - {1} < {2}", new object[] { iContact, lastActivityDate.getTime(), firstLaunchDate.getTime() }));
 						}
@@ -299,6 +299,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				{
 					recentSynchronizerTask._mailListener.removeListener(recentSynchronizerTask._messgeListener);
 				}
+				recentSynchronizerTask._syncronizer.shutdown();
 			}
 
 			internal Recent recentSynchronizerTask;
