@@ -496,6 +496,16 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				this.owner = owner;
 			}
 
+			private static Date utcToLocal(Date d)
+			{
+				if (d == null)
+				{
+					return null;
+				}
+				long t = d.getTime();
+				return new Date(t + java.util.TimeZone.getDefault().getOffset(t));
+			}
+
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal override void run()
 			{
@@ -516,9 +526,9 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					return;
 				}
 				UserProfileManager userProfileManager = socialSite.getUserProfileManager();
-				// The newest seen date is converted back to the profile's date-time form before it
-				// is stored.
-				object value = DateTimeConverter.convertToDateTime(Updates.getQueryTimestamps(this.owner).getMaxDate());
+				// The newest seen date is shifted from UTC to local time and converted back to the
+				// profile's date-time form before it is stored.
+				object value = DateTimeConverter.convertToDateTime(utcToLocal(Updates.getQueryTimestamps(this.owner).getMaxDate()));
 				try
 				{
 					userProfileManager.setUserProperty("harmon.ieActivitiesDate", value);
