@@ -123,6 +123,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 			delete = SidebarActionFactory.DELETE.create(window);
 
 			register(upload);
+			register(uploadNewVersion);
 			register(saveAs);
 			register(delete);
 
