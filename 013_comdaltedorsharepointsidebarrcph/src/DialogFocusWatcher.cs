@@ -27,9 +27,9 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
                 159, 134, 130, 106, 245, 77})]
         internal DialogFocusWatcher(global::org.eclipse.swt.widgets.Display display) : 
                 base(display) {
-            // Registered as a display filter, so the listener sees every event of type 15 before
+            // Registered as a display filter, so the listener sees every activation event before
             // any widget listener runs.
-            global::org.eclipse.swt.widgets.Display.getDefault().addFilter(15, new global::com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher.ShellActivationListener(this));
+            global::org.eclipse.swt.widgets.Display.getDefault().addFilter(global::org.eclipse.swt.SWT.Activate, new global::com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher.ShellActivationListener(this));
             return;
         }
         
@@ -156,7 +156,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
         }
         
         /// <summary>
-        /// Raises the hosting window the first time a tracked dialog's shell reports event type 15.
+        /// Raises the hosting window the first time a tracked dialog's shell reports activation.
         /// </summary>
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
         [global::IKVM.Attributes.EnclosingMethodAttribute(null, "<init>", "(Lorg.eclipse.swt.widgets.Display;)V")]
