@@ -462,7 +462,7 @@ namespace com.daltedor.sharepoint.social
             // A failure counts as "already exists" either through the typed ItemExists code or
             // through this server error code in the message text. The text is lowercased first, so
             // the match does not depend on case.
-            return JTextUtil.toLower(Throwable.instancehelper_getMessage(error)).IndexOf("0x8107090d", System.StringComparison.Ordinal) > 0;
+            return JTextUtil.toLower(Throwable.instancehelper_getMessage(error)).IndexOf("0x8107090d", System.StringComparison.Ordinal) >= 0;
         }
 
         public virtual string createFolderNotFoundMessage(ViewItem item)
