@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 		// Holds K2Data for currently existing links 
 		// K2 serial number -> K2 data
-		private static Map _k2ActionsCach = new HashMap();
+		private static Map _k2ActionsCach = java.util.Collections.synchronizedMap(new HashMap());
 
 		/// <summary>
 		/// a job that runs on a different thread and not on the ui thread so that the ui will not freeze
@@ -330,7 +330,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 			// view-status button
 			_btnSize = createImageButton(composite, FabricImages.View30.getImage(), SIZE_ICON_FULL_HEIGHT);
-			k2logo.setLayoutData(new GridData(3, 4, false, true));
+			_btnSize.setLayoutData(new GridData(3, 4, false, true));
 			return composite;
 		}
 
@@ -367,6 +367,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			private StyledLabel _lblTime;
 
 			private Menu _actionsMenu;
+
+			private bool _leftClickListenerAdded;
 
 			private StyledLabel _lblStatus;
 
@@ -552,6 +554,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 					_actionsButton.setEnabled(true);
 					if (actions != null)
 					{
+						if (_actionsMenu != null)
+						{
+							_actionsMenu.dispose();
+						}
 						_actionsMenu = new Menu(_actionsButton);
 						// The menu order is the open-form item, a separator, then the custom
 						// actions in list order.
@@ -562,7 +568,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 						fillCustomActions(actions);
 
 						_actionsButton.setMenu(_actionsMenu);
-						addLeftClickListener(_actionsButton);
+						if (!_leftClickListenerAdded)
+						{
+							addLeftClickListener(_actionsButton);
+							_leftClickListenerAdded = true;
+						}
 					}
 				}
 			}
@@ -675,10 +685,15 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				internal K2FullComposite _composite;
 				private ICommand _action;
 
+				private K2SelectionEvent _selectionEvent;
+				private K2Data _data;
+
 				internal ExecuteActionJob(K2FullComposite composite, ICommand action)
 				{
 					_composite = composite;
 					_action = action;
+					_selectionEvent = composite._owner._currentSelectionEvent;
+					_data = composite._owner._currentData;
 				}
 
 				protected internal override void run()
@@ -689,7 +704,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 						JUIUtil.syncExec(new ShowActionLoadingRunnable(this));
 						_action.execute();
 						// Reached only if execute did not throw.
-						_composite.onSuccess(_action);
+						_composite.onSuccess(_action, _selectionEvent, _data);
 					}
 					catch (System.Exception e)
 					{
@@ -734,9 +749,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				}
 			}
 
-			private void onSuccess(ICommand action)
+			private void onSuccess(ICommand action, K2SelectionEvent selectionEvent, K2Data data)
 			{
-				JUIUtil.syncExec(new ActionSuccessRunnable(this, action));
+				JUIUtil.syncExec(new ActionSuccessRunnable(this, action, selectionEvent, data));
 			}
 
 			internal class ActionSuccessRunnable : Runnable
@@ -744,26 +759,37 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				internal K2FullComposite _composite;
 				private ICommand _action;
 
-				internal ActionSuccessRunnable(K2FullComposite composite, ICommand action)
+				private K2SelectionEvent _selectionEvent;
+				private K2Data _data;
+
+				internal ActionSuccessRunnable(K2FullComposite composite, ICommand action, K2SelectionEvent selectionEvent, K2Data data)
 				{
 					_composite = composite;
 					_action = action;
+					_selectionEvent = selectionEvent;
+					_data = data;
 				}
 
 				public virtual void run()
 				{
 					_composite._lblErrorMessage.hideLoading();
 					_composite._lblErrorMessage.setIdleText(JTextUtil.format(SideBarMessages.K2FinishAction, _action.getDisplayName()));
-					// Disabling the actions after a success keeps the same task from being
-					// actioned twice from this view.
-					_composite.setActionsEnabled(false);
+					// The actioned task is the one the action was started on, though the user may have
+					// selected another item since.
+					bool shown = _selectionEvent == _composite._owner._currentSelectionEvent;
+					if (shown)
+					{
+						// Disabling the actions after a success keeps the same task from being
+						// actioned twice from this view.
+						_composite.setActionsEnabled(false);
+					}
 
-					// The title currently shown is stored with the cached data, so a later visit
-					// from the cache shows the same title.
-					_composite.updateCache(_composite._owner._k2Title.getText());
+					// The title shown, while the task is still shown, is stored with the cached data, so a
+					// later visit from the cache shows the same title.
+					_composite.updateCache(_selectionEvent, _data, shown ? _composite._owner._k2Title.getText() : null);
 
 					// Categorize task item as completed.
-					_composite.addCategory(_action);
+					_composite.addCategory(_action, _selectionEvent);
 					_composite.layout(new Control[] { _composite._lblErrorMessage });
 				}
 			}
@@ -793,17 +819,20 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				}
 			}
 
-			private void updateCache(string newTitle)
+			private void updateCache(K2SelectionEvent selectionEvent, K2Data data, string newTitle)
 			{
-				if (_owner._currentData != null)
+				if (data != null)
 				{
 					// Marking the data completed makes setValues disable the actions when this
 					// task is later loaded from the cache. Nothing is cached after a failed load,
-					// since the current data is then null. The map is static, so every instance
+					// since its data is then null. The map is static, so every instance
 					// shares it for the life of the process.
-					_owner._currentData.setCompleted(true);
-					_owner._currentData.setTitle(newTitle);
-					_k2ActionsCach.put(_owner._currentSelectionEvent.getSerialNumber(), _owner._currentData);
+					data.setCompleted(true);
+					if (newTitle != null)
+					{
+						data.setTitle(newTitle);
+					}
+					_k2ActionsCach.put(selectionEvent.getSerialNumber(), data);
 				}
 			}
 
@@ -833,16 +862,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			}
 
 			/// <summary>
-			/// Adds the K2 category to the current outlook item.
+			/// Adds the K2 category to the outlook item of the actioned task.
 			/// </summary>
-			protected internal virtual void addCategory(ICommand action)
+			protected internal virtual void addCategory(ICommand action, K2SelectionEvent selectionEvent)
 			{
 				// The configured category message is used when it has a value. Otherwise the text
 				// is formatted from the action's display name.
 				string toAdd = JTextUtil.valOrDefault(K2Configuration.K2CategoryMessage.getValue(), JTextUtil.format(SideBarMessages.K2ItemCategory, action.getDisplayName()));
-				// The current selection event must also be an OutlookItemSelectionEvent, or this
-				// cast throws on the UI thread and no category is added.
-				ExtensionsHelper.getOutlookConnector().addCategoryById(((OutlookItemSelectionEvent)_owner._currentSelectionEvent).getMessageId(), toAdd);
+				// The selection event must also be an OutlookItemSelectionEvent, or this cast throws
+				// on the UI thread and no category is added.
+				ExtensionsHelper.getOutlookConnector().addCategoryById(((OutlookItemSelectionEvent)selectionEvent).getMessageId(), toAdd);
 			}
 
 			public override bool setFocus()
