@@ -749,7 +749,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
                 // For EXTENSIONS fields, the first configured name is the key to look up. The
                 // field is then pointed at the "extensions" property, which holds all keys
                 // together.
-                string label = isExtension ? field.getNames()[0] : null;
+                string[] configuredNames = field.getNames();
+                string label = isExtension ? configuredNames[0] : null;
 
                 if (isExtension)
                 {
@@ -763,6 +764,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
                     // Only the part of the combined extensions text that matches this field's key
                     // is kept.
                     value = getExtensionValue(label, value.ToString());
+                    field.setNames(configuredNames);
                 }
 
                 if (fieldValueGetter.isEmpty(field, value))
