@@ -258,9 +258,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				return;
 			}
 			TreeItem treeItem = _documentsViewer.findControlItem(element);
-			// If the item already carries this awareness under the column key, it is already
-			// registered and there is nothing to do.
-			if (JUIUtil.isDisposedOrNull(treeItem) || treeItem.getData(getKey(columnIndex)) == awarenessRow.awareness)
+			// If the item already carries this awareness under the column key and the element is
+			// in the row set, it is already registered and there is nothing to do.
+			if (JUIUtil.isDisposedOrNull(treeItem) || (treeItem.getData(getKey(columnIndex)) == awarenessRow.awareness && awarenessRow.rows.contains(element)))
 			{
 				return;
 			}
