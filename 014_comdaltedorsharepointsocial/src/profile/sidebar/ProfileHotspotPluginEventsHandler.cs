@@ -79,14 +79,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		
 		public override void onAfterTableRendered()
 		{
-			// Returning here keeps whatever providers the previous render created.
+			// Dispose the providers from the previous render first, since this runs after every
+			// render and would otherwise stack a second set of listeners on the same tree, or leave
+			// them on a render that gets none.
+			widgetDisposed(null);
 			if (_profileColumns.size() == 0 || _sidebar.getSharepointExplorer().containsEnterpiseSearchResults()) {
 				return;
 			}
 			
-			// Dispose the providers from the previous render first, since this runs after every
-			// render and would otherwise stack a second set of listeners on the same tree.
-			widgetDisposed(null);
 			if (JUIUtil.notDisposed(_tree)) 
 			{
 				// A profile link needs a social server, the Social tab enabled, and either hidden
