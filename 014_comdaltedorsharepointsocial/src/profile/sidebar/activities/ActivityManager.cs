@@ -324,7 +324,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		
 		public virtual bool hasNextPageInFeed(FeedGetParams getPrms)
 		{
-		    java.util.Iterator iterator = _sources.iterator();
+		    // copy sources to avoid deadlock (another thread may invoke lock on this)
+		    java.util.Iterator iterator;
+		    lock (this)
+		    {
+		        iterator = new java.util.ArrayList(_sources).iterator();
+		    }
 		    while (iterator.hasNext())
 		    {
 		        IActivitySource source = (IActivitySource) iterator.next();
