@@ -348,7 +348,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // The whole card is filled with the list background. A rectangle inset 7 on the
                 // left and narrowed by 15 is then drawn, so a 300 px wide card gets a 285 px
                 // border.
-                Rectangle bounds = _card.getBounds();
+                Rectangle bounds = _card.getClientArea();
                 paintEvent.gc.setBackground(JUIUtil.getSystemColor(SWT.COLOR_LIST_BACKGROUND));
                 paintEvent.gc.fillRectangle(bounds);
                 bounds.x += JUIUtil.scale(7);
