@@ -201,7 +201,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 					ProvisionedFavorite fav;
 					fav=source.getFavorite();
 					ISiteConfiguration siteConfiguration;
-					siteConfiguration=SiteHelper.findSiteConfiguration(fav.getSiteUrl());
+					siteConfiguration=SiteHelper.findSiteConfiguration(!JTextUtil.IsNullOrEmpty(fav.getSiteUrl()) ? fav.getSiteUrl() : ((IFavorite)fav).getFullUrl());
 					if(siteConfiguration==null)
 					{
 						toRemove.add(source);
