@@ -125,9 +125,9 @@ public class DummyUserProperties : java.lang.Object, ContentUserProperties, User
 		{
 			return UserProperty.create(name, _displayName, UserPropertyType.String);
 		}
-		// Unlike the other names, SipAddress is matched case-sensitively, so "sipaddress" falls
-		// through and returns null.
-		if (java.lang.String.instancehelper_equals("SipAddress", name))
+		// Like the other names, SipAddress is matched ignoring case, so "sipaddress" gives the
+		// chat address too.
+		if (java.lang.String.instancehelper_equalsIgnoreCase("SipAddress", name))
 		{
 			return UserProperty.create(name, _sip, UserPropertyType.String);
 		}
