@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 	public class NewsFeedActivitySource : IActivitySource
 	{
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
-		private static Logger Log = Logger.getLogger(ClassLiteral<WSDocumentsActivitySource>.Value.getName());
+		private static Logger Log = Logger.getLogger(ClassLiteral<NewsFeedActivitySource>.Value.getName());
 		private const long MILLIS_IN_MINUTE = 60000L;
 		
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
