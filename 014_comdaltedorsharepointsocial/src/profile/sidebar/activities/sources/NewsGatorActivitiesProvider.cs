@@ -175,7 +175,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
                         // The "ng" prefix must be registered before the XPath that uses it.
                         feedManager.addNamespace("ng", "uri://newsgator.com/social");
                         feedManager.setEntriesXPath("//ng:User");
-                        String uri = new StringBuilder(url).append("/_vti_bin/ng/userprofile.svc/?useraccount=").append(accountName).toString();
+                        String uri = new StringBuilder(url).append("/_vti_bin/ng/userprofile.svc/?useraccount=").append(System.Uri.EscapeDataString(accountName)).toString();
                         IFeedItem[] src = feedManager.readXmlFeed(uri);
                         // Only an exact single match is used. Zero or several users leave userID
                         // null. Nothing is cached then, and the activity feed is not read for that
