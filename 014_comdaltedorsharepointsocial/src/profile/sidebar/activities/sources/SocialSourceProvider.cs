@@ -15,6 +15,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
         /// when no social server cache is available.
         /// </summary>
         private ColleaguesManager _colleaguesManager;
+        private readonly object _colleaguesLock = new object();
+        private bool _disposed;
         private NewsFeedActivitySource _newsFeedActivitySource;
         private string _type;
         private bool _shouldHandleColleagueEvents;
@@ -140,9 +142,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 
         protected internal override void disposeInternal()
         {
-            if (_colleaguesManager != null)
+            lock (_colleaguesLock)
             {
-                _colleaguesManager.removeListener(this);
+                _disposed = true;
+                if (_colleaguesManager != null)
+                {
+                    _colleaguesManager.removeListener(this);
+                }
             }
 
             base.disposeInternal();
@@ -175,12 +181,21 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
             protected internal override void run()
             {
                 UserProfilesCache cache = UserProfileHelper.getSocialServerCache();
-                // Overwrites the shared reference even with null, so a server without a cache
-                // leaves no listener target behind.
-                outerInstance._colleaguesManager = cache == null ? null : cache.getColleaguesManager();
-                if (outerInstance._colleaguesManager != null)
+                ColleaguesManager manager = cache == null ? null : cache.getColleaguesManager();
+                lock (outerInstance._colleaguesLock)
                 {
-                    outerInstance._colleaguesManager.addListener(outerInstance);
+                    if (outerInstance._colleaguesManager != null)
+                    {
+                        outerInstance._colleaguesManager.removeListener(outerInstance);
+                    }
+
+                    // Overwrites the shared reference even with null, so a server without a cache
+                    // leaves no listener target behind.
+                    outerInstance._colleaguesManager = outerInstance._disposed ? null : manager;
+                    if (outerInstance._colleaguesManager != null)
+                    {
+                        outerInstance._colleaguesManager.addListener(outerInstance);
+                    }
                 }
             }
         }
