@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace com.daltedor.utils
 {
@@ -35,22 +36,22 @@ namespace com.daltedor.utils
         }
 
         /// <summary>
-        /// Removes prev's id and cloud keys but the new entry's URL keys, then registers the new
+        /// Removes prev's id, cloud and URL keys, then registers the new
         /// entry. The new entry's id and cloud keys are then overwritten by register.
         /// </summary>
         public static void overrideRegisteredApplications(AzureApplicationInfo info, AzureApplicationInfo prev)
         {
             AzureApplications.Remove(prev.getClientId());
             AzureApplications.Remove(prev.CloudServiceType.ToString());
-            AzureApplications.Remove(info.LoginUrl);
-            AzureApplications.Remove(info.GraphEndpoint);
+            AzureApplications.Remove(prev.LoginUrl);
+            AzureApplications.Remove(prev.GraphEndpoint);
 
             register(info);
         }
 
         public static AzureApplicationInfo[] getAzureApplicatios()
         {
-            return AzureApplications.Values.toArray();
+            return Enumerable.Distinct(AzureApplications.Values).ToArray();
         } 
         static AzureApplicationInfo()
         {
@@ -129,7 +130,7 @@ namespace com.daltedor.utils
             {
                 int parIdx = resTrim.IndexOf('?');
                 resTrim = parIdx > 0 ? resTrim.Substring(0, parIdx) : resTrim;
-                int slashIdx = resTrim.IndexOf('/', 8);
+                int slashIdx = resTrim.Length > 8 ? resTrim.IndexOf('/', 8) : -1;
                 resTrim = slashIdx > 0 ? resTrim.Substring(0, slashIdx) : resTrim;
             }
             resTrim = resTrim.TrimEnd('/');
