@@ -95,8 +95,11 @@ namespace com.daltedor.utils
         public static HostVerifyData getHostData(string authority)
         {
             HostVerifyData ret = null;
-            // Reads without FineLock and returns null when the authority was never decided.
-            _verifiedHosts.TryGetValue(authority, out ret);
+            // Reads under FineLock and returns null when the authority was never decided.
+            lock (FineLock)
+            {
+                _verifiedHosts.TryGetValue(authority, out ret);
+            }
             return ret;
         }
 
