@@ -38,7 +38,7 @@ namespace com.daltedor.utils
             _name = name;
             // A null provider falls back to the raw name, so DisplayName never invokes a null
             // delegate.
-            _displayName = displayName == null ? () => name : displayName;
+            _displayName = displayName == null ? () => _name : displayName;
             _index = index;
         }
 
