@@ -24,7 +24,7 @@ namespace com.daltedor.utils
 
         private static string _thisPath;
         private static Assembly _SPClient, _SPClientRuntime;
-        private static bool _triedToInit = false;
+        private static volatile bool _triedToInit = false;
 
         private static string getCurrentAssemblyDirectory()
         {
@@ -32,7 +32,7 @@ namespace com.daltedor.utils
         }
 
         /// <summary>
-        /// The flag is set before loading, so a failed load is attempted only once per process, and
+        /// The flag is set once loading has been attempted, so a failed load is attempted only once per process, and
         /// later calls just report whether both assemblies are present. The double check under the
         /// lock keeps concurrent callers from loading twice.
         /// </summary>
@@ -46,11 +46,17 @@ namespace com.daltedor.utils
                     {
                         if (!_triedToInit)
                         {
-                            _triedToInit = true;
-                            if (_SPClient == null)
-                                _SPClient = Assembly.LoadFrom(String.Format("{0}\\{1}", getCurrentAssemblyDirectory(), SharePointClientDll));
-                            if (_SPClientRuntime == null)
-                                _SPClientRuntime = Assembly.LoadFrom(String.Format("{0}\\{1}", getCurrentAssemblyDirectory(), SharePointClientRuntimeDll));
+                            try
+                            {
+                                if (_SPClient == null)
+                                    _SPClient = Assembly.LoadFrom(String.Format("{0}\\{1}", getCurrentAssemblyDirectory(), SharePointClientDll));
+                                if (_SPClientRuntime == null)
+                                    _SPClientRuntime = Assembly.LoadFrom(String.Format("{0}\\{1}", getCurrentAssemblyDirectory(), SharePointClientRuntimeDll));
+                            }
+                            finally
+                            {
+                                _triedToInit = true;
+                            }
 
                         }
                     }
@@ -123,6 +129,7 @@ namespace com.daltedor.utils
                     ssPwd.AppendChar(c);
 
                 String cookieCSOM = getAuthenticationCookieFromOnlineCredentials(nCreds.UserName, ssPwd, rootUri);
+                ssPwd.Dispose();
                 if (cookieCSOM.NotEmpty())
                 {
                     WebHelpers.SafeSetCookies(requestProvider.CookieContainer, rootUri, cookieCSOM);
