@@ -109,7 +109,7 @@ namespace com.daltedor.utils {
         public static bool InvTryParse(this string val, NumberStyles styles, out int res) {
             // The prefix is stripped so that callers can pass "0x1F" with HexNumber; a null val is
             // left for TryParse to reject, because StartsWithIgnoreCase returns false for null.
-            if( val.StartsWithIgnoreCase("0x") ) val = val.Substring(2);
+            if( (styles & NumberStyles.AllowHexSpecifier) != 0 && val.StartsWithIgnoreCase("0x") ) val = val.Substring(2);
             // The invariant culture keeps parsing independent of the thread's culture, so "1,000"
             // is read the same way everywhere.
             return int.TryParse(val, styles, CultureInfo.InvariantCulture, out res);
