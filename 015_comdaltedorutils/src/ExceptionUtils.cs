@@ -83,12 +83,12 @@ namespace com.daltedor.utils {
             // Error: The file %uri% already exists....(HRESULT: 0x80040E14)
             // Version: Forefront Protection 2010 for SharePoint
             string[] parts = (ex.Message ?? "").Split(' ');
-            // Stays -1 when no "HRESULT:" token is found, and also when a failed parse has reset
+            // Stays -1 when no token ends with "HRESULT:", and also when a failed parse has reset
             // res to 0 and the loop goes on.
             int res = -1;
             // The loop stops one token early so that parts[i + 1] always exists.
             for( int i = 0; i < parts.Length - 1; i++ )
-                if( parts[i].EqualsIgnoreCase("HRESULT:") && parts[i + 1].InvTryParse(NumberStyles.HexNumber, out res) )
+                if( parts[i].EndsWithIgnoreCase("HRESULT:") && parts[i + 1].TrimEnd(')').InvTryParse(NumberStyles.HexNumber, out res) )
                     break;
 
             return res;
