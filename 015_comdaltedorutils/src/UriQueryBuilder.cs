@@ -161,14 +161,14 @@ namespace com.daltedor.utils
 				var values = HttpUtility.ParseQueryString(new Uri(url).Query)[paramName];
 				// A missing parameter yields an empty string, not null; null is returned only for
 				// an empty url.
-				return CultureUtils.NotEmpty(values) ? HttpUtility.UrlDecode(values) : String.Empty;
+				return CultureUtils.NotEmpty(values) ? values : String.Empty;
 			}
 			catch (UriFormatException)
 			{
 				// Relative or malformed addresses fail Uri parsing, so the value is searched for
-				// by pattern instead, ignoring case; paramName is placed into the pattern as it
-				// stands.
-				var match = System.Text.RegularExpressions.Regex.Match(url, String.Format("[\\?&]{0}=([^&]*)", paramName), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+				// by pattern instead, ignoring case; paramName is escaped so it is matched
+				// literally.
+				var match = System.Text.RegularExpressions.Regex.Match(url, String.Format("[\\?&]{0}=([^&]*)", System.Text.RegularExpressions.Regex.Escape(paramName)), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				return match.Success ? HttpUtility.UrlDecode(match.Groups[1].Value) : String.Empty;
 			}
 			catch (Exception)

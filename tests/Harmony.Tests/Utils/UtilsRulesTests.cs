@@ -23,6 +23,7 @@ namespace Harmony.Tests.Utils
             var url = new UriQueryBuilder("https://h/_api/web", true).addPathSegment("lists").addQueryParam("$filter", "Title eq 'a b'").ToString();
             Assert.Equal("https://h/_api/web/lists?$filter=Title%20eq%20%27a%20b%27", url);
             Assert.Equal("Title eq 'a b'", UriQueryBuilder.getParamValue(url, "$filter"));
+            Assert.Equal("Q1+Q2 100%", UriQueryBuilder.getParamValue(new UriQueryBuilder("https://h/p", true).addQueryParam("q", "Q1+Q2 100%").ToString(), "q"));
             Assert.Equal(string.Empty, UriQueryBuilder.getParamValue(url, "missing"));
             Assert.Equal("x=1&y=3", new UriQueryBuilder("p?x=1&y=2").replaceQueryParam("y", "3").ToString().Substring(2));
         }
