@@ -257,7 +257,7 @@ namespace com.daltedor.utils {
 		}
 
 		public static int getElapsedDays(int[] from, int[] to) {
-			return ((DateTime)getDateTime(from) - (DateTime)getDateTime(to)).Days;
+			return ((DateTime)getDateTime(to) - (DateTime)getDateTime(from)).Days;
 		}
 
 		public static string formatDateTimeString(Object dateTime, bool isDateOnly, bool toLocal) {
@@ -586,7 +586,7 @@ namespace com.daltedor.utils {
 		public static string removePattern(string val, string pattern)
 		{
 			if (Regex.IsMatch(val, pattern, RegexOptions.IgnoreCase))
-				return Regex.Replace(val, pattern, string.Empty);
+				return Regex.Replace(val, pattern, string.Empty, RegexOptions.IgnoreCase);
 			
 			return val;
 		}
@@ -728,8 +728,8 @@ namespace com.daltedor.utils {
 				}
 				else {
 					ret.Add(url);
-					int slashIndex = url.IndexOf('/');
-					if (slashIndex == -1) {
+					int slashIndex = url.LastIndexOf('/');
+					if (slashIndex <= index) {
 						break;
 					}
 					url = url.Substring(0, slashIndex);
