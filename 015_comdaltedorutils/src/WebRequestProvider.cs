@@ -320,7 +320,7 @@ namespace com.daltedor.utils
             HttpWebRequest con = (HttpWebRequest)WebRequest.Create(_restUri);
             con.Method = "POST";
             con.AllowAutoRedirect = true;
-            if(_proxy!=null) con.Proxy = _proxy;
+            if(Proxy!=null || _proxy!=null) con.Proxy = Proxy ?? _proxy;
 
             return con;
         }
