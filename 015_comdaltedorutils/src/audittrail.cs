@@ -144,7 +144,7 @@ namespace com.daltedor.utils
             } 
             catch (WebException ex)
             {
-                var errResp = ex.Response as HttpWebResponse;
+                using (var errResp = ex.Response as HttpWebResponse)
                 if (errResp != null && errResp.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     var wwwAuth = ex.Response.Headers["WWW-Authenticate"];
@@ -209,8 +209,8 @@ namespace com.daltedor.utils
         /// </summary>
         void initRequestSecurityToken()
         {
-            var created = DateTime.Now;
-            // The token is valid for ten minutes from local time; for example, created 10:00:00
+            var created = DateTime.UtcNow;
+            // The token is valid for ten minutes from UTC time; for example, created 10:00:00
             // expires 10:10:00, both in the sortable "s" format without a zone.
             m_RequestSecurityToken = MiscExts.xmlFormat(
                 "<wsse:UsernameToken wsu:Id=\"user\"><wsse:Username>{0}</wsse:Username><wsse:Password>{1}</wsse:Password></wsse:UsernameToken>" +
@@ -234,7 +234,7 @@ namespace com.daltedor.utils
                 // not from a followed page.
                 req.AllowAutoRedirect = false;
 
-                var created = DateTime.Now;
+                var created = DateTime.UtcNow;
                 var tmpl = Resource.Office365ADFSTemplate;
                 var msgId = Guid.NewGuid();
                 req.SetBody("application/soap+xml", tmpl.xmlFormat(m_STSAuthURL, msgId, m_usr, m_pwd, created.ToString("s"), created.AddMinutes(10).ToString("s")));
@@ -421,22 +421,27 @@ namespace com.daltedor.utils
         {
             // Empty is returned when no adapter has both a MAC address and a PNP device ID.
             var mac = string.Empty;
-            var searchProcedure = new ManagementObjectSearcher("Select MACAddress,PNPDeviceID FROM Win32_NetworkAdapter WHERE MACAddress IS NOT NULL AND PNPDeviceID IS NOT NULL");
-            var moc = searchProcedure.Get();
-            var isFirst = true;
-            // The first adapter's address is the fallback. The loop stops at the first PCI device,
-            // which wins over virtual or USB adapters listed before it.
-            foreach (ManagementObject mo in moc)
+            using (var searchProcedure = new ManagementObjectSearcher("Select MACAddress,PNPDeviceID FROM Win32_NetworkAdapter WHERE MACAddress IS NOT NULL AND PNPDeviceID IS NOT NULL"))
+            using (var moc = searchProcedure.Get())
             {
-                var pnpDeviceId = mo["PNPDeviceID"].ToString();
-                if (isFirst)
-                {// get first mac as default
-                    mac = mo["MACAddress"].ToString();
-                    isFirst = false;
+                var isFirst = true;
+                // The first adapter's address is the fallback. The loop stops at the first PCI device,
+                // which wins over virtual or USB adapters listed before it.
+                foreach (ManagementObject mo in moc)
+                {
+                    using (mo)
+                    {
+                        var pnpDeviceId = mo["PNPDeviceID"].ToString();
+                        if (isFirst)
+                        {// get first mac as default
+                            mac = mo["MACAddress"].ToString();
+                            isFirst = false;
+                        }
+                        if (!pnpDeviceId.Contains("PCI\\")) continue;
+                        mac = mo["MACAddress"].ToString();// update mac if pci mac
+                        break;
+                    }
                 }
-                if (!pnpDeviceId.Contains("PCI\\")) continue;
-                mac = mo["MACAddress"].ToString();// update mac if pci mac
-                break;
             }
             return mac;
         }
