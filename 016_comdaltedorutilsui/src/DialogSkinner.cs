@@ -418,6 +418,7 @@ namespace com.daltedor.utils.ui
                                         // Walks direct children in z-order (GW_CHILD, then
                                         // GW_HWNDNEXT), repainting each with its descendants at
                                         // once.
+                                        User32.RedrawWindow(hWnd, IntPtr.Zero, IntPtr.Zero, RedrawWindowFlags.Validate | RedrawWindowFlags.NoInternalPaint | RedrawWindowFlags.NoChildren);
                                         IntPtr window = User32.GetWindow(hWnd, GetWindowType.GW_CHILD);
                                         while (window != IntPtr.Zero)
                                         {
