@@ -207,6 +207,7 @@ namespace EclipseLoader
 							if (org.eclipse.osgi.framework.debug.Debug.DEBUG_ENABLED && org.eclipse.osgi.framework.debug.Debug.DEBUG_GENERAL) {
 								org.eclipse.osgi.framework.debug.Debug.println("Unable to create directory: " + parent.getPath()); //$NON-NLS-1$
 							}
+							stream.close ();
 							throw new java.io.IOException (org.eclipse.osgi.util.NLS.bind (org.eclipse.osgi.@internal.baseadaptor.AdaptorMsg.ADAPTOR_DIRECTORY_CREATE_EXCEPTION, parent.getAbsolutePath ()));
 						}
 						
