@@ -53,9 +53,9 @@ namespace EclipseLoader
 		
 		private static void preParseArgs(string[] args)
 		{
-			// A flag given as the last argument has no value and makes args[ix+1] throw. The flags
+			// A flag given as the last argument has no value and is ignored here. The flags
 			// are still passed on unchanged to the launcher.
-			for (int ix = 0; ix < args.Length; ++ix) {
+			for (int ix = 0; ix + 1 < args.Length; ++ix) {
 				if (args[ix] == String.Format("-{0}", DaltedorLibPath)) {
 					_daltedorLibPath = args[ix+1];
 				} else if (args[ix] == String.Format("-{0}", JavaIoTmpDir)) {
