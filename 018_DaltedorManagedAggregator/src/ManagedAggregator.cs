@@ -67,9 +67,9 @@ namespace Daltedor.ManagedAggregator
             }
             catch (Exception error)
             {
-                // Errors are logged and swallowed, so the COM caller gets no failure result and no
-                // inner pointer is set.
+                // Errors are logged and rethrown, so the COM caller gets a failure result.
                 Log.Error("CreateAggregatedInstance", error);
+                throw;
             }
             finally
             {
