@@ -134,9 +134,17 @@ namespace Daltedor.Harmony.AddIn.Conversion
 				if (String.IsNullOrEmpty(pathName))
 				{
 					// GetTempFileName creates an empty file; SaveAsFile overwrites it, and a throw
-					// there leaves that file behind.
+					// there removes that file before propagating.
 					pathName = Path.GetTempFileName();
-					_attachment.SaveAsFile(pathName);
+					try
+					{
+						_attachment.SaveAsFile(pathName);
+					}
+					catch
+					{
+						PathMethods.SafeDelete(pathName, Log);
+						throw;
+					}
 					_needToDelete = true;
 				}
 			}
