@@ -117,26 +117,35 @@ namespace Daltedor.Harmony.AddIn.Conversion
 			// see it.
 			_pathName = PathMethods.GetTempFileNameWithExtension(".msg");
 
-			switch (method)
+			try
 			{
-				case 1:
-					saved = SaveWithRDO();
-					break;
-				case 2:
-					saved = SaveAsMessageRDO();
-					break;
-				default:
-					saved = false;
-					break;
+				switch (method)
+				{
+					case 1:
+						saved = SaveWithRDO();
+						break;
+					case 2:
+						saved = SaveAsMessageRDO();
+						break;
+					default:
+						saved = false;
+						break;
+				}
+
+				// Runs whatever method was used and before the SaveAs fallback.
+				if (MailUtils.IsSMimeItem(_item) && EmailConfiguration2.SMimeMessageSaveOnUpload.isTrue())
+					_item.Save();
+
+				// Failed or unknown methods fall back to Outlook's Unicode MSG format.
+				if (!saved)
+					_item.SaveAs(_pathName, Microsoft.Office.Interop.Outlook.OlSaveAsType.olMSGUnicode);
 			}
-
-			// Runs whatever method was used and before the SaveAs fallback.
-			if (MailUtils.IsSMimeItem(_item) && EmailConfiguration2.SMimeMessageSaveOnUpload.isTrue())
-				_item.Save();
-
-			// Failed or unknown methods fall back to Outlook's Unicode MSG format.
-			if (!saved)
-				_item.SaveAs(_pathName, Microsoft.Office.Interop.Outlook.OlSaveAsType.olMSGUnicode);
+			catch
+			{
+				PathMethods.SafeDelete(_pathName, Log);
+				_pathName = null;
+				throw;
+			}
 
 			return _pathName;
 
