@@ -169,7 +169,7 @@ namespace Daltedor.Harmony.AddIn.Conversion
                 // plain output uses a newline in place of spaces.
                 if (someAttachmentsDeleted && replacementsProcessed == 1)
                 {
-                    var r2 = range;
+                    object r2 = range;
                     if (addRc)
                         range.InlineShapes.AddHorizontalLineStandard(ref r2);
                     else

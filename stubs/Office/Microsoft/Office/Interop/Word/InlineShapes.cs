@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Word
     {
         int Count { get; }
         InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range);
-        InlineShape AddHorizontalLineStandard(ref Range Range);
+        InlineShape AddHorizontalLineStandard(ref object Range);
     }
 
     internal class InlineShapesClass : InlineShapes
@@ -32,7 +32,7 @@ namespace Microsoft.Office.Interop.Word
         public InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range) =>
             Insert(Range as RangeClass, WdInlineShapeType.wdInlineShapePicture);
 
-        public InlineShape AddHorizontalLineStandard(ref Range Range) => Insert(Range as RangeClass, WdInlineShapeType.wdInlineShapeHorizontalLine);
+        public InlineShape AddHorizontalLineStandard(ref object Range) => Insert(Range as RangeClass, WdInlineShapeType.wdInlineShapeHorizontalLine);
 
         private InlineShape Insert(RangeClass range, WdInlineShapeType type)
         {
