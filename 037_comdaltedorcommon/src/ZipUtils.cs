@@ -79,9 +79,10 @@ namespace com.daltedor.common
             }
             catch (global::System.Exception t)
             {
-                // Failures are logged, not thrown, so callers cannot tell whether the archive was
-                // written.
+                // Failures are logged, not thrown; a partly written archive is removed, so callers
+                // tell from its absence that it was not written.
                 global::com.daltedor.common.ZipUtils.Log.log(global::java.util.logging.Level.SEVERE, "", t);
+                new global::java.io.File(zipfilename).delete();
             }
         }
     }

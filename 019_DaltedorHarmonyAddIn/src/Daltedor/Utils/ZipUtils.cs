@@ -58,9 +58,10 @@ namespace Daltedor.Utils
             }
             catch (Exception ex)
             {
-                // Every error is logged and swallowed. The caller gets no exception, and a partly
+                // Every error is logged and passed on to the caller. A partly
                 // written zip file can remain.
                 Log.Error("Exception during processing {0}", ex);
+                throw;
             }
         }
     }
