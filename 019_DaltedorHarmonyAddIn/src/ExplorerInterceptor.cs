@@ -131,8 +131,10 @@ namespace Daltedor.Harmony.AddIn
 
         private void InitWordApp()
         {
-            IOutlookItem item = CreateFromSelection();
-            if (item != null && item.WordEditor != null) _wordApp = ((Document)item.WordEditor).Application;
+            using (IOutlookItem item = CreateFromSelection())
+            {
+                if (item != null && item.WordEditor != null) _wordApp = ((Document)item.WordEditor).Application;
+            }
         }
 
         public override bool IsInline { get { 
