@@ -588,7 +588,8 @@ namespace Daltedor.Harmony.AddIn
                 Log.Debug("activeWindow is Explorer");
                 var explorer = (Explorer)activeWindow;
                 var explorerInterceptor = GetInterceptor(explorer);
-                if (explorerInterceptor != null && !explorerInterceptor.CanClose())
+                if (explorerInterceptor == null) return null;
+                if (!explorerInterceptor.CanClose())
                 {
                     Log.Debug("CheckCanClose returned false, aborting SaveAttachments");
                     return null;
