@@ -329,10 +329,11 @@ namespace Daltedor.Harmony.AddIn
             if (Sidebar.IsDisposed) //already disposed
                 return; 
             
-            // There is nothing to re-enable unless DisableWindow created a disabler. Clearing it
+            // Without a disabler only the toolbar is re-enabled. Clearing the disabler
             // afterwards lets WindowDisabled report false.
             if (_windowDisabler == null)
             {
+                Sidebar.EnableToolbar(true);
                 return;
             }
             _windowDisabler.ReEnable();
