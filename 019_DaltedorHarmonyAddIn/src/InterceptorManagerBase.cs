@@ -119,9 +119,9 @@ namespace Daltedor.Harmony.AddIn
             // Iterates over a snapshot, because firing a close event can make an interceptor
             // close, and Interceptors.Remove during the loop would break a live enumeration.
             var list = new List<TInterceptor>(Interceptors);
-            // One CloseArgs is shared by every window, so an InTaxonomy or Cancel flag set by one
-            // interceptor is still set when the next one is checked.
-            var closeArgs = new CloseArgs();
+            // Each window gets its own CloseArgs; a pending taxonomy operation from any window is
+            // remembered across the loop.
+            bool inTaxonomy = false;
             foreach (var interceptor in list)
             {
                 // Skips interceptors that an earlier iteration of this loop already removed from
@@ -130,12 +130,14 @@ namespace Daltedor.Harmony.AddIn
                     continue;
                 }
 
+                var closeArgs = new CloseArgs();
                 interceptor.FireEvent(closeArgs);
 
                 // A pending taxonomy operation only postpones shutdown; the loop goes on so each
                 // remaining window still gets its close event.
                 if (closeArgs.InTaxonomy)
                 {
+                    inTaxonomy = true;
                     args.Cancel = true;
                 }
                 else {
@@ -153,7 +155,7 @@ namespace Daltedor.Harmony.AddIn
 
 
             //if there is Taxonomy operation request, we would like to close the explorer when we are done
-            if (closeArgs.InTaxonomy)
+            if (inTaxonomy)
             {
                 args.Cancel = true;
                 // Shutdown is retried once the last interceptor closes;
