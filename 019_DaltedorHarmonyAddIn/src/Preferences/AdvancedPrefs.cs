@@ -269,10 +269,10 @@ namespace Daltedor.Harmony.AddIn.Preferences
 				try
 				{
 					CultureInfo c = CultureInfo.CreateSpecificCulture(locales[i]);
-					this._cultures.Add(c);
 					// Keeps the native name up to the opening parenthesis, e.g. "English (United
 					// States)" becomes "English ".
 					string cultureString = c.NativeName.Substring(0, c.NativeName.IndexOf("("));
+					this._cultures.Add(c);
 					this.cmbLanguages.Items.Add(CultureInfo.CurrentCulture.TextInfo.ToTitleCase(cultureString));
 					// A stored value may be either the two-letter code ("en") or the full name
 					// ("en-US"). When several locales match, the last one listed wins.
@@ -318,12 +318,18 @@ namespace Daltedor.Harmony.AddIn.Preferences
 		#region Event Handlers
 		private void btnNetwork_Click(object sender, EventArgs e)
 		{
-			new NetworkConnectionsForm().ShowDialog(this);
+			using (NetworkConnectionsForm form = new NetworkConnectionsForm())
+			{
+				form.ShowDialog(this);
+			}
 		}
 
 		private void btnAdHocShare_Click(object sender, EventArgs e)
 		{
-			new AdHocShareSettings(_emailConfiguration, _brandingConfiguration).ShowDialog(this);
+			using (AdHocShareSettings form = new AdHocShareSettings(_emailConfiguration, _brandingConfiguration))
+			{
+				form.ShowDialog(this);
+			}
 		}
 
 		private void btnSaveAttsOptions_Click(object sender, EventArgs e)
