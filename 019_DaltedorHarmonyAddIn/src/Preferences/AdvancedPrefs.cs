@@ -118,9 +118,9 @@ namespace Daltedor.Harmony.AddIn.Preferences
 			chkBxMove.OnApply();
 			chkBxUniqueName.OnApply();
 
-			// When the prompt setting is read-only, the stored value is kept, but it still drives
-			// the button state below.
-			if (!_emailConfiguration.IsPromptToSaveEmailOnSendReadOnly)
+			// When the prompt setting is read-only, or the page was never shown (the combo is filled
+			// at load), the stored value is kept, but it still drives the button state below.
+			if (!_emailConfiguration.IsPromptToSaveEmailOnSendReadOnly && cmbSaveOnSend.SelectedItem != null)
 			{
 				_emailConfiguration.PromptToSaveEmailOnSend = ((SaveOnSendValues)cmbSaveOnSend.SelectedItem).RegValue;
 			}

@@ -242,6 +242,8 @@ namespace Daltedor.Harmony.AddIn.Preferences
                 // An exception stops the remaining handlers from applying, but a restart warning
                 // already owed is still shown.
                 Log.Error("Applying prefs failed!", e);
+                DialogResult = DialogResult.None;
+                BiDiMessageBox.Show(this, e.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -265,12 +267,13 @@ namespace Daltedor.Harmony.AddIn.Preferences
         }
 
         /// <summary>
-        /// OK applies and then runs the same OnExit step as Cancel.
+        /// OK applies and then, if applying succeeded, runs the same OnExit step as Cancel.
         /// </summary>
         private void propertiesOK_Click(object sender, EventArgs e)
         {
             propertiesApply_Click(sender, e);
-            propertiesCancel_Click(sender, e);
+            if (DialogResult != DialogResult.None)
+                propertiesCancel_Click(sender, e);
         }
 
         #endregion
