@@ -440,12 +440,18 @@ namespace Daltedor.Harmony.AddIn.Preferences
 
         private void addNonProxyHost_Click(object sender, EventArgs e)
         {
-            new ProxyHost(nonProxyHostList).ShowDialog();
+            using (var dialog = new ProxyHost(nonProxyHostList))
+            {
+                dialog.ShowDialog();
+            }
         }
 
         private void editNonProxyHost_Click(object sender, EventArgs e)
         {
-            new ProxyHost(nonProxyHostList).ShowDialog();
+            using (var dialog = new ProxyHost(nonProxyHostList))
+            {
+                dialog.ShowDialog();
+            }
         }
 
         /// <summary>
