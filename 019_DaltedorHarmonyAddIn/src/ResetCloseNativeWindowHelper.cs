@@ -27,7 +27,7 @@ namespace Daltedor.Harmony.AddIn
             }
 
             // A move to a negative position resets the close state.
-            if (m.Msg == WM_MOVE && ((long)m.LParam) < 0)
+            if (m.Msg == WM_MOVE && (unchecked((short)((long)m.LParam & 0xFFFF)) < 0 || unchecked((short)(((long)m.LParam >> 16) & 0xFFFF)) < 0))
                 _interceptor.ResetClose();
 
             bool reEnable = false;
