@@ -341,6 +341,7 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
             this.tlpContainer.SetColumnSpan(this.verifyLocation, 2);
             this.verifyLocation.Name = "verifyLocation";
             this.verifyLocation.UseVisualStyleBackColor = true;
+            this.verifyLocation.CheckedChanged += new System.EventHandler(this.verifyLocation_CheckedChanged);
             // 
             // tlpMoreOptions
             //
@@ -775,9 +776,8 @@ namespace Daltedor.Harmony.AddIn.SaveAttachments
                 if (!isChecked)
                     continue;
                 _checkedItems.Add(listViewItem);
-                // This is overwritten on each checked item, so only the last checked uploadable
-                // decides whether hasAttachment is true.
-                hasAttachment = u.Type == UploadableType.Attachment;
+                // Any checked attachment makes hasAttachment true.
+                hasAttachment |= u.Type == UploadableType.Attachment;
             }
 
             // The flag can only hide "always" here, never show it. SelectAllAttachments sets the
