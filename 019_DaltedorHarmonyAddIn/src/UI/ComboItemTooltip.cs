@@ -16,7 +16,7 @@ namespace Daltedor.Harmony.AddIn.UI
 		private readonly Control _invoker;
 		private readonly ToolTip _toolTip;
 		private string _currentText;
-		private int _tooltipedIndex;
+		private int _tooltipedIndex = -1;
 
 		protected ComboItemTooltip(ComboBox combo, ToolTip tooltip)
 		{
@@ -90,6 +90,7 @@ namespace Daltedor.Harmony.AddIn.UI
 
 		private void LocationCombo_DropDownClosed(object sender, EventArgs e)
 		{
+			_tooltipedIndex = -1;
 			_toolTip.Hide(Combo);
 		}
 
