@@ -78,16 +78,19 @@ namespace Daltedor.Harmony.AddIn.Utils
                             {
                                 continue;
                             }
-                            // A module is skipped only when Disabled is exactly the string "1"; a
-                            // non-string value throws here.
-                            if ((string) subKeyNameKey.GetValue("Disabled", "0") == "1")
+                            // A module is skipped only when Disabled reads as "1", whether stored
+                            // as a string or a number.
+                            if (Convert.ToString(subKeyNameKey.GetValue("Disabled", "0"), CultureInfo.InvariantCulture) == "1")
                             {
                                 continue;
                             }
                             // Assembly, FriendlyName, Path, Type and Version must exist, or
-                            // ToString throws and the whole load fails; only Path keeps just its
+                            // the entry is logged and skipped; only Path keeps just its
                             // directory.
-                            var moduleInfo = new ModuleInfo
+                            ModuleInfo moduleInfo;
+                            try
+                            {
+                            moduleInfo = new ModuleInfo
                                                  {
                                                      Assembly = subKeyNameKey.GetValue("Assembly").ToString(),
                                                      Scope = rootKey == Registry.LocalMachine
@@ -104,6 +107,12 @@ namespace Daltedor.Harmony.AddIn.Utils
                                                          ParseVersion(subKeyNameKey.GetValue("Version").ToString()),
                                                      Guid = ParseGuid(Convert.ToString(subKeyNameKey.GetValue("Guid")))
                                                  };
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.Error("Failed reading module info from registry", ex);
+                                continue;
+                            }
 
                             // A duplicate is dropped only when filtering is asked for and names
                             // are not mangled; equality is whatever ModuleInfo defines.

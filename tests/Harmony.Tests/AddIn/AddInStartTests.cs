@@ -178,6 +178,11 @@ namespace Harmony.Tests.AddIn
                 "<ModuleInfo Assembly='A' Type='T.Two' FriendlyName='Two' Version='no version'/></Modules>");
             RegisterModule("TestOne", "1.0", GoogleDocsGuid, "Docs");
             RegisterModule("TestTwo", "1", GoogleDocsGuid, "Docs");
+            // (an entry turned off with a number, and one without its Version, are left out; the others still load)
+            RegisterModule("TestOff", "3", GoogleDocsGuid, "Off");
+            RegisterModule("TestBroken", "4", GoogleDocsGuid, "Broken");
+            using (var key = Registry.CurrentUser.CreateSubKey(AddinsKey + @"\TestOff")) key.SetValue("Disabled", 1);
+            using (var key = Registry.CurrentUser.CreateSubKey(AddinsKey + @"\TestBroken")) key.DeleteValue("Version");
             try
             {
                 var infos = ModuleInfoLoader.GetModuleInfos(xml, true, false).Where(i => i.Assembly == "A" || i.Assembly == "TestModules").ToList();
