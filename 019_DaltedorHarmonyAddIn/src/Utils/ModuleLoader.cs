@@ -51,7 +51,7 @@ namespace Daltedor.Harmony.AddIn.Utils
             // the paths were added. The first existing file wins.
             foreach (
                 string path in
-                    _resolvingPathes.Select( path1 => System.IO.Path.Combine( path1, string.Format( "{0}.dll", args.Name ) ) )
+                    _resolvingPathes.Select( path1 => System.IO.Path.Combine( path1, string.Format( "{0}.dll", new AssemblyName( args.Name ).Name ) ) )
                         .Where( System.IO.File.Exists ) )
             {
                 try
