@@ -226,7 +226,7 @@ namespace Daltedor.Harmony.OutlookSidebar
                     bool changed = false;
 
                     if (_ctp.Visible != Visible) {
-                        pos.flags |= (uint)(_ctp.Visible? Win32.SetWindowPosFlags.SWP_HIDEWINDOW : Win32.SetWindowPosFlags.SWP_SHOWWINDOW);
+                        pos.flags |= (uint)(_ctp.Visible? Win32.SetWindowPosFlags.SWP_SHOWWINDOW : Win32.SetWindowPosFlags.SWP_HIDEWINDOW);
                         changed = true;
                     }
                     // Whenever the z-order is about to change, the host is kept above its siblings
@@ -364,6 +364,8 @@ namespace Daltedor.Harmony.OutlookSidebar
             {
                 if (_mixedHost == null)
                     CreateMixedHost();
+                if (_mixedHost == null)
+                    return;
 
                 // The 6-unit pad applies only when expanded without a resize panel, and the left
                 // pad is dropped for left docking. A right-docked expanded pane gives (6, 6), a
