@@ -216,7 +216,7 @@ namespace Daltedor.Harmony.OutlookSidebar.Controls
                     while (i2 > i1 && iii.GetPixel(i2, j) == ccc)
                         b.SetPixel(i2--, j, ccc);
 
-                    for (int i = i1; i < i2; i++)
+                    for (int i = i1; i <= i2; i++)
                         b.SetPixel(i, j, bg);
                 }
 
@@ -224,7 +224,9 @@ namespace Daltedor.Harmony.OutlookSidebar.Controls
                 // as wide as the label.
                 g.DrawImage(b, new Rectangle(0, 0, _imageWidth, _imageWidth));
                 g.DrawImage(Image, new Rectangle(0, 0, _imageWidth, _imageWidth));
+                b.Dispose();
             }
+            g.Dispose();
         }
 
         /// <summary>
