@@ -139,6 +139,7 @@ namespace Daltedor.Harmony.OutlookSidebar.Controls
         public void Reset()
         {
             _topHeight = 0;
+            _bottomHeight = _iconSize / 2;
             _drawables.Clear();
         }
 
@@ -194,6 +195,11 @@ namespace Daltedor.Harmony.OutlookSidebar.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && _toolTip != null)
+            {
+                _toolTip.Dispose();
+                _toolTip = null;
             }
             base.Dispose(disposing);
         }
