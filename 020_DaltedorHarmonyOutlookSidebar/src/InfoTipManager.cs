@@ -182,8 +182,10 @@ namespace Daltedor.Harmony.OutlookSidebar {
             // can be shown then too.
             tip.HandleDestroyed += delegate { lock (this) { _tipVisible = false; } };
 
-            // The flag is set before Show, so calls made during Show see the tip as visible.
+            // The flag is checked again and set before Show: of two calls that passed the first check at once, only
+            // one shows its tip. Calls made during Show see the tip as visible.
             lock (this) {
+                if (_tipVisible) { tip.Dispose(); return; }
                 _tipVisible = true;
             }
             tip.Show();
