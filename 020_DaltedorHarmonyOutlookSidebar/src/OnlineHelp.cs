@@ -110,14 +110,14 @@ namespace Daltedor.Harmony.OutlookSidebar
         public class ExternalScriptingObject
         {
             /// <summary>
-            /// Called from the help page's script. "&lt;br/&gt;" becomes a newline, then the whole
-            /// mailto string is escaped once.
+            /// Called from the help page's script. "&lt;br/&gt;" becomes a newline, then the subject
+            /// and body are each escaped once.
             /// </summary>
             public void sendMail(String subject, String body)
             {
-                Process.Start(Uri.EscapeUriString(
+                Process.Start(
                     string.Format("mailto:{0}?Subject={1}&Body={2}",
-                    "support@helpdesk.example", subject, body.Replace("<br/>", "\n"))));
+                    "support@helpdesk.example", Uri.EscapeDataString(subject), Uri.EscapeDataString(body.Replace("<br/>", "\n"))));
             }
 
             public void openDefaultBrowser(String url)
