@@ -135,7 +135,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         _positionStrategy = CreatePositionStartegy();
         _sidebarPanel = new SidebarPanel(this);
         if (_positionStrategy != null) _positionStrategy.Attach(SidebarMode);
-        _positionStrategy.ContentControl.FocusIn += delegate { this.FireEvent(new SidebarTabToJava()); };
+        if (_positionStrategy != null) _positionStrategy.ContentControl.FocusIn += delegate { this.FireEvent(new SidebarTabToJava()); };
     }
 
     /// <summary>
@@ -608,7 +608,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
 
             ThemeSupport theme = _themeSupport;
             _content.Top = UIUtil.scale(245);
-            _content.Height = Height - _content.Height;
+            _content.Height = Height - _content.Top;
             _content.Visible = true;
             string tooltip;
             if (_sidebar.WidgetHost.OutlookWindow.IsExplorer)
@@ -1482,7 +1482,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         /// </summary>
         protected override bool ProcessDialogKey(Keys keyData)
         {
-            if ((keyData & Keys.Tab) == Keys.Tab)
+            if ((keyData & Keys.KeyCode) == Keys.Tab)
             {
                 bool fwd = ((keyData & Keys.Shift) == 0);
                 Control first = null, last = null;
@@ -1658,7 +1658,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
             _resizeHintForm = new Form { BackColor = backColor, FormBorderStyle = FormBorderStyle.None, Opacity = 0.7, ShowInTaskbar = false };
             _resizeHintForm.Paint += delegate(object sender, PaintEventArgs e)
                                          {
-                                             var resizeGripPen = new Pen(gripColor, 2);
+                                             using (var resizeGripPen = new Pen(gripColor, 2))
                                              e.Graphics.DrawLine(resizeGripPen, Width / 2, 0, Width / 2, Height);
                                          };
         }
@@ -1666,7 +1666,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
         protected override void OnPaint(PaintEventArgs e)
         {
             // Visual resize indicator
-            var resizeGripPen = new Pen(gripColor);
+            using (var resizeGripPen = new Pen(gripColor))
             e.Graphics.DrawLine(resizeGripPen, Width / 2, 0, Width / 2, Height);
         }
 
@@ -1751,7 +1751,7 @@ public class Sidebar : ISidebar, IDisposable, IEventsProvider
             DoubleBuffered = true;
             this.CreateControl();
             Dock = DockStyle.Fill;
-            if (SidebarConfiguration.TaskPaneResize.isFalse() && !_sidebar._positionStrategy.IsCtpMode)
+            if (SidebarConfiguration.TaskPaneResize.isFalse() && _sidebar._positionStrategy != null && !_sidebar._positionStrategy.IsCtpMode)
                 _resizeHandlePanel = new ResizeHandlePanel(sidebar) { Dock = DockStyle.Left };
 
             _contentPanel = new ContentPanel(sidebar) { Dock = DockStyle.Fill };
