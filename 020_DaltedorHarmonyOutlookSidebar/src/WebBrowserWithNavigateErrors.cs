@@ -74,7 +74,9 @@ namespace Daltedor.Harmony.OutlookSidebar
 				[MarshalAs(UnmanagedType.IDispatch)] object pDisp, ref object url, ref object frame, ref object statusCode, ref bool cancel)
 			{
 				// The casts assume url and frame arrive as strings and statusCode as an int.
-				_parent.OnNavigateError(new WebBrowserNavigateErrorEventArgs((string) url, (string) frame, (int) statusCode, cancel));
+				WebBrowserNavigateErrorEventArgs e = new WebBrowserNavigateErrorEventArgs((string) url, (string) frame, (int) statusCode, cancel);
+				_parent.OnNavigateError(e);
+				cancel = e.Cancel;
 			}
 		}
     }
