@@ -17,6 +17,8 @@ public class ExtendedWebBrowser1 : Daltedor.Native.ExtendedWebBrowser
 {
     private readonly List<AxHost.ConnectionPointCookie> cookie = new List<AxHost.ConnectionPointCookie>();
 
+    private EventHandler<NavigateComplete2EventArgs> documentCompleteSink;
+
     /// <summary>
     /// Stays 7000 unless the constructor finds a FEATURE_BROWSER_EMULATION value for this
     /// executable.
@@ -70,7 +72,8 @@ public class ExtendedWebBrowser1 : Daltedor.Native.ExtendedWebBrowser
     /// </summary>
     public static bool urlInAllowPopups(string url)
     {
-        return GetAllowPopupsUrls().Any(url.Contains);
+        var allowPopupsUrls = GetAllowPopupsUrls();
+        return allowPopupsUrls != null && allowPopupsUrls.Any(url.Contains);
     }
 
     public override bool PreProcessMessage(ref Message m)
@@ -157,7 +160,8 @@ public class ExtendedWebBrowser1 : Daltedor.Native.ExtendedWebBrowser
             typeof(Native.DWebBrowserEvents2))
         );
 
-        DocumentComplete += (sender, arg) =>
+        DocumentComplete -= documentCompleteSink;
+        documentCompleteSink = (sender, arg) =>
         {
             var pdispWebBrowser = arg.PDisp as Native.IWebBrowser2;
             if (pdispWebBrowser == null) return;
@@ -177,6 +181,7 @@ public class ExtendedWebBrowser1 : Daltedor.Native.ExtendedWebBrowser
             {
             }
         };
+        DocumentComplete += documentCompleteSink;
     }
 
 
