@@ -49,6 +49,7 @@ namespace Obvaro.BrowserHost
         private IWebFactory _webFactory; 
         private readonly BrowserHostArgs _browserHostArgs;
         private DialogBrowserForm _childForm;
+        private string _lastTmpFile;
         private readonly MessageHandler _messageHandler;
         private IContainer components = null;
 
@@ -103,7 +104,7 @@ namespace Obvaro.BrowserHost
             }
             else
             {
-                FormBorderStyle = FormBorderStyle.FixedDialog;
+                FormBorderStyle = FormBorderStyle.None;
                 ShowInTaskbar = false;
                 WindowState = FormWindowState.Minimized;
             }
@@ -364,13 +365,29 @@ namespace Obvaro.BrowserHost
                 webBrowser.Url = "about:blank";
                 // The page is written to a temp file and opened from there; if anything fails, it
                 // is loaded directly through DocumentText.
+                DeleteTmpFile();
                 var filename = CreateTmpFile();
+                _lastTmpFile = filename;
                 System.IO.File.WriteAllText(filename, html);
                 webBrowser.Navigate(filename);
             }
             catch (Exception)
             {
                 webBrowser.DocumentText = html;
+            }
+        }
+
+        private void DeleteTmpFile()
+        {
+            if (string.IsNullOrEmpty(_lastTmpFile)) return;
+            try
+            {
+                System.IO.File.Delete(_lastTmpFile);
+                _lastTmpFile = null;
+            }
+            catch (Exception e)
+            {
+                LogMethods.Error(Log, e, "Unable to delete TEMP file: ");
             }
         }
 
@@ -422,6 +439,7 @@ namespace Obvaro.BrowserHost
             }
             // The message handler is disposed even when disposing is false.
             _messageHandler.Dispose();
+            DeleteTmpFile();
             base.Dispose(disposing);
         }
     }
