@@ -111,7 +111,7 @@ namespace Obvaro.BrowserHost
             Log.Debug("browser_Navigating");
             if (ShouldSuppressScripErrors)
                 this.webBrowser.ScriptErrorsSuppressed = false;
-            if (cancelNavigation(sender))
+            if (e.Url != null && closeMe.Any(s => Regex.IsMatch(e.Url.AbsoluteUri, s, RegexOptions.IgnoreCase)))
             {
                 this.Hide();
                 this.webBrowser.Refresh();
