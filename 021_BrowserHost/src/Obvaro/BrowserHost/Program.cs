@@ -42,9 +42,9 @@ namespace Obvaro.BrowserHost
 
             try
             {
-                // With fewer than three arguments the process shows usage and exits with -1 before
+                // With fewer than seven arguments the process shows usage and exits with -1 before
                 // parsing.
-                if (args.Length < 3)
+                if (args.Length < 7)
                 {
                     MessageBox.Show("usage: harmon.ie.BrowserHost.exe <listener handle> <url> <context> <app name>");
                     Environment.Exit(-1);
