@@ -82,6 +82,7 @@ namespace Obvaro.Preview
 			// A modal preview is always kept open, and the checkbox is hidden so this cannot be
 			// changed.
 			chkKeepOpen.Visible = false;
+			chkKeepOpen.CheckedChanged -= chkKeepOpen_CheckedChanged;
 			chkKeepOpen.Checked = true;
 			this.AutoSize = false;
 			// Without an owner window, TopMost keeps the modal preview above other windows.
@@ -158,7 +159,7 @@ namespace Obvaro.Preview
 					// session. _canLogIn is then cleared so this happens only once per refresh.
 					if (regex.IsMatch(wb) && webBrowser.IsDocumentLoaded())
 					{
-						var script = String.Format("<a id='previewLink' href='{0}'></a>", PreviewArgs.previewUrl);
+						var script = String.Format("<a id='previewLink' href='{0}'></a>", System.Net.WebUtility.HtmlEncode(PreviewArgs.previewUrl));
 						webBrowser.BodyText = script + webBrowser.BodyText;
 						webBrowser.ClickElementById("previewLink");
 						_canLogIn = false;
@@ -399,9 +400,10 @@ namespace Obvaro.Preview
 				_canLogIn = true;
 				string value = RegistryManager.GetValue(KeepPreviewWindowOpen, bool.TrueString);
 				bool keepOpen;
-				// When the value does not parse, keepOpen stays false.
+				// When the value does not parse, keepOpen stays false. A modal preview stays kept open
+				// whatever the stored choice.
 				Boolean.TryParse(value, out keepOpen);
-				chkKeepOpen.Checked = keepOpen;
+				chkKeepOpen.Checked = keepOpen || PreviewArgs.isModalType();
 				string title = PreviewArgs.itemName;
 				lblTitle.MaximumSize = new System.Drawing.Size(lnkOpenInOutlook.Location.X - lblTitle.Location.X, lnkOpenInOutlook.Size.Height);
 				lblTitle.Text = title;
@@ -491,7 +493,7 @@ namespace Obvaro.Preview
 						if (CultureUtils.EqualsIgnoreCase(ext, MSG_EXTENSION))
 							message = Obvaro.Preview.Properties.DisplayStrings.NotSupportedForMailItem;
 						else
-							message = String.Format(Obvaro.Preview.Properties.DisplayStrings.NotSupported, ext);
+							message = String.Format(Obvaro.Preview.Properties.DisplayStrings.NotSupported, System.Net.WebUtility.HtmlEncode(ext));
 					addResponse("NotSupported");
 					if (webBrowser.IsDocumentLoaded())
 						webBrowser.OpenNew(false);
