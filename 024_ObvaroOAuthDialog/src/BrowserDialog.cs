@@ -62,8 +62,8 @@ namespace Obvaro.OAuthDialog
                             // axis at zero.
                             System.Drawing.Size s = new System.Drawing.Size();
                             System.Drawing.Rectangle r = System.Windows.Forms.Screen.FromHandle(Handle).Bounds;
-                            s.Width = fixedWidth ? width : r.Width;
-                            s.Height = fixedHeight ? height : r.Height;
+                            s.Width = fixedWidth ? Width : r.Width;
+                            s.Height = fixedHeight ? Height : r.Height;
                             MaximumSize = s;
                         }
                     };
