@@ -283,7 +283,7 @@ namespace Obvaro.OAuthDialog
 						, DisplayStrings.GenericCallToAction
 						, string.Format(DisplayStrings.GenericCallToAction1, "https://support.example/documentation/sharepoint/outlook/troubleshooting#logs")
 						, DisplayStrings.GenericCallToAction2);
-					Log.TrackError(_args.SiteUrl.NotEmpty() ? _args.SiteUrl : _args.LoginHint, "OAuthDialog.ErrorOccured. error: {0}, error_subcode: {1}, error_description: {2} login url: {3}, redirect url: {4}", error, error_subcode, error_description, _args.LogoutUrl, _args.RedirectUrl);
+					Log.TrackError(_args.SiteUrl.NotEmpty() ? _args.SiteUrl : _args.LoginHint, "OAuthDialog.ErrorOccured. error: {0}, error_subcode: {1}, error_description: {2} login url: {3}, redirect url: {4}", error, error_subcode, error_description, _args.LoginUrl, _args.RedirectUrl);
 				}
 				return true;
 			}
