@@ -20,6 +20,8 @@ namespace Obvaro.SDK
     return OverwriteAction.OverwriteExisting;
   if (value == OverwriteAction.CreateNew.ToString())
     return OverwriteAction.CreateNew;
+  if (value == OverwriteAction.Skip.ToString())
+    return OverwriteAction.Skip;
   if (value == OverwriteAction.Choose.ToString())
   return OverwriteAction.Choose;
   return null;
