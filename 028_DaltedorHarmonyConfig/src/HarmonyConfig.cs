@@ -322,7 +322,7 @@ using Microsoft.Win32;
             {
                 if (key != null)
                 {
-                    string folder = Environment.ExpandEnvironmentVariables(key.GetValue(null).ToString());
+                    string folder = Environment.ExpandEnvironmentVariables(Convert.ToString(key.GetValue(null, string.Empty)));
                     if (Directory.Exists(folder))
                     {
                         return folder.Replace('\\', '/');
@@ -375,7 +375,7 @@ using Microsoft.Win32;
                             {
                                 if (innerKey != null)
                                 {
-                                    return innerKey.GetValue(null).ToString(); // no handling of Environment.ExpandEnvironmentVariables since this should be the "literal" one.
+                                    return innerKey.GetValue(null)?.ToString(); // no handling of Environment.ExpandEnvironmentVariables since this should be the "literal" one.
                                 }
                             }
                         }
@@ -385,7 +385,7 @@ using Microsoft.Win32;
                             {
                                 if (innerKey != null)
                                 {
-                                    return innerKey.GetValue(null).ToString();  // no handling of Environment.ExpandEnvironmentVariables since this should be the "literal" one.
+                                    return innerKey.GetValue(null)?.ToString();  // no handling of Environment.ExpandEnvironmentVariables since this should be the "literal" one.
                                 }
                             }
                         }

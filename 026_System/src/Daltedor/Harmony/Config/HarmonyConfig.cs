@@ -38,6 +38,7 @@ namespace Daltedor.Harmony.Config
         // User data paths (roaming and local).
         private static string _userRoamingPathData;
         private static string _userLocalPathData;
+        private static volatile bool _configDataReady;
 
         private static volatile bool _rRestServiceAllowed=true;
         private static string _entRestServiceURL;
@@ -177,11 +178,12 @@ namespace Daltedor.Harmony.Config
                 {
                     // Opens the key for writing in both roots; writing under the local machine key
                     // needs rights that a normal user may not have.
-                    using (RegistryKey harmonySubKey = rootKey.OpenSubKey(HarmonyKey, true))
+                    using (RegistryKey harmonySubKey = OpenHarmonyKeyForWrite(rootKey))
                     {
                         try
                         {
-                            harmonySubKey.SetValue("IP Server", value ? 1 : 0);
+                            if (harmonySubKey != null)
+                                harmonySubKey.SetValue("IP Server", value ? 1 : 0);
                         }
                         finally
                         {
@@ -210,6 +212,18 @@ namespace Daltedor.Harmony.Config
         #endregion
 
         #region Methods
+
+        private static RegistryKey OpenHarmonyKeyForWrite(RegistryKey rootKey)
+        {
+            try
+            {
+                return rootKey.OpenSubKey(HarmonyKey, true);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
 
         /// <summary>
         /// Returns an empty string, never null, when the key or the value is missing or the read
@@ -276,19 +290,20 @@ namespace Daltedor.Harmony.Config
             // Double-checked locking: this first check skips the lock once the paths are set, and
             // the second check stops two threads that got past it together from both running the
             // move.
-            if (null != _userLocalPathData) return;
+            if (_configDataReady) return;
 
             lock (RootKeys)
             {
-                if (null != _userLocalPathData) return;
+                if (_configDataReady) return;
 
                 // Retrieve values to field, but do not set it yet.
                 // We want to do it together with updateConfigLocation because it calls EnterpriseStatus which sets values.
                 _userRoamingPathData = GetUserRoamingDataPath();
-                // The Local path is set last because it is the flag the checks above test.
+                // The flag the checks above test is set only after the move has finished.
                 _userLocalPathData = GetUserLocalDataPath();
 
                 UpdateConfigLocation();
+                _configDataReady = true;
             }
         }
 
@@ -461,8 +476,8 @@ namespace Daltedor.Harmony.Config
                 if (roamingDataFolderKey != null)
                 {
                     // The default value of the key may hold environment variables; if that value
-                    // is missing, ToString throws.
-                    string dataFolder = Environment.ExpandEnvironmentVariables(roamingDataFolderKey.GetValue(null).ToString());
+                    // is missing, it reads as empty and no folder is found.
+                    string dataFolder = Environment.ExpandEnvironmentVariables(Convert.ToString(roamingDataFolderKey.GetValue(null, string.Empty)));
 
                     if (Directory.Exists(dataFolder))
                     {
@@ -525,7 +540,8 @@ namespace Daltedor.Harmony.Config
                             {
                                 if (roamingData != null)
                                 {
-                                    return roamingData.GetValue(null).ToString();
+                                    object roamingValue = roamingData.GetValue(null);
+                                    return roamingValue == null ? null : roamingValue.ToString();
                                 }
                             }
                         }
@@ -535,7 +551,8 @@ namespace Daltedor.Harmony.Config
                             {
                                 if (localData != null)
                                 {
-                                    return localData.GetValue(null).ToString();
+                                    object localValue = localData.GetValue(null);
+                                    return localValue == null ? null : localValue.ToString();
                                 }
                             }
                         }
