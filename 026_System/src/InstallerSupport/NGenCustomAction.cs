@@ -69,9 +69,11 @@ namespace InstallerSupport
             try
             {
                 Log.Debug(">>>>" + NgenExe + " " + si.Arguments);
-                Process p = Process.Start(si);
-                if (wait)
-                    p.WaitForExit();
+                using (Process p = Process.Start(si))
+                {
+                    if (wait)
+                        p.WaitForExit();
+                }
             }
             catch (Exception ex)
             {
