@@ -30,6 +30,9 @@ namespace Daltedor.Harmony
             if (bounds.Right > screen.X + screen.Width)
                 bounds.X -= bounds.Right - screen.X - screen.Width;
 
+            if (bounds.X < screen.X)
+                bounds.X = screen.X;
+
             if (bounds.Bottom > screen.Y + screen.Height)
                 bounds.Y -= bounds.Bottom - screen.Y - screen.Height;
 
