@@ -192,7 +192,7 @@ namespace Daltedor.Harmony.SaveAttachments
                         _image = _imageSaveAndOpen;
                         _superTip = _stSaveAndOpen;
                         _openAfterSave = true;
-                        pressed = true;
+                        pressed = pressed || control.Id.Equals(_idSaveOpen);
                     }
 
                     var session = ow.CurrentSession;

@@ -38,6 +38,10 @@ namespace Harmony.Tests.AddIn
                     Assert.True(Outlook.Run(() => Outlook.AddIn.Button_Pressed(new WebTabsTests.RibbonControl("CheckSaveMessageButton_NewMail__btn", inspector))));
                     Assert.True(session.SaveMessage);
                     Assert.True(Outlook.AddIn.ConfigurationProvider.EmailConfiguration.SaveOnSendButtonState);
+                    // The single Save and Open toggle (the layout when the prompt is read-only) turns it off again.
+                    Outlook.Run(() => Outlook.AddIn.Button_Toggle(new WebTabsTests.RibbonControl("CheckSaveMessageButton_NewMailSingleSaveAndOpen", inspector), false));
+                    Assert.False(session.SaveMessage);
+                    Assert.False(Outlook.AddIn.ConfigurationProvider.EmailConfiguration.SaveOnSendButtonState);
 
                     Assert.False(Outlook.Run(() => Outlook.AddIn.Button_Visible(new WebTabsTests.RibbonControl("VerifyLinksAccessButton", inspector))));
                     Outlook.AddIn.ConfigurationProvider.Settings.setValue("ShowVerifyLinksRibbonButton", "true");
