@@ -96,10 +96,11 @@ namespace Daltedor.Harmony.SaveAttachments
                             var filename = attachment.FileName;
                             var propertyAccessor = attachment.PropertyAccessor.RefSave(attachments);
                             var contentType = propertyAccessor.GetProperty<string>(PR_ATTACH_MIME_TAG);
-                            // This returns the result for the first attachment that can be read,
-                            // so later attachments are never examined.
-                            return (filename == RestrictedAttachmentName &&
-                                    contentType == RestrictedAttachmentContentType);
+                            // This returns true for the first readable attachment that reveals
+                            // protected content; otherwise later attachments are examined.
+                            if (filename == RestrictedAttachmentName &&
+                                    contentType == RestrictedAttachmentContentType)
+                                return true;
                         }
                         catch { }
                 }
