@@ -108,7 +108,7 @@ namespace Daltedor.Harmony.SaveAttachments
             // Places the popup near the mouse pointer, pulled left by the link's width and raised
             // by the cursor's height.
             Location = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X - this.lblShowLocationLink.ClientRectangle.Width + this.Cursor.Size.Width, System.Windows.Forms.Cursor.Position.Y - this.Cursor.Size.Height);
-            _tt = new ToolTip();
+            _tt = new ToolTip(this.components);
             _tt.SetToolTip(lblShowLocationLink, _location.BreadCrumb);
         }
 
