@@ -128,9 +128,9 @@ namespace Daltedor.Harmony.Utils
                 {
                     using (var pNameSpace = obvaro.GetNamespace("MAPI").RefDisposer())
                     {
-                        // The recipient is created from the existing SMTPAddress, so an empty
-                        // address gives nothing Resolve can match.
-                        var recipient = pNameSpace.Item.CreateRecipient(smtpInfo.SMTPAddress).RefSave(pNameSpace);
+                        // The recipient is created from the given address, since the cached
+                        // SMTPAddress may be empty or a legacy DN.
+                        var recipient = pNameSpace.Item.CreateRecipient(address).RefSave(pNameSpace);
                         if (recipient!=null && recipient.Resolve()) {
                             string name = recipient.AddressEntry.RefSave(pNameSpace).Name;
                             string smtpAddress = MailUtils.GetSMTPAddress(recipient);
@@ -141,7 +141,7 @@ namespace Daltedor.Harmony.Utils
                             // On a failed resolve the raw address is cached as both name and SMTP
                             // address, so later GetSMTPInfo calls for it skip the Outlook lookup.
                             CacheSMTPInfo(address, new UserSMTPInfo(address, address));
-                            if (Log.IsDebugEnabled) Log.DebugFormat("GetRefreshedSMTPInfo failed to create recipient via MAPI namespace for address {0}", smtpInfo.SMTPAddress);
+                            if (Log.IsDebugEnabled) Log.DebugFormat("GetRefreshedSMTPInfo failed to create recipient via MAPI namespace for address {0}", address);
                         }
                     }
                 }
@@ -154,11 +154,12 @@ namespace Daltedor.Harmony.Utils
         }
 
         /// <summary>
-        /// Unlike the type and exchange overloads, this does not check for null after loading, so a
-        /// failed CacheCurrentUser ends in a NullReferenceException here.
+        /// Like the type and exchange overloads, this returns null when CacheCurrentUser fails to
+        /// load the addresses.
         /// </summary>
         public IEnumerable<string> GetCurrentUserAddresses(Application application) {
             if (_currentUserAddressesInfo == null) CacheCurrentUser(application);
+            if (_currentUserAddressesInfo == null) return null;
             return _currentUserAddressesInfo.Select(info => info.SMTPInfo.SMTPAddress).ToList();
         }
 
@@ -228,8 +229,8 @@ namespace Daltedor.Harmony.Utils
             {
                 CacheCurrentUser(application);
             }
-            // Like GetCurrentUserAddresses, this fails with NullReferenceException when loading
-            // left the list null.
+            // Like GetCurrentUserAddresses, this returns null when loading left the list null.
+            if (_currentUserAddressesInfo == null) return null;
             return _currentUserAddressesInfo.Select(info => info.SMTPInfo.SMTPAddress).ToList();
         }
 

@@ -1850,7 +1850,8 @@ namespace Daltedor.Harmony.Utils
 
 		public static string GetCurrentUserMailAddressExchangeFirst(Application application)
 		{
-			var first = GetCurrentUserMailAddressesExchangeFirst(application).FirstOrDefault();
+			var addresses = GetCurrentUserMailAddressesExchangeFirst(application);
+			var first = addresses != null ? addresses.FirstOrDefault() : null;
 		    var returnValue = first.NotEmpty() ? GetEncodedEmail(first) : string.Empty;
             Log.DebugFormat("GetCurrentUserMailAddressExchangeFirst: returned mail address: {0}", returnValue);
 		    return returnValue;
@@ -1858,7 +1859,8 @@ namespace Daltedor.Harmony.Utils
 
 		public static bool CurrentUserAddressesContains(Application application, string address)
 		{
-            return GetCurrentUserAddresses(application).Any(a => CultureUtils.EqualsIgnoreCase(address, a));
+            var addresses = GetCurrentUserAddresses(application);
+            return addresses != null && addresses.Any(a => CultureUtils.EqualsIgnoreCase(address, a));
 		}
 
         public static string[] GetUsageCurrentEmails(IHarmony harmony) {
@@ -1888,6 +1890,7 @@ namespace Daltedor.Harmony.Utils
         public static IEnumerable<string> GetCurrentUserMailAddressesExchangeFirst(Application application)
         {
             var addresses = _addressCache.GetCurrentUserSMTPAddresses(application, rdoAccountType.atExchange);
+            if (addresses == null) return null;
             // The union keeps Exchange addresses first and drops duplicates.
             addresses = addresses.Union(_addressCache.GetCurrentUserSMTPAddresses(application, true));
             addresses = addresses.Union(_addressCache.GetCurrentUserSMTPAddresses(application));

@@ -571,7 +571,8 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
 
         private static bool CurrentUserAddressesContains(string address)
         {
-            return MailUtils.GetCurrentUserAddresses(_obvaro.Application).Any(a => address.EqualsIgnoreCase(a));
+            var addresses = MailUtils.GetCurrentUserAddresses(_obvaro.Application);
+            return addresses != null && addresses.Any(a => address.EqualsIgnoreCase(a));
         }
 
         /// <summary>
