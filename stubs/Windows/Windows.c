@@ -1041,7 +1041,7 @@ intptr_t GetModuleHandleW(const wchar *name) { errno = 126; return 0; }
 
 /* A handle is one of these: an event (named or not) or a process. Errors are reported through errno, where Mono reads
    the last error, as Windows' error codes. */
-typedef struct Object { int pid; BOOL manual, signalled; wchar *name; pthread_cond_t changed; struct Object *next; } Object;
+typedef struct Object { int pid, handles; BOOL manual, signalled; wchar *name; pthread_cond_t changed; struct Object *next; } Object;
 static Object *objects;
 
 static Object *find_event(const wchar *name)
@@ -1054,7 +1054,7 @@ static Object *find_event(const wchar *name)
 static Object *new_object(int pid, BOOL manual, BOOL signalled, const wchar *name)
 {
     Object *o = calloc(1, sizeof *o);
-    o->pid = pid, o->manual = manual, o->signalled = signalled, o->name = wcsdup16(name);
+    o->pid = pid, o->handles = 1, o->manual = manual, o->signalled = signalled, o->name = wcsdup16(name);
     pthread_cond_init(&o->changed, NULL);
     o->next = objects, objects = o;
     return o;
@@ -1074,7 +1074,8 @@ Object *CreateEventW(void *security, BOOL manual, BOOL initial, const wchar *nam
     pthread_mutex_lock(&lock);
     o = name ? find_event(name) : NULL;
     errno = o ? 183 : 0;
-    if (!o) o = new_object(0, manual, initial, name);
+    if (o) o->handles++;
+    else o = new_object(0, manual, initial, name);
     pthread_mutex_unlock(&lock);
     return o;
 }
@@ -1086,8 +1087,26 @@ Object *OpenEventW(unsigned access, BOOL inherit, const wchar *name)
     pthread_mutex_lock(&lock);
     o = find_event(name);
     errno = o ? 0 : 2;
+    if (o) o->handles++;
     pthread_mutex_unlock(&lock);
     return o;
+}
+
+/* The event or process goes with its last handle: its name is free again and the handle names nothing (ERROR_INVALID_HANDLE
+   after). Its memory is kept, for a wait that may still be on it. */
+BOOL CloseHandle(Object *h)
+{
+    Object **at;
+    BOOL ok;
+    pthread_mutex_lock(&lock);
+    if ((ok = is_object(h)) && --h->handles == 0)
+    {
+        for (at = &objects; *at != h; at = &(*at)->next);
+        *at = h->next;
+    }
+    errno = ok ? 0 : 6;
+    pthread_mutex_unlock(&lock);
+    return ok;
 }
 
 BOOL SetEvent(Object *h)

@@ -542,7 +542,7 @@ namespace Daltedor.Harmony.Utils
 					{
 						// Drafts and mail with a pending draft reply keep the plain saved-mail
 						// icon instead of the declared-record icons.
-						if (SidebarConfiguration.EnableDeclareRecordAction.isTrue() && !isDraftMail(harmony, item.NativeItem as MailItem))
+						if (SidebarConfiguration.EnableDeclareRecordAction.isTrue() && item.NativeItem is MailItem && !isDraftMail(harmony, item.NativeItem as MailItem))
 							SetDeclareRecordIcon(item);
 						else
 							item.IconIndex = (int)OutlookMailIconsUsedByObvaro.SaveItem;
@@ -626,6 +626,7 @@ namespace Daltedor.Harmony.Utils
                     Log.Error(string.Format("Leaving FolderContainsEvaultItems. Cannot create session"));
                     return false;
                 }
+                using (session.RefDisposer())
                 using (var folder = session.GetFolderFromPath(stripped).RefDisposer()) {
 	                if (null != folder.Item)
 		                return CollectionContainsEvaultItems(harmony, folder.Item.Items.RefSave(folder).SafeEnum());
@@ -980,6 +981,9 @@ namespace Daltedor.Harmony.Utils
             return false;
         }
 
+        [DllImport("kernel32.dll", EntryPoint = "CloseHandle")]
+        private static extern bool CloseEventHandle(IntPtr handle);
+
         public static void SetNamedEvent(string eventName) {
             if (eventName.NotEmpty()) {
                 // EVENT_ALL_ACCESS
@@ -990,9 +994,13 @@ namespace Daltedor.Harmony.Utils
                 // only logged.
                 if (hEvent == IntPtr.Zero && err != 0) throw new ApplicationException(string.Format("Opening event '{0}' failed with error code '{1}'", eventName, err));
 
-                if (Win32.SetEvent(hEvent) == 0) {
-                    var msg = string.Format("Setting named event '{0}' failed with error code '{1}'", eventName, Marshal.GetLastWin32Error());
-                    Log.Error(msg);
+                try {
+                    if (Win32.SetEvent(hEvent) == 0) {
+                        var msg = string.Format("Setting named event '{0}' failed with error code '{1}'", eventName, Marshal.GetLastWin32Error());
+                        Log.Error(msg);
+                    }
+                } finally {
+                    if (hEvent != IntPtr.Zero) CloseEventHandle(hEvent);
                 }
             }
         }
@@ -1996,6 +2004,7 @@ namespace Daltedor.Harmony.Utils
 
 				RDOSession rdSession = MailUtils.CreateRdoSession(harmony.Application);
 				if (null == rdSession) return false;
+				using (rdSession.RefDisposer())
 				using (var rdDraftFolder = rdSession.GetDefaultFolder(rdoDefaultFolders.olFolderDrafts).RefDisposer()) {
 					if (null != rdDraftFolder.Item) {
 						foreach (IRDOMail msg in rdDraftFolder.Item.Items.RefSave(rdDraftFolder).SafeEnum()) {
