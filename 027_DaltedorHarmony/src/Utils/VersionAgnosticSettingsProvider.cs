@@ -80,9 +80,9 @@ namespace Daltedor.Harmony.Utils
                     }
                     else
                     {
-                        // A value spread over several lines is joined with no separator, so its
-                        // line breaks are lost. For example, "a" then "b" gives "ab".
-                        values2[key] = values2[key] == null ? line : string.Concat(values2[key], line);
+                        // A value spread over several lines is joined with line breaks, so its
+                        // lines are kept. For example, "a" then "b" gives "a", newline, "b".
+                        values2[key] = values2[key] == null ? line : string.Concat(values2[key], Environment.NewLine, line);
                     }
                 }
             }
