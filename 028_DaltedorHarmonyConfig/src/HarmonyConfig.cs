@@ -21,6 +21,7 @@ using Microsoft.Win32;
         static string _entRestServiceURL;
         private static volatile bool _isAllowedToRun = true;
         private static volatile bool _rRestServiceAllowed = true;
+        private static volatile bool _configInitialized;
         public static string EntRestServiceURl
         {
             get
@@ -107,8 +108,16 @@ using Microsoft.Win32;
                     return;
                 foreach (RegistryKey rootKey in RootKeys)
                 {
-                    using (var key = rootKey.OpenSubKey(HarmonyKey, true))
-                        key.SetValue("IP Server", value ? 1 : 0);
+                    try
+                    {
+                        // ignore errors 
+                        using (var key = rootKey.OpenSubKey(HarmonyKey, true))
+                            if (key != null)
+                                key.SetValue("IP Server", value ? 1 : 0);
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
                 _isEnterprise = value;
             }
@@ -186,7 +195,7 @@ using Microsoft.Win32;
 
         private static void InitConfigData()
         {
-            if (null != _userLocalPathData)
+            if (_configInitialized)
             {
                 return;
             }
@@ -200,6 +209,7 @@ using Microsoft.Win32;
                 _userLocalPathData = GetUserLocalDataPath();
 
                 UpdateConfigLocation();
+                _configInitialized = true;
             }
         }
 
