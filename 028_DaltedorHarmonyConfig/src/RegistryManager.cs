@@ -60,7 +60,7 @@ namespace Daltedor.Harmony.Config
         public static void SetValue(string keyName,
                                      string value)
         {
-            string keyPath = string.Format("{0}\\{1}", PreferencesKey.Name, keyName);
+            string keyPath = string.Format("{0}\\{1}\\{2}", Registry.CurrentUser.Name, PreferencesPath, keyName);
 
             // saves the key to the HKEY_CURRENT_USER Prefs key
             Registry.SetValue(keyPath, "", value);
@@ -68,14 +68,14 @@ namespace Daltedor.Harmony.Config
 
         public static void SetPrefKeyValue(string keyName, string value)
         {
-            string keyPath = string.Format("{0}", PreferencesKey.Name);
+            string keyPath = string.Format("{0}\\{1}", Registry.CurrentUser.Name, PreferencesPath);
 
             Registry.SetValue(keyPath, keyName, value);
         }
 
         public static string GetPrefKeyValue(string valueName, string defaultValue)
         {
-            return PreferencesKey.GetValue(valueName, defaultValue) as string;
+            return PreferencesKey == null ? defaultValue : PreferencesKey.GetValue(valueName, defaultValue) as string;
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Daltedor.Harmony.Config
                     return null;
 
                 // get key's value / set default if not found
-                string value = key.GetValue(string.Empty, defaultValue) as string;
+                string value = key.GetValue(string.Empty, null) as string;
                 key.Close();
 
                 // validate  value was retrieved
