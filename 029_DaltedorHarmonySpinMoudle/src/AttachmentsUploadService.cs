@@ -95,7 +95,7 @@ namespace Daltedor.Harmony.SpinMoudle
 
             // The HTML's alt text names the uploaded file, which can differ from the local name,
             // so the uploadable is renamed to match.
-            var text = File.OpenText(fileNameStr).ReadToEnd();
+            var text = File.ReadAllText(fileNameStr);
             var replaceName = GetReplacementName(text);
             if (replaceName != null)
                 uploadable.RenameTo(replaceName);
