@@ -48,8 +48,9 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
         /// </summary>
         public string get(string url)
         {
-            string cookies;
-            _cookies.TryGetValue(url, out cookies);
+            string cookies = null;
+            if (url != null)
+                _cookies.TryGetValue(url, out cookies);
             return cookies ?? string.Empty;
         }
     }
@@ -137,6 +138,7 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
             // Runs after the dialog closes, so the cookies fetched below include whatever the
             // sign-in set.
             evt.WaitOne();
+            evt.Close();
 
             // Bypasses the cache because a fresh sign-in may have replaced cookies cached earlier
             // for this site.
