@@ -189,7 +189,7 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
             catch (Exception ex)
             {
                 string msg = string.Format("Failed getting default folder of type {0} for store '{1}'", folderType, store.Name);
-                Log.WarnFormat(msg, ex);
+                Log.Warn(msg, ex);
                 return null;
             }
         }
