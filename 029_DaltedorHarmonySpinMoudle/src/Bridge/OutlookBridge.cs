@@ -52,6 +52,7 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
         private readonly ApplicationEvents_11_ItemSendEventHandler _itemSend;
         private readonly IList<RDOItems> _itemsList;
         private bool _collecting;
+        private readonly object _collectingLock = new object();
         private IEnumerable<IRDOItems> _contactsList;
         private IMailListener _listener;
 
@@ -319,6 +320,10 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
                                 var currAct = store.StoreAccount.RefSave(session);
 
                                 LogAccount("storeAccount", currAct);
+                                if (currAct == null)
+                                {
+                                    continue;
+                                }
                                 // The inbox of the store whose account matches the chosen account
                                 // is taken first, and the loop stops there.
                                 if (currAct.ID == recentAct.ID)
@@ -334,8 +339,9 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
                                         }
                                         Log.DebugFormat("No inbox for store {0} & type {1}", store.Name, store.StoreKind);
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        Log.Warn(string.Format("Failed getting inbox for store {0}", store.Name), ex);
                                     }
                                 }
                                 else
@@ -386,7 +392,7 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
                         var folder = session.Item.GetFolderFromID(path, null, null).RefSave(session);
                         if (folder == null)
                         {
-                            return;
+                            continue;
                         }
                         var items = folder.Items;
                         // Each Items collection is kept in _itemsList so its ItemAdd handler can
@@ -415,6 +421,7 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
                     Log.Error("Failed releasing listener", ex);
                 }
             }
+            _itemsList.Clear();
         }
 
         /// <summary>
@@ -505,11 +512,14 @@ namespace Daltedor.Harmony.SpinMoudle.Bridge
             Thread.CurrentThread.Name = "Collector thread";
             var start = DateTime.Now;
 
-            if (_collecting)
+            lock (_collectingLock)
             {
-                return;
+                if (_collecting)
+                {
+                    return;
+                }
+                _collecting = true;
             }
-            _collecting = true;
             try
             {
                 using (var session = CreateRdoSession().RefDisposer())
