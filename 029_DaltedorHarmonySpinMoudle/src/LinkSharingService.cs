@@ -248,11 +248,16 @@ namespace Daltedor.Harmony.SpinMoudle
 
         private HandleLinksResult HandleLinks(IEnumerable<LinksHandler> handlers, IOutlookItem item, Boolean fromSend)
         {
-            // On send, handlers disabled in settings are ignored only by this early exit; once any
-            // handler is enabled, all handlers are considered.
+            // On send, handlers disabled in settings are ignored; only the enabled ones are
+            // considered.
             if (fromSend && handlers.Where(h => h.EnabledOnSend()).IsEmpty())
             {
                 return HandleLinksResult.NoLinks;
+            }
+
+            if (fromSend)
+            {
+                handlers = handlers.Where(h => h.EnabledOnSend()).ToArray();
             }
 
             var allLinks = item.GetItemLinks(MailUtils.LinkRegExp);
@@ -358,8 +363,7 @@ namespace Daltedor.Harmony.SpinMoudle
             var spinControl = (SpinControl)_interceptor.Widget.Control;  
 
             // Set before the worker starts so the re-send it triggers is let through by
-            // BeforeSend; it is cleared only after the re-send has been queued, and stays set if a
-            // handler throws.
+            // BeforeSend; it is cleared after the re-send has been queued, or if a handler throws.
             _withinBeforeSend = true;
 
             spinControl.WaitInitialized();
@@ -395,6 +399,19 @@ namespace Daltedor.Harmony.SpinMoudle
                     });
 
                     _withinBeforeSend = false;
+                }
+                catch (Exception ex)
+                {
+                    LogMethods.Error(Log, ex, "Failed processing links.");
+
+                    _withinBeforeSend = false;
+
+                    invoker.Invoke(delegate
+                    {
+                        window.OutlookWindow.EnableWindow();
+
+                        session.ProcessingLinks = false;
+                    });
                 }
                 finally
                 {
