@@ -209,8 +209,7 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
                                 Log.Info("UploadAll Items using - UseExchangeSynchonizer'");
                                 RDOFolder2 folder2 = _folder as RDOFolder2;
                                 // Synchronizer items pass their EntryID as the task name too, and
-                                // carry the window's stopDate, unlike the plain enumeration below,
-                                // which always uses DateTime.MaxValue.
+                                // carry the window's stopDate, like the plain enumeration below.
                                 foreach( RDOSyncMessageItem item in folder2.ExchangeSynchonizer.SyncItems(String.Empty, null).SafeEnum() )
                                     AddItem( item.EntryID, item.EntryID, stopDate, stats);
                                 // ReportStatus is queued after the per-item tasks, so if the queue
@@ -229,10 +228,9 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
                             Log.DebugFormat("Item {0} is an RDODocument & not an email.", item.SubjectOrUntitled());
                             continue;
                         }
-                        // Items found by plain enumeration always get DateTime.MaxValue, so the
-                        // scheduled window does not cut them off; only synchronizer items honour
-                        // stopDate.
-                        AddItem(item.EntryID, item.SubjectOrUntitled(), DateTime.MaxValue, stats);
+                        // Items found by plain enumeration carry stopDate too, so the scheduled
+                        // window cuts them off as well.
+                        AddItem(item.EntryID, item.SubjectOrUntitled(), stopDate, stats);
                         // A 1 ms pause per item yields the thread between Redemption calls during
                         // a long enumeration.
                         Thread.Sleep(1);
@@ -248,6 +246,7 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
                 // notify once.
                 if( newState == _noFavorite )
                     return;
+                _noFavorite = newState;
 
                 // The NoFavorite flag is stored as a query parameter on the folder's WebViewURL;
                 // UrlsAreEqual strips queries so matching still works.
@@ -710,7 +709,7 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
                 {
                     Log.Warn( "Getting Store" );
                     account = store.StoreAccount.RefSave( session );
-                    if( sourceAccount.ID == account.ID)
+                    if( account != null && sourceAccount.ID == account.ID)
                     {
                         Log.Warn( "Store found" );
                         return store.IPMRootFolder;
@@ -790,7 +789,7 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
         public FollowedFolder GetFollowedFolderByName(string folderName)
         {
             if (_followedFolders != null)
-                foreach (FollowedFolder followedFolder in _followedFolders)
+                foreach (FollowedFolder followedFolder in GetFollowedFolders())
                     if (followedFolder.FolderName == folderName)
                         return followedFolder;
             return null;
@@ -1102,6 +1101,8 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
 
         public string deleteNotificationsFromRootFolder()
         {
+            if( _rootFolder == null)
+                return string.Empty;
             foreach (IRDOMail item in _rootFolder.Items.SafeEnum())
                 if (MailUtils.IsObvaroNotification(item))
                     item.Delete(redDeleteFlags.dfMoveToDeletedItems);
@@ -1112,7 +1113,9 @@ namespace Daltedor.Harmony.SpinMoudle.OutlookRules
         {
             if( _rootFolder == null)
                 return false;
-            RDOFolder folder = _rootFolder.Folders.get__Item(olFolderName).Folders.get__Item(ConflictsFolderName);
+            RDOFolder folder = _rootFolder.Folders.get__Item(olFolderName)?.Folders.get__Item(ConflictsFolderName);
+            if( folder == null)
+                return false;
 
             // Matches by substring of the subject, so any notification containing the text counts.
             return folder.Items.SafeEnum().Any(item => item.Subject.Contains(notificationMessage));
