@@ -95,7 +95,7 @@ namespace Daltedor.Harmony.SpinMoudle.Preferences
             // 
             resources.ApplyResources(this.cmbDocLinks, "cmbDocLinks");
             this.tlpContainer.SetColumnSpan(this.cmbDocLinks, 2);
-            this.lblDocLinks.Name = "cmbDocLinks";
+            this.cmbDocLinks.Name = "cmbDocLinks";
             // 
             // btnPublish
             // 

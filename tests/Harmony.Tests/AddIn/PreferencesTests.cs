@@ -85,7 +85,6 @@ namespace Harmony.Tests.AddIn
             {
                 InTheDialog(find =>
                 {
-                    // (the designer names its label, not the box, "cmbDocLinks")
                     var choice = Outlook.Run(() => All(find("propertiesApply").FindForm()).OfType<Daltedor.Windows.Forms.SettingsComboBox<OpenDocumentsMode>>().Single());
                     Outlook.Run(() => OpenTabOf(choice));
                     Assert.Equal(0, Outlook.Run(() => choice.SelectedIndex)); // Browser, the default
