@@ -69,7 +69,17 @@ namespace Daltedor.Harmony.Viral
         {
             // Opening the URL runs on a separate thread, so the UI thread does not wait for the
             // browser to start.
-            new Thread(() => Process.Start(_goEnterpriseUrl)).Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    Process.Start(_goEnterpriseUrl);
+                }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
+            }).Start();
         }
         private void picOutlook_Click(object sender, EventArgs e)
         {
