@@ -63,6 +63,10 @@ namespace Daltedor.Harmony.Viral
                 visibleGoEnterpriseLink.Style = eDotNetBarStyle.Office2007;
                 visibleGoEnterpriseLink.TextLineAlignment = StringAlignment.Near;
                 CreateGoEnterpriseLink(visibleGoEnterpriseLink);
+
+                var goEnterprisePanel = new BannerPanel();
+                goEnterprisePanel.BannerPanelItems.Add(visibleGoEnterpriseLink);
+                this.banner.BannerPanels.Add(goEnterprisePanel);
             }
 
             if (_showInviteFriends && !_showGoEnterprise)
@@ -78,7 +82,7 @@ namespace Daltedor.Harmony.Viral
             
             // The Outlook link is added only when the Outlook registry key exists for the current
             // user.
-            if (Registry.CurrentUser.OpenSubKey(RegistryKeys.OutLook, false) != null)
+            if (CurrentUserKeyExists(RegistryKeys.OutLook))
             {
                 inviteFriendsLink.Visible = true;
                 inviteFriendsLink.Name = "visibleOutlookLink";
@@ -96,8 +100,8 @@ namespace Daltedor.Harmony.Viral
             inviteFriendsPanel.BannerPanelItems.Add(_generalInviteFriendsButton);
             this.banner.BannerPanels.Add(inviteFriendsPanel);
 
-            var hasWindowsLiveSoftware = Registry.CurrentUser.OpenSubKey(RegistryKeys.WindowsLive) != null;
-            var hasGmailSoftware = Registry.CurrentUser.OpenSubKey(RegistryKeys.GmailRoot) != null;
+            var hasWindowsLiveSoftware = CurrentUserKeyExists(RegistryKeys.WindowsLive);
+            var hasGmailSoftware = CurrentUserKeyExists(RegistryKeys.GmailRoot);
 
             // Live and Gmail are checked in that order; if both exist the Live form wins in
             // release builds.
@@ -130,7 +134,7 @@ namespace Daltedor.Harmony.Viral
             var bannerPanelForForInviteAndGoEnterprise = new BannerPanel();
 
             // With Outlook present both links share one panel and the method ends here.
-            if (Registry.CurrentUser.OpenSubKey(RegistryKeys.OutLook, false) != null)
+            if (CurrentUserKeyExists(RegistryKeys.OutLook))
             {
                 inviteFriendsLink.Visible = true;
                 inviteFriendsLink.Name = "visibleOutlookLink";
@@ -165,8 +169,8 @@ namespace Daltedor.Harmony.Viral
             secondBannerPanel.BannerPanelItems.Add(_generalInviteFriendsButton);
             this.banner.BannerPanels.Add(secondBannerPanel);
 
-            var hasWindowsLiveSoftware = Registry.CurrentUser.OpenSubKey(RegistryKeys.WindowsLive) != null;
-            var hasGmailSoftware = Registry.CurrentUser.OpenSubKey(RegistryKeys.GmailRoot) != null;
+            var hasWindowsLiveSoftware = CurrentUserKeyExists(RegistryKeys.WindowsLive);
+            var hasGmailSoftware = CurrentUserKeyExists(RegistryKeys.GmailRoot);
 
             System.Diagnostics.Debug.Assert(!(hasGmailSoftware && hasWindowsLiveSoftware), "User can't have both Windows Live and Gmail software");
 
@@ -220,6 +224,14 @@ namespace Daltedor.Harmony.Viral
             goEnterpriseLink.Text = "Get Harmony Enterprise - Free";
             goEnterpriseLink.Tooltip = Harmony.Properties.DisplayStrings.ViralGoEnterprise;
             goEnterpriseLink.Size = new Size(107, 74);
+        }
+
+        private static bool CurrentUserKeyExists(string keyPath)
+        {
+            using (var key = Registry.CurrentUser.OpenSubKey(keyPath, false))
+            {
+                return key != null;
+            }
         }
     }
 }
