@@ -153,8 +153,10 @@ namespace Daltedor.Harmony.Viral {
 			// Any state other than fully checked selects all, so a partial selection becomes all
 			// selected.
 			var newValue = chkSelectAll.CheckState != CheckState.Checked;
-			foreach (var friendInfo in _model.FriendInfos) {
-				friendInfo.Selected = newValue;
+			if (_model.FriendInfos != null) {
+				foreach (var friendInfo in _model.FriendInfos) {
+					friendInfo.Selected = newValue;
+				}
 			}
 			RebuildList();
 		}
@@ -234,13 +236,16 @@ namespace Daltedor.Harmony.Viral {
 
 			// Image is clipped to the cell and centred vertically, using Rating1 as the size for
 			// all rating images.
+			Size ratingSize;
+			using (var rating1 = Resources.Rating1) ratingSize = rating1.Size;
 			var rect = new Rectangle {
-			   	Width = Math.Min(e.Bounds.Width, Resources.Rating1.Width),
-			   	Height = Math.Min(e.Bounds.Height, Resources.Rating1.Height),
-			   	Y = e.Bounds.Y + Math.Max(0, (e.Bounds.Height - Resources.Rating1.Height) / 2),
+			   	Width = Math.Min(e.Bounds.Width, ratingSize.Width),
+			   	Height = Math.Min(e.Bounds.Height, ratingSize.Height),
+			   	Y = e.Bounds.Y + Math.Max(0, (e.Bounds.Height - ratingSize.Height) / 2),
 			   	X = e.Bounds.X,
 			   };
 			e.Graphics.DrawImageUnscaledAndClipped(img, rect);
+			img.Dispose();
 		}
 
 		/// <summary>
@@ -267,6 +272,8 @@ namespace Daltedor.Harmony.Viral {
 			// email is already listed is not added again.
 			Comparison<FriendInfo> comparison = (l, r) => l.Friend.Email.CompareTo(r.Friend.Email);
 			var comparer = Comparer<FriendInfo>.Create(comparison);
+			if (_model.FriendInfos == null)
+				_model.FriendInfos = new List<FriendInfo>();
 			_model.FriendInfos.Sort(comparer);
 
 			foreach (Outlook.Recipient recipient in sndi.Recipients) {
