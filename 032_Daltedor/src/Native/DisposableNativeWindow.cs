@@ -42,13 +42,13 @@ namespace Daltedor.Native
 		}
 		public void AssignHandle(IntPtr handle)
 		{
-			// The unlocked check skips the lock in the common case; the second check inside the
-			// lock keeps two threads from registering two Agents for one handle.
-			if (!RegisteredAgents.ContainsKey(handle))
-				lock (LockObject)
-					if (!RegisteredAgents.ContainsKey(handle))
-						RegisteredAgents[handle] = new Agent(handle);
-			_agent = RegisteredAgents[handle];
+			// The check and the lookup both run inside the lock, which keeps two threads from
+			// registering two Agents for one handle.
+			lock (LockObject) {
+				if (!RegisteredAgents.ContainsKey(handle))
+					RegisteredAgents[handle] = new Agent(handle);
+				_agent = RegisteredAgents[handle];
+			}
 			_agent.Assign(this);
 		}
 		internal void PerformWndProc(ref Message m)
