@@ -18,6 +18,7 @@ namespace Daltedor.Native
         private bool _allowWebBrowserDrop;
         private object _objectForScripting;
         private bool _useClientSite;
+        private bool _browserInitialized;
         #endregion
 
         /// <summary>
@@ -47,7 +48,8 @@ namespace Daltedor.Native
 
         private void DynWebView_HandleCreated(object sender, EventArgs e)
         {
-            CreateWebBrowser(_factory);
+            if (_browser == null)
+                CreateWebBrowser(_factory);
         }
 
         private void DynWebView_BackColorChanged(object sender, EventArgs e)
@@ -100,6 +102,7 @@ namespace Daltedor.Native
                 // lost, because the setters above keep them in the fields.
                 _browser.RunOnInit(new MethodInvoker(()=>
                 {
+                    _browserInitialized = true;
                     _browser.Navigated += new WebBrowserNavigatedEventHandler(_browser_Navigated);
                     _browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(_browser_DocumentCompleted);
                     _browser.StartNavigate += new EventHandler<BrowserExtendedNavigatingEventArgs>(_browser_StartNavigate);
@@ -193,7 +196,7 @@ namespace Daltedor.Native
         {
             get
             {
-                if (_browser != null)
+                if (_browser != null && _browserInitialized)
                     _url = _browser.Url;
                 return _url;
             }
