@@ -213,8 +213,8 @@ namespace Daltedor.Native
 					Win32.MSG msg = new Win32.MSG();
 					// Without message processing, PM_NOREMOVE only peeks and dispatches nothing.
 					Win32.PeekMessageParams pmFlags = (allowMessageProcessing) ? Win32.PeekMessageParams.PM_REMOVE : Win32.PeekMessageParams.PM_NOREMOVE;
-					while (Win32.PeekMessage(ref msg, 0, 0, 0, (int)pmFlags)) //Actual dispatching without queueing
-						if(allowMessageProcessing) Win32.DispatchMessage(ref msg);
+					while (Win32.PeekMessage(ref msg, 0, 0, 0, (int)pmFlags) && allowMessageProcessing) //Actual dispatching without queueing
+						Win32.DispatchMessage(ref msg);
 					Thread.Sleep(1);
 				}
 				MessageException.ThrowIfError(listener.Result);
