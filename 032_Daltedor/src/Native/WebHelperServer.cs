@@ -48,10 +48,12 @@ namespace Daltedor.Native {
 		/// is not alive afterwards.
 		/// </summary>
 		private bool startThread() {
-			if (!_thread.IsAlive) {
-				_evt.Reset();
-				_thread.Start();
-				_evt.WaitOne();
+			lock (_evt) {
+				if ((_thread.ThreadState & ThreadState.Unstarted) != 0) {
+					_evt.Reset();
+					_thread.Start();
+					_evt.WaitOne();
+				}
 			}
 			return _thread.IsAlive;
 		}
