@@ -93,6 +93,7 @@ namespace Daltedor.Utils
                 // even when the control is not square.
                 path.AddEllipse(rect.Left, rect.Top, rect.Width, rect.Height);
                 Region = new Region(path);
+                path.Dispose();
             };
             _image = null;
         }
