@@ -18,11 +18,11 @@ namespace Daltedor.Utils
 			/// </summary>
 			new public void Add(TKey key, TValue value)
 			{
+					base.Add(key, value);
 					orderedKeys.Enqueue(key);
 					// Evicts the oldest queued key once the cap is reached. With MaxItems 2
 					// holding A and B, adding C removes A.
-					if (this.MaxItems != 0 && this.Count >= this.MaxItems) this.Remove(orderedKeys.Dequeue());
-					base.Add(key, value);
+					while (this.MaxItems != 0 && this.Count > this.MaxItems && orderedKeys.Count > 0) this.Remove(orderedKeys.Dequeue());
 			}
 	}
 }
