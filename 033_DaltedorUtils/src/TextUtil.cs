@@ -100,7 +100,9 @@ namespace Daltedor.Utils
                 if (gIdx < 0)
                     return;
                 s = s.Substring(0, s.LastIndexOfAny(delimiterChars));
-                ctrl.Text = originalText.Remove(s.Length, 1).Insert(s.Length, Environment.NewLine);
+                ctrl.Text = char.IsWhiteSpace(originalText[s.Length])
+                    ? originalText.Remove(s.Length, 1).Insert(s.Length, Environment.NewLine)
+                    : originalText.Insert(s.Length + 1, Environment.NewLine);
             }
         }
 

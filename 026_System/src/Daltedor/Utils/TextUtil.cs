@@ -100,7 +100,8 @@ namespace Daltedor.Utils
             var splitors = new[] { ' ', '\t', ',', '.', ';' };
             string allText = ctrl.Text;
             string candidateText = ctrl.Text;
-            // Replaces the last separator before the overflow with a newline, moving left until
+            // Breaks the line at the last separator before the overflow (a blank is replaced, a
+            // punctuation mark is kept before the newline), moving left until
             // the text fits or no separator remains. Each pass rebuilds from the original text, so
             // only one break is ever present.
             while (ctrl.PreferredSize.Width > ctrl.Size.Width)
@@ -109,7 +110,9 @@ namespace Daltedor.Utils
                     return;
 
                 candidateText = candidateText.Substring(0, candidateText.LastIndexOfAny(splitors));
-                ctrl.Text = allText.Remove(candidateText.Length, 1).Insert(candidateText.Length, Environment.NewLine);
+                ctrl.Text = char.IsWhiteSpace(allText[candidateText.Length])
+                    ? allText.Remove(candidateText.Length, 1).Insert(candidateText.Length, Environment.NewLine)
+                    : allText.Insert(candidateText.Length + 1, Environment.NewLine);
             }
         }
 
