@@ -121,6 +121,7 @@ namespace Daltedor.WebBrowser
             {
                 _DocumentCompleted(this, e);
             }
+            _webBrowser.Document.ContextMenuShowing-=new HtmlElementEventHandler(Document_ContextMenuShowing);
             _webBrowser.Document.ContextMenuShowing+=new HtmlElementEventHandler(Document_ContextMenuShowing);
         }
 
