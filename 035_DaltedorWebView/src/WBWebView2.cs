@@ -25,6 +25,8 @@ namespace Daltedor.WebView {
 		private string _bodyText = "";
 		private MethodInvoker _runOnInit = null;
 		private AuthArgs _authArgs = null;
+		private Uri _authUri = null;
+		private Uri _authSiteUri = null;
 		private MethodInvoker _postInit = null;
 		private WebView2Factory _factory;
 
@@ -36,6 +38,17 @@ namespace Daltedor.WebView {
 				Log.Error("Faile running script: " + script, ex);
 			}
 			return string.Empty;
+		}
+
+		private async Task<string> execScriptText(string script) {
+			string res = await execScript(script);
+			var objRes = (String.IsNullOrEmpty(res) || res == "null") ? null : res.readJsonText();
+			return (objRes as string) ?? string.Empty;
+		}
+
+		private static string escapeJsString(string s) {
+			return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n")
+				.Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
 		}
 
 		public WBWebView2(WebView2Factory factory)
@@ -108,14 +121,14 @@ namespace Daltedor.WebView {
 			set {
 				_bodyText = null;
 				if (_webView != null && _webView.CoreWebView2 != null)
-					execScript(string.Format("document.body.innerHTML='{0}'", value.Replace("'", "\\'")));
+					execScript(string.Format("document.body.innerHTML='{0}'", escapeJsString(value)));
 				else
 					_bodyText = value;
 			}
 		}
 
 		public void ClickElementById(string id) {
-			execScript(string.Format("document.getElementById('{0}').click();", id));
+			execScript(string.Format("document.getElementById('{0}').click();", escapeJsString(id)));
 		}
 
 		public event WebBrowserNavigatedEventHandler Navigated;
@@ -268,7 +281,7 @@ namespace Daltedor.WebView {
 				
 				if (!String.IsNullOrEmpty(_bodyText)) {
 					Log.Info("Setting body text.");
-					await execScript(String.Format("document.body.innerHTML='{0}'", _bodyText.Replace("'", "\\'")));
+					await execScript(String.Format("document.body.innerHTML='{0}'", escapeJsString(_bodyText)));
 				}
 			}
 			else
@@ -277,11 +290,15 @@ namespace Daltedor.WebView {
 
 		private void CoreWebView2_BasicAuthenticationRequested(object sender, CoreWebView2BasicAuthenticationRequestedEventArgs e) {
 			Log.Debug("Authentication requested.");
-			if(_authArgs != null) {
+			if(_authArgs != null && (isSameServer(e.Uri, _authUri) || isSameServer(e.Uri, _authSiteUri))) {
 				Log.Debug("Setting username and password");
 				e.Response.UserName = _authArgs.userName;
 				e.Response.Password = _authArgs.password;
 			}
+		}
+
+		private static bool isSameServer(string uri, Uri other) {
+			return other != null && Uri.Compare(new Uri(uri), other, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) == 0;
 		}
 
 		private void CoreWebView2_WebResourceResponseReceived(object sender, CoreWebView2WebResourceResponseReceivedEventArgs e) {
@@ -341,9 +358,9 @@ namespace Daltedor.WebView {
 				uri = _webView.Source;
 			}
 			WebBrowserDocumentCompletedEventArgs evt = new WebBrowserDocumentCompletedEventArgs(uri);
-			_bodyText = await execScript("document.body.innerHTML");
-			_documentText = await execScript("document.documentElement.outerHTML");
-			if (!_webView.IsDisposed && _webView.IsHandleCreated)
+			_bodyText = await execScriptText("document.body.innerHTML");
+			_documentText = await execScriptText("document.documentElement.outerHTML");
+			if (_webView != null && !_webView.IsDisposed && _webView.IsHandleCreated)
 				DocumentCompleted(this, evt);
 		}
 
@@ -421,6 +438,11 @@ namespace Daltedor.WebView {
 		public void InitAuthenticationForUrl(string url, AuthArgs authArgs) {
 			Log.Debug("Got authentication arguments");
 			_authArgs = authArgs;
+			Uri.TryCreate(url, UriKind.Absolute, out _authUri);
+			// The cookie text starts with the site the credentials belong to; a local page (the editor) reaches that site.
+			_authSiteUri = null;
+			if (authArgs != null && !String.IsNullOrEmpty(authArgs.cookies) && !String.IsNullOrEmpty(authArgs.betweenCookiesDelimiter))
+				Uri.TryCreate(authArgs.cookies.Split(new[] { authArgs.betweenCookiesDelimiter }, StringSplitOptions.None)[0], UriKind.Absolute, out _authSiteUri);
 		}
 	}
 }
