@@ -44,6 +44,7 @@ namespace Daltedor.WebView
             // Blocks the calling thread until the helper thread finishes, so this must never be
             // called from that helper thread.
             evt.WaitOne();
+            evt.Dispose();
             Log.Debug("Got cookies for " + url);
             return ret;
         }
@@ -82,7 +83,8 @@ namespace Daltedor.WebView
                         // Domain match is a suffix test, so a cookie for "example.com" also
                         // applies to "login.example.com"; an empty path applies to every path.
                         var cookies = allCookies.Where(c => 
-                            uri.Host.EndsWith(c.Domain, StringComparison.OrdinalIgnoreCase) &&
+                            (uri.Host.Equals(c.Domain.TrimStart('.'), StringComparison.OrdinalIgnoreCase) ||
+                             uri.Host.EndsWith("." + c.Domain.TrimStart('.'), StringComparison.OrdinalIgnoreCase)) &&
                             (c.Path.isEmpty() || uri.AbsolutePath.StartsWith(c.Path, StringComparison.OrdinalIgnoreCase)))
                           .Select(c => c.Name + "=" + c.Value).ToArray().join("; ");
 
