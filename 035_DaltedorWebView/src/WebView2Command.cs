@@ -233,9 +233,6 @@ namespace Daltedor.WebView
         // Gets webView2Env. Will start it if needed
         public async Task<CoreWebView2Environment> GetCore()
         {
-            if (_webView2Env == null)
-                await Init();
- 
             // The CHROME_LOG_FILE variable is set on every call, and the counter advances each
             // time, even when the environment already existed.
             if (SidebarConfiguration.DebugWebView.isTrue())
@@ -245,6 +242,8 @@ namespace Daltedor.WebView
                 Log.DebugFormat("Using webview2 logfile: {0}",logfile);
                 _logCount++;
             }
+            if (_webView2Env == null)
+                await Init();
             // Init returns null on failure, so callers get an exception here instead of a null
             // environment.
             if (_webView2Env == null) 
@@ -339,9 +338,9 @@ namespace Daltedor.WebView
             var key = uri.GetLeftPart(UriPartial.Authority);
             string old;
             // Stores the header when the authority has no entry yet, when the stored value
-            // contains "FedAuth=", or when the new header contains "FedAuth=". So a value without
-            // FedAuth never replaces a stored one that lacks FedAuth.
-            if (!(!_transientCookies.TryGetValue(key, out old) || old.ContainsIgnoreCase("FedAuth=")) || header.ContainsIgnoreCase("FedAuth="))
+            // lacks "FedAuth=", or when the new header contains "FedAuth=". So a value without
+            // FedAuth never replaces a stored one that has FedAuth.
+            if (!_transientCookies.TryGetValue(key, out old) || !old.ContainsIgnoreCase("FedAuth=") || header.ContainsIgnoreCase("FedAuth="))
                 _transientCookies[key] = header;            
         }
 
