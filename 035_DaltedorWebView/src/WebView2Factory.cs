@@ -75,8 +75,10 @@ namespace Daltedor.WebView
                 while (!_ready)
                     Monitor.Wait(this);
             }
-            // Subscribes per call; the handler removes itself when the browser process exits.
-            WebView2Env.GetEnv(this).ProcessExited += Env_ProcessExited;
+            // Keeps a single subscription; the handler removes itself when the browser process exits.
+            WebView2Env env = WebView2Env.GetEnv(this);
+            env.ProcessExited -= Env_ProcessExited;
+            env.ProcessExited += Env_ProcessExited;
             _workerThread.BeginInvoke(() => { a.Invoke(); });
         }
 
