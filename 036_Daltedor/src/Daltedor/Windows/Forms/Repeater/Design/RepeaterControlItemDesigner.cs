@@ -14,7 +14,7 @@ namespace Daltedor.Windows.Forms.Repeater.Design
     internal class RepeaterControlItemDesigner : ParentControlDesigner
     {
         /// <summary>
-        /// Tracks the single child slot; cleared on any removal.
+        /// Tracks the single child slot; cleared once no child remains.
         /// </summary>
         private bool m_HasChildControl = false;
 
@@ -59,7 +59,7 @@ namespace Daltedor.Windows.Forms.Repeater.Design
 
         private void ChildControlRemoved(Object sender, System.Windows.Forms.ControlEventArgs e)
         {
-            m_HasChildControl = false;
+            m_HasChildControl = this.Control.Controls.Count > 0;
         }
 
         public override void DoDefaultAction()
@@ -110,7 +110,7 @@ namespace Daltedor.Windows.Forms.Repeater.Design
                     }
 
                     handlerName = Convert.ToString(eventProperty.GetValue(repeater));
-                    if (handlerName == null)
+                    if (string.IsNullOrEmpty(handlerName))
                     {
                         addedHandler = true;
                         handlerName = eps.CreateUniqueMethodName(repeater, defaultEventDescriptor);
