@@ -516,7 +516,10 @@ namespace Daltedor.Windows.Forms.Repeater
         protected override void WndProc(ref Message m)
         {
             if (DesignMode)
+            {
+                base.WndProc(ref m);
                 return;
+            }
 
             // The time is taken before base processing, so time spent in the base call does not
             // count toward the double-click interval.
@@ -531,7 +534,7 @@ namespace Daltedor.Windows.Forms.Repeater
             }
             // WM_PARENTNOTIFY arrives here when a child window gets a button press. Left and right
             // presses first select the repeater, then go to the template.
-            if (m.Msg == Win32NativeMethods.WM_PARENTNOTIFY)
+            if (m.Msg == Win32NativeMethods.WM_PARENTNOTIFY && ParentRepeaterControl != null)
             {
                 MouseEventArgs mouseEventArgs = MouseHook.CreateEventArgs(ref m);
 
