@@ -42,6 +42,7 @@ namespace com.daltedor.common {
               if (JTextUtil.IsNullOrEmpty(dialog._redirectUrl))
               {
                   dialog.close();
+                  return;
               }
               AzureApplicationInfo azureApplicationCurrect = AzureApplicationInfo.getAzureApplication(@event.location);
               AzureApplicationInfo glablAzureApp = AzureApplicationInfo.getAzureApplication(MicrosoftCloudServiceType.Global);
