@@ -111,7 +111,7 @@ namespace com.daltedor.common
         var arg0a = toBSTR(arg0);
         try
         {
-            return OS.VtblCall(3, ppVtbl, arg0a, arg1);
+            return OS.VtblCall(fnNumber, ppVtbl, arg0a, arg1);
         }
         finally
         {
