@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using com.daltedor.common.win32;
 using org.eclipse.swt.@internal;
 using java.lang;
@@ -90,6 +91,7 @@ namespace com.daltedor.common {
             return -1;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual void removeListener(DirFileWatcher.Listener listener){
             int listenerIndex=(this.getListenerIndex(listener));
             if (listenerIndex==-1) return;
@@ -101,6 +103,7 @@ namespace com.daltedor.common {
             this._listeners=(listenerarr);
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual void addListener(DirFileWatcher.Listener listener){
             // Adding the same listener twice is ignored.
             if (getListenerIndex(listener) != -1)
