@@ -150,7 +150,7 @@ namespace com.daltedor.common
                 for (int j = 0; j < ((java.util.List) dirList).size(); j++)
                 {
                     File dir = (File) ((java.util.List) dirList).get(j);
-                    File[] filesIN = dir.listFiles();
+                    File[] filesIN = dir.listFiles() ?? new File[0];
                     string[] namesIN = new string[filesIN.Length];
                     for (int i = 0; i < filesIN.Length; i++)
                     {
@@ -393,7 +393,7 @@ namespace com.daltedor.common
                 
                 public virtual int read(byte[] buf, int off, int len)
                 {
-                    return 0;
+                    return len == 0 ? 0 : -1;
                 }
                 
                 public virtual void setPosition(long pos)
