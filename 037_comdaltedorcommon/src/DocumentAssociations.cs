@@ -35,7 +35,8 @@ namespace com.daltedor.common
             }
 
             var executablePath = "";
-            var ext = docUrl.Substring(docUrl.LastIndexOf('.'));
+            var dotIndex = docUrl.LastIndexOf('.');
+            var ext = dotIndex >= 0 ? docUrl.Substring(dotIndex) : "";
             File tmpFile = null;
             try
             {
