@@ -58,10 +58,13 @@ namespace com.daltedor.common
                         prevTag = null;
                         if (c == 38 && !htmlDecoded) {
                             string replacement = getSpecialCharactersReplacement();
-                            if (replacement != null) content = replacement;
-                            // Skips to the ';' so the loop's pos++ moves past the entity; without
-                            // a ';' pos runs to the end.
-                            jumpTo(';');
+                            if (replacement != null) {
+                                content = replacement;
+                                // Skips to the ';' so the loop's pos++ moves past the entity.
+                                jumpTo(';');
+                            } else {
+                                content = "&";
+                            }
                         } else {
                             content = "" + (char) c;
                         }
@@ -131,6 +134,10 @@ namespace com.daltedor.common
 
         private string getSpecialCharactersReplacement() {
             int end = source.IndexOf(';', pos);
+            if (end < 0) return null;
+            for (int i = pos + 1; i < end; i++) {
+                if (!char.IsLetterOrDigit(source[i]) && source[i] != '#') return null;
+            }
             return com.daltedor.utils.Utils.HtmlDecode(source.Substring(pos, ((end < 0) ? source.Length : end + 1) - pos));
         }
 
@@ -143,7 +150,7 @@ namespace com.daltedor.common
         }
 
         /// <summary>
-        /// The name must be followed by '&gt;' or a space, so "&lt;b&gt;" is not taken as "br".
+        /// The name must be followed by '&gt;', '/' or a space, so "&lt;b&gt;" is not taken as "br".
         /// </summary>
         private bool isTag(string tag, string tagint) {
             if (tag == null) {
@@ -151,7 +158,9 @@ namespace com.daltedor.common
             }
             string tagOpen=("<" + tagint + ">");
             string tagOpenWithProps=("<" + tagint + " ");
-            if (!JTextUtil.startsWithIgnoreCase(tag, tagOpen) && !JTextUtil.startsWithIgnoreCase(tag, tagOpenWithProps))
+            string tagSelfClosed=("<" + tagint + "/");
+            if (!JTextUtil.startsWithIgnoreCase(tag, tagOpen) && !JTextUtil.startsWithIgnoreCase(tag, tagOpenWithProps)
+                && !JTextUtil.startsWithIgnoreCase(tag, tagSelfClosed))
                 return false;
 
             return true;
