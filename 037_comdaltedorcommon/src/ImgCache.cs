@@ -133,7 +133,7 @@ namespace com.daltedor.common
             int num = JUIUtil.scale(size);
             int imageSize = FileTypeProvider.getImageSize(num);
             // This key uses the scaled size instead.
-            String key = JTextUtil.format("--file-type--{0}--size-{1}--", new object[] { type, Integer.valueOf(num) });
+            String key = JTextUtil.format("--file-type--{0}--size-{1}--ctx-{2}--", new object[] { type, Integer.valueOf(num), imgtype });
             return getImage(key, num/(double) imageSize, false, imgtype, isEnabled,
                 new FileTypeStreamProvider(type, imageSize, type));
         }
