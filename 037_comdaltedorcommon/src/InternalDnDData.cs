@@ -83,7 +83,7 @@ namespace com.daltedor.common
 					// not synchronized, so construction is expected on one thread.
 					_this._clipboardKey = global::java.lang.Long.valueOf(_lastValue++);
 					_clipboard2Long.put((object)clipboard, _clipboardKey);
-					_long2Clipboard.put(_clipboardKey, (object)clipboard);
+					_long2Clipboard.put(_clipboardKey, new global::System.WeakReference((object)clipboard));
 				}
 			}
 		}
@@ -184,7 +184,8 @@ namespace com.daltedor.common
 		{
 			// The Clipboard may have been collected or never mapped, in which case only the shared
 			// state is cleared.
-			global::org.eclipse.swt.dnd.Clipboard swtClip = (global::org.eclipse.swt.dnd.Clipboard)_long2Clipboard.get(_clipboardKey);
+			global::System.WeakReference clipRef = (global::System.WeakReference)_long2Clipboard.get(_clipboardKey);
+			global::org.eclipse.swt.dnd.Clipboard swtClip = clipRef == null ? null : (global::org.eclipse.swt.dnd.Clipboard)clipRef.Target;
 			if (swtClip != null)
 				swtClip.clearContents();
 			
