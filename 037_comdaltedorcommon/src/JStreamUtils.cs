@@ -35,13 +35,14 @@ namespace com.daltedor.common
             {
                 os.write(data, 0, @count);
             }
+            os.flush();
             // Streams are closed only on normal completion when closeStreams is true; an exception
             // from read or write leaves both open for the caller.
             if (@closeStreams_exp != 0)
             {
                 @is.close();
                 // Closing the buffered wrapper flushes pending bytes first; with closeStreams
-                // false nothing here flushes, so bytes may remain in the wrapper's buffer.
+                // false the flush after the copy loop pushes them through instead.
                 os.close();
             }
         }
