@@ -750,12 +750,18 @@ namespace com.daltedor.common
 
         public static string getISO8601Date(java.util.Date dt)
         {
-            return formatter.format(dt);
+            lock (formatter)
+            {
+                return formatter.format(dt);
+            }
         }
 
         public static java.util.Date parseISO8601Date(string strISODate)
         {
-            return formatter.parse(strISODate);
+            lock (formatter)
+            {
+                return formatter.parse(strISODate);
+            }
         }
 
         public static bool isXP()
@@ -1963,7 +1969,28 @@ namespace com.daltedor.common
 
             public override int hashCode()
             {
-                return base.hashCode();
+                // Built from the numeric parts, as compareTo reads them; trailing zero parts do
+                // not change the result, so "1.0.0.0" and "1" hash alike.
+                int hash = 1;
+                int result = 1;
+                foreach (string part in splitRegex(version, "\\."))
+                {
+                    int value;
+                    try
+                    {
+                        value = java.lang.Integer.parseInt(part);
+                    }
+                    catch (java.lang.NumberFormatException)
+                    {
+                        value = 0;
+                    }
+                    hash = unchecked(31 * hash + value);
+                    if (value != 0)
+                    {
+                        result = hash;
+                    }
+                }
+                return result;
             }
 
             /// <summary>
