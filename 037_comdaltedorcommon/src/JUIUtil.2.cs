@@ -259,12 +259,16 @@ namespace com.daltedor.common
         /// <seealso cref="Composite.getChildren()">Composite.getChildren()</seealso>
         public static bool isWidgetParent(Composite parent, Widget child)
         {
-            // Controls are checked upward through getParent(); other widgets are found by a
-            // depth-first search of the parent's children.
+            // Controls are checked upward through getParent(); items and other widgets with an
+            // owning control are checked through that control, the rest by a depth-first search
+            // of the parent's children.
             if (child is Control)
                 return isControlParent(parent, (Control)(child));
             if (isDisposedOrNull(child) || isDisposedOrNull(parent))
                 return false;
+            var owner = getOwnerControl(child);
+            if (owner != null)
+                return isControlParent(parent, owner);
             var children = parent.getChildren();
             for (var i = 0; i < children.Length; i++)
             {
@@ -275,6 +279,20 @@ namespace com.daltedor.common
                     return true;
             }
             return false;
+        }
+
+        private static Control getOwnerControl(Widget w)
+        {
+            if (w is ToolItem) return ((ToolItem)w).getParent();
+            if (w is TreeItem) return ((TreeItem)w).getParent();
+            if (w is TableItem) return ((TableItem)w).getParent();
+            if (w is TreeColumn) return ((TreeColumn)w).getParent();
+            if (w is TableColumn) return ((TableColumn)w).getParent();
+            if (w is CoolItem) return ((CoolItem)w).getParent();
+            if (w is ScrollBar) return ((ScrollBar)w).getParent();
+            if (w is Menu) return ((Menu)w).getParent();
+            if (w is MenuItem) return ((MenuItem)w).getParent().getParent();
+            return null;
         }
 
         /// <summary>

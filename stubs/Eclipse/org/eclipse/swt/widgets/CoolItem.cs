@@ -18,6 +18,7 @@ namespace org.eclipse.swt.widgets
             if (index == -1) parent.items.Add(this); else parent.items.Insert(index, this);
         }
 
+        public virtual CoolBar getParent() { checkWidget(); return parent; }
         public virtual void setControl(Control control) { checkWidget(); this.control = control; }
         public virtual void setSize(int width, int height) { checkWidget(); size = new Point(System.Math.Max(0, width), System.Math.Max(0, height)); }
         public virtual void setSize(Point p) => setSize(p.x, p.y);

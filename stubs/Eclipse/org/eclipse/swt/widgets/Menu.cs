@@ -30,6 +30,7 @@ namespace org.eclipse.swt.widgets
             return o;
         }
 
+        public virtual Decorations getParent() { checkWidget(); return parent; }
         public virtual Shell getShell() { checkWidget(); return parent.getShell(); }
         public virtual Menu getParentMenu() { checkWidget(); return cascade?.parent; }
 

@@ -25,6 +25,7 @@ namespace org.eclipse.swt.widgets
             }
         }
 
+        public virtual Menu getParent() { checkWidget(); return parent; }
         public virtual Menu getMenu() { checkWidget(); return menu; }
 
         public virtual void setMenu(Menu menu)

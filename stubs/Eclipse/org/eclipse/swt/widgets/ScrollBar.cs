@@ -13,6 +13,7 @@ namespace org.eclipse.swt.widgets
 
         internal ScrollBar(Scrollable parent, int style) : base(parent, style) { this.parent = parent; }
 
+        public virtual Scrollable getParent() { checkWidget(); return parent; }
         public virtual void setMaximum(int value) { checkWidget(); if (value > 0) { maximum = value; clamp(); } }
         public virtual int getSelection() { checkWidget(); return selection; }
         public virtual void setSelection(int value) { checkWidget(); selection = value; clamp(); }
