@@ -262,12 +262,16 @@ namespace com.daltedor.common {
                 }
                 gc.setForeground(gradientTop);
                 gc.setBackground(gradientBottom);
-                gc.fillRectangle(bounds.x, bounds.y, bounds.width, bounds.height);
+                gc.fillGradientRectangle(bounds.x, bounds.y, bounds.width, bounds.height, vertical);
             }
             ((global::org.eclipse.swt.graphics.Resource)gc).dispose();
-            // The GC is disposed before the image is handed to the control. The image itself is
-            // not disposed here.
+            // The GC is disposed before the image is handed to the control. The image replaces
+            // any earlier gradient image, which is then disposed, and goes with the control.
+            global::org.eclipse.swt.graphics.Resource oldImage = control.getData("JUIUtil.gradientImage") as global::org.eclipse.swt.graphics.Resource;
             control.setBackgroundImage(i);
+            control.setData("JUIUtil.gradientImage", i);
+            global::com.daltedor.common.JUIUtil.safeDispose(oldImage);
+            global::com.daltedor.common.JUIUtil.ensureDisposed((global::org.eclipse.swt.widgets.Widget)control, (global::org.eclipse.swt.graphics.Resource)i);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
