@@ -210,7 +210,7 @@ namespace com.daltedor.common
 
         public static string fixImagePath(string input, string siteUrl)
         {
-            string regex = "<img(.+)src=\"/";
+            string regex = "<img([^>]+?)src=\"/";
             global::java.util.regex.Pattern pattern = global::java.util.regex.Pattern.compile(regex);
             global::java.util.regex.Matcher matcher = pattern.matcher(input);
             global::java.lang.StringBuffer stringBuffer = new global::java.lang.StringBuffer();
@@ -339,7 +339,7 @@ namespace com.daltedor.common
         {
             // The whole tag is replaced, and only tags with a quoted, non-empty src match. The
             // replacement goes through replaceAll, so "$1" there stands for the captured src.
-            string regex = "<img[\\s\\S]+?src\\s*?=\\s*?[\"'](\\s*?[\\S]+?\\s*?)[\"'][\\s\\S]+?>";
+            string regex = "<img[\\s\\S]+?src\\s*?=\\s*?[\"'](\\s*?[\\S]+?\\s*?)[\"'][\\s\\S]*?>";
             return global::java.lang.String.instancehelper_replaceAll(html, regex, replacement);
         }
 
@@ -414,6 +414,7 @@ namespace com.daltedor.common
             for (int i = 0; i < parts.Length; i++)
             {
                 string part = parts[i];
+                if (global::java.lang.String.instancehelper_indexOf(part, 61) == -1) continue;
                 KeyValue keyValue = parseCookiePair(part);
                 if (JTextUtil.notEmpty(keyValue.key) && JTextUtil.notEmpty(keyValue.value))
                 {
