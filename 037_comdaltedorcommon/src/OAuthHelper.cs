@@ -122,10 +122,12 @@ namespace com.daltedor.common
 				}
 				global::System.String text = ((BrowserDialogEx)_runningBrowser.execute(ctx.Timeout, null, new object[] { ctx.LoginUrl, ctx.RedirectUrl, ctx.SiteUrl, "", ctx.Title, global::java.lang.Boolean.valueOf(ctx.FromAddCloud) })).getResponse();
 				// The code is exchanged through the site's proxy settings. The return value
-				// reports only whether the dialog produced a response.
+				// reports whether that exchange succeeded.
 				if (JTextUtil.notEmpty(text))
 				{
-					WebProxySettings.retryWithProxy(proxyServer, (Shell)null, (RunnableWithResult)new RefreshAuthenticationRunnable(ctx, text));
+					RefreshAuthenticationRunnable runnable = new RefreshAuthenticationRunnable(ctx, text);
+					WebProxySettings.retryWithProxy(proxyServer, (Shell)null, (RunnableWithResult)runnable);
+					return runnable._succeeded;
 				}
 				else
 				{
@@ -487,6 +489,7 @@ namespace com.daltedor.common
 					catch (global::System.Exception exception)
 					{
 						LOG.log(global::java.util.logging.Level.SEVERE, "OAuthHelper.refreshAccess failed.", exception);
+						return false;
 					}
 				}
 				else if (LOG.isLoggable(global::java.util.logging.Level.FINE))
@@ -662,6 +665,8 @@ namespace com.daltedor.common
 
 			private global::System.String _oaData;
 
+			internal global::System.Boolean _succeeded;
+
 			internal RefreshAuthenticationRunnable(AuthenticationContext ac, global::System.String str)
 			{
 				_ctx = ac;
@@ -670,7 +675,8 @@ namespace com.daltedor.common
 
 			public virtual object run()
 			{
-				return global::java.lang.Boolean.valueOf(MicrosoftGraphAuthentication.refreshAuthentication(_ctx.SiteUrl, _oaData, _ctx.LoginUrl, _ctx.CodeVerifier, _ctx.SSO));
+				_succeeded = MicrosoftGraphAuthentication.refreshAuthentication(_ctx.SiteUrl, _oaData, _ctx.LoginUrl, _ctx.CodeVerifier, _ctx.SSO);
+				return global::java.lang.Boolean.valueOf(_succeeded);
 			}
 		}
 
