@@ -81,12 +81,20 @@ namespace com.daltedor.common
 			_root = new SubdomainNode(this, false, false);
 			// The list is read as UTF-8 from the class resource; blank lines and lines starting
 			// with "//" are skipped.
-			BufferedReader reader = new BufferedReader(new InputStreamReader(ikvm.runtime.Util.getClassFromObject(this).getResource("/effective_tld_names.dat").openStream(), "UTF-8"));
-			System.String line = null;
-			while ((line = reader.readLine()) != null)
+			InputStream stream = ikvm.runtime.Util.getClassFromObject(this).getResource("/effective_tld_names.dat").openStream();
+			try
 			{
-				if (line.Length > 0 && !line.StartsWith("//", StringComparison.Ordinal))
-					addEffectiveTLDEntry(_root, line);
+				BufferedReader reader = new BufferedReader(new InputStreamReader(stream, "UTF-8"));
+				System.String line = null;
+				while ((line = reader.readLine()) != null)
+				{
+					if (line.Length > 0 && !line.StartsWith("//", StringComparison.Ordinal))
+						addEffectiveTLDEntry(_root, line);
+				}
+			}
+			finally
+			{
+				stream.close();
 			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
