@@ -156,7 +156,7 @@ namespace com.daltedor.common
 		{
 			// Pumps UI events until the dialog closes or millis elapse; for example millis 5000
 			// stops about five seconds after the call.
-			for (long num = java.lang.System.currentTimeMillis() + millis; !dlg.isClosed() && java.lang.System.currentTimeMillis() < num; java.lang.Thread.@yield())
+			for (long num = java.lang.System.currentTimeMillis() + millis; _isProcessingDialog && !dlg.isClosed() && java.lang.System.currentTimeMillis() < num; java.lang.Thread.@yield())
 			{
 				// At most 1000 events are dispatched per pass before yielding; an empty event
 				// queue causes a 1 ms sleep and a recheck of the deadline.
@@ -197,10 +197,14 @@ namespace com.daltedor.common
 		public virtual SingletonDialogManager.DialogEx execute(long openTimeout, object[] waitParams, params object[] dlgParams)
 		{
 			SingletonDialogManager.DialogEx result;
+			if (Display.getCurrent() != null && !checkIfOpen(true, waitParams))
+			{
+				return null;
+			}
             try
             {
                 // The finally releases the slot even when waiting, creating or opening throws; a
-                // UI-thread caller takes no claim here and still clears the flag.
+                // UI-thread caller claims the slot above, or gets null while it is taken.
                 waitForDialogClose(true, waitParams);
                 result = runDialog(openTimeout, dlgParams);
             }
