@@ -302,6 +302,7 @@ namespace com.daltedor.common
 				// text wraps.
 				label.setLayoutData(new RowData(Math.min(label.computeSize(-1, -1).x, JUIUtil.scaleRaw(MaxWidth)), -1));
 				JUIUtil.setBackroundRecurse(composite, JUIUtil.getSystemColor(25), JUIUtil.getSystemColor(24));
+				this.setHideOnMouseDown(true);
 				if (customTooltipData.tooltipLink != null)
 				{
 					// With a link present, a mouse click must not close the popup before the link
