@@ -76,9 +76,16 @@ namespace com.daltedor.common.collections
 
             public virtual bool evaluate(com.daltedor.utils.IPropertiesBase item)
             {
-                // The whole stored name array is handed to JTextUtil.isTrueForAll, and its result
-                // is returned unchanged.
-                return JTextUtil.isTrueForAll(item, this._propNames);
+                // Each stored name is checked with JTextUtil.isTrue; the first true one makes the
+                // result true.
+                foreach (string propName in this._propNames)
+                {
+                    if (JTextUtil.isTrue(item, propName))
+                    {
+                        return true;
+                    }
+                }
+                return false;
             }
 
             public PredIsAnyPropertyTrue(params string[] propname)
