@@ -1104,9 +1104,10 @@ public partial class JColl : Object
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual int compare(object t1, object t2)
 		{
-			// A null on either side compares as equal to any element. Non-null elements are
+			// A null sorts before any non-null element, and two nulls compare as equal. Non-null elements are
 			// ordered by their ToString text through Utils.compareStrings.
-			return t1 == null || t2 == null ? 0 : com.daltedor.utils.Utils.compareStrings(t1.ToString(), t2.ToString(), true);
+			if (t1 == null || t2 == null) return t1 == null ? (t2 == null ? 0 : -1) : 1;
+			return com.daltedor.utils.Utils.compareStrings(t1.ToString(), t2.ToString(), true);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)] internal ArrayToStringComparator() : base()
@@ -1131,7 +1132,8 @@ public partial class JColl : Object
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual int compare(object t1, object t2)
 		{
-			return t1 == null || t2 == null ? 0 : com.daltedor.utils.Utils.compareStrings(t1.ToString(), t2.ToString(), true);
+			if (t1 == null || t2 == null) return t1 == null ? (t2 == null ? 0 : -1) : 1;
+			return com.daltedor.utils.Utils.compareStrings(t1.ToString(), t2.ToString(), true);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)] internal ListToStringComparator() : base()
@@ -1160,9 +1162,10 @@ public partial class JColl : Object
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)] public virtual int compare(ContentType t1, ContentType t2)
 		{
-			// Content types are ordered by getName. A null on either side compares as equal. The
+			// Content types are ordered by getName. A null sorts before any non-null element. The
 			// object overload requires ContentType elements.
-			return t1 == null || t2 == null ? 0 : com.daltedor.utils.Utils.compareStrings(t1.getName(), t2.getName(), true);
+			if (t1 == null || t2 == null) return t1 == null ? (t2 == null ? 0 : -1) : 1;
+			return com.daltedor.utils.Utils.compareStrings(t1.getName(), t2.getName(), true);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)] public virtual int compare(object obj1, object obj2)
