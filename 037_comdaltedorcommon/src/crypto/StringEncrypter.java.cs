@@ -142,13 +142,7 @@ namespace com.daltedor.common.crypto
 
 		private static string bytes2String(byte[] bytes)
 		{
-			StringBuffer stringBuffer = new StringBuffer();
-			for (int i = 0; i < bytes.Length; i++)
-			{
-				stringBuffer.append((char)(sbyte)bytes[i]);
-			}
-
-			return stringBuffer.toString();
+			return System.Text.Encoding.UTF8.GetString(bytes);
 		}
 
 		public const string DESEDE_ENCRYPTION_SCHEME = "DESede";
