@@ -1122,17 +1122,19 @@ namespace com.daltedor.common.win32
                 }
                 if (tymed == 8)
                 {
+                    File file = null;
                     try
                     {
                         // Storage contents are saved to a temp .msg file. _fullPath then points to
                         // it, and disposeInternal deletes it.
-                        File file = File.createTempFile(FileDescriptorTransfer.ExportedItemPrefix, ".msg");
+                        file = File.createTempFile(FileDescriptorTransfer.ExportedItemPrefix, ".msg");
                         IStorage storage = new IStorage(stgmedium.unionField);
                         basicData = FileDescriptorTransfer.saveStorageToFile(storage, file);
                         storage.Release();
                         if (basicData != 0)
                         {
                             FileDescriptorTransfer.Log.severe((new StringBuilder()).append("saveStorageToFile ").append(file.getAbsolutePath()).append(" failed").toString());
+                            file.delete();
                             return basicData;
                         }
                         _fullPath = file.getAbsolutePath();
@@ -1145,6 +1147,10 @@ namespace com.daltedor.common.win32
                         {
                             text
                         }), exception);
+                        if (file != null && _contentIn == null)
+                        {
+                            file.delete();
+                        }
                     }
                 }
                 else
