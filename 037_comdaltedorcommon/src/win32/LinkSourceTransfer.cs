@@ -38,7 +38,7 @@ namespace com.daltedor.common.win32
 			// The one shared instance; the constructor is private, so getInstance is the only way
 			// to reach it.
 			global::com.daltedor.common.win32.LinkSourceTransfer._instance = new global::com.daltedor.common.win32.LinkSourceTransfer();
-			global::com.daltedor.common.win32.LinkSourceTransfer.Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<RunOnStartupManager>.Value.getName(), getCallerID());
+			global::com.daltedor.common.win32.LinkSourceTransfer.Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<global::com.daltedor.common.win32.LinkSourceTransfer>.Value.getName(), getCallerID());
 		}
 
 		[LineNumberTable(22)]
