@@ -60,7 +60,7 @@ namespace com.daltedor.common.win32 {
                 // Builds the script command line, then puts the encoded url where URLParamaPattern
                 // matches.
                 string tempCommand = new global::java.lang.StringBuilder().append(Win32Properties.JScriptCommand).append(global::com.daltedor.common.JTextUtil.quote(ensureScriptFileExtracted(Win32Properties.ShellExeScript))).append(Win32Properties.ShellExeScriptParams).toString();
-                string urlwithUserName = global::com.daltedor.common.JTextUtil.escapeCharacter(encodeArgumentDelimiters(url), "$");
+                string urlwithUserName = encodeArgumentDelimiters(url);
                 // The url goes in through a marker and substrings, not as the replaceFirst
                 // replacement, so "$" and "\" in it are not read as group references. If the
                 // pattern does not match, indexOf gives -1, substring throws and the catch below
