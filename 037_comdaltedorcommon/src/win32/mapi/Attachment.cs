@@ -107,10 +107,14 @@ namespace com.daltedor.common.win32.mapi {
                     else {
                         fileRef = global::java.io.File.createTempFile("spexport", ".file");
                         global::java.io.FileOutputStream outStream = new global::java.io.FileOutputStream(fileRef);
-                        // Non-storage data is cast to byte[]. Any other type throws
-                        // ClassCastException, which is caught and logged.
-                        outStream.write(((byte[])(data)));
-                        outStream.close();
+                        try {
+                            // Non-storage data is cast to byte[]. Any other type throws
+                            // ClassCastException, which is caught and logged.
+                            outStream.write(((byte[])(data)));
+                        }
+                        finally {
+                            outStream.close();
+                        }
                         retVal = 1;
                     }
                 }
