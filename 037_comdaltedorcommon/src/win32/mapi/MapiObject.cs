@@ -324,8 +324,8 @@ namespace com.daltedor.common.win32.mapi
 		}
 
 		/// <summary>
-		/// The bases were computed in the local zone, so adding the zone offset moves them back to
-		/// GMT. At UTC+1, local midnight of 1601-01-01 is 23:00 GMT the day before, and adding
+		/// The bases are GMT midnight less the zone offset, so adding the zone offset moves them back to
+		/// GMT. At UTC+1, the base of 1601-01-01 is 23:00 GMT the day before, and adding
 		/// 3,600,000 ms restores midnight. ZONE_OFFSET excludes daylight saving.
 		/// </summary>
 		private static Date getGmtDate(long millis)
@@ -354,12 +354,13 @@ namespace com.daltedor.common.win32.mapi
 		static MapiObject()
 		{
 			MapiObject.Log = Logger.getLogger(ikvm.@internal.ClassLiteral<MapiObject>.Value.getName());
-			Calendar calendar = Calendar.getInstance();
+			long tzOffset = Calendar.getInstance().get(Calendar.ZONE_OFFSET);
+			Calendar calendar = Calendar.getInstance(TimeZone.getTimeZone("GMT"));
 			calendar.set(1601, 0, 1, 0, 0, 0);
 			calendar.set(Calendar.MILLISECOND, 0);
-			MapiObject.BASE_SYS_DATE = calendar.getTimeInMillis();
+			MapiObject.BASE_SYS_DATE = calendar.getTimeInMillis() - tzOffset;
 			calendar.set(1899, 11, 30, 0, 0, 0);
-			MapiObject.BASE_APP_TIME = calendar.getTimeInMillis();
+			MapiObject.BASE_APP_TIME = calendar.getTimeInMillis() - tzOffset;
 		}
 
 		public MapiObject(string storageFilePath) : this()
