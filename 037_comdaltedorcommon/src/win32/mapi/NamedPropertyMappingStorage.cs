@@ -42,6 +42,8 @@ namespace com.daltedor.common.win32.mapi
 					{
 						break;
 					}
+					try
+					{
 					global::System.String text = global::com.daltedor.common.win32.mapi.ComWrapper.getElementName(sTATSTG);
 					byte[] array = global::com.daltedor.common.win32.mapi.ComWrapper.readStream(storage, text);
 					// Only exact name matches pick out the three table streams; every other name,
@@ -73,11 +75,15 @@ namespace com.daltedor.common.win32.mapi
 							}
 						}
 					}
+					}
+					finally
+					{
 					// The name buffer belongs to the caller and must be freed with the task
 					// allocator after use, whichever branch ran.
 					if (sTATSTG.pwcsName != 0L)
 					{
 						global::org.eclipse.swt.@internal.win32.OS.CoTaskMemFree(sTATSTG.pwcsName);
+					}
 					}
 				}
 			}
