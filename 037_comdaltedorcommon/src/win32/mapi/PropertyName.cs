@@ -22,11 +22,12 @@ namespace com.daltedor.common.win32.mapi
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PropertyName(byte[] data)
         {
-            // Data must fit in 21 bytes or put throws; values read little-endian, so bytes 01 00
+            // Buffer holds at least 21 bytes or the whole data; values read little-endian, so bytes 01 00
             // 00 00 give kind 1.
-            global::java.nio.ByteBuffer buffer = global::java.nio.ByteBuffer.allocate(21);
+            global::java.nio.ByteBuffer buffer = global::java.nio.ByteBuffer.allocate(global::System.Math.Max(21, data.Length));
             buffer.order(global::java.nio.ByteOrder.LITTLE_ENDIAN);
             buffer.put(data);
+            buffer.rewind();
             int kind = buffer.getInt();
             if (kind == 0)
             {

@@ -21,6 +21,13 @@ namespace java.nio
 
         public byte[] array() => _hb;
 
+        // Back to the start for reading again; the limit stays.
+        public ByteBuffer rewind()
+        {
+            pos = 0;
+            return this;
+        }
+
         public ByteBuffer put(byte[] src) => put(src, 0, src.Length);
 
         public ByteBuffer put(byte[] src, int offset, int length)
