@@ -55,8 +55,8 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 				if (text != null)
 				{
 					string given = _texts.GetValue(action, a => text);
-					// With no letter free, suggest puts '&' before the text as given (a literal '&'
-					// where it has a mnemonic): the item then goes without one.
+					// With no letter free, suggest gives the text without a mnemonic: the item then
+					// goes without one.
 					char mnemonic = MnemonicAssigner.getMnemonic(_mnemonics.suggest(given));
 					action.setText(mnemonic != '\0' && !_mnemonics.isReserved(mnemonic) ? _mnemonics.assign(given) : MnemonicAssigner.withoutMnemonic(given));
 				}

@@ -106,9 +106,9 @@ namespace org.eclipse.ui.views.markers
 					{
 						inputString
 					}));
-					// With no letter left, '&' goes before the unchanged input, existing
-					// ampersands included.
-					result = new StringBuilder(String.valueOf('&')).append(inputString).toString();
+					// With no letter left, no mnemonic is given and the text is returned
+					// without one.
+					result = text;
 				}
 			}
 			return result;
