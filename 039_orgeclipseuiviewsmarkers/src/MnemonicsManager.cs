@@ -20,7 +20,7 @@ namespace org.eclipse.ui.views.markers
 			if (logger == null)
 			{
 				string message = "logger cann be null";
-				throw new ArithmeticException(message);
+				throw new IllegalArgumentException(message);
 			}
 			this._logger = logger;
 		}
