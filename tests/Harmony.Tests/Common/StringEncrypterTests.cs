@@ -16,6 +16,13 @@ namespace Harmony.Tests.Common
         }
 
         [Fact]
+        public void NonAsciiTextDecryptsToTheOriginal()
+        {
+            var encrypter = new StringEncrypter();
+            Assert.Equal("Jürgen:Paßwort", encrypter.decrypt(encrypter.encrypt("Jürgen:Paßwort")));
+        }
+
+        [Fact]
         public void TextEncryptedWithAnotherKeyIsRejected()
         {
             string secret = new StringEncrypter("DES", "another key of twenty-four chars").encrypt("user:p@ss");
