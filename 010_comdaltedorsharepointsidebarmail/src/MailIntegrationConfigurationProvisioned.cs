@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
         private static ikvm.@internal.CallerID cl;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        public static void cm()
+        public static void triggerClassInit()
         {
         }
         internal static ikvm.@internal.CallerID cn()

@@ -18,7 +18,7 @@ namespace com.daltedor.sharepoint.social.bizcard
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void kr()
+		public static void triggerClassInit()
 		{
 		}
 
@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.social.bizcard
 		}
 
 		[HideFromJava]
-		static PeopleSelectionProvider() => DefaultPeopleSelectionProvider.kk();
+		static PeopleSelectionProvider() => DefaultPeopleSelectionProvider.triggerClassInit();
 
 		internal PeopleSelectionEvent _lastEvent;
 	}
