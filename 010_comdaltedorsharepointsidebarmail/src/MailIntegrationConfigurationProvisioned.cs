@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 		}
 		static MailIntegrationConfigurationProvisioned()
 		{
-		    Log = Logger.getLogger(ikvm.@internal.ClassLiteral<MailIntegrationConfigurationProvisioned>.Value.getName(), cn());
+		    Log = Logger.getLogger(ikvm.@internal.ClassLiteral<MailIntegrationConfigurationProvisioned>.Value.getName(), getCallerID());
 		}
 
 		public MailIntegrationConfigurationProvisioned(com.daltedor.settings.ISettingsProvider settings):base(settings, "MailIntegrationConfigurationProvisioned")
@@ -83,19 +83,19 @@ namespace com.daltedor.sharepoint.sidebar.mail
 		}
 
         [System.Runtime.CompilerServices.SpecialName]
-        private static ikvm.@internal.CallerID cl;
+        private static ikvm.@internal.CallerID callerID;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
         public static void triggerClassInit()
         {
         }
-        internal static ikvm.@internal.CallerID cn()
+        internal static ikvm.@internal.CallerID getCallerID()
         {
-            return cl ?? (cl = new MailIntegrationConfigurationProvisioned.bg());
+            return callerID ?? (callerID = new MailIntegrationConfigurationProvisioned.CallerIDImpl());
         }
-        private sealed class bg : ikvm.@internal.CallerID
+        private sealed class CallerIDImpl : ikvm.@internal.CallerID
         {
-            internal bg()
+            internal CallerIDImpl()
             {
             }
         }
