@@ -237,7 +237,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 markUpdateState();
             }
-            c.JUIUtil.asyncExec(new gd(this));
+            c.JUIUtil.asyncExec(new RepeaterFocusRunnable(this));
         }
 
         protected internal override void updateActions()
@@ -339,16 +339,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
         protected internal override void createResultsControl()
         {
             createStatusControl(_resultsContainer);
-            _activitiesFilter = new ge(this);
-            _textFilter = new gf(this);
-            _repeater = new gg(this, _resultsContainer, controlType);
-            _resultsContainer.addListener(e.SWT.FocusIn, new gi(this));
+            _activitiesFilter = new ActivityTypeFilter(this);
+            _textFilter = new TextFilter(this);
+            _repeater = new ViewRepeater(this, _resultsContainer, controlType);
+            _resultsContainer.addListener(e.SWT.FocusIn, new FocusInListener(this));
             _repeater.setLayoutData(new e.layout.GridData(e.SWT.FILL, e.SWT.FILL, true, true));
             _repeater.addFilter(_activitiesFilter);
             _repeater.addFilter(_textFilter);
             _repeater.setComparator(createRepeaterComparator());
             _repeater.setBackground(com.daltedor.common.JUIUtil.getAppBackground());
-            _repeater.addItemPaintListener(new gj(this));
+            _repeater.addItemPaintListener(new ItemPaintListener(this));
             _repeater.addListener(new RepeaterListener(this));
         }
 
@@ -528,7 +528,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             {
                 if ((com.daltedor.common.JUIUtil.notDisposed(_statusLabel)))
                 {
-                    JUIUtil.syncExec(new fz(this));
+                    JUIUtil.syncExec(new DefaultStatusColorRunnable(this));
                 }
                 return getNoMatchForFilterMessage();
             }

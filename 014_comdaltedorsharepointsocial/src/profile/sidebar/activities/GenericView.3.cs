@@ -331,8 +331,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
 		protected internal java.util.Map _displayedItems
 		{
-			get { return adn; }
-			private set { adn = value; }
+			get { return displayedItems; }
+			private set { displayedItems = value; }
 		}
 		
 		internal class ActivityListener : java.lang.Object, IActivityListener, IEventListener
@@ -527,7 +527,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 					else
 					{
 						returnValue = act;
-						if (!GenericView.ado && (act == null))
+						if (!GenericView.assertionsDisabled && (act == null))
 						{
 							throw new java.lang.AssertionError();
 						}

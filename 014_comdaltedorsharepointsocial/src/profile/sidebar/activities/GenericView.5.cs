@@ -18,13 +18,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 }
                 com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventData data = (com.daltedor.sharepoint.sidebar.events.personal.ActivityUpdateEventData)e.getData();
                 bool relevant = view.isRelevantUpdateEvent(data);
-                GenericView.ads().fine(com.daltedor.common.JTextUtil.format("handleEvent StatusUpdatePosted: relevantEvent={0} this={1} thisview.getUpdatedLocation()={2} event updatedLocation={3} feedName={4}", new object[]{global::java.lang.Boolean.valueOf(relevant), global::java.lang.Object.instancehelper_getClass((object)target).getSimpleName(), view.getViewUpdatedLocation(), data.updatedLocation, data.feedName}));
+                GenericView.accessLog().fine(com.daltedor.common.JTextUtil.format("handleEvent StatusUpdatePosted: relevantEvent={0} this={1} thisview.getUpdatedLocation()={2} event updatedLocation={3} feedName={4}", new object[]{global::java.lang.Boolean.valueOf(relevant), global::java.lang.Object.instancehelper_getClass((object)target).getSimpleName(), view.getViewUpdatedLocation(), data.updatedLocation, data.feedName}));
                 if (!relevant) 
                 {
                     return;
                 }
                 string viewKey = view.getUpdateEventViewKey(data);
-                GenericView.ads().fine(new global::java.lang.StringBuilder().append(" UpdateEventViewKey = ").append(viewKey).toString());
+                GenericView.accessLog().fine(new global::java.lang.StringBuilder().append(" UpdateEventViewKey = ").append(viewKey).toString());
                 // A non-null view key already in the shared _setAlreadyUpdatedView set means a
                 // refresh for this update has already run, so repeated events for the same key are
                 // dropped. A null key is never recorded, so events without one always pass this
@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 {
                     return;
                 }
-                GenericView.ads().fine(" call refresh !");
+                GenericView.accessLog().fine(" call refresh !");
                 global::Obvaro.SDK.Social.Internal.FeedGetParams getParams = new global::Obvaro.SDK.Social.Internal.FeedGetParams((global::Obvaro.SDK.Social.Internal.RefreshType)new global::Obvaro.SDK.Social.Internal.RefreshType.NewUpdates());
                 // Falls back to "FEEDNAME_STATUSUPDATES" when the event carries no feed name, so
                 // the refresh always targets a named feed.
@@ -55,7 +55,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     // _refreshOnActivatePrms. The first event stores its params, and later events
                     // only adjust that stored entry.
                     global::Obvaro.SDK.Social.Internal.FeedGetParams pending = view._refreshOnActivatePrms;
-                    GenericView.ads().fine(new global::java.lang.StringBuilder().append("UpdateSince event current _refreshOnActivatePrms=").append((object)view._refreshOnActivatePrms).toString());
+                    GenericView.accessLog().fine(new global::java.lang.StringBuilder().append("UpdateSince event current _refreshOnActivatePrms=").append((object)view._refreshOnActivatePrms).toString());
                     if ((object)pending == null) 
                     {
                         view._refreshOnActivatePrms = getParams;
@@ -95,11 +95,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
         }
 
-        internal class fz : global::java.lang.Object, global::java.lang.Runnable
+        internal class DefaultStatusColorRunnable : global::java.lang.Object, global::java.lang.Runnable
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal fz(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal DefaultStatusColorRunnable(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
                 view = gv;
             }
@@ -110,9 +110,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             /// </summary>
             public virtual void run()
             {
-                if (!((org.eclipse.swt.widgets.Widget)GenericView.aeq(view)).isDisposed())
+                if (!((org.eclipse.swt.widgets.Widget)GenericView.accessStatusLabel(view)).isDisposed())
                 {
-                    ((org.eclipse.swt.custom.StyledText)GenericView.aeq(view)).setForeground(GenericView.aer(view));
+                    ((org.eclipse.swt.custom.StyledText)GenericView.accessStatusLabel(view)).setForeground(GenericView.accessStatusDefaultColor(view));
                 }
             }
         }
@@ -121,13 +121,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
         /// Predicate matching a FeedChoice whose key equals the given key. A null item key never
         /// matches.
         /// </summary>
-        internal class ga : global::java.lang.Object, com.daltedor.common.collections.Predicate
+        internal class FeedChoiceKeyPredicate : global::java.lang.Object, com.daltedor.common.collections.Predicate
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
             private string key;
 
-            internal ga(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv, string str)
+            internal FeedChoiceKeyPredicate(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv, string str)
             {
                 view = gv;
                 key = str;
@@ -144,32 +144,32 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
         }
 
-        internal class gb : global::java.lang.Object, global::java.lang.Runnable
+        internal class FilterRefreshRunnable : global::java.lang.Object, global::java.lang.Runnable
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal gb(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal FilterRefreshRunnable(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
                 view = gv;
             }
 
             /// <summary>
-            /// Clears the adt flag before refreshing, then lets the view re-check repeater state
+            /// Clears the filters-changed flag before refreshing, then lets the view re-check repeater state
             /// against the refreshed content.
             /// </summary>
             public virtual void run()
             {
-                GenericView.adt(view, false);
+                GenericView.accessSetFiltersChanged(view, false);
                 view._repeater.refresh();
                 view.checkRepeaterState();
             }
         }
 
-        internal class gd : global::java.lang.Object, global::java.lang.Runnable
+        internal class RepeaterFocusRunnable : global::java.lang.Object, global::java.lang.Runnable
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal gd(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal RepeaterFocusRunnable(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
                 view = gv;
             }
@@ -187,18 +187,18 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
         }
 
-        internal class ge : com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterFilterAdapter
+        internal class ActivityTypeFilter : com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterFilterAdapter
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal ge(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal ActivityTypeFilter(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
                 view = gv;
             }
 
             /// <summary>
-            /// Activity-type filter. start() empties adn at the beginning of each filter pass, and
-            /// select() adds every item that passes. After a pass, adn holds exactly the accepted
+            /// Activity-type filter. start() empties displayedItems at the beginning of each filter pass, and
+            /// select() adds every item that passes. After a pass, displayedItems holds exactly the accepted
             /// activities.
             /// </summary>
             public override bool select(com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterItem ri)
@@ -209,25 +209,25 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             public virtual bool select(com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem item)
             {
                 bool selected = view.activityFilterSelect(item);
-                GenericView.ads().finest(com.daltedor.common.JTextUtil.format("activityFilterSelect activityType={0} {1} {2}", new object[]{((global::Obvaro.SDK.Social.Internal.IFeedItemView)item.getActivity()).getActivityType(), global::java.lang.Boolean.valueOf(selected), item.getActivity()}));
+                GenericView.accessLog().finest(com.daltedor.common.JTextUtil.format("activityFilterSelect activityType={0} {1} {2}", new object[]{((global::Obvaro.SDK.Social.Internal.IFeedItemView)item.getActivity()).getActivityType(), global::java.lang.Boolean.valueOf(selected), item.getActivity()}));
                 if (selected) 
                 {
-                    view.adn.put((object)item.getActivity(), (object)item.getActivity());
+                    view.displayedItems.put((object)item.getActivity(), (object)item.getActivity());
                 }
                 return selected;
             }
 
             public override void start()
             {
-                view.adn.clear();
+                view.displayedItems.clear();
             }
         }
 
-        internal class gf : com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterFilterAdapter
+        internal class TextFilter : com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterFilterAdapter
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal gf(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal TextFilter(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
                 view = gv;
             }
@@ -246,11 +246,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
         }
 
-        internal class gg : com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeater
+        internal class ViewRepeater : com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeater
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal gg(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv, org.eclipse.swt.widgets.Composite a, com.daltedor.sharepoint.sidebar.controls.repeater.Repeater.RepeaterControlType b) : 
+            internal ViewRepeater(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv, org.eclipse.swt.widgets.Composite a, com.daltedor.sharepoint.sidebar.controls.repeater.Repeater.RepeaterControlType b) : 
                     base(a, b)
             {
                 view = gv;
@@ -259,7 +259,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 this.maintainSelectionOnRefresh(true);
             }
 
-            internal static com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView getView(com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.gg gv)
+            internal static com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView getView(com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.ViewRepeater gv)
             {
                 return gv.view;
             }
@@ -270,12 +270,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // Assumes every control the repeater creates is a GenericCard. Any other type
                 // fails the cast.
                 com.daltedor.sharepoint.social.profile.sidebar.activities.GenericCard uac = (com.daltedor.sharepoint.social.profile.sidebar.activities.GenericCard)ctrl;
-                uac.addBizcardListener((com.daltedor.sharepoint.sidebar.events.bizcard.IBizcardListener)new com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.gg.gh(this, item));
+                uac.addBizcardListener((com.daltedor.sharepoint.sidebar.events.bizcard.IBizcardListener)new com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.ViewRepeater.FullProfileListener(this, item));
                 // Highlights matches only when the view filters by text, so cards in unfiltered
                 // views show no highlight.
                 if (!view.dontFilterText())
                 {
-                    uac.setHighlightPattern(GenericView.adu(view));
+                    uac.setHighlightPattern(GenericView.accessTypedFilter(view));
                 }
             }
 
@@ -304,8 +304,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // query with that character. For example, typing "a" replaces the query with "a".
                 if (global::java.lang.Character.isLetterOrDigit(@event.character))
                 {
-                    GenericView.adv(view).focus();
-                    GenericView.adv(view).setQueryText(global::java.lang.String.valueOf(@event.character));
+                    GenericView.accessSearchAdapter(view).focus();
+                    GenericView.accessSearchAdapter(view).setQueryText(global::java.lang.String.valueOf(@event.character));
                 }
             }
 
@@ -316,26 +316,26 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // does nothing.
                 if (@event.stateMask == org.eclipse.swt.SWT.CTRL && @event.keyCode == 'f')
                 {
-                    if ((object)GenericView.adv(view) != null)
+                    if ((object)GenericView.accessSearchAdapter(view) != null)
                     {
-                        GenericView.adv(view).focus();
+                        GenericView.accessSearchAdapter(view).focus();
                     }
                 }
             }
 
             /// <summary>
-            /// Rebuilds the adw map from all model items, keyed by unique ID, before each sort. A
+            /// Rebuilds the _mapActs map from all model items, keyed by unique ID, before each sort. A
             /// later item with a duplicate ID overwrites the earlier one.
             /// </summary>
             protected internal override void beforeSort()
             {
-                GenericView.adw(view).clear();
+                GenericView.accessMapActs(view).clear();
                 global::java.util.Iterator it = view._repeater.getModel().getItems().iterator();
                 while (it.hasNext())
                 {
                     com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem item = (com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem)it.next();
                     IUserActivity activity = item.getActivity();
-                    GenericView.adw(view).put((object)activity.getUniqueID(), (object)activity);
+                    GenericView.accessMapActs(view).put((object)activity.getUniqueID(), (object)activity);
                 }
             }
 
@@ -348,9 +348,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 this.onControlCreated(c, (com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem)ri);
             }
 
-            internal class gh : global::java.lang.Object, com.daltedor.sharepoint.sidebar.events.bizcard.IBizcardListener
+            internal class FullProfileListener : global::java.lang.Object, com.daltedor.sharepoint.sidebar.events.bizcard.IBizcardListener
             {
-                internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.gg repeater;
+                internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.ViewRepeater repeater;
 
                 private global::com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem item;
 
@@ -362,7 +362,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 {
                     if ((object)be.getType() == (object)com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEventType.DisplayBizcard)
                     {
-                        com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.gg.getView(this.repeater).onFullProfileSelected(this.item, (com.daltedor.sharepoint.sidebar.extensions.UserSelectionInfo)be.getData());
+                        com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.ViewRepeater.getView(this.repeater).onFullProfileSelected(this.item, (com.daltedor.sharepoint.sidebar.extensions.UserSelectionInfo)be.getData());
                     }
                 }
 
@@ -371,7 +371,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     this.handleEvent((com.daltedor.sharepoint.sidebar.events.bizcard.BizcardEvent)e);
                 }
 
-                internal gh(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.gg gv, com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem uari)
+                internal FullProfileListener(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView.ViewRepeater gv, com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem uari)
                 {
                     repeater = gv;
                     item = uari;
@@ -379,11 +379,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
         }
 
-        internal class gi : global::java.lang.Object, org.eclipse.swt.widgets.Listener
+        internal class FocusInListener : global::java.lang.Object, org.eclipse.swt.widgets.Listener
         {
             internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal gi(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal FocusInListener(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
                 view = gv;
             }
@@ -400,13 +400,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
         }
 
-        internal partial class gj : global::java.lang.Object, com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterPaintListener
+        internal partial class ItemPaintListener : global::java.lang.Object, com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterPaintListener
         {
-            internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView agr;
+            internal global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView view;
 
-            internal gj(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
+            internal ItemPaintListener(global::com.daltedor.sharepoint.social.profile.sidebar.activities.GenericView gv)
             {
-                agr = gv;
+                view = gv;
             }
         }
     }

@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			{
 				return null;
 			}
-			return (FeedChoice)JColl.find(_feedChoices, new ga(this, key));
+			return (FeedChoice)JColl.find(_feedChoices, new FeedChoiceKeyPredicate(this, key));
 		}
 
 		/// <summary>
@@ -532,11 +532,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
 		#endregion
 
-		internal partial class gj
+		internal partial class ItemPaintListener
 		{
 			public virtual void onItemPaint(RepeaterItem item, Composite control)
 			{
-				agr.onRepeaterItemPaint((UserActivityRepeaterItem)item, control);
+				view.onRepeaterItemPaint((UserActivityRepeaterItem)item, control);
 			}
 		}
 

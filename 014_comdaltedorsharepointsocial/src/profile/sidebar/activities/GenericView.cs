@@ -236,7 +236,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			{
 				saveData("Filters", text);
 			}
-			JUIUtil.asyncExec(new gb(this));
+			JUIUtil.asyncExec(new FilterRefreshRunnable(this));
 		}
 
 		protected internal virtual bool getStateForType(string type)
@@ -570,10 +570,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		}
 
 		/// <summary>Activities that passed the activity-type filter in the last filter pass.</summary>
-		internal Map adn = new HashMap();
+		internal Map displayedItems = new HashMap();
 
 		/// <summary>Java assertions are off, so the assertion in getAncestor never fires.</summary>
-		internal static readonly bool ado = true;
+		internal static readonly bool assertionsDisabled = true;
 
 		/// <summary>Set false by the filter refresh that follows a filter change.</summary>
 		private bool _filtersChanged;
@@ -584,39 +584,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			get { return _activityManager; }
 		}
 
-		internal static Logger ads()
-		{
-			return Log;
-		}
-
-		internal static void adt(GenericView gv, bool value)
+		internal static void accessSetFiltersChanged(GenericView gv, bool value)
 		{
 			gv._filtersChanged = value;
 		}
 
-		internal static string adu(GenericView gv)
+		internal static string accessTypedFilter(GenericView gv)
 		{
 			return gv._typedFilter;
-		}
-
-		internal static com.daltedor.sharepoint.sidebar.adapters.ISearchServiceAdapter adv(GenericView gv)
-		{
-			return gv._searchAdapter;
-		}
-
-		internal static Map adw(GenericView gv)
-		{
-			return gv._mapActs;
-		}
-
-		internal static com.daltedor.common.controls.StyledLabel aeq(GenericView gv)
-		{
-			return gv._statusLabel;
-		}
-
-		internal static Color aer(GenericView gv)
-		{
-			return gv._statusDefaultColor;
 		}
 	}
 }
