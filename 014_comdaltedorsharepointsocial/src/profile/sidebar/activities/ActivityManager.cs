@@ -412,14 +412,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			}
 		}
 
-		internal static string aap
-		{
-			get
-			{
-				return _hasMoreData;
-			}
-		}
-		
 		internal class FilterActivitiesRunnable : LocalizedRunnable
 		{
 			internal ActivityManager _manager;

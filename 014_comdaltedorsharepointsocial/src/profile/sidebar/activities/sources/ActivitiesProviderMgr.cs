@@ -227,9 +227,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 			{
 				Obvaro.SDK.Social.Internal.IActivitiesProvider activitiesProvider = (Obvaro.SDK.Social.Internal.IActivitiesProvider)enumerator.next();
 				com.daltedor.social.PageArguments pageArguments = (com.daltedor.social.PageArguments)pageDescriptor.get(activitiesProvider.getProviderKey());
-				// True as soon as any provider's page arguments carry the ActivityManager.aap
+				// True as soon as any provider's page arguments carry the ActivityManager.HasMoreData
 				// flag.
-				if (pageArguments != null && pageArguments.props.isTrue(ActivityManager.aap))
+				if (pageArguments != null && pageArguments.props.isTrue(ActivityManager.HasMoreData))
 				{
 					return true;
 				}
