@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// sources, 1 null and 2 throwing, the first half stays false.
 			if (sources.Length > 0 && failuresNumber == sources.Length || (errors != null && errors.size() > 0 && activities.size() == 0))
 			{
-				type = ActivityEventType.ahi;
+				type = ActivityEventType.FAILED;
 			}
 			
 			ActivityEventData data = new ActivityEventData(now, getPrms, sourcesOk, activities, errors, hashtable);
@@ -218,12 +218,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		
 		protected internal virtual void fetchActivities(FeedGetParams getPrms, params IActivitySource[] sources)
 		{
-			fetchActivities(getPrms, ActivityEventType.ahj, sources);
+			fetchActivities(getPrms, ActivityEventType.UPDATE, sources);
 		}
 		
 		public virtual void fetchActivities(FeedGetParams getPrms)
 		{
-			fetchActivities(getPrms, ActivityEventType.ahj);
+			fetchActivities(getPrms, ActivityEventType.UPDATE);
 		}
 		
 		private static java.util.Date toUTC(java.util.Date local)
