@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		}
 
 		/// <summary>The mail provider (same as _queryProvider).</summary>
-		protected internal virtual MailProvider eb
+		protected internal virtual MailProvider mailProvider
 		{
 			get { return _queryProvider; }
 		}

@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					{
 						this.recent._repeater.setModel(new DefaultRepeaterModel());
 					}
-					IContact[] contacts = this.recent.eb.getContacts(this._contacts);
+					IContact[] contacts = this.recent.mailProvider.getContacts(this._contacts);
 					DefaultRepeaterModel defaultRepeaterModel = (DefaultRepeaterModel)this.recent._repeater.getModel();
 					IContact[] array = contacts;
 					IContact[] array2 = array;
@@ -471,12 +471,12 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		protected internal override QueryOperator[] getQueries(int queryID, DefaultRepeaterModel model, bool userRefresh)
 		{
 			// Without a mail provider the view runs no queries.
-			if (this.eb == null)
+			if (this.mailProvider == null)
 			{
 				Recent.Log.warning("No mail provider in Recent view");
 				return new QueryOperator[0];
 			}
-			UserProfileQuery q = this.eb.createRecentMailQuery();
+			UserProfileQuery q = this.mailProvider.createRecentMailQuery();
 			UserProfileQuery q2 = this._socialProvider.createProfileSearchResolver();
 			OrQueryOperator qo = new OrQueryOperator(q);
 			OrQueryOperator qo2 = new OrQueryOperator(q2);
