@@ -117,12 +117,12 @@ namespace com.daltedor.sharepoint.sidebar.mail
         [LineNumberTable(new byte[] { 159, 138, 130, 31, 5 })]
         static DefaultMailHeaderMapping()
         {
-            String[] array = new String[3];
-            array[0] = "hrm";
-            array[1] = "OWSTEXT";
-            array[2] = "OWSMTXT";
+            String[] patterns = new String[3];
+            patterns[0] = "hrm";
+            patterns[1] = "OWSTEXT";
+            patterns[2] = "OWSMTXT";
 
-            DefaultMailHeaderMapping.UpgradePatterns = array;
+            DefaultMailHeaderMapping.UpgradePatterns = patterns;
         }
 
         /// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>

@@ -96,10 +96,10 @@ namespace com.daltedor.sharepoint.sidebar.mail
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string getDisplayName()
         {
-            string text = this.getValue(this.DisplayName);
+            string storedName = this.getValue(this.DisplayName);
             // A missing or empty stored display name falls back to the localized column name for
             // the header.
-            return !JTextUtil.notEmpty(text) ? MailMessages.getVisibleColumnDisplayName(this.getHeader()) : text;
+            return !JTextUtil.notEmpty(storedName) ? MailMessages.getVisibleColumnDisplayName(this.getHeader()) : storedName;
         }
 
         [LineNumberTable(51)]

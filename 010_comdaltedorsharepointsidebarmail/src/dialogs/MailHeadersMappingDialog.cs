@@ -46,9 +46,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		[LineNumberTable(232)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Modifiers(Modifiers.Static | Modifiers.Synthetic)]
-		internal static void accessAddNewMapping(MailHeadersMappingDialog mhmd, string str1, string str2)
+		internal static void accessAddNewMapping(MailHeadersMappingDialog mhmd, string header, string fields)
 		{
-			mhmd.addNewMapping(str1, str2);
+			mhmd.addNewMapping(header, fields);
 		}
 		
 		[LineNumberTable(new byte[]
@@ -127,11 +127,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			Collator instance = Collator.getInstance(Locale.getDefault());
 			for (int i = 1; i < items.Length; i++)
 			{
-				string text = items[i].getText();
+				string header = items[i].getText();
 				for (int j = 0; j < i; j++)
 				{
-					string text2 = items[j].getText();
-					if (instance.compare(text, text2) < 0)
+					string otherHeader = items[j].getText();
+					if (instance.compare(header, otherHeader) < 0)
 					{
 						string[] strArray = new string[]
 							{
@@ -182,27 +182,27 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				return;
 			}
 			TableItem tableItem = _mappingTable.getSelection()[0];
-			string text = tableItem.getText(0);
-			string text2 = tableItem.getText(1);
+			string header = tableItem.getText(0);
+			string fields = tableItem.getText(1);
 			IMailHeaderMapping mailHeaderMapping = (IMailHeaderMapping)tableItem.getData();
 			IMailHeaderMapping mailHeaderMapping2 = mailHeaderMapping;
-			int result;
+			int canEdit;
 			// Read-only rows never open the editor, whether reached from the Edit button or by
 			// double-click.
 			if (mailHeaderMapping2 != null && mailHeaderMapping2.isReadOnly())
 			{
-				result = 0;
+				canEdit = 0;
 			}
 			else
 			{
-				result = 1;
+				canEdit = 1;
 			}
-			int num = result;
+			int num = canEdit;
 			if (num == 0)
 			{
 				return;
 			}
-			EditMailHeaderMappingDialog editMailHeaderMappingDialog = new EditMailHeaderMappingDialog(this.getShell(), MailDialogsMessages.EditMailHeaderMappingDialogEditTitle, text, text2);
+			EditMailHeaderMappingDialog editMailHeaderMappingDialog = new EditMailHeaderMappingDialog(this.getShell(), MailDialogsMessages.EditMailHeaderMappingDialogEditTitle, header, fields);
 			// 0 is Window.OK; on cancel the row is left unchanged.
 			if (editMailHeaderMappingDialog.open() == 0)
 			{
@@ -350,35 +350,35 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override void okPressed()
 		{
-			TableItem[] array;
-			int num;
-			int num2;
+			TableItem[] items;
+			int count;
+			int i;
 			TableItem tableItem;
-			string text;
+			string fields;
 			IMailHeaderMapping mailHeaderMapping;
 			ProvisionedMailHeaderMapping provisionedMailHeaderMapping;
 			// For a stored row only column 1 is compared and written back; the header text is not
 			// saved for rows that already hold a mapping.
-			for (num = ((array = _mappingTable.getItems()).Length), num2 = 0; num2 < num; num2++)
+			for (count = ((items = _mappingTable.getItems()).Length), i = 0; i < count; i++)
 			{
-				tableItem = array[num2];
-				text = tableItem.getText(1);
+				tableItem = items[i];
+				fields = tableItem.getText(1);
 				mailHeaderMapping = (IMailHeaderMapping)tableItem.getData();
 				if (mailHeaderMapping != null)
 				{
-					if (!java.lang.String.instancehelper_equals(text, mailHeaderMapping.getFields()) && !mailHeaderMapping.isReadOnly())
+					if (!java.lang.String.instancehelper_equals(fields, mailHeaderMapping.getFields()) && !mailHeaderMapping.isReadOnly())
 					{
 						// A default mapping is not changed in place. A provisioned mapping with
 						// the same header, display name and version is added with the new fields,
 						// and it is marked not removable.
 						if (mailHeaderMapping is DefaultMailHeaderMapping)
 						{
-							provisionedMailHeaderMapping = _mapping.addNewMapping(mailHeaderMapping.getHeader(), mailHeaderMapping.getDisplayName(), text, mailHeaderMapping.getVersion());
+							provisionedMailHeaderMapping = _mapping.addNewMapping(mailHeaderMapping.getHeader(), mailHeaderMapping.getDisplayName(), fields, mailHeaderMapping.getVersion());
 							provisionedMailHeaderMapping.setRemoveable(false);
 						}
 						else
 						{
-							mailHeaderMapping.setFields(text);
+							mailHeaderMapping.setFields(fields);
 						}
 					}
 				}
@@ -386,8 +386,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				{
 					// A new row uses its header text as both header and display name, with version
 					// 0.
-					string text2 = tableItem.getText(0);
-					_mapping.addNewMapping(text2, text2, text, 0);
+					string header = tableItem.getText(0);
+					_mapping.addNewMapping(header, header, fields, 0);
 				}
 			}
 			// Removals are applied after the loop over the rows, once every row has been written.
@@ -557,31 +557,31 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 					TableItem tableItem = MailHeadersMappingDialog.accessMappingTable(this.dialog).getSelection()[0];
 					IMailHeaderMapping mailHeaderMapping = (IMailHeaderMapping)tableItem.getData();
 					IMailHeaderMapping mailHeaderMapping2 = mailHeaderMapping;
-					int result;
+					int canEdit;
 					// Edit is allowed for new rows and for any mapping that isn't read-only.
 					if (mailHeaderMapping2 != null && mailHeaderMapping2.isReadOnly())
 					{
-						result = 0;
+						canEdit = 0;
 					}
 					else
 					{
-						result = 1;
+						canEdit = 1;
 					}
-					int num = result;
+					int num = canEdit;
 					MailHeadersMappingDialog.accessEditButton(this.dialog).setEnabled(num != 0);
 					IMailHeaderMapping mailHeaderMapping3 = mailHeaderMapping;
-					int result2;
+					int canRemove;
 					// Remove is allowed for new rows and for removable mappings that are not
 					// default mappings.
 					if (mailHeaderMapping3 != null && (mailHeaderMapping3 is DefaultMailHeaderMapping || !mailHeaderMapping3.isRemoveable()))
 					{
-						result2 = 0;
+						canRemove = 0;
 					}
 					else
 					{
-						result2 = 1;
+						canRemove = 1;
 					}
-					int num2 = result2;
+					int num2 = canRemove;
 					if (MailHeadersMappingDialog.accessRemoveButton(this.dialog) != null)
 					{
 						MailHeadersMappingDialog.accessRemoveButton(this.dialog).setEnabled(num2 != 0);

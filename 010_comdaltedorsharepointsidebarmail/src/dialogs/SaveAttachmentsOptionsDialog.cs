@@ -59,24 +59,24 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
         private void updateDialogFromViewModel()
         {
             Button[] buttons;
-            int num = (buttons = _optionButtons).Length;
-            for (int i = 0; i < num; i++)
+            int count = (buttons = _optionButtons).Length;
+            for (int i = 0; i < count; i++)
             {
                 Button button = buttons[i];
                 // Only the button whose data equals the selected option ends up checked.
                 button.setSelection(((SaveAttachmentsOptionsDialogViewModel)(object)viewModel).getSelectedOption() == (PromptAboutReplaceAttsOptions)button.getData());
                 Button button2 = button;
-                int num2;
+                int enabled;
                 if (((SaveAttachmentsOptionsDialogViewModel)(object)viewModel).isReadOnly())
                 {
-                    num2 = 0;
+                    enabled = 0;
                 }
                 else
                 {
-                    num2 = 1;
+                    enabled = 1;
                 }
                 // When the setting is locked, every option button is disabled.
-                button2.setEnabled(num2 != 0);
+                button2.setEnabled(enabled != 0);
             }
             string text = ((SaveAttachmentsOptionsDialogViewModel)(object)viewModel).getDomains();
             // SWT's Text.setText rejects null, so a missing list is shown as empty. Through the
@@ -143,11 +143,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				    button3
 			    };
             SaveAttachmentsOptionsDialog.OptionSelectionListener selectionListener = new SaveAttachmentsOptionsDialog.OptionSelectionListener(this);
-            Button[] array;
-            int num = (array = this._optionButtons).Length;
-            for (int i = 0; i < num; i++)
+            Button[] buttons;
+            int count = (buttons = this._optionButtons).Length;
+            for (int i = 0; i < count; i++)
             {
-                Button button4 = array[i];
+                Button button4 = buttons[i];
                 button4.addSelectionListener(selectionListener);
             }
             this._textDomains = new Text(composite, 2048);

@@ -19,19 +19,19 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		protected internal override string handle(string[] msgParams)
 		{
 			// The first entry selects the text, so an empty array fails here.
-			string text = msgParams[0];
+			string key = msgParams[0];
 			string messageTxt;
-			if (text.Equals("OK"))
+			if (key.Equals("OK"))
 			{
 				messageTxt = IDialogConstants.OK_LABEL;
 			}
-			else if (text.Equals("Cancel"))
+			else if (key.Equals("Cancel"))
 			{
 				messageTxt = IDialogConstants.CANCEL_LABEL;
 			}
 			else
 			{
-				messageTxt = MailMessages.getMailMessagesString(text, text);
+				messageTxt = MailMessages.getMailMessagesString(key, key);
 			}
 			// Every entry after the first becomes a format argument, so ["OK","x"] passes just
 			// "x".

@@ -31,13 +31,13 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			}
 			if (favorite == null || num != 0)
 			{
-				string text = getParam(0);
+				string locationParam = getParam(0);
 				MailIntegrationConfiguration mailIntegrationConfiguration = MailIntegrationConfiguration.getMailIntegrationConfiguration();
-				if (java.lang.String.instancehelper_equals(PARAM_ATTACHMENTS_LOCATION, text))
+				if (java.lang.String.instancehelper_equals(PARAM_ATTACHMENTS_LOCATION, locationParam))
 				{
 					favorite = mailIntegrationConfiguration.getDefaultAttachmentsPath();
 				}
-				else if (java.lang.String.instancehelper_equals(PARAM_MAIL_LOCATION, text))
+				else if (java.lang.String.instancehelper_equals(PARAM_MAIL_LOCATION, locationParam))
 				{
 					favorite = mailIntegrationConfiguration.getDefaultMailPath();
 				}

@@ -26,10 +26,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 	{
 		public SPPathDialogOperation(SideBarViewPart sidebar, IMessage message, int paramsNum, bool browseDocs, bool showSaveAsDefault, LONG modalWindow) : base(sidebar, message, paramsNum)
 		{
-			int num = browseDocs ? 1 : 0;
-			int num2 = showSaveAsDefault ? 1 : 0;
-			this._browseDocuments = (num != 0);
-			this._saveAsDefault = (num2 != 0);
+			int browse = browseDocs ? 1 : 0;
+			int saveAsDefault = showSaveAsDefault ? 1 : 0;
+			this._browseDocuments = (browse != 0);
+			this._saveAsDefault = (saveAsDefault != 0);
 			this._modalWindow = modalWindow;
 		}
 
@@ -94,24 +94,24 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			{
 				if (startLocation != null)
 				{
-					bool flag = JTextUtil.notEmpty(startLocation.getSiteUrl());
-					string text = (!flag) ? startLocation.getFullUrl() : startLocation.getSiteUrl();
-					ISiteConfiguration iSiteConfiguration = SiteHelper.findSiteConfiguration(text, 87);
+					bool hasSiteUrl = JTextUtil.notEmpty(startLocation.getSiteUrl());
+					string url = (!hasSiteUrl) ? startLocation.getFullUrl() : startLocation.getSiteUrl();
+					ISiteConfiguration iSiteConfiguration = SiteHelper.findSiteConfiguration(url, 87);
 					ContentSite contentSite = (iSiteConfiguration != null) ? SiteHelper.connect(iSiteConfiguration, UserProfileHelper.CacheRefreshLevel.OnContentSiteLevel) : null;
-					string[] array = (contentSite != null) ? contentSite.getSiteCollectionData(text) : null;
+					string[] siteCollectionData = (contentSite != null) ? contentSite.getSiteCollectionData(url) : null;
 					// If array[0] starts with the configured site URL, that configuration is used
 					// directly. Otherwise it is resolved from array[0], or from the raw URL when
 					// there is no site collection data.
-					if (array != null && JFileUtil.urlStartsWith(iSiteConfiguration.getSiteUrl(), array[0]))
+					if (siteCollectionData != null && JFileUtil.urlStartsWith(iSiteConfiguration.getSiteUrl(), siteCollectionData[0]))
 					{
 						_initialConfig = iSiteConfiguration;
 					}
 					else
 					{
-						string text2 = (array != null) ? array[0] : text;
+						string fullUrl = (siteCollectionData != null) ? siteCollectionData[0] : url;
 						ISiteConfiguration initialConfig = iSiteConfiguration;
-						bool flag2 = array != null || flag;
-						_initialConfig = SiteHelper.resolveFullUrlConfiguration(text2, initialConfig, flag2, true, null);
+						bool isSiteUrl = siteCollectionData != null || hasSiteUrl;
+						_initialConfig = SiteHelper.resolveFullUrlConfiguration(fullUrl, initialConfig, isSiteUrl, true, null);
 					}
 				}
 			}

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		/// </summary>
 		protected internal override string handle(string[] msgParams)
 		{
-			bool flag = global::com.daltedor.common.JTextUtil.isTrue(msgParams[0]);
+			bool forUpload = global::com.daltedor.common.JTextUtil.isTrue(msgParams[0]);
 			if (_sidebar.getNavigationContent().isTrue("IsHomeLocation"))
 			{
 				// The selection is read through syncExec because SWT widgets may only be touched
@@ -42,7 +42,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 				if (baseViewItem != null)
 				{
 					var favoriteFrom = com.daltedor.sharepoint.sidebar.favorites.Favorite.getFavoriteFrom(baseViewItem);
-					if ((favoriteFrom != null) && com.daltedor.common.JTextUtil.notEmpty(favoriteFrom.getFullUrl()) && (!flag || favoriteFrom.getType().canUpload(favoriteFrom)))
+					if ((favoriteFrom != null) && com.daltedor.common.JTextUtil.notEmpty(favoriteFrom.getFullUrl()) && (!forUpload || favoriteFrom.getType().canUpload(favoriteFrom)))
 						return global::com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(favoriteFrom);
 					else
 						return null;
@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			com.daltedor.sharepoint.view.ViewItem currentLocation = _sidebar.getCurrentLocation();
 			if (currentLocationFavorite != null && currentSiteConfiguration != null)
 			{
-				if (!flag || !currentSiteConfiguration.getSiteUrl().StartsWith("file:///", StringComparison.Ordinal) && global::com.daltedor.sharepoint.sidebar.@internal.actions.PasteDocumentsAction.canUpload(currentLocation) && currentLocation.isFalse("folder.NoFileUpload"))
+				if (!forUpload || !currentSiteConfiguration.getSiteUrl().StartsWith("file:///", StringComparison.Ordinal) && global::com.daltedor.sharepoint.sidebar.@internal.actions.PasteDocumentsAction.canUpload(currentLocation) && currentLocation.isFalse("folder.NoFileUpload"))
 				{
 					return global::com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(currentLocationFavorite);
 				}

@@ -107,15 +107,15 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 				composite2.setLayout(gridLayout);
 				((Control)composite2).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 128, true, false));
 				MnemonicsManager mnemonicsManager = new MnemonicsManager(Log);
-				bool flag = _config.areLocationsEnabled();
+				bool locationsEnabled = _config.areLocationsEnabled();
 				// In an embedded window, only the attachment location and general groups are
 				// built. The mail path and mail headers groups are left out, so their settings
 				// can't be changed there.
 				if (!JUIUtil.EMBEDDED_WINDOW)
 				{
-					createMailLocationControls(composite2, flag, mnemonicsManager);
+					createMailLocationControls(composite2, locationsEnabled, mnemonicsManager);
 				}
-				createAttachmentLocationControls(composite2, flag, mnemonicsManager);
+				createAttachmentLocationControls(composite2, locationsEnabled, mnemonicsManager);
 				if (!JUIUtil.EMBEDDED_WINDOW)
 				{
 					createMailHeadersControls(composite2, mnemonicsManager);
@@ -230,7 +230,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 		})]
 		private void createMailLocationControls(global::org.eclipse.swt.widgets.Composite parent, bool enable, MnemonicsManager mnemonicsManager)
 		{
-			int num = ((enable ? 1 : 0) != 0) ? 1 : 0;
+			int enabled = ((enable ? 1 : 0) != 0) ? 1 : 0;
 			// Shared by the Edit and Clear buttons, so both get the same 90-pixel width hint,
 			// scaled.
 			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(4, 4, false, true);
@@ -255,20 +255,20 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			setBreadCrumbsText(text, defaultMailPath);
 			// Edit is enabled only when locations are enabled and the default mail path isn't
 			// read-only.
-			int num2 = ((num == 0 || _config.isDefaultMailPathReadOnly()) ? 0 : 1);
+			int editEnabled = ((enabled == 0 || _config.isDefaultMailPathReadOnly()) ? 0 : 1);
 			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, 0);
 			gridData.widthHint = JUIUtil.scale(90);
 			gridData.horizontalAlignment = 1;
 			((Control)button).setLayoutData(gridData);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementMessagesPathEdit));
-			((Control)button).setEnabled(0 != num2);
+			((Control)button).setEnabled(0 != editEnabled);
 			button.addSelectionListener(new EditMailPathListener(this, defaultMailPath, text));
 			global::org.eclipse.swt.widgets.Button button2 = new global::org.eclipse.swt.widgets.Button(group, 0);
 			((Control)button2).setLayoutData(gridData);
 			button2.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementMessagesPathClear));
-			((Control)button).setEnabled(0 != num2);
+			((Control)button).setEnabled(0 != editEnabled);
 			button2.addSelectionListener(new ClearMailPathListener(this, text));
-			((Control)button2).setEnabled(((num == 0 || JTextUtil.IsNullOrEmpty(text.getText())) ? 0 : 1) != 0);
+			((Control)button2).setEnabled(((enabled == 0 || JTextUtil.IsNullOrEmpty(text.getText())) ? 0 : 1) != 0);
 			text.addModifyListener(new MailPathModifyListener(this, button2, text));
 		}
 
@@ -284,7 +284,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 		})]
 		private void createAttachmentLocationControls(global::org.eclipse.swt.widgets.Composite parent, bool enable, MnemonicsManager mnemonicsManager)
 		{
-			int num = ((enable ? 1 : 0) != 0) ? 1 : 0;
+			int enabled = ((enable ? 1 : 0) != 0) ? 1 : 0;
 			global::org.eclipse.swt.widgets.Group group = new global::org.eclipse.swt.widgets.Group(parent, 0);
 			group.setText(MailPreferenceMessages.MailManagementAttachmentsPathTitle);
 			global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
@@ -307,7 +307,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			// none of them selected.
 			int attachmentsAction = _config.getAttachmentsAction();
 			// The radios depend only on the read-only flag, not on whether locations are enabled.
-			int num2 = ((!_config.isAttachmentsActionReadOnly()) ? 1 : 0);
+			int actionEnabled = ((!_config.isAttachmentsActionReadOnly()) ? 1 : 0);
 			// Radio style. The layout data below is shared by all three radios.
 			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, 16);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsDoNothing));
@@ -315,19 +315,19 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			button.setSelection((attachmentsAction != 0) ? false : true);
 			// Each listener records its fixed state (0, 1 or 2) as the pending attachments action.
 			button.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 0));
-			((Control)button).setEnabled(0 != num2);
+			((Control)button).setEnabled(0 != actionEnabled);
 			global::org.eclipse.swt.widgets.Button button2 = new global::org.eclipse.swt.widgets.Button(group, 16);
 			button2.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsAskMe));
 			((Control)button2).setLayoutData(gridData);
 			button2.setSelection(attachmentsAction == 1);
 			button2.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 1));
-			((Control)button2).setEnabled(0 != num2);
+			((Control)button2).setEnabled(0 != actionEnabled);
 			global::org.eclipse.swt.widgets.Button button3 = new global::org.eclipse.swt.widgets.Button(group, 16);
 			button3.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsReplaceAuto));
 			((Control)button3).setLayoutData(gridData);
 			button3.setSelection(attachmentsAction == 2);
 			button3.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 2));
-			((Control)button3).setEnabled(0 != num2);
+			((Control)button3).setEnabled(0 != actionEnabled);
 			global::org.eclipse.swt.widgets.Label label2 = new global::org.eclipse.swt.widgets.Label(group, 0);
 			global::org.eclipse.swt.layout.GridData gridData2 = new global::org.eclipse.swt.layout.GridData(4, 4, true, true);
 			gridData2.horizontalSpan = 3;
@@ -346,21 +346,21 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			setBreadCrumbsText(text, defaultAttachmentsPath);
 			// Edit is enabled only when locations are enabled and the default attachments path
 			// isn't read-only.
-			int num3 = ((num == 0 || _config.isDefaultAttachmentsPathReadOnly()) ? 0 : 1);
+			int editEnabled = ((enabled == 0 || _config.isDefaultAttachmentsPathReadOnly()) ? 0 : 1);
 			global::org.eclipse.swt.widgets.Button button4 = new global::org.eclipse.swt.widgets.Button(group, 0);
 			global::org.eclipse.swt.layout.GridData gridData4 = new global::org.eclipse.swt.layout.GridData(16384, 16777216, false, true);
 			gridData4.widthHint = JUIUtil.scale(90);
 			gridData4.horizontalAlignment = 1;
 			((Control)button4).setLayoutData(gridData4);
 			button4.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsPathEdit));
-			((Control)button4).setEnabled(0 != num3);
+			((Control)button4).setEnabled(0 != editEnabled);
 			button4.addSelectionListener(new EditAttachmentsPathListener(this, defaultAttachmentsPath, text));
 			global::org.eclipse.swt.widgets.Button button5 = new global::org.eclipse.swt.widgets.Button(group, 0);
 			((Control)button5).setLayoutData(gridData4);
 			button5.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsClear));
-			((Control)button4).setEnabled(0 != num3);
+			((Control)button4).setEnabled(0 != editEnabled);
 			button5.addSelectionListener(new ClearAttachmentsPathListener(this, text));
-			((Control)button5).setEnabled(((num == 0 || JTextUtil.IsNullOrEmpty(text.getText())) ? 0 : 1) != 0);
+			((Control)button5).setEnabled(((enabled == 0 || JTextUtil.IsNullOrEmpty(text.getText())) ? 0 : 1) != 0);
 			text.addModifyListener(new AttachmentsPathModifyListener(this, button5, text));
 		}
 
