@@ -33,12 +33,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
 		private static string getFixedDragFolderChain(string path)
 		{
-			string[] array = java.lang.String.instancehelper_split(path, "\\\\");
-			for (int i = 0; i < array.Length; i++)
+			string[] folders = java.lang.String.instancehelper_split(path, "\\\\");
+			for (int i = 0; i < folders.Length; i++)
 			{
-				array[i] = java.lang.String.instancehelper_replaceAll(com.daltedor.common.JFileUtil.decodeUrl(array[i]), "\\\\", " ");
+				folders[i] = java.lang.String.instancehelper_replaceAll(com.daltedor.common.JFileUtil.decodeUrl(folders[i]), "\\\\", " ");
 			}
-			return com.daltedor.common.JTextUtil.join("\\", (object[])array);
+			return com.daltedor.common.JTextUtil.join("\\", (object[])folders);
 		}
 
 		public override string getFullPath()

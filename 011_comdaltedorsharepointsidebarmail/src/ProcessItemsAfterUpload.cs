@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 						}
 						com.daltedor.contentlibrary.ContentNode contentNode = (com.daltedor.contentlibrary.ContentNode)document;
 						com.daltedor.sharepoint.view.ViewItem source = com.daltedor.sharepoint.view.ViewItem.createViewItem(contentNode, siteConfiguration);
-						string text = ((com.daltedor.utils.IPropertiesBase)single.Properties).getString(SerializedFavoritesKey);
+						string serializedFavorite = ((com.daltedor.utils.IPropertiesBase)single.Properties).getString(SerializedFavoritesKey);
 						java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
 						try
 						{
@@ -127,7 +127,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 							// built and encoded. For messages, ";" and the entry id follow.
 							stringBuilder.append((single is Obvaro.SDK.IUploadMailData) ? ((Obvaro.SDK.IUploadMailData)single).UniqueID : ((Obvaro.SDK.IUploadFileData)single).LocalPath);
 							stringBuilder.append(";");
-							stringBuilder.append((!com.daltedor.common.JTextUtil.notEmpty(text)) ? com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(com.daltedor.sharepoint.sidebar.favorites.Favorite.create(source, false)) : text);
+							stringBuilder.append((!com.daltedor.common.JTextUtil.notEmpty(serializedFavorite)) ? com.daltedor.sharepoint.sidebar.SiteHelper.toBase64(com.daltedor.sharepoint.sidebar.favorites.Favorite.create(source, false)) : serializedFavorite);
 							if (single is UploadMsgData && com.daltedor.common.JTextUtil.notEmpty(((UploadMsgData)single).get_EntryId()))
 							{
 								stringBuilder.append(";");

@@ -112,21 +112,21 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
         protected internal virtual MailProperty getMailPropertyAfterReplaceAttachments(IUploadMailData msgData, ReplacementInfo[] replaced, bool saveConvertedMsg)
         {
             int num = saveConvertedMsg ? 1 : 0;
-            List list1 = JColl.collect((object[])replaced, (Transformer)new DestinationNameTransformer());
-            List list2 = JColl.collect((object[])replaced, (Transformer)new HtmlFileTransformer());
+            List names = JColl.collect((object[])replaced, (Transformer)new DestinationNameTransformer());
+            List htmlFiles = JColl.collect((object[])replaced, (Transformer)new HtmlFileTransformer());
             string serializedLocation = SerializedLocations.instance().getSerializedLocation(UploadFilesAdapter.getDestinationFolder((IUploadItemData)msgData));
             // The name and HTML file arrays are both built from the same replaced array, so they
             // stay parallel by index.
-            return getMailPropertiesBridge().replaceAttachments(this.getOutlookContext(msgData), msgData.UniqueID, serializedLocation, (string[])list1.toArray((object[])new string[list1.size()]), (string[])list2.toArray((object[])new string[list2.size()]), num != 0);
+            return getMailPropertiesBridge().replaceAttachments(this.getOutlookContext(msgData), msgData.UniqueID, serializedLocation, (string[])names.toArray((object[])new string[names.size()]), (string[])htmlFiles.toArray((object[])new string[htmlFiles.size()]), num != 0);
         }
 
         public override bool onBeforeUpload(IWrappedList items)
         {
             List javaWrappedList = items.GetJavaWrappedList();
-            int index1 = 0;
-            while(index1 < javaWrappedList.size())
+            int index = 0;
+            while(index < javaWrappedList.size())
             {
-                IUploadItemData iuploadItemData = (IUploadItemData)javaWrappedList.get(index1);
+                IUploadItemData iuploadItemData = (IUploadItemData)javaWrappedList.get(index);
                 if(this.canUpload(iuploadItemData))
                 {
                     UploadMsgData uploadMsgData = (UploadMsgData)iuploadItemData;
@@ -136,8 +136,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
                     IWrappedList attachments = uploadMsgData.get_Attachments();
                     if(attachments != null && EmailConfiguration2.ChannelDnDReplaceWithLinks.isTrue())
                     {
-                        List javaWrappedList1 = attachments.GetJavaWrappedList();
-                        Iterator iterator = javaWrappedList1.iterator();
+                        List attachmentList = attachments.GetJavaWrappedList();
+                        Iterator iterator = attachmentList.iterator();
                         while(iterator.hasNext())
                         {
                             ((IUploadItemData)(IUploadAttachmentData)iterator.next()).OverwriteAction = OverwriteAction.Choose;
@@ -146,11 +146,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
                         // before it in the list. For [A, M, B] where M has two attachments the
                         // list becomes [A, a1, a2, M, B]. The index moves from 1 to 3 (M), and the
                         // increment below then steps past M to B, so no item is visited twice.
-                        javaWrappedList.addAll(index1, (Collection)javaWrappedList1);
-                        index1 += javaWrappedList1.size();
+                        javaWrappedList.addAll(index, (Collection)attachmentList);
+                        index += attachmentList.size();
                     }
                 }
-                ++index1;
+                ++index;
             }
             return true;
         }

@@ -67,8 +67,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 				// in a 300-wide label gives a ratio of 2, so the result is 300x200.
 				if (imageData.width != width)
 				{
-					float num = (float)imageData.width / (float)width;
-					int height = (int)Math.round((float)((float)imageData.height / num));
+					float ratio = (float)imageData.width / (float)width;
+					int height = (int)Math.round((float)((float)imageData.height / ratio));
 					Image image2 = new Image(((Widget)label).getDisplay(), imageData.scaledTo(width, height));
 					((Resource)image).dispose();
 					image = image2;

@@ -20,23 +20,23 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			7 })]
 		private static string parseUrlFile(com.daltedor.sharepoint.view.IDownloadableItem item, string accessUrl)
 		{
-			string text = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument(item, accessUrl, null, null);
+			string localFile = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument(item, accessUrl, null, null);
 			try
 			{
-				java.io.BufferedReader bufferedReader = new java.io.BufferedReader(new java.io.FileReader(text));
+				java.io.BufferedReader bufferedReader = new java.io.BufferedReader(new java.io.FileReader(localFile));
 				try
 				{
-					string text2;
-					while (null != (text2 = bufferedReader.readLine()))
+					string line;
+					while (null != (line = bufferedReader.readLine()))
 					{
-						if (!com.daltedor.common.JTextUtil.startsWithIgnoreCase(text2, "URL="))
+						if (!com.daltedor.common.JTextUtil.startsWithIgnoreCase(line, "URL="))
 						{
 							continue;
 						}
 						// Skips the four characters of "URL=", matched case-insensitively; the
 						// first such line wins.
-						string text3 = java.lang.String.instancehelper_substring(text2, 4);
-						return text3;
+						string url = java.lang.String.instancehelper_substring(line, 4);
+						return url;
 					}
 				}
 				finally
@@ -90,12 +90,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 		public virtual com.daltedor.social.EmailDetails createEmailDetails(com.daltedor.sharepoint.view.DocumentItem doc, Obvaro.SDK.IUploadItemData uploadData)
 		{
 			// Only items whose reported size is below 10,000,000 are downloaded to build details.
-			long num = 10000000L;
+			long maxSize = 10000000L;
 			// Download happens only when no upload data was passed in and the item is a msg file.
-			if (uploadData == null && null != doc && doc.getSize() < num && java.lang.String.instancehelper_equalsIgnoreCase("msg", doc.getDocument().getIcon()))
+			if (uploadData == null && null != doc && doc.getSize() < maxSize && java.lang.String.instancehelper_equalsIgnoreCase("msg", doc.getDocument().getIcon()))
 			{
-				string text = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument((com.daltedor.sharepoint.view.IDownloadableItem)(object)doc, doc.getAccessUrl(false), null, (org.eclipse.core.runtime.IProgressMonitor)(object)new org.eclipse.core.runtime.NullProgressMonitor());
-				uploadData = (Obvaro.SDK.IUploadItemData)(object)com.daltedor.common.collections.JColl.firstOrDefault(com.daltedor.sharepoint.sidebar.plugins.UploadFileData.createUploadFileData(new string[1] { text }, doc.getParentItem(), Obvaro.SDK.UploadMethod.CopyPaste));
+				string localFile = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument((com.daltedor.sharepoint.view.IDownloadableItem)(object)doc, doc.getAccessUrl(false), null, (org.eclipse.core.runtime.IProgressMonitor)(object)new org.eclipse.core.runtime.NullProgressMonitor());
+				uploadData = (Obvaro.SDK.IUploadItemData)(object)com.daltedor.common.collections.JColl.firstOrDefault(com.daltedor.sharepoint.sidebar.plugins.UploadFileData.createUploadFileData(new string[1] { localFile }, doc.getParentItem(), Obvaro.SDK.UploadMethod.CopyPaste));
 			}
 			// Any other upload data type, or none at all, yields no details.
 			if (uploadData is UploadMsgData)
@@ -123,17 +123,17 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			{
 				return false;
 			}
-			string text = ((com.daltedor.contentlibrary.Document)contentNode).getIcon();
+			string extension = ((com.daltedor.contentlibrary.Document)contentNode).getIcon();
 			string accessUrl = item.getAccessUrl(false);
-			if (java.lang.String.instancehelper_equalsIgnoreCase("url", text))
+			if (java.lang.String.instancehelper_equalsIgnoreCase("url", extension))
 			{
 				// Captured before accessUrl is replaced by the shortcut's target, so the origin
 				// site can be compared with the target's site afterwards.
 				string topLevelSiteURL = com.daltedor.common.JWebUtil.getTopLevelSiteURL(accessUrl);
 				accessUrl = handleQueryParams(parseUrlFile(item, accessUrl));
-				text = com.daltedor.common.JFileUtil.getFileExtension(accessUrl);
+				extension = com.daltedor.common.JFileUtil.getFileExtension(accessUrl);
 				string topLevelSiteURL2 = com.daltedor.common.JTextUtil.nullToEmpty(com.daltedor.common.JWebUtil.getTopLevelSiteURL(accessUrl));
-				if (com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL2) || com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL) || (!java.lang.String.instancehelper_equalsIgnoreCase("eml", text) && !java.lang.String.instancehelper_equalsIgnoreCase("msg", text)))
+				if (com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL2) || com.daltedor.common.JTextUtil.IsNullOrEmpty(topLevelSiteURL) || (!java.lang.String.instancehelper_equalsIgnoreCase("eml", extension) && !java.lang.String.instancehelper_equalsIgnoreCase("msg", extension)))
 				{
 					return false;
 				}
@@ -145,21 +145,21 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 					return false;
 				}
 			}
-			else if (!java.lang.String.instancehelper_equalsIgnoreCase("eml", text))
+			else if (!java.lang.String.instancehelper_equalsIgnoreCase("eml", extension))
 			{
 				return false;
 			}
 			try
 			{
-				string text2 = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument(item, accessUrl, null, null);
-				if (java.lang.String.instancehelper_equalsIgnoreCase("eml", text))
+				string localFile = com.daltedor.sharepoint.sidebar.services.SharepointServices.downloadDocument(item, accessUrl, null, null);
+				if (java.lang.String.instancehelper_equalsIgnoreCase("eml", extension))
 				{
-					text2 = MailHelper.removeSPINPartFromEML(text2);
+					localFile = MailHelper.removeSPINPartFromEML(localFile);
 				}
 				// Show command 5 displays the window; ShellExecute reports success with a value
 				// above 32, so anything up to 32 counts as not opened.
-				long num = com.daltedor.common.win32.Shell32Wrapper.getInstance().ShellExecute(0L, null, text2, null, null, 5);
-				if (num > 32)
+				long result = com.daltedor.common.win32.Shell32Wrapper.getInstance().ShellExecute(0L, null, localFile, null, null, 5);
+				if (result > 32)
 				{
 					return true;
 				}

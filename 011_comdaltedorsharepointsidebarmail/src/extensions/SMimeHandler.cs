@@ -111,29 +111,29 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
         private SMimeHandler.DialogChoices handleSmimeDialog(UploadMsgData msg)
         {
             // Falls back to the destination name when the subject is missing.
-            string text = JTextUtil.valOrDefault(msg.getSubject(), UploadFilesAdapter.getDestinationName((IUploadItemData)msg));
+            string name = JTextUtil.valOrDefault(msg.getSubject(), UploadFilesAdapter.getDestinationName((IUploadItemData)msg));
             if (msg.hasDecryptedCopy())
             {
-                string[] array = EncryptDecryptCancelString;
+                string[] buttons = EncryptDecryptCancelString;
                 if (base.IsMultiUpload)
                 {
                     // The prefixed label adds a checkbox rather than a button, so the button
                     // indexes stay 0 to 2.
-                    array = (string[])JColl.addAll(EncryptDecryptCancelString, new string[]{
+                    buttons = (string[])JColl.addAll(EncryptDecryptCancelString, new string[]{
 						"ImprovedMessageDialog.CheckBox:" + SideBarMessages.ApplyToAll
 					});
                 }
                 ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(MailDialogsMessages.SMimeHandlerDialogTitle, JTextUtil.format(MailDialogsMessages.SMimeHandlerMessage, new object[]
 				{
-					text
-				}), 4, array, 0, this.getUICtx().getShell(), 2);
-                int num = msgDialog.open();
+					name
+				}), 4, buttons, 0, this.getUICtx().getShell(), 2);
+                int choice = msgDialog.open();
                 SMimeHandler.DialogChoices dialogChoices;
                 // Index 0 is Encrypted and 1 is Unencrypted. Any other result, including Cancel at
                 // index 2, counts as Cancel.
-                if (num != 0)
+                if (choice != 0)
                 {
-                    if (num != 1)
+                    if (choice != 1)
                     {
                         dialogChoices = SMimeHandler.DialogChoices.Cancel;
                     }
@@ -159,11 +159,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 // exists and anything else to Cancel.
                 ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(MailDialogsMessages.SMimeHandlerDialogTitle, JTextUtil.format(msg.isSMimeEncrypted() ? MailDialogsMessages.SMimeHandlerMessageOnlyEncrypted : MailDialogsMessages.SMimeHandlerMessageOnlyDecrypted, new object[]
 				{
-					text
+					name
 				}), 4, JUIUtil.OkStrings, 1, this.getUICtx().getShell());
-                int num = msgDialog.open();
+                int choice = msgDialog.open();
                 SMimeHandler.DialogChoices dialogChoices;
-                if (num != 0)
+                if (choice != 0)
                 {
                     dialogChoices = SMimeHandler.DialogChoices.Cancel;
                 }
