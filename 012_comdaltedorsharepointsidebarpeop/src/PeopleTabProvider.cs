@@ -30,13 +30,13 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 			if (com.daltedor.configurations.SocialConfiguration.EnablePeopleViews.isTrue())
 			{
 				BrandingProvider instance = BrandingProvider.HideProfilesTab;
-				object[] array = new object[1];
+				object[] args = new object[1];
 				int num = 0;
-				bool flag = sidebar.isExplorer();
-				object[] array2 = array;
+				bool isExplorer = sidebar.isExplorer();
+				object[] array2 = args;
 				int num2 = num;
 				Boolean value;
-				if (!flag)
+				if (!isExplorer)
 				{
 					value = Boolean.valueOf(true);
 				}
@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 					value = Boolean.valueOf(false);
 				}
 				array2[num2] = value;
-				if (instance.isFalse(array) && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, true) == null)
+				if (instance.isFalse(args) && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, true) == null)
 				{
 					IServiceRegistry.instance.installGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, new ColleaguesEventDispatcher());
 				}
@@ -67,9 +67,9 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 		{
 			registerServices(sidebar);
 			BrandingProvider instance = BrandingProvider.HideProfilesTab;
-			object[] array = new object[1];
-			array[0] = Boolean.valueOf(!sidebar.isExplorer());
-			return !instance.isTrue(array) ? new PeopleTab(sidebar, parent, style, key) : null;
+			object[] args = new object[1];
+			args[0] = Boolean.valueOf(!sidebar.isExplorer());
+			return !instance.isTrue(args) ? new PeopleTab(sidebar, parent, style, key) : null;
 		}
 
 		static bool _servicesInstalled = false;

@@ -67,16 +67,16 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
 
         private static Rectangle getTileRectangle(org.eclipse.ui.IWorkbenchWindow window)
         {
-            double num = (double)NativeWindowManager.getTileWidthInPercent();
+            double widthPercent = (double)NativeWindowManager.getTileWidthInPercent();
             Rectangle clientArea = NativeWindowManager.getClientArea(window);
             double width = (double)clientArea.width;
             // Truncates toward zero; e.g. a 1920-pixel-wide client area at 0.25 gives a width of
             // 480.
-            int num2 = ByteCodeHelper.d2i(width * num);
+            int tileWidth = ByteCodeHelper.d2i(width * widthPercent);
             // Anchors the tile to the right edge of the client area, so with x 0 and width 1920 it
             // starts at 1440.
-            int x = clientArea.width - num2 + clientArea.x;
-            return new Rectangle(x, clientArea.y, num2, clientArea.height);
+            int x = clientArea.width - tileWidth + clientArea.x;
+            return new Rectangle(x, clientArea.y, tileWidth, clientArea.height);
         }
 
         public static void activateWindow()

@@ -39,8 +39,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.comparators
 			o2.calculateRating(_computeStarValue.getRecentStarValue(), _computeStarValue.getDocumentsStarValue());
 			Integer b = Integer.valueOf(o1.getRating());
 			Integer integer = Integer.valueOf(o2.getRating());
-			int num = integer.compareTo(b);
-			int result = ((num != 0) ? num : base.compare(o1, o2));
+			int byRating = integer.compareTo(b);
+			int result = ((byRating != 0) ? byRating : base.compare(o1, o2));
 			return result;
 		}
 

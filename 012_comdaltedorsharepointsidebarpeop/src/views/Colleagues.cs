@@ -586,29 +586,29 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		private GroupListItem createGroupListItem(string group)
 		{
 			var style = 0;
-			string text = group;
+			string title = group;
 			if (AllGroupMarker.Equals(group))
 			{
 				style = 1;
-				text = !_useFollowNotation ? PeopleTabMessages.Colleagues_AllColleagues : PeopleTabMessages.IamFollowing;
+				title = !_useFollowNotation ? PeopleTabMessages.Colleagues_AllColleagues : PeopleTabMessages.IamFollowing;
 			}
 			else if ("accepted".Equals(group))
 			{
 				style = 1;
-				text = PeopleTabMessages.Colleagues_GroupAccepted;
+				title = PeopleTabMessages.Colleagues_GroupAccepted;
 			}
 			else if ("pending".Equals(group))
 			{
-				text = PeopleTabMessages.Colleagues_GroupPending;
+				title = PeopleTabMessages.Colleagues_GroupPending;
 			}
 			else if ("unconfirmed".Equals(group))
 			{
-				text = PeopleTabMessages.Colleagues_GroupUnconfirmed;
+				title = PeopleTabMessages.Colleagues_GroupUnconfirmed;
 			}
 
-			string fullName = style == 0 ? Favorite.colonJoinCrumbs(SocialProvider.MyNetworkTitle.getString(), text) : text;
+			string fullName = style == 0 ? Favorite.colonJoinCrumbs(SocialProvider.MyNetworkTitle.getString(), title) : title;
 
-			return new GroupListItem(text, fullName, group);
+			return new GroupListItem(title, fullName, group);
 		}
 		/// <summary>
 		/// A LotusConnections server has a fixed set of three groups. Otherwise the list is "all"
@@ -1273,13 +1273,13 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				_view.fireHasUpdatesChangedEvent();
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			public virtual void setCurrentQuery(int num)
+			public virtual void setCurrentQuery(int queryNum)
 			{
 				// The query number only moves forward. Results from an older query no longer match
 				// isForQuery and are treated as stale or cancelled.
-				if (num >= _lastQuery)
+				if (queryNum >= _lastQuery)
 				{
-					_lastQuery = num;
+					_lastQuery = queryNum;
 				}
 			}
 			public virtual string getTabName()

@@ -41,15 +41,15 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				}
 				IContact[] array = contacts;
 				IContact[] array2 = array;
-				int num = array2.Length;
-				for (int i = 0; i < num; i++)
+				int contactCount = array2.Length;
+				for (int i = 0; i < contactCount; i++)
 				{
 					IContact iContact = array2[i];
 					IActivity[] activities = iContact.getActivities();
 					IActivity[] array3 = activities;
 					IActivity[] array4 = array3;
-					int num2 = array4.Length;
-					for (int j = 0; j < num2; j++)
+					int activityCount = array4.Length;
+					for (int j = 0; j < activityCount; j++)
 					{
 						IActivity iActivity = array4[j];
 						Recent.Log.fine(JTextUtil.format("Last activity date for contact: {0} in java: {1}", new object[] { iContact, iActivity }));
@@ -67,8 +67,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				IActivity[] activities = contact.getActivities();
 				IActivity[] array = activities;
 				IActivity[] array2 = array;
-				int num = array2.Length;
-				for (int i = 0; i < num; i++)
+				int count = array2.Length;
+				for (int i = 0; i < count; i++)
 				{
 					IActivity iActivity = array2[i];
 					object date = iActivity.getDate();
@@ -93,8 +93,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				UserProfile2[] userProfiles = newSet.getUserProfiles();
 				UserProfile2[] array = userProfiles;
 				UserProfile2[] array2 = array;
-				int num = array2.Length;
-				for (int i = 0; i < num; i++)
+				int count = array2.Length;
+				for (int i = 0; i < count; i++)
 				{
 					UserProfile2 userProfile = array2[i];
 					profileSet.add(userProfile);
@@ -119,8 +119,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					DefaultRepeaterModel defaultRepeaterModel = (DefaultRepeaterModel)this.recent._repeater.getModel();
 					IContact[] array = contacts;
 					IContact[] array2 = array;
-					int num = array2.Length;
-					for (int i = 0; i < num; i++)
+					int count = array2.Length;
+					for (int i = 0; i < count; i++)
 					{
 						IContact iContact = array2[i];
 						Calendar lastActivityDate = this.getLastActivityDate(iContact);
@@ -317,8 +317,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				UserProperties[] propertySources = item.getProfile2().getPropertySources();
 				UserProperties[] array = propertySources;
 				UserProperties[] array2 = array;
-				int num = array2.Length;
-				for (int i = 0; i < num; i++)
+				int count = array2.Length;
+				for (int i = 0; i < count; i++)
 				{
 					UserProperties userProperties = array2[i];
 					// A profile passes the filter if any of its property sources has IsSocial set
@@ -511,23 +511,23 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			IContributionItem[] actions = base.getActions();
 			IContributionItem[] array = actions;
 			IContributionItem[] array2 = array;
-			int num = array2.Length;
+			int baseCount = array2.Length;
 			// Example: if the base returns 3 items, the array has 5 entries: the filter toggle, a
 			// separator, then the 3 base items. If the base returns none, only the toggle is
 			// returned.
-			int num2 = (num != 0) ? 2 : 1;
-			IContributionItem[] array3 = new IContributionItem[num + num2];
-			array3[0] = this._sharePointFilterAction;
-			if (num2 > 1)
+			int offset = (baseCount != 0) ? 2 : 1;
+			IContributionItem[] result = new IContributionItem[baseCount + offset];
+			result[0] = this._sharePointFilterAction;
+			if (offset > 1)
 			{
-				array3[1] = new Separator();
+				result[1] = new Separator();
 			}
 			((Action)this._sharePointFilterAction.getAction()).setEnabled((this._repeater.getModel() != null) && (this._repeater.getModel().getItems().size() > 0));
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < baseCount; i++)
 			{
-				array3[i + num2] = actions[i];
+				result[i + offset] = actions[i];
 			}
-			return array3;
+			return result;
 		}
 
 		private static Logger Log;

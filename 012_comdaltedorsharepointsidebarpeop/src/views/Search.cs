@@ -134,8 +134,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
                     set.runQuery();
                     result = new ArrayList();
                     UserProfile2[] userProfiles = set.getUserProfiles();
-                    int num = userProfiles.Length;
-                    for (int i = 0; i < num; i++)
+                    int count = userProfiles.Length;
+                    for (int i = 0; i < count; i++)
                     {
                         UserProfile2 profile = userProfiles[i];
                         result.add(

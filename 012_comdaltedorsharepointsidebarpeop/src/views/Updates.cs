@@ -91,8 +91,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			}
 			// Without a choice, the item uses the view name. A "*" is appended only when
 			// showUpdate is set and there are updates, e.g. name "X" gives "X*".
-			string str = new java.lang.StringBuilder(new java.lang.StringBuilder().append(getName()).append(flag1 != 0 && this.hasUpdates() ? (string)"*" : (string)"").toString()).toString();
-			return new PeopleHistoryItem(this, str, str, true, (com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.IFullScreenSource)null);
+			string name = new java.lang.StringBuilder(new java.lang.StringBuilder().append(getName()).append(flag1 != 0 && this.hasUpdates() ? (string)"*" : (string)"").toString()).toString();
+			return new PeopleHistoryItem(this, name, name, true, (com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.IFullScreenSource)null);
 		}
 
 		public override string getId()
@@ -147,8 +147,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			}
 			// The forwarder targets the index of the first PeopleSearchScope in the Search view.
 			// If there is none (or no Search view), no forwarder is created.
-			int num = JColl.indexOf((object[])view.getSearchScopes(), (Predicate)new Updates.PeopleSearchScopePredicate());
-			return num < 0 ? null : new ViewForwarder((IViewsTab)peopleTab, view, num);
+			int scopeIndex = JColl.indexOf((object[])view.getSearchScopes(), (Predicate)new Updates.PeopleSearchScopePredicate());
+			return scopeIndex < 0 ? null : new ViewForwarder((IViewsTab)peopleTab, view, scopeIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

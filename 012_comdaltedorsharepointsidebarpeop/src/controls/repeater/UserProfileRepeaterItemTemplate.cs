@@ -46,8 +46,8 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.controls.repeater
 			Composite parent2 = parent;
 			// The alternative layout takes the profile wrapped as selection info rather than the
 			// raw profile.
-			UserSelectionInfo obj = new UserSelectionInfo(item.getProfile2());
-			return PeopleSelectionProfileComposite.createAlternativeLayoutBizCard(parent2, obj, item.getUserProfileType(), item.getRating(), socialSite);
+			UserSelectionInfo selectionInfo = new UserSelectionInfo(item.getProfile2());
+			return PeopleSelectionProfileComposite.createAlternativeLayoutBizCard(parent2, selectionInfo, item.getUserProfileType(), item.getRating(), socialSite);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
