@@ -115,8 +115,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 					}
 					row.image = image;
 					// The set is copied first because entries are removed from it during the loop.
-					object[] array = row.rows.toArray();
-					object[] array2 = array;
+					object[] rowsCopy = row.rows.toArray();
+					object[] array2 = rowsCopy;
 					for (int i = 0; i < array2.Length; i++)
 					{
 						object item = array2[i];

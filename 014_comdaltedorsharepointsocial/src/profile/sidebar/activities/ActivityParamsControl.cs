@@ -211,13 +211,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             }
             public virtual void mouseMove(MouseEvent me)
             {
-                int num = 0;
+                int overClickable = 0;
                 StyleRange styleRange = this.owner.getStyleRangeAtOffset(me);
                 if (styleRange is ClickableRange)
                 {
-                    num = 1;
+                    overClickable = 1;
                 }
-                this.owner.setCursor((num != 0) ? Constants.HAND_CURSOR : this.cursor);
+                this.owner.setCursor((overClickable != 0) ? Constants.HAND_CURSOR : this.cursor);
             }
 		}
 		private ParamRange[] _paramRanges;
@@ -237,8 +237,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			if (maxRowsNumber <= 0 && maxHeight > 0)
 			{
 				int num = maxHeight;
-				int num2 = getLineHeight();
-				if (num2 == -1)
+				int lineHeight = getLineHeight();
+				if (lineHeight == -1)
 				{
 					// With no line height known the result is negative, so the later maxRowsNumber
 					// > 0 checks treat it as no row limit.
@@ -246,7 +246,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				}
 				else
 				{
-					maxRowsNumber2 = num / num2;
+					maxRowsNumber2 = num / lineHeight;
 				}
 			}
 			else
@@ -300,10 +300,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 	        }
 
 	        // The rich tooltip's height is capped at two thirds of the display height.
-	        var num = this.getDisplay().getBounds().height*2/3;
+	        var maxTooltipHeight = this.getDisplay().getBounds().height*2/3;
 
 	        ToolTip toolTip = new RichToolTip(this, this,
-	            SideBarViewPart.getSidebarForShell(this.getShell()), templateText, @params, num);
+	            SideBarViewPart.getSidebarForShell(this.getShell()), templateText, @params, maxTooltipHeight);
 
 	        toolTip.setHideDelay(10000);
 	        toolTip.setHideOnMouseDown(false);

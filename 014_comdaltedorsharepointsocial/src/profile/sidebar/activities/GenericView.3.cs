@@ -157,8 +157,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		protected internal virtual void setAllChoicesExceptSelectedDirty()
 		{
 			FeedChoice[] fecArray = _feedChoices;
-			int num = fecArray.Length;
-			for (int index = 0; index < num; ++index)
+			int count = fecArray.Length;
+			for (int index = 0; index < count; ++index)
 			{
 				FeedChoice feedChoice2 = fecArray[index];
 				
@@ -398,12 +398,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			
 			static internal int[] getRepeaterEventTypeSwitch()
 			{
-				int[] num;
+				int[] cached;
 				
 				// The ordinal-to-case table is built once and cached. Ordinals that are not set
 				// stay 0, which matches no case.
-				if ((num = repeaterEventTypeSwitch) != null)
-					return num;
+				if ((cached = repeaterEventTypeSwitch) != null)
+					return cached;
 				int[] numArray1 = new int[RepeaterEventType.values().Length];
 				try
 					{

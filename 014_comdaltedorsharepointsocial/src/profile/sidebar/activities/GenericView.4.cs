@@ -203,14 +203,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // The map is sized to the enum's constant count and filled by ordinal, so adding
                 // or reordering constants in ActivityEventType never shifts these codes. Two
                 // threads racing here only build equal arrays, and either one may be kept.
-                int[] array = new int[ActivityEventType.values().Length];
-                array[ActivityEventType.ERROR.ordinal()] = 1;
-                array[ActivityEventType.RELOAD.ordinal()] = 3;
-                array[ActivityEventType.UPDATE.ordinal()] = 2;
-                array[ActivityEventType.ACTIONS_CHANGED.ordinal()] = 5;
-                array[ActivityEventType.TODO_LIST.ordinal()] = 4;
-                EndQueryRunnable.eventTypeSwitchMap = array;
-                return array;
+                int[] switchMap = new int[ActivityEventType.values().Length];
+                switchMap[ActivityEventType.ERROR.ordinal()] = 1;
+                switchMap[ActivityEventType.RELOAD.ordinal()] = 3;
+                switchMap[ActivityEventType.UPDATE.ordinal()] = 2;
+                switchMap[ActivityEventType.ACTIONS_CHANGED.ordinal()] = 5;
+                switchMap[ActivityEventType.TODO_LIST.ordinal()] = 4;
+                EndQueryRunnable.eventTypeSwitchMap = switchMap;
+                return switchMap;
             }
             
             protected internal override void doRun()
@@ -232,8 +232,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     // The query timestamps are snapshotted before rendering begins, so
                     // finalizeRendering gets the values as they stood when the results arrived.
                     GenericView.SourcesTimeStamps sourceKeys = new GenericView.SourcesTimeStamps(this.view._queryTimestamps);
-                    java.util.List list = this.view.getItemsToRender(this.eventType, this.eventData, defaultRepeaterModel);
-                    java.util.List list2 = (this.eventType != ActivityEventType.TODO_LIST) ? this.view.getItemsToRender(this.eventData.getActivities()) : new java.util.ArrayList();
+                    java.util.List newActivities = this.view.getItemsToRender(this.eventType, this.eventData, defaultRepeaterModel);
+                    java.util.List allItems = (this.eventType != ActivityEventType.TODO_LIST) ? this.view.getItemsToRender(this.eventData.getActivities()) : new java.util.ArrayList();
                     this.view.createAnActivity();
                     if (this.eventType == ActivityEventType.ACTIONS_CHANGED || this.eventType == ActivityEventType.TODO_LIST)
                     {
@@ -246,7 +246,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     // refresh, because there is nothing to merge into or update.
                     if (defaultRepeaterModel == null || defaultRepeaterModel.isEmpty())
                     {
-                        this.view.onUpdateOther(defaultRepeaterModel, this.eventData, list2);
+                        this.view.onUpdateOther(defaultRepeaterModel, this.eventData, allItems);
                     }
                     else
                     {
@@ -256,7 +256,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                         case 3:
                         case 5:
                         {
-                            this.view.onUpdateOther(defaultRepeaterModel, this.eventData, list2);
+                            this.view.onUpdateOther(defaultRepeaterModel, this.eventData, allItems);
                             break;
                         }
 
@@ -270,25 +270,25 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                         // a list that is already populated, instead of being redrawn wholesale.
                         default:
                         {
-                            string text = null;
+                            string selectionRollupId = null;
                             // The selection is read before and after the rollup removal. When the
                             // removal moves the selection off the selected item, its rollup id is
                             // passed on so the merge can put the selection back on that rollup.
                             UserActivityRepeaterItem selectedItem = (UserActivityRepeaterItem) this.view._repeater.getSelectedItem();
-                            java.util.List list3 = this.view.removeActivitiesFromRollup(list);
-                            UserActivityRepeaterItem obj = (UserActivityRepeaterItem) this.view._repeater.getSelectedItem();
-                            if (selectedItem != null && !selectedItem.equals(obj))
+                            java.util.List remaining = this.view.removeActivitiesFromRollup(newActivities);
+                            UserActivityRepeaterItem selectedAfter = (UserActivityRepeaterItem) this.view._repeater.getSelectedItem();
+                            if (selectedItem != null && !selectedItem.equals(selectedAfter))
                             {
-                                text = ((IPropertiesBase) selectedItem.getActivity()).getString("activity.rollup.id");
+                                selectionRollupId = ((IPropertiesBase) selectedItem.getActivity()).getString("activity.rollup.id");
                             }
-                            this.view.addNewActivities(this.view.getItemsToRender(list3), text);
+                            this.view.addNewActivities(this.view.getItemsToRender(remaining), selectionRollupId);
                             this.view.updateSelection(this.eventData);
                             break;
                         }
                         }
                     }
                     this.view.updateOListeners(this.eventData.getSourceKeys());
-                    this.view.finalizeRendering(list2.isEmpty(), list, sourceKeys);
+                    this.view.finalizeRendering(allItems.isEmpty(), newActivities, sourceKeys);
                     if (this.eventType == ActivityEventType.ERROR)
                     {
                         this.view.displayErrorMessage(this.eventData.getErrors(), null);
@@ -380,16 +380,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             public override void onModify(UserProfile2 prev, UserProfile2 curr)
             {
                 System.Threading.Monitor.Enter(syncRoot);
-                bool flag2 = false;
+                bool exited = false;
                 try
                 {
                     this.view.onModifyUser(this.model, prev, curr);
                     System.Threading.Monitor.Exit(syncRoot);
-                    flag2 = true;
+                    exited = true;
                 }
                 finally
                 {
-                    if (!flag2)
+                    if (!exited)
                     {
                         System.Threading.Monitor.Exit(syncRoot);
                     }

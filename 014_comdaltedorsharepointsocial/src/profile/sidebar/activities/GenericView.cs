@@ -185,13 +185,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				// Saved format is "type:bool;type:bool;", the same text saveFilters writes. An
 				// entry with no ':' throws when index 1 is read. Split drops the trailing empty
 				// piece, so the final ';' is harmless.
-				string[] array = java.lang.String.instancehelper_split(text, ";");
-				string[] array2 = array;
-				foreach (string text2 in array2)
+				string[] entries = java.lang.String.instancehelper_split(text, ";");
+				string[] array2 = entries;
+				foreach (string entry in array2)
 				{
-					string[] array3 = java.lang.String.instancehelper_split(text2, ":");
-					bool flag = java.lang.Boolean.parseBoolean(array3[1]);
-					_activityStates.GetJavaWrappedMap().put(array3[0], new ActivityState(array3[0], flag, null));
+					string[] pair = java.lang.String.instancehelper_split(entry, ":");
+					bool state = java.lang.Boolean.parseBoolean(pair[1]);
+					_activityStates.GetJavaWrappedMap().put(pair[0], new ActivityState(pair[0], state, null));
 				}
 			}
 			addActivityManagerFilters();
@@ -279,12 +279,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			}
 			setStatusMessageVisible(false);
 			_isBusy = true;
-			bool flag = getPrms.props.isTrue("com.daltedor.sharepoint.social.UserRefresh");
+			bool userRefresh = getPrms.props.isTrue("com.daltedor.sharepoint.social.UserRefresh");
 			// The config edit runs synchronously on the UI thread before the job is scheduled, so
 			// it is finished before the query starts.
-			editSocialServerConfig(flag);
+			editSocialServerConfig(userRefresh);
 			fireEvent(new ViewEvent(ViewEventType.QueryStarted, this));
-			new StartQueryJob(this, true, flag, getPrms).schedule();
+			new StartQueryJob(this, true, userRefresh, getPrms).schedule();
 		}
 
 		protected internal virtual void markUpdateState()
@@ -348,8 +348,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		{
 			string text = "";
 			IActivityParam[] activityParams;
-			int num = (activityParams = ((IFeedItemView)activity).getActivityParams()).Length;
-			for (int i = 0; i < num; i++)
+			int count = (activityParams = ((IFeedItemView)activity).getActivityParams()).Length;
+			for (int i = 0; i < count; i++)
 			{
 				IActivityParam activityParam = activityParams[i];
 				if (activityParam is IActivityParamsProvider)
@@ -431,7 +431,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		protected internal static string getMostRecentItemTimestamp(java.util.List list)
 		{
 			string result = null;
-			object obj = null;
+			object newestDate = null;
 			Iterator iterator = list.iterator();
 			while (iterator.hasNext())
 			{
@@ -455,9 +455,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				// The newest item is picked by its "updated" property, but the value returned is
 				// its "updatedStamp" string. Items without "updated" are skipped, and on a tie the
 				// first one seen is kept.
-				if (property != null && (obj == null || Utils.compareDates(property, obj) > 0))
+				if (property != null && (newestDate == null || Utils.compareDates(property, newestDate) > 0))
 				{
-					obj = property;
+					newestDate = property;
 					result = userActivity.getString("updatedStamp");
 				}
 			}

@@ -98,9 +98,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				// negative values are still used as ids.
 				if (this._uniqueID != -1L)
 				{
-					string text2 = java.lang.Long.toString(this._uniqueID);
-					text = text2;
-					this._cachedUniqueId = text2;
+					string id = java.lang.Long.toString(this._uniqueID);
+					text = id;
+					this._cachedUniqueId = id;
 					result = text;
 				}
 				else
@@ -256,14 +256,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		protected override string internalToString()
 		{
 			java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer();
-			IActivityParam[] array;
+			IActivityParam[] activityParams;
 			// Each parameter is followed by a comma, so the list ends with a trailing comma. A
 			// null parameter array throws here.
-			int num = (array = this.getActivityParams()).Length;
-			for (int i = 0; i < num; i++)
+			int count = (activityParams = this.getActivityParams()).Length;
+			for (int i = 0; i < count; i++)
 			{
-				IActivityParam obj = array[i];
-				stringBuffer.append(obj).append(',');
+				IActivityParam activityParam = activityParams[i];
+				stringBuffer.append(activityParam).append(',');
 			}
 			return JTextUtil.format("{0} - {1}, {2} ({3})", new object[]
 			{

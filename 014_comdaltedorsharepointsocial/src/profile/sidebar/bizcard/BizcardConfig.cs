@@ -102,14 +102,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[Throws(new string[] { "java.lang.NumberFormatException" })]
 		private static int getIntFromString(string s)
 		{
-			int num = 10;
+			int radix = 10;
 			s = String.instancehelper_trim(s);
 			if (JTextUtil.startsWithIgnoreCase(s, "0x"))
 			{
-				num = 16;
+				radix = 16;
 				s = String.instancehelper_substring(s, 2);
 			}
-			return Integer.parseInt(s, num);
+			return Integer.parseInt(s, radix);
 		}
 
 		[LineNumberTable(new byte[] { 159, 44, 162, 103, 114, 100, 131, 103, 119, 110, 109 })]
@@ -258,14 +258,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 					}
 					else
 					{
-						string[] array = String.instancehelper_split(s, ",");
-						if (array.Length == 3)
+						string[] parts = String.instancehelper_split(s, ",");
+						if (parts.Length == 3)
 						{
-							result = new Color(Display, getIntFromString(array[0]), getIntFromString(array[1]), getIntFromString(array[2]));
+							result = new Color(Display, getIntFromString(parts[0]), getIntFromString(parts[1]), getIntFromString(parts[2]));
 						}
-						else if (array.Length == 1)
+						else if (parts.Length == 1)
 						{
-							result = SystemColor(getIntFromString(array[0]));
+							result = SystemColor(getIntFromString(parts[0]));
 						}
 						else
 						{

@@ -64,10 +64,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
             // ever holds one child; ContentContainer relies on that when it forwards highlighting
             // to the first child.
             Control[] children = contentContainer.getChildren();
-            int num = children.Length;
-            for (int num2 = 0; num2 < num; num2++)
+            int count = children.Length;
+            for (int i = 0; i < count; i++)
             {
-                Control control = children[num2];
+                Control control = children[i];
                 control.dispose();
             }
             // This calls the base implementation, not the override below, which would create

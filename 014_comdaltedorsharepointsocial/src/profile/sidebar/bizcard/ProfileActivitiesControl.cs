@@ -294,8 +294,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 						status = new string[1] { JTextUtil.format(BizcardMessages.ManyComments, new object[1] { commentsCount }) };
 					}
 				}
-				bool flag = ((IPropertiesBase)item.getActivity()).isTrue("ACTIVITY_SUPPORT_MORE_DETAILS");
-				TightContainer activityContainer = new TightContainer((Composite)tightContainer, 0, flag ? 2 : 1, false, 0, 0);
+				bool supportsMoreDetails = ((IPropertiesBase)item.getActivity()).isTrue("ACTIVITY_SUPPORT_MORE_DETAILS");
+				TightContainer activityContainer = new TightContainer((Composite)tightContainer, 0, supportsMoreDetails ? 2 : 1, false, 0, 0);
 				((Control)activityContainer).setLayoutData((object)new GridData(4, 4, true, true));
 				Integer minimumLines = (Integer)((IProperties)item.getActivity()).getProperty("MINIMUM_CONTENT_LINES_NUMBER");
 				// Uses two content lines when the activity does not set a minimum.
@@ -304,7 +304,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 				// The "show more" arrow and the second layout column exist only for activities
 				// that support more details, so the column count at line 258 must stay in step
 				// with this flag.
-				if (flag)
+				if (supportsMoreDetails)
 				{
 					SideBarViewPart sidebarForShell = SideBarViewPart.getSidebarForShell(((Control)parent).getShell());
 					IFullScreenScroller fullScreenScroller = (IFullScreenScroller)(object)sidebarForShell.getISidebarImpl();

@@ -96,14 +96,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
         [LineNumberTable(new byte[] { 159, 122, 66, 99, 118, 42, 201 })]
         [Signature("(Ljava/util/List<Lcom/daltedor/sharepoint/social/profile/sidebar/activities/ranges/ParamRange;>;)I")]
         private static int getTotalLength(java.util.List @params) {
-            int num = 0;
+            int total = 0;
             Iterator iterator = @params.iterator();
             while (iterator.hasNext())
             {
                 ParamRange paramRange = (ParamRange)iterator.next();
-                num += paramRange.length;
+                total += paramRange.length;
             }
-            return num;
+            return total;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

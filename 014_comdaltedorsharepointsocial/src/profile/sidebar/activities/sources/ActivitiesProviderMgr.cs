@@ -59,17 +59,17 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 				return;
 			}
 
-			com.daltedor.contentlibrary.ContentSite[] array = new com.daltedor.contentlibrary.ContentSite[1];
+			com.daltedor.contentlibrary.ContentSite[] siteHolder = new com.daltedor.contentlibrary.ContentSite[1];
 			// The one-element array is how the job's run() hands the site back. It is read
 			// straight after execJob returns.
-			com.daltedor.common.JUIUtil.execJob(new ActivitiesProviderMgr.SocialSiteJob(this, true, array));
-			if (array[0] == null)
+			com.daltedor.common.JUIUtil.execJob(new ActivitiesProviderMgr.SocialSiteJob(this, true, siteHolder));
+			if (siteHolder[0] == null)
 			{
 				return;
 			}
 
 			com.daltedor.contentlibrary.UserProfile2 profileByUserName = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getProfileByUserName(null, false);
-			com.daltedor.utils.IProperties p = new com.daltedor.utils.PropertyBag().setProperty("SOCIAL_SERVER_SITE", array[0]).setProperty("LOGGED_IN_USER_PROFILE", profileByUserName);
+			com.daltedor.utils.IProperties p = new com.daltedor.utils.PropertyBag().setProperty("SOCIAL_SERVER_SITE", siteHolder[0]).setProperty("LOGGED_IN_USER_PROFILE", profileByUserName);
 			Iterator enumerator = _providers.iterator();
 			while (enumerator.hasNext())
 			{
@@ -142,7 +142,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 		/// </summary>
 		public virtual ActivitySourceResult getActivityFeed(Obvaro.SDK.Social.Internal.FeedGetParams getPrms, Map pageDescriptor, string accountName, bool persistProviders)
 		{
-			int num = persistProviders ? 1 : 0;
+			int persist = persistProviders ? 1 : 0;
 			initFromSocialServer();
 			Obvaro.SDK.WrappedList wrappedList = new Obvaro.SDK.WrappedList();
 			ArrayList arrayList = new ArrayList();
@@ -153,7 +153,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 				Obvaro.SDK.Social.Internal.IActivitiesProvider activitiesProvider = (Obvaro.SDK.Social.Internal.IActivitiesProvider)enumerator.next();
 				try
 				{
-					if ((activitiesProvider.getConfigurationProperties().isTrue("PROV_PERSIST") ? 1 : 0) != num)
+					if ((activitiesProvider.getConfigurationProperties().isTrue("PROV_PERSIST") ? 1 : 0) != persist)
 					{
 						continue;
 					}
@@ -193,10 +193,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 				}
 				catch (com.daltedor.contentlibrary.UIFormattedException t) when (t is com.daltedor.contentlibrary.UIFormattedException)
 				{
-					com.daltedor.contentlibrary.UIFormattedException val2 = ByteCodeHelper.MapException<com.daltedor.contentlibrary.UIFormattedException>(t, ByteCodeHelper.MapFlags.NoRemapping);
+					com.daltedor.contentlibrary.UIFormattedException formattedError = ByteCodeHelper.MapException<com.daltedor.contentlibrary.UIFormattedException>(t, ByteCodeHelper.MapFlags.NoRemapping);
 					// Formatted errors become user-facing messages in the result instead of being
 					// logged. The remaining providers are still queried.
-					arrayList.add(val2.Message);
+					arrayList.add(formattedError.Message);
 				}
 				catch (Exception t) when (t is Exception)
 				{

@@ -353,8 +353,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 			}
 			catch (QueryException ex)
 			{
-				QueryException ex2 = ByteCodeHelper.MapException<QueryException>((global::System.Exception)ex, ByteCodeHelper.MapFlags.NoRemapping);
-				NewsFeedActivitySource.Log.log(Level.SEVERE, "", (global::System.Exception)ex2);
+				QueryException queryError = ByteCodeHelper.MapException<QueryException>((global::System.Exception)ex, ByteCodeHelper.MapFlags.NoRemapping);
+				NewsFeedActivitySource.Log.log(Level.SEVERE, "", (global::System.Exception)queryError);
 			}
 			Iterator iterator = items.iterator();
 			while (iterator.hasNext())
