@@ -204,20 +204,20 @@ namespace com.daltedor.utils {
 			if (invariant) return shortPattern ? DateTimeFormatInfo.InvariantInfo.ShortDatePattern : DateTimeFormatInfo.InvariantInfo.LongDatePattern;
 			// Registry.GetValue returns null when the key is missing, and the supplied default
 			// when only the value is missing.
-			object obj = shortPattern ? Registry.GetValue(dateTimeRegKey, shortDatePattern, DateTimeFormatInfo.CurrentInfo.ShortDatePattern) : Registry.GetValue(dateTimeRegKey, longDatePattern, DateTimeFormatInfo.CurrentInfo.LongDatePattern) ;
-			if (obj == null) {
-				obj = shortPattern ? DateTimeFormatInfo.CurrentInfo.ShortDatePattern : DateTimeFormatInfo.CurrentInfo.LongDatePattern;
+			object pattern = shortPattern ? Registry.GetValue(dateTimeRegKey, shortDatePattern, DateTimeFormatInfo.CurrentInfo.ShortDatePattern) : Registry.GetValue(dateTimeRegKey, longDatePattern, DateTimeFormatInfo.CurrentInfo.LongDatePattern) ;
+			if (pattern == null) {
+				pattern = shortPattern ? DateTimeFormatInfo.CurrentInfo.ShortDatePattern : DateTimeFormatInfo.CurrentInfo.LongDatePattern;
 			}
-			return obj.ToString();
+			return pattern.ToString();
 		}
 
 		public static string getTimeFormatString(bool shortPattern, bool invariant) {
 			if (invariant) return shortPattern ? DateTimeFormatInfo.InvariantInfo.ShortTimePattern : DateTimeFormatInfo.InvariantInfo.LongTimePattern;
-			object obj = shortPattern ? Registry.GetValue(dateTimeRegKey, shortTimePattern, DateTimeFormatInfo.CurrentInfo.ShortTimePattern) : Registry.GetValue(dateTimeRegKey, longTimePattern, DateTimeFormatInfo.CurrentInfo.LongTimePattern);
-			if (obj == null) {
-				obj = shortPattern ? DateTimeFormatInfo.CurrentInfo.ShortTimePattern : DateTimeFormatInfo.CurrentInfo.LongTimePattern;
+			object pattern = shortPattern ? Registry.GetValue(dateTimeRegKey, shortTimePattern, DateTimeFormatInfo.CurrentInfo.ShortTimePattern) : Registry.GetValue(dateTimeRegKey, longTimePattern, DateTimeFormatInfo.CurrentInfo.LongTimePattern);
+			if (pattern == null) {
+				pattern = shortPattern ? DateTimeFormatInfo.CurrentInfo.ShortTimePattern : DateTimeFormatInfo.CurrentInfo.LongTimePattern;
 			}
-			return obj.ToString();
+			return pattern.ToString();
 		}
 
 		public static CultureInfo getCurrentCulture() {
@@ -496,17 +496,17 @@ namespace com.daltedor.utils {
 			return CultureUtils.NotEmpty(val) ? IsTrue(val) : defVal;
 		}
 
-		public static bool StartWithEnsureTrailingSlash( string item1, string item2 ) {
-			if ( item1 == null || item2 == null )
+		public static bool StartWithEnsureTrailingSlash( string path, string prefix ) {
+			if ( path == null || prefix == null )
 				return false;
 
 			// Both sides end in '/', so "/ab" is not taken to start with "/a".
-			if ( !item1.EndsWith( "/" ) )
-				item1 += '/';
-			if ( !item2.EndsWith( "/" ) )
-				item2 += '/';
+			if ( !path.EndsWith( "/" ) )
+				path += '/';
+			if ( !prefix.EndsWith( "/" ) )
+				prefix += '/';
 
-			return item1.StartsWith( item2 );
+			return path.StartsWith( prefix );
 		}
 
 		public static string GetExtension(string name)
