@@ -44,10 +44,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
 		public override void onAfterUpload(global::Obvaro.SDK.IWrappedList data, bool isCanceled)
 		{
-			int num = isCanceled ? 1 : 0;
 			// A share target is recorded only for a single, uncancelled upload; batches and
 			// cancellations leave the previous target and email details unchanged.
-			if (((ICollection)data).Count == 1 && num == 0)
+			if (((ICollection)data).Count == 1 && !isCanceled)
 			{
 				this._targetDoc = this.getFilesUploader().getTargetFolder().createViewItem((ContentNode)UploadFilesAdapter.getDocument((IUploadItemData)((IList)data)[0]));
 				// Email details are captured only for an uploaded message; a file upload clears
@@ -62,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 					this._uploadedEmailDetails = null;
 				}
 			}
-			base.onAfterUpload(data, num != 0);
+			base.onAfterUpload(data, isCanceled);
 		}
 
 		protected internal override bool testShouldListen(com.daltedor.contentlibrary.Document[] docs)

@@ -111,13 +111,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
         protected internal virtual MailProperty getMailPropertyAfterReplaceAttachments(IUploadMailData msgData, ReplacementInfo[] replaced, bool saveConvertedMsg)
         {
-            int num = saveConvertedMsg ? 1 : 0;
             List names = JColl.collect((object[])replaced, (Transformer)new DestinationNameTransformer());
             List htmlFiles = JColl.collect((object[])replaced, (Transformer)new HtmlFileTransformer());
             string serializedLocation = SerializedLocations.instance().getSerializedLocation(UploadFilesAdapter.getDestinationFolder((IUploadItemData)msgData));
             // The name and HTML file arrays are both built from the same replaced array, so they
             // stay parallel by index.
-            return getMailPropertiesBridge().replaceAttachments(this.getOutlookContext(msgData), msgData.UniqueID, serializedLocation, (string[])names.toArray((object[])new string[names.size()]), (string[])htmlFiles.toArray((object[])new string[htmlFiles.size()]), num != 0);
+            return getMailPropertiesBridge().replaceAttachments(this.getOutlookContext(msgData), msgData.UniqueID, serializedLocation, (string[])names.toArray((object[])new string[names.size()]), (string[])htmlFiles.toArray((object[])new string[htmlFiles.size()]), saveConvertedMsg);
         }
 
         public override bool onBeforeUpload(IWrappedList items)

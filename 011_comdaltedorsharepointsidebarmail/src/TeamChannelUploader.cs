@@ -187,12 +187,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 
         public virtual void onUploadFinished(SideBarViewPart sidebar, ViewItem[] uploadedItems, bool editProperties)
         {
-            var editProps = editProperties ? 1 : 0;
             if (!this.testAndRemoveListener(ViewItem.toDocuments(uploadedItems)))
             {
                 return;
             }
-            if (editProps != 0)
+            if (editProperties)
             {
                 // Defers the closing step until the properties tab closes, which reaches
                 // onPropertiesTabClose.

@@ -34,8 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		/// </summary>
 		internal static void setRememberMyChose(ShareFilesDialog sfd, bool b)
 		{
-			int flag = b ? 1 : 0;
-			sfd._rememberMyChose = (flag != 0);
+			sfd._rememberMyChose = b;
 		}
 
 		private void createSharingControls(Composite parent, MnemonicsManager mnemonicsManager)

@@ -22,14 +22,13 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		/// </summary>
 		private IFavorite getLastSelectedLocation(bool getDefault)
 		{
-			int num = getDefault ? 1 : 0;
 			IFavorite favorite = SiteHelper.fromBase64(getParam(1));
 			// Only embedded windows fall back to the location picked in an earlier request.
 			if (JUIUtil.EMBEDDED_WINDOW && favorite == null)
 			{
 				favorite = _lastSelectedFavorite;
 			}
-			if (favorite == null || num != 0)
+			if (favorite == null || getDefault)
 			{
 				string locationParam = getParam(0);
 				MailIntegrationConfiguration mailIntegrationConfiguration = MailIntegrationConfiguration.getMailIntegrationConfiguration();

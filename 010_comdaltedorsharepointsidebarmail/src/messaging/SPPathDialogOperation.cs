@@ -26,10 +26,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 	{
 		public SPPathDialogOperation(SideBarViewPart sidebar, IMessage message, int paramsNum, bool browseDocs, bool showSaveAsDefault, LONG modalWindow) : base(sidebar, message, paramsNum)
 		{
-			int browse = browseDocs ? 1 : 0;
-			int saveAsDefault = showSaveAsDefault ? 1 : 0;
-			this._browseDocuments = (browse != 0);
-			this._saveAsDefault = (saveAsDefault != 0);
+			this._browseDocuments = browseDocs;
+			this._saveAsDefault = showSaveAsDefault;
 			this._modalWindow = modalWindow;
 		}
 

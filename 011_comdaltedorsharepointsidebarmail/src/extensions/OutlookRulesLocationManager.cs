@@ -83,8 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 
 		protected internal override void scheduleFullScan(bool isFirst, bool refreshOnError)
 		{
-			int iRefreshOnError = refreshOnError ? 1 : 0;
-			ExtensionsHelper.getOutlookConnector().connectOutlookRulesFolders(iRefreshOnError != 0);
+			ExtensionsHelper.getOutlookConnector().connectOutlookRulesFolders(refreshOnError);
 		}
 
 		/// <summary>
@@ -93,8 +92,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 		/// </summary>
 		public virtual string getFavoriteForNewLocation(string url, bool refreshOnError)
 		{
-			int iRefreshOnError = refreshOnError ? 1 : 0;
-			scan(url, iRefreshOnError != 0, false);
+			scan(url, refreshOnError, false);
 			return _followedFolders.getSerialized(url);
 		}
 
@@ -380,11 +378,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 			/// </summary>
 			public virtual bool hasFavoriteForUrl(string fullUrl, bool checkSerialized)
 			{
-				int ichecksSerialazed = checkSerialized ? 1 : 0;
 				OutlookRulesLocationManager.FavoritesFoldersTracker.FolderInfo fi = (OutlookRulesLocationManager.FavoritesFoldersTracker.FolderInfo)_url2Info.get(SiteHelper.normalizeSPUrl(fullUrl));
 				if (fi != null)
 				{
-					if (ichecksSerialazed == 0 || JTextUtil.notEmpty(fi.SerializedFavorite))
+					if (!checkSerialized || JTextUtil.notEmpty(fi.SerializedFavorite))
 					{
 						return true;
 					}

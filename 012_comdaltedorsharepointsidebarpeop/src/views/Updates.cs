@@ -84,14 +84,13 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private IViewHistoryItem createHistoryItem(FeedChoice choice, bool showUpdate)
 		{
-			int flag1 = showUpdate ? 1 : 0;
 			if (choice != (FeedChoice)null)
 			{
 				return new PeopleHistoryItem(this, choice);
 			}
 			// Without a choice, the item uses the view name. A "*" is appended only when
 			// showUpdate is set and there are updates, e.g. name "X" gives "X*".
-			string name = new java.lang.StringBuilder(new java.lang.StringBuilder().append(getName()).append(flag1 != 0 && this.hasUpdates() ? (string)"*" : (string)"").toString()).toString();
+			string name = new java.lang.StringBuilder(new java.lang.StringBuilder().append(getName()).append(showUpdate && this.hasUpdates() ? (string)"*" : (string)"").toString()).toString();
 			return new PeopleHistoryItem(this, name, name, true, (com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.IFullScreenSource)null);
 		}
 
@@ -193,8 +192,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override IViewHistoryItem createHistoryItem(bool forCrumb)
 		{
-			int flag1 = forCrumb ? 1 : 0;
-			return this.createHistoryItem(this.getSelectedChoice(), flag1 != 0);
+			return this.createHistoryItem(this.getSelectedChoice(), forCrumb);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -371,7 +369,6 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void onSocialServerResolved(bool changed)
 		{
-			int flag = changed ? 1 : 0;
 			if (this.getViewsTab() is IPeopleTab && ((IPeopleTab)this.getViewsTab()).isUpdateMode())
 			{
 				SearchScope forwarder = getForwarder((IPeopleTab)this.getViewsTab());
@@ -394,14 +391,14 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					});
 				}
 			}
-			if (flag != 0)
+			if (changed)
 			{
 				// A different social server has its own profile, so the old stamp no longer
 				// applies. Clearing the failure lets syncs and reads run again.
 				this._lastFetchedUpdateStamp = null;
 				this._syncFailed = false;
 			}
-			base.onSocialServerResolved(flag != 0);
+			base.onSocialServerResolved(changed);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -430,8 +427,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 
 		internal static void setSyncFailed(Updates u, bool b)
 		{
-			int flag = b ? 1 : 0;
-			u._syncFailed = flag != 0;
+			u._syncFailed = b;
 		}
 
 		internal static Logger getLog()

@@ -411,8 +411,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				// A completed task disables the actions button and skips rebuilding the menu. The
 				// error paths also pass true, so the null action list they pass never reaches
 				// fillMenu.
-				int disableActionsButton = completed ? 1 : 0;
-				setActionsEnabled(disableActionsButton == 0);
+				setActionsEnabled(!completed);
 
 				// we need to maintain the full text, since we are passing this value to the notification area
 				AutoEllipsisListener.addAutoEllipsis(_lblProccessName, SideBarMessages.ProcessHeader + activity);
@@ -426,7 +425,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				_hlnkShowWorkflowUrl = workflowUrl;
 				_hlnkOpenFormUrl = openFormUrl;
 
-				if (disableActionsButton == 0)
+				if (!completed)
 				{
 					fillMenu(actions, _hlnkOpenFormUrl);
 				}
@@ -838,8 +837,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 			private void setActionsEnabled(bool enable)
 			{
-				int idleEnable = enable ? 1 : 0;
-				_actionsButton.setEnabled(idleEnable != 0);
+				_actionsButton.setEnabled(enable);
 			}
 
 			private void setEnableHyperLink(bool enable)

@@ -27,8 +27,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override ITableLabelProvider createLabelProvider(SidebarModel model, bool hrrView, DocumentsViewer viewer)
 		{
-			int num = (hrrView ? 1 : 0);
-			return new ProfileHotspotLabelProvider(model, viewer, num != 0);
+			return new ProfileHotspotLabelProvider(model, viewer, hrrView);
 		}
 	}
 }

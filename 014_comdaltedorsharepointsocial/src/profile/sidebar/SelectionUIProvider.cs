@@ -25,18 +25,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual PeopleSelectionUI createPeopleSelectionUI(Composite wrap, Composite parent, int style, SideBarViewPart sidebar, bool openMinimized)
 		{
-			int num = (openMinimized ? 1 : 0);
-			return new PeopleSelectionUI(wrap, parent, style, sidebar, num != 0);
+			return new PeopleSelectionUI(wrap, parent, style, sidebar, openMinimized);
 		}
 
 		[LineNumberTable(new byte[] { 159, 137, 97, 68 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual K2SelectionUI createK2SelectionUI(Composite wrap, Composite parent, int style, SideBarViewPart sidebar, bool openMinimized)
 		{
-			int num = (openMinimized ? 1 : 0);
 			// Returns null unless the K2Integration setting is true, so callers must treat null as
 			// "no workflow panel". The sidebar argument is not passed to K2SelectionUI.
-			return (!((BaseConfigurationElement)K2Configuration.K2Integration).isTrue()) ? null : new K2SelectionUI(wrap, parent, style, num != 0);
+			return (!((BaseConfigurationElement)K2Configuration.K2Integration).isTrue()) ? null : new K2SelectionUI(wrap, parent, style, openMinimized);
 		}
 
 		[LineNumberTable(12)]
@@ -49,15 +47,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual IntegratedExpandableComponent createTopicsSelectionUI(Composite wrap, Composite parent, int style, SideBarViewPart sidebar, bool openMinimized, bool allowInitialNavigation)
 		{
-			int num = (openMinimized ? 1 : 0);
-			int num2 = (allowInitialNavigation ? 1 : 0);
 			// Returns null when topics are disabled, so callers must handle null and show no
 			// topics panel.
 			if (!((BaseConfigurationElement)SocialConfiguration.TopicsEnabled).isTrue())
 			{
 				return null;
 			}
-			return new TopicsIntegratedBC(wrap, parent, style, sidebar, num != 0, num2 != 0);
+			return new TopicsIntegratedBC(wrap, parent, style, sidebar, openMinimized, allowInitialNavigation);
 		}
 
 		/// <summary>

@@ -229,7 +229,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		public ActivityParamsControl(Composite parent, int style, string templateText, IActivityParam[] @params, int minRowsNumber, int maxRowsNumber, int maxHeight, IActivityParamsProvider tooltipParam, bool createHover)
 			: base(parent, style)
 		{
-			int rowsCount = createHover ? 1 : 0;
 			this.minRowsNumber = minRowsNumber;
 			int maxRowsNumber2;
 			// When no row limit is given but a pixel height is, the row limit is derived from the
@@ -267,7 +266,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// Kept for hit-testing clicks and cursor changes and for merging into line styles.
 			this._paramRanges = styleRanges;
 		    this.setText(text);
-			if (rowsCount != 0)
+			if (createHover)
 			{
 				if (tooltipParam != null)
 				{

@@ -174,8 +174,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         private String getEnableSocialTooltip(Boolean isChecked)
         {
-            int checkedFlag = isChecked ? 1 : 0;
-            return checkedFlag == 0 ? ActivitiesMessages.SocialEnableFilter : ActivitiesMessages.SocialDisableFilter;
+            return !isChecked ? ActivitiesMessages.SocialEnableFilter : ActivitiesMessages.SocialDisableFilter;
         }
 
         private Boolean isFavoriteChecked(IUserActivity act)
@@ -206,8 +205,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         private String getEnableDocumentTooltip(Boolean isChecked)
         {
-            int checkedFlag = isChecked ? 1 : 0;
-            return checkedFlag == 0 ? ActivitiesMessages.DocumentEnableFilter : ActivitiesMessages.DocumentDisableFilter;
+            return !isChecked ? ActivitiesMessages.DocumentEnableFilter : ActivitiesMessages.DocumentDisableFilter;
         }
 
         private ActionContributionItem createDocumentsFilterEnableAction()
@@ -222,7 +220,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         private ActionContributionItem createDocumentsFilter(Boolean asPushButton)
         {
-            int pushButton = asPushButton ? 1 : 0;
             _documentUpdateFilters = new java.util.ArrayList(5);
             java.util.List filterTypes = getFilterActivityTypes("Documents");
             java.util.Iterator it = filterTypes.iterator();
@@ -236,12 +233,12 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             createFavoritesActions(true);
             // Style 4 when no social toggle is shown (the button uses the filter icon), style 1
             // otherwise (the button uses the down arrow next to a separate enable toggle).
-            int style = pushButton == 0 ? 4 : 1;
+            int style = !asPushButton ? 4 : 1;
             var dropAction = new DropMenuSingleButtonAction(style, new DocumentsFilterActionsProvider(this, filterTypes));
             dropAction.setId(ActivitiesMessages.DocumentsFilter);
             dropAction.setToolTipText(ActivitiesMessages.DocumentsFilter);
-            dropAction.setImageDescriptor(pushButton == 0 ? FabricImages.ENABLE_DISABLE_DOCUMENTS_FILTER.getDescriptor() : FabricImages.DOWN_ARROW.getDescriptor());
-            dropAction.setDisabledImageDescriptor(pushButton == 0 ? FabricImages.ENABLE_DISABLE_DOCUMENTS_FILTER.getDisabledDescriptor() : FabricImages.DOWN_ARROW.getDisabledDescriptor());
+            dropAction.setImageDescriptor(!asPushButton ? FabricImages.ENABLE_DISABLE_DOCUMENTS_FILTER.getDescriptor() : FabricImages.DOWN_ARROW.getDescriptor());
+            dropAction.setDisabledImageDescriptor(!asPushButton ? FabricImages.ENABLE_DISABLE_DOCUMENTS_FILTER.getDisabledDescriptor() : FabricImages.DOWN_ARROW.getDisabledDescriptor());
             return dropAction.createContributionItem();
         }
 
@@ -269,19 +266,17 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         private ActionContributionItem createSocialFilter(Boolean dropDownOnly)
         {
-            int dropDown = dropDownOnly ? 1 : 0;
-            int style = dropDown == 0 ? 4 : 1;
+            int style = !dropDownOnly ? 4 : 1;
             var dropAction = new DropMenuSingleButtonAction(style, new SocialFilterActionsProvider(this, new IAction[0]));
             dropAction.setId(ActivitiesMessages.SocialFilter);
             dropAction.setToolTipText(ActivitiesMessages.SocialFilter);
-            dropAction.setImageDescriptor(dropDown == 0 ? FabricImages.ENABLE_DISABLE_SHAREPOINT_FILTER.getDescriptor() : FabricImages.DOWN_ARROW.getDescriptor());
-            dropAction.setDisabledImageDescriptor(dropDown == 0 ? FabricImages.ENABLE_DISABLE_SHAREPOINT_FILTER.getDisabledDescriptor() : FabricImages.DOWN_ARROW.getDisabledDescriptor());
+            dropAction.setImageDescriptor(!dropDownOnly ? FabricImages.ENABLE_DISABLE_SHAREPOINT_FILTER.getDescriptor() : FabricImages.DOWN_ARROW.getDescriptor());
+            dropAction.setDisabledImageDescriptor(!dropDownOnly ? FabricImages.ENABLE_DISABLE_SHAREPOINT_FILTER.getDisabledDescriptor() : FabricImages.DOWN_ARROW.getDisabledDescriptor());
             return dropAction.createContributionItem();
         }
 
         private void createFavoritesActions(Boolean readPersistentData)
         {
-            int readData = readPersistentData ? 1 : 0;
             java.util.List fa = new java.util.ArrayList();
 
             java.util.Iterator favit = _favorites.getFavorites().iterator();
@@ -294,7 +289,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // their saved filter entry is blanked.
                 if (( !iff.isFollow() ))
                 {
-                    if (readData == 0 && isExplorer())
+                    if (!readPersistentData && isExplorer())
                     {
                         saveData(new java.lang.StringBuilder(FAV_FILTER).append(fav.getFavName()).toString(), "");
                     }
@@ -304,7 +299,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     var fai = new FavoriteAction(this, fav);
                     // On a rebuild the checked state carries over from the action with the same
                     // favorite name; on first creation nothing is copied over.
-                    if (readData == 0)
+                    if (!readPersistentData)
                     {
                         FavoriteAction existfai = findFavoriteAction(fav);
                         if (existfai != null)
@@ -344,9 +339,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         protected internal override void finalizeRendering(Boolean allItemsEmpty, java.util.List newActivities, SourcesTimeStamps startQueryTimestamps)
         {
-            int allEmpty = allItemsEmpty ? 1 : 0;
             // An empty feed clears the updates flag and adds nothing to the highlighted items.
-            if (allEmpty != 0)
+            if (allItemsEmpty)
             {
                 setHasUpdates(false);
             }
@@ -431,12 +425,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
         public override void onDeactivate(Boolean fromTab)
         {
-            int tab = fromTab ? 1 : 0;
             // The flag is cleared before the list is emptied and before the base deactivation
             // runs.
             setHasUpdates(false);
             _diffItems.clear();
-            base.onDeactivate(tab != 0 ? true : false);
+            base.onDeactivate(fromTab ? true : false);
         }
 
         protected internal override void createFilterActions()

@@ -184,8 +184,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		
 		static internal void accessSetStatusMessageVisible(GenericView gv, bool b)
 		{
-			var num = b ? 1 : 0;
-			gv.setStatusMessageVisible(num != 0);
+			gv.setStatusMessageVisible(b);
 		}
 		
 		
@@ -234,8 +233,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		
 		static internal void accessConnectToSocialServer(GenericView gv, bool b)
 		{
-			var num = b ? 1 : 0;
-			gv.connectToSocialServer(num != 0);
+			gv.connectToSocialServer(b);
 		}
 		
 		static internal ActivityManager accessActivityManager(GenericView gv)

@@ -490,9 +490,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			[LineNumberTable(new byte[] { 159, 90, 129, 67, 104 })]
 			public virtual void setHtml(bool html)
 			{
-				int num = (html ? 1 : 0);
 
-				html_ = num != 0;
+				html_ = html;
 			}
 
 			[LineNumberTable(new byte[] { 159, 86, 98, 104 })]
