@@ -33,8 +33,6 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 				object[] args = new object[1];
 				int num = 0;
 				bool isExplorer = sidebar.isExplorer();
-				object[] array2 = args;
-				int num2 = num;
 				Boolean value;
 				if (!isExplorer)
 				{
@@ -44,7 +42,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 				{
 					value = Boolean.valueOf(false);
 				}
-				array2[num2] = value;
+				args[num] = value;
 				if (instance.isFalse(args) && IServiceRegistry.instance.getGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, true) == null)
 				{
 					IServiceRegistry.instance.installGlobalService(ikvm.@internal.ClassLiteral<ColleaguesEventDispatcher>.Value, new ColleaguesEventDispatcher());

@@ -185,11 +185,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			string header = tableItem.getText(0);
 			string fields = tableItem.getText(1);
 			IMailHeaderMapping mailHeaderMapping = (IMailHeaderMapping)tableItem.getData();
-			IMailHeaderMapping mailHeaderMapping2 = mailHeaderMapping;
 			int canEdit;
 			// Read-only rows never open the editor, whether reached from the Edit button or by
 			// double-click.
-			if (mailHeaderMapping2 != null && mailHeaderMapping2.isReadOnly())
+			if (mailHeaderMapping != null && mailHeaderMapping.isReadOnly())
 			{
 				canEdit = 0;
 			}
@@ -197,8 +196,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			{
 				canEdit = 1;
 			}
-			int num = canEdit;
-			if (num == 0)
+			if (canEdit == 0)
 			{
 				return;
 			}
@@ -556,10 +554,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				{
 					TableItem tableItem = MailHeadersMappingDialog.accessMappingTable(this.dialog).getSelection()[0];
 					IMailHeaderMapping mailHeaderMapping = (IMailHeaderMapping)tableItem.getData();
-					IMailHeaderMapping mailHeaderMapping2 = mailHeaderMapping;
 					int canEdit;
 					// Edit is allowed for new rows and for any mapping that isn't read-only.
-					if (mailHeaderMapping2 != null && mailHeaderMapping2.isReadOnly())
+					if (mailHeaderMapping != null && mailHeaderMapping.isReadOnly())
 					{
 						canEdit = 0;
 					}
@@ -567,13 +564,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 					{
 						canEdit = 1;
 					}
-					int num = canEdit;
-					MailHeadersMappingDialog.accessEditButton(this.dialog).setEnabled(num != 0);
-					IMailHeaderMapping mailHeaderMapping3 = mailHeaderMapping;
+					MailHeadersMappingDialog.accessEditButton(this.dialog).setEnabled(canEdit != 0);
 					int canRemove;
 					// Remove is allowed for new rows and for removable mappings that are not
 					// default mappings.
-					if (mailHeaderMapping3 != null && (mailHeaderMapping3 is DefaultMailHeaderMapping || !mailHeaderMapping3.isRemoveable()))
+					if (mailHeaderMapping != null && (mailHeaderMapping is DefaultMailHeaderMapping || !mailHeaderMapping.isRemoveable()))
 					{
 						canRemove = 0;
 					}
@@ -581,10 +576,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 					{
 						canRemove = 1;
 					}
-					int num2 = canRemove;
 					if (MailHeadersMappingDialog.accessRemoveButton(this.dialog) != null)
 					{
-						MailHeadersMappingDialog.accessRemoveButton(this.dialog).setEnabled(num2 != 0);
+						MailHeadersMappingDialog.accessRemoveButton(this.dialog).setEnabled(canRemove != 0);
 					}
 				}
 			}

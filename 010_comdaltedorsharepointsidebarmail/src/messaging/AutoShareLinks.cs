@@ -494,8 +494,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
                     {
                         return false;
                     }
-                    string[] array = links;
-                    foreach (string link in array)
+                    foreach (string link in links)
                     {
                         if (SiteHelper.isKnownLink(link, true))
                         {

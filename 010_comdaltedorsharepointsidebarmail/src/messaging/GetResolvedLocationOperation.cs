@@ -73,8 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 			}
 			// A missing site match and a failed lookup both end here as an empty string; errors
 			// from encoding the favorite are not caught.
-			string text = (viewItem != null) ? SiteHelper.toBase64((IFavorite)Favorite.create(viewItem)) : "";
-			return text;
+			return (viewItem != null) ? SiteHelper.toBase64((IFavorite)Favorite.create(viewItem)) : "";
 		}
 
 		internal static global::ikvm.@internal.CallerID GetCallerID()

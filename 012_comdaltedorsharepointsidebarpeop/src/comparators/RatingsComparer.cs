@@ -40,8 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.comparators
 			Integer b = Integer.valueOf(o1.getRating());
 			Integer integer = Integer.valueOf(o2.getRating());
 			int byRating = integer.compareTo(b);
-			int result = ((byRating != 0) ? byRating : base.compare(o1, o2));
-			return result;
+			return ((byRating != 0) ? byRating : base.compare(o1, o2));
 		}
 
 		[HideFromJava()]

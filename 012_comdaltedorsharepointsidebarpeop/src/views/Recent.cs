@@ -39,19 +39,15 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 				{
 					return;
 				}
-				IContact[] array = contacts;
-				IContact[] array2 = array;
-				int contactCount = array2.Length;
+				int contactCount = contacts.Length;
 				for (int i = 0; i < contactCount; i++)
 				{
-					IContact iContact = array2[i];
+					IContact iContact = contacts[i];
 					IActivity[] activities = iContact.getActivities();
-					IActivity[] array3 = activities;
-					IActivity[] array4 = array3;
-					int activityCount = array4.Length;
+					int activityCount = activities.Length;
 					for (int j = 0; j < activityCount; j++)
 					{
-						IActivity iActivity = array4[j];
+						IActivity iActivity = activities[j];
 						Recent.Log.fine(JTextUtil.format("Last activity date for contact: {0} in java: {1}", new object[] { iContact, iActivity }));
 					}
 				}
@@ -65,12 +61,10 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			{
 				Calendar calendar = null;
 				IActivity[] activities = contact.getActivities();
-				IActivity[] array = activities;
-				IActivity[] array2 = array;
-				int count = array2.Length;
+				int count = activities.Length;
 				for (int i = 0; i < count; i++)
 				{
-					IActivity iActivity = array2[i];
+					IActivity iActivity = activities[i];
 					object date = iActivity.getDate();
 					Calendar calendar2 = DateTimeConverter.convertToCalendar(date, false);
 					if ((calendar == null) || calendar2.after(calendar))
@@ -91,12 +85,10 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					return;
 				}
 				UserProfile2[] userProfiles = newSet.getUserProfiles();
-				UserProfile2[] array = userProfiles;
-				UserProfile2[] array2 = array;
-				int count = array2.Length;
+				int count = userProfiles.Length;
 				for (int i = 0; i < count; i++)
 				{
-					UserProfile2 userProfile = array2[i];
+					UserProfile2 userProfile = userProfiles[i];
 					profileSet.add(userProfile);
 				}
 				// Actions are refreshed on the UI thread once the merge is done, and only while
@@ -117,12 +109,10 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					}
 					IContact[] contacts = this.recent.mailProvider.getContacts(this._contacts);
 					DefaultRepeaterModel defaultRepeaterModel = (DefaultRepeaterModel)this.recent._repeater.getModel();
-					IContact[] array = contacts;
-					IContact[] array2 = array;
-					int count = array2.Length;
+					int count = contacts.Length;
 					for (int i = 0; i < count; i++)
 					{
-						IContact iContact = array2[i];
+						IContact iContact = contacts[i];
 						Calendar lastActivityDate = this.getLastActivityDate(iContact);
 						Calendar firstLaunchDate = this._socialConfiguration.getFirstLaunchDate();
 						// Before() is strict, so a contact whose last activity falls exactly on
@@ -315,12 +305,10 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 			public virtual bool select(UserProfileRepeaterItem item)
 			{
 				UserProperties[] propertySources = item.getProfile2().getPropertySources();
-				UserProperties[] array = propertySources;
-				UserProperties[] array2 = array;
-				int count = array2.Length;
+				int count = propertySources.Length;
 				for (int i = 0; i < count; i++)
 				{
-					UserProperties userProperties = array2[i];
+					UserProperties userProperties = propertySources[i];
 					// A profile passes the filter if any of its property sources has IsSocial set
 					// to true.
 					if (JTextUtil.isTrue(userProperties.getMetaProperty("IsSocial")))
@@ -509,9 +497,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 		protected internal override IContributionItem[] getActions()
 		{
 			IContributionItem[] actions = base.getActions();
-			IContributionItem[] array = actions;
-			IContributionItem[] array2 = array;
-			int baseCount = array2.Length;
+			int baseCount = actions.Length;
 			// Example: if the base returns 3 items, the array has 5 entries: the filter toggle, a
 			// separator, then the 3 base items. If the base returns none, only the toggle is
 			// returned.

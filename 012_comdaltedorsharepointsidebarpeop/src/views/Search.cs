@@ -203,14 +203,13 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             // A crumb item always gets the generic name and an empty query, but it still carries
             // the current results and page. A null query text is normalized to an empty string
             // first.
-            bool flag = forCrumb;
             if (this._queryText == null)
             {
                 this._queryText = "";
             }
 
             string name = PeopleTabMessages.PeopleSearch;
-            if (!flag && JTextUtil.notEmpty(this._queryText))
+            if (!forCrumb && JTextUtil.notEmpty(this._queryText))
             {
                 name = JTextUtil.format(
                     PeopleTabMessages.PeopleSearchWithTerm,
@@ -222,7 +221,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             SearchHistoryContext context = new SearchHistoryContext
                                            {
                                                _lastQueryResults = this._lastQueryResults,
-                                               _query = flag ? "" : this._queryText,
+                                               _query = forCrumb ? "" : this._queryText,
                                                page = this.currentPage
                                            };
             peopleHistoryItem.setHistoryContext(context);
@@ -240,8 +239,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 
         public override void onSocialServerResolved(bool changed)
         {
-            bool flag = changed;
-            if (flag)
+            if (changed)
             {
                 this.clear();
             }
@@ -268,7 +266,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             }
 
             // The base call comes after the scopes are set, so it sees the final scope list.
-            base.onSocialServerResolved(flag);
+            base.onSocialServerResolved(changed);
         }
 
         public override string getId()
@@ -395,7 +393,6 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 
         public override void refresh(bool userRefresh)
         {
-            bool flag = userRefresh;
             // A refresh always restarts from the first page. With no query text it clears the view
             // instead of querying.
             this.currentPage = null;
@@ -405,7 +402,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             }
             else
             {
-                base.refresh(flag);
+                base.refresh(userRefresh);
             }
         }
 
@@ -420,7 +417,6 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
             bool userRefresh
         )
         {
-            bool flag = userRefresh;
             ContentSite site = UserProfileHelper.getSocialSite();
             if (site == null)
             {
@@ -451,7 +447,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
                 }
 
                 UserProfileQuery userProfileQuery = this._socialProvider.createPeopleSearchQuery(
-                        flag,
+                        userRefresh,
                         Search.getPeopleQuery(site, this._queryText),
                         pageArguments
                 );
@@ -539,8 +535,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
         [EditorBrowsable(EditorBrowsableState.Never)]
         public virtual IViewHistoryItem create(bool forCrumb)
         {
-            bool flag = forCrumb;
-            return this.createHistoryItem(flag);
+            return this.createHistoryItem(forCrumb);
         }
 
         internal class SearchViewScope : PeopleSearchScope

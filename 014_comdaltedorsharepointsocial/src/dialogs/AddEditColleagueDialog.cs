@@ -188,13 +188,12 @@ namespace com.daltedor.sharepoint.social.dialogs {
                     array[0] = GENERAL;
                     colleaguesGroups = array;
                 }
-                string[] array2 = colleaguesGroups;
                 // The array is sorted in place without regard to case, so ["beta", "Alpha"]
                 // becomes ["Alpha", "beta"].
-                Arrays.sort(array2, new AddEditColleagueDialog.LoadGroupsOperation.GroupNameComparator(this));
+                Arrays.sort(colleaguesGroups, new AddEditColleagueDialog.LoadGroupsOperation.GroupNameComparator(this));
                 // The widgets are filled through syncExec because SWT widgets may only be touched
                 // on the UI thread.
-                JUIUtil.syncExec(new AddEditColleagueDialog.LoadGroupsOperation.PopulateGroupsRunnable(this, this._container, this._loadingAnimation, this._loadingLabel, array2));
+                JUIUtil.syncExec(new AddEditColleagueDialog.LoadGroupsOperation.PopulateGroupsRunnable(this, this._container, this._loadingAnimation, this._loadingLabel, colleaguesGroups));
             }
 
             protected internal override void onError(Exception e) {

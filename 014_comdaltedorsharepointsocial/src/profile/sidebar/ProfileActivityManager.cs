@@ -8,10 +8,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 	{
 		public ProfileActivityManager(com.daltedor.contentlibrary.UserProfile2 profile)
 		{
-			ProfileActivityManager obj = this;
 			// The profile source receives only the account name, while the document source below
 			// receives the whole profile object.
-			obj.addSource(new com.daltedor.sharepoint.social.profile.sidebar.activities.sources.ProfileActivitySource(profile.getAccountName()));
+			this.addSource(new com.daltedor.sharepoint.social.profile.sidebar.activities.sources.ProfileActivitySource(profile.getAccountName()));
 			this.addSource(new com.daltedor.sharepoint.social.profile.sidebar.activities.sources.ProfileDocumentActivitiesSource(profile));
 		}
 	}

@@ -116,10 +116,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 					row.image = image;
 					// The set is copied first because entries are removed from it during the loop.
 					object[] rowsCopy = row.rows.toArray();
-					object[] array2 = rowsCopy;
-					for (int i = 0; i < array2.Length; i++)
+					for (int i = 0; i < rowsCopy.Length; i++)
 					{
-						object item = array2[i];
+						object item = rowsCopy[i];
 						TreeItem treeItem = row.owner._documentsViewer.findControlItem(item);
 						// A row is dropped when its tree item is gone or now holds a different
 						// element, for example after a refresh reused the item.

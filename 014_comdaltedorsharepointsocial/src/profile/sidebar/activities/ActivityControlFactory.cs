@@ -37,10 +37,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// Null or empty segments add no prefix, so the label holds only the date.
 			if (segments != null && segments.Length > 0)
 			{
-				string[] array = segments;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < segments.Length; i++)
 				{
-					string s = array[i];
+					string s = segments[i];
 					// Each segment is followed by two spaces and a bar, and a final two spaces
 					// come before the date. For example, {"A","B"} gives "A  |B  |  " followed by
 					// the formatted date.

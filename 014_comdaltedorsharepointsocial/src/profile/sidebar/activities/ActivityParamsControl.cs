@@ -235,17 +235,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// line height, e.g. maxHeight 100 with line height 16 gives 6 rows.
 			if (maxRowsNumber <= 0 && maxHeight > 0)
 			{
-				int num = maxHeight;
 				int lineHeight = getLineHeight();
 				if (lineHeight == -1)
 				{
 					// With no line height known the result is negative, so the later maxRowsNumber
 					// > 0 checks treat it as no row limit.
-					maxRowsNumber2 = -num;
+					maxRowsNumber2 = -maxHeight;
 				}
 				else
 				{
-					maxRowsNumber2 = num / lineHeight;
+					maxRowsNumber2 = maxHeight / lineHeight;
 				}
 			}
 			else

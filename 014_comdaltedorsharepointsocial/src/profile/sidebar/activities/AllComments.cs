@@ -67,8 +67,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// "user" is copied only when present, so a missing user leaves any value already in
 			// getPrms.props unchanged.
 			string stringProperty = _fsSource.getStringProperty("user");
-			bool flag = stringProperty != null;
-			if (flag)
+			if (stringProperty != null)
 			{
 				getPrms.props.setProperty("user", stringProperty);
 			}
@@ -86,13 +85,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		{
 			IUserActivity activity = item.getActivity();
 			string @string = activity.getString("activity.verb");
-			bool flag = @string != null;
-			if (flag)
+			if (@string != null)
 			{
 				// Likes and plain updates are dropped, and activities with any other verb, or with
 				// no verb at all, are kept.
-				bool flag2 = "like".Equals(@string) || "update".Equals(@string);
-				if (flag2)
+				if ("like".Equals(@string) || "update".Equals(@string))
 				{
 					return false;
 				}
@@ -107,8 +104,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// Example: with community "c1" and entry "e9" this gives "Update:Community:c1:e9", and
 			// without a community it gives "Update:e9".
 			string text = "Update:";
-			bool flag = _communityId != null;
-			if (flag)
+			if (_communityId != null)
 			{
 				text = string.Concat(new string[] { text, "Community:", _communityId, ":" });
 			}
@@ -197,8 +193,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				if (flag)
 				{
 					string parentId = item.getActivity().getParentId();
-					bool flag2 = !(parentId != null && parentId.Equals(_uniqueEntryId));
-					if (flag2)
+					if (!(parentId != null && parentId.Equals(_uniqueEntryId)))
 					{
 						result = false;
 						return result;

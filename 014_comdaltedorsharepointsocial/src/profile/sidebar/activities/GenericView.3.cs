@@ -64,8 +64,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		{
 			var returnValue = new ArrayList();
 			// With no model yet, an empty list is returned rather than null.
-			var flag2 = _repeater.getModel() != null;
-			if (flag2)
+			if (_repeater.getModel() != null)
 			{
 				var iter = _repeater.getModel().getItems().iterator();
 				while (iter.hasNext())

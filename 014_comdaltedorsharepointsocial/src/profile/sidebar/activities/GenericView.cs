@@ -127,11 +127,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
 		private void initFeedChoices(bool select)
 		{
-			bool flag = select;
 			_feedChoices = getFeedChoices();
 			if (JColl.hasElements(_feedChoices))
 			{
-				if (flag)
+				if (select)
 				{
 					// The restored choice may be missing or unknown. In that case it falls back to
 					// the subclass's initial index.
@@ -186,8 +185,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				// entry with no ':' throws when index 1 is read. Split drops the trailing empty
 				// piece, so the final ';' is harmless.
 				string[] entries = java.lang.String.instancehelper_split(text, ";");
-				string[] array2 = entries;
-				foreach (string entry in array2)
+				foreach (string entry in entries)
 				{
 					string[] pair = java.lang.String.instancehelper_split(entry, ":");
 					bool state = java.lang.Boolean.parseBoolean(pair[1]);

@@ -132,7 +132,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(new byte[] { 159, 135, 162, 233, 160, 210, 108, 104, 104, 105, 104, 113, 110, 104, 113, 232, 159, 37 })]
 		public BizcardConfig()
 		{
-			BizcardConfig bizcardConfig = this;
 			layout_ = BizcardConfig.Layout.DEFAULT;
 			backgroundColor_ = null;
 			verticalSpacing_ = 1;
@@ -237,22 +236,19 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		private static Color getColor(string s)
 		{
 			Color result = null;
-			bool flag = String.instancehelper_equalsIgnoreCase("white", s);
-			if (flag)
+			if (String.instancehelper_equalsIgnoreCase("white", s))
 			{
 				result = SystemColor(1);
 			}
 			else
 			{
-				bool flag2 = String.instancehelper_equalsIgnoreCase("red", s);
-				if (flag2)
+				if (String.instancehelper_equalsIgnoreCase("red", s))
 				{
 					result = SystemColor(3);
 				}
 				else
 				{
-					bool flag3 = String.instancehelper_equalsIgnoreCase("gray", s);
-					if (flag3)
+					if (String.instancehelper_equalsIgnoreCase("gray", s))
 					{
 						result = SystemColor(15);
 					}
@@ -280,7 +276,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(327)]
 		private BizcardConfig.Layout setLayout(BizcardConfig.Layout l)
 		{
-			BizcardConfig bizcardConfig = this;
 			BizcardConfig.Layout result = l;
 			layout_ = l;
 			return result;
@@ -289,7 +284,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(332)]
 		private Color setBackgroundColor(Color n)
 		{
-			BizcardConfig bizcardConfig = this;
 			Color result = n;
 			backgroundColor_ = n;
 			return result;
@@ -298,7 +292,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(337)]
 		private int setVerticalSpacing(int n)
 		{
-			BizcardConfig bizcardConfig = this;
 			int result = n;
 			verticalSpacing_ = n;
 			return result;
@@ -307,7 +300,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(342)]
 		private int setShortViewLines(int n)
 		{
-			BizcardConfig bizcardConfig = this;
 			int result = n;
 			shortViewLines_ = n;
 			return result;
@@ -328,7 +320,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(362)]
 		private int setMinimizedViewHeight(int n)
 		{
-			BizcardConfig bizcardConfig = this;
 			int num = JUIUtil.scale(n);
 			int result = num;
 			minimizedViewHeight_ = num;
@@ -338,7 +329,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(347)]
 		private int setPictureVerticalLines(int n)
 		{
-			BizcardConfig bizcardConfig = this;
 			int result = n;
 			pictureVerticalLines_ = n;
 			return result;
@@ -347,7 +337,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(367)]
 		public virtual int setDefaultViewStatus(int n)
 		{
-			BizcardConfig bizcardConfig = this;
 			int result = n;
 			defaultViewStatus_ = n;
 			return result;
@@ -356,7 +345,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(372)]
 		public virtual int setDefaultFullViewHeight(int n)
 		{
-			BizcardConfig bizcardConfig = this;
 			int num = JUIUtil.scale(n);
 			int result = num;
 			defaultFullViewHeight_ = num;
@@ -366,7 +354,6 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		[LineNumberTable(377)]
 		private BizcardConfig.BizcardField[] setFields(BizcardConfig.BizcardField[] n)
 		{
-			BizcardConfig bizcardConfig = this;
 			BizcardConfig.BizcardField[] result = n;
 			fields_ = n;
 			return result;

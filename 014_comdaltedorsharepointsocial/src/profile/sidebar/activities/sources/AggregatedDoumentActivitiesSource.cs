@@ -47,10 +47,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 					// throws a cast exception.
 					ProvisionedFavorite provisionedFavorite = (ProvisionedFavorite)favorite;
 					PersistedDocumentActivity[] favoriteActivities = this.getRepository().getFavoriteActivities(provisionedFavorite);
-					PersistedDocumentActivity[] array = favoriteActivities;
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < favoriteActivities.Length; i++)
 					{
-						PersistedDocumentActivity persistedDocumentActivity = array[i];
+						PersistedDocumentActivity persistedDocumentActivity = favoriteActivities[i];
 						string strA = UserProfileHelper.getUserNameFromAccountName(persistedDocumentActivity.getUserAccountName());
 						string userNameFromAccountName = UserProfileHelper.getUserNameFromAccountName(this.getUserForLocation(provisionedFavorite));
 						// Activities with no resolvable user name are kept; otherwise the user's
