@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
             IProvisionedListIterator iterator = base.getIterator();
             while (iterator.moveNext())
             {
-                ((List)arrayList).add((object)(ProvisionedMailHeaderMapping)iterator.getCurrent());
+                ((List)arrayList).add((ProvisionedMailHeaderMapping)iterator.getCurrent());
             }
             // For each default header, a stored writable mapping with the same header
             // (case-insensitive) is kept and upgraded from the default. Otherwise the default is
@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
                 }
                 else
                 {
-                    ((List)arrayList).add((object)defaultMapping);
+                    ((List)arrayList).add(defaultMapping);
                 }
             }
             return ((List)arrayList).iterator();

@@ -110,10 +110,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
 			global::com.daltedor.sharepoint.services.EWS.ExchangeWebServices.EWSID ewsId = global::com.daltedor.sharepoint.services.EWS.ExchangeWebServices.convertEntryIdToEWSId(entryId, emailAddress);
 			global::com.daltedor.social.IEWSManager manager = (global::com.daltedor.social.IEWSManager)((global::com.daltedor.contentlibrary.ContentNode)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder((global::Obvaro.SDK.IUploadItemData)msgData)).getSite().getManager("EWSManafger");
 			global::com.daltedor.social.MailDocument mailDoc = manager.createMailDocument(emailAddress, ewsId, ((global::Obvaro.SDK.UploadItemData)msgData).DestinationName, ewsFolder, global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getContentType((global::Obvaro.SDK.IUploadItemData)msgData), this._channel);
-			this._copiedMails.add((object)mailDoc);
+			this._copiedMails.add(mailDoc);
 			if (deleteAfterCopy)
 			{
-				this._items4Delete.add((object)ewsId);
+				this._items4Delete.add(ewsId);
 			}
 			msgData.setString(global::com.daltedor.sharepoint.sidebar.services.FilesUploader.IsNewUpload, "true");
 			return mailDoc;

@@ -177,7 +177,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
                     {
                         try
                         {
-                            arrayList.add((object)new ReplacementInfo(this, uploadAttachmentData, MailHelper.createHtmlForAttachment(document.getAccessUrl(), document.getName(), JFileUtil.getTempDir(), null)));
+                            arrayList.add(new ReplacementInfo(this, uploadAttachmentData, MailHelper.createHtmlForAttachment(document.getAccessUrl(), document.getName(), JFileUtil.getTempDir(), null)));
                         }
                         catch (java.io.IOException ex)
                         {
@@ -190,7 +190,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook
             }
             // An entry is stored even when the array is empty. createPostToChannel reads this map
             // for the message, and testShouldListen(Document) matches against its keys.
-            this._map.put((object)uploadMsgData, (object)(ReplacementInfo[])arrayList.toArray((object[])new ReplacementInfo[0]));
+            this._map.put(uploadMsgData, (ReplacementInfo[])arrayList.toArray((object[])new ReplacementInfo[0]));
             return UploadAction.Continue;
         }
 

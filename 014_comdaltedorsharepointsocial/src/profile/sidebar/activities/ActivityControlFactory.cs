@@ -84,7 +84,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				Obvaro.SDK.Social.Internal.IActivityParam iActivityParam = activityParams[i];
 				if (iActivityParam.isDisplayable())
 				{
-					list.add((object)iActivityParam);
+					list.add(iActivityParam);
 				}
 				else
 				{

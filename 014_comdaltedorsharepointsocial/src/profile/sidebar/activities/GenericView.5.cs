@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // refresh for this update has already run, so repeated events for the same key are
                 // dropped. A null key is never recorded, so events without one always pass this
                 // check.
-                if ((object)viewKey != null && GenericView._setAlreadyUpdatedView.contains((object)viewKey))
+                if ((object)viewKey != null && GenericView._setAlreadyUpdatedView.contains(viewKey))
                 {
                     return;
                 }
@@ -46,7 +46,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     view.refresh(getParams);
                     if ((object)viewKey != null)
                     {
-                        GenericView._setAlreadyUpdatedView.add((object)viewKey);
+                        GenericView._setAlreadyUpdatedView.add(viewKey);
                     }
                 }
                 else
@@ -212,7 +212,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 GenericView.accessLog().finest(com.daltedor.common.JTextUtil.format("activityFilterSelect activityType={0} {1} {2}", new object[]{((global::Obvaro.SDK.Social.Internal.IFeedItemView)item.getActivity()).getActivityType(), global::java.lang.Boolean.valueOf(selected), item.getActivity()}));
                 if (selected) 
                 {
-                    view.displayedItems.put((object)item.getActivity(), (object)item.getActivity());
+                    view.displayedItems.put(item.getActivity(), item.getActivity());
                 }
                 return selected;
             }
@@ -335,7 +335,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 {
                     com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem item = (com.daltedor.sharepoint.social.profile.sidebar.activities.repeater.UserActivityRepeaterItem)it.next();
                     IUserActivity activity = item.getActivity();
-                    GenericView.accessMapActs(view).put((object)activity.getUniqueID(), (object)activity);
+                    GenericView.accessMapActs(view).put(activity.getUniqueID(), activity);
                 }
             }
 

@@ -73,7 +73,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		{
 			lock (this)
 			{
-				_listeners.add((object)listener);
+				_listeners.add(listener);
 			}
 		}
 		

@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 				string current = template;
 				template = new StringBuilder(String.valueOf((object)current)).append("vmw__openparam__").append(@params.size()).append("vmw__closeparam__").toString();
 			}
-			this.@params.add((object)param);
+			this.@params.add(param);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -26,7 +26,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.@params
 				})]
 		public virtual void addActivityParam(ActivityParam param)
 		{
-			this._params.add((object)param);
+			this._params.add(param);
 		}
 
 		[Signature("()Ljava/util/List<Lcom/daltedor/sharepoint/social/profile/sidebar/activities/params/ActivityParam;>;")]
