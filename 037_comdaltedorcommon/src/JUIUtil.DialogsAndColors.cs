@@ -31,7 +31,7 @@ namespace com.daltedor.common
             string no = IDialogConstants.NO_LABEL;
             string yesToAll = IDialogConstants.YES_TO_ALL_LABEL;
             string okToAll = CommonMessages.OkToAll;
-            // The orders follow the YesToAll/Yes/No/Cancel constants and the properties in JUIUtil.4.
+            // The orders follow the YesToAll/Yes/No/Cancel constants and the properties in JUIUtil.LabelsAndRunnables.cs.
             _yesNoLabels = new string[] { yes, no };
             _buttonLabels2 = new string[] { yesToAll, yes, no };
             _buttonLabels3 = new string[] { yesToAll, yes, no, cancel };
