@@ -3191,7 +3191,7 @@ namespace com.daltedor.common
 				FabricImages.arrow,
 				FabricImages.searchWhite
 			};
-			// The constants of FabricImages.MoreIcons.cs follow, in their ordinal order.
+			// The constants of FabricImages.AdditionalIcons.cs follow, in their ordinal order.
 			FabricImages.allValues = FabricImages.withMoreValues(FabricImages.allValues);
 			// Log is assigned last, so it is still null while the constants above are being built.
 			// Nothing reached from the constructors may log.
