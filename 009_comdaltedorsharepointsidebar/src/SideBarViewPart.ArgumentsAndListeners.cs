@@ -143,12 +143,6 @@ namespace com.daltedor.sharepoint.sidebar
 			public static readonly UploadMode Silent;
 			private static UploadMode[] _values;
 
-			// The modes under the names the properties form uses.
-			internal static UploadMode cif => Default;
-			internal static UploadMode cig => DefaultNoNavigation;
-			internal static UploadMode cih => DeletedEmail;
-			internal static UploadMode cii => SentEmail;
-
 			static UploadMode()
 			{
 				None = new UploadMode("None", 0);

@@ -23,9 +23,9 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 		
 		protected internal PropertiesFormsUploadModel(MultiViewItemsProperties itemProps, object[] args):base(itemProps, false, args)
 		{
-			// Falls back to the cif mode when args is empty or its first element is not an
-			// UploadMode, so a model created without a mode still behaves like the cif case.
-			_uploadMode = (!com.daltedor.common.collections.JColl.hasElements(args) || !(args[0] is SideBarViewPart.UploadMode))?SideBarViewPart.UploadMode.cif:(SideBarViewPart.UploadMode) args[0];
+			// Falls back to the Default mode when args is empty or its first element is not an
+			// UploadMode, so a model created without a mode still behaves like the Default case.
+			_uploadMode = (!com.daltedor.common.collections.JColl.hasElements(args) || !(args[0] is SideBarViewPart.UploadMode))?SideBarViewPart.UploadMode.Default:(SideBarViewPart.UploadMode) args[0];
 		}
 		
 		public static PropertiesFormsUploadModel create(MultiViewItemsProperties itemProps, object[] args)
@@ -51,20 +51,20 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 			if (com.daltedor.sharepoint.view.ViewItem.invalidForCheckin(getViewItems()))
 			{
 				
-				if (_uploadMode == SideBarViewPart.UploadMode.cif || _uploadMode == SideBarViewPart.UploadMode.cig)
+				if (_uploadMode == SideBarViewPart.UploadMode.Default || _uploadMode == SideBarViewPart.UploadMode.DefaultNoNavigation)
 					return PropertyMessages.FillRequiredProperties;
-				if (_uploadMode == SideBarViewPart.UploadMode.cii)
+				if (_uploadMode == SideBarViewPart.UploadMode.SentEmail)
 					return PropertyMessages.MessageSentEmptyRequiredFileds;
-				if (_uploadMode == SideBarViewPart.UploadMode.cih)
+				if (_uploadMode == SideBarViewPart.UploadMode.DeletedEmail)
 					return PropertyMessages.MessageEmptyRequiredFileds;
 			}
 			// Also reached when the first switch has no case for the mode; an unlisted mode yields
 			// an empty message, which suppresses the extra header entries.
-			if (_uploadMode == SideBarViewPart.UploadMode.cif || _uploadMode == SideBarViewPart.UploadMode.cig)
+			if (_uploadMode == SideBarViewPart.UploadMode.Default || _uploadMode == SideBarViewPart.UploadMode.DefaultNoNavigation)
 				return PropertyMessages.FillProperties;
-			if (_uploadMode == SideBarViewPart.UploadMode.cii)
+			if (_uploadMode == SideBarViewPart.UploadMode.SentEmail)
 				return PropertyMessages.MessageSentFillRequiredFields;
-			if (_uploadMode == SideBarViewPart.UploadMode.cih)
+			if (_uploadMode == SideBarViewPart.UploadMode.DeletedEmail)
 				return PropertyMessages.MessageFillRequiredFields;
 			return "";
 		}
