@@ -46,7 +46,7 @@ namespace com.daltedor.sharepoint.sidebar
 				}
 				catch (System.Exception ex)
 				{
-					SideBarViewPart.bzs().log(Level.SEVERE, "getDownloadStream", ex);
+					SideBarViewPart.accessLog().log(Level.SEVERE, "getDownloadStream", ex);
 					string message = Throwable.instancehelper_getMessage(ex);
 					throw new IOException(message);
 				}
@@ -236,11 +236,11 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					return;
 				}
-				JUIUtil.setVisibleAndExclude((Control)SideBarViewPart.cbs(view), JTextUtil.isFalse((IPropertiesBase)navigationData, "IsHomeLocation"));
+				JUIUtil.setVisibleAndExclude((Control)SideBarViewPart.accessToolBarPanel(view), JTextUtil.isFalse((IPropertiesBase)navigationData, "IsHomeLocation"));
 				ExtensionsHelper.getConfigurationProvider().checkLicense(navigationData.getSiteConfiguration(), new LicenseMessageHandler(this));
-				SideBarViewPart.cab(view).getNavigationControl().updateDocNavigationControl();
+				SideBarViewPart.accessSearchControl(view).getNavigationControl().updateDocNavigationControl();
 				navigationData.getSite();
-				SideBarViewPart.cbt(view).navigationContextChanged(navigationData, changeReason);
+				SideBarViewPart.accessSearchUI(view).navigationContextChanged(navigationData, changeReason);
 				// The preview is closed on failure or when the new location has no previewable
 				// content.
 				if (navigationData.isNavigationFailed() || navigationData.getLocation() == null || !navigationData.getLocation().canPreview())
@@ -255,7 +255,7 @@ namespace com.daltedor.sharepoint.sidebar
 					{
 						view.usageLogActivity(UsageInfo.BaseNavigation, null, null);
 					}
-					SideBarViewPart.cbu(view, navigationData);
+					SideBarViewPart.accessInitContentTypesCache(view, navigationData);
 					IFavorite locationFavorite = navigationData.getLocationFavorite(true);
 					// The home location stores its favorite even when that favorite is null.
 					if (locationFavorite != null || navigationData.isTrue("IsHomeLocation"))
@@ -265,30 +265,30 @@ namespace com.daltedor.sharepoint.sidebar
 					if (locationFavorite != null && JTextUtil.notEmpty(locationFavorite.getFullUrl()))
 					{
 						navigationData.getLocation();
-						bool isKnownFavorite = SideBarViewPart.bzx(view).contains(locationFavorite);
+						bool isKnownFavorite = SideBarViewPart.accessFavoriteList(view).contains(locationFavorite);
 						// A suggestion is offered only for locations not yet among the favorites,
 						// and the create dialog opens only when the user accepts it.
-						if (!isKnownFavorite && SideBarViewPart.cbv(view).addSuggestion(navigationData, changeReason, view.getDialogsShell()))
+						if (!isKnownFavorite && SideBarViewPart.accessSuggestionManager(view).addSuggestion(navigationData, changeReason, view.getDialogsShell()))
 						{
 							new EditFavoriteAction.Create(view, locationFavorite).run();
 						}
 					}
 					else if (!navigationData.isQuery())
 					{
-						if (!SideBarViewPart.cbw(view))
+						if (!SideBarViewPart.accessIsUIEnabled(view))
 						{
-							SideBarViewPart.cbx(view, true);
+							SideBarViewPart.accessEnableUIWidgets(view, true);
 						}
 						else
 						{
-							SideBarViewPart.cby(view, true);
+							SideBarViewPart.accessEnableSiteUIWidgets(view, true);
 						}
-						SideBarViewPart.cbz(view).update(null);
+						SideBarViewPart.accessSidebarToolbar(view).update(null);
 					}
 				}
 				// This listener is told of every change, including failed navigation, after the
 				// other updates.
-				SideBarViewPart.cca(view).navigationContextChanged(navigationData, changeReason);
+				SideBarViewPart.accessDocumentsTab(view).navigationContextChanged(navigationData, changeReason);
 			}
 
 			internal class LicenseMessageHandler : java.lang.Object, RunnableWithArgument
@@ -327,12 +327,12 @@ namespace com.daltedor.sharepoint.sidebar
 			public virtual void run()
 			{
 				// The reset may run after the view's control is gone, so it does nothing then.
-				if (JUIUtil.isDisposedOrNull((Widget)SideBarViewPart.cbe(view)))
+				if (JUIUtil.isDisposedOrNull((Widget)SideBarViewPart.accessTopmostContainer(view)))
 				{
 					return;
 				}
-				SideBarViewPart.ccb(view);
-				if (!SideBarViewPart.cbf(view) && JTextUtil.isFalse((IPropertiesBase)view.getNavigationContent(), "IsHomeLocation"))
+				SideBarViewPart.updateSiteUIWidgets(view);
+				if (!SideBarViewPart.accessShouldShowOnBoarding(view) && JTextUtil.isFalse((IPropertiesBase)view.getNavigationContent(), "IsHomeLocation"))
 				{
 					view.getUserOperations().navigateHome();
 				}
@@ -341,12 +341,12 @@ namespace com.daltedor.sharepoint.sidebar
 					// The tab is removed and disposed before the reference is cleared, and the
 					// document tab is selected first so removal does not leave the closing tab
 					// selected.
-					if (SideBarViewPart.ccc(view) != null)
+					if (SideBarViewPart.accessDrillDownTab(view) != null)
 					{
 						view.selectDocumentTab();
-						SideBarViewPart.cad(view).removeTab(SideBarViewPart.ccc(view));
-						JUIUtil.safeDispose((Disposable)SideBarViewPart.ccc(view));
-						SideBarViewPart.ccd(view, null);
+						SideBarViewPart.accessTabControl(view).removeTab(SideBarViewPart.accessDrillDownTab(view));
+						JUIUtil.safeDispose((Disposable)SideBarViewPart.accessDrillDownTab(view));
+						SideBarViewPart.accessSetDrillDownTab(view, null);
 					}
 					// Authentication for the Graph resource is reset even when no tab existed.
 					OAuthHelper.resetAuthentication(MicrosoftGraphServicesHelper.getGraphResource(), true);
@@ -365,7 +365,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			public virtual void run()
 			{
-				SideBarViewPart.cad(view).reorganizeTabs();
+				SideBarViewPart.accessTabControl(view).reorganizeTabs();
 			}
 		}
 

@@ -49,8 +49,8 @@ return transform((global::Obvaro.SDK.IUploadItemData) obj);
 {
  	// The stored shell is used while it is alive. Otherwise the view site's shell is tried, then
  	// the active shell, so dialogs still get a parent after the stored one is disposed.
- 	if (global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.cbd(this.sideBarViewPart)))
-			        this.shellHolder[0] = SideBarViewPart.cbd(this.sideBarViewPart);
+ 	if (global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.accessEmbeddedShell(this.sideBarViewPart)))
+			        this.shellHolder[0] = SideBarViewPart.accessEmbeddedShell(this.sideBarViewPart);
  	else
 			    {
 			        this.shellHolder[0] = this.sideBarViewPart.getViewSite().getShell();
@@ -140,7 +140,7 @@ return evaluate((global::System.String) obj);
 				[global::IKVM.Attributes.LineNumberTable(1857)]
 				public virtual void run()
 {
- 	if (global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.cbe(SideBarViewPart.fb.getSideBarViewPart(this.listener)))) global::com.daltedor.common.JUIUtil.redraw(SideBarViewPart.cbe(SideBarViewPart.fb.getSideBarViewPart(this.listener)), true); 						 
+ 	if (global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.accessTopmostContainer(SideBarViewPart.fb.getSideBarViewPart(this.listener)))) global::com.daltedor.common.JUIUtil.redraw(SideBarViewPart.accessTopmostContainer(SideBarViewPart.fb.getSideBarViewPart(this.listener)), true); 						 
 				}
 			}
 		}
@@ -190,7 +190,7 @@ return evaluate((global::System.String) obj);
  	// Shortcuts act only when the main explorer view is the top control and the key came from a
  	// control in this workbench window's shell; keys from dialogs, other shells or non-control
  	// widgets are ignored.
- 	if (SideBarViewPart.cbe(this.sideBarViewPart).getTopControl() != SideBarViewPart.cas(this.sideBarViewPart) || 
+ 	if (SideBarViewPart.accessTopmostContainer(this.sideBarViewPart).getTopControl() != SideBarViewPart.accessWrap(this.sideBarViewPart) || 
 		        e.widget == null || 
 		        !(e.widget is global::org.eclipse.swt.widgets.Control) ||
 		        ((global::org.eclipse.swt.widgets.Control)e.widget).getShell() != this.sideBarViewPart.getViewSite().getWorkbenchWindow().getShell())
@@ -320,10 +320,10 @@ return evaluate((global::System.String) obj);
  	// Errors of style fda or fdd leave the list as it is. For other styles the explorer is emptied
  	// and re-enabled so a failed load does not leave stale rows or a locked table. Returning false
  	// every time lets later handlers still report the error.
- 	if (style != global::com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler.ErrorStyle.fda && style != global::com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler.ErrorStyle.fdd && global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.caz(this.sideBarViewPart)))
+ 	if (style != global::com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler.ErrorStyle.fda && style != global::com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler.ErrorStyle.fdd && global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.accessSharepointTableExplorer(this.sideBarViewPart)))
 		        {
-		            SideBarViewPart.caz(this.sideBarViewPart).clearItems();
-		            ((global::com.daltedor.sharepoint.sidebar.controls.SharepointTableExplorer)SideBarViewPart.caz(this.sideBarViewPart)).setEnabled(true);
+		            SideBarViewPart.accessSharepointTableExplorer(this.sideBarViewPart).clearItems();
+		            ((global::com.daltedor.sharepoint.sidebar.controls.SharepointTableExplorer)SideBarViewPart.accessSharepointTableExplorer(this.sideBarViewPart)).setEnabled(true);
 		        }
 		        return false; 						 
 			}
@@ -347,10 +347,10 @@ return evaluate((global::System.String) obj);
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 157, 113, 162, 110, 119 })]
 			public override void navigationContextChanged(global::com.daltedor.sharepoint.sidebar.model.INavigationData newCtx, global::com.daltedor.sharepoint.sidebar.model.NavigationContent.NavigationContextChangeReason reason)
 {
- 	// The first navigation change while cbf is false disposes the guide's publisher, which closes
+ 	// The first navigation change while accessShouldShowOnBoarding is false disposes the guide's publisher, which closes
  	// the first-run guide.
- 	if (!SideBarViewPart.cbf(this.sideBarViewPart))
-		            ((global::org.eclipse.ui.services.IDisposable)SideBarViewPart.cbg().getPublisher()).dispose(); 						 
+ 	if (!SideBarViewPart.accessShouldShowOnBoarding(this.sideBarViewPart))
+		            ((global::org.eclipse.ui.services.IDisposable)SideBarViewPart.accessOnBoardingDisposeListeners().getPublisher()).dispose(); 						 
 			}
 		}
 
@@ -443,15 +443,15 @@ return evaluate((global::System.String) obj);
 			public virtual void dispose()
 {
  		// The guide control may already be gone, so repeated dispose calls are no-ops.
- 		if (global::com.daltedor.common.JUIUtil.isDisposedOrNull(SideBarViewPart.cbh(this.sideBarViewPart)))
+ 		if (global::com.daltedor.common.JUIUtil.isDisposedOrNull(SideBarViewPart.accessOnBoardContainer(this.sideBarViewPart)))
 		            return;
 		        // If the guide is on top, the explorer view is brought forward before the guide is
 		        // disposed, so the stack never shows a disposed control.
-		        if (SideBarViewPart.cbe(this.sideBarViewPart).getTopControl() == SideBarViewPart.cbh(this.sideBarViewPart))
-		            SideBarViewPart.cbe(this.sideBarViewPart).setTopControl(SideBarViewPart.cas(this.sideBarViewPart), true);
-		        SideBarViewPart.cbh(this.sideBarViewPart).dispose();
+		        if (SideBarViewPart.accessTopmostContainer(this.sideBarViewPart).getTopControl() == SideBarViewPart.accessOnBoardContainer(this.sideBarViewPart))
+		            SideBarViewPart.accessTopmostContainer(this.sideBarViewPart).setTopControl(SideBarViewPart.accessWrap(this.sideBarViewPart), true);
+		        SideBarViewPart.accessOnBoardContainer(this.sideBarViewPart).dispose();
 		        // The reference is cleared so later checks see null rather than a disposed widget.
-		        SideBarViewPart.cbi(this.sideBarViewPart, null);
+		        SideBarViewPart.accessSetOnBoardContainer(this.sideBarViewPart, null);
 		        // After the guide closes, the panel goes home if the last navigation failed or the
 		        // current location is not home.
 		        if (this.sideBarViewPart.getNavigationContent().isNavigationFailed() || global::com.daltedor.common.JTextUtil.isFalse(this.sideBarViewPart.getNavigationContent(), "IsHomeLocation"))
@@ -480,13 +480,13 @@ return evaluate((global::System.String) obj);
  	// This runs later, so the part may already be disposed.
  	if (this.sideBarViewPart.isDisposed()) return;
 		        // When the UI is enabled, focus goes to the explorer; otherwise it goes to the
-		        // container, and cbj handles the disabled state.
+		        // container, and rememberDisabledFocus handles the disabled state.
 		        if (this.sideBarViewPart.isUIEnabled())
 		            this.sideBarViewPart.getSharepointExplorer().focusControl();
 		        else
 		        {
-		            global::com.daltedor.common.JUIUtil.setFocus(SideBarViewPart.cbe(this.sideBarViewPart), true);
-		            SideBarViewPart.cbj(this.sideBarViewPart);
+		            global::com.daltedor.common.JUIUtil.setFocus(SideBarViewPart.accessTopmostContainer(this.sideBarViewPart), true);
+		            SideBarViewPart.rememberDisabledFocus(this.sideBarViewPart);
 		        } 						 
 			}
 		}
@@ -509,7 +509,7 @@ return evaluate((global::System.String) obj);
 			[global::IKVM.Attributes.LineNumberTable(2266)]
 			public virtual void run()
 {
- 		SideBarViewPart.cbk(this.sideBarViewPart); 						 
+ 		SideBarViewPart.accessSetPeopleTabMode(this.sideBarViewPart); 						 
 			}
 		}
 
@@ -563,9 +563,9 @@ return evaluate((global::System.String) obj);
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 157, 73, 66, 103, 110 })]
 			protected internal override void onUIFinally()
 {
- 	// The base cleanup runs first, then cbl.
+ 	// The base cleanup runs first, then accessSetInitialized.
  	base.onUIFinally();
-		            SideBarViewPart.cbl(this.sideBarViewPart); 						 
+		            SideBarViewPart.accessSetInitialized(this.sideBarViewPart); 						 
 			}
 			
 			[global::IKVM.Attributes.HideFromJava]

@@ -761,72 +761,72 @@ namespace com.daltedor.sharepoint.sidebar
 
 		// Accessors used by the nested classes.
 
-		internal static java.util.logging.Logger bzs()
+		internal static java.util.logging.Logger accessLog()
 		{
 			return Log;
 		}
 
-		internal static ProvisionedFavoriteFolder bzw(SideBarViewPart sb)
+		internal static ProvisionedFavoriteFolder accessFavoriteRoot(SideBarViewPart sb)
 		{
 			return sb._favoriteRoot;
 		}
 
-		internal static ProvisionedFavoriteList bzx(SideBarViewPart sb)
+		internal static ProvisionedFavoriteList accessFavoriteList(SideBarViewPart sb)
 		{
 			return sb._favoriteList;
 		}
 
-		internal static SidebarModel bzy(SideBarViewPart sb)
+		internal static SidebarModel accessModel(SideBarViewPart sb)
 		{
 			return sb._model;
 		}
 
-		internal static NavigationPanel cab(SideBarViewPart sb)
+		internal static NavigationPanel accessSearchControl(SideBarViewPart sb)
 		{
 			return sb._searchControl;
 		}
 
-		internal static tabs.TabControl cad(SideBarViewPart sb)
+		internal static tabs.TabControl accessTabControl(SideBarViewPart sb)
 		{
 			return sb._tabControl;
 		}
 
-		internal static void cae(ISiteConfiguration config, string userName, string password)
+		internal static void accessSetSiteCredentials(ISiteConfiguration config, string userName, string password)
 		{
 			setSiteCredentials(config, userName, password);
 		}
 
-		internal static object caf()
+		internal static object accessBrowserAuthCredentialsLock()
 		{
 			return BrowserAuthCredentialsLock;
 		}
 
-		internal static java.util.Map cag()
+		internal static java.util.Map accessBrowserAuthCredentials()
 		{
 			return BrowserAuthCredentials;
 		}
 
-		internal static tabs.CollageTab cah(SideBarViewPart sb)
+		internal static tabs.CollageTab accessCollageTab(SideBarViewPart sb)
 		{
 			return sb._collageTab;
 		}
 
-		internal static Control cas(SideBarViewPart sb)
+		internal static Control accessWrap(SideBarViewPart sb)
 		{
 			return sb._wrap;
 		}
 
-		internal static tabs.ISidebarTab cau(SideBarViewPart sb)
+		internal static tabs.ISidebarTab accessDocumentsSidebarTab(SideBarViewPart sb)
 		{
 			return sb._documentsTab;
 		}
 
-		internal static SidebarSharepointExplorer caz(SideBarViewPart sb)
+		internal static SidebarSharepointExplorer accessSharepointTableExplorer(SideBarViewPart sb)
 		{
 			return sb._sharepointTableExplorer;
 		}
 
-		internal static com.daltedor.settings.SettingChangeListener cbb(SideBarViewPart sb)
+		internal static com.daltedor.settings.SettingChangeListener accessViewConfigurationSettingsChangedListener(SideBarViewPart sb)
 		{
 			return sb._viewConfigurationSettingsChangedListener;
 		}
@@ -834,7 +834,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// Runs once the workbench is going to shut down: the sidebar's saved state is written.
 		/// </summary>
-		internal static void cbc()
+		internal static void savePreferenceStore()
 		{
 			Activator activator = Activator.getDefault();
 			if (activator != null && activator.getPreferenceStore().needsSaving() && activator.getPreferenceStore() is org.eclipse.jface.preference.IPersistentPreferenceStore)
@@ -843,32 +843,32 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal static Shell cbd(SideBarViewPart sb)
+		internal static Shell accessEmbeddedShell(SideBarViewPart sb)
 		{
 			return sb._embeddedShell;
 		}
 
-		internal static com.daltedor.common.controls.StackLayoutContainer cbe(SideBarViewPart sb)
+		internal static com.daltedor.common.controls.StackLayoutContainer accessTopmostContainer(SideBarViewPart sb)
 		{
 			return sb._topmostContainer;
 		}
 
-		internal static bool cbf(SideBarViewPart sb)
+		internal static bool accessShouldShowOnBoarding(SideBarViewPart sb)
 		{
 			return sb.shouldShowOnBoarding();
 		}
 
-		internal static ListenerContainer cbg()
+		internal static ListenerContainer accessOnBoardingDisposeListeners()
 		{
 			return _onBoardingDisposeListeners;
 		}
 
-		internal static com.daltedor.common.controls.TightContainer cbh(SideBarViewPart sb)
+		internal static com.daltedor.common.controls.TightContainer accessOnBoardContainer(SideBarViewPart sb)
 		{
 			return sb._onBoardContainer;
 		}
 
-		internal static void cbi(SideBarViewPart sb, com.daltedor.common.controls.TightContainer value)
+		internal static void accessSetOnBoardContainer(SideBarViewPart sb, com.daltedor.common.controls.TightContainer value)
 		{
 			sb._onBoardContainer = value;
 		}
@@ -876,22 +876,22 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// While the UI is disabled, the control that holds the focus is remembered.
 		/// </summary>
-		internal static void cbj(SideBarViewPart sb)
+		internal static void rememberDisabledFocus(SideBarViewPart sb)
 		{
 			sb._disabledFocus = getDisplay().getFocusControl();
 		}
 
-		internal static void cbk(SideBarViewPart sb)
+		internal static void accessSetPeopleTabMode(SideBarViewPart sb)
 		{
 			sb.setPeopleTabMode();
 		}
 
-		internal static void cbl(SideBarViewPart sb)
+		internal static void accessSetInitialized(SideBarViewPart sb)
 		{
 			sb.setInitialized();
 		}
 
-		internal static void cbm(SideBarViewPart sb, ISiteConfiguration config)
+		internal static void setModelSiteConfiguration(SideBarViewPart sb, ISiteConfiguration config)
 		{
 			if (config != null)
 			{
@@ -902,7 +902,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// Before the UI is disabled, the control that has the focus is remembered.
 		/// </summary>
-		internal static void cbn(SideBarViewPart sb)
+		internal static void rememberSavedFocus(SideBarViewPart sb)
 		{
 			sb._savedFocus = getDisplay().getFocusControl();
 		}
@@ -912,7 +912,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// current location (a folder, a query, a site). Counted requests nest: the UI comes back
 		/// only when every counted disable was matched by an enable.
 		/// </summary>
-		internal static void cbo(SideBarViewPart sb, bool enable, bool refCount, SidebarOperation op)
+		internal static void setUIEnabled(SideBarViewPart sb, bool enable, bool refCount, SidebarOperation op)
 		{
 			if (refCount)
 			{
@@ -944,7 +944,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// After the UI is enabled again, the focus goes back where it was.
 		/// </summary>
-		internal static void cbp(SideBarViewPart sb)
+		internal static void restoreFocus(SideBarViewPart sb)
 		{
 			Control focus = sb._disabledFocus ?? sb._savedFocus;
 			sb._disabledFocus = null;
@@ -955,57 +955,57 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal static void cbq(SideBarViewPart sb, bool refreshEnabled)
+		internal static void setRefreshEnabled(SideBarViewPart sb, bool refreshEnabled)
 		{
 			sb._actionsManager.getActionRefresh().setEnabled(refreshEnabled);
 		}
 
-		internal static ActionsManager cbr(SideBarViewPart sb)
+		internal static ActionsManager accessActionsManager(SideBarViewPart sb)
 		{
 			return sb._actionsManager;
 		}
 
-		internal static Control cbs(SideBarViewPart sb)
+		internal static Control accessToolBarPanel(SideBarViewPart sb)
 		{
 			return sb._toolBarPanel;
 		}
 
-		internal static search.SidebarSearch cbt(SideBarViewPart sb)
+		internal static search.SidebarSearch accessSearchUI(SideBarViewPart sb)
 		{
 			return sb._searchUI;
 		}
 
-		internal static void cbu(SideBarViewPart sb, INavigationData data)
+		internal static void accessInitContentTypesCache(SideBarViewPart sb, INavigationData data)
 		{
 			sb.initContentTypesCache(data);
 		}
 
-		internal static ISuggestionManager cbv(SideBarViewPart sb)
+		internal static ISuggestionManager accessSuggestionManager(SideBarViewPart sb)
 		{
 			return sb._suggestionManager;
 		}
 
-		internal static bool cbw(SideBarViewPart sb)
+		internal static bool accessIsUIEnabled(SideBarViewPart sb)
 		{
 			return sb.isUIEnabled();
 		}
 
-		internal static void cbx(SideBarViewPart sb, bool enable)
+		internal static void accessEnableUIWidgets(SideBarViewPart sb, bool enable)
 		{
 			sb.enableUIWidgets(enable);
 		}
 
-		internal static void cby(SideBarViewPart sb, bool hasConfiguration)
+		internal static void accessEnableSiteUIWidgets(SideBarViewPart sb, bool hasConfiguration)
 		{
 			sb.enableSiteUIWidgets(hasConfiguration);
 		}
 
-		internal static SidebarToolbar cbz(SideBarViewPart sb)
+		internal static SidebarToolbar accessSidebarToolbar(SideBarViewPart sb)
 		{
 			return sb._sidebarToolbar;
 		}
 
-		internal static tabs.DocumentsTab cca(SideBarViewPart sb)
+		internal static tabs.DocumentsTab accessDocumentsTab(SideBarViewPart sb)
 		{
 			return sb._documentsTab;
 		}
@@ -1013,17 +1013,17 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// The site actions follow whether any site is configured.
 		/// </summary>
-		internal static void ccb(SideBarViewPart sb)
+		internal static void updateSiteUIWidgets(SideBarViewPart sb)
 		{
 			sb.enableSiteUIWidgets(!sb.siteIsNotConfigured());
 		}
 
-		internal static tabs.DrillDownTab ccc(SideBarViewPart sb)
+		internal static tabs.DrillDownTab accessDrillDownTab(SideBarViewPart sb)
 		{
 			return sb._drillDownTab;
 		}
 
-		internal static void ccd(SideBarViewPart sb, tabs.DrillDownTab tab)
+		internal static void accessSetDrillDownTab(SideBarViewPart sb, tabs.DrillDownTab tab)
 		{
 			sb._drillDownTab = tab;
 		}

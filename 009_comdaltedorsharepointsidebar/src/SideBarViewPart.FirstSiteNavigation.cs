@@ -102,7 +102,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// The starting site is registered with the side bar first, so later steps (social
 				// connect, favorite jump) run against an opened start site.
-				SideBarViewPart.cbm(sideBar, initialSite);
+				SideBarViewPart.setModelSiteConfiguration(sideBar, initialSite);
 				// Connecting to the social server runs as a child job of this operation's monitor,
 				// so it is cancelled and reported with the navigation.
 				if (socialSite != null)
@@ -132,7 +132,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// the same site is never opened twice.
 				if (favoriteSite != null && !java.lang.Object.instancehelper_equals(favoriteSite, initialSite))
 				{
-					SideBarViewPart.cbm(sideBar, favoriteSite);
+					SideBarViewPart.setModelSiteConfiguration(sideBar, favoriteSite);
 				}
 
 				// The favorite is opened after its site is registered; false and null are passed
@@ -166,7 +166,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// Base cleanup runs before the side bar's own finishing step.
 				base.onUIFinally();
-				SideBarViewPart.cbl(sideBar);
+				SideBarViewPart.accessSetInitialized(sideBar);
 				return;
 			}
 
@@ -324,8 +324,8 @@ namespace com.daltedor.sharepoint.sidebar
 
 				// Unhooks the view-configuration handler when the widget is disposed, so no
 				// callback reaches a disposed view.
-				ViewConfiguration.removeHandler(SideBarViewPart.cbb(sideBar));
-				ExtensionsHelper.getConfigurationProvider().removeChangeListener((java.beans.PropertyChangeListener)SideBarViewPart.cbb(sideBar));
+				ViewConfiguration.removeHandler(SideBarViewPart.accessViewConfigurationSettingsChangedListener(sideBar));
+				ExtensionsHelper.getConfigurationProvider().removeChangeListener((java.beans.PropertyChangeListener)SideBarViewPart.accessViewConfigurationSettingsChangedListener(sideBar));
 				return;
 			}
 		}
@@ -421,21 +421,21 @@ namespace com.daltedor.sharepoint.sidebar
 				// Runs only when going from enabled to disabled, before the widgets change state.
 				if (!enable && wasEnabled != 0)
 				{
-					SideBarViewPart.cbn(sideBar);
+					SideBarViewPart.rememberSavedFocus(sideBar);
 				}
 
-				SideBarViewPart.cbo(sideBar, enable, option, operation);
+				SideBarViewPart.setUIEnabled(sideBar, enable, option, operation);
 				// Decided from the state after the change, not from the requested flag.
 				if (sideBar.isUIEnabled())
 				{
-					SideBarViewPart.cbp(sideBar);
+					SideBarViewPart.restoreFocus(sideBar);
 				}
 				else
 				{
 					// Runs only when the UI was enabled and stays disabled now.
 					if (wasEnabled != 0)
 					{
-						SideBarViewPart.cbj(sideBar);
+						SideBarViewPart.rememberDisabledFocus(sideBar);
 					}
 				}
 
@@ -500,9 +500,9 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// The display-change event may come after the explorer is disposed; reselect is
 				// called only while it lives.
-				if (JUIUtil.notDisposed(SideBarViewPart.caz(sideBar)))
+				if (JUIUtil.notDisposed(SideBarViewPart.accessSharepointTableExplorer(sideBar)))
 				{
-					((SharepointTableExplorer)SideBarViewPart.caz(sideBar)).reselect();
+					((SharepointTableExplorer)SideBarViewPart.accessSharepointTableExplorer(sideBar)).reselect();
 				}
 
 				return;
@@ -554,14 +554,14 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// Query locations show search results, so upload and offline sync are always off,
 				// and favorites always on.
-				SideBarViewPart.cbr(sideBar).getActionDelete().setEnabled(deleteEnabled);
-				SideBarViewPart.cbr(sideBar).getActionUpload().setEnabled(false);
-				SideBarViewPart.cbr(sideBar).getActionRefresh().setEnabled(refreshEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionDelete().setEnabled(deleteEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionUpload().setEnabled(false);
+				SideBarViewPart.accessActionsManager(sideBar).getActionRefresh().setEnabled(refreshEnabled);
 				// Search here needs content enabled and search enabled for the navigation content;
 				// searchAvailable and restricted are not checked.
-				SideBarViewPart.cbr(sideBar).getActionSearch().setEnabled((!(contentEnabled && SideBarViewPart.bzy(sideBar).getNavigationContent().IsSearchEnabled()) ? 0 : 1) != 0);
-				SideBarViewPart.cbr(sideBar).getActionFavorites().setEnabled(true);
-				SideBarViewPart.cbr(sideBar).getActionSyncToOffline().setEnabled(false);
+				SideBarViewPart.accessActionsManager(sideBar).getActionSearch().setEnabled((!(contentEnabled && SideBarViewPart.accessModel(sideBar).getNavigationContent().IsSearchEnabled()) ? 0 : 1) != 0);
+				SideBarViewPart.accessActionsManager(sideBar).getActionFavorites().setEnabled(true);
+				SideBarViewPart.accessActionsManager(sideBar).getActionSyncToOffline().setEnabled(false);
 				return;
 			}
 
@@ -570,7 +570,7 @@ namespace com.daltedor.sharepoint.sidebar
 			public override void visitContentSite(ContentSite site)
 			{
 				// A content site only sets refresh; the other actions are left as they were.
-				SideBarViewPart.cbq(sideBar, refreshEnabled);
+				SideBarViewPart.setRefreshEnabled(sideBar, refreshEnabled);
 				return;
 			}
 
@@ -603,20 +603,20 @@ namespace com.daltedor.sharepoint.sidebar
 			127, 26, 124, 124, 127, 13 })]
 			public override void visitFolder(Folder fldr)
 			{
-				SideBarViewPart.cbr(sideBar).getActionDelete().setEnabled(deleteEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionDelete().setEnabled(deleteEnabled);
 				// Rename is always off for a folder location itself.
-				SideBarViewPart.cbr(sideBar).getActionRename().setEnabled(false);
-				SideBarViewPart.cbr(sideBar).getActionUpload().setEnabled(contentEnabled);
-				SideBarViewPart.cbr(sideBar).getActionRefresh().setEnabled(refreshEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionRename().setEnabled(false);
+				SideBarViewPart.accessActionsManager(sideBar).getActionUpload().setEnabled(contentEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionRefresh().setEnabled(refreshEnabled);
 				// Favorites follow the refresh flag for folders.
-				SideBarViewPart.cbr(sideBar).getActionFavorites().setEnabled(refreshEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionFavorites().setEnabled(refreshEnabled);
 				// Folder search needs all four: search available, content enabled, search enabled
 				// for the navigation content, and not restricted.
-				SideBarViewPart.cbr(sideBar).getActionSearch().setEnabled((!(searchAvailable && contentEnabled && SideBarViewPart.bzy(sideBar).getNavigationContent().IsSearchEnabled() && !restricted) ? 0 : 1) != 0);
-				SideBarViewPart.cbr(sideBar).getActionViews().setEnabled(contentEnabled);
-				SideBarViewPart.cbr(sideBar).getActionTagsFilter().setEnabled(contentEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionSearch().setEnabled((!(searchAvailable && contentEnabled && SideBarViewPart.accessModel(sideBar).getNavigationContent().IsSearchEnabled() && !restricted) ? 0 : 1) != 0);
+				SideBarViewPart.accessActionsManager(sideBar).getActionViews().setEnabled(contentEnabled);
+				SideBarViewPart.accessActionsManager(sideBar).getActionTagsFilter().setEnabled(contentEnabled);
 				// Offline sync needs content enabled and a location that is not restricted.
-				SideBarViewPart.cbr(sideBar).getActionSyncToOffline().setEnabled((!(contentEnabled && !restricted) ? 0 : 1) != 0);
+				SideBarViewPart.accessActionsManager(sideBar).getActionSyncToOffline().setEnabled((!(contentEnabled && !restricted) ? 0 : 1) != 0);
 				return;
 			}
 		}

@@ -103,7 +103,7 @@ namespace com.daltedor.sharepoint.sidebar
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public virtual void run()
 				{
-					new OpenDocumentOperation(DocumentPreviewHandler.cgq(_handler), DocumentPreviewHandler.cgr(_handler)).start();
+					new OpenDocumentOperation(DocumentPreviewHandler.accessSideBar(_handler), DocumentPreviewHandler.accessItem(_handler)).start();
 				}
 			}
 
@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public virtual void run()
 				{
-					new CreatePreviewOperation(DocumentPreviewHandler.cgq(_handler), DocumentPreviewHandler.cgr(_handler)).start();
+					new CreatePreviewOperation(DocumentPreviewHandler.accessSideBar(_handler), DocumentPreviewHandler.accessItem(_handler)).start();
 				}
 			}
 		}
@@ -708,16 +708,16 @@ namespace com.daltedor.sharepoint.sidebar
 				// Create, edit, follow and delete entries only appear in the menu built for the
 				// favorites root and only when there is a current location. Submenus built for
 				// nested folders show just their children.
-				bool flag = currentLocationFavorite != null && _folder == SideBarViewPart.bzw(_owner);
+				bool flag = currentLocationFavorite != null && _folder == SideBarViewPart.accessFavoriteRoot(_owner);
 				if (flag)
 				{
-					IFavorite favorite = SideBarViewPart.bzx(_owner).find(currentLocationFavorite);
+					IFavorite favorite = SideBarViewPart.accessFavoriteList(_owner).find(currentLocationFavorite);
 					bool flag2 = favorite == null;
 					if (flag2)
 					{
 						// Offering "create favorite" needs a usable location: navigation must not
 						// have failed and the view must not be showing offline content.
-						bool flag3 = !SideBarViewPart.bzy(_owner).getNavigationContent().isNavigationFailed() && !SideBarViewPart.bzy(_owner).isOfflineCurrent();
+						bool flag3 = !SideBarViewPart.accessModel(_owner).getNavigationContent().isNavigationFailed() && !SideBarViewPart.accessModel(_owner).isOfflineCurrent();
 						if (flag3)
 						{
 							ArrayList arrayList2 = arrayList;
@@ -730,7 +730,7 @@ namespace com.daltedor.sharepoint.sidebar
 						// Edit, follow/unfollow and delete all depend on canEdit, so a favorite
 						// that cannot be edited gets none of them, even if canDelete would allow
 						// deletion.
-						bool flag4 = SideBarViewPart.bzx(_owner).canEdit(favorite);
+						bool flag4 = SideBarViewPart.accessFavoriteList(_owner).canEdit(favorite);
 						if (flag4)
 						{
 							ArrayList arrayList3 = arrayList;
@@ -748,7 +748,7 @@ namespace com.daltedor.sharepoint.sidebar
 								string text = (!favorite.isFollow()) ? ((!flag6) ? SideBarMessages.FollowLibraryUpdates : SideBarMessages.FollowListUpdates) : ((!flag6) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
 								arrayList.@add((object)new FavoritesMenuActionsProvider.FollowToggleAction(this, text, favorite));
 							}
-							bool flag7 = SideBarViewPart.bzx(_owner).canDelete(favorite);
+							bool flag7 = SideBarViewPart.accessFavoriteList(_owner).canDelete(favorite);
 							if (flag7)
 							{
 								ArrayList arrayList4 = arrayList;

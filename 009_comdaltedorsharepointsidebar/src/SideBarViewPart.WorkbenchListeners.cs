@@ -171,8 +171,8 @@ namespace com.daltedor.sharepoint.sidebar
                     this.sideBar.createBrowserHostTab(this.visible, SideBarMessages_DoNotTranslate.DrillDownTabName);
                     return;
                 }
-                this.sideBar.removeTab(SideBarViewPart.ccc(this.sideBar));
-                SideBarViewPart.ccd(this.sideBar, null);
+                this.sideBar.removeTab(SideBarViewPart.accessDrillDownTab(this.sideBar));
+                SideBarViewPart.accessSetDrillDownTab(this.sideBar, null);
             }
             
             internal SideBarViewPart sideBar;
@@ -193,16 +193,16 @@ namespace com.daltedor.sharepoint.sidebar
             public virtual void run()
             {
                 // A null tab or a tab that is already selected needs no work.
-                if (this.tab != null && !SideBarViewPart.cad(this.sideBar).isSelected(this.tab))
+                if (this.tab != null && !SideBarViewPart.accessTabControl(this.sideBar).isSelected(this.tab))
                 {
-                    // Every tab except the one returned by cau must be approved through
+                    // Every tab except the one returned by accessDocumentsSidebarTab must be approved through
                     // onOperationStart(512) first. A refusal leaves the current selection as it
                     // is.
-                    if ((object)this.tab != (object)SideBarViewPart.cau(this.sideBar) && !SideBarViewPart.bzy(this.sideBar).onOperationStart(512))
+                    if ((object)this.tab != (object)SideBarViewPart.accessDocumentsSidebarTab(this.sideBar) && !SideBarViewPart.accessModel(this.sideBar).onOperationStart(512))
                     {
                         return;
                     }
-                    SideBarViewPart.cad(this.sideBar).selectTab(this.tab, this.activate);
+                    SideBarViewPart.accessTabControl(this.sideBar).selectTab(this.tab, this.activate);
                 }
             }
             
@@ -286,11 +286,11 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     return true;
                 }
-                // onOperationStart(16) can veto shutdown. cbc runs only when shutdown goes ahead.
-                int canShutdown = SideBarViewPart.bzy(this.sideBar).onOperationStart(16) ? 1 : 0;
+                // onOperationStart(16) can veto shutdown. savePreferenceStore runs only when shutdown goes ahead.
+                int canShutdown = SideBarViewPart.accessModel(this.sideBar).onOperationStart(16) ? 1 : 0;
                 if (canShutdown != 0)
                 {
-                    SideBarViewPart.cbc();
+                    SideBarViewPart.savePreferenceStore();
                 }
                 return canShutdown != 0;
             }
@@ -394,14 +394,14 @@ namespace com.daltedor.sharepoint.sidebar
                         // is known. They are cached either way.
                         if (siteConfigurationByID != null)
                         {
-                            SideBarViewPart.cae(siteConfigurationByID, userName, password);
+                            SideBarViewPart.accessSetSiteCredentials(siteConfigurationByID, userName, password);
                         }
                         // The credential cache is keyed by site id, and access to it is serialized
-                        // on the caf() lock. A repeated id replaces the earlier user name and
+                        // on the accessBrowserAuthCredentialsLock() lock. A repeated id replaces the earlier user name and
                         // password pair.
-                        lock (SideBarViewPart.caf())
+                        lock (SideBarViewPart.accessBrowserAuthCredentialsLock())
                         {
-                            SideBarViewPart.cag().put(siteId, new string[]
+                            SideBarViewPart.accessBrowserAuthCredentials().put(siteId, new string[]
                             {
                                 userName,
                                 password
@@ -410,14 +410,14 @@ namespace com.daltedor.sharepoint.sidebar
                     }
                     catch (System.Exception ex)
                     {
-                        SideBarViewPart.bzs().log(Level.SEVERE, "StorePostData: failed setting user credentials", ex);
+                        SideBarViewPart.accessLog().log(Level.SEVERE, "StorePostData: failed setting user credentials", ex);
                     }
                 }
-                // After OAuth completes, the object from cah is refreshed, but only when it is
+                // After OAuth completes, the object from accessCollageTab is refreshed, but only when it is
                 // present.
-                if ("OAuthDone".Equals(commandName) && SideBarViewPart.cah(this.sideBar) != null)
+                if ("OAuthDone".Equals(commandName) && SideBarViewPart.accessCollageTab(this.sideBar) != null)
                 {
-                    SideBarViewPart.cah(this.sideBar).refresh();
+                    SideBarViewPart.accessCollageTab(this.sideBar).refresh();
                 }
             }
             
@@ -447,7 +447,7 @@ namespace com.daltedor.sharepoint.sidebar
             /// </summary>
             public DocumentPreviewHandler(SideBarViewPart sideBar)
             {
-                this.cgp = sideBar;
+                this._sideBar = sideBar;
                 sideBar.getProperties().setProperty("DocumentPreviewHandler", this);
                 SideBarViewPart.getApplicationListener().getProperties().setProperty("DocumentPreviewHandler", this);
             }
@@ -459,19 +459,19 @@ namespace com.daltedor.sharepoint.sidebar
                 this._item = null;
             }
 
-            internal static SideBarViewPart cgq(SideBarViewPart.DocumentPreviewHandler handler)
+            internal static SideBarViewPart accessSideBar(SideBarViewPart.DocumentPreviewHandler handler)
             {
-                return handler.cgp;
+                return handler._sideBar;
             }
 
-            internal static DocumentItem cgr(SideBarViewPart.DocumentPreviewHandler handler)
+            internal static DocumentItem accessItem(SideBarViewPart.DocumentPreviewHandler handler)
             {
                 return handler._item;
             }
             
             private DocumentItem _item;
             
-            internal SideBarViewPart cgp;
+            internal SideBarViewPart _sideBar;
         }
     }
 }
