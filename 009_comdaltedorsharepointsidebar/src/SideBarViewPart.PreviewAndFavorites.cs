@@ -144,7 +144,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public static void cgu()
+			public static void ensureClassInitialized()
 			{
 			}
 
@@ -721,7 +721,7 @@ namespace com.daltedor.sharepoint.sidebar
 						if (flag3)
 						{
 							ArrayList arrayList2 = arrayList;
-							EditFavoriteAction.Create.cop();
+							EditFavoriteAction.Create.ensureClassInitialized();
 							arrayList2.@add((object)new EditFavoriteAction.Create(_owner, currentLocationFavorite));
 						}
 					}
@@ -734,7 +734,7 @@ namespace com.daltedor.sharepoint.sidebar
 						if (flag4)
 						{
 							ArrayList arrayList3 = arrayList;
-							EditFavoriteAction.cok();
+							EditFavoriteAction.ensureClassInitialized();
 							arrayList3.@add((object)new EditFavoriteAction(_owner, favorite));
 							bool flag5 = Favorite.followed(favorite);
 							if (flag5)

@@ -9,7 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         /// <summary>
         /// Makes sure the class is initialised before an action is built.
         /// </summary>
-        public static void cok()
+        public static void ensureClassInitialized()
         {
         }
 
@@ -18,7 +18,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
             /// <summary>
             /// Makes sure the class is initialised before an action is built.
             /// </summary>
-            public static void cop()
+            public static void ensureClassInitialized()
             {
             }
 

@@ -218,7 +218,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 			
 			[global::IKVM.Attributes.HideFromJava]
-			static NavigationButtonLabel() => global::com.daltedor.sharepoint.sidebar.controls.DisablingSupportedLabel.cwi();
+			static NavigationButtonLabel() => global::com.daltedor.sharepoint.sidebar.controls.DisablingSupportedLabel.ensureClassInitialized();
 		}
 		[Serializable]
 		[global::IKVM.Attributes.HideFromJava]

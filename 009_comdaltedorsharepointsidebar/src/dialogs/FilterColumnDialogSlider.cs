@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void ecl()
+		public static void ensureClassInitialized()
 		{
 		}
 
@@ -207,7 +207,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		[HideFromJava]
 		static FilterColumnDialogSlider()
 		{
-			dialogs.FilterColumnDialog.ebx();
+			dialogs.FilterColumnDialog.ensureClassInitialized();
 		}
 
 		[SpecialName]

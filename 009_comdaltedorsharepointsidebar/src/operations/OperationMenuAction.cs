@@ -207,7 +207,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		static OperationMenuAction()
 		{
 			// Runs TrackableAction's static setup before this type is first used.
-			TrackableAction.cpa();
+			TrackableAction.ensureClassInitialized();
 		}
 		
 		// Explicit IAction members forward to the inherited implementations so the interface

@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.view
 	public class FavoriteViewItemDecorator : LabelDecoratorAdapter
 	{
 		[SpecialName]
-		public static void jqh()
+		public static void ensureClassInitialized()
 		{
 		}
 		[LineNumberTable(new byte[]
@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.view
 		[HideFromJava]
 		static FavoriteViewItemDecorator()
 		{
-			LabelDecoratorAdapter.jrb();
+			LabelDecoratorAdapter.ensureClassInitialized();
 		}
 		internal class OverlayImageRunnable : SafeRunnable
 		{

@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.view
 	public class FolderItemDecorator : LabelDecoratorAdapter
 	{
 		[SpecialName]
-		public static void jqu()
+		public static void ensureClassInitialized()
 		{
 		}
 		[LineNumberTable(7)]
@@ -42,7 +42,7 @@ namespace com.daltedor.sharepoint.view
 		[HideFromJava]
 		static FolderItemDecorator()
 		{
-			LabelDecoratorAdapter.jrb();
+			LabelDecoratorAdapter.ensureClassInitialized();
 		}
 	}
 }

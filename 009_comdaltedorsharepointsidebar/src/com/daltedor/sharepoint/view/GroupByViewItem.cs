@@ -163,7 +163,7 @@ namespace com.daltedor.sharepoint.view
 		})]
 		static GroupByViewItem()
 		{
-			ContainerViewItem.jpa();
+			ContainerViewItem.ensureClassInitialized();
 			GroupByViewItem.assertionsDisabled = !ClassLiteral<GroupByViewItem>.Value.desiredAssertionStatus();
 			GroupByViewItem.Log = java.util.logging.Logger.getLogger(ClassLiteral<GroupByViewItem>.Value.getName(), GroupByViewItem.getCallerID());
 		}

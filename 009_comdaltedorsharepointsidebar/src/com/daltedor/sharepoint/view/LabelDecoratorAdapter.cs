@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.view
 		/// <summary>
 		/// Makes sure the class is initialized.
 		/// </summary>
-		internal static void jrb()
+		internal static void ensureClassInitialized()
 		{
 		}
 
