@@ -149,13 +149,13 @@ namespace com.daltedor.sharepoint.sidebar
 				details = (SidebarArguments) ownerSite.getPage().getInput().getAdapter(typeof(SidebarArguments));
 			}
 			init(details);
-			_viewConfigurationSettingsChangedListener = new SideBarViewPart.fn(this);
+			_viewConfigurationSettingsChangedListener = new SideBarViewPart.ViewConfigurationChangeListener(this);
 			ViewConfiguration.addHandler(_viewConfigurationSettingsChangedListener);
 			ExtensionsHelper.getConfigurationProvider().addChangeListener((java.beans.PropertyChangeListener)_viewConfigurationSettingsChangedListener);
 			// This listener and the sites-configuration listener are disposed together with the
 			// part, so they do not outlive it.
-			addDisposeListener(new SideBarViewPart.gg(this));
-			addDisposeListener(ContentLinksConfiguration.addListener(new SideBarViewPart.gw(this)));
+			addDisposeListener(new SideBarViewPart.SettingsListenersDisposeListener(this));
+			addDisposeListener(ContentLinksConfiguration.addListener(new SideBarViewPart.ContentLinksChangeListener(this)));
 			_aUthDlgHandler = new AuthenticationDialogHandler(this);
 			_docPreviewHandler = new DocumentPreviewHandler(this);
 			_notificationsManager = new SidebarNotificationsManager(this);
@@ -290,7 +290,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[LineNumberTable(new byte[]{158, 71, 98, 103, 104})]
 		public static void addSharepointOnlineSite()
 		{
-			new SideBarViewPart.hd().schedule();
+			new SideBarViewPart.AddSharepointOnlineJob().schedule();
 		}
 		
 		[LineNumberTable(new byte[]{158, 36, 162, 127, 0, 109, 103, 127, 5})]

@@ -24,9 +24,9 @@ namespace com.daltedor.sharepoint.sidebar
 {
 	public partial class SideBarViewPart : ViewPart, SidebarPluginContext, SidebarModelChangedListener, JobProgressUI.ProgressUIProvider, Disposable, org.eclipse.ui.services.IDisposable, PropertiesTabContainer.PropertiesTabListener, PropertyChangedListener, PropertiesHolderViewPart, ILicenseChanged, ISizeProvider, IUIWidgetsHandler, FocusHandler
 	{
-		internal partial class gi : DnDFileProvider
+		internal partial class DownloadableFileProvider : DnDFileProvider
 		{
-			internal gi(SideBarViewPart view, string fileName, long fileSize, string fileType, ViewItem viewItem, IDownloadableItem item, IDownloadableItem[] items) : base(fileName, fileSize, fileType)
+			internal DownloadableFileProvider(SideBarViewPart view, string fileName, long fileSize, string fileType, ViewItem viewItem, IDownloadableItem item, IDownloadableItem[] items) : base(fileName, fileSize, fileType)
 			{
 				sideBar = view;
 				this.viewItem = viewItem;
@@ -65,11 +65,11 @@ namespace com.daltedor.sharepoint.sidebar
 				// is returned.
 				if (((IPropertiesBase)library).isTrue("library.IsSearchResultsLibrary") && downloadableItem is DocumentItem)
 				{
-					JUIUtil.execJob(new gl(this, true, downloadableItems));
+					JUIUtil.execJob(new SearchHitFolderItemJob(this, true, downloadableItems));
 				}
 				else
 				{
-					JUIUtil.execJob(new gm(this, true, downloadableItems));
+					JUIUtil.execJob(new RefreshedDownloadableJob(this, true, downloadableItems));
 				}
 				// The refresh job may replace downloadableItems[0], so the size is read only after it ran; for
 				// example a size of -1 falls back to the configured attachment size.
@@ -87,11 +87,11 @@ namespace com.daltedor.sharepoint.sidebar
 
 				private long _sizeRead;
 
-				internal gi owner;
+				internal DownloadableFileProvider owner;
 
 				private IDownloadableItem[] items;
 
-				internal TrackedDownloadStream(gi owner, IDownloadableItem item, IDownloadableItem[] items)
+				internal TrackedDownloadStream(DownloadableFileProvider owner, IDownloadableItem item, IDownloadableItem[] items)
 				{
 					this.owner = owner;
 					this.items = items;
@@ -148,7 +148,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			internal class DownloadStreamJob : SecondJob
 			{
-				internal gi owner;
+				internal DownloadableFileProvider owner;
 
 				private ContentInputStream[] result;
 
@@ -156,7 +156,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 				private string path;
 
-				internal DownloadStreamJob(gi owner, ContentInputStream[] result, IDownloadableItem[] items, string path)
+				internal DownloadStreamJob(DownloadableFileProvider owner, ContentInputStream[] result, IDownloadableItem[] items, string path)
 				{
 					this.owner = owner;
 					this.result = result;
@@ -170,50 +170,50 @@ namespace com.daltedor.sharepoint.sidebar
 				}
 			}
 
-			internal partial class gl : SecondJob
+			internal partial class SearchHitFolderItemJob : SecondJob
 			{
-				internal gi cex;
+				internal DownloadableFileProvider _owner;
 
-				private IDownloadableItem[] cey;
+				private IDownloadableItem[] _items;
 
-				internal gl(gi owner, bool noThrow, IDownloadableItem[] items) : base(noThrow)
+				internal SearchHitFolderItemJob(DownloadableFileProvider owner, bool noThrow, IDownloadableItem[] items) : base(noThrow)
 				{
-					cex = owner;
-					cey = items;
+					_owner = owner;
+					_items = items;
 				}
 
 				protected internal override void run()
 				{
-					FolderItem enterpriseSearchItemFolder = cex.sideBar.getEnterpriseSearchItemFolder(((DocumentItem)cey[0]).getContentNode());
+					FolderItem enterpriseSearchItemFolder = _owner.sideBar.getEnterpriseSearchItemFolder(((DocumentItem)_items[0]).getContentNode());
 					if (enterpriseSearchItemFolder != null)
 					{
 						// The search hit is swapped for the item of the same name in its real
 						// folder; if no folder is found the hit is kept.
-						cey[0] = (IDownloadableItem)enterpriseSearchItemFolder.createViewItem((ContentNode)enterpriseSearchItemFolder.getFolder().getDocument(cey[0].getName()));
+						_items[0] = (IDownloadableItem)enterpriseSearchItemFolder.createViewItem((ContentNode)enterpriseSearchItemFolder.getFolder().getDocument(_items[0].getName()));
 					}
 				}
 			}
 
-			internal partial class gm : SecondJob
+			internal partial class RefreshedDownloadableJob : SecondJob
 			{
-				internal gi cfa;
+				internal DownloadableFileProvider _owner;
 
-				private IDownloadableItem[] cfb;
+				private IDownloadableItem[] _items;
 
-				internal gm(gi owner, bool noThrow, IDownloadableItem[] items) : base(noThrow)
+				internal RefreshedDownloadableJob(DownloadableFileProvider owner, bool noThrow, IDownloadableItem[] items) : base(noThrow)
 				{
-					cfa = owner;
-					cfb = items;
+					_owner = owner;
+					_items = items;
 				}
 
 				protected internal override void run()
 				{
-					cfb[0] = (IDownloadableItem)JTextUtil.valOrDefault((object)cfb[0].getRefreshedDownloadable(), (object)cfb[0]);
+					_items[0] = (IDownloadableItem)JTextUtil.valOrDefault((object)_items[0].getRefreshedDownloadable(), (object)_items[0]);
 				}
 			}
 		}
 
-		internal class gn : SRunnable
+		internal class NavigationContextChangedRunnable : SRunnable
 		{
 			internal SideBarViewPart view;
 
@@ -221,7 +221,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			private NavigationContent.NavigationContextChangeReason changeReason;
 
-			internal gn(SideBarViewPart view, java.util.logging.Logger logger, INavigationData navigationData, NavigationContent.NavigationContextChangeReason changeReason) : base(logger)
+			internal NavigationContextChangedRunnable(SideBarViewPart view, java.util.logging.Logger logger, INavigationData navigationData, NavigationContent.NavigationContextChangeReason changeReason) : base(logger)
 			{
 				this.view = view;
 				this.navigationData = navigationData;
@@ -293,9 +293,9 @@ namespace com.daltedor.sharepoint.sidebar
 
 			internal class LicenseMessageHandler : java.lang.Object, RunnableWithArgument
 			{
-				internal SideBarViewPart.gn owner;
+				internal SideBarViewPart.NavigationContextChangedRunnable owner;
 
-				internal LicenseMessageHandler(SideBarViewPart.gn owner)
+				internal LicenseMessageHandler(SideBarViewPart.NavigationContextChangedRunnable owner)
 				{
 					this.owner = owner;
 				}
@@ -312,13 +312,13 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal class gp : java.lang.Object, Runnable
+		internal class SiteNotConfiguredRunnable : java.lang.Object, Runnable
 		{
 			internal SideBarViewPart view;
 
 			private bool clearAuthentication;
 
-			internal gp(SideBarViewPart view, bool clearAuthentication)
+			internal SiteNotConfiguredRunnable(SideBarViewPart view, bool clearAuthentication)
 			{
 				this.view = view;
 				this.clearAuthentication = clearAuthentication;
@@ -354,11 +354,11 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal class gq : java.lang.Object, Runnable
+		internal class ReorganizeTabsRunnable : java.lang.Object, Runnable
 		{
 			internal SideBarViewPart view;
 
-			internal gq(SideBarViewPart view)
+			internal ReorganizeTabsRunnable(SideBarViewPart view)
 			{
 				this.view = view;
 			}
@@ -369,9 +369,9 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal partial class gr : OutlookItemSelectionEvent
+		internal partial class NoItemSelectionEvent : OutlookItemSelectionEvent
 		{
-			internal SideBarViewPart cfm;
+			internal SideBarViewPart _sidebar;
 
 			public override UserSelectionInfoResolver[] getUserResolvers()
 			{
@@ -384,11 +384,11 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal class gs : java.lang.Object, Runnable
+		internal class HideBusinessCardRunnable : java.lang.Object, Runnable
 		{
 			internal SideBarViewPart view;
 
-			internal gs(SideBarViewPart view)
+			internal HideBusinessCardRunnable(SideBarViewPart view)
 			{
 				this.view = view;
 			}
@@ -399,13 +399,13 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal partial class gt : java.lang.Object, Runnable
+		internal partial class ActivateDialogsShellRunnable : java.lang.Object, Runnable
 		{
-			internal SideBarViewPart cfp;
+			internal SideBarViewPart _view;
 
-			internal gt(SideBarViewPart view)
+			internal ActivateDialogsShellRunnable(SideBarViewPart view)
 			{
-				cfp = view;
+				_view = view;
 			}
 		}
 	}

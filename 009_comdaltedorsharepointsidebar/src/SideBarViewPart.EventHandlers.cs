@@ -5,7 +5,7 @@ namespace com.daltedor.sharepoint.sidebar
 {
 	public partial class SideBarViewPart : global::org.eclipse.ui.part.ViewPart, global::com.daltedor.sharepoint.sidebar.plugins.SidebarPluginContext, global::com.daltedor.sharepoint.sidebar.model.SidebarModelChangedListener, global::com.daltedor.sharepoint.sidebar.extensions.JobProgressUI.ProgressUIProvider, global::com.daltedor.common.Disposable, global::org.eclipse.ui.services.IDisposable, global::com.daltedor.sharepoint.sidebar.properties.form.PropertiesTabContainer.PropertiesTabListener, global::com.daltedor.sharepoint.sidebar.properties.PropertyChangedListener, global::com.daltedor.sharepoint.sidebar.properties.PropertiesHolderViewPart, global::com.daltedor.sharepoint.sidebar.ILicenseChanged, global::org.eclipse.ui.ISizeProvider, global::com.daltedor.sharepoint.sidebar.IUIWidgetsHandler, global::com.daltedor.sharepoint.sidebar.FocusHandler
 	{
-		internal partial class ew : global::java.lang.Object, global::com.daltedor.common.collections.Transformer
+		internal partial class UploadItemDnDDataTransformer : global::java.lang.Object, global::com.daltedor.common.collections.Transformer
 		{
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(1545)]
@@ -25,7 +25,7 @@ return transform((global::Obvaro.SDK.IUploadItemData) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "getDialogsShell", "()Lorg.eclipse.swt.widgets.Shell;")]
-		internal partial class ey : global::java.lang.Object, global::java.lang.Runnable
+		internal partial class DialogsShellRunnable : global::java.lang.Object, global::java.lang.Runnable
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
@@ -35,7 +35,7 @@ return transform((global::Obvaro.SDK.IUploadItemData) obj);
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 239, 166, 142 })]
-			internal ey(SideBarViewPart sbvp, global::org.eclipse.swt.widgets.Shell[] sarr)
+			internal DialogsShellRunnable(SideBarViewPart sbvp, global::org.eclipse.swt.widgets.Shell[] sarr)
 			{
 				this.sideBarViewPart = sbvp;
 				// A one-element array lets this runnable hand the chosen shell back to the code
@@ -63,14 +63,14 @@ return transform((global::Obvaro.SDK.IUploadItemData) obj);
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "getFoldersFromClipboardIfExist", "()Ljava.util.List;")]
 		[global::IKVM.Attributes.Signature("Ljava/lang/Object;Lcom/daltedor/common/collections/Predicate<Ljava/lang/String;>;")]
-		internal partial class fa : global::java.lang.Object, global::com.daltedor.common.collections.Predicate
+		internal partial class DirectoryPredicate : global::java.lang.Object, global::com.daltedor.common.collections.Predicate
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 166, 163 })]
-			internal fa(SideBarViewPart sbvp)
+			internal DirectoryPredicate(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -93,21 +93,21 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "createPartControl", "(Lorg.eclipse.swt.widgets.Composite;)V")]
-		internal partial class fb : global::org.eclipse.swt.events.ControlAdapter
+		internal partial class TopmostContainerResizeListener : global::org.eclipse.swt.events.ControlAdapter
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 167, 61 })]
-			internal fb(SideBarViewPart sbvp)
+			internal TopmostContainerResizeListener(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
 			
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(1854)]
-			internal static SideBarViewPart getSideBarViewPart(SideBarViewPart.fb sbvp)
+			internal static SideBarViewPart getSideBarViewPart(SideBarViewPart.TopmostContainerResizeListener sbvp)
 {
  	return sbvp.sideBarViewPart; 						 
 			}
@@ -118,7 +118,7 @@ return evaluate((global::System.String) obj);
 {
  	// The redraw is posted for later rather than done inside the resize event, and the posted
  	// runnable checks again that the control was not disposed in the meantime.
- 	global::com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.fb.RedrawRunnable(this)); 						 
+ 	global::com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.TopmostContainerResizeListener.RedrawRunnable(this)); 						 
 			}
 
 			[global::System.Runtime.CompilerServices.SpecialName]
@@ -127,11 +127,11 @@ return evaluate((global::System.String) obj);
 			internal partial class RedrawRunnable : global::java.lang.Object, global::java.lang.Runnable
 			{
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
-				internal SideBarViewPart.fb listener;
+				internal SideBarViewPart.TopmostContainerResizeListener listener;
 				
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 167, 63 })]
-				internal RedrawRunnable(SideBarViewPart.fb sbvp)
+				internal RedrawRunnable(SideBarViewPart.TopmostContainerResizeListener sbvp)
 				{
 					this.listener = sbvp;
 				}
@@ -140,21 +140,21 @@ return evaluate((global::System.String) obj);
 				[global::IKVM.Attributes.LineNumberTable(1857)]
 				public virtual void run()
 {
- 	if (global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.accessTopmostContainer(SideBarViewPart.fb.getSideBarViewPart(this.listener)))) global::com.daltedor.common.JUIUtil.redraw(SideBarViewPart.accessTopmostContainer(SideBarViewPart.fb.getSideBarViewPart(this.listener)), true); 						 
+ 	if (global::com.daltedor.common.JUIUtil.notDisposed(SideBarViewPart.accessTopmostContainer(SideBarViewPart.TopmostContainerResizeListener.getSideBarViewPart(this.listener)))) global::com.daltedor.common.JUIUtil.redraw(SideBarViewPart.accessTopmostContainer(SideBarViewPart.TopmostContainerResizeListener.getSideBarViewPart(this.listener)), true); 						 
 				}
 			}
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "createPartControl", "(Lorg.eclipse.swt.widgets.Composite;)V")]
-		internal partial class fh : global::com.daltedor.sharepoint.sidebar.social.SocialServerListener.Adapter
+		internal partial class SocialServerChangeListener : global::com.daltedor.sharepoint.sidebar.social.SocialServerListener.Adapter
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 167, 131 })]
-			internal fh(SideBarViewPart sbvp)
+			internal SocialServerChangeListener(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -170,14 +170,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "addAccelerators", "()V")]
-		internal partial class fj : global::java.lang.Object, global::org.eclipse.swt.widgets.Listener
+		internal partial class ShortcutKeysListener : global::java.lang.Object, global::org.eclipse.swt.widgets.Listener
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 167, 195 })]
-			internal fj(SideBarViewPart sbvp)
+			internal ShortcutKeysListener(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -277,14 +277,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "createPartControl1", "(Lorg.eclipse.swt.widgets.Composite;)V")]
-		internal partial class fk : global::org.eclipse.swt.accessibility.AccessibleAdapter
+		internal partial class PlaceHolderAccessibleAdapter : global::org.eclipse.swt.accessibility.AccessibleAdapter
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 26 })]
-			internal fk(SideBarViewPart sbvp)
+			internal PlaceHolderAccessibleAdapter(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -301,14 +301,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "registerErroHandlers", "()V")]
-		internal partial class fl : global::java.lang.Object, global::com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler
+		internal partial class ExplorerErrorHandler : global::java.lang.Object, global::com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 82 })]
-			internal fl(SideBarViewPart sbvp)
+			internal ExplorerErrorHandler(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -331,14 +331,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "initOnBoardingIfEnabled", "()V")]
-		internal partial class fm : global::com.daltedor.sharepoint.sidebar.model.SidebarModelChangedListener.Adapter
+		internal partial class OnBoardingNavigationListener : global::com.daltedor.sharepoint.sidebar.model.SidebarModelChangedListener.Adapter
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 116 })]
-			internal fm(SideBarViewPart sbvp)
+			internal OnBoardingNavigationListener(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -356,14 +356,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "init", "(Lorg.eclipse.ui.IViewSite;)V")]
-		internal partial class fn : global::com.daltedor.settings.SettingChangeListener, global::java.beans.PropertyChangeListener
+		internal partial class ViewConfigurationChangeListener : global::com.daltedor.settings.SettingChangeListener, global::java.beans.PropertyChangeListener
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 163, 122 })]
-			internal fn(SideBarViewPart sbvp)
+			internal ViewConfigurationChangeListener(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -426,14 +426,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "initOnBoardingIfEnabled", "()V")]
-		internal partial class fo : global::java.lang.Object, global::org.eclipse.ui.services.IDisposable
+		internal partial class OnBoardingDisposer : global::java.lang.Object, global::org.eclipse.ui.services.IDisposable
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 121 })]
-			internal fo(SideBarViewPart sbvp)
+			internal OnBoardingDisposer(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -461,14 +461,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "onPropertiesTabClose", "(Lcom.daltedor.sharepoint.sidebar.properties.form.PropertiesTabContainer;Lcom.daltedor.sharepoint.sidebar.properties.form.PropertiesForm;Lcom.daltedor.common.OperationBase;)V")]
-		internal partial class fp : global::java.lang.Object, global::java.lang.Runnable
+		internal partial class PropertiesTabCloseFocusRunnable : global::java.lang.Object, global::java.lang.Runnable
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 169 })]
-			internal fp(SideBarViewPart sbvp)
+			internal PropertiesTabCloseFocusRunnable(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -493,14 +493,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "licenseChanged", "()V")]
-		internal partial class fq : global::java.lang.Object, global::java.lang.Runnable
+		internal partial class PeopleTabModeRunnable : global::java.lang.Object, global::java.lang.Runnable
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 216 })]
-			internal fq(SideBarViewPart sbvp)
+			internal PeopleTabModeRunnable(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -515,14 +515,14 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "licenseChanged", "()V")]
-		internal partial class fr : global::java.lang.Object, global::java.lang.Runnable
+		internal partial class InitialNavigateRunnable : global::java.lang.Object, global::java.lang.Runnable
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 168, 221 })]
-			internal fr(SideBarViewPart sbvp)
+			internal InitialNavigateRunnable(SideBarViewPart sbvp)
 			{
 				this.sideBarViewPart = sbvp;
 			}
@@ -540,7 +540,7 @@ return evaluate((global::System.String) obj);
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		[global::IKVM.Attributes.EnclosingMethodAttribute(null, "initialNavigate", "(Z)Lcom.daltedor.sharepoint.sidebar.operations.SidebarOperation;")]
-		internal partial class fv : global::com.daltedor.sharepoint.sidebar.operations.OfflineRefreshOperation
+		internal partial class InitialOfflineRefreshOperation : global::com.daltedor.sharepoint.sidebar.operations.OfflineRefreshOperation
 		{
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal SideBarViewPart sideBarViewPart;
@@ -553,7 +553,7 @@ return evaluate((global::System.String) obj);
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 142, 98, 232, 169, 17 })]
-			internal fv(SideBarViewPart sbvp, SideBarViewPart a) : 
+			internal InitialOfflineRefreshOperation(SideBarViewPart sbvp, SideBarViewPart a) : 
 					base(a)
 			{
 				this.sideBarViewPart = sbvp;
@@ -569,7 +569,7 @@ return evaluate((global::System.String) obj);
 			}
 			
 			[global::IKVM.Attributes.HideFromJava]
-			static fv()  { global::com.daltedor.sharepoint.sidebar.operations.OfflineRefreshOperation.grs(); }
+			static InitialOfflineRefreshOperation()  { global::com.daltedor.sharepoint.sidebar.operations.OfflineRefreshOperation.grs(); }
 		}
 	}
 

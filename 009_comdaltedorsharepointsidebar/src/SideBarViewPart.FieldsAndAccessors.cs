@@ -302,7 +302,7 @@ namespace com.daltedor.sharepoint.sidebar
 		public virtual Shell getDialogsShell()
 		{
 			Shell[] holder = new Shell[1];
-			JUIUtil.syncExec(new ey(this, holder));
+			JUIUtil.syncExec(new DialogsShellRunnable(this, holder));
 			return holder[0];
 		}
 
@@ -673,7 +673,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void onSocialServerChanged()
 		{
-			JUIUtil.asyncExec(new gq(this));
+			JUIUtil.asyncExec(new ReorganizeTabsRunnable(this));
 		}
 
 		public virtual void browseTo(string url, string title)
@@ -701,7 +701,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void navigationContextChanged(INavigationData newCtx, NavigationContent.NavigationContextChangeReason reason)
 		{
-			JUIUtil.syncExec(new gn(this, Log, newCtx, reason));
+			JUIUtil.syncExec(new NavigationContextChangedRunnable(this, Log, newCtx, reason));
 		}
 
 		public virtual void siteConfigurationSelectionChanged(ISiteConfiguration newSite, ISiteConfiguration oldSite)
@@ -938,7 +938,7 @@ namespace com.daltedor.sharepoint.sidebar
 			bool restricted = location != null && location.isOfflineItem();
 			bool deleteEnabled = enable && location != null && location.isFalse("node.NoDelete");
 			bool contentEnabled = enable && !sb.getNavigationContent().isQueryCurrent();
-			node.accept(new gh(sb, enable, deleteEnabled, contentEnabled, enable, restricted));
+			node.accept(new ToolbarActionsVisitor(sb, enable, deleteEnabled, contentEnabled, enable, restricted));
 		}
 
 		/// <summary>
@@ -1274,14 +1274,14 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 		}
 
-		internal partial class gr
+		internal partial class NoItemSelectionEvent
 		{
 			/// <summary>
 			/// A selection with no Outlook item behind it.
 			/// </summary>
-			internal gr(SideBarViewPart sidebar) : base(null, null, null, false, 0, null)
+			internal NoItemSelectionEvent(SideBarViewPart sidebar) : base(null, null, null, false, 0, null)
 			{
-				cfm = sidebar;
+				_sidebar = sidebar;
 			}
 		}
 
@@ -1316,7 +1316,7 @@ namespace com.daltedor.sharepoint.sidebar
 				return;
 			}
 			IFavorite favorite = Favorite.create(item, (com.daltedor.contentlibrary.LibraryView)null, true, null, false);
-			JUIUtil.asyncExec(new gx(this, item, favorite));
+			JUIUtil.asyncExec(new OfflineSuggestionRunnable(this, item, favorite));
 		}
 
 		/// <summary>

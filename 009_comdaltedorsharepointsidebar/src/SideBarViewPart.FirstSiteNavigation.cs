@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar
 	{
 		[EnclosingMethod(null, "initialNavigate", "(Z)Lcom.daltedor.sharepoint.sidebar.operations.SidebarOperation;")]
 		[SpecialName]
-		internal class fw : NavigateToSiteOperation
+		internal class InitialNavigateToSiteOperation : NavigateToSiteOperation
 		{
 			private volatile bool hasAttemptedFavorite;
 
@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 159, 142, 98, 255, 9, 169, 38, 139 })]
-			internal fw(SideBarViewPart outer, SideBarViewPart view, ISiteConfiguration site, ISiteConfiguration initialSite, ISiteConfiguration socialSite, ISiteConfiguration favoriteSite, IFavorite favorite)
+			internal InitialNavigateToSiteOperation(SideBarViewPart outer, SideBarViewPart view, ISiteConfiguration site, ISiteConfiguration initialSite, ISiteConfiguration socialSite, ISiteConfiguration favoriteSite, IFavorite favorite)
 				: base(view, site)
 			{
 				this.sideBar = outer;
@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			[Modifiers(Modifiers.Static | Modifiers.Synthetic)]
 			[LineNumberTable(2343)]
-			internal static SideBarViewPart accessSideBar(SideBarViewPart.fw navigation)
+			internal static SideBarViewPart accessSideBar(SideBarViewPart.InitialNavigateToSiteOperation navigation)
 			{
 				return navigation.sideBar;
 			}
@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					IProgressMonitor monitor = getMonitor();
 
-					JUIUtil.execChildJob(monitor, new SideBarViewPart.fw.fx(this, socialSite, initialSite));
+					JUIUtil.execChildJob(monitor, new SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob(this, socialSite, initialSite));
 				}
 
 				// No favorite site was resolved although the favorite names a site URL, so the
@@ -181,10 +181,10 @@ namespace com.daltedor.sharepoint.sidebar
 			[EnclosingMethod(null, "navigateToFirstLocation", "()Z")]
 			[SpecialName]
 			[InnerClass(null, default(Modifiers))]
-			internal class fx : SecondJob
+			internal class ConnectSocialSiteJob : SecondJob
 			{
 				[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
-				internal SideBarViewPart.fw navigation;
+				internal SideBarViewPart.InitialNavigateToSiteOperation navigation;
 
 				[Modifiers(Modifiers.Private | Modifiers.Final | Modifiers.Synthetic)]
 				private ISiteConfiguration siteToConnect;
@@ -194,14 +194,14 @@ namespace com.daltedor.sharepoint.sidebar
 
 				[Modifiers(Modifiers.Static | Modifiers.Synthetic)]
 				[LineNumberTable(2358)]
-				internal static SideBarViewPart.fw accessNavigation(SideBarViewPart.fw.fx job)
+				internal static SideBarViewPart.InitialNavigateToSiteOperation accessNavigation(SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob job)
 				{
 					return job.navigation;
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				[LineNumberTable(new byte[] { 159, 142, 98, 246, 169, 53 })]
-				internal fx(SideBarViewPart.fw navigation, ISiteConfiguration siteToConnect, ISiteConfiguration initialSite)
+				internal ConnectSocialSiteJob(SideBarViewPart.InitialNavigateToSiteOperation navigation, ISiteConfiguration siteToConnect, ISiteConfiguration initialSite)
 				{
 					this.navigation = navigation;
 					this.siteToConnect = siteToConnect;
@@ -220,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar
 						// Connects to the social site on this background job; only on success is
 						// the follow-up scheduled on the UI thread.
 						SiteHelper.connect(siteToConnect, com.daltedor.sharepoint.sidebar.social.UserProfileHelper.CacheRefreshLevel.iuh);
-						JUIUtil.asyncExec(new SideBarViewPart.fw.fx.fy(this));
+						JUIUtil.asyncExec(new SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob.CollageEnableRunnable(this));
 					}
 					catch (System.Exception ex)
 					{
@@ -234,7 +234,7 @@ namespace com.daltedor.sharepoint.sidebar
 							// rethrown.
 							if (SideBarViewPart.isUnauthorizedEx(error) && com.daltedor.configurations.SocialConfiguration.HideSocialFromNavigation.isTrue())
 							{
-								JUIUtil.syncExec(new SideBarViewPart.fw.fx.fz(this, siteToConnect));
+								JUIUtil.syncExec(new SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob.OpenUpdateCredentialsRunnable(this, siteToConnect));
 							}
 							com.daltedor.utils.Utils.rethrow(error);
 						}
@@ -244,14 +244,14 @@ namespace com.daltedor.sharepoint.sidebar
 				[SpecialName]
 				[InnerClass(null, default(Modifiers))]
 				[EnclosingMethod(null, "run", "()V")]
-				internal class fy : java.lang.Object, Runnable
+				internal class CollageEnableRunnable : java.lang.Object, Runnable
 				{
 					[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
-					internal SideBarViewPart.fw.fx job;
+					internal SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob job;
 
 					[MethodImpl(MethodImplOptions.NoInlining)]
 					[LineNumberTable(new byte[] { 159, 142, 98, 232, 169, 57 })]
-					internal fy(SideBarViewPart.fw.fx job)
+					internal CollageEnableRunnable(SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob job)
 					{
 						this.job = job;
 					}
@@ -265,7 +265,7 @@ namespace com.daltedor.sharepoint.sidebar
 						// configuration.
 						if (com.daltedor.configurations.SocialConfiguration.TopicsEnabled.isTrue())
 						{
-							SideBarViewPart.fw.accessSideBar(SideBarViewPart.fw.fx.accessNavigation(job)).onCollageEnable();
+							SideBarViewPart.InitialNavigateToSiteOperation.accessSideBar(SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob.accessNavigation(job)).onCollageEnable();
 						}
 
 						return;
@@ -275,17 +275,17 @@ namespace com.daltedor.sharepoint.sidebar
 				[SpecialName]
 				[InnerClass(null, default(Modifiers))]
 				[EnclosingMethod(null, "run", "()V")]
-				internal class fz : java.lang.Object, Runnable
+				internal class OpenUpdateCredentialsRunnable : java.lang.Object, Runnable
 				{
 					[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
-					internal SideBarViewPart.fw.fx job;
+					internal SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob job;
 
 					[Modifiers(Modifiers.Private | Modifiers.Final | Modifiers.Synthetic)]
 					private ISiteConfiguration site;
 
 					[MethodImpl(MethodImplOptions.NoInlining)]
 					[LineNumberTable(new byte[] { 159, 142, 98, 239, 169, 65 })]
-					internal fz(SideBarViewPart.fw.fx job, ISiteConfiguration site)
+					internal OpenUpdateCredentialsRunnable(SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob job, ISiteConfiguration site)
 					{
 						this.job = job;
 						this.site = site;
@@ -295,7 +295,7 @@ namespace com.daltedor.sharepoint.sidebar
 					[LineNumberTable(2371)]
 					public virtual void run()
 					{
-						SideBarViewPart.fw.accessSideBar(SideBarViewPart.fw.fx.accessNavigation(job))._interactiveErrorPanel.openUpdateCredentialsDialog(site);
+						SideBarViewPart.InitialNavigateToSiteOperation.accessSideBar(SideBarViewPart.InitialNavigateToSiteOperation.ConnectSocialSiteJob.accessNavigation(job))._interactiveErrorPanel.openUpdateCredentialsDialog(site);
 						return;
 					}
 				}
@@ -305,14 +305,14 @@ namespace com.daltedor.sharepoint.sidebar
 		[SpecialName]
 		[EnclosingMethod(null, "init", "(Lorg.eclipse.ui.IViewSite;)V")]
 		[Implements(new string[] { "org.eclipse.swt.events.DisposeListener" })]
-		internal class gg : java.lang.Object, DisposeListener
+		internal class SettingsListenersDisposeListener : java.lang.Object, DisposeListener
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal SideBarViewPart sideBar;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 159, 142, 98, 232, 163, 140 })]
-			internal gg(SideBarViewPart sideBar)
+			internal SettingsListenersDisposeListener(SideBarViewPart sideBar)
 			{
 				this.sideBar = sideBar;
 			}
@@ -332,7 +332,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		[SpecialName]
 		[EnclosingMethod(null, "createFileDescriptorDnDContents", "(Ljava.lang.Iterable;)Lcom.daltedor.common.win32.FileDescriptorTransfer$FileDescriptorDnDContent;")]
-		internal partial class gi : DnDFileProvider
+		internal partial class DownloadableFileProvider : DnDFileProvider
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal SideBarViewPart sideBar;
@@ -349,7 +349,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		[SpecialName]
 		[EnclosingMethod(null, "initNavigationHistoryDropMenu", "(Lorg.eclipse.swt.widgets.Menu;)Lorg.eclipse.swt.widgets.Menu;")]
-		internal class ge : SelectionAdapter
+		internal class HistoryMenuItemListener : SelectionAdapter
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal SideBarViewPart sideBar;
@@ -362,7 +362,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 159, 142, 98, 246, 170, 66 })]
-			internal ge(SideBarViewPart sideBar, MenuItem menuItem, int historyIndex)
+			internal HistoryMenuItemListener(SideBarViewPart sideBar, MenuItem menuItem, int historyIndex)
 			{
 				this.sideBar = sideBar;
 				this.menuItem = menuItem;
@@ -384,7 +384,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		[SpecialName]
 		[EnclosingMethod(null, "enableUIWidgets", "(ZZLcom.daltedor.sharepoint.sidebar.operations.SidebarOperation;)V")]
-		internal class gf : java.lang.Object, Runnable
+		internal class EnableUIWidgetsRunnable : java.lang.Object, Runnable
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal SideBarViewPart sideBar;
@@ -400,7 +400,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 159, 142, 97, 69, 254, 170, 148 })]
-			internal gf(SideBarViewPart sideBar, bool enable, bool option, SidebarOperation operation)
+			internal EnableUIWidgetsRunnable(SideBarViewPart sideBar, bool enable, bool option, SidebarOperation operation)
 			{
 				int enableValue = (enable ? 1 : 0);
 				int optionValue = (option ? 1 : 0);
@@ -482,14 +482,14 @@ namespace com.daltedor.sharepoint.sidebar
 
 		[SpecialName]
 		[EnclosingMethod(null, "registerForDsiplaySettingsChange", "()V")]
-		internal class ga : java.lang.Object, org.eclipse.swt.widgets.Listener
+		internal class DisplaySettingsListener : java.lang.Object, org.eclipse.swt.widgets.Listener
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal SideBarViewPart sideBar;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 159, 142, 98, 232, 169, 105 })]
-			internal ga(SideBarViewPart sideBar)
+			internal DisplaySettingsListener(SideBarViewPart sideBar)
 			{
 				this.sideBar = sideBar;
 			}
@@ -511,7 +511,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 		[SpecialName]
 		[EnclosingMethod(null, "enableUIWidgetsTask", "(ZZLcom.daltedor.sharepoint.sidebar.operations.SidebarOperation;)V")]
-		internal class gh : ContentNodeVisitor
+		internal class ToolbarActionsVisitor : ContentNodeVisitor
 		{
 			[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 			internal SideBarViewPart sideBar;
@@ -533,7 +533,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 159, 142, 97, 79, 255, 13, 170, 224 })]
-			internal gh(SideBarViewPart sideBar, bool refreshEnabled, bool deleteEnabled, bool contentEnabled, bool searchAvailable, bool restricted)
+			internal ToolbarActionsVisitor(SideBarViewPart sideBar, bool refreshEnabled, bool deleteEnabled, bool contentEnabled, bool searchAvailable, bool restricted)
 			{
 				int refreshValue = (refreshEnabled ? 1 : 0);
 				int deleteValue = (deleteEnabled ? 1 : 0);

@@ -211,8 +211,8 @@ namespace com.daltedor.sharepoint.sidebar {
 		/// </summary>
 		private void registerExitHandler() {
 			var workbench = this.getSite().getWorkbenchWindow().getWorkbench();
-			var pl = new ha(this, workbench);
-			var wl = new hb(this);
+			var pl = new KeyFilterPartListener(this, workbench);
+			var wl = new ShutdownListener(this);
 			this.getSite().getPage().addPartListener(pl);
 			workbench.addWorkbenchListener(wl);
 			addDisposeListener(new ExitDisposeListener(this, pl, workbench, wl));
@@ -413,11 +413,11 @@ namespace com.daltedor.sharepoint.sidebar {
 
 		private sealed class ExitDisposeListener : org.eclipse.swt.events.DisposeListener {
 			private readonly SideBarViewPart _part;
-			private readonly ha _partListener;
+			private readonly KeyFilterPartListener _partListener;
 			private readonly org.eclipse.ui.IWorkbench _workbench;
-			private readonly hb _workbenchListener;
+			private readonly ShutdownListener _workbenchListener;
 
-			public ExitDisposeListener(SideBarViewPart part, ha partListener, org.eclipse.ui.IWorkbench workbench, hb workbenchListener) {
+			public ExitDisposeListener(SideBarViewPart part, KeyFilterPartListener partListener, org.eclipse.ui.IWorkbench workbench, ShutdownListener workbenchListener) {
 				_part = part;
 				_partListener = partListener;
 				_workbench = workbench;

@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar{
 				_tagsFilter.createPanelPart(filterArea, _cursor);
 				_documentsListPlaceHolder = new com.daltedor.common.controls.StackLayoutContainer(contentArea, SWT.NONE);
 				_documentsListPlaceHolder.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
-				_documentsListPlaceHolder.getAccessible().addAccessibleListener(new fk(this));
+				_documentsListPlaceHolder.getAccessible().addAccessibleListener(new PlaceHolderAccessibleAdapter(this));
 				createTableAndViewer(_documentsListPlaceHolder);
 				registerErroHandlers();
 				initOnBoardingIfEnabled();
@@ -161,7 +161,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		}
 		
 		private void registerErroHandlers(){
-			addErroHandler(new fl(this));
+			addErroHandler(new ExplorerErrorHandler(this));
 			new ThresholdErrorPanel(_documentsListPlaceHolder, this);
 			_interactiveErrorPanel = new InteractiveErrorPanel(_documentsListPlaceHolder, this);
 			addErroHandler(_statusPanel);
@@ -183,8 +183,8 @@ namespace com.daltedor.sharepoint.sidebar{
 			_topmostContainer.setTopControl(_onBoardContainer);
 			// Both listener handles are tied to the onboarding container, so they are released
 			// when that container is disposed.
-			ensureDisposed(_onBoardContainer, _model.addListener(new fm(this)));
-			ensureDisposed(_onBoardContainer, (com.daltedor.common.Disposable)_onBoardingDisposeListeners.addListener(new fo(this)));
+			ensureDisposed(_onBoardContainer, _model.addListener(new OnBoardingNavigationListener(this)));
+			ensureDisposed(_onBoardContainer, (com.daltedor.common.Disposable)_onBoardingDisposeListeners.addListener(new OnBoardingDisposer(this)));
 		}
 		
 		private void makeActions(){
@@ -206,7 +206,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		}
 
 		private void registerForDsiplaySettingsChange(){
-			_displaySettingsListener = new ga(this);
+			_displaySettingsListener = new DisplaySettingsListener(this);
 			getDisplay().addListener(SWT.Settings, _displaySettingsListener);
 		}
 
@@ -244,7 +244,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		public virtual com.daltedor.sharepoint.sidebar.operations.SidebarOperation initialNavigate(bool resetAuthentication){
 			// A model with a parent model always opens the documents view and skips site checks.
 			if(getModel().hasParentModel())
-				return new fv(this, this);
+				return new InitialOfflineRefreshOperation(this, this);
 			// Shows the not-configured page and returns null when onboarding applies or no site is
 			// configured at all, so callers must allow a null operation.
 			if(shouldShowOnBoarding() || _configProvider.getSiteConfigurations(1).isEmpty())
@@ -264,7 +264,7 @@ namespace com.daltedor.sharepoint.sidebar{
 			// The same configuration object is passed twice to the navigate operation.
 			var mmsTempConfig = (notCarriedConfig);
 			var socialConfig = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerConfiguration();
-			return new fw(this, this, notCarriedConfig, mmsTempConfig, socialConfig, siteConfig, favorite);
+			return new InitialNavigateToSiteOperation(this, this, notCarriedConfig, mmsTempConfig, socialConfig, siteConfig, favorite);
 		}
 		///@since 3.0.0
 		///@since 5.0.0 visibility changed from public to protected
@@ -274,7 +274,7 @@ namespace com.daltedor.sharepoint.sidebar{
 
 		private void showSiteIsNotConfiguredPage(bool resetAuthentication){
 			// Runs synchronously on the UI thread, since initialNavigate is called off it.
-			syncExec(new gp(this, resetAuthentication));
+			syncExec(new SiteNotConfiguredRunnable(this, resetAuthentication));
 		}
 
 		private void setInitialized(){

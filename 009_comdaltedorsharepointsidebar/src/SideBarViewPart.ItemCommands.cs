@@ -479,7 +479,7 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 
 					// A size of -1 marks the length as not known up front.
-					gi fileProvider= new gi( this, tempFileName, -1L, "", owner, docItem, downloadableItems );
+					DownloadableFileProvider fileProvider= new DownloadableFileProvider( this, tempFileName, -1L, "", owner, docItem, downloadableItems );
 					fileProvider.isFolder= isFolder;
 					fileProvider.progressUIIsShown= true;
 

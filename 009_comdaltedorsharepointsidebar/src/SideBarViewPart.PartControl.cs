@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar
                 _initializingSideBarViewPart = this;
                 ((org.eclipse.swt.widgets.Widget)((org.eclipse.ui.IWorkbenchSite)getViewSite()).getPage().getWorkbenchWindow().getShell()).setData(ClassLiteral<SideBarViewPart>.Value.getName(), this);
                 _topmostContainer = new com.daltedor.common.controls.StackLayoutContainer(viewParent, 0);
-                _topmostContainer.addControlListener(new SideBarViewPart.fb(this));
+                _topmostContainer.addControlListener(new SideBarViewPart.TopmostContainerResizeListener(this));
                 this._wrap = new com.daltedor.common.controls.RedrawComposite(_topmostContainer, 0);
                 _wrap.setRedrawOnLayout(com.daltedor.configurations.SidebarConfiguration.UseFullRedrawMode.isTrue());
                 _wrap.addDisposeListener((org.eclipse.swt.events.DisposeListener)_disposedListeners.getPublisher());
@@ -123,7 +123,7 @@ namespace com.daltedor.sharepoint.sidebar
                 }
                 // The listener is tied to the wrapper's lifetime, so it is removed when the
                 // wrapper is disposed.
-                com.daltedor.common.JUIUtil.ensureDisposed(_wrap, com.daltedor.sharepoint.sidebar.social.SocialServerTracker.addListener(new SideBarViewPart.fh(this)));
+                com.daltedor.common.JUIUtil.ensureDisposed(_wrap, com.daltedor.sharepoint.sidebar.social.SocialServerTracker.addListener(new SideBarViewPart.SocialServerChangeListener(this)));
                 addAccelerators();
                 _menuExtender = new com.daltedor.sharepoint.sidebar.toolkit.MenuExtender(this);
                 _cursor = new com.daltedor.sharepoint.sidebar.controls.CursorSuspender();
@@ -183,11 +183,11 @@ namespace com.daltedor.sharepoint.sidebar
             return _servicesHelper.getKey();
         }
 
-        // The sidebar's shortcuts (fj) see the keys of all shells first, as a display filter; the filter goes with the
+        // The sidebar's shortcuts (ShortcutKeysListener) see the keys of all shells first, as a display filter; the filter goes with the
         // wrapper, as the social server listener above does.
         private void addAccelerators()
         {
-            SideBarViewPart.fj accelerators = new SideBarViewPart.fj(this);
+            SideBarViewPart.ShortcutKeysListener accelerators = new SideBarViewPart.ShortcutKeysListener(this);
             _wrap.getDisplay().addFilter(org.eclipse.swt.SWT.KeyDown, accelerators);
             _wrap.addDisposeListener(new SideBarViewPart.AcceleratorsRemover(accelerators));
         }
@@ -275,7 +275,7 @@ namespace com.daltedor.sharepoint.sidebar
             _cursor.remove(propertiesContainer);
             _topmostContainer.setTopControl(_wrap, false);
             _searchControl.setIsFullPropertiesMode(false);
-            com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.fp(this));
+            com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.PropertiesTabCloseFocusRunnable(this));
             _topmostContainer.layout(true, true);
             ((com.daltedor.sharepoint.sidebar.properties.form.PropertiesTabContainer.PropertiesTabListener)_propsTabListener.getPublisher()).onPropertiesTabClose(propertiesContainer, form, afterClose);
         }
@@ -292,7 +292,7 @@ namespace com.daltedor.sharepoint.sidebar
             // off the UI thread.
             if (_peopleTab != null)
             {
-                com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.fq(this));
+                com.daltedor.common.JUIUtil.asyncExec(new SideBarViewPart.PeopleTabModeRunnable(this));
             }
             // In an embedded window the UI widgets are not re-enabled and the synchronous refresh
             // is skipped. Only the people tab update above still runs.
@@ -302,7 +302,7 @@ namespace com.daltedor.sharepoint.sidebar
             }
             enableUIWidgets(true);
             // This blocks until the UI thread has run the refresh.
-            com.daltedor.common.JUIUtil.syncExec(new SideBarViewPart.fr(this));
+            com.daltedor.common.JUIUtil.syncExec(new SideBarViewPart.InitialNavigateRunnable(this));
         }
 
         [LineNumberTable(new byte[]

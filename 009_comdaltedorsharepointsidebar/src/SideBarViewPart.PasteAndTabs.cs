@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar
         public virtual java.util.List getFoldersFromClipboardIfExist()
         {
             string[] paths = (string[])getClipboard().getContents(org.eclipse.swt.dnd.FileTransfer.getInstance());
-            fa folderPredicate = new fa(this);
+            DirectoryPredicate folderPredicate = new DirectoryPredicate(this);
             // Only a clipboard made entirely of folder paths is expanded into full folder trees. A
             // mix of files and folders, or no file data at all, gives null.
             if (paths != null && com.daltedor.common.collections.JColl.areAll(paths, folderPredicate))
@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             logUpload("paste", targetType, list);
 
-            java.util.List folders1 = com.daltedor.common.collections.JColl.removeNulls(com.daltedor.common.collections.JColl.collect(list, new ew()));
+            java.util.List folders1 = com.daltedor.common.collections.JColl.removeNulls(com.daltedor.common.collections.JColl.collect(list, new UploadItemDnDDataTransformer()));
             // Folders taken from internal drag data are checked before any upload starts. If they
             // can't be copied or moved to this target, an error box is shown and nothing runs.
             if ((com.daltedor.common.collections.JColl.hasElements(folders1) && !sidebar.@internal.actions.PasteDocumentsAction.canCopyOrMoveFolder(folders1, target)))
@@ -341,7 +341,7 @@ namespace com.daltedor.sharepoint.sidebar
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void onDrilldownTabChange(bool refreshUI)
         {
-            common.JUIUtil.syncExec(new gy(this, refreshUI));
+            common.JUIUtil.syncExec(new DrillDownTabRunnable(this, refreshUI));
         }
 
 

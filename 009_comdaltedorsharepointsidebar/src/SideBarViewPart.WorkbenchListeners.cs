@@ -30,13 +30,13 @@ namespace com.daltedor.sharepoint.sidebar
 	// Class com.daltedor.sharepoint.sidebar.SideBarViewPart
     public partial class SideBarViewPart : ViewPart, SidebarPluginContext, SidebarModelChangedListener, JobProgressUI.ProgressUIProvider, Disposable, org.eclipse.ui.services.IDisposable, PropertiesTabContainer.PropertiesTabListener, PropertyChangedListener, PropertiesHolderViewPart, ILicenseChanged, ISizeProvider, IUIWidgetsHandler, FocusHandler
     {
-        internal partial class gt : java.lang.Object, Runnable
+        internal partial class ActivateDialogsShellRunnable : java.lang.Object, Runnable
         {
             public virtual void run()
             {
                 // Without a dialogs shell there is nothing to bring forward, so the request is
                 // dropped.
-                Shell dialogsShell = this.cfp.getDialogsShell();
+                Shell dialogsShell = this._view.getDialogsShell();
                 if (dialogsShell == null)
                 {
                     return;
@@ -47,19 +47,19 @@ namespace com.daltedor.sharepoint.sidebar
                 dialogsShell.setActive();
                 // The explorer can be disposed while the shell still exists, and setFocus on a
                 // disposed widget would fail.
-                if (!this.cfp.getSharepointExplorer().isDisposed())
+                if (!this._view.getSharepointExplorer().isDisposed())
                 {
-                    this.cfp.getSharepointExplorer().setFocus();
+                    this._view.getSharepointExplorer().setFocus();
                 }
                 dialogsShell.setMinimized(false);
             }
         }
 
-        internal class gu : object, Runnable
+        internal class OfflineSyncInfoRunnable : object, Runnable
         {
             internal SideBarViewPart sideBar;
             
-            internal gu(SideBarViewPart sideBar, string favoriteName)
+            internal OfflineSyncInfoRunnable(SideBarViewPart sideBar, string favoriteName)
             {
                 this.sideBar = sideBar;
                 this.favoriteName = favoriteName;
@@ -76,13 +76,13 @@ namespace com.daltedor.sharepoint.sidebar
             private string favoriteName;
         }
         
-        internal class gv : object, Runnable
+        internal class OfflineSyncQuestionRunnable : object, Runnable
         {
             /// <summary>
             /// result acts as an out parameter because run cannot return a value. It must have at
             /// least one element, and the caller reads result[0] after run has finished.
             /// </summary>
-            internal gv(SideBarViewPart sideBar, int[] result, string favoriteName)
+            internal OfflineSyncQuestionRunnable(SideBarViewPart sideBar, int[] result, string favoriteName)
             {
                 this.sideBar = sideBar;
                 this.result = result;
@@ -104,9 +104,9 @@ namespace com.daltedor.sharepoint.sidebar
             private string favoriteName;
         }
 
-        internal class gw : object, ISettingsEnumChange
+        internal class ContentLinksChangeListener : object, ISettingsEnumChange
         {
-            internal gw(SideBarViewPart sideBar)
+            internal ContentLinksChangeListener(SideBarViewPart sideBar)
             {
                 this.sideBar = sideBar;
             }
@@ -124,9 +124,9 @@ namespace com.daltedor.sharepoint.sidebar
             internal SideBarViewPart sideBar;
         }
 
-        internal class gx : object, Runnable
+        internal class OfflineSuggestionRunnable : object, Runnable
         {
-            internal gx(SideBarViewPart sideBar, ViewItem viewItem, IFavorite favorite)
+            internal OfflineSuggestionRunnable(SideBarViewPart sideBar, ViewItem viewItem, IFavorite favorite)
             {
                 this.sideBar = sideBar;
                 this.viewItem = viewItem;
@@ -152,9 +152,9 @@ namespace com.daltedor.sharepoint.sidebar
             private IFavorite favorite;
         }
 
-        internal class gy : SRunnable
+        internal class DrillDownTabRunnable : SRunnable
         {
-            internal gy(SideBarViewPart sideBar, bool visible)
+            internal DrillDownTabRunnable(SideBarViewPart sideBar, bool visible)
             {
                 int value = visible ? 1 : 0;
                 this.sideBar = sideBar;
@@ -180,9 +180,9 @@ namespace com.daltedor.sharepoint.sidebar
             private bool visible;
         }
 
-        internal class gz : object, Runnable
+        internal class SelectTabOnApprovalRunnable : object, Runnable
         {
-            internal gz(SideBarViewPart sideBar, ISidebarTab tab, bool activate)
+            internal SelectTabOnApprovalRunnable(SideBarViewPart sideBar, ISidebarTab tab, bool activate)
             {
                 int value = activate ? 1 : 0;
                 this.sideBar = sideBar;
@@ -213,9 +213,9 @@ namespace com.daltedor.sharepoint.sidebar
             private bool activate;
         }
 
-        internal class ha : object, IPartListener
+        internal class KeyFilterPartListener : object, IPartListener
         {
-            internal ha(SideBarViewPart sideBar, IWorkbench workbench)
+            internal KeyFilterPartListener(SideBarViewPart sideBar, IWorkbench workbench)
             {
                 this.sideBar = sideBar;
                 this.workbench = workbench;
@@ -261,9 +261,9 @@ namespace com.daltedor.sharepoint.sidebar
             private IWorkbench workbench;
         }
 
-        internal class hb : object, IWorkbenchListener
+        internal class ShutdownListener : object, IWorkbenchListener
         {
-            internal hb(SideBarViewPart sideBar)
+            internal ShutdownListener(SideBarViewPart sideBar)
             {
                 this.sideBar = sideBar;
             }
@@ -298,9 +298,9 @@ namespace com.daltedor.sharepoint.sidebar
             internal SideBarViewPart sideBar;
         }
 
-        internal class hc : object, DisposeListener
+        internal class PartListenersDisposeListener : object, DisposeListener
         {
-            internal hc(SideBarViewPart sideBar, IPartListener partListener, IWorkbench workbench, IWorkbenchListener workbenchListener)
+            internal PartListenersDisposeListener(SideBarViewPart sideBar, IPartListener partListener, IWorkbench workbench, IWorkbenchListener workbenchListener)
             {
                 this.sideBar = sideBar;
                 this.partListener = partListener;
@@ -327,7 +327,7 @@ namespace com.daltedor.sharepoint.sidebar
             private IWorkbenchListener workbenchListener;
         }
 
-        internal class hd : SecondJob
+        internal class AddSharepointOnlineJob : SecondJob
         {
             protected internal override void run()
             {

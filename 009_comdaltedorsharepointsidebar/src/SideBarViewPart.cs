@@ -470,7 +470,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 156, 233, 97, 69, 241, 75 })]
 		public virtual void enableUIWidgets(bool isEnabled, bool refCount, global::com.daltedor.sharepoint.sidebar.operations.SidebarOperation op)
 		{
-			global::com.daltedor.common.JUIUtil.syncExec(new global::com.daltedor.sharepoint.sidebar.SideBarViewPart.gf(this, isEnabled, refCount, op));
+			global::com.daltedor.common.JUIUtil.syncExec(new global::com.daltedor.sharepoint.sidebar.SideBarViewPart.EnableUIWidgetsRunnable(this, isEnabled, refCount, op));
 		}
 		
 		[global::IKVM.Attributes.LineNumberTable(3382)]

@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar
 		})]
 		public static void unregisterAuthentication(ISiteConfiguration cfg)
 		{
-			int unregisterAll = (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1, new SiteHelper.hx()).isEmpty() ? 1 : 0);
+			int unregisterAll = (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1, new SiteHelper.BrowserAuthenticationPredicate()).isEmpty() ? 1 : 0);
 			ContentSiteCookieHandler[] cookieHandlers;
 			int count = (cookieHandlers = ContentSiteConnection.getCookieHandlers()).Length;
 			for (int i = 0; i < count; i++)

@@ -249,7 +249,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// <summary>
 		/// Selects the sites signed in through the browser, whose cookies the handlers keep.
 		/// </summary>
-		internal class hx : java.lang.Object, Predicate
+		internal class BrowserAuthenticationPredicate : java.lang.Object, Predicate
 		{
 			public virtual bool evaluate(object obj)
 			{

@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         /// <summary>
         /// Paint listener that draws a sync-status overlay over the image of a tree item.
         /// </summary>
-        internal class pj : object, Listener
+        internal class SyncOverlayPainter : object, Listener
         {
             public virtual void handleEvent(Event @event)
             {
@@ -72,9 +72,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
             }
         }
 
-        internal partial class pk : TreeAccessibleAdapter
+        internal partial class ExplorerAccessibleAdapter : TreeAccessibleAdapter
         {
-            internal pk(SharepointTableExplorer ste, Tree tree) : base(tree)
+            internal ExplorerAccessibleAdapter(SharepointTableExplorer ste, Tree tree) : base(tree)
             {
                 this._explorer = ste;
             }
@@ -259,7 +259,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 // The scroll width is recalculated later on the UI thread, after the selection has
                 // been set, so the restored position is kept once the tree content is laid out
                 // again.
-                JUIUtil.asyncExec((java.lang.Runnable)new SharepointTableExplorer.HScrollFixer.pl(this));
+                JUIUtil.asyncExec((java.lang.Runnable)new SharepointTableExplorer.HScrollFixer.ScrollWidthRunnable(this));
             }
 
             internal HScrollFixer(SharepointTableExplorer ste, SharepointTableExplorer.HScrollFixer stehsf)
@@ -309,9 +309,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 return stehsf._explorer;
             }
 
-            internal partial class pl : object, java.lang.Runnable
+            internal partial class ScrollWidthRunnable : object, java.lang.Runnable
             {
-                internal pl(SharepointTableExplorer.HScrollFixer stehsf)
+                internal ScrollWidthRunnable(SharepointTableExplorer.HScrollFixer stehsf)
                 {
                     this._fixer = stehsf;
                 }

@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		private void  registerAccessibilityListener()
 		{
-		    new pk(this, _documentsCtrl);
+		    new ExplorerAccessibleAdapter(this, _documentsCtrl);
 			_documentsCtrl.addFocusListener(new SelectFirstItemOnFocus(this));
 			_documentsCtrl.setTabList(new Control[0]);
 			return ;
@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				return ;
 			}
-			_documentsCtrl.addListener(SWT.PaintItem, new pj());
+			_documentsCtrl.addListener(SWT.PaintItem, new SyncOverlayPainter());
 			return ;
 		}
 		

@@ -212,7 +212,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			protected internal abstract void selectItems(TreeItem[] items);
 		}
 
-		internal partial class pk
+		internal partial class ExplorerAccessibleAdapter
 		{
 			internal SharepointTableExplorer _explorer;
 		}
@@ -228,7 +228,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				fix();
 			}
 
-			internal partial class pl
+			internal partial class ScrollWidthRunnable
 			{
 				internal HScrollFixer _fixer;
 			}
