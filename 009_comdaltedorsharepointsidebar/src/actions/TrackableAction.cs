@@ -532,9 +532,6 @@ namespace com.daltedor.sharepoint.sidebar.actions
 
             public bool marketingEvent => marketing;
 
-            // The item type the info names.
-            public ActionInformation.ItemType cpe => item;
-
 
             internal bool marketing_1;
         }

@@ -142,9 +142,6 @@ namespace com.daltedor.sharepoint.sidebar.awareness
 				return RootAwarenessControlFactory._instance;
 			}
 		}
-
-		/// <summary>The same single instance, under the name the sidebar controls read.</summary>
-		public static RootAwarenessControlFactory cps => _instance;
 		
 		internal static CallerID getCallerID()
 		{

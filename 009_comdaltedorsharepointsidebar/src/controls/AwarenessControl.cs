@@ -162,7 +162,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		 {
 			 // The factory is set once here and shared by every control; isAvailable returns false
 			 // if it is null or its initialize call fails.
-			 _awarenessControlFactory = RootAwarenessControlFactory.cps;
+			 _awarenessControlFactory = RootAwarenessControlFactory.instance;
 		 }
         
             private static com.daltedor.sharepoint.sidebar.awareness.IAwarenessControlFactory _awarenessControlFactory;

@@ -11,9 +11,6 @@ namespace com.daltedor.sharepoint.sidebar.controls {
     /// </summary>
     [Implements("com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler")]
     public class InteractiveErrorPanel : TopmostErrorPanel, com.daltedor.sharepoint.sidebar.extensions.SidebarErrorHandler {
-        /// <summary>The sidebar this panel belongs to.</summary>
-        protected internal SideBarViewPart dmn => _sidebarField;
-
         private com.daltedor.common.controls.TightContainer _commOfflinePanel;
         private org.eclipse.swt.widgets.Label _updateCredentialsSeparator;
         private org.eclipse.swt.widgets.Label _updateCredentialsLabel;
@@ -69,9 +66,9 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             // its URL with the trailing slash removed, so a URL that differs only by that slash is
             // added in one form.
             if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsTemporaryConfiguration.isTrue(oldConfig)) {
-                siteConfiguration = dmn.addNewSite(com.daltedor.common.JFileUtil.removeTrailingSlash(oldConfig.getSiteUrl()));
+                siteConfiguration = _sidebarField.addNewSite(com.daltedor.common.JFileUtil.removeTrailingSlash(oldConfig.getSiteUrl()));
             } else {
-                siteConfiguration = com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog.editSite(dmn.getDialogsShell(), 
+                siteConfiguration = com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog.editSite(_sidebarField.getDialogsShell(), 
                                                                                                    oldConfig, 
                                                                                                    true);
             }
@@ -79,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             // A null result means the dialog was cancelled, and then nothing changes and no
             // navigation happens.
             if (siteConfiguration != null) {
-                dmn.getNavigationContent().setSiteConfiguration(siteConfiguration);
+                _sidebarField.getNavigationContent().setSiteConfiguration(siteConfiguration);
                 // Credential propagation to other saved sites runs only for an edited site, never
                 // for a newly added one.
                 if (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.IsTemporaryConfiguration.isFalse(oldConfig)) {
@@ -88,11 +85,11 @@ namespace com.daltedor.sharepoint.sidebar.controls {
 
                 // Going back to the favorite for the current location keeps the user in the same
                 // folder or list; without one, the site root is opened.
-                com.daltedor.sharepoint.sidebar.favorites.IFavorite iFavorite = dmn.getCurrentLocationFavorite();
+                com.daltedor.sharepoint.sidebar.favorites.IFavorite iFavorite = _sidebarField.getCurrentLocationFavorite();
                 if (iFavorite != null) {
-                    dmn.getUserOperations().navigateTo(iFavorite);
+                    _sidebarField.getUserOperations().navigateTo(iFavorite);
                 } else {
-                    dmn.getUserOperations().navigateTo(siteConfiguration);
+                    _sidebarField.getUserOperations().navigateTo(siteConfiguration);
                 }
             }
         }
@@ -180,7 +177,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             
             int action = com.daltedor.common.JUIUtil.openQuestionMessageBox(SideBarMessages.UpdateSites, 
                                                                             SideBarMessages.UpdateAllSitesQuestion, 
-                                                                            dmn.getDialogsShell());
+                                                                            _sidebarField.getDialogsShell());
             // The value 128 is taken as the answer for only this site; any other answer updates
             // every matching site.
             if (action == 128) {
@@ -223,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             } catch (System.Exception e) {
                 com.daltedor.common.JUIUtil.openErrorMessageBox(com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.fcw.getStringFor(config), 
                                                                 Throwable.instancehelper_getMessage(e), 
-                                                                dmn.getDialogsShell());
+                                                                _sidebarField.getDialogsShell());
             }
         }
         
@@ -246,7 +243,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             int showCredentials = 0;
             int locationUnreachable = ex is SideBarException && ((SideBarException)ex).isLocationUnreachable() ? 1 : 0;
             if (SideBarViewPart.isUnauthorizedEx(ex) && this._updateCredentialsLabel != null) {
-                com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration siteConfig = dmn.getCurrentSiteConfiguration();
+                com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration siteConfig = _sidebarField.getCurrentSiteConfiguration();
                 // On an authorization error for an unregistered URL, the credentials button is
                 // relabelled to add the site. The error is then no longer treated as unreachable,
                 // so the offline action does not apply to it.
@@ -403,7 +400,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             [LineNumberTable(76)]
             [MethodImpl(MethodImplOptions.NoInlining)]
             public virtual void run() {
-                panel.openUpdateCredentialsDialog(panel.dmn.getCurrentSiteConfiguration());
+                panel.openUpdateCredentialsDialog(panel._sidebarField.getCurrentSiteConfiguration());
             }
         }
 
@@ -437,11 +434,11 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 // When no matching configuration exists, the click does nothing.
                 if (com.daltedor.common.collections.JColl.hasElements(configs)) {
                     com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration cfg = (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)configs.get(0);
-                    com.daltedor.sharepoint.sidebar.favorites.IFavorite iFavorite = panel.dmn.getCurrentLocationFavorite();
+                    com.daltedor.sharepoint.sidebar.favorites.IFavorite iFavorite = panel._sidebarField.getCurrentLocationFavorite();
                     if (iFavorite != null && iFavorite.isOffline()) {
-                        panel.dmn.getUserOperations().navigateToOffline(iFavorite, cfg);
+                        panel._sidebarField.getUserOperations().navigateToOffline(iFavorite, cfg);
                     } else {
-                        panel.dmn.getUserOperations().navigateTo(cfg, false);
+                        panel._sidebarField.getUserOperations().navigateTo(cfg, false);
                     }
                 }
             }
@@ -468,7 +465,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             [LineNumberTable(110)]
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override void widgetSelected(org.eclipse.swt.events.SelectionEvent se) {
-                panel.dmn.getUserOperations().refresh(RefreshLevel.SchemaRefresh);
+                panel._sidebarField.getUserOperations().refresh(RefreshLevel.SchemaRefresh);
             }
         }
     }

@@ -186,7 +186,7 @@ namespace com.daltedor.sharepoint.sidebar.controls{
 			try
 			{
                 Boolean oldAwarenessState = _awarenessState;
-				_awarenessState = RootAwarenessControlFactory.cps.initialize();
+				_awarenessState = RootAwarenessControlFactory.instance.initialize();
 				// The table is refreshed in place only when the control is still alive, the
 				// awareness state is unchanged and the update matches the last location; otherwise
 				// it is rebuilt.

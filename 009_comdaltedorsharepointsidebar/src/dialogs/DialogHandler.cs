@@ -119,9 +119,6 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 		}
 
-		/// <summary>The default handler, under the name the forms models read.</summary>
-		public static DialogHandler eaa => DialogHandler.defaultHandler;
-
 		/// <summary>
 		/// Handler of the validate-properties dialog: it behaves as the default one, but the
 		/// properties conversation tells it apart by identity.

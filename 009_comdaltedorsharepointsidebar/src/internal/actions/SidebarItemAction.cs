@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             _item = item;
             // Only actions whose info names item type cly register the item for tracking; other
             // action kinds skip it.
-            if (getInfo().cpe == com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.cly) {
+            if (getInfo().itemType == com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.cly) {
                 trackItem(item);
             }
             // An empty name keeps whatever text the base action already has, so the two-argument

@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             // Nulls are removed before anything reads _items, so the loops here and in subclasses
             // never see a null element.
             _items = (com.daltedor.sharepoint.view.IAccessibleItem[])JColl.removeNulls(items);
-            if (getInfo().cpe == com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.cly) {
+            if (getInfo().itemType == com.daltedor.sharepoint.sidebar.actions.ActionInformation.ItemType.cly) {
                 // Tracking passes getBaseViewItems, which is null when any selected item is not a
                 // BaseViewItem.
                 trackItem(getBaseViewItems());

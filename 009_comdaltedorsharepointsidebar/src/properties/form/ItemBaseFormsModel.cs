@@ -139,8 +139,8 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 
         public override bool verifyClose()
         {
-            // The plain overload checks at neither start nor end, using the eaa dialog handler.
-            return verifyClose(false, DialogHandler.eaa);
+            // The plain overload checks at neither start nor end, using the default dialog handler.
+            return verifyClose(false, DialogHandler.Default);
         }
 
         public override string getKey()
