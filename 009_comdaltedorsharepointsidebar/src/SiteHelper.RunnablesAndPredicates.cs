@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     // The list is read from the global configuration provider. It is then handed
                     // to the provider this listener was created with.
-                    SiteHelper.civ(configurationProvider, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1));
+                    SiteHelper.accessUpdateSocialServers(configurationProvider, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1));
                 }
             }
 

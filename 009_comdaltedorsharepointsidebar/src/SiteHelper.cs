@@ -366,7 +366,7 @@ namespace com.daltedor.sharepoint.sidebar
 			return com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSiteForConfig(config, refreshLevel, true);
 		}
 		
-		internal static void civ(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider provider, java.util.List list)
+		internal static void accessUpdateSocialServers(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider provider, java.util.List list)
 		{
 			com.daltedor.sharepoint.sidebar.SiteHelper.updateSocialServers(provider, list);
 		}

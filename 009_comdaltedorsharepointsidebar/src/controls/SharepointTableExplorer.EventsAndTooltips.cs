@@ -357,7 +357,7 @@ namespace com.daltedor.sharepoint.sidebar.controls{
 			{
 				protected internal override void run()
 				{
-					ded.text = JTextUtil.valOrDefault(dec._explorer.provideRefreshedToolTipText(dee), ded.text);
+					_data.text = JTextUtil.valOrDefault(_adapter._explorer.provideRefreshedToolTipText(_item), _data.text);
 				}
 			}
 		}

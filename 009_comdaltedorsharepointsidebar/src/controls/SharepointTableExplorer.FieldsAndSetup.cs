@@ -329,15 +329,15 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			internal partial class RefreshTooltipTextJob
 			{
-				internal readonly TreeTooltipAdapter dec;
-				internal readonly CustomTooltipData ded;
-				internal readonly object dee;
+				internal readonly TreeTooltipAdapter _adapter;
+				internal readonly CustomTooltipData _data;
+				internal readonly object _item;
 
 				internal RefreshTooltipTextJob(TreeTooltipAdapter adapter, bool noThrow, CustomTooltipData data, object item) : base(noThrow)
 				{
-					dec = adapter;
-					ded = data;
-					dee = item;
+					_adapter = adapter;
+					_data = data;
+					_item = item;
 				}
 			}
 		}

@@ -56,11 +56,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			if (this._preferRefresh)
 			{
-				new RefreshOperation(SideBarBreadcrumbs.dhc(SideBarBreadcrumbs.ViewItemsCrumbsModel.din(this._model)), RefreshLevel.ItemsFullRefresh).start();
+				new RefreshOperation(SideBarBreadcrumbs.accessSidebar(SideBarBreadcrumbs.ViewItemsCrumbsModel.accessOwner(this._model)), RefreshLevel.ItemsFullRefresh).start();
 			}
 			else
 			{
-				new NavigateOperation(SideBarBreadcrumbs.dhc(SideBarBreadcrumbs.ViewItemsCrumbsModel.din(this._model)), this._vi).start();
+				new NavigateOperation(SideBarBreadcrumbs.accessSidebar(SideBarBreadcrumbs.ViewItemsCrumbsModel.accessOwner(this._model)), this._vi).start();
 			}
 		}
 

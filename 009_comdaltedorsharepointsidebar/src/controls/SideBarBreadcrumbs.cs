@@ -37,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         private BreadcrumbsBar _bar;
 
         /// <summary>Accessor for the sidebar, used by the crumb actions.</summary>
-        internal static SideBarViewPart dhc(SideBarBreadcrumbs breadcrumbs) => breadcrumbs._sidebar;
+        internal static SideBarViewPart accessSidebar(SideBarBreadcrumbs breadcrumbs) => breadcrumbs._sidebar;
         private BreadcrumbsBar.CrumbActionInfo _homeAction;
 
         public virtual void setSimpleCrumbsModel(string title, params string[] crumbTitle)
@@ -543,7 +543,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             private bool _refreshLast;
 
             /// <summary>Accessor for the breadcrumbs owning the model, used by the crumb actions.</summary>
-            internal static SideBarBreadcrumbs din(ViewItemsCrumbsModel model) => model._owner;
+            internal static SideBarBreadcrumbs accessOwner(ViewItemsCrumbsModel model) => model._owner;
 
             public ViewItemsCrumbsModel(SideBarBreadcrumbs sbb, BaseViewItem curLoc, ViewItem[] crumbs, bool refreshLast) : base(sbb, curLoc)
             {

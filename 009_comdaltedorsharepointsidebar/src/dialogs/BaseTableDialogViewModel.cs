@@ -9,7 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
     /// </summary>
     public abstract class BaseTableDialogViewModel : java.lang.Object
     {
-        protected internal ViewItem dze;
+        protected internal ViewItem _viewItem;
 
         protected internal com.daltedor.social.IFileShareManager _fileShareManager;
 
@@ -17,14 +17,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
         protected BaseTableDialogViewModel(ViewItem item)
         {
-            dze = item;
+            _viewItem = item;
             _fileShareManager = SiteHelper.getFileShareManager(item.getSite());
             _resourceProvider = com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.instance(item);
         }
 
         public virtual ViewItem getViewItem()
         {
-            return dze;
+            return _viewItem;
         }
 
         protected internal virtual com.daltedor.sharepoint.sidebar.extensions.IResourceProvider getResourceProvider()

@@ -160,12 +160,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		})]
 		public virtual bool addShare(Shell dialogShell)
 		{
-			IPropertiesBase site = (IPropertiesBase)this.dze.getSite();
+			IPropertiesBase site = (IPropertiesBase)this._viewItem.getSite();
 			// For that site property the sharing is handed to the online site and true is
 			// returned. Nothing is added to the list, and the note and email flag stay unchanged.
 			if (site.isTrue("PropIsOffice365"))
 			{
-				ShareOperation.shareUsingSharePointOnline(new ExtLONG(dialogShell.handle), (DocumentItem)this.dze);
+				ShareOperation.shareUsingSharePointOnline(new ExtLONG(dialogShell.handle), (DocumentItem)this._viewItem);
 				return true;
 			}
 			ShareDialogBase shareDialogBase = this._resourceProvider.getSharingProvider().createShareDialog(dialogShell, this.getViewItem().asArray(), this._fileShareManager);

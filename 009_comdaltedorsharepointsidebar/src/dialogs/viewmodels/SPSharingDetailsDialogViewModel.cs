@@ -91,7 +91,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     [MethodImpl(MethodImplOptions.NoInlining)]
     private string getCurrentUserName()
     {
-        return com.daltedor.sharepoint.sidebar.SiteHelper.getUserDisplayName(this.dze.getSite());
+        return com.daltedor.sharepoint.sidebar.SiteHelper.getUserDisplayName(this._viewItem.getSite());
     }
 
     
@@ -164,7 +164,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     {
         // The team-site flag is fixed at construction from the configuration, so later
         // configuration changes do not switch layout.
-        this._siteConfig = this.dze.getConfiguration();
+        this._siteConfig = this._viewItem.getConfiguration();
         this._isTeamSite = !com.daltedor.sharepoint.sidebar.SiteHelper.isCurrentUserOneDrive(this._siteConfig);
     }
 
@@ -222,7 +222,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     {
         // Any item that is not a document is cast to a folder, so other item kinds would fail the
         // cast.
-        return this.dze is com.daltedor.sharepoint.view.DocumentItem ? ((com.daltedor.sharepoint.view.DocumentItem)this.dze).getCreatedBy() : ((com.daltedor.sharepoint.view.FolderItem)this.dze).getCreatedBy();
+        return this._viewItem is com.daltedor.sharepoint.view.DocumentItem ? ((com.daltedor.sharepoint.view.DocumentItem)this._viewItem).getCreatedBy() : ((com.daltedor.sharepoint.view.FolderItem)this._viewItem).getCreatedBy();
     }
 
     
@@ -230,7 +230,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected internal override string getDialogTitle()
     {
-        return com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.SharingDetailsDialog_Title, new object[] { this.dze.getName() });
+        return com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.SharingDetailsDialog_Title, new object[] { this._viewItem.getName() });
     }
 
     
@@ -306,7 +306,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     {
         // Must run before the dialog reads the sharing state, share list or permissions link,
         // since those use the loaded entry.
-        this._listEntry = this._fileShareManager.getFullEntry(this.dze.getContentNode(), false);
+        this._listEntry = this._fileShareManager.getFullEntry(this._viewItem.getContentNode(), false);
         com.daltedor.social.ISharingAssignment[] sharedWith = this._fileShareManager.getSharedWith(this._listEntry);
         // The shared-with list is captured once here; the state does not reload it.
         this._sharingState = new InitSharingState(this, sharedWith);
@@ -319,7 +319,7 @@ public class SPSharingDetailsDialogViewModel : SharingDetailsDialogViewModel {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool isAuthor(com.daltedor.social.ISharingAssignment shareWithEntry)
     {
-        com.daltedor.contentlibrary.UserInfo userInfo = (!(this.dze is com.daltedor.sharepoint.view.DocumentItem)) ? ((com.daltedor.sharepoint.view.FolderItem)this.dze).getCreatedByInfo() : ((com.daltedor.sharepoint.view.DocumentItem)this.dze).getCreatedByInfo();
+        com.daltedor.contentlibrary.UserInfo userInfo = (!(this._viewItem is com.daltedor.sharepoint.view.DocumentItem)) ? ((com.daltedor.sharepoint.view.FolderItem)this._viewItem).getCreatedByInfo() : ((com.daltedor.sharepoint.view.DocumentItem)this._viewItem).getCreatedByInfo();
         // An item without creator info never reports an author.
         if (userInfo != null && this.isSameUser(shareWithEntry, userInfo.getAccountName()))
         {
