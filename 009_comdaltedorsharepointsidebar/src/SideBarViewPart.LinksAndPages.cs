@@ -42,49 +42,49 @@ namespace com.daltedor.sharepoint.sidebar
 			int num3 = copyOnlineAddress ? 1 : 0;
 			StringBuffer stringBuffer = new StringBuffer();
 			LibraryView currentLibraryView = this.getNavigationContent().getCurrentLibraryView();
-			string text = "";
+			string nameFields = "";
 			// With document IDs the display-name source is the fixed field from the map; otherwise
 			// it is the configured replacement list, which may name several fields separated by
 			// ";".
 			if (num != 0)
 			{
-				text = FieldMap.Map(16);
+				nameFields = FieldMap.Map(16);
 			}
 			else
 			{
-				text = DNDConfiguration.ItemLinkNameReplacement.getValue();
+				nameFields = DNDConfiguration.ItemLinkNameReplacement.getValue();
 			}
 			java.util.List collectionList = null;
 			// Field lookup happens once for the whole batch and only for HTML output, since plain
 			// links never show a display name.
-			if (num2 != 0 && this.getCurrentDocumentLibrary() != null && JTextUtil.notEmpty(text))
+			if (num2 != 0 && this.getCurrentDocumentLibrary() != null && JTextUtil.notEmpty(nameFields))
 			{
-				collectionList = SideBarViewPart.findFieldsByDisplayName(this.getCurrentDocumentLibrary(), JTextUtil.splitAndTrim(text, ";"));
+				collectionList = SideBarViewPart.findFieldsByDisplayName(this.getCurrentDocumentLibrary(), JTextUtil.splitAndTrim(nameFields, ";"));
 			}
 			IAccessibleItem[] array = items;
 			for (int i = 0; i < array.Length; i++)
 			{
 				IAccessibleItem accessibleItem = array[i];
-				int num4 = ViewItem.ItemsAreOffline(new IAccessibleItem[]
+				int offline = ViewItem.ItemsAreOffline(new IAccessibleItem[]
 				{
 					accessibleItem
 				}) ? 1 : 0;
 				// Offline items have no server address, so a local path is used instead; the last
 				// flag picks the online form of that path when copying online addresses.
-				string text2 = (num4 == 0) ? accessibleItem.getAccessUrl(true) : ViewItem.getOfflineItemPath(accessibleItem, num3 != 0);
+				string url = (offline == 0) ? accessibleItem.getAccessUrl(true) : ViewItem.getOfflineItemPath(accessibleItem, num3 != 0);
 				// Library and folder items are swapped for the current view's address so the link
 				// opens with that view, but not in personal views, not for offline items, and not
 				// for document sets when document IDs are preferred.
-				if ((accessibleItem is LibraryItem || accessibleItem is FolderItem) && currentLibraryView != null && num4 == 0 && JTextUtil.isFalse(currentLibraryView, "library.view.IsPersonalView") && (!(accessibleItem is DocumentSetItem) || !com.daltedor.configurations.UploadConfiguration.PreferDocumentIDs.isTrue()) && ViewConfiguration.DragAndDropFolderWithViews.isTrue())
+				if ((accessibleItem is LibraryItem || accessibleItem is FolderItem) && currentLibraryView != null && offline == 0 && JTextUtil.isFalse(currentLibraryView, "library.view.IsPersonalView") && (!(accessibleItem is DocumentSetItem) || !com.daltedor.configurations.UploadConfiguration.PreferDocumentIDs.isTrue()) && ViewConfiguration.DragAndDropFolderWithViews.isTrue())
 				{
-					text2 = currentLibraryView.getAccessUrl((Folder)((ViewItem)accessibleItem).getContentNode());
+					url = currentLibraryView.getAccessUrl((Folder)((ViewItem)accessibleItem).getContentNode());
 				}
-				if (!JTextUtil.IsNullOrEmpty(text2))
+				if (!JTextUtil.IsNullOrEmpty(url))
 				{
 					if (num2 != 0)
 					{
 						string link = (!(accessibleItem is DocumentItem)) ? "" : this.getOpenInOWALink(((DocumentItem)accessibleItem).getDocument());
-						string text3 = accessibleItem.getName();
+						string linkText = accessibleItem.getName();
 						// The first listed field with a non-empty value wins; if none has a value,
 						// the item name stays as the link text.
 						if (collectionList != null && accessibleItem is ViewItem)
@@ -96,12 +96,12 @@ namespace com.daltedor.sharepoint.sidebar
 								string valueForField = ((ViewItem)accessibleItem).getValueForField(name.getName(), true);
 								if (JTextUtil.notEmpty(valueForField))
 								{
-									text3 = valueForField;
+									linkText = valueForField;
 									break;
 								}
 							}
 						}
-						stringBuffer.append(new StringBuilder().append(JTextUtil.buildHtmlLink(text2, text3, true)).append("&nbsp;").toString());
+						stringBuffer.append(new StringBuilder().append(JTextUtil.buildHtmlLink(url, linkText, true)).append("&nbsp;").toString());
 						// The web-viewer link is empty for anything that is not a document or when
 						// its conditions fail, so no bracketed part is written then.
 						if (JTextUtil.notEmpty(link))
@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 					else
 					{
-						stringBuffer.append(text2);
+						stringBuffer.append(url);
 					}
 					stringBuffer.append(JTextUtil.NewLine);
 				}
@@ -254,17 +254,17 @@ namespace com.daltedor.sharepoint.sidebar
 			// A site-level default page takes precedence; the global default is used only when the
 			// site has none or no site configuration is found.
 			ISiteConfiguration isiteConfiguration = SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)item).getSite()).getUrl(), 1);
-			string text = JTextUtil.valOrDefault((isiteConfiguration != null) ? isiteConfiguration.getDefaultApplicationPage() : "", com.daltedor.configurations.GlobalSitesConfiguration.DefaultApplicationPage.getValue());
-			if (JTextUtil.notEmpty(text))
+			string page = JTextUtil.valOrDefault((isiteConfiguration != null) ? isiteConfiguration.getDefaultApplicationPage() : "", com.daltedor.configurations.GlobalSitesConfiguration.DefaultApplicationPage.getValue());
+			if (JTextUtil.notEmpty(page))
 			{
-				string text2 = JTextUtil.formatUrl(text, this.generateUrlParams(item));
+				string pageUrl = JTextUtil.formatUrl(page, this.generateUrlParams(item));
 				return JTextUtil.format("{0}/{1}", new object[]
 				{
 					JFileUtil.removeTrailingSlash(((ContentNode)((ContentNode)item).getSite()).getUrl()),
-					text2
+					pageUrl
 				});
 			}
-			return text;
+			return page;
 		}
 
 		private Map generateUrlParams(Document item)
@@ -343,12 +343,12 @@ namespace com.daltedor.sharepoint.sidebar
 			java.util.List viewItemChanges = @event.getViewItemChanges();
 			if (viewItemChanges.size() > 0)
 			{
-				ViewItem[] array = new ViewItem[viewItemChanges.size()];
+				ViewItem[] changedItems = new ViewItem[viewItemChanges.size()];
 				for (int i = 0; i < viewItemChanges.size(); i++)
 				{
-					array[i] = ((PropertyChangedEvent.ViewItemChange)viewItemChanges.get(i)).viewItem;
+					changedItems[i] = ((PropertyChangedEvent.ViewItemChange)viewItemChanges.get(i)).viewItem;
 				}
-				new ItemsRefreshOperation(this, array).start();
+				new ItemsRefreshOperation(this, changedItems).start();
 			}
 		}
 
@@ -384,18 +384,18 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					// Starts as true so the upload selection below still runs when no properties
 					// form is opened.
-					int num3 = 1;
-					int num4 = EditPropertiesAction.canFormEditProperties(editedItems, true, false) ? 1 : 0;
-					if (num4 != 0)
+					int formStarted = 1;
+					int canEdit = EditPropertiesAction.canFormEditProperties(editedItems, true, false) ? 1 : 0;
+					if (canEdit != 0)
 					{
 						SideBarViewPart.Log.fine("Openning properties form for edit");
 						if (num2 != 0)
 						{
-							num3 = (new OpenItemFullPropertiesOperation(this, PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems).start() ? 1 : 0);
+							formStarted = (new OpenItemFullPropertiesOperation(this, PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems).start() ? 1 : 0);
 						}
 						else
 						{
-							num3 = (this.openPropertiesForm(PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems, new object[]
+							formStarted = (this.openPropertiesForm(PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems, new object[]
 							{
 								uploadMode
 							}) ? 1 : 0);
@@ -403,36 +403,36 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 					// The upload tooltip is shown only when no properties form opened, navigation
 					// was not done, and none of the items are mailbox items.
-					if (DNDConfiguration.ShowTooltipOnUpload.isTrue() && num4 == 0 && num == 0 && ViewItem.isFalseForItems(uploadedItems, "document.IsMailBoxItem"))
+					if (DNDConfiguration.ShowTooltipOnUpload.isTrue() && canEdit == 0 && num == 0 && ViewItem.isFalseForItems(uploadedItems, "document.IsMailBoxItem"))
 					{
-						string text = JFileUtil.shortenFileName(target.getName());
-						string text2 = "";
+						string targetName = JFileUtil.shortenFileName(target.getName());
+						string message = "";
 						if (uploadedItems.Length == 1)
 						{
-							string text3 = JFileUtil.shortenFileName(uploadedItems[0].getName());
-							text2 = JTextUtil.format(SideBarMessages.UploadToLocationTooltipMessage, new object[]
+							string fileName = JFileUtil.shortenFileName(uploadedItems[0].getName());
+							message = JTextUtil.format(SideBarMessages.UploadToLocationTooltipMessage, new object[]
 							{
-								text3,
-								text
+								fileName,
+								targetName
 							});
 						}
 						else
 						{
-							text2 = JTextUtil.format(SideBarMessages.UploadToLocationTooltipMessageMulti, new object[]
+							message = JTextUtil.format(SideBarMessages.UploadToLocationTooltipMessageMulti, new object[]
 							{
 								Integer.valueOf(uploadedItems.Length),
-								text
+								targetName
 							});
 						}
-						SidebarMessageUtil.showToolbarMessage(this, text2, 5000, FabricColors.YellowHighlight);
+						SidebarMessageUtil.showToolbarMessage(this, message, 5000, FabricColors.YellowHighlight);
 					}
 					// Uploaded items are selected only after navigation finished and a properties
 					// form, if one was opened, started successfully.
-					if (num3 != 0 && num != 0)
+					if (formStarted != 0 && num != 0)
 					{
 						this.getSharepointExplorer().select(uploadedItems, false);
 					}
-					((SidebarUploadListener)this._uploadFinishListener.getPublisher()).onUploadFinished(this, uploadedItems, num4 != 0 && num3 != 0);
+					((SidebarUploadListener)this._uploadFinishListener.getPublisher()).onUploadFinished(this, uploadedItems, canEdit != 0 && formStarted != 0);
 				}
 			}
 		}

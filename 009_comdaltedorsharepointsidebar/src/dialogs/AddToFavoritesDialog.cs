@@ -254,12 +254,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			label = new Label(composite, 0);
 			label.setText(DialogMessages.AddToFavoritesDialogLocation);
 			label.setLayoutData(gridData);
-			Text text2 = new Text(composite, 2052);
-			text2.setText(this._favorite.getFullUrl());
-			text2.setEnabled(false);
+			Text locationText = new Text(composite, 2052);
+			locationText.setText(this._favorite.getFullUrl());
+			locationText.setEnabled(false);
 			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
 			layoutData.widthHint = JUIUtil.scale(300);
-			text2.setLayoutData(layoutData);
+			locationText.setLayoutData(layoutData);
 			if (Favorite.followed(_favorite) || _mode == FavoriteDialogMode.Resolve)
 			{
 				addFollowing(composite);
@@ -405,28 +405,28 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			// Reads the widget states rather than the cached flags, so it also reflects selections
 			// made from code.
-			bool flag = this._btnOutlookRules.getSelection();
-			bool flag2 = this._btnNewFolder.getSelection();
-			bool flag3 = this._btnAttachFolder.getSelection();
-			this._btnNewFolder.setEnabled(flag);
-			this._btnAttachFolder.setEnabled(flag);
-			this._txtBxOutlookFolderName.setEnabled(flag && flag2);
-			this._txtBxAttachOutlookFolderName.setEnabled(flag && flag3);
-			this._btnBrowseForFolder.setEnabled(flag && flag3);
+			bool outlookRules = this._btnOutlookRules.getSelection();
+			bool newFolder = this._btnNewFolder.getSelection();
+			bool attachFolder = this._btnAttachFolder.getSelection();
+			this._btnNewFolder.setEnabled(outlookRules);
+			this._btnAttachFolder.setEnabled(outlookRules);
+			this._txtBxOutlookFolderName.setEnabled(outlookRules && newFolder);
+			this._txtBxAttachOutlookFolderName.setEnabled(outlookRules && attachFolder);
+			this._btnBrowseForFolder.setEnabled(outlookRules && attachFolder);
 			Label metadataHead = this._metadataHead;
 			if (metadataHead != null)
 			{
-				metadataHead.setEnabled(flag);
+				metadataHead.setEnabled(outlookRules);
 			}
 			Label metadataFieldLabel = this._metadataFieldLabel;
 			if (metadataFieldLabel != null)
 			{
-				metadataFieldLabel.setEnabled(flag);
+				metadataFieldLabel.setEnabled(outlookRules);
 			}
 			DropDownCombo metadataValue = this._metadataValue;
 			if (metadataValue != null)
 			{
-				metadataValue.setEnabled(flag);
+				metadataValue.setEnabled(outlookRules);
 			}
 			validateOkButton();
 		}
@@ -435,36 +435,36 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			if (this.getButton(0) != null)
 			{
-				int num = 1;
+				int okEnabled = 1;
 				// OK needs a non-empty title. With the link on, it also needs a name for the
 				// chosen folder option. Only when that option passes is a metadata value checked;
 				// -1 means nothing is selected in the list.
 				if (this._favoriteTitle.getText().Length == 0)
 				{
-					num = 0;
+					okEnabled = 0;
 				}
 				if (this._btnOutlookRules != null && this._btnOutlookRules.getSelection())
 				{
 					if (this._btnNewFolder.getSelection() && this._txtBxOutlookFolderName.getText().Length == 0)
 					{
-						num = 0;
+						okEnabled = 0;
 					}
 					else
 					{
 						if (this._btnAttachFolder.getSelection() && this._txtBxAttachOutlookFolderName.getText().Length == 0)
 						{
-							num = 0;
+							okEnabled = 0;
 						}
 						else
 						{
 							if (this._metadataValue != null && this._metadataValue.getSelectionIndex() == -1)
 							{
-								num = 0;
+								okEnabled = 0;
 							}
 						}
 					}
 				}
-				this.getButton(0).setEnabled(num != 0);
+				this.getButton(0).setEnabled(okEnabled != 0);
 			}
 		}
 
@@ -490,10 +490,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			string text = this._favorite.getSyncMetadataFieldValue();
 			if (text != null)
 			{
-				string text2 = this._favorite.getSyncMetadataFieldName();
+				string fieldName = this._favorite.getSyncMetadataFieldName();
 				// A stored value belongs to the field it was saved under. If the configured field
 				// has changed since then, the old value is not shown.
-				if (text2 != null && !this._metadataField.hasName(text2))
+				if (fieldName != null && !this._metadataField.hasName(fieldName))
 				{
 					text = null;
 				}
@@ -654,26 +654,26 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			// A fresh add cannot have a registered rule folder, so the lookup is skipped.
 			// Otherwise index 0 is the folder name and index 1 its full path, used as the tooltip.
-			string[] array = (this._mode == FavoriteDialogMode.Add) ? new string[0] : ExtensionsHelper.getOutlookConnector().getOutlookRuleFolderNameByUrl(this._favorite.getFullUrl());
-			bool flag = JColl.hasElements(array);
+			string[] folderInfo = (this._mode == FavoriteDialogMode.Add) ? new string[0] : ExtensionsHelper.getOutlookConnector().getOutlookRuleFolderNameByUrl(this._favorite.getFullUrl());
+			bool hasFolder = JColl.hasElements(folderInfo);
 			this._btnOutlookRules.setEnabled(true);
 			this._btnOutlookRules.setSelection(this._outlookRulesSelected);
 			this._showSyncMessage = !this._outlookRulesSelected;
-			if (flag)
+			if (hasFolder)
 			{
-				this._txtBxAttachOutlookFolderName.setText(array[0]);
-				this._txtBxAttachOutlookFolderName.setToolTipText(array[1]);
+				this._txtBxAttachOutlookFolderName.setText(folderInfo[0]);
+				this._txtBxAttachOutlookFolderName.setToolTipText(folderInfo[1]);
 			}
-			if (!flag)
+			if (!hasFolder)
 			{
 				// With no existing folder, the new-folder name defaults to the suggested name with
 				// the breadcrumb separator replaced by " - ".
-				array = new string[]
+				folderInfo = new string[]
 				{
 					this.createSuggestedName().Replace(Favorite.splitter(), " - ")
 				};
 			}
-			this._txtBxOutlookFolderName.setText(array[0]);
+			this._txtBxOutlookFolderName.setText(folderInfo[0]);
 			if (this._metadataHead != null)
 			{
 				this.initOutlookMetadataSection(this._sidebar.getCurrentDocumentLibrary());
@@ -724,53 +724,53 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			if (this._outlookRulesSelected)
 			{
-				bool flag = SidebarConfiguration.DropFolderEnableScheduler.isTrue();
+				bool scheduled = SidebarConfiguration.DropFolderEnableScheduler.isTrue();
 				// The warning appears only when the link is being newly turned on and delivery is
 				// scheduled or goes through the server-side synchronizer. The scheduled variant
 				// shows the configured time window.
-				if (!this._outlookRulesInitialState && (flag || SidebarConfiguration.UseExchangeSynchonizer.isTrue()))
+				if (!this._outlookRulesInitialState && (scheduled || SidebarConfiguration.UseExchangeSynchonizer.isTrue()))
 				{
-					string text2 = flag ? DialogMessages.AddToFavoritesDialogWarnTitleLater : DialogMessages.AddToFavoritesDialogWarnTitle;
-					string text3 = flag ? JTextUtil.format(DialogMessages.AddToFavoritesDialogWarnLater, new object[]
+					string title = scheduled ? DialogMessages.AddToFavoritesDialogWarnTitleLater : DialogMessages.AddToFavoritesDialogWarnTitle;
+					string warning = scheduled ? JTextUtil.format(DialogMessages.AddToFavoritesDialogWarnLater, new object[]
 					{
 						Utils.timeToCurrentTimeFormat(SidebarConfiguration.DropFolderSrheduleStartTime.getValue()),
 						Utils.timeToCurrentTimeFormat(SidebarConfiguration.DropFolderScheduleEndTime.getValue())
 					}) : DialogMessages.AddToFavoritesDialogWarnHang;
-					string message = new java.lang.StringBuilder(java.lang.String.valueOf(text3)).append("\n\n").append(DialogMessages.AddToFavoritesDialogAskContinue).toString();
+					string message = new java.lang.StringBuilder(java.lang.String.valueOf(warning)).append("\n\n").append(DialogMessages.AddToFavoritesDialogAskContinue).toString();
 					Shell shell = this.getShell();
-					int num = JUIUtil.openQuestionMessageBox(text2, message, shell, !flag, false);
+					int answer = JUIUtil.openQuestionMessageBox(title, message, shell, !scheduled, false);
 					// Any answer other than SWT.YES (64) cancels OK.
-					if (num != 64)
+					if (answer != 64)
 					{
 						return false;
 					}
 				}
 				if (this._btnNewFolder.getSelection())
 				{
-					string text4 = this._txtBxOutlookFolderName.getText();
+					string folderName = this._txtBxOutlookFolderName.getText();
 					// A name already linked to a different location is refused outright. A folder
 					// that merely exists with that name asks for confirmation, and SWT.NO (128)
 					// cancels.
-					if (ExtensionsHelper.getOutlookConnector().isOutlookFolderNameTaken(text4, this._favorite.getFullUrl()))
+					if (ExtensionsHelper.getOutlookConnector().isOutlookFolderNameTaken(folderName, this._favorite.getFullUrl()))
 					{
 						JUIUtil.openErrorMessageBox(DialogMessages.AddToFavoritesOutlookFolderAlreadyExistTitle, JTextUtil.format(DialogMessages.AddToFavoritesOutlookFolderNameTakenMessage, new object[]
 						{
-							text4
+							folderName
 						}), this.getShell());
 						return false;
 					}
-					if (ExtensionsHelper.getOutlookConnector().isOutlookFolderExist(text4))
+					if (ExtensionsHelper.getOutlookConnector().isOutlookFolderExist(folderName))
 					{
-						int num2 = JUIUtil.openQuestionMessageBox(DialogMessages.AddToFavoritesOutlookFolderAlreadyExistTitle, JTextUtil.format(DialogMessages.AddToFavoritesOutlookFolderAlreadyExistMessage, new object[]
+						int answer = JUIUtil.openQuestionMessageBox(DialogMessages.AddToFavoritesOutlookFolderAlreadyExistTitle, JTextUtil.format(DialogMessages.AddToFavoritesOutlookFolderAlreadyExistMessage, new object[]
 						{
 							JTextUtil.nullToEmpty(this._txtBxOutlookFolderName.getText())
 						}), this.getShell());
-						if (num2 == 128)
+						if (answer == 128)
 						{
 							return false;
 						}
 					}
-					ExtensionsHelper.getOutlookConnector().createOutlookRulesFolder(text4, this._favorite.getFullUrl(), this._favorite.getTitle(), false);
+					ExtensionsHelper.getOutlookConnector().createOutlookRulesFolder(folderName, this._favorite.getFullUrl(), this._favorite.getTitle(), false);
 				}
 				else
 				{
@@ -791,8 +791,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					IFavorite favorite = ExtensionsHelper.getConfigurationProvider().getFavoriteList().findByLocation(this._favorite.getFullUrl());
 					if (favorite != null && !this._favorite.isSameFavorite(favorite))
 					{
-						int num3 = JUIUtil.openQuestionMessageBox(DialogMessages.AddToFavoritesOutlookFolderFollowStopTitle, DialogMessages.AddToFavoritesOutlookFolderFollowStopMessage, this.getShell());
-						if (num3 == 128)
+						int answer = JUIUtil.openQuestionMessageBox(DialogMessages.AddToFavoritesOutlookFolderFollowStopTitle, DialogMessages.AddToFavoritesOutlookFolderFollowStopMessage, this.getShell());
+						if (answer == 128)
 						{
 							return false;
 						}
@@ -828,12 +828,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			string text = _favorite.getBreadCrumbs();
 			if (JTextUtil.notEmpty(text))
 			{
-				string[] array = java.lang.String.instancehelper_split(text, Favorite.splitter());
-				if (array.Length >= 2)
+				string[] crumbs = java.lang.String.instancehelper_split(text, Favorite.splitter());
+				if (crumbs.Length >= 2)
 				{
-					string text2 = array[array.Length - 1];
-					string text3 = array[array.Length - 2];
-					return Favorite.joinCrumbs(text3, text2);
+					string last = crumbs[crumbs.Length - 1];
+					string beforeLast = crumbs[crumbs.Length - 2];
+					return Favorite.joinCrumbs(beforeLast, last);
 				}
 			}
 			return _favorite.getTitle();
