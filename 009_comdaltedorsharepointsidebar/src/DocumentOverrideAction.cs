@@ -31,8 +31,7 @@ namespace com.daltedor.sharepoint.sidebar
 
   public static bool isNewVersionAllowed(string existingItemExtension, string newItemExtension, bool isOverrideExtension)
   {
-    int num = isOverrideExtension ? 1 : 0;
-    return String.instancehelper_equalsIgnoreCase(newItemExtension, existingItemExtension) || String.instancehelper_equalsIgnoreCase(newItemExtension, new StringBuilder(String.valueOf((object) existingItemExtension)).append("x").toString()) && num != 0;
+    return String.instancehelper_equalsIgnoreCase(newItemExtension, existingItemExtension) || String.instancehelper_equalsIgnoreCase(newItemExtension, new StringBuilder(String.valueOf((object) existingItemExtension)).append("x").toString()) && isOverrideExtension;
   }
 
   public virtual int getDelay()

@@ -733,13 +733,12 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// The bool is turned into 0 or 1 and then straight back into a bool for toName; the
 			// result is the same as passing preferDocLib directly.
-			int num = preferDocLib ? 1 : 0;
 			// The field names mix case, as in "document" versus "FollowedSite", so toName's output
 			// must match the field spelling exactly. As with getMenuEntry, a missing field yields
 			// the null default.
 			return JTextUtil.getPublicStaticFieldStringValue(ikvm.@internal.ClassLiteral<SideBarMessages>.Value, JTextUtil.format("Favorite_{0}_DisplayName", new object[]
 			{
-				type.toName(num != 0)
+				type.toName(preferDocLib)
 			}), null);
 		}
 		/// <summary>

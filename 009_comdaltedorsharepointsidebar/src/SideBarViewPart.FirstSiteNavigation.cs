@@ -402,11 +402,9 @@ namespace com.daltedor.sharepoint.sidebar
 			[LineNumberTable(new byte[] { 159, 142, 97, 69, 254, 170, 148 })]
 			internal EnableUIWidgetsRunnable(SideBarViewPart sideBar, bool enable, bool option, SidebarOperation operation)
 			{
-				int enableValue = (enable ? 1 : 0);
-				int optionValue = (option ? 1 : 0);
 				this.sideBar = sideBar;
-				this.enable = enableValue != 0;
-				this.option = optionValue != 0;
+				this.enable = enable;
+				this.option = option;
 				this.operation = operation;
 			}
 
@@ -535,17 +533,12 @@ namespace com.daltedor.sharepoint.sidebar
 			[LineNumberTable(new byte[] { 159, 142, 97, 79, 255, 13, 170, 224 })]
 			internal ToolbarActionsVisitor(SideBarViewPart sideBar, bool refreshEnabled, bool deleteEnabled, bool contentEnabled, bool searchAvailable, bool restricted)
 			{
-				int refreshValue = (refreshEnabled ? 1 : 0);
-				int deleteValue = (deleteEnabled ? 1 : 0);
-				int contentValue = (contentEnabled ? 1 : 0);
-				int searchValue = (searchAvailable ? 1 : 0);
-				int restrictedValue = (restricted ? 1 : 0);
 				this.sideBar = sideBar;
-				this.refreshEnabled = refreshValue != 0;
-				this.deleteEnabled = deleteValue != 0;
-				this.contentEnabled = contentValue != 0;
-				this.searchAvailable = searchValue != 0;
-				this.restricted = restrictedValue != 0;
+				this.refreshEnabled = refreshEnabled;
+				this.deleteEnabled = deleteEnabled;
+				this.contentEnabled = contentEnabled;
+				this.searchAvailable = searchAvailable;
+				this.restricted = restricted;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

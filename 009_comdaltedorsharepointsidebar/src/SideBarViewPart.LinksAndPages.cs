@@ -37,16 +37,13 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		public virtual string formatItemURLs(IAccessibleItem[] items, bool bHtml, bool bUseDocumentID, bool copyOnlineAddress)
 		{
-			int num = bUseDocumentID ? 1 : 0;
-			int num2 = bHtml ? 1 : 0;
-			int num3 = copyOnlineAddress ? 1 : 0;
 			StringBuffer stringBuffer = new StringBuffer();
 			LibraryView currentLibraryView = this.getNavigationContent().getCurrentLibraryView();
 			string nameFields = "";
 			// With document IDs the display-name source is the fixed field from the map; otherwise
 			// it is the configured replacement list, which may name several fields separated by
 			// ";".
-			if (num != 0)
+			if (bUseDocumentID)
 			{
 				nameFields = FieldMap.Map(16);
 			}
@@ -57,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar
 			java.util.List collectionList = null;
 			// Field lookup happens once for the whole batch and only for HTML output, since plain
 			// links never show a display name.
-			if (num2 != 0 && this.getCurrentDocumentLibrary() != null && JTextUtil.notEmpty(nameFields))
+			if (bHtml && this.getCurrentDocumentLibrary() != null && JTextUtil.notEmpty(nameFields))
 			{
 				collectionList = SideBarViewPart.findFieldsByDisplayName(this.getCurrentDocumentLibrary(), JTextUtil.splitAndTrim(nameFields, ";"));
 			}
@@ -71,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar
 				}) ? 1 : 0;
 				// Offline items have no server address, so a local path is used instead; the last
 				// flag picks the online form of that path when copying online addresses.
-				string url = (offline == 0) ? accessibleItem.getAccessUrl(true) : ViewItem.getOfflineItemPath(accessibleItem, num3 != 0);
+				string url = (offline == 0) ? accessibleItem.getAccessUrl(true) : ViewItem.getOfflineItemPath(accessibleItem, copyOnlineAddress);
 				// Library and folder items are swapped for the current view's address so the link
 				// opens with that view, but not in personal views, not for offline items, and not
 				// for document sets when document IDs are preferred.
@@ -81,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar
 				}
 				if (!JTextUtil.IsNullOrEmpty(url))
 				{
-					if (num2 != 0)
+					if (bHtml)
 					{
 						string link = (!(accessibleItem is DocumentItem)) ? "" : this.getOpenInOWALink(((DocumentItem)accessibleItem).getDocument());
 						string linkText = accessibleItem.getName();
@@ -361,11 +358,9 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void uploadNavigationFinished(BaseViewItem target, ViewItem[] uploadedItems, ViewItem[] editedItems, SideBarViewPart.UploadMode uploadMode, bool navigationDone, bool refreshItems)
 		{
-			int num = navigationDone ? 1 : 0;
-			int num2 = refreshItems ? 1 : 0;
 			if (SideBarViewPart.Log.isLoggable(Level.FINE))
 			{
-				this.logUploadNavigationFinished(uploadedItems, editedItems, uploadMode, num != 0);
+				this.logUploadNavigationFinished(uploadedItems, editedItems, uploadMode, navigationDone);
 			}
 			// Nothing happens after disposal or when no items were uploaded; only the FINE-level
 			// log still runs.
@@ -389,7 +384,7 @@ namespace com.daltedor.sharepoint.sidebar
 					if (canEdit != 0)
 					{
 						SideBarViewPart.Log.fine("Openning properties form for edit");
-						if (num2 != 0)
+						if (refreshItems)
 						{
 							formStarted = (new OpenItemFullPropertiesOperation(this, PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, editedItems).start() ? 1 : 0);
 						}
@@ -403,7 +398,7 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 					// The upload tooltip is shown only when no properties form opened, navigation
 					// was not done, and none of the items are mailbox items.
-					if (DNDConfiguration.ShowTooltipOnUpload.isTrue() && canEdit == 0 && num == 0 && ViewItem.isFalseForItems(uploadedItems, "document.IsMailBoxItem"))
+					if (DNDConfiguration.ShowTooltipOnUpload.isTrue() && canEdit == 0 && !navigationDone && ViewItem.isFalseForItems(uploadedItems, "document.IsMailBoxItem"))
 					{
 						string targetName = JFileUtil.shortenFileName(target.getName());
 						string message = "";
@@ -428,7 +423,7 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 					// Uploaded items are selected only after navigation finished and a properties
 					// form, if one was opened, started successfully.
-					if (formStarted != 0 && num != 0)
+					if (formStarted != 0 && navigationDone)
 					{
 						this.getSharepointExplorer().select(uploadedItems, false);
 					}

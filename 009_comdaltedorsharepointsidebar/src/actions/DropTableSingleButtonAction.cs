@@ -88,8 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
     public virtual void setUseParentWidth(bool useParentWidth)
     {
       // The incoming bool is converted to an int and back again, which leaves the value unchanged.
-      int num = useParentWidth ? 1 : 0;
-      this._useParentWidth = num != 0;
+      this._useParentWidth = useParentWidth;
     }
 
     [LineNumberTable(new byte[] {159, 123, 98, 104})]
@@ -213,12 +212,11 @@ namespace com.daltedor.sharepoint.sidebar.actions
       [LineNumberTable(new byte[] {159, 112, 97, 67, 104, 116})]
       public virtual void setEnabled(bool value)
       {
-        int num = value ? 1 : 0;
         // The enabled flag is kept by DropdownTable and not by the native item. Disabled rows are
         // drawn in gray, and null restores the default colour.
-        DropdownTable.setDropItemEnabled((TableItem) this, num != 0);
+        DropdownTable.setDropItemEnabled((TableItem) this, value);
         TableItem tableItem = (TableItem) this;
-        Color color = num == 0 ? (Color) JUIUtil.getGrayTextColor() : (Color) null;
+        Color color = !value ? (Color) JUIUtil.getGrayTextColor() : (Color) null;
         tableItem.setForeground(color);
       }
 
@@ -243,11 +241,10 @@ namespace com.daltedor.sharepoint.sidebar.actions
       [MethodImpl(MethodImplOptions.NoInlining)]
       public virtual void setSelection(bool value)
       {
-        int num = value ? 1 : 0;
         // Rows that cannot be checked ignore this call, and their image stays unchanged.
         if (!this.isSelectable())
           return;
-        this.setImage(0, num == 0 ? (Image) null : FabricImages.ACTION_CHECK.getImage());
+        this.setImage(0, !value ? (Image) null : FabricImages.ACTION_CHECK.getImage());
       }
 
       [LineNumberTable(132)]

@@ -514,7 +514,6 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		private void fillTermLabels(java.util.ArrayList list, bool usePath, ICustomTerm[] terms)
 		{
-			int num = usePath ? 1 : 0;
 			if (JColl.isNullOrEmpty(terms))
 			{
 				return;
@@ -523,9 +522,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				if (((ITerm)value).isAvailableForTagging())
 				{
-					list.add(num == 0 ? ((ITerm)value).getLabel() : ((ITerm)value).getPath());
+					list.add(!usePath ? ((ITerm)value).getLabel() : ((ITerm)value).getPath());
 				}
-				fillTermLabels(list, num != 0, value.getChildren());
+				fillTermLabels(list, usePath, value.getChildren());
 			}
 		}
 

@@ -177,7 +177,6 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void updateSharedWith(int permission, bool invitePeople)
         {
-            int num1 = invitePeople ? 1 : 0;
             // Keys are copied to an array first because the loop puts new values into the same map
             // while walking it.
             string[] keys = (string[]) this.shareWhithList.keySet().toArray(new string[0]);
@@ -187,7 +186,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 // Each entry is rebuilt with the new permission and all other fields copied; the
                 // Properties object is passed on, not copied here.
                 global::com.daltedor.social.SharingAssignment sharingAssignment1 = new global::com.daltedor.social.SharingAssignment(sharingAssignment.Id, sharingAssignment.IdType, sharingAssignment.PrincipalType, permission, sharingAssignment.Title, sharingAssignment.CustomAccessLevel, sharingAssignment.Properties);
-                ((global::com.daltedor.social.ISharingAssignment) sharingAssignment1).Properties.setProperty("PROP_INVITE_PEOPLE", (object) global::java.lang.String.valueOf(num1 != 0));
+                ((global::com.daltedor.social.ISharingAssignment) sharingAssignment1).Properties.setProperty("PROP_INVITE_PEOPLE", (object) global::java.lang.String.valueOf(invitePeople));
                 // Putting under an existing key keeps the map's insertion order.
                 this.shareWhithList.put(key, sharingAssignment1);
             }

@@ -769,11 +769,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		[LineNumberTable(new byte[] { 159, 87, 161, 67, 105, 127, 1 })]
 		private void setNewFolderIconEnabled(bool enable)
 		{
-			int num = enable ? 1 : 0;
 			// The label is null when the new-folder icon was never created.
 			if (_newFolderLabel != null)
 			{
-				_newFolderLabel.setImage(_newFolderImg.getImage(-1, com.daltedor.common.ImgType.General, num != 0));
+				_newFolderLabel.setImage(_newFolderImg.getImage(-1, com.daltedor.common.ImgType.General, enable));
 			}
 		}
 
@@ -955,8 +954,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		[LineNumberTable(new byte[] { 159, 18, 97, 67, 104 })]
 		public virtual void showSaveAsDefault(bool save)
 		{
-			int num = save ? 1 : 0;
-			_showSaveAsDefault = num != 0;
+			_showSaveAsDefault = save;
 		}
 
 		[LineNumberTable(new byte[] { 159, 17, 97, 68, 111, 103, 99 })]

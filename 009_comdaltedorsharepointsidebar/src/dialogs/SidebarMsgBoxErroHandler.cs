@@ -45,7 +45,6 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual boolean handleError(string title, string msg, SidebarErrorHandler.ErrorStyle style, Exception ex, boolean moreDetails)
         {
-            int num = moreDetails ? 1 : 0;
             if (style != SidebarErrorHandler.ErrorStyle.MESSAGE_BOX)
             {
                 return false;
@@ -58,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
                 }
                 msg = new StringBuilder(String.valueOf((object)msg)).append(JTextUtil.getReadableMessage(ex)).toString();
             }
-            else if (num != 0)
+            else if (moreDetails)
             {
                 msg = JTextUtil.getMoreDetails(ex, msg);
             }

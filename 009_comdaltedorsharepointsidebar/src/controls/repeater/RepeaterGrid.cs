@@ -27,8 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 		public RepeaterGrid(org.eclipse.swt.widgets.Composite parent, bool hasScrol, int style) : base(parent, style)
 		{
 			org.eclipse.swt.widgets.ScrollBar verticalBar;
-			int num = hasScrol ? 1 : 0;
-			this.hasScrol = (num != 0);
+			this.hasScrol = hasScrol;
 			this.selectionAdapter = new RepeaterGrid.ScrollRedrawAdapter(this);
 			// A grid built without a vertical bar gets no scroll redraw. The resize listener then
 			// receives null and uses the full width.
