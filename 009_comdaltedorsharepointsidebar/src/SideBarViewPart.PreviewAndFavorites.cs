@@ -59,8 +59,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// A command is acted on only if its first argument matches the preview URL of the
 				// current item. This drops replies for a document that is no longer selected. A
 				// null argument is treated as empty, so it never matches a non-empty URL.
-				bool flag = String.instancehelper_equals("OpenInOutlook", commandName) && _item != null && String.instancehelper_equals(JTextUtil.nullToEmpty(b), _item.getPreviewUrl());
-				if (flag)
+				if (String.instancehelper_equals("OpenInOutlook", commandName) && _item != null && String.instancehelper_equals(JTextUtil.nullToEmpty(b), _item.getPreviewUrl()))
 				{
 					// The operation is started through asyncExec so that it runs on the UI thread,
 					// not on the thread that delivered the command.
@@ -68,8 +67,7 @@ namespace com.daltedor.sharepoint.sidebar
 				}
 				else
 				{
-					bool flag2 = String.instancehelper_equals("CreatePreview", commandName) && _item != null && String.instancehelper_equals(JTextUtil.nullToEmpty(b), _item.getPreviewUrl());
-					if (flag2)
+					if (String.instancehelper_equals("CreatePreview", commandName) && _item != null && String.instancehelper_equals(JTextUtil.nullToEmpty(b), _item.getPreviewUrl()))
 					{
 						JUIUtil.asyncExec(new DocumentPreviewHandler.CreatePreviewRunnable(this));
 					}
@@ -264,8 +262,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// The false flag and a progress adapter with no monitor are passed through as
 					// they are. Progress is not shown to anyone here.
 					batchResult = executionItem.Library.removeItems(ViewItem.toContentNodes((ViewItem[])items.toArray((object[])new ViewItem[0])), false, (ContentTaskProgress)new ProgressMonitorAdapter(null));
-					bool flag = !batchResult.isSuccess();
-					if (flag)
+					if (!batchResult.isSuccess())
 					{
 						return batchResult;
 					}
@@ -622,8 +619,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// The separator index points at the last action added before the favorites, so the
 				// separator falls between the command entries and the favorites list. No separator
 				// is recorded when either side is empty.
-				bool flag = actions.size() > 0 && favs.Length > 0;
-				if (flag)
+				if (actions.size() > 0 && favs.Length > 0)
 				{
 					_separatorIndexes.@add((object)Integer.valueOf(actions.size() - 1));
 				}
@@ -634,8 +630,7 @@ namespace com.daltedor.sharepoint.sidebar
 					CachedProvisionedListItem cachedProvisionedListItem = array[i];
 					// Children that are neither favorites nor folders are skipped without adding
 					// an entry.
-					bool flag2 = cachedProvisionedListItem is IFavorite;
-					if (flag2)
+					if (cachedProvisionedListItem is IFavorite)
 					{
 						IFavorite favorite = (IFavorite)cachedProvisionedListItem;
 						// Titles are escaped before being used as menu text, so characters that
@@ -647,8 +642,7 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 					else
 					{
-						bool flag3 = cachedProvisionedListItem is ProvisionedFavoriteFolder;
-						if (flag3)
+						if (cachedProvisionedListItem is ProvisionedFavoriteFolder)
 						{
 							actions.@add((object)new FavoritesFolderSubMenuAction(_owner, (ProvisionedFavoriteFolder)cachedProvisionedListItem));
 						}
@@ -708,17 +702,14 @@ namespace com.daltedor.sharepoint.sidebar
 				// Create, edit, follow and delete entries only appear in the menu built for the
 				// favorites root and only when there is a current location. Submenus built for
 				// nested folders show just their children.
-				bool flag = currentLocationFavorite != null && _folder == SideBarViewPart.accessFavoriteRoot(_owner);
-				if (flag)
+				if (currentLocationFavorite != null && _folder == SideBarViewPart.accessFavoriteRoot(_owner))
 				{
 					IFavorite favorite = SideBarViewPart.accessFavoriteList(_owner).find(currentLocationFavorite);
-					bool flag2 = favorite == null;
-					if (flag2)
+					if (favorite == null)
 					{
 						// Offering "create favorite" needs a usable location: navigation must not
 						// have failed and the view must not be showing offline content.
-						bool flag3 = !SideBarViewPart.accessModel(_owner).getNavigationContent().isNavigationFailed() && !SideBarViewPart.accessModel(_owner).isOfflineCurrent();
-						if (flag3)
+						if (!SideBarViewPart.accessModel(_owner).getNavigationContent().isNavigationFailed() && !SideBarViewPart.accessModel(_owner).isOfflineCurrent())
 						{
 							ArrayList arrayList2 = arrayList;
 							EditFavoriteAction.Create.ensureClassInitialized();
@@ -730,14 +721,12 @@ namespace com.daltedor.sharepoint.sidebar
 						// Edit, follow/unfollow and delete all depend on canEdit, so a favorite
 						// that cannot be edited gets none of them, even if canDelete would allow
 						// deletion.
-						bool flag4 = SideBarViewPart.accessFavoriteList(_owner).canEdit(favorite);
-						if (flag4)
+						if (SideBarViewPart.accessFavoriteList(_owner).canEdit(favorite))
 						{
 							ArrayList arrayList3 = arrayList;
 							EditFavoriteAction.ensureClassInitialized();
 							arrayList3.@add((object)new EditFavoriteAction(_owner, favorite));
-							bool flag5 = Favorite.followed(favorite);
-							if (flag5)
+							if (Favorite.followed(favorite))
 							{
 								favorite.getType();
 								ContentLibraryListType listType = favorite.getListType();
@@ -748,8 +737,7 @@ namespace com.daltedor.sharepoint.sidebar
 								string text = (!favorite.isFollow()) ? ((!flag6) ? SideBarMessages.FollowLibraryUpdates : SideBarMessages.FollowListUpdates) : ((!flag6) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
 								arrayList.@add((object)new FavoritesMenuActionsProvider.FollowToggleAction(this, text, favorite));
 							}
-							bool flag7 = SideBarViewPart.accessFavoriteList(_owner).canDelete(favorite);
-							if (flag7)
+							if (SideBarViewPart.accessFavoriteList(_owner).canDelete(favorite))
 							{
 								ArrayList arrayList4 = arrayList;
 								arrayList4.@add((object)new DeleteFavoritesAction(_owner, favorite));
@@ -758,12 +746,10 @@ namespace com.daltedor.sharepoint.sidebar
 					}
 					// The drop-folder entry depends only on the favorite existing, not on edit
 					// rights. It is added only when the action reports itself enabled.
-					bool flag8 = favorite != null;
-					if (flag8)
+					if (favorite != null)
 					{
 						FavoriteRunOutlookDropFolderNow favoriteRunOutlookDropFolderNow = new FavoriteRunOutlookDropFolderNow(_owner, new FavoriteViewItem(favorite));
-						bool flag9 = favoriteRunOutlookDropFolderNow.isEnabled();
-						if (flag9)
+						if (favoriteRunOutlookDropFolderNow.isEnabled())
 						{
 							arrayList.@add((object)favoriteRunOutlookDropFolderNow);
 						}
@@ -820,8 +806,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// Unfollowing is always allowed. Following first has to pass the follow-limit
 					// check, which is given the dialogs shell. If the check fails, the follow
 					// state stays as it is.
-					bool flag = _favorite.isFollow() || AddToFavoritesDialog.checkFollowLimit(SideBarViewPart.FavoritesMenuActionsProvider.getOwner(_provider).getDialogsShell());
-					if (flag)
+					if (_favorite.isFollow() || AddToFavoritesDialog.checkFollowLimit(SideBarViewPart.FavoritesMenuActionsProvider.getOwner(_provider).getDialogsShell()))
 					{
 						SideBarViewPart.FavoritesMenuActionsProvider.getOwner(_provider).changeFollowFavorite(_favorite);
 					}

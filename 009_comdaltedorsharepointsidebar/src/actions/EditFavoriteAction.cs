@@ -100,8 +100,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
                 FavoriteViewItem favoriteViewItem = (FavoriteViewItem)(object)item;
                 // Favorites of type fnf are excluded as well, so those are never opened for
                 // editing.
-                bool flag2 = ((object)favoriteViewItem.getFavorite().getType() == (object)IFavorite.FavoriteType.fnf);
-                if (flag2)
+                if ((object)favoriteViewItem.getFavorite().getType() == (object)IFavorite.FavoriteType.fnf)
                 {
                     result = null;
                 }
@@ -203,8 +202,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         internal static CallerID callerId()
         {
             // The CallerID is built on first use and the same instance is returned afterwards.
-            bool flag = EditFavoriteAction.callerIdCache == null;
-            if (flag)
+            if (EditFavoriteAction.callerIdCache == null)
             {
                 EditFavoriteAction.callerIdCache = new EditFavoriteAction.CallerIdImpl();
             }

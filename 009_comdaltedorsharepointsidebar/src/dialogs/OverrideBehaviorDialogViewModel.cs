@@ -79,8 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             // Surrounding whitespace is trimmed before every check, so a name made only of spaces
             // is rejected as empty.
             string text = this.getDestinationName();
-            bool flag = text != null;
-            if (flag)
+            if (text != null)
             {
                 text = String.instancehelper_trim(text);
             }
@@ -96,8 +95,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                 // the length check.
                 string numText = ((IPropertiesBase)this.targetFolder.getSite()).getString("site.FolderNameMaxLength");
 
-                bool flag3 = String.instancehelper_length(text) > JTextUtil.invParseInt(numText, int.MaxValue);
-                if (flag3)
+                if (String.instancehelper_length(text) > JTextUtil.invParseInt(numText, int.MaxValue))
                 {
                     result = SideBarMessages.FileNameTooLong;
                 }
@@ -117,8 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                     // The clash lookup uses the legalised form of the name, so two names that
                     // legalise to the same string count as a clash.
                     ContentNode[] contentNodes = this.targetFolder.getContentNodes(this.targetFolder.createLegalFolderName(text), true);
-                    bool flag4 = JColl.hasElements(contentNodes);
-                    if (flag4)
+                    if (JColl.hasElements(contentNodes))
                     {
                         result = this.getConflictMessage(text, contentNodes);
                     }
