@@ -81,11 +81,9 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			ContextMenuAction[] array = new ContextMenuAction[7];
 			array[0] = new RenameOperation(sidebar, singleViewItem).createAction();
 			array[1] = new com.daltedor.sharepoint.sidebar.@internal.actions.EditAction(sidebar, singleViewItem);
-			ContextMenuAction[] array2 = array;
-			int num = 2;
 			// The new version goes to the sidebar's current location, not to a location taken from
 			// the selected item.
-			array2[num] = new com.daltedor.sharepoint.sidebar.operations.DocumentUploadOperation.NewVersion(sidebar, sidebar.getCurrentLocation(), documentItem).createAction();
+			array[2] = new com.daltedor.sharepoint.sidebar.operations.DocumentUploadOperation.NewVersion(sidebar, sidebar.getCurrentLocation(), documentItem).createAction();
 			array[3] = new com.daltedor.sharepoint.sidebar.@internal.actions.CustomLinkViewPropertiesAction(sidebar, singleViewItem);
 			array[4] = new com.daltedor.sharepoint.sidebar.operations.ApproveRejectOperation(sidebar, singleViewItem).createAction();
 			array[5] = new com.daltedor.sharepoint.sidebar.@internal.actions.VersionHistoryAction(sidebar, documentItem);

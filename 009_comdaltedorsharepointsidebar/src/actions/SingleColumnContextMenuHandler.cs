@@ -42,19 +42,15 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			array2[1] = new SortSitesDescendingAction(sidebar, singleItem);
 			array2[2] = new RefreshItemAction(sidebar, singleItem);
 			array2[3] = new OpenFavoriteParentOperation(sidebar, singleItem).createAction();
-			ContextMenuAction[] array3 = array2;
-			int num = 4;
 			// The site actions take an array, so the one item is wrapped in a single-element
 			// array.
-			array3[num] = new com.daltedor.sharepoint.sidebar.@internal.actions.SiteItemsActions.AddNewSite(sidebar, new BaseViewItem[1]
+			array2[4] = new com.daltedor.sharepoint.sidebar.@internal.actions.SiteItemsActions.AddNewSite(sidebar, new BaseViewItem[1]
 			{
 				singleItem
 			});
 			array2[5] = new AddSiteCollectionsAction(sidebar, singleItem);
 			array2[6] = new AddSiteCollectionsAction.Teams(sidebar, singleItem);
-			ContextMenuAction[] array4 = array2;
-			int num2 = 7;
-			array4[num2] = new com.daltedor.sharepoint.sidebar.@internal.actions.SiteItemsActions.EditSite(sidebar, new BaseViewItem[1]
+			array2[7] = new com.daltedor.sharepoint.sidebar.@internal.actions.SiteItemsActions.EditSite(sidebar, new BaseViewItem[1]
 			{
 				singleItem
 			});
@@ -72,11 +68,9 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		protected internal override ContextMenuAction[] handleSingleSelection(SideBarViewPart sidebar, ViewItem singleViewItem, ViewItem singleViewItem2)
 		{
 			ContextMenuAction[] array = new ContextMenuAction[1];
-			ContextMenuAction[] array2 = array;
-			int num = 0;
 			// For a view item shown in the tree, the only offered action is to navigate to it and
 			// select it.
-			array2[num] = new com.daltedor.sharepoint.sidebar.operations.navigation.NavigateAndSelectOperation(sidebar, singleViewItem.asArray()).createAction();
+			array[0] = new com.daltedor.sharepoint.sidebar.operations.navigation.NavigateAndSelectOperation(sidebar, singleViewItem.asArray()).createAction();
 			return (ContextMenuAction[])JColl.capture(array);
 		}
 
