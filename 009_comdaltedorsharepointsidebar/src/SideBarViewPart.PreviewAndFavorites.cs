@@ -221,8 +221,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// Items are grouped by the library's access URL, so one removeItems call is
 					// made per library. Libraries with the same access URL share one group, and
 					// the first library object seen for that URL is the one used.
-					bool flag = !_map.containsKey((object)library.getAccessUrl());
-					if (flag)
+					if (!_map.containsKey((object)library.getAccessUrl()))
 					{
 						_map.put((object)library.getAccessUrl(), (object)new ExecutionItem(this, library));
 					}
@@ -730,11 +729,11 @@ namespace com.daltedor.sharepoint.sidebar
 							{
 								favorite.getType();
 								ContentLibraryListType listType = favorite.getListType();
-								bool flag6 = listType != null && listType != ContentLibraryListType.DocumentLibrary;
+								bool isList = listType != null && listType != ContentLibraryListType.DocumentLibrary;
 								// The label depends on two flags, whether the favorite is
 								// currently followed and whether it is a list rather than a
 								// document library. A null list type counts as a document library.
-								string text = (!favorite.isFollow()) ? ((!flag6) ? SideBarMessages.FollowLibraryUpdates : SideBarMessages.FollowListUpdates) : ((!flag6) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
+								string text = (!favorite.isFollow()) ? ((!isList) ? SideBarMessages.FollowLibraryUpdates : SideBarMessages.FollowListUpdates) : ((!isList) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
 								arrayList.@add((object)new FavoritesMenuActionsProvider.FollowToggleAction(this, text, favorite));
 							}
 							if (SideBarViewPart.accessFavoriteList(_owner).canDelete(favorite))

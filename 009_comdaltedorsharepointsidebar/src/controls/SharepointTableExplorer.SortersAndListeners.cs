@@ -36,8 +36,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				{
 					// The configured order acts as a multiplier: 0 keeps the incoming order, a
 					// positive value sorts names ascending, a negative one descending.
-					int num = ViewConfiguration.SharePointSitesViewOrder.getInt();
-					if (num == 0)
+					int order = ViewConfiguration.SharePointSitesViewOrder.getInt();
+					if (order == 0)
 					{
 						return 0;
 					}
@@ -62,14 +62,14 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					{
 						return -1;
 					}
-					string text = baseViewItem.getName();
-					string text2 = baseViewItem2.getName();
-					return java.lang.String.instancehelper_compareToIgnoreCase(text, text2) * num;
+					string name1 = baseViewItem.getName();
+					string name2 = baseViewItem2.getName();
+					return java.lang.String.instancehelper_compareToIgnoreCase(name1, name2) * order;
 				}
 				if (obj is BaseViewItem && ((BaseViewItem)obj).getType() == ViewItemType.Office365Teams)
 				{
-					int num2 = ViewConfiguration.TeamsViewOrder.getInt();
-					if (num2 == 0)
+					int order = ViewConfiguration.TeamsViewOrder.getInt();
+					if (order == 0)
 					{
 						return 0;
 					}
@@ -89,9 +89,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					{
 						return baseViewItem3.getType().compareTo(baseViewItem4.getType());
 					}
-					string text3 = baseViewItem3.getName();
-					string text4 = baseViewItem4.getName();
-					return java.lang.String.instancehelper_compareToIgnoreCase(text3, text4) * num2;
+					string name1 = baseViewItem3.getName();
+					string name2 = baseViewItem4.getName();
+					return java.lang.String.instancehelper_compareToIgnoreCase(name1, name2) * order;
 				}
 				return 0;
 			}
@@ -134,15 +134,15 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				ViewItem viewItem2 = (ViewItem)bv2;
 				if ((viewItem is FolderItem || viewItem is DocumentItem) && (viewItem2 is DocumentItem || viewItem2 is FolderItem) && !(viewItem.getContentNode() is SearchNode) && !(viewItem2.getContentNode() is SearchNode))
 				{
-					int num = viewItem.getIdAsInt();
-					int idAsInt = viewItem2.getIdAsInt();
+					int id1 = viewItem.getIdAsInt();
+					int id2 = viewItem2.getIdAsInt();
 					// Only when both ids are -1 is the pair left unordered.
-					if (num != -1 || idAsInt != -1)
+					if (id1 != -1 || id2 != -1)
 					{
 						// Higher ids sort first, so newer folders and documents lead when no other
 						// field decides. The check above lets a single -1 id still take part in
 						// the subtraction; only when both are -1 does the order fall through to 0.
-						return idAsInt - num;
+						return id2 - id1;
 					}
 				}
 				return 0;
@@ -198,8 +198,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				{
 					// Container ordering depends on tree depth, so the parent path's segment count
 					// selects the rule; a null path counts as depth 0.
-					int num = ((path != null) ? path.getSegmentCount() : 0);
-					SortingField orderByContainers = navigationContent.getOrderByContainers(num);
+					int depth = ((path != null) ? path.getSegmentCount() : 0);
+					SortingField orderByContainers = navigationContent.getOrderByContainers(depth);
 					if (orderByContainers != null)
 					{
 						array = orderByContainers.asArray();
@@ -207,10 +207,10 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				}
 				if (array == null)
 				{
-					int num2 = bv.getType().compareTo(bv2.getType());
-					if (num2 != 0)
+					int typeOrder = bv.getType().compareTo(bv2.getType());
+					if (typeOrder != 0)
 					{
-						return num2;
+						return typeOrder;
 					}
 					return compareById(bv, bv2);
 				}
@@ -221,12 +221,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					TreeColumn column = ste.getColumn(array[i].fieldName);
 					// The column's display name is passed when a column exists for the field,
 					// otherwise the raw field name.
-					string text = ((column == null) ? array[i].fieldName : ste.getColumn(column).getName());
-					int num3 = ((!array[i].ascending) ? (-1) : 1);
-					int num4 = ste.compare(bv, bv2, text, array[i].fieldName, num3);
-					if (num4 != 0)
+					string columnName = ((column == null) ? array[i].fieldName : ste.getColumn(column).getName());
+					int direction = ((!array[i].ascending) ? (-1) : 1);
+					int result = ste.compare(bv, bv2, columnName, array[i].fieldName, direction);
+					if (result != 0)
 					{
-						return num4;
+						return result;
 					}
 				}
 				return compareById(bv, bv2);
