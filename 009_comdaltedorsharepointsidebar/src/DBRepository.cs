@@ -97,7 +97,7 @@ namespace com.daltedor.sharepoint.sidebar
       {
         lock (com.daltedor.sharepoint.sidebar.DBRepository._connectedDBs)
         {
-          if (com.daltedor.sharepoint.sidebar.DBRepository._connectedDBs.contains((object) this._dbFile))
+          if (com.daltedor.sharepoint.sidebar.DBRepository._connectedDBs.contains(this._dbFile))
             throw new RepositoryException("Failed getting connection", ex);
         }
         try
@@ -115,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar
       {
         lock (com.daltedor.sharepoint.sidebar.DBRepository._connectedDBs)
         {
-          com.daltedor.sharepoint.sidebar.DBRepository._connectedDBs.add((object) this._dbFile);
+          com.daltedor.sharepoint.sidebar.DBRepository._connectedDBs.add(this._dbFile);
         }
       }
     }

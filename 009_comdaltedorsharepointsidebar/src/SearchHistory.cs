@@ -128,7 +128,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				if (((SearchHistory.SearchItem)this._queryContext.get(num))._context == context)
 				{
-					arrayList.add((object)((SearchHistory.SearchItem)this._queryContext.get(num))._queryString);
+					arrayList.add(((SearchHistory.SearchItem)this._queryContext.get(num))._queryString);
 				}
 			}
 			// An empty array, never null, is returned when nothing matches.

@@ -221,11 +221,11 @@ namespace com.daltedor.sharepoint.sidebar
 					// Items are grouped by the library's access URL, so one removeItems call is
 					// made per library. Libraries with the same access URL share one group, and
 					// the first library object seen for that URL is the one used.
-					if (!_map.containsKey((object)library.getAccessUrl()))
+					if (!_map.containsKey(library.getAccessUrl()))
 					{
-						_map.put((object)library.getAccessUrl(), (object)new ExecutionItem(this, library));
+						_map.put(library.getAccessUrl(), new ExecutionItem(this, library));
 					}
-					((ExecutionItem)_map.@get((object)library.getAccessUrl())).Items.@add((object)viewItem);
+					((ExecutionItem)_map.@get(library.getAccessUrl())).Items.@add(viewItem);
 				}
 			}
 
@@ -620,7 +620,7 @@ namespace com.daltedor.sharepoint.sidebar
 				// is recorded when either side is empty.
 				if (actions.size() > 0 && favs.Length > 0)
 				{
-					_separatorIndexes.@add((object)Integer.valueOf(actions.size() - 1));
+					_separatorIndexes.@add(Integer.valueOf(actions.size() - 1));
 				}
 				CachedProvisionedListItem[] array = favs;
 				int num = array.Length;
@@ -637,13 +637,13 @@ namespace com.daltedor.sharepoint.sidebar
 						string text = JTextUtil.escapeUI(favorite.getTitle());
 						ArrayList arrayList = actions;
 						NavigateToFavorite.gzu();
-						arrayList.@add((object)new NavigateToFavorite(_owner, favorite, null, text).createAction());
+						arrayList.@add(new NavigateToFavorite(_owner, favorite, null, text).createAction());
 					}
 					else
 					{
 						if (cachedProvisionedListItem is ProvisionedFavoriteFolder)
 						{
-							actions.@add((object)new FavoritesFolderSubMenuAction(_owner, (ProvisionedFavoriteFolder)cachedProvisionedListItem));
+							actions.@add(new FavoritesFolderSubMenuAction(_owner, (ProvisionedFavoriteFolder)cachedProvisionedListItem));
 						}
 					}
 				}
@@ -712,7 +712,7 @@ namespace com.daltedor.sharepoint.sidebar
 						{
 							ArrayList arrayList2 = arrayList;
 							EditFavoriteAction.Create.ensureClassInitialized();
-							arrayList2.@add((object)new EditFavoriteAction.Create(_owner, currentLocationFavorite));
+							arrayList2.@add(new EditFavoriteAction.Create(_owner, currentLocationFavorite));
 						}
 					}
 					else
@@ -724,7 +724,7 @@ namespace com.daltedor.sharepoint.sidebar
 						{
 							ArrayList arrayList3 = arrayList;
 							EditFavoriteAction.ensureClassInitialized();
-							arrayList3.@add((object)new EditFavoriteAction(_owner, favorite));
+							arrayList3.@add(new EditFavoriteAction(_owner, favorite));
 							if (Favorite.followed(favorite))
 							{
 								favorite.getType();
@@ -734,12 +734,12 @@ namespace com.daltedor.sharepoint.sidebar
 								// currently followed and whether it is a list rather than a
 								// document library. A null list type counts as a document library.
 								string text = (!favorite.isFollow()) ? ((!isList) ? SideBarMessages.FollowLibraryUpdates : SideBarMessages.FollowListUpdates) : ((!isList) ? SideBarMessages.UnfollowLibraryUpdates : SideBarMessages.UnfollowListUpdates);
-								arrayList.@add((object)new FavoritesMenuActionsProvider.FollowToggleAction(this, text, favorite));
+								arrayList.@add(new FavoritesMenuActionsProvider.FollowToggleAction(this, text, favorite));
 							}
 							if (SideBarViewPart.accessFavoriteList(_owner).canDelete(favorite))
 							{
 								ArrayList arrayList4 = arrayList;
-								arrayList4.@add((object)new DeleteFavoritesAction(_owner, favorite));
+								arrayList4.@add(new DeleteFavoritesAction(_owner, favorite));
 							}
 						}
 					}
@@ -750,7 +750,7 @@ namespace com.daltedor.sharepoint.sidebar
 						FavoriteRunOutlookDropFolderNow favoriteRunOutlookDropFolderNow = new FavoriteRunOutlookDropFolderNow(_owner, new FavoriteViewItem(favorite));
 						if (favoriteRunOutlookDropFolderNow.isEnabled())
 						{
-							arrayList.@add((object)favoriteRunOutlookDropFolderNow);
+							arrayList.@add(favoriteRunOutlookDropFolderNow);
 						}
 					}
 				}

@@ -379,7 +379,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[global::IKVM.Attributes.LineNumberTable(1309)]
 		public static bool isCurrentUserOneDrive(ISiteConfiguration conf)
 		{
-			if (conf.isAnyOneDriveSite() && ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(2).contains((object)conf)) return true;
+			if (conf.isAnyOneDriveSite() && ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(2).contains(conf)) return true;
 			return false;
 		}
 		

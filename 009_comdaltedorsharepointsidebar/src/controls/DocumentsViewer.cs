@@ -209,7 +209,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             for (int c = 0; c < b; c++) {
                 string d = a[c];
                 for (BaseViewItem e = elems.getViewItemById(d); e != null; e = (BaseViewItem)(object)getParentElement((object)e)) {
-                    _markedElements.add((object)e);
+                    _markedElements.add(e);
                 }
             }
         }

@@ -68,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
       return false;
     }
 
-    public virtual void addListener(ScrollerWidgetListener l) => this._listeners.add((object) l);
+    public virtual void addListener(ScrollerWidgetListener l) => this._listeners.add(l);
 
     public virtual void removeListener(ScrollerWidgetListener l) => this._listeners.remove((object) l);
 

@@ -114,12 +114,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
             // Every value is a localized message, so the page text follows the sidebar's language.
             HashMap a = new HashMap();
-            a.put((object)TITLE, (object)SideBarMessages.adminActionTitle);
-            a.put((object)TEXT, (object)SideBarMessages.adminActionText);
-            a.put((object)DESCRIPTION, (object)SideBarMessages.adminActionDescription);
-            a.put((object)LINK_SPAN, (object)SideBarMessages.adminActionLinkSpan);
-            a.put((object)LINK_TEXT, (object)SideBarMessages.adminActionLinkText);
-            a.put((object)BUTTON_TEXT, (object)SideBarMessages.adminActionButtonText);
+            a.put(TITLE, SideBarMessages.adminActionTitle);
+            a.put(TEXT, SideBarMessages.adminActionText);
+            a.put(DESCRIPTION, SideBarMessages.adminActionDescription);
+            a.put(LINK_SPAN, SideBarMessages.adminActionLinkSpan);
+            a.put(LINK_TEXT, SideBarMessages.adminActionLinkText);
+            a.put(BUTTON_TEXT, SideBarMessages.adminActionButtonText);
             return a;
         }
 

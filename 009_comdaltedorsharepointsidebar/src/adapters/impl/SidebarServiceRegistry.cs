@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.sidebar.adapters.impl
 				}
 				return null;
 			}
-			object @object = (object) map.get((object) clazz);
+			object @object = map.get(clazz);
 			// A missing class and a service stored as null both come back as null here; only a
 			// missing class logs a warning, and only when not silent.
 			if (@object == null && !silent)
@@ -84,7 +84,7 @@ namespace com.daltedor.sharepoint.sidebar.adapters.impl
 			}
 			// Installing a second service for the same class replaces the first, and listeners are
 			// told again with the new one.
-			map.put((object) clazz, service);
+			map.put(clazz, service);
 			{
 				// Listeners are copied to an array first, so a listener that adds or removes
 				// listeners inside serviceAdded changes only who hears later installs, not this
@@ -154,7 +154,7 @@ namespace com.daltedor.sharepoint.sidebar.adapters.impl
 159, 129, 98, 110})]
 		public virtual void addListener(global::com.daltedor.sharepoint.sidebar.adapters.IServiceRegistryListener l)
 		{
-			this._listeners.add((object) l);
+			this._listeners.add(l);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized | global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
