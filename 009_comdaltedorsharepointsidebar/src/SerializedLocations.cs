@@ -88,23 +88,23 @@ namespace com.daltedor.sharepoint.sidebar {
 					// thrown exception marks a url for the daily skip.
 					return null;
 				}
-				bool flag = global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbb.isTrue(siteConfiguration);
-				string text = JFileUtil.removeTrailingSlash(SiteHelper.normalizeSPUrl(folderUrl, false, flag));
-				string text2 = JFileUtil.removeTrailingSlash(SiteHelper.normalizeSPUrl(loc.getSiteUrl(), false, flag));
-				if (!JFileUtil.urlStartsWith(text, text2))
+				bool escapeSpecialCharacters = global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.fbb.isTrue(siteConfiguration);
+				string folderPath = JFileUtil.removeTrailingSlash(SiteHelper.normalizeSPUrl(folderUrl, false, escapeSpecialCharacters));
+				string sitePath = JFileUtil.removeTrailingSlash(SiteHelper.normalizeSPUrl(loc.getSiteUrl(), false, escapeSpecialCharacters));
+				if (!JFileUtil.urlStartsWith(folderPath, sitePath))
 				{
-					Log.severe(JTextUtil.format("Unexpected: folder url '{0}' doesn't start with site url '{1}'", new object[] { text, text2 }));
+					Log.severe(JTextUtil.format("Unexpected: folder url '{0}' doesn't start with site url '{1}'", new object[] { folderPath, sitePath }));
 					return null;
 				}
-				string viewUrl = text.Substring(text2.Length + 1);
-				ViewItem folder = SiteHelper.getFolder(text2, loc.getLibraryId(), viewUrl, global::com.daltedor.sharepoint.sidebar.social.UserProfileHelper.CacheRefreshLevel.iuh);
+				string viewUrl = folderPath.Substring(sitePath.Length + 1);
+				ViewItem folder = SiteHelper.getFolder(sitePath, loc.getLibraryId(), viewUrl, global::com.daltedor.sharepoint.sidebar.social.UserProfileHelper.CacheRefreshLevel.iuh);
 				if (folder == null)
 				{
 					return null;
 				}
-				bool flag2 = ((global::com.daltedor.utils.IPropertiesBase)folder.getLibrary()).isTrue("library.canUpload");
+				bool canUpload = ((global::com.daltedor.utils.IPropertiesBase)folder.getLibrary()).isTrue("library.canUpload");
 				string base2Str = SiteHelper.toBase64((global::com.daltedor.sharepoint.sidebar.favorites.IFavorite)global::com.daltedor.sharepoint.sidebar.favorites.Favorite.create(folder));
-				global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry locationEntry3 = new global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry(folderUrl, base2Str, flag2);
+				global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry locationEntry3 = new global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry(folderUrl, base2Str, canUpload);
 				lock (this._serializedLocationsLock)
 				{
 					this._serializedLocations.put(folderUrl, (object)locationEntry3);

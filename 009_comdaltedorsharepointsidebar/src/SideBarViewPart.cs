@@ -261,17 +261,17 @@ namespace com.daltedor.sharepoint.sidebar
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 155, 255, 162, 99, 110, 114, 103, 111, 186, 110, 140, 110, 140, 119, 175 })]
 		public virtual object getDndContents(global::com.daltedor.sharepoint.view.IAccessibleItem[] items, global::org.eclipse.swt.dnd.TransferData dataTypeData, java.util.Map cacheDndContents)
 		{
-			object obj1 = null;
+			object contents = null;
 			// File descriptor content is costly to build and is asked for repeatedly during one
 			// drag. It is cached in the caller's map under the transfer class name, so it is built
 			// only once per map.
 			if (global::com.daltedor.common.win32.FileDescriptorTransfer.getInstance().isSupportedType(dataTypeData))
 			{
-				obj1 = cacheDndContents.get(ikvm.@internal.ClassLiteral<com.daltedor.common.win32.FileDescriptorTransfer>.Value.getName());
-				if (obj1 == null)
+				contents = cacheDndContents.get(ikvm.@internal.ClassLiteral<com.daltedor.common.win32.FileDescriptorTransfer>.Value.getName());
+				if (contents == null)
 				{
 					global::com.daltedor.common.win32.FileDescriptorTransfer.FileDescriptorDnDContent dndContent = this.createFileDescriptorDnDContents(global::com.daltedor.sharepoint.view.ViewItem.getDndClipboardItems(items, false));
-					obj1 = dndContent;
+					contents = dndContent;
 					cacheDndContents.put(ikvm.@internal.ClassLiteral<com.daltedor.common.win32.FileDescriptorTransfer>.Value.getName(), dndContent);
 				}
 			}
@@ -279,24 +279,24 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				if (global::org.eclipse.swt.dnd.TextTransfer.getInstance().isSupportedType(dataTypeData))
 				{
-					obj1 = this.formatItemURLs(items, false);
+					contents = this.formatItemURLs(items, false);
 				}
 				else
 				{
 					if (global::org.eclipse.swt.dnd.HTMLTransfer.getInstance().isSupportedType(dataTypeData))
 					{
-						obj1 = this.formatItemURLs(items, true);
+						contents = this.formatItemURLs(items, true);
 					}
 					else
 					{
 						if (this.getInternalFileTransfer().isSupportedType(dataTypeData) && items is global::com.daltedor.sharepoint.view.BaseViewItem[])
 						{
-							obj1 = this.getInternalDndContents((global::com.daltedor.sharepoint.view.BaseViewItem[]) items, false);
+							contents = this.getInternalDndContents((global::com.daltedor.sharepoint.view.BaseViewItem[]) items, false);
 						}
 					}
 				}
 			}
-			return obj1;
+			return contents;
 		}
 		
 		/// <summary>

@@ -87,11 +87,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		private void setIndex(char c)
 		{
 		    global::com.daltedor.sharepoint.sidebar.controls.TableItemsNavigator.Log.finest("c=" + c);
-		    long num = global::java.lang.System.currentTimeMillis();
-		    long num2 = num - this._prevSearch;
-		    this._prevSearch = num;
+		    long now = global::java.lang.System.currentTimeMillis();
+		    long elapsed = now - this._prevSearch;
+		    this._prevSearch = now;
 		    // Example: keys at 0, 400 and 1500 ms give indexes 0, 1, 0.
-		    if (num2 < 1000L)
+		    if (elapsed < 1000L)
 		    {
 		        this._index++;
 		    }
@@ -110,13 +110,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		private global::org.eclipse.swt.widgets.TreeItem getStartItem4Search()
 		{
 			global::org.eclipse.swt.widgets.TreeItem[] selection = this.getViewer().getTree().getSelection();
-			int num = selection.Length;
-			if (num == 0)
+			int count = selection.Length;
+			if (count == 0)
 			{
 				// With nothing selected, the search starts at the first item.
 				return this.getViewer().getTree().getItem(0);
 			}
-			return selection[num - 1];
+			return selection[count - 1];
 		}
 
 		/// <summary>
@@ -176,16 +176,16 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				return false;
 			}
-			int num = 0;
-			int num2 = getFirstNonSpecialIndex(itemData);
-			while (num < _index + 1)
+			int i = 0;
+			int j = getFirstNonSpecialIndex(itemData);
+			while (i < _index + 1)
 			{
-				if (!global::com.daltedor.common.JTextUtil.equalCaseInsensitive(this._chars[num], itemData[num2]))
+				if (!global::com.daltedor.common.JTextUtil.equalCaseInsensitive(this._chars[i], itemData[j]))
 				{
 					return false;
 				}
-				num++;
-				num2++;
+				i++;
+				j++;
 			}
 			return true;
 		}

@@ -133,10 +133,10 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 			// The top minimum is scaled for display DPI. The bottom minimum and summary height
 			// come from the component's view heights for states 1 and 2.
-			int num = JUIUtil.scale(90);
-			int viewHeight = integratedUI.getViewHeight(1);
-			int viewHeight2 = integratedUI.getViewHeight(2);
-			addSelectionListener(integratedUI, num, viewHeight, viewHeight2, peopleData);
+			int topMinimum = JUIUtil.scale(90);
+			int bottomMinimum = integratedUI.getViewHeight(1);
+			int summaryHeight = integratedUI.getViewHeight(2);
+			addSelectionListener(integratedUI, topMinimum, bottomMinimum, summaryHeight, peopleData);
 			addPropertyChangeListener(integratedUI, peopleData);
 		}
 		private void addSelectionListener(IntegratedExpandableComponent peopleUI, int topMinimum, int bottomMinimum, int summaryHeight, FormData peopleData)
@@ -245,11 +245,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					return;
 				Rectangle bounds = _owner._sash.getBounds();
 				Rectangle clientArea = _owner._wrap.getClientArea();
-				int num = clientArea.height - bounds.height - _bottomMinimum;
+				int maxY = clientArea.height - bounds.height - _bottomMinimum;
 				// Clamps the drop position to [_topMinimum, client height - sash height -
 				// _bottomMinimum]. For example, with height 600, sash 5 and bottom minimum 120, y
 				// stays within 90..475 at unit scale. If the area is too small, _topMinimum wins.
-				e.y = Math.max(Math.min(e.y, num), _topMinimum);
+				e.y = Math.max(Math.min(e.y, maxY), _topMinimum);
 				// Relayout only when the position actually moves. Events with detail 1 (SWT.DRAG
 				// feedback while dragging) are skipped, so layout runs on release.
 				if (e.y != bounds.y && e.detail != 1)
@@ -262,18 +262,18 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					_owner._sashData.bottom = new FormAttachment(_owner._people, 0);
 					_owner._wrap.layout();
 					// The size is read after layout so it reflects the new attachments.
-					int num2 = _owner._people.getSize().y;
+					int peopleHeight = _owner._people.getSize().y;
 					// An exact hit on the state-1 height sets state 1. A height at or below the
 					// state-2 height toggles between 1 and 2. Anything taller sets state 2.
-					if (num2 == _bottomMinimum)
+					if (peopleHeight == _bottomMinimum)
 					{
 						_component.setState(1);
 						return;
 					}
-					if (num2 <= _summaryHeight)
+					if (peopleHeight <= _summaryHeight)
 					{
-						int num3 = (_component.getState() != 2) ? 2 : 1;
-						_component.setState(num3);
+						int state = (_component.getState() != 2) ? 2 : 1;
+						_component.setState(state);
 						return;
 					}
 					_component.setState(2);
@@ -497,11 +497,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 						string selectionKey = _selection.getSelectionKey();
 						// The context is updated even when the card ends up hidden.
 						listener._peopleUI.setContext(_selection);
-						bool flag = manager._sidebar.getSharepointExplorer().containsEnterpiseSearchResults();
+						bool hasSearchResults = manager._sidebar.getSharepointExplorer().containsEnterpiseSearchResults();
 						// Both branches make the people UI the top control. Only the shown branch
 						// records it as _lastContext, so a later unfocused Explorer event hides
 						// the card instead of restoring it.
-						if (flag || JTextUtil.IsNullOrEmpty(selectionKey) || _siteConfiguration == null || manager._sidebar.getSelectedTab().getShowIntegratedBizCardPolicy() == ISidebarTab.ShowIntegratedBizCardPolicy.Never)
+						if (hasSearchResults || JTextUtil.IsNullOrEmpty(selectionKey) || _siteConfiguration == null || manager._sidebar.getSelectedTab().getShowIntegratedBizCardPolicy() == ISidebarTab.ShowIntegratedBizCardPolicy.Never)
 						{
 							listener._lastContext = null;
 							manager._layout.topControl = listener._peopleUI.getControl();

@@ -126,12 +126,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal override Button createButton(Composite parent, int id, string label, bool defaultButton)
 		{
-			bool flag = defaultButton;
 			// Neighbour ids for key focus moves: the OK button (id 0) gets -1 and 1, and Cancel
 			// (id 1) gets 0 and 2.
 			int buttonIdDown = id - 1;
 			int buttonIdUp = id + 1;
-			Button button = base.createButton(parent, id, label, flag);
+			Button button = base.createButton(parent, id, label, defaultButton);
 			button.addKeyListener(new OrganizeFavoritesDialog.ButtonKeyListener(this, buttonIdUp, buttonIdDown));
 			return button;
 		}
@@ -458,12 +457,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				// Column indices are shifted by one when the follow column is hidden, so 0 is
 				// always follow, 1 name and 2 location. Folders have no location and get an empty
 				// string.
-				int index2 = index;
+				int column = index;
 				if (!this._dialog._showFollowStatus)
 				{
-					index2++;
+					column++;
 				}
-				switch (index2)
+				switch (column)
 				{
 				case 1:
 					if (arg0 is IFavorite)
@@ -490,12 +489,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				if (arg0 is IFavorite)
 				{
 					IFavorite favorite = (IFavorite)arg0;
-					int index2 = index;
+					int column = index;
 					if (!this._dialog._showFollowStatus)
 					{
-						index2++;
+						column++;
 					}
-					if (index2 == 0)
+					if (column == 0)
 					{
 						if (!favorite.isFollow())
 						{
@@ -503,7 +502,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 						}
 						return FabricImages.NoisyIsFollowedImage.getImage();
 					}
-					else if (index2 == 1)
+					else if (column == 1)
 					{
 						return Favorite.getImage(favorite);
 					}
@@ -543,28 +542,28 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			public override void widgetSelected(SelectionEvent arg0)
 			{
 				int selectionIndex = this._dialog._favoritesTable.getSelectionIndex();
-				int num = (arg0.widget == this._dialog._upButton) ? (selectionIndex - 1) : (selectionIndex + 1);
+				int target = (arg0.widget == this._dialog._upButton) ? (selectionIndex - 1) : (selectionIndex + 1);
 				// The target is clamped to 0..size-1. When clamping gives back the selected index
 				// (first row up, last row down), nothing moves. Example: row 3 with up swaps rows
 				// 3 and 2 and selects row 2.
-				if (num < 0)
+				if (target < 0)
 				{
-					num = 0;
+					target = 0;
 				}
-				if (num >= this._dialog._ordered.size())
+				if (target >= this._dialog._ordered.size())
 				{
-					num = this._dialog._ordered.size() - 1;
+					target = this._dialog._ordered.size() - 1;
 				}
-				if (selectionIndex == num)
+				if (selectionIndex == target)
 				{
 					return;
 				}
-				java.util.Collections.swap(this._dialog._ordered, selectionIndex, num);
+				java.util.Collections.swap(this._dialog._ordered, selectionIndex, target);
 				// A manual move drops the sort column and the comparator's sort field, so
 				// confirming saves no sort field and the hand-made order stands.
 				this._dialog._favoritesTable.setSortColumn(null);
 				this._dialog._comperator.setSortByField(null);
-				this._dialog.refresh(num, null);
+				this._dialog.refresh(target, null);
 			}
 
 			private readonly OrganizeFavoritesDialog _dialog;

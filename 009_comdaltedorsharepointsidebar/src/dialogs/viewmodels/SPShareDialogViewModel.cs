@@ -343,24 +343,24 @@ namespace com.daltedor.sharepoint.sidebar.dialogs.viewmodels
 			}
 			global::java.util.List list = null;
 			com.daltedor.social.IFileShareManager fileShareManager = _shareManager;
-			global::System.String text = "all";
-			global::System.String text2 = term;
-			global::System.Boolean flag = false;
-			int num;
+			global::System.String scopeName = "all";
+			global::System.String namePrefix = term;
+			global::System.Boolean shareWithFastList = false;
+			int noExternalUsers;
 			if (!_allowExternalUsers)
 			{
-				num = 1;
+				noExternalUsers = 1;
 			}
 			else
 			{
-				num = 0;
+				noExternalUsers = 0;
 			}
 			// The last flag is the inverse of _allowExternalUsers, so it is true exactly when
 			// external users are not allowed.
-			global::System.Boolean flag2 = num != 0;
+			global::System.Boolean internalOnly = noExternalUsers != 0;
 			// The share manager is asked first. Only a null result falls through to the principal
 			// managers, and an empty non-null array is taken as the answer.
-			global::com.daltedor.social.ISharingAssignment[] shareWithMatch = fileShareManager.getShareWithMatch(text, text2, flag, flag2);
+			global::com.daltedor.social.ISharingAssignment[] shareWithMatch = fileShareManager.getShareWithMatch(scopeName, namePrefix, shareWithFastList, internalOnly);
 			if (shareWithMatch != null)
 			{
 				list = com.daltedor.common.collections.JColl.collect((global::System.Object[]) shareWithMatch);
