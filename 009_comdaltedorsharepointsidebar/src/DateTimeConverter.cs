@@ -49,11 +49,10 @@ namespace com.daltedor.sharepoint.sidebar
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string getDateFormatString(bool shortPattern)
         {
-            int i = (shortPattern ? 1 : 0);
             // The registry value is used only on IKVM. Otherwise, or when the value is absent, the
             // pattern comes from Utils.
-            object obj = JRegUtil.readUserRegistryValue("Control Panel\\International", i == 0 ? "sLongDate" : "sShortDate");
-            return (((obj != null) && com.daltedor.common.JUIUtil.IKVM) ? Object.instancehelper_toString(obj) : Utils.getDateFormatString(i != 0, false));
+            object obj = JRegUtil.readUserRegistryValue("Control Panel\\International", !shortPattern ? "sLongDate" : "sShortDate");
+            return (((obj != null) && com.daltedor.common.JUIUtil.IKVM) ? Object.instancehelper_toString(obj) : Utils.getDateFormatString(shortPattern, false));
         }
 
         [LineNumberTable(new byte[]
@@ -64,12 +63,11 @@ namespace com.daltedor.sharepoint.sidebar
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string getTimeFormatString(bool shortPattern)
         {
-            int i = (shortPattern ? 1 : 0);
             string result;
             // This branch runs only on IKVM, on Windows with a major version below 6, when the
             // short pattern is asked for. It builds the short pattern from the long one by
             // stripping the seconds.
-            if (com.daltedor.common.JUIUtil.IKVM && (org.eclipse.swt.@internal.win32.OS.WIN32_MAJOR < 6) && i != 0)
+            if (com.daltedor.common.JUIUtil.IKVM && (org.eclipse.swt.@internal.win32.OS.WIN32_MAJOR < 6) && shortPattern)
             {
                 object obj = JRegUtil.readUserRegistryValue("Control Panel\\International", "sTimeFormat");
                 if (obj != null)
@@ -91,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar
             }
             else
             {
-                result = Utils.getTimeFormatString(i != 0, false);
+                result = Utils.getTimeFormatString(shortPattern, false);
             }
             return result;
         }
@@ -111,60 +109,52 @@ namespace com.daltedor.sharepoint.sidebar
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static object parseDate(string value, bool isDateOnly)
         {
-            int i = (isDateOnly ? 1 : 0);
             object obj = Utils.parseDateTime(value);
             // For date-only values, the parsed result is cut to its date part. Whether that date
             // is anchored at UTC midday is decided by the view configuration.
-            return (i == 0) ? obj : getDateOnly(obj, ViewConfiguration.DateOnlyUseUtcMidday.isTrue());
+            return (!isDateOnly) ? obj : getDateOnly(obj, ViewConfiguration.DateOnlyUseUtcMidday.isTrue());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[] { 159, 113, 97, 67 })]
         public static object getDateOnly(object dateTime, bool useUtcMidday)
         {
-            int i = (useUtcMidday ? 1 : 0);
-            return Utils.getDateOnly(dateTime, i != 0);
+            return Utils.getDateOnly(dateTime, useUtcMidday);
         }
 
         [LineNumberTable(new byte[] { 159, 118, 97, 67 })]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string formatDate(Date javaDateTime, bool isDateOnly)
         {
-            int i = (isDateOnly ? 1 : 0);
-            return formatDate(convertToDateTime(javaDateTime), i != 0);
+            return formatDate(convertToDateTime(javaDateTime), isDateOnly);
         }
 
         [LineNumberTable(new byte[] { 159, 116, 161, 67 })]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string formatDate(object dateTime, bool isDateOnly)
         {
-            int i = (isDateOnly ? 1 : 0);
-            return formatDate(dateTime, i != 0, true);
+            return formatDate(dateTime, isDateOnly, true);
         }
 
         [LineNumberTable(new byte[] { 159, 114, 65, 69 })]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string formatDate(object dateTime, bool isDateOnly, bool toLocal)
         {
-            int i = (isDateOnly ? 1 : 0);
-            int i2 = (toLocal ? 1 : 0);
-            return Utils.formatDateTimeString(dateTime, i != 0, i2 != 0);
+            return Utils.formatDateTimeString(dateTime, isDateOnly, toLocal);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[] { 159, 111, 161, 67 })]
         public static Date convertToDate(object dateTime, bool utc)
         {
-            int i = (utc ? 1 : 0);
-            return convertToCalendar(dateTime, i != 0).getTime();
+            return convertToCalendar(dateTime, utc).getTime();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[] { 159, 108, 129, 67, 115, 103, 123, 106 })]
         public static Calendar convertToCalendar(object dateTime, bool utc)
         {
-            int i = (utc ? 1 : 0);
-            int[] array = (i == 0) ? Utils.getDateValues(dateTime) : Utils.getUtcDateValues(dateTime);
+            int[] array = (!utc) ? Utils.getDateValues(dateTime) : Utils.getUtcDateValues(dateTime);
             Calendar calendar = getCalendar();
             // Java Calendar months are zero-based, so month 3 (March) is stored as 2.
             calendar.set(array[0], array[1] - 1, array[2], array[3], array[4], array[5]);
@@ -187,20 +177,18 @@ namespace com.daltedor.sharepoint.sidebar
         [LineNumberTable(new byte[] { 159, 103, 129, 67, 103, 104 })]
         public static object convertToDateTime(Date dt, bool utc)
         {
-            int i = (utc ? 1 : 0);
             Calendar calendar = getCalendar();
             calendar.setTime(dt);
-            return convertToDateTime(calendar, i != 0);
+            return convertToDateTime(calendar, utc);
         }
 
         [LineNumberTable(new byte[] { 159, 101, 129, 67, 104, 106, 104, 105, 105, 234, 58 })]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static object convertToDateTime(Calendar calendar, bool utc)
         {
-            int i = (utc ? 1 : 0);
             // The fields read are YEAR (1), MONTH (2, zero-based so +1 is added), DAY_OF_MONTH
             // (5), HOUR_OF_DAY (11), MINUTE (12) and SECOND (13). Milliseconds are not passed on.
-            return Utils.getDateTime(calendar.get(1), calendar.get(2) + 1, calendar.get(5), calendar.get(11), calendar.get(12), calendar.get(13), i != 0);
+            return Utils.getDateTime(calendar.get(1), calendar.get(2) + 1, calendar.get(5), calendar.get(11), calendar.get(12), calendar.get(13), utc);
         }
 
         [LineNumberTable(new byte[] { 159, 136, 98, 26 })]
@@ -213,9 +201,8 @@ namespace com.daltedor.sharepoint.sidebar
         [LineNumberTable(new byte[] { 159, 130, 129, 67, 118, 63, 24 })]
         public static DateFormat getFormatter(bool isDateOnly)
         {
-            int i = (isDateOnly ? 1 : 0);
             SimpleDateFormat result;
-            if (i != 0)
+            if (isDateOnly)
             {
                 result = new SimpleDateFormat(getDateFormatString(true));
             }
@@ -258,8 +245,7 @@ namespace com.daltedor.sharepoint.sidebar
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int[] getDateValues(object dateTime, bool utc)
         {
-            int i = (utc ? 1 : 0);
-            return (i == 0) ? Utils.getDateValues(dateTime) : Utils.getUtcDateValues(dateTime);
+            return (!utc) ? Utils.getDateValues(dateTime) : Utils.getUtcDateValues(dateTime);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

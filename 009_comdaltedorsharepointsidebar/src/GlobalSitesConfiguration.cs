@@ -120,9 +120,8 @@ namespace com.daltedor.sharepoint.sidebar
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void setHideLimitedOrNoAccessSites(bool value)
 		{
-			int condition = value ? 1 : 0;
 			// Stored as the text "true" or "false".
-			setValue(HideLimitedOrNoAccessSitesKey, java.lang.Boolean.toString(condition != 0));
+			setValue(HideLimitedOrNoAccessSitesKey, java.lang.Boolean.toString(value));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -180,7 +180,6 @@ namespace com.daltedor.sharepoint.sidebar {
 		/// that allow uploads are returned.
 		/// </summary>
 		public virtual global::java.util.Map getSerializedLocations(bool forUpload) {
-			int forceUpload = forUpload ? 1 : 0;
 			global::java.util.LinkedHashMap linkedHashMap = new global::java.util.LinkedHashMap();
 			global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry[] storedLocations = this._storedLocations;
 			global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry[] array = storedLocations;
@@ -188,7 +187,7 @@ namespace com.daltedor.sharepoint.sidebar {
 			for (int num2 = 0; num2 < num; num2++)
 			{
 				global::com.daltedor.sharepoint.sidebar.SerializedLocations.LocationEntry locationEntry = array[num2];
-				if (locationEntry != null && (forceUpload == 0 || locationEntry.allowsUpload))
+				if (locationEntry != null && (!forUpload || locationEntry.allowsUpload))
 				{
 					((global::java.util.Map)linkedHashMap).put(locationEntry.folderUrl, (object)locationEntry.serializedLocation);
 				}

@@ -24,9 +24,8 @@ namespace com.daltedor.sharepoint.sidebar {
 		public SideBarException(string message, bool isUnreachableLocation, System.Exception cause) : base((System.String) message, (System.Exception) cause)
 		{
 			// The flag is stored unchanged.
-			int isUnreachableLocation1 = (isUnreachableLocation)?1:0;
 			SideBarException _this = this;
-			this._isUnreachableLocation = isUnreachableLocation1 != 0;
+			this._isUnreachableLocation = isUnreachableLocation;
 		}
 		
 		/// <summary>

@@ -116,7 +116,6 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		private void enableSiteUIWidgets( bool hasConfiguration )
 		{
-			int showWidget = ( hasConfiguration ? 1 : 0 );
 
 			if( _documentsTab != null )
 			{
@@ -131,9 +130,9 @@ namespace com.daltedor.sharepoint.sidebar
 			_actionsManager.getActionRename().setEnabled(false);
 			_actionsManager.getActionUpload().setEnabled( false );
 
-			_actionsManager.getActionRefresh().setEnabled( showWidget != 0 );
-			_actionsManager.getActionFavorites().setEnabled( showWidget != 0 );
-			_actionsManager.getActionSearch().setEnabled( showWidget != 0 && _model.getNavigationContent().IsSearchEnabled() ? true : false );
+			_actionsManager.getActionRefresh().setEnabled( hasConfiguration );
+			_actionsManager.getActionFavorites().setEnabled( hasConfiguration );
+			_actionsManager.getActionSearch().setEnabled( hasConfiguration && _model.getNavigationContent().IsSearchEnabled() ? true : false );
 
 			_actionsManager.getActionViews().setEnabled( false );
 			_actionsManager.getActionTagsFilter().setEnabled( false );
@@ -142,10 +141,8 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void enableUIWidgets( bool isEnabled, bool refCount )
 		{
-			int showWidget = ( isEnabled ? 1 : 0 );
-			int refreshCount = ( refCount ? 1 : 0 );
 
-			enableUIWidgets( ( showWidget != 0 ), ( refreshCount != 0 ), (SidebarOperation)null );
+			enableUIWidgets( ( isEnabled ), ( refCount ), (SidebarOperation)null );
 		}
 
 		private ActionCapability getActionCapability( ViewItem[] items )
@@ -159,7 +156,6 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		public virtual bool openPropertyEditorOnWeb( ViewItem[] viewItems, bool refresh )
 		{
-			int doRefresh = ( refresh ? 1 : 0 );
 
 			if( JTextUtil.notEmpty( com.daltedor.sharepoint.sidebar.extensions.UploadConfiguration.getUploadConfiguration().getPropertyEditorUrl() ) )
 			{
@@ -171,7 +167,7 @@ namespace com.daltedor.sharepoint.sidebar
 					string url = JTextUtil.format( "{0}{1}", new object[] { JFileUtil.removeTrailingSlash( com.daltedor.sharepoint.sidebar.extensions.UploadConfiguration.getUploadConfiguration().getPropertyEditorUrl() ), viewItems[ 0 ].getAccessUrl() } );
 					WebUtils.browseTo( url, "", Logger.getLogger( "CustomPropertyBrowser" ) , false );
 
-					if( doRefresh != 0 )
+					if( refresh )
 					{
 						new RefreshOperation( this, RefreshLevel.ItemsRefresh ).start();
 					}
@@ -238,7 +234,6 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void setFocus( bool force )
 		{
-			int shouldForce = ( force ? 1 : 0 );
 
 			// Does nothing while the part is closed or the table explorer is gone, so it can be
 			// called during teardown.
@@ -249,19 +244,18 @@ namespace com.daltedor.sharepoint.sidebar
 
 			if( _topmostContainer.getTopControl() == _wrap )
 			{
-				_sharepointTableExplorer.focusControl( shouldForce != 0 );
+				_sharepointTableExplorer.focusControl( force );
 			}
 			else
 			{
-				JUIUtil.setFocus( _topmostContainer.getTopControl(), shouldForce != 0 );
+				JUIUtil.setFocus( _topmostContainer.getTopControl(), force );
 			}
 		}
 
 		public virtual void delete( ViewItem[] items, bool askUser )
 		{
-			int useAskUser = ( askUser ? 1 : 0 );
 
-			getUserOperations().delete( items, ( useAskUser != 0 ) );
+			getUserOperations().delete( items, ( askUser ) );
 		}
 
 		/// <summary>
@@ -324,9 +318,8 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual NewItemsActionsProvider getNewItemsActionsProvider( bool forToolBarOnly )
 		{
-			int onlyToolBar = forToolBarOnly ? 1 : 0;
 
-			return new NewItemsActionsProvider( this, this, onlyToolBar != 0 );
+			return new NewItemsActionsProvider( this, this, forToolBarOnly );
 		}
 
 		public virtual InputDialog getInputNameDialog( string title, string initialValue, IInputValidator validator )
@@ -338,9 +331,8 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void informOnFailure( Exception ex, string msgBoxTxt, bool moreDetails )
 		{
-			int doErrorDetails = ( moreDetails ? 1 : 0 );
 
-			informOnFailure( ex, getDocumentsDialogTitle(), msgBoxTxt, ( doErrorDetails != 0 ) );
+			informOnFailure( ex, getDocumentsDialogTitle(), msgBoxTxt, ( moreDetails ) );
 		}
 
 		public virtual void informOnItemFailure( Exception ex, string msgBoxTxt, string itemName )
@@ -356,9 +348,8 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual void informOnFailure( Exception ex, string msgBoxTitle, string msgBoxTxt, bool moreDetails )
 		{
-			int doErrorDetails = ( moreDetails ? 1 : 0 );
 
-			( (SidebarErrorHandler)_errorHandlers.getPublisher() ).handleError( msgBoxTitle, msgBoxTxt, SidebarErrorHandler.ErrorStyle.ERROR, ex, (doErrorDetails != 0) );
+			( (SidebarErrorHandler)_errorHandlers.getPublisher() ).handleError( msgBoxTitle, msgBoxTxt, SidebarErrorHandler.ErrorStyle.ERROR, ex, (moreDetails) );
 		}
 
 		/// <summary>
@@ -368,8 +359,6 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		private void copy( IAccessibleItem[] items, bool dndFiles, bool move )
 		{
-			int doMove = ( move ? 1 : 0 );
-			int doDndFiles = ( dndFiles ? 1 : 0 );
 
 			if( JColl.isNullOrEmpty( items ) )
 			{
@@ -379,14 +368,14 @@ namespace com.daltedor.sharepoint.sidebar
 			LogUtils.LogMethodInfo( Log, "copy", getItems4CopyPresentation( items ) );
 
 			// we have "items" in selection, pack them into File Descriptor DnD data
-			FileDescriptorTransfer.FileDescriptorDnDContent dndClipboardContent = createFileDescriptorDnDContents( ViewItem.getDndClipboardItems( items, doMove != 0 ) );
+			FileDescriptorTransfer.FileDescriptorDnDContent dndClipboardContent = createFileDescriptorDnDContents( ViewItem.getDndClipboardItems( items, move ) );
 			HTMLTransfer htmlTransfer = HTMLTransfer.getInstance();
 			TextTransfer textTransfer = TextTransfer.getInstance();
 			FileDescriptorTransfer fileDescriptorsTransfer = FileDescriptorTransfer.getInstance();
 			InternalFileTransfer internalFileTransfer = getInternalFileTransfer();
-			object contentArray = getInternalDndContents( items, doMove != 0 );
+			object contentArray = getInternalDndContents( items, move );
 
-			if( doDndFiles != 0 )
+			if( dndFiles )
 			{
 				getClipboard().setContents( new object[]{ dndClipboardContent, contentArray }, new Transfer[]{ fileDescriptorsTransfer, internalFileTransfer} );
 			}
@@ -506,7 +495,6 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		private object getInternalDndContents( IAccessibleItem[] items, bool move )
 		{
-			int isMove = ( move ? 1 : 0 );
 
 			ArrayList results = new ArrayList();
 
@@ -554,7 +542,7 @@ namespace com.daltedor.sharepoint.sidebar
 				string libraryUrl = ( viewItem.getContentNode().getLibrary() == null ? "" : viewItem.getContentNode().getLibrary().getId() );
 				string itemName = viewItem.getName();
 				InternalDnDData result = new InternalDnDData( siteUrl, libraryUrl, parentPath, itemName,
-						( viewItem is DocumentItem ), ( isMove != 0 ? true : false ), getClipboard() );
+						( viewItem is DocumentItem ), move, getClipboard() );
 
 				results.add( result );
 
@@ -566,9 +554,8 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public virtual string formatItemURLs( IAccessibleItem[] items, bool bHtml )
 		{
-			int doHtml = ( bHtml ? 1 : 0 );
 
-			return formatItemURLs( items, ( doHtml != 0 ), false, true );
+			return formatItemURLs( items, ( bHtml ), false, true );
 		}
 	}
 }

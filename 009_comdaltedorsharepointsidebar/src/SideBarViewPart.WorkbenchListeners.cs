@@ -156,9 +156,8 @@ namespace com.daltedor.sharepoint.sidebar
         {
             internal DrillDownTabRunnable(SideBarViewPart sideBar, bool visible)
             {
-                int value = visible ? 1 : 0;
                 this.sideBar = sideBar;
-                this.visible = (value != 0);
+                this.visible = visible;
             }
             
             public override void unsafeRun()
@@ -184,10 +183,9 @@ namespace com.daltedor.sharepoint.sidebar
         {
             internal SelectTabOnApprovalRunnable(SideBarViewPart sideBar, ISidebarTab tab, bool activate)
             {
-                int value = activate ? 1 : 0;
                 this.sideBar = sideBar;
                 this.tab = tab;
-                this.activate = (value != 0);
+                this.activate = activate;
             }
 
             public virtual void run()

@@ -108,7 +108,6 @@ namespace com.daltedor.sharepoint.sidebar
 
 		public static void tryStartRunner(SideBarViewPart sidebar, bool silent)
 		{
-			int silent__1 = silent ? 1 : 0;
 			Runnable runner = ExtensionsHelper.getTestRunner();
 			try
 			{
@@ -118,7 +117,7 @@ namespace com.daltedor.sharepoint.sidebar
 					// SILENT_TEST_RUN flag. Other runners are scheduled without them.
 					if (runner is com.daltedor.utils.IProperties)
 					{
-						((com.daltedor.utils.IProperties)runner).setProperty("com.daltedor.sharepoint.sidebar.rcphost.sidebarContext", sidebar.getISidebarImpl()).setProperty(SILENT_TEST_RUN, java.lang.Boolean.valueOf(silent__1!=0));
+						((com.daltedor.utils.IProperties)runner).setProperty("com.daltedor.sharepoint.sidebar.rcphost.sidebarContext", sidebar.getISidebarImpl()).setProperty(SILENT_TEST_RUN, java.lang.Boolean.valueOf(silent));
 					}
 					// The runner is scheduled as a job, so exceptions thrown inside its run are
 					// not caught by the handler below. That handler covers only lookup, property
@@ -180,8 +179,7 @@ namespace com.daltedor.sharepoint.sidebar
 		/// </summary>
 		public virtual void gotoLocation(string url, bool useCache)
 		{
-			int useCache__1 = useCache ? 1 : 0;
-			if (useCache__1!=0)
+			if (useCache)
 			{
 				ViewItem location;
 				// The HashMap is not synchronized, so every get and put takes this lock. The
@@ -209,7 +207,7 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 			NavigateToUrl nodeToUrlOp = new NavigateToUrl(_sidebar, url);
 			executeOperationSync(nodeToUrlOp);
-			if (useCache__1 !=0 && _sidebar.getCurrentLocation()!=null)
+			if (useCache && _sidebar.getCurrentLocation()!=null)
 			{
 				lock (_locationCache)
 				{

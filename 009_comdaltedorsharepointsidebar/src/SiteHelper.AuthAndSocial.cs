@@ -60,10 +60,9 @@ namespace com.daltedor.sharepoint.sidebar
 		})]
 		public static void registerAuthentication(ISiteConfiguration config, bool isSocial)
 		{
-			int social = (isSocial ? 1 : 0);
 			if (config != null)
 			{
-				SiteHelper.registerAuthentication((Shell)null, config.getSiteUrl(), config.getUniqueIdentifier(), (IAuthentication)config, config.getAuthenticationType(), config.getServerType(), false, false, social != 0);
+				SiteHelper.registerAuthentication((Shell)null, config.getSiteUrl(), config.getUniqueIdentifier(), (IAuthentication)config, config.getAuthenticationType(), config.getServerType(), false, false, isSocial);
 			}
 		}
 		
@@ -124,8 +123,7 @@ namespace com.daltedor.sharepoint.sidebar
 		})]
 		public static ContentSite connectToSite(global::System.String urlSiteToTest, global::System.String id, IAuthentication auth, bool silent, Shell parent, global::System.String[] userMsg)
 		{
-			int doNotIgnoreCredentialChanges = (silent ? 1 : 0);
-			return SiteHelper.connectToSite(urlSiteToTest, id, auth, doNotIgnoreCredentialChanges != 0, parent, userMsg, false);
+			return SiteHelper.connectToSite(urlSiteToTest, id, auth, silent, parent, userMsg, false);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -499,8 +497,7 @@ namespace com.daltedor.sharepoint.sidebar
 		})]
 		public static bool existsSharepointOnlineSite(bool onlyBrowserAuth)
 		{
-			int browserAuthOnly = (onlyBrowserAuth ? 1 : 0);
-			if (SiteHelper.findSharepointOnlineSite(browserAuthOnly != 0) != null) return true;
+			if (SiteHelper.findSharepointOnlineSite(onlyBrowserAuth) != null) return true;
 			return false;
 		}
     }

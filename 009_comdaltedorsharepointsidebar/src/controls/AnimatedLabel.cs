@@ -89,9 +89,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void stop(bool allowClick)
         {
-            int n = allowClick ? 1 : 0;
             (_animationHelper).stop();
-            setClickAllowed(n != 0);
+            setClickAllowed(allowClick);
         }
 
         [LineNumberTable(new byte[] { 159, 135, 98, 112, 121, 111 })]

@@ -330,21 +330,20 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             })]
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override void setEnabled(bool enabled) {
-                int e = enabled ? 1 : 0;
                 // Enabled buttons get a fixed RGB(0,114,198) background unless high contrast is
                 // on, in which case system colours are used for both background and text.
-                org.eclipse.swt.graphics.Color backgroundColor = e == 0 
+                org.eclipse.swt.graphics.Color backgroundColor = !enabled 
                                                                  ? com.daltedor.common.JUIUtil.getSystemColor(34) 
                                                                  : (!com.daltedor.common.JUIUtil.isHighContrast() 
                                                                     ? this.getEnabledBackground() 
                                                                     : com.daltedor.common.JUIUtil.getSystemColor(34));
                 ((org.eclipse.swt.widgets.Control)this._button).setBackground(backgroundColor);
-                ((org.eclipse.swt.widgets.Control)this._button).setForeground(com.daltedor.common.JUIUtil.getSystemColor(e == 0 
+                ((org.eclipse.swt.widgets.Control)this._button).setForeground(com.daltedor.common.JUIUtil.getSystemColor(!enabled 
                                                                                                                           ? 33 
                                                                                                                           : (!com.daltedor.common.JUIUtil.isHighContrast() 
                                                                                                                              ? 1 
                                                                                                                              : 30)));
-                ((org.eclipse.swt.widgets.Control)this._button).setEnabled(e != 0);
+                ((org.eclipse.swt.widgets.Control)this._button).setEnabled(enabled);
             }
 
             private org.eclipse.swt.graphics.Color getEnabledBackground() {

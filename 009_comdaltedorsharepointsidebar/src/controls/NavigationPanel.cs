@@ -156,8 +156,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         /// </summary>
         public virtual void setRefreshEnabled(bool enable)
         {
-            int enableRefresh = enable ? 1 : 0;
-            JUIUtil.syncExec(new RunnableAnonymousInnerClassHelper(this, enableRefresh != 0));
+            JUIUtil.syncExec(new RunnableAnonymousInnerClassHelper(this, enable));
         }
 
         public class RunnableAnonymousInnerClassHelper : _Runnable
@@ -596,9 +595,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
         /// </summary>
         private void showRefreshLabel(bool visible)
         {
-            int intVisible = visible ? 1 : 0;
-            setRefreshEnabled(intVisible != 0);
-            if (JUIUtil.setVisibleAndExclude(_refreshLabel, intVisible != 0))
+            setRefreshEnabled(visible);
+            if (JUIUtil.setVisibleAndExclude(_refreshLabel, visible))
             {
                 this.layout(true, true);
             }
@@ -617,12 +615,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
         private bool setOutlookButtonEnabled(NavigationButtons button, bool enabled)
         {
-            int isEnabled = enabled ? 1 : 0;
             if (areHistoryButtonsInOutlook())
             {
-                button.setEnabled(_sidebar, isEnabled != 0);
+                button.setEnabled(_sidebar, enabled);
             }
-            return isEnabled != 0;
+            return enabled;
         }
 
         /// <summary>

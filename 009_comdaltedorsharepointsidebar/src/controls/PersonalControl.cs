@@ -76,13 +76,12 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
         }
 
         public virtual void enableAction(bool enabled) {
-            int a = (enabled ? 1 : 0);
             if ((object)_updateStatusAction != null) {
                 // When enabled, the normal tooltip is shown. When disabled, the progress tooltip
                 // explains the running post. There is no tooltip without blogger info.
-                string b = (_microBloggerInfo == null ? null : (a != 0 ? _microBloggerInfo.getActionToolTip() : _microBloggerInfo.getActionProgressToolTip()));
+                string b = (_microBloggerInfo == null ? null : (enabled ? _microBloggerInfo.getActionToolTip() : _microBloggerInfo.getActionProgressToolTip()));
                 _updateStatusAction.getAction().setToolTipText(b);
-                _updateStatusAction.getAction().setEnabled(a != 0);
+                _updateStatusAction.getAction().setEnabled(enabled);
             }
         }
 
@@ -251,9 +250,8 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
         }
 
         public virtual void syncStatus(bool completed) {
-            int a = (completed ? 1 : 0);
             if ((object)_updateStatusAction != null) {
-                if (a != 0) {
+                if (completed) {
                     // Uses the same lookup as ProfileJob. If the lookup returns null, _userProfile
                     // becomes null but the old _currStatus is kept.
                     _userProfile = com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getProfileByUserName(null);
@@ -262,7 +260,7 @@ public partial class PersonalControl:TightContainer, IOperationListener, IEventL
                     }
                 }
                 // A sync with completed false always leaves the action disabled.
-                enableAction((a != 0 && _microBloggerInfo != null && !_microBloggerInfo.shouldDisableAction() ? 1 : 0) != 0);
+                enableAction((completed && _microBloggerInfo != null && !_microBloggerInfo.shouldDisableAction() ? 1 : 0) != 0);
             }
         }
 

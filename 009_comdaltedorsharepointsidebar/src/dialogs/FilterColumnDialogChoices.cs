@@ -61,11 +61,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             Set data, ViewerFilter currentFilter, bool showEmptyValue) :
 			base(shell, column, data, currentFilter)
         {
-            int temp = showEmptyValue ? 1 : 0;
             // Stays -1 until populateFieldsTable sets it to the row count.
             this.filterNumOfValues = -1;
             this.filterCheckedNumOfValues = 0;
-            this._showEmptyValue = temp != 0;
+            this._showEmptyValue = showEmptyValue;
         }
 
         /**

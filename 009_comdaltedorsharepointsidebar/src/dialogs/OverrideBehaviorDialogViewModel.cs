@@ -261,8 +261,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         public virtual void setOverwrite(bool overwrite)
         {
             // Unlike the constructor, this setter does not check for folder conflicts.
-            bool flag = overwrite ? true : false;
-            this.overwrite = flag;
+            this.overwrite = overwrite;
         }
     }
 

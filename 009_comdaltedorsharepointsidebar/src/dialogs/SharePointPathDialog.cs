@@ -72,7 +72,6 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		public SharePointPathDialog(string initUrl, string initSite, Shell shell, SidebarTreeContentProvider provider, bool showSave) : 
 				base(shell)
 		{
-			int showSave_ = showSave ? 1 : 0;
 			this._shell = shell;
 			this._initialUrl = initUrl;
 			// With a null site, _isVirtualItem stays false and itemPopulated does no
@@ -83,7 +82,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				this._isVirtualItem = Office365GroupsHelper.isOffice365Group(this._initialSite);
 			}
 			this._treeProvider = provider;
-			this._showSaveAsDefault = showSave_ != 0;
+			this._showSaveAsDefault = showSave;
 			this.listeners = new ArrayList();
 		}
 		
@@ -100,10 +99,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		
 		private void setNewFolderIconEnabled(bool enable)
 		{
-			int enable_ = enable ? 1 : 0;
 			if (this._newFolderLabel != null)
 			{
-				this._newFolderLabel.setEnabled(enable_ != 0);
+				this._newFolderLabel.setEnabled(enable);
 			}
 		}
 		
@@ -374,8 +372,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		
 		public virtual void showSaveAsDefault(bool save)
 		{
-			int save_ = save ? 1 : 0;
-			this._showSaveAsDefault = save_ != 0;
+			this._showSaveAsDefault = save;
 		}
 		
 		public virtual BaseViewItem getSelectedItem()

@@ -144,9 +144,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs.viewmodels
 		[global::IKVM.Attributes.LineNumberTable(new byte[]{159, 109, 129, 67, 104})]
 		public virtual void  setInvitePeople(bool val)
 		{
-			// The round trip through an int yields the same value as val.
-			int num = val?1:0;
-			_invitePeople = num != 0;
+			_invitePeople = val;
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -367,8 +367,7 @@ namespace com.daltedor.sharepoint.view
         /// </summary>
         public virtual bool canCheckOut(bool allLocations)
         {
-            int forAll = allLocations ? 1 : 0;
-            return (forAll != 0 || this.getLibrary().isTrue("library.schema.RequireCheckout")) && this.canCheckInOut() && !this.isCheckedOut();
+            return (allLocations || this.getLibrary().isTrue("library.schema.RequireCheckout")) && this.canCheckInOut() && !this.isCheckedOut();
         }
 
         /// <summary>
@@ -377,8 +376,7 @@ namespace com.daltedor.sharepoint.view
         /// </summary>
         public override string getAccessUrl(bool forOpenInBrowser)
         {
-            int useId = forOpenInBrowser ? 1 : 0;
-            return this.getDocument().getAccessUrl(useId != 0 && com.daltedor.configurations.UploadConfiguration.PreferDocumentIDs.isTrue(), useId != 0);
+            return this.getDocument().getAccessUrl(forOpenInBrowser && com.daltedor.configurations.UploadConfiguration.PreferDocumentIDs.isTrue(), forOpenInBrowser);
         }
 
         public virtual string getUniqueId()

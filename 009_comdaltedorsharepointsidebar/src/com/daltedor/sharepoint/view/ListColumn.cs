@@ -101,10 +101,9 @@ public sealed class ListColumn : java.lang.Object, java.io.Serializable.__Interf
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void setVisible(bool value) {
-        int visible = value?1:0;
-        this._visible = (visible!=0);
+        this._visible = value;
         if (this._provColumn != null) {
-            this._provColumn.setVisible(visible!=0);
+            this._provColumn.setVisible(value);
         }
     }
 
@@ -158,10 +157,9 @@ public sealed class ListColumn : java.lang.Object, java.io.Serializable.__Interf
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void setOptional(bool isOptional) {
-        int optional = isOptional?1:0;
-        this._isOptional = (optional!=0);
+        this._isOptional = isOptional;
         if (this._provColumn != null) {
-            this._provColumn.setOptional(optional!=0);
+            this._provColumn.setOptional(isOptional);
         }
     }
 
@@ -207,25 +205,21 @@ public sealed class ListColumn : java.lang.Object, java.io.Serializable.__Interf
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ListColumn(String name, String[] serverNames, String displayName, String description, bool visible, bool custom, String serverType, bool constWidth, bool dialogHidden) {
         
-        int visible_value = visible?1:0;
-        int custom_value = custom?1:0;
-        int constWidth_value = constWidth?1:0;
-        int dialogHidden_value = dialogHidden?1:0;
         
         this._name = name;
         this._serverName = serverNames;
         this._displayName = displayName;
         this._description = description;
-        this._visible = (visible_value!=0);
+        this._visible = visible;
         this._style = (0x4000);
-        this._custom = (custom_value!=0);
+        this._custom = custom;
         this._serverType = serverType;
-        this._constWidth = (constWidth_value!=0);
-        this._dialogHidden = (dialogHidden_value!=0);
+        this._constWidth = constWidth;
+        this._dialogHidden = dialogHidden;
         this._version = (0);
         // Only non-custom columns of this server type get localized text. A lookup that returns
         // null keeps the value passed in.
-        if (custom_value == 0 && ("SharePoint").Equals(_serverType)) {
+        if (!custom && ("SharePoint").Equals(_serverType)) {
             this.updateDisplayFields(name);
         }
     }
@@ -289,8 +283,7 @@ public sealed class ListColumn : java.lang.Object, java.io.Serializable.__Interf
 
     public void setDialogHidden(bool dialogHidden) {
         // Unlike the other setters, this one does not write through to the provisioned column.
-        int dialogHidden_value = dialogHidden?1:0;
-        this._dialogHidden = (dialogHidden_value!=0);
+        this._dialogHidden = dialogHidden;
     }
 
 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -316,10 +309,9 @@ public sealed class ListColumn : java.lang.Object, java.io.Serializable.__Interf
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void setCustom(bool value) {
-        int custom = value?1:0;
-        this._custom = (custom!=0);
+        this._custom = value;
         if (this._provColumn != null) {
-            this._provColumn.setCustom(custom != 0);
+            this._provColumn.setCustom(value);
         }
     }
 

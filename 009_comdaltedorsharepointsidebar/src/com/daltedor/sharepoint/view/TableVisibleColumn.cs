@@ -97,8 +97,7 @@ namespace com.daltedor.sharepoint.view
 
 		public virtual string getName(bool useUserColumnIfPossible)
 		{
-			int a = useUserColumnIfPossible ? 1 : 0;
-			return a != 0 && _userColumn != null ? _userColumn.getName() : _name;
+			return useUserColumnIfPossible && _userColumn != null ? _userColumn.getName() : _name;
 		}
 
 		public virtual int getStyle()
@@ -172,14 +171,13 @@ namespace com.daltedor.sharepoint.view
 		/// </summary>
 		public virtual void setWidth(int value, bool fromUser)
 		{
-			int a = fromUser ? 1 : 0;
 			int b = ListVisibleColumns.getConstWidth(_name);
 			if(- 1 != b)
 			{
 				return;
 			}
 			_width = value;
-			if(_library != null && a == 0)
+			if(_library != null && !fromUser)
 			{
 				getColumnPersistenceData(((ContentNode)_library).getId()).setWidth(_name, value);
 			}
@@ -282,12 +280,11 @@ namespace com.daltedor.sharepoint.view
 
 		public virtual bool isMultiLineFilterable(bool allowFilterable)
 		{
-			int a = allowFilterable ? 1 : 0;
 			// Only multi-line string fields qualify. Either the field is filterable and that is
 			// allowed, or the user column lists server names.
 			if(_fieldDefinition != null && _fieldDefinition.getFieldType() == FieldTypeEnum.MulitLineString)
 			{
-				if(a != 0 && _fieldDefinition.isFilterable() || _userColumn != null && JColl.hasElements(_userColumn.getServerNames(false)))
+				if(allowFilterable && _fieldDefinition.isFilterable() || _userColumn != null && JColl.hasElements(_userColumn.getServerNames(false)))
 				return true;
 			}
 			return false;

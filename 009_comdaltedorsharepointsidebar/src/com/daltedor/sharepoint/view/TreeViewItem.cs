@@ -98,9 +98,6 @@ namespace com.daltedor.sharepoint.view
 
 		public override string getValueForField(string fieldName, bool allContentTypes, bool checkHasValue, bool getLibRatingVal)
 		{
-			int a = allContentTypes ? 1 : 0;
-			int b = checkHasValue ? 1 : 0;
-			int c = getLibRatingVal ? 1 : 0;
 			// The root node has no parent to delegate to, so it rejects every field request.
 			if(getParent() == null)
 			{
@@ -111,7 +108,7 @@ namespace com.daltedor.sharepoint.view
 			{
 				return getGroupByFieldValue();
 			}
-			return getParent().getValueForField(fieldName, a != 0, b != 0, c != 0);
+			return getParent().getValueForField(fieldName, allContentTypes, checkHasValue, getLibRatingVal);
 		}
 
 		public override ContainerViewItem add(ViewItem viewItem)
