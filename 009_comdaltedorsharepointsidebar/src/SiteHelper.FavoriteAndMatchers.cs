@@ -34,8 +34,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public virtual void setIsHidden(bool value)
             {
-                bool flag = value;
-                this._isHidden = flag;
+                this._isHidden = value;
             }
 
             public virtual SyncOrigin getLinkOrigin()
@@ -96,8 +95,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public virtual void setOffline(bool value)
             {
-                bool flag = value;
-                this._offline = flag;
+                this._offline = value;
             }
 
             public virtual bool isOfflineUserDecision()
@@ -107,8 +105,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public virtual void setOfflineUserDecision(bool value)
             {
-                bool flag = value;
-                this._offlineUserDecision = flag;
+                this._offlineUserDecision = value;
             }
 
             public virtual bool getSyncWithOutlook()
@@ -118,8 +115,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public virtual void setSyncWithOutlook(bool value)
             {
-                bool flag = value;
-                this._syncWithOutlook = flag;
+                this._syncWithOutlook = value;
             }
 
             public virtual bool getSyncOutlookFolderHandled()
@@ -129,8 +125,7 @@ namespace com.daltedor.sharepoint.sidebar
 
             public virtual void setSyncOutlookFolderHandled(bool value)
             {
-                bool flag = value;
-                this._syncWithOutlookFolderHandled = flag;
+                this._syncWithOutlookFolderHandled = value;
             }
 
             public virtual string getSyncMetadataFieldName()
