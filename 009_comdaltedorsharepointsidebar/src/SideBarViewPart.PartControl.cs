@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar
             // This is set once the people-aware or plain layout has been chosen. If a throw
             // escapes the catch below, the finally block still marks the part as created and
             // clears the initializing reference.
-            bool flag = false;
+            bool layoutChosen = false;
             try
             {
                 // The return values are not used. Both calls run before any widget is created.
@@ -143,7 +143,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     // The flag is set before the expandable layout is built, so a failure inside
                     // it is logged here and not treated as a failed part creation.
-                    flag = true;
+                    layoutChosen = true;
                     try
                     {
                         createExpandableControl(_wrap, selectionUIProvider);
@@ -155,7 +155,7 @@ namespace com.daltedor.sharepoint.sidebar
                         Log.log(java.util.logging.Level.SEVERE, "Failed creating part control", t);
                     }
                 }
-                flag = true;
+                layoutChosen = true;
             }
             catch (Exception ex2)
             {
@@ -164,7 +164,7 @@ namespace com.daltedor.sharepoint.sidebar
             }
             finally
             {
-                if (!flag)
+                if (!layoutChosen)
                 {
                     _partCreated = true;
                     _initializingSideBarViewPart = null;

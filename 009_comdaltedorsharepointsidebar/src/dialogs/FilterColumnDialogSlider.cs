@@ -232,19 +232,19 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			[LineNumberTable(new byte[] { 159, 113, 66, 114, 112, 123, 146, 121 })]
 			public virtual void handleEvent(Event @event)
 			{
-				int num = FilterColumnDialogSlider.accessSlider(_dialog).getSelection();
-				int num2 = num;
-				int num3 = 10;
+				int selection = FilterColumnDialogSlider.accessSlider(_dialog).getSelection();
+				int dividend = selection;
+				int divisor = 10;
 				// Dividing by 10 cannot divide by zero, so this test only keeps a remainder of
 				// zero in the case where the divisor is -1; here the divisor is always 10.
-				int num4 = (num3 != -1) ? (num2 % num3) : 0;
-				if (num4 != 0)
+				int remainder = (divisor != -1) ? (dividend % divisor) : 0;
+				if (remainder != 0)
 				{
 					// Snaps a position that lands between steps to the nearest multiple of 10. For
 					// example, 27 becomes 30 and 24 becomes 20. Math.rint rounds a half to the
 					// even value, so 25 goes to 20 and 35 goes to 40.
-					num = ByteCodeHelper.d2i(Math.rint((double)num / 10.0)) * 10;
-					FilterColumnDialogSlider.accessSlider(_dialog).setSelection(num);
+					selection = ByteCodeHelper.d2i(Math.rint((double)selection / 10.0)) * 10;
+					FilterColumnDialogSlider.accessSlider(_dialog).setSelection(selection);
 				}
 				_label.setText(FilterColumnDialogSlider.accessSelectedStringValue(_dialog));
 			}

@@ -83,9 +83,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             {
                 text = String.instancehelper_trim(text);
             }
-            bool flag2 = !JTextUtil.hasText(text);
+            bool noName = !JTextUtil.hasText(text);
             string result;
-            if (flag2)
+            if (noName)
             {
                 result = SideBarMessages.YouMustSpecifyValidFileName;
             }
@@ -106,10 +106,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                     IInputValidator inputValidator = ResourceProvider.instance(targetFolder).geFileNameValidator(targetFolder.getSite());
                     if (inputValidator != null)
                     {
-                        string text2 = inputValidator.isValid(text);
-                        if (text2 != null)
+                        string error = inputValidator.isValid(text);
+                        if (error != null)
                         {
-                            return text2;
+                            return error;
                         }
                     }
                     // The clash lookup uses the legalised form of the name, so two names that
@@ -144,9 +144,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
             // The columns are built on first use and cached, so later calls return the same array
             // instance.
-            bool flag = this.conflictsTableModel != null;
+            bool cached = this.conflictsTableModel != null;
             TableVisibleColumn[] result;
-            if (flag)
+            if (cached)
             {
                 result = this.conflictsTableModel;
             }
@@ -162,11 +162,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                     "FileSize"
                 };
                 this.conflictsTableModel = new TableVisibleColumn[array.Length];
-                for (int num = 0; num < array.Length; num++)
+                for (int i = 0; i < array.Length; i++)
                 {
-                    string text = array[num];
-                    ListColumn listColumn = new ListColumn(text, true);
-                    this.conflictsTableModel[num] = new TableVisibleColumn(listColumn, this.targetFolder.getLibrary());
+                    string columnName = array[i];
+                    ListColumn listColumn = new ListColumn(columnName, true);
+                    this.conflictsTableModel[i] = new TableVisibleColumn(listColumn, this.targetFolder.getLibrary());
                 }
                 result = (this.conflictsTableModel);
             }

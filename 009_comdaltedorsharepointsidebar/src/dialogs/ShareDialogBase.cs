@@ -407,9 +407,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			org.eclipse.swt.widgets.Combo combo = new org.eclipse.swt.widgets.Combo(composite, 8);
 			int[] availablePermissions = ((ShareDialogBaseViewModel)viewModel).getAvailablePermissions();
-			foreach (int num in availablePermissions)
+			foreach (int permission in availablePermissions)
 			{
-				combo.add(((ShareDialogBaseViewModel)viewModel).getSharePermissionDisplayName(num));
+				combo.add(((ShareDialogBaseViewModel)viewModel).getSharePermissionDisplayName(permission));
 			}
 			combo.select(0);
 			return combo;
@@ -435,9 +435,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			org.eclipse.swt.widgets.Control[] children = peopleOrCommunityToShareList.getChildren();
 			int i = 0;
-			int num = children.Length;
+			int count = children.Length;
 			global::org.eclipse.swt.widgets.Control control;
-			while (i < num)
+			while (i < count)
 			{
 				control = children[i];
 				control.dispose();
@@ -483,14 +483,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			org.eclipse.swt.graphics.GC gC = new org.eclipse.swt.graphics.GC(tagLabel);
 			try
 			{
-				int num = width - gC.textExtent(displayNameSuffix).x;
+				int maxWidth = width - gC.textExtent(displayNameSuffix).x;
 				int x = gC.textExtent(text).x;
-				if (x > num)
+				if (x > maxWidth)
 				{
-					num -= gC.textExtent("...").x;
-					int start = num * text.Length / x;
+					maxWidth -= gC.textExtent("...").x;
+					int start = maxWidth * text.Length / x;
 					text = text.Substring(0, start);
-					while (gC.textExtent(text).x > num)
+					while (gC.textExtent(text).x > maxWidth)
 					{
 						text = text.Substring(0, text.Length - 1);
 					}
@@ -599,9 +599,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				}
 				if (!((ShareDialogBaseViewModel)viewModel).isSharedPublic())
 				{
-					int num = (com.daltedor.common.collections.JColl.isAny(shareWithList, new PublicCommunityPredicate(this)) ? 1 : 0);
+					int hasPublicCommunity = (com.daltedor.common.collections.JColl.isAny(shareWithList, new PublicCommunityPredicate(this)) ? 1 : 0);
 					// 0x40 is the yes answer, so any other answer cancels sharing.
-					if (num != 0 && 0x40 != com.daltedor.common.JUIUtil.openQuestionMessageBox(getShell().getText(), ((ShareDialogBaseViewModel)viewModel).getShareWithPublicCommunityConfirmMessage(), getShell(), true))
+					if (hasPublicCommunity != 0 && 0x40 != com.daltedor.common.JUIUtil.openQuestionMessageBox(getShell().getText(), ((ShareDialogBaseViewModel)viewModel).getShareWithPublicCommunityConfirmMessage(), getShell(), true))
 					{
 						return;
 					}

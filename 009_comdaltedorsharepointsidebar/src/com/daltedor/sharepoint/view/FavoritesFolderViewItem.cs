@@ -88,21 +88,21 @@ namespace com.daltedor.sharepoint.view
 				{
 					break;
 				}
-				string text2 = provisionedFavoriteFolder.getFolderName();
-				if (text2 == null)
+				string folderName = provisionedFavoriteFolder.getFolderName();
+				if (folderName == null)
 				{
 					// An unnamed folder, such as the root list, shows the favourites title.
-					text2 = SideBarMessages.FavoritesTitle;
+					folderName = SideBarMessages.FavoritesTitle;
 				}
-				int num = java.lang.String.instancehelper_length(text);
+				int pathLength = java.lang.String.instancehelper_length(text);
 				
-				if (num == 0)
+				if (pathLength == 0)
 				{
-					text = text2;
+					text = folderName;
 				}
 				else
 				{
-					text = new System.Text.StringBuilder(java.lang.String.valueOf(text2)).Append(" ").Append(">").Append(" ").Append(text).ToString();
+					text = new System.Text.StringBuilder(java.lang.String.valueOf(folderName)).Append(" ").Append(">").Append(" ").Append(text).ToString();
 				}
 
 				provisionedFavoriteFolder = provisionedFavoriteFolder.getParent();

@@ -178,20 +178,20 @@ namespace com.daltedor.sharepoint.view
 		{
 			// Keys take the same "field:value" form that getId builds. A key with no colon is
 			// treated as a bare item id.
-			int num = key.IndexOf(':');
-			if (num == -1)
+			int colon = key.IndexOf(':');
+			if (colon == -1)
 			{
 				return getChildByKey(BY_ID + key);
 			}
-			string text = key.Substring(0, num);
-			string key2 = key.Substring(num + 1);
+			string fieldName = key.Substring(0, colon);
+			string value = key.Substring(colon + 1);
 			// The field prefix must name this node's child field, compared case-insensitively.
 			// Otherwise no child here can match.
-			if (!string.Equals(text, _grpChildFldName, StringComparison.OrdinalIgnoreCase))
+			if (!string.Equals(fieldName, _grpChildFldName, StringComparison.OrdinalIgnoreCase))
 			{
 				return null;
 			}
-			return getChildByKey(key2);
+			return getChildByKey(value);
 		}
 		
 		[LineNumberTable(new byte[]
@@ -309,27 +309,27 @@ namespace com.daltedor.sharepoint.view
 			if (groupByViewItem == null)
 			{
 				ArrayList arrayList = null;
-				string text2 = null;
+				string childFieldName = null;
 				if (_remainingGroups.size() > 0)
 				{
 					// The list is copied so sibling groups never share it. Its head becomes the
 					// new child's child field and the rest is passed down. For example, [B, C]
 					// gives the child field B and remaining [C].
 					arrayList = new ArrayList(_remainingGroups);
-					text2 = (string)arrayList.remove(0);
+					childFieldName = (string)arrayList.remove(0);
 				}
-				string text3 = null;
+				string childFieldDisplayName = null;
 				if (viewItem.getLibrary() != null)
 				{
 					FieldDefinition fieldDefinition = viewItem.getLibrary().getFieldDefinition(_grpChildFldName, false);
 					if (fieldDefinition != null)
 					{
-						text3 = fieldDefinition.getDisplayName();
+						childFieldDisplayName = fieldDefinition.getDisplayName();
 					}
 				}
 				// The field and its display name come from the first item that creates the group.
 				// Either may be null if that item has no metadata or library.
-				groupByViewItem = new GroupByViewItem(this, (viewItem.getMetadata() == null) ? null : viewItem.getMetadata().getField(this._grpChildFldName, true), this._grpChildFldName, text3, text, text2, arrayList, getGroupByColName());
+				groupByViewItem = new GroupByViewItem(this, (viewItem.getMetadata() == null) ? null : viewItem.getMetadata().getField(this._grpChildFldName, true), this._grpChildFldName, childFieldDisplayName, text, childFieldName, arrayList, getGroupByColName());
 				addChild(text, groupByViewItem);
 			}
 			return addToChildGroup(groupByViewItem, viewItem);
