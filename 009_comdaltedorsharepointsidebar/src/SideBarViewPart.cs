@@ -191,15 +191,15 @@ namespace com.daltedor.sharepoint.sidebar
 			}
 			this.getClipboard().setContents(new object[] { urls }, new global::org.eclipse.swt.dnd.Transfer[] { hTMLTransfer });
 			global::com.daltedor.sharepoint.view.IAccessibleItem[] copiedItems = items;
-			int num = 0;
+			int i = 0;
 			int n = copiedItems.Length;
 			// Usage is logged once per item, after the clipboard write, so a batch of three items
 			// gives three CopyAddress entries.
-			while (num < n)
+			while (i < n)
 			{
-				global::com.daltedor.sharepoint.view.IAccessibleItem item = copiedItems[num];
+				global::com.daltedor.sharepoint.view.IAccessibleItem item = copiedItems[i];
 				this.usageLogActivity(global::com.daltedor.configurations.UsageInfo.CopyAddress, item.getName(), null);
-				num++;
+				i++;
 			}
 		}
 		
@@ -218,13 +218,13 @@ namespace com.daltedor.sharepoint.sidebar
 			global::org.eclipse.swt.dnd.HTMLTransfer hTMLTransfer = global::org.eclipse.swt.dnd.HTMLTransfer.getInstance();
 			this.getClipboard().setContents(new object[] { urls }, new global::org.eclipse.swt.dnd.Transfer[] { hTMLTransfer });
 			global::com.daltedor.sharepoint.view.IAccessibleItem[] copiedItems = items;
-			int num = 0;
+			int i = 0;
 			int n = copiedItems.Length;
-			while (num < n)
+			while (i < n)
 			{
-				global::com.daltedor.sharepoint.view.IAccessibleItem item = copiedItems[num];
+				global::com.daltedor.sharepoint.view.IAccessibleItem item = copiedItems[i];
 				this.usageLogActivity(global::com.daltedor.configurations.UsageInfo.CopyLinkWithDocumentID, item.getName(), null);
-				num++;
+				i++;
 			}
 		}
 		

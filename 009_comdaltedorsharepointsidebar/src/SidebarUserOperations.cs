@@ -649,15 +649,15 @@ namespace com.daltedor.sharepoint.sidebar
                     int num = array.Length;
                     for (int i = 0; i < num; i++)
                     {
-                        string text = array[i];
-                        FieldValue fieldValue = metaDataItem.getFieldValue(text);
+                        string fieldName = array[i];
+                        FieldValue fieldValue = metaDataItem.getFieldValue(fieldName);
                         if (fieldValue is StringValue)
                         {
-                            string text2 = ((StringValue) fieldValue).getValue();
-                            if (JTextUtil.notEmpty(text2))
+                            string value = ((StringValue) fieldValue).getValue();
+                            if (JTextUtil.notEmpty(value))
                             {
-                                string text3 = java.lang.String.instancehelper_split(text2, ",")[0];
-                                return text3;
+                                string url = java.lang.String.instancehelper_split(value, ",")[0];
+                                return url;
                             }
                         }
                     }

@@ -354,12 +354,12 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 			{
 				// Width excludes the vertical scrollbar only while it is visible. For example, a
 				// 300-pixel grid with a 17-pixel bar gives a 283-pixel column.
-				int num = grid.getSize().x;
+				int width = grid.getSize().x;
 				if (verticalBar != null && verticalBar.isVisible())
 				{
-					num -= verticalBar.getSize().x;
+					width -= verticalBar.getSize().x;
 				}
-				column.setWidth(num);
+				column.setWidth(width);
 				org.eclipse.nebula.widgets.grid.GridItem[] items = grid.getItems();
 				int num2 = items.Length;
 				for (int i = 0; i < num2; i++)
@@ -370,7 +370,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 					{
 						// -1 leaves the height free, so the panel reports the height it needs at
 						// the fixed width. true flushes cached layout so the new width is honored.
-						org.eclipse.swt.graphics.Point point = composite.computeSize(num, -1, true);
+						org.eclipse.swt.graphics.Point point = composite.computeSize(width, -1, true);
 						gridItem.setHeight(point.y);
 					}
 				}
