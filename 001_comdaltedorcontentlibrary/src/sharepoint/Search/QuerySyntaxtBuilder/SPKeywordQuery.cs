@@ -32,7 +32,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
 		/// Holds the operator strings of the open sections, with the innermost on top. The
 		/// constructor opens an outer AND section, so while building the stack is never empty.
 		/// </summary>
-		protected readonly Stack<string> iz;
+		protected readonly Stack<string> _sectionOperators;
 		protected bool _isFirstElemInSection;
 		protected bool _addingFreeText;
 
@@ -44,18 +44,18 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
 		{
 			_isFirstElemInSection = that._isFirstElemInSection;
 
-			iz = new Stack<string>();
+			_sectionOperators = new Stack<string>();
 			// Stack.ToArray returns the items from top to bottom. Pushing them in reverse gives
 			// the copy the same top as the source.
-			string[] items = that.iz.ToArray();
+			string[] items = that._sectionOperators.ToArray();
 			// we need to preserve the order
 			for (int i = items.Length - 1; i >= 0; i--)
-				iz.Push(items[i]);
+				_sectionOperators.Push(items[i]);
 		}
 
 		public SPKeywordQuery(SPSite site, string description, bool useEnterpriseSearch) : base(site, description, useEnterpriseSearch)
 		{
-			iz = new Stack<string>();
+			_sectionOperators = new Stack<string>();
 			// Opens the outer AND section. No matching ")" is written for it, because beginSection
 			// only writes "(" when another section is already open.
 			beginAndSection();
@@ -79,9 +79,9 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
 		{
 			// Extra calls when no section is open do nothing, rather than throwing or writing a
 			// stray ")".
-			if (iz.Count > 0)
+			if (_sectionOperators.Count > 0)
 			{
-				iz.Pop();
+				_sectionOperators.Pop();
 				_queryText.Append(")");
 				_addingFreeText = false;
 			}
@@ -378,16 +378,16 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
 
         private void beginSection(string op)
         {
-            // This guard is needed because the base constructor may call beginAndSection before iz
+            // This guard is needed because the base constructor may call beginAndSection before _sectionOperators
             // is assigned.
-            if (iz == null) return;
-            if (iz.Count > 0)
+            if (_sectionOperators == null) return;
+            if (_sectionOperators.Count > 0)
             {
                 prependOperator();
                 _queryText.Append("(");
             }
 
-            iz.Push(op);
+            _sectionOperators.Push(op);
             _isFirstElemInSection = true;
         }
 
@@ -413,7 +413,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Search.QuerySyntaxtBuilder
 			// The first element of a section gets no operator. Every later element is preceded by
 			// the section's operator.
 			if (!_isFirstElemInSection)
-				_queryText.Append(iz.Peek());
+				_queryText.Append(_sectionOperators.Peek());
 			_isFirstElemInSection = false;
             _addingFreeText = false;
 		}
