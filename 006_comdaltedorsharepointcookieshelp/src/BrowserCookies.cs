@@ -109,7 +109,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         private BrowserCookies.HostInfo getHostInfo(String url)
         {
-            String str1 = url;
+            String originalUrl = url;
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies: calling getHostInfo('{0}')", new object[1]
         {
@@ -120,16 +120,16 @@ namespace com.daltedor.sharepoint.cookieshelper
             {
             java.util.Iterator iterator = (java.util.Iterator)this._recursiveUrls.iterator();
             while (iterator.hasNext()) {
-                String str2 = (String)iterator.next();
-                if (JFileUtil.urlStartsWith(str2, url))
+                String recursiveUrl = (String)iterator.next();
+                if (JFileUtil.urlStartsWith(recursiveUrl, url))
                 {
                     if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                         BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies: getHostInfo('{0}'). Found recursive url '{1}',", new object[2]
             {
               url,
-              str2
+              recursiveUrl
             }));
-                    url = str2;
+                    url = recursiveUrl;
                     break;
                 }
             }
@@ -142,7 +142,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                         BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies: finished getHostInfo('{0}'. Found hInfo of url '{1}') ", new object[2]
               {
-                (object) str1,
+                (object) originalUrl,
                 (object) url
               }));
                     return hostInfo;
@@ -155,7 +155,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies: finished getHostInfo('{0}'. Didn't find any hInfo) ", new object[1]
         {
-          (object) str1
+          (object) originalUrl
         }));
             return (BrowserCookies.HostInfo)null;
         }
@@ -415,7 +415,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             authenticationContext.ParentHwnd = hInfo.getParent() == null ? (string)null : java.lang.String.valueOf(((org.eclipse.swt.@internal.LONG)hInfo.getParent()).value);
             authenticationContext.FromAddCloud = false;
             authenticationContext.Title = hInfo.getTitle();
-            int num2 = locHandler.hasValidCookies() ? 1 : 0;
+            int validCookies = locHandler.hasValidCookies() ? 1 : 0;
             // Clears the WinInet cookies for the site and its Azure login url, then resets the
             // KMSI flag. It also marks the cookies invalid so that refreshCookies has to run.
             if (!OAuthHelper.postponeKMSI(authenticationContext.SiteUrl) && Office365Configuration.requiresKMSI(authenticationContext.SiteUrl) && !BrowserCookies._neverRemoveWininetCookies)
@@ -423,9 +423,9 @@ namespace com.daltedor.sharepoint.cookieshelper
                 OAuthHelper.removeWininetCookies(authenticationContext.SiteUrl);
                 OAuthHelper.removeWininetCookies(Office365AuthHelpers.getAzureLoginUrl(authenticationContext.SiteUrl));
                 Office365Configuration.setKMSI(authenticationContext.SiteUrl, false);
-                num2 = 0;
+                validCookies = 0;
             }
-            int cookies = num2 == 0 ? (!OAuthHelper.refreshCookies(authenticationContext, requestProvider) ? 0 : 1) : 1;
+            int cookies = validCookies == 0 ? (!OAuthHelper.refreshCookies(authenticationContext, requestProvider) ? 0 : 1) : 1;
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl cookies result: {0}", new object[1]
         {
@@ -585,23 +585,23 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (hostInfo == null)
                 return false;
             int statusCode = ExceptionUtils.getStatusCode(e);
-            int num = statusCode == 403 || ExceptionUtils.getErrorCode(e) == -2147024891 ? 1 : 0;
+            int refresh = statusCode == 403 || ExceptionUtils.getErrorCode(e) == -2147024891 ? 1 : 0;
             if (statusCode == 302 || statusCode == 307)
             {
                 if (this._foundStatusTriggersCookieRefresh)
-                    num = 1;
+                    refresh = 1;
             }
-            if (num == 0 && e is FrontPageException)
-                num = ((FrontPageException)e).getStatus().Status == 917656L ? 1 : 0;
+            if (refresh == 0 && e is FrontPageException)
+                refresh = ((FrontPageException)e).getStatus().Status == 917656L ? 1 : 0;
             // Keeps an earlier yes. Otherwise it answers yes only for an invalid-operation error
             // that is not a web exception.
-            num = num == 0 && (!ExceptionUtils.isInvalidOperationException(e) || ExceptionUtils.isWebException(e)) ? 0 : 1;
+            refresh = refresh == 0 && (!ExceptionUtils.isInvalidOperationException(e) || ExceptionUtils.isWebException(e)) ? 0 : 1;
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.refreshOnError: refresh = {0}", new object[1]
         {
-          (object) java.lang.Boolean.valueOf(num != 0)
+          (object) java.lang.Boolean.valueOf(refresh != 0)
         }));
-            return num != 0 && hostInfo.refreshedCookies(false);
+            return refresh != 0 && hostInfo.refreshedCookies(false);
         }
 
         /// <summary>

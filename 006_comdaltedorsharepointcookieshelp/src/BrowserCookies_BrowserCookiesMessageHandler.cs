@@ -37,29 +37,29 @@ namespace com.daltedor.sharepoint.cookieshelper
             {
                 if ("StoreCookie".Equals(commandName))
                 {
-                    string str1 = commandArgs[1];
-                    BrowserCookies.HostInfo cachedHostInfo = this.bc.getCachedHostInfo(str1);
+                    string siteUrl = commandArgs[1];
+                    BrowserCookies.HostInfo cachedHostInfo = this.bc.getCachedHostInfo(siteUrl);
                     if (cachedHostInfo != null)
                         cachedHostInfo.setCookies(JWebUtil.parseCookies(commandArgs[0]));
                     else
                         BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StoreCookie: host info for {0} not found", new object[1]
             {
-              (object) str1
+              (object) siteUrl
             }));
                 }
                 if (!"StorePostData".Equals(commandName))
                     return;
                 string str2 = commandArgs[0];
-                string str3 = commandArgs[1];
-                string str4 = commandArgs[2];
-                string str5 = commandArgs[3];
-                BrowserCookies.HostInfo cachedHostInfo1 = this.bc.getCachedHostInfo(str5);
+                string user = commandArgs[1];
+                string password = commandArgs[2];
+                string credentialsSiteUrl = commandArgs[3];
+                BrowserCookies.HostInfo cachedHostInfo1 = this.bc.getCachedHostInfo(credentialsSiteUrl);
                 if (cachedHostInfo1 != null)
-                    cachedHostInfo1.setNetworkCredentials(new SiteNetworkCredential(str3, str4, ""));
+                    cachedHostInfo1.setNetworkCredentials(new SiteNetworkCredential(user, password, ""));
                 else
                     BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StorePostData: host info for {0} not found", new object[1]
             {
-              (object) str5
+              (object) credentialsSiteUrl
             }));
             }
         }

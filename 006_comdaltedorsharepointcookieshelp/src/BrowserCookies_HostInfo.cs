@@ -132,23 +132,23 @@ namespace com.daltedor.sharepoint.cookieshelper
                             // are loaded into the cache below. Forms sign-in runs only when there
                             // are no valid cookies and the site does not use browser
                             // authentication.
-                            int num1 = !JColl.isNullOrEmpty((java.util.Collection)this.getCachedCookies()) || !locationHandler.hasValidCookies() ? 0 : 1;
-                            int num2 = !locationHandler.hasValidCookies() && !this.isBrowserAuthentication() ? 1 : 0;
-                            if (num2 != 0)
-                                num1 = this.bc.authenticate(requestProvider, this) ? 1 : 0;
-                            int num3 = OAuthHelper.useModernAuthDialog(this.getUrl()) ? 1 : 0;
-                            int num4 = num3 != 0 && OAuthHelper.ssoFeaturesEnabled() && this.getSocialType() == ContentSiteSocialType.SOCIAL ? 1 : 0;
+                            int connected = !JColl.isNullOrEmpty((java.util.Collection)this.getCachedCookies()) || !locationHandler.hasValidCookies() ? 0 : 1;
+                            int formsAuth = !locationHandler.hasValidCookies() && !this.isBrowserAuthentication() ? 1 : 0;
+                            if (formsAuth != 0)
+                                connected = this.bc.authenticate(requestProvider, this) ? 1 : 0;
+                            int useModernDialog = OAuthHelper.useModernAuthDialog(this.getUrl()) ? 1 : 0;
+                            int useOauth = useModernDialog != 0 && OAuthHelper.ssoFeaturesEnabled() && this.getSocialType() == ContentSiteSocialType.SOCIAL ? 1 : 0;
                             // A dialog opens only for browser authentication from an allowed
                             // network, and only when cookies are invalid or a SOCIAL SSO site
                             // needs a Graph refresh.
-                            int num5 = this.isBrowserAuthentication() && this.allowBrowserAuthentication() && (!locationHandler.hasValidCookies() || num4 != 0 && this.getSocialType() == ContentSiteSocialType.SOCIAL && MicrosoftGraphAuthentication.requiresAuthenticationRefresh(this.getUrl(), true)) ? 1 : 0;
+                            int showDialog = this.isBrowserAuthentication() && this.allowBrowserAuthentication() && (!locationHandler.hasValidCookies() || useOauth != 0 && this.getSocialType() == ContentSiteSocialType.SOCIAL && MicrosoftGraphAuthentication.requiresAuthenticationRefresh(this.getUrl(), true)) ? 1 : 0;
                             BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: Before dialog: showDialog={0} (useOauth={1}, hasValidCookies={2})", new object[3]
                 {
-                  (object) java.lang.Boolean.valueOf(num5 != 0),
-                  (object) java.lang.Boolean.valueOf(num4 != 0),
+                  (object) java.lang.Boolean.valueOf(showDialog != 0),
+                  (object) java.lang.Boolean.valueOf(useOauth != 0),
                   (object) java.lang.Boolean.valueOf(locationHandler.hasValidCookies())
                 }));
-                            if (num5 != 0)
+                            if (showDialog != 0)
                             {
                                 // Before an Office 365 dialog, the WinInet cookies for the
                                 // configured login urls and for the site itself are cleared,
@@ -165,20 +165,20 @@ namespace com.daltedor.sharepoint.cookieshelper
                                 }
                                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: Opening dialog: useModernDialog={0} _fillOfficeFormsAuth={1}", new object[2]
                   {
-                    (object) java.lang.Boolean.valueOf(num3 != 0),
+                    (object) java.lang.Boolean.valueOf(useModernDialog != 0),
                     (object) java.lang.Boolean.valueOf(this.bc._fillOfficeFormsAuth)
                   }));
                                 // The modern dialog or the forms-fill setting selects OAuth
                                 // sign-in; otherwise the embedded browser is used.
-                                num1 = (num3 != 0 || this.bc._fillOfficeFormsAuth ? this.bc.invokeOAuthOnUrl(requestProvider, this, locationHandler, num4 != 0) : this.bc.invokeBrowserOnUrl(requestProvider, this, locationHandler)) ? 1 : 0;
+                                connected = (useModernDialog != 0 || this.bc._fillOfficeFormsAuth ? this.bc.invokeOAuthOnUrl(requestProvider, this, locationHandler, useOauth != 0) : this.bc.invokeBrowserOnUrl(requestProvider, this, locationHandler)) ? 1 : 0;
                             }
                             BrowserCookies.LOG.fine("BrowserCookies.getCookies: getting cookies for getCookies");
                             lock (this)
                             {
-                                bool flag = this.hasFedAuth(list);
+                                bool hadFedAuth = this.hasFedAuth(list);
                                 // WinInet cookies are reloaded after a successful sign-in, or when
                                 // nothing was available at all.
-                                if (num1 != 0 || JColl.isNullOrEmpty((java.util.Collection)list))
+                                if (connected != 0 || JColl.isNullOrEmpty((java.util.Collection)list))
                                 {
                                     list = OAuthHelper.getWinInetCookies(this._url);
                                     if (JColl.hasElements((java.util.Collection)list))
@@ -187,7 +187,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                                 // The connect time is stamped only when a sign-in was attempted
                                 // and a FedAuth cookie present before is still present. If FedAuth
                                 // was lost, there is no stamp, so the next call tries again.
-                                if ((num5 != 0 || num2 != 0) && (!flag || this.hasFedAuth(list)))
+                                if ((showDialog != 0 || formsAuth != 0) && (!hadFedAuth || this.hasFedAuth(list)))
                                     this._lastConnect = java.lang.System.currentTimeMillis();
                                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: result len of getting cookies: {0}", new object[1]
