@@ -261,9 +261,9 @@ namespace com.daltedor.contentlibrary.sharepoint.Search
 
         public int CompareTo(object obj)
         {
-            var obj1 = obj as SPEnterpriseSearchItem;
-            if (obj1 == null) throw new ArgumentException("Compared object is not SPEnterpriseSearchItem");
-            return CompareTo(obj1);
+            var item = obj as SPEnterpriseSearchItem;
+            if (item == null) throw new ArgumentException("Compared object is not SPEnterpriseSearchItem");
+            return CompareTo(item);
         }
 
         #endregion
