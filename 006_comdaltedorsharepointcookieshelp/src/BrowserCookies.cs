@@ -75,8 +75,8 @@ namespace com.daltedor.sharepoint.cookieshelper
         public BrowserCookies()
         {
             this._hostInfos = new CaseInsensitiveHashTable();
-            this._recursiveUrls = (java.util.List)new java.util.ArrayList();
-            this._invalidHttpStatuses = (java.util.List)new java.util.ArrayList();
+            this._recursiveUrls = new java.util.ArrayList();
+            this._invalidHttpStatuses = new java.util.ArrayList();
             this._hideDialogInterval = 5L;
         }
 
@@ -99,7 +99,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         [MethodImpl(MethodImplOptions.Synchronized)]
         private BrowserCookies.HostInfo getCachedHostInfo(string url)
         {
-            return (BrowserCookies.HostInfo)this._hostInfos.get((object)url);
+            return (BrowserCookies.HostInfo)this._hostInfos.get(url);
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             url = BrowserCookies.trimUrl(url);
             lock (this._recursiveUrls)
             {
-            java.util.Iterator iterator = (java.util.Iterator)this._recursiveUrls.iterator();
+            java.util.Iterator iterator = this._recursiveUrls.iterator();
             while (iterator.hasNext()) {
                 String recursiveUrl = (String)iterator.next();
                 if (JFileUtil.urlStartsWith(recursiveUrl, url))
@@ -142,8 +142,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                     if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                         BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies: finished getHostInfo('{0}'. Found hInfo of url '{1}') ", new object[2]
               {
-                (object) originalUrl,
-                (object) url
+                originalUrl,
+                url
               }));
                     return hostInfo;
                 }
@@ -155,9 +155,9 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies: finished getHostInfo('{0}'. Didn't find any hInfo) ", new object[1]
         {
-          (object) originalUrl
+          originalUrl
         }));
-            return (BrowserCookies.HostInfo)null;
+            return null;
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         [MethodImpl(MethodImplOptions.Synchronized)]
         private void setCachedHostInfo(BrowserCookies.HostInfo info, string url)
         {
-            this._hostInfos.put(url, (object)info);
+            this._hostInfos.put(url, info);
         }
 
         /// <summary>
@@ -182,18 +182,18 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         public virtual object getProperty(string siteUrl, string propName)
         {
-            String text = (String)null;
+            String text = null;
             BrowserCookies.HostInfo hostInfo = this.getHostInfo(siteUrl);
             if (hostInfo != null && "PropIsOffice365".Equals(propName))
                 text = java.lang.Boolean.toString(hostInfo._isOffice365);
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getProperty: url: {0}, propName: {1}, retval: {2}", new object[3]
         {
-          (object) siteUrl,
-          (object) propName,
+          siteUrl,
+          propName,
           text != null ? (object) text : (object) "null"
         }));
-            return (object)text;
+            return text;
         }
 
         private static bool getBooleanAttributeValue(IConfigurationElement elem, string attrName)
@@ -245,7 +245,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         private void getInvalidHttpStatuses(IConfigurationElement elem)
         {
-            this._invalidHttpStatuses.add((object)java.lang.Integer.valueOf(404));
+            this._invalidHttpStatuses.add(java.lang.Integer.valueOf(404));
             string attributeValue = BrowserCookies.getAttributeValue(elem, "invalid-http-status");
             if (!JTextUtil.notEmpty(attributeValue))
                 return;
@@ -254,8 +254,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                 try
                 {
                     java.lang.Integer integer = java.lang.Integer.valueOf(str);
-                    if (!this._invalidHttpStatuses.contains((object)integer))
-                        this._invalidHttpStatuses.add((object)integer);
+                    if (!this._invalidHttpStatuses.contains(integer))
+                        this._invalidHttpStatuses.add(integer);
                 }
                 catch (java.lang.NumberFormatException)
                 {
@@ -289,8 +289,8 @@ namespace com.daltedor.sharepoint.cookieshelper
             url = BrowserCookies.trimUrl(url);
             lock (this._recursiveUrls)
             {
-                if (isRecursive && !this._recursiveUrls.contains((object)url))
-                    this._recursiveUrls.add((object)url);
+                if (isRecursive && !this._recursiveUrls.contains(url))
+                    this._recursiveUrls.add(url);
             }
             BrowserCookies.HostInfo hostInfo = this.getCachedHostInfo(url);
             if (hostInfo != null)
@@ -334,7 +334,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             url = BrowserCookies.trimUrl(url);
             lock (this._recursiveUrls)
             {
-                this._recursiveUrls.remove((object)url);
+                this._recursiveUrls.remove(url);
             }
             BrowserCookies.HostInfo cachedHostInfo = this.getCachedHostInfo(url);
             if (cachedHostInfo == null)
@@ -359,7 +359,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     return hostInfo;
                 ++index;
             }
-            return (BrowserCookies.HostInfo)null;
+            return null;
         }
 
         /// <summary>
@@ -401,14 +401,14 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl: connecting browser to {0}", new object[1]
         {
-          (object) hInfo.getUrl()
+          hInfo.getUrl()
         }));
             AuthenticationContext authenticationContext = new AuthenticationContext();
             authenticationContext.SiteUrl = hInfo.getUrl();
             authenticationContext.TargetUrl = locHandler.getTargetUrl();
             authenticationContext.OptionalStartUrl = locHandler.getStartUrl();
             authenticationContext.FormsUrl = new java.lang.StringBuilder().append(authenticationContext.SiteUrl).append(this._formsElementPath).toString();
-            authenticationContext.LoginPrompt = (string)null;
+            authenticationContext.LoginPrompt = null;
             authenticationContext.SSO = hInfo.getSocialType() == ContentSiteSocialType.SOCIAL;
             // The parent window handle is passed as a decimal string, or as null when no parent
             // was registered.
@@ -429,7 +429,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl cookies result: {0}", new object[1]
         {
-          (object) java.lang.Boolean.valueOf(cookies != 0)
+          java.lang.Boolean.valueOf(cookies != 0)
         }));
             // The user check runs only after cookies were obtained and only when the caller asked
             // for an access refresh. The user is read from the cached cookies, or from the WinInet
@@ -467,7 +467,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     {
                         BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl cookie user '{0}' not connected to Azure AD", new object[1]
             {
-              (object) currentUser
+              currentUser
             }));
                         cookies = 0;
                     }
@@ -475,14 +475,14 @@ namespace com.daltedor.sharepoint.cookieshelper
                     {
                         BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl token user '{0}' does not match cookie user '{1}'", new object[2]
             {
-              (object) fromAccessToken,
-              (object) currentUser
+              fromAccessToken,
+              currentUser
             }));
                         string text = JTextUtil.format(CommonMessages.UserMismatcRetryhDialogText, new object[3]
             {
-              (object) authenticationContext.SiteUrl,
-              (object) currentUser,
-              (object) fromAccessToken
+              authenticationContext.SiteUrl,
+              currentUser,
+              fromAccessToken
             });
                         JUIUtil.openWarningMessageBox(CommonMessages.MSGraphDialogTitle, text, (Shell)null);
                     }
@@ -506,21 +506,21 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeBrowserOnUrl: connecting browser to {0}", new object[1]
         {
-          (object) hInfo.getUrl()
+          hInfo.getUrl()
         }));
             if (!locHandler.isValidSiteurl())
             {
                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeBrowserOnUrl: site URL is not valid: {0}", new object[1]
           {
-            (object) hInfo.getUrl()
+            hInfo.getUrl()
           }));
                 return true;
             }
-            this._browserDialogManager.execute(this._hideDialogInterval * BrowserCookies.MillInSeconds, new object[1] { (object) hInfo }, new object[3]
+            this._browserDialogManager.execute(this._hideDialogInterval * BrowserCookies.MillInSeconds, new object[1] { hInfo }, new object[3]
       {
-        (object) locHandler,
-        (object) hInfo,
+        locHandler,
+        hInfo,
         null
       });
             BrowserCookies.LOG.fine("BrowserCookies.invokeBrowserOnUrl: succeeded");
@@ -553,11 +553,11 @@ namespace com.daltedor.sharepoint.cookieshelper
             while (index < length)
             {
                 BrowserCookies.HostInfo hostInfo = cachedHostInfos[index];
-                if (hostInfo != info2 && !((java.util.List)arrayList).contains((object)hostInfo.getUrl()))
-                    ((java.util.List)arrayList).add((object)hostInfo.getUrl());
+                if (hostInfo != info2 && !arrayList.contains(hostInfo.getUrl()))
+                    arrayList.add(hostInfo.getUrl());
                 ++index;
             }
-            string matchingUrlByHost = WebHelpers.getMatchingUrlByHost((string[])((java.util.List)arrayList).toArray((object[])new string[((java.util.List)arrayList).size()]), url);
+            string matchingUrlByHost = WebHelpers.getMatchingUrlByHost((string[])arrayList.toArray((object[])new string[arrayList.size()]), url);
             return JTextUtil.notEmpty(matchingUrlByHost) ? this.getHostInfo(matchingUrlByHost) : (BrowserCookies.HostInfo)null;
         }
 
@@ -599,7 +599,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.refreshOnError: refresh = {0}", new object[1]
         {
-          (object) java.lang.Boolean.valueOf(refresh != 0)
+          java.lang.Boolean.valueOf(refresh != 0)
         }));
             return refresh != 0 && hostInfo.refreshedCookies(false);
         }
@@ -626,7 +626,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.waitIfConnecting: return {0}", new object[1]
         {
-          (object) java.lang.Boolean.valueOf(num != 0)
+          java.lang.Boolean.valueOf(num != 0)
         }));
             return num != 0;
         }
@@ -637,7 +637,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         public virtual bool isTrue(string siteUrl, string propName)
         {
             object obj = this.getProperty(siteUrl, propName);
-            if (obj != null && obj.Equals((object)java.lang.Boolean.TRUE.toString()))
+            if (obj != null && obj.Equals(java.lang.Boolean.TRUE.toString()))
                 return true;
             return false;
         }
@@ -672,17 +672,17 @@ namespace com.daltedor.sharepoint.cookieshelper
             BrowserCookies._removeWininetCookies = JTextUtil.IsNullOrEmpty(removeOnStart) || JTextUtil.isTrue(removeOnStart);
             if (BrowserCookies._removeWininetCookies)
             {
-                this._removeWininetCookiesUrls = (java.util.List)new java.util.ArrayList();
+                this._removeWininetCookiesUrls = new java.util.ArrayList();
                 foreach (AzureApplicationInfo applicationInfo in AzureApplicationInfo.getAzureApplicatios())
-                    this._removeWininetCookiesUrls.add((object)applicationInfo.LoginUrl);
+                    this._removeWininetCookiesUrls.add(applicationInfo.LoginUrl);
                 string removeUrls = BrowserCookies.getAttributeValue(elem, "remove-wininet-cookies-on-start", "url");
                 if (JTextUtil.notEmpty(removeUrls))
                 {
                     foreach (string item in java.lang.String.instancehelper_split(removeUrls, ";"))
                     {
                         string removeUrl = item.Trim();
-                        if (!this._removeWininetCookiesUrls.contains((object)removeUrl))
-                            this._removeWininetCookiesUrls.add((object)removeUrl);
+                        if (!this._removeWininetCookiesUrls.contains(removeUrl))
+                            this._removeWininetCookiesUrls.add(removeUrl);
                     }
                 }
             }

@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 if (globalApplicationMessageListener == null)
                     BrowserCookies.LOG.severe("BrowserCookies.BrowserCookiesMessageHandler: global listener not initialized");
                 else
-                    globalApplicationMessageListener.getProperties().setProperty("BrowserCookiesMessageHandler", (object)cookiesMessageHandler);
+                    globalApplicationMessageListener.getProperties().setProperty("BrowserCookiesMessageHandler", cookiesMessageHandler);
             }
 
             /// <summary>
@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     else
                         BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StoreCookie: host info for {0} not found", new object[1]
             {
-              (object) siteUrl
+              siteUrl
             }));
                 }
                 if (!"StorePostData".Equals(commandName))
@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 else
                     BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StorePostData: host info for {0} not found", new object[1]
             {
-              (object) credentialsSiteUrl
+              credentialsSiteUrl
             }));
             }
         }

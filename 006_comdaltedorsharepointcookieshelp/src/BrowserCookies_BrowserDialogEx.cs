@@ -43,8 +43,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                     if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                         BrowserCookies.LOG.log(java.util.logging.Level.FINE, JTextUtil.format("BrowserCookies.BrowserDialog: result of OPTIONS after getting cookies {0}, {1}", new object[2]
               {
-                (object) java.lang.Integer.valueOf(officeFormsResult.httpStatus),
-                (object) JTextUtil.join(",", (object[])officeFormsResult.data)
+                java.lang.Integer.valueOf(officeFormsResult.httpStatus),
+                JTextUtil.join(",", (object[])officeFormsResult.data)
               }));
                 }
                 this.closeBrowser(this.bc._closeBrowser);
@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 if (this.bc._liveBrowser == null || this.bc._liveBrowser.isDisposed())
                 {
                     this.bc._liveBrowser = new Browser(area, 0);
-                    this.bc._liveBrowser.setLayoutData((object)new GridData(4, 4, true, true));
+                    this.bc._liveBrowser.setLayoutData(new GridData(4, 4, true, true));
                 }
                 else
                 {
@@ -82,19 +82,19 @@ namespace com.daltedor.sharepoint.cookieshelper
                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.BrowserDialog.close browser: {0}", new object[1]
             {
-              (object) java.lang.Boolean.valueOf(num != 0)
+              java.lang.Boolean.valueOf(num != 0)
             }));
                 this.bc._liveBrowser.removeLocationListener(this._locListener);
                 if (num != 0)
                 {
                     this.bc._liveBrowser.dispose();
-                    this.bc._liveBrowser = (Browser)null;
+                    this.bc._liveBrowser = null;
                 }
                 else
                 {
                     if (this.bc._hiddenShell == null || this.bc._hiddenShell.isDisposed())
                         this.bc._hiddenShell = new Shell();
-                    this.bc._liveBrowser.setParent((Composite)this.bc._hiddenShell);
+                    this.bc._liveBrowser.setParent(this.bc._hiddenShell);
                     if (this.bc._keepBrowserLastLocation)
                         return;
                     this.bc._liveBrowser.setText("");

@@ -49,8 +49,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                         if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                             BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.BrowserDialog.changed: event location: {0} last location: {1}", new object[2]
                     {
-                      (object) @event.location,
-                      (object) this._dialog._lastLocation
+                      @event.location,
+                      this._dialog._lastLocation
                     }));
                         this._dialog._hInfo.addToHistory(@event.location);
                         this._dialog._lastLocation = JTextUtil.nullToEmpty(@event.location);
@@ -70,8 +70,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                         bool targetMatch = this._dialog._locHandler.isTargetMatch(this._dialog._lastLocation);
                         BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.BrowserDialog.changed: autoClose: {0} target match last location: {1}", new object[2]
                   {
-                    (object) java.lang.Boolean.valueOf(BrowserAuthenticationConfiguration.BrowserAuthAutoClose.isTrue()),
-                    (object) java.lang.Boolean.valueOf(targetMatch)
+                    java.lang.Boolean.valueOf(BrowserAuthenticationConfiguration.BrowserAuthAutoClose.isTrue()),
+                    java.lang.Boolean.valueOf(targetMatch)
                   }));
                         // Closes only when auto-close is configured and the target page is
                         // reached. The close runs through CloseDialogJob on the UI thread.

@@ -49,7 +49,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             public override void finalizeDialogRun()
             {
                 // Frees the slot before the base finalize, so the next caller can claim it.
-                this.bc._browserHostOpen = (BrowserCookies.HostInfo)null;
+                this.bc._browserHostOpen = null;
                 base.finalizeDialogRun();
             }
         }

@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 this._loginResult = -1;
                 this._socialType = sType;
                 this._parent = parent;
-                String networkHierarchyConfig = JTextUtil.format("fill-office-forms-authentication\\{0}", new object[1] { (object)JWebUtil.getTopLevelSiteURL(this._url) });
+                String networkHierarchyConfig = JTextUtil.format("fill-office-forms-authentication\\{0}", new object[1] { JWebUtil.getTopLevelSiteURL(this._url) });
                 this._userFieldName = BrowserCookies.getAttributeValue(bc._configElement, networkHierarchyConfig, "user-field-name");
                 this._passwordFieldName = BrowserCookies.getAttributeValue(bc._configElement, networkHierarchyConfig, "password-field-name");
                 // Cached cookies are used unless configuration turns them off.
@@ -97,8 +97,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                         if (keyValueArray[index] != null && BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                             BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: used predefined cookie {0} with value {1}", new object[2]
                 {
-                  (object) keyValueArray[index].key,
-                  (object) keyValueArray[index].value
+                  keyValueArray[index].key,
+                  keyValueArray[index].value
                 }));
                     }
                     BrowserCookies.LOG.fine("BrowserCookies.getCookies: Returning with predefined cookies.");
@@ -113,8 +113,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                     {
                         BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: returning (shouldReconnect()={0} hasCachedCookies()={1}", new object[2]
               {
-                (object) java.lang.Boolean.valueOf(this.shouldReconnect()),
-                (object) java.lang.Boolean.valueOf(this.hasCachedCookies())
+                java.lang.Boolean.valueOf(this.shouldReconnect()),
+                java.lang.Boolean.valueOf(this.hasCachedCookies())
               }));
                         return (KeyValue[])list.toArray((object[])new KeyValue[0]);
                     }
@@ -144,9 +144,9 @@ namespace com.daltedor.sharepoint.cookieshelper
                             int showDialog = this.isBrowserAuthentication() && this.allowBrowserAuthentication() && (!locationHandler.hasValidCookies() || useOauth != 0 && this.getSocialType() == ContentSiteSocialType.SOCIAL && MicrosoftGraphAuthentication.requiresAuthenticationRefresh(this.getUrl(), true)) ? 1 : 0;
                             BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: Before dialog: showDialog={0} (useOauth={1}, hasValidCookies={2})", new object[3]
                 {
-                  (object) java.lang.Boolean.valueOf(showDialog != 0),
-                  (object) java.lang.Boolean.valueOf(useOauth != 0),
-                  (object) java.lang.Boolean.valueOf(locationHandler.hasValidCookies())
+                  java.lang.Boolean.valueOf(showDialog != 0),
+                  java.lang.Boolean.valueOf(useOauth != 0),
+                  java.lang.Boolean.valueOf(locationHandler.hasValidCookies())
                 }));
                             if (showDialog != 0)
                             {
@@ -155,7 +155,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                                 // unless never-remove-wininet-cookies is set.
                                 if (BrowserCookies._removeWininetCookies && Office365AuthHelpers.isOffice365Url(this.getUrl()) && !BrowserCookies._neverRemoveWininetCookies)
                                 {
-                                    java.util.Iterator iterator = (java.util.Iterator)this.bc._removeWininetCookiesUrls.iterator();
+                                    java.util.Iterator iterator = this.bc._removeWininetCookiesUrls.iterator();
                                     while (iterator.hasNext())
                                     {
                                         String url = (String)iterator.next();
@@ -165,8 +165,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                                 }
                                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: Opening dialog: useModernDialog={0} _fillOfficeFormsAuth={1}", new object[2]
                   {
-                    (object) java.lang.Boolean.valueOf(useModernDialog != 0),
-                    (object) java.lang.Boolean.valueOf(this.bc._fillOfficeFormsAuth)
+                    java.lang.Boolean.valueOf(useModernDialog != 0),
+                    java.lang.Boolean.valueOf(this.bc._fillOfficeFormsAuth)
                   }));
                                 // The modern dialog or the forms-fill setting selects OAuth
                                 // sign-in; otherwise the embedded browser is used.
@@ -192,7 +192,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: result len of getting cookies: {0}", new object[1]
                       {
-                        (object) java.lang.Integer.valueOf(list.size())
+                        java.lang.Integer.valueOf(list.size())
                       }));
                             }
                             return (KeyValue[])list.toArray((object[])new KeyValue[0]);
@@ -218,7 +218,7 @@ namespace com.daltedor.sharepoint.cookieshelper
 
             public virtual String getTitle()
             {
-                return JTextUtil.format("{0} - {1}", new object[2] { (object)this.getUrl(), (object)Messages.BrowserAuthentication });
+                return JTextUtil.format("{0} - {1}", new object[2] { this.getUrl(), Messages.BrowserAuthentication });
             }
 
             /// <summary>
@@ -245,7 +245,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     if ((removeWininetCookies || BrowserCookies._refreshRemovesWininetCookies) && !BrowserCookies._neverRemoveWininetCookies)
                     {
                         OAuthHelper.removeWininetCookies(this._url);
-                        java.util.Iterator iterator = (java.util.Iterator)this._browsingHistory.iterator();
+                        java.util.Iterator iterator = this._browsingHistory.iterator();
                         while (iterator.hasNext())
                         {
                             String visitedUrl = (String)iterator.next();
@@ -335,7 +335,7 @@ namespace com.daltedor.sharepoint.cookieshelper
 
             public virtual void addToHistory(string visitedUrl)
             {
-                this._browsingHistory.add((object)visitedUrl);
+                this._browsingHistory.add(visitedUrl);
             }
 
             /// <summary>
@@ -437,7 +437,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     bool reconnect = !(this._lastRefresh < this._lastConnect && now <= this._lastConnect + this.bc._reconnectInterval * BrowserCookies.MillInSeconds);
                     BrowserCookies.LOG.fine(JTextUtil.format("shouldReconnect result = {0}", new object[1]
             {
-              (object) java.lang.Boolean.valueOf(reconnect)
+              java.lang.Boolean.valueOf(reconnect)
             }));
                     return reconnect;
                 }
@@ -458,7 +458,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             {
                 if (cookies != null)
                 {
-                    java.util.Iterator iterator = (java.util.Iterator)cookies.iterator();
+                    java.util.Iterator iterator = cookies.iterator();
                     while (iterator.hasNext())
                     {
                         KeyValue keyValue = (KeyValue)iterator.next();
