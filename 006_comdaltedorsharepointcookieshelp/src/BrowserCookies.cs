@@ -397,7 +397,6 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         private bool invokeOAuthOnUrl(WebRequestProvider requestProvider, BrowserCookies.HostInfo hInfo, JWebUtil.LocationHandler locHandler, bool refreshAccess)
         {
-            int num1 = refreshAccess ? 1 : 0;
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl: connecting browser to {0}", new object[1]
         {
@@ -434,7 +433,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             // The user check runs only after cookies were obtained and only when the caller asked
             // for an access refresh. The user is read from the cached cookies, or from the WinInet
             // cookies when the cache is empty.
-            if (cookies != 0 && num1 != 0)
+            if (cookies != 0 && refreshAccess)
             {
                 java.util.List list = (java.util.List)JTextUtil.valOrDefault((object)hInfo.getCachedCookies(), (object)OAuthHelper.getWinInetCookies(authenticationContext.SiteUrl));
                 string currentUser = Office365AuthHelpers.getCurrentUser(requestProvider, authenticationContext.SiteUrl, JWebUtil.getCookiesArray(list));
@@ -714,10 +713,8 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         public virtual void registerAuthentication(object parent, string siteURL, string siteConfigId, com.daltedor.contentlibrary.SiteNetworkCredential creds, com.daltedor.contentlibrary.AuthenticationType auth, com.daltedor.contentlibrary.ContentSiteSocialType sType, bool isRecursive, bool refreshUser)
         {
-            int num1 = isRecursive ? 1 : 0;
-            int num2 = refreshUser ? 1 : 0;
             if (auth == AuthenticationType.CUSTOM || auth == AuthenticationType.BROWSER)
-                this.addSiteUrl((com.daltedor.common.ExtLONG)parent, siteURL, siteConfigId, creds, num1 != 0, auth == AuthenticationType.BROWSER, sType, num2 != 0);
+                this.addSiteUrl((com.daltedor.common.ExtLONG)parent, siteURL, siteConfigId, creds, isRecursive, auth == AuthenticationType.BROWSER, sType, refreshUser);
             else
                 this.removeSiteUrl(siteURL);
         }
@@ -728,9 +725,8 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         public virtual void unregisterAuthentication(string url, bool forceKMSI)
         {
-            int num = forceKMSI ? 1 : 0;
             this.removeSiteUrl(url);
-            if (num == 0 || !Office365AuthHelpers.isOffice365Url(url))
+            if (!forceKMSI || !Office365AuthHelpers.isOffice365Url(url))
                 return;
             OAuthHelper.removeWininetCookies(Office365AuthHelpers.getAzureLoginUrl(url));
         }

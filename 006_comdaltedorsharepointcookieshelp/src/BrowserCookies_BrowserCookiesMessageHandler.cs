@@ -49,7 +49,6 @@ namespace com.daltedor.sharepoint.cookieshelper
                 }
                 if (!"StorePostData".Equals(commandName))
                     return;
-                string str2 = commandArgs[0];
                 string user = commandArgs[1];
                 string password = commandArgs[2];
                 string credentialsSiteUrl = commandArgs[3];

@@ -78,14 +78,13 @@ namespace com.daltedor.sharepoint.cookieshelper
             /// </summary>
             private void closeBrowser(bool closeBrowser)
             {
-                int num = closeBrowser ? 1 : 0;
                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.BrowserDialog.close browser: {0}", new object[1]
             {
-              java.lang.Boolean.valueOf(num != 0)
+              java.lang.Boolean.valueOf(closeBrowser)
             }));
                 this.bc._liveBrowser.removeLocationListener(this._locListener);
-                if (num != 0)
+                if (closeBrowser)
                 {
                     this.bc._liveBrowser.dispose();
                     this.bc._liveBrowser = null;

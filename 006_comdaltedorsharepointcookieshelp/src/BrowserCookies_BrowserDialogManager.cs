@@ -27,14 +27,13 @@ namespace com.daltedor.sharepoint.cookieshelper
             [MethodImpl(MethodImplOptions.Synchronized)]
             protected internal override bool checkIfOpen(bool setIsOpen, params object[] waitParams)
             {
-                int num = setIsOpen ? 1 : 0;
                 BrowserCookies.HostInfo hostInfo = (BrowserCookies.HostInfo)waitParams[0];
                 // With setIsOpen, this returns true and claims the slot only while no host holds
                 // it. Without setIsOpen, it returns true unless this very host owns the open
                 // dialog.
-                if ((num != 0 ? (this.bc._browserHostOpen == null ? 1 : 0) : (this.bc._browserHostOpen != hostInfo ? 1 : 0)) != 0)
+                if ((setIsOpen ? (this.bc._browserHostOpen == null ? 1 : 0) : (this.bc._browserHostOpen != hostInfo ? 1 : 0)) != 0)
                 {
-                    if (num != 0)
+                    if (setIsOpen)
                     {
                         this.bc._browserHostOpen = hostInfo;
                         base.checkIfOpen(true);

@@ -280,10 +280,9 @@ namespace com.daltedor.sharepoint.cookieshelper
             /// </summary>
             public virtual void setBrowserAuthentication(bool isBrowserAuthentication)
             {
-                int num = isBrowserAuthentication ? 1 : 0;
-                if (!this._isBrowserAuthentication && num != 0 && this.hasCachedCookies())
+                if (!this._isBrowserAuthentication && isBrowserAuthentication && this.hasCachedCookies())
                     this.refreshedCookies(true);
-                this._isBrowserAuthentication = num != 0;
+                this._isBrowserAuthentication = isBrowserAuthentication;
             }
 
             public virtual void enable()
@@ -303,8 +302,7 @@ namespace com.daltedor.sharepoint.cookieshelper
 
             public virtual void setRefreshUser(bool refreshUser)
             {
-                int num = refreshUser ? 1 : 0;
-                this._refreshUser = num != 0;
+                this._refreshUser = refreshUser;
             }
 
             public virtual void disable()
@@ -501,8 +499,7 @@ namespace com.daltedor.sharepoint.cookieshelper
 
             public virtual void setDirty(bool val)
             {
-                int num = val ? 1 : 0;
-                this._cred.setDirty(num != 0);
+                this._cred.setDirty(val);
             }
         }
     }

@@ -42,8 +42,7 @@ namespace com.daltedor.sharepoint.cookieshelper
 
             public virtual void setDirty(bool val)
             {
-                int num = val ? 1 : 0;
-                this._isDirty = num != 0;
+                this._isDirty = val;
             }
 
             private bool credIsEqual(SiteNetworkCredential cred)
