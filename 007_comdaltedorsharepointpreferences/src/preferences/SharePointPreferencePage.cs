@@ -116,7 +116,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
       public virtual void handleEvent(org.eclipse.swt.widgets.Event e)
       {
-        SharePointPreferencePage.accessSortColumn(outer, (org.eclipse.swt.widgets.TableColumn)(object)e.widget);
+        SharePointPreferencePage.accessSortColumn(outer, (org.eclipse.swt.widgets.TableColumn)e.widget);
         return ;
       }
     }
@@ -141,7 +141,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         // For example, selecting position 2 reads "index1", the second server.
         string text = new java.lang.StringBuilder("index").append(
 			SharePointPreferencePage.accessCboSocial(outer).getSelectionIndex() - 1).toString();
-        string server = (string)(object)SharePointPreferencePage.accessCboSocial(outer).getData(text);
+        string server = (string)SharePointPreferencePage.accessCboSocial(outer).getData(text);
         // Only the pending-changes map is updated here. The provider is not written until onApply,
         // and the group controls are refreshed without reloading the server list.
         SharePointPreferencePage.accessChanges(outer).put(SharePointPreferencePage.SocialNetworksServerName, server);
@@ -219,7 +219,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
       public override void widgetSelected(org.eclipse.swt.events.SelectionEvent e)
       {
-        bool selection = ((org.eclipse.swt.widgets.Button)(object)((org.eclipse.swt.events.TypedEvent)e).widget).getSelection();
+        bool selection = ((org.eclipse.swt.widgets.Button)e.widget).getSelection();
         SharePointPreferencePage.accessChanges(outer).put(SharePointPreferencePage.RunOnStartup, java.lang.String.valueOf(selection));
       }
     }
@@ -234,7 +234,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
       public override void widgetSelected(org.eclipse.swt.events.SelectionEvent e)
       {
-        bool selection = ((org.eclipse.swt.widgets.Button)(object)((org.eclipse.swt.events.TypedEvent)e).widget).getSelection();
+        bool selection = ((org.eclipse.swt.widgets.Button)e.widget).getSelection();
         SharePointPreferencePage.accessChanges(outer).put(SharePointPreferencePage.OpenTiledWithNotes, java.lang.String.valueOf(selection));
       }
     }
@@ -265,7 +265,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
       protected internal override string getTooltipText(org.eclipse.swt.widgets.Item item, org.eclipse.swt.graphics.Point pt)
       {
-        return SharePointPreferencePage.accessSubsitesStatusMsg(outer, (org.eclipse.swt.widgets.TableItem)(object)item);
+        return SharePointPreferencePage.accessSubsitesStatusMsg(outer, (org.eclipse.swt.widgets.TableItem)item);
       }
     }
 
@@ -531,9 +531,8 @@ namespace com.daltedor.sharepoint.preferences.preferences
     /// <summary>
     /// The flag is passed through unchanged.
     /// </summary>
-    internal static void accessRefreshSocialGroupControls(SharePointPreferencePage sppp, bool b)
+    internal static void accessRefreshSocialGroupControls(SharePointPreferencePage sppp, bool reloadServers)
     {
-      bool reloadServers = b ? true : false;
       sppp.refreshSocialGroupControls(reloadServers);
     }
     
@@ -1615,12 +1614,11 @@ namespace com.daltedor.sharepoint.preferences.preferences
     /// </summary>
     public override void setVisible(bool visible)
     {
-      bool flag = visible ? true : false;
-      if (flag)
+      if (visible)
       {
         fillSitesTable();
       }
-      base.setVisible(flag);
+      base.setVisible(visible);
     }
   }
 }
