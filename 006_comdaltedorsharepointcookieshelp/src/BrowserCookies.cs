@@ -198,12 +198,12 @@ namespace com.daltedor.sharepoint.cookieshelper
 
         private static bool getBooleanAttributeValue(IConfigurationElement elem, string attrName)
         {
-            return BrowserCookies.getBooleanAttributeValue(elem, attrName, (string)null);
+            return BrowserCookies.getBooleanAttributeValue(elem, attrName, null);
         }
 
         private static string getAttributeValue(IConfigurationElement elem, string attrName)
         {
-            return BrowserCookies.getAttributeValue(elem, attrName, (string)null);
+            return BrowserCookies.getAttributeValue(elem, attrName, null);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         {
             String text = com.daltedor.common.BrowserConfiguration.config.getProperty(attrName, propName);
             if (text == null && attrName != null)
-                text = Activator.getEclipsePreferences().get(attrName, (string)null);
+                text = Activator.getEclipsePreferences().get(attrName, null);
             if (text != null)
                 return text.Trim();
             return elem.getAttribute(attrName);
@@ -411,7 +411,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             authenticationContext.SSO = hInfo.getSocialType() == ContentSiteSocialType.SOCIAL;
             // The parent window handle is passed as a decimal string, or as null when no parent
             // was registered.
-            authenticationContext.ParentHwnd = hInfo.getParent() == null ? (string)null : java.lang.String.valueOf(((org.eclipse.swt.@internal.LONG)hInfo.getParent()).value);
+            authenticationContext.ParentHwnd = hInfo.getParent() == null ? null : java.lang.String.valueOf(((org.eclipse.swt.@internal.LONG)hInfo.getParent()).value);
             authenticationContext.FromAddCloud = false;
             authenticationContext.Title = hInfo.getTitle();
             int validCookies = locHandler.hasValidCookies() ? 1 : 0;
@@ -435,7 +435,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             // cookies when the cache is empty.
             if (cookies != 0 && refreshAccess)
             {
-                java.util.List list = (java.util.List)JTextUtil.valOrDefault((object)hInfo.getCachedCookies(), (object)OAuthHelper.getWinInetCookies(authenticationContext.SiteUrl));
+                java.util.List list = (java.util.List)JTextUtil.valOrDefault(hInfo.getCachedCookies(), OAuthHelper.getWinInetCookies(authenticationContext.SiteUrl));
                 string currentUser = Office365AuthHelpers.getCurrentUser(requestProvider, authenticationContext.SiteUrl, JWebUtil.getCookiesArray(list));
                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl cookie user : {0}", new object[1]

@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 this._userFieldName = BrowserCookies.getAttributeValue(bc._configElement, networkHierarchyConfig, "user-field-name");
                 this._passwordFieldName = BrowserCookies.getAttributeValue(bc._configElement, networkHierarchyConfig, "password-field-name");
                 // Cached cookies are used unless configuration turns them off.
-                this._useCachedCookies = JTextUtil.isTrue(BrowserCookies.getAttributeValue(bc._configElement, (String)null, "UseCachedCookies"), true);
+                this._useCachedCookies = JTextUtil.isTrue(BrowserCookies.getAttributeValue(bc._configElement, null, "UseCachedCookies"), true);
                 this._refreshUser = refreshUser;
                 if (!this.tryInitWhenNotSwtBrowser() && (this._socialType == ContentSiteSocialType.MYSITE || this._socialType == ContentSiteSocialType.FOLLOWED))
                     this.initFromSocial();
@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 }
                 else
                 {
-                    List list = (List)JTextUtil.valOrDefault((object)this.getCachedCookies(), (object)OAuthHelper.getWinInetCookies(this.getUrl()));
+                    List list = (List)JTextUtil.valOrDefault(this.getCachedCookies(), OAuthHelper.getWinInetCookies(this.getUrl()));
                     // Returns the cached or WinInet cookies without any sign-in when inside the
                     // reconnect window or when the cache holds cookies.
                     if (!this.shouldReconnect() || this.hasCachedCookies())
@@ -132,7 +132,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                             // are loaded into the cache below. Forms sign-in runs only when there
                             // are no valid cookies and the site does not use browser
                             // authentication.
-                            int connected = !JColl.isNullOrEmpty((java.util.Collection)this.getCachedCookies()) || !locationHandler.hasValidCookies() ? 0 : 1;
+                            int connected = !JColl.isNullOrEmpty(this.getCachedCookies()) || !locationHandler.hasValidCookies() ? 0 : 1;
                             int formsAuth = !locationHandler.hasValidCookies() && !this.isBrowserAuthentication() ? 1 : 0;
                             if (formsAuth != 0)
                                 connected = this.bc.authenticate(requestProvider, this) ? 1 : 0;
@@ -178,10 +178,10 @@ namespace com.daltedor.sharepoint.cookieshelper
                                 bool hadFedAuth = this.hasFedAuth(list);
                                 // WinInet cookies are reloaded after a successful sign-in, or when
                                 // nothing was available at all.
-                                if (connected != 0 || JColl.isNullOrEmpty((java.util.Collection)list))
+                                if (connected != 0 || JColl.isNullOrEmpty(list))
                                 {
                                     list = OAuthHelper.getWinInetCookies(this._url);
-                                    if (JColl.hasElements((java.util.Collection)list))
+                                    if (JColl.hasElements(list))
                                         this.setCookies(list);
                                 }
                                 // The connect time is stamped only when a sign-in was attempted
