@@ -621,13 +621,13 @@ namespace com.daltedor.sharepoint.cookieshelper
                 BrowserCookies.LOG.fine("BrowserCookies.waitIfConnecting: return false");
                 return false;
             }
-            int num = !com.daltedor.common.OAuthHelper.useSwtBrowser() ? (hostInfo.awaitInitialization() ? 1 : 0) : (_browserDialogManager.waitForDialogClose(false, hostInfo) ? 1 : 0);
+            int waited = !com.daltedor.common.OAuthHelper.useSwtBrowser() ? (hostInfo.awaitInitialization() ? 1 : 0) : (_browserDialogManager.waitForDialogClose(false, hostInfo) ? 1 : 0);
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.waitIfConnecting: return {0}", new object[1]
         {
-          java.lang.Boolean.valueOf(num != 0)
+          java.lang.Boolean.valueOf(waited != 0)
         }));
-            return num != 0;
+            return waited != 0;
         }
 
         /// <summary>
