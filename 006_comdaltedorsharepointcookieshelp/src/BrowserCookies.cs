@@ -259,9 +259,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 }
                 catch (java.lang.NumberFormatException)
                 {
-                    java.util.logging.Logger logger = BrowserCookies.LOG;
-                    string msg = new java.lang.StringBuilder().append("BrowserCookies.getInvalidHttpStatuses: value '").append(str).append("' is not valid HTTP status").toString();
-                    logger.warning(msg);
+                    BrowserCookies.LOG.warning(new java.lang.StringBuilder().append("BrowserCookies.getInvalidHttpStatuses: value '").append(str).append("' is not valid HTTP status").toString());
                 }
             }
         }

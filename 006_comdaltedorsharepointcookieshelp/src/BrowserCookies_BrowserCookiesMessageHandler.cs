@@ -19,12 +19,11 @@ namespace com.daltedor.sharepoint.cookieshelper
             public BrowserCookiesMessageHandler(BrowserCookies bc)
             {
                 this.bc = bc;
-                BrowserCookies.BrowserCookiesMessageHandler cookiesMessageHandler = this;
                 ICommonMessageListener globalApplicationMessageListener = JDirectMessage.getGlobalApplicationMessageListener();
                 if (globalApplicationMessageListener == null)
                     BrowserCookies.LOG.severe("BrowserCookies.BrowserCookiesMessageHandler: global listener not initialized");
                 else
-                    globalApplicationMessageListener.getProperties().setProperty("BrowserCookiesMessageHandler", cookiesMessageHandler);
+                    globalApplicationMessageListener.getProperties().setProperty("BrowserCookiesMessageHandler", this);
             }
 
             /// <summary>
