@@ -4243,7 +4243,7 @@ namespace com.daltedor.sharepoint.services
 
         public sealed class SearchService
         {
-            private readonly com.daltedor.sharepoint.services.Service.QueryService _lws;
+            private readonly com.daltedor.sharepoint.services.Service.QueryService _service;
             private readonly string _asmx;
             private readonly bool _isMoss;
             private readonly SharePointConnection _conn;
@@ -4260,20 +4260,20 @@ namespace com.daltedor.sharepoint.services
 
             internal SearchService(SharePointConnection conn, bool isMoss)
             {
-                _lws = new com.daltedor.sharepoint.services.Service.QueryService();
+                _service = new com.daltedor.sharepoint.services.Service.QueryService();
                 _isMoss = isMoss;
                 // isMoss picks between the Search and SPSearch endpoints. The same choice selects
                 // QueryEx or SPQueryEx.
                 _asmx = isMoss ? "Search.asmx" : "SPSearch.asmx";
                 _conn = conn;
-                conn.InitializeServiceReference(_lws, "_vti_bin/" + _asmx);
+                conn.InitializeServiceReference(_service, "_vti_bin/" + _asmx);
             }
 
             public string Query(string queryXml)
             {
                 try
                 {
-                    return _lws.Query(queryXml);
+                    return _service.Query(queryXml);
                 }
                 catch (SoapException ex)
                 {
@@ -4296,8 +4296,8 @@ namespace com.daltedor.sharepoint.services
                 try
                 {
                     if (_isMoss)
-                        return _lws.QueryEx(queryXml);
-                    return _lws.SPQueryEx(queryXml);
+                        return _service.QueryEx(queryXml);
+                    return _service.SPQueryEx(queryXml);
                 }
                 catch (SoapException ex)
                 {
@@ -4309,7 +4309,7 @@ namespace com.daltedor.sharepoint.services
             {
                 try
                 {
-                    return _lws.Registration(registrationXml);
+                    return _service.Registration(registrationXml);
                 }
                 catch (SoapException ex)
                 {
@@ -4321,7 +4321,7 @@ namespace com.daltedor.sharepoint.services
             {
                 try
                 {
-                    return _lws.Status();
+                    return _service.Status();
                 }
                 catch (SoapException ex)
                 {
@@ -4333,7 +4333,7 @@ namespace com.daltedor.sharepoint.services
             {
                 try
                 {
-                    return _lws.GetPortalSearchInfo();
+                    return _service.GetPortalSearchInfo();
                 }
                 catch (SoapException ex)
                 {
@@ -4345,7 +4345,7 @@ namespace com.daltedor.sharepoint.services
             {
                 try
                 {
-                    return _lws.GetSearchMetadata();
+                    return _service.GetSearchMetadata();
                 }
                 catch (SoapException ex)
                 {
@@ -4357,7 +4357,7 @@ namespace com.daltedor.sharepoint.services
             {
                 try
                 {
-                    _lws.RecordClick(clickInfoXml);
+                    _service.RecordClick(clickInfoXml);
                 }
                 catch (SoapException ex)
                 {
