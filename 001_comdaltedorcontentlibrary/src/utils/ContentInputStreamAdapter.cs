@@ -15,19 +15,19 @@ namespace com.daltedor.contentlibrary.utils
         private Stream _s2;
         private Stream _activeStream;
         private long _s1KnownLength;
-        private System.Net.WebResponse _d;
+        private System.Net.WebResponse _response;
 
-        public ContentInputStreamAdapter(Stream s, System.Net.WebResponse d)
-            : this(s, null, d)
+        public ContentInputStreamAdapter(Stream s, System.Net.WebResponse response)
+            : this(s, null, response)
         {
 
         }
 
-        public ContentInputStreamAdapter(Stream s1, Stream s2, System.Net.WebResponse d)
+        public ContentInputStreamAdapter(Stream s1, Stream s2, System.Net.WebResponse response)
         {
             this._activeStream = this._s1 = s1;
             this._s2 = s2;
-            this._d = d; 
+            this._response = response; 
         }
 
         public int read(byte[] buf, int off, int len)
@@ -63,7 +63,7 @@ namespace com.daltedor.contentlibrary.utils
         {
             // When there is a response, its ContentLength is the size, and that can be -1 if the
             // length is unknown.
-            return _d == null ? _s1.Length + (_s2 != null ? _s2.Length : 0) : _d.ContentLength;
+            return _response == null ? _s1.Length + (_s2 != null ? _s2.Length : 0) : _response.ContentLength;
         }
 
         /// <summary>
@@ -76,9 +76,9 @@ namespace com.daltedor.contentlibrary.utils
                 _s1.Close();
                 if (_s2 != null)
                     _s2.Close();
-                if (_d != null)
-                    _d.Close();
-                _d = null;
+                if (_response != null)
+                    _response.Close();
+                _response = null;
             }
             catch (System.IO.IOException ex)
             {
