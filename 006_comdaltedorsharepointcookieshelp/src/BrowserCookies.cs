@@ -167,7 +167,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         [MethodImpl(MethodImplOptions.Synchronized)]
         private BrowserCookies.HostInfo[] getCachedHostInfos()
         {
-            return (BrowserCookies.HostInfo[])this._hostInfos.values().toArray((object[])new BrowserCookies.HostInfo[0]);
+            return (BrowserCookies.HostInfo[])this._hostInfos.values().toArray(new BrowserCookies.HostInfo[0]);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -191,7 +191,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         {
           siteUrl,
           propName,
-          text != null ? (object) text : (object) "null"
+          text != null ? text : "null"
         }));
             return text;
         }
@@ -409,7 +409,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             authenticationContext.SSO = hInfo.getSocialType() == ContentSiteSocialType.SOCIAL;
             // The parent window handle is passed as a decimal string, or as null when no parent
             // was registered.
-            authenticationContext.ParentHwnd = hInfo.getParent() == null ? null : java.lang.String.valueOf(((org.eclipse.swt.@internal.LONG)hInfo.getParent()).value);
+            authenticationContext.ParentHwnd = hInfo.getParent() == null ? null : java.lang.String.valueOf(hInfo.getParent().value);
             authenticationContext.FromAddCloud = false;
             authenticationContext.Title = hInfo.getTitle();
             int validCookies = locHandler.hasValidCookies() ? 1 : 0;
@@ -438,7 +438,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl cookie user : {0}", new object[1]
           {
-            currentUser != null ? (object) currentUser : (object) "null"
+            currentUser != null ? currentUser : "null"
           }));
                 authenticationContext.LoginHint = currentUser;
                 OAuthHelper.refreshAccess(authenticationContext, false);
@@ -458,7 +458,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                         BrowserCookies.LOG.fine( JTextUtil.format("BrowserCookies.invokeOAuthOnUrl token user : {0}",new object[1]
           {
-            fromAccessToken != null ? (object) fromAccessToken : (object) "null"
+            fromAccessToken != null ? fromAccessToken : "null"
           }));
                     if (JTextUtil.IsNullOrEmpty(fromAccessToken))
                     {
@@ -481,7 +481,7 @@ namespace com.daltedor.sharepoint.cookieshelper
               currentUser,
               fromAccessToken
             });
-                        JUIUtil.openWarningMessageBox(CommonMessages.MSGraphDialogTitle, text, (Shell)null);
+                        JUIUtil.openWarningMessageBox(CommonMessages.MSGraphDialogTitle, text, null);
                     }
                 }
             }
@@ -554,8 +554,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                     arrayList.add(hostInfo.getUrl());
                 ++index;
             }
-            string matchingUrlByHost = WebHelpers.getMatchingUrlByHost((string[])arrayList.toArray((object[])new string[arrayList.size()]), url);
-            return JTextUtil.notEmpty(matchingUrlByHost) ? this.getHostInfo(matchingUrlByHost) : (BrowserCookies.HostInfo)null;
+            string matchingUrlByHost = WebHelpers.getMatchingUrlByHost((string[])arrayList.toArray(new string[arrayList.size()]), url);
+            return JTextUtil.notEmpty(matchingUrlByHost) ? this.getHostInfo(matchingUrlByHost) : null;
         }
 
         public virtual void onUserRefresh(string url)
@@ -695,7 +695,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             string allowedNetworks = BrowserCookies.getAttributeValue(elem, "allowed-networks");
             // A null list means no network restriction; allowBrowserAuthentication then allows
             // every address.
-            this._allowedNetworks = JTextUtil.notEmpty(allowedNetworks) ? java.lang.String.instancehelper_split(allowedNetworks, "[,;]") : (String[])null;
+            this._allowedNetworks = JTextUtil.notEmpty(allowedNetworks) ? java.lang.String.instancehelper_split(allowedNetworks, "[,;]") : null;
             this._allowedNetworksSubnetMask = BrowserCookies.getAttributeValue(elem, "allowed-networks-subnet-mask");
             string predefinedCookies = BrowserCookies.getAttributeValue(elem, "predefined-cookies");
             // Split on ';' followed by any number of spaces, so "a=1; b=2" gives two pairs.

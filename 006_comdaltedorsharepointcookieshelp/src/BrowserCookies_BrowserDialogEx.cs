@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                         BrowserCookies.LOG.log(java.util.logging.Level.FINE, JTextUtil.format("BrowserCookies.BrowserDialog: result of OPTIONS after getting cookies {0}, {1}", new object[2]
               {
                 java.lang.Integer.valueOf(officeFormsResult.httpStatus),
-                JTextUtil.join(",", (object[])officeFormsResult.data)
+                JTextUtil.join(",", officeFormsResult.data)
               }));
                 }
                 this.closeBrowser(this.bc._closeBrowser);

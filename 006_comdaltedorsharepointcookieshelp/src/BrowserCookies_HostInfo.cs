@@ -116,7 +116,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 java.lang.Boolean.valueOf(this.shouldReconnect()),
                 java.lang.Boolean.valueOf(this.hasCachedCookies())
               }));
-                        return (KeyValue[])list.toArray((object[])new KeyValue[0]);
+                        return (KeyValue[])list.toArray(new KeyValue[0]);
                     }
                     else
                     {
@@ -195,7 +195,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                         java.lang.Integer.valueOf(list.size())
                       }));
                             }
-                            return (KeyValue[])list.toArray((object[])new KeyValue[0]);
+                            return (KeyValue[])list.toArray(new KeyValue[0]);
                         }
                     }
                 }
@@ -228,7 +228,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             [MethodImpl(MethodImplOptions.Synchronized)]
             public virtual List getCachedCookies()
             {
-                return !this.hasCachedCookies() ? (List)null : this._cachedCookies;
+                return !this.hasCachedCookies() ? null : this._cachedCookies;
             }
 
             /// <summary>
@@ -253,7 +253,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                         }
                     }
                     this._browsingHistory.clear();
-                    this.setCookies((List)null);
+                    this.setCookies(null);
                 }
                 return true;
             }
@@ -325,7 +325,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                     }
                     catch (java.lang.InterruptedException ex)
                     {
-                        BrowserCookies.LOG.log(java.util.logging.Level.SEVERE, "HostInfo.awaitInitialization: thread was interrupted while awaiting for hInfo init", (System.Exception)ex);
+                        BrowserCookies.LOG.log(java.util.logging.Level.SEVERE, "HostInfo.awaitInitialization: thread was interrupted while awaiting for hInfo init", ex);
                     }
                 }
                 return false;
@@ -443,7 +443,7 @@ namespace com.daltedor.sharepoint.cookieshelper
 
             private bool allowBrowserAuthentication()
             {
-                if (JColl.hasElements((object[])this.bc._allowedNetworks))
+                if (JColl.hasElements(this.bc._allowedNetworks))
                     return JWebUtil.localIPAddressInAllowedRange(this.bc._allowedNetworks, this.bc._allowedNetworksSubnetMask);
                 return true;
             }

@@ -588,7 +588,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
     private void registerAccessibilityListener()
     {
-      _sitesListView.getAccessible().addAccessibleListener((org.eclipse.swt.accessibility.AccessibleListener)new SharePointPreferencePage.SitesAccessibleAdapter(this));
+      _sitesListView.getAccessible().addAccessibleListener(new SharePointPreferencePage.SitesAccessibleAdapter(this));
     }
 
     /// <summary>
@@ -1131,9 +1131,9 @@ namespace com.daltedor.sharepoint.preferences.preferences
         if (_hasLicense)
         {
 
-          _sitesListView.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.SitesSelectionListener(this));
-          _sitesListView.addMouseListener((org.eclipse.swt.events.MouseListener)new SharePointPreferencePage.SitesDoubleClickListener(this));
-          _sitesListView.addKeyListener((org.eclipse.swt.events.KeyListener)new SharePointPreferencePage.SitesKeyListener(this));
+          _sitesListView.addSelectionListener(new SharePointPreferencePage.SitesSelectionListener(this));
+          _sitesListView.addMouseListener(new SharePointPreferencePage.SitesDoubleClickListener(this));
+          _sitesListView.addKeyListener(new SharePointPreferencePage.SitesKeyListener(this));
         }
 
         _cBoHideLimitedOrNoAccessSit = new Button(gpList, SWT.CHECK);
@@ -1158,7 +1158,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         // fillSitesTable later resets this through canAddSite.
         _btnAdd.setEnabled(_hasLicense);
 
-        _btnAdd.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.AddSiteButtonListener(this));
+        _btnAdd.addSelectionListener(new SharePointPreferencePage.AddSiteButtonListener(this));
 
         _btnEdit = new Button(gpList, SWT.NONE);
         _btnEdit.setText(mnemonicsManager.assign(PreferenceMessages.MainPageEditSite));
@@ -1169,7 +1169,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         lbl_fd.top = new FormAttachment(_cBoHideLimitedOrNoAccessSit, 0, SWT.BOTTOM);
         _btnEdit.setLayoutData(lbl_fd);
 
-        _btnEdit.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.EditSiteButtonListener(this));
+        _btnEdit.addSelectionListener(new SharePointPreferencePage.EditSiteButtonListener(this));
 
         _btnRemove = new Button(gpList, SWT.NONE);
         _btnRemove.setText(mnemonicsManager.assign(PreferenceMessages.MainPageRemoveSite));
@@ -1180,7 +1180,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         lbl_fd.top = new FormAttachment(_cBoHideLimitedOrNoAccessSit, 0, SWT.BOTTOM);
         _btnRemove.setLayoutData(lbl_fd);
 
-        _btnRemove.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.RemoveSiteButtonListener(this));
+        _btnRemove.addSelectionListener(new SharePointPreferencePage.RemoveSiteButtonListener(this));
 
         Font ftLstArrow = JUIUtil.getFontFromCache("Lucida Sans Unicode", SWT.NORMAL);
 
@@ -1200,7 +1200,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         lbl_fd.top = new FormAttachment(_sitesListView, 30, SWT.TOP);
         _btnUp.setLayoutData(lbl_fd);
 
-        _btnUp.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.MoveUpButtonListener(this));
+        _btnUp.addSelectionListener(new SharePointPreferencePage.MoveUpButtonListener(this));
 
         _btnDown = new Button(gpList, SWT.NONE);
         _btnDown.setFont(ftLstArrow);
@@ -1213,7 +1213,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         lbl_fd.top = new FormAttachment(_btnUp, -5, SWT.BOTTOM);
         _btnDown.setLayoutData(lbl_fd);
 
-        _btnDown.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.MoveDownButtonListener(this));
+        _btnDown.addSelectionListener(new SharePointPreferencePage.MoveDownButtonListener(this));
 
 
 
@@ -1238,7 +1238,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         comboSocialLayout.verticalIndent = -5;
         comboSocialLayout.widthHint = JUIUtil.scale(200);
         _cboSocial.setLayoutData(comboSocialLayout);
-        _cboSocial.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.SocialServerSelectionListener(this));
+        _cboSocial.addSelectionListener(new SharePointPreferencePage.SocialServerSelectionListener(this));
         _cboSocial.setEnabled(_hasLicense);
 
         _chkShareLocations = new com.daltedor.common.controls.SettingsButton(gpCommunity, SWT.CHECK, SocialConfiguration.ShareLocations);
@@ -1327,7 +1327,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         intervalLabel.setText(PreferenceMessages.SharePointPreferencePageRefreshUpdatesEvery);
 
         _intervalSpinner = new Spinner(tcRefreshUpdateContainer, SWT.BORDER);
-        _intervalSpinner.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.IntervalSelectionListener(this));
+        _intervalSpinner.addSelectionListener(new SharePointPreferencePage.IntervalSelectionListener(this));
         // The arrows can reach 99990, while typing is limited to 4 digits. onApply clamps whatever
         // is recorded to 9999.
         _intervalSpinner.setMaximum(9999 * 10);
@@ -1359,7 +1359,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         btnVisibleColumnsSettingsLayout.verticalIndent = JUIUtil.scale(-5);
         btnVisibleColumnsSettings.setLayoutData(btnVisibleColumnsSettingsLayout);
         btnVisibleColumnsSettings.setText(mnemonicsManager.assign(PreferenceMessages.MainPageColumnsButton));
-        btnVisibleColumnsSettings.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.VisibleColumnsButtonListener(this));
+        btnVisibleColumnsSettings.addSelectionListener(new SharePointPreferencePage.VisibleColumnsButtonListener(this));
 
         com.daltedor.common.controls.SettingsButton chkClearTypeViews = new com.daltedor.common.controls.SettingsButton(viewGroup, SWT.RADIO, ViewConfiguration.UseDefaultView);
         chkClearTypeViews.setText(mnemonicsManager.assign(PreferenceMessages.MainPageViewsUseDefault));
@@ -1380,7 +1380,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         btnAdvancedSettingsLayout.verticalIndent = JUIUtil.scale(-3);
         btnAdvancedSettings.setLayoutData(btnAdvancedSettingsLayout);
 		btnAdvancedSettings.setText(mnemonicsManager.assign(PreferenceMessages.ViewsAdvancedSettingsButton));
-        btnAdvancedSettings.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.AdvancedSettingsButtonListener(this));
+        btnAdvancedSettings.addSelectionListener(new SharePointPreferencePage.AdvancedSettingsButtonListener(this));
 
         Group uploadGroup = new Group(comp, SWT.NONE);
 		uploadGroup.setLayoutData(new GridData(GridData.FILL, GridData.FILL, true, true));
@@ -1403,7 +1403,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         btnUploadSettingsLayout.verticalIndent = JUIUtil.scale(-5);
         btnUploadSettings.setLayoutData(btnUploadSettingsLayout);
         btnUploadSettings.setText(PreferenceMessages.SharePointPreferencePageUploadButton);
-        btnUploadSettings.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.UploadSettingsButtonListener(this));
+        btnUploadSettings.addSelectionListener(new SharePointPreferencePage.UploadSettingsButtonListener(this));
 
         Point btn2Size = btnUploadSettings.computeSize(-1, -1); // hack to fix the size of the buttons
         // The upload button gets at least the width of the columns button, so the two align.
@@ -1448,7 +1448,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
           runOnStartupLayout.horizontalSpan = 2;
           btnRunOnStartup.setLayoutData(runOnStartupLayout);
           btnRunOnStartup.setSelection(getRunOnStartup());
-          btnRunOnStartup.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.RunOnStartupListener(this));
+          btnRunOnStartup.addSelectionListener(new SharePointPreferencePage.RunOnStartupListener(this));
 
           Button btnStartTiled = new Button(appGorup, SWT.CHECK);
           btnStartTiled.setText(mnemonicsManager.assign(PreferenceMessages.MainPageStartTile));
@@ -1457,7 +1457,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
           btnStartTiled.setEnabled(!ApplicationConfiguration.getApplicationConfiguration().isOpenTiledReadOnly());
           btnStartTiled.setLayoutData(startTiledLayout);
           btnStartTiled.setSelection(getOpentTiledWithNotes());
-          btnStartTiled.addSelectionListener((org.eclipse.swt.events.SelectionListener)new SharePointPreferencePage.OpenTiledListener(this));
+          btnStartTiled.addSelectionListener(new SharePointPreferencePage.OpenTiledListener(this));
         }
 
         // The scrolled content size is set only after every group has been created. Setting it
