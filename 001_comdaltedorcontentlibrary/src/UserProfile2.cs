@@ -235,8 +235,8 @@ public class UserProfile2 {
             return s1;
         UserProperties[] props1 = s1.getPropertySources() , props2 = s2.getPropertySources();
         UserProperties[] props3 = new UserProperties[props1.Length + props2.Length];
-        System.Array.Copy((System.Array) props1 , (System.Array) props3 , props1.Length);
-        System.Array.Copy((System.Array) props2 , 0 , (System.Array) props3 , props1.Length , props2.Length);
+        System.Array.Copy(props1 , props3 , props1.Length);
+        System.Array.Copy(props2 , 0 , props3 , props1.Length , props2.Length);
         return new UserProfile2(props3);
     }
 
