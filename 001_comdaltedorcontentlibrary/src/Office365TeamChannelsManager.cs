@@ -77,7 +77,7 @@ namespace com.daltedor.contentlibrary
 				return channels;
 			}
 
-			var feed = (List<IDictionary<string, object>>)MicrosoftGraphServices.ReadFeedToEnd(
+			var feed = MicrosoftGraphServices.ReadFeedToEnd(
 				MicrosoftGraphServices.getTeamChannels(_team.getId(), ClientId),
 				"application/json;odata.streaming=true;IEEE754Compatible=false");
 			var list = MicrosoftGraphServices.ParseFeed(feed, 

@@ -233,7 +233,7 @@ namespace com.daltedor.sharepoint.services
         public override char GetChar(int ordinal)
         {
             object o = GetValue(ordinal);
-            if (o == null) return (char)'\0';
+            if (o == null) return '\0';
             if (!(o is char)) throw new InvalidCastException("Type is " + o.GetType().ToString());
             return (char)o;
         }

@@ -757,7 +757,7 @@ namespace com.daltedor.sharepoint.services
             view.Scope = GetAttributeValue(viewNode, "Scope");
             view.ModerationType = GetAttributeValue(viewNode, "ModerationType");
             var newTemplatesNode = viewNode["NewDocumentTemplates"];
-            view.NewTemplates = newTemplatesNode != null ? (object[])ExtJson.readJsonArray(newTemplatesNode.InnerText) : null;
+            view.NewTemplates = newTemplatesNode != null ? ExtJson.readJsonArray(newTemplatesNode.InnerText) : null;
 
             bool isPersonalView;
             // A missing or unparsable Personal attribute leaves false.

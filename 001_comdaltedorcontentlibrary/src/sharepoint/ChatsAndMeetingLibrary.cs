@@ -94,7 +94,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 			IDictionary<string, object> results = ExtJson.readJson(MServices.getSharedInsights(_clientId, filter, pageSize));
 			// Only insights that are new or whose share date changed are fetched again; unchanged
 			// items reuse the cached list item.
-			List<GraphInsightItem> sInsights = new List<GraphInsightItem>(Coll.ConvertAll((Object[])ExtJson.getArray(results, "value"), (object s) => new GraphInsightItem(s as IDictionary<string, object>))).FindAll(item => !mappedItems.ContainsKey(item.getId()) || mappedItems[item.getId()].SharedDate != item.getSharedDate());
+			List<GraphInsightItem> sInsights = new List<GraphInsightItem>(Coll.ConvertAll(ExtJson.getArray(results, "value"), (object s) => new GraphInsightItem(s as IDictionary<string, object>))).FindAll(item => !mappedItems.ContainsKey(item.getId()) || mappedItems[item.getId()].SharedDate != item.getSharedDate());
 			Connectivity.runBatchRequests(_clientId, Coll.toArray(sInsights), sItem => sItem.getId() + "/listitem?$select=sharepointIds,createdBy,fields,lastModifiedBy,contentType,webUrl&$expand=fields", (sItem, resp) =>
 			{
 				string errorCode = ExtJson.getString(resp, "error.code");

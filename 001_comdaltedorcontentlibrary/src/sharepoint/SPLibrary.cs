@@ -1020,7 +1020,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         {
             // The connection's schema cache duration is set from the content cache setting before
             // each schema read.
-            SharePointConnection.ListsService.SchemaCacheDuration = (int)ContentSiteConnection.s_ContentCacheDuration;
+            SharePointConnection.ListsService.SchemaCacheDuration = ContentSiteConnection.s_ContentCacheDuration;
             return getConnection(true).Lists.GetListSchemaTable(getId());
         }
 
@@ -1359,7 +1359,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             // CSOM request body. An empty parent path targets the library root's Files collection.
             string folderPart = inRootFolder ? CSOMCreateDocumentLinkInRootFolder : MiscExts.format(CSOMCreateDocumentLinkInRegularFolder, SecurityElement.Escape(parentPath));
             string payload = MiscExts.format(CSOMCreateDocumentLinkQuery, folderPart, listId, encodedContent, SecurityElement.Escape(docLinkName));
-            IDictionary<String, Object> response = (IDictionary<String, Object>)((object[])ExtJson.readJsonArray(postCSOMRequest(serviceUrl, payload)))[0];
+            IDictionary<String, Object> response = (IDictionary<String, Object>)ExtJson.readJsonArray(postCSOMRequest(serviceUrl, payload))[0];
             string errorMessage = ExtJson.getString(response, "ErrorInfo.ErrorMessage");
             if (errorMessage != null)
                 throw new ApplicationException(errorMessage);
@@ -1390,7 +1390,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                 {
                     string serviceUrl = _site.getUrl() + "/_vti_bin/client.svc/ProcessQuery";
                     string payload = MiscExts.xmlFormat(CSOMCreateFolder, contentType.getID(), getId(), folderUrl, folderName);
-                    IDictionary<String, Object> response = (IDictionary<String, Object>)((object[])ExtJson.readJsonArray(postCSOMRequest(serviceUrl, payload)))[0];
+                    IDictionary<String, Object> response = (IDictionary<String, Object>)ExtJson.readJsonArray(postCSOMRequest(serviceUrl, payload))[0];
                     errorText = ExtJson.getString(response, "ErrorInfo.ErrorMessage");
                 }
                 catch (Exception e)

@@ -360,7 +360,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         {
             try
             {
-                var rows = (obj != null) ? (object[])ExtJson.getArray(obj, "d.results") : null;
+                var rows = (obj != null) ? ExtJson.getArray(obj, "d.results") : null;
                 if (rows == null)
                     return;
                 foreach (IDictionary<string, object> row in rows)
@@ -919,7 +919,7 @@ namespace com.daltedor.contentlibrary.sharepoint
                 var resultSet = ExtJson.getJsonObj(responce, "d.query.PrimaryQueryResult.RelevantResults");
                 if (resultSet == null)
                     return items;
-                items.AddRange((object[])ExtJson.getArray(resultSet, "Table.Rows.results"));
+                items.AddRange(ExtJson.getArray(resultSet, "Table.Rows.results"));
                 var rowCount = (int)resultSet["RowCount"];
                 startRow += rowCount;
                 var totalRows = (int)resultSet["TotalRows"];
@@ -2069,7 +2069,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             try
             {
                 result = doRequest();
-                result = (IDictionary<string, object>)ExtJson.getJsonObj(result, "d") ?? result;
+                result = ExtJson.getJsonObj(result, "d") ?? result;
                 var err = result != null ? ExtJson.getString(result, "ErrorMessage") : null;
                 if (err != null)
                 {

@@ -1461,8 +1461,8 @@ namespace com.daltedor.contentlibrary.sharepoint
                 // New templates configured on the first view take precedence over the implicit
                 // ones.
                 var v1Vi = Coll.notEmpty(vds) ? vds[0] as SharepointViewInfo : null;
-                if (v1Vi != null && Coll.notEmpty((object[])v1Vi.NewTemplates))
-                    CreateFromNewTemplates(lib, templateDocumentSpCT, res, (object[])v1Vi.NewTemplates);
+                if (v1Vi != null && Coll.notEmpty(v1Vi.NewTemplates))
+                    CreateFromNewTemplates(lib, templateDocumentSpCT, res, v1Vi.NewTemplates);
                 else if (hasImplicitNewTemplates(res))
                     CreateImplicitNewTemplates(lib, templateDocumentSpCT, res);
             }

@@ -94,7 +94,7 @@ namespace com.daltedor.contentlibrary.sharepoint
 			IDictionary<String, Object> result = _site.sendJsonGet(uri, headers, false);
 			List<ContentNode> nodes = new List<ContentNode>();
 			// A response without a value array yields an empty listing instead of failing.
-			foreach (IDictionary<String, Object> item in ((Object[])ExtJson.getArray(result, "value") ?? new IDictionary<String, Object>[0]))
+			foreach (IDictionary<String, Object> item in (ExtJson.getArray(result, "value") ?? new IDictionary<String, Object>[0]))
 			{
 				ExtSearchItem searchNode = new ExtSearchItem(new MSDriveItem(ExtJson.getJsonObj(item, "remoteItem")));
 				// Entries that are not documents are shown as folders.

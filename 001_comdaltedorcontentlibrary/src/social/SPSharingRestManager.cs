@@ -114,7 +114,7 @@ namespace com.daltedor.contentlibrary.social
       foreach (IDictionary<string, object> user in users) {
         var item = new SharingAssignment(
           ExtJson.getString(user, "Key"), 
-          (int)PrincipalType.User, 
+          PrincipalType.User, 
           getPrincipalTypeForAC(user), 
           (int)RoleType.Edit, 
           ExtJson.getString(user, "DisplayText"), 
@@ -137,9 +137,9 @@ namespace com.daltedor.contentlibrary.social
             case "SecGroup":
             case "SPGroup":
             case "DL":
-                return (int)PrincipalType.Group;
+                return PrincipalType.Group;
             default:
-                return IsExternal(user) ? (int)PrincipalType.External : (int)PrincipalType.User;
+                return IsExternal(user) ? PrincipalType.External : PrincipalType.User;
         }
     }
 
@@ -172,7 +172,7 @@ namespace com.daltedor.contentlibrary.social
     protected override SharePointDocumentSharingData GetSharedWithRest(SPSharedListEntry item) {
       var json = GetSharedWithResult(item);
       // A response without a shared-with collection is read as nobody shared, not as an error.
-      var users = (object[])ExtJson.getArray(json, "SharedWithUsersCollection.results") ?? new object[0];
+      var users = ExtJson.getArray(json, "SharedWithUsersCollection.results") ?? new object[0];
       var data = new SharePointDocumentSharingData {
         CanShare = ExtJson.getBool(json, "CanBeShared"),
         CanUnshare = ExtJson.getBool(json, "CanBeUnshared")
@@ -184,7 +184,7 @@ namespace com.daltedor.contentlibrary.social
           getAccess(user), 
           ExtJson.getBool(user, "IsExternalUser")) {
               DisplayName = ExtJson.getString(user, "Name"),
-              CustomAccessLevel = (string)ExtJson.getString(user, CustomAccessRolesProperty)
+              CustomAccessLevel = ExtJson.getString(user, CustomAccessRolesProperty)
           };
           
         data.Add(permission);

@@ -178,13 +178,13 @@ namespace com.daltedor.contentlibrary.sharepoint.providers
           .Append("</View>").ToString();
 
         var res = _requestProvider.sendJsonPost(builder, source);
-        var cur = new RestDocumentReader(this._library, (object[])ExtJson.getArray(res, "ListData.Row"));
+        var cur = new RestDocumentReader(this._library, ExtJson.getArray(res, "ListData.Row"));
         // Only the first group creates items, sets the content type order and advances the page
         // token; later groups only add fields to the same items.
         if (firstPage)
         {
           count = cur.Count;
-          setContentTypeOrder(reqBuilder.Folder, (object[])com.daltedor.utils.ExtJson.getArray(res, "FolderContentTypeOrder"));
+          setContentTypeOrder(reqBuilder.Folder, com.daltedor.utils.ExtJson.getArray(res, "FolderContentTypeOrder"));
           itemsFetcher.fetchItems(cur);
           itemsFetcher.PageToken = com.daltedor.utils.ExtJson.getString(res, "ListData.NextHref");
         }
@@ -396,7 +396,7 @@ namespace com.daltedor.contentlibrary.sharepoint.providers
       var sitePath = this._requestProvider.getString("site.ServerRelativeUrl");
       var viewsEndpoint = _library.getEndpoint().addPathSegment("views");
 
-      return Coll.ConvertAll(Coll.ConvertAll((object[])ExtJson.getArray(this._requestProvider.sendJsonGet(viewsEndpoint), "results"),
+      return Coll.ConvertAll(Coll.ConvertAll(ExtJson.getArray(this._requestProvider.sendJsonGet(viewsEndpoint), "results"),
         v => schemaToXml(v, "HtmlSchemaXml")), n => SharePointListSchema.ParseView(n, sitePath));
     }
   }

@@ -208,9 +208,9 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
         private string parseWhere(XmlNode whereNode) {
             StringBuilder sb = new StringBuilder();
             foreach (XmlNode node in whereNode.ChildNodes) {
-                if (((CamlOperator) CamlOperator.FromString(node.LocalName)) == CamlLogicalOperator.And ||
-                    ((CamlOperator) CamlOperator.FromString(node.LocalName)) == CamlLogicalOperator.Or) sb.AppendFormat("{0} ", parseLogicalOperatorExpression(node));
-                if (comparisonOperatorToSQLExpression.ContainsKey((CamlOperator) CamlOperator.FromString(node.LocalName))) sb.AppendFormat("{0} ", parseComparisonOperatorExpression(node));
+                if (CamlOperator.FromString(node.LocalName) == CamlLogicalOperator.And ||
+                    CamlOperator.FromString(node.LocalName) == CamlLogicalOperator.Or) sb.AppendFormat("{0} ", parseLogicalOperatorExpression(node));
+                if (comparisonOperatorToSQLExpression.ContainsKey(CamlOperator.FromString(node.LocalName))) sb.AppendFormat("{0} ", parseComparisonOperatorExpression(node));
             }
             return sb.ToString();
         }
@@ -226,9 +226,9 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
             string subExpr;
             foreach (XmlNode node in operatorNode.ChildNodes) {
                 subExpr = null;
-                if (((CamlOperator) CamlOperator.FromString(node.LocalName)) == CamlLogicalOperator.And ||
-                    ((CamlOperator) CamlOperator.FromString(node.LocalName)) == CamlLogicalOperator.Or) subExpr = parseLogicalOperatorExpression(node);
-                else if (comparisonOperatorToSQLExpression.ContainsKey((CamlOperator) CamlOperator.FromString(node.LocalName))) subExpr = parseComparisonOperatorExpression(node);
+                if (CamlOperator.FromString(node.LocalName) == CamlLogicalOperator.And ||
+                    CamlOperator.FromString(node.LocalName) == CamlLogicalOperator.Or) subExpr = parseLogicalOperatorExpression(node);
+                else if (comparisonOperatorToSQLExpression.ContainsKey(CamlOperator.FromString(node.LocalName))) subExpr = parseComparisonOperatorExpression(node);
                 if (lhs == null) lhs = subExpr;
                 else rhs = subExpr;
             }

@@ -147,7 +147,7 @@ namespace com.daltedor.social
             Connectivity.runBatchRequests(ClientId, teams, team => "/teams/{0}/allChannels".format(team.getId()), (team, resp) =>
             {
                 if (!team.isArchived())
-                    Coll.each((object[])MicrosoftGraphServices.ReadGraphValue(resp), jo => res.Add(new Office365TeamChannel((Office365Group)team, ClientId, (IDictionary<string, object>)jo)));
+                    Coll.each(MicrosoftGraphServices.ReadGraphValue(resp), jo => res.Add(new Office365TeamChannel((Office365Group)team, ClientId, (IDictionary<string, object>)jo)));
             });
             return res.ToArray();
         }
