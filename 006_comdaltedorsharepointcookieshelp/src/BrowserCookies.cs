@@ -541,7 +541,7 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// on the same host. The match is resolved through getHostInfo, so a disabled match falls
         /// back to its parent.
         /// </summary>
-        private BrowserCookies.HostInfo getUrlInfoWithTheSameHost(BrowserCookies.HostInfo info2, string url)
+        private BrowserCookies.HostInfo getUrlInfoWithTheSameHost(BrowserCookies.HostInfo excludedInfo, string url)
         {
             java.util.ArrayList arrayList = new java.util.ArrayList();
             BrowserCookies.HostInfo[] cachedHostInfos = this.getCachedHostInfos();
@@ -550,7 +550,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             while (index < length)
             {
                 BrowserCookies.HostInfo hostInfo = cachedHostInfos[index];
-                if (hostInfo != info2 && !arrayList.contains(hostInfo.getUrl()))
+                if (hostInfo != excludedInfo && !arrayList.contains(hostInfo.getUrl()))
                     arrayList.add(hostInfo.getUrl());
                 ++index;
             }

@@ -51,9 +51,9 @@ namespace com.daltedor.sharepoint.cookieshelper
                 string user = commandArgs[1];
                 string password = commandArgs[2];
                 string credentialsSiteUrl = commandArgs[3];
-                BrowserCookies.HostInfo cachedHostInfo1 = this.bc.getCachedHostInfo(credentialsSiteUrl);
-                if (cachedHostInfo1 != null)
-                    cachedHostInfo1.setNetworkCredentials(new SiteNetworkCredential(user, password, ""));
+                BrowserCookies.HostInfo postDataHostInfo = this.bc.getCachedHostInfo(credentialsSiteUrl);
+                if (postDataHostInfo != null)
+                    postDataHostInfo.setNetworkCredentials(new SiteNetworkCredential(user, password, ""));
                 else
                     BrowserCookies.LOG.severe(JTextUtil.format("BrowserCookies.BrowserCookiesMessageHandler.StorePostData: host info for {0} not found", new object[1]
             {
