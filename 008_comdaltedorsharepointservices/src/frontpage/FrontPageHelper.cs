@@ -302,12 +302,12 @@ namespace com.daltedor.sharepoint.services.frontpage {
                 string strErr = resp2.Headers["X-MSDAVEXT_Error"];
                 if (string.IsNullOrEmpty(strErr)) throw;
 
-                string[] i1 = strErr.Split(';');
+                string[] errorParts = strErr.Split(';');
                 long status = -1;
-                if (!i1[0].InvTryParse(out status)) throw;
+                if (!errorParts[0].InvTryParse(out status)) throw;
                 string docName = "";
-                if (i1.Length > 1)
-                    docName = HttpUtility.UrlDecode(i1[1]).Trim();
+                if (errorParts.Length > 1)
+                    docName = HttpUtility.UrlDecode(errorParts[1]).Trim();
 
                 using (resp2) return new FrontPageStatus(status, docName);
             }
