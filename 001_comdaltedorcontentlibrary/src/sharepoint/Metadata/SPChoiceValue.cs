@@ -89,7 +89,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
         public override bool hasValue()
         {
             string[] val = ((string[])getValue());
-            return val != null && val.Length > 0 && ((string)val[0]).NotEmpty();
+            return val != null && val.Length > 0 && val[0].NotEmpty();
         }
 
         protected override int compareToInternal(object other)

@@ -32,7 +32,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata {
             }
                                                                
 
-            return (String) result;
+            return result;
         }
     }
 }
