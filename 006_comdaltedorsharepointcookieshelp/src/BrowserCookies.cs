@@ -182,18 +182,18 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         public virtual object getProperty(string siteUrl, string propName)
         {
-            String text = null;
+            String value = null;
             BrowserCookies.HostInfo hostInfo = this.getHostInfo(siteUrl);
             if (hostInfo != null && "PropIsOffice365".Equals(propName))
-                text = java.lang.Boolean.toString(hostInfo._isOffice365);
+                value = java.lang.Boolean.toString(hostInfo._isOffice365);
             if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                 BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getProperty: url: {0}, propName: {1}, retval: {2}", new object[3]
         {
           siteUrl,
           propName,
-          text != null ? text : "null"
+          value != null ? value : "null"
         }));
-            return text;
+            return value;
         }
 
         private static bool getBooleanAttributeValue(IConfigurationElement elem, string attrName)
@@ -214,11 +214,11 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         private static string getAttributeValue(IConfigurationElement elem, string attrName, string propName)
         {
-            String text = com.daltedor.common.BrowserConfiguration.config.getProperty(attrName, propName);
-            if (text == null && attrName != null)
-                text = Activator.getEclipsePreferences().get(attrName, null);
-            if (text != null)
-                return text.Trim();
+            String value = com.daltedor.common.BrowserConfiguration.config.getProperty(attrName, propName);
+            if (value == null && attrName != null)
+                value = Activator.getEclipsePreferences().get(attrName, null);
+            if (value != null)
+                return value.Trim();
             return elem.getAttribute(attrName);
         }
 
@@ -475,13 +475,13 @@ namespace com.daltedor.sharepoint.cookieshelper
               fromAccessToken,
               currentUser
             }));
-                        string text = JTextUtil.format(CommonMessages.UserMismatcRetryhDialogText, new object[3]
+                        string message = JTextUtil.format(CommonMessages.UserMismatcRetryhDialogText, new object[3]
             {
               authenticationContext.SiteUrl,
               currentUser,
               fromAccessToken
             });
-                        JUIUtil.openWarningMessageBox(CommonMessages.MSGraphDialogTitle, text, null);
+                        JUIUtil.openWarningMessageBox(CommonMessages.MSGraphDialogTitle, message, null);
                     }
                 }
             }
@@ -633,8 +633,8 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         public virtual bool isTrue(string siteUrl, string propName)
         {
-            object obj = this.getProperty(siteUrl, propName);
-            if (obj != null && obj.Equals(java.lang.Boolean.TRUE.toString()))
+            object value = this.getProperty(siteUrl, propName);
+            if (value != null && value.Equals(java.lang.Boolean.TRUE.toString()))
                 return true;
             return false;
         }
