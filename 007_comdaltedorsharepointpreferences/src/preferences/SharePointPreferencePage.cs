@@ -139,9 +139,9 @@ namespace com.daltedor.sharepoint.preferences.preferences
         // The combo holds "None" at position 0 and server i at position i + 1, with data keys
         // "index-1" and "index" + i. Subtracting 1 from the selection index gives the data key.
         // For example, selecting position 2 reads "index1", the second server.
-        string text = new java.lang.StringBuilder("index").append(
+        string dataKey = new java.lang.StringBuilder("index").append(
 			SharePointPreferencePage.accessCboSocial(outer).getSelectionIndex() - 1).toString();
-        string server = (string)SharePointPreferencePage.accessCboSocial(outer).getData(text);
+        string server = (string)SharePointPreferencePage.accessCboSocial(outer).getData(dataKey);
         // Only the pending-changes map is updated here. The provider is not written until onApply,
         // and the group controls are refreshed without reloading the server list.
         SharePointPreferencePage.accessChanges(outer).put(SharePointPreferencePage.SocialNetworksServerName, server);
@@ -557,7 +557,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
     /// </summary>
     private void rename()
     {
-      string text = _brandingConfiguration.getShortProductName();
+      string productName = _brandingConfiguration.getShortProductName();
       try
       {
         java.util.List list = org.eclipse.ui.PlatformUI.getWorkbench().getPreferenceManager().getElements(0);
@@ -566,7 +566,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
           IPreferenceNode iPreferenceNode = (IPreferenceNode)list.get(i);
           if (string.Equals(iPreferenceNode.getId(), this.GetType().FullName, StringComparison.OrdinalIgnoreCase))
           {
-            JReflectUtil.setConfigurationName(iPreferenceNode, text);
+            JReflectUtil.setConfigurationName(iPreferenceNode, productName);
             break;
           }
         }
