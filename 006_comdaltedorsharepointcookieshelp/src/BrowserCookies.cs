@@ -249,17 +249,17 @@ namespace com.daltedor.sharepoint.cookieshelper
             string attributeValue = BrowserCookies.getAttributeValue(elem, "invalid-http-status");
             if (!JTextUtil.notEmpty(attributeValue))
                 return;
-            foreach (string str in java.lang.String.instancehelper_split(attributeValue, "[;,]"))
+            foreach (string status in java.lang.String.instancehelper_split(attributeValue, "[;,]"))
             {
                 try
                 {
-                    java.lang.Integer integer = java.lang.Integer.valueOf(str);
+                    java.lang.Integer integer = java.lang.Integer.valueOf(status);
                     if (!this._invalidHttpStatuses.contains(integer))
                         this._invalidHttpStatuses.add(integer);
                 }
                 catch (java.lang.NumberFormatException)
                 {
-                    BrowserCookies.LOG.warning(new java.lang.StringBuilder().append("BrowserCookies.getInvalidHttpStatuses: value '").append(str).append("' is not valid HTTP status").toString());
+                    BrowserCookies.LOG.warning(new java.lang.StringBuilder().append("BrowserCookies.getInvalidHttpStatuses: value '").append(status).append("' is not valid HTTP status").toString());
                 }
             }
         }
@@ -383,8 +383,8 @@ namespace com.daltedor.sharepoint.cookieshelper
                 BrowserCookies.LOG.fine("BrowserCookies.authenticate: isAuthenticated: false");
                 return false;
             }
-            foreach (String str in cookies.data)
-                OAuthHelper.setCookie(hInfo.getUrl(), str, OAuthHelper.getCookieNames(str)[0]);
+            foreach (String cookie in cookies.data)
+                OAuthHelper.setCookie(hInfo.getUrl(), cookie, OAuthHelper.getCookieNames(cookie)[0]);
             BrowserCookies.LOG.fine("BrowserCookies.authenticate: returns true");
             return true;
         }
@@ -543,18 +543,18 @@ namespace com.daltedor.sharepoint.cookieshelper
         /// </summary>
         private BrowserCookies.HostInfo getUrlInfoWithTheSameHost(BrowserCookies.HostInfo excludedInfo, string url)
         {
-            java.util.ArrayList arrayList = new java.util.ArrayList();
+            java.util.ArrayList urls = new java.util.ArrayList();
             BrowserCookies.HostInfo[] cachedHostInfos = this.getCachedHostInfos();
             int index = 0;
             int length = cachedHostInfos.Length;
             while (index < length)
             {
                 BrowserCookies.HostInfo hostInfo = cachedHostInfos[index];
-                if (hostInfo != excludedInfo && !arrayList.contains(hostInfo.getUrl()))
-                    arrayList.add(hostInfo.getUrl());
+                if (hostInfo != excludedInfo && !urls.contains(hostInfo.getUrl()))
+                    urls.add(hostInfo.getUrl());
                 ++index;
             }
-            string matchingUrlByHost = WebHelpers.getMatchingUrlByHost((string[])arrayList.toArray(new string[arrayList.size()]), url);
+            string matchingUrlByHost = WebHelpers.getMatchingUrlByHost((string[])urls.toArray(new string[urls.size()]), url);
             return JTextUtil.notEmpty(matchingUrlByHost) ? this.getHostInfo(matchingUrlByHost) : null;
         }
 
