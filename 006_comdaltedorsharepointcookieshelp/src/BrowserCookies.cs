@@ -433,8 +433,8 @@ namespace com.daltedor.sharepoint.cookieshelper
             // cookies when the cache is empty.
             if (cookies != 0 && refreshAccess)
             {
-                java.util.List list = (java.util.List)JTextUtil.valOrDefault(hInfo.getCachedCookies(), OAuthHelper.getWinInetCookies(authenticationContext.SiteUrl));
-                string currentUser = Office365AuthHelpers.getCurrentUser(requestProvider, authenticationContext.SiteUrl, JWebUtil.getCookiesArray(list));
+                java.util.List cookieList = (java.util.List)JTextUtil.valOrDefault(hInfo.getCachedCookies(), OAuthHelper.getWinInetCookies(authenticationContext.SiteUrl));
+                string currentUser = Office365AuthHelpers.getCurrentUser(requestProvider, authenticationContext.SiteUrl, JWebUtil.getCookiesArray(cookieList));
                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.invokeOAuthOnUrl cookie user : {0}", new object[1]
           {

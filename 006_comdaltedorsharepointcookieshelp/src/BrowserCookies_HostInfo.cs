@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 }
                 else
                 {
-                    List list = (List)JTextUtil.valOrDefault(this.getCachedCookies(), OAuthHelper.getWinInetCookies(this.getUrl()));
+                    List cookies = (List)JTextUtil.valOrDefault(this.getCachedCookies(), OAuthHelper.getWinInetCookies(this.getUrl()));
                     // Returns the cached or WinInet cookies without any sign-in when inside the
                     // reconnect window or when the cache holds cookies.
                     if (!this.shouldReconnect() || this.hasCachedCookies())
@@ -116,11 +116,11 @@ namespace com.daltedor.sharepoint.cookieshelper
                 java.lang.Boolean.valueOf(this.shouldReconnect()),
                 java.lang.Boolean.valueOf(this.hasCachedCookies())
               }));
-                        return (KeyValue[])list.toArray(new KeyValue[0]);
+                        return (KeyValue[])cookies.toArray(new KeyValue[0]);
                     }
                     else
                     {
-                        JWebUtil.LocationHandler locationHandler = new JWebUtil.LocationHandler(requestProvider, this.getUrl(), this.bc._formsElementPath, this.bc._siteElementPath, this.bc._closeEmptyBrowser, this.bc._invalidHttpStatuses, this.bc._skipOfficeFormsAuth, this.bc._useOfficeFormsAuth, list);
+                        JWebUtil.LocationHandler locationHandler = new JWebUtil.LocationHandler(requestProvider, this.getUrl(), this.bc._formsElementPath, this.bc._siteElementPath, this.bc._closeEmptyBrowser, this.bc._invalidHttpStatuses, this.bc._skipOfficeFormsAuth, this.bc._useOfficeFormsAuth, cookies);
                         if (!locationHandler.isValidSiteurl())
                         {
                             BrowserCookies.LOG.fine("BrowserCookies.getCookies: return with invalid site URL");
@@ -175,27 +175,27 @@ namespace com.daltedor.sharepoint.cookieshelper
                             BrowserCookies.LOG.fine("BrowserCookies.getCookies: getting cookies for getCookies");
                             lock (this)
                             {
-                                bool hadFedAuth = this.hasFedAuth(list);
+                                bool hadFedAuth = this.hasFedAuth(cookies);
                                 // WinInet cookies are reloaded after a successful sign-in, or when
                                 // nothing was available at all.
-                                if (connected != 0 || JColl.isNullOrEmpty(list))
+                                if (connected != 0 || JColl.isNullOrEmpty(cookies))
                                 {
-                                    list = OAuthHelper.getWinInetCookies(this._url);
-                                    if (JColl.hasElements(list))
-                                        this.setCookies(list);
+                                    cookies = OAuthHelper.getWinInetCookies(this._url);
+                                    if (JColl.hasElements(cookies))
+                                        this.setCookies(cookies);
                                 }
                                 // The connect time is stamped only when a sign-in was attempted
                                 // and a FedAuth cookie present before is still present. If FedAuth
                                 // was lost, there is no stamp, so the next call tries again.
-                                if ((showDialog != 0 || formsAuth != 0) && (!hadFedAuth || this.hasFedAuth(list)))
+                                if ((showDialog != 0 || formsAuth != 0) && (!hadFedAuth || this.hasFedAuth(cookies)))
                                     this._lastConnect = java.lang.System.currentTimeMillis();
                                 if (BrowserCookies.LOG.isLoggable(java.util.logging.Level.FINE))
                                     BrowserCookies.LOG.fine(JTextUtil.format("BrowserCookies.getCookies: result len of getting cookies: {0}", new object[1]
                       {
-                        java.lang.Integer.valueOf(list.size())
+                        java.lang.Integer.valueOf(cookies.size())
                       }));
                             }
-                            return (KeyValue[])list.toArray(new KeyValue[0]);
+                            return (KeyValue[])cookies.toArray(new KeyValue[0]);
                         }
                     }
                 }
@@ -385,9 +385,9 @@ namespace com.daltedor.sharepoint.cookieshelper
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
-            internal void setCookies(java.util.List list)
+            internal void setCookies(java.util.List cookies)
             {
-                this._cachedCookies = list;
+                this._cachedCookies = cookies;
             }
 
             public virtual String getUserFieldName()
