@@ -149,9 +149,9 @@ namespace com.daltedor.sharepoint.sidebar.actions
             // provider are not seen by this instance.
             this.favoriteList = ExtensionsHelper.getConfigurationProvider().getFavoriteList();
             this.mode = mode;
-            // favoriteFromItem is applied to fvf rather than to the item argument, so _fav follows
+            // favoriteFromItem is applied to currentItem rather than to the item argument, so _fav follows
             // whatever the base constructor stored there.
-            this._fav = EditFavoriteAction.favoriteFromItem(this.fvf);
+            this._fav = EditFavoriteAction.favoriteFromItem(this.currentItem);
         }
 
         [LineNumberTable(new byte[]
@@ -196,7 +196,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         {
             // The favorite returned by the dialog replaces _fav, so after a run getNewFavorite
             // yields the saved result rather than the favorite taken from the item.
-            this._fav = this.fvb.addFavorite(this._fav, this.mode);
+            this._fav = this.sidebarPart.addFavorite(this._fav, this.mode);
         }
 
         internal static CallerID callerId()

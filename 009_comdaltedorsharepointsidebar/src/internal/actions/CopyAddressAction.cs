@@ -27,9 +27,9 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 base(sidebar, items) {
             int a = fromCopyMeni ? 1 : 0;
             if (a != 0) {
-                setText(!ViewItem.ItemsAreOffline(fvh) ? com.daltedor.sharepoint.sidebar.SideBarMessages.CopyAddress : com.daltedor.sharepoint.sidebar.SideBarMessages.LocalPath);
+                setText(!ViewItem.ItemsAreOffline(currentItems) ? com.daltedor.sharepoint.sidebar.SideBarMessages.CopyAddress : com.daltedor.sharepoint.sidebar.SideBarMessages.LocalPath);
             } else {
-                setText(!ViewItem.ItemsAreOffline(fvh) ? com.daltedor.sharepoint.sidebar.SideBarMessages.CopyAddressAsLink : com.daltedor.sharepoint.sidebar.SideBarMessages.CopyLocalPath);
+                setText(!ViewItem.ItemsAreOffline(currentItems) ? com.daltedor.sharepoint.sidebar.SideBarMessages.CopyAddressAsLink : com.daltedor.sharepoint.sidebar.SideBarMessages.CopyLocalPath);
             }
             return;
         }
@@ -40,27 +40,27 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         protected internal override void doRun() {
-            LogUtils.LogMethodInfo(Log, "copyAsLink", fvb.getItems4CopyPresentation(fvh));
+            LogUtils.LogMethodInfo(Log, "copyAsLink", sidebarPart.getItems4CopyPresentation(currentItems));
             TextTransfer a = TextTransfer.getInstance();
             // A null result means there is nothing to copy. The method then returns before the
             // clipboard is touched or any usage is logged.
-            string defaultPresentation = fvb.formatItemURLs(fvh, false, false, false);
+            string defaultPresentation = sidebarPart.formatItemURLs(currentItems, false, false, false);
             if (defaultPresentation == null) {
                 return;
             }
             // Only plain text is placed on the clipboard, and it replaces whatever the clipboard
             // held before.
-            fvb.getClipboard().setContents(new object[] {
+            sidebarPart.getClipboard().setContents(new object[] {
                         defaultPresentation
                     }, new Transfer[] {
                         a
                     });
             // Usage is logged once per item, and only after the clipboard write has succeeded.
-            IAccessibleItem[] items = fvh;
+            IAccessibleItem[] items = currentItems;
             int num = items.Length;
             for (int i = 0; i < num; i++) {
                 IAccessibleItem item = items[i];
-                fvb.usageLogActivity(UsageInfo.CopyAddress, item.getName(), null);
+                sidebarPart.usageLogActivity(UsageInfo.CopyAddress, item.getName(), null);
             }
         }
         

@@ -51,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         protected internal override void doRun() {
-            fvb.copy(fvh, true);
+            sidebarPart.copy(currentItems, true);
             return;
         }
         

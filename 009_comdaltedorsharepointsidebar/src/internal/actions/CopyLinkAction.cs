@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
 
         protected internal override void doRun() {
-            fvb.copyAsLink(fvh);
+            sidebarPart.copyAsLink(currentItems);
         }
 
         public override ImageDescriptor getImageDescriptor() {

@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         protected internal override void doRun() {
-            fvb.copyAsLinkWithDocumentID(fvh);
+            sidebarPart.copyAsLinkWithDocumentID(currentItems);
             return;
         }
         
@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         /// the action.
         /// </summary>
         public override bool isEnabled() {
-            return isEnabled(fvh);
+            return isEnabled(currentItems);
         }
         
         public override ImageDescriptor getImageDescriptor() {

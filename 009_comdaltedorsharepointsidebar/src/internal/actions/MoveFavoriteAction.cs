@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected internal override void doRun()
         {
-            MoveFavoritesDialog moveFavoritesDialog = new MoveFavoritesDialog(this.fvb, this.fvh);
+            MoveFavoritesDialog moveFavoritesDialog = new MoveFavoritesDialog(this.sidebarPart, this.currentItems);
             // A return code of 0 is the JFace OK code. Cancelling or closing the dialog leaves
             // every favorite where it is.
             if (moveFavoritesDialog.open() == 0)
@@ -97,7 +97,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 CachedProvisionedListItem sidebarItem = (CachedProvisionedListItem)null;
 
                 IAccessibleItem[] accessibleItemArray;
-                int index1 = (accessibleItemArray = this.fvh).Length;
+                int index1 = (accessibleItemArray = this.currentItems).Length;
                 for (int i = 0; i < index1; ++i)
                 {
                     IAccessibleItem accessibleItem = accessibleItemArray[i];

@@ -47,14 +47,14 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         
         // 
         protected internal override void doRun() {
-            base.getUserOperations().open(this.@fvf);
+            base.getUserOperations().open(this.currentItem);
         }
         
         // 
         protected internal override bool isSingleHandled() {
             // Special favourites are refused even when they report that they can be opened, so the
             // menu entry is never offered for them.
-            if ((this.@fvf.canOpen() && !(this.@fvf is com.daltedor.sharepoint.view.SpecialFavoriteViewItem))) {
+            if ((this.currentItem.canOpen() && !(this.currentItem is com.daltedor.sharepoint.view.SpecialFavoriteViewItem))) {
                 return true;
             }
             return false;

@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         protected internal override bool isSingleHandled() {
             // Only the favourites root or a favourites folder qualifies, and the base class checks
             // must also pass.
-            if (((this.fvf is com.daltedor.sharepoint.view.AllFavoritesRootItem) || (this.fvf is com.daltedor.sharepoint.view.FavoritesFolderViewItem))) {
+            if (((this.currentItem is com.daltedor.sharepoint.view.AllFavoritesRootItem) || (this.currentItem is com.daltedor.sharepoint.view.FavoritesFolderViewItem))) {
                 if (base.isSingleHandled()) {
                     return true;
                 }
@@ -33,13 +33,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             // A folder item supplies its own provisioned folder. Every other item, which
             // isSingleHandled restricts to the favourites root, uses the configured favourites
             // root.
-            if ((this.fvf is com.daltedor.sharepoint.view.FavoritesFolderViewItem)) {
-                provFolder = ((com.daltedor.sharepoint.view.FavoritesFolderViewItem)(this.fvf)).getProvisionedFolder();
+            if ((this.currentItem is com.daltedor.sharepoint.view.FavoritesFolderViewItem)) {
+                provFolder = ((com.daltedor.sharepoint.view.FavoritesFolderViewItem)(this.currentItem)).getProvisionedFolder();
             }
             else {
                 provFolder = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getFavoritesRoot();
             }
-            com.daltedor.sharepoint.sidebar.dialogs.OrganizeFavoritesDialog dialog = new com.daltedor.sharepoint.sidebar.dialogs.OrganizeFavoritesDialog(@fvb, provFolder);
+            com.daltedor.sharepoint.sidebar.dialogs.OrganizeFavoritesDialog dialog = new com.daltedor.sharepoint.sidebar.dialogs.OrganizeFavoritesDialog(sidebarPart, provFolder);
             dialog.open();
         }
     }

@@ -11,11 +11,6 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
     {
         private static Logger Log;
         internal SideBarViewPart sidebarPart;
-
-        /// <summary>
-        /// The sidebar under the name the subclasses use.
-        /// </summary>
-        protected internal SideBarViewPart fvb => sidebarPart;
         [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Final)]
         private string _menuGroup;
         private static global::ikvm.@internal.CallerID callerId;

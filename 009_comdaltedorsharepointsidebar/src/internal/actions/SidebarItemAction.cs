@@ -10,8 +10,6 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
 
         internal com.daltedor.sharepoint.view.BaseViewItem currentItem;
 
-        protected internal com.daltedor.sharepoint.view.BaseViewItem fvf => currentItem;
-
         /// <summary>
         /// Makes sure the class is initialized.
         /// </summary>

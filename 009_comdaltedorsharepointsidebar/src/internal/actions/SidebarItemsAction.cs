@@ -13,8 +13,6 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
 
         internal com.daltedor.sharepoint.view.IAccessibleItem[] currentItems;
 
-        protected internal com.daltedor.sharepoint.view.IAccessibleItem[] fvh => currentItems;
-
         [LineNumberTable(new byte[] {
             159, 132, 98, 118, 109, 115, 105, 3,
             169, 111, 119

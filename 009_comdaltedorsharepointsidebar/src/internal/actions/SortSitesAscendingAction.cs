@@ -51,22 +51,22 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
         protected internal override void doRun()
         {
-            if (this.fvh[0] is BaseViewItem)
+            if (this.currentItems[0] is BaseViewItem)
             {
-                ViewItemType type = ((BaseViewItem) this.fvh[0]).getType();
+                ViewItemType type = ((BaseViewItem) this.currentItems[0]).getType();
                 if (type == ViewItemType.SharePointSites)
                 {
                     // Passing 1 selects ascending order, the same positive value the constructor
                     // checks to show the icon.
-                    this.fvb.getSharepointExplorer().setSitesOrder(1);
+                    this.sidebarPart.getSharepointExplorer().setSitesOrder(1);
                 }
                 else if (type == ViewItemType.Office365Teams)
                 {
-                    this.fvb.getSharepointExplorer().setTeamsOrder(1);
+                    this.sidebarPart.getSharepointExplorer().setTeamsOrder(1);
                 }
             }
             // Refresh after the order changes so the list is redrawn in the new order.
-            this._viewer.refresh(this.fvh[0], true);
+            this._viewer.refresh(this.currentItems[0], true);
         }
     }
 }

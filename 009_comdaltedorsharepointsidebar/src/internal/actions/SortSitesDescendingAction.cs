@@ -114,21 +114,21 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		protected internal override void doRun()
 		{
 			// Reads the first item only, which isEnabled guarantees is the sole selection.
-			if (this.fvh[0] is BaseViewItem)
+			if (this.currentItems[0] is BaseViewItem)
 			{
-				ViewItemType itemType = ((BaseViewItem) this.fvh[0]).getType();
+				ViewItemType itemType = ((BaseViewItem) this.currentItems[0]).getType();
 				if (itemType == ViewItemType.SharePointSites)
 				{
 					// -1 is the descending value; the constructor reads any negative order the
 					// same way.
-					this.fvb.getSharepointExplorer().setSitesOrder(-1);
+					this.sidebarPart.getSharepointExplorer().setSitesOrder(-1);
 				}
 				else if (itemType == ViewItemType.Office365Teams)
 				{
-					this.fvb.getSharepointExplorer().setTeamsOrder(-1);
+					this.sidebarPart.getSharepointExplorer().setTeamsOrder(-1);
 				}
 			}
-			((ColumnViewer) this._viewer).refresh(this.fvh[0], true);
+			((ColumnViewer) this._viewer).refresh(this.currentItems[0], true);
 		}
 	}
 }
