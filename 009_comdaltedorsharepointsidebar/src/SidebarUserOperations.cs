@@ -794,9 +794,9 @@ namespace com.daltedor.sharepoint.sidebar
 
             protected internal override bool onUIStart()
             {
-                // If the query itself is a location gwn can go to, it goes there and this search
+                // If the query itself is a location the sidebar can go to, it goes there and this search
                 // is cancelled.
-                if (gwn.gotoLocation(_query))
+                if (_sidebar.gotoLocation(_query))
                 {
                     return false;
                 }
@@ -825,7 +825,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     return null;
                 }
-                return new SearchNavigateOperation(gwn, _site, _cfg, _query, _scope, _useEnterpriseSearch);
+                return new SearchNavigateOperation(_sidebar, _site, _cfg, _query, _scope, _useEnterpriseSearch);
             }
         }
     }

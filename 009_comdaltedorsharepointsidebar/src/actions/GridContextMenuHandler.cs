@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 	{
 		/// <summary>
 		/// Builds the label actions for a selection: empty when labelling is not enabled for these
-		/// items, otherwise one entry built from the fux value followed by one per compliance label
+		/// items, otherwise one entry built from the empty label followed by one per compliance label
 		/// of the site.
 		/// </summary>
 		[LineNumberTable(new byte[] { 159, 114, 66, 105, 136, 103, 111, 105, 126, 113, 54, 172 })]
@@ -39,12 +39,12 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			// The labels come from the first item's site only, so all selected items are offered
 			// the labels of that one site.
 			ILabel[] complianceLabels = items[0].getSite().GetComplianceLabels();
-			// A site with no compliance labels gives no label actions at all, not even the fux
+			// A site with no compliance labels gives no label actions at all, not even the empty-label
 			// entry.
 			if (JColl.hasElements(complianceLabels))
 			{
 				List list = arrayList;
-				list.add(new com.daltedor.sharepoint.sidebar.@internal.actions.SetLabelOperation(sidebar, com.daltedor.sharepoint.sidebar.@internal.actions.SetLabelOperation.fux, items).createAction());
+				list.add(new com.daltedor.sharepoint.sidebar.@internal.actions.SetLabelOperation(sidebar, com.daltedor.sharepoint.sidebar.@internal.actions.SetLabelOperation.EmptyRetentionLabel, items).createAction());
 				ILabel[] array = complianceLabels;
 				foreach (ILabel label in array)
 				{

@@ -107,7 +107,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void onUIError(global::System.Exception e)
 		{
 			// Errors raised on the UI side are shown to the user as FailedToCheckOut.
-			gwn.informOnFailure(e, SideBarMessages.FailedToCheckOut);
+			_sidebar.informOnFailure(e, SideBarMessages.FailedToCheckOut);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			string message = !DocumentSetItem.isDocumentSetContentType(_folderContentType) ? SideBarMessages.FolderName : SideBarMessages.DocumentSetName;
 
 			// Name validation follows the rules of the target's site.
-			return gwn.getInputNameDialog(message, ResourceProvider.instance(gwn).getFolderNameValidator(_target.getSite()));
+			return _sidebar.getInputNameDialog(message, ResourceProvider.instance(_sidebar).getFolderNameValidator(_target.getSite()));
 		}
 
 		/// <summary>
@@ -172,7 +172,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// This uses the three-argument constructor, so _folderName is null and onUIStart shows
 			// the name dialog again.
-			return new CreateFolderOperation(gwn, _target, _folderContentType);
+			return new CreateFolderOperation(_sidebar, _target, _folderContentType);
 		}
 
 		[LineNumberTable(new byte[]{159, 118, 162, 209, 114, 104, 105, 99, 141})]
@@ -182,7 +182,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// folderName skips it.
 			if (_folderName == null && _target != null)
 			{
-				((SharepointTableExplorer)gwn.getSharepointExplorer()).setFocus();
+				((SharepointTableExplorer)_sidebar.getSharepointExplorer()).setFocus();
 				InputDialog inDialog = createFolderNameInput();
 
 				// If the dialog is cancelled, the operation does not start.
@@ -220,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// The properties form opens so the user can fill required fields before working
 				// with the folder.
-				gwn.openPropertiesForm(PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, item.asArray(), new object[] {java.lang.Boolean.valueOf(true)});
+				_sidebar.openPropertiesForm(PropertiesTabContainer.PropertiesMode.PropertiesDocUpload, item.asArray(), new object[] {java.lang.Boolean.valueOf(true)});
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			// This shows every failure. Any other error has its own message appended, on a new
 			// line for ContentLibraryException and after a space otherwise.
-			gwn.informOnFailure(null, error_message);
+			_sidebar.informOnFailure(null, error_message);
 		}
 
 		[LineNumberTable(new byte[]{159, 100, 162, 105, 106})]
@@ -280,7 +280,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			else
 			{
-				return new UploadNavigateOperation.FromNew(gwn, _target, _newFolder);
+				return new UploadNavigateOperation.FromNew(_sidebar, _target, _newFolder);
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				}
 				path = SharepointServices.downloadFile(_item.getLibrary(), _item.getAccessUrl(false), JFileUtil.getTempFileName(_item.getName()), _item.getSize(), new NullProgressMonitor());
 
-				List uploadData = UploadFileData.createUploadFileData(new string[] { path }, gwn.getCurrentLocation(), null);
+				List uploadData = UploadFileData.createUploadFileData(new string[] { path }, _sidebar.getCurrentLocation(), null);
 				var props = new HashMap();
 				// Only one path was passed, so the list has exactly one entry.
 				var previewData = _item.getPreviewData((Obvaro.SDK.IUploadItemData)uploadData.get(0));
@@ -104,7 +104,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void onUIError(System.Exception e)
 		{
 			// _item may already be the refreshed item if the failure came after the refresh.
-			gwn.informOnItemFailure(e, SideBarMessages.CreatePreviewError, _item.getName());
+			_sidebar.informOnItemFailure(e, SideBarMessages.CreatePreviewError, _item.getName());
 		}
 
 		[LineNumberTable(new byte[]{159, 120, 130, 105, 113, 127, 12, 39, 102, 135, 135})]
@@ -116,7 +116,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// waiting for it.
 				if (_shouldCheckIn && _refreshedDocument != null)
 				{
-					new CheckInOperation(gwn, gwn.getCurrentLocation(), new Document[] {(Document)_refreshedDocument}, true, SideBarMessages.CreatedPreviewCheckinComment).start();
+					new CheckInOperation(_sidebar, _sidebar.getCurrentLocation(), new Document[] {(Document)_refreshedDocument}, true, SideBarMessages.CreatedPreviewCheckinComment).start();
 				}
 				showPreview();
 			}
@@ -126,7 +126,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[LineNumberTable(new byte[]{159, 117, 130, 114, 110})]
 		private void showPreview()
 		{
-			ISidebarInternal sbInternal = (ISidebarInternal)gwn.getISidebarImpl();
+			ISidebarInternal sbInternal = (ISidebarInternal)_sidebar.getISidebarImpl();
 			sbInternal.showPreview(_item);
 		}
 

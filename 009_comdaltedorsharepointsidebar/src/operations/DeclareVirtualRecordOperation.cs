@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// The field name comes from the first selected item's library only, so a selection
 			// spanning libraries uses that one library's setting. With no items, or no library,
 			// the name stays null and isEnabled turns the command off.
-			this.virtualRecordFieldName = ((!JColl.hasElements(this.gvr) || this.gvr[0].getLibrary() == null) ? null : ((IPropertiesBase)this.gvr[0].getLibrary()).getString("library.sp.VirtualRMSFieldName"));
+			this.virtualRecordFieldName = ((!JColl.hasElements(this.selectedItems) || this.selectedItems[0].getLibrary() == null) ? null : ((IPropertiesBase)this.selectedItems[0].getLibrary()).getString("library.sp.VirtualRMSFieldName"));
 		}
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(31)]
 		public override ContextMenuAction createAction()
@@ -58,11 +58,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// The command is offered only when the library names a record field and every selected
 			// item is a document; the cast to DocumentItem in the loop below relies on this check.
-			if (JTextUtil.IsNullOrEmpty(this.virtualRecordFieldName) || !ViewItem.itemsAreDocs(this.gvr))
+			if (JTextUtil.IsNullOrEmpty(this.virtualRecordFieldName) || !ViewItem.itemsAreDocs(this.selectedItems))
 			{
 				return false;
 			}
-			ViewItem[] array = this.gvr;
+			ViewItem[] array = this.selectedItems;
 			int i = 0;
 			int num = array.Length;
 			// One item whose properties cannot be edited disables the command for the whole
@@ -89,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Errors raised on the UI side are shown as an internal error rather than as a failure
 			// on a single item.
-			this.gwn.showError(e, SideBarMessages.InternalError);
+			this._sidebar.showError(e, SideBarMessages.InternalError);
 		}
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[]
 		{
@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			base.run();
 			// applyForAll passes each item to the adapter in turn; on a failure the adapter shows
 			// the error text and asks whether to go on with the remaining items.
-			base.applyForAll(this.gvr, new DeclareVirtualRecordOperation.DeclareVirtualRecordAdapter(this, this, Messages.DeclareVirtualRecordRunTitle, SideBarMessages.DoYouWantToContinue, Messages.DeclareVirtualRecordRunError));
+			base.applyForAll(this.selectedItems, new DeclareVirtualRecordOperation.DeclareVirtualRecordAdapter(this, this, Messages.DeclareVirtualRecordRunTitle, SideBarMessages.DoYouWantToContinue, Messages.DeclareVirtualRecordRunError));
 		}
 		[global::IKVM.Attributes.HideFromJava]
 		static DeclareVirtualRecordOperation()

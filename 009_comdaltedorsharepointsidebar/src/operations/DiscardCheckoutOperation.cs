@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Proceeds only when the dialog returns 64 and the base start also succeeds; any other
 			// answer cancels before run is reached.
-			return (JUIUtil.openQuestionMessageBox(SideBarMessages.TitleDiscardCheckOut, SideBarMessages.AreYouSureDiscardCheckout, gwn.getDialogsShell(), false, false, 1) == 64 && base.onUIStart());
+			return (JUIUtil.openQuestionMessageBox(SideBarMessages.TitleDiscardCheckOut, SideBarMessages.AreYouSureDiscardCheckout, _sidebar.getDialogsShell(), false, false, 1) == 64 && base.onUIStart());
 		}
 
 		protected internal override void run()
@@ -68,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Reached when the operation as a whole fails, as opposed to the per-item failures
 			// handled by the adapter.
-			gwn.informOnFailure(e, SideBarMessages.FailedToDiscardCheckOutAll);
+			_sidebar.informOnFailure(e, SideBarMessages.FailedToDiscardCheckOutAll);
 		}
 
 		protected internal override bool refreshIsNeeded()

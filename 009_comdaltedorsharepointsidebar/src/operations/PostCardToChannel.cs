@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			public virtual void  run()
 			{
-				Enclosing_Instance.gwn.getStatusPanel().updateUserPrompt(Enclosing_Instance.createLoadingComposite());
+				Enclosing_Instance._sidebar.getStatusPanel().updateUserPrompt(Enclosing_Instance.createLoadingComposite());
 			}
 		}
 
@@ -184,7 +184,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// These colours are created on the current display, so this must run on the UI thread.
 			Color blue = new Color(org.eclipse.swt.widgets.Display.getCurrent(), 87,89,166);
 			Color blueHover = new Color(org.eclipse.swt.widgets.Display.getCurrent(), 98,100,177);
-			Composite composite = new Composite(gwn.getStatusPanel().geUserPromptPanel(), SWT.NONE);
+			Composite composite = new Composite(_sidebar.getStatusPanel().geUserPromptPanel(), SWT.NONE);
 			composite.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			GridLayout gridLayout = new GridLayout(1, false);
 			gridLayout.marginHeight = 0;
@@ -214,7 +214,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// </summary>
 		private Composite createLoadingComposite()
 		{
-			Composite loadingComposite = new Composite(gwn.getStatusPanel().geUserPromptPanel(), SWT.NONE);
+			Composite loadingComposite = new Composite(_sidebar.getStatusPanel().geUserPromptPanel(), SWT.NONE);
 			loadingComposite.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			GridLayout gridLayout = new GridLayout(2, true);
 			gridLayout.marginHeight = 0;

@@ -56,14 +56,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal override void onUIError(System.Exception e)
 		{
-			gwn.informOnFailure(e, "");
+			_sidebar.informOnFailure(e, "");
 		}
 
 		public virtual bool isEnabled()
 		{
 			// Whether the menu action is enabled depends only on whether the sidebar allows major
 			// publishing for these items.
-			return new ActionCapability(gwn, _items).canPublishMajor();
+			return new ActionCapability(_sidebar, _items).canPublishMajor();
 		}
 	}
 }

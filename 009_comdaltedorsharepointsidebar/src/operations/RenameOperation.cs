@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Documents show only the base name, so the user cannot change or drop the extension.
 			string text = (_item is DocumentItem)? JFileUtil.getFileNameWithoutExtension(_item.getName()) : _item.getName();
-			InputDialog inputNameDialog = gwn.getInputNameDialog(JTextUtil.stripMnemonics(SideBarMessages.Rename) + " " + _item.getName(), text, null);
+			InputDialog inputNameDialog = _sidebar.getInputNameDialog(JTextUtil.stripMnemonics(SideBarMessages.Rename) + " " + _item.getName(), text, null);
 			string text2 = null;
 			
 			do
@@ -192,7 +192,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// The check runs against the folder currently shown in the navigation, not
 				// necessarily the item's parent node, and writes its answer into the shared
 				// one-element array.
-				exists[0] = owner.gwn.getNavigationContent().getCurrentDocumentsFolder().getContentNode(fileName) != null;
+				exists[0] = owner._sidebar.getNavigationContent().getCurrentDocumentsFolder().getContentNode(fileName) != null;
 			}
 		}
 
@@ -205,12 +205,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			Log.fine(JTextUtil.format("Failed setting name from {0} to {1}", new object[]{_oldName, _newItemName}));
 			string message = JTextUtil.format(SideBarMessages.@FailedToRename, new object[]{_oldName, _newItemName, java.lang.Throwable.instancehelper_getMessage(e)});
-			JUIUtil.openErrorMessageBox(SideBarMessages.@FailedToRenameTitle, message, gwn.getDialogsShell());
+			JUIUtil.openErrorMessageBox(SideBarMessages.@FailedToRenameTitle, message, _sidebar.getDialogsShell());
 		}
 
 		protected internal override bool onUIStart()
 		{
-			((SharepointTableExplorer) gwn.getSharepointExplorer()).forceFocus();
+			((SharepointTableExplorer) _sidebar.getSharepointExplorer()).forceFocus();
 			bool[] array = new bool[1];
 			_newItemName = getNewNameFromUser(array);
 			
@@ -244,7 +244,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal override void onUISuccess()
 		{
-			((SharepointTableExplorer) gwn.getSharepointExplorer()).select(_item);
+			((SharepointTableExplorer) _sidebar.getSharepointExplorer()).select(_item);
 		}
 
 		protected internal override com.daltedor.common.OperationBase onGetNextOperation()
@@ -254,7 +254,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// was.
 			if (isSuccess())
 			{
-				nextOperation = new ItemsRefreshOperation(gwn, _item);
+				nextOperation = new ItemsRefreshOperation(_sidebar, _item);
 			}
 			else
 			{

@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal override void onUIError(Exception e)
 		{
-			this.gwn.informOnItemFailure(e, SideBarMessages.FailedToDownloadGeneric, "");
+			this._sidebar.informOnItemFailure(e, SideBarMessages.FailedToDownloadGeneric, "");
 		}
 
 		protected internal override bool onUIStart()
@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			dirDialog.setText(SideBarMessages.SaveAsTitle);
 			dirDialog.setMessage(SideBarMessages.SelectTargetLocation);
 			string text = dirDialog.open();
-			((SharepointTableExplorer)this.gwn.getSharepointExplorer()).setFocus();
+			((SharepointTableExplorer)this._sidebar.getSharepointExplorer()).setFocus();
 			// A null or empty path means the dialog was cancelled; returning false ends the
 			// operation before anything is downloaded.
 			if (JTextUtil.IsNullOrEmpty(text))
@@ -78,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			if (base.hasErrorOccurred())
 			{
                 RefreshOperation.gss();
-                return new RefreshOperation(this.gwn, RefreshLevel.ItemsAndTempViewRefresh);
+                return new RefreshOperation(this._sidebar, RefreshLevel.ItemsAndTempViewRefresh);
 			}
 			return base.onGetNextOperation();
 		}

@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			do
 			{
 				string fileName = fileDialog.open();
-				((SharepointTableExplorer)this.gwn.getSharepointExplorer()).setFocus();
+				((SharepointTableExplorer)this._sidebar.getSharepointExplorer()).setFocus();
 				if (JTextUtil.IsNullOrEmpty(fileName))
 				{
 					// The system-dialog flag is reset on both the cancel path and the accept path.

@@ -35,15 +35,6 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			_fileShareManager = SiteHelper.getFileShareManager(items[0].getSite());
 		}
 
-		internal IFileShareManager gvf
-		{
-			get { return _fileShareManager; }
-		}
-
-		internal com.daltedor.sharepoint.view.ViewItem[] gvg
-		{
-			get { return _items; }
-		}
 		protected internal override void onUIError(Exception e)
 		{
 			// The generic sharing-failed text is passed as the fallback message.

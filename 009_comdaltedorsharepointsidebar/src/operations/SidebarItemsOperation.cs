@@ -258,11 +258,6 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				selectedItems = items;
 			}
 
-			internal ViewItem[] gvr
-			{
-				get { return selectedItems; }
-			}
-
 			protected internal override bool onStart()
 			{
 				// isEnabled is checked first, so a disabled action never reaches the base start

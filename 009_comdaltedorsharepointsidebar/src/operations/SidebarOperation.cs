@@ -35,11 +35,6 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			this._withProgress = withProgress;
 		}
 
-		internal com.daltedor.sharepoint.sidebar.SideBarViewPart gwn
-		{
-			get { return this._sidebar; }
-		}
-
 		public com.daltedor.sharepoint.sidebar.SideBarViewPart getSidebar()
 		{
 			return this._sidebar;

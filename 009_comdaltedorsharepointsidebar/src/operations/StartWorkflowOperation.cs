@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			base.onUISuccess();
 			// On success the K2 tab is refreshed so it shows the workflow that was just started.
-			gwn.getK2Tab().refresh();
+			_sidebar.getK2Tab().refresh();
 		}
 
 		[LineNumberTable(new byte[]
@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// The error box shows only the exception's own message, not the message of any inner
 			// cause.
-			JUIUtil.openErrorMessageBox(SideBarMessages.K2StartWorkflowFailedTitle, Throwable.instancehelper_getMessage(e), gwn.getDialogsShell());
+			JUIUtil.openErrorMessageBox(SideBarMessages.K2StartWorkflowFailedTitle, Throwable.instancehelper_getMessage(e), _sidebar.getDialogsShell());
 		}
 	}
 }

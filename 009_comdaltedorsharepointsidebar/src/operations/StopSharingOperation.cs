@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Maps the last handler status onto a case number through the lazily built table;
 			// statuses left at 0 or 2 fall through to null, so no message text is shown.
-			switch (getRunStatusMap()[getLastHandlerStatus(gvg.Length).ordinal()])
+			switch (getRunStatusMap()[getLastHandlerStatus(_items.Length).ordinal()])
 			{
 				case 1:
 					return IResourceProvider.ISharingProvider.Resources.StopSharing_RunSingleItemSuccess.getString(this);
@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override bool onUIStart()
 		{
-			string stopSharingConfirmMessage = _resourceProvider.getSharingProvider().getStopSharingConfirmMessage(gvg);
+			string stopSharingConfirmMessage = _resourceProvider.getSharingProvider().getStopSharingConfirmMessage(_items);
 			// The question box must return 64 before the base start runs; any other answer cancels
 			// the operation before run is ever reached.
 			return 64 == JUIUtil.openQuestionMessageBox(getName(), stopSharingConfirmMessage, getDialogsShell()) && base.onUIStart();
@@ -117,7 +117,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override void run()
 		{
 			base.run();
-			applyForAll(gvg, new StopSharingItemHandler(this, this, IResourceProvider.ISharingProvider.Resources.StopSharing_RunTitle.getString(this), IResourceProvider.ISharingProvider.Resources.StopSharing_RunContinue.getString(this), IResourceProvider.ISharingProvider.Resources.StopSharing_RunFailed.getString(this)));
+			applyForAll(_items, new StopSharingItemHandler(this, this, IResourceProvider.ISharingProvider.Resources.StopSharing_RunTitle.getString(this), IResourceProvider.ISharingProvider.Resources.StopSharing_RunContinue.getString(this), IResourceProvider.ISharingProvider.Resources.StopSharing_RunFailed.getString(this)));
 		}
 
 		[LineNumberTable(new byte[]
@@ -183,7 +183,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				}
 				// The content node is cast to Document without a check, so it must be a Document
 				// for every item that gets past the shared test.
-				_operation.gvf.stopSharing((Document)item.getContentNode());
+				_operation._fileShareManager.stopSharing((Document)item.getContentNode());
 			}
 
 			[Throws(new string[]

@@ -87,7 +87,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             }
             // The question text is empty; whether to go on after a failing item comes from the
             // AskContinue value passed in.
-            SubmitItemHandler k = new SubmitItemHandler(this, this, gwn.getDocumentsDialogTitle(), "", getSubmitErrorFormat(),
+            SubmitItemHandler k = new SubmitItemHandler(this, this, _sidebar.getDocumentsDialogTitle(), "", getSubmitErrorFormat(),
                 AskContinueOnError.AskContinue.ExceptLast);
             // onAfterSubmit runs only if applyForAll returns true; otherwise the after-submit step
             // in the UI is skipped.

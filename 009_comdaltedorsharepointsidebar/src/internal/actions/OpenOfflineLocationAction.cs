@@ -90,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 if (com.daltedor.common.collections.JColl.hasElements(configs)) {
                     // When several configurations are returned, only the first one is used.
                     com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config = ((com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)(configs.get(0)));
-                    this.@gwn.getUserOperations().navigateToOffline(favorite.getFavorite(), config);
+                    this._sidebar.getUserOperations().navigateToOffline(favorite.getFavorite(), config);
                 }
             }
         }

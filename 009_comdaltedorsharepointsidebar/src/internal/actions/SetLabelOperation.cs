@@ -300,11 +300,6 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 
 		internal static ILabel _emptyRetentionLabel;
 
-		/// <summary>
-		/// The empty label, under the name callers use (the "clear label" entry).
-		/// </summary>
-		internal static ILabel fux => _emptyRetentionLabel;
-
 		private const int DAYS_IN_MONTH = 30;
 		private const int DAYS_IN_YEAR = 365;
 		private static SiteHelper.ISitePatternMatcher _lableSiteMatcher;

@@ -87,12 +87,12 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			if (!this._fav.isInitialized(false) && this._fav.getLinkOrigin() != null)
 			{
 				this._favoriteResolutionUIAlreadyShown = true;
-				this._fav = this.gwn.addFavorite(this._fav, com.daltedor.sharepoint.sidebar.dialogs.AddToFavoritesDialog.FavoriteDialogMode
+				this._fav = this._sidebar.addFavorite(this._fav, com.daltedor.sharepoint.sidebar.dialogs.AddToFavoritesDialog.FavoriteDialogMode
 					.dwr);
 			}
 			// Stops when the dialog returned no favourite. With no explicit configuration, the
 			// site must exist or be added before navigation goes on.
-			return this._fav != null && (this._conf != null || this.gwn.addSiteIfNeeded(JFileUtil
+			return this._fav != null && (this._conf != null || this._sidebar.addSiteIfNeeded(JFileUtil
 				.normalizeUrl(this.getFavoriteUrl(), false), this._fav.getType())) && base.onUIStart
 				();
 		}
@@ -120,7 +120,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 
 			public void run()
 			{
-				this._enclosing.gwn.getSharepointExplorer().select(new string[] { this._enclosing._fav.getDocumentName(
+				this._enclosing._sidebar.getSharepointExplorer().select(new string[] { this._enclosing._fav.getDocumentName(
 					) }, null, new string[] { this._enclosing._fav.getFullUrl() });
 			}
 
@@ -142,7 +142,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			// shown in onUIStart.
 			if (!this._favoriteResolutionUIAlreadyShown && this.isSuccess())
 			{
-				this.gwn.checkFavoriteAndSyncToOffline(this._fav, this._findFavByLocation);
+				this._sidebar.checkFavoriteAndSyncToOffline(this._fav, this._findFavByLocation);
 			}
 			return base.onGetNextOperation();
 		}

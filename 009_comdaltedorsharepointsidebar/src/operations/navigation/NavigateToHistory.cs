@@ -53,12 +53,12 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			// the navigating-history flag.
 			if (this._cursor != -1)
 			{
-				this.gwn.getModel().getNavigationHistory().setCursor(this._cursor);
+				this._sidebar.getModel().getNavigationHistory().setCursor(this._cursor);
 				this.getSidebar().setNavigatingHistory(true);
 			}
 			try
 			{
-				this._historyItem.navigate(this.gwn, this.getMonitor());
+				this._historyItem.navigate(this._sidebar, this.getMonitor());
 			}
 			finally
 			{

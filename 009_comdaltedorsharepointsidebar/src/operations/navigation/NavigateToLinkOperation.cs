@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		{
 			// On failure the user is offered to add the site; if it is added, the error is not
 			// reported and the next operation navigates using the clone.
-			this._retry = this.gwn.addNewSite(this._retryConfig);
+			this._retry = this._sidebar.addNewSite(this._retryConfig);
 			if (!this._retry)
 			{
 				base.onUIError(e);
@@ -90,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		{
 			if (this._retry)
 			{
-				return new NavigateToSiteOperation(this.gwn, this._retryConfig);
+				return new NavigateToSiteOperation(this._sidebar, this._retryConfig);
 			}
 			return base.onGetNextOperation();
 		}

@@ -178,7 +178,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 					ViewItem obj = null;
 					try
 					{
-						gwn.getNavigationContent();
+						_sidebar.getNavigationContent();
 						obj = NavigationContent.createViewItemForSite(siteFavorite, _conf, UserProfileHelper.CacheRefreshLevel.iui, new NullProgressMonitor());
 					}
 					catch (NavigationFailedException)
@@ -248,7 +248,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			{
 				return null;
 			}
-			return new SelectingNavigateToFavorite(this, gwn, _fav, _conf);
+			return new SelectingNavigateToFavorite(this, _sidebar, _fav, _conf);
 		}
 
 		[Modifiers(Modifiers.Static | Modifiers.Synthetic)]
@@ -367,22 +367,22 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 					// item itself, and nothing opens if the reselect leaves nothing selected.
 					if (NavigateToUrl.getToSelect(outer)[0].getLibrary().isTrue("library.IsSearchResultsLibrary"))
 					{
-						gwn.getSharepointExplorer().reselect(NavigateToUrl.getToSelect(outer));
-						ViewItem[] selectedItems = gwn.getSharepointExplorer().getSelectedItems();
+						_sidebar.getSharepointExplorer().reselect(NavigateToUrl.getToSelect(outer));
+						ViewItem[] selectedItems = _sidebar.getSharepointExplorer().getSelectedItems();
 						if (selectedItems != null && selectedItems.Length > 0)
 						{
-							gwn.getUserOperations().open(selectedItems[0]);
+							_sidebar.getUserOperations().open(selectedItems[0]);
 						}
 					}
 					else
 					{
-						gwn.getUserOperations().open(NavigateToUrl.getToSelect(outer)[0]);
+						_sidebar.getUserOperations().open(NavigateToUrl.getToSelect(outer)[0]);
 					}
 				}
 				else
 				{
 					// Without the open flag the items are only selected.
-					gwn.getSharepointExplorer().reselect(NavigateToUrl.getToSelect(outer));
+					_sidebar.getSharepointExplorer().reselect(NavigateToUrl.getToSelect(outer));
 				}
 			}
 

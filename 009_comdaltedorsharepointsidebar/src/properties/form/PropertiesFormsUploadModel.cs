@@ -176,7 +176,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
 					com.daltedor.sharepoint.view.ViewItem parentFolder = fetchParentFolder(_items);
 					com.daltedor.contentlibrary.Document[] docs = com.daltedor.sharepoint.view.ViewItem.toDocuments(_items);
 					
-					CheckInOperation checkinOp = new ContinuingCheckInOperation(gwn, parentFolder, docs, ((SavePropertiesAction) _action).getConfirmCheckIn());
+					CheckInOperation checkinOp = new ContinuingCheckInOperation(_sidebar, parentFolder, docs, ((SavePropertiesAction) _action).getConfirmCheckIn());
 					
 					// execute if ok
 					if (com.daltedor.common.OperationBase.runOnStart(checkinOp))
