@@ -569,7 +569,7 @@ return evaluate((global::System.String) obj);
 			}
 			
 			[global::IKVM.Attributes.HideFromJava]
-			static InitialOfflineRefreshOperation()  { global::com.daltedor.sharepoint.sidebar.operations.OfflineRefreshOperation.grs(); }
+			static InitialOfflineRefreshOperation()  { global::com.daltedor.sharepoint.sidebar.operations.OfflineRefreshOperation.ClassInit(); }
 		}
 	}
 

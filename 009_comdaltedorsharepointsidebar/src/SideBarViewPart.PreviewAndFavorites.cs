@@ -636,7 +636,7 @@ namespace com.daltedor.sharepoint.sidebar
 						// are special in menu labels appear literally.
 						string text = JTextUtil.escapeUI(favorite.getTitle());
 						ArrayList arrayList = actions;
-						NavigateToFavorite.gzu();
+						NavigateToFavorite.ClassInit();
 						arrayList.@add(new NavigateToFavorite(_owner, favorite, null, text).createAction());
 					}
 					else

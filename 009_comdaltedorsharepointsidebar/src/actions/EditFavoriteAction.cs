@@ -163,9 +163,9 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		})]
         static EditFavoriteAction()
         {
-            // fvg is called before the logger is created, so its setup comes first during class
+            // ClassInit is called before the logger is created, so its setup comes first during class
             // initialization.
-            SidebarItemAction.fvg();
+            SidebarItemAction.ClassInit();
             // Records are logged under the SidebarOperation class name rather than this class's
             // own name.
             EditFavoriteAction.Log = Logger.getLogger(ClassLiteral<SidebarOperation>.Value.getName(), callerId());
@@ -299,7 +299,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
             static Create()
             {
                 // Calling a static member of EditFavoriteAction runs its static constructor first,
-                // so fvg and the logger are set up before Create is used.
+                // so ClassInit and the logger are set up before Create is used.
                 EditFavoriteAction.initializeStatics();
             }
         }

@@ -14,7 +14,7 @@ namespace com.daltedor.sharepoint.sidebar.events
 		private readonly java.util.ArrayList _listeners = new java.util.ArrayList();
 
 		/// <summary>Makes sure the class is initialized (called from subclasses' static initializers).</summary>
-		internal static void eto()
+		internal static void ClassInit()
 		{
 			Log.finest("EventDispatcher initialized");
 		}

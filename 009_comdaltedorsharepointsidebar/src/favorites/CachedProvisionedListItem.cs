@@ -29,7 +29,7 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
     private static string nullValue;
 
     [MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-    protected internal static void fma()
+    protected internal static void ClassInit()
     {
     }
     

@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public static void fwu()
+		public static void ClassInit()
 		{
 		}
 		

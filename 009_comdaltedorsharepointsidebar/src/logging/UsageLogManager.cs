@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
 	public class UsageLogManager : global::java.lang.Object
     {
         [global::System.Runtime.CompilerServices.SpecialName]
-        public static void fxe() {}
+        public static void ClassInit() {}
         
         private static global::java.util.logging.Logger Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<UsageLogManager>.Value.getName(), UsageLogManager.getCallerID());
         

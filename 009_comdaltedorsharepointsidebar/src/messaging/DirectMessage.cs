@@ -232,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             protected internal abstract void aUIHandle(string[] strarr);
 
             [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-            internal static void fyw()
+            internal static void ClassInit()
             {
             }
         }

@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
         }
 
         [Modifiers(Modifiers.Static | Modifiers.Synthetic)]
-        internal static void gaj()
+        internal static void ClassInit()
         {
         }
 

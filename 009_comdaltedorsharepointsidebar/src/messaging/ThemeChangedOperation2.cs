@@ -189,7 +189,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		})]
 		static ThemeChangedOperation2()
 		{
-			DirectMessage.UIAsync.fyw();
+			DirectMessage.UIAsync.ClassInit();
 
 			// The logger is named after SideBarViewPart, so this class logs under the sidebar's
 			// name.

@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		})]
 		static UIMessageOperation()
 		{
-			MessageOperation.gaj();
+			MessageOperation.ClassInit();
 			Log = Logger.getLogger(ClassLiteral<UIMessageOperation>.Value.getName(), getCallerId());
 		}
 

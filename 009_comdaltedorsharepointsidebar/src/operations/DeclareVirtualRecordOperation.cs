@@ -12,7 +12,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Final)]
 		private string virtualRecordFieldName;
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::System.Runtime.CompilerServices.SpecialName]
-		public static void gpb()
+		public static void ClassInit()
 		{
 		}
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(31)]
 		public override ContextMenuAction createAction()
 		{
-			OperationMenuAction.gse();
+			OperationMenuAction.ClassInit();
 			return new OperationMenuAction(this, "checkIn", Messages.DeclareVirtualRecordName);
 		}
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Synthetic), global::IKVM.Attributes.LineNumberTable(21)]
@@ -111,7 +111,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[global::IKVM.Attributes.HideFromJava]
 		static DeclareVirtualRecordOperation()
 		{
-			SidebarItemsOperation.ContextMenu.gvs();
+			SidebarItemsOperation.ContextMenu.ClassInit();
 		}
 		[global::IKVM.Attributes.EnclosingMethod(null, "run", "()V"), global::System.Runtime.CompilerServices.SpecialName]
 		internal class DeclareVirtualRecordAdapter : SidebarItemsOperation.OnErrorMoreDetailsAdapter

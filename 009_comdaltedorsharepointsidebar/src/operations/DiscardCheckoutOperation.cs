@@ -45,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public virtual global::com.daltedor.sharepoint.sidebar.actions.ContextMenuAction createAction()
 		{
-			global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction.gse();
+			global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction.ClassInit();
 			return new global::com.daltedor.sharepoint.sidebar.operations.OperationMenuAction(this, "checkIn", SideBarMessages.MenuDiscardCheckOut, global::com.daltedor.common.FabricImages.Cancel);
 		}
 
@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		static DiscardCheckoutOperation()
 		{
-			global::com.daltedor.sharepoint.sidebar.operations.SidebarItemsOperation.gvo();
+			global::com.daltedor.sharepoint.sidebar.operations.SidebarItemsOperation.ClassInit();
 		}
 
 		internal class DiscardCheckoutAdapter : global::com.daltedor.sharepoint.sidebar.operations.SidebarItemsOperation.OnErrorMoreDetailsAdapter

@@ -9,7 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	public abstract class FileDownloadBaseOperation : SidebarOperation
 	{
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void gpv()
+		internal static void ClassInit()
 		{
 		}
 

@@ -14,7 +14,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
     public class OfflineRefreshOperation : BaseNavigateOperation
     {
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void grs()
+		internal static void ClassInit()
 		{
 		}
 

@@ -29,12 +29,6 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private string _menuGroup;
 		
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[SpecialName]
-		public static void gse()
-		{
-		}
-		
 		[LineNumberTable(43)]
 		public virtual OperationMenuAction.ContextMenuOperation getOperation()
 		{
@@ -365,7 +359,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public static void gsf()
+			public static void ClassInit()
 			{
 			}
 			
@@ -402,7 +396,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			static Sub()
 			{
 				// Ensures the outer class's static setup has run before this subtype is used.
-				OperationMenuAction.gse();
+				OperationMenuAction.ClassInit();
 			}
 			
 			// Re-declares the IAction forwarding for this subtype so the interface maps onto the

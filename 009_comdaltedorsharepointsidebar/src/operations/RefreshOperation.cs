@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		}
 
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void gss()
+		internal static void ClassInit()
 		{
 		}
 

@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// operation.
 			if (base.hasErrorOccurred())
 			{
-                RefreshOperation.gss();
+                RefreshOperation.ClassInit();
                 return new RefreshOperation(this._sidebar, RefreshLevel.ItemsAndTempViewRefresh);
 			}
 			return base.onGetNextOperation();
@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		static SaveAsMultipleOperation()
 		{
-			SidebarItemsOperation.gvo();
+			SidebarItemsOperation.ClassInit();
 			SaveAsMultipleOperation.Log = Logger.getLogger(ikvm.@internal.ClassLiteral<SaveAsMultipleOperation>.Value.getName());
 		}
 

@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		static SaveAsOperation()
 		{
-			FileDownloadBaseOperation.gpv();
+			FileDownloadBaseOperation.ClassInit();
 			SaveAsOperation.Log = Logger.getLogger(ikvm.@internal.ClassLiteral<SaveAsOperation>.Value.getName());
 		}
 

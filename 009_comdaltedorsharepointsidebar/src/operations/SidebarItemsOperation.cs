@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	public abstract partial class SidebarItemsOperation : SidebarOperation
 	{
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void gvo()
+		internal static void ClassInit()
 		{
 		}
 
@@ -237,7 +237,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		public abstract partial class ContextMenu : SidebarItemsOperation, OperationMenuAction.ContextMenuOperation
 		{
 			[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-			internal static void gvs()
+			internal static void ClassInit()
 			{
 			}
 

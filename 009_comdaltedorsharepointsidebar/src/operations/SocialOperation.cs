@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 	public abstract class SocialOperation : NotifyingOperation
 	{
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void gws()
+		internal static void ClassInit()
 		{
 		}
 

@@ -14,7 +14,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         /// <summary>
         /// Makes sure the class is initialized.
         /// </summary>
-        internal static void fqe()
+        internal static void ClassInit()
         {
         }
 

@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
     public class CopyAddressAction : BaseCopyAction {
         private static Logger Log;
         
-        public static void fqo() {
+        public static void ClassInit() {
         }
         
         /// <summary>
@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         static CopyAddressAction() {
-            com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.fqe();
+            com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.ClassInit();
             Log = Logger.getLogger(ClassLiteral<com.daltedor.sharepoint.sidebar.@internal.actions.CopyAddressAction>.Value.getName(), getCallerID());
         }
         

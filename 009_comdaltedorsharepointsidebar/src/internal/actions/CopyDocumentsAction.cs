@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
     public class CopyDocumentsAction : BaseCopyAction {
         private static Logger Log;
         
-        public static void fqr() {
+        public static void ClassInit() {
         }
         
         public CopyDocumentsAction(SideBarViewPart sidebar, params IAccessibleItem[] items) : 
@@ -46,7 +46,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         static CopyDocumentsAction() {
-            com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.fqe();
+            com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.ClassInit();
             Log = Logger.getLogger(ClassLiteral<com.daltedor.sharepoint.sidebar.@internal.actions.CopyDocumentsAction>.Value.getName(), getCallerID());
         }
         

@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
     public class CopyLinkWithDocumentIdAction : BaseCopyAction {
         private static Logger Log;
         
-        public static void fqv() {
+        public static void ClassInit() {
         }
         
         public CopyLinkWithDocumentIdAction(SideBarViewPart sidebar, params IAccessibleItem[] items) : 
@@ -25,7 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         }
         
         static CopyLinkWithDocumentIdAction() {
-            com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.fqe();
+            com.daltedor.sharepoint.sidebar.@internal.actions.BaseCopyAction.ClassInit();
             Log = Logger.getLogger(ClassLiteral<com.daltedor.sharepoint.sidebar.@internal.actions.CopyLinkWithDocumentIdAction>.Value.getName(), getCallerID());
         }
         

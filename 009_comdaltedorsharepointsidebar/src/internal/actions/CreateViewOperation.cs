@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         /// <summary>
         /// Makes sure the class is initialized.
         /// </summary>
-        internal static void fqy() {
+        internal static void ClassInit() {
         }
 
         /// <summary>

@@ -52,11 +52,6 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		public static void ClassInit() {}
 
 
-		/// <summary>
-		/// Makes sure the class is initialized.
-		/// </summary>
-		internal static void fsd() {}
-
 		public DeleteViewOperation(global::com.daltedor.sharepoint.sidebar.SideBarViewPart sidebar, global::com.daltedor.contentlibrary.LibraryViewFactory fact, global::com.daltedor.contentlibrary.LibraryView view, bool isViewModified)
 			: base(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCurrent, sidebar, 32)
 		{

@@ -13,7 +13,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         /// <summary>
         /// Makes sure the class is initialized.
         /// </summary>
-        internal static void fvg() {
+        internal static void ClassInit() {
         }
 
         [LineNumberTable(38)]

@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			LibraryViewFactory viewFactory = navigationContent.getCurrentDocumentLibrary().getViewFactory();
 			LibraryView currentView = ((global::System.Object)navigationContent.getNewTopLevelFolder() == null) ? navigationContent.getBaseView() : navigationContent.getCurrentLibraryView();
 			bool isViewModified = navigationContent.hasModifiedViewQuery() && JTextUtil.isFalse(currentView, "library.view.IsVirtualView", (global::System.Object)currentView != null);
-			CreateViewOperation.fqy();
+			CreateViewOperation.ClassInit();
 			return new CreateViewOperation(_sidebar, viewFactory, filterRecentView(navigationContent.getCurrentLibraryView()), isViewModified).createAction(SharepointTableExplorer.ColumnMenuGroup.dgj.toString());
 		}
 		
@@ -115,10 +115,10 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			JUIUtil.execJob(new PreloadViewsJob(this, viewFactory));
 			ChangeViewActionFactory cavf = new ViewsActionsFactory.ChangeViewActionFactory(this, null);
 			OperationMenuAction.ContextMenuOperation[] operations = new OperationMenuAction.ContextMenuOperation[2];
-			CreateViewOperation.fqy();
+			CreateViewOperation.ClassInit();
 			// Create receives the current library view with recent-items views filtered out.
 			operations[0] = new CreateViewOperation(_sidebar, viewFactory, filterRecentView(navigationContent.getCurrentLibraryView()), isViewModified);
-			DeleteViewOperation.fsd();
+			DeleteViewOperation.ClassInit();
 			operations[1] = new DeleteViewOperation(_sidebar, viewFactory, currentView, isViewModified);
 			java.util.List operationActions = (java.util.List)new java.util.ArrayList();
 			int i = 0;

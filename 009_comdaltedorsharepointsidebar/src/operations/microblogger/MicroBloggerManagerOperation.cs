@@ -70,7 +70,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 		static MicroBloggerManagerOperation()
 		{
 			// Static initialization of the base class runs before this class is used.
-			SocialOperation.gws();
+			SocialOperation.ClassInit();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 	public abstract class BaseNavigateOperation : SidebarOperation
 	{
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void gzo()
+		internal static void ClassInit()
 		{
 		}
 

@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 	public class NavigateToFavorite : BaseNavigateOperation, OperationMenuAction.ContextMenuOperation
 	{
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static void gzu()
+		internal static void ClassInit()
 		{
 		}
 

@@ -49,7 +49,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			private NavigationHistory hist;
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[System.Runtime.CompilerServices.SpecialName]
-			public static void  hae()
+			public static void  ClassInit()
 			{
 			}
 			
@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 				}
 			}
 			[HideFromJavaAttribute]
-			static SomeoneDocuments() => NavigateToSiteOperation.hac();
+			static SomeoneDocuments() => NavigateToSiteOperation.ClassInit();
 		}
 		
 		private static java.util.logging.Logger Log;
@@ -128,7 +128,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		private static CallerID callerID;
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void  hac()
+		public static void  ClassInit()
 		{
 		}
 		
@@ -188,7 +188,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		[LineNumberTableAttribute(new byte[] { 159, 135, 103, 26 })]
 		static NavigateToSiteOperation()
 		{
-			BaseNavigateOperation.gzo();
+			BaseNavigateOperation.ClassInit();
 			Log = Logger.getLogger(ClassLiteral.Value.getName(), getCallerID());
 		}
 		

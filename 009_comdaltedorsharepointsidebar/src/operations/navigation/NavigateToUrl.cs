@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		[LineNumberTable(new byte[] { 159, 129, 135, 26 })]
 		static NavigateToUrl()
 		{
-			BaseNavigateOperation.gzo();
+			BaseNavigateOperation.ClassInit();
 			Log = java.util.logging.Logger.getLogger(ClassLiteral<NavigateToUrl>.Value.getName(), getCallerId());
 		}
 
@@ -397,7 +397,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			[HideFromJava]
 			static SelectingNavigateToFavorite()
 			{
-				NavigateToFavorite.gzu();
+				NavigateToFavorite.ClassInit();
 			}
 		}
 

@@ -329,7 +329,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 		}
 
 		[HideFromJava]
-		static ColleaguesManager() => EventDispatcher.eto();
+		static ColleaguesManager() => EventDispatcher.ClassInit();
 
 		[Signature("Ljava/lang/Object;Lcom/daltedor/sharepoint/sidebar/events/IEventListener<Lcom/daltedor/sharepoint/sidebar/social/ProfileUpdateEvent;>;")]
 		internal class ProfileStatusListener : Object, IEventListener
