@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 	/// </summary>
 	public partial class NavigationContent
 	{
-		private static readonly bool gfw;
+		private static readonly bool assertionsDisabled;
 
 		private static readonly java.util.logging.Logger Log;
 
@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 		private SidebarModel _model;
 
-		private static ikvm.@internal.CallerID ggg()
+		private static ikvm.@internal.CallerID getCallerId()
 		{
 			return _callerId ?? (_callerId = new CallerIdImpl());
 		}

@@ -12,8 +12,8 @@ namespace com.daltedor.sharepoint.sidebar.model
   {
 		static NavigationContent()
 		{
-			gfw = !ikvm.@internal.ClassLiteral<NavigationContent>.Value.desiredAssertionStatus();
-			Log = j.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<NavigationContent>.Value.getName(), ggg());
+			assertionsDisabled = !ikvm.@internal.ClassLiteral<NavigationContent>.Value.desiredAssertionStatus();
+			Log = j.util.logging.Logger.getLogger(ikvm.@internal.ClassLiteral<NavigationContent>.Value.getName(), getCallerId());
 			_contentCache = new global::com.daltedor.sharepoint.sidebar.model.content.ContentCache();
 		}
 
