@@ -67,8 +67,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void setOpenTiled(bool value)
 		{
-			int num = (value ? 1 : 0);
-			setValue("OpenTiled", java.lang.Boolean.toString(num != 0));
+			setValue("OpenTiled", java.lang.Boolean.toString(value));
 		}
 
 		[LineNumberTable(new byte[] { 159, 134, 98, 240, 45 })]
@@ -100,9 +99,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual int setRunOnStartup(bool value)
 		{
-			int num = (value ? 1 : 0);
 			// Passes on the int result of RunOnStartupManager without checking it.
-			return RunOnStartupManager.setRunOnStartup(num != 0);
+			return RunOnStartupManager.setRunOnStartup(value);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -144,8 +142,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		[LineNumberTable(new byte[] { 159, 119, 97, 67, 116 })]
 		public virtual void setKeepPreviewWindow(bool val)
 		{
-			int num = (val ? 1 : 0);
-			setValue("KeepPreviewWindowOpen", java.lang.Boolean.toString(num != 0));
+			setValue("KeepPreviewWindowOpen", java.lang.Boolean.toString(val));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -166,8 +163,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool getBooleanProperty(string key, bool defaultValue)
 		{
-			int num = (defaultValue ? 1 : 0);
-			return getBooleanValue(key, num != 0);
+			return getBooleanValue(key, defaultValue);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -128,9 +128,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		public virtual void resetSpecialSites(string socialServer, bool withMySite)
 		{
 			// The offline entry is refreshed before the personal site is rebuilt.
-			int num = withMySite ? 1 : 0;
 			resetOffline();
-			resetMySite(socialServer, num != 0);
+			resetMySite(socialServer, withMySite);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -169,7 +168,6 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
 		public virtual void setSocialServer(string socialServer, bool withMySite)
 		{
-			int num = withMySite ? 1 : 0;
 			// Entries dropped by the sync for this server are removed under the same monitor that
 			// the synchronized methods use. The special entries are rebuilt afterwards.
 			java.util.List list = SyncHelper.syncOut(_sites, socialServer);
@@ -177,7 +175,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			{
 				_sites.removeAll((java.util.Collection)list);
 			}
-			resetSpecialSites(socialServer, num != 0);
+			resetSpecialSites(socialServer, withMySite);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -383,11 +381,10 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
 		private void resetMySite(string socialServer, bool withMySite)
 		{
-			int num = withMySite ? 1 : 0;
 			// Cleared first, so turning the personal site off or lacking a social server leaves it
 			// null.
 			_mySite = null;
-			if (num != 0 && ConfigurationProviderBase.hasSocialServer(socialServer))
+			if (withMySite && ConfigurationProviderBase.hasSocialServer(socialServer))
 			{
 				_mySite = createMySite();
 			}

@@ -269,8 +269,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		private SocialProvider(string str, int i, bool defVal)
 	: base(str, i)
 		{
-			int num = defVal ? 1 : 0;
-			_fieldOrConstant = java.lang.Boolean.toString(num != 0);
+			_fieldOrConstant = java.lang.Boolean.toString(defVal);
 			GC.KeepAlive(this);
 		}
 

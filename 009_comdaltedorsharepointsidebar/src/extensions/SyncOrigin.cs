@@ -64,8 +64,7 @@ public virtual global::System.String getId()
 [LineNumberTable(new byte[] {159, 123, 97, 67, 104})]
 public virtual void setDirty(bool dirty)
 {
-    int num = dirty ? 1 : 0;
-    _dirty = num != 0;
+    _dirty = dirty;
 }
 
 [LineNumberTable(new byte[] {159, 136, 130, 137, 104, 109, 109, 105})]

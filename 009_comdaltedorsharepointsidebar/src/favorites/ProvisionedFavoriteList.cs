@@ -207,8 +207,6 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         public virtual bool removeFavorite(IFavorite favorite, bool isLast, bool forceRaiseOnLast)
         {
-            int num1 = isLast ? 1 : 0;
-            int num2 = forceRaiseOnLast ? 1 : 0;
             List favorites = this.getFavorites();
             ProvisionedFavorite proFavorite = null;
             if (favorite is ProvisionedFavorite)
@@ -228,7 +226,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
                 // Favorites that came from sync or from a link are only hidden, never deleted. Any
                 // other favorite is removed from the settings list.
                 bool flag = proFavorite.getSyncOrigin() != null || proFavorite.getLinkOrigin() != null;
-                return this.removeFavorite(proFavorite, flag, false, num1 != 0, num2 != 0);
+                return this.removeFavorite(proFavorite, flag, false, isLast, forceRaiseOnLast);
             }
             return false;
         }
@@ -483,7 +481,6 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         private void removeFromFavorites(List toRemove, bool force)
         {
-            int num1 = force ? 1 : 0;
             int num2 = 0;
             for (int index = 0; index < toRemove.size(); ++index)
             {
@@ -494,7 +491,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
                 // num2 stays 0. The second notifies, so num2 becomes 1. The third is last and
                 // hidden but forced, so it still raises removed with isLast true, and isLast-only
                 // listeners see the batch once.
-                if (!this.removeFavorite(favorite, false, num1 != 0, index == toRemove.size() - 1, num2 != 0) && num2 == 0)
+                if (!this.removeFavorite(favorite, false, force, index == toRemove.size() - 1, num2 != 0) && num2 == 0)
                 {
                     num3 = 0;
                 }
@@ -568,11 +565,10 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         public virtual string[] internalSortBy(string sortByProp, bool asc)
         {
-            int num = asc ? 1 : 0;
             List favorites = this.getFavorites(PersistentWithLinks);
             // Only Persistent and Links favorites are sorted, so MySite and removed entries never
             // appear in the resulting id order.
-            Collections.sort(favorites, new ProvisionedFavoriteList.FavoriteComparator(this, sortByProp, num != 0));
+            Collections.sort(favorites, new ProvisionedFavoriteList.FavoriteComparator(this, sortByProp, asc));
             return this.getFavoritesIds(favorites);
         }
 
@@ -593,10 +589,9 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             })]
             internal FavoriteComparator(com.daltedor.sharepoint.sidebar.favorites.ProvisionedFavoriteList pfl, string str, bool b)
             {
-                int num = b ? 1 : 0;
                 this.owner = pfl;
                 this.sortByProperty = str;
-                this.ascending = (num != 0);
+                this.ascending = b;
             }
 
             [LineNumberTable(new byte[]
@@ -684,8 +679,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         [LineNumberTable(new byte[] { 159, 37, 65, 67, 117 })]
         public virtual void setSortDirection(bool asc)
         {
-            int num = asc ? 1 : 0;
-            this.setProperty(null, PROP_ASC, Boolean.toString(num != 0));
+            this.setProperty(null, PROP_ASC, Boolean.toString(asc));
         }
 
         [EnclosingMethod(null, "addListener", "(Lcom.daltedor.common.patterns.ListenerInvoker;Lcom.daltedor.sharepoint.sidebar.favorites.IFavoritesEventListener$AnyChange;)Lcom.daltedor.common.Disposable;")]
@@ -726,8 +720,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             {
                 // Batch removals reach AnyChange listeners only once, on the last item. Folder
                 // events are ignored by this adapter.
-                int num = isLast ? 1 : 0;
-                if (num != 0)
+                if (isLast)
                 {
                     this.listener.onChange(fav);
                 }
@@ -774,8 +767,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         private void onFavoriteAdded(com.daltedor.sharepoint.sidebar.favorites.IFavorite fav, bool sortFav)
         {
-            int num = sortFav ? 1 : 0;
-            if (num != 0)
+            if (sortFav)
             {
                 this.sort();
             }
@@ -876,8 +868,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         public virtual void setEventsEnabled(bool enable)
         {
-            int num = enable ? 1 : 0;
-            this._dispatcher.setEventsEnabled(num != 0);
+            this._dispatcher.setEventsEnabled(enable);
         }
 
         // Only raises orderChanged; the stored order is not touched.
@@ -930,10 +921,9 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         private IFavorite exists(IFavorite favorite, bool all)
         {
-            int num = all ? 1 : 0;
             // With all set, the search covers getAllFavorites(); otherwise it covers only Visible
             // favorites. The first match by isSameFavorite wins.
-            List list = (num != 0) ? this.getAllFavorites() : this.getFavorites(Visible);
+            List list = all ? this.getAllFavorites() : this.getFavorites(Visible);
             Iterator iterator = list.iterator();
             while (iterator.hasNext())
             {

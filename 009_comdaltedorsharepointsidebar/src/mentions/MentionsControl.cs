@@ -25,7 +25,6 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 			119, 111, 162, 111, 104, 194, 107})]
 		public override void invokeApplyValue(bool isFocusLost, int reason)
 		{
-			int isFocusLost_ = isFocusLost ? 1 : 0;
 			object[] selectedItems = getSelectedItems();
 			if (selectedItems != null && selectedItems.Length > 0)
 			{
@@ -46,7 +45,7 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 					return;
 				}
 			}
-			base.invokeApplyValue(isFocusLost_ != 0, reason);
+			base.invokeApplyValue(isFocusLost, reason);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

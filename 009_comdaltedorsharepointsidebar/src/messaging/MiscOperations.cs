@@ -121,13 +121,12 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             {
                 // fwd is turned into 1 or 0 and back into a bool for getFirstTabFocus; true
                 // searches forward from the tree, false backward.
-                int num = fwd ? 1 : 0;
                 SidebarSharepointExplorer sharepointExplorer = getSidebar().getSharepointExplorer();
                 // The sidebar can be disposed between the syncExec hand-off and this run, so it is
                 // checked again here.
                 if (getSidebar().isDisposed() || JUIUtil.isDisposedOrNull((Widget)sharepointExplorer))
                     return;
-                Widget firstTab = TabOrder.getFirstTab((Control)sharepointExplorer.getTree(), num != 0);
+                Widget firstTab = TabOrder.getFirstTab((Control)sharepointExplorer.getTree(), fwd);
                 ((Control)firstTab).forceFocus();
             }
 

@@ -207,8 +207,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			// True means the user accepted leaving, so tracking stops. False reactivates the
 			// sidebar and reselects every incomplete file by name.
-			int num = result ? 1 : 0;
-			if (num != 0)
+			if (result)
 			{
 				close();
 			}

@@ -327,7 +327,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 			
 			public virtual void initViewAndTags(NavigationContent.NavigationContentData navData, bool fromSort)
 			{
-				int num = fromSort ? 1 : 0;
 				if (navData.getSite() == null)
 				{
 					clearState();
@@ -339,10 +338,10 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// Search mode applies only to query results reached by navigation; a sort on a
 				// query result keeps the current mode flag false so the user's sort is not reset
 				// below.
-				this._inSearchMode = ((this._isQueryResult && num == 0) ? true : false);
+				this._inSearchMode = ((this._isQueryResult && !fromSort) ? true : false);
 				// A sort keeps the current view, so the view is re-matched only on other
 				// navigation; for a document the view is matched against its parent container.
-				if (num == 0)
+				if (!fromSort)
 				{
 					object obj2;
 					if (obj is Document)

@@ -214,7 +214,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 		{
 			// Returns null when the favourite is not initialised or no site configuration resolves
 			// for it. asSite chooses the bare site item over the site or folder item.
-			int site = (asSite ? 1 : 0);
 			if (!fav.isInitialized(true))
 			{
 				return null;
@@ -224,7 +223,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				return null;
 			}
-			if (site == 0)
+			if (!asSite)
 			{
 				return createViewItemWithContentNode(fav, iSiteConfiguration, monitor);
 			}
@@ -453,7 +452,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 		private void raiseNavigationContextChangedEvent(global::com.daltedor.sharepoint.sidebar.model.NavigationContent.NavigationContentData newData, global::com.daltedor.sharepoint.sidebar.model.NavigationContent.NavigationContextChangeReason reason, bool userTrigger, bool notifyAll, global::org.eclipse.core.runtime.IProgressMonitor monitor)
 		{
 			int notify = (notifyAll ? 1 : 0);
-			int user = (userTrigger ? 1 : 0);
 			Log.finer("raiseNavigationContextChangedEvent called");
 			// A cancelled monitor drops the update only when this content is not empty, so the
 			// first navigation result is still published even if cancelled.
@@ -483,7 +481,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			// Listeners are notified only for a user-triggered change that left the content
 			// neither on a current query nor in a failed state. These checks read the data that
 			// was just swapped in.
-			notify &= ((user != 0 && !isQueryCurrent() && !isNavigationFailed()) ? 1 : 0);
+			notify &= ((userTrigger && !isQueryCurrent() && !isNavigationFailed()) ? 1 : 0);
 			if (reason == NavigationContextChangeReason.NavigateToAnyLocation)
 			{
 				// The generic reason gin is narrowed into gio when the place changed and into gip
@@ -539,8 +537,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void raiseNavigationContextChangedEvent(global::com.daltedor.sharepoint.sidebar.model.NavigationContent.NavigationContentData newData, global::com.daltedor.sharepoint.sidebar.model.NavigationContent.NavigationContextChangeReason action, bool userTrigger, global::org.eclipse.core.runtime.IProgressMonitor monitor)
 		{
-			int user = (userTrigger ? 1 : 0);
-			raiseNavigationContextChangedEvent(newData, action, user != 0, true, monitor);
+			raiseNavigationContextChangedEvent(newData, action, userTrigger, true, monitor);
 		}
 
 		[LineNumberTable(new byte[]

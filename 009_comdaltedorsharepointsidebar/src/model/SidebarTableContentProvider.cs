@@ -321,8 +321,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal override java.util.List fetchGroups(bool refresh)
 			{
-				int num = (refresh ? 1 : 0);
-				return JColl.collect((object[])Office365GroupsHelper.getOffice365Groups(num != 0), Office365GroupViewItem.getTransformer());
+				return JColl.collect((object[])Office365GroupsHelper.getOffice365Groups(refresh), Office365GroupViewItem.getTransformer());
 			}
 
 			[LineNumberTable(new byte[]
@@ -566,12 +565,11 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual bool markForRefresh(object elem, bool mark)
 			{
-				int num = (mark ? 1 : 0);
 				// Marking stores true and returns the previous mark. Unmarking removes the entry.
 				// The result is true only when the element was already marked. Example: mark(x,
 				// true) twice gives false and then true, and a following mark(x, false) gives
 				// true.
-				Boolean value = ((num != 0) ? ((Boolean)_markedForRefresh.put(elem, Boolean.valueOf(true))) : ((Boolean)_markedForRefresh.remove(elem)));
+				Boolean value = (mark ? ((Boolean)_markedForRefresh.put(elem, Boolean.valueOf(true))) : ((Boolean)_markedForRefresh.remove(elem)));
 				if (value != null && value.booleanValue())
 				{
 					return true;
@@ -739,9 +737,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal virtual void fillChannelItemsList(Office365TeamViewItem teamItem, bool isFromFavView, bool refresh, java.util.List channelItemsList)
 			{
-				int num = (refresh ? 1 : 0);
-				int num2 = (isFromFavView ? 1 : 0);
-				IOffice365TeamChannel[] channels = teamItem.getChannels(num != 0);
+				IOffice365TeamChannel[] channels = teamItem.getChannels(refresh);
 				// The callout is shown synchronously on the UI thread. It does nothing while the
 				// team has no visible tree item.
 				showTeamsCallout(teamItem);
@@ -750,7 +746,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				for (int i = 0; i < num3; i++)
 				{
 					IOffice365TeamChannel channel = array[i];
-					Office365TeamChannelViewItem office365TeamChannelViewItem = new Office365TeamChannelViewItem(channel, num2 != 0);
+					Office365TeamChannelViewItem office365TeamChannelViewItem = new Office365TeamChannelViewItem(channel, isFromFavView);
 					channelItemsList.add(office365TeamChannelViewItem);
 					// Each channel id is mapped to its team so later add or remove notifications
 					// can refresh only that team. A repeated fetch overwrites the entry with the
@@ -831,7 +827,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal void handleTreeChangeAsync(bool contentChange)
 			{
-				int num = (contentChange ? 1 : 0);
 				// Runs on the UI thread. _packing is not synchronized, so this relies on all
 				// callers being SWT listeners on the display thread.
 				if (!_packing && !tree.isDisposed())
@@ -842,7 +837,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// only one TreeChangeRunnable until that runnable clears the flag.
 					tree.setRedraw(false);
 					tree.setRedraw(true);
-					JUIUtil.asyncExec(new TreeChangeRunnable(this, num != 0));
+					JUIUtil.asyncExec(new TreeChangeRunnable(this, contentChange));
 				}
 			}
 
@@ -866,7 +861,6 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal virtual void handleTreeChange(bool contentChange)
 			{
-				int num = (contentChange ? 1 : 0);
 				ScrollBar verticalBar = tree.getVerticalBar();
 				// The vertical scrollbar's width counts only while it is visible. Otherwise the
 				// column would stop short of the right edge.
@@ -881,7 +875,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// resizes repack only when the usable width changed. Example: bounds 300 minus a
 				// 17-pixel scrollbar gives 283, and a second resize event to the same width is
 				// skipped.
-				if (num != 0 || _lastWidth != num3)
+				if (contentChange || _lastWidth != num3)
 				{
 					column.pack();
 					int width = column.getWidth();
@@ -906,8 +900,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[Modifiers(Modifiers.Static | Modifiers.Synthetic)]
 			internal static void setPacking(BaseSingleColumnTreeProvider provider, bool packing)
 			{
-				int num = (packing ? 1 : 0);
-				provider._packing = num != 0;
+				provider._packing = packing;
 			}
 
 			[Modifiers(Modifiers.Protected | Modifiers.Final)]
@@ -1167,9 +1160,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				internal TreeChangeRunnable(BaseSingleColumnTreeProvider provider, bool b)
 				{
-					int num = (b ? 1 : 0);
 					outer = provider;
-					contentChange = num != 0;
+					contentChange = b;
 				}
 
 				[LineNumberTable(372)]
@@ -1244,9 +1236,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 					[MethodImpl(MethodImplOptions.NoInlining)]
 					internal TreeRedrawHandler(TreeChangeRunnable runnable, bool b)
 					{
-						int num = (b ? 1 : 0);
 						outer = runnable;
-						contentChange = num != 0;
+						contentChange = b;
 					}
 
 					[LineNumberTable(1)]

@@ -23,8 +23,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public static string getTaskName(IOffice365Group team, bool move)
 		{
-			int num = move ? 1 : 0;
-			string format = (num == 0) ? SideBarMessages.CopyingEmailToTeamMailboxProgressMessage : SideBarMessages.MovingEmailToTeamMailboxProgressMessage;
+			string format = !move ? SideBarMessages.CopyingEmailToTeamMailboxProgressMessage : SideBarMessages.MovingEmailToTeamMailboxProgressMessage;
 			return JTextUtil.format(format, new object[]
 			{
 				team.getDisplayName()
@@ -33,11 +32,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		public EWSCopyMoveEmailOperation(string name, SideBarViewPart sidebar, string targetFolderId, IOffice365Group team, MailDocument[] items, bool move) : base(name, sidebar, 8, true, true)
 		{
-			int num = move ? 1 : 0;
 			this._targetFolderId = targetFolderId;
 			this._team = team;
 			this._items = items;
-			this._move = (num != 0);
+			this._move = move;
 		}
 
 		protected internal override void run()

@@ -43,7 +43,6 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int mayUpload(com.daltedor.contentlibrary.Folder folder, string name, int prevCanUpload, bool showForAll)
 		{
-			int num = (showForAll ? 1 : 0);
 			// Once 0 has been chosen it is returned for the rest of the run, so no further dialog
 			// appears.
 			if (prevCanUpload == 0)
@@ -54,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			int[] response = new int[]{1};
 			if (folder.getContentNode(name) != null)
 			{
-				JUIUtil.syncExec(new LocallyMoveFilesOperation_BuildUploadDialogRunnable(this, name, num != 0, response));
+				JUIUtil.syncExec(new LocallyMoveFilesOperation_BuildUploadDialogRunnable(this, name, showForAll, response));
 			}
 			return response[0];
 		}

@@ -323,10 +323,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			private void onChange(IFavorite fav, bool isLast)
 			{
-				int num = isLast ? 1 : 0;
 				// Only the last event of a batch triggers a sync, and only for a locally synced
 				// favorite that was modified and should be synced.
-				bool flag = num != 0 && fav is ILocalSyncedItem && SyncHelper.wasModified((ILocalSyncedItem)((object)fav)) && SyncHelper.shouldBeSynced((ILocalSyncedItem)((object)fav));
+				bool flag = isLast && fav is ILocalSyncedItem && SyncHelper.wasModified((ILocalSyncedItem)((object)fav)) && SyncHelper.shouldBeSynced((ILocalSyncedItem)((object)fav));
 				if (flag)
 				{
 					SyncWithSocialServerOperation.SocialSyncManager.runSync(256, OperationBase.ExecuteMode.Async);
@@ -358,10 +357,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			public void onSitesChnage(bool allowSync)
 			{
-				int num = allowSync ? 1 : 0;
 				// Site changes sync only while the server is the same as when last recorded. A
 				// server change runs All through onSocialServerChange instead.
-				bool flag = num != 0 && SocialServerTracker.sameSiteConfigs(this._lastSyncedServer, UserProfileHelper.getSocialServerConfiguration());
+				bool flag = allowSync && SocialServerTracker.sameSiteConfigs(this._lastSyncedServer, UserProfileHelper.getSocialServerConfiguration());
 				if (flag)
 				{
 					SyncWithSocialServerOperation.SocialSyncManager.runSync(16, OperationBase.ExecuteMode.Async);
@@ -379,12 +377,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			public void removed(ProvisionedFavoriteFolder parent, IFavorite favorite, bool isLast)
 			{
-				int num = isLast ? 1 : 0;
 				// Removed favorites trigger a sync only if they have a sync origin.
 				bool flag = favorite.getSyncOrigin() != null;
 				if (flag)
 				{
-					this.onChange(favorite, num != 0);
+					this.onChange(favorite, isLast);
 				}
 			}
 

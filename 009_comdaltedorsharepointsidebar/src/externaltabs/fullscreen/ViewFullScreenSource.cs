@@ -77,7 +77,6 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 			"java.lang.Throwable"})]
 		public virtual global::com.daltedor.sharepoint.sidebar.externaltabs.views.IView createView(global::com.daltedor.sharepoint.sidebar.externaltabs.views.BaseToolBar toolbar, global::org.eclipse.swt.widgets.Composite parent, bool refresh)
 		{
-			int num = refresh ? 1 : 0;
 			// The lookup keys on the toolbar's exact runtime class, not its superclasses, then on
 			// this source's full-screen mode.
 			global::java.util.Map map = (global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(global::java.lang.Object.instancehelper_getClass(toolbar));
@@ -99,7 +98,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 				}
 				// The factory is kept so that dispose goes back through the same factory that
 				// built the view.
-				this._view = this.viewFactory.createView(toolbar, parent, this, num != 0);
+				this._view = this.viewFactory.createView(toolbar, parent, this, refresh);
 				return this._view;
 			}
 			// No view class is registered for this mode. The previous view and factory are left as

@@ -23,7 +23,6 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		[Throws(new string[] { "java.lang.Throwable" })]
 		public virtual IView createView(BaseToolBar toolbar, org.eclipse.swt.widgets.Composite parent, com.daltedor.sharepoint.sidebar.externaltabs.fullscreen.ViewFullScreenSource fsSource, bool refresh)
 		{
-			int num = (refresh ? 1 : 0);
 			// The constructor is looked up by the toolbar's runtime class, not BaseToolBar, so the
 			// view class must declare one taking exactly that class, then Composite,
 			// ViewFullScreenSource and a boxed Boolean. A mismatch, or a failure inside the
@@ -39,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 				toolbar,
 				parent,
 				fsSource,
-				java.lang.Boolean.valueOf(num != 0)
+				java.lang.Boolean.valueOf(refresh)
 			}, DefaultViewFactory.getCallerID());
 		}
 		

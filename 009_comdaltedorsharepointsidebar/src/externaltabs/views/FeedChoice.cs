@@ -55,8 +55,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		{
 			// The bool goes through an int and back, so the stored value is always exactly the
 			// argument.
-			int num = (isDirty ? 1 : 0);
-            _isDirty = num != 0;
+            _isDirty = isDirty;
 		}
 		
 		private string _name;

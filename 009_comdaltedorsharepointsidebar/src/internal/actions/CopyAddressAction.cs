@@ -25,8 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         /// </summary>
         public CopyAddressAction(SideBarViewPart sidebar, bool fromCopyMeni, params IAccessibleItem[] items) : 
                 base(sidebar, items) {
-            int a = fromCopyMeni ? 1 : 0;
-            if (a != 0) {
+            if (fromCopyMeni) {
                 setText(!ViewItem.ItemsAreOffline(currentItems) ? com.daltedor.sharepoint.sidebar.SideBarMessages.CopyAddress : com.daltedor.sharepoint.sidebar.SideBarMessages.LocalPath);
             } else {
                 setText(!ViewItem.ItemsAreOffline(currentItems) ? com.daltedor.sharepoint.sidebar.SideBarMessages.CopyAddressAsLink : com.daltedor.sharepoint.sidebar.SideBarMessages.CopyLocalPath);

@@ -34,11 +34,10 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         /// not a CustomList. Only items[0] is checked for the library.
         /// </summary>
         public static bool isEnabled(ViewItem[] items, bool allowFolders) {
-            int a = allowFolders ? 1 : 0;
             if (ViewItem.itemsHaveAccessUrl(items)) {
                 // && binds tighter than ||, so a set of documents alone always qualifies. A mix of
                 // documents and folders qualifies only when allowFolders is true.
-                if (a != 0 && ViewItem.itemsAreDocsAndFolders(items) || ViewItem.itemsAreDocs(items)) {
+                if (allowFolders && ViewItem.itemsAreDocsAndFolders(items) || ViewItem.itemsAreDocs(items)) {
                     if (ViewItem.isFalseForItems(items, "node.ReceivedById") && ViewItem.isFalseForItems(items, "document.IsDocumentLink") && !((object)items[0].getLibrary() is CustomList)) return true;
                 }
             }

@@ -27,13 +27,12 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         /// </summary>
         public static void open(SideBarViewPart sidebar, DocumentItem item, bool onlyIfOpened, string previewType, global::com.daltedor.common.ExtLONG parentHandle)
         {
-            int onlyFlag = onlyIfOpened ? 1 : 0;
             LONG previewWindow = PreviewWindowHandler.findPreviewWindow();
-            if ((previewWindow.value == 0L && onlyFlag != 0) || (previewWindow.value != 0L && previewWindowIsModal()))
+            if ((previewWindow.value == 0L && onlyIfOpened) || (previewWindow.value != 0L && previewWindowIsModal()))
             {
                 return;
             }
-            new OpenPreviewJob(true, sidebar, item, previewType, parentHandle, onlyFlag != 0, previewWindow).schedule();
+            new OpenPreviewJob(true, sidebar, item, previewType, parentHandle, onlyIfOpened, previewWindow).schedule();
             return;
         }
 

@@ -33,8 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 
 		protected internal BaseNavigateOperation(string name, SideBarViewPart sidebar, int operationType, bool isDocNavigation) : base(name, sidebar, operationType, true, true)
 		{
-			int num = isDocNavigation ? 1 : 0;
-			this._isDocNavigation = (num != 0);
+			this._isDocNavigation = isDocNavigation;
 			// Calls a virtual method from the constructor, so an override must not rely on
 			// subclass fields, which are not yet set.
 			base._disableUI = !this.isBackgroundUpload();
