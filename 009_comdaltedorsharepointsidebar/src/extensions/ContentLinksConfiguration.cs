@@ -92,9 +92,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		{
 			// The comparison runs before the store, because after setValue, getValue would return
 			// the new value; equal values by emptyEquals raise no event.
-			int num = (!JTextUtil.emptyEquals(value, getValue())) ? 1 : 0;
+			bool changed = !JTextUtil.emptyEquals(value, getValue());
 			ContentLinksConfiguration.config.setValue(this._prefKey, value);
-			if (num != 0)
+			if (changed)
 			{
 				this.fireChange();
 			}

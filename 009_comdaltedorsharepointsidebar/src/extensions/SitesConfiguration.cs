@@ -204,9 +204,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			// the offline entry.
 			if (!_sites.contains((object)config))
 			{
-				int num = _sites.add((object)config) ? 1 : 0;
+				bool added = _sites.add((object)config);
 				resetOffline();
-				return num != 0;
+				return added;
 			}
 			return false;
 		}

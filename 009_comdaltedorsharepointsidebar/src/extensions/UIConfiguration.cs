@@ -28,10 +28,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
       public virtual void setUseRecentView(string locId, bool value)
       {
-         int i2 = value == true ? 1 : 0;
          // The value is stored per location as the text "true" or "false", under a key built from
          // the location id.
-         Activator.saveStoreProperty("SideBar.RecentView." + locId, java.lang.String.valueOf(i2 != 0));
+         Activator.saveStoreProperty("SideBar.RecentView." + locId, java.lang.String.valueOf(value));
       }
 
       [LineNumberTable(new byte[] 
@@ -50,8 +49,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
       public virtual void setAlwaysOnTop(bool onTop)
       {
-         int i1 = onTop == true ? 1 : 0;
-         _alwaysOnTop = (i1 != 0);
+         _alwaysOnTop = onTop;
       }
 
       [LineNumberTable(new byte[] 
@@ -87,8 +85,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		})]
       public virtual void setOrderIsAscending(bool value)
       {
-         int i1 = value == true ? 1 : 0;
-         _orderIsAscending = (i1 != 0);
+         _orderIsAscending = value;
       }
 
       [LineNumberTable(36)]

@@ -524,8 +524,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             {
                 return new string[0];
             }
-            int num = (this.getSortDirection() ? 1 : 0);
-            return this.internalSortBy(text, num != 0);
+            return this.internalSortBy(text, this.getSortDirection());
         }
 
         [Signature("(Ljava/util/List<Lcom/daltedor/sharepoint/sidebar/favorites/IFavorite;>;)[Ljava/lang/String;")]

@@ -68,14 +68,14 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             {
                 LONG editorListner = new ExtLONG(0L);
                 string varme = "0";
-                int isExplorer = JTextUtil.isTrue(getParam(0)) ? 1 : 0;
-                int isCompose = JTextUtil.isTrue(getParam(3)) ? 1 : 0;
+                bool isExplorer = JTextUtil.isTrue(getParam(0));
+                bool isCompose = JTextUtil.isTrue(getParam(3));
                 LONG parent = ExtLONG.parseLONG(getParam(1));
                 LONG owner = ExtLONG.parseLONG(getParam(2));
                 SideBarViewPart.SidebarArguments sidebArg2 = new SideBarViewPart.SidebarArguments();
                 sidebArg2.setArgument("Parent", parent);
-                sidebArg2.setArgument("IsExplorer", Boolean.valueOf(isExplorer != 0));
-                sidebArg2.setArgument("IsCompose", Boolean.valueOf(isCompose != 0));
+                sidebArg2.setArgument("IsExplorer", Boolean.valueOf(isExplorer));
+                sidebArg2.setArgument("IsCompose", Boolean.valueOf(isCompose));
                 // Opening a workbench window can take the foreground. The previous foreground
                 // window is captured first and restored once queued UI work runs.
                 var foreground = new ExtLONG(OS.GetForegroundWindow());

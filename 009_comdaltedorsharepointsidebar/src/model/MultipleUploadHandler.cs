@@ -268,9 +268,9 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			// The dialog result also becomes the return value, so answering that the user stays
 			// cancels the operation.
-			int num = leaveRequiredBeforeOperation(dialogHandler) ? 1 : 0;
-			processResult(num != 0);
-			return num != 0;
+			bool leave = leaveRequiredBeforeOperation(dialogHandler);
+			processResult(leave);
+			return leave;
 		}
 		
 		[LineNumberTable(152)]
@@ -293,9 +293,9 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				return true;
 			}
-			int num = leaveRequiredAfterOperation(dialogHandler) ? 1 : 0;
-			processResult(num != 0);
-			return num != 0;
+			bool leave = leaveRequiredAfterOperation(dialogHandler);
+			processResult(leave);
+			return leave;
 		}
 		
 		[LineNumberTable(82)]

@@ -1757,8 +1757,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// documents, is prefixed with the checked-out text. Empty values are skipped
 					// entirely, so no dangling label appears. Example: "Name report.docx, Type
 					// checked out Word document".
-					int num2 = (String.instancehelper_equals("Type", tableVisibleColumn.getName()) ? 1 : 0);
-					string text = ((num2 == 0) ? baseItem.getValueForColumn(tableVisibleColumn) : baseItem.getAccessibleType());
+					bool isTypeColumn = String.instancehelper_equals("Type", tableVisibleColumn.getName());
+					string text = (!isTypeColumn ? baseItem.getValueForColumn(tableVisibleColumn) : baseItem.getAccessibleType());
 					if (!JTextUtil.notEmpty(text))
 					{
 						continue;
@@ -1767,8 +1767,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 					{
 						stringBuilder.append(',').append(' ');
 					}
-					stringBuilder.append((num2 == 0) ? tableVisibleColumn.getDisplayName() : SideBarMessages.AccessibilityType).append(' ');
-					if (num2 != 0 && ((object)baseItem) is DocumentItem && ((DocumentItem)baseItem).isCheckedOut())
+					stringBuilder.append(!isTypeColumn ? tableVisibleColumn.getDisplayName() : SideBarMessages.AccessibilityType).append(' ');
+					if (isTypeColumn && ((object)baseItem) is DocumentItem && ((DocumentItem)baseItem).isCheckedOut())
 					{
 						stringBuilder.append(SideBarMessages.AccessibilityCheckedOut);
 					}

@@ -833,8 +833,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 						this.filterDocuments(children2, hideSubsites != 0);
 						// With this property set, children are sorted by name across types;
 						// otherwise they are grouped by type first.
-						int compareChildrenOfDifferentTypesAlphabetically = contentNode.isTrue("PROP_IGNORE_COMPARE_CHILDREN_TYPE") ? 1 : 0;
-						java.util.Collections.sort(children2, new com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.ViewItemComparator(this, compareChildrenOfDifferentTypesAlphabetically != 0));
+						bool compareChildrenOfDifferentTypesAlphabetically = contentNode.isTrue("PROP_IGNORE_COMPARE_CHILDREN_TYPE");
+						java.util.Collections.sort(children2, new com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.ViewItemComparator(this, compareChildrenOfDifferentTypesAlphabetically));
 						global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.Log.fine("fetchDeferredChildren outer: adding to collector children of view item: " + contentNode.getAccessUrl());
 						collector.@add(children2.toArray(new global::com.daltedor.sharepoint.view.ViewItem[0]), monitor);
 					}

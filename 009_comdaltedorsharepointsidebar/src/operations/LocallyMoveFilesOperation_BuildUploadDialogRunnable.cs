@@ -28,11 +28,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal LocallyMoveFilesOperation_BuildUploadDialogRunnable(LocallyMoveFilesOperation enclosing, string path, bool multiSelect, int[] response)
 		{
-			int num = (multiSelect ? 1 : 0);
-
 			_enclosing = enclosing;
 			this.path = path;
-			this.multiSelect = num != 0;
+			this.multiSelect = multiSelect;
 			this.response = response;
 		}
 

@@ -35,8 +35,8 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                             // than editing the found instance. Java's parseBoolean yields true
                             // only for "true" in any case, so "yes" sets false.
                             ISiteConfiguration siteConfiguration2 = (ISiteConfiguration)siteConfiguration.clone();
-                            int supportsPreview = java.lang.Boolean.parseBoolean(array[1]) ? 1 : 0;
-                            siteConfiguration2.setSupportsPreview(supportsPreview != 0);
+                            bool supportsPreview = java.lang.Boolean.parseBoolean(array[1]);
+                            siteConfiguration2.setSupportsPreview(supportsPreview);
                             try
                             {
                                 ExtensionsHelper.getConfigurationProvider().updateSiteConfiguration(siteConfiguration2, false);

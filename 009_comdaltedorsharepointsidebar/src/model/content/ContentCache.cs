@@ -73,7 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.model.content {
             // When the site flags that items can have many locations, every cached folder under
             // the site's root URL is affected; otherwise only folders in the same library,
             // compared by URL ignoring case.
-            int num = (((global::com.daltedor.utils.IPropertiesBase)site).isTrue("site.ItemsHaveManyLocations") ? 1 : 0);
+            bool manyLocations = ((global::com.daltedor.utils.IPropertiesBase)site).isTrue("site.ItemsHaveManyLocations");
             global::java.util.Iterator iterator = this._cache.iterator();
             while (iterator.hasNext()) {
                 global::com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem cacheItem = (global::com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem)(object)iterator.next();
@@ -82,7 +82,7 @@ namespace com.daltedor.sharepoint.sidebar.model.content {
                 global::System.Boolean flag = false;
                 // Cached entries whose key node is not a Folder are never marked here.
                 if (folder != null) {
-                    if (num != 0) {
+                    if (manyLocations) {
                         flag = global::com.daltedor.common.JFileUtil.urlStartsWith(folder.getUrl(), site.getRootSite().getUrl());
                     }
                     else {

@@ -68,10 +68,10 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		[LineNumberTable(new byte[] { 159, 116, 98, 104 })]
 		public static string prepareSearchUrlForNavigation(string url)
 		{
-			int i = SiteHelper.allowSpecialCharactersInFileFolderNames(url) ? 1 : 0;
+			bool allowSpecialCharacters = SiteHelper.allowSpecialCharactersInFileFolderNames(url);
 			string s = com.daltedor.utils.WebHelpers.removeAppSegment(url);
 			string s2 = s.Replace(":80", "");
-			return JFileUtil.decodeUrl(SiteHelper.urlResolveRootFolder(s2.Replace(":443", ""), i != 0));
+			return JFileUtil.decodeUrl(SiteHelper.urlResolveRootFolder(s2.Replace(":443", ""), allowSpecialCharacters));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
