@@ -275,7 +275,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                     string filename = ((ISettingsProvider)settingsProvider).getValue(new StringBuilder(java.lang.String.valueOf((object)registryKey)).append("\\").append(subItem).toString());
                     // Empty values are skipped, so blank entries never reach the module loader.
                     if (JTextUtil.notEmpty(filename))
-                        ((List)filenames).add((object)filename);
+                        ((List)filenames).add(filename);
                 }
             }
             catch (global::System.Exception ex)
@@ -337,7 +337,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
                     for (int index = 0; index < loaded.Length; index++)
                     {
                         object handler = loaded[index];
-                        ((List)handlers).add((object)(IUploadOperationHandler)handler);
+                        ((List)handlers).add((IUploadOperationHandler)handler);
                     }
                 }
             }

@@ -136,7 +136,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 		[global::IKVM.Attributes.LineNumberTable(226)]
 		public virtual bool siteExists(ISiteConfiguration config)
 		{
-			return _sites.contains((object)config);
+			return _sites.contains(config);
 		}
 		
 		[global::IKVM.Attributes.LineNumberTable(173)]
@@ -202,9 +202,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			Log.fine(new java.lang.StringBuilder().append("addSiteConfiguration ").append(java.lang.Object.instancehelper_toString((object)config)).toString());
 			// Duplicates, as decided by equals, are rejected. A first successful add also creates
 			// the offline entry.
-			if (!_sites.contains((object)config))
+			if (!_sites.contains(config))
 			{
-				bool added = _sites.add((object)config);
+				bool added = _sites.add(config);
 				resetOffline();
 				return added;
 			}
@@ -233,7 +233,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 					// list and are only flagged as removed.
 					if (siteConfiguration.getSyncOrigin() == null)
 					{
-						num = (_sites.remove((object)siteConfiguration) ? 1 : 0);
+						num = (_sites.remove(siteConfiguration) ? 1 : 0);
 					}
 					else if (!siteConfiguration.isRemoved())
 					{
@@ -282,7 +282,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			}
 			// The replacement keeps the old entry's position. Only the new entry's sync origin is
 			// marked dirty.
-			_sites.set(siteIndex, (object)config);
+			_sites.set(siteIndex, config);
 			SyncOrigin syncOrigin = config.getSyncOrigin();
 			if (syncOrigin != null)
 			{
@@ -471,11 +471,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			// Ids not yet in the order list are appended to it here. This mutates the caller's
 			// list, so unknown sites sort after all known ones. Among themselves they sort in the
 			// order the comparator first meets them.
-			java.lang.Integer integer = java.lang.Integer.valueOf(siteOrder.indexOf((object)id));
+			java.lang.Integer integer = java.lang.Integer.valueOf(siteOrder.indexOf(id));
 			if (integer.intValue() == -1)
 			{
-				siteOrder.add((object)id);
-				integer = java.lang.Integer.valueOf(siteOrder.indexOf((object)id));
+				siteOrder.add(id);
+				integer = java.lang.Integer.valueOf(siteOrder.indexOf(id));
 			}
 			return integer.intValue();
 		}

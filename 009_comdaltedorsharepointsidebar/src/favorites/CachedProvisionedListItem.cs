@@ -44,7 +44,7 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
         {
             // HashMap.get returns null for a missing key, so a null value is stored as the
             // nullValue sentinel to keep "cached as null" apart from "not cached yet".
-            _values.put(key, (object) ((object) value == null ? nullValue : value));
+            _values.put(key, (object) value == null ? nullValue : value);
         }
         finally{System.Threading.Monitor.Exit(__monitor);}
         // The cache is updated before the store; if base.setValue throws, the cache already holds
@@ -168,7 +168,7 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
         System.Threading.Monitor.Enter(__monitor2 = _valuesLock);
         try
         {
-            _deletedKeys.put(getPath(), (object)(java.lang.Boolean.valueOf(deleted)));
+            _deletedKeys.put(getPath(), java.lang.Boolean.valueOf(deleted));
         }
         finally{System.Threading.Monitor.Exit(__monitor2);}
         return deleted;
@@ -196,7 +196,7 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
         System.Threading.Monitor.Enter(__monitor2 = _valuesLock);
         try
         {
-            _readOnlyKeys.put(path, (object)(java.lang.Boolean.valueOf(readOnly)));
+            _readOnlyKeys.put(path, java.lang.Boolean.valueOf(readOnly));
         }
         finally{System.Threading.Monitor.Exit(__monitor2);}
         return readOnly;
@@ -213,7 +213,7 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
         System.Threading.Monitor.Enter(__monitor = _valuesLock);
         try
         {
-            _readOnlyKeys.put(path, (object)(java.lang.Boolean.TRUE));
+            _readOnlyKeys.put(path, java.lang.Boolean.TRUE);
         }
         finally{System.Threading.Monitor.Exit(__monitor);}
     }
@@ -247,7 +247,7 @@ public abstract class CachedProvisionedListItem : com.daltedor.settings.Provisio
         {
             if (_values.get(key) == null)
             {
-                _values.put(key, (object) ((object) newValue == null ? nullValue : newValue));
+                _values.put(key, (object) newValue == null ? nullValue : newValue);
             }
         }
         finally{System.Threading.Monitor.Exit(__monitor2);}

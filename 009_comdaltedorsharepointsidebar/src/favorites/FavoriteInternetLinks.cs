@@ -87,7 +87,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 						}
 						else
 						{
-							this._linksMap.put((object)provisioned.getId(), (object)new Path(provisioned.getInternetLink()));
+							this._linksMap.put(provisioned.getId(), new Path(provisioned.getInternetLink()));
 						}
 					}
 				}
@@ -145,7 +145,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 			favorite.setInternetLink(str);
 			if (favorite is ProvisionedFavorite)
 			{
-				this._linksMap.put((object)((ProvisionedFavorite)favorite).getId(), (object)new Path(favorite.getInternetLink()));
+				this._linksMap.put(((ProvisionedFavorite)favorite).getId(), new Path(favorite.getInternetLink()));
 			}
 		}
 
@@ -493,7 +493,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 			{
 				// True means the file is extra and gets removed; only files whose Path equals a
 				// Path recorded in the links map are kept.
-				return !this.collection.contains((object)new Path(pathname.getPath())) ? true : false;
+				return !this.collection.contains(new Path(pathname.getPath())) ? true : false;
 			}
 		}
 

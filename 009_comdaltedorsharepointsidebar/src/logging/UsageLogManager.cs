@@ -11,9 +11,9 @@ namespace com.daltedor.sharepoint.sidebar.logging
         
         private static global::java.util.logging.Logger Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<UsageLogManager>.Value.getName(), UsageLogManager.getCallerID());
         
-        private const global::System.String USAGE_LOG_UNIQUE_PER_USER_ID = (global::System.String)"UsageLogUniqueIdPerInstallationPerUser";
+        private const global::System.String USAGE_LOG_UNIQUE_PER_USER_ID = "UsageLogUniqueIdPerInstallationPerUser";
         
-        internal const global::System.String USAGE_LOGGER_NAME = (global::System.String)"UsageInformation";
+        internal const global::System.String USAGE_LOGGER_NAME = "UsageInformation";
         
         internal static global::java.util.logging.Logger _usageLogger;
         
@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.logging
                 // folder is fine.
                 locationFile.mkdir();
                 global::com.daltedor.common.win32.prefs.IPreferences preferences = com.daltedor.common.win32.prefs.RegistryPreferences.DefaultImpl;
-                global::System.String profileUniqueId = preferences.get(global::com.daltedor.sharepoint.sidebar.logging.UsageLogManager.USAGE_LOG_UNIQUE_PER_USER_ID, (global::System.String)"");
+                global::System.String profileUniqueId = preferences.get(global::com.daltedor.sharepoint.sidebar.logging.UsageLogManager.USAGE_LOG_UNIQUE_PER_USER_ID, "");
                 // The ID is created once per user profile and kept in the registry, so later
                 // sessions write to the same file name.
                 if (com.daltedor.common.JTextUtil.IsNullOrEmpty(profileUniqueId))
@@ -140,17 +140,17 @@ namespace com.daltedor.sharepoint.sidebar.logging
                         global::java.lang.Object.instancehelper_toString(((global::java.util.Hashtable)properties).get("FileLimit"))), global::java.lang.Boolean.parseBoolean(global::java.lang.Object.instancehelper_toString(((global::java.util.Hashtable)properties).get(
                         "Append"))));
                     fileHandler.setFormatter(new global::com.daltedor.sharepoint.sidebar.logging.CSVUsageRecordFormatter());
-                    ((global::java.util.logging.StreamHandler)fileHandler).setEncoding((global::System.String)"UTF-8");
+                    ((global::java.util.logging.StreamHandler)fileHandler).setEncoding("UTF-8");
                     UsageLogManager._usageLogger.addHandler(fileHandler);
                 }
             }
             catch (global::java.lang.NumberFormatException ex)
             {
-                UsageLogManager.Log.log(global::java.util.logging.Level.SEVERE, (global::System.String)"", ex);
+                UsageLogManager.Log.log(global::java.util.logging.Level.SEVERE, "", ex);
             }
             catch (global::java.io.IOException ex)
             {
-                UsageLogManager.Log.log(global::java.util.logging.Level.SEVERE, (global::System.String)"", ex);
+                UsageLogManager.Log.log(global::java.util.logging.Level.SEVERE, "", ex);
             }
         }
         

@@ -112,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar.mentions
                 // The team is appended last, after the channels, so among equal kinds it would not
                 // reorder anything; its sharing assignment also carries the team email for
                 // matching.
-                list.add((object)this.createTeamSharingAssignment(this._channel.getTeam()));
+                list.add(this.createTeamSharingAssignment(this._channel.getTeam()));
                 // Filtering runs after all three kinds are collected, so one predicate applies to
                 // members, channels and the team alike; the team entry is added before this point
                 // and is also removed when the term misses it.

@@ -111,7 +111,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
         /// job was scheduled.
         /// </summary>
         public virtual bool onMessageHandlers(IMessage message) {
-            MessageHandler messageHandler = (MessageHandler) this._namedEventHandlers.get((object) message.getCommandName());
+            MessageHandler messageHandler = (MessageHandler) this._namedEventHandlers.get(message.getCommandName());
             if (messageHandler != null)
                 messageHandler.onMessage(message);
             if (messageHandler != null)
@@ -120,7 +120,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
         }
 
         protected internal virtual void unregisterMessageHandler(MessageListener.NamedMessageHandler handler) {
-            this._namedEventHandlers.remove((object) handler.getMessageName());
+            this._namedEventHandlers.remove(handler.getMessageName());
         }
 
         protected internal override void disposeInternal() {
@@ -130,11 +130,11 @@ namespace com.daltedor.sharepoint.sidebar.messaging {
         }
 
         public virtual bool isMessageHandlerRegistered(string msgName) {
-            return this._namedEventHandlers.containsKey((object) msgName);
+            return this._namedEventHandlers.containsKey(msgName);
         }
 
         public virtual IDirectMessage GetDirectMessageHandler(string msgName) {
-            MessageHandler messageHandler = (MessageHandler) this._namedEventHandlers.get((object) msgName);
+            MessageHandler messageHandler = (MessageHandler) this._namedEventHandlers.get(msgName);
             if (messageHandler is MessageListener.DirectMessageHandlerBase) {
                 MessageListener.DirectMessageHandlerBase messageHandlerBase = (MessageListener.DirectMessageHandlerBase) messageHandler;
                 try {

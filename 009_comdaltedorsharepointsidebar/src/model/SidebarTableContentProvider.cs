@@ -255,7 +255,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				ArrayList arrayList = new ArrayList();
 				// Channels are fetched only when they may be shown at all. Otherwise the team
 				// expands to an empty list.
-				if (Office365TeamChannelViewItem.canShowChannels() && ((object)viewItem) is Office365TeamViewItem)
+				if (Office365TeamChannelViewItem.canShowChannels() && viewItem is Office365TeamViewItem)
 				{
 					try
 					{
@@ -484,7 +484,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[LineNumberTable(514)]
 			public virtual bool filter(BaseViewItem item)
 			{
-				if (!(((object)item) is Office365GroupViewItem) && !(((object)item) is Office365TeamChannelViewItem))
+				if (!(item is Office365GroupViewItem) && !(item is Office365TeamChannelViewItem))
 				{
 					return false;
 				}
@@ -1768,7 +1768,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 						stringBuilder.append(',').append(' ');
 					}
 					stringBuilder.append(!isTypeColumn ? tableVisibleColumn.getDisplayName() : SideBarMessages.AccessibilityType).append(' ');
-					if (isTypeColumn && ((object)baseItem) is DocumentItem && ((DocumentItem)baseItem).isCheckedOut())
+					if (isTypeColumn && baseItem is DocumentItem && ((DocumentItem)baseItem).isCheckedOut())
 					{
 						stringBuilder.append(SideBarMessages.AccessibilityCheckedOut);
 					}
@@ -1955,7 +1955,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string getAccessibilityText(object item)
 			{
-				if (!(item is BaseViewItem) || ((object)item) is BrowseUpItem)
+				if (!(item is BaseViewItem) || item is BrowseUpItem)
 				{
 					return base.getAccessibilityText(item);
 				}
@@ -2205,7 +2205,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				// Column-based text is used only while the query is current. Otherwise the visible
 				// columns may not match the listed items.
-				if (!(item is BaseViewItem) || ((object)item) is BrowseUpItem || !((NavigationContent)_input).isQueryCurrent())
+				if (!(item is BaseViewItem) || item is BrowseUpItem || !((NavigationContent)_input).isQueryCurrent())
 				{
 					return base.getAccessibilityText(item);
 				}

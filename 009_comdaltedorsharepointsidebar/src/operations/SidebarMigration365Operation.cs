@@ -384,7 +384,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			if (fullUrl.IndexOf('?') != -1)
 				fullUrl = fullUrl.Substring(0, fullUrl.IndexOf('?'));
 			for (; com.daltedor.common.JFileUtil.isHttpUrl(fullUrl); fullUrl = fullUrl.Substring(0, fullUrl.LastIndexOf('/')))
-				((List) arrayList).add((object) fullUrl);
+				((List) arrayList).add(fullUrl);
 			return (List) arrayList;
 		}
 		
@@ -425,7 +425,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					while (iterator2.hasNext())
 					{
 						string text = (string) iterator2.next();
-						this._favoritesToMigrate.put((object) text, (object) iFavorite);
+						this._favoritesToMigrate.put(text, iFavorite);
 					}
 				}
 			}
@@ -440,7 +440,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					while (iterator2.hasNext())
 					{
 						string text2 = (string) iterator2.next();
-						this._sitesToMigrate.put((object) text2, (object) iSiteConfiguration);
+						this._sitesToMigrate.put(text2, iSiteConfiguration);
 					}
 				}
 			}
@@ -505,7 +505,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					string text = result.getFullUrl().Replace(src, dest);
 					if (!text.Equals(result.getFullUrl()))
 					{
-						migratedFavorites.put((object) result, (object) text);
+						migratedFavorites.put(result, text);
 						continue;
 					}
 					this.signal("Something went wrong");
@@ -534,7 +534,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					string text = result.getSiteUrl().Replace(src, dest);
 					if (!text.Equals(result.getSiteUrl()))
 					{
-						migratedSites.put((object) result, (object) text);
+						migratedSites.put(result, text);
 						continue;
 					}
 					this.signal("Something went wrong");
@@ -565,7 +565,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// Only the name, subsite visibility and OneDrive flag carry over from the old
 				// site. Authentication and server settings always come from _socialConf.
 				SiteConfiguration siteConfiguration = SiteConfiguration.NewSiteConfiguration();
-				((ISiteConfiguration) siteConfiguration).setUrl((string) migratedSites.get((object) iSiteConfiguration));
+				((ISiteConfiguration) siteConfiguration).setUrl((string) migratedSites.get(iSiteConfiguration));
 				((ISiteConfiguration) siteConfiguration).setFriendlyName(iSiteConfiguration.getFriendlyName());
 				((ISiteConfiguration) siteConfiguration).setSubSitesHidden(iSiteConfiguration.getSubSitesHidden());
 				if (iSiteConfiguration.isAnyOneDriveSite())
@@ -584,11 +584,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				{
 					SidebarMigration365Operation._migratedItems.add(((ISiteConfiguration) siteConfiguration).getUniqueIdentifier());
 				}
-				int num = siteConfigurations.indexOf((object) iSiteConfiguration);
-				siteConfigurations.remove((object) iSiteConfiguration);
+				int num = siteConfigurations.indexOf(iSiteConfiguration);
+				siteConfigurations.remove(iSiteConfiguration);
 				// The replacement takes the old entry's position, or goes to the end when the old
 				// entry is not in the list.
-				siteConfigurations.add(num == -1 ? siteConfigurations.size() : num, (object) siteConfiguration);
+				siteConfigurations.add(num == -1 ? siteConfigurations.size() : num, siteConfiguration);
 			}
 			ExtensionsHelper.getConfigurationProvider().setSiteConfigurations(siteConfigurations, arrayList);
 			this._mEvent.RemainingSites = this._mEvent.RemainingSites - migratedSites.size();
@@ -615,7 +615,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 while (iterator.hasNext())
                 {
                     IFavorite result = (IFavorite)iterator.next();
-                    Favorite favorite = Favorite.createSpecialFavorite(result.getTitle(), (string)migratedFavorites.get((object)result), (string)null, result.getType(), result.getListType());
+                    Favorite favorite = Favorite.createSpecialFavorite(result.getTitle(), (string)migratedFavorites.get(result), (string)null, result.getType(), result.getListType());
                     // The new favorite is inserted at the old one's index before the old one is
                     // removed, so list order is kept.
                     ProvisionedFavorite replacementFavorite = (ProvisionedFavorite)favoriteList.addNewFavorite((IFavorite)favorite, favoriteList.getItemIndex((ProvisionedListItem)result));
@@ -682,7 +682,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				string light = array[index];
 				if (JTextUtil.notEmpty(light))
-					this._migratedHostPatterns.add((object) Pattern.compile(Utils.WildcardToRegex(light), 2));
+					this._migratedHostPatterns.add(Pattern.compile(Utils.WildcardToRegex(light), 2));
 			}
 		}
 		
@@ -732,8 +732,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					// The key is the whole first field, and only items indexed under exactly that
 					// path are touched. When several lines match one item, each rewrites its
 					// original URL and the last line wins.
-					this.updateMigratedFavorites(map, (Collection) this._favoritesToMigrate.get((object) array[0]), array[0], array[1]);
-					this.updateMigratedSites(hashMap, (Collection) this._sitesToMigrate.get((object) array[0]), array[0], array[1]);
+					this.updateMigratedFavorites(map, (Collection) this._favoritesToMigrate.get(array[0]), array[0], array[1]);
+					this.updateMigratedSites(hashMap, (Collection) this._sitesToMigrate.get(array[0]), array[0], array[1]);
 				}
 				// This is set before the lists are changed, so the color provider already
 				// highlights items while they are replaced. It also picks the success or no-change
@@ -776,7 +776,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				return;
 			this.displayBanner(com.daltedor.configurations.SocialConfiguration.MigrationErrorMessage.getValue(SideBarMessages.Migration365Error), 10000, FabricColors.SeverWarning);
 			MigrationError migrationError = new MigrationError();
-			((BaseSidebarError) migrationError).ErrorMessage = JTextUtil.valOrDefault(Throwable.instancehelper_getMessage(e), (string)"Unknown Error");
+			((BaseSidebarError) migrationError).ErrorMessage = JTextUtil.valOrDefault(Throwable.instancehelper_getMessage(e), "Unknown Error");
 			((BaseSidebarError) migrationError).Exception = Throwable.instancehelper_toString(e);
 			migrationError.Phase = this._migrationPhase;
 			MixpanelGate.Track(migrationError);

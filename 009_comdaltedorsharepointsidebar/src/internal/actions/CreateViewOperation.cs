@@ -465,7 +465,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                     // A name is accepted only if it contains text and differs from every taken
                     // name after the same normalisation. For example, " Sales " is rejected when a
                     // view named "sales" exists.
-                    if (JTextUtil.hasText(name) && !JColl.contains(this._dialog._usedViewNames, (object)name.ToLower().Trim()))
+                    if (JTextUtil.hasText(name) && !JColl.contains(this._dialog._usedViewNames, name.ToLower().Trim()))
                     {
                         this._nameText.setForeground(this._validColor);
                         this._nameText.setFont(this._validFont);

@@ -18,12 +18,12 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
 
         [LineNumberTable(38)]
         protected internal bool isDocument() {
-            return ((object)_item) is com.daltedor.sharepoint.view.DocumentItem;
+            return _item is com.daltedor.sharepoint.view.DocumentItem;
         }
 
         [LineNumberTable(53)]
         protected internal bool isViewItem() {
-            return ((object)_item) is com.daltedor.sharepoint.view.ViewItem;
+            return _item is com.daltedor.sharepoint.view.ViewItem;
         }
 
         [LineNumberTable(63)]

@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
         public virtual com.daltedor.sharepoint.view.BaseViewItem[] getBaseViewItems() {
             // A null selection, or an array whose runtime type already matches, is returned as is
             // without copying.
-            if (_items == null || ((object)_items) is com.daltedor.sharepoint.view.BaseViewItem[]) {
+            if (_items == null || _items is com.daltedor.sharepoint.view.BaseViewItem[]) {
                 return (com.daltedor.sharepoint.view.BaseViewItem[])(object)_items;
             }
             IAccessibleItem[] array = _items;
@@ -46,7 +46,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             169, 111, 119
         })]
         public override com.daltedor.sharepoint.view.ViewItem[] getViewItems() {
-            if (_items == null || ((object)_items) is com.daltedor.sharepoint.view.ViewItem[]) {
+            if (_items == null || _items is com.daltedor.sharepoint.view.ViewItem[]) {
                 return (com.daltedor.sharepoint.view.ViewItem[])(object)_items;
             }
             IAccessibleItem[] array = _items;
