@@ -375,8 +375,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		{
 			// A title change on a valid favorite renames its link; any other change only creates a
 			// link when none exists on disk.
-			bool flag = "TitleModified".Equals(changeType) && this.isValidFavorite(favorite);
-			if (flag)
+			if ("TitleModified".Equals(changeType) && this.isValidFavorite(favorite))
 			{
 				this.setLinkName(favorite);
 			}

@@ -18,8 +18,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		public override bool bHandle(string[] msg)
 		{
 			string text = msg[0];
-			bool flag = com.daltedor.common.JTextUtil.isTrue(msg[1]);
-			if (flag)
+			if (com.daltedor.common.JTextUtil.isTrue(msg[1]))
 			{
 				List sitesConfigurationList = SiteHelper.getSitesConfigurationList();
 				Iterator iterator = sitesConfigurationList.iterator();

@@ -303,8 +303,7 @@ namespace com.daltedor.sharepoint.sidebar.model
                 }
                 catch (Exception ex) 
                 {
-                    bool flag = java.lang.String.instancehelper_indexOf(java.lang.Object.instancehelper_getClass(ex).getName(), "ViewIsNotSupportedException") != -1;
-                    if (flag) 
+                    if (java.lang.String.instancehelper_indexOf(java.lang.Object.instancehelper_getClass(ex).getName(), "ViewIsNotSupportedException") != -1) 
                     {
                         this._navigationFailed = false;
                     }

@@ -63,26 +63,22 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Each mask clears the steps that cannot run under the current settings. For example,
 			// All with no social server keeps only 1 | 131072 = 131073.
-			bool flag = JTextUtil.IsNullOrEmpty(ProvisioningConfiguration.getProvisioningConfiguration().getSyncSitesWithMyLinks());
-			if (flag)
+			if (JTextUtil.IsNullOrEmpty(ProvisioningConfiguration.getProvisioningConfiguration().getSyncSitesWithMyLinks()))
 			{
 				// -4097 is ~SyncSitesWithMyLinks.
 				mode &= -4097;
 			}
-			bool flag2 = com.daltedor.configurations.SocialConfiguration.ShareLocations.isFalse();
-			if (flag2)
+			if (com.daltedor.configurations.SocialConfiguration.ShareLocations.isFalse())
 			{
 				// -273 is ~SyncClients.
 				mode &= -273;
 			}
-			bool flag3 = !JUIUtil.showEnterpriseContent();
-			if (flag3)
+			if (!JUIUtil.showEnterpriseContent())
 			{
 				// -274 is ~EnterpriseOperations.
 				mode &= -274;
 			}
-			bool flag4 = this.getSocialServer() == null;
-			if (flag4)
+			if (this.getSocialServer() == null)
 			{
 				// -69905 is ~RequireSocialServer.
 				mode &= -69905;
@@ -155,28 +151,23 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			StringBuffer stringBuffer = new StringBuffer();
 			// LastBit is not listed here.
-			bool flag = (1 & operations) > 0;
-			if (flag)
+			if ((1 & operations) > 0)
 			{
 				stringBuffer.append("ProvideSitesFromSocialServerOperation ");
 			}
-			bool flag2 = (4096 & operations) > 0;
-			if (flag2)
+			if ((4096 & operations) > 0)
 			{
 				stringBuffer.append("SyncSitesWithMyLinksOperation ");
 			}
-			bool flag3 = (65536 & operations) > 0;
-			if (flag3)
+			if ((65536 & operations) > 0)
 			{
 				stringBuffer.append("SyncFavoritesWithMyLinksOperation ");
 			}
-			bool flag4 = (16 & operations) > 0;
-			if (flag4)
+			if ((16 & operations) > 0)
 			{
 				stringBuffer.append("SyncSitesOperation ");
 			}
-			bool flag5 = (256 & operations) > 0;
-			if (flag5)
+			if ((256 & operations) > 0)
 			{
 				stringBuffer.append("SyncFavoritesOperation ");
 			}
@@ -192,8 +183,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			int result;
 			lock (ikvm.@internal.ClassLiteral<SyncWithSocialServerOperation>.Value)
 			{
-				bool flag = SyncWithSocialServerOperation._operations == 0;
-				if (flag)
+				if (SyncWithSocialServerOperation._operations == 0)
 				{
 					result = 0;
 				}
@@ -325,8 +315,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// Only the last event of a batch triggers a sync, and only for a locally synced
 				// favorite that was modified and should be synced.
-				bool flag = isLast && fav is ILocalSyncedItem && SyncHelper.wasModified((ILocalSyncedItem)((object)fav)) && SyncHelper.shouldBeSynced((ILocalSyncedItem)((object)fav));
-				if (flag)
+				if (isLast && fav is ILocalSyncedItem && SyncHelper.wasModified((ILocalSyncedItem)((object)fav)) && SyncHelper.shouldBeSynced((ILocalSyncedItem)((object)fav)))
 				{
 					SyncWithSocialServerOperation.SocialSyncManager.runSync(256, OperationBase.ExecuteMode.Async);
 				}
@@ -359,8 +348,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// Site changes sync only while the server is the same as when last recorded. A
 				// server change runs All through onSocialServerChange instead.
-				bool flag = allowSync && SocialServerTracker.sameSiteConfigs(this._lastSyncedServer, UserProfileHelper.getSocialServerConfiguration());
-				if (flag)
+				if (allowSync && SocialServerTracker.sameSiteConfigs(this._lastSyncedServer, UserProfileHelper.getSocialServerConfiguration()))
 				{
 					SyncWithSocialServerOperation.SocialSyncManager.runSync(16, OperationBase.ExecuteMode.Async);
 				}
@@ -378,8 +366,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			public void removed(ProvisionedFavoriteFolder parent, IFavorite favorite, bool isLast)
 			{
 				// Removed favorites trigger a sync only if they have a sync origin.
-				bool flag = favorite.getSyncOrigin() != null;
-				if (flag)
+				if (favorite.getSyncOrigin() != null)
 				{
 					this.onChange(favorite, isLast);
 				}

@@ -61,8 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 			// The registry has two levels: toolbar class, then full-screen mode, then class.
 			// Registering the same pair again replaces the earlier class.
 			object obj = (global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(toolbarClazz);
-			bool flag = obj == null;
-			if (flag)
+			if (obj == null)
 			{
 				obj = new global::java.util.HashMap();
 				ViewFullScreenSource._supportingViewClasses.put(toolbarClazz, (global::java.util.HashMap)obj);
@@ -81,14 +80,12 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 			// this source's full-screen mode.
 			global::java.util.Map map = (global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(global::java.lang.Object.instancehelper_getClass(toolbar));
 			global::java.lang.Class @class = (map == null) ? null : (global::java.lang.Class)map.get(this._type);
-			bool flag = @class != null;
-			if (flag)
+			if (@class != null)
 			{
 				// A registered class that is itself a ViewFactory is instantiated through its
 				// no-argument constructor. Any other class is treated as the view class and
 				// wrapped in a DefaultViewFactory.
-				bool flag2 = global::ikvm.@internal.ClassLiteral<global::com.daltedor.sharepoint.sidebar.externaltabs.views.ViewFactory>.Value.isAssignableFrom(@class);
-				if (flag2)
+				if (global::ikvm.@internal.ClassLiteral<global::com.daltedor.sharepoint.sidebar.externaltabs.views.ViewFactory>.Value.isAssignableFrom(@class))
 				{
 					this.viewFactory = (global::com.daltedor.sharepoint.sidebar.externaltabs.views.ViewFactory)@class.newInstance(ViewFullScreenSource.getCallerId());
 				}
@@ -110,8 +107,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 			159, 123, 130, 105, 114, 104})]
 		public virtual void dispose()
 		{
-			bool flag = this._view != null;
-			if (flag)
+			if (this._view != null)
 			{
 				this.viewFactory.disposeView(this._view);
 			}
@@ -150,8 +146,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 		{
 			// Returns null when the view lacks microblog details, including before createView and
 			// after dispose.
-			bool flag = this._view is global::com.daltedor.sharepoint.sidebar.social.IMicroBloggerInfo;
-			if (flag)
+			if (this._view is global::com.daltedor.sharepoint.sidebar.social.IMicroBloggerInfo)
 			{
 				return (global::com.daltedor.sharepoint.sidebar.social.IMicroBloggerInfo)this._view;
 			}
