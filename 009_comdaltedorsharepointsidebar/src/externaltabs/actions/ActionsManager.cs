@@ -58,7 +58,6 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.actions
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void setActions(global::org.eclipse.jface.action.IContributionItem[] items, bool noHide)
 		{
-			int a = !noHide ? 0 : 1;
 			// Clearing first makes repeated calls idempotent: the same array twice yields one copy
 			// of each item, not two.
 			this._filtersManager.removeAll();
@@ -79,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.actions
 			int h;
 			// Emptiness is judged on the array passed in, not on what was added, so an array
 			// holding only nulls may still count as having elements.
-			if (a == 0 && !com.daltedor.common.collections.JColl.hasElements(items))
+			if (!noHide && !com.daltedor.common.collections.JColl.hasElements(items))
 			{
 				h = 0;
 			}

@@ -162,7 +162,6 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		/// </summary>
 		protected internal virtual void onFilterModified(string newText, bool schedule)
 		{
-			int num = (!schedule) ? 0 : 1;
 			if (this._pagingControl != null)
 			{
 				this._pagingControl.setFiltered(JTextUtil.notEmpty(newText));
@@ -174,7 +173,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 				// Typed text is debounced by 700 ms through the helper. For an unscheduled change,
 				// the method calls onFilterApplied directly only when the new text is empty.
 				// Unscheduled non-empty text is stored but is not applied here.
-				if (num != 0)
+				if (schedule)
 				{
 					this._filterHelper.schedule((long)700);
 				}
@@ -236,8 +235,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		/// </summary>
 		protected internal virtual void syncFilterWithText(string text, bool forceModify)
 		{
-			int num = (!forceModify) ? 0 : 1;
-			if (!java.lang.String.instancehelper_equals(text, this.getCurrentFilter()) || num != 0)
+			if (!java.lang.String.instancehelper_equals(text, this.getCurrentFilter()) || forceModify)
 			{
 				this.onFilterModified(text, false);
 			}
@@ -276,8 +274,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		protected internal virtual void setStatusMessageVisible(bool visible)
 		{
-			int num = (!visible) ? 0 : 1;
-			JUIUtil.syncExec(new BaseView.StatusVisibilityUpdater(this, num != 0));
+			JUIUtil.syncExec(new BaseView.StatusVisibilityUpdater(this, visible));
 		}
 
 		/// <summary>
@@ -328,8 +325,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		/// </summary>
 		protected internal virtual void connectToSocialServer(bool userRefresh)
 		{
-			int num = (!userRefresh) ? 0 : 1;
-			UserProfileHelper.initSocialSites((num == 0) ? UserProfileHelper.CacheRefreshLevel.SOFT : UserProfileHelper.CacheRefreshLevel.SITE_LOOKUP);
+			UserProfileHelper.initSocialSites(!userRefresh ? UserProfileHelper.CacheRefreshLevel.SOFT : UserProfileHelper.CacheRefreshLevel.SITE_LOOKUP);
 			if (UserProfileHelper.getSocialServerConfiguration() == null || UserProfileHelper.isSocialServerConnected())
 			{
 				if (this._connectOnActivate)
@@ -354,8 +350,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		protected internal virtual void setShowMoreVisibie(bool visible)
 		{
-			int num = (!visible) ? 0 : 1;
-			JUIUtil.syncExec(new BaseView.ShowMoreUpdater(this, num != 0));
+			JUIUtil.syncExec(new BaseView.ShowMoreUpdater(this, visible));
 		}
 
 		protected internal virtual void updatePagerIfNeed(int count)
@@ -573,13 +568,12 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		public virtual void onSocialServerResolved(bool changed)
 		{
-			int num = (!changed) ? 0 : 1;
 			this.ensurePagerControl();
 			if (this.isActive())
 			{
 				this.updateActions();
 			}
-			if (num != 0)
+			if (changed)
 			{
 				this.initConnectOnActivate();
 			}
