@@ -42,11 +42,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
 		/// <exception cref="SecurityException"></exception>
 		public virtual string getShortProductName() {
-			String text = this.getBrandingString("ProductName\\Short");
-			if (JTextUtil.IsNullOrEmpty(text)) {
-				text = JTextUtil.getShortProdcutName();
+			String name = this.getBrandingString("ProductName\\Short");
+			if (JTextUtil.IsNullOrEmpty(name)) {
+				name = JTextUtil.getShortProdcutName();
 			}
-			return text;
+			return name;
 		}
 
 		/// <exception cref="SecurityException"></exception>
@@ -71,11 +71,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
 		/// <exception cref="SecurityException"></exception>
 		public virtual string getFullProductName() {
-			String text = this.getBrandingString("ProductName\\Full");
-			if (JTextUtil.IsNullOrEmpty(text)) {
-				text = JTextUtil.getProdcutName();
+			String name = this.getBrandingString("ProductName\\Full");
+			if (JTextUtil.IsNullOrEmpty(name)) {
+				name = JTextUtil.getProdcutName();
 			}
-			return text;
+			return name;
 		}
 
 		/// <exception cref="SecurityException"></exception>
@@ -108,17 +108,17 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 		private Image getBrandingImage(String subkey) {
 
 			// Starts as "" so the log message has a value even if the lookup itself throws.
-			String text = "";
+			String path = "";
 			Image image = null;
 			try {
-				text = this.getBrandingValue(subkey);
-				if (text != null) {
+				path = this.getBrandingValue(subkey);
+				if (path != null) {
 					Display display = Display.getDefault();
-					image = JUIUtil.createScaledImage(new Image(display, text));
+					image = JUIUtil.createScaledImage(new Image(display, path));
 				}
 			}
 			catch (Exception ex) {
-				BrandingConfigurationProvisioned.Log.log(Level.SEVERE, "BrandingConfiguration: cannot load image " + text, ex);
+				BrandingConfigurationProvisioned.Log.log(Level.SEVERE, "BrandingConfiguration: cannot load image " + path, ex);
 			}
 
 			return image;
@@ -129,13 +129,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 			// Tries the locale-specific key first, then the plain one. For locale "en_US" and
 			// subkey "ProductName\Short" it reads "ProductName\Short\en-US", and if that is null,
 			// "ProductName\Short".
-			String text = subkey + "\\";
-			String text2 = Locale.getDefault().toString();
-			String text4 = this.getBrandingValue(text + text2.Replace("_", "-"));
-			if (text4 == null) {
-				text4 = this.getBrandingValue(subkey);
+			String prefix = subkey + "\\";
+			String locale = Locale.getDefault().toString();
+			String value = this.getBrandingValue(prefix + locale.Replace("_", "-"));
+			if (value == null) {
+				value = this.getBrandingValue(subkey);
 			}
-			return text4;
+			return value;
 		}
 
 		/// <exception cref="SecurityException"></exception>
@@ -160,24 +160,24 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 		}
 
 		public virtual Map getExtensionLabelsNlsMap(String serverType) {
-			String text = "BizcardResource\\" + serverType + "\\" + "Extensions";
+			String extensionsKey = "BizcardResource\\" + serverType + "\\" + "Extensions";
 			// Sub-items are listed whatever the edition, but with no enterprise edition every
 			// label resolves to null and falls back to its own name. No sub-items gives an empty
 			// map.
-			String[] subItems = base.ProvisionedSettings.getSubItems("Branding\\" + text);
+			String[] subItems = base.ProvisionedSettings.getSubItems("Branding\\" + extensionsKey);
 			HashMap hashMap = new HashMap(subItems.Length);
 			String[] array = subItems;
 			for (int i = 0; i < array.Length; i++) {
-				String text2 = array[i];
-				String text3 = text + "\\" + text2;
-				String brandingString = this.getBrandingString(text3);
+				String subItem = array[i];
+				String subItemKey = extensionsKey + "\\" + subItem;
+				String brandingString = this.getBrandingString(subItemKey);
 				if (brandingString != null) {
-					hashMap.put(text2, brandingString);
+					hashMap.put(subItem, brandingString);
 				}
 				else {
 					// A missing label maps the sub-item name to itself, so every listed extension
 					// gets a label.
-					hashMap.put(text2, text2);
+					hashMap.put(subItem, subItem);
 				}
 			}
 			return hashMap;

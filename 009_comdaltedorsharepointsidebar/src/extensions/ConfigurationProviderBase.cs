@@ -272,14 +272,14 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         /// </summary>
         public virtual object loadObject(string key)
         {
-            string str = loadString(key);
-            if (JTextUtil.IsNullOrEmpty(str))
+            string value = loadString(key);
+            if (JTextUtil.IsNullOrEmpty(value))
             {
                 return null;
             }
             try
             {
-                java.io.ByteArrayInputStream bais = new java.io.ByteArrayInputStream(Utils.fromBase64(str));
+                java.io.ByteArrayInputStream bais = new java.io.ByteArrayInputStream(Utils.fromBase64(value));
                 object o = new java.io.ObjectInputStream(bais).readObject();
                 return o;
             }
@@ -450,8 +450,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         /// </summary>
         private java.lang.Boolean loadBooleanOrNull(string key)
         {
-            string str = loadString(key);
-            return !JTextUtil.notEmpty(str) ? null : java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(str));
+            string value = loadString(key);
+            return !JTextUtil.notEmpty(value) ? null : java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(value));
         }
 
         private java.lang.Boolean getDndFilesInsteadOfLinks()
@@ -495,14 +495,14 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 
         public virtual string getSocialServer()
         {
-            string str = loadString(SocialNetworkingServer);
+            string server = loadString(SocialNetworkingServer);
             // "None" becomes an empty string only when both branding flags are false. Otherwise
             // "None" is returned as is, and hasSocialServer still treats it as no server.
-            if ("None".Equals(str) && BrandingProvider.FALSE.isFalse() && BrandingProvider.SECOND_FALSE.isFalse())
+            if ("None".Equals(server) && BrandingProvider.FALSE.isFalse() && BrandingProvider.SECOND_FALSE.isFalse())
             {
                 return "";
             }
-            return str;
+            return server;
         }
 
         private ISiteConfiguration internalGetSelectedSocialSite(bool checkProvisioned, bool force365)
@@ -689,13 +689,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         /// </summary>
         private java.lang.Boolean loadBooleanBackwardCompat(string key)
         {
-            string str = loadString(key);
-            if (string.Equals(str, "false", StringComparison.OrdinalIgnoreCase) || string.Equals(str, "true", StringComparison.OrdinalIgnoreCase))
+            string value = loadString(key);
+            if (string.Equals(value, "false", StringComparison.OrdinalIgnoreCase) || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase))
             {
-                return java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(str));
+                return java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(value));
             }
-            str = (string)loadObject(key);
-            return (str == null) ? null : java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(str));
+            value = (string)loadObject(key);
+            return (value == null) ? null : java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(value));
         }
 
         public virtual bool isCallUpgrade()

@@ -49,9 +49,9 @@ public class UserSelectionInfo
 
 	public UserSelectionInfo(global::System.String email, global::System.String sip, global::System.String userName, global::System.String displayName, global::com.daltedor.contentlibrary.ContentSite site){
 		// The site may be null; it is only dereferenced for logging.
-		global::System.String str = site != null ? site.getUrl() : null;
-		global::System.String s0 = JTextUtil.format("UserSelectionInfo ctor email={0} sip={1} title={2} userName={3} siteConfig={4}", new global::System.Object[]{email, sip, displayName, userName, str});
-		global::com.daltedor.sharepoint.sidebar.extensions.UserSelectionInfo.Log.fine(s0);
+		global::System.String siteUrl = site != null ? site.getUrl() : null;
+		global::System.String message = JTextUtil.format("UserSelectionInfo ctor email={0} sip={1} title={2} userName={3} siteConfig={4}", new global::System.Object[]{email, sip, displayName, userName, siteUrl});
+		global::com.daltedor.sharepoint.sidebar.extensions.UserSelectionInfo.Log.fine(message);
 		_email = email;
 		// The user name is never null in contact mode, so the account name and local id of
 		// SiteUserInfo are at least empty.

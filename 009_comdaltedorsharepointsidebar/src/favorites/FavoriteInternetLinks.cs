@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		{
 			Log.fine("Creating link for: " + (object)favorite);
 
-			string str = null;
+			string link = null;
 			try
 			{
 				bool escape = ISiteConfiguration.Properties.EscapeUrlCharacters.isTrue(SiteHelper.findSiteConfiguration(favorite.getSiteUrl()));
@@ -131,7 +131,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 				{
 					url = com.daltedor.utils.WebHelpers.escapeSpecialCharacters(favorite.getFullUrl());
 				}
-				str = com.daltedor.common.JFileUtil.createInternetShortcut(FavoriteInternetLinks.ObvaroFavoritesRoot, favorite.getTitle(), url, this.getFavoriteIcon(favorite));
+				link = com.daltedor.common.JFileUtil.createInternetShortcut(FavoriteInternetLinks.ObvaroFavoritesRoot, favorite.getTitle(), url, this.getFavoriteIcon(favorite));
 			}
 			catch (IOException exception)
 			{
@@ -142,7 +142,7 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 			
 			// Only provisioned favorites get a map entry, so deleteLink can only remove links for
 			// those.
-			favorite.setInternetLink(str);
+			favorite.setInternetLink(link);
 			if (favorite is ProvisionedFavorite)
 			{
 				this._linksMap.put(((ProvisionedFavorite)favorite).getId(), new Path(favorite.getInternetLink()));
@@ -162,32 +162,32 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string getFavoriteIcon(IFavorite fav)
 		{
-			string str;
+			string iconPath;
 			// Folder is checked before site and library; a favorite matching none of them gets a
 			// null icon.
 			if (fav.getType() == IFavorite.FavoriteType.Folder)
 			{
-				str = new Path(FavoriteInternetLinks.FolderIconPath).toOSString();
+				iconPath = new Path(FavoriteInternetLinks.FolderIconPath).toOSString();
 			}
 			else
 			{
 				if (fav.getType() == IFavorite.FavoriteType.Site)
 				{
-					str = new Path(FavoriteInternetLinks.SiteIconPath).toOSString();
+					iconPath = new Path(FavoriteInternetLinks.SiteIconPath).toOSString();
 				}
 				else
 				{
 					if (fav.getListType() == com.daltedor.contentlibrary.ContentLibraryListType.DocumentLibrary || fav.getSyncOrigin() != null && SideBarMessages_DoNotTranslate.FavoritesGroupName.Equals(fav.getSyncOrigin().getGroup()))
 					{
-						str = new Path(FavoriteInternetLinks.LibIconPath).toOSString();
+						iconPath = new Path(FavoriteInternetLinks.LibIconPath).toOSString();
 					}
 					else
 					{
-						str = null;
+						iconPath = null;
 					}
 				}
 			}
-			return str;
+			return iconPath;
 		}
 
 		[LineNumberTable(new byte[] { 159, 95, 98, 127, 1, 137, 104, 120, 100, 108, 179 })]
@@ -219,22 +219,22 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void setLinkName(IFavorite favorite)
 		{
-			string str = favorite.getInternetLink();
+			string oldLink = favorite.getInternetLink();
 			Log.fine(com.daltedor.common.JTextUtil.format("rename link from {0}, to {1}", new object[]
 			{
-				str,
+				oldLink,
 				favorite.getTitle()
 			}));
 			try
 			{
 				// A favorite that never had a link gets one instead of a rename.
-				if (com.daltedor.common.JTextUtil.IsNullOrEmpty(str))
+				if (com.daltedor.common.JTextUtil.IsNullOrEmpty(oldLink))
 				{
 					this.createLink(favorite);
 				}
 				else
 				{
-					this.reCreateLink(str, favorite);
+					this.reCreateLink(oldLink, favorite);
 				}
 			}
 			catch (System.Exception exception)

@@ -54,12 +54,12 @@ namespace com.daltedor.sharepoint.sidebar.logging
 		{
 			// Reads only the Interval key, the one setInterval writes; the UsageLogsInterval key
 			// is not consulted here.
-			string str = getValue(UsageLogsIntervalRegistry);
+			string interval = getValue(UsageLogsIntervalRegistry);
 			try
 			{
 				// "15" gives 15; an empty, null or non-numeric value throws and is mapped to -1
 				// below.
-				return global::java.lang.Integer.parseInt(str);
+				return global::java.lang.Integer.parseInt(interval);
 			}
 			catch (global::System.Exception)
 			{
