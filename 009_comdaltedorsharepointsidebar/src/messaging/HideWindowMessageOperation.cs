@@ -60,15 +60,15 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             : base(sidebar, message, 3, 0)
         {
             _completed = JTextUtil.isTrue(this.getParam(0));
-            string str = this.getParam(1);
+            string dialogType = this.getParam(1);
             _tryCloseFullProperties = JTextUtil.isTrue(this.getParam(2));
-            if (str.Equals("1"))
+            if (dialogType.Equals("1"))
             {
                 _dialogHandler = DialogHandler.Attachments;
             }
             else
             {
-                if (str.Equals("2"))
+                if (dialogType.Equals("2"))
                 {
                     _dialogHandler = DialogHandler.EMailMessage;
                 }

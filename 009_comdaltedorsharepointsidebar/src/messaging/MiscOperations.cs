@@ -258,8 +258,8 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             /// </summary>
             protected internal override void aHandle(string[] msgParams)
             {
-                string str1 = msgParams[0];
-                string str2 = msgParams[1];
+                string templateUrl = msgParams[0];
+                string contentTypeId = msgParams[1];
                 try
                 {
                     SideBarViewPart sidebarView = this.getSidebar();
@@ -268,7 +268,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
                         sidebarView = SideBarViewPart.getActiveSideBarViewPart();
                     // If no content type matches, find's result is passed on as is; any exception
                     // from lookup or creation is swallowed so the host gets no failure back.
-                    CreateDocumentOperation.create(sidebarView, sidebarView.getCurrentLocation(), (ContentType)JColl.find((object[])sidebarView.getCurrentLocation().getLibrary().getContentTypes(), (Predicate)new ContentTypeIdMatcher(this, str2)), str1).start();
+                    CreateDocumentOperation.create(sidebarView, sidebarView.getCurrentLocation(), (ContentType)JColl.find((object[])sidebarView.getCurrentLocation().getLibrary().getContentTypes(), (Predicate)new ContentTypeIdMatcher(this, contentTypeId)), templateUrl).start();
                 }
                 catch (System.Exception)
                 {

@@ -46,13 +46,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
             string action = "add-folder";
             // Assumes the full URL starts with the site URL, because the site part is cut off by
             // its length.
-            string str1 =
+            string siteUrl =
                 JFileUtil.removeTrailingSlash(viewItem.getSiteUrlFromSP());
             string path =
                 JFileUtil.appendTrailingSlash(viewItem.getFullUrl().Substring(
-                    str1.Length));
+                    siteUrl.Length));
             string encodedWebUrl =
-                JFileUtil.encodeUrlForStssync(str1);
+                JFileUtil.encodeUrlForStssync(siteUrl);
             string encodedFolderdUrl =
                 JFileUtil.encodeUrlForStssync(path);
             string encodeUrl =
@@ -61,28 +61,28 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 JFileUtil.encodeUrlForStssync(viewItem.getSite().getName());
             string encodedWebDisplayName =
                 JFileUtil.encodeUrlForStssync(viewItem.getLibrary().getName());
-            string str2 = "";
-            string str3 = "";
+            string folderUrl = "";
+            string folderId = "";
             // For a subfolder, the library root and the inner folder path are sent separately,
             // along with the item id.
             if (viewItem is FolderItem)
             {
                 // Starts at 1 to skip the leading slash. With "/Docs/A/B/" this finds the index 5.
-                int num =
+                int slashIndex =
                     path.IndexOf("/", 1, StringComparison.Ordinal);
                 // Library part, kept with its trailing slash: "/Docs/".
                 encodedFolderdUrl =
-                    JFileUtil.encodeUrlForStssync(path.Substring(0, num + 1));
+                    JFileUtil.encodeUrlForStssync(path.Substring(0, slashIndex + 1));
                 // Inner folder without the trailing slash: "/A/B".
-                str2 =
+                folderUrl =
                     JFileUtil.encodeUrlForStssync(
-                        JFileUtil.removeTrailingSlash(path.Substring(num)));
-                str3 =
+                        JFileUtil.removeTrailingSlash(path.Substring(slashIndex)));
+                folderId =
                     viewItem.getId();
             }
             ShellExecute.connectToOutlook(type, destination, action,
                 encodedWebUrl, encodeUrl, encodedWebName, encodedWebDisplayName,
-                encodedFolderdUrl, "", str2, str3);
+                encodedFolderdUrl, "", folderUrl, folderId);
         }
     }
 }

@@ -68,15 +68,15 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                     "nologin",
                     "nologin"
                 };
-                string str = item.getPreviewUrl(uriFileHost_UserPass);
-                arrayList.add(str);
+                string previewUrl = item.getPreviewUrl(uriFileHost_UserPass);
+                arrayList.add(previewUrl);
                 arrayList.add(uriFileHost_UserPass[0]);
                 arrayList.add(((ViewItem)item).getName());
                 // The top-level owner handle as text. It is also compared with the stored
                 // "previewPopupOwnerWindowHandle" to decide whether the running window can be
                 // reused.
-                string obj = new ExtLONG(JUIUtil.getTopLevelWindow(parentHandle).value).ToString();
-                arrayList.add(obj);
+                string ownerHandle = new ExtLONG(JUIUtil.getTopLevelWindow(parentHandle).value).ToString();
+                arrayList.add(ownerHandle);
                 // Everything after this marker is authentication data. The FINE log below stops at
                 // the marker, so those values never reach the log.
                 arrayList.add("___argsDelimiter___");
@@ -111,13 +111,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                 bool closeExisting = false;
                 if (previewPopupOwnerWindow.value != 0L)
                 {
-                    string str2 = RegistryPreferences.getInstance().get("previewPopupOwnerWindowHandle", "0");
+                    string storedOwnerHandle = RegistryPreferences.getInstance().get("previewPopupOwnerWindowHandle", "0");
                     if (previewProcessMemoryTooHigh())
                     {
                         closeExisting = true;
                         startProcess = true;
                     }
-                    else if (str2.Equals(obj))
+                    else if (storedOwnerHandle.Equals(ownerHandle))
                     {
                         PreviewWindowHandler.sendMessageToNetApp(previewPopupOwnerWindow, array);
                         startProcess = false;

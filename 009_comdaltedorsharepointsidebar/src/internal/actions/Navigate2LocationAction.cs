@@ -51,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			Navigate2LocationDialog navigate2LocationDialog = null;
 			string selectedUrl = null;
 			string location = null;
-			string text = null;
+			string searchSelectionUrl = null;
 			ViewItem currentLocationItem = null;
 			// Outside a query, the dialog starts at the current location. For query results it
 			// starts at the parent of the single selected search item.
@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				{
 					selectedUrl = currentLocationItem.getFullUrl();
 					location = currentLocationItem.getSiteUrl();
-					text = selectedUrl;
+					searchSelectionUrl = selectedUrl;
 				}
 			}
 			else
@@ -71,13 +71,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				// Called even when no single item is selected. getParentUrl dereferences the item,
 				// so a null item fails there.
 				selectedUrl = Navigate2LocationAction.getParentUrl(this._sidebar, currentLocationItem);
-				text = (location = selectedUrl);
+				searchSelectionUrl = (location = selectedUrl);
 			}
 			string selectedUrl2 = selectedUrl;
 			string siteUrl = location;
 			global::org.eclipse.swt.widgets.Shell dialogsShell = this._sidebar.getDialogsShell();
 			global::org.eclipse.swt.widgets.Composite toolbarPanel = this._sidebar.getToolbarPanel();
-			global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.SelectBrowseLocationProvider provider = new global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.SelectBrowseLocationProvider(this._sidebar, text, currentLocationItem);
+			global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.SelectBrowseLocationProvider provider = new global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.SelectBrowseLocationProvider(this._sidebar, searchSelectionUrl, currentLocationItem);
 			navigate2LocationDialog = new Navigate2LocationDialog(selectedUrl2, siteUrl, dialogsShell, toolbarPanel, provider);
 			if (((SharePointPathDialog)navigate2LocationDialog).open() == 0)
 			{

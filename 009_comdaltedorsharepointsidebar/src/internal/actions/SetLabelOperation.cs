@@ -134,20 +134,20 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				{
 					return SideBarMessages.Forever;
 				}
-				int num = numberOfDays / 365;
-				int num2 = numberOfDays % 365;
-				int num3 = numberOfDays / 30;
-				int num4 = numberOfDays % 30;
+				int years = numberOfDays / 365;
+				int yearRemainder = numberOfDays % 365;
+				int months = numberOfDays / 30;
+				int monthRemainder = numberOfDays % 30;
 				// Whole years win over months: 730 gives "2 Years", 365 gives "1 Year".
-				if (num > 0 && num2 == 0)
+				if (years > 0 && yearRemainder == 0)
 				{
-					return new StringBuilder(Integer.toString(num)).append(" ").append((num != 1) ? SideBarMessages.Years : SideBarMessages.Year).toString();
+					return new StringBuilder(Integer.toString(years)).append(" ").append((years != 1) ? SideBarMessages.Years : SideBarMessages.Year).toString();
 				}
 				// Otherwise whole 30-day months: 60 gives "2 Months", while 400 matches neither
 				// rule and gives "400 Days".
-				if (num3 > 0 && num4 == 0)
+				if (months > 0 && monthRemainder == 0)
 				{
-					return new StringBuilder(Integer.toString(num3)).append(" ").append((num3 != 1) ? SideBarMessages.Months : SideBarMessages.Month).toString();
+					return new StringBuilder(Integer.toString(months)).append(" ").append((months != 1) ? SideBarMessages.Months : SideBarMessages.Month).toString();
 				}
 				return new StringBuilder(Integer.toString(numberOfDays)).append(" ").append((numberOfDays != 1) ? SideBarMessages.Days : SideBarMessages.Day).toString();
 			}
