@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 		/// </summary>
 		public override bool bHandle(string[] msg)
 		{
-			string text = msg[0];
+			string feature = msg[0];
 			if (com.daltedor.common.JTextUtil.isTrue(msg[1]))
 			{
 				List sitesConfigurationList = SiteHelper.getSitesConfigurationList();
@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 					ContentSiteFactory factory = ContentSiteConnection.getFactory(siteConfiguration.getServerType());
 					// Sites sharing a server type query the same factory repeatedly; the first
 					// supporting connector ends the search.
-					if (((PropertyBag)(ContentSiteFactory)(object)factory).isTrue(text))
+					if (((PropertyBag)(ContentSiteFactory)(object)factory).isTrue(feature))
 					{
 						return true;
 					}
@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 				ContentSiteFactory[] array = factories;
 				foreach (ContentSiteFactory item in array)
 				{
-					if (((PropertyBag)item).isTrue(text))
+					if (((PropertyBag)item).isTrue(feature))
 					{
 						return true;
 					}

@@ -110,9 +110,9 @@ namespace com.daltedor.sharepoint.sidebar.mixpanel
 			{
 				MessageDigest instance = MessageDigest.getInstance("SHA-256");
 				byte[] hash = instance.digest(global::java.lang.String.instancehelper_getBytes(segment));
-				string text = bytesToHex(hash);
-				string text2 = global::java.lang.String.instancehelper_substring(text, 0, 16);
-				result = text2;
+				string hex = bytesToHex(hash);
+				string shortHex = global::java.lang.String.instancehelper_substring(hex, 0, 16);
+				result = shortHex;
 				return result;
 			}
 			catch(NoSuchAlgorithmException ex)
@@ -129,12 +129,12 @@ namespace com.daltedor.sharepoint.sidebar.mixpanel
 			{
 				// Masking with 255 turns a negative signed byte into 0 to 255. Single-digit
 				// results get a leading zero so every byte takes exactly two characters.
-				string text = Integer.toHexString(255 & (sbyte)hash[i]);
-				if (global::java.lang.String.instancehelper_length(text) == 1)
+				string hexByte = Integer.toHexString(255 & (sbyte)hash[i]);
+				if (global::java.lang.String.instancehelper_length(hexByte) == 1)
 				{
 					stringBuilder.append('0');
 				}
-				stringBuilder.append(text);
+				stringBuilder.append(hexByte);
 			}
 			return stringBuilder.toString();
 		}

@@ -547,17 +547,17 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		{
 			if (errors != null && errors.size() > 0)
 			{
-				string text = "";
+				string message = "";
 				Iterator iterator = errors.iterator();
 				while (iterator.hasNext())
 				{
-					string text2 = (string)iterator.next();
-					if (!text.Contains(text2))
+					string error = (string)iterator.next();
+					if (!message.Contains(error))
 					{
-						text = new StringBuilder().append(text).append(text2).append(JTextUtil.NewLine).toString();
+						message = new StringBuilder().append(message).append(error).append(JTextUtil.NewLine).toString();
 					}
 				}
-				this.setStatusMessage(text);
+				this.setStatusMessage(message);
 			}
 			else
 			{

@@ -51,31 +51,31 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 			string paramValue = UriQueryBuilder.getParamValue(this._url, "groupId");
 			// The channel segment follows the prefix up to the next slash; without a slash, the
 			// rest of the URL is taken.
-			string text = this._url.Substring("https://teams.microsoft.com/l/channel/".Length);
-			if (text.IndexOf('/') != -1)
+			string channelSegment = this._url.Substring("https://teams.microsoft.com/l/channel/".Length);
+			if (channelSegment.IndexOf('/') != -1)
 			{
-				text = text.Substring(0, text.IndexOf('/'));
+				channelSegment = channelSegment.Substring(0, channelSegment.IndexOf('/'));
 			}
 			// A missing team or channel throws SideBarException, which goes to the error handling
 			// in the base class.
 			this._team = Office365GroupsHelper.getOffice365Group(paramValue);
 			if (this._team == null)
 			{
-				string text2 = JTextUtil.format(SideBarMessages.DeepLinkTeamNotFound, new object[]
+				string message = JTextUtil.format(SideBarMessages.DeepLinkTeamNotFound, new object[]
 				{
 					paramValue,
 					this._url
 				});
-				throw new SideBarException(text2);
+				throw new SideBarException(message);
 			}
-			this._channel = this._team.getTeamChannel(false, text);
+			this._channel = this._team.getTeamChannel(false, channelSegment);
 			if (this._channel == null)
 			{
-				string text3 = JTextUtil.format(SideBarMessages.DeepLinkChannelNotFound, new object[]
+				string message = JTextUtil.format(SideBarMessages.DeepLinkChannelNotFound, new object[]
 				{
 					this._url
 				});
-				throw new SideBarException(text3);
+				throw new SideBarException(message);
 			}
 		}
 
