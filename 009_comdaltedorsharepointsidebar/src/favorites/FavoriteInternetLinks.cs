@@ -133,10 +133,9 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 				}
 				link = com.daltedor.common.JFileUtil.createInternetShortcut(FavoriteInternetLinks.ObvaroFavoritesRoot, favorite.getTitle(), url, this.getFavoriteIcon(favorite));
 			}
-			catch (IOException exception)
+			catch (IOException e)
 			{
-				IOException e = exception;
-				Log.log(Level.SEVERE, "failed creating internet link for: " + favorite.getFullUrl(), (System.Exception)e);
+				Log.log(Level.SEVERE, "failed creating internet link for: " + favorite.getFullUrl(), e);
 				return;
 			}
 			
@@ -237,9 +236,8 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 					this.reCreateLink(oldLink, favorite);
 				}
 			}
-			catch (System.Exception exception)
+			catch (System.Exception e)
 			{
-				System.Exception e = exception;
 				Log.log(Level.WARNING, "Failed rename of favorite: " + favorite.getTitle(), e);
 			}
 		}
@@ -356,9 +354,8 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 			{
 				this.deleteLink(favorite);
 			}
-			catch (System.Exception exception)
+			catch (System.Exception e)
 			{
-				System.Exception e = exception;
 				Log.log(Level.WARNING, "Failed removing internet link for: " + favorite.getFullUrl(), e);
 				return;
 			}
@@ -424,10 +421,9 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 			{
 				this.initIcons();
 			}
-			catch (System.Exception exception)
+			catch (System.Exception e)
 			{
-				System.Exception e = exception;
-				Log.log(Level.SEVERE, "", (System.Exception)e);
+				Log.log(Level.SEVERE, "", e);
 			}
             // Set only here; getInstance returns null until the first sidebar start passes both
             // checks above.

@@ -154,9 +154,8 @@ namespace com.daltedor.sharepoint.sidebar.mixpanel
 		/// </summary>
 		public override void onAfterUpload(IWrappedList wrappedList, bool canceled)
 		{
-			bool flag = false | canceled;
 			List javaWrappedList = wrappedList.GetJavaWrappedList();
-			if (flag || javaWrappedList.size() == 0)
+			if (canceled || javaWrappedList.size() == 0)
 			{
 				return;
 			}
