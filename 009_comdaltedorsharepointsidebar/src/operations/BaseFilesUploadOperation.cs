@@ -434,7 +434,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal UploadSelectionListener(BaseFilesUploadOperation bfuo)
 			{
-				this.@this = bfuo;
+				this.outer = bfuo;
 				return;
 			}
 
@@ -463,19 +463,19 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					}
 					// Arrays.equals compares element by element and in order, so a selection equal
 					// to the snapshot taken at UI start is not counted as a new user choice.
-					if (this.@this.ignoreSelection(items))
+					if (this.outer.ignoreSelection(items))
 					{
 						return;
 					}
 					// This is written on the selection callback and read later by the navigation
 					// step, so it is volatile and followed by a barrier.
-					this.@this._itemSelected = true;
+					this.outer._itemSelected = true;
 					System.Threading.Thread.MemoryBarrier();
 				}
 				return;
 			}
 
-			internal BaseFilesUploadOperation @this;
+			internal BaseFilesUploadOperation outer;
 		}
 
 
@@ -508,7 +508,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			internal UploadedItemsNavigateOperation(BaseFilesUploadOperation bfuo, SideBarViewPart a, ViewItem b, SideBarViewPart.UploadMode c, IUploadItemData[] d)
 				: base(a, b, c, d)
 			{
-				this.@this = bfuo;
+				this.outer = bfuo;
 				// The base constructor asked isBackgroundUpload before the outer operation was set: asked again.
 				_disableUI = _withProgress = !isBackgroundUpload();
 				return;
@@ -516,7 +516,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			protected internal override bool isBackgroundUpload()
 			{
-				return this.@this != null && this.@this._isBackgroundUpload;
+				return this.outer != null && this.outer._isBackgroundUpload;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -525,14 +525,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// Navigation happens only for a foreground upload, only if the user has not picked
 				// other items since the UI start, and only while this operation's model job tag
 				// still equals the job manager's current tag.
-				if (!this.@this._isBackgroundUpload && !this.@this._itemSelected && getModelJobTag() == _sidebar.getModel().getJobManager().getJobTag())
+				if (!this.outer._isBackgroundUpload && !this.outer._itemSelected && getModelJobTag() == _sidebar.getModel().getJobManager().getJobTag())
 				{
 					base.run();
 				}
 				return;
 			}
 
-			internal BaseFilesUploadOperation @this;
+			internal BaseFilesUploadOperation outer;
 		}
 
 
@@ -542,18 +542,18 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal CloseOnStartRunnable(BaseFilesUploadOperation bfuo)
 			{
-				this.@this = bfuo;
+				this.outer = bfuo;
 				return;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void run()
 			{
-				this.@this.handleApplicationClose();
+				this.outer.handleApplicationClose();
 				return;
 			}
 
-			internal BaseFilesUploadOperation @this;
+			internal BaseFilesUploadOperation outer;
 		}
 
 
@@ -563,18 +563,18 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal FocusSidebarRunnable(BaseFilesUploadOperation bfuo)
 			{
-				this.@this = bfuo;
+				this.outer = bfuo;
 				return;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void run()
 			{
-				this.@this._sidebar.setFocus(true);
+				this.outer._sidebar.setFocus(true);
 				return;
 			}
 
-			internal BaseFilesUploadOperation @this;
+			internal BaseFilesUploadOperation outer;
 		}
 
 
@@ -584,18 +584,18 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal CloseOnEndRunnable(BaseFilesUploadOperation bfuo)
 			{
-				this.@this = bfuo;
+				this.outer = bfuo;
 				return;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual void run()
 			{
-				this.@this.handleApplicationClose();
+				this.outer.handleApplicationClose();
 				return;
 			}
 
-			internal BaseFilesUploadOperation @this;
+			internal BaseFilesUploadOperation outer;
 		}
 	}
 }
