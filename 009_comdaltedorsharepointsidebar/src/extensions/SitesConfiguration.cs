@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			
 			siteURL = com.daltedor.common.JFileUtil.decodeUrl(siteURL);
 			ISiteConfiguration siteConfiguration = null;
-			int num = int.MaxValue;
+			int shortestPathLength = int.MaxValue;
 			java.util.Iterator iterator = configList.iterator();
 			while (iterator.hasNext())
 			{
@@ -101,9 +101,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				// wins. For example, remaining lengths 6 and 2 pick the entry with 2. On equal
 				// length, a later entry replaces the current best only if the best is unresolved.
 				// A resolved entry is therefore never displaced by a tie.
-				if (num > java.lang.String.instancehelper_length(subSitePath) || (num == java.lang.String.instancehelper_length(subSitePath) && !((IAuthentication)siteConfiguration).isResolved()))
+				if (shortestPathLength > java.lang.String.instancehelper_length(subSitePath) || (shortestPathLength == java.lang.String.instancehelper_length(subSitePath) && !((IAuthentication)siteConfiguration).isResolved()))
 				{
-					num = java.lang.String.instancehelper_length(subSitePath);
+					shortestPathLength = java.lang.String.instancehelper_length(subSitePath);
 					siteConfiguration = siteConfiguration2;
 				}
 			}
@@ -228,18 +228,18 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 				// them.
 				if (siteConfiguration != null && !siteConfiguration.isHidden())
 				{
-					int num = 0;
+					int removed = 0;
 					// Entries without a sync origin leave the list. Synced entries stay in the
 					// list and are only flagged as removed.
 					if (siteConfiguration.getSyncOrigin() == null)
 					{
-						num = (_sites.remove(siteConfiguration) ? 1 : 0);
+						removed = (_sites.remove(siteConfiguration) ? 1 : 0);
 					}
 					else if (!siteConfiguration.isRemoved())
 					{
 						// This is read before remove() so it reports a change. An already removed
 						// synced entry falls through and returns false.
-						num = (siteConfiguration.isRemoved() ? 0 : 1);
+						removed = (siteConfiguration.isRemoved() ? 0 : 1);
 						siteConfiguration.remove();
 						Log.fine(JTextUtil.format("removeSiteConfiguration for '{0}'.", new object[]
 						{
@@ -247,7 +247,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 						}));
 					}
 					resetOffline();
-					return num != 0;
+					return removed != 0;
 				}
 			}
 			catch (global::System.Exception ex)
@@ -428,10 +428,10 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			{
 				return false;
 			}
-			string text;
+			string configUrl;
 			try
 			{
-				text = java.net.URLDecoder.decode(config.getSiteUrl(), "UTF-8");
+				configUrl = java.net.URLDecoder.decode(config.getSiteUrl(), "UTF-8");
 			}
 			catch (java.io.UnsupportedEncodingException ex)
 			{
@@ -443,11 +443,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions
 			{
 				try
 				{
-					string text2 = java.net.URLDecoder.decode(iSiteConfiguration.getSiteUrl(), "UTF-8");
+					string siteUrl = java.net.URLDecoder.decode(iSiteConfiguration.getSiteUrl(), "UTF-8");
 					// Removed entries do not count. Addresses are compared after UTF-8 decoding,
 					// so escaped and unescaped forms of the same address are equal. The username
 					// must match too.
-					if (!iSiteConfiguration.isRemoved() && java.lang.String.instancehelper_equals(text2, (object)text) && java.lang.String.instancehelper_equals(iSiteConfiguration.getUsername(), (object)config.getUsername()))
+					if (!iSiteConfiguration.isRemoved() && java.lang.String.instancehelper_equals(siteUrl, (object)configUrl) && java.lang.String.instancehelper_equals(iSiteConfiguration.getUsername(), (object)config.getUsername()))
 					{
 						return true;
 					}

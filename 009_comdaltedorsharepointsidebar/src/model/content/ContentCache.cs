@@ -24,32 +24,32 @@ namespace com.daltedor.sharepoint.sidebar.model.content {
         public virtual void setCachedItemList(global::com.daltedor.sharepoint.sidebar.model.content.ContentDataKey key, global::com.daltedor.sharepoint.sidebar.model.content.ViewItemsList val) {
             // The budget counts items, not lists: it starts with the size of the incoming list (0
             // when removing), and each kept entry adds its own size.
-            int num = (val != null ? val.size() : 0);
-            int num2 = 0;
-            int num3 = global::com.daltedor.common.JTextUtil.toInt((global::com.daltedor.settings.ISettingsEnum)global::com.daltedor.configurations.ViewConfiguration.MaxCachedItems);
+            int itemCount = (val != null ? val.size() : 0);
+            int index = 0;
+            int maxItems = global::com.daltedor.common.JTextUtil.toInt((global::com.daltedor.settings.ISettingsEnum)global::com.daltedor.configurations.ViewConfiguration.MaxCachedItems);
             // Entries are ordered newest first, so the loop keeps recent lists until the item
             // budget is exceeded; the entry that crosses the budget and everything after it are
             // dropped below.
-            for (num2 = 0; num2 < ((global::java.util.ArrayList)this._cache).size(); num2++) {
+            for (index = 0; index < ((global::java.util.ArrayList)this._cache).size(); index++) {
                 // Any existing entry for the same key is removed, so a key has at most one entry
                 // and a new list replaces the old one instead of duplicating it.
-                if (((global::com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem)(object)((global::java.util.ArrayList)this._cache).get(num2))._itemsList.getLocationKey().equals((global::System.Object)key)) {
-                    ((global::java.util.ArrayList)this._cache).remove(num2);
+                if (((global::com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem)(object)((global::java.util.ArrayList)this._cache).get(index))._itemsList.getLocationKey().equals((global::System.Object)key)) {
+                    ((global::java.util.ArrayList)this._cache).remove(index);
                     // Step back after removal so the element shifted into this index is still
                     // checked.
-                    num2--;
+                    index--;
                     continue;
                 }
-                num += ((global::com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem)(object)((global::java.util.ArrayList)this._cache).get(num2))._itemsList.size();
-                if (num > num3) {
+                itemCount += ((global::com.daltedor.sharepoint.sidebar.model.content.IContentCache.CacheItem)(object)((global::java.util.ArrayList)this._cache).get(index))._itemsList.size();
+                if (itemCount > maxItems) {
                     break;
                 }
             }
             // Trims the tail from the first entry that pushed the total over the limit. Example:
             // limit 100, new list 30, entries of 50 and 40: 30+50=80 is kept, 80+40=120 breaks, so
             // the 40-item entry is removed.
-            while (num2 < ((global::java.util.ArrayList)this._cache).size()) {
-                ((global::java.util.ArrayList)this._cache).remove(num2);
+            while (index < ((global::java.util.ArrayList)this._cache).size()) {
+                ((global::java.util.ArrayList)this._cache).remove(index);
             }
             // A null list only removes the key and trims; a non-null list goes to the front as the
             // most recent entry.
