@@ -643,12 +643,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 				int num3 = obj.Length;
 				for (int num4 = 0; num4 < num3; num4++)
 				{
-					string text = obj[num4];
+					string channelId = obj[num4];
 					// _channelParents is a plain HashMap. Every access locks on it, because
 					// fillChannelItemsList runs inside deferred fetch jobs off the UI thread.
 					lock (_channelParents)
 					{
-						Office365TeamViewItem office365TeamViewItem = (Office365TeamViewItem)_channelParents.get(text);
+						Office365TeamViewItem office365TeamViewItem = (Office365TeamViewItem)_channelParents.get(channelId);
 						// A channel that was never loaded through fillChannelItemsList has no
 						// known parent. The whole team list is then refreshed once, and the
 						// remaining channel ids are skipped.
@@ -864,8 +864,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 				ScrollBar verticalBar = tree.getVerticalBar();
 				// The vertical scrollbar's width counts only while it is visible. Otherwise the
 				// column would stop short of the right edge.
-				int num2 = (verticalBar.isVisible() ? verticalBar.getSize().x : 0);
-				int num3 = tree.getBounds().width - num2;
+				int scrollBarWidth = (verticalBar.isVisible() ? verticalBar.getSize().x : 0);
+				int usableWidth = tree.getBounds().width - scrollBarWidth;
 				TreeColumn column = tree.getColumn(0);
 				if (column.getParent() == null)
 				{
@@ -875,18 +875,18 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// resizes repack only when the usable width changed. Example: bounds 300 minus a
 				// 17-pixel scrollbar gives 283, and a second resize event to the same width is
 				// skipped.
-				if (contentChange || _lastWidth != num3)
+				if (contentChange || _lastWidth != usableWidth)
 				{
 					column.pack();
 					int width = column.getWidth();
 					// The column is widened to fill the visible area but never shrunk below its
 					// packed width. A column whose packed width exceeds the area keeps that width,
 					// and horizontal scrolling shows the rest.
-					if (width < num3)
+					if (width < usableWidth)
 					{
-						column.setWidth(num3);
+						column.setWidth(usableWidth);
 					}
-					_lastWidth = num3;
+					_lastWidth = usableWidth;
 				}
 			}
 
@@ -1537,7 +1537,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			{
 				_itemsParents = new HashMap();
 				_input = input;
-				int num = 0;
+				int isPathTree = 0;
 				LibraryView view = _input.getNavigationData().getView();
 				if (view != null && view.getGroupByInfo() != null)
 				{
@@ -1550,13 +1550,13 @@ namespace com.daltedor.sharepoint.sidebar.model
 						// tree rooted at the current folder instead of grouping by field values.
 						if (String.instancehelper_equals("---pseudopathfield---", sortingField.fieldName))
 						{
-							num = 1;
+							isPathTree = 1;
 							break;
 						}
 					}
 				}
 				string firstNonIconColumn = SidebarModel.ListTableVisibleColumns.getFirstNonIconColumn(input.getVisibleColumns());
-				if (num != 0)
+				if (isPathTree != 0)
 				{
 					_root = new TreeViewItem(null, ((ContentNode)_input.getNavigationData().getFolder()).getPath(), "", firstNonIconColumn);
 				}
@@ -1580,8 +1580,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 						// The first group-by field groups the root level. The remaining field
 						// names, in order, are passed on for the nested levels. A view with no
 						// group-by fields gets a root that does no grouping.
-						string text = (string)arrayList.remove(0);
-						_root = new GroupByViewItem(null, null, "I am the root of the Tree", null, "", text, arrayList, firstNonIconColumn);
+						string firstGroupByField = (string)arrayList.remove(0);
+						_root = new GroupByViewItem(null, null, "I am the root of the Tree", null, "", firstGroupByField, arrayList, firstNonIconColumn);
 					}
 				}
 				Iterator iterator = input.getViewItems().iterator();
