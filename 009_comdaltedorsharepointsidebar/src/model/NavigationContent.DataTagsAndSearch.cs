@@ -259,14 +259,14 @@ namespace com.daltedor.sharepoint.sidebar.model
 
 			private bool showSubSites()
 			{
-				bool flag = _siteConfiguration == null || !_siteConfiguration.getSubSitesHidden();
+				bool show = _siteConfiguration == null || !_siteConfiguration.getSubSitesHidden();
 				ContentSite site = getSite();
 				// A query site's own sub-site setting overrides the site configuration.
 				if (site != null && site is QuerySite)
 				{
-					flag = ((QuerySite)site).includeSubSites();
+					show = ((QuerySite)site).includeSubSites();
 				}
-				return flag;
+				return show;
 			}
 
 			/// <summary>
@@ -303,7 +303,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// When the earlier view had upload content and this one has none, the earlier
 				// upload's base token stands in for its listing token, so the comparison follows
 				// the listing the upload was based on.
-				var text = uploadContent != null && uploadContent2 == null ? uploadContent._baseToken : otherData.getViewItems().getToken();
+				var previousToken = uploadContent != null && uploadContent2 == null ? uploadContent._baseToken : otherData.getViewItems().getToken();
 				var fromToken = getViewItems().getFromToken();
 				LibraryView baseUploadView = ((NavigationContentData)otherData).getBaseUploadView();
 				LibraryView baseUploadView2 = getBaseUploadView();
@@ -311,9 +311,9 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// Reuse needs the earlier token to equal this listing's from-token, the same base
 				// upload view on both sides, and, when there is one, the same visible fields in
 				// the same order. A missing token on either side gives false.
-				bool flag = text != null && fromToken != null && text.Equals(fromToken) && JTextUtil.nullEquals(baseUploadView, baseUploadView2) && (baseUploadView == null || JColl.equalsWithOrder(baseUploadView.getVisibleFields(), baseUploadView2.getVisibleFields()));
-				NavigationContent.getLogger().finer(JTextUtil.format("matchesPreviousLocation={0}", new object[]{Boolean.valueOf(flag)}));
-				return flag;
+				bool matches = previousToken != null && fromToken != null && previousToken.Equals(fromToken) && JTextUtil.nullEquals(baseUploadView, baseUploadView2) && (baseUploadView == null || JColl.equalsWithOrder(baseUploadView.getVisibleFields(), baseUploadView2.getVisibleFields()));
+				NavigationContent.getLogger().finer(JTextUtil.format("matchesPreviousLocation={0}", new object[]{Boolean.valueOf(matches)}));
+				return matches;
 			}
 			
 			public override string toString()

@@ -297,8 +297,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// when there is no base view; for example library 12 with view "A" gives "12A".
 				// Query results have no recent view.
 				java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(String.valueOf(((ContentNode)lib).getId()));
-				string str = (this._baseView == null) ? "" : this._baseView.getId();
-				return stringBuilder.append(str).toString();
+				string viewId = (this._baseView == null) ? "" : this._baseView.getId();
+				return stringBuilder.append(viewId).toString();
 			}
 			
 			
@@ -333,8 +333,8 @@ namespace com.daltedor.sharepoint.sidebar.model
 					return;
 				}
 				// The most specific selected node wins: document, then folder, then site.
-				object obj = ((navData.getDocument() != null) ? (object)navData.getDocument() : ((navData.getFolder() != null) ? (object)navData.getFolder() : (object)navData.getSite()));
-				this._isQueryResult = obj is ContentQueryNode;
+				object selectedNode = ((navData.getDocument() != null) ? (object)navData.getDocument() : ((navData.getFolder() != null) ? (object)navData.getFolder() : (object)navData.getSite()));
+				this._isQueryResult = selectedNode is ContentQueryNode;
 				// Search mode applies only to query results reached by navigation; a sort on a
 				// query result keeps the current mode flag false so the user's sort is not reset
 				// below.
@@ -343,16 +343,16 @@ namespace com.daltedor.sharepoint.sidebar.model
 				// navigation; for a document the view is matched against its parent container.
 				if (!fromSort)
 				{
-					object obj2;
-					if (obj is Document)
+					object viewNode;
+					if (selectedNode is Document)
 					{
-						obj2 = ((ContentNode)(Document)obj).getParent();
+						viewNode = ((ContentNode)(Document)selectedNode).getParent();
 					}
 					else
 					{
-						obj2 = obj;
+						viewNode = selectedNode;
 					}
-					ContentNode matchViewWith = (ContentNode)obj2;
+					ContentNode matchViewWith = (ContentNode)viewNode;
 					this.matchViewWith(matchViewWith);
 				}
 				UIConfiguration uiconfiguration = ExtensionsHelper.getConfigurationProvider().getUIConfiguration();
@@ -383,7 +383,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				{
 					this._userGroupBy = uiconfiguration.getGroupBy();
 				}
-				ContentNode cNode = (ContentNode)obj;
+				ContentNode cNode = (ContentNode)selectedNode;
 				this.setCombinedView(cNode, navData);
 			}
 			
