@@ -73,12 +73,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			Iterator iterator = _originalUrls.iterator();
 			while (iterator.hasNext())
 			{
-				string text = (string)(Object)iterator.next();
+				string url = (string)(Object)iterator.next();
 				// An attachment is deleted only when its URL was present originally and is absent
 				// from the current list; URLs added since are ignored here.
-				if (!_currUrls.contains(text))
+				if (!_currUrls.contains(url))
 				{
-					((AttachmentsListValue)field.getValue()).deleteAttachment(text);
+					((AttachmentsListValue)field.getValue()).deleteAttachment(url);
 				}
 			}
 		}

@@ -75,9 +75,9 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		private string getNewNameFromUser(bool[] overwrite)
 		{
 			// Documents show only the base name, so the user cannot change or drop the extension.
-			string text = (_item is DocumentItem)? JFileUtil.getFileNameWithoutExtension(_item.getName()) : _item.getName();
-			InputDialog inputNameDialog = _sidebar.getInputNameDialog(JTextUtil.stripMnemonics(SideBarMessages.Rename) + " " + _item.getName(), text, null);
-			string text2 = null;
+			string currentName = (_item is DocumentItem)? JFileUtil.getFileNameWithoutExtension(_item.getName()) : _item.getName();
+			InputDialog inputNameDialog = _sidebar.getInputNameDialog(JTextUtil.stripMnemonics(SideBarMessages.Rename) + " " + _item.getName(), currentName, null);
+			string newName = null;
 			
 			do
 			{
@@ -86,23 +86,23 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					return null;
 				}
 
-				string text3 = inputNameDialog.getValue();
+				string input = inputNameDialog.getValue();
 				
 				// Empty or whitespace-only input counts as a cancel, so onUIStart returns false
 				// and nothing runs.
-				if (text3 == null || text3.Trim() == "")
+				if (input == null || input.Trim() == "")
 				{
 					return null;
 				}
 
 				// The existence check sees the full name with the extension restored. The loop
 				// repeats until the name is free or the user gives up.
-				text2 = formatNewName(text3);
+				newName = formatNewName(input);
 			}
 
-			while (have2AskUserAgain(text2));
+			while (have2AskUserAgain(newName));
 			
-			return text2;
+			return newName;
 		}
 
 		[Throws(new string[] {
@@ -127,11 +127,11 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		// InvalidPath. Any other ContentLibraryException is rethrown.
 		private bool have2AskUserAgain(string name)
 		{
-			int flag = 0;
+			int exists = 0;
 			
 			try
 			{
-				flag = (doesItemExist(name))? 1 : 0;
+				exists = (doesItemExist(name))? 1 : 0;
 			}
 			catch (ContentLibraryException e)
 			{
@@ -149,7 +149,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			
 			
-			if (flag == 0)
+			if (exists == 0)
 			{
 				return false;
 			}

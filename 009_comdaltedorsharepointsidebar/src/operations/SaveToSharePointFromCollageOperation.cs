@@ -113,13 +113,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				throw new Throwable("Cannot reach location: " + _location);
 			}
-			string str = JFileUtil.getFileName(_fullPath.Replace('\\', '/'));
-			if (str != null)
+			string fileName = JFileUtil.getFileName(_fullPath.Replace('\\', '/'));
+			if (fileName != null)
 			{
 				// A null file name is passed to the upload unchanged.
-				str = ((Folder)_targetLocation.getContentNode()).createLegalName(str);
+				fileName = ((Folder)_targetLocation.getContentNode()).createLegalName(fileName);
 			}
-			_fileList = (List) UploadFileData.createUploadFileData(DnDFileProvider.createFromFile(_fullPath, str, ""), Obvaro.SDK.OverwriteAction.CreateNew, _targetLocation, Obvaro.SDK.UploadMethod.Collage);
+			_fileList = (List) UploadFileData.createUploadFileData(DnDFileProvider.createFromFile(_fullPath, fileName, ""), Obvaro.SDK.OverwriteAction.CreateNew, _targetLocation, Obvaro.SDK.UploadMethod.Collage);
 			Iterator iterator = _fileList.iterator();
 			while (iterator.hasNext())
 			{

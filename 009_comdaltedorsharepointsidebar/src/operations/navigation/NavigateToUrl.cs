@@ -90,17 +90,17 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 		})]
 		private string urlResolveWopiFrame(ContentSite site, string url)
 		{
-			string text = WebHelpers.getQueryParamFromUrl(url, "sourcedoc");
-			if (text == null)
+			string sourceDoc = WebHelpers.getQueryParamFromUrl(url, "sourcedoc");
+			if (sourceDoc == null)
 			{
-				text = WebHelpers.getQueryParamFromUrl(url, "id");
+				sourceDoc = WebHelpers.getQueryParamFromUrl(url, "id");
 			}
-			if (com.daltedor.common.JFileUtil.isHttpUrl(text))
+			if (com.daltedor.common.JFileUtil.isHttpUrl(sourceDoc))
 			{
-				return text;
+				return sourceDoc;
 			}
-			string obj = com.daltedor.common.JTextUtil.isGuid(text) ? site.getDocumentUrlByGuid(text) : site.getDocumentUrlByWopiFrameUrl(url);
-			return (!com.daltedor.common.JTextUtil.notEmpty(obj)) ? url : obj;
+			string documentUrl = com.daltedor.common.JTextUtil.isGuid(sourceDoc) ? site.getDocumentUrlByGuid(sourceDoc) : site.getDocumentUrlByWopiFrameUrl(url);
+			return (!com.daltedor.common.JTextUtil.notEmpty(documentUrl)) ? url : documentUrl;
 		}
 
 		[LineNumberTable(new byte[] { 159, 129, 135, 26 })]

@@ -71,24 +71,24 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation{
 		private static string getItemUrl(com.daltedor.sharepoint.view.BaseViewItem item)
 		{
 			// An empty full URL yields an empty string rather than throwing later on lastIndexOf.
-			string text = item.getFullUrl();
-			if (JTextUtil.IsNullOrEmpty(text))
+			string url = item.getFullUrl();
+			if (JTextUtil.IsNullOrEmpty(url))
 			{
 				return "";
 			}
-			text = java.lang.String.instancehelper_substring(text, 0, java.lang.String.instancehelper_lastIndexOf(text, 47));
+			url = java.lang.String.instancehelper_substring(url, 0, java.lang.String.instancehelper_lastIndexOf(url, 47));
 			if (!(item is com.daltedor.sharepoint.view.FavoriteViewItem))
 			{
 				// For items other than favorites, only HTTP URLs are kept; anything else becomes
 				// an empty string.
-				return !JFileUtil.isHttpUrl(text) ? "" : text;
+				return !JFileUtil.isHttpUrl(url) ? "" : url;
 			}
 			com.daltedor.sharepoint.sidebar.favorites.IFavorite favorite = ((com.daltedor.sharepoint.view.FavoriteViewItem)item).getFavorite();
-			if (favorite.getType() == com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.fnp && favorite.getListType() != com.daltedor.contentlibrary.ContentLibraryListType.DocumentLibrary && JTextUtil.endsWithIgnoreCase(text, "/lists"))
+			if (favorite.getType() == com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.fnp && favorite.getListType() != com.daltedor.contentlibrary.ContentLibraryListType.DocumentLibrary && JTextUtil.endsWithIgnoreCase(url, "/lists"))
 			{
-				text = java.lang.String.instancehelper_substring(text, 0, java.lang.String.instancehelper_lastIndexOf(text, 47));
+				url = java.lang.String.instancehelper_substring(url, 0, java.lang.String.instancehelper_lastIndexOf(url, 47));
 			}
-			return text;
+			return url;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
