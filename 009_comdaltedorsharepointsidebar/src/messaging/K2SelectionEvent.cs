@@ -225,8 +225,8 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 				K2Item item = _action.Execute();
 				if (item is K2Failure || item == null)
 				{
-					string text = JTextUtil.format(SideBarMessages.K2ActionFailedError, new object[1] { getDisplayName() });
-					throw new java.lang.Exception(text);
+					string message = JTextUtil.format(SideBarMessages.K2ActionFailedError, new object[1] { getDisplayName() });
+					throw new java.lang.Exception(message);
 				}
 			}
 

@@ -63,9 +63,9 @@ namespace com.daltedor.sharepoint.sidebar.model
                 if (siteConfiguration == null) 
                 {
                     monitor.done();
-                    string text = SideBarMessages.SiteNotRegistered;
+                    string message = SideBarMessages.SiteNotRegistered;
                     
-                    throw new NavigationFailedException(text);
+                    throw new NavigationFailedException(message);
                 }
                 this._siteConfiguration = siteConfiguration;
                 int on2 = 0;
@@ -204,13 +204,13 @@ namespace com.daltedor.sharepoint.sidebar.model
                 ISiteConfiguration[] siteConfigurations = this._model.getSiteConfigurations();
                 if (JColl.isNullOrEmpty(siteConfigurations) || JTextUtil.IsNullOrEmpty(url)) 
                 {
-                    string text = SideBarMessages.SiteIsNotConfigured;
+                    string message = SideBarMessages.SiteIsNotConfigured;
                     
-                    throw new NavigationFailedException(text);
+                    throw new NavigationFailedException(message);
                 }
-                string text2 = SideBarMessages.SiteNotRegistered;
+                string error = SideBarMessages.SiteNotRegistered;
                 
-                throw new NavigationFailedException(text2);
+                throw new NavigationFailedException(error);
             }
             
             private void gotoFolder(ViewItem viewItem, IProgressMonitor monitor) 
@@ -332,11 +332,11 @@ namespace com.daltedor.sharepoint.sidebar.model
             {
                 if (!(node is ContentSite) && !(node is Folder)) 
                 {
-                    string text = JTextUtil.format("Item type must be folder or site. Actual type is {0}.", new object[] { 
+                    string message = JTextUtil.format("Item type must be folder or site. Actual type is {0}.", new object[] { 
                             java.lang.Object.instancehelper_getClass(node).getName()
                          });
                     
-                    throw new java.lang.IllegalArgumentException(text);
+                    throw new java.lang.IllegalArgumentException(message);
                 }
             }
             
