@@ -52,16 +52,16 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 		[IKVM.Attributes.LineNumberTable(new byte[] {159, 114, 129, 67, 148, 108, 184, 136, 137, 107})]
 		public virtual void selectItem(ISharingAssignment selectedItem, int pos)
 		{
-			object obj = selectedItem;
-			if (_provider.isSearchDirectoryEntry((ISharingAssignment)obj))
+			object item = selectedItem;
+			if (_provider.isSearchDirectoryEntry((ISharingAssignment)item))
 			{
 				_provider.searchDirectory();
 				// Swaps the search entry for a new one built from the current text before it is
 				// passed to the base selection.
-				obj = _provider.createSearchDirectoryEntry(getText().getText());
+				item = _provider.createSearchDirectoryEntry(getText().getText());
 			}
 			getSelectedItems();
-			base.selectItem(obj, pos);
+			base.selectItem(item, pos);
 			invokeApplyValue(false, 0);
 		}
 

@@ -218,8 +218,8 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 				// ascending.
 				for (java.util.Iterator it = occurences.iterator(); it.hasNext(); )
 				{
-					int num = ((java.lang.Integer)it.next()).intValue();
-					first.setStartIndex(num);
+					int offset = ((java.lang.Integer)it.next()).intValue();
+					first.setStartIndex(offset);
 					first = first.getNext();
 				}
 			}

@@ -60,13 +60,13 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.fullscreen
 		{
 			// The registry has two levels: toolbar class, then full-screen mode, then class.
 			// Registering the same pair again replaces the earlier class.
-			object obj = (global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(toolbarClazz);
-			if (obj == null)
+			object viewClasses = (global::java.util.Map)ViewFullScreenSource._supportingViewClasses.get(toolbarClazz);
+			if (viewClasses == null)
 			{
-				obj = new global::java.util.HashMap();
-				ViewFullScreenSource._supportingViewClasses.put(toolbarClazz, (global::java.util.HashMap)obj);
+				viewClasses = new global::java.util.HashMap();
+				ViewFullScreenSource._supportingViewClasses.put(toolbarClazz, (global::java.util.HashMap)viewClasses);
 			}
-			((global::java.util.Map)obj).put(type, viewClazz);
+			((global::java.util.Map)viewClasses).put(type, viewClazz);
 		}
 		
 		[LineNumberTable(new byte[] {
