@@ -189,24 +189,24 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// Sites are matched by unique identifier and provisioned favorites by name, the
 				// same keys added to _migratedItems. Other favorites are never highlighted.
 				bool migrated = false;
-				string text = (string) null;
+				string key = (string) null;
 				if (element is SiteConfigViewItem)
-					text = ((SiteConfigViewItem) element).getConfiguration().getUniqueIdentifier();
+					key = ((SiteConfigViewItem) element).getConfiguration().getUniqueIdentifier();
 				else
 				{
 					if (element is FavoriteViewItem)
 					{
 						IFavorite iFavorite = ((FavoriteViewItem) element).getFavorite();
 						if (iFavorite is ProvisionedFavorite)
-							text = ((ProvisionedFavorite) iFavorite).getName();
+							key = ((ProvisionedFavorite) iFavorite).getName();
 					}
 				}
 				// The flag is checked first so the lock is skipped when nothing was migrated.
-				if (text != null && SidebarMigration365Operation._actuallyMigratedItems.get())
+				if (key != null && SidebarMigration365Operation._actuallyMigratedItems.get())
 				{
 					lock (SidebarMigration365Operation._migratedItems)
 					{
-						migrated = SidebarMigration365Operation._migratedItems.contains(text);
+						migrated = SidebarMigration365Operation._migratedItems.contains(key);
 					}
 				}
 				return migrated ? FabricColors.Success.getColor() : null;
@@ -424,8 +424,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					Iterator iterator2 = this.splitPaths(iFavorite.getFullUrl()).iterator();
 					while (iterator2.hasNext())
 					{
-						string text = (string) iterator2.next();
-						this._favoritesToMigrate.put(text, iFavorite);
+						string path = (string) iterator2.next();
+						this._favoritesToMigrate.put(path, iFavorite);
 					}
 				}
 			}
@@ -439,8 +439,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					Iterator iterator2 = this.splitPaths(iSiteConfiguration.getSiteUrl()).iterator();
 					while (iterator2.hasNext())
 					{
-						string text2 = (string) iterator2.next();
-						this._sitesToMigrate.put(text2, iSiteConfiguration);
+						string path = (string) iterator2.next();
+						this._sitesToMigrate.put(path, iSiteConfiguration);
 					}
 				}
 			}
@@ -502,10 +502,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					// string.Replace is ordinal and replaces every occurrence of src. Because src
 					// is a prefix of the URL, no change happens only when dest equals src, and
 					// that aborts the whole run.
-					string text = result.getFullUrl().Replace(src, dest);
-					if (!text.Equals(result.getFullUrl()))
+					string newUrl = result.getFullUrl().Replace(src, dest);
+					if (!newUrl.Equals(result.getFullUrl()))
 					{
-						migratedFavorites.put(result, text);
+						migratedFavorites.put(result, newUrl);
 						continue;
 					}
 					this.signal("Something went wrong");
@@ -531,10 +531,10 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				while (iterator.hasNext())
 				{
 					ISiteConfiguration result = (ISiteConfiguration) iterator.next();
-					string text = result.getSiteUrl().Replace(src, dest);
-					if (!text.Equals(result.getSiteUrl()))
+					string newUrl = result.getSiteUrl().Replace(src, dest);
+					if (!newUrl.Equals(result.getSiteUrl()))
 					{
-						migratedSites.put(result, text);
+						migratedSites.put(result, newUrl);
 						continue;
 					}
 					this.signal("Something went wrong");
