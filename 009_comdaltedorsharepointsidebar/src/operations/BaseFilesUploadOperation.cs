@@ -265,8 +265,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				string uploadedFile;
 				uploadedFile = ((UploadOperationFailedException)error).getUploadedFile();
-				string text;
-				text = (uploadedFile == null) ? SideBarMessages.FailedToAddDocumentTheDocument : JTextUtil.format(SideBarMessages.FailedToAddDocument, new object[] { uploadedFile });
+				string message;
+				message = (uploadedFile == null) ? SideBarMessages.FailedToAddDocumentTheDocument : JTextUtil.format(SideBarMessages.FailedToAddDocument, new object[] { uploadedFile });
 				// When the error carries a status code, the location's resource message is added
 				// to the text and the exception is dropped, so only the composed text is passed
 				// on.
@@ -274,18 +274,18 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				{
 					string errorMessage;
 					errorMessage = ResourceProvider.instance(_targetLocation).getErrorMessage(error, null, new object[0]);
-					text = JTextUtil.getMoreDetails(errorMessage, text);
+					message = JTextUtil.getMoreDetails(errorMessage, message);
 					error = null;
 				}
-				_sidebar.informOnFailure(error, text);
+				_sidebar.informOnFailure(error, message);
 			}
 			else if (error is PluginOperationFailedException)
 			{
 				string pluginName;
 				pluginName = ((PluginOperationFailedException)error).getPluginName();
-				string text2;
-				text2 = JTextUtil.format("Invocation of plugin {0} failed.", new object[] { pluginName });
-				_sidebar.informOnFailure(error, text2);
+				string message;
+				message = JTextUtil.format("Invocation of plugin {0} failed.", new object[] { pluginName });
+				_sidebar.informOnFailure(error, message);
 			}
 			else if (error is MoveOperationFailedException)
 			{
@@ -321,14 +321,14 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// appends the rename-failed line.
 			if (hasFilesPendingForApproval != null)
 			{
-				string text;
-				text = SideBarMessages.BaseFilesUploadOperation_FilesPendingForApporval;
+				string message;
+				message = SideBarMessages.BaseFilesUploadOperation_FilesPendingForApporval;
 				if (hasFilesPendingForApproval.booleanValue())
 				{
-					text = text + "\n" + SideBarMessages.RenameFailed;
+					message = message + "\n" + SideBarMessages.RenameFailed;
 				}
 
-				JUIUtil.openInformationMessageBox(SideBarMessages.PendingApprovalTitle, text, getDialogsShell());
+				JUIUtil.openInformationMessageBox(SideBarMessages.PendingApprovalTitle, message, getDialogsShell());
 			}
 
 			base.onUIFinally();

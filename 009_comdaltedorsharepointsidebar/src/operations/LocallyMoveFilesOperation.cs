@@ -77,8 +77,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			java.util.Iterator iterator = _fileList.iterator();
 			while (iterator.hasNext())
 			{
-				object obj = iterator.next();
-				IUploadItemData data = (IUploadItemData)obj;
+				object next = iterator.next();
+				IUploadItemData data = (IUploadItemData)next;
 				InternalDnDData uploadData = ((UploadFileData)data).getProviderInternalData();
 				string name = uploadData.getItemName();
 				// "Yes to all" is offered only when more than one file was dropped.

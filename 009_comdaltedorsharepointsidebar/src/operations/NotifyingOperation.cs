@@ -197,12 +197,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
         {
             // Reads an "ErrorMessage" entry from the exception's cause, not from the exception
             // itself.
-            object obj =
+            object errorMessage =
                 ExceptionUtils.GetExceptionData(java.lang.Throwable.instancehelper_getCause(e),
                                                                 "ErrorMessage");
             // Returns null when the cause carries no such entry; any other value is cast to
             // string.
-            return ((obj == null) ? null : ((string)obj));
+            return ((errorMessage == null) ? null : ((string)errorMessage));
         }
 
         [LineNumberTable(new byte[]
