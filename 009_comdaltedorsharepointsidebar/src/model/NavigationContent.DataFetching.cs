@@ -240,12 +240,12 @@ namespace com.daltedor.sharepoint.sidebar.model
 							view = this.getLibrary().getViewFactory().getNoView();
 					}
 				}
-				string str1 = sourceList == null ? (string)null : sourceList.getToken();
+				string token = sourceList == null ? (string)null : sourceList.getToken();
 				ContentChanges changes = null;
 				try
 				{
 					JContentLibraryUtils.throwsSharePointException();
-					changes = NavigationContent.getChildren(this._siteConfiguration, node, 0, view, str1, invalidatedIds, refreshLevel, null, monitor);
+					changes = NavigationContent.getChildren(this._siteConfiguration, node, 0, view, token, invalidatedIds, refreshLevel, null, monitor);
 				}
 				catch (SharePointException sharePointException)
 				{
@@ -257,7 +257,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					{
 						this._navigationView.clearItemsAddedToView();
 						this.setDocument((com.daltedor.contentlibrary.Document)null);
-						changes = NavigationContent.getChildren(this._siteConfiguration, node, 0, this.getBaseView(), str1, invalidatedIds, refreshLevel, null, monitor);
+						changes = NavigationContent.getChildren(this._siteConfiguration, node, 0, this.getBaseView(), token, invalidatedIds, refreshLevel, null, monitor);
 					}
 					else
 						Utils.rethrow(sharePointException);

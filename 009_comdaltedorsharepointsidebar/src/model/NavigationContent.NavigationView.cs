@@ -323,10 +323,10 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// In search results "Path" is allowed as a sort key even when the library has
 					// no such field definition; other names are dropped if no field can be
 					// resolved for them.
-					var flag = this._isQueryResult && "Path".Equals(this._userOrderBy.fieldName);
-					if (userOrderByField != null || flag)
+					var isPathSort = this._isQueryResult && "Path".Equals(this._userOrderBy.fieldName);
+					if (userOrderByField != null || isPathSort)
 					{
-						string predefinedFieldName = (!flag) ? userOrderByField.getName() : "Path";
+						string predefinedFieldName = (!isPathSort) ? userOrderByField.getName() : "Path";
 						SortingField orderByField = new SortingField(predefinedFieldName, this._userOrderBy.ascending);
                         this.combine(viewFactory, viewFactory.createOrderByView(orderByField, true), CamlLogicalOperator.And);
 					}
@@ -412,19 +412,19 @@ namespace com.daltedor.sharepoint.sidebar.model
 				{
 					return;
 				}
-				int num = visFields.indexOf(fieldDefinition);
-				if (num == -1)
+				int hiddenFieldIndex = visFields.indexOf(fieldDefinition);
+				if (hiddenFieldIndex == -1)
 				{
 					return;
 				}
-				int num2 = visFields.indexOf(fieldDefinition2);
-				if (num2 != -1)
+				int alternateFieldIndex = visFields.indexOf(fieldDefinition2);
+				if (alternateFieldIndex != -1)
 				{
-					visFields.remove(num);
+					visFields.remove(hiddenFieldIndex);
 				}
 				else
 				{
-					visFields.set(num, fieldDefinition2);
+					visFields.set(hiddenFieldIndex, fieldDefinition2);
 				}
 			}
 			

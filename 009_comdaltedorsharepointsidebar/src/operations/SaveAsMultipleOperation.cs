@@ -46,15 +46,15 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			var dirDialog = new DirectoryDialog(this.getDialogsShell());
 			dirDialog.setText(SideBarMessages.SaveAsTitle);
 			dirDialog.setMessage(SideBarMessages.SelectTargetLocation);
-			string text = dirDialog.open();
+			string targetPath = dirDialog.open();
 			((SharepointTableExplorer)this._sidebar.getSharepointExplorer()).setFocus();
 			// A null or empty path means the dialog was cancelled; returning false ends the
 			// operation before anything is downloaded.
-			if (JTextUtil.IsNullOrEmpty(text))
+			if (JTextUtil.IsNullOrEmpty(targetPath))
 			{
 				return false;
 			}
-			this._targetTopRootFolder = new File(text);
+			this._targetTopRootFolder = new File(targetPath);
 			return base.onUIStart();
 		}
 
@@ -266,8 +266,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					}
 					else
 					{
-						string text = "SaveAsMultiple - select items must be Documents or Folders";
-						throw new IllegalArgumentException(text);
+						string message = "SaveAsMultiple - select items must be Documents or Folders";
+						throw new IllegalArgumentException(message);
 					}
 					if (!SaveAsMultipleOperation.ViewItemsRecursiveIterator._assertionsDisabled && this._viewItems.size() <= 0)
 					{
@@ -296,8 +296,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 			public virtual void remove()
 			{
-				string text = "ViewItemsRecursiveIterator.Cannot remove";
-				throw new UnsupportedOperationException(text);
+				string message = "ViewItemsRecursiveIterator.Cannot remove";
+				throw new UnsupportedOperationException(message);
 			}
 
 			public virtual void forEachRemaining(Consumer consumer)

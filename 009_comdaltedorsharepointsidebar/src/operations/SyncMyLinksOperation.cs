@@ -138,12 +138,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal virtual bool isValid(ContentLink link)
 		{
-			bool flag = JFileUtil.isHttpUrl(link.getUrl());
-			if (!flag)
+			bool valid = JFileUtil.isHttpUrl(link.getUrl());
+			if (!valid)
 			{
 				SyncMyLinksOperation.Log.info(new java.lang.StringBuilder().append("Sync filtered out My Links item: ").append(link.getTitle()).append(" ").append(link.getUrl()).toString());
 			}
-			return flag;
+			return valid;
 		}
 
 		protected internal virtual bool shouldRemove(Map linksMap, SyncOrigin origin)

@@ -393,13 +393,13 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				_isAnyViewSelected = (_isAnyViewSelected || isSelectedClosed);
 				// The star is appended before escaping, so it is escaped together with the display
 				// name.
-				global::System.String text = (view != null) ? view.getDisplayName() : SideBarMessages.ViewsNoView;
+				global::System.String label = (view != null) ? view.getDisplayName() : SideBarMessages.ViewsNoView;
 				if (isSelectedClosed && isViewModifiedClosed)
 				{
-					text = text + "*";
+					label = label + "*";
 				}
 				ChangeViewAction.initializeClass();
-				ChangeViewAction changeViewAction = new ChangeViewAction(this, JTextUtil.escapeUI(text), 8, view, isSelectedClosed);
+				ChangeViewAction changeViewAction = new ChangeViewAction(this, JTextUtil.escapeUI(label), 8, view, isSelectedClosed);
 				return changeViewAction.track(ActionInformation.ActionNames.ckn, ActionInformation.ActionType.clo, ActionInformation.ItemType.cmv, true);
 			}
 			
