@@ -225,8 +225,8 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             {
                 // Favorites that came from sync or from a link are only hidden, never deleted. Any
                 // other favorite is removed from the settings list.
-                bool flag = proFavorite.getSyncOrigin() != null || proFavorite.getLinkOrigin() != null;
-                return this.removeFavorite(proFavorite, flag, false, isLast, forceRaiseOnLast);
+                bool hideOnly = proFavorite.getSyncOrigin() != null || proFavorite.getLinkOrigin() != null;
+                return this.removeFavorite(proFavorite, hideOnly, false, isLast, forceRaiseOnLast);
             }
             return false;
         }
@@ -518,13 +518,13 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         })]
         private string[] internalSort()
         {
-            string text;
+            string sortBy;
             // An empty array means "no sort" to the callers sort() and isSorted().
-            if (JTextUtil.IsNullOrEmpty(text = this.getSortByProperty()) || PROPVAL_NATURAL_ORDER.Equals(text))
+            if (JTextUtil.IsNullOrEmpty(sortBy = this.getSortByProperty()) || PROPVAL_NATURAL_ORDER.Equals(sortBy))
             {
                 return new string[0];
             }
-            return this.internalSortBy(text, this.getSortDirection());
+            return this.internalSortBy(sortBy, this.getSortDirection());
         }
 
         [Signature("(Ljava/util/List<Lcom/daltedor/sharepoint/sidebar/favorites/IFavorite;>;)[Ljava/lang/String;")]
@@ -599,27 +599,27 @@ namespace com.daltedor.sharepoint.sidebar.favorites
             })]
             public virtual int compare(com.daltedor.sharepoint.sidebar.favorites.IFavorite fav1, com.daltedor.sharepoint.sidebar.favorites.IFavorite fav2)
             {
-                string str = null;
-                string str2 = null;
+                string title1 = null;
+                string title2 = null;
                 // Title is the only supported key. Any other key logs on every comparison and
                 // returns 0, so the list order stays unchanged.
                 if (PROPVAL_TITLE.Equals(this.sortByProperty))
                 {
-                    str = fav1.getTitle();
-                    str2 = fav2.getTitle();
+                    title1 = fav1.getTitle();
+                    title2 = fav2.getTitle();
                 }
                 else
                 {
                     Log.log(Level.SEVERE, new StringBuilder().append("Favorites unknown sort by property").append(this.sortByProperty).ToString());
                 }
                 // A null title compares equal to everything.
-                if (str == null || str2 == null)
+                if (title1 == null || title2 == null)
                 {
                     return 0;
                 }
                 // Multiplying by -1 reverses the comparison for a descending sort.
-                int num = !this.ascending ? -1 : 1;
-                return num * com.daltedor.utils.Utils.compareStrings(str, str2, true);
+                int direction = !this.ascending ? -1 : 1;
+                return direction * com.daltedor.utils.Utils.compareStrings(title1, title2, true);
             }
 
             [Modifiers(Modifiers.Synthetic | Modifiers.Public | Modifiers.Final)]
@@ -894,12 +894,12 @@ namespace com.daltedor.sharepoint.sidebar.favorites
         {
             // The item path is the list path and the id joined by a backslash. Returns null when
             // no such setting exists, otherwise a new item object built on each call.
-            string text = JTextUtil.format("{0}\\{1}", new object[]
+            string itemPath = JTextUtil.format("{0}\\{1}", new object[]
             {
              base.getPath(),
              id
             });
-            return (!this.ProvisionedSettings.exists(text)) ? null : ((ProvisionedFavorite)this.CreateNewItem(this.ProvisionedSettings, text));
+            return (!this.ProvisionedSettings.exists(itemPath)) ? null : ((ProvisionedFavorite)this.CreateNewItem(this.ProvisionedSettings, itemPath));
         }
 
         [Signature("Ljava/util/List<Ljava/lang/String;>;")]
