@@ -32,26 +32,26 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			protected internal override string handle(string[] msg)
 			{
-				string text = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSocialServer();
+				string socialServer = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSocialServer();
 				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration provisionedDefault = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getProvisionedDefaultSocialServer();
 				if (provisionedDefault != null)
 				{
 					// "?force=true" is appended only when the current server is the provisioned
 					// default and that default is read-only. When a provisioned default exists,
 					// the auto-selection settings below are never consulted.
-					if (provisionedDefault.isReadOnlyProvisionedDefaultSocialServer() && global::java.lang.String.instancehelper_equals(text, (object)provisionedDefault.getSocialNetworkingServer()))
+					if (provisionedDefault.isReadOnlyProvisionedDefaultSocialServer() && global::java.lang.String.instancehelper_equals(socialServer, (object)provisionedDefault.getSocialNetworkingServer()))
 					{
-						return new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text)).append("?force=true").toString();
+						return new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)socialServer)).append("?force=true").toString();
 					}
-					return text;
+					return socialServer;
 				}
 				// Both flags must be set; disabling auto-selection without the read-only flag
 				// returns the plain server name.
 				if (global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().isDisableSocialServerAutoSelection() && global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().isDisableSocialServerAutoSelectionReadOnly())
 				{
-					return new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text)).append("?force=true").toString();
+					return new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)socialServer)).append("?force=true").toString();
 				}
-				return text;
+				return socialServer;
 			}
 		}
 

@@ -28,16 +28,16 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		/// </summary>
 		public static bool isEnabled(SideBarViewPart sidebar, ViewItem[] items)
 		{
-			int num;
+			int k2Enabled;
 			if (global::com.daltedor.configurations.K2Configuration.@K2Integration.isTrue() && K2StartWorkflowAction.hasK2WorkflowsInCurrentLocation(sidebar))
 			{
-				num = 1;
+				k2Enabled = 1;
 			}
 			else
 			{
-				num = 0;
+				k2Enabled = 0;
 			}
-			if (num != 0 && global::com.daltedor.common.collections.JColl.hasElements((object[])items) && global::com.daltedor.common.collections.JColl.areAll((object[])items, (com.daltedor.common.collections.Predicate)new ViewItem.PredIsDocumentItem()) && global::com.daltedor.common.collections.JColl.areAll((object[])items, global::com.daltedor.common.collections.JPred.not((com.daltedor.common.collections.Predicate)new ViewItem.PredIsCustomItem())))
+			if (k2Enabled != 0 && global::com.daltedor.common.collections.JColl.hasElements((object[])items) && global::com.daltedor.common.collections.JColl.areAll((object[])items, (com.daltedor.common.collections.Predicate)new ViewItem.PredIsDocumentItem()) && global::com.daltedor.common.collections.JColl.areAll((object[])items, global::com.daltedor.common.collections.JPred.not((com.daltedor.common.collections.Predicate)new ViewItem.PredIsCustomItem())))
 			{
 				return true;
 			}
@@ -53,16 +53,16 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			ViewItem currentLocation = sidebar.getCurrentLocation();
 			if (currentLocation != null && global::com.daltedor.common.JTextUtil.notEmpty(currentLocation.getSiteUrl()) && global::com.daltedor.common.JTextUtil.notEmpty(currentLocation.getLibraryId()))
 			{
-				int num;
+				int hasWorkflows;
 				if (global::com.daltedor.common.collections.JColl.isNullOrEmpty((object[])global::com.daltedor.sharepoint.services.K2ClientAPI.Instance.getWorkflows(currentLocation.getSiteUrl(), currentLocation.getLibraryId())))
 				{
-					num = 0;
+					hasWorkflows = 0;
 				}
 				else
 				{
-					num = 1;
+					hasWorkflows = 1;
 				}
-				return num != 0;
+				return hasWorkflows != 0;
 			}
 			return false;
 		}
