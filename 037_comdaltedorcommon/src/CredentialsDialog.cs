@@ -10,11 +10,6 @@ namespace com.daltedor.common
     /// </summary>
     public abstract class CredentialsDialog : org.eclipse.jface.dialogs.Dialog
     {
-        /// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
-        public static void aky()
-        {
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(8)]
         protected internal CredentialsDialog(Shell parentShell)

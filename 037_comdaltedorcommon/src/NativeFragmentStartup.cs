@@ -44,7 +44,7 @@ namespace com.daltedor.common
             var registryPreferences = num == 0 ? null : new ProvisionedRegistrySettings();
             var mergedSettings = new MergedSettings(new UserRegistrySettings(), registryPreferences);
             Activator.setSettingsProvider(mergedSettings, num != 0);
-            com.daltedor.common.settings.RegistrySettings.cab();
+            com.daltedor.common.settings.RegistrySettings.staticInit();
             Activator.setRegistryHKLM(new com.daltedor.common.settings.RegistrySettings(RootKey.__n342a65885e25447c31c7b416, ""));
             JUIUtil.LCID = CultureUtils.getCurrentThreadLCID();
             var lcid = JUIUtil.LCID;

@@ -15,7 +15,7 @@ namespace com.daltedor.common
         private org.eclipse.swt.widgets.Text _passwordText;
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::System.Runtime.CompilerServices.SpecialName]
-        public new static void bhf()
+        public new static void staticInit()
         {
         }
 
@@ -210,7 +210,7 @@ namespace com.daltedor.common
         [global::IKVM.Attributes.HideFromJava]
         static UserPasswordDialog()
         {
-            global::com.daltedor.common.CredentialsDialog.aky();
+            global::com.daltedor.common.CredentialsDialog.staticInit();
         }
 
         [global::System.Runtime.CompilerServices.SpecialName, global::IKVM.Attributes.EnclosingMethod(null, "createDialogArea", "(Lorg.eclipse.swt.widgets.Composite;)Lorg.eclipse.swt.widgets.Control;"), global::IKVM.Attributes.Implements(new string[] { "org.eclipse.swt.events.ModifyListener" })]

@@ -298,7 +298,7 @@ namespace com.daltedor.common.patterns
                 int flags = 0;
                 int[] array = this._result;
                 int num = 0;
-                ImprovedMessageDialog.axd();
+                ImprovedMessageDialog.staticInit();
                 // The last button id is passed as the value returned when the dialog is closed
                 // without a button.
                 array[num] = new ImprovedMessageDialog(this._shell, this._caption, null, this._message, 4, this._buttonsInfo.buttons, this._buttonsInfo.buttonIds, null, flags, this._buttonsInfo.buttonIds[this._buttonsInfo.buttonIds.Length - 1]).open();

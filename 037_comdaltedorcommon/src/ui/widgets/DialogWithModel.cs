@@ -16,7 +16,7 @@ namespace com.daltedor.common.ui.widgets
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bsz()
+		public new static void staticInit()
 		{
 		}
 
@@ -45,7 +45,7 @@ namespace com.daltedor.common.ui.widgets
 		[HideFromJava]
 		static DialogWithModel()
 		{
-			Dialog.bsv();
+			Dialog.staticInit();
 		}
 	}
 }
