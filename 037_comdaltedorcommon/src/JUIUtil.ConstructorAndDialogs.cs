@@ -180,7 +180,7 @@ namespace com.daltedor.common
         /// <summary>The font made shift points larger (smaller when negative), style kept.</summary>
         public static Font resizeFont(Font font, int shift)
         {
-            return changeFont(font, new dd(shift, false, false));
+            return changeFont(font, new FontChangeHandler(shift, false, false));
         }
 
         public static Control resizeFont(Control ctrl, int shift)
@@ -303,7 +303,7 @@ namespace com.daltedor.common
                 return;
             }
             bool[] done = new bool[1];
-            display.asyncExec(new di(done));
+            display.asyncExec(new DoneFlagRunnable(done));
             if (display.getThread() == java.lang.Thread.currentThread())
             {
                 while (!done[0] && !display.isDisposed())

@@ -47,13 +47,13 @@ namespace com.daltedor.common
         /// <summary>The font made bold and/or italic as asked, its height moved by heightDelta points.</summary>
         public static Font changeFont(Font font, bool bold, bool italic, int heightDelta)
         {
-            return changeFont(font, new dd(heightDelta, bold, italic));
+            return changeFont(font, new FontChangeHandler(heightDelta, bold, italic));
         }
 
         /// <seealso cref="FontHandler"/>
         public static Font createBoldFont(Font font)
         {
-            return changeFont(font, new ei());
+            return changeFont(font, new FontBoldHandler());
         }
 
         public static Control resizeFont(Control ctrl, int shift, int style)
@@ -135,7 +135,7 @@ namespace com.daltedor.common
             var display = Display.getCurrent() == null ? Display.getDefault() : Display.getCurrent();
             if (display != null && !display.isDisposed())
             {
-                display.asyncExec(new dj(logger, task));
+                display.asyncExec(new AsyncExecRunnable(logger, task));
             }
         }
 
@@ -143,7 +143,7 @@ namespace com.daltedor.common
         {
             // The delayed variant goes through a job instead of the display, so it is scheduled
             // even when no display is current.
-            new dk(true, logger, task).schedule(delay);
+            new DelayedAsyncExecJob(true, logger, task).schedule(delay);
         }
 
         private static void setupJobFromExec(SecondJob job)
@@ -450,7 +450,7 @@ namespace com.daltedor.common
             }
             else
             {
-                c.addDisposeListener(new eb(d));
+                c.addDisposeListener(new DisposableDisposer(d));
             }
         }
 
@@ -462,7 +462,7 @@ namespace com.daltedor.common
         /// <seealso cref="FontHandler"/>
         public static Font createFont(Control baseControl, bool bold, bool uline, bool italic)
         {
-            return changeFont(baseControl.getFont(), new ee(uline, bold, italic));
+            return changeFont(baseControl.getFont(), new FontStyleHandler(uline, bold, italic));
         }
 
         /// <seealso cref="OS.COLOR_HOTLIGHT">OS.COLOR_HOTLIGHT</seealso>
@@ -510,15 +510,15 @@ namespace com.daltedor.common
                 // back to it on exit.
                 var underlineFont = createFont(sl, false, true);
 
-                sl.addMouseTrackListener(new ef(underlineFont, normalFont));
+                sl.addMouseTrackListener(new StyledLinkHoverListener(underlineFont, normalFont));
             }
-            sl.addMouseListener(new eg(listener));
+            sl.addMouseListener(new StyledLinkClickListener(listener));
 
             // Space as well as the activation keys of the listener triggers the link.
             addKeyboardActivation(sl, true, listener);
 
             setAccessibleRole(sl, ACC.ROLE_LINK);
-            sl.getAccessible().addAccessibleListener(new eh(sl));
+            sl.getAccessible().addAccessibleListener(new StyledLinkNameAdapter(sl));
 
             return sl;
         }
@@ -580,14 +580,14 @@ namespace com.daltedor.common
                 // enters.
                 var underlineFont = createFont(body, useBoldFont, true);
 
-                body.addMouseTrackListener(new ej(underlineFont, normalFont));
+                body.addMouseTrackListener(new LinkHoverListener(underlineFont, normalFont));
             }
-            body.addMouseListener(new ek(listener));
+            body.addMouseListener(new LinkClickListener(listener));
 
             addKeyboardActivation(body, true, listener);
 
             setAccessibleRole(body, ACC.ROLE_LINK);
-            body.getAccessible().addAccessibleListener(new el(body));
+            body.getAccessible().addAccessibleListener(new LinkNameAdapter(body));
 
             return body;
         }

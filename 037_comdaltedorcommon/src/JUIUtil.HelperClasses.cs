@@ -13,11 +13,11 @@ namespace com.daltedor.common
 {
     public partial class JUIUtil
     {
-        internal partial class el : AccessibleAdapter
+        internal partial class LinkNameAdapter : AccessibleAdapter
         {
             public override void getName(AccessibleEvent e)
             {
-                e.result = bbr.getText();
+                e.result = text.getText();
             }
         }
 

@@ -27,7 +27,7 @@ namespace com.daltedor.common {
             // The job only sees a child monitor. Cancelling it never sets the caller's monitor,
             // but a cancel on the caller is copied down to it below.
             com.daltedor.common.JUIUtil.ChildMonitor cMonitor = new com.daltedor.common.JUIUtil.ChildMonitor(monitor);
-            global::com.daltedor.common.JUIUtil.dl t = new com.daltedor.common.JUIUtil.dl(job, cMonitor);
+            global::com.daltedor.common.JUIUtil.ChildJobThread t = new com.daltedor.common.JUIUtil.ChildJobThread(job, cMonitor);
             t.start();
 
             // Polls in 100 ms steps rather than joining forever, so a cancel on the parent monitor
@@ -59,7 +59,7 @@ namespace com.daltedor.common {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void execJobWithBusyIndicator(global::com.daltedor.common.SecondJob job, global::org.eclipse.ui.IWorkbenchWindow activeWindow) {
             global::com.daltedor.common.JUIUtil.setupJobFromExec(job);
-            global::com.daltedor.common.JUIUtil.syncExec((global::java.lang.Runnable)new global::com.daltedor.common.JUIUtil.dm(activeWindow, job));
+            global::com.daltedor.common.JUIUtil.syncExec((global::java.lang.Runnable)new global::com.daltedor.common.JUIUtil.BusyJobRunnable(activeWindow, job));
             // Checked after syncExec returns, in the same order as in execChildJob.
             global::com.daltedor.common.JUIUtil.checkExceptions(job);
         }
@@ -287,7 +287,7 @@ namespace com.daltedor.common {
             if (desc == null) {
                 return null;
             }
-            return new global::com.daltedor.common.JUIUtil.dq(desc);
+            return new global::com.daltedor.common.JUIUtil.ScaledImageDescriptor(desc);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -297,7 +297,7 @@ namespace com.daltedor.common {
             if (desc == null || global::org.eclipse.jface.resource.ImageDescriptor.getMissingImageDescriptor() == desc) {
                 return desc;
             }
-            return new global::com.daltedor.common.JUIUtil.du(desc, scale);
+            return new global::com.daltedor.common.JUIUtil.FactorScaledImageDescriptor(desc, scale);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -337,7 +337,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.dv(r));
+            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ResourceDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -352,7 +352,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.dx(r));
+            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.EditorDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -364,7 +364,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.dy(r));
+            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ContributionItemDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -376,7 +376,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.dz(r));
+            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.WidgetDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -388,7 +388,7 @@ namespace com.daltedor.common {
                 t.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ed(t));
+            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ToolBarManagerDisposer(t));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

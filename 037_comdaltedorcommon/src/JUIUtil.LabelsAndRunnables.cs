@@ -404,7 +404,7 @@ namespace com.daltedor.common
 		[InnerClass(null, default(Modifiers))]
 		[Signature("Ljava/lang/Object;Lcom/daltedor/common/RunnableWithResult<Ljava/lang/Integer;>;")]
 		[EnclosingMethod(null, "showMessageDialog", "(Lorg.eclipse.swt.widgets.Shell;Ljava.lang.String;Lorg.eclipse.swt.graphics.Image;Ljava.lang.String;I[Ljava.lang.String;[Ljava.lang.String;II)I")]
-		internal class db : java.lang.Object, com.daltedor.common.RunnableWithResult
+		internal class MessageDialogRunnable : java.lang.Object, com.daltedor.common.RunnableWithResult
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private Shell shell;
@@ -469,7 +469,7 @@ namespace com.daltedor.common
                     {
 	                    159, 142, 98, 255, 39, 161, 200
                     })]
-			internal db(Shell shell, string title, Image image, string message, int kind, string[] buttonLabels, string[] secondaryLabels, int defaultIndex, int flags)
+			internal MessageDialogRunnable(Shell shell, string title, Image image, string message, int kind, string[] buttonLabels, string[] secondaryLabels, int defaultIndex, int flags)
 			{
 				this.shell = shell;
 				this.title = title;
@@ -494,7 +494,7 @@ namespace com.daltedor.common
 
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "changeFont", "(Lorg.eclipse.swt.graphics.Font;ZZI)Lorg.eclipse.swt.graphics.Font;")]
-		internal class dd : FontHandler
+		internal class FontChangeHandler : FontHandler
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private int heightDelta;
@@ -510,7 +510,7 @@ namespace com.daltedor.common
                     {
 	                    159, 142, 97, 69, 246, 162, 113
                     })]
-			internal dd(int heightDelta, bool bold, bool italic)
+			internal FontChangeHandler(int heightDelta, bool bold, bool italic)
 			{
 				int num = bold ? 1 : 0;
 				int num2 = italic ? 1 : 0;
@@ -549,7 +549,7 @@ namespace com.daltedor.common
 
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "syncExec", "(Lcom.daltedor.common.RunnableWithResult;)Ljava.lang.Object;")]
-		internal class dg : java.lang.Object, java.lang.Runnable
+		internal class SyncResultRunnable : java.lang.Object, java.lang.Runnable
 		{
 			/// <summary>
 			/// Single-slot array used as an out value. The runnable's result is written into slot 0
@@ -566,7 +566,7 @@ namespace com.daltedor.common
                     {
 	                    159, 142, 98, 239, 162, 176
                     })]
-			internal dg(object[] result, RunnableWithResult runnable)
+			internal SyncResultRunnable(object[] result, RunnableWithResult runnable)
 			{
 				this.result = result;
 				this.runnable = runnable;
@@ -582,14 +582,14 @@ namespace com.daltedor.common
 
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "runAsyncExecs", "()V")]
-		internal class di : java.lang.Object, java.lang.Runnable
+		internal class DoneFlagRunnable : java.lang.Object, java.lang.Runnable
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private bool[] done;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] {159, 142, 98, 232, 162, 198})]
-			internal di(bool[] done)
+			internal DoneFlagRunnable(bool[] done)
 			{
 				this.done = done;
 			}
@@ -614,7 +614,7 @@ namespace com.daltedor.common
 
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "asyncExec", "(Ljava.util.logging.Logger;Ljava.lang.Runnable;)V")]
-		internal class dj : com.daltedor.common.SRunnable
+		internal class AsyncExecRunnable : com.daltedor.common.SRunnable
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private java.lang.Runnable runnable;
@@ -624,7 +624,7 @@ namespace com.daltedor.common
                     {
 	                    159, 142, 98, 232, 162, 242
                     })]
-			internal dj(java.util.logging.Logger logger, java.lang.Runnable runnable) : base(logger)
+			internal AsyncExecRunnable(java.util.logging.Logger logger, java.lang.Runnable runnable) : base(logger)
 			{
 				this.runnable = runnable;
 			}
@@ -642,7 +642,7 @@ namespace com.daltedor.common
 
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "asyncExec", "(JLjava.util.logging.Logger;Ljava.lang.Runnable;)V")]
-		internal class dk : com.daltedor.common.SecondJob
+		internal class DelayedAsyncExecJob : com.daltedor.common.SecondJob
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private java.util.logging.Logger logger;
@@ -650,7 +650,7 @@ namespace com.daltedor.common
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private java.lang.Runnable runnable;
 
-			internal dk(bool noThrow, java.util.logging.Logger logger, java.lang.Runnable runnable) : base(noThrow)
+			internal DelayedAsyncExecJob(bool noThrow, java.util.logging.Logger logger, java.lang.Runnable runnable) : base(noThrow)
 			{
 				this.logger = logger;
 				this.runnable = runnable;
@@ -673,7 +673,7 @@ namespace com.daltedor.common
 		/// </summary>
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "execChildJob", "(Lorg.eclipse.core.runtime.IProgressMonitor;Lcom.daltedor.common.SecondJob;)V")]
-		internal class dl : java.lang.Thread
+		internal class ChildJobThread : java.lang.Thread
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private com.daltedor.common.SecondJob job;
@@ -686,7 +686,7 @@ namespace com.daltedor.common
                     {
 	                    159, 142, 98, 239, 163, 33
                     })]
-			internal dl(com.daltedor.common.SecondJob job, IProgressMonitor monitor)
+			internal ChildJobThread(com.daltedor.common.SecondJob job, IProgressMonitor monitor)
 			{
 				this.job = job;
 				this.monitor = monitor;
@@ -702,7 +702,7 @@ namespace com.daltedor.common
 
 		[InnerClass(null, default(Modifiers))]
 		[EnclosingMethod(null, "execJobWithBusyIndicator", "(Lcom.daltedor.common.SecondJob;Lorg.eclipse.ui.IWorkbenchWindow;)V")]
-		internal partial class dm : com.daltedor.common.SRunnable
+		internal partial class BusyJobRunnable : com.daltedor.common.SRunnable
 		{
 			[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
 			private IWorkbenchWindow window;
@@ -715,7 +715,7 @@ namespace com.daltedor.common
                     {
 	                    159, 142, 98, 239, 163, 50
                     })]
-			internal dm(IWorkbenchWindow window, com.daltedor.common.SecondJob job)
+			internal BusyJobRunnable(IWorkbenchWindow window, com.daltedor.common.SecondJob job)
 			{
 				this.window = window;
 				this.job = job;
@@ -734,7 +734,7 @@ namespace com.daltedor.common
 			{
 				// The job is wrapped as an IRunnableWithProgress so it can run inside the
 				// workbench window's progress context.
-				JUIUtil.dm.dn job = new JUIUtil.dm.dn(this, this.job);
+				JUIUtil.BusyJobRunnable.JobWithProgress job = new JUIUtil.BusyJobRunnable.JobWithProgress(this, this.job);
 				// With a window and no embedding, the job runs forked and cancellable in the
 				// window's context. Otherwise it falls back to a busy cursor on the default
 				// display.
@@ -743,31 +743,31 @@ namespace com.daltedor.common
 					this.window.run(true, true, job);
 					return;
 				}
-				BusyIndicator.showWhile(Display.getDefault(), new JUIUtil.dm.dp(this, job));
+				BusyIndicator.showWhile(Display.getDefault(), new JUIUtil.BusyJobRunnable.ModalRunnable(this, job));
 			}
 
 			[InnerClass(null, default(Modifiers))]
 			[EnclosingMethod(null, "unsafeRun", "()V")]
-			internal partial class dn : java.lang.Object, org.eclipse.jface.operation.IRunnableWithProgress
+			internal partial class JobWithProgress : java.lang.Object, org.eclipse.jface.operation.IRunnableWithProgress
 			{
 				/// <summary>
-				/// Reference back to the enclosing dm instance.
+				/// Reference back to the enclosing BusyJobRunnable instance.
 				/// </summary>
 				[Modifiers(Modifiers.Synthetic | Modifiers.Final)]
-				internal JUIUtil.dm baq;
+				internal JUIUtil.BusyJobRunnable outer;
 
 				[Modifiers(Modifiers.Private | Modifiers.Synthetic | Modifiers.Final)]
-				private com.daltedor.common.SecondJob bar;
+				private com.daltedor.common.SecondJob job;
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				[LineNumberTable(new byte[]
                         {
 	                        159, 142, 98, 239, 163, 52
                         })]
-				internal dn(JUIUtil.dm outer, com.daltedor.common.SecondJob job)
+				internal JobWithProgress(JUIUtil.BusyJobRunnable outer, com.daltedor.common.SecondJob job)
 				{
-					this.baq = outer;
-					this.bar = job;
+					this.outer = outer;
+					this.job = job;
 				}
 			}
 		}

@@ -38,9 +38,9 @@ namespace com.daltedor.common
 {
 	public partial class JUIUtil : global::java.lang.Object
 	{
-		internal partial class dm : SRunnable
+		internal partial class BusyJobRunnable : SRunnable
 		{
-			internal partial class dn : global::java.lang.Object, IRunnableWithProgress
+			internal partial class JobWithProgress : global::java.lang.Object, IRunnableWithProgress
 			{
 				/// <summary>
 				/// Progress callback for a modal run; passes the sub-monitor straight to the
@@ -48,17 +48,17 @@ namespace com.daltedor.common
 				/// </summary>
 				public virtual void run(IProgressMonitor subMonitor)
 				{
-					bar.run(subMonitor);
+					job.run(subMonitor);
 				}
 			}
 
-			internal class dp : SRunnable
+			internal class ModalRunnable : SRunnable
 			{
-				internal JUIUtil.dm owner;
+				internal JUIUtil.BusyJobRunnable owner;
 
 				private IRunnableWithProgress runnable;
 
-				internal dp(JUIUtil.dm owner, IRunnableWithProgress runnable)
+				internal ModalRunnable(JUIUtil.BusyJobRunnable owner, IRunnableWithProgress runnable)
 				{
 					this.owner = owner;
 					this.runnable = runnable;
@@ -75,11 +75,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class dq : ImageDescriptor
+		internal class ScaledImageDescriptor : ImageDescriptor
 		{
 			private ImageDescriptor descriptor;
 
-			internal dq(ImageDescriptor descriptor)
+			internal ScaledImageDescriptor(ImageDescriptor descriptor)
 			{
 				this.descriptor = descriptor;
 			}
@@ -96,13 +96,13 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class du : ImageDescriptor
+		internal class FactorScaledImageDescriptor : ImageDescriptor
 		{
 			private ImageDescriptor descriptor;
 
 			private double scale;
 
-			internal du(ImageDescriptor descriptor, double scale)
+			internal FactorScaledImageDescriptor(ImageDescriptor descriptor, double scale)
 			{
 				this.descriptor = descriptor;
 				this.scale = scale;
@@ -124,11 +124,11 @@ namespace com.daltedor.common
 		/// Ties the resource's lifetime to a widget: the resource is released when the widget is
 		/// disposed.
 		/// </summary>
-		internal class dv : global::java.lang.Object, DisposeListener
+		internal class ResourceDisposer : global::java.lang.Object, DisposeListener
 		{
 			private Resource resource;
 
-			internal dv(Resource resource)
+			internal ResourceDisposer(Resource resource)
 			{
 				this.resource = resource;
 			}
@@ -139,11 +139,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class dw : global::java.lang.Object, Runnable
+		internal class WidgetDisposeRunnable : global::java.lang.Object, Runnable
 		{
 			private Widget widget;
 
-			internal dw(Widget widget)
+			internal WidgetDisposeRunnable(Widget widget)
 			{
 				this.widget = widget;
 			}
@@ -154,11 +154,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class dx : global::java.lang.Object, DisposeListener
+		internal class EditorDisposer : global::java.lang.Object, DisposeListener
 		{
 			private ControlEditor editor;
 
-			internal dx(ControlEditor editor)
+			internal EditorDisposer(ControlEditor editor)
 			{
 				this.editor = editor;
 			}
@@ -173,11 +173,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class dy : global::java.lang.Object, DisposeListener
+		internal class ContributionItemDisposer : global::java.lang.Object, DisposeListener
 		{
 			private IContributionItem item;
 
-			internal dy(IContributionItem item)
+			internal ContributionItemDisposer(IContributionItem item)
 			{
 				this.item = item;
 			}
@@ -188,11 +188,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class dz : global::java.lang.Object, DisposeListener
+		internal class WidgetDisposer : global::java.lang.Object, DisposeListener
 		{
 			private Widget widget;
 
-			internal dz(Widget widget)
+			internal WidgetDisposer(Widget widget)
 			{
 				this.widget = widget;
 			}
@@ -203,11 +203,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class ea : global::java.lang.Object, DisposeListener
+		internal class ServiceDisposer : global::java.lang.Object, DisposeListener
 		{
 			private global::org.eclipse.ui.services.IDisposable disposable;
 
-			internal ea(global::org.eclipse.ui.services.IDisposable disposable)
+			internal ServiceDisposer(global::org.eclipse.ui.services.IDisposable disposable)
 			{
 				this.disposable = disposable;
 			}
@@ -218,11 +218,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class eb : global::java.lang.Object, DisposeListener
+		internal class DisposableDisposer : global::java.lang.Object, DisposeListener
 		{
 			private Disposable disposable;
 
-			internal eb(Disposable disposable)
+			internal DisposableDisposer(Disposable disposable)
 			{
 				this.disposable = disposable;
 			}
@@ -233,11 +233,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class ed : global::java.lang.Object, DisposeListener
+		internal class ToolBarManagerDisposer : global::java.lang.Object, DisposeListener
 		{
 			private ToolBarManager toolBarManager;
 
-			internal ed(ToolBarManager toolBarManager)
+			internal ToolBarManagerDisposer(ToolBarManager toolBarManager)
 			{
 				this.toolBarManager = toolBarManager;
 			}
@@ -252,7 +252,7 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class ee : JUIUtil.FontHandler
+		internal class FontStyleHandler : JUIUtil.FontHandler
 		{
 			private bool underline;
 
@@ -260,7 +260,7 @@ namespace com.daltedor.common
 
 			private bool italic;
 
-			internal ee(bool underline, bool bold, bool italic)
+			internal FontStyleHandler(bool underline, bool bold, bool italic)
 			{
 				this.underline = underline;
 				this.bold = bold;
@@ -283,13 +283,13 @@ namespace com.daltedor.common
 		/// Swaps the control's font while the pointer is over it. Both fonts belong to the caller
 		/// and must stay undisposed while the listener is attached.
 		/// </summary>
-		internal class ef : MouseTrackAdapter
+		internal class StyledLinkHoverListener : MouseTrackAdapter
 		{
 			private Font hoverFont;
 
 			private Font normalFont;
 
-			internal ef(Font hoverFont, Font normalFont)
+			internal StyledLinkHoverListener(Font hoverFont, Font normalFont)
 			{
 				this.hoverFont = hoverFont;
 				this.normalFont = normalFont;
@@ -310,11 +310,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class eg : MouseAdapter
+		internal class StyledLinkClickListener : MouseAdapter
 		{
 			private Runnable action;
 
-			internal eg(Runnable action)
+			internal StyledLinkClickListener(Runnable action)
 			{
 				this.action = action;
 			}
@@ -332,11 +332,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class eh : AccessibleAdapter
+		internal class StyledLinkNameAdapter : AccessibleAdapter
 		{
 			private StyledLabel label;
 
-			internal eh(StyledLabel label)
+			internal StyledLinkNameAdapter(StyledLabel label)
 			{
 				this.label = label;
 			}
@@ -351,9 +351,9 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class ei : JUIUtil.FontHandler
+		internal class FontBoldHandler : JUIUtil.FontHandler
 		{
-			internal ei()
+			internal FontBoldHandler()
 			{
 			}
 
@@ -365,13 +365,13 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class ej : MouseTrackAdapter
+		internal class LinkHoverListener : MouseTrackAdapter
 		{
 			private Font hoverFont;
 
 			private Font normalFont;
 
-			internal ej(Font hoverFont, Font normalFont)
+			internal LinkHoverListener(Font hoverFont, Font normalFont)
 			{
 				this.hoverFont = hoverFont;
 				this.normalFont = normalFont;
@@ -388,11 +388,11 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal class ek : MouseAdapter
+		internal class LinkClickListener : MouseAdapter
 		{
 			private Runnable action;
 
-			internal ek(Runnable action)
+			internal LinkClickListener(Runnable action)
 			{
 				this.action = action;
 			}
@@ -406,13 +406,13 @@ namespace com.daltedor.common
 			}
 		}
 
-		internal partial class el : AccessibleAdapter
+		internal partial class LinkNameAdapter : AccessibleAdapter
 		{
-			private Text bbr;
+			private Text text;
 
-			internal el(Text text)
+			internal LinkNameAdapter(Text text)
 			{
-				bbr = text;
+				this.text = text;
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace com.daltedor.common
 					}
 					else
 					{
-						c.addDisposeListener(new JUIUtil.ea(d));
+						c.addDisposeListener(new JUIUtil.ServiceDisposer(d));
 					}
 				}
 			}
@@ -109,7 +109,7 @@ namespace com.daltedor.common
 			// synchronous call; the slot stays null if the task never runs.
 			object[] result = new object[1];
 
-			syncExec(new JUIUtil.dg(result, task));
+			syncExec(new JUIUtil.SyncResultRunnable(result, task));
 
 			return result[0];
 		}
@@ -456,7 +456,7 @@ namespace com.daltedor.common
 
 		public static int showMessageDialog(global::org.eclipse.swt.widgets.Shell sh, string dialogTitle, global::org.eclipse.swt.graphics.Image dialogTitleImage, string dialogMessage, int dialogImageType, string[] dialogButtonLabels, string[] hyperlinks, int defaultIndex, int closeChoice)
 		{
-			return ((global::java.lang.Integer)syncExec(new JUIUtil.db(sh, dialogTitle, dialogTitleImage, dialogMessage, dialogImageType, dialogButtonLabels, hyperlinks, defaultIndex, closeChoice))).intValue();
+			return ((global::java.lang.Integer)syncExec(new JUIUtil.MessageDialogRunnable(sh, dialogTitle, dialogTitleImage, dialogMessage, dialogImageType, dialogButtonLabels, hyperlinks, defaultIndex, closeChoice))).intValue();
 		}
 
 		public static global::org.eclipse.swt.graphics.Image loadImage(global::java.lang.Class clazz, string resourceName, bool isHighRes)
@@ -508,7 +508,7 @@ namespace com.daltedor.common
 				global::org.eclipse.swt.widgets.ToolTip lastBallon = _lastBalloon;
 				// The balloon current at this moment is captured, so a later balloon replacing the
 				// shared field is not hidden by this delayed task.
-				asyncExec((long)delayInMilliseconds, new JUIUtil.dw(lastBallon));
+				asyncExec((long)delayInMilliseconds, new JUIUtil.WidgetDisposeRunnable(lastBallon));
 			}
 		}
 
