@@ -34,7 +34,7 @@ namespace com.daltedor.common
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(25)]
-		internal static global::org.eclipse.swt.widgets.Label access_001(global::com.daltedor.common.AnimationHelper ah)
+		internal static global::org.eclipse.swt.widgets.Label getTarget(global::com.daltedor.common.AnimationHelper ah)
 		{
 			// Lets the nested runnables reach the label.
 			return ah._target;
@@ -42,7 +42,7 @@ namespace com.daltedor.common
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(29)]
-		internal static void access_002(global::com.daltedor.common.AnimationHelper ah, global::java.lang.Thread t)
+		internal static void setThread(global::com.daltedor.common.AnimationHelper ah, global::java.lang.Thread t)
 		{
 			// A null here ends the frame loop.
 			ah._thread = t;
@@ -53,21 +53,21 @@ namespace com.daltedor.common
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(24)]
-		internal static global::org.eclipse.swt.graphics.Image[] access_100(global::com.daltedor.common.AnimationHelper ah)
+		internal static global::org.eclipse.swt.graphics.Image[] getAnimationImages(global::com.daltedor.common.AnimationHelper ah)
 		{
 			return ah._loadinAnimationImages;
 		}
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(27)]
-		internal static int access_200(global::com.daltedor.common.AnimationHelper ah)
+		internal static int getIndex(global::com.daltedor.common.AnimationHelper ah)
 		{
 			return ah._index;
 		}
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(27)]
-		internal static void access_202(global::com.daltedor.common.AnimationHelper ah, int i)
+		internal static void setIndex(global::com.daltedor.common.AnimationHelper ah, int i)
 		{
 			ah._index = i;
 		}
@@ -171,14 +171,14 @@ namespace com.daltedor.common
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(26)]
-		internal static global::org.eclipse.swt.graphics.Image access_300(global::com.daltedor.common.AnimationHelper ah)
+		internal static global::org.eclipse.swt.graphics.Image getNonAnimationImage(global::com.daltedor.common.AnimationHelper ah)
 		{
 			return ah._nonAnimationImage;
 		}
 		
 		[Modifiers(Modifiers.Synthetic | Modifiers.Static)]
 		[LineNumberTable(72)]
-		internal static void access_003(global::com.daltedor.common.AnimationHelper ah)
+		internal static void runAnimation(global::com.daltedor.common.AnimationHelper ah)
 		{
 			ah.run();
 		}
@@ -238,21 +238,21 @@ namespace com.daltedor.common
             public virtual void run()
             {
                 // If the label is gone, clearing _thread ends the loop on its next check.
-                if (global::com.daltedor.common.AnimationHelper.access_001(this.this_0).isDisposed())
+                if (global::com.daltedor.common.AnimationHelper.getTarget(this.this_0).isDisposed())
                 {
-                    global::com.daltedor.common.AnimationHelper.access_002(this.this_0, null);
+                    global::com.daltedor.common.AnimationHelper.setThread(this.this_0, null);
                     return;
                 }
-                global::org.eclipse.swt.widgets.Label label = global::com.daltedor.common.AnimationHelper.access_001(this.this_0);
-                global::org.eclipse.swt.graphics.Image[] images = global::com.daltedor.common.AnimationHelper.access_100(this.this_0);
-                int index = global::com.daltedor.common.AnimationHelper.access_200(this.this_0);
+                global::org.eclipse.swt.widgets.Label label = global::com.daltedor.common.AnimationHelper.getTarget(this.this_0);
+                global::org.eclipse.swt.graphics.Image[] images = global::com.daltedor.common.AnimationHelper.getAnimationImages(this.this_0);
+                int index = global::com.daltedor.common.AnimationHelper.getIndex(this.this_0);
                 // The index is advanced before the frame is shown and wrapped after. With 8
                 // frames, index 7 shows frame 7, becomes 8, and is reset to 0.
-                global::com.daltedor.common.AnimationHelper.access_202(this.this_0, index + 1);
+                global::com.daltedor.common.AnimationHelper.setIndex(this.this_0, index + 1);
                 label.setImage(images[index]);
-                if (global::com.daltedor.common.AnimationHelper.access_200(this.this_0) >= global::com.daltedor.common.AnimationHelper.access_100(this.this_0).Length)
+                if (global::com.daltedor.common.AnimationHelper.getIndex(this.this_0) >= global::com.daltedor.common.AnimationHelper.getAnimationImages(this.this_0).Length)
                 {
-                    global::com.daltedor.common.AnimationHelper.access_202(this.this_0, 0);
+                    global::com.daltedor.common.AnimationHelper.setIndex(this.this_0, 0);
                 }
             }
 
@@ -309,7 +309,7 @@ namespace com.daltedor.common
             public virtual void run()
             {
                 // Runs the helper's frame loop on the new thread.
-                com.daltedor.common.AnimationHelper.access_003(this.this_0);
+                com.daltedor.common.AnimationHelper.runAnimation(this.this_0);
             }
 
             [LineNumberTable(new byte[]

@@ -214,9 +214,9 @@ namespace com.daltedor.common
 			ikvm.@internal.Serialization.writeObject((object)this, info);
 		}
 		
-		void global::System.Runtime.Serialization.ISerializable.GetObjectData(global::System.Runtime.Serialization.SerializationInfo __0, global::System.Runtime.Serialization.StreamingContext __1)
+		void global::System.Runtime.Serialization.ISerializable.GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
 		{
-			GetObjectData(__0, __1);
+			GetObjectData(info, context);
 		}
 		
 		#endregion
