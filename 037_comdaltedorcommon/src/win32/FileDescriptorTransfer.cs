@@ -30,14 +30,14 @@ namespace com.daltedor.common.win32
             {
                 return false;
             }
-            int[] array = getTypeIds();
-            int[] array2 = getTypeTymed();
-            for (int i = 0; i < array.Length; i++)
+            int[] typeIds = getTypeIds();
+            int[] tymeds = getTypeTymed();
+            for (int i = 0; i < typeIds.Length; i++)
             {
                 FORMATETC formatetc = transferData.formatetc;
                 // Only the content aspect (1) matches, and the offered media must overlap those
                 // this class lists for the format.
-                if (formatetc.cfFormat == array[i] && ((formatetc.dwAspect & 1) == 1 && (formatetc.tymed & array2[i]) != 0))
+                if (formatetc.cfFormat == typeIds[i] && ((formatetc.dwAspect & 1) == 1 && (formatetc.tymed & tymeds[i]) != 0))
                 {
                     return true;
                 }
@@ -202,17 +202,17 @@ namespace com.daltedor.common.win32
                 }
                 try
                 {
-                    int num = transferData.formatetc.lindex;
-                    DnDFileProvider provider = descs[num];
+                    int index = transferData.formatetc.lindex;
+                    DnDFileProvider provider = descs[index];
                     STGMEDIUM stgmedium = new STGMEDIUM();
                     stgmedium.tymed = 4;
-                    int[] array;
+                    int[] argCounts;
                     // Both tables go to the COMObject base as argCounts for the IStream methods.
                     // JUIUtil.Is32Bit also decides whether method5 and method7 take 64-bit offsets as
                     // one argument or as low/high halves.
                     if (!JUIUtil.Is32Bit)
                     {
-                        array = new[]
+                        argCounts = new[]
                         {
                             2,
                             0,
@@ -232,7 +232,7 @@ namespace com.daltedor.common.win32
                     }
                     else
                     {
-                        array = new[]
+                        argCounts = new[]
                         {
                             2,
                             0,
@@ -250,7 +250,7 @@ namespace com.daltedor.common.win32
                             1
                         };
                     }
-                    FileContentsStream stream = new FileContentsStream(this, array, provider, publisher, num);
+                    FileContentsStream stream = new FileContentsStream(this, argCounts, provider, publisher, index);
                     // The receiver takes over the single reference set in the FileContentsStream
                     // constructor. pUnkForRelease is 0, so its Release of the stream is what ends
                     // our object's life in method2.
@@ -268,10 +268,10 @@ namespace com.daltedor.common.win32
             // The publisher is told whether a DoDragDrop is running; dragStart and dragFinished
             // set that flag.
             publisher.onStart(_isInDoDragDrop);
-            int num2 = 0;
+            int wide = 0;
             if (transferData.type == CF_FILEDESCRIPTORWID)
             {
-                num2 = 1;
+                wide = 1;
             }
             ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream(0);
             LEDataOutputStream ledataOutputStream = new LEDataOutputStream(byteArrayOutputStream);
@@ -282,7 +282,7 @@ namespace com.daltedor.common.win32
                 ledataOutputStream.writeInt(descs.Length);
                 for (int i = 0; i < descs.Length; i++)
                 {
-                    writeFileProperties(descs[i], ledataOutputStream, num2 != 0);
+                    writeFileProperties(descs[i], ledataOutputStream, wide != 0);
                 }
                 ledataOutputStream.close();
             }
@@ -291,16 +291,16 @@ namespace com.daltedor.common.win32
                 Log.log(Level.SEVERE, "", exception2);
                 return;
             }
-            byte[] array2 = byteArrayOutputStream.toByteArray();
+            byte[] bytes = byteArrayOutputStream.toByteArray();
             // The bytes go into global memory because the descriptor formats use medium 1. The
             // receiver owns the handle, since pUnkForRelease is 0.
-            long num3 = OS.GlobalAlloc(66, array2.Length);
-            long num4 = OS.GlobalLock(num3);
-            OS.MoveMemory(num4, array2, array2.Length);
-            OS.GlobalUnlock(num3);
+            long handle = OS.GlobalAlloc(66, bytes.Length);
+            long pointer = OS.GlobalLock(handle);
+            OS.MoveMemory(pointer, bytes, bytes.Length);
+            OS.GlobalUnlock(handle);
             transferData.stgmedium = new STGMEDIUM();
             transferData.stgmedium.tymed = 1;
-            transferData.stgmedium.unionField = num3;
+            transferData.stgmedium.unionField = handle;
             transferData.stgmedium.pUnkForRelease = 0L;
             transferData.result = 0;
         }
@@ -366,26 +366,26 @@ namespace com.daltedor.common.win32
                 }
                 ContentInputStream contentInputStream = fileContentDnDFileProvider.open();
                 LEDataInputStream ledataInputStream = new LEDataInputStream(contentInputStream);
-                int num = ledataInputStream.readInt();
-                int num2 = 0;
+                int count = ledataInputStream.readInt();
+                int wide = 0;
                 if (transferData.type == CF_FILEDESCRIPTORWID)
                 {
-                    num2 = 1;
+                    wide = 1;
                 }
                 // The count is checked against the buffer size before it sizes the list or drives
                 // the loop. A corrupt count then fails with an IOException instead of allocating
                 // or reading far past the data.
-                num = checkDescriptorCount(num, contentInputStream, num2 != 0);
-                ArrayList arrayList = new ArrayList(num);
-                for (int i = 0; i < num; i++)
+                count = checkDescriptorCount(count, contentInputStream, wide != 0);
+                ArrayList arrayList = new ArrayList(count);
+                for (int i = 0; i < count; i++)
                 {
-                    int num3 = i;
+                    int index = i;
                     // Each provider holds its own reference, because
                     // DataObjectFileProvider.disposeInternal releases dataObject once per
                     // provider.
                     data.AddRef();
-                    DataObjectFileProvider provider = new DataObjectFileProvider(this, data, num3);
-                    readFileProperties(provider, ledataInputStream, num2 != 0);
+                    DataObjectFileProvider provider = new DataObjectFileProvider(this, data, index);
+                    readFileProperties(provider, ledataInputStream, wide != 0);
                     // In batch mode each file's contents are fetched now, while the drop is being
                     // handled, instead of on the first open.
                     if (DNDConfiguration.UseFileDescriptorBatchMode.isTrue())
@@ -423,21 +423,21 @@ namespace com.daltedor.common.win32
 
         public override TransferData[] getSupportedTypes()
         {
-            int[] array = getTypeIds();
-            int[] array2 = getTypeTymed();
-            TransferData[] array3 = new TransferData[array.Length];
-            for (int i = 0; i < array.Length; i++)
+            int[] typeIds = getTypeIds();
+            int[] tymeds = getTypeTymed();
+            TransferData[] types = new TransferData[typeIds.Length];
+            for (int i = 0; i < typeIds.Length; i++)
             {
-                array3[i] = new TransferData();
-                array3[i].type = array[i];
-                array3[i].formatetc = new FORMATETC();
-                array3[i].formatetc.cfFormat = array[i];
-                array3[i].formatetc.dwAspect = 1;
+                types[i] = new TransferData();
+                types[i].type = typeIds[i];
+                types[i].formatetc = new FORMATETC();
+                types[i].formatetc.cfFormat = typeIds[i];
+                types[i].formatetc.dwAspect = 1;
                 // lindex -1 asks for all items.
-                array3[i].formatetc.lindex = -1;
-                array3[i].formatetc.tymed = array2[i];
+                types[i].formatetc.lindex = -1;
+                types[i].formatetc.tymed = tymeds[i];
             }
-            return array3;
+            return types;
         }
 
         protected internal override string[] getTypeNames()
@@ -501,16 +501,16 @@ namespace com.daltedor.common.win32
                 // Either argument being null gives a failure HRESULT and nothing is created.
                 return -2147024809;
             }
-            long[] array = new long[1];
+            long[] storagePointer = new long[1];
             // The path is NUL-terminated for the native call. The destination storage is released
             // whether or not the copy succeeds.
-            int num = COM.StgCreateDocfile(String.instancehelper_toCharArray(((new StringBuilder()).append(file.getAbsolutePath())).append("\0").toString()), 4114, 0, array);
-            if (num == 0)
+            int hr = COM.StgCreateDocfile(String.instancehelper_toCharArray(((new StringBuilder()).append(file.getAbsolutePath())).append("\0").toString()), 4114, 0, storagePointer);
+            if (hr == 0)
             {
-                num = stg.CopyTo(0, (GUID)null, (string[])null, array[0]);
-                new IStorage(array[0]).Release();
+                hr = stg.CopyTo(0, (GUID)null, (string[])null, storagePointer[0]);
+                new IStorage(storagePointer[0]).Release();
             }
-            return num;
+            return hr;
         }
 
         private const int WCHAR_SIZEOF = 2;
@@ -1101,10 +1101,10 @@ namespace com.daltedor.common.win32
                 if (tymed == 1)
                 {
                     long unionField = stgmedium.unionField;
-                    int num = OS.GlobalSize(unionField);
-                    byte[] array = new byte[num];
+                    int size = OS.GlobalSize(unionField);
+                    byte[] bytes = new byte[size];
                     long dst = OS.GlobalLock(unionField);
-                    OS.MoveMemory(array, dst, num);
+                    OS.MoveMemory(bytes, dst, size);
                     OS.GlobalUnlock(unionField);
                     // The data source's release rule: with a pUnkForRelease, that object is
                     // released; otherwise the receiver frees the global memory itself. The bytes
@@ -1117,7 +1117,7 @@ namespace com.daltedor.common.win32
                     {
                         OS.GlobalFree(unionField);
                     }
-                    _contentIn = new FileDescriptorTransfer.MemoryContentInputStream(array);
+                    _contentIn = new FileDescriptorTransfer.MemoryContentInputStream(bytes);
                     return 0;
                 }
                 if (tymed == 8)
@@ -1176,21 +1176,21 @@ namespace com.daltedor.common.win32
                     });
                     throw new IOException(text);
                 }
-                object obj = null;
+                object stream = null;
                 if (_in != null)
                 {
-                    obj = new FileDescriptorTransfer.FileContentDnDFileProvider.IStreamContentInputStream(_in, fileSize);
+                    stream = new FileDescriptorTransfer.FileContentDnDFileProvider.IStreamContentInputStream(_in, fileSize);
                 }
                 else
                 {
-                    obj = _contentIn;
+                    stream = _contentIn;
                 }
                 // Ownership of the stream passes to the caller, so both fields are cleared. A
                 // second open on the same provider throws the "Could not load" IOException unless
                 // getContent runs again.
                 _in = null;
                 _contentIn = null;
-                return (ContentInputStream)obj;
+                return (ContentInputStream)stream;
             }
 
             public override string getFullPath()
@@ -1218,39 +1218,39 @@ namespace com.daltedor.common.win32
             private static STATSTG Stat(IStream s, int flags)
             {
                 STATSTG statstg = new STATSTG();
-                int num = STATSTG.@sizeof + 1000;
-                long num2 = OS.CoTaskMemAlloc(num);
-                bool flag = false;
-                int[] array = new int[1];
+                int size = STATSTG.@sizeof + 1000;
+                long buffer = OS.CoTaskMemAlloc(size);
+                bool called = false;
+                int[] result = new int[1];
                 try
                 {
                     long address = s.getAddress();
                     // The Stat call runs on the UI thread. If syncExec throws, the finally block
                     // frees the buffer; if the call fails, it is freed below; on success it is
                     // freed after the copy.
-                    Display.getDefault().syncExec(new FileDescriptorTransfer.FileContentDnDFileProvider.StatCall(array, address, num2, flags));
-                    flag = true;
+                    Display.getDefault().syncExec(new FileDescriptorTransfer.FileContentDnDFileProvider.StatCall(result, address, buffer, flags));
+                    called = true;
                 }
                 finally
                 {
-                    if (!flag)
+                    if (!called)
                     {
-                        OS.CoTaskMemFree(num2);
+                        OS.CoTaskMemFree(buffer);
                     }
                 }
-                if (array[0] != 0)
+                if (result[0] != 0)
                 {
-                    OS.CoTaskMemFree(num2);
+                    OS.CoTaskMemFree(buffer);
                     return null;
                 }
                 try
                 {
-                    COM.MoveMemory(statstg, num2, STATSTG.@sizeof);
+                    COM.MoveMemory(statstg, buffer, STATSTG.@sizeof);
                     return statstg;
                 }
                 finally
                 {
-                    OS.CoTaskMemFree(num2);
+                    OS.CoTaskMemFree(buffer);
                 }
             }
 
@@ -1348,35 +1348,35 @@ namespace com.daltedor.common.win32
 
                 private int internalRead(byte[] b, int off, int len)
                 {
-                    int num = 0;
+                    int total = 0;
                     if (pv == 0L)
                     {
                         pv = OS.CoTaskMemAlloc(FileDescriptorTransfer.bufSize);
                     }
                     while (len > 0)
                     {
-                        int num2 = (len <= FileDescriptorTransfer.bufSize) ? len : FileDescriptorTransfer.bufSize;
+                        int chunk = (len <= FileDescriptorTransfer.bufSize) ? len : FileDescriptorTransfer.bufSize;
                         bytesWritten[0] = 0;
-                        int num3 = @in.Read(pv, num2, bytesWritten);
-                        if (num3 == 1 && bytesWritten[0] == 0)
+                        int hr = @in.Read(pv, chunk, bytesWritten);
+                        if (hr == 1 && bytesWritten[0] == 0)
                         {
                             break;
                         }
-                        if (num3 != 0 && num3 != 1)
+                        if (hr != 0 && hr != 1)
                         {
-                            FileDescriptorTransfer.Log.severe((new StringBuilder()).append("COM call to IStream.read returned HRESULT=").append(Integer.toHexString(num3)).toString());
+                            FileDescriptorTransfer.Log.severe((new StringBuilder()).append("COM call to IStream.read returned HRESULT=").append(Integer.toHexString(hr)).toString());
                             // The low word of the HRESULT selects the message: the file-not-found
                             // and read-failed texts for those two codes, and a hex dump for
                             // anything else.
-                            if ((short)num3 == 2)
+                            if ((short)hr == 2)
                             {
                                 throw new ContentIOException(Win32Properties.FileDescriptorTransferFileNotFound);
                             }
-                            if ((short)num3 == 30)
+                            if ((short)hr == 30)
                             {
                                 throw new ContentIOException(Win32Properties.FileDescriptorTransferReadFailed);
                             }
-                            throw new ContentIOException((new StringBuilder()).append("COM call to IStream.read returned HRESULT=0x").append(Integer.toHexString(num3)).toString());
+                            throw new ContentIOException((new StringBuilder()).append("COM call to IStream.read returned HRESULT=0x").append(Integer.toHexString(hr)).toString());
                         }
                         // At offset 0 the data goes straight into b. Otherwise it is staged in
                         // buffer and copied to the offset.
@@ -1389,18 +1389,18 @@ namespace com.daltedor.common.win32
                             OS.MoveMemory(buffer, pv, bytesWritten[0]);
                             Array.Copy(buffer, 0, b, off, bytesWritten[0]);
                         }
-                        num += bytesWritten[0];
+                        total += bytesWritten[0];
                         // A short read from the COM stream ends the loop, so a call may return
                         // fewer bytes than len.
-                        if (bytesWritten[0] != num2)
+                        if (bytesWritten[0] != chunk)
                         {
                             break;
                         }
-                        len -= num2;
-                        off += num2;
+                        len -= chunk;
+                        off += chunk;
                     }
-                    position += num;
-                    return num;
+                    position += total;
+                    return total;
                 }
 
                 public virtual void close()
@@ -1595,47 +1595,47 @@ namespace com.daltedor.common.win32
                 ftLastWriteTime = readIn.readLong();
                 // The size is stored high int first, then low. The low int is masked to stay
                 // unsigned: high 1 and low -2 give 4294967296 + 4294967294 = 8589934590.
-                long num2 = (long)readIn.readInt();
-                long num3 = (long)readIn.readInt() & 4294967295L;
-                nFileSize = (num2 << 32) + num3;
+                long high = (long)readIn.readInt();
+                long low = (long)readIn.readInt() & 4294967295L;
+                nFileSize = (high << 32) + low;
                 FileDescriptorTransfer.Log.fine((new StringBuilder()).append("Wide format: ").append(num != 0).toString());
                 // Wide names are a fixed 260 chars, 520 bytes, read in full and cut at the first
                 // NUL.
                 if (num != 0)
                 {
-                    char[] array = new char[260];
-                    for (int i = 0; i < array.Length; i++)
+                    char[] wideName = new char[260];
+                    for (int i = 0; i < wideName.Length; i++)
                     {
-                        array[i] = readIn.readChar();
+                        wideName[i] = readIn.readChar();
                     }
                     int j = 0;
-                    while (array[j] != '\0')
+                    while (wideName[j] != '\0')
                     {
                         j++;
                     }
-                    sFileName = String.newhelper(array, 0, j);
+                    sFileName = String.newhelper(wideName, 0, j);
                     return;
                 }
-                byte[] array2 = new byte[260];
-                readIn.read(array2);
+                byte[] ansiBytes = new byte[260];
+                readIn.read(ansiBytes);
                 int k = 0;
-                while (array2[k] != 0)
+                while (ansiBytes[k] != 0)
                 {
                     k++;
                 }
-                char[] array3 = new char[array2.Length];
+                char[] ansiName = new char[ansiBytes.Length];
                 // ANSI names are decoded with the system code page before being cut at the first
                 // NUL.
-                OS.MultiByteToWideChar(0, 1, array2, array2.Length, array3, array3.Length);
+                OS.MultiByteToWideChar(0, 1, ansiBytes, ansiBytes.Length, ansiName, ansiName.Length);
                 int l;
-                for (l = 0; l < array3.Length; l++)
+                for (l = 0; l < ansiName.Length; l++)
                 {
-                    if (array3[l] == '\0')
+                    if (ansiName[l] == '\0')
                     {
                         break;
                     }
                 }
-                sFileName = String.newhelper(array3, 0, l);
+                sFileName = String.newhelper(ansiName, 0, l);
             }
 
             internal bool hasFlag(int val)
