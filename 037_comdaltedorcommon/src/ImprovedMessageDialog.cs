@@ -191,8 +191,7 @@ namespace com.daltedor.common
 			this._dialogButtonsIds = dialogButtonsIds;
 			// The ids array is optional, but when given it needs one entry per label, prefixed
 			// ones included.
-			bool flag = this._dialogButtonsIds != null && dialogButtonLabels != null && this._dialogButtonsIds.Length != dialogButtonLabels.Length;
-			if (flag)
+			if (this._dialogButtonsIds != null && dialogButtonLabels != null && this._dialogButtonsIds.Length != dialogButtonLabels.Length)
 			{
 				string text = "Optional dialogButtonsIds array must supply id for each button";
 				throw new IllegalArgumentException(text);
@@ -244,8 +243,7 @@ namespace com.daltedor.common
 		public override int open()
 		{
 			JUIUtil.openHelper(this);
-			bool flag = ImprovedMessageDialog.dialogHook != null;
-			if (flag)
+			if (ImprovedMessageDialog.dialogHook != null)
 			{
 				// base.open() below can block until the dialog closes, so the hook is scheduled
 				// first and runs about 100 ms later, after the shell is up.
@@ -395,8 +393,7 @@ namespace com.daltedor.common
 		protected internal override Control createMessageArea(Composite composite)
 		{
 			Control control = base.createMessageArea(composite);
-			bool flag = this.messageLabel != null;
-			if (flag)
+			if (this.messageLabel != null)
 			{
 				GridDataFactory gridDataFactory = GridDataFactory.fillDefaults();
 				int val = this.messageLabel.computeSize(-1, -1).x + ImprovedMessageDialog.INDENT_IN_PIXELS;
@@ -416,8 +413,7 @@ namespace com.daltedor.common
 			for (int i = 0; i < buttonLabels.Length; i++)
 			{
 				string text = buttonLabels[i];
-				bool flag2 = text.StartsWith(MSGDLG_CHECKBOX_PREFIX, StringComparison.Ordinal) || text.StartsWith(MSGDLG_RADIO_PREFIX, StringComparison.Ordinal);
-				if (flag2)
+				if (text.StartsWith(MSGDLG_CHECKBOX_PREFIX, StringComparison.Ordinal) || text.StartsWith(MSGDLG_RADIO_PREFIX, StringComparison.Ordinal))
 				{
 					arrayList2.add(text);
 				}
@@ -430,8 +426,7 @@ namespace com.daltedor.common
 			// Must run before the button bar is built: only the unprefixed labels remain, so only
 			// they become push buttons, while prefixed ones become toggles above.
 			this.setButtonLabels((string[])arrayList.toArray(new string[arrayList.size()]));
-			bool flag3 = this._hyperLinks != null;
-			if (flag3)
+			if (this._hyperLinks != null)
 			{
 				GridDataFactory gridDataFactory2 = GridDataFactory.fillDefaults();
 				// Empty label takes the image column so the link sits under the message.
@@ -455,8 +450,7 @@ namespace com.daltedor.common
 				gridDataFactory2.applyTo(hyperlink);
 				hyperlink.addMouseListener(new ImprovedMessageDialog.HyperlinkMouseListener(this, hyperlink));
 			}
-			bool flag4 = this.imageLabel != null;
-			if (flag4)
+			if (this.imageLabel != null)
 			{
 				Image image = this.imageLabel.getImage();
 				GridData gridData = (GridData)this.imageLabel.getLayoutData();
@@ -642,8 +636,7 @@ namespace com.daltedor.common
 			{
 				// The whole widget text is used as the URL.
 				string text = this.link.getText();
-				bool flag = text == null;
-				if (!flag)
+				if (text != null)
 				{
 					try
 					{

@@ -11,22 +11,19 @@ namespace com.daltedor.common
 
 		public static void ensureDisposed(global::org.eclipse.swt.widgets.Widget c, global::org.eclipse.ui.services.IDisposable d)
 		{
-			bool flag = d == null;
-			if (!flag)
+			if (d != null)
 			{
 				// Disposable instances go through the overload that takes that type; other
 				// disposables are tied to the widget's lifetime.
-				bool flag2 = d is Disposable;
-				if (flag2)
+				if (d is Disposable)
 				{
 					ensureDisposed(c, (Disposable)d);
 				}
 				else
 				{
-					bool flag3 = isDisposedOrNull(c);
 					// A widget that is already gone or null never fires its dispose event, so the
 					// resource is released at once instead of waiting on a listener.
-					if (flag3)
+					if (isDisposedOrNull(c))
 					{
 						d.dispose();
 					}
@@ -44,11 +41,9 @@ namespace com.daltedor.common
 			// waits for it; on the UI thread it runs inline, because queueing a synchronous call
 			// to its own thread would not return. If the default display is missing or disposed,
 			// the task does not run at all.
-			bool flag = global::org.eclipse.swt.widgets.Display.getCurrent() == null;
-			if (flag)
+			if (global::org.eclipse.swt.widgets.Display.getCurrent() == null)
 			{
-				bool flag2 = global::org.eclipse.swt.widgets.Display.getDefault() != null && !global::org.eclipse.swt.widgets.Display.getDefault().isDisposed();
-				if (flag2)
+				if (global::org.eclipse.swt.widgets.Display.getDefault() != null && !global::org.eclipse.swt.widgets.Display.getDefault().isDisposed())
 				{
 					global::org.eclipse.swt.widgets.Display.getDefault().syncExec(task);
 				}
@@ -76,8 +71,7 @@ namespace com.daltedor.common
 
 		public static void safeDispose(Disposable d)
 		{
-			bool flag = notDisposed(d);
-			if (flag)
+			if (notDisposed(d))
 			{
 				d.dispose();
 			}
@@ -134,14 +128,12 @@ namespace com.daltedor.common
 			// Zero or below marks the factor as not yet computed; the check is repeated under the
 			// lock so only one thread computes it, and callers that already see a positive value
 			// skip the lock.
-			bool flag = _scaleFactor <= 0.0;
-			if (flag)
+			if (_scaleFactor <= 0.0)
 			{
 				object thisLockObj = _scaleFactorLock;
 				lock (thisLockObj)
 				{
-					bool flag2 = _scaleFactor <= 0.0;
-					if (flag2)
+					if (_scaleFactor <= 0.0)
 					{
 						try
 						{
@@ -153,8 +145,7 @@ namespace com.daltedor.common
 						}
 						// Reached when the configured value failed to parse or parsed to zero or
 						// less.
-						bool flag3 = _scaleFactor <= 0.0;
-						if (flag3)
+						if (_scaleFactor <= 0.0)
 						{
 							_scaleFactor = getDPIScaleFactorRaw();
 							// System factors up to and including 1.25 are treated as 1.0, so sizes
@@ -192,8 +183,7 @@ namespace com.daltedor.common
 			{
 				// Images whose size already matches are copied instead of scaled, so the caller
 				// always gets a new image it must dispose.
-				bool flag2 = image.getBounds().width != width || image.getBounds().height != height;
-				if (flag2)
+				if (image.getBounds().width != width || image.getBounds().height != height)
 				{
 					global::org.eclipse.swt.graphics.Image scaledImage = createScaledImage(image.getImageData(), width, height);
 					result = scaledImage;
@@ -210,8 +200,7 @@ namespace com.daltedor.common
 		{
 			// The dialog is created first when it has no shell yet, because the shell overload
 			// needs a live handle.
-			bool flag = dialog.getShell() == null;
-			if (flag)
+			if (dialog.getShell() == null)
 			{
 				dialog.create();
 			}
@@ -235,24 +224,20 @@ namespace com.daltedor.common
 			// Fallback order: the display's active shell, then the active workbench window's
 			// shell, then the first shell of the current display. The result can still be null,
 			// which is only logged.
-			bool flag = dialogsShell == null && global::org.eclipse.ui.PlatformUI.isWorkbenchRunning();
-			if (flag)
+			if (dialogsShell == null && global::org.eclipse.ui.PlatformUI.isWorkbenchRunning())
 			{
 				global::org.eclipse.ui.IWorkbenchWindow activeWindow = global::org.eclipse.ui.PlatformUI.getWorkbench().getActiveWorkbenchWindow();
 				dialogsShell = ((activeWindow == null) ? null : activeWindow.getShell());
 			}
-			bool flag2 = dialogsShell == null && display != null;
-			if (flag2)
+			if (dialogsShell == null && display != null)
 			{
 				global::org.eclipse.swt.widgets.Shell[] shells = display.getShells();
-				bool flag3 = shells.Length > 0;
-				if (flag3)
+				if (shells.Length > 0)
 				{
 					dialogsShell = shells[0];
 				}
 			}
-			bool flag4 = dialogsShell == null;
-			if (flag4)
+			if (dialogsShell == null)
 			{
 				Log.log(global::java.util.logging.Level.FINE, "Failed to aquire a non-null Shell ");
 			}
@@ -279,8 +264,7 @@ namespace com.daltedor.common
 		{
 			// The red fallback colour is made once on first use and then shared; it needs a
 			// current display on that first call.
-			bool flag = _defaultCSSColor == null;
-			if (flag)
+			if (_defaultCSSColor == null)
 			{
 				_defaultCSSColor = new global::org.eclipse.swt.graphics.Color(global::org.eclipse.swt.widgets.Display.getCurrent(), 255, 0, 0);
 			}
@@ -304,8 +288,7 @@ namespace com.daltedor.common
 				for (int i = 0; i < num; i++)
 				{
 					global::org.eclipse.swt.widgets.Control child = children[i];
-					bool flag2 = child is global::org.eclipse.swt.widgets.Composite;
-					if (flag2)
+					if (child is global::org.eclipse.swt.widgets.Composite)
 					{
 						setBackroundRecurse((global::org.eclipse.swt.widgets.Composite)child, bgColor, fgColor);
 					}
@@ -332,8 +315,7 @@ namespace com.daltedor.common
 			else
 			{
 				c.setBackground(bgColor);
-				bool flag2 = fgColor != null;
-				if (flag2)
+				if (fgColor != null)
 				{
 					c.setForeground(fgColor);
 				}
@@ -347,8 +329,7 @@ namespace com.daltedor.common
 			// The same listener is added to every control in the tree, so adding it twice
 			// registers it twice.
 			control.addFocusListener(focusListener);
-			bool flag = control is global::org.eclipse.swt.widgets.Composite;
-			if (flag)
+			if (control is global::org.eclipse.swt.widgets.Composite)
 			{
 				global::org.eclipse.swt.widgets.Control[] children = ((global::org.eclipse.swt.widgets.Composite)control).getChildren();
 				int num = children.Length;
@@ -364,13 +345,11 @@ namespace com.daltedor.common
 		{
 			// Only a control whose sticky-enabled tag is judged false by JTextUtil.isFalse has its
 			// state changed; its children are still visited either way.
-			bool flag = JTextUtil.isFalse((string)control.getData(StickyEnabledKey));
-			if (flag)
+			if (JTextUtil.isFalse((string)control.getData(StickyEnabledKey)))
 			{
 				control.setEnabled(enabled);
 			}
-			bool flag2 = control is global::org.eclipse.swt.widgets.Composite;
-			if (flag2)
+			if (control is global::org.eclipse.swt.widgets.Composite)
 			{
 				global::org.eclipse.swt.widgets.Control[] children = ((global::org.eclipse.swt.widgets.Composite)control).getChildren();
 				int num = children.Length;
@@ -402,8 +381,7 @@ namespace com.daltedor.common
 		public static ImprovedMessageDialog getMsgDialog(string title, string text, int icon, string[] buttons, string[] hyperlinks, int defaultButton, global::org.eclipse.swt.widgets.Shell sh, int closeChoice)
 		{
 			// A null parent falls back to getActiveShell, which can itself be null.
-			bool flag = sh == null;
-			if (flag)
+			if (sh == null)
 			{
 				sh = getActiveShell();
 			}
@@ -422,8 +400,7 @@ namespace com.daltedor.common
 
 		public static void setCompositedExStyle(global::org.eclipse.swt.widgets.Control ctl)
 		{
-			bool flag = global::com.daltedor.configurations.SidebarConfiguration.UseCompositedExStyle.isFalse();
-			if (!flag)
+			if (!global::com.daltedor.configurations.SidebarConfiguration.UseCompositedExStyle.isFalse())
 			{
 				// Reads the extended window style (index -20), ORs in bit 33554432 and writes it
 				// back, leaving every other style bit as it was.
@@ -472,8 +449,7 @@ namespace com.daltedor.common
 			// explicit hide instead; a negative one does neither.
 			_lastBalloon = createBalloonTip(shell, location, caption, msg, swtIcon, delayTimeout == 0);
 			_lastBalloonTime = global::java.lang.System.currentTimeMillis();
-			bool flag = delayTimeout > 0;
-			if (flag)
+			if (delayTimeout > 0)
 			{
 				hideBalloonTip(delayTimeout);
 			}
@@ -481,8 +457,7 @@ namespace com.daltedor.common
 
 		public static void safeDispose(global::org.eclipse.swt.widgets.Widget w)
 		{
-			bool flag = notDisposed(w);
-			if (flag)
+			if (notDisposed(w))
 			{
 				w.dispose();
 			}
@@ -502,8 +477,7 @@ namespace com.daltedor.common
 
 		public static void hideBalloonTip(int delayInMilliseconds)
 		{
-			bool flag = _lastBalloon != null && !_lastBalloon.isDisposed();
-			if (flag)
+			if (_lastBalloon != null && !_lastBalloon.isDisposed())
 			{
 				global::org.eclipse.swt.widgets.ToolTip lastBallon = _lastBalloon;
 				// The balloon current at this moment is captured, so a later balloon replacing the

@@ -58,8 +58,7 @@ namespace com.daltedor.common
 		public static void shutdown()
 		{
 			// Only the first call does any work. Later calls return at once.
-			bool flag = ProcessUtils.signalShutDown();
-			if (flag)
+			if (ProcessUtils.signalShutDown())
 			{
 			}
 			else

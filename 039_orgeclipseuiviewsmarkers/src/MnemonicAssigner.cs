@@ -64,24 +64,20 @@ namespace org.eclipse.ui.views.markers
 				for (int i = 0; i < text.Length; i++)
 				{
 					char c = text[i];
-					bool flag2 = isValidMnemonic(c) && !isReserved(c);
-					if (flag2)
+					if (isValidMnemonic(c) && !isReserved(c))
 					{
 						// Score: upper case adds 1 and a word start adds 2. The first valid,
 						// unreserved character ends the scan either way.
 						int num4 = 0;
-						bool flag3 = Character.isUpperCase(c);
-						if (flag3)
+						if (Character.isUpperCase(c))
 						{
 							num4++;
 						}
-						bool flag4 = num3 != 0;
-						if (flag4)
+						if (num3 != 0)
 						{
 							num4 += 2;
 						}
-						bool flag5 = num4 <= num2;
-						if (flag5)
+						if (num4 <= num2)
 						{
 							break;
 						}
@@ -94,8 +90,7 @@ namespace org.eclipse.ui.views.markers
 						num3 = (Character.isWhitespace(c) ? 1 : 0);
 					}
 				}
-				bool flag6 = num >= 0;
-				if (flag6)
+				if (num >= 0)
 				{
 					// Example: "Save As" with 's' reserved and 'a' valid gives "S&ave As".
 					result = new StringBuilder(String.valueOf(text.Substring(0, num))).append('&').append(text.Substring(num)).toString();

@@ -43,8 +43,7 @@ namespace org.eclipse.ui.views.markers
 
 		private void compareMnemonic(string inputString, string autoString)
 		{
-			bool flag = Character.toLowerCase(MnemonicAssigner.getMnemonic(inputString)) != Character.toLowerCase(MnemonicAssigner.getMnemonic(autoString));
-			if (flag)
+			if (Character.toLowerCase(MnemonicAssigner.getMnemonic(inputString)) != Character.toLowerCase(MnemonicAssigner.getMnemonic(autoString)))
 			{
 				this._logger.fine(MessageFormat.format("Logger: {3}. Predefined mnemonic for ''{0}'' is ''{1}'', automatical - ''{2}''", new object[]
 				{
@@ -60,8 +59,7 @@ namespace org.eclipse.ui.views.markers
 		{
 			// Null means no instance has reserved this text before.
 			string text = (string)MnemonicsManager._allSrtings.get(MnemonicAssigner.withoutMnemonic(inputString));
-			bool flag = text == null || Character.toLowerCase(MnemonicAssigner.getMnemonic(inputString)) == Character.toLowerCase(MnemonicAssigner.getMnemonic(text));
-			if (!flag)
+			if (!(text == null || Character.toLowerCase(MnemonicAssigner.getMnemonic(inputString)) == Character.toLowerCase(MnemonicAssigner.getMnemonic(text))))
 			{
 				this._logger.fine(MessageFormat.format("Logger: {2}. There are two strings with different mnemonics: ''{0}'', ''{1}''", new object[]
 				{

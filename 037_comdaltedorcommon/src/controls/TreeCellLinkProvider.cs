@@ -38,15 +38,12 @@ namespace com.daltedor.common.controls
 
 		protected internal override void mouseMove(MouseTreeCellAdapter.TreeCellLocation cell)
 		{
-			bool flag = JUIUtil.isDisposedOrNull(this.tree);
-			if (!flag)
+			if (!JUIUtil.isDisposedOrNull(this.tree))
 			{
 				bool flag2 = cell != null && this.isEnabled(cell);
-				bool flag3 = this.isCursorOwner() && !JTextUtil.nullEquals(cell, this.lastCell) && (this.lastCell != null || flag2);
-				if (flag3)
+				if (this.isCursorOwner() && !JTextUtil.nullEquals(cell, this.lastCell) && (this.lastCell != null || flag2))
 				{
-					bool flag4 = this.lastCell != null && JUIUtil.notDisposed(this.lastCell.treeItem);
-					if (flag4)
+					if (this.lastCell != null && JUIUtil.notDisposed(this.lastCell.treeItem))
 					{
 						this.lastCell.treeItem.setFont(this.lastCell.column, this.tree.getFont());
 					}
@@ -70,8 +67,7 @@ namespace com.daltedor.common.controls
 
 		protected internal override void leftClick(MouseTreeCellAdapter.TreeCellLocation cell)
 		{
-			bool flag = this.isEnabled(cell);
-			if (flag)
+			if (this.isEnabled(cell))
 			{
 				this.onLeftClick(cell);
 			}
@@ -79,8 +75,7 @@ namespace com.daltedor.common.controls
 
 		protected internal override void disposeInternal()
 		{
-			bool flag = JUIUtil.notDisposed(this.tree);
-			if (flag)
+			if (JUIUtil.notDisposed(this.tree))
 			{
 				this.mouseMove((TreeCellLocation)null);
 			}

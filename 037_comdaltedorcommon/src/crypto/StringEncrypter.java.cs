@@ -39,15 +39,13 @@ namespace com.daltedor.common.crypto
 
 		public StringEncrypter(string encryptionScheme, string encryptionKey)
 		{
-			bool flag = encryptionKey == null;
-			if (flag)
+			if (encryptionKey == null)
 			{
 				string message = "encryption key was null";
 				throw new IllegalArgumentException(message);
 			}
 
-			bool flag2 = encryptionKey.Trim().Length < 24;
-			if (flag2)
+			if (encryptionKey.Trim().Length < 24)
 			{
 				string message2 = "encryption key was less than 24 characters";
 				throw new IllegalArgumentException(message2);
@@ -94,8 +92,7 @@ namespace com.daltedor.common.crypto
 
 		public virtual string encrypt(string unencryptedString)
 		{
-			bool flag = unencryptedString == null || unencryptedString.Trim().Length == 0;
-			if (flag)
+			if (unencryptedString == null || unencryptedString.Trim().Length == 0)
 			{
 				string message = "unencrypted string was null or empty";
 				throw new IllegalArgumentException(message);
@@ -118,8 +115,7 @@ namespace com.daltedor.common.crypto
 
 		public virtual string decrypt(string encryptedString)
 		{
-			bool flag = encryptedString == null || encryptedString.Trim().Length <= 0;
-			if (flag)
+			if (encryptedString == null || encryptedString.Trim().Length <= 0)
 			{
 				string message = "encrypted string was null or empty";
 				throw new IllegalArgumentException(message);
