@@ -95,19 +95,17 @@ namespace com.daltedor.common
             159, 126, 161, 67})]
         public static DnDFileProvider createFromFile(string filePath, string fileName, string sourceFolder, bool removeSource)
         {
-            int _removeSource = removeSource ? 1 : 0;
-            return DnDFileProvider.createFromFile(new File(filePath), fileName, sourceFolder, _removeSource != 0);
+            return DnDFileProvider.createFromFile(new File(filePath), fileName, sourceFolder, removeSource);
         }
         
         [LineNumberTable(new byte[] {
             159, 124, 65, 67, 104})]
         public static DnDFileProvider createFromFile(File fl, string fileName, string sourceFolder, bool removeSource)
         {
-            int _removeSource = removeSource ? 1 : 0;
             // The length is captured once at creation. Both getSize and getActualFileSize report
             // this captured value, not the file's current length.
             long length = fl.length();
-            return new FileDnDFileProvider(fileName, length, sourceFolder, fl, _removeSource != 0);
+            return new FileDnDFileProvider(fileName, length, sourceFolder, fl, removeSource);
         }
         
         [LineNumberTable(new byte[] {

@@ -473,10 +473,9 @@ namespace com.daltedor.common
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected internal override Button createButton(Composite parent, int id, string label, bool defaultButton)
 		{
-			int num = defaultButton ? 1 : 0;
 			// With no ids array the button keeps its positional id; otherwise the position picks
 			// the caller's result code.
-			return base.createButton(parent, (this._dialogButtonsIds == null) ? id : this._dialogButtonsIds[id], label, num != 0);
+			return base.createButton(parent, (this._dialogButtonsIds == null) ? id : this._dialogButtonsIds[id], label, defaultButton);
 		}
 
 		[LineNumberTable(new byte[]
@@ -516,8 +515,7 @@ namespace com.daltedor.common
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void setToggleState(int ind, bool value)
 		{
-			int selection = value ? 1 : 0;
-			this.getToggleButton(ind).setSelection(selection != 0);
+			this.getToggleButton(ind).setSelection(value);
 		}
 
 		[LineNumberTable(new byte[]
@@ -531,8 +529,7 @@ namespace com.daltedor.common
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void setToggleEnabled(int ind, bool value)
 		{
-			int enabled = value ? 1 : 0;
-			this.getToggleButton(ind).setEnabled(enabled != 0);
+			this.getToggleButton(ind).setEnabled(value);
 		}
 
 		[LineNumberTable(250)]

@@ -163,20 +163,18 @@ namespace com.daltedor.common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void setEditableAndEnabled(TextualField txtField, bool value)
 		{
-			int num = value ? 1 : 0;
-			txtField.setEditable(num != 0);
+			txtField.setEditable(value);
 			// A non-editable field stays enabled while it holds text, so it is only disabled when
 			// it is both read-only and empty.
-			txtField.setEnabled(num != 0 || JTextUtil.notEmpty(txtField.getText()));
+			txtField.setEnabled(value || JTextUtil.notEmpty(txtField.getText()));
 		}
 
 		[LineNumberTable(new byte[] {157, 230, 65, 67})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool setVisibleAndExclude(Control ctl, bool visible)
 		{
-			int num = visible ? 1 : 0;
 			// Delegates with the third argument fixed to true.
-			return JUIUtil.setVisibleAndExclude(ctl, num != 0, true);
+			return JUIUtil.setVisibleAndExclude(ctl, visible, true);
 		}
 
 		/// <summary>
@@ -512,11 +510,9 @@ namespace com.daltedor.common
                     })]
 			internal FontChangeHandler(int heightDelta, bool bold, bool italic)
 			{
-				int num = bold ? 1 : 0;
-				int num2 = italic ? 1 : 0;
 				this.heightDelta = heightDelta;
-				this.bold = (num != 0);
-				this.italic = (num2 != 0);
+				this.bold = bold;
+				this.italic = italic;
 			}
 
 			/// <summary>

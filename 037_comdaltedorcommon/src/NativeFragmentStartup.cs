@@ -30,9 +30,8 @@ namespace com.daltedor.common
 
         public static bool getRegBoolValue(string valueName, bool defaultVal)
         {
-            var defaultFlag = defaultVal ? 1 : 0;
             // The first value found wins: the user node, then the system node, then defaultVal.
-            var value = RegistryPreferences.userRoot.getBoolean(valueName, RegistryPreferences.systemRoot.getBoolean(valueName, defaultFlag != 0));
+            var value = RegistryPreferences.userRoot.getBoolean(valueName, RegistryPreferences.systemRoot.getBoolean(valueName, defaultVal));
             return value;
         }
 

@@ -148,7 +148,6 @@ namespace com.daltedor.common
             [global::IKVM.Attributes.LineNumberTable(2073)]
             public static void bringWindowToTop(Control control, bool restore)
             {
-                int bring = (restore ? 1 : 0);
                 int defaultStyle = OS.GetWindowLong(control.handle, OS.GWL_EXSTYLE);
                 // A window that is already topmost is left alone, since the topmost/non-topmost
                 // pair below would clear that state.
@@ -157,7 +156,7 @@ namespace com.daltedor.common
                     return;
                 }
 
-                if (bring != 0)
+                if (restore)
                 {
                     OS.SendMessage(control.handle, OS.WM_SYSCOMMAND, OS.SC_RESTORE, 0);
                 }
@@ -231,12 +230,11 @@ namespace com.daltedor.common
             [global::IKVM.Attributes.LineNumberTable(2084)]
             public static void bringShellToTop(Shell shell, bool restore)
             {
-                int bring = (restore ? 1 : 0);
                 if (shell == null)
                 {
                     return;
                 }
-                bringWindowToTop(shell, bring != 0);
+                bringWindowToTop(shell, restore);
             }
 
 

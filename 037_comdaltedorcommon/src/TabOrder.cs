@@ -256,7 +256,6 @@ namespace com.daltedor.common
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static bool isLastTab(global::org.eclipse.swt.widgets.Control ctrl, bool fwd)
 		{
-			int direction = fwd ? 1 : 0;
 			// Inside such a window tabbing is never reported as leaving.
 			if (isCtrlInDialog(ctrl))
 			{
@@ -276,8 +275,8 @@ namespace com.daltedor.common
 			{
 				return true;
 			}
-			int num1 = direction != 0 ? length : -1;
-			int num2 = direction != 0 ? 1 : -1;
+			int num1 = fwd ? length : -1;
+			int num2 = fwd ? 1 : -1;
 			// Example with list [root, A, B, C] and group B: forward checks only C; backward
 			// checks A and root, but root contains ctrl and is skipped.
 			while ((index1 = index1 + num2) != num1)
@@ -296,7 +295,6 @@ namespace com.daltedor.common
 		{
 			// Scans from the end. Forward keeps overwriting the pick, so the earliest focusable
 			// entry wins; backward stops at the last one.
-			int num1 = fwd ? 1 : 0;
 			global::org.eclipse.swt.widgets.Widget[] widgetArray = computeTabList(getTabRoot(ctrl));
 			int num2 = widgetArray.Length - 1;
 			global::org.eclipse.swt.widgets.Widget widget = null;
@@ -308,7 +306,7 @@ namespace com.daltedor.common
 				if (!isParent(w, (global::org.eclipse.swt.widgets.Control) widget) && canTakeFocus(w))
 				{
 					widget = w;
-					if (num1 == 0)
+					if (!fwd)
 					{
 						break;
 					}

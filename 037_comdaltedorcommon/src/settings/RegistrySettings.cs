@@ -92,8 +92,7 @@ namespace com.daltedor.common.settings
 
 		public virtual void deleteValue(string key, bool force)
 		{
-			int forceInt = force ? 1 : 0;
-			if (forceInt == 0)
+			if (!force)
 			{
 				testReadOnly(key);
 			}
@@ -268,8 +267,7 @@ namespace com.daltedor.common.settings
 
 		public virtual void setWow64(bool val)
 		{
-			int v = val ? 1 : 0;
-			m_wow64 = v != 0;
+			m_wow64 = val;
 		}
 
 		public virtual ISettingsProvider createProvider(int root, string key)

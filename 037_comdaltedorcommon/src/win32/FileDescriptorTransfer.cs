@@ -47,7 +47,6 @@ namespace com.daltedor.common.win32
 
         private static void writeFileProperties(DnDFileProvider dfp, LEDataOutputStream writeOut, bool isWideFormat)
         {
-            int num = isWideFormat ? 1 : 0;
             FILEDESC filedesc = new FILEDESC();
             // A zero time or a fileSize of -1 means "unknown": the field is left out and its FD_
             // flag stays clear.
@@ -86,14 +85,13 @@ namespace com.daltedor.common.win32
                 filedesc.dwFileAttributes = 16;
             }
             filedesc.sFileName = dfp.fileName;
-            filedesc.write(writeOut, num != 0);
+            filedesc.write(writeOut, isWideFormat);
         }
 
         private static void readFileProperties(DnDFileProvider dfp, LEDataInputStream readIn, bool isWideFormat)
         {
-            int num = isWideFormat ? 1 : 0;
             FILEDESC filedesc = new FILEDESC();
-            filedesc.read(readIn, num != 0);
+            filedesc.read(readIn, isWideFormat);
             // Fields whose flag is clear keep the values dfp already had.
             if (filedesc.hasFlag(8))
             {
@@ -1572,7 +1570,6 @@ namespace com.daltedor.common.win32
 
             internal void read(LEDataInputStream readIn, bool isWideFormat)
             {
-                int num = isWideFormat ? 1 : 0;
                 dwFlags = readIn.readInt();
                 clsid.Data1 = readIn.readInt();
                 clsid.Data2 = readIn.readShort();
@@ -1598,10 +1595,10 @@ namespace com.daltedor.common.win32
                 long high = (long)readIn.readInt();
                 long low = (long)readIn.readInt() & 4294967295L;
                 nFileSize = (high << 32) + low;
-                FileDescriptorTransfer.Log.fine((new StringBuilder()).append("Wide format: ").append(num != 0).toString());
+                FileDescriptorTransfer.Log.fine((new StringBuilder()).append("Wide format: ").append(isWideFormat).toString());
                 // Wide names are a fixed 260 chars, 520 bytes, read in full and cut at the first
                 // NUL.
-                if (num != 0)
+                if (isWideFormat)
                 {
                     char[] wideName = new char[260];
                     for (int i = 0; i < wideName.Length; i++)
@@ -1645,7 +1642,6 @@ namespace com.daltedor.common.win32
 
             internal void write(LEDataOutputStream writeOut, bool isWideFormat)
             {
-                int num = isWideFormat ? 1 : 0;
                 writeOut.writeInt(dwFlags);
                 writeOut.writeInt(clsid.Data1);
                 writeOut.writeShort(clsid.Data2);
@@ -1668,7 +1664,7 @@ namespace com.daltedor.common.win32
                 writeOut.writeLong(ftLastWriteTime);
                 writeOut.writeInt((int)(nFileSize >> 32));
                 writeOut.writeInt((int)(nFileSize & 4294967295L));
-                if (num != 0)
+                if (isWideFormat)
                 {
                     for (int i = 0; i < String.instancehelper_length(sFileName); i++)
                     {

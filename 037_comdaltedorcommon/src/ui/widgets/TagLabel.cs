@@ -143,8 +143,7 @@ namespace com.daltedor.common.ui.widgets
 		/// </summary>
 		internal static void setIsFocused(global::com.daltedor.common.ui.widgets.TagLabel tl, bool b)
 		{
-			int num = (b ? 1 : 0);
-			tl.isFocused = num != 0;
+			tl.isFocused = b;
 		}
 
 		internal static Label getDeleteLabel(global::com.daltedor.common.ui.widgets.TagLabel tl)

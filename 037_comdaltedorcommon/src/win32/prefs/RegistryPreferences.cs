@@ -72,11 +72,10 @@ namespace com.daltedor.common.win32.prefs
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 76, 97, 67, 105, 108, 167 })]
         private RegistryKey getRegistryKey(RootKey root, string path, bool create)
         {
-            int createFlag = create ? 1 : 0;
             RegistryKey key = new RegistryKey(root, path);
             // An existing key is returned as is. A missing one is created only when create is
             // true.
-            if (!key.exists() && createFlag != 0)
+            if (!key.exists() && create)
             {
                 key.create();
             }
@@ -327,11 +326,10 @@ namespace com.daltedor.common.win32.prefs
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 90, 129, 67, 127, 1 })]
         public virtual void putBoolean(string valueName, bool value)
         {
-            int flag = value ? 1 : 0;
             RegistryKey key = this._key;
             RegistryValue.__n3f1040d18b54b1c2cd1e4b5e();
             // Stored as integer 0 or 1 to match getBoolean, which reads only 1 as true.
-            key.setValue(new RegistryValue(valueName, flag == 0 ? 0 : 1));
+            key.setValue(new RegistryValue(valueName, value ? 1 : 0));
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
