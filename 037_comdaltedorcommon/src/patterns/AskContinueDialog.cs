@@ -209,13 +209,11 @@ namespace com.daltedor.common.patterns
 		})]
         public AskContinueDialog(bool throwOnCancel, bool throwContinueOnSkip)
         {
-            int num = throwOnCancel ? 1 : 0;
-            int num2 = throwContinueOnSkip ? 1 : 0;
             // A new dialog starts with no sticky choice, so the first error always shows the
             // dialog.
             state = ApplyForAll.OnErrorBehaviour.Continue;
-            _throwOnCancel = (0 != num);
-            _throwContinueOnSkip = (0 != num2);
+            _throwOnCancel = throwOnCancel;
+            _throwContinueOnSkip = throwContinueOnSkip;
         }
 
         [LineNumberTable(46)]
@@ -235,10 +233,9 @@ namespace com.daltedor.common.patterns
 		})]
         public virtual ApplyForAll.OnErrorBehaviour open(string caption, string message, Shell sh, bool displaySkip)
         {
-            int num = displaySkip ? 1 : 0;
             // displaySkip picks between the two OK sets; both end in cancel (Break), so closing the
             // window cancels.
-            ButtonsInfo buttonsInfo = (0 == num) ? _okOkToAllCancel : _okOkToAllSkipCancel;
+            ButtonsInfo buttonsInfo = (!displaySkip) ? _okOkToAllCancel : _okOkToAllSkipCancel;
             return open(caption, message, sh, buttonsInfo);
         }
 
@@ -296,12 +293,10 @@ namespace com.daltedor.common.patterns
             public virtual void run()
             {
                 int flags = 0;
-                int[] array = this._result;
-                int num = 0;
                 ImprovedMessageDialog.staticInit();
                 // The last button id is passed as the value returned when the dialog is closed
                 // without a button.
-                array[num] = new ImprovedMessageDialog(this._shell, this._caption, null, this._message, 4, this._buttonsInfo.buttons, this._buttonsInfo.buttonIds, null, flags, this._buttonsInfo.buttonIds[this._buttonsInfo.buttonIds.Length - 1]).open();
+                this._result[0] = new ImprovedMessageDialog(this._shell, this._caption, null, this._message, 4, this._buttonsInfo.buttons, this._buttonsInfo.buttonIds, null, flags, this._buttonsInfo.buttonIds[this._buttonsInfo.buttonIds.Length - 1]).open();
             }
         }
     }

@@ -118,12 +118,11 @@ namespace com.daltedor.common.patterns
 		})]
         public virtual ApplyForAll.OnErrorBehaviour onError(object item, os.Exception t, bool isLastItem)
         {
-            int num = isLastItem ? 1 : 0;
             this.setErrorOccurred();
             string errorMessage = this.getErrorMessage(item, t);
             // With Never, and with ExceptLast on the last item, it only shows the error and
             // returns Break, since there is no next item to continue to.
-            if (this._askContinue == AskContinueOnError.AskContinue._never || (0 != num && this._askContinue == AskContinueOnError.AskContinue._exceptLast))
+            if (this._askContinue == AskContinueOnError.AskContinue._never || (isLastItem && this._askContinue == AskContinueOnError.AskContinue._exceptLast))
             {
                 JUIUtil.openErrorMessageBox(this.getCaption(), errorMessage, this.getDialogsShell());
                 return ApplyForAll.OnErrorBehaviour.Break;
@@ -132,7 +131,7 @@ namespace com.daltedor.common.patterns
             // separator JTextUtil.NewLine.
             string text = new java.lang.StringBuilder(java.lang.String.valueOf(errorMessage)).append(JTextUtil.NewLine).append(this.getContinueQuestion()).toString();
             int[] array = new int[1];
-            JUIUtil.syncExec(new AskContinueOnError.AskContinueRunnable(this, 0 != num, array, text));
+            JUIUtil.syncExec(new AskContinueOnError.AskContinueRunnable(this, isLastItem, array, text));
             // With the last-item shift in AskContinueRunnable, index 0 means AlwaysContinue, 1 means Continue and
             // anything else means Break.
             return (array[0] == 0) ? ApplyForAll.OnErrorBehaviour.AlwaysContinue : ((array[0] == 1) ? ApplyForAll.OnErrorBehaviour.Continue : ApplyForAll.OnErrorBehaviour.Break);
@@ -180,10 +179,9 @@ namespace com.daltedor.common.patterns
 		})]
         public virtual void run(object item, bool isLastItem)
         {
-            int num = isLastItem ? 1 : 0;
             // Must be set before run(item) so subclasses that check isLastItem() see the current
             // item.
-            this._isLastItem = (0 != num);
+            this._isLastItem = isLastItem;
             this.run(item);
             // Reached only when run(item) didn't throw; on an exception the item isn't added.
             this.addHandledItem(item);
@@ -212,9 +210,8 @@ namespace com.daltedor.common.patterns
 			})]
             internal AskContinueRunnable(AskContinueOnError owner, bool isLastItem, int[] result, string message)
             {
-                int num = isLastItem ? 1 : 0;
                 this._owner = owner;
-                this._isLastItem = (0 != num);
+                this._isLastItem = isLastItem;
                 this._result = result;
                 this._message = message;
             }
@@ -237,13 +234,9 @@ namespace com.daltedor.common.patterns
                 this._result[0] = JUIUtil.getMsgDialog(this._owner.getCaption(), this._message, 4, buttons, buttonId, this._owner.getDialogsShell(), buttonId).open();
                 if (this._isLastItem)
                 {
-                    int[] array = this._result;
-                    int num = 0;
-                    int[] array3 = array;
-                    int num2 = num;
                     // Shift the last-item answer by one so it lines up with the full set: index 0
                     // becomes 1 (Continue) and 1 becomes 2 (Break).
-                    array3[num2] = array3[num2] + 1;
+                    this._result[0] = this._result[0] + 1;
                 }
             }
         }
