@@ -11,13 +11,13 @@ namespace Daltedor.WebBrowser
 		/// </summary>
 		public string GetCookies(string url)
 		{
-			int num = 0;
-			if (!Win32.InternetGetCookieEx(url, null, null, ref num, 8192, IntPtr.Zero))
+			int size = 0;
+			if (!Win32.InternetGetCookieEx(url, null, null, ref size, 8192, IntPtr.Zero))
 			{
 				return null;
 			}
-			StringBuilder stringBuilder = new StringBuilder(num);
-			if (!Win32.InternetGetCookieEx(url, null, stringBuilder, ref num, 8192, IntPtr.Zero))
+			StringBuilder stringBuilder = new StringBuilder(size);
+			if (!Win32.InternetGetCookieEx(url, null, stringBuilder, ref size, 8192, IntPtr.Zero))
 			{
 				return null;
 			}

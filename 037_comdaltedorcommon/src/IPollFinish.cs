@@ -14,7 +14,7 @@ namespace com.daltedor.common
 			[LineNumberTable(new byte[] { 159, 136, 162, 103, 99, 101, 116, 104, 227, 61, 245, 70, 112, 98, 230, 55, 236, 75 }), MethodImpl(MethodImplOptions.NoInlining)]
 			public static void timedWaitForFinish(IPollFinish op, long timeout)
 			{
-				long num = java.lang.System.currentTimeMillis();
+				long start = java.lang.System.currentTimeMillis();
 				while (!op.operationChainFinished())
 				{
 					for (int i = 0; i < 1000 && !op.operationChainFinished(); i++)
@@ -31,7 +31,7 @@ namespace com.daltedor.common
 					
 					// A negative timeout waits without limit; the check runs only between event
 					// batches, so the wait can overrun it.
-					if (timeout >= 0 && java.lang.System.currentTimeMillis() > num + timeout)
+					if (timeout >= 0 && java.lang.System.currentTimeMillis() > start + timeout)
 					{
 						return;
 					}

@@ -62,11 +62,11 @@ namespace com.daltedor.common
 			// Returns a fresh copy each call, so callers that change the result cannot alter the
 			// shared array.
 			ImgType[] array = allValues;
-			int num = 0;
-			int num2 = array.Length;
-			ImgType[] array2 = new ImgType[num2];
-			ByteCodeHelper.arraycopy_fast((Array)array, num, (Array)array2, 0, num2);
-			return array2;
+			int offset = 0;
+			int length = array.Length;
+			ImgType[] copy = new ImgType[length];
+			ByteCodeHelper.arraycopy_fast((Array)array, offset, (Array)copy, 0, length);
+			return copy;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
