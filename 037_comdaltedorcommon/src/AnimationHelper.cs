@@ -136,8 +136,8 @@ namespace com.daltedor.common
 		{
 			// Frames already disposed are skipped, so calling dispose more than once does no harm.
 			global::org.eclipse.swt.graphics.Image[] images = _loadinAnimationImages;
-			int num = images.Length;
-			for (int i = 0; i < num; i++)
+			int count = images.Length;
+			for (int i = 0; i < count; i++)
 			{
 				global::org.eclipse.swt.graphics.Image image = images[i];
 				if (!image.isDisposed())

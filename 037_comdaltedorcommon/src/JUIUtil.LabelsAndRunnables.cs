@@ -146,14 +146,14 @@ namespace com.daltedor.common
 			}
 			// This is the base flag set passed to RedrawWindow. Passing all adds one more flag to
 			// it.
-			int num2 = 1285;
+			int flags = 1285;
 			if (num != 0)
 			{
-				num2 |= 128;
+				flags |= 128;
 			}
 			// rect stays null when there is no parent or the control lies fully outside the client
 			// area. With a null rectangle RedrawWindow covers the whole client area.
-			OS.RedrawWindow(ctl.handle, rect, 0L, num2);
+			OS.RedrawWindow(ctl.handle, rect, 0L, flags);
 		}
 
 		[LineNumberTable(new byte[]
@@ -196,22 +196,22 @@ namespace com.daltedor.common
 			try
 			{
 				FontMetrics fontMetrics = gc.getFontMetrics();
-				int num = fontMetrics.getAverageCharWidth();
+				int charWidth = fontMetrics.getAverageCharWidth();
 				// When the metrics report a zero average width, the width from the first FontData
 				// is used instead.
-				if (num == 0)
+				if (charWidth == 0)
 				{
 					FontData[] fontData = ctrl.getFont().getFontData();
 					if (fontData.Length > 0)
 					{
-						num = fontData[0].data.lfWidth;
+						charWidth = fontData[0].data.lfWidth;
 					}
 				}
 				// Falls back to defaultValue when no usable character width is found or the
 				// control has no positive width yet, for example before layout.
-				if (num > 0 && ctrl.getBounds() != null && ctrl.getBounds().width > 0)
+				if (charWidth > 0 && ctrl.getBounds() != null && ctrl.getBounds().width > 0)
 				{
-					result = (ctrl.getBounds().width / num);
+					result = (ctrl.getBounds().width / charWidth);
 				}
 				else
 				{

@@ -284,8 +284,8 @@ namespace com.daltedor.common
 			else
 			{
 				global::org.eclipse.swt.widgets.Control[] children = control.getChildren();
-				int num = children.Length;
-				for (int i = 0; i < num; i++)
+				int count = children.Length;
+				for (int i = 0; i < count; i++)
 				{
 					global::org.eclipse.swt.widgets.Control child = children[i];
 					if (child is global::org.eclipse.swt.widgets.Composite)
@@ -332,8 +332,8 @@ namespace com.daltedor.common
 			if (control is global::org.eclipse.swt.widgets.Composite)
 			{
 				global::org.eclipse.swt.widgets.Control[] children = ((global::org.eclipse.swt.widgets.Composite)control).getChildren();
-				int num = children.Length;
-				for (int i = 0; i < num; i++)
+				int count = children.Length;
+				for (int i = 0; i < count; i++)
 				{
 					global::org.eclipse.swt.widgets.Control child = children[i];
 					addFocusRecursive(child, focusListener);
@@ -352,8 +352,8 @@ namespace com.daltedor.common
 			if (control is global::org.eclipse.swt.widgets.Composite)
 			{
 				global::org.eclipse.swt.widgets.Control[] children = ((global::org.eclipse.swt.widgets.Composite)control).getChildren();
-				int num = children.Length;
-				for (int i = 0; i < num; i++)
+				int count = children.Length;
+				for (int i = 0; i < count; i++)
 				{
 					global::org.eclipse.swt.widgets.Control child = children[i];
 					setEnabledRecurse(child, enabled);
@@ -422,13 +422,13 @@ namespace com.daltedor.common
 
 		public static int openQuestionMessageBox(string title, string message, global::org.eclipse.swt.widgets.Shell parent, bool showWarning, bool showCancel, int defaultButton)
 		{
-			string[] array = showCancel ? _yesNoCancelLabels : _yesNoLabels;
+			string[] labels = showCancel ? _yesNoCancelLabels : _yesNoLabels;
 			// Closing the dialog counts as button 2 when a cancel button is shown and as button 1
 			// otherwise.
-			int num = showMessageDialog(parent, title, null, message, showWarning ? 4 : 3, array, null, defaultButton, showCancel ? 2 : 1);
+			int button = showMessageDialog(parent, title, null, message, showWarning ? 4 : 3, labels, null, defaultButton, showCancel ? 2 : 1);
 			// Maps the pressed button index to SWT style codes: 0 gives 64, 1 gives 128, and any
 			// other index, including the cancel button or closing the dialog, gives 256.
-			return (num != 0) ? ((num != 1) ? 256 : 128) : 64;
+			return (button != 0) ? ((button != 1) ? 256 : 128) : 64;
 		}
 
 		public static int showMessageDialog(global::org.eclipse.swt.widgets.Shell sh, string dialogTitle, global::org.eclipse.swt.graphics.Image dialogTitleImage, string dialogMessage, int dialogImageType, string[] dialogButtonLabels, string[] hyperlinks, int defaultIndex, int closeChoice)

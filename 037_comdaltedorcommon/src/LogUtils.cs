@@ -109,8 +109,8 @@ namespace com.daltedor.common
         public static void flush(Logger log)
         {
             java.util.logging.Handler[] handlers = log.getHandlers();
-            int num = handlers.Length;
-            for (int i = 0; i < num; i++)
+            int count = handlers.Length;
+            for (int i = 0; i < count; i++)
             {
                 java.util.logging.Handler handler = handlers[i];
                 handler.flush();

@@ -88,7 +88,7 @@ namespace com.daltedor.common
 			}
 			else
 			{
-                bool flag = false;
+                bool waited = false;
 				while (true)
 				{
 					if (checkIfOpen(setIsOpen, waitParams))
@@ -100,9 +100,9 @@ namespace com.daltedor.common
 					Job.execPendingSyncJobs();
 					JFileUtil.sleep(1L);
 					// The result is true only if at least one wait cycle happened.
-					flag = true;
+					waited = true;
 				}
-				result = flag;
+				result = waited;
 			}
 			return result;
 		}
@@ -156,7 +156,7 @@ namespace com.daltedor.common
 		{
 			// Pumps UI events until the dialog closes or millis elapse; for example millis 5000
 			// stops about five seconds after the call.
-			for (long num = java.lang.System.currentTimeMillis() + millis; _isProcessingDialog && !dlg.isClosed() && java.lang.System.currentTimeMillis() < num; java.lang.Thread.@yield())
+			for (long deadline = java.lang.System.currentTimeMillis() + millis; _isProcessingDialog && !dlg.isClosed() && java.lang.System.currentTimeMillis() < deadline; java.lang.Thread.@yield())
 			{
 				// At most 1000 events are dispatched per pass before yielding; an empty event
 				// queue causes a 1 ms sleep and a recheck of the deadline.

@@ -24,17 +24,17 @@ namespace com.daltedor.common
         {
             // When the username is fixed, a single space stands in for it. Its length is 1 before
             // the whole check is done, so only the password decides the result.
-            string text = " ";
+            string username = " ";
 
             if (_usernameText != null)
             {
-                text = java.lang.String.instancehelper_trim(_usernameText.getText());
+                username = java.lang.String.instancehelper_trim(_usernameText.getText());
             }
 
             // This needs the password field to exist. It is created in createDialogArea and
             // create() runs that before the first call.
-            string text2 = java.lang.String.instancehelper_trim(_passwordText.getText());
-            getButton(0).setEnabled(java.lang.String.instancehelper_length(text2) > 0 && java.lang.String.instancehelper_length(text) > 0);
+            string password = java.lang.String.instancehelper_trim(_passwordText.getText());
+            getButton(0).setEnabled(java.lang.String.instancehelper_length(password) > 0 && java.lang.String.instancehelper_length(username) > 0);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 133, 130, 106, 104, 104, 105 })]
