@@ -50,11 +50,10 @@ namespace com.daltedor.common
 		{
 			global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
 			global::com.daltedor.common.win32.prefs.IPreferences[] array = global::com.daltedor.common.win32.prefs.RegistryPreferences.acrobatRoot;
-			global::com.daltedor.common.win32.prefs.IPreferences[] array2 = array;
-			int num = array2.Length;
+			int num = array.Length;
 			for (int i = 0; i < num; i++)
 			{
-				global::com.daltedor.common.win32.prefs.IPreferences preferences = array2[i];
+				global::com.daltedor.common.win32.prefs.IPreferences preferences = array[i];
 				// Every child name under each registry root counts as a candidate version string.
 				arrayList.addAll(global::java.util.Arrays.asList(preferences.childrenNames()));
 			}

@@ -43,11 +43,10 @@ namespace com.daltedor.common
 							global::java.lang.Integer.valueOf(array.Length),
 							key
 						}));
-				object[] array2 = (object[])array;
-				int num = array2.Length;
+				int num = array.Length;
 				for (int i = 0; i < num; i++)
 				{
-					object instance = array2[i];
+					object instance = array[i];
 					ExtensionPointInstantiator.Log.log(global::java.util.logging.Level.SEVERE, global::java.lang.Object.instancehelper_getClass((object)instance).getName());
 				}
 				return null;
@@ -91,17 +90,15 @@ namespace com.daltedor.common
 			global::org.eclipse.core.runtime.IExtensionPoint extensionPoint = extensionRegistry.getExtensionPoint(key);
 			// A missing extension point gives an empty result rather than an error.
 			global::org.eclipse.core.runtime.IExtension[] extensions = (extensionPoint != null) ? extensionPoint.getExtensions() : new global::org.eclipse.core.runtime.IExtension[0];
-			global::org.eclipse.core.runtime.IExtension[] array = (global::org.eclipse.core.runtime.IExtension[])extensions;
-			int num = array.Length;
+			int num = extensions.Length;
 			for (int i = 0; i < num; i++)
 			{
-				global::org.eclipse.core.runtime.IExtension extension = array[i];
+				global::org.eclipse.core.runtime.IExtension extension = extensions[i];
 				global::org.eclipse.core.runtime.IConfigurationElement[] configurationElements = extension.getConfigurationElements();
-				global::org.eclipse.core.runtime.IConfigurationElement[] array2 = (global::org.eclipse.core.runtime.IConfigurationElement[])configurationElements;
-				int num2 = array2.Length;
+				int num2 = configurationElements.Length;
 				for (int j = 0; j < num2; j++)
 				{
-					global::org.eclipse.core.runtime.IConfigurationElement element = array2[j];
+					global::org.eclipse.core.runtime.IConfigurationElement element = configurationElements[j];
 					try
 					{
 						if (element != null)
@@ -176,11 +173,10 @@ namespace com.daltedor.common
 			// cached.
 			global::com.daltedor.common.patterns.ListenerContainer listenerContainer = new global::com.daltedor.common.patterns.ListenerContainer(cls, (global::com.daltedor.common.patterns.ListenerInvoker)null, logger);
 			object[] array = global::com.daltedor.common.ExtensionPointInstantiator.createInstancesOf(cls, key);
-			object[] array2 = array;
-			int num = array2.Length;
+			int num = array.Length;
 			for (int i = 0; i < num; i++)
 			{
-				object eventListener = array2[i];
+				object eventListener = array[i];
 				listenerContainer.addListener(eventListener);
 			}
 			return listenerContainer;

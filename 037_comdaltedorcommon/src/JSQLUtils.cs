@@ -66,11 +66,10 @@ namespace com.daltedor.common
                 return global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Neq.getSQLOperator());
             }
             int num = 0;
-            string[] array = values;
-            int num2 = array.Length;
+            int num2 = values.Length;
             for (int i = 0; i < num2; i++)
             {
-                string text = array[i];
+                string text = values[i];
                 // The sign gives the column value relative to the filter value, so negative means
                 // the column value is smaller.
                 int num3 = ((CompareMethod.AsInt == howToCompare) ? JSQLUtils.matchesAsInt(text, valueToCompareTo, op) : global::java.lang.String.instancehelper_compareToIgnoreCase(text, valueToCompareTo));

@@ -291,8 +291,7 @@ namespace com.daltedor.common
 
 		private static global::System.Boolean checkDelimiter(global::System.Char c, global::System.Char[] key, global::System.Char[] delim)
 		{
-			global::System.Char[] array = key;
-			foreach (global::System.Char c2 in array)
+			foreach (global::System.Char c2 in key)
 			{
 				if (c == c2)
 				{
@@ -316,8 +315,7 @@ namespace com.daltedor.common
 			while (iterator.hasNext())
 			{
 				global::com.daltedor.contentlibrary.KeyValue keyValue = (global::com.daltedor.contentlibrary.KeyValue)(object)iterator.next();
-				global::System.String[] array = domains;
-				foreach (global::System.String domain in array)
+				foreach (global::System.String domain in domains)
 				{
 					global::System.String text2 = new global::java.lang.StringBuilder().append((object)text).append("/")
 						.toString();
@@ -606,8 +604,7 @@ namespace com.daltedor.common
 
 		public static global::System.Boolean isAuthenticated(global::System.String[] cookies)
 		{
-			global::System.String[] array = cookies;
-			foreach (global::System.String text in array)
+			foreach (global::System.String text in cookies)
 			{
 				// A cookie counts as a sign-in cookie when its name starts with FedAuth or
 				// SPOIDCRL, compared as an ordinal, case-sensitive prefix.

@@ -23,12 +23,11 @@ public partial class JColl : Object
 
 	[MethodImpl(MethodImplOptions.NoInlining)] public static Map addAll(Map map, object[] items, Transformer getKey)
 	{
-		object[] array = items;
 		// items must not be null. When two items give the same key, the later one replaces the
 		// earlier entry.
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < items.Length; i++)
 		{
-			object objItem = array[i];
+			object objItem = items[i];
 			map.put(getKey.transform(objItem), objItem);
 		}
 		return map;
@@ -209,10 +208,9 @@ public partial class JColl : Object
 		// transformer is applied only to accepted elements.
 		if (input != null)
 		{
-			object[] array = input;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < input.Length; i++)
 			{
-				object objItem = array[i];
+				object objItem = input[i];
 				if (predicate == null || predicate.evaluate(objItem))
 				{
 					output.add(transofrm.transform(objItem));
@@ -523,10 +521,9 @@ public partial class JColl : Object
 		// A null array or a null predicate gives false.
 		if (inputIterable != null && predicate != null)
 		{
-			object[] array = inputIterable;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < inputIterable.Length; i++)
 			{
-				object item = array[i];
+				object item = inputIterable[i];
 				if (predicate.evaluate(item))
 				{
 					return true;
@@ -541,10 +538,9 @@ public partial class JColl : Object
 		// A null array or a null predicate gives true, the same as an empty array.
 		if (inputIterable != null && predicate != null)
 		{
-			object[] array = inputIterable;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < inputIterable.Length; i++)
 			{
-				object item = array[i];
+				object item = inputIterable[i];
 				if (!predicate.evaluate(item))
 				{
 					return false;
@@ -564,10 +560,9 @@ public partial class JColl : Object
 		// A null items array adds nothing. Null entries inside items are added as they are.
 		if (items != null)
 		{
-			object[] array = items;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < items.Length; i++)
 			{
-				object item = array[i];
+				object item = items[i];
 				cnt.add(item);
 			}
 		}
@@ -843,10 +838,9 @@ public partial class JColl : Object
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)] public static bool contains(object[] input, object item)
 	{
-		object[] array = input;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < input.Length; i++)
 		{
-			object element = array[i];
+			object element = input[i];
 			if (item != null && item.Equals(element) || item == element)
 			{
 				return true;
@@ -1031,10 +1025,9 @@ public partial class JColl : Object
 	[MethodImpl(MethodImplOptions.NoInlining)] public static System.IComparable max(System.IComparable[] values)
 	{
 		System.IComparable maximum = null;
-		System.IComparable[] array = values;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < values.Length; i++)
 		{
-			System.IComparable val = array[i];
+			System.IComparable val = values[i];
 			maximum = JColl.max(maximum, val);
 		}
 		return maximum;
@@ -1058,10 +1051,9 @@ public partial class JColl : Object
 	[MethodImpl(MethodImplOptions.NoInlining)] public static System.IComparable min(System.IComparable[] values)
 	{
 		System.IComparable minimum = null;
-		System.IComparable[] array = values;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < values.Length; i++)
 		{
-			System.IComparable val = array[i];
+			System.IComparable val = values[i];
 			minimum = JColl.min(minimum, val);
 		}
 		return minimum;

@@ -267,11 +267,10 @@ namespace com.daltedor.common.collections
         [Signature("([TT;)V")]
         public virtual void addOrUpdateAll(object[] items)
         {
-            object[] array = items;
-            int num = array.Length;
+            int num = items.Length;
             for (int i = 0; i < num; i++)
             {
-                object item = array[i];
+                object item = items[i];
                 addOrUpdate(item);
             }
         }
@@ -281,11 +280,10 @@ namespace com.daltedor.common.collections
         [Signature("([TT;)V")]
         public virtual void remove(object[] items)
         {
-            object[] array = items;
-            int num = array.Length;
+            int num = items.Length;
             for (int i = 0; i < num; i++)
             {
-                object item = array[i];
+                object item = items[i];
                 remove(item);
             }
         }

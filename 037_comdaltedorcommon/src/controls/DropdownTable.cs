@@ -251,10 +251,9 @@ namespace com.daltedor.common.controls
 			table.setBackground(JUIUtil.getAppBackground());
 			// Mouse down, key down and focus out; the paint listener is added only when shown.
 			int[] array = new int[3] { 4, 1, 16 };
-			int[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < array.Length; i++)
 			{
-				int eventType = array2[i];
+				int eventType = array[i];
 				table.addListener(eventType, tableListener);
 			}
 			table.setLinesVisible(false);
