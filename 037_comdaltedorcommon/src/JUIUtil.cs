@@ -84,9 +84,8 @@ namespace com.daltedor.common
 
 		public static global::org.eclipse.swt.graphics.Color getCSSColor(string name, global::org.eclipse.swt.graphics.Color def)
 		{
-			bool flag = cssGlobalColors == null;
 			global::org.eclipse.swt.graphics.Color expr_0E;
-			if (flag)
+			if (cssGlobalColors == null)
 			{
 				expr_0E = def;
 			}
@@ -173,9 +172,8 @@ namespace com.daltedor.common
 
 		public static global::org.eclipse.swt.graphics.Image createScaledImage(global::org.eclipse.swt.graphics.Image image, int width, int height)
 		{
-			bool flag = image == null;
 			global::org.eclipse.swt.graphics.Image result;
-			if (flag)
+			if (image == null)
 			{
 				result = null;
 			}
@@ -275,9 +273,8 @@ namespace com.daltedor.common
 		{
 			// A parent that refuses the colours stops the descent, so its whole subtree keeps its
 			// own colours. Each child composite decides the same for its own subtree.
-			bool flag = !setParentBackground(control, bgColor, fgColor);
 			bool result;
-			if (flag)
+			if (!setParentBackground(control, bgColor, fgColor))
 			{
 				result = false;
 			}
@@ -306,9 +303,8 @@ namespace com.daltedor.common
 		{
 			// Controls tagged with NO_INHERIT_BACKGROUND are left alone, and a null background
 			// skips the control entirely; a null foreground changes only the background.
-			bool flag = c == null || bgColor == null || c.getData(NO_INHERIT_BACKGROUND) != null;
 			bool result;
-			if (flag)
+			if (c == null || bgColor == null || c.getData(NO_INHERIT_BACKGROUND) != null)
 			{
 				result = false;
 			}

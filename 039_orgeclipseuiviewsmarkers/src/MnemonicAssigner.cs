@@ -120,9 +120,8 @@ namespace org.eclipse.ui.views.markers
 		public static char getMnemonic(string inputString)
 		{
 			int ampersandIndex = MnemonicAssigner.getAmpersandIndex(inputString);
-			bool flag = ampersandIndex < inputString.Length - 1;
 			char result;
-			if (flag)
+			if (ampersandIndex < inputString.Length - 1)
 			{
 				result = inputString[ampersandIndex + 1];
 			}
