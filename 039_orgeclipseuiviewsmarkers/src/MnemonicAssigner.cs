@@ -48,9 +48,8 @@ namespace org.eclipse.ui.views.markers
 		{
 			// A given mnemonic is kept only if its letter is not reserved yet.
 			char mnemonic = getMnemonic(inputString);
-			bool flag = mnemonic != '\0' && !isReserved(mnemonic);
 			string result;
-			if (flag)
+			if (mnemonic != '\0' && !isReserved(mnemonic))
 			{
 				result = inputString;
 			}
