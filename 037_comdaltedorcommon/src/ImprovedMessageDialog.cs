@@ -109,17 +109,17 @@ namespace com.daltedor.common
 			Iterator iterator = buttons.iterator();
 			while (iterator.hasNext())
 			{
-				string text = (string)iterator.next();
+				string buttonLabel = (string)iterator.next();
 				bool isCheckBox = false;
-				string text2;
-				if (text.StartsWith(MSGDLG_CHECKBOX_PREFIX, StringComparison.Ordinal))
+				string caption;
+				if (buttonLabel.StartsWith(MSGDLG_CHECKBOX_PREFIX, StringComparison.Ordinal))
 				{
-					text2 = text.Substring(MSGDLG_CHECKBOX_PREFIX.Length);
+					caption = buttonLabel.Substring(MSGDLG_CHECKBOX_PREFIX.Length);
 					isCheckBox = true;
 				}
-				else if (text.StartsWith(MSGDLG_RADIO_PREFIX, StringComparison.Ordinal))
+				else if (buttonLabel.StartsWith(MSGDLG_RADIO_PREFIX, StringComparison.Ordinal))
 				{
-					text2 = text.Substring(MSGDLG_RADIO_PREFIX.Length);
+					caption = buttonLabel.Substring(MSGDLG_RADIO_PREFIX.Length);
 				}
 				else
 				{
@@ -137,7 +137,7 @@ namespace com.daltedor.common
 				}
 				Button button = new Button(composite, isCheckBox ? SWT.CHECK : SWT.RADIO);
 				this._toggleButtons.add(button);
-				button.setText(text2);
+				button.setText(caption);
 				if (usePlaceHolder)
 				{
 					// Indent is added after the placeholder label was laid out, so only the toggle
@@ -434,16 +434,16 @@ namespace com.daltedor.common
 				label.setText("");
 				gridDataFactory2.applyTo(label);
 				Hyperlink hyperlink = new Hyperlink(composite, 0);
-				string text2 = "";
+				string linksText = "";
 				string[] hyperLinks = this._hyperLinks;
 				for (int j = 0; j < hyperLinks.Length; j++)
 				{
-					string text3 = hyperLinks[j];
+					string link = hyperLinks[j];
 					// Each link is followed by a line break, and all of them go into one Hyperlink
 					// widget.
-					text2 = new StringBuilder().append(text2).append(text3).append(JTextUtil.NewLine).toString();
+					linksText = new StringBuilder().append(linksText).append(link).append(JTextUtil.NewLine).toString();
 				}
-				hyperlink.setText(text2);
+				hyperlink.setText(linksText);
 				hyperlink.setForeground(Display.getDefault().getSystemColor(9));
 				gridDataFactory2.indent(ImprovedMessageDialog.INDENT_IN_PIXELS, 0);
 				gridDataFactory2.grab(true, false);
@@ -456,9 +456,9 @@ namespace com.daltedor.common
 				GridData gridData = (GridData)this.imageLabel.getLayoutData();
 				// Image width plus 5 unscaled pixels, used as both hint and minimum so the column
 				// never shrinks; a 32-pixel icon gives 37.
-				int num = image.getBounds().width + 5;
-				gridData.widthHint = num;
-				gridData.minimumWidth = num;
+				int width = image.getBounds().width + 5;
+				gridData.widthHint = width;
+				gridData.minimumWidth = width;
 			}
 			return control;
 		}

@@ -84,16 +84,16 @@ namespace com.daltedor.common
 
 		public static global::org.eclipse.swt.graphics.Color getCSSColor(string name, global::org.eclipse.swt.graphics.Color def)
 		{
-			global::org.eclipse.swt.graphics.Color expr_0E;
+			global::org.eclipse.swt.graphics.Color color;
 			if (cssGlobalColors == null)
 			{
-				expr_0E = def;
+				color = def;
 			}
 			else
 			{
-				expr_0E = cssGlobalColors.getColor(name, def);
+				color = cssGlobalColors.getColor(name, def);
 			}
-			return expr_0E;
+			return color;
 		}
 
 		public static object syncExec(global::com.daltedor.common.RunnableWithResult task)

@@ -56,10 +56,10 @@ namespace org.eclipse.ui.views.markers
 			else
 			{
 				string text = withoutMnemonic(inputString);
-				int num = -1;
-				int num2 = -1;
+				int bestIndex = -1;
+				int bestScore = -1;
 				// 1 while the scan is at a word start, and the start of the text counts as one.
-				int num3 = 1;
+				int wordStart = 1;
 				for (int i = 0; i < text.Length; i++)
 				{
 					char c = text[i];
@@ -67,32 +67,32 @@ namespace org.eclipse.ui.views.markers
 					{
 						// Score: upper case adds 1 and a word start adds 2. The first valid,
 						// unreserved character ends the scan either way.
-						int num4 = 0;
+						int score = 0;
 						if (Character.isUpperCase(c))
 						{
-							num4++;
+							score++;
 						}
-						if (num3 != 0)
+						if (wordStart != 0)
 						{
-							num4 += 2;
+							score += 2;
 						}
-						if (num4 <= num2)
+						if (score <= bestScore)
 						{
 							break;
 						}
-						num = i;
-						num2 = num4;
+						bestIndex = i;
+						bestScore = score;
 						break;
 					}
 					else
 					{
-						num3 = (Character.isWhitespace(c) ? 1 : 0);
+						wordStart = (Character.isWhitespace(c) ? 1 : 0);
 					}
 				}
-				if (num >= 0)
+				if (bestIndex >= 0)
 				{
 					// Example: "Save As" with 's' reserved and 'a' valid gives "S&ave As".
-					result = new StringBuilder(String.valueOf(text.Substring(0, num))).append('&').append(text.Substring(num)).toString();
+					result = new StringBuilder(String.valueOf(text.Substring(0, bestIndex))).append('&').append(text.Substring(bestIndex)).toString();
 				}
 				else
 				{

@@ -65,21 +65,21 @@ namespace com.daltedor.common.controls
 					base.setVisible(num != 0);
 					return;
 				}
-				bool num2 = (getStyle() & 0x4000000) != 0;
+				bool rightToLeft = (getStyle() & 0x4000000) != 0;
 				// Removed before adding so repeated showings never register the paint listener
 				// twice.
 				table.removeListener(42, tableListener);
 				table.addListener(42, tableListener);
-				int num3 = table.getItemCount();
+				int rows = table.getItemCount();
 				// An empty table still reserves visibleItemsCount rows of height.
-				num3 = ((num3 != 0) ? Math.min(visibleItemsCount, num3) : visibleItemsCount);
-				int num4 = table.getItemHeight() * num3;
+				rows = ((rows != 0) ? Math.min(visibleItemsCount, rows) : visibleItemsCount);
+				int tableHeight = table.getItemHeight() * rows;
 				// One extra pixel when every item fits, taken back from the shell height below.
-				int num5 = ((table.getItemCount() > visibleItemsCount) ? 0 : 1);
-				num4 += num5;
-				if (num3 <= visibleItemsCount && table.getHorizontalBar() != null && !table.getHorizontalBar().isVisible())
+				int extraPixel = ((table.getItemCount() > visibleItemsCount) ? 0 : 1);
+				tableHeight += extraPixel;
+				if (rows <= visibleItemsCount && table.getHorizontalBar() != null && !table.getHorizontalBar().isVisible())
 				{
-					num4 -= table.getHorizontalBar().getSize().y;
+					tableHeight -= table.getHorizontalBar().getSize().y;
 				}
 				if (table.getColumnCount() == 0)
 				{
@@ -97,7 +97,7 @@ namespace com.daltedor.common.controls
 				}
 				getDisplay();
 				Rectangle clientArea = getParent().getMonitor().getClientArea();
-				Point point = table.computeSize(-1, num4, false);
+				Point point = table.computeSize(-1, tableHeight, false);
 				if (point.x > clientArea.width)
 				{
 					// Narrowed to the screen, so room is added for the horizontal scroll bar that
@@ -110,7 +110,7 @@ namespace com.daltedor.common.controls
 				}
 				point.y = Math.min(point.y, clientArea.height);
 				// Cut rows mean a vertical scroll bar; its width is taken from the table width.
-				if (point.y > table.getItemHeight() * num3 && table.getVerticalBar() != null)
+				if (point.y > table.getItemHeight() * rows && table.getVerticalBar() != null)
 				{
 					point.x -= table.getVerticalBar().getSize().x;
 				}
@@ -118,25 +118,25 @@ namespace com.daltedor.common.controls
 				table.setLocation(1, 1);
 				// The shell is 3 wider and up to 4 taller than the table, framing it at offset
 				// (1,1).
-				Point point2 = new Point(point.x + 3, point.y + 4 - num5);
+				Point shellSize = new Point(point.x + 3, point.y + 4 - extraPixel);
 				Point location = getLocation();
-				if (num2)
+				if (rightToLeft)
 				{
-					location.x -= point2.x;
+					location.x -= shellSize.x;
 				}
-				if (location.y + point2.y > clientArea.y + clientArea.height)
+				if (location.y + shellSize.y > clientArea.y + clientArea.height)
 				{
 					// Flips above the anchor when it would run off the bottom, never above y 0.
-					location.y = Math.max(0, location.y - point2.y);
+					location.y = Math.max(0, location.y - shellSize.y);
 				}
-				if (location.x + point2.x > clientArea.x + clientArea.width)
+				if (location.x + shellSize.x > clientArea.x + clientArea.width)
 				{
-					location.x = clientArea.x + clientArea.width - point2.x;
+					location.x = clientArea.x + clientArea.width - shellSize.x;
 				}
 				// Applied after the right-edge clamp, so the left edge wins on a screen too
 				// narrow.
 				location.x = Math.max(location.x, clientArea.x);
-				setBounds(location.x, location.y, point2.x, point2.y);
+				setBounds(location.x, location.y, shellSize.x, shellSize.y);
 				base.setVisible(true);
 				table.setFocus();
 			}
@@ -173,19 +173,19 @@ namespace com.daltedor.common.controls
 			GC gC = @event.gc;
 			int columnCount = table.getColumnCount();
 			// Widens the clip to the table's right edge so the line spans beyond the cell.
-			int num = clientArea.x + clientArea.width - @event.x;
-			if (num > 0)
+			int clipWidth = clientArea.x + clientArea.width - @event.x;
+			if (clipWidth > 0)
 			{
 				Region region = new Region();
 				gC.getClipping(region);
-				region.add(@event.x, @event.y - 1, num, @event.height);
+				region.add(@event.x, @event.y - 1, clipWidth, @event.height);
 				gC.setClipping(region);
 				region.dispose();
 			}
 			gC.setLineStyle(1);
 			gC.setForeground(getDisplay().getSystemColor(19));
-			int num2 = @event.y + @event.height - 1;
-			gC.drawLine(0, num2, clientArea.width, num2);
+			int lineY = @event.y + @event.height - 1;
+			gC.drawLine(0, lineY, clientArea.width, lineY);
 		}
 
 		[LineNumberTable(196)]
