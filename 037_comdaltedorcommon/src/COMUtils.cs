@@ -29,11 +29,11 @@ namespace com.daltedor.common
     /// terminates the native string.
     /// </summary>
     public static GUID IIDFromString(string lpsz){
-        int num = lpsz.Length;
-        char[] array = new char[num + 1];
-        lpsz.CopyTo(0, array, 0, num);
+        int length = lpsz.Length;
+        char[] chars = new char[length + 1];
+        lpsz.CopyTo(0, chars, 0, length);
         GUID guid = new GUID();
-        if (COM.IIDFromString(array, guid) == 0)
+        if (COM.IIDFromString(chars, guid) == 0)
         {
             return guid;
         }
@@ -45,24 +45,24 @@ namespace com.daltedor.common
     /// is separate from it.
     /// </summary>
     public static long queryInterface(GUID iid, long unk){
-        var array = new long[1];
+        var result = new long[1];
         IUnknown unknown = new IUnknown(unk);
-        unknown.QueryInterface(iid, array);
+        unknown.QueryInterface(iid, result);
         unknown.Release();
-        return array[0];
+        return result[0];
     }
 
     /// <summary>
     /// Any failing HRESULT gives 0 rather than an exception.
     /// </summary>
     public static long createCOMObject(GUID guid){
-        var array = new long[1];
-        int num = COM.CoCreateInstance(guid, 0L, 1, COM.IIDIUnknown, array);
-        if (num != 0)
+        var result = new long[1];
+        int hr = COM.CoCreateInstance(guid, 0L, 1, COM.IIDIUnknown, result);
+        if (hr != 0)
         {
             return 0L;
         }
-        return array[0];
+        return result[0];
     }
 
     /// <summary>
@@ -74,21 +74,21 @@ namespace com.daltedor.common
         {
             return null;
         }
-        bool flag = false;
-        int num;
+        bool lengthRead = false;
+        int byteLength;
         try
         {
-            num = COM.SysStringByteLen(bstr);
-            flag = true;
+            byteLength = COM.SysStringByteLen(bstr);
+            lengthRead = true;
         }
         finally
         {
-            if (!flag)
+            if (!lengthRead)
             {
                 COM.SysFreeString(bstr);
             }
         }
-        if (num == 0)
+        if (byteLength == 0)
         {
             COM.SysFreeString(bstr);
             return null;
@@ -96,9 +96,9 @@ namespace com.daltedor.common
         try
         {
             // Byte length to UTF-16 chars, rounding up: 10 bytes give 5 chars.
-            char[] array = new char[(num + 1) / 2];
-            OS.MoveMemory(array, bstr, num);
-            return new string(array);
+            char[] chars = new char[(byteLength + 1) / 2];
+            OS.MoveMemory(chars, bstr, byteLength);
+            return new string(chars);
         }
         finally
         {

@@ -211,10 +211,10 @@ namespace com.daltedor.common
 
 		public static void setCookie(global::System.String url, global::System.String cookie, global::System.String cookieName)
 		{
-			global::System.Int32 num = url.Length;
-			while (num > 8)
+			global::System.Int32 end = url.Length;
+			while (end > 8)
 			{
-				global::System.String text = url.Substring(0, num);
+				global::System.String prefix = url.Substring(0, end);
 				// When the value starts with the cookie name, the name plus one separator
 				// character is dropped. A null name, as used by removal, passes the whole header
 				// through unchanged.
@@ -222,13 +222,13 @@ namespace com.daltedor.common
 				{
 					cookie = cookie.Substring(cookieName.Length + 1);
 				}
-				global::System.Int32 num2 = Shell32Wrapper.InternetSetCookieEx(text, cookieName, cookie, 8193);
+				global::System.Int32 result = Shell32Wrapper.InternetSetCookieEx(prefix, cookieName, cookie, 8193);
 				if (LOG.isLoggable(global::java.util.logging.Level.FINE))
 				{
-					LOG.fine(new global::java.lang.StringBuilder().append("OAuthHelper: InternetSetCookieEx has returned:").append(num2)
+					LOG.fine(new global::java.lang.StringBuilder().append("OAuthHelper: InternetSetCookieEx has returned:").append(result)
 						.toString());
 				}
-				num = url.LastIndexOf('/', num - 1);
+				end = url.LastIndexOf('/', end - 1);
 			}
 		}
 
@@ -310,24 +310,24 @@ namespace com.daltedor.common
 		private static void removeWininetCookies(global::System.String url, List cookies, global::System.Boolean httpOnly)
 		{
 			global::System.String[] domains = getDomains(url);
-			global::System.String text = getURLPath(url);
+			global::System.String path = getURLPath(url);
 			Iterator iterator = cookies.iterator();
 			while (iterator.hasNext())
 			{
 				global::com.daltedor.contentlibrary.KeyValue keyValue = (global::com.daltedor.contentlibrary.KeyValue)(object)iterator.next();
 				foreach (global::System.String domain in domains)
 				{
-					global::System.String text2 = new global::java.lang.StringBuilder().append((object)text).append("/")
+					global::System.String subPath = new global::java.lang.StringBuilder().append((object)path).append("/")
 						.toString();
 					// Walks the path from the deepest level up to the root. "/sites/x" yields
 					// "/sites/x", "/sites", then "/". Math.Max keeps the last cut at "/" instead
 					// of "". An empty path yields only "/".
 					while (true)
 					{
-						global::System.Int32 num2 = text2.LastIndexOf('/', text2.Length - 1);
-						text2 = text2.Substring(0, global::System.Math.Max(num2, 1));
-						removeWininetCookie(url, keyValue, domain, text2, httpOnly);
-						if (num2 <= 0)
+						global::System.Int32 slash = subPath.LastIndexOf('/', subPath.Length - 1);
+						subPath = subPath.Substring(0, global::System.Math.Max(slash, 1));
+						removeWininetCookie(url, keyValue, domain, subPath, httpOnly);
+						if (slash <= 0)
 						{
 							break;
 						}
@@ -350,14 +350,14 @@ namespace com.daltedor.common
 				global::System.String host = new URI(url).getHost();
 				if (host != null)
 				{
-					global::System.String[] array = global::java.lang.String.instancehelper_split(host, "\\.");
-					global::System.String text = "";
-					for (global::System.Int32 num = array.Length - 1; num >= 0; num += -1)
+					global::System.String[] labels = global::java.lang.String.instancehelper_split(host, "\\.");
+					global::System.String suffix = "";
+					for (global::System.Int32 i = labels.Length - 1; i >= 0; i += -1)
 					{
-						text = new global::java.lang.StringBuilder().append(".").append(array[num])
-							.append(text)
+						suffix = new global::java.lang.StringBuilder().append(".").append(labels[i])
+							.append(suffix)
 							.toString();
-						arrayList.add((object)text);
+						arrayList.add((object)suffix);
 					}
 				}
 			}
@@ -578,23 +578,23 @@ namespace com.daltedor.common
 		public static global::System.String[] getCookieNames(global::System.String cookieHeader)
 		{
 			ArrayList arrayList = new ArrayList();
-			global::System.Int32 num = 0;
-			global::System.Char[] array = cookieHeader.ToCharArray();
+			global::System.Int32 start = 0;
+			global::System.Char[] chars = cookieHeader.ToCharArray();
 			global::System.Char[] delim = new global::System.Char[1];
 			// The loop step moves the start of the next name to just past the ';' that was found.
-			for (global::System.Int32 num2 = -1; num2 < cookieHeader.Length; num = num2 + 1)
+			for (global::System.Int32 end = -1; end < cookieHeader.Length; start = end + 1)
 			{
-				num2 = skipQuotesIndexOf(array, new global::System.Char[2]
+				end = skipQuotesIndexOf(chars, new global::System.Char[2]
 				{
 					'=',
 					';'
-				}, num2 + 1, delim);
-				if (num2 == -1)
+				}, end + 1, delim);
+				if (end == -1)
 				{
 					break;
 				}
-				((List)arrayList).add((object)global::java.lang.String.instancehelper_trim(cookieHeader.Substring(num, num2 - num)));
-				if (delim[0] == '=' && (num2 = skipQuotesIndexOf(array, ';', num2 + 1)) == -1)
+				((List)arrayList).add((object)global::java.lang.String.instancehelper_trim(cookieHeader.Substring(start, end - start)));
+				if (delim[0] == '=' && (end = skipQuotesIndexOf(chars, ';', end + 1)) == -1)
 				{
 					break;
 				}
@@ -604,11 +604,11 @@ namespace com.daltedor.common
 
 		public static global::System.Boolean isAuthenticated(global::System.String[] cookies)
 		{
-			foreach (global::System.String text in cookies)
+			foreach (global::System.String cookie in cookies)
 			{
 				// A cookie counts as a sign-in cookie when its name starts with FedAuth or
 				// SPOIDCRL, compared as an ordinal, case-sensitive prefix.
-				if (text.StartsWith("FedAuth", global::System.StringComparison.Ordinal) || text.StartsWith("SPOIDCRL", global::System.StringComparison.Ordinal))
+				if (cookie.StartsWith("FedAuth", global::System.StringComparison.Ordinal) || cookie.StartsWith("SPOIDCRL", global::System.StringComparison.Ordinal))
 				{
 					return true;
 				}
@@ -644,8 +644,8 @@ namespace com.daltedor.common
 				// The flag is written before the removal starts, so the removal runs at most once,
 				// even if it throws part way through.
 				BrowserConfiguration.config.setProperty(RemoveLoginCookiesOnFirstRun, (global::System.String)null, "false");
-				AzureApplicationInfo[] array = AzureApplicationInfo.getAzureApplicatios();
-				foreach (AzureApplicationInfo azureApplicationInfo in array)
+				AzureApplicationInfo[] applications = AzureApplicationInfo.getAzureApplicatios();
+				foreach (AzureApplicationInfo azureApplicationInfo in applications)
 				{
 					removeWininetCookies(azureApplicationInfo.LoginUrl);
 				}

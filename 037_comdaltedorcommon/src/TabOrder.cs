@@ -29,8 +29,8 @@ namespace com.daltedor.common
 			}
 			// Otherwise it counts only if its native style word (index -16) has 0x10000, the
 			// WS_TABSTOP bit, set.
-			int num = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(ctrl.handle, -16);
-			if ((num & 65536) != 0)
+			int style = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(ctrl.handle, -16);
+			if ((style & 65536) != 0)
 			{
 				return true;
 			}
@@ -85,24 +85,24 @@ namespace com.daltedor.common
 		{
 			// Flattens ctrl and its descendants in tab order, each container before its children,
 			// for example [root, A, A1, B].
-			global::org.eclipse.swt.widgets.Widget[] widgetArray1 = null;
+			global::org.eclipse.swt.widgets.Widget[] tabList = null;
 			if (isTabGroup(ctrl) && ctrl.getVisible() && ctrl.getEnabled())
 			{
-				widgetArray1 = new global::org.eclipse.swt.widgets.Widget[]
+				tabList = new global::org.eclipse.swt.widgets.Widget[]
 				{
 					ctrl
 				};
 			}
-			if (widgetArray1 == null)
+			if (tabList == null)
 			{
-				widgetArray1 = new global::org.eclipse.swt.widgets.Widget[0];
+				tabList = new global::org.eclipse.swt.widgets.Widget[0];
 			}
 			if (ctrl is global::org.eclipse.swt.widgets.Composite)
 			{
 				// A composite that is hidden, disabled or not a tab group drops its whole subtree.
-				if (widgetArray1.Length == 0)
+				if (tabList.Length == 0)
 				{
-					return widgetArray1;
+					return tabList;
 				}
 				global::org.eclipse.swt.widgets.Composite composite = (global::org.eclipse.swt.widgets.Composite) ctrl;
 				// The explicit tab list wins; the children array is the fallback.
@@ -111,22 +111,22 @@ namespace com.daltedor.common
 				{
 					controlArray = composite.getChildren();
 				}
-				for (int index1 = 0; index1 < controlArray.Length; ++index1)
+				for (int i = 0; i < controlArray.Length; ++i)
 				{
-					global::org.eclipse.swt.widgets.Control ctrl1 = controlArray[index1];
-					global::org.eclipse.swt.widgets.Widget[] widgetArray2 = computeTabList(ctrl1);
-					if (widgetArray2.Length != 0)
+					global::org.eclipse.swt.widgets.Control child = controlArray[i];
+					global::org.eclipse.swt.widgets.Widget[] childTabs = computeTabList(child);
+					if (childTabs.Length != 0)
 					{
 						// Each non-empty child result is appended by copying into a new array, so
 						// the cost grows with the square of the list size.
-						global::org.eclipse.swt.widgets.Widget[] widgetArray3 = new global::org.eclipse.swt.widgets.Widget[widgetArray1.Length + widgetArray2.Length];
-						global::System.Array.Copy(widgetArray1, 0, widgetArray3, 0, widgetArray1.Length);
-						global::System.Array.Copy(widgetArray2, 0, widgetArray3, widgetArray1.Length, widgetArray2.Length);
-						widgetArray1 = widgetArray3;
+						global::org.eclipse.swt.widgets.Widget[] merged = new global::org.eclipse.swt.widgets.Widget[tabList.Length + childTabs.Length];
+						global::System.Array.Copy(tabList, 0, merged, 0, tabList.Length);
+						global::System.Array.Copy(childTabs, 0, merged, tabList.Length, childTabs.Length);
+						tabList = merged;
 					}
 				}
 			}
-			return widgetArray1;
+			return tabList;
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -265,23 +265,23 @@ namespace com.daltedor.common
 			global::org.eclipse.swt.widgets.Widget tabGroup = computeTabGroup(ctrl);
 			global::org.eclipse.swt.widgets.Widget[] widgetArray = computeTabList(tabRoot);
 			int length = widgetArray.Length;
-			int index1;
-			for (index1 = 0; index1 < length && widgetArray[index1] != tabGroup; ++index1)
+			int index;
+			for (index = 0; index < length && widgetArray[index] != tabGroup; ++index)
 			{
 			}
 			// A tab group missing from the list, for example because it is hidden, counts as the
 			// last tab.
-			if (index1 == length)
+			if (index == length)
 			{
 				return true;
 			}
-			int num1 = fwd ? length : -1;
-			int num2 = fwd ? 1 : -1;
+			int end = fwd ? length : -1;
+			int step = fwd ? 1 : -1;
 			// Example with list [root, A, B, C] and group B: forward checks only C; backward
 			// checks A and root, but root contains ctrl and is skipped.
-			while ((index1 = index1 + num2) != num1)
+			while ((index = index + step) != end)
 			{
-				global::org.eclipse.swt.widgets.Widget w = widgetArray[index1];
+				global::org.eclipse.swt.widgets.Widget w = widgetArray[index];
 				if (!isParent(w, ctrl) && canTakeFocus(w))
 				{
 					return false;
@@ -296,11 +296,11 @@ namespace com.daltedor.common
 			// Scans from the end. Forward keeps overwriting the pick, so the earliest focusable
 			// entry wins; backward stops at the last one.
 			global::org.eclipse.swt.widgets.Widget[] widgetArray = computeTabList(getTabRoot(ctrl));
-			int num2 = widgetArray.Length - 1;
+			int i = widgetArray.Length - 1;
 			global::org.eclipse.swt.widgets.Widget widget = null;
-			while (num2 >= 0)
+			while (i >= 0)
 			{
-				global::org.eclipse.swt.widgets.Widget w = widgetArray[num2];
+				global::org.eclipse.swt.widgets.Widget w = widgetArray[i];
 				// Containers of the current pick are skipped, so in [root, A, A1] forward returns
 				// A1. The result is null when nothing can take focus.
 				if (!isParent(w, (global::org.eclipse.swt.widgets.Control) widget) && canTakeFocus(w))
@@ -311,7 +311,7 @@ namespace com.daltedor.common
 						break;
 					}
 				}
-				num2 += -1;
+				i += -1;
 			}
 			return widget;
 		}
