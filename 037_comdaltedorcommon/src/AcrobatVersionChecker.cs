@@ -15,20 +15,20 @@ namespace com.daltedor.common
   private static double getMaxVersion(global::java.util.ArrayList versions) {
     // Starting at 0.0 means an empty list, or one with no numeric entries, yields 0.0, which fails
     // the version check.
-    double num = 0.0;
+    double max = 0.0;
     global::java.util.Iterator iterator = versions.iterator();
     while (iterator.hasNext()) {
       string version = (string) iterator.next();
       // Entries that don't parse as numbers, such as "DC", are skipped rather than ending the
       // scan.
       try {
-        double num2 = global::java.lang.Double.parseDouble(version);
-        num = global::java.lang.Math.max(num, num2);
+        double parsed = global::java.lang.Double.parseDouble(version);
+        max = global::java.lang.Math.max(max, parsed);
       }
       catch (global::java.lang.NumberFormatException) {
       }
     }
-    return num;
+    return max;
   }
 
   [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 139, 130, 26 })]
@@ -49,30 +49,30 @@ namespace com.daltedor.common
 		public static bool supportsWebDav(string customerVersion)
 		{
 			global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
-			global::com.daltedor.common.win32.prefs.IPreferences[] array = global::com.daltedor.common.win32.prefs.RegistryPreferences.acrobatRoot;
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			global::com.daltedor.common.win32.prefs.IPreferences[] roots = global::com.daltedor.common.win32.prefs.RegistryPreferences.acrobatRoot;
+			int count = roots.Length;
+			for (int i = 0; i < count; i++)
 			{
-				global::com.daltedor.common.win32.prefs.IPreferences preferences = array[i];
+				global::com.daltedor.common.win32.prefs.IPreferences preferences = roots[i];
 				// Every child name under each registry root counts as a candidate version string.
 				arrayList.addAll(global::java.util.Arrays.asList(preferences.childrenNames()));
 			}
 			// The caller's version is judged like the installed ones, so it alone can make the
 			// check pass.
 			arrayList.add(customerVersion);
-			bool flag;
+			bool supported;
 			// Either check passes: the highest numeric entry is at least 10 (e.g. "9.0" and "11.0"
 			// give 11.0), or some entry equals "DC" exactly. getMaxVersion skips "DC" because it
 			// is not numeric.
 			if (com.daltedor.common.AcrobatVersionChecker.getMaxVersion(arrayList) >= 10.0 || arrayList.contains("DC"))
 			{
-				flag = true;
+				supported = true;
 			}
 			else
 			{
-				flag = false;
+				supported = false;
 			}
-			bool flag2 = flag;
+			bool flag2 = supported;
 			if (!flag2)
 			{
 				// Only the negative outcome is logged.

@@ -69,7 +69,7 @@ namespace com.daltedor.common
             RGB[] data = new[] { JUIUtil.getSystemColor(2).getRGB(), newForeground };
             // The source alpha and mask are copied, so edges keep their per-pixel transparency.
             // Alpha -1 means no global alpha.
-            ImageData imageData2 = new ImageData(bounds.width, bounds.height, 1, new PaletteData(data))
+            ImageData monoData = new ImageData(bounds.width, bounds.height, 1, new PaletteData(data))
             {
                 alpha = -1,
                 alphaData = imageData.alphaData,
@@ -80,70 +80,70 @@ namespace com.daltedor.common
             {
                 // Transparent pixels stay at index 0, since only visible pixels are set to 1
                 // below.
-                imageData2.transparentPixel = 0;
+                monoData.transparentPixel = 0;
             }
-            int[] array = new int[bounds.width];
-            int[] array2 = null;
-            ImageData imageData3 = null;
+            int[] row = new int[bounds.width];
+            int[] maskRow = null;
+            ImageData mask = null;
             if (imageData.maskData != null)
             {
-                imageData3 = imageData.getTransparencyMask();
+                mask = imageData.getTransparencyMask();
             }
-            if (imageData3 != null)
+            if (mask != null)
             {
-                array2 = new int[bounds.width];
+                maskRow = new int[bounds.width];
             }
             for (int i = 0; i < bounds.height; i++)
             {
-                imageData.getPixels(0, i, bounds.width, array, 0);
-                if (imageData3 != null)
+                imageData.getPixels(0, i, bounds.width, row, 0);
+                if (mask != null)
                 {
-                    imageData3.getPixels(0, i, bounds.width, array2, 0);
+                    mask.getPixels(0, i, bounds.width, maskRow, 0);
                 }
                 for (int j = 0; j < bounds.width; j++)
                 {
-                    int num = array[j];
-                    if (imageData.transparentPixel == -1 || num != imageData.transparentPixel)
+                    int pixel = row[j];
+                    if (imageData.transparentPixel == -1 || pixel != imageData.transparentPixel)
                     {
                         // A pixel turns to the foreground only if it is neither the transparent
                         // pixel nor masked out.
-                        if (imageData3 == null || array2[j] != 0)
+                        if (mask == null || maskRow[j] != 0)
                         {
-                            imageData2.setPixel(j, i, 1);
+                            monoData.setPixel(j, i, 1);
                         }
                     }
                 }
             }
-            return new Image(Display.getDefault(), imageData2);
+            return new Image(Display.getDefault(), monoData);
         }
 
         public virtual Image getIconImage(String name, int size, ImgType type, bool isEnabled)
         {
-            int num = JUIUtil.scale(size);
-            int imageSize = IconProvider.getImageSize(num, name);
+            int scaledSize = JUIUtil.scale(size);
+            int imageSize = IconProvider.getImageSize(scaledSize, name);
             // This key uses the unscaled size and includes the type, because recolouring depends
             // on the type.
             String key = JTextUtil.format("--icon--{0}--size-{1}--ctx-{2}--", new object[] { name, Integer.valueOf(size), type });
-            return getImage(key, num/(double) imageSize, true, type, isEnabled,
+            return getImage(key, scaledSize/(double) imageSize, true, type, isEnabled,
                 new IconStreamProvider(name, imageSize, name));
         }
 
         public virtual Image getFileTypeImage(String type, int size, ImgType imgtype, bool isEnabled)
         {
-            int num = JUIUtil.scale(size);
-            int imageSize = FileTypeProvider.getImageSize(num);
+            int scaledSize = JUIUtil.scale(size);
+            int imageSize = FileTypeProvider.getImageSize(scaledSize);
             // This key uses the scaled size instead.
-            String key = JTextUtil.format("--file-type--{0}--size-{1}--ctx-{2}--", new object[] { type, Integer.valueOf(num), imgtype });
-            return getImage(key, num/(double) imageSize, false, imgtype, isEnabled,
+            String key = JTextUtil.format("--file-type--{0}--size-{1}--ctx-{2}--", new object[] { type, Integer.valueOf(scaledSize), imgtype });
+            return getImage(key, scaledSize/(double) imageSize, false, imgtype, isEnabled,
                 new FileTypeStreamProvider(type, imageSize, type));
         }
 
         public virtual Image getInternalIconImage(String name, int size, ImgType type, bool isEnabled)
         {
-            int num = JUIUtil.scale(size);
-            int imageSize = InternalIconProvider.getImageSize(num, name);
+            int scaledSize = JUIUtil.scale(size);
+            int imageSize = InternalIconProvider.getImageSize(scaledSize, name);
             String key = JTextUtil.format("--internal-icon--{0}--size-{1}--ctx-{2}--", new object[] { name, Integer.valueOf(size), type });
-            return getImage(key, num/(double) imageSize, false, type, isEnabled,
+            return getImage(key, scaledSize/(double) imageSize, false, type, isEnabled,
                 new InternalIconStreamProvider(name, imageSize, name));
         }
 

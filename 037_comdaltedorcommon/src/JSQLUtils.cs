@@ -65,26 +65,26 @@ namespace com.daltedor.common
             {
                 return global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Neq.getSQLOperator());
             }
-            int num = 0;
-            int num2 = values.Length;
-            for (int i = 0; i < num2; i++)
+            int anyEqual = 0;
+            int count = values.Length;
+            for (int i = 0; i < count; i++)
             {
-                string text = values[i];
+                string value = values[i];
                 // The sign gives the column value relative to the filter value, so negative means
                 // the column value is smaller.
-                int num3 = ((CompareMethod.AsInt == howToCompare) ? JSQLUtils.matchesAsInt(text, valueToCompareTo, op) : global::java.lang.String.instancehelper_compareToIgnoreCase(text, valueToCompareTo));
-                if (num3 == 0)
+                int comparison = ((CompareMethod.AsInt == howToCompare) ? JSQLUtils.matchesAsInt(value, valueToCompareTo, op) : global::java.lang.String.instancehelper_compareToIgnoreCase(value, valueToCompareTo));
+                if (comparison == 0)
                 {
-                    num = 1;
+                    anyEqual = 1;
                 }
-                if (num3 == 0 && (global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Leq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Geq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Eq.getSQLOperator())) || (num3 < 0 && (global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Leq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Lt.getSQLOperator()))) || (num3 > 0 && (global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Geq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Gt.getSQLOperator()))))
+                if (comparison == 0 && (global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Leq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Geq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Eq.getSQLOperator())) || (comparison < 0 && (global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Leq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Lt.getSQLOperator()))) || (comparison > 0 && (global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Geq.getSQLOperator()) || global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Gt.getSQLOperator()))))
                 {
                     return true;
                 }
             }
-            // No value satisfied an equality or range operator. num records whether any value was
+            // No value satisfied an equality or range operator. anyEqual records whether any value was
             // equal, which decides Neq.
-            return num == 0 && global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Neq.getSQLOperator());
+            return anyEqual == 0 && global::java.lang.String.instancehelper_equals(op, global::com.daltedor.contentlibrary.CamlOperator.Neq.getSQLOperator());
         }
 
         /// <summary>

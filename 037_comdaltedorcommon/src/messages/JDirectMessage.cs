@@ -55,25 +55,25 @@ namespace com.daltedor.common.messages
             {
                 return;
             }
-            object obj;
-            Monitor.Enter(obj = globalApplicationMessageListenerLock);
+            object lockObj;
+            Monitor.Enter(lockObj = globalApplicationMessageListenerLock);
             // The flag makes the monitor be released exactly once, whether the body completes or
             // throws.
-            bool flag = false;
+            bool exited = false;
             try
             {
                 if (globalApplicationMessageListener == null)
                 {
                     globalApplicationMessageListener = listener;
                 }
-                Monitor.Exit(obj);
-                flag = true;
+                Monitor.Exit(lockObj);
+                exited = true;
             }
             finally
             {
-                if (!flag)
+                if (!exited)
                 {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(lockObj);
                 }
             }
         }
@@ -95,9 +95,9 @@ namespace com.daltedor.common.messages
         /// </summary>
         public static string handleCommand(string[] msgParams)
         {
-            string text = msgParams[0];
-            string text2 = msgParams[1];
-            string[] array = (string[])java.util.Arrays.copyOfRange(msgParams, 2, msgParams.Length);
+            string command = msgParams[0];
+            string contextKey = msgParams[1];
+            string[] args = (string[])java.util.Arrays.copyOfRange(msgParams, 2, msgParams.Length);
             ICommonMessageListener commonMessageListener = JDirectMessage.getGlobalApplicationMessageListener();
             if (commonMessageListener == null)
             {
@@ -105,13 +105,13 @@ namespace com.daltedor.common.messages
                 return "";
             }
             // A property under this key that is not a DirectMessageListener makes the cast throw.
-            DirectMessageListener directMessageListener = (DirectMessageListener)commonMessageListener.getProperties().getProperty(text2);
+            DirectMessageListener directMessageListener = (DirectMessageListener)commonMessageListener.getProperties().getProperty(contextKey);
             if (directMessageListener == null)
             {
-                Log.severe(new java.lang.StringBuilder().append("JDirectMessage failed to find listener for context: ").append(text2).toString());
+                Log.severe(new java.lang.StringBuilder().append("JDirectMessage failed to find listener for context: ").append(contextKey).toString());
                 return "";
             }
-            directMessageListener.command(text, array);
+            directMessageListener.command(command, args);
             return "";
         }
 
