@@ -27,7 +27,7 @@ namespace com.daltedor.common
         /// </summary>
         public static bool setConfigurationAttributeValue(object o, string attrName, string newValue)
         {
-            int num = 0;
+            int succeeded = 0;
             if (o != null && newValue != null)
             {
                 try
@@ -45,23 +45,23 @@ namespace com.daltedor.common
                     // Pairs are stored flat, with names at even indexes and each value at the next
                     // index. For example, {"name","A","id","7"} with attrName "NAME" sets index 1
                     // to newValue.
-                    string[] array = (string[])method3.invoke(configurationElement, new object[0], JReflectUtil.getCallerID());
-                    for (int i = 0; i < array.Length; i += 2)
+                    string[] propertiesAndValues = (string[])method3.invoke(configurationElement, new object[0], JReflectUtil.getCallerID());
+                    for (int i = 0; i < propertiesAndValues.Length; i += 2)
                     {
-                        if (global::java.lang.String.instancehelper_equalsIgnoreCase(array[i], attrName))
+                        if (global::java.lang.String.instancehelper_equalsIgnoreCase(propertiesAndValues[i], attrName))
                         {
-                            array[i + 1] = newValue;
+                            propertiesAndValues[i + 1] = newValue;
                             break;
                         }
                     }
-                    num = 1;
+                    succeeded = 1;
                 }
                 catch (global::System.Exception ex)
                 {
                     JReflectUtil.Log.log(global::java.util.logging.Level.SEVERE, "Exception caught while setting attribute value.", ex);
                 }
             }
-            return num != 0;
+            return succeeded != 0;
         }
 
         /// <summary>

@@ -38,11 +38,11 @@ namespace com.daltedor.common
         public virtual void onActivatorStart(Plugin activator)
         {
             // Provisioned settings are merged in only for enterprise builds or outside an embedded
-            // window; num also passes that choice to setSettingsProvider.
-            var num = !JUIUtil.ENTERPRISE && JUIUtil.EMBEDDED_WINDOW ? 0 : 1;
-            var registryPreferences = num == 0 ? null : new ProvisionedRegistrySettings();
+            // window; useProvisioned also passes that choice to setSettingsProvider.
+            var useProvisioned = !JUIUtil.ENTERPRISE && JUIUtil.EMBEDDED_WINDOW ? 0 : 1;
+            var registryPreferences = useProvisioned == 0 ? null : new ProvisionedRegistrySettings();
             var mergedSettings = new MergedSettings(new UserRegistrySettings(), registryPreferences);
-            Activator.setSettingsProvider(mergedSettings, num != 0);
+            Activator.setSettingsProvider(mergedSettings, useProvisioned != 0);
             com.daltedor.common.settings.RegistrySettings.staticInit();
             Activator.setRegistryHKLM(new com.daltedor.common.settings.RegistrySettings(RootKey.__n342a65885e25447c31c7b416, ""));
             JUIUtil.LCID = CultureUtils.getCurrentThreadLCID();

@@ -128,11 +128,11 @@ namespace com.daltedor.common
 				{
 					workbench.getActiveWorkbenchWindow().setActivePage((org.eclipse.ui.IWorkbenchPage) null);
 				}
-				bool flag = workbench.close();
-				ProcessUtils.getLog().log(java.util.logging.Level.INFO, new java.lang.StringBuilder("closing workbench : ").append(flag).toString());
+				bool closed = workbench.close();
+				ProcessUtils.getLog().log(java.util.logging.Level.INFO, new java.lang.StringBuilder("closing workbench : ").append(closed).toString());
 				org.eclipse.ui.IWorkbenchWindow[] WorkbenchWindows;
-				int num = (WorkbenchWindows = workbench.getWorkbenchWindows()).Length;
-				for (int i = 0; i < num; i++)
+				int count = (WorkbenchWindows = workbench.getWorkbenchWindows()).Length;
+				for (int i = 0; i < count; i++)
 				{
 					org.eclipse.ui.IWorkbenchWindow workbenchWindow = WorkbenchWindows[i];
 					// A failure on one window is swallowed so the remaining windows still get

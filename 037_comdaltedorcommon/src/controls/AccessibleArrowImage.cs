@@ -109,8 +109,8 @@ namespace com.daltedor.common.controls
 				}
 			}
 			// Right-to-left arrows shift one pixel left to balance the mirrored edge.
-			int num = ((!fLTR) ? (-1) : 0);
-			drawImage(imageData, width / 2 - ARROW_SIZE / 2 + num, height / 2 - ARROW_SIZE);
+			int offset = ((!fLTR) ? (-1) : 0);
+			drawImage(imageData, width / 2 - ARROW_SIZE / 2 + offset, height / 2 - ARROW_SIZE);
 			image.dispose();
 		}
 

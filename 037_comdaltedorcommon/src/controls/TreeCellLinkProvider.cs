@@ -21,9 +21,9 @@ namespace com.daltedor.common.controls
 		{
 			object data = this.tree.getData("TreeCellLinkProvider.CursorOwner");
 
-			bool flag = data != null && this._ownerId != ((java.lang.Long)data).longValue();
+			bool ownedByOther = data != null && this._ownerId != ((java.lang.Long)data).longValue();
 
-			return !flag;
+			return !ownedByOther;
 		}
 
 		private void setCursorOwner()
@@ -40,15 +40,15 @@ namespace com.daltedor.common.controls
 		{
 			if (!JUIUtil.isDisposedOrNull(this.tree))
 			{
-				bool flag2 = cell != null && this.isEnabled(cell);
-				if (this.isCursorOwner() && !JTextUtil.nullEquals(cell, this.lastCell) && (this.lastCell != null || flag2))
+				bool enabled = cell != null && this.isEnabled(cell);
+				if (this.isCursorOwner() && !JTextUtil.nullEquals(cell, this.lastCell) && (this.lastCell != null || enabled))
 				{
 					if (this.lastCell != null && JUIUtil.notDisposed(this.lastCell.treeItem))
 					{
 						this.lastCell.treeItem.setFont(this.lastCell.column, this.tree.getFont());
 					}
 
-					if (flag2)
+					if (enabled)
 					{
 						cell.treeItem.setFont(cell.column, this.underlineFont);
 						this.lastCell = cell;

@@ -41,14 +41,14 @@ namespace com.daltedor.common.jface
 		/// </summary>
 		private int getBarsStyle(Composite parent, GridData topGridData)
 		{
-			int num = 0;
+			int style = 0;
 			com.daltedor.common.controls.StyledLabel styledLabel = new com.daltedor.common.controls.StyledLabel(parent, this._textStyle);
 			styledLabel.setText(this._text);
 			Point point = ((Control)styledLabel).computeSize(-1, -1);
 			// The 6 and 10 px margins allow for panel padding; a limit of -1 disables that check.
 			if (this._maxHeight != -1 && point.y + 6 > this._maxHeight)
 			{
-				num |= 512;
+				style |= 512;
 				topGridData.heightHint = this._maxHeight;
 			}
 			if (this._maxWidth != -1 && point.x + 10 > this._maxWidth)
@@ -57,12 +57,12 @@ namespace com.daltedor.common.jface
 				// hint.
 				if ((this._textStyle & 64) == 0)
 				{
-					num |= 256;
+					style |= 256;
 				}
 				topGridData.widthHint = this._maxWidth;
 			}
 			((Widget)styledLabel).dispose();
-			return num;
+			return style;
 		}
 		
 		/// <summary>

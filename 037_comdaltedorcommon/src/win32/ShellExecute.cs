@@ -30,9 +30,9 @@ namespace com.daltedor.common.win32 {
                     if (stream != null) {
                         byte[] buff = new byte[1024];
                         outStream = new global::java.io.FileOutputStream(scriptFile);
-                        int num;
-                        while ((num = stream.read(buff)) != -1) {
-                            outStream.write(buff, 0, num);
+                        int count;
+                        while ((count = stream.read(buff)) != -1) {
+                            outStream.write(buff, 0, count);
                         }
                     }
                     else {
