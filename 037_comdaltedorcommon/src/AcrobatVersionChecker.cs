@@ -72,13 +72,12 @@ namespace com.daltedor.common
 			{
 				supported = false;
 			}
-			bool flag2 = supported;
-			if (!flag2)
+			if (!supported)
 			{
 				// Only the negative outcome is logged.
 				com.daltedor.common.AcrobatVersionChecker.Log.log(global::java.util.logging.Level.INFO, "AcrobatVersionChecker failed to find installed Adobe Acrobat Reader with WebDav support");
 			}
-			return flag2;
+			return supported;
 		}
 
 internal static global::ikvm.@internal.CallerID GetCallerId() {

@@ -217,16 +217,11 @@ namespace com.daltedor.common
 			Composite composite = (Composite)base.createDialogArea(parent);
 			GridLayout gridLayout = (GridLayout)composite.getLayout();
 			// One scaled value is used for both margins and both spacings.
-			int num = JUIUtil.scale(5);
-			int marginWidth = num;
-			gridLayout.marginWidth = num;
-			int num2 = marginWidth;
-			num = num2;
-			gridLayout.marginHeight = num2;
-			int num3 = num;
-			num = num3;
-			gridLayout.horizontalSpacing = num3;
-			gridLayout.verticalSpacing = num;
+			int spacing = JUIUtil.scale(5);
+			gridLayout.marginWidth = spacing;
+			gridLayout.marginHeight = spacing;
+			gridLayout.horizontalSpacing = spacing;
+			gridLayout.verticalSpacing = spacing;
 			return composite;
 		}
 

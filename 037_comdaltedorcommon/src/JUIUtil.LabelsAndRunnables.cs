@@ -114,11 +114,6 @@ namespace com.daltedor.common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void redraw(Control ctl, bool all)
 		{
-			int num = 0;
-			if (all)
-			{
-				num = 1;
-			}
 			// Hidden controls are skipped entirely, whatever the value of all.
 			if (!ctl.isVisible())
 			{
@@ -147,7 +142,7 @@ namespace com.daltedor.common
 			// This is the base flag set passed to RedrawWindow. Passing all adds one more flag to
 			// it.
 			int flags = 1285;
-			if (num != 0)
+			if (all)
 			{
 				flags |= 128;
 			}
@@ -343,8 +338,7 @@ namespace com.daltedor.common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SetCurrentDialogAsSystem(bool set)
 		{
-			int num = !set ? 0 : 1;
-			ThemeUtils.SetCurrentDialogAsSystem(num != 0);
+			ThemeUtils.SetCurrentDialogAsSystem(set);
 		}
 
 		internal static CallerID GetCallerID()

@@ -84,8 +84,7 @@ namespace com.daltedor.common.controls
 		public override Point computeSize(int wHint, int hHint, bool changed)
 		{
 			Point point = base.computeSize(wHint, hHint, changed);
-			bool flag;
-			if ((flag = hHint != this._maxHeight && point.y > this._maxHeight))
+			if (hHint != this._maxHeight && point.y > this._maxHeight)
 			{
 				point = this.computeSize(wHint, this._maxHeight, true);
 			}

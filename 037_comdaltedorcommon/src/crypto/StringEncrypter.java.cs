@@ -54,15 +54,13 @@ namespace com.daltedor.common.crypto
 			try
 			{
 				byte[] bytes = System.Text.Encoding.UTF8.GetBytes(encryptionKey);
-				bool flag3 = encryptionScheme.Equals("DESede");
-				if (flag3)
+				if (encryptionScheme.Equals("DESede"))
 				{
 					this.keySpec = new DESedeKeySpec(bytes);
 				}
 				else
 				{
-					bool flag4 = encryptionScheme.Equals("DES");
-					if (flag4)
+					if (encryptionScheme.Equals("DES"))
 					{
 						this.keySpec = new DESKeySpec(bytes);
 					}

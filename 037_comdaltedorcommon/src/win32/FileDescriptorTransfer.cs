@@ -377,12 +377,11 @@ namespace com.daltedor.common.win32
                 ArrayList arrayList = new ArrayList(count);
                 for (int i = 0; i < count; i++)
                 {
-                    int index = i;
                     // Each provider holds its own reference, because
                     // DataObjectFileProvider.disposeInternal releases dataObject once per
                     // provider.
                     data.AddRef();
-                    DataObjectFileProvider provider = new DataObjectFileProvider(this, data, index);
+                    DataObjectFileProvider provider = new DataObjectFileProvider(this, data, i);
                     readFileProperties(provider, ledataInputStream, wide != 0);
                     // In batch mode each file's contents are fetched now, while the drop is being
                     // handled, instead of on the first open.
