@@ -154,7 +154,7 @@ namespace com.daltedor.common
 			_index = 0;
 			// _finished and _index are reset before the new thread is published and started, so
 			// its first frame is frame 0.
-			_thread = new global::java.lang.Thread((global::java.lang.Runnable)new AnimationHelper.AnonymousThreadRunnable(this));
+			_thread = new global::java.lang.Thread(new AnimationHelper.AnonymousThreadRunnable(this));
 			Thread.MemoryBarrier();
 			_thread.start();
 		}
@@ -199,7 +199,7 @@ namespace com.daltedor.common
 				try
 				{
 					// A failure while showing one frame is logged and the loop keeps going.
-					global::com.daltedor.common.JUIUtil.syncExec((global::java.lang.Runnable)new AnimationHelper.AnonymousUIUtilsSyncExecRunnable2(this));
+					global::com.daltedor.common.JUIUtil.syncExec(new AnimationHelper.AnonymousUIUtilsSyncExecRunnable2(this));
 				}
 				catch (global::System.Exception ex)
 				{
@@ -209,7 +209,7 @@ namespace com.daltedor.common
 			try
 			{
 				// Once the loop ends, the still image is put back on the UI thread.
-				global::com.daltedor.common.JUIUtil.syncExec((global::java.lang.Runnable)new AnimationHelper.AnonymousUIUtilsSyncExecRunnable3(this));
+				global::com.daltedor.common.JUIUtil.syncExec(new AnimationHelper.AnonymousUIUtilsSyncExecRunnable3(this));
 			}
 			catch (global::System.Exception e)
 			{

@@ -134,11 +134,11 @@ namespace com.daltedor.common
                     bool isDirectory = file.isDirectory();
                     if (isDirectory)
                     {
-                        ((java.util.List) dirList).add((object) file);
+                        dirList.add(file);
                     }
                     else
                     {
-                        ((java.util.List) fileList).add((object) DnDFileProvider.createFromFile(fileName, fileName, dragFolderName));
+                        fileList.add(DnDFileProvider.createFromFile(fileName, fileName, dragFolderName));
                     }
                 }
 

@@ -19,7 +19,7 @@ namespace com.daltedor.common
 		, global::System.Runtime.Serialization.ISerializable
 	{
 		
-		private const long serialVersionUID = (long)1L;
+		private const long serialVersionUID = 1L;
 		
 		// Weak keys let a disposed SWT Clipboard be collected; the Long id stands in for it inside
 		// the serialized object, which cannot hold the Clipboard itself.
@@ -82,7 +82,7 @@ namespace com.daltedor.common
 					// Ids start at 0 and rise by one per new Clipboard; _lastValue is static and
 					// not synchronized, so construction is expected on one thread.
 					_this._clipboardKey = global::java.lang.Long.valueOf(_lastValue++);
-					_clipboard2Long.put((object)clipboard, _clipboardKey);
+					_clipboard2Long.put(clipboard, _clipboardKey);
 					_long2Clipboard.put(_clipboardKey, new global::System.WeakReference((object)clipboard));
 				}
 			}
@@ -117,7 +117,7 @@ namespace com.daltedor.common
 		
 		public static void addToState(object item)
 		{
-			_currentState.add((object)item);
+			_currentState.add(item);
 		}
 		
 		public static object[] getCurrentState()

@@ -59,7 +59,7 @@ namespace com.daltedor.common {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void execJobWithBusyIndicator(global::com.daltedor.common.SecondJob job, global::org.eclipse.ui.IWorkbenchWindow activeWindow) {
             global::com.daltedor.common.JUIUtil.setupJobFromExec(job);
-            global::com.daltedor.common.JUIUtil.syncExec((global::java.lang.Runnable)new global::com.daltedor.common.JUIUtil.BusyJobRunnable(activeWindow, job));
+            global::com.daltedor.common.JUIUtil.syncExec(new global::com.daltedor.common.JUIUtil.BusyJobRunnable(activeWindow, job));
             // Checked after syncExec returns, in the same order as in execChildJob.
             global::com.daltedor.common.JUIUtil.checkExceptions(job);
         }
@@ -337,7 +337,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ResourceDisposer(r));
+            c.addDisposeListener(new global::com.daltedor.common.JUIUtil.ResourceDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -352,7 +352,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.EditorDisposer(r));
+            c.addDisposeListener(new global::com.daltedor.common.JUIUtil.EditorDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -364,7 +364,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ContributionItemDisposer(r));
+            c.addDisposeListener(new global::com.daltedor.common.JUIUtil.ContributionItemDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -376,7 +376,7 @@ namespace com.daltedor.common {
                 r.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.WidgetDisposer(r));
+            c.addDisposeListener(new global::com.daltedor.common.JUIUtil.WidgetDisposer(r));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -388,7 +388,7 @@ namespace com.daltedor.common {
                 t.dispose();
                 return;
             }
-            c.addDisposeListener((global::org.eclipse.swt.events.DisposeListener)new global::com.daltedor.common.JUIUtil.ToolBarManagerDisposer(t));
+            c.addDisposeListener(new global::com.daltedor.common.JUIUtil.ToolBarManagerDisposer(t));
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -411,7 +411,7 @@ namespace com.daltedor.common {
         public static void setAccessibleInfo(global::org.eclipse.swt.widgets.Control c, global::System.String name, global::System.String desc) {
             // Adds a listener each time it is called. Calling it twice on one control registers
             // two listeners.
-            c.getAccessible().addAccessibleListener((global::org.eclipse.swt.accessibility.AccessibleListener)new global::com.daltedor.common.JUIUtil.AccessibleInfoAdapter(name, desc, c));
+            c.getAccessible().addAccessibleListener(new global::com.daltedor.common.JUIUtil.AccessibleInfoAdapter(name, desc, c));
         }
         
         /// <summary>

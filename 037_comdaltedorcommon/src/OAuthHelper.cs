@@ -317,7 +317,7 @@ namespace com.daltedor.common
 				global::com.daltedor.contentlibrary.KeyValue keyValue = (global::com.daltedor.contentlibrary.KeyValue)(object)iterator.next();
 				foreach (global::System.String domain in domains)
 				{
-					global::System.String subPath = new global::java.lang.StringBuilder().append((object)path).append("/")
+					global::System.String subPath = new global::java.lang.StringBuilder().append(path).append("/")
 						.toString();
 					// Walks the path from the deepest level up to the root. "/sites/x" yields
 					// "/sites/x", "/sites", then "/". Math.Max keeps the last cut at "/" instead
@@ -344,7 +344,7 @@ namespace com.daltedor.common
 		private static global::System.String[] getDomains(global::System.String url)
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.add((object)"");
+			arrayList.add("");
 			try
 			{
 				global::System.String host = new URI(url).getHost();
@@ -357,7 +357,7 @@ namespace com.daltedor.common
 						suffix = new global::java.lang.StringBuilder().append(".").append(labels[i])
 							.append(suffix)
 							.toString();
-						arrayList.add((object)suffix);
+						arrayList.add(suffix);
 					}
 				}
 			}
@@ -472,7 +472,7 @@ namespace com.daltedor.common
 									// Add Cloud, and the list never holds duplicates.
 									if (!_postponeKMSI.contains((object)ctx.SiteUrl))
 									{
-										_postponeKMSI.add((object)ctx.SiteUrl);
+										_postponeKMSI.add(ctx.SiteUrl);
 									}
 									Office365Configuration.setKMSI(ctx.SiteUrl, true);
 									if (LOG.isLoggable(global::java.util.logging.Level.FINE))
@@ -550,7 +550,7 @@ namespace com.daltedor.common
 		{
 			if (!_postponeKMSI.contains((object)url))
 			{
-				_postponeKMSI.add((object)url);
+				_postponeKMSI.add(url);
 			}
 		}
 
@@ -593,7 +593,7 @@ namespace com.daltedor.common
 				{
 					break;
 				}
-				((List)arrayList).add((object)global::java.lang.String.instancehelper_trim(cookieHeader.Substring(start, end - start)));
+				arrayList.add(global::java.lang.String.instancehelper_trim(cookieHeader.Substring(start, end - start)));
 				if (delim[0] == '=' && (end = skipQuotesIndexOf(chars, ';', end + 1)) == -1)
 				{
 					break;
@@ -741,7 +741,7 @@ namespace com.daltedor.common
 			protected internal override void createBrowser(global::org.eclipse.swt.widgets.Composite area)
 			{
 				_browser = new Browser((Composite)area, 0);
-				((Control)_browser).setLayoutData((global::System.Object)new GridData(4, 4, true, true));
+				((Control)_browser).setLayoutData(new GridData(4, 4, true, true));
 				_locListener = new TargetLocationListener(this);
 				_browser.addLocationListener((LocationListener)_locListener);
 				_browser.setUrl(_targetUrl);

@@ -57,7 +57,7 @@ namespace com.daltedor.common
             try
             {
                 global::java.util.zip.CRC32 crc = new global::java.util.zip.CRC32();
-                global::java.util.zip.ZipOutputStream zipStream = new global::java.util.zip.ZipOutputStream((global::java.io.OutputStream)(global::java.io.FileOutputStream)new global::java.io.FileOutputStream(zipfilename));
+                global::java.util.zip.ZipOutputStream zipStream = new global::java.util.zip.ZipOutputStream(new global::java.io.FileOutputStream(zipfilename));
                 try
                 {
                     // Deflate level on the 0–9 scale.

@@ -66,7 +66,7 @@ namespace com.daltedor.common
 				// A one-element array lets the runnable hand back the interface thread id it
 				// records.
 				int[] array = new int[1];
-				JUIUtil.syncExec((java.lang.Runnable) new ProcessUtils.ShutdownRunnable(ProcessUtils.Log, array));
+				JUIUtil.syncExec(new ProcessUtils.ShutdownRunnable(ProcessUtils.Log, array));
 				if (!((org.eclipse.swt.graphics.Device) org.eclipse.swt.widgets.Display.getDefault()).isDisposed())
 				{
 					// Posts message 0 (WM_NULL) to the interface thread so a waiting message loop

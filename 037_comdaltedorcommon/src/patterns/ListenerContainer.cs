@@ -386,7 +386,7 @@ namespace com.daltedor.common.patterns
             this._topInvoker = (com.daltedor.common.patterns.ListenerInvoker)((com.daltedor.common.patterns.ListenerInvoker)com.daltedor.common.JTextUtil.valOrDefault((object)topInvoker, (object)this));
             // LinkedHashMap keeps insertion order, and that order is the order listeners are
             // called. Re-adding a listener that is already registered keeps its original position.
-            this._listeners = (global::java.util.Map)new java.util.LinkedHashMap();
+            this._listeners = new java.util.LinkedHashMap();
             // The publisher implements only the given interface, and every call on it is routed to
             // invoke(proxy, method, args) on this container.
             this._publisher = (object)java.lang.reflect.Proxy.newProxyInstance(type.getClassLoader(getCallerID()), new java.lang.Class[] {
@@ -490,7 +490,7 @@ namespace com.daltedor.common.patterns
             lock (this) {
                 if (!enable) {
                     if (this._accumulatedEvents == null) {
-                        this._accumulatedEvents = (global::java.util.List)new java.util.ArrayList();
+                        this._accumulatedEvents = new java.util.ArrayList();
                     }
                     return;
                 }
@@ -565,7 +565,7 @@ namespace com.daltedor.common.patterns
                 // are stored for later replay; the argument array is kept by reference.
                 if ((object)this._accumulatedEvents != null) {
                     this._log.log(global::java.util.logging.Level.FINE, "Delayed invoking listener");
-                    this._accumulatedEvents.add((object)new com.daltedor.common.patterns.ListenerContainer.InvokeEntry(method, args));
+                    this._accumulatedEvents.add(new com.daltedor.common.patterns.ListenerContainer.InvokeEntry(method, args));
                     return (object)((object)global::com.daltedor.common.JReflectUtil.getDefault(method.getReturnType()));
                 }
             }

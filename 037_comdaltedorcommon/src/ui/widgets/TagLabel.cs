@@ -75,14 +75,14 @@ namespace com.daltedor.common.ui.widgets
 			// Style 4 adds a border to the delete label.
 			deleteLabel = new Label(this, 4);
 			deleteLabel.setImage(image);
-			((Control)deleteLabel).addPaintListener((PaintListener)new TagLabelPaintListener(this));
-			getAccessible().addAccessibleListener((AccessibleListener)new TagLabelAccessibleListener(this));
+			((Control)deleteLabel).addPaintListener(new TagLabelPaintListener(this));
+			getAccessible().addAccessibleListener(new TagLabelAccessibleListener(this));
 			// Role 41 is handed to JUIUtil unchanged, so screen readers get that role for the
 			// whole tag.
 			JUIUtil.setAccessibleRole((Control)this, 41);
-			addTraverseListener((TraverseListener)new TagLabelTraverseListener(this));
-			addFocusListener((FocusListener)new TagLabelFocusListener(this));
-			addKeyListener((KeyListener)new TagLabelKeyListener(this));
+			addTraverseListener(new TagLabelTraverseListener(this));
+			addFocusListener(new TagLabelFocusListener(this));
+			addKeyListener(new TagLabelKeyListener(this));
 			JUIUtil.setCssClassName((Widget)this, "ClickableLabel", true);
 		}
 
@@ -113,7 +113,7 @@ namespace com.daltedor.common.ui.widgets
 		public virtual void addDeleteClickListener(SelectionListener listener)
 		{
 			((Widget)deleteLabel).addListener(13, (Listener)new global::org.eclipse.swt.widgets.TypedListener((global::org.eclipse.swt.@internal.SWTEventListener)listener));
-			((Widget)deleteLabel).addListener(4, (Listener)new TagLabelDeleteMouseListener(this, listener));
+			((Widget)deleteLabel).addListener(4, new TagLabelDeleteMouseListener(this, listener));
 		}
 
 		/// <summary>
