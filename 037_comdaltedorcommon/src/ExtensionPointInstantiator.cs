@@ -221,20 +221,20 @@ namespace com.daltedor.common
 		{
 			// The suffix keeps the proxy apart from the instance array cached under the bare class
 			// name; for a class named "a.B" the proxy is stored under "a.B$Proxy".
-			string text = new global::java.lang.StringBuilder().append(cls.getName()).append("$Proxy").toString();
-			object obj = null;
+			string proxyKey = new global::java.lang.StringBuilder().append(cls.getName()).append("$Proxy").toString();
+			object proxy = null;
 			lock (ExtensionPointInstantiator._lock)
 			{
-				obj = ExtensionPointInstantiator._sharedInstances.get(text);
+				proxy = ExtensionPointInstantiator._sharedInstances.get(proxyKey);
 			}
-			if (obj == null)
+			if (proxy == null)
 			{
 				// The proxy's listeners come from createInstancesOf, so they are separate objects
 				// from those getInstancesOf caches. Creation and race handling follow the same
 				// pattern as getInstancesOf.
-				obj = global::com.daltedor.common.ExtensionPointInstantiator.updateSharedInstances(text, global::com.daltedor.common.ExtensionPointInstantiator.createProxyForInstancesOf(cls, ExtensionPointInstantiator.Log));
+				proxy = global::com.daltedor.common.ExtensionPointInstantiator.updateSharedInstances(proxyKey, global::com.daltedor.common.ExtensionPointInstantiator.createProxyForInstancesOf(cls, ExtensionPointInstantiator.Log));
 			}
-			return obj;
+			return proxy;
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -46,9 +46,9 @@ namespace com.daltedor.common
                 // Failures are only logged, and the caller receives no signal.
                 Log.log(global::java.util.logging.Level.SEVERE, "", ex);
             }
-            catch (global::java.net.MalformedURLException ex2)
+            catch (global::java.net.MalformedURLException ex)
             {
-                Log.log(global::java.util.logging.Level.SEVERE, "", ex2);
+                Log.log(global::java.util.logging.Level.SEVERE, "", ex);
             }
         }
 

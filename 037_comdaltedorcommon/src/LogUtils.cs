@@ -47,19 +47,19 @@ namespace com.daltedor.common
                 // [NULL].
                 if (methodArguments != null)
                 {
-                    object obj = null;
+                    object argument = null;
                     for (int i = 0; i < methodArguments.Length; i++)
                     {
                         if (i != 0)
                         {
                             stringBuffer.append(", ");
                         }
-                        obj = methodArguments[i];
-                        if (obj == null)
+                        argument = methodArguments[i];
+                        if (argument == null)
                         {
-                            obj = "[NULL]";
+                            argument = "[NULL]";
                         }
-                        stringBuffer.append(obj);
+                        stringBuffer.append(argument);
                     }
                 }
                 // For example, LogMethodFailure(log, "save", x, null) logs "Call Method save(x,
@@ -160,13 +160,13 @@ namespace com.daltedor.common
                     }
                 }
             }
-            catch (java.lang.NoSuchMethodException ex4)
+            catch (java.lang.NoSuchMethodException ex)
             {
-                Log.info(java.lang.Throwable.instancehelper_getMessage(ex4));
+                Log.info(java.lang.Throwable.instancehelper_getMessage(ex));
             }
-            catch (Exception ex7)
+            catch (Exception ex)
             {
-                Log.severe(java.lang.Throwable.instancehelper_getMessage(ex7));
+                Log.severe(java.lang.Throwable.instancehelper_getMessage(ex));
             }
             finally
             {

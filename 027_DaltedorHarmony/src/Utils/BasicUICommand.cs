@@ -8,8 +8,8 @@ namespace Daltedor.Harmony.Utils
 {
 	public class BasicUICommand : DisposableBase, IUICommand
 	{
-		private EventHandler _eh;
-		private System.ComponentModel.CancelEventHandler _ei;
+		private EventHandler _executed;
+		private System.ComponentModel.CancelEventHandler _executing;
 
 		string caption;
 		Image icon;
@@ -29,17 +29,17 @@ namespace Daltedor.Harmony.Utils
 			// Synchronized accessors lock on this instance, so subscribers are added or removed
 			// one at a time.
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { _eh += value; }
+			add { _executed += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { _eh -= value; }
+			remove { _executed -= value; }
 		}
 
 		public event System.ComponentModel.CancelEventHandler Executing
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { _ei += value; }
+			add { _executing += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { _ei -= value; }
+			remove { _executing -= value; }
 		}
 
 		public string Caption
@@ -85,16 +85,16 @@ namespace Daltedor.Harmony.Utils
 		/// </summary>
 		public virtual void Execute()
 		{
-			if(_ei != null)
+			if(_executing != null)
 			{
 				System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
-				this._ei(this, e);
+				this._executing(this, e);
 				if (e.Cancel)
 					return;
 			}
 
-			if(this._eh != null)
-				this._eh(this, EventArgs.Empty);
+			if(this._executed != null)
+				this._executed(this, EventArgs.Empty);
 		}
 
 	}

@@ -54,9 +54,9 @@ namespace com.daltedor.common.collections
 			java.util.Iterator iterator = m.keySet().iterator();
 			while (iterator.hasNext())
 			{
-				string text = (string)iterator.next();
-				object obj = m.get(text);
-				put(text, obj);
+				string key = (string)iterator.next();
+				object value = m.get(key);
+				put(key, value);
 			}
 		}
 		[System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]

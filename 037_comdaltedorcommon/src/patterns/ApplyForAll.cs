@@ -54,48 +54,48 @@ namespace com.daltedor.common.patterns
 			while (items.hasNext())
 			{
 				// Stays null if next() itself throws, so onError then receives null.
-				object obj = null;
+				object item = null;
 				try
 				{
-					obj = items.next();
-					handler.run(obj, !items.hasNext());
+					item = items.next();
+					handler.run(item, !items.hasNext());
 				}
 				catch (org.eclipse.core.runtime.OperationCanceledException)
 				{
 					throw;
 				}
-				catch (Exception ex2)
+				catch (Exception caught)
 				{
-					Exception ex4 = ByteCodeHelper.MapException<Exception>(ex2, ByteCodeHelper.MapFlags.None);
+					Exception ex = ByteCodeHelper.MapException<Exception>(caught, ByteCodeHelper.MapFlags.None);
 					// Once AlwaysContinue is chosen it holds for the remaining items. Later errors
 					// are still logged, but onError is no longer asked.
-					OnErrorBehaviour onErrorBehaviour2 = onErrorBehaviour;
+					OnErrorBehaviour behaviour = onErrorBehaviour;
 					// A handler can throw ChangeApplyState to pick the behaviour directly. It is
 					// neither logged nor passed to onError, and it can also switch on
 					// AlwaysContinue.
-					if (!(ex4 is ChangeApplyState))
+					if (!(ex is ChangeApplyState))
 					{
-						Log.log(Level.SEVERE, "", ex4);
-						if (onErrorBehaviour2 != OnErrorBehaviour.AlwaysContinue)
+						Log.log(Level.SEVERE, "", ex);
+						if (behaviour != OnErrorBehaviour.AlwaysContinue)
 						{
-							onErrorBehaviour2 = handler.onError(obj, ex4, !items.hasNext());
+							behaviour = handler.onError(item, ex, !items.hasNext());
 						}
 					}
 					else
 					{
-						onErrorBehaviour2 = ((ChangeApplyState)ex4).behaviour;
+						behaviour = ((ChangeApplyState)ex).behaviour;
 					}
-					if (onErrorBehaviour2 == OnErrorBehaviour.Break)
+					if (behaviour == OnErrorBehaviour.Break)
 					{
 						return false;
 					}
-					if (onErrorBehaviour2 == OnErrorBehaviour.Rethrow)
+					if (behaviour == OnErrorBehaviour.Rethrow)
 					{
-						throw ex4;
+						throw ex;
 					}
 					// Continue, Skip and a null result all fall through to the next item, with no
 					// difference between them here.
-					if (onErrorBehaviour2 == OnErrorBehaviour.AlwaysContinue)
+					if (behaviour == OnErrorBehaviour.AlwaysContinue)
 					{
 						onErrorBehaviour = OnErrorBehaviour.AlwaysContinue;
 					}

@@ -33,19 +33,19 @@ namespace com.daltedor.common.win32
 				// getInstance refuses to hand out an instance.
 				global::com.daltedor.common.win32.LinkSourceReaderWrapper.libraryLoaded = true;
 			}
-			catch (global::System.Exception _obj0)
+			catch (global::System.Exception ex)
 			{
 
-				global::java.lang.UnsatisfiedLinkError _caughtException1 = ByteCodeHelper.MapException<global::java.lang.UnsatisfiedLinkError>(_obj0, ByteCodeHelper.MapFlags.None);
+				global::java.lang.UnsatisfiedLinkError linkError = ByteCodeHelper.MapException<global::java.lang.UnsatisfiedLinkError>(ex, ByteCodeHelper.MapFlags.None);
 				// Only UnsatisfiedLinkError is logged and swallowed. Any other exception is
 				// rethrown and fails type initialization.
-				if (_caughtException1 == null)
+				if (linkError == null)
 				{
 					throw;
 				}
 				else
 				{
-					global::java.lang.UnsatisfiedLinkError e = _caughtException1;
+					global::java.lang.UnsatisfiedLinkError e = linkError;
 					Log.log(global::java.util.logging.Level.SEVERE, "Failed to load native LinkSourceReader library", (global::System.Exception)e);
 				}
 			}
