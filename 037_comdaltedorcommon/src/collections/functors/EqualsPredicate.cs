@@ -31,8 +31,7 @@ namespace com.daltedor.common.collections.functors
         {
             if (_item == null)
             {
-                object obj = item;
-                return obj == null;
+                return item == null;
             }
             return _item.Equals(item);
         }

@@ -53,8 +53,7 @@ namespace com.daltedor.common.collections.functors
         [Signature("(TT;)Z")]
         public bool evaluate(object @object)
         {
-            object obj = @object;
-            if (obj != null)
+            if (@object != null)
             {
                 return true;
             }
