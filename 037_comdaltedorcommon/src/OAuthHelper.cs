@@ -120,12 +120,12 @@ namespace com.daltedor.common
 					_runningBrowser.execute(ctx.Timeout, null, new object[] { ctx.LogoutUrl, "", "", ctx.LogoutUrl, ctx.Title, global::java.lang.Boolean.valueOf(false) });
 					ctx.Timeout = 0;
 				}
-				global::System.String text = ((BrowserDialogEx)_runningBrowser.execute(ctx.Timeout, null, new object[] { ctx.LoginUrl, ctx.RedirectUrl, ctx.SiteUrl, "", ctx.Title, global::java.lang.Boolean.valueOf(ctx.FromAddCloud) })).getResponse();
+				global::System.String response = ((BrowserDialogEx)_runningBrowser.execute(ctx.Timeout, null, new object[] { ctx.LoginUrl, ctx.RedirectUrl, ctx.SiteUrl, "", ctx.Title, global::java.lang.Boolean.valueOf(ctx.FromAddCloud) })).getResponse();
 				// The code is exchanged through the site's proxy settings. The return value
 				// reports whether that exchange succeeded.
-				if (JTextUtil.notEmpty(text))
+				if (JTextUtil.notEmpty(response))
 				{
-					RefreshAuthenticationRunnable runnable = new RefreshAuthenticationRunnable(ctx, text);
+					RefreshAuthenticationRunnable runnable = new RefreshAuthenticationRunnable(ctx, response);
 					WebProxySettings.retryWithProxy(proxyServer, (Shell)null, (RunnableWithResult)runnable);
 					return runnable._succeeded;
 				}
@@ -133,7 +133,7 @@ namespace com.daltedor.common
 				{
 					LOG.severe(JTextUtil.format("OAuthHelper.refreshAccessSWT: oaData for {0} is empty", new object[] { ctx.SiteUrl }));
 				}
-				return JTextUtil.notEmpty(text);
+				return JTextUtil.notEmpty(response);
 			}
 			catch (global::System.Exception exception)
 			{
@@ -173,12 +173,12 @@ namespace com.daltedor.common
 
 		private static global::System.Boolean refreshCookiesSWT(AuthenticationContext ctx)
 		{
-			global::System.String text = ((BrowserDialogEx)_runningBrowser.execute(5000L, null, new object[] { ctx.SiteUrl, ctx.SiteUrl, ctx.SiteUrl, "", ctx.Title, global::java.lang.Boolean.valueOf(ctx.FromAddCloud) })).getResponse();
+			global::System.String response = ((BrowserDialogEx)_runningBrowser.execute(5000L, null, new object[] { ctx.SiteUrl, ctx.SiteUrl, ctx.SiteUrl, "", ctx.Title, global::java.lang.Boolean.valueOf(ctx.FromAddCloud) })).getResponse();
 			if (LOG.isLoggable(global::java.util.logging.Level.FINE))
 			{
-				LOG.fine(JTextUtil.format("OAuthHelper.refreshCookiesSWT: return value for {0} is {1}.", new object[] { ctx.SiteUrl, (text != null) ? text : "null" }));
+				LOG.fine(JTextUtil.format("OAuthHelper.refreshCookiesSWT: return value for {0} is {1}.", new object[] { ctx.SiteUrl, (response != null) ? response : "null" }));
 			}
-			return JTextUtil.notEmpty(text);
+			return JTextUtil.notEmpty(response);
 		}
 
 		private static global::System.Boolean refreshCookiesNET(AuthenticationContext ctx)
@@ -199,14 +199,14 @@ namespace com.daltedor.common
 			LOG.fine("OAuthHelper: start getting cookies");
 			// Cookies come from the WinINet store unless the modern dialog applies and SWT is not
 			// used. In that case the dialog bridge supplies them.
-			global::System.String text = ((!useModernAuthDialog(url) || useSwtBrowser()) ? Shell32Wrapper.InternetGetCookieEx(url, (string)null, flags) : getAuthenticationDialogBridge().getCookies(url));
-			if (JTextUtil.IsNullOrEmpty(text))
+			global::System.String cookieHeader = ((!useModernAuthDialog(url) || useSwtBrowser()) ? Shell32Wrapper.InternetGetCookieEx(url, (string)null, flags) : getAuthenticationDialogBridge().getCookies(url));
+			if (JTextUtil.IsNullOrEmpty(cookieHeader))
 			{
 				LOG.fine("OAuthHelper: end get cookies - no cookies found");
 				// Returns an empty list rather than null when there are no cookies.
 				return new ArrayList();
 			}
-			return JWebUtil.parseCookies(text);
+			return JWebUtil.parseCookies(cookieHeader);
 		}
 
 		public static void setCookie(global::System.String url, global::System.String cookie, global::System.String cookieName)

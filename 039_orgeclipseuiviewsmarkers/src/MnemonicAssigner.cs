@@ -165,9 +165,9 @@ namespace org.eclipse.ui.views.markers
 
 		public virtual string assign(string inputString)
 		{
-			string text = this.suggest(inputString);
-			this.reserve(text);
-			return text;
+			string suggestion = this.suggest(inputString);
+			this.reserve(suggestion);
+			return suggestion;
 		}
 
 		private Set assigned;

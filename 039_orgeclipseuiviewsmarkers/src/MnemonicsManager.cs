@@ -88,10 +88,10 @@ namespace org.eclipse.ui.views.markers
 		/// </summary>
 		public override string assign(string inputString)
 		{
-			string text = this.suggest(inputString);
-			this.compare(inputString, text);
+			string suggestion = this.suggest(inputString);
+			this.compare(inputString, suggestion);
 			this.reserve(inputString);
-			base.reserve(text);
+			base.reserve(suggestion);
 			return inputString;
 		}
 

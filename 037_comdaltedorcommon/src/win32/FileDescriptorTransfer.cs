@@ -1073,20 +1073,20 @@ namespace com.daltedor.common.win32
                     return 0;
                 }
                 // streamIndex -1 means the descriptor list itself, not a single file's contents.
-                string text = (streamIndex == -1) ? "List of files" : JTextUtil.nullToEmpty(fileName);
+                string context = (streamIndex == -1) ? "List of files" : JTextUtil.nullToEmpty(fileName);
                 STGMEDIUM stgmedium = new STGMEDIUM();
                 int basicData;
                 if ((basicData = FileDescriptorTransfer.FileContentDnDFileProvider.getBasicData(dataObj, cfFormat, streamIndex, stgmedium)) != 0)
                 {
                     FileDescriptorTransfer.Log.severe(JTextUtil.format("File context: '{0}', COM call to IDataObject.GetData(CF_FILECONTENTSID) failed with HRESULT={1}", new object[]
                     {
-                        text,
+                        context,
                         Integer.toHexString(basicData)
                     }));
                     return basicData;
                 }
                 int tymed = stgmedium.tymed;
-                LogUtils.LogMethod(FileDescriptorTransfer.Log, Level.FINER, "FileContentDnDFileProvider.getContent", "processing tymed for " + text, new object[]
+                LogUtils.LogMethod(FileDescriptorTransfer.Log, Level.FINER, "FileContentDnDFileProvider.getContent", "processing tymed for " + context, new object[]
                 {
                     Integer.valueOf(tymed)
                 });
@@ -1142,7 +1142,7 @@ namespace com.daltedor.common.win32
                     {
                         FileDescriptorTransfer.Log.log(Level.SEVERE, JTextUtil.format("Could not read IStorage data for {0}.", new object[]
                         {
-                            text
+                            context
                         }), exception);
                         if (file != null && _contentIn == null)
                         {
@@ -1154,7 +1154,7 @@ namespace com.daltedor.common.win32
                 {
                     FileDescriptorTransfer.Log.severe(JTextUtil.format("File context: '{0}'. COM call to IDataObject.GetData(CF_FILECONTENTSID) returned with unsupported TYMED={1}", new object[]
                     {
-                        text,
+                        context,
                         Integer.valueOf(tymed)
                     }));
                 }

@@ -37,40 +37,40 @@ namespace com.daltedor.common.win32.mapi
 				{
 					// A null element ends the enumeration, so an empty storage leaves all three
 					// stream fields null and the map empty.
-					global::org.eclipse.swt.@internal.ole.win32.STATSTG sTATSTG = global::com.daltedor.common.win32.mapi.ComWrapper.getNextStatElement(enumElements);
-					if (sTATSTG == null)
+					global::org.eclipse.swt.@internal.ole.win32.STATSTG statstg = global::com.daltedor.common.win32.mapi.ComWrapper.getNextStatElement(enumElements);
+					if (statstg == null)
 					{
 						break;
 					}
 					try
 					{
-					global::System.String text = global::com.daltedor.common.win32.mapi.ComWrapper.getElementName(sTATSTG);
-					byte[] array = global::com.daltedor.common.win32.mapi.ComWrapper.readStream(storage, text);
+					global::System.String elementName = global::com.daltedor.common.win32.mapi.ComWrapper.getElementName(statstg);
+					byte[] content = global::com.daltedor.common.win32.mapi.ComWrapper.readStream(storage, elementName);
 					// Only exact name matches pick out the three table streams; every other name,
 					// whatever its shape, falls through to the name-entry branch.
-					if (global::java.lang.String.instancehelper_equals(text, "__substg1.0_00020102"))
+					if (global::java.lang.String.instancehelper_equals(elementName, "__substg1.0_00020102"))
 					{
-						this._guidStream = array;
+						this._guidStream = content;
 					}
 					else
 					{
-						if (global::java.lang.String.instancehelper_equals(text, "__substg1.0_00030102"))
+						if (global::java.lang.String.instancehelper_equals(elementName, "__substg1.0_00030102"))
 						{
-							this._entryStream = array;
+							this._entryStream = content;
 						}
 						else
 						{
-							if (global::java.lang.String.instancehelper_equals(text, "__substg1.0_00040102"))
+							if (global::java.lang.String.instancehelper_equals(elementName, "__substg1.0_00040102"))
 							{
-								this._stringStream = array;
+								this._stringStream = content;
 							}
 							else
 							{
 								// The result of the substring call below is not used; the map key
 								// comes from the parsed entry's id, so two streams with the same
 								// id keep only the later one.
-								global::com.daltedor.common.win32.mapi.PropertyName propertyName = new global::com.daltedor.common.win32.mapi.PropertyName(array);
-								text = global::java.lang.String.instancehelper_substring(text, 12, 16);
+								global::com.daltedor.common.win32.mapi.PropertyName propertyName = new global::com.daltedor.common.win32.mapi.PropertyName(content);
+								elementName = global::java.lang.String.instancehelper_substring(elementName, 12, 16);
 								this.putPropertyName(global::java.lang.Integer.valueOf(((global::com.daltedor.common.win32.mapi.IPropertyName)propertyName).getLid()), propertyName);
 							}
 						}
@@ -80,9 +80,9 @@ namespace com.daltedor.common.win32.mapi
 					{
 					// The name buffer belongs to the caller and must be freed with the task
 					// allocator after use, whichever branch ran.
-					if (sTATSTG.pwcsName != 0L)
+					if (statstg.pwcsName != 0L)
 					{
-						global::org.eclipse.swt.@internal.win32.OS.CoTaskMemFree(sTATSTG.pwcsName);
+						global::org.eclipse.swt.@internal.win32.OS.CoTaskMemFree(statstg.pwcsName);
 					}
 					}
 				}
