@@ -256,7 +256,7 @@ namespace Daltedor.Harmony.AddIn
        
         public object ParentObject
         {
-            get { return ((object)_parentObject); }
+            get { return _parentObject; }
             // Releases the old reference before taking one on the new value, so the manager holds
             // at most one reference to the parent.
             set

@@ -410,7 +410,7 @@ namespace Daltedor.Harmony.AddIn
 						return;
 					}
 
-                    InspectorInterceptor interceptor = ((HarmonyAddIn)_addin).GetInterceptor(outlookItem.Inspector);
+                    InspectorInterceptor interceptor = _addin.GetInterceptor(outlookItem.Inspector);
 					if (interceptor == null)
 					{
 						return;
@@ -514,7 +514,7 @@ namespace Daltedor.Harmony.AddIn
                     // written back as it was, and any other index gets the declare-record icon.
                     if (parentItemToRestoreIcon != null && parentItemToRestoreIcon.NativeItem is Microsoft.Office.Interop.Outlook._MailItem)
 					{
-                        ((HarmonyAddIn)_addin).BeginInvoke(((com.daltedor.configurations.UploadConfiguration.SetIconOnUploadedMessageTimeout.getInt())), () =>
+                        _addin.BeginInvoke(((com.daltedor.configurations.UploadConfiguration.SetIconOnUploadedMessageTimeout.getInt())), () =>
 							{
 								try
 								{

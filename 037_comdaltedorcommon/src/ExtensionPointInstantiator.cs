@@ -47,7 +47,7 @@ namespace com.daltedor.common
 				for (int i = 0; i < num; i++)
 				{
 					object instance = array[i];
-					ExtensionPointInstantiator.Log.log(global::java.util.logging.Level.SEVERE, global::java.lang.Object.instancehelper_getClass((object)instance).getName());
+					ExtensionPointInstantiator.Log.log(global::java.util.logging.Level.SEVERE, global::java.lang.Object.instancehelper_getClass(instance).getName());
 				}
 				return null;
 			}

@@ -398,7 +398,7 @@ namespace com.daltedor.common
 			stringBuffer.append("; expires = Sat,01-Jan-2000 00:00:00 GMT");
 			if (JTextUtil.notEmpty(domain))
 			{
-				stringBuffer.append((global::System.String)"; Domain=").append((global::System.String)domain);
+				stringBuffer.append("; Domain=").append(domain);
 			}
 			stringBuffer.append(JTextUtil.format("; path={0}; Secure", new object[] { path }));
 			if (httpOnly)

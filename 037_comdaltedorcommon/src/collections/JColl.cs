@@ -384,14 +384,14 @@ public partial class JColl : Object
 		while (it.hasNext())
 		{
 			object obj = it.next();
-			Integer c = (Integer)((Map)count).get(obj);
+			Integer c = (Integer)count.get(obj);
 			if (c == null)
 			{
-				((Map)count).put(obj, INTEGER_ONE);
+				count.put(obj, INTEGER_ONE);
 			}
 			else
 			{
-				((Map)count).put(obj, Integer.valueOf(c.intValue() + 1));
+				count.put(obj, Integer.valueOf(c.intValue() + 1));
 			}
 		}
 		return count;

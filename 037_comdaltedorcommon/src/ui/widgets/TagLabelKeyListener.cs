@@ -29,7 +29,7 @@ namespace com.daltedor.common.ui.widgets
 			case 13:
 			case 127:
 				TagLabel.fireDeleteClick(owner);
-				((KeyEvent)e).doit = false;
+				e.doit = false;
 				break;
 			// Arrow down and right go to the next tag; arrow up and left go to the previous one,
 			// wrapping at the ends.

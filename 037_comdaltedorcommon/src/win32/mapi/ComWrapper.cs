@@ -299,7 +299,7 @@ namespace com.daltedor.common.win32.mapi
 
             if (result != COM.S_OK)
             {
-                string ss = "COM call to Read() returned HRESULT=" + Integer.toHexString((int)result);
+                string ss = "COM call to Read() returned HRESULT=" + Integer.toHexString(result);
 
                 Log.severe(ss);
 

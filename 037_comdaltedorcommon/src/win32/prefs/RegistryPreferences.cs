@@ -347,7 +347,7 @@ namespace com.daltedor.common.win32.prefs
             ByteBuffer buffer = ByteBuffer.allocate(8);
             // ByteBuffer defaults to big-endian, so the IEEE 754 bits are stored high byte first.
             // getDouble reads them back in the same order.
-            buffer.putDouble((double)value);
+            buffer.putDouble(value);
             RegistryKey key = this._key;
             RegistryValue.__n3f1040d18b54b1c2cd1e4b5e();
             key.setValue(new RegistryValue(valueName, buffer.array()));
@@ -359,7 +359,7 @@ namespace com.daltedor.common.win32.prefs
         {
             ByteBuffer buffer = ByteBuffer.allocate(4);
             // Same layout as putDouble with 4 bytes. getFloat expects exactly this order.
-            buffer.putFloat((float)value);
+            buffer.putFloat(value);
             RegistryKey key = this._key;
             RegistryValue.__n3f1040d18b54b1c2cd1e4b5e();
             key.setValue(new RegistryValue(valueName, buffer.array()));
