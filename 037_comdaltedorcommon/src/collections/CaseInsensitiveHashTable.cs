@@ -55,7 +55,7 @@ namespace com.daltedor.common.collections
             while (keys.hasNext())
             {
                 string key = (string)keys.next();
-                this.put(key, (object)m.get((object)key));
+                this.put(key, m.get(key));
             }
         }
 
@@ -64,7 +64,7 @@ namespace com.daltedor.common.collections
         {
             // The untyped put casts the key to string, so every insertion is folded; a non-string
             // key throws ClassCastException.
-            return this.put((string)obj1, (object)obj2);
+            return this.put((string)obj1, obj2);
         }
 
         [IKVM.Attributes.HideFromJava]

@@ -276,7 +276,7 @@ namespace com.daltedor.common.win32.mapi
 
             int ptrByteBuff = 4096;
             long ptrMemory = OS.CoTaskMemAlloc(ptrByteBuff);
-            int result = (int)COM.S_OK;
+            int result = COM.S_OK;
 
             int[] bytesReadPtr = new int[1];
 

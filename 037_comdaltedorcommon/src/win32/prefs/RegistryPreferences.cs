@@ -189,7 +189,7 @@ namespace com.daltedor.common.win32.prefs
         {
             if (!this.valueExists(valueName))
             {
-                return (double)def;
+                return def;
             }
             RegistryValue value = this._key.getValue(valueName);
             // putDouble writes 8 big-endian bytes, and getDouble(0) reads the first 8 whatever the
@@ -201,7 +201,7 @@ namespace com.daltedor.common.win32.prefs
                 buffer.put((byte[])value.getData());
                 return buffer.getDouble(0);
             }
-            return (double)def;
+            return def;
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
