@@ -346,13 +346,13 @@ namespace Daltedor.Harmony.AddIn
             if (@supportedVersions.Contains(MajorVersion) == false) return false;
 
 
-            var khey = string.Format(OutlookWhiteListRegistryKey, MajorVersion);
+            var keyPath = string.Format(OutlookWhiteListRegistryKey, MajorVersion);
             // If the add-in already wrote this value, it is not written again and false is
             // returned. True means the value was just written.
-            if (RegistryUtils.IsRegistryValueSetByObvaro(Registry.CurrentUser, khey, ObvaroAddinShimVal))
+            if (RegistryUtils.IsRegistryValueSetByObvaro(Registry.CurrentUser, keyPath, ObvaroAddinShimVal))
                 return false;
  
-             return RegistryUtils.SetRegistryValue(Registry.CurrentUser, khey, ObvaroAddinShimVal, 1, RegistryValueKind.DWord, true);
+             return RegistryUtils.SetRegistryValue(Registry.CurrentUser, keyPath, ObvaroAddinShimVal, 1, RegistryValueKind.DWord, true);
         }
 
         const string RenderForMonitorDpiVal = "RenderForMonitorDpi";
@@ -391,9 +391,9 @@ namespace Daltedor.Harmony.AddIn
             // threshold and 16.0.0.10228 or later is at or above it.
             if (officeVersion.Version >= OutlookStartDpiVersion)
             {
-                string khey = string.Format(OutlookOptionsRegistryKey, officeVersion.Major);
+                string keyPath = string.Format(OutlookOptionsRegistryKey, officeVersion.Major);
                 object val = RegistryUtils.GetRegistryValue(Registry.CurrentUser, 
-                    khey, RenderForMonitorDpiVal);
+                    keyPath, RenderForMonitorDpiVal);
                 // A missing or non-integer RenderForMonitorDpi value counts as optimized mode.
                 // Only an integer of 0 or less turns it off. Absent gives true, 0 gives false, 1
                 // gives true.
@@ -791,11 +791,11 @@ namespace Daltedor.Harmony.AddIn
                 var testCulture = new CultureInfo("en-US");
                 try
                 {
-                    var thet = testCulture.GetType();
+                    var cultureType = testCulture.GetType();
                     // Sets the culture for the whole process through reflection. If the setter is
                     // unavailable, the failure is logged and only the current thread's culture is
                     // changed below.
-                    System.Reflection.PropertyInfo pi = thet.GetProperty("CurrentCulture");
+                    System.Reflection.PropertyInfo pi = cultureType.GetProperty("CurrentCulture");
                     pi.SetValue(null, testCulture, null);
                 }
                 catch(Exception test)

@@ -67,9 +67,9 @@ namespace Daltedor.Harmony.Viral {
 				case OlAddressEntryUserType.olExchangeUserAddressEntry:
 					// Exchange entries carry an internal address, so the primary SMTP address is
 					// read from the Exchange user instead.
-					var eux = entry.GetExchangeUser();
+					var exchangeUser = entry.GetExchangeUser();
 					var exchangeAddressListing = new FriendInfo {
-																	Friend = new Friend {	Name = eux.Name,	Email = eux.PrimarySmtpAddress },
+																	Friend = new Friend {	Name = exchangeUser.Name,	Email = exchangeUser.PrimarySmtpAddress },
 																	Selected = true
 																};
 					return exchangeAddressListing;
@@ -258,14 +258,14 @@ namespace Daltedor.Harmony.Viral {
 		}
 
 		void lnkAddressBook_Click(object sender, EventArgs e) {
-			var sndi = _application.Session.GetSelectNamesDialog();
+			var selectNamesDialog = _application.Session.GetSelectNamesDialog();
 
-			sndi.AllowMultipleSelection = true;
-			sndi.SetDefaultDisplayMode(OlDefaultSelectNamesDisplayMode.olDefaultMembers);
-			sndi.Caption = "Find and add Outlook Address Book friends";
-			sndi.ToLabel = "Add Friend";
+			selectNamesDialog.AllowMultipleSelection = true;
+			selectNamesDialog.SetDefaultDisplayMode(OlDefaultSelectNamesDisplayMode.olDefaultMembers);
+			selectNamesDialog.Caption = "Find and add Outlook Address Book friends";
+			selectNamesDialog.ToLabel = "Add Friend";
 
-			if (!sndi.Display())
+			if (!selectNamesDialog.Display())
 				return;
 
 			// Friends are sorted by email so BinarySearch can find duplicates; a recipient whose
@@ -276,7 +276,7 @@ namespace Daltedor.Harmony.Viral {
 				_model.FriendInfos = new List<FriendInfo>();
 			_model.FriendInfos.Sort(comparer);
 
-			foreach (Outlook.Recipient recipient in sndi.Recipients) {
+			foreach (Outlook.Recipient recipient in selectNamesDialog.Recipients) {
 				var newFriendFriend = GetFriendInfo(recipient);
 				if (newFriendFriend == null)
 					continue;

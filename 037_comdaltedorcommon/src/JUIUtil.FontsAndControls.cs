@@ -89,20 +89,20 @@ namespace com.daltedor.common
                 }
                 else
                 {
-                    string idd = fontData[0].ToString();
+                    string cacheKey = fontData[0].ToString();
                     for (int i = 1; i < fontData.Length; i++)
                     {
-                        idd += fontData[i].ToString();
+                        cacheKey += fontData[i].ToString();
                     }
 
-                    if (!_fontCache.containsKey(idd))
+                    if (!_fontCache.containsKey(cacheKey))
                     {
                         // Cached fonts are never removed or disposed here; callers share them and
                         // must not dispose the returned Font themselves.
-                        _fontCache.put(idd, new Font(device, fontData));
+                        _fontCache.put(cacheKey, new Font(device, fontData));
                     }
 
-                    return (Font) _fontCache.get(idd);
+                    return (Font) _fontCache.get(cacheKey);
                 }
             }
         }

@@ -201,30 +201,30 @@ namespace Daltedor.Harmony.OutlookSidebar.Controls
                 // Builds a backing image row by row. Pixels matching the corner colour, counted
                 // from each edge inward, keep that colour. Pixels between them take the app
                 // background, so the icon's interior hides the border line.
-                Bitmap b = new Bitmap(Image.Width, Image.Height);
-                Bitmap iii = (Bitmap)Image;
+                Bitmap backing = new Bitmap(Image.Width, Image.Height);
+                Bitmap icon = (Bitmap)Image;
 
                 Color bg = ThemeUtils.GetAppBgColor();
                 // The top-left pixel is taken as the icon's outer colour. The cast above throws if
                 // Image is not a Bitmap.
-                Color ccc = iii.GetPixel(0, 0);
+                Color outerColor = icon.GetPixel(0, 0);
                 for (int j = 0; j < Image.Height; j++)
                 {
-                    int i1 = 0, i2 = iii.Width - 1;
-                    while (i1 < iii.Width && iii.GetPixel(i1, j) == ccc)
-                        b.SetPixel(i1++, j, ccc);
-                    while (i2 > i1 && iii.GetPixel(i2, j) == ccc)
-                        b.SetPixel(i2--, j, ccc);
+                    int i1 = 0, i2 = icon.Width - 1;
+                    while (i1 < icon.Width && icon.GetPixel(i1, j) == outerColor)
+                        backing.SetPixel(i1++, j, outerColor);
+                    while (i2 > i1 && icon.GetPixel(i2, j) == outerColor)
+                        backing.SetPixel(i2--, j, outerColor);
 
                     for (int i = i1; i <= i2; i++)
-                        b.SetPixel(i, j, bg);
+                        backing.SetPixel(i, j, bg);
                 }
 
                 // The backing is drawn first and the icon over it. Both are squeezed into a square
                 // as wide as the label.
-                g.DrawImage(b, new Rectangle(0, 0, _imageWidth, _imageWidth));
+                g.DrawImage(backing, new Rectangle(0, 0, _imageWidth, _imageWidth));
                 g.DrawImage(Image, new Rectangle(0, 0, _imageWidth, _imageWidth));
-                b.Dispose();
+                backing.Dispose();
             }
             g.Dispose();
         }

@@ -111,10 +111,10 @@ namespace Daltedor.Harmony.SaveAttachments
             {
                 try
                 {
-                    var wndw = GetInterceptor(control);
-                    if (wndw == null) return;
+                    var window = GetInterceptor(control);
+                    if (window == null) return;
 
-                    IAttachmentsProcessingSession3 sess = wndw.CurrentSession as IAttachmentsProcessingSession3;
+                    IAttachmentsProcessingSession3 sess = window.CurrentSession as IAttachmentsProcessingSession3;
                     // Without available services no locations are offered.
                     if (sess == null || !sess.ServicesAreAvailabe) return;
 

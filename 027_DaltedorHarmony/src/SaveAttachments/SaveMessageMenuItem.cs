@@ -66,10 +66,10 @@ namespace Daltedor.Harmony.SaveAttachments
 
             using (var expl = GetExplorerFromControl(control))
             {
-                IOutlookWindow wndw = GetInterceptor(control);
+                IOutlookWindow window = GetInterceptor(control);
                 // Hidden while the window is in inline edit mode or no window interceptor is
                 // found.
-                return _saveAttachmentsesSupport.Enable(expl.Item) && wndw != null && !wndw.IsInlineEditMode;
+                return _saveAttachmentsesSupport.Enable(expl.Item) && window != null && !window.IsInlineEditMode;
             }
         }
 
