@@ -538,8 +538,7 @@ namespace com.daltedor.common
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static string fixMessageString(string str)
 		{
-			string uispec = JTextUtil.escapeUI(str);
-			return uispec;
+			return JTextUtil.escapeUI(str);
 		}
 
 		internal static CallerID getCallerID()

@@ -73,15 +73,13 @@ namespace com.daltedor.common
         {
             try
             {
-                Method method2 = global::java.lang.Object.instancehelper_getClass(o).getDeclaredMethod(method, new Class[0], JReflectUtil.getCallerID());
-                return method2;
+                return global::java.lang.Object.instancehelper_getClass(o).getDeclaredMethod(method, new Class[0], JReflectUtil.getCallerID());
             }
             catch (global::System.Exception ex)
             {
                 try
                 {
-                    Method result = global::java.lang.Object.instancehelper_getClass(o).getMethod(method, new Class[0], JReflectUtil.getCallerID());
-                    return result;
+                    return global::java.lang.Object.instancehelper_getClass(o).getMethod(method, new Class[0], JReflectUtil.getCallerID());
                 }
                 catch (global::System.Exception)
                 {
@@ -123,15 +121,13 @@ namespace com.daltedor.common
         {
             try
             {
-                Field field2 = global::java.lang.Object.instancehelper_getClass(o).getDeclaredField(field, JReflectUtil.getCallerID());
-                return field2;
+                return global::java.lang.Object.instancehelper_getClass(o).getDeclaredField(field, JReflectUtil.getCallerID());
             }
             catch (global::System.Exception ex)
             {
                 try
                 {
-                    Field result = global::java.lang.Object.instancehelper_getClass(o).getField(field, JReflectUtil.getCallerID());
-                    return result;
+                    return global::java.lang.Object.instancehelper_getClass(o).getField(field, JReflectUtil.getCallerID());
                 }
                 catch (global::System.Exception)
                 {

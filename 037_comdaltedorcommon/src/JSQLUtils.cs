@@ -98,8 +98,7 @@ namespace com.daltedor.common
             {
                 int value = global::java.lang.Integer.parseInt(a);
                 int value2 = global::java.lang.Integer.parseInt(b);
-                int result = (value != value2) ? ((value <= value2) ? -1 : 1) : 0;
-                return result;
+                return (value != value2) ? ((value <= value2) ? -1 : 1) : 0;
             }
             catch (global::System.Exception)
             {

@@ -91,8 +91,7 @@ namespace com.daltedor.common
 			public override ImageData getImageData()
 			{
 				ImageData imageData = descriptor.getImageData();
-				ImageData result = JUIUtil.createScaledImageData(imageData);
-				return result;
+				return JUIUtil.createScaledImageData(imageData);
 			}
 		}
 
@@ -115,8 +114,7 @@ namespace com.daltedor.common
 			public override ImageData getImageData()
 			{
 				ImageData imageData = descriptor.getImageData();
-				ImageData result = JUIUtil.createScaledImageData(imageData, scale);
-				return result;
+				return JUIUtil.createScaledImageData(imageData, scale);
 			}
 		}
 

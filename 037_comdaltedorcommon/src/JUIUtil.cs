@@ -183,8 +183,7 @@ namespace com.daltedor.common
 				// always gets a new image it must dispose.
 				if (image.getBounds().width != width || image.getBounds().height != height)
 				{
-					global::org.eclipse.swt.graphics.Image scaledImage = createScaledImage(image.getImageData(), width, height);
-					result = scaledImage;
+					result = createScaledImage(image.getImageData(), width, height);
 				}
 				else
 				{

@@ -18,8 +18,7 @@ namespace com.daltedor.common
                 OAuthHelper.BrowserDialogEx.prepare();
                 // dlgParams must hold five strings, then a java.lang.Boolean, in constructor
                 // order. A missing element or another type throws.
-                var browserDialogEx = new BrowserDialogEx(null, (string)dlgParams[0], (string)dlgParams[1], (string)dlgParams[2], (string)dlgParams[3], (string)dlgParams[4], ((java.lang.Boolean)dlgParams[5]).booleanValue());
-                return browserDialogEx;
+                return new BrowserDialogEx(null, (string)dlgParams[0], (string)dlgParams[1], (string)dlgParams[2], (string)dlgParams[3], (string)dlgParams[4], ((java.lang.Boolean)dlgParams[5]).booleanValue());
             }
 
             [LineNumberTable(new byte[] { 159, 122, 66, 233, 159, 177 })]

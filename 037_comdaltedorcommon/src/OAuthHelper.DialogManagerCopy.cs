@@ -27,8 +27,7 @@ namespace com.daltedor.common
       {
         // dlgParams must hold at least six entries: indices 0 to 4 cast to string and index 5 a
         // java.lang.Boolean; a shorter array or another type throws at the cast or index.
-        OAuthHelper.BrowserDialogEx browserDialogEx = new OAuthHelper.BrowserDialogEx(null, (string)dlgParams[0], (string)dlgParams[1], (string)dlgParams[2], (string)dlgParams[3], (string)dlgParams[4], ((java.lang.Boolean)dlgParams[5]).booleanValue());
-        return browserDialogEx;
+        return new OAuthHelper.BrowserDialogEx(null, (string)dlgParams[0], (string)dlgParams[1], (string)dlgParams[2], (string)dlgParams[3], (string)dlgParams[4], ((java.lang.Boolean)dlgParams[5]).booleanValue());
       }
     }
   }

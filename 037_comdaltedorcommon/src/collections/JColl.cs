@@ -688,8 +688,7 @@ public partial class JColl : Object
 		// itself null.
 		if (coll != null && coll.size() == 1)
 		{
-			object obj = coll.iterator().next();
-			return obj;
+			return coll.iterator().next();
 		}
 		return null;
 	}

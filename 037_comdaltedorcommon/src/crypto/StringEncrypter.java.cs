@@ -125,8 +125,7 @@ namespace com.daltedor.common.crypto
 				this.cipher.init(2, key);
 				byte[] array = Utils.fromBase64(encryptedString);
 				byte[] bytes = this.cipher.doFinal(array);
-				string result = StringEncrypter.bytes2String(bytes);
-				return result;
+				return StringEncrypter.bytes2String(bytes);
 			}
 			catch (System.Exception e)
 			{
