@@ -238,21 +238,21 @@ namespace com.daltedor.common
             public virtual void run()
             {
                 // If the label is gone, clearing _thread ends the loop on its next check.
-                if (global::com.daltedor.common.AnimationHelper.getTarget(this.this_0).isDisposed())
+                if (global::com.daltedor.common.AnimationHelper.getTarget(this.helper).isDisposed())
                 {
-                    global::com.daltedor.common.AnimationHelper.setThread(this.this_0, null);
+                    global::com.daltedor.common.AnimationHelper.setThread(this.helper, null);
                     return;
                 }
-                global::org.eclipse.swt.widgets.Label label = global::com.daltedor.common.AnimationHelper.getTarget(this.this_0);
-                global::org.eclipse.swt.graphics.Image[] images = global::com.daltedor.common.AnimationHelper.getAnimationImages(this.this_0);
-                int index = global::com.daltedor.common.AnimationHelper.getIndex(this.this_0);
+                global::org.eclipse.swt.widgets.Label label = global::com.daltedor.common.AnimationHelper.getTarget(this.helper);
+                global::org.eclipse.swt.graphics.Image[] images = global::com.daltedor.common.AnimationHelper.getAnimationImages(this.helper);
+                int index = global::com.daltedor.common.AnimationHelper.getIndex(this.helper);
                 // The index is advanced before the frame is shown and wrapped after. With 8
                 // frames, index 7 shows frame 7, becomes 8, and is reset to 0.
-                global::com.daltedor.common.AnimationHelper.setIndex(this.this_0, index + 1);
+                global::com.daltedor.common.AnimationHelper.setIndex(this.helper, index + 1);
                 label.setImage(images[index]);
-                if (global::com.daltedor.common.AnimationHelper.getIndex(this.this_0) >= global::com.daltedor.common.AnimationHelper.getAnimationImages(this.this_0).Length)
+                if (global::com.daltedor.common.AnimationHelper.getIndex(this.helper) >= global::com.daltedor.common.AnimationHelper.getAnimationImages(this.helper).Length)
                 {
-                    global::com.daltedor.common.AnimationHelper.setIndex(this.this_0, 0);
+                    global::com.daltedor.common.AnimationHelper.setIndex(this.helper, 0);
                 }
             }
 
@@ -260,13 +260,13 @@ namespace com.daltedor.common
             {
                 159, 142, 98, 232, 160, 78
             })]
-            internal AnonymousUIUtilsSyncExecRunnable2(global::com.daltedor.common.AnimationHelper this_0)
+            internal AnonymousUIUtilsSyncExecRunnable2(global::com.daltedor.common.AnimationHelper helper)
             {
-                this.this_0 = this_0;
+                this.helper = helper;
             }
 
             [Modifiers(Modifiers.Synthetic | Modifiers.Final)]
-            internal global::com.daltedor.common.AnimationHelper this_0;
+            internal global::com.daltedor.common.AnimationHelper helper;
         }
 
         [EnclosingMethod(null, "run", "()V")]
@@ -279,24 +279,24 @@ namespace com.daltedor.common
             public virtual void run()
             {
                 // Skips a label disposed while the loop was running.
-                if (this.this_0._target.isDisposed())
+                if (this.helper._target.isDisposed())
                 {
                     return;
                 }
-                this.this_0._target.setImage(this.this_0._nonAnimationImage);
+                this.helper._target.setImage(this.helper._nonAnimationImage);
             }
 
             [LineNumberTable(new byte[]
             {
                 159, 142, 98, 232, 160, 95
             })]
-            internal AnonymousUIUtilsSyncExecRunnable3(global::com.daltedor.common.AnimationHelper this_0)
+            internal AnonymousUIUtilsSyncExecRunnable3(global::com.daltedor.common.AnimationHelper helper)
             {
-                this.this_0 = this_0;
+                this.helper = helper;
             }
 
             [Modifiers(Modifiers.Synthetic | Modifiers.Final)]
-            internal global::com.daltedor.common.AnimationHelper this_0;
+            internal global::com.daltedor.common.AnimationHelper helper;
         }
 
         [EnclosingMethod(null, "start", "()V")]
@@ -309,20 +309,20 @@ namespace com.daltedor.common
             public virtual void run()
             {
                 // Runs the helper's frame loop on the new thread.
-                com.daltedor.common.AnimationHelper.runAnimation(this.this_0);
+                com.daltedor.common.AnimationHelper.runAnimation(this.helper);
             }
 
             [LineNumberTable(new byte[]
             {
                 159, 142, 98, 232, 160, 113
             })]
-            internal AnonymousThreadRunnable(global::com.daltedor.common.AnimationHelper this_0)
+            internal AnonymousThreadRunnable(global::com.daltedor.common.AnimationHelper helper)
             {
-                this.this_0 = this_0;
+                this.helper = helper;
             }
 
             [Modifiers(Modifiers.Synthetic | Modifiers.Final)]
-            internal global::com.daltedor.common.AnimationHelper this_0;
+            internal global::com.daltedor.common.AnimationHelper helper;
         }
 
         private sealed class CallerIDImpl

@@ -148,7 +148,7 @@ namespace com.daltedor.common
 				this.i2 = i2;
 			}
 			
-			public virtual void  handleEvent(Event arg0)
+			public virtual void  handleEvent(Event e)
 			{
 				Rectangle boundInfo = c.getBounds();
 				// The region uses the control's own coordinates, so the origin is zeroed.
@@ -207,7 +207,7 @@ namespace com.daltedor.common
 				this.i = i;
 			}
 			
-			public virtual void  paintControl(PaintEvent arg0)
+			public virtual void  paintControl(PaintEvent e)
 			{
 				// The colour is read at paint time, so setBorderColor only takes effect at the
 				// next paint.
@@ -216,10 +216,10 @@ namespace com.daltedor.common
 					return ;
 				}
 				Rectangle boundInfo = c.getBounds();
-				arg0.gc.setForeground(get_borderColor(rch));
+				e.gc.setForeground(get_borderColor(rch));
 				// The arc diameter is three times the radius: 12 for radius 4. Subtracting 1 keeps
 				// the outline inside the bounds.
-				arg0.gc.drawRoundRectangle(0, 0, boundInfo.width - 1, boundInfo.height - 1, i * 3, i * 3);
+				e.gc.drawRoundRectangle(0, 0, boundInfo.width - 1, boundInfo.height - 1, i * 3, i * 3);
 			}
 			
 			internal RoundCornersHelper rch;

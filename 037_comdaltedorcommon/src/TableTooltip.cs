@@ -59,10 +59,10 @@ namespace com.daltedor.common
 				lastItem = iarr;
 			}
 
-			public virtual void handleEvent(Event arg0)
+			public virtual void handleEvent(Event e)
 			{
-				var point = new Point(arg0.x, arg0.y);
-				switch (arg0.type)
+				var point = new Point(e.x, e.y);
+				switch (e.type)
 				{
 					// MouseEnter is registered and clears state. MouseExit is handled the same
 					// way, but only when something else adds this listener for it.
@@ -84,7 +84,7 @@ namespace com.daltedor.common
 							}
 							else
 							{
-								Item item = accessAdapter(owner).getItem(new Point(arg0.x, arg0.y));
+								Item item = accessAdapter(owner).getItem(new Point(e.x, e.y));
 								if (item == null)
 								{
 									accessAdapter(owner).setToolTipText(null);
@@ -110,7 +110,7 @@ namespace com.daltedor.common
 		/// </summary>
 		public abstract class ControlTableTooltipAdapter : Object, TableToolTipAdapder
 		{
-			public abstract Item getItem(Point p0);
+			public abstract Item getItem(Point point);
 
 			public virtual void hide()
 			{
@@ -191,7 +191,7 @@ namespace com.daltedor.common
 					owner = ttctta;
 				}
 
-				public virtual void handleEvent(Event arg0)
+				public virtual void handleEvent(Event e)
 				{
 					owner.hide();
 				}
@@ -208,7 +208,7 @@ namespace com.daltedor.common
 					focusOutListener = l;
 				}
 
-				public virtual void widgetDisposed(DisposeEvent arg0)
+				public virtual void widgetDisposed(DisposeEvent e)
 				{
 					owner.customTooltip.hide();
 					display.removeFilter(SWT.FocusOut, focusOutListener);
@@ -356,7 +356,7 @@ namespace com.daltedor.common
 					owner = ttct;
 				}
 
-				public virtual void handleEvent(Event arg0)
+				public virtual void handleEvent(Event e)
 				{
 					// A popup that appears less than popuDelay ms after a cancel is closed right
 					// away. A focus loss during the delay therefore stops the pending tooltip.
