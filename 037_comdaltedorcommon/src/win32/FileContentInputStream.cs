@@ -9,7 +9,7 @@ namespace com.daltedor.common.win32
     {
         private static java.util.logging.Logger Log = Logger.getLogger(((java.lang.Class)typeof(FileContentInputStream)).getName());
 
-        private RandomAccessFile _s;
+        private RandomAccessFile _randomAccessFile;
 
         private long _fileLength;
 
@@ -21,9 +21,9 @@ namespace com.daltedor.common.win32
         /// </summary>
         public FileContentInputStream(File file)
         {
-            _s = new RandomAccessFile(file.getAbsolutePath(), "r");
+            _randomAccessFile = new RandomAccessFile(file.getAbsolutePath(), "r");
             _file = file;
-            _fileLength = _s.length();
+            _fileLength = _randomAccessFile.length();
         }
 
         public FileContentInputStream(String fullpath) : this(new File(fullpath))
@@ -42,7 +42,7 @@ namespace com.daltedor.common.win32
         {
             try
             {
-                return _s.read(buf, off, len);
+                return _randomAccessFile.read(buf, off, len);
             }
             catch (IOException ex)
             {
@@ -64,7 +64,7 @@ namespace com.daltedor.common.win32
             try
             {
                 Log.fine("Close ContentInputStream for " + _file.getAbsolutePath());
-                _s.close();
+                _randomAccessFile.close();
                 _file.delete();
             }
             catch (IOException ex)
@@ -82,7 +82,7 @@ namespace com.daltedor.common.win32
         {
             try
             {
-                return _s.getFilePointer();
+                return _randomAccessFile.getFilePointer();
             }
             catch (IOException ex)
             {
@@ -97,7 +97,7 @@ namespace com.daltedor.common.win32
         {
             try
             {
-                _s.seek(pos);
+                _randomAccessFile.seek(pos);
             }
             catch (IOException ex)
             {
