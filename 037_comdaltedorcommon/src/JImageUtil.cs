@@ -59,9 +59,9 @@ namespace com.daltedor.common
             string[] fontFamilies = graphicsEnvironment.getAvailableFontFamilyNames();
             // The array must be sorted before binarySearch, whose result is undefined on unsorted
             // input. Arial is used when installed, otherwise Lucida Sans.
-            Arrays.sort((object[])fontFamilies);
+            Arrays.sort(fontFamilies);
             string fontName = "Lucida Sans";
-            if (Arrays.binarySearch((object[])fontFamilies, (object)"Arial") >= 0)
+            if (Arrays.binarySearch(fontFamilies, "Arial") >= 0)
             {
                 fontName = "Arial";
             }

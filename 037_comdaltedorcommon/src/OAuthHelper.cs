@@ -364,7 +364,7 @@ namespace com.daltedor.common
 			catch (URISyntaxException)
 			{
 			}
-			return (global::System.String[])(object)(global::System.Object[])arrayList.toArray((global::System.Object[])new global::System.String[0]);
+			return (global::System.String[])arrayList.toArray(new global::System.String[0]);
 		}
 
 		private static global::System.String getURLPath(global::System.String url)
@@ -599,7 +599,7 @@ namespace com.daltedor.common
 					break;
 				}
 			}
-			return (global::System.String[])(object)(global::System.Object[])((List)arrayList).toArray((global::System.Object[])new global::System.String[0]);
+			return (global::System.String[])arrayList.toArray(new global::System.String[0]);
 		}
 
 		public static global::System.Boolean isAuthenticated(global::System.String[] cookies)

@@ -397,13 +397,13 @@ namespace com.daltedor.common.patterns
         [Signature("(TT;)Lcom/daltedor/common/patterns/ListenerContainer$ListenerHandle<TT;>;")]
         [LineNumberTable(112)]
         public virtual ListenerContainer.ListenerHandle addListener(object listener) {
-            return (ListenerContainer.ListenerHandle)((ListenerContainer.ListenerHandle)this.addListener(global::com.daltedor.common.patterns.ListenerInvoker.DirectInvoke, listener));
+            return this.addListener(global::com.daltedor.common.patterns.ListenerInvoker.DirectInvoke, listener);
         }
 
         [Signature("()TT;")]
         [LineNumberTable(80)]
         public virtual object getPublisher() {
-            return (object)((object)this._publisher);
+            return this._publisher;
         }
         
         [InnerClass(null, Modifiers.Private | Modifiers.Static)]
@@ -563,13 +563,13 @@ namespace com.daltedor.common.patterns
                 // While events are held back, the caller gets an immediate getDefault value for
                 // the return type, not the listeners' combined result. The method and arguments
                 // are stored for later replay; the argument array is kept by reference.
-                if ((object)this._accumulatedEvents != null) {
+                if (this._accumulatedEvents != null) {
                     this._log.log(global::java.util.logging.Level.FINE, "Delayed invoking listener");
                     this._accumulatedEvents.add(new com.daltedor.common.patterns.ListenerContainer.InvokeEntry(method, args));
-                    return (object)((object)global::com.daltedor.common.JReflectUtil.getDefault(method.getReturnType()));
+                    return global::com.daltedor.common.JReflectUtil.getDefault(method.getReturnType());
                 }
             }
-            return (object)((object)this.internalInvoke(this._topInvoker, proxy, method, args));
+            return this.internalInvoke(this._topInvoker, proxy, method, args);
         }
         
         // Runs every registered listener in registration order through its own invoker and
@@ -590,11 +590,11 @@ namespace com.daltedor.common.patterns
             for (int i = 0; i < length; i++) {
                 global::java.util.Map.Entry e = array[i];
                 this._log.log(global::java.util.logging.Level.FINER, global::com.daltedor.common.JTextUtil.format("Invoking listener {0}", new object[] {
-                                ((object)global::java.lang.Object.instancehelper_getClass((object)e))}));
+                                global::java.lang.Object.instancehelper_getClass(e)}));
                 try {
                     // Each listener is called with DirectInvoke as its next step, so per-listener
                     // invokers do not chain into one another.
-                    res = (object)((global::com.daltedor.common.patterns.ListenerInvoker)e.getValue()).invoke(logger, global::com.daltedor.common.patterns.ListenerInvoker.DirectInvoke, e.getKey(), method, args);
+                    res = ((global::com.daltedor.common.patterns.ListenerInvoker)e.getValue()).invoke(logger, global::com.daltedor.common.patterns.ListenerInvoker.DirectInvoke, e.getKey(), method, args);
                     // The pattern receives the result and whether the method is declared void, so
                     // a null from a void method can be told apart from a null meaning "no answer".
                     // Returning true ends the dispatch early.
@@ -614,7 +614,7 @@ namespace com.daltedor.common.patterns
             // When no listener produced a non-null result, including when there are no listeners
             // at all, the caller gets the getDefault value for the declared return type instead of
             // a bare null.
-            return (object)((object)global::com.daltedor.common.JTextUtil.valOrDefault(res, global::com.daltedor.common.JReflectUtil.getDefault(method.getReturnType())));
+            return global::com.daltedor.common.JTextUtil.valOrDefault(res, global::com.daltedor.common.JReflectUtil.getDefault(method.getReturnType()));
         }
         
         // Besides dropping all listeners, this discards any queued events without replaying them.
@@ -704,7 +704,7 @@ namespace com.daltedor.common.patterns
             [Signature("()TT;")]
             [LineNumberTable(202)]
             public virtual object getListener() {
-                return (object)((object)this._listener);
+                return this._listener;
             }
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
