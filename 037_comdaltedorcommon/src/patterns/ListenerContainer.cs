@@ -377,13 +377,13 @@ namespace com.daltedor.common.patterns
             if (!global::com.daltedor.common.patterns.ListenerContainer.__assertionsOff && !type.isInterface()) {
                 throw new java.lang.AssertionError();
             }
-            ListenerContainer.CallPattern callPattern = (ListenerContainer.CallPattern)((ListenerContainer.CallPattern)type.getAnnotation(global::ikvm.@internal.ClassLiteral<com.daltedor.common.patterns.ListenerContainer.CallPattern>.Value));
+            ListenerContainer.CallPattern callPattern = (ListenerContainer.CallPattern)type.getAnnotation(global::ikvm.@internal.ClassLiteral<com.daltedor.common.patterns.ListenerContainer.CallPattern>.Value);
             this._pattern = (callPattern == null) ? ListenerContainer.eListenerPattern.All : callPattern.pattern();
             this._theClass = type;
-            this._log = (java.util.logging.Logger)((java.util.logging.Logger)com.daltedor.common.JTextUtil.valOrDefault((object)log, (object)java.util.logging.Logger.getLogger((global::ikvm.@internal.ClassLiteral<com.daltedor.common.patterns.ListenerContainer>.Value).getName(), getCallerID())));
+            this._log = (java.util.logging.Logger)com.daltedor.common.JTextUtil.valOrDefault((object)log, (object)java.util.logging.Logger.getLogger((global::ikvm.@internal.ClassLiteral<com.daltedor.common.patterns.ListenerContainer>.Value).getName(), getCallerID()));
             // A custom top invoker wraps the whole dispatch: it receives this container as next
             // and decides whether and how to continue into the listener loop.
-            this._topInvoker = (com.daltedor.common.patterns.ListenerInvoker)((com.daltedor.common.patterns.ListenerInvoker)com.daltedor.common.JTextUtil.valOrDefault((object)topInvoker, (object)this));
+            this._topInvoker = (com.daltedor.common.patterns.ListenerInvoker)com.daltedor.common.JTextUtil.valOrDefault((object)topInvoker, (object)this);
             // LinkedHashMap keeps insertion order, and that order is the order listeners are
             // called. Re-adding a listener that is already registered keeps its original position.
             this._listeners = new java.util.LinkedHashMap();
@@ -458,7 +458,7 @@ namespace com.daltedor.common.patterns
                 // Each call still returns a fresh handle, and disposing any of them removes the
                 // single entry.
                 if (this._listeners.put(listener, (global::com.daltedor.common.patterns.ListenerInvoker)invoker) == null) {
-                    this._cachedListeners = (global::java.util.Map.Entry[])((global::java.util.Map.Entry[])null);
+                    this._cachedListeners = null;
                 }
                 return new ListenerContainer.ListenerHandle(this, listener, (global::com.daltedor.common.patterns.ListenerContainer.ListenerHandle)null);
             }
@@ -503,13 +503,13 @@ namespace com.daltedor.common.patterns
                 // released. Listeners can therefore add or remove listeners, or disable events
                 // again, while the replay runs. Events queued during replay go into a new queue.
                 events = this._accumulatedEvents;
-                this._accumulatedEvents = (global::java.util.List)((global::java.util.List)null);
+                this._accumulatedEvents = null;
             }
 
             java.util.Iterator iterator = events.iterator();
             while (iterator.hasNext()) {
                 com.daltedor.common.patterns.ListenerContainer.InvokeEntry entry =
-                    (com.daltedor.common.patterns.ListenerContainer.InvokeEntry)((com.daltedor.common.patterns.ListenerContainer.InvokeEntry)iterator.next());
+                    (com.daltedor.common.patterns.ListenerContainer.InvokeEntry)iterator.next();
                 // Replay goes through internalInvoke, so if the container has been disposed in the
                 // meantime, the stored calls return defaults and reach no listener. Queued calls
                 // are replayed in arrival order, and their results are discarded.
@@ -531,7 +531,7 @@ namespace com.daltedor.common.patterns
                 // remove returns null for a listener that was never registered, and then the
                 // snapshot is left as it is.
                 if (this._listeners.@remove(listener) != default(object)) {
-                    this._cachedListeners = (global::java.util.Map.Entry[])((global::java.util.Map.Entry[])null);
+                    this._cachedListeners = null;
                 }
             }
         }
@@ -542,7 +542,7 @@ namespace com.daltedor.common.patterns
         public virtual void clearListeners() {
             lock (this) {
                 this._listeners.clear();
-                this._cachedListeners = (global::java.util.Map.Entry[])((global::java.util.Map.Entry[])null);
+                this._cachedListeners = null;
             }
         }
 
@@ -624,8 +624,8 @@ namespace com.daltedor.common.patterns
         protected internal override void disposeInternal() {
             lock (this) {
                 this._listeners.clear();
-                this._cachedListeners = (global::java.util.Map.Entry[])((global::java.util.Map.Entry[])null);
-                this._accumulatedEvents = (global::java.util.List)((global::java.util.List)null);
+                this._cachedListeners = null;
+                this._accumulatedEvents = null;
             }
         }
         
