@@ -43,8 +43,8 @@ namespace com.daltedor.common
 							global::java.lang.Integer.valueOf(array.Length),
 							key
 						}));
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					object instance = array[i];
 					ExtensionPointInstantiator.Log.log(global::java.util.logging.Level.SEVERE, global::java.lang.Object.instancehelper_getClass(instance).getName());
@@ -90,13 +90,13 @@ namespace com.daltedor.common
 			global::org.eclipse.core.runtime.IExtensionPoint extensionPoint = extensionRegistry.getExtensionPoint(key);
 			// A missing extension point gives an empty result rather than an error.
 			global::org.eclipse.core.runtime.IExtension[] extensions = (extensionPoint != null) ? extensionPoint.getExtensions() : new global::org.eclipse.core.runtime.IExtension[0];
-			int num = extensions.Length;
-			for (int i = 0; i < num; i++)
+			int count = extensions.Length;
+			for (int i = 0; i < count; i++)
 			{
 				global::org.eclipse.core.runtime.IExtension extension = extensions[i];
 				global::org.eclipse.core.runtime.IConfigurationElement[] configurationElements = extension.getConfigurationElements();
-				int num2 = configurationElements.Length;
-				for (int j = 0; j < num2; j++)
+				int elementCount = configurationElements.Length;
+				for (int j = 0; j < elementCount; j++)
 				{
 					global::org.eclipse.core.runtime.IConfigurationElement element = configurationElements[j];
 					try
@@ -173,8 +173,8 @@ namespace com.daltedor.common
 			// cached.
 			global::com.daltedor.common.patterns.ListenerContainer listenerContainer = new global::com.daltedor.common.patterns.ListenerContainer(cls, (global::com.daltedor.common.patterns.ListenerInvoker)null, logger);
 			object[] array = global::com.daltedor.common.ExtensionPointInstantiator.createInstancesOf(cls, key);
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			int count = array.Length;
+			for (int i = 0; i < count; i++)
 			{
 				object eventListener = array[i];
 				listenerContainer.addListener(eventListener);

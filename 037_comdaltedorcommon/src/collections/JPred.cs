@@ -129,8 +129,8 @@ namespace com.daltedor.common.collections
             public virtual bool evaluate(object item)
             {
                 Predicate[] array = predArray;
-                int num = array.Length;
-                for (int i = 0; i < num; i++)
+                int count = array.Length;
+                for (int i = 0; i < count; i++)
                 {
                     Predicate predicate = array[i];
                     // A null element in the array throws here only when it is reached.

@@ -267,8 +267,8 @@ namespace com.daltedor.common.collections
         [Signature("([TT;)V")]
         public virtual void addOrUpdateAll(object[] items)
         {
-            int num = items.Length;
-            for (int i = 0; i < num; i++)
+            int count = items.Length;
+            for (int i = 0; i < count; i++)
             {
                 object item = items[i];
                 addOrUpdate(item);
@@ -280,8 +280,8 @@ namespace com.daltedor.common.collections
         [Signature("([TT;)V")]
         public virtual void remove(object[] items)
         {
-            int num = items.Length;
-            for (int i = 0; i < num; i++)
+            int count = items.Length;
+            for (int i = 0; i < count; i++)
             {
                 object item = items[i];
                 remove(item);

@@ -55,14 +55,14 @@ namespace com.daltedor.common.controls
 		})]
 		public override void setVisible(bool value)
 		{
-			int num = (value ? 1 : 0);
+			int show = (value ? 1 : 0);
 			// Does nothing once disposed or when the visibility is unchanged; hiding skips all
 			// sizing.
-			if (!isDisposed() && num != ((getVisible() ? 1 : 0) != 0 ? 1 : 0))
+			if (!isDisposed() && show != ((getVisible() ? 1 : 0) != 0 ? 1 : 0))
 			{
-				if (num == 0)
+				if (show == 0)
 				{
-					base.setVisible(num != 0);
+					base.setVisible(show != 0);
 					return;
 				}
 				bool rightToLeft = (getStyle() & 0x4000000) != 0;

@@ -298,11 +298,11 @@ namespace com.daltedor.common.patterns
                 AskContinueOnError.AskContinue[] array = _values;
                 AskContinueOnError.AskContinue[] array2 = array;
                 int srcPos = 0;
-                int num2;
+                int length;
                 // values() returns a copy, so callers can't change the shared _values array.
-                global::System.Array destinationArray = new AskContinueOnError.AskContinue[num2 = array2.Length];
+                global::System.Array destinationArray = new AskContinueOnError.AskContinue[length = array2.Length];
                 AskContinueOnError.AskContinue[] result = (AskContinueOnError.AskContinue[])destinationArray;
-                ByteCodeHelper.arraycopy_fast(array, srcPos, destinationArray, 0, num2);
+                ByteCodeHelper.arraycopy_fast(array, srcPos, destinationArray, 0, length);
                 return result;
             }
 
