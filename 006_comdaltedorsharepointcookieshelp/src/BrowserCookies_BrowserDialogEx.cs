@@ -1,6 +1,7 @@
 using System;
 using com.daltedor.common;
 using com.daltedor.utils;
+using org.eclipse.swt;
 using org.eclipse.swt.browser;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -60,7 +61,7 @@ namespace com.daltedor.sharepoint.cookieshelper
             {
                 if (this.bc._liveBrowser == null || this.bc._liveBrowser.isDisposed())
                 {
-                    this.bc._liveBrowser = new Browser(area, 0);
+                    this.bc._liveBrowser = new Browser(area, SWT.NONE);
                     this.bc._liveBrowser.setLayoutData(new GridData(4, 4, true, true));
                 }
                 else
