@@ -766,7 +766,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
             ISiteConfiguration siteConfig = (ISiteConfiguration)it.next();
             name = siteConfig.getFriendlyName();
             url = siteConfig.getSiteUrl();
-            TableItem item = new TableItem(_sitesListView, 0);
+            TableItem item = new TableItem(_sitesListView, SWT.NONE);
             item.setText(0, name);
             item.setImage(0, createImage(siteConfig.getSubSitesHidden()));
             item.setText(1, url);
