@@ -28,9 +28,9 @@ namespace com.daltedor.sharepoint.sidebar
                 // clear it again.
                 _initializingSideBarViewPart = this;
                 ((org.eclipse.swt.widgets.Widget)((org.eclipse.ui.IWorkbenchSite)getViewSite()).getPage().getWorkbenchWindow().getShell()).setData(ClassLiteral<SideBarViewPart>.Value.getName(), this);
-                _topmostContainer = new com.daltedor.common.controls.StackLayoutContainer(viewParent, 0);
+                _topmostContainer = new com.daltedor.common.controls.StackLayoutContainer(viewParent, org.eclipse.swt.SWT.NONE);
                 _topmostContainer.addControlListener(new SideBarViewPart.TopmostContainerResizeListener(this));
-                this._wrap = new com.daltedor.common.controls.RedrawComposite(_topmostContainer, 0);
+                this._wrap = new com.daltedor.common.controls.RedrawComposite(_topmostContainer, org.eclipse.swt.SWT.NONE);
                 _wrap.setRedrawOnLayout(com.daltedor.configurations.SidebarConfiguration.UseFullRedrawMode.isTrue());
                 _wrap.addDisposeListener((org.eclipse.swt.events.DisposeListener)_disposedListeners.getPublisher());
                 // The wrapper is the normal top control. onPropertiesTabOpen swaps in a properties
@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar
                 com.daltedor.common.JUIUtil.setBackroundRecurse(_tabControl, Constants.getTabBackground());
                 _tabControl.addListener(_tabListener);
                 createSearchControl(_tabControl);
-                this._tabContainer = new com.daltedor.common.controls.StackLayoutContainer(_tabControl, 0);
+                this._tabContainer = new com.daltedor.common.controls.StackLayoutContainer(_tabControl, org.eclipse.swt.SWT.NONE);
                 _tabContainer.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
                 // Tabs appear in the order they are added: documents first, then external tabs,
                 // the people tab, and the browser-hosted tabs.

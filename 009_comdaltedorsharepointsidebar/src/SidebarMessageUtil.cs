@@ -26,7 +26,7 @@ lock (ikvm.@internal.ClassLiteral<SidebarMessageUtil>.Value)
 // stacking it.
 cleanToolbarMessage(sidebar, (com.daltedor.common.controls.TightContainer)sidebar.getProperties().getProperty(ToolbarMessageKey));
 org.eclipse.swt.widgets.Composite banner = sidebar.getBannerPanel();
-com.daltedor.common.controls.TightContainer tight = new com.daltedor.common.controls.TightContainer(banner, 0, 2, false, com.daltedor.common.JUIUtil.scale(3), com.daltedor.common.JUIUtil.scale(5));
+com.daltedor.common.controls.TightContainer tight = new com.daltedor.common.controls.TightContainer(banner, org.eclipse.swt.SWT.NONE, 2, false, com.daltedor.common.JUIUtil.scale(3), com.daltedor.common.JUIUtil.scale(5));
 tight.setLayoutData(new org.eclipse.swt.layout.GridData(
 4,
 4,
@@ -43,7 +43,7 @@ true));
 org.eclipse.swt.layout.RowLayout row = new org.eclipse.swt.layout.RowLayout(256);
 row.fill = true;
 row.justify = false;
-org.eclipse.swt.widgets.Composite manageOptions = new org.eclipse.swt.widgets.Composite(tight, 0);
+org.eclipse.swt.widgets.Composite manageOptions = new org.eclipse.swt.widgets.Composite(tight, org.eclipse.swt.SWT.NONE);
 manageOptions.setLayoutData(new org.eclipse.swt.layout.GridData(
 16777224,
 16777216,

@@ -42,12 +42,12 @@ namespace com.daltedor.sharepoint.sidebar
 
 			private void createNewTermButton([In] Composite parent)
 			{
-				_createTermButton = new Button(parent, 8);
+				_createTermButton = new Button(parent, SWT.PUSH);
 				_createTermButton.setText(new java.lang.StringBuilder(" ").append(Messages.TermSetDialog_Create).append(" ").toString());
 				GridData layoutData = new GridData(16384, 4, false, false);
 				_createTermButton.setLayoutData(layoutData);
 				_createTermButton.addSelectionListener(new TermSetDialog.SelectionAdapterAnonymousInnerClassHelper(this));
-				Label label = new Label(parent, 0);
+				Label label = new Label(parent, SWT.NONE);
 				// The empty label fills the second column of the two-column grid, so the tree
 				// starts on a new row.
 				label.setLayoutData(new GridData(16384, 128, true, false));
@@ -55,7 +55,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			private void createTermStoreTree(Composite termsParent)
 			{
-				_termsSetViewer = new TreeViewer(termsParent, 2048);
+				_termsSetViewer = new TreeViewer(termsParent, SWT.BORDER);
 				GridData layoutData = new GridData(4, 4, true, true);
 				_termsSetViewer.getControl().setLayoutData(layoutData);
 				// The tree spans both grid columns, across from the button row.
@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar
 			private void createSelectTextControl([In] Composite parent)
 			{
 				GridData selectButtonData = new GridData(4, 4, false, false);
-				_selectButton = new Button(parent, 8);
+				_selectButton = new Button(parent, SWT.PUSH);
 				_selectButton.setLayoutData(selectButtonData);
 				_selectButton.setText(new java.lang.StringBuilder(" ").append(Messages.TermSetDialog_Select).append(" ").toString());
 				_selectButton.addSelectionListener(new TermSetDialog.SelectionAdapterAnonymousInnerClassHelper3(this));
@@ -218,7 +218,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			protected internal override void renderPanelContents([In] Composite parent)
 			{
-				Composite composite = new Composite(parent, 0);
+				Composite composite = new Composite(parent, SWT.NONE);
 				composite.setLayout(new GridLayout(2, false));
 				GridData gridData = new GridData(4, 4, true, true);
 				composite.setLayoutData(gridData);
@@ -268,7 +268,7 @@ namespace com.daltedor.sharepoint.sidebar
 				TreeItem item = selection[0];
 				TreeEditor editor = new TreeEditor(tree);
 				editor.grabHorizontal = true;
-				Text text = new Text(tree, 0);
+				Text text = new Text(tree, SWT.NONE);
 				// Text is selected and focused both before and after the editor is attached, so
 				// typing goes straight into the new term name.
 				text.selectAll();

@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		protected internal override void addMenuSeparator()
 		{
 			// Style 2 creates a separator item in the current menu.
-			new global::org.eclipse.swt.widgets.MenuItem((global::org.eclipse.swt.widgets.Menu) currentMenu, 2);
+			new global::org.eclipse.swt.widgets.MenuItem((global::org.eclipse.swt.widgets.Menu) currentMenu, global::org.eclipse.swt.SWT.SEPARATOR);
 		}
 		
 		

@@ -62,12 +62,12 @@ namespace com.daltedor.sharepoint.sidebar.actions
       if (this._visibleItemsCount > 0)
         this._dropdown.setVisibleItemsCount(this._visibleItemsCount);
       Table table = this._dropdown.getTable();
-      TableColumn tableColumn = new TableColumn(table, 0);
+      TableColumn tableColumn = new TableColumn(table, SWT.NONE);
       // Styles 32 and 16 need a second column: column 0 holds the check image and column 1 the
       // text. TableItemExt.getDefaultIndex relies on this same layout.
       if (this.cns == 32 || this.cns == 16)
       {
-        tableColumn = new TableColumn(this._dropdown.getTable(), 0);
+        tableColumn = new TableColumn(this._dropdown.getTable(), SWT.NONE);
       }
       // The width is applied only to the last column created, which is the text column.
       if (this._useParentWidth)

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             : base(parent, style, 2, false, 5, 10)
         {
             var flag = showIcon;
-            var imageCanvas = new Label(this, 0);
+            var imageCanvas = new Label(this, SWT.NONE);
             var layoutData = new GridData(SWT.FILL, SWT.TOP, false, false);
             layoutData.verticalIndent = 14;
             imageCanvas.setLayoutData(layoutData);

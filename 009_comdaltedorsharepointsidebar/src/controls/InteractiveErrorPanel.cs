@@ -25,7 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 base(parent, sidebar) {
             // The credentials label and button are placed in this container after the offline
             // panel, so they always sit below the offline actions and the separator.
-            com.daltedor.common.controls.TightContainer container = new com.daltedor.common.controls.TightContainer(this, 0);
+            com.daltedor.common.controls.TightContainer container = new com.daltedor.common.controls.TightContainer(this, org.eclipse.swt.SWT.NONE);
             container.setVerticalSpacing(com.daltedor.common.JUIUtil.scale(20));
             ((org.eclipse.swt.widgets.Control)container).setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, true));
             createOfflineErrorPanel(container);
@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             // and both fields stay null, so code that touches them must expect that.
             if (com.daltedor.sharepoint.sidebar.extensions.BrandingProvider.evu.isTrue()) {
                 this._updateCredentialsLabel = new org.eclipse.swt.widgets.Label(container, 
-                                                                                 16777280);
+                                                                                 org.eclipse.swt.SWT.CENTER | org.eclipse.swt.SWT.WRAP);
                 this._updateCredentialsLabel.setText(SideBarMessages.ConnectToTheSiteWithDifferentCredentials);
                 ((org.eclipse.swt.widgets.Control)_updateCredentialsLabel).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
                                                                                                                               4, 
@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void createOfflineErrorPanel(org.eclipse.swt.widgets.Composite parent) {
             this._commOfflinePanel = new com.daltedor.common.controls.TightContainer(parent, 
-                                                                                     0, 
+                                                                                     org.eclipse.swt.SWT.NONE, 
                                                                                      1, 
                                                                                      true, 
                                                                                      0, 
@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                                                                                                                    true, 
                                                                                                                    false));
             org.eclipse.swt.widgets.Label navigateToOfflineLabel = new org.eclipse.swt.widgets.Label(this._commOfflinePanel, 
-                                                                                                     16777280);
+                                                                                                     org.eclipse.swt.SWT.CENTER | org.eclipse.swt.SWT.WRAP);
             navigateToOfflineLabel.setText(SideBarMessages.NavigateToOfflineLabel);
             ((org.eclipse.swt.widgets.Control)navigateToOfflineLabel).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
                                                                                                                           4, 
@@ -148,7 +148,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             // This separator belongs to the offline panel but is shown or hidden together with the
             // credentials controls, so it appears only when those controls are visible.
             this._updateCredentialsSeparator = new org.eclipse.swt.widgets.Label(this._commOfflinePanel, 
-                                                                                 258);
+                                                                                 org.eclipse.swt.SWT.SEPARATOR | org.eclipse.swt.SWT.HORIZONTAL);
             ((org.eclipse.swt.widgets.Control)_updateCredentialsSeparator).setLayoutData(new org.eclipse.swt.layout.GridData(4, 
                                                                                                                                4, 
                                                                                                                                true, 
@@ -302,9 +302,9 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 this._action = action;
                 this.setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 16777216, false, false));
                 com.daltedor.common.controls.TightContainer mboxContainer = new com.daltedor.common.controls.TightContainer(this, 
-                                                                                                                             0);
+                                                                                                                             org.eclipse.swt.SWT.NONE);
                 ((org.eclipse.swt.widgets.Control)mboxContainer).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 16777216, false, false));
-                this._button = new org.eclipse.swt.widgets.Button(mboxContainer, 0);
+                this._button = new org.eclipse.swt.widgets.Button(mboxContainer, org.eclipse.swt.SWT.NONE);
                 this._button.setText(text);
                 this._button.addSelectionListener(new InteractiveErrorPanel.ErrorPanelButton.ButtonSelectionListener(this));
                 // Called once so the colours are set from the start, not only when the enabled

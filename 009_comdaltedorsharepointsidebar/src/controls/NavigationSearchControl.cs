@@ -230,12 +230,12 @@ namespace com.daltedor.sharepoint.sidebar.controls {
 
 		private void createBreadcrumbs()
 		{
-			_breadcrumbsContainer = new TightContainer(this, 0, 3, false, 0, 0);
+			_breadcrumbsContainer = new TightContainer(this, SWT.NONE, 3, false, 0, 0);
 			_breadcrumbsContainer.setLayoutData(new GridData(GridData.FILL_HORIZONTAL));
 			_breadcrumbs = new SideBarBreadcrumbs(_sidebar, _breadcrumbsContainer, 0);
 			_breadcrumbs.getControl().setLayoutData(new GridData(GridData.FILL_HORIZONTAL));
 			_breadcrumbs.getControl().getMainControl().addListener(SWT.MouseDown, new BreadcrumbsMouseDownListener(this));
-			_searchButton = new ClickableLabel(_breadcrumbsContainer, 16777216);
+			_searchButton = new ClickableLabel(_breadcrumbsContainer, SWT.CENTER);
 			JUIUtil.setCssClassName(_searchButton, "NavigationPanel");
 			_searchButton.setImage(FabricImages.search.getImage());
 			_searchButton.addPaintListener(new SearchButtonPainter(this));

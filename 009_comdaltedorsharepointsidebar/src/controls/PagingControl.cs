@@ -24,7 +24,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         {
             // Children fill the three grid columns in creation order: status, loader, then link,
             // so these calls must stay in this order.
-            statusLabel = new Label(this, 0);
+            statusLabel = new Label(this, SWT.NONE);
             GridData gridData = new GridData(4, 1024, true, false);
             statusLabel.setLayoutData(gridData);
             createAjaxLoader();
@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
         private void createNextPageLabel()
         {
-            this.nextPageLabel = new Label(this, 0);
+            this.nextPageLabel = new Label(this, SWT.NONE);
             GridData gridData = new GridData(4, 1024, false, false);
             gridData.horizontalIndent = 6;
             this.nextPageLabel.setLayoutData(gridData);

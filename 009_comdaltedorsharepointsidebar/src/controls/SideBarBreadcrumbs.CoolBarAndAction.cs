@@ -9,6 +9,7 @@ using java.util;
 using List = java.util.List;
 using org.eclipse.jface.action;
 using org.eclipse.jface.resource;
+using org.eclipse.swt;
 using org.eclipse.swt.accessibility;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -127,9 +128,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		public SidebarCoolBar(Composite parent, bool useToolTipText)
 		{
-			this._coolBar = new CoolBar(parent, 8388608);
+			this._coolBar = new CoolBar(parent, SWT.FLAT);
 			this._coolBar.setLayoutData(new GridData(4, 16777216, true, true));
-			this._coolDropDown = new CoolItem(this._coolBar, 4);
+			this._coolDropDown = new CoolItem(this._coolBar, SWT.DROP_DOWN);
 			this._coolBar.setLocked(true);
 			this._manager = new ToolBarManager(8388672);
 			this._toolBar = this._manager.createControl(this._coolBar);

@@ -13,6 +13,7 @@ using ikvm.@internal;
 using java.lang;
 using java.util.logging;
 using org.eclipse.core.runtime;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -133,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 			cleanPanel(_statusIconPanel);
 			setStatusIconPanelVisibility(true);
-			_toggleFavorite = new ClickableLabel(_statusIconPanel, 0);
+			_toggleFavorite = new ClickableLabel(_statusIconPanel, SWT.NONE);
 			IFavorite locationFavorite = newCtx.getLocationFavorite(false);
 			bool isFavorite = false;
 			bool canDelete = false;
@@ -170,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			_parent = panel;
 			_parentData = panelData;
-			_statusPanel = new Composite(panel, 2048);
+			_statusPanel = new Composite(panel, SWT.BORDER);
 			// The native style words are read, changed and written back after the composite
 			// exists, since they need its window handle.
 			int num = OS.GetWindowLong(_statusPanel.handle, -20);
@@ -190,7 +191,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			layout.marginHeight = 0;
 			layout.marginTop = 0;
 			_statusPanel.setLayout(layout);
-			_statusIconPanel = new Composite(_statusPanel, 0);
+			_statusIconPanel = new Composite(_statusPanel, SWT.NONE);
 			layout = new GridLayout(1, false);
 			// Centres the icon vertically against one text line: text height 16 and icon height 12
 			// add 2 to the top and bottom margins. A taller icon adds 0.
@@ -203,13 +204,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			// 22, whichever icon is shown.
 			iconData.widthHint = ICON_ERROR.getBounds().width + layout.marginWidth * 2;
 			_statusIconPanel.setLayoutData(iconData);
-			_textPanel = new Composite(_statusPanel, 0);
+			_textPanel = new Composite(_statusPanel, SWT.NONE);
 			_textPanel.setLayoutData(new GridData(4, 4, true, true));
 			layout = new GridLayout(1, false);
 			layout.marginWidth = layout.horizontalSpacing = layout.verticalSpacing = 0;
 			layout.verticalSpacing = 4;
 			_textPanel.setLayout(layout);
-			_userPromptPanel = new Composite(_statusPanel, 0);
+			_userPromptPanel = new Composite(_statusPanel, SWT.NONE);
 			_userPromptPanel.setLayoutData(new GridData(4, 4, true, true));
 			// The prompt panel stacks its children, and topControl picks the one shown. It starts
 			// hidden and excluded from the layout.
@@ -242,7 +243,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			cleanPanel(_textPanel);
 			if (_textPanel != null)
 			{
-				StyledText text = new StyledText(_textPanel, 74);
+				StyledText text = new StyledText(_textPanel, SWT.MULTI | SWT.READ_ONLY | SWT.WRAP);
 				JUIUtil.showFrameOnFocus(text);
 				text.setText(JTextUtil.nullToEmpty(msg));
 				text.setToolTipText(msg);
@@ -287,11 +288,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				return;
 			}
 			TightContainer labelsParent = createNearFavoriteParent(parent, 0, 5, 2);
-			Label viewLabel = new Label(labelsParent, 16384);
+			Label viewLabel = new Label(labelsParent, SWT.LEFT);
 			viewLabel.setLayoutData(new GridData(4, 4, true, true));
 			viewLabel.setText(viewText);
 			viewLabel.setToolTipText(viewText);
-			Label countLabel = (Label)JUIUtil.enableTabNavigation(new Label(labelsParent, 131072));
+			Label countLabel = (Label)JUIUtil.enableTabNavigation(new Label(labelsParent, SWT.RIGHT));
 			countLabel.setForeground(JUIUtil.getGrayTextColor());
 			JUIUtil.setCssClassName(countLabel, "Comment");
 			string itemsIndiciator = getItemsIndiciator(newCtx, itemsContainer);
@@ -325,7 +326,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				return;
 			}
 			TightContainer labelsParent = createNearFavoriteParent(parent, 0, 5, 0);
-			Label countLabel = (Label)JUIUtil.enableTabNavigation(new Label(labelsParent, 64));
+			Label countLabel = (Label)JUIUtil.enableTabNavigation(new Label(labelsParent, SWT.WRAP));
 			countLabel.setForeground(JUIUtil.getGrayTextColor());
 			JUIUtil.setCssClassName(countLabel, "Comment");
 			countLabel.setLayoutData(new GridData(4, 4, true, true));
@@ -363,7 +364,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				return;
 			}
-			ClickableLabel link = new ClickableLabel(textPanel, 0);
+			ClickableLabel link = new ClickableLabel(textPanel, SWT.NONE);
 			string text = JTextUtil.format(SideBarMessages.SearchUpOneLevelAction, new object[1] { JTextUtil.stripMnemonics(nextScope.getMenuEntry()) });
 			// The link text is shortened to 50 characters; the full scope tooltip stays on hover.
 			link.setText(JTextUtil.shorten(text, 50));
@@ -433,7 +434,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		/// </summary>
 		private TightContainer createNearFavoriteParent(Composite parent, int style, int horizontalSpacing, int extraRightMargin)
 		{
-			TightContainer container = new TightContainer(parent, 0, 2, false, 0, 0, !JUIUtil.notDisposed(_toggleFavorite) ? 3 : 0, 3 + extraRightMargin);
+			TightContainer container = new TightContainer(parent, SWT.NONE, 2, false, 0, 0, !JUIUtil.notDisposed(_toggleFavorite) ? 3 : 0, 3 + extraRightMargin);
 			container.setHorizontalSpacing(horizontalSpacing);
 			container.setLayoutData(new GridData((style != 0) ? style : 4, 4, true, true));
 			return container;
@@ -485,7 +486,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 
 		private void addLastSyncTimeLabel(ContentLibrary contentLibrary, TightContainer labelsParent)
 		{
-			Label label = new Label(labelsParent, 0);
+			Label label = new Label(labelsParent, SWT.NONE);
 			label.setText(JTextUtil.format(SideBarMessages.LastSyncTime, new object[1] { DateTimeConverter.formatDate(contentLibrary.getLastSync(true)) }));
 			label.setToolTipText(SideBarMessages.LastSyncTimeTooltip);
 		}
@@ -513,7 +514,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			string showOlder = SideBarMessages.ShowOlder;
 			Log.log(Level.FINEST, JTextUtil.format("createShowMoreLink: Creating show more crumb with text {0}", new object[1] { showOlder }));
-			Button button = new Button(parent, 0);
+			Button button = new Button(parent, SWT.NONE);
 			if (!enabled)
 			{
 				JUIUtil.setStickyEnabled(button, true);
@@ -527,7 +528,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		private void createShowAllLink(string linkText, Composite parent)
 		{
 			Log.log(Level.FINEST, JTextUtil.format("createShowAllLink: Creating show all crumb with text {0}", new object[1] { linkText }));
-			Link link = new Link(parent, 64);
+			Link link = new Link(parent, SWT.WRAP);
 			link.setText(linkText);
 			link.addListener(13, new ShowAllListener(this));
 		}
@@ -549,7 +550,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			cleanPanel(_statusIconPanel);
 			if (_statusIconPanel != null)
 			{
-				Label icon = new Label(_statusIconPanel, 16777216);
+				Label icon = new Label(_statusIconPanel, SWT.CENTER);
 				icon.setImage(ICON_ERROR);
 				icon.setLayoutData(new GridData(0, 16777216, false, true));
 				setStatusIconPanelVisibility(true);

@@ -22,6 +22,7 @@ using com.daltedor.sharepoint.view;
 using com.daltedor.usagelogs;
 using com.daltedor.utils;
 using org.eclipse.core.runtime;
+using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
@@ -224,12 +225,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			Composite composite = (Composite)base.createDialogArea(parent);
 			composite.setLayout(new org.eclipse.swt.layout.GridLayout(2, false));
-			Label label = new Label(composite, 0);
+			Label label = new Label(composite, SWT.NONE);
 			label.setText(DialogMessages.AddToFavoritesDialogName);
 			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData();
 			gridData.horizontalIndent = JUIUtil.scale(10);
 			label.setLayoutData(gridData);
-			_favoriteTitle = new Text(composite, 2052);
+			_favoriteTitle = new Text(composite, SWT.SINGLE | SWT.BORDER);
 			_favoriteTitle.addModifyListener(new FavoriteTitleModifyListener(this));
 			string text = _favorite.getTitle();
 			// Edit keeps the stored title. Other modes suggest a name from the breadcrumbs, and
@@ -251,10 +252,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// A read-only favorite keeps its title; the OK check still needs the text to be
 			// non-empty.
 			_favoriteTitle.setEnabled(!_favorite.isReadOnly());
-			label = new Label(composite, 0);
+			label = new Label(composite, SWT.NONE);
 			label.setText(DialogMessages.AddToFavoritesDialogLocation);
 			label.setLayoutData(gridData);
-			Text locationText = new Text(composite, 2052);
+			Text locationText = new Text(composite, SWT.SINGLE | SWT.BORDER);
 			locationText.setText(this._favorite.getFullUrl());
 			locationText.setEnabled(false);
 			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
@@ -299,10 +300,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			bool rulesSelected = JColl.hasElements(folderNames) || _favorite.getSyncWithOutlook();
 			_outlookRulesSelected = rulesSelected;
 			_outlookRulesInitialState = rulesSelected;
-			TightContainer container = new TightContainer(composite, 0);
+			TightContainer container = new TightContainer(composite, SWT.NONE);
 			container.setHorizontalSpacing(JUIUtil.scale(5));
 			container.setLayoutData(new GridData(4, 4, true, true, 3, 8));
-			_outlookRulesGroup = new Group(container, 0);
+			_outlookRulesGroup = new Group(container, SWT.NONE);
 			GridData groupData = new GridData(4, 4, true, true, 3, 8);
 			groupData.verticalIndent = JUIUtil.scale(10);
 			_outlookRulesGroup.setLayoutData(groupData);
@@ -311,7 +312,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_outlookRulesGroup.setLayout(layout);
 			_outlookRulesGroup.setText(DialogMessages.AddToFavoritesDialogOutlookRules);
 
-			_btnOutlookRules = new Button(_outlookRulesGroup, 32);
+			_btnOutlookRules = new Button(_outlookRulesGroup, SWT.CHECK);
 			GridData layoutData = new GridData(4, 4, true, true, 2, 1);
 			_btnOutlookRules.setLayoutData(layoutData);
 			_btnOutlookRules.setText(DialogMessages.AddToFavoritesDialogOutlookRulesText);
@@ -319,7 +320,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			JUIUtil.setAccessibleInfo(_btnOutlookRules, null, null);
 			JUIUtil.setAccessibleRole(composite, 1);
 
-			_btnNewFolder = new Button(_outlookRulesGroup, 16);
+			_btnNewFolder = new Button(_outlookRulesGroup, SWT.RADIO);
 			layoutData = new GridData(4, 4, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(5);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
@@ -331,14 +332,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}));
 			JUIUtil.setAccessibleInfo(_btnNewFolder, null, null);
 
-			_txtBxOutlookFolderName = new Text(_outlookRulesGroup, 2052);
+			_txtBxOutlookFolderName = new Text(_outlookRulesGroup, SWT.SINGLE | SWT.BORDER);
 			layoutData = new GridData(4, 4, true, true, 2, 1);
 			layoutData.widthHint = JUIUtil.scale(300);
 			layoutData.horizontalIndent = JUIUtil.scale(10);
 			_txtBxOutlookFolderName.setLayoutData(layoutData);
 			_txtBxOutlookFolderName.addModifyListener(new OutlookFolderNameModifyListener(this));
 
-			Label newFolderComment = new Label(_outlookRulesGroup, 64);
+			Label newFolderComment = new Label(_outlookRulesGroup, SWT.WRAP);
 			newFolderComment.setText(JTextUtil.format(DialogMessages.AddToFavoritesDialogOutlookRulesCommentText, new object[]
 			{
 				ExtensionsHelper.getConfigurationProvider().getBrandingConfiguration().getShortProductName()
@@ -347,7 +348,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			JUIUtil.setCssClassName(newFolderComment, "Comment");
 			newFolderComment.setLayoutData(layoutData);
 
-			_btnAttachFolder = new Button(_outlookRulesGroup, 16);
+			_btnAttachFolder = new Button(_outlookRulesGroup, SWT.RADIO);
 			layoutData = new GridData(4, 4, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(5);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
@@ -359,13 +360,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}));
 			JUIUtil.setAccessibleInfo(_btnAttachFolder, null, null);
 
-			_txtBxAttachOutlookFolderName = new Text(_outlookRulesGroup, 2060);
+			_txtBxAttachOutlookFolderName = new Text(_outlookRulesGroup, SWT.SINGLE | SWT.READ_ONLY | SWT.BORDER);
 			layoutData = new GridData(4, 4, true, true, 1, 1);
 			layoutData.horizontalIndent = JUIUtil.scale(10);
 			_txtBxAttachOutlookFolderName.setLayoutData(layoutData);
 			_txtBxAttachOutlookFolderName.setEditable(false);
 
-			_btnBrowseForFolder = new Button(_outlookRulesGroup, 8);
+			_btnBrowseForFolder = new Button(_outlookRulesGroup, SWT.PUSH);
 			layoutData = new GridData(4, 4, false, true, 1, 1);
 			layoutData.widthHint = JUIUtil.scale(25);
 			_btnBrowseForFolder.setLayoutData(layoutData);
@@ -373,7 +374,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_btnBrowseForFolder.setToolTipText(DialogMessages.AddToFavoritesOutlookFoldersBrowseToolTip);
 			JUIUtil.setAccessibleInfo(_btnBrowseForFolder, null, null);
 
-			Label attachComment = new Label(_outlookRulesGroup, 64);
+			Label attachComment = new Label(_outlookRulesGroup, SWT.WRAP);
 			attachComment.setText(JTextUtil.format(DialogMessages.AddToFavoritesDialogOutlookRulesAttachCommentText, new object[]
 			{
 				ExtensionsHelper.getConfigurationProvider().getBrandingConfiguration().getShortProductName()
@@ -593,20 +594,20 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				}
 				return false;
 			}
-			Composite composite = new Composite(this._outlookRulesGroup, 0);
+			Composite composite = new Composite(this._outlookRulesGroup, SWT.NONE);
 			org.eclipse.swt.layout.GridData layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 2, 2);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
 			composite.setLayoutData(layoutData);
 			composite.setLayout(new org.eclipse.swt.layout.GridLayout(2, false));
-			this._metadataHead = new Label(composite, 0);
+			this._metadataHead = new Label(composite, SWT.NONE);
 			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(5);
 			this._metadataHead.setLayoutData(layoutData);
-			this._metadataFieldLabel = (Label)JUIUtil.setBoldFont(new Label(composite, 0));
+			this._metadataFieldLabel = (Label)JUIUtil.setBoldFont(new Label(composite, SWT.NONE));
 			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 1, 1);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
 			this._metadataFieldLabel.setLayoutData(layoutData);
-			this._metadataValue = new DropDownCombo(composite, 2056);
+			this._metadataValue = new DropDownCombo(composite, SWT.READ_ONLY | SWT.BORDER);
 			this._metadataValue.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true, 1, 1));
 			return true;
 		}
@@ -845,7 +846,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private void addFollowing(Composite composite)
 		{
-			Group group = new Group(composite, 0);
+			Group group = new Group(composite, SWT.NONE);
 			GridData layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(10);
 			group.setLayoutData(layoutData);
@@ -853,13 +854,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			layout.horizontalSpacing = JUIUtil.scale(17);
 			group.setLayout(layout);
 			group.setText(DialogMessages.FollowDocumentUpdates);
-			Button button = new Button(group, 32);
+			Button button = new Button(group, SWT.CHECK);
 			button.setSelection(this._followFavorite);
 			button.setEnabled(!this._favorite.isReadOnly());
 			string followTypeText = this._favorite.getListType() != null && this._favorite.getListType() != ContentLibraryListType.DocumentLibrary ? SideBarMessages.FollowListUpdates : SideBarMessages.FollowLibraryUpdates;
 			button.setText(followTypeText);
 			button.addSelectionListener(new FollowSelectionListener(this, button));
-			this._followSubFoldersButton = new Button(group, 32);
+			this._followSubFoldersButton = new Button(group, SWT.CHECK);
 			GridData layoutData2 = new org.eclipse.swt.layout.GridData(4, 4, true, true);
 			this._followSubFoldersButton.setLayoutData(layoutData2);
 			// The subfolder box is shown checked only while following is on, and stays disabled
@@ -876,7 +877,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private void addOffline(Composite composite)
 		{
-			Group group = new Group(composite, 0);
+			Group group = new Group(composite, SWT.NONE);
 			GridData layoutData = new GridData(4, 4, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(10);
 			group.setLayoutData(layoutData);
@@ -884,7 +885,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			layout.horizontalSpacing = JUIUtil.scale(17);
 			group.setLayout(layout);
 			group.setText(DialogMessages.AddToFavoritesDialogOffline);
-			_btnOffline = new Button(group, 32);
+			_btnOffline = new Button(group, SWT.CHECK);
 			// Already offline, or added from offline, means checked and locked; the user can only
 			// opt in from an unchecked state.
 			_offlineSelected = _favorite.getOffline() || _favorite.isOffline() || _addFromOffline;
@@ -892,7 +893,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_btnOffline.setEnabled(!_favorite.isReadOnly() && !_favorite.isOffline() && !_addFromOffline);
 			_btnOffline.setText(DialogMessages.AddToFavoritesDialogOfflineText);
 			_btnOffline.addSelectionListener(new OfflineSelectionListener(this));
-			Label comment = new Label(group, 0);
+			Label comment = new Label(group, SWT.NONE);
 			comment.setText(DialogMessages.AddToFavoritesDialogOfflineCommentText);
 			comment.setForeground(JUIUtil.getGrayTextColor());
 			JUIUtil.setCssClassName(comment, "Comment");

@@ -10,6 +10,7 @@ using java.lang;
 using java.util;
 using java.util.logging;
 using org.eclipse.jface.dialogs;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -70,12 +71,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         {
             // Two nested containers share the app background, so the browser area matches the
             // sidebar colour.
-            TightContainer a = new TightContainer(parent, 2048);
+            TightContainer a = new TightContainer(parent, SWT.BORDER);
             ((Control)(object)a).setLayoutData((object)new GridData(4, 4, true, true));
             ((Control)(object)a).setBackground(JUIUtil.getAppBackground());
             ((Composite)(object)a).setBackgroundMode(2);
 
-            TightContainer b = new TightContainer((Composite)(object)a, 0);
+            TightContainer b = new TightContainer((Composite)(object)a, SWT.NONE);
             ((Control)(object)b).setLayoutData((object)new GridData(4, 4, true, true));
             ((Control)(object)b).setBackground(JUIUtil.getAppBackground());
             ((Composite)(object)b).setBackgroundMode(2);

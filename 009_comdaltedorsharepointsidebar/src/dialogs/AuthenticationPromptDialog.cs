@@ -2,6 +2,7 @@ using IKVM.Attributes;
 using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.extensions;
 using org.eclipse.jface.resource;
+using org.eclipse.swt;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 
@@ -39,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				// Style 0 is a plain label; the error colour comes from the display the shell
 				// belongs to.
-				Label label = new Label(dialogArea, 0);
+				Label label = new Label(dialogArea, SWT.NONE);
 				label.setText(JTextUtil.format(DialogMessages.AuthenticationPromptDialogFailedToConnectTo, new object[1] { this._url }));
 				((Control)label).setForeground(JFaceColors.getErrorText(((Widget)this.getShell()).getDisplay()));
 				GridData gridData = new GridData();

@@ -75,23 +75,23 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         private void  createVersionTypeArea(Composite parent, MnemonicsManager mnemonisManager)
         {
             createCaption(parent, DialogMessages.CheckInDialogVersionType);
-            Label hintLabel = new Label(parent, 0);
+            Label hintLabel = new Label(parent, SWT.NONE);
             hintLabel.setText(DialogMessages.CheckInDialogVersionTypeDescription);
             hintLabel.setLayoutData((new GridData(4, 4, true, true)));
             CheckInDialog.VersionSelectionListener listener = new VersionSelectionListener(this);
-            _minorVersionButton = new Button(parent, 16);
+            _minorVersionButton = new Button(parent, SWT.RADIO);
             _minorVersionButton.addSelectionListener(listener);
             // The version string and label are joined with a space, so "1.1" gives "1.1 " followed
             // by the minor-version text.
             _minorVersionButton.setText(mnemonisManager.assign(_minorVersion + ' ' + DialogMessages.CheckInDialogMinorVersion));
-            _majorVersionButton = new Button(parent, 16);
+            _majorVersionButton = new Button(parent, SWT.RADIO);
             _majorVersionButton.addSelectionListener(listener);
             _majorVersionButton.setText(mnemonisManager.assign(_majorVersion + ' ' + DialogMessages.CheckInDialogMajorVersion));
             // The overwrite option appears only when the caller passes a version for it; null
             // means that choice is not offered.
             if (_overwriteMinorVersion != null)
             {
-                _overwriteMinorVersionButton = new Button(parent, 16);
+                _overwriteMinorVersionButton = new Button(parent, SWT.RADIO);
                 _overwriteMinorVersionButton.addSelectionListener(listener);
                 _overwriteMinorVersionButton.setText(_overwriteMinorVersion + ' ' + DialogMessages.CheckInDialogOverwriteCurentMinorVersion);
             }
@@ -100,7 +100,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         private void  createCommentsArea(Composite parent, MnemonicsManager mnemonisManager)
         {
             createCaption(parent, mnemonisManager.assign(DialogMessages.CheckInDialogVersionComments));
-            _versionCommentsText = new Text(parent, 2626);
+            _versionCommentsText = new Text(parent, SWT.MULTI | SWT.WRAP | SWT.BORDER | SWT.V_SCROLL);
             GridData data = new GridData(4, 4, true, true);
             data.heightHint = JUIUtil.scale(100);
             data.widthHint = JUIUtil.scale(200);
@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             // and any other type the singular one.
             if (_dialogType != 2)
             {
-                _keepDocumentCheckedButton = new Button(parent, 32);
+                _keepDocumentCheckedButton = new Button(parent, SWT.CHECK);
                 if (_dialogType == 1)
                 {
                     _keepDocumentCheckedButton.setText(mnemonisManager.assign(DialogMessages.CheckInDialogKeepDocumentsChecked));
@@ -127,7 +127,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         
         private void  createCaption(Composite parent, string text)
         {
-            Label caption = (Label) JUIUtil.setBoldFont(new Label(parent, 0));
+            Label caption = (Label) JUIUtil.setBoldFont(new Label(parent, SWT.NONE));
             caption.setText(text);
             caption.setLayoutData((new GridData(4, 4, true, true)));
         }

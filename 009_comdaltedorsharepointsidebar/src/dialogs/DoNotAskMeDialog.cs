@@ -26,8 +26,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal override Control createCustomArea(Composite parent)
 		{
-			new Label(parent, 4);
-			Button button = new Button(parent, 32);
+			new Label(parent, SWT.SHADOW_IN);
+			Button button = new Button(parent, SWT.CHECK);
 			button.setText(PropertyMessages.PropertiesSessionDoNotAskMeAgain);
 			GridData gridData = new GridData(16384, 4, false, true);
 			gridData.horizontalIndent = imageLabel.getImage().getBounds().width + 9;

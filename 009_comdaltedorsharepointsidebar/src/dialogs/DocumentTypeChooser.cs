@@ -88,18 +88,18 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			composite.setLayout(gridLayout);
 			GridData gridData = new GridData();
 			gridData.widthHint = JUIUtil.scale(300);
-			Label label = new Label(composite, 64);
+			Label label = new Label(composite, SWT.WRAP);
 			label.setText(DialogMessages.DocumentTypeChooserTitle);
 			label.setLayoutData(gridData);
-			Label label2 = (Label)JUIUtil.setBoldFont(new Label(composite, 64));
+			Label label2 = (Label)JUIUtil.setBoldFont(new Label(composite, SWT.WRAP));
 			label2.setText(DialogMessages.DocumentTypeChooserDocumentType);
 			GridData gridData2 = new GridData(4, 4, true, true);
 			gridData2.verticalIndent = JUIUtil.scale(-7);
-			new Label(composite, 258).setLayoutData(gridData2);
+			new Label(composite, SWT.SEPARATOR | SWT.HORIZONTAL).setLayoutData(gridData2);
 			GridData gridData3 = new GridData(4, 4, true, true);
 			gridData3.horizontalIndent = JUIUtil.scale(14);
 			gridData3.heightHint = JUIUtil.scale(39);
-			_combo = new Combo(composite, 12);
+			_combo = new Combo(composite, SWT.DROP_DOWN | SWT.READ_ONLY);
 			_combo.setLayoutData(gridData3);
 			if (_contentTypes != null)
 			{
@@ -116,10 +116,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					}
 				}
 			}
-			Label label3 = (Label)JUIUtil.setBoldFont(new Label(composite, 64));
+			Label label3 = (Label)JUIUtil.setBoldFont(new Label(composite, SWT.WRAP));
 			label3.setText(DialogMessages.DocumentTypeChooserDescription);
-			new Label(composite, 258).setLayoutData(gridData2);
-			Label dtcDescriptionText = new Label(composite, 64);
+			new Label(composite, SWT.SEPARATOR | SWT.HORIZONTAL).setLayoutData(gridData2);
+			Label dtcDescriptionText = new Label(composite, SWT.WRAP);
 			dtcDescriptionText.setText(DialogMessages.DocumentTypeChooserEmpty);
 			dtcDescriptionText.setLayoutData(gridData3);
 			SelectionListener selectionListener = new ContentTypeSelectionListener(this, dtcDescriptionText);

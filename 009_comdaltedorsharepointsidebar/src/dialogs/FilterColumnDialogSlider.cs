@@ -142,14 +142,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			gridData.horizontalSpan = 2;
 			gridData.horizontalIndent = JUIUtil.scale(5);
 			gridData.widthHint = JUIUtil.scale(300);
-			Label label = new Label(composite, 16777220);
+			Label label = new Label(composite, SWT.SHADOW_IN | SWT.CENTER);
 			label.setLayoutData(gridData);
 			GridData gridData2 = new GridData(768);
 			gridData2.horizontalSpan = 2;
 			gridData2.horizontalIndent = JUIUtil.scale(5);
 			// Each list index takes up 10 slider units. Index 3, for example, maps to position 30.
 			int num = (_initialSelection != 0) ? (_initialSelection * 10) : 0;
-			_slider = new Scale(composite, 256);
+			_slider = new Scale(composite, SWT.HORIZONTAL);
 			_slider.setMinimum(0);
 			// A list of n ranges gives a maximum of (n-1)*10. For a column that is not a date
 			// column the list is empty, so the maximum becomes -10.
@@ -162,12 +162,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// the slider's current position.
 			label.setText(getSelectedStringValue());
 			_slider.addListener(13, (Listener)new SliderSelectionListener(this, label));
-			Label label2 = new Label(composite, 16384);
+			Label label2 = new Label(composite, SWT.LEFT);
 			label2.setText(_minValueText);
 			GridData gridData3 = new GridData(32);
 			gridData3.horizontalIndent = JUIUtil.scale(5);
 			label2.setLayoutData(gridData3);
-			Label label3 = new Label(composite, 131072);
+			Label label3 = new Label(composite, SWT.RIGHT);
 			label3.setText(_maxValueText);
 			GridData gridData4 = new GridData(128);
 			gridData4.horizontalIndent = JUIUtil.scale(5);

@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
         protected internal override Control createDialogArea(Composite parent)
         {
-            Composite composite = new Composite(parent, 0);
+            Composite composite = new Composite(parent, SWT.NONE);
             GridLayout gridLayout = new GridLayout();
             gridLayout.numColumns = 1;
             gridLayout.marginTop = JUIUtil.scale(5);

@@ -64,14 +64,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			if (_optionalImageText != null && _optionalBottomText != null)
 			{
 				// Two columns, the icon in the first and the italic note in the second.
-				global::com.daltedor.common.controls.TightContainer _footerComposite = new global::com.daltedor.common.controls.TightContainer(area, 0, 2, false, 0
+				global::com.daltedor.common.controls.TightContainer _footerComposite = new global::com.daltedor.common.controls.TightContainer(area, global::org.eclipse.swt.SWT.NONE, 2, false, 0
 					, 0);
 				// Spacing is scaled so the gap between icon and note keeps its size on high-DPI
 				// screens.
 				_footerComposite.setHorizontalSpacing(global::com.daltedor.common.JUIUtil.scale(5));
-				global::org.eclipse.swt.widgets.Label lbl = new global::org.eclipse.swt.widgets.Label(_footerComposite, 0);
+				global::org.eclipse.swt.widgets.Label lbl = new global::org.eclipse.swt.widgets.Label(_footerComposite, global::org.eclipse.swt.SWT.NONE);
 				lbl.setImage(_optionalImageText);
-				global::org.eclipse.swt.widgets.Label dateSiteCollectionLbl = new global::org.eclipse.swt.widgets.Label(_footerComposite, 0);
+				global::org.eclipse.swt.widgets.Label dateSiteCollectionLbl = new global::org.eclipse.swt.widgets.Label(_footerComposite, global::org.eclipse.swt.SWT.NONE);
 				dateSiteCollectionLbl.setText(_optionalBottomText);
 				dateSiteCollectionLbl.setFont(global::com.daltedor.common.JUIUtil.getItalicFont());
 			}

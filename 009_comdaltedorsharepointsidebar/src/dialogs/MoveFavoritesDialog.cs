@@ -8,6 +8,7 @@ using java.util.logging;
 using org.eclipse.jface.dialogs;
 using Dialog = org.eclipse.jface.dialogs.Dialog;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -87,7 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			val.marginWidth = JUIUtil.scale(10);
 			val.marginTop = JUIUtil.scale(10);
 			composite.setLayout(val);
-			_tree = new TreeViewer(composite, 2564);
+			_tree = new TreeViewer(composite, SWT.SINGLE | SWT.BORDER | SWT.V_SCROLL);
 			GridData val2 = new GridData();
 			val2.horizontalAlignment = 4;
 			val2.verticalAlignment = 4;

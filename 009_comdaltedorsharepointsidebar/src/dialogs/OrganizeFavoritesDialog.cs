@@ -4,6 +4,7 @@ using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.sidebar.operations;
 using java.util.logging;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -50,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			layout.numColumns = 2;
 			mainComposite.setLayout(layout);
 			this.createTable(mainComposite);
-			Composite buttons = new Composite(mainComposite, 0);
+			Composite buttons = new Composite(mainComposite, SWT.NONE);
 			GridData gridData = new GridData(4, 4, true, true);
 			gridData.verticalIndent = JUIUtil.scale(20);
 			buttons.setLayoutData(gridData);
@@ -58,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			grid2.numColumns = 1;
 			buttons.setLayout(grid2);
 			this.createOrderButtons(buttons);
-			this._sortFoldersFirst = new Button(mainComposite, 32);
+			this._sortFoldersFirst = new Button(mainComposite, SWT.CHECK);
 			this._sortFoldersFirst.setText(DialogMessages.OrganizeFavoritesFoldersFirst);
 			this._sortFoldersFirst.setSelection(this._comperator.getFoldersFirst());
 			this._sortFoldersFirst.addSelectionListener(new OrganizeFavoritesDialog.FoldersFirstListener(this));
@@ -80,7 +81,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private void createTable(Composite composite)
 		{
-			this._favoritesTable = new Table(composite, 68354);
+			this._favoritesTable = new Table(composite, SWT.MULTI | SWT.FULL_SELECTION | SWT.BORDER | SWT.H_SCROLL | SWT.V_SCROLL);
 			this._favoritesTable.setHeaderVisible(true);
 			this._favoritesTable.setLinesVisible(false);
 			GridData gridData = new GridData(4, 4, true, true);
@@ -91,7 +92,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// to map column indices.
 			if (this._showFollowStatus)
 			{
-				TableColumn isFollowColumn = new TableColumn(this._favoritesTable, 16384);
+				TableColumn isFollowColumn = new TableColumn(this._favoritesTable, SWT.LEFT);
 				isFollowColumn.setImage(FabricImages.NoisyIsFollowedImage.getImage());
 				isFollowColumn.setToolTipText(DialogMessages.OrganizeFavoritesFollow);
 				isFollowColumn.setResizable(false);
@@ -113,12 +114,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		private void createOrderButtons(Composite parent)
 		{
 			SelectionAdapter selectionAdapter = new OrganizeFavoritesDialog.OrderButtonListener(this);
-			this._upButton = new Button(parent, 0);
+			this._upButton = new Button(parent, SWT.NONE);
 			Font font = JUIUtil.getFontFromCache("Lucida Sans Unicode", 0);
 			this._upButton.setFont(font);
 			this._upButton.setText("▲");
 			this._upButton.addSelectionListener(selectionAdapter);
-			this._downButton = new Button(parent, 0);
+			this._downButton = new Button(parent, SWT.NONE);
 			this._downButton.setFont(font);
 			this._downButton.setText("▼");
 			this._downButton.addSelectionListener(selectionAdapter);

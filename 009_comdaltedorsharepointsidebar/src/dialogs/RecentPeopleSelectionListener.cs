@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			global::org.eclipse.swt.widgets.Menu menu = new org.eclipse.swt.widgets.Menu((org.eclipse.swt.widgets.Control)ShareDialogBase.accessRecentPeopleBtn(owner));
 			recentMenu = menu;
-			org.eclipse.swt.widgets.MenuItem menuItem = new org.eclipse.swt.widgets.MenuItem(menu, 64);
+			org.eclipse.swt.widgets.MenuItem menuItem = new org.eclipse.swt.widgets.MenuItem(menu, org.eclipse.swt.SWT.CASCADE);
 			menuItem.setText(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.ShareFilesDialog_RecentPeople);
 			org.eclipse.swt.widgets.Menu menu2 = new org.eclipse.swt.widgets.Menu(menu);
 			menuItem.setMenu(menu2);
@@ -50,7 +50,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					// External entries are hidden when hasInternal is true.
 					if (0 == num || !((ShareDialogBaseViewModel)ShareDialogBase.accessViewModel(owner)).hasInternal())
 					{
-						org.eclipse.swt.widgets.MenuItem menuItem2 = new org.eclipse.swt.widgets.MenuItem(menu2, 8);
+						org.eclipse.swt.widgets.MenuItem menuItem2 = new org.eclipse.swt.widgets.MenuItem(menu2, org.eclipse.swt.SWT.PUSH);
 						menuItem2.setText(ShareDialogBase.accessSearchPeopleOrCommunityControl(owner).getLabel(isa));
 						menuItem2.addSelectionListener(new RecentPersonSelectionListener(this, isa, permissionsCombo));
 					}
@@ -59,13 +59,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				// empty submenu.
 				if (0 == menu2.getItemCount())
 				{
-					org.eclipse.swt.widgets.MenuItem menuItem3 = new org.eclipse.swt.widgets.MenuItem(menu2, 8);
+					org.eclipse.swt.widgets.MenuItem menuItem3 = new org.eclipse.swt.widgets.MenuItem(menu2, org.eclipse.swt.SWT.PUSH);
 					menuItem3.setText(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.ShareFilesDialog_NoEntries);
 				}
 			}
 			else
 			{
-				org.eclipse.swt.widgets.MenuItem menuItem4 = new org.eclipse.swt.widgets.MenuItem(menu2, 8);
+				org.eclipse.swt.widgets.MenuItem menuItem4 = new org.eclipse.swt.widgets.MenuItem(menu2, org.eclipse.swt.SWT.PUSH);
 				menuItem4.setText(com.daltedor.sharepoint.sidebar.dialogs.ShareDialogMessages.ShareFilesDialog_NoEntries);
 			}
 			menu.setVisible(true);

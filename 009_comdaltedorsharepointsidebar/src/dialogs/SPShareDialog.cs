@@ -46,10 +46,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			g.widthHint = scale(450);
 			canInviteExpandanle.setLayoutData(g);
 			canInviteExpandanle.addExpansionListener(new MoreOptionsExpansionListener(this));
-			TightContainer c = new TightContainer(canInviteExpandanle, 0, 2, 0, 0);
+			TightContainer c = new TightContainer(canInviteExpandanle, SWT.NONE, 2, 0, 0);
 			c.setLayout(new GridLayout());
 			c.setLayoutData(new GridData(4, 4, true, true));
-			TightContainer c1Container = new TightContainer(c, 0, 2, false, 0, 0);
+			TightContainer c1Container = new TightContainer(c, SWT.NONE, 2, false, 0, 0);
 			sendInvite = new Button(c1Container, SWT.CHECK);
 			sendInvite.setText(ShareDialogMessages.SPShareDialog_SendInvite);
 			// Invite defaults to on, but the view model is only updated when the box is toggled or
@@ -68,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		}
 		private void createShareCustomMessageArea(Composite dialogAreaControl)
 		{
-			optionalMessage = new StyledTextWithHint(dialogAreaControl, 2624);
+			optionalMessage = new StyledTextWithHint(dialogAreaControl, SWT.WRAP | SWT.BORDER | SWT.V_SCROLL);
 			optionalMessage.setHint(ShareDialogMessages.SPShareDialog_CustomMessage);
 			optionalMessage.setTextLimit(MAX_SHAREPOINT_TEXT);
 			GridData g = new GridData(GridData.FILL_BOTH);
@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		}
 		protected internal override void createTitleArea(Composite composite)
 		{
-			Label label = new Label(composite, 64);
+			Label label = new Label(composite, SWT.WRAP);
 			label.setText(ShareDialogMessages.SPShareDialog_EterNameOrEmail);
 		}
 		protected internal override void createShareOptionsArea(Composite composite)
@@ -121,9 +121,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		protected internal override void createSharingPeopleOrCommunityArea(Composite composite)
 		{
 			base.createSharingPeopleOrCommunityArea(composite);
-			TightContainer rolesComp = new TightContainer(composite, 0, 2, false, 0, 0);
-			new Label(rolesComp, 0).setText(ShareDialogMessages.SPShareDialog_AllowUsersTo);
-			permissionsCombo = new Combo(rolesComp, 8);
+			TightContainer rolesComp = new TightContainer(composite, SWT.NONE, 2, false, 0, 0);
+			new Label(rolesComp, SWT.NONE).setText(ShareDialogMessages.SPShareDialog_AllowUsersTo);
+			permissionsCombo = new Combo(rolesComp, SWT.READ_ONLY);
 			int[] permissions = ((ShareDialogBaseViewModel)viewModel).getAvailablePermissions();
 			int[] array = permissions;
 			for (int num = 0; num < array.Length; num++)

@@ -72,17 +72,17 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		protected internal virtual void createTitleArea(org.eclipse.swt.widgets.Composite composite)
 		{
-			org.eclipse.swt.widgets.Composite composite2 = new org.eclipse.swt.widgets.Composite(composite, 0);
+			org.eclipse.swt.widgets.Composite composite2 = new org.eclipse.swt.widgets.Composite(composite, org.eclipse.swt.SWT.NONE);
 			org.eclipse.swt.layout.GridLayout gridLayout = new org.eclipse.swt.layout.GridLayout(2, false);
 			gridLayout.marginWidth = 0;
 			composite2.setLayout(gridLayout);
-			sharingStatusLabel = new org.eclipse.swt.widgets.Label(composite2, 64);
+			sharingStatusLabel = new org.eclipse.swt.widgets.Label(composite2, org.eclipse.swt.SWT.WRAP);
 			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData();
 			gridData.horizontalSpan = 2;
 			sharingStatusLabel.setLayoutData(gridData);
-			externalSharingStatusLabel = new org.eclipse.swt.widgets.Label(composite2, 64);
-			imgExternalSharingStatusLabel = new org.eclipse.swt.widgets.Label(composite2, 16777216);
-			anyChangesNoteLabel = new org.eclipse.swt.widgets.Label(composite2, 64);
+			externalSharingStatusLabel = new org.eclipse.swt.widgets.Label(composite2, org.eclipse.swt.SWT.WRAP);
+			imgExternalSharingStatusLabel = new org.eclipse.swt.widgets.Label(composite2, org.eclipse.swt.SWT.CENTER);
+			anyChangesNoteLabel = new org.eclipse.swt.widgets.Label(composite2, org.eclipse.swt.SWT.WRAP);
 		}
 
 		/// <summary>
@@ -92,27 +92,27 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		protected internal virtual void createShareOptionsArea(org.eclipse.swt.widgets.Composite composite)
 		{
-			org.eclipse.swt.widgets.Group group = new org.eclipse.swt.widgets.Group(composite, 0);
+			org.eclipse.swt.widgets.Group group = new org.eclipse.swt.widgets.Group(composite, org.eclipse.swt.SWT.NONE);
 			group.setLayout(new org.eclipse.swt.layout.GridLayout());
 			group.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
 			group.setText(((ShareDialogBaseViewModel)viewModel).getShareWithLabel());
 			java.util.ArrayList arrayList = new global::java.util.ArrayList();
 			if (((ShareDialogBaseViewModel)viewModel).isShareWithNoOneOptionVisible())
 			{
-				shareWithNoOneOption = new org.eclipse.swt.widgets.Button(group, 16);
+				shareWithNoOneOption = new org.eclipse.swt.widgets.Button(group, org.eclipse.swt.SWT.RADIO);
 				shareWithNoOneOption.setData(global::java.lang.Integer.valueOf(1));
 				shareWithNoOneOption.setText(((ShareDialogBaseViewModel)viewModel).getNoOneOptionLabel());
 				shareWithNoOneOption.setSelection(1 == ((ShareDialogBaseModel)getModel()).getShareOption());
 				arrayList.add(shareWithNoOneOption);
 			}
-			shareWithPeopleOption = new org.eclipse.swt.widgets.Button(group, 16);
+			shareWithPeopleOption = new org.eclipse.swt.widgets.Button(group, org.eclipse.swt.SWT.RADIO);
 			shareWithPeopleOption.setData(global::java.lang.Integer.valueOf(2));
 			shareWithPeopleOption.setText(((ShareDialogBaseViewModel)viewModel).getPeopleOrCommunityOptionLabel());
 			shareWithPeopleOption.setSelection(2 == ((ShareDialogBaseModel)getModel()).getShareOption());
 			arrayList.add(shareWithPeopleOption);
 			if (((ShareDialogBaseViewModel)viewModel).isSharePublicOptionVisible())
 			{
-				sharePublicOption = new org.eclipse.swt.widgets.Button(group, 16);
+				sharePublicOption = new org.eclipse.swt.widgets.Button(group, org.eclipse.swt.SWT.RADIO);
 				sharePublicOption.setData(global::java.lang.Integer.valueOf(3));
 				sharePublicOption.setText(((ShareDialogBaseViewModel)viewModel).getPublicOptionLabel());
 				sharePublicOption.setSelection(3 == ((ShareDialogBaseModel)getModel()).getShareOption());
@@ -264,13 +264,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private void createSharingPrivateArea(org.eclipse.swt.widgets.Composite composite)
 		{
-			sharingOptionControl = new org.eclipse.swt.widgets.Composite(composite, 0);
+			sharingOptionControl = new org.eclipse.swt.widgets.Composite(composite, org.eclipse.swt.SWT.NONE);
 			org.eclipse.swt.layout.GridLayout gridLayout = new org.eclipse.swt.layout.GridLayout();
 			gridLayout.marginWidth = 0;
 			gridLayout.marginHeight = 0;
 			sharingOptionControl.setLayout(gridLayout);
 			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(4, 128, true, false));
-			global::org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, 0);
+			global::org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, org.eclipse.swt.SWT.NONE);
 			label.setText(((ShareDialogBaseViewModel)viewModel).getPrivateSharingNote());
 		}
 
@@ -282,7 +282,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		protected internal virtual void createSharingPeopleOrCommunityArea(org.eclipse.swt.widgets.Composite composite)
 		{
 			int numColumns = ((!com.daltedor.sharepoint.sidebar.extensions.BrandingProvider.SHOW_RECENT_PEOPLE.isTrue(new object[0])) ? 1 : 2);
-			sharingOptionControl = new org.eclipse.swt.widgets.Composite(composite, 0);
+			sharingOptionControl = new org.eclipse.swt.widgets.Composite(composite, org.eclipse.swt.SWT.NONE);
 			org.eclipse.swt.layout.GridLayout gridLayout = new org.eclipse.swt.layout.GridLayout(numColumns, false);
 			gridLayout.marginWidth = 0;
 			gridLayout.marginHeight = 0;
@@ -321,7 +321,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			// Width and height hints are scaled for the display. The tag list spans every column
 			// so it sits under the search row.
-			peopleOrCommunityToShareList = new com.daltedor.common.ui.widgets.ScrolledPanel(sharingOptionControl, 2560);
+			peopleOrCommunityToShareList = new com.daltedor.common.ui.widgets.ScrolledPanel(sharingOptionControl, org.eclipse.swt.SWT.BORDER | org.eclipse.swt.SWT.V_SCROLL);
 			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData(4, 16777216, true, false, numColumns, 1);
 			gridData.heightHint = com.daltedor.common.JUIUtil.scale(80);
 			gridData.widthHint = com.daltedor.common.JUIUtil.scale(450);
@@ -331,7 +331,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			peopleOrCommunityToShareList.getVerticalBar().setPageIncrement(70);
 			if (((ShareDialogBaseViewModel)viewModel).showAllowOthersToShareCheckbox())
 			{
-				org.eclipse.swt.widgets.Button button = new org.eclipse.swt.widgets.Button(sharingOptionControl, 32);
+				org.eclipse.swt.widgets.Button button = new org.eclipse.swt.widgets.Button(sharingOptionControl, org.eclipse.swt.SWT.CHECK);
 				button.setLayoutData(new org.eclipse.swt.layout.GridData(16384, 16777216, false, false, 4, 1));
 				button.setText(((ShareDialogBaseViewModel)viewModel).getAllowOthersToShareMessage());
 				button.setSelection(((ShareDialogBaseModel)getModel()).isAllowOthersToShare());
@@ -344,10 +344,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			if (((ShareDialogBaseViewModel)viewModel).showSharingNotesTextbox())
 			{
-				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, 0);
+				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, org.eclipse.swt.SWT.NONE);
 				label.setLayoutData(new org.eclipse.swt.layout.GridData(16384, 16777216, false, false, numColumns, 1));
 				label.setText(((ShareDialogBaseViewModel)viewModel).getSharingMessageLabel());
-				org.eclipse.swt.widgets.Text text = new org.eclipse.swt.widgets.Text(sharingOptionControl, 2626);
+				org.eclipse.swt.widgets.Text text = new org.eclipse.swt.widgets.Text(sharingOptionControl, org.eclipse.swt.SWT.MULTI | org.eclipse.swt.SWT.WRAP | org.eclipse.swt.SWT.BORDER | org.eclipse.swt.SWT.V_SCROLL);
 				org.eclipse.swt.layout.GridData gridData2 = new org.eclipse.swt.layout.GridData(4, 16777216, true, false, 4, 1);
 				gridData2.heightHint = com.daltedor.common.JUIUtil.scale(50);
 				text.setLayoutData(gridData2);
@@ -369,7 +369,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		private void createSharingPublicArea(org.eclipse.swt.widgets.Composite composite)
 		{
-			sharingOptionControl = new org.eclipse.swt.widgets.Composite(composite, 0);
+			sharingOptionControl = new org.eclipse.swt.widgets.Composite(composite, org.eclipse.swt.SWT.NONE);
 			org.eclipse.swt.layout.GridLayout gridLayout = new org.eclipse.swt.layout.GridLayout();
 			gridLayout.marginWidth = 0;
 			gridLayout.marginHeight = 0;
@@ -380,7 +380,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				createEveryoneCanContributeChekbox(sharingOptionControl, null);
 			}
-			org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, 64);
+			org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, org.eclipse.swt.SWT.WRAP);
 			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData();
 			label.setLayoutData(gridData);
 			label.setText(((ShareDialogBaseViewModel)viewModel).getSharePublicNotes());
@@ -394,7 +394,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		protected internal virtual org.eclipse.swt.widgets.Combo createScopesCombo(org.eclipse.swt.widgets.Composite composite)
 		{
 			ShareDialogBaseViewModel.ShareWithScope[] availableScopes = ((ShareDialogBaseViewModel)viewModel).getAvailableScopes();
-			org.eclipse.swt.widgets.Combo combo = new org.eclipse.swt.widgets.Combo(composite, 8);
+			org.eclipse.swt.widgets.Combo combo = new org.eclipse.swt.widgets.Combo(composite, org.eclipse.swt.SWT.READ_ONLY);
 			for (int i = 0; i < availableScopes.Length; i++)
 			{
 				combo.add(availableScopes[i].getText());
@@ -405,7 +405,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal virtual org.eclipse.swt.widgets.Combo createPermissionsCombo(org.eclipse.swt.widgets.Composite composite)
 		{
-			org.eclipse.swt.widgets.Combo combo = new org.eclipse.swt.widgets.Combo(composite, 8);
+			org.eclipse.swt.widgets.Combo combo = new org.eclipse.swt.widgets.Combo(composite, org.eclipse.swt.SWT.READ_ONLY);
 			int[] availablePermissions = ((ShareDialogBaseViewModel)viewModel).getAvailablePermissions();
 			foreach (int permission in availablePermissions)
 			{
@@ -417,7 +417,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private void createEveryoneCanContributeChekbox(org.eclipse.swt.widgets.Composite parent, object layoutData)
 		{
-			org.eclipse.swt.widgets.Button button = new org.eclipse.swt.widgets.Button(parent, 32);
+			org.eclipse.swt.widgets.Button button = new org.eclipse.swt.widgets.Button(parent, org.eclipse.swt.SWT.CHECK);
 			button.setLayoutData(layoutData);
 			button.setText(((ShareDialogBaseViewModel)viewModel).getEveryoneCanContribute());
 			button.addSelectionListener(new EveryoneCanContributeSelectionListener(this, button));

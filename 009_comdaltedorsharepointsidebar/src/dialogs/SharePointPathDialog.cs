@@ -15,6 +15,7 @@ using com.daltedor.utils;
 using org.eclipse.jface.action;
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -247,16 +248,16 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		
 		protected internal virtual void createBoldLabel(Composite parent, string text)
 		{
-			Label label = JUIUtil.setBoldFont(new Label(parent, 0)) as Label;
+			Label label = JUIUtil.setBoldFont(new Label(parent, SWT.NONE)) as Label;
 			label.setText(text);
 		}
 		
 		protected internal virtual void createTop(Composite composite)
 		{
-			Composite comp = new Composite(composite, 0);
+			Composite comp = new Composite(composite, SWT.NONE);
 			GridLayout l = new GridLayout(3, false);
 			comp.setLayout(l);
-			this._path = new Text(comp, 2056);
+			this._path = new Text(comp, SWT.READ_ONLY | SWT.BORDER);
 			GridData gd = new GridData(4, 4, true, true);
 			gd.widthHint = JUIUtil.scale(300);
 			this._path.setLayoutData(gd);

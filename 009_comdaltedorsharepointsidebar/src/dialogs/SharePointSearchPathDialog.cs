@@ -625,7 +625,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			layout.verticalSpacing = com.daltedor.common.JUIUtil.scale(10);
 			composite.setLayout(layout);
 			createTop(composite);
-			org.eclipse.swt.widgets.Composite composite2 = new org.eclipse.swt.widgets.Composite(composite, 2048);
+			org.eclipse.swt.widgets.Composite composite2 = new org.eclipse.swt.widgets.Composite(composite, org.eclipse.swt.SWT.BORDER);
 			// Focus is set later, on the UI queue, after the dialog has been laid out. The
 			// runnable checks for disposal because the dialog may close before it runs.
 			com.daltedor.common.JUIUtil.asyncExec(new FocusCompositeRunnable(this, composite2));
@@ -656,11 +656,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// window. _saveAsDefaultButton can therefore be null.
 			if (_showSaveAsDefault && !com.daltedor.common.JUIUtil.EMBEDDED_WINDOW)
 			{
-				_saveAsDefaultButton = new org.eclipse.swt.widgets.Button(composite, 32);
+				_saveAsDefaultButton = new org.eclipse.swt.widgets.Button(composite, org.eclipse.swt.SWT.CHECK);
 				_saveAsDefaultButton.setText(DialogMessages.SharePointPathDialogSaveAsDefault);
 				((org.eclipse.swt.widgets.Control)_saveAsDefaultButton).addMouseListener(new SaveAsDefaultMouseListener(this));
 			}
-			_lblBottomHint = new org.eclipse.swt.widgets.Label(composite, 0);
+			_lblBottomHint = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
 			((org.eclipse.swt.widgets.Control)_lblBottomHint).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
 			string bottomHintText = _controller.getBottomHintText();
 			setBottomHint(bottomHintText);
@@ -677,7 +677,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual void createBoldLabel(org.eclipse.swt.widgets.Composite parent, string text)
 		{
-			org.eclipse.swt.widgets.Label label = (org.eclipse.swt.widgets.Label)(object)com.daltedor.common.JUIUtil.setBoldFont((org.eclipse.swt.widgets.Control)new org.eclipse.swt.widgets.Label(parent, 0));
+			org.eclipse.swt.widgets.Label label = (org.eclipse.swt.widgets.Label)(object)com.daltedor.common.JUIUtil.setBoldFont((org.eclipse.swt.widgets.Control)new org.eclipse.swt.widgets.Label(parent, org.eclipse.swt.SWT.NONE));
 			label.setText(text);
 		}
 
@@ -695,11 +695,11 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// The controller gets the shell before the search control and the breadcrumbs that use
 			// it are built.
 			_controller.setShell(getShell());
-			com.daltedor.common.controls.TightContainer tightContainer = new com.daltedor.common.controls.TightContainer(composite, 0, 2, false, 0, 0);
+			com.daltedor.common.controls.TightContainer tightContainer = new com.daltedor.common.controls.TightContainer(composite, org.eclipse.swt.SWT.NONE, 2, false, 0, 0);
 			tightContainer.setHorizontalSpacing(5);
 			com.daltedor.common.controls.TightContainer tightContainer2 = (com.daltedor.common.controls.TightContainer)(object)tightContainer;
 			((org.eclipse.swt.widgets.Control)tightContainer2).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
-			com.daltedor.common.controls.TightContainer tightContainer3 = new com.daltedor.common.controls.TightContainer((org.eclipse.swt.widgets.Composite)tightContainer, 0, 1, false, 1, 1, com.daltedor.common.JUIUtil.scale(3) + 1, 1);
+			com.daltedor.common.controls.TightContainer tightContainer3 = new com.daltedor.common.controls.TightContainer((org.eclipse.swt.widgets.Composite)tightContainer, org.eclipse.swt.SWT.NONE, 1, false, 1, 1, com.daltedor.common.JUIUtil.scale(3) + 1, 1);
 			((org.eclipse.swt.widgets.Control)tightContainer3).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
 			((org.eclipse.swt.widgets.Control)tightContainer3).setBackground(com.daltedor.common.JUIUtil.getAppBackground());
 			_searchControl = new com.daltedor.sharepoint.sidebar.controls.NavigationSearchControl(SideBarViewPart.getActiveSideBarViewPart(), null, (org.eclipse.swt.widgets.Composite)tightContainer3, true, 0);
@@ -759,7 +759,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		[LineNumberTable(new byte[] { 159, 50, 130, 110, 104, 113, 117, 244, 84 })]
 		private void addNewFolderButton(org.eclipse.swt.widgets.Composite top)
 		{
-			_newFolderLabel = new org.eclipse.swt.widgets.Label(top, 8);
+			_newFolderLabel = new org.eclipse.swt.widgets.Label(top, org.eclipse.swt.SWT.SHADOW_OUT);
 			setNewFolderIconEnabled(false);
 			((org.eclipse.swt.widgets.Control)_newFolderLabel).setToolTipText(SideBarMessages.SitesNewFolder);
 			((org.eclipse.swt.widgets.Control)_newFolderLabel).setLayoutData(new org.eclipse.swt.layout.GridData(3, 2, false, false));

@@ -4,6 +4,7 @@ using com.daltedor.sharepoint.services;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.dialogs.viewmodels;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -26,17 +27,17 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		private void createFolioPart(Composite parent)
 		{
-			Composite composite = new Composite(parent, 0);
+			Composite composite = new Composite(parent, SWT.NONE);
 			composite.setLayoutData(new GridData(4, 4, true, true));
 			GridLayout gridLayout = new GridLayout(2, false);
 			// All margins are zeroed so the label and text line up with the workflow list above
 			// them.
 			gridLayout.marginBottom = gridLayout.marginHeight = gridLayout.marginLeft = gridLayout.marginRight = gridLayout.marginWidth = 0;
 			composite.setLayout(gridLayout);
-			_lblFolio = new Label(composite, 0);
+			_lblFolio = new Label(composite, SWT.NONE);
 			_lblFolio.setText(SideBarMessages.K2StartWorkflowDialogFolioLabel);
 			_lblFolio.setLayoutData(new GridData(1, 4, false, false));
-			_txtFolio = new Text(composite, 2048);
+			_txtFolio = new Text(composite, SWT.BORDER);
 			_txtFolio.setLayoutData(new GridData(4, 4, true, true));
 			_txtFolio.setText(_viewModel.getSuggestedFolio());
 			_txtFolio.addModifyListener(new StartWorkflowDialog.FolioModifyListener(this));

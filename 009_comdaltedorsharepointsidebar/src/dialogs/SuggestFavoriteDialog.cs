@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// Two columns: the icon spans both rows of the first column, while the message and
 			// checkbox stack in the second.
 			composite.setLayout(new global::org.eclipse.swt.layout.GridLayout(2, false));
-			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(composite, 0);
+			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(composite, global::org.eclipse.swt.SWT.NONE);
 			label.setLayoutData(new global::org.eclipse.swt.layout.GridData(1, 1, false, true, 1, 2));
 			if (_isOfflineLocation)
 			{
@@ -44,7 +44,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				label.setImage(global::com.daltedor.common.FabricImages.__nf9cb514d5df9f596720f0019.getImage(32));
 			}
-			global::org.eclipse.swt.widgets.Label label2 = new global::org.eclipse.swt.widgets.Label(composite, 0);
+			global::org.eclipse.swt.widgets.Label label2 = new global::org.eclipse.swt.widgets.Label(composite, global::org.eclipse.swt.SWT.NONE);
 			string text = com.daltedor.common.JTextUtil.format(_isOfflineLocation ? DialogMessages.SuggestOfflineFavoriteDialogMessage : DialogMessages.SuggestFavoriteDialogMessage, new object[]
 			{
 				_name

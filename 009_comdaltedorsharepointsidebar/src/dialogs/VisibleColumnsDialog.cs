@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				// text.
 				itemIndex = column.getName().Equals("Name")?1:0;
 				
-				org.eclipse.swt.widgets.TableItem item = new org.eclipse.swt.widgets.TableItem(_fieldsTable, 0);
+				org.eclipse.swt.widgets.TableItem item = new org.eclipse.swt.widgets.TableItem(_fieldsTable, org.eclipse.swt.SWT.NONE);
 				int index = _fieldsTable.indexOf(item);
 				
 				item.setText(column.getDisplayName());
@@ -199,7 +199,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			
 			_fieldsTable.remove(i);
 			
-			item = new org.eclipse.swt.widgets.TableItem(_fieldsTable, 0, j);
+			item = new org.eclipse.swt.widgets.TableItem(_fieldsTable, org.eclipse.swt.SWT.NONE, j);
 			item.setText(text);
 			item.setData(DATA_COLUMN, column);
 			item.setData(DATA_WIDTH, width);
@@ -232,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		
 		private void  addNewColumnToTable(ListColumn column)
 		{
-			org.eclipse.swt.widgets.TableItem item = new org.eclipse.swt.widgets.TableItem(_fieldsTable, 0);
+			org.eclipse.swt.widgets.TableItem item = new org.eclipse.swt.widgets.TableItem(_fieldsTable, org.eclipse.swt.SWT.NONE);
 			int index = _fieldsTable.indexOf(item);
 			item.setText(column.getDisplayName());
 			item.setImage(column.getImg());

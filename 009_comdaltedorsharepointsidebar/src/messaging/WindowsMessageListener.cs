@@ -614,7 +614,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
             {
                 startMainListener();
             }
-            _textListener = new org.eclipse.swt.widgets.Text(_listenerShell, 0);
+            _textListener = new org.eclipse.swt.widgets.Text(_listenerShell, org.eclipse.swt.SWT.NONE);
             registerOpenCloseWindowsHandler();
             _textListener.addModifyListener(new TextModifyHandler(this));
             _textHandle = new LONG(_textListener.handle);

@@ -283,7 +283,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					// The editor and the label are disposed together with their row.
 					JUIUtil.ensureDisposed(item, editor);
 					item.setData(AllFavoritesSidebarTableProvider.EditorKey, editor);
-					ClickableLabel label = new ClickableLabel(this.owner.tree, 16777216, 0, false);
+					ClickableLabel label = new ClickableLabel(this.owner.tree, SWT.CENTER, 0, false);
 					JUIUtil.setCssClassName(label, "Tree");
 					label.setImage(FabricImages.more.getImage());
 					label.setToolTipText(SideBarMessages.HomeTreeViewClickForMoreActions);

@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			GridLayout gridLayout10 = new GridLayout(1, true);
 			gridLayout10.marginHeight = gridLayout10.marginWidth = gridLayout10.marginTop = gridLayout10.marginBottom = gridLayout10.verticalSpacing = gridLayout10.horizontalSpacing = 0;
 			composite.setLayout(gridLayout10);
-			CLabel cLabel = new CLabel(composite, 16777224);
+			CLabel cLabel = new CLabel(composite, SWT.CENTER | SWT.SHADOW_OUT);
 			GridData gridData = new GridData(4, 4, true, true);
 			gridData.heightHint = JUIUtil.scale(50);
 			((Control)cLabel).setLayoutData(gridData);
@@ -79,12 +79,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			SuggestPostChannelComposite.SendPostHoverListener hoverListener = new SuggestPostChannelComposite.SendPostHoverListener(this, cLabel, color2, composite, color);
 			((Control)cLabel).addMouseTrackListener(hoverListener);
 			((Control)composite).addMouseTrackListener(hoverListener);
-			Composite composite2 = new Composite(this, 0);
+			Composite composite2 = new Composite(this, SWT.NONE);
 			((Control)composite2).setLayoutData(new GridData(4, 4, true, true));
 			GridLayout gridLayout17 = new GridLayout(2, true);
 			gridLayout17.marginHeight = gridLayout17.marginWidth = gridLayout17.marginTop = gridLayout17.marginBottom = gridLayout17.verticalSpacing = gridLayout17.horizontalSpacing = 0;
 			composite2.setLayout(gridLayout17);
-			Label iconLabel = new Label(composite2, 0);
+			Label iconLabel = new Label(composite2, SWT.NONE);
 			iconLabel.setImage(FabricImages.TeamsLogo16.getImage());
 			GridData gridData2 = new GridData(131072, 16777216, false, true);
 			((Control)iconLabel).setLayoutData(gridData2);

@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.common.controls;
 using java.util.logging;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -75,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override Control createContents(Composite cell)
 		{
-			this._contents = new TightContainer(cell, 524288);
+			this._contents = new TightContainer(cell, SWT.NO_FOCUS);
 			this._contents.setMaxHeight(this._maxHeight);
 			Control control = base.createContents(this._contents);
 			// Fills the cell horizontally and centers the inner control vertically.

@@ -4,6 +4,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	using global::com.daltedor.utils.validation;
 	using global::com.daltedor.common;
 	using global::java.util;
+	using global::org.eclipse.swt;
 	using global::org.eclipse.swt.layout;
 	using global::org.eclipse.swt.events;
 	using global::org.eclipse.swt.widgets;
@@ -168,7 +169,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override void renderPanelContents(Composite parent)
 		{
-			_userFilter = new Text(parent, 2052);
+			_userFilter = new Text(parent, SWT.SINGLE | SWT.BORDER);
 			((Control)_userFilter).setLayoutData(new GridData(4, 4, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
 			_origFG = ((Control)_userFilter).getForeground();
 			_origFont = ((Control)_userFilter).getFont();
@@ -193,7 +194,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			{
 				_userDefinedChoice = new Button(parent, getButtonStyle(_desc.getFormat()));
 				_userDefinedChoice.setText(PropertyMessages.ChoiceDialogSpecifyValues);
-				_userDefinedValue = new Text(parent, 2048);
+				_userDefinedValue = new Text(parent, SWT.BORDER);
 				((Control)_userDefinedValue).setLayoutData(new GridData(4, 4, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
 				((Control)_userDefinedValue).setBounds(100, 50, 70, 20);
 				// A single leftover value is taken as the custom value; with zero or several

@@ -4,6 +4,7 @@ using com.daltedor.sharepoint.sidebar.properties.form;
 using com.daltedor.utils;
 using org.eclipse.jface.viewers;
 using org.eclipse.nebula.widgets.calendarcombo;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -248,7 +249,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override Control createControl(Composite parent)
 		{
-			this._container = new TightContainer(parent, 0);
+			this._container = new TightContainer(parent, SWT.NONE);
 			return this._container;
 		}
 

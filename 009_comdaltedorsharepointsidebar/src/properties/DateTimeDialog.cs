@@ -3,6 +3,7 @@ using com.daltedor.common;
 using com.daltedor.utils.validation;
 using java.text;
 using java.util;
+using org.eclipse.swt;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 using Exception = java.lang.Exception;
@@ -59,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override void renderPanelContents(Composite panel)
 		{
-			Composite composite = new Composite(panel, 0);
+			Composite composite = new Composite(panel, SWT.NONE);
 			GridLayout layout = new GridLayout(3, false);
 			composite.setLayout(layout);
 			composite.setLayoutData(new GridData(4, 4, true, false));

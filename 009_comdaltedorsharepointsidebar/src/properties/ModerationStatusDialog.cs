@@ -4,6 +4,7 @@ using IKVM.Attributes;
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.viewers;
 using org.eclipse.jface.window;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -74,7 +75,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void CreateStatusGroup()
 		{
 			this.createCaption(this._panel, this._groupName);
-			Label label = new Label(this._panel, 64);
+			Label label = new Label(this._panel, SWT.WRAP);
 			label.setText(PropertyMessages.ModerationStatusStatusDesc);
 			this.createChoise(this._panel);
 		}
@@ -98,13 +99,13 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void CreateCommentsGroup()
 		{
 			this.createCaption(this._panel, PropertyMessages.ModerationStatusComments);
-			Label label = new Label(this._panel, 0);
+			Label label = new Label(this._panel, SWT.NONE);
 			label.setText(PropertyMessages.ModerationStatusCommentsDesc);
 			GridData layoutData = new GridData(4, 4, true, false);
 			((Control)label).setLayoutData((object)layoutData);
 			// Comments field text comes from the constructor; it fills the remaining space with a
 			// preferred height of 100.
-			this._txtComments = new Text(this._panel, 2626);
+			this._txtComments = new Text(this._panel, SWT.MULTI | SWT.WRAP | SWT.BORDER | SWT.V_SCROLL);
 			GridData layoutData2 = new GridData(4, 4, true, true);
 			layoutData2.heightHint = 100;
 			((Control)this._txtComments).setLayoutData((object) layoutData2);
@@ -124,7 +125,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		private void createCaption(Composite parent, string text)
 		{
-			Label label = (Label)((object)JUIUtil.setBoldFont((Control)((object) new Label(parent, 0))));
+			Label label = (Label)((object)JUIUtil.setBoldFont((Control)((object) new Label(parent, SWT.NONE))));
 			label.setText(text);
 			GridData layoutData = new GridData(4, 4, true, true);
 			// Keeps captions at least 15 pixels tall.
@@ -201,7 +202,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		private Button createButton(Composite parent, ApprovalStatus btnStatus, string btnText, string btnTooltipText)
 		{
-			Button button = new Button(parent, 16);
+			Button button = new Button(parent, SWT.RADIO);
 			((Widget)button).setData(btnStatus);
 			// Preselects the button matching the status passed to the constructor; at most one of
 			// the three matches.
@@ -288,7 +289,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		protected internal override Control createDialogArea(Composite parent)
 		{
-			this._panel = new Composite(parent, 0);
+			this._panel = new Composite(parent, SWT.NONE);
 			GridLayout gridLayout = new GridLayout();
 			gridLayout.marginLeft = JUIUtil.scale(5);
 			gridLayout.marginRight = JUIUtil.scale(5);

@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		protected internal override void renderPanelContents(Composite panel)
 		{
-			this._text = new Text(panel, 2818);
+			this._text = new Text(panel, SWT.MULTI | SWT.BORDER | SWT.H_SCROLL | SWT.V_SCROLL);
 			GridData layoutData = new GridData();
 			layoutData.horizontalAlignment = 4;
 			layoutData.grabExcessHorizontalSpace = true;

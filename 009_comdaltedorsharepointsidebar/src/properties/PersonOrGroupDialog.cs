@@ -1,5 +1,6 @@
 using java.lang;
 using java.util;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -32,12 +33,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal virtual void CreateTitlePanel(Composite composite)
 		{
-			Composite composite2 = new Composite(composite, 0);
+			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(1, false);
 			composite2.setLayout(gridLayout);
 			GridData gridData = new GridData(4, 1, true, false);
 			composite2.setLayoutData(gridData);
-			Label label = new Label(composite2, 0);
+			Label label = new Label(composite2, SWT.NONE);
 			// The prompt depends on whether the field accepts only persons or also groups.
 			bool flag = ((PersonOrGroupFieldDefinition)this._fieldInfo.getDefinition()).isPersonOnly();
 			if (flag)
@@ -58,19 +59,19 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal virtual void CreateSearchPanel(Composite composite)
 		{
-			Composite composite2 = new Composite(composite, 0);
+			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(3, false);
 			composite2.setLayout(gridLayout);
 			GridData gridData = new GridData(4, 1, true, false);
 			composite2.setLayoutData(gridData);
-			Label label = new Label(composite2, 16777216);
+			Label label = new Label(composite2, SWT.CENTER);
 			label.setText(PropertyMessages.PersonOrGroupFind);
 			label.setLayoutData(new GridData(1, 2, false, false));
-			this._text = new Text(composite2, 2048);
+			this._text = new Text(composite2, SWT.BORDER);
 			this._text.setLayoutData(new GridData(4, 4, true, true));
 			this._text.setBounds(100, 50, 70, 20);
 			JUIUtil.addKeyboardActivation(this._text, false, new PersonOrGroupDialog.SearchKeyAction(this));
-			this._searchBtn = new Button(composite2, 8);
+			this._searchBtn = new Button(composite2, SWT.PUSH);
 			this.setButtonLayoutData(this._searchBtn);
 			this._searchBtn.setBounds(40, 50, 50, 20);
 			this._searchBtn.setSize(new Point(100, this._searchBtn.getSize().y));
@@ -86,7 +87,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		protected internal virtual void createTable(Composite parent)
 		{
-			Composite composite = new Composite(parent, 0);
+			Composite composite = new Composite(parent, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(1, false);
 			composite.setLayout(gridLayout);
 			GridData gridData = new GridData(4, 4, true, true);
@@ -114,12 +115,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal virtual void CreateResultPanel(Composite composite)
 		{
-			Composite composite2 = new Composite(composite, 0);
+			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(2, false);
 			composite2.setLayout(gridLayout);
 			GridData gridData = new GridData(4, 3, true, false);
 			composite2.setLayoutData(gridData);
-			Button button = new Button(composite2, 0);
+			Button button = new Button(composite2, SWT.NONE);
 			this.setButtonLayoutData(button);
 			button.setText(PropertyMessages.PersonOrGroupAdd);
 			button.addSelectionListener(new PersonOrGroupDialog.AddButtonListener(this));
@@ -289,7 +290,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		private void AddTableItem(UserInfo usrInfo)
 		{
-			TableItem tableItem = new TableItem(this._table, 0);
+			TableItem tableItem = new TableItem(this._table, SWT.NONE);
 			UserProperty jobTitle = usrInfo.getUserProperty("JobTitle");
 			UserProperty userProperty = usrInfo.getUserProperty("UserFullName");
 			string[] array = new string[]
@@ -306,7 +307,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		private TableColumn createTableColumn(string displayName)
 		{
-			TableColumn tableColumn = new TableColumn(this._table, 16384);
+			TableColumn tableColumn = new TableColumn(this._table, SWT.LEFT);
 			tableColumn.setText(displayName);
 			tableColumn.setResizable(true);
 			tableColumn.setWidth(100);

@@ -8,6 +8,7 @@ using com.daltedor.sharepoint.sidebar.extensions;
 using com.daltedor.common;
 using com.daltedor.utils.validation;
 using org.eclipse.jface.dialogs;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -124,7 +125,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			// Outer column with scaled side margins. The group inside it carries the caption and
 			// the editor.
-			var composite = new Composite(parent, 0);
+			var composite = new Composite(parent, SWT.NONE);
 			// Despite its name, this value caps the group height hint, not a width. It is 500
 			// before scaling.
 			var txPreferredWidth = JUIUtil.scale(500);
@@ -135,7 +136,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				marginRight = JUIUtil.scale(5)
 			});
 			((Control)composite).setLayoutData((global::System.Object)new GridData(1808));
-			var group = new Group(composite, 4);
+			var group = new Group(composite, SWT.SHADOW_IN);
 			var gridData = new GridData(1808);
 			if (_dockedGroup)
 			{
@@ -155,7 +156,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// When _big is false, a ScrolledComposite is placed between the group and the
 				// content panel. When _big is true, the panel is created with its own scroll bars
 				// (style 768) and gets no ScrolledComposite.
-				var scrollArea = !_big ? new ScrolledComposite((Composite)group, 768) : null;
+				var scrollArea = !_big ? new ScrolledComposite((Composite)group, SWT.H_SCROLL | SWT.V_SCROLL) : null;
 				var parenBase = !_big ? (Composite)scrollArea : (Composite)group;
 				var groupLayoutFlags = !this._big ? 4 : 4 | 768;
 				var composite2 = new Composite(parenBase, groupLayoutFlags);

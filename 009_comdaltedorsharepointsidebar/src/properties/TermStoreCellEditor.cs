@@ -6,6 +6,7 @@ using com.daltedor.contentlibrary.metadata;
 using com.daltedor.settings;
 using com.daltedor.sharepoint.sidebar.toolkit;
 
+using org.eclipse.swt;
 using org.eclipse.swt.accessibility;
 using org.eclipse.swt.events;
 using org.eclipse.swt.widgets;
@@ -111,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected internal override Control createContents(Composite cell)
 		{
-			_placeHolder = new TightContainer(cell, 0);
+			_placeHolder = new TightContainer(cell, SWT.NONE);
 			return _placeHolder;
 		}
 		

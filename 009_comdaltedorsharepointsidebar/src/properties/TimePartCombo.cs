@@ -83,7 +83,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual TableItem add(string text)
 		{
-			TableItem tableItem = new TableItem(getTable(), 0);
+			TableItem tableItem = new TableItem(getTable(), SWT.NONE);
 			tableItem.setText(text);
 			return tableItem;
 		}

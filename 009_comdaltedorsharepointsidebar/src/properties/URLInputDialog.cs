@@ -69,31 +69,31 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
         protected internal override void renderPanelContents(Composite composite)
 		{
-			Label urlLabel = new Label(composite, 64);
+			Label urlLabel = new Label(composite, SWT.WRAP);
 			urlLabel.setText(PropertyMessages.URLInputDialogTypeWebAddress);
 			GridData data = new GridData(1796);
 			data.widthHint = base.convertHorizontalDLUsToPixels(300);
 			urlLabel.setLayoutData(data);
 			urlLabel.setFont(composite.getFont());
-			_urlText = new Text(composite, 2052);
+			_urlText = new Text(composite, SWT.SINGLE | SWT.BORDER);
 			GridData data2 = new GridData(768);
 			data2.widthHint = base.convertHorizontalDLUsToPixels(300);
 			_urlText.setLayoutData(data2);
 
 
-			Label urlDescLabel = new Label(composite, 64);
+			Label urlDescLabel = new Label(composite, SWT.WRAP);
 			urlDescLabel.setText(PropertyMessages.URLInputDialogTypeDescription);
 			GridData data3 = new GridData(1796);
 			data3.widthHint = base.convertHorizontalDLUsToPixels(300);
 			urlDescLabel.setLayoutData(data3);
 			urlDescLabel.setFont(composite.getFont());
-			_urlDescriptionText = new Text(composite, 2052);
+			_urlDescriptionText = new Text(composite, SWT.SINGLE | SWT.BORDER);
 			GridData data4 = new GridData(768);
 			data4.widthHint = base.convertHorizontalDLUsToPixels(300);
 			_urlDescriptionText.setLayoutData(data4);
 
 			//test link
-			_urlLink = new Link(composite, 64);
+			_urlLink = new Link(composite, SWT.WRAP);
 			_urlLink.setText("<A href=\"#\">"+ PropertyMessages.URLInputDialogClickToTest + "</A>");
 			GridData data5 = new GridData(SWT.FILL,SWT.FILL, true, true);
 			_urlLink.setLayoutData(data5);

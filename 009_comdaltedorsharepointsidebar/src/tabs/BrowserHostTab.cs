@@ -103,7 +103,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal virtual void createActionsBar(org.eclipse.swt.widgets.Composite parent) {
-            this._actionsBar = new com.daltedor.common.controls.TightContainer(parent, 0, 2, false, 2, 2);
+            this._actionsBar = new com.daltedor.common.controls.TightContainer(parent, SWT.NONE, 2, false, 2, 2);
             // Fills the width without growing vertically, so the browser panel below takes the
             // rest of the height.
             this._actionsBar.setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
@@ -114,13 +114,13 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal virtual void createBrowserPanel(org.eclipse.swt.widgets.Composite parent) {
             com.daltedor.common.controls.TightContainer container;
-            container = new com.daltedor.common.controls.TightContainer(parent, 0);
+            container = new com.daltedor.common.controls.TightContainer(parent, SWT.NONE);
             container.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
             container.setBackground(com.daltedor.common.JUIUtil.getAppBackground());
             container.setBackgroundMode(2);
             // The browser panel is nested in an extra container so the hosted page sits inside a
             // frame with the app background.
-            this._browserPanel = new com.daltedor.common.controls.TightContainer(container, 0);
+            this._browserPanel = new com.daltedor.common.controls.TightContainer(container, SWT.NONE);
             this._browserPanel.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
             this._browserPanel.setBackground(com.daltedor.common.JUIUtil.getAppBackground());
             this._browserPanel.setBackgroundMode(2);

@@ -1,5 +1,6 @@
 using com.daltedor.common;
 using global::java.io;
+using global::org.eclipse.swt;
 using global::org.eclipse.swt.custom;
 using global::org.eclipse.swt.graphics;
 using global::org.eclipse.swt.layout;
@@ -35,10 +36,10 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 		private void createTextPanel()
 		{
-			_idleControl = new Composite(this, 0);
+			_idleControl = new Composite(this, SWT.NONE);
 			_idleControl.setLayoutData(new GridData(4, 4, true, false));
 			_idleControl.setLayout(new GridLayout());
-			_idleLabel = new Label(_idleControl, 0);
+			_idleLabel = new Label(_idleControl, SWT.NONE);
 			_idleLabel.setText(_idleText);
 			_idleLabel.setLayoutData(new GridData(4, 4, true, false));
 			// The idle panel starts on top, so the animation is built but not running until

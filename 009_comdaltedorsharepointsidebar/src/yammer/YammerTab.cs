@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 			_groupSelectButton.setDisabledImageDescriptor(FabricImages.Group.getDisabledDescriptor());
 			_coolBar.getToolBarManager().add(new org.eclipse.jface.action.ActionContributionItem(_groupSelectButton));
 			_coolBar.update();
-			_selectedGroupLabel = new org.eclipse.swt.widgets.Label(_actionsBar, 0);
+			_selectedGroupLabel = new org.eclipse.swt.widgets.Label(_actionsBar, org.eclipse.swt.SWT.NONE);
 			_selectedGroupLabel.setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
 		}
 

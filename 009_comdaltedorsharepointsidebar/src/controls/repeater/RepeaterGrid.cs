@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 			{
 				verticalBar.addSelectionListener(this.selectionAdapter);
 			}
-			org.eclipse.nebula.widgets.grid.GridColumn gridColumn = new org.eclipse.nebula.widgets.grid.GridColumn(this, 0);
+			org.eclipse.nebula.widgets.grid.GridColumn gridColumn = new org.eclipse.nebula.widgets.grid.GridColumn(this, org.eclipse.swt.SWT.NONE);
 			base.addControlListener(new RepeaterGrid.ColumnResizeAdapter(this, verticalBar, gridColumn));
 			// Re-applies the grid's own current item height through the setter.
 			setItemHeight(getItemHeight());
@@ -121,7 +121,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 		[LineNumberTable(new byte[] { 159, 112, 162, 106 })]
 		public virtual RepeaterControlItem createNewItem(int index)
 		{
-			org.eclipse.nebula.widgets.grid.GridItem item = new org.eclipse.nebula.widgets.grid.GridItem(this, 0, index);
+			org.eclipse.nebula.widgets.grid.GridItem item = new org.eclipse.nebula.widgets.grid.GridItem(this, org.eclipse.swt.SWT.NONE, index);
 			return wrapItem(item);
 		}
 

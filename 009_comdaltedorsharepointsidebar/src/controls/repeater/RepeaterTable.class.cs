@@ -37,7 +37,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
             // The bars are hidden at construction, and the resize listener hides them again later.
             this.disableScrollBars(horizontalBar, verticalBar);
             // The only column. Editors and item wrappers all use column index 0.
-            global::org.eclipse.swt.widgets.TableColumn column = new global::org.eclipse.swt.widgets.TableColumn(this, 0);
+            global::org.eclipse.swt.widgets.TableColumn column = new global::org.eclipse.swt.widgets.TableColumn(this, global::org.eclipse.swt.SWT.NONE);
             this.addControlListener(new global::com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterTable.ResizeListener(this, horizontalBar, verticalBar, column));
         }
         
@@ -177,7 +177,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
         public virtual global::com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterControlItem createNewItem(int index)
         {
             // The index must be between 0 and the item count inclusive, otherwise SWT throws.
-            global::org.eclipse.swt.widgets.TableItem newTableItem = new global::org.eclipse.swt.widgets.TableItem(this, 0, index);
+            global::org.eclipse.swt.widgets.TableItem newTableItem = new global::org.eclipse.swt.widgets.TableItem(this, global::org.eclipse.swt.SWT.NONE, index);
             return this.wrapItem(newTableItem);
         }
         

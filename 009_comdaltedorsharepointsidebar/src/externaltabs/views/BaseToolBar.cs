@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.adapters;
 using com.daltedor.sharepoint.sidebar.externaltabs.actions;
 using org.eclipse.jface.action;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
@@ -135,7 +136,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 				{
 					continue;
 				}
-				ToolItem item = new ToolItem(_toolBar, 16);
+				ToolItem item = new ToolItem(_toolBar, SWT.RADIO);
 				item.setData(view);
 				bool selected = view == _selectedView;
 				item.setSelection(selected);

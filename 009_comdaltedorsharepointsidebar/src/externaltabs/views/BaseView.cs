@@ -15,6 +15,7 @@ using java.lang;
 using java.util;
 using List = java.util.List;
 using org.eclipse.jface.action;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -89,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			// The helper calls back through FilterTarget. It applies the filter only after the
 			// scheduled delay and stops if the view is no longer active.
 			this._filterHelper = new FilterRefreshHelper(new BaseView.FilterTarget(this));
-			this._resultsContainer = new TightContainer(parent, 0);
+			this._resultsContainer = new TightContainer(parent, SWT.NONE);
 			this._resultsContainer.setLayoutData(new GridData(4, 4, true, true));
 			this._resultsContainer.setBackground(JUIUtil.getAppBackground());
 			this._resultsContainer.setBackgroundMode(2);
@@ -142,7 +143,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 
 		private void createPagingControl()
 		{
-			this._pagingControl = new PagingControl(this._resultsContainer, 0);
+			this._pagingControl = new PagingControl(this._resultsContainer, SWT.NONE);
 			this._pagingControl.setBackground(Constants.getTabBackground());
 			this._pagingControl.addPaintListener(new BaseView.PagerBorderPainter(this));
 			GridData gridData = new GridData(4, 1024, true, false);
@@ -523,11 +524,11 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 		{
 			// The status panel starts hidden and excluded from layout, so it takes no space until
 			// a message is shown.
-			this._statusPanel = new TightContainer(parent, 0, 1, 10, 10);
+			this._statusPanel = new TightContainer(parent, SWT.NONE, 1, 10, 10);
 			GridData gridData = new GridData(4, 128, true, true);
 			this._statusPanel.setLayoutData(gridData);
 			JUIUtil.setVisibleAndExclude(this._statusPanel, false);
-			this._statusLabel = new StyledLabel(this._statusPanel, 64);
+			this._statusLabel = new StyledLabel(this._statusPanel, SWT.WRAP);
 			this._statusLabel.setLayoutData(new GridData(4, 4, true, true));
 			this.setStatusFont();
 		}

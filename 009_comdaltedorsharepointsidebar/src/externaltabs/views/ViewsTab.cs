@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.sharepoint.sidebar.adapters;
 using com.daltedor.sharepoint.sidebar.externaltabs.fullscreen;
 using org.eclipse.jface.action;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
@@ -58,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			container.setLayout(layout);
 			container.setBackground(com.daltedor.sharepoint.sidebar.Constants.getTabBackground());
 			_actionsManager = new com.daltedor.sharepoint.sidebar.externaltabs.actions.ActionsManager(container);
-			_viewsParent = new Composite(container, 0);
+			_viewsParent = new Composite(container, SWT.NONE);
 			_viewsParent.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
 			_viewsParent.setLayout(new StackLayout());
 			return container;

@@ -380,9 +380,9 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             
             protected internal override Control createDialogArea(Composite parent) {
                 Composite container = (Composite)base.createDialogArea(parent);
-                Label nameLabel = new Label(container, 0);
+                Label nameLabel = new Label(container, SWT.NONE);
                 nameLabel.setText(SideBarMessages.CreateView_Name);
-                Text nameText = new Text(container, 2048);
+                Text nameText = new Text(container, SWT.BORDER);
                 GridData gridData = new GridData(4, -1, true, false);
                 // The minimum width is scaled for the display.
                 gridData.minimumWidth = JUIUtil.scale(400);
@@ -404,7 +404,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 nameText.selectAll();
                 nameText.setLayoutData(gridData);
                 nameText.addKeyListener(new ViewNameKeyListener(this, nameText, defaultTextColor, defaultTextFont, emptyTextColor, emptyTextFont));
-                Label privateLabel = new Label(container, 0);
+                Label privateLabel = new Label(container, SWT.NONE);
                 privateLabel.setText(SideBarMessages.CreateView_Private);
                 privateLabel.setFont(emptyTextFont);
                 return container;

@@ -5,6 +5,7 @@ using com.daltedor.common.controls;
 using com.daltedor.contentlibrary.search;
 using com.daltedor.sharepoint.sidebar;
 using com.daltedor.sharepoint.sidebar.toolkit;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -69,7 +70,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			_config = config;
 			// The text box must exist before the helpers below, since each one attaches listeners
 			// to it.
-			_textBox = new StyledTextWithPopupMenu(this, 4);
+			_textBox = new StyledTextWithPopupMenu(this, SWT.SINGLE);
 			_textBox.setLayoutData(new GridData(4, 2, true, true));
 			IFancyPopupListTheme iFancyPopupListTheme = _config.getTheme();
 			setBackground(iFancyPopupListTheme.getColor(IFancyPopupListTheme.Colors.EditorBackground));
@@ -235,7 +236,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			{
 				this.searchEditor = searchEditor;
 				_keepInvisible = false;
-				_popup = new Shell(searchEditor.getShell(), 8);
+				_popup = new Shell(searchEditor.getShell(), SWT.NO_TRIM);
 				_popup.setLayout(new FillLayout());
 				OS.SetPropA(_popup.handle, (long)SPIN_DLG_POPUP_KEY, 1L);
 				_list = new FancyPopupList(_popup, searchEditor._config);

@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 
 		public VersionHistoryControl(org.eclipse.swt.widgets.Composite arg0, com.daltedor.sharepoint.view.DocumentItem viewItem, SideBarViewPart sidebar)  : base(arg0, 0)
 		{
-			_parent = new com.daltedor.common.controls.TightContainer(this, 2048);
+			_parent = new com.daltedor.common.controls.TightContainer(this, org.eclipse.swt.SWT.BORDER);
 			_parent.setLayoutData(new org.eclipse.swt.layout.GridData(org.eclipse.swt.layout.GridData.FILL, org.eclipse.swt.layout.GridData.FILL, true, true));
 
 			createLoadingIcon(_parent);

@@ -27,10 +27,10 @@ namespace org.eclipse.nebula.widgets.calendarcombo
 			((Decorations)shell).setText("Button Composite Tester");
 			((Control)shell).setSize(200, 400);
 			((Composite)shell).setLayout(new FillLayout());
-			Composite composite = new Composite(shell, 0);
+			Composite composite = new Composite(shell, SWT.NONE);
 			GridLayout layout = new GridLayout(1, true);
 			composite.setLayout(layout);
-			Label label = new Label(composite, 0);
+			Label label = new Label(composite, SWT.NONE);
 			label.setText("Test");
 			CalendarCombo.jwm();
 			// Only this first combo is read by the button; the second one only shows two instances
@@ -39,7 +39,7 @@ namespace org.eclipse.nebula.widgets.calendarcombo
 			CalendarCombo.jwm();
 			new CalendarCombo(composite, 0, (ISettings)new GermanSettings(), (IColorManager)null);
 			// Style 8 is SWT.PUSH; event type 13 below is SWT.Selection.
-			Button button = new Button(composite, 8);
+			Button button = new Button(composite, SWT.PUSH);
 			button.setText("Check date");
 			((Widget)button).addListener(13, new CheckDateListener(calendarCombo));
 			shell.open();
