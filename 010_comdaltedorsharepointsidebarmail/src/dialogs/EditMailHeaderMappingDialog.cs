@@ -61,22 +61,22 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			((global::org.eclipse.swt.layout.GridLayout)composite.getLayout()).numColumns = 2;
 			global::org.eclipse.swt.graphics.Font font = composite.getFont();
 
-			_headerLabel = new global::org.eclipse.swt.widgets.Label(composite, 0);
+			_headerLabel = new global::org.eclipse.swt.widgets.Label(composite, global::org.eclipse.swt.SWT.NONE);
 			_headerLabel.setText(mm.assign(MailDialogsMessages.EditMailHeaderMappingDialogHeader));
 			_headerLabel.setFont(font);
 
-			_headerText = new global::org.eclipse.swt.widgets.Text(composite, 2052);
+			_headerText = new global::org.eclipse.swt.widgets.Text(composite, global::org.eclipse.swt.SWT.SINGLE | global::org.eclipse.swt.SWT.BORDER);
 			_headerText.setText(_headerValue);
 			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(768);
 			gridData.widthHint = global::com.daltedor.common.JUIUtil.scale(300);
 			_headerText.setLayoutData(gridData);
 			_headerText.setFont(font);
 
-			_fieldsLabel = new global::org.eclipse.swt.widgets.Label(composite, 0);
+			_fieldsLabel = new global::org.eclipse.swt.widgets.Label(composite, global::org.eclipse.swt.SWT.NONE);
 			_fieldsLabel.setText(mm.assign(MailDialogsMessages.EditMailHeaderMappingDialogFields));
 			_fieldsLabel.setFont(font);
 
-			_fieldsText = new global::org.eclipse.swt.widgets.Text(composite, 2052);
+			_fieldsText = new global::org.eclipse.swt.widgets.Text(composite, global::org.eclipse.swt.SWT.SINGLE | global::org.eclipse.swt.SWT.BORDER);
 			_fieldsText.setText(_fieldsValue);
 			// SWT layout data must not be shared between controls, so the second text gets its own
 			// GridData.

@@ -8,6 +8,7 @@ using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.view;
 using org.eclipse.jface.viewers;
 using org.eclipse.jface.window;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -100,7 +101,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			composite.setLayout(gridLayout);
 			createTop(composite);
 			createSubTitle(composite);
-			Composite folderPicker = new Composite(composite, 2048);
+			Composite folderPicker = new Composite(composite, SWT.BORDER);
 			// Focus is deferred until the dialog area has been built.
 			JUIUtil.asyncExec(new FocusFolderPickerRunnable(this, folderPicker));
 			GridLayout layout = new GridLayout(1, false);
@@ -121,7 +122,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			// When the checkbox is not created, _saveAsDefault is never updated by this dialog.
 			if (_showSaveAsDefault && !JUIUtil.EMBEDDED_WINDOW)
 			{
-				_saveAsDefaultButton = new Button(composite, 32);
+				_saveAsDefaultButton = new Button(composite, SWT.CHECK);
 				_saveAsDefaultButton.setText(DialogMessages.SharePointPathDialogSaveAsDefault);
 				_saveAsDefaultButton.addMouseListener(new SaveAsDefaultMouseListener(this));
 				_saveAsDefaultButton.addSelectionListener(new SaveAsDefaultSelectionListener(this));

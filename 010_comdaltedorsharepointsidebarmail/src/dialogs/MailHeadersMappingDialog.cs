@@ -62,11 +62,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		{
 			_mappingTable.setHeaderVisible(true);
 			_mappingTable.setLinesVisible(false);
-			TableColumn tableColumn = new TableColumn(_mappingTable, 16384);
+			TableColumn tableColumn = new TableColumn(_mappingTable, SWT.LEFT);
 			tableColumn.setText(MailDialogsMessages.MailHeadersMappingDialogHeaderHeader);
 			tableColumn.setWidth(JUIUtil.scale(100));
 			tableColumn.setResizable(true);
-			TableColumn tableColumn2 = new TableColumn(_mappingTable, 16384);
+			TableColumn tableColumn2 = new TableColumn(_mappingTable, SWT.LEFT);
 			tableColumn2.setText(MailDialogsMessages.MailHeadersMappingDialogHeaderFields);
 			tableColumn2.setWidth(250);
 			tableColumn2.setResizable(true);
@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			while (iterator.hasNext())
 			{
 				IMailHeaderMapping mailHeaderMapping = (IMailHeaderMapping)iterator.next();
-				TableItem tableItem = new TableItem(_mappingTable, 0);
+				TableItem tableItem = new TableItem(_mappingTable, SWT.NONE);
 				tableItem.setText(new string[]
 					{
 						mailHeaderMapping.getDisplayName(),
@@ -140,7 +140,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 							};
 						object data = items[i].getData();
 						items[i].dispose();
-						TableItem tableItem = new TableItem(_mappingTable, 0, j);
+						TableItem tableItem = new TableItem(_mappingTable, SWT.NONE, j);
 						tableItem.setText(strArray);
 						tableItem.setData(data);
 						// Disposing and inserting makes the old array stale, so it is fetched
@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		private void addNewMapping(string header, string fields)
 		{
 			// No setData here: a null data value is what marks the row as new when OK is pressed.
-			TableItem tableItem = new TableItem(_mappingTable, 0);
+			TableItem tableItem = new TableItem(_mappingTable, SWT.NONE);
 			tableItem.setText(new string[]
 				{
 					header,
@@ -289,7 +289,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			layout.marginRight = 0;
 			layout.verticalSpacing = JUIUtil.scale(10);
 			composite.setLayout(layout);
-			_mappingTable = new Table(composite, 68352);
+			_mappingTable = new Table(composite, SWT.FULL_SELECTION | SWT.BORDER | SWT.H_SCROLL | SWT.V_SCROLL);
 			GridData layoutData = new GridData();
 			layoutData.grabExcessVerticalSpace = true;
 			layoutData.grabExcessHorizontalSpace = true;
@@ -298,7 +298,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			layoutData.horizontalAlignment = 4;
 			layoutData.verticalAlignment = 4;
 			_mappingTable.setLayoutData(layoutData);
-			Composite composite2 = new Composite(composite, 0);
+			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout layout2 = new GridLayout();
 			layout2.numColumns = 1;
 			layout2.marginHeight = JUIUtil.scale(5);
@@ -314,12 +314,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			// the selection listener checks for that.
 			if (!JUIUtil.EMBEDDED_WINDOW)
 			{
-				Button button = new Button(composite2, 8);
+				Button button = new Button(composite2, SWT.PUSH);
 				button.setText(MailDialogsMessages.MailHeadersMappingDialogAdd);
 				button.setLayoutData(layoutData3);
 				button.addSelectionListener(new MailHeadersMappingDialog.AddButtonListener(this));
 			}
-			_btnEdit = new Button(composite2, 8);
+			_btnEdit = new Button(composite2, SWT.PUSH);
 			_btnEdit.setText(MailDialogsMessages.MailHeadersMappingDialogEdit);
 			_btnEdit.setLayoutData(layoutData3);
 			// Edit and Remove stay disabled until a row is selected.
@@ -327,7 +327,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			_btnEdit.addSelectionListener(new MailHeadersMappingDialog.EditButtonListener(this));
 			if (!JUIUtil.EMBEDDED_WINDOW)
 			{
-				_btnRemove = new Button(composite2, 8);
+				_btnRemove = new Button(composite2, SWT.PUSH);
 				_btnRemove.setText(MailDialogsMessages.MailHeadersMappingDialogRemove);
 				_btnRemove.setLayoutData(layoutData3);
 				_btnRemove.setEnabled(false);

@@ -4,6 +4,7 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using com.daltedor.common;
 using com.daltedor.configurations;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -125,15 +126,15 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
             // Listeners are attached before updateDialogFromViewModel runs, so the initial fill
             // already passes the domain text through DomainsModifyListener.
             Composite composite = (Composite)base.createDialogArea(parent);
-            Label label = new Label(composite, 0);
+            Label label = new Label(composite, SWT.NONE);
             label.setText(MailDialogsMessages.SaveAttachmentsOptionsDialogViewModel_AskMeToSaveAttachmentsWhenSendingEmail);
-            Button button = new Button(composite, 16);
+            Button button = new Button(composite, SWT.RADIO);
             button.setText(MailDialogsMessages.SaveAttachmentsOptionsDialog_Always);
             button.setData(PromptAboutReplaceAttsOptions.Always);
-            Button button2 = new Button(composite, 16);
+            Button button2 = new Button(composite, SWT.RADIO);
             button2.setText(MailDialogsMessages.SaveAttachmentsOptionsDialog_Never);
             button2.setData(PromptAboutReplaceAttsOptions.Never);
-            Button button3 = new Button(composite, 16);
+            Button button3 = new Button(composite, SWT.RADIO);
             button3.setText(MailDialogsMessages.SaveAttachmentsOptionsDialog_ByDomain);
             button3.setData(PromptAboutReplaceAttsOptions.DomainsOnly);
             this._optionButtons = new Button[]
@@ -150,12 +151,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
                 Button button4 = buttons[i];
                 button4.addSelectionListener(selectionListener);
             }
-            this._textDomains = new Text(composite, 2048);
+            this._textDomains = new Text(composite, SWT.BORDER);
             GridData gridData = new GridData(4, -1, true, false);
             gridData.minimumWidth = JUIUtil.scale(400);
             this._textDomains.setLayoutData(gridData);
             this._textDomains.addModifyListener(new SaveAttachmentsOptionsDialog.DomainsModifyListener(this));
-            Label label2 = new Label(composite, 0);
+            Label label2 = new Label(composite, SWT.NONE);
             label2.setText(MailDialogsMessages.SaveAttachmentsOptionsDialog_Annotation);
             label2.setForeground(JUIUtil.getGrayTextColor());
             JUIUtil.setCssClassName(label2, "Comment");

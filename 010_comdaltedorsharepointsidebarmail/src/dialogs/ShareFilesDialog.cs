@@ -39,20 +39,20 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 
 		private void createSharingControls(Composite parent, MnemonicsManager mnemonicsManager)
 		{
-			TightContainer tightContainer = new TightContainer(parent, 0, 1, true, 5, 60);
+			TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 1, true, 5, 60);
 			tightContainer.setLayoutData(new GridData(4, 4, true, true));
 			tightContainer.setVerticalSpacing(5);
 			if (_showPublicOption)
 			{
-				Label label = new Label(tightContainer, 0);
+				Label label = new Label(tightContainer, SWT.NONE);
 				label.setText(ShareDialogMessages.ShareFilesDialog_ShareWith + ":");
 			}
-			TightContainer tightContainer2 = new TightContainer(tightContainer, 0, 2, false, 0, 0);
+			TightContainer tightContainer2 = new TightContainer(tightContainer, SWT.NONE, 2, false, 0, 0);
 			tightContainer2.setLayoutData(new GridData(4, 4, true, true));
 			tightContainer2.setHorizontalSpacing(5);
 			if (_showPublicOption)
 			{
-				_recipientsRadio = new Button(tightContainer2, 16);
+				_recipientsRadio = new Button(tightContainer2, SWT.RADIO);
 				_recipientsRadio.addSelectionListener(new RecipientsSelectionListener(this));
 				_recipientsRadio.setText(mnemonicsManager.assign(ShareDialogMessages.ShareFilesDialog_Recipients));
 				GridData gridData = new GridData(16384, 4, false, true);
@@ -64,10 +64,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			{
 				// Stands in the first grid column where the recipients radio would be, so the
 				// combo keeps its place in the two-column layout.
-				Label label2 = new Label(tightContainer2, 0);
+				Label label2 = new Label(tightContainer2, SWT.NONE);
 				label2.setText(ShareDialogMessages.ShareFilesDialog_ShareWithRecipients);
 			}
-			_permissionsCombo = new Combo(tightContainer2, 8);
+			_permissionsCombo = new Combo(tightContainer2, SWT.READ_ONLY);
 			_permissionsCombo.setItems(new String[]
 			{
 				ShareDialogMessages.ShareFilesDialog_AsReader,
@@ -78,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			_permissionsCombo.setEnabled(_grantPermission != AccessLevel.Edit);
 			if (_showPublicOption)
 			{
-				_publicVisibilityRadio = new Button(tightContainer2, 16);
+				_publicVisibilityRadio = new Button(tightContainer2, SWT.RADIO);
 				GridData gridData2 = new GridData(16384, -1, false, false);
 				// Spans both columns so it sits on its own row below the radio and combo.
 				gridData2.horizontalSpan = 2;
@@ -93,9 +93,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 
 		private void createRememberMyChoseCheckbox(Composite parent, MnemonicsManager mnemonicsManage)
 		{
-			TightContainer tightContainer = new TightContainer(parent, 0, 1, true, 5, 60);
+			TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 1, true, 5, 60);
 			tightContainer.setLayoutData(new GridData(4, 4, true, true));
-			Button button = new Button(tightContainer, 32);
+			Button button = new Button(tightContainer, SWT.CHECK);
 			button.setText(DialogMessages.DocumentPublishingDialogRememberMyChoice);
 			button.addSelectionListener(new RememberMyChoseSelectionListener(this, button));
 		}

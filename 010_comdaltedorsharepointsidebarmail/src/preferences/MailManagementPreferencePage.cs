@@ -9,6 +9,7 @@ using com.daltedor.sharepoint.sidebar.model;
 using ikvm.@internal;
 using java.util;
 using java.util.logging;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -101,7 +102,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			try
 			{
 				// Groups are stacked in creation order in this one-column grid.
-				Composite composite2 = new Composite(composite, 0);
+				Composite composite2 = new Composite(composite, SWT.NONE);
 				global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
 				gridLayout.numColumns = 1;
 				composite2.setLayout(gridLayout);
@@ -234,7 +235,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			// Shared by the Edit and Clear buttons, so both get the same 90-pixel width hint,
 			// scaled.
 			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(4, 4, false, true);
-			global::org.eclipse.swt.widgets.Group group = new global::org.eclipse.swt.widgets.Group(parent, 0);
+			global::org.eclipse.swt.widgets.Group group = new global::org.eclipse.swt.widgets.Group(parent, SWT.NONE);
 			group.setText(MailPreferenceMessages.MailManagementMessagesPathTitle);
 			global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
 			gridLayout.numColumns = 3;
@@ -245,7 +246,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			group.setLayout(gridLayout);
 			((Control)group).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 4, true, false));
 			// Read-only text. The path can change only through the Edit and Clear buttons.
-			global::org.eclipse.swt.widgets.Text text = new global::org.eclipse.swt.widgets.Text(group, 2048);
+			global::org.eclipse.swt.widgets.Text text = new global::org.eclipse.swt.widgets.Text(group, SWT.BORDER);
 			text.setEditable(false);
 			global::org.eclipse.swt.layout.GridData layoutData = new global::org.eclipse.swt.layout.GridData(4, 4, true, false);
 			layoutData.horizontalIndent = JUIUtil.scale(20);
@@ -256,14 +257,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			// Edit is enabled only when locations are enabled and the default mail path isn't
 			// read-only.
 			int editEnabled = ((enabled == 0 || _config.isDefaultMailPathReadOnly()) ? 0 : 1);
-			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, 0);
+			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			gridData.widthHint = JUIUtil.scale(90);
 			gridData.horizontalAlignment = 1;
 			((Control)button).setLayoutData(gridData);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementMessagesPathEdit));
 			((Control)button).setEnabled(0 != editEnabled);
 			button.addSelectionListener(new EditMailPathListener(this, defaultMailPath, text));
-			global::org.eclipse.swt.widgets.Button button2 = new global::org.eclipse.swt.widgets.Button(group, 0);
+			global::org.eclipse.swt.widgets.Button button2 = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			((Control)button2).setLayoutData(gridData);
 			button2.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementMessagesPathClear));
 			((Control)button).setEnabled(0 != editEnabled);
@@ -285,7 +286,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 		private void createAttachmentLocationControls(global::org.eclipse.swt.widgets.Composite parent, bool enable, MnemonicsManager mnemonicsManager)
 		{
 			int enabled = ((enable ? 1 : 0) != 0) ? 1 : 0;
-			global::org.eclipse.swt.widgets.Group group = new global::org.eclipse.swt.widgets.Group(parent, 0);
+			global::org.eclipse.swt.widgets.Group group = new global::org.eclipse.swt.widgets.Group(parent, SWT.NONE);
 			group.setText(MailPreferenceMessages.MailManagementAttachmentsPathTitle);
 			global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
 			gridLayout.numColumns = 3;
@@ -295,7 +296,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			gridLayout.verticalSpacing = 10;
 			group.setLayout(gridLayout);
 			((Control)group).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 4, true, false));
-			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(group, 0);
+			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(group, SWT.NONE);
 			global::org.eclipse.swt.layout.GridData layoutData = new global::org.eclipse.swt.layout.GridData(4, 4, true, true);
 			layoutData.horizontalSpan = 3;
 			((Control)label).setLayoutData(layoutData);
@@ -309,26 +310,26 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			// The radios depend only on the read-only flag, not on whether locations are enabled.
 			int actionEnabled = ((!_config.isAttachmentsActionReadOnly()) ? 1 : 0);
 			// Radio style. The layout data below is shared by all three radios.
-			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, 16);
+			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, SWT.RADIO);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsDoNothing));
 			((Control)button).setLayoutData(gridData);
 			button.setSelection((attachmentsAction != 0) ? false : true);
 			// Each listener records its fixed state (0, 1 or 2) as the pending attachments action.
 			button.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 0));
 			((Control)button).setEnabled(0 != actionEnabled);
-			global::org.eclipse.swt.widgets.Button button2 = new global::org.eclipse.swt.widgets.Button(group, 16);
+			global::org.eclipse.swt.widgets.Button button2 = new global::org.eclipse.swt.widgets.Button(group, SWT.RADIO);
 			button2.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsAskMe));
 			((Control)button2).setLayoutData(gridData);
 			button2.setSelection(attachmentsAction == 1);
 			button2.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 1));
 			((Control)button2).setEnabled(0 != actionEnabled);
-			global::org.eclipse.swt.widgets.Button button3 = new global::org.eclipse.swt.widgets.Button(group, 16);
+			global::org.eclipse.swt.widgets.Button button3 = new global::org.eclipse.swt.widgets.Button(group, SWT.RADIO);
 			button3.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsReplaceAuto));
 			((Control)button3).setLayoutData(gridData);
 			button3.setSelection(attachmentsAction == 2);
 			button3.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 2));
 			((Control)button3).setEnabled(0 != actionEnabled);
-			global::org.eclipse.swt.widgets.Label label2 = new global::org.eclipse.swt.widgets.Label(group, 0);
+			global::org.eclipse.swt.widgets.Label label2 = new global::org.eclipse.swt.widgets.Label(group, SWT.NONE);
 			global::org.eclipse.swt.layout.GridData gridData2 = new global::org.eclipse.swt.layout.GridData(4, 4, true, true);
 			gridData2.horizontalSpan = 3;
 			gridData2.verticalSpan = 3;
@@ -336,7 +337,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			((Control)label2).setLayoutData(gridData2);
 			label2.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsPathText));
 			// Read-only text. The path can change only through the Edit and Clear buttons.
-			global::org.eclipse.swt.widgets.Text text = new global::org.eclipse.swt.widgets.Text(group, 2048);
+			global::org.eclipse.swt.widgets.Text text = new global::org.eclipse.swt.widgets.Text(group, SWT.BORDER);
 			global::org.eclipse.swt.layout.GridData gridData3 = new global::org.eclipse.swt.layout.GridData(4, 4, true, false);
 			gridData3.horizontalIndent = JUIUtil.scale(20);
 			gridData3.minimumWidth = JUIUtil.scale(340);
@@ -347,7 +348,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			// Edit is enabled only when locations are enabled and the default attachments path
 			// isn't read-only.
 			int editEnabled = ((enabled == 0 || _config.isDefaultAttachmentsPathReadOnly()) ? 0 : 1);
-			global::org.eclipse.swt.widgets.Button button4 = new global::org.eclipse.swt.widgets.Button(group, 0);
+			global::org.eclipse.swt.widgets.Button button4 = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			global::org.eclipse.swt.layout.GridData gridData4 = new global::org.eclipse.swt.layout.GridData(16384, 16777216, false, true);
 			gridData4.widthHint = JUIUtil.scale(90);
 			gridData4.horizontalAlignment = 1;
@@ -355,7 +356,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			button4.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsPathEdit));
 			((Control)button4).setEnabled(0 != editEnabled);
 			button4.addSelectionListener(new EditAttachmentsPathListener(this, defaultAttachmentsPath, text));
-			global::org.eclipse.swt.widgets.Button button5 = new global::org.eclipse.swt.widgets.Button(group, 0);
+			global::org.eclipse.swt.widgets.Button button5 = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			((Control)button5).setLayoutData(gridData4);
 			button5.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsClear));
 			((Control)button4).setEnabled(0 != editEnabled);
@@ -367,7 +368,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 		[LineNumberTable(new byte[] {159, 117, 98, 105, 108, 103, 105, 105, 104, 104, 112, 111, 113, 107, 104, 173, 118, 109, 143})]
 		private void initGeneralControls(Composite parent)
 		{
-			Group group = new Group(parent, 0);
+			Group group = new Group(parent, SWT.NONE);
 			group.setText(MailPreferenceMessages.GeneralPrefrencesGroupButtonTitle);
 			GridLayout gridLayout = new GridLayout();
 			gridLayout.marginHeight = 10;
@@ -377,7 +378,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			((Control)group).setLayoutData(new GridData(4, 4, true, false));
 			// Check-box style. It starts from the stored unique-name setting and is disabled when
 			// that setting is read-only.
-			_uniqeKey = new Button((Composite)group, 32);
+			_uniqeKey = new Button((Composite)group, SWT.CHECK);
 			_uniqeKey.setText(MailPreferenceMessages.GeneralPrefrencesCheckBoxUniqeEmailName);
 			GridData gridData = new GridData(4, 4, true, true);
 			gridData.horizontalSpan = 2;
@@ -397,7 +398,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 		})]
 		private void createMailHeadersControls(Composite parent, MnemonicsManager mnemonicsManager)
 		{
-			Group group = new Group(parent, 0);
+			Group group = new Group(parent, SWT.NONE);
 			group.setText(MailPreferenceMessages.MailPrefrencesGroupButtonTitle);
 			GridLayout gridLayout = new GridLayout();
 			gridLayout.marginHeight = JUIUtil.scale(10);
@@ -405,10 +406,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			gridLayout.numColumns = 2;
 			((Composite)group).setLayout(gridLayout);
 			((Control)group).setLayoutData(new GridData(4, 4, true, false));
-			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(group, 0);
+			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(group, SWT.NONE);
 			((Control)label).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 4, true, true));
 			label.setText(MailPreferenceMessages.MailPrefrencesButtonText);
-			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, 0);
+			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailPrefrencesButtonTitle));
 			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(16384, 1024, true, false);
 			gridData.widthHint = JUIUtil.scale(90);
