@@ -98,9 +98,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 		{
 			// The preview label is created first so it sits above the question text.
 			Composite composite = (Composite)base.createDialogArea(parent);
-			Label imageLabel = new Label(composite, 0);
+			Label imageLabel = new Label(composite, SWT.NONE);
 			string target = !this._isTeam.booleanValue() ? SideBarMessages.AutoEMHSiteText : SideBarMessages.AutoEMHTeamText;
-			Label questionLabel = new Label(composite, 0);
+			Label questionLabel = new Label(composite, SWT.NONE);
 			questionLabel.setText(JTextUtil.format(SideBarMessages.AutoEMHQuestionText, new object[] { target }));
 			Font font = questionLabel.getFont();
 			if (font != null)
@@ -118,9 +118,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 					JUIUtil.ensureDisposed(questionLabel, (Resource)boldFont);
 				}
 			}
-			Label detailsLabel = new Label(composite, 0);
+			Label detailsLabel = new Label(composite, SWT.NONE);
 			detailsLabel.setText(JTextUtil.format(SideBarMessages.AutoEMHDetailsText, new object[] { target }));
-			this._checkBox = new Button(composite, 32);
+			this._checkBox = new Button(composite, SWT.CHECK);
 			this._checkBox.setText(SideBarMessages.AutoEMHCheckboxText);
 			this._checkBox.addSelectionListener(new CheckBoxSelectionListener(this));
 			// Labels only have real sizes after layout. The preview takes the width of the details
