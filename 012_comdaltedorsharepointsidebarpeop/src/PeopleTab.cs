@@ -10,6 +10,7 @@ using com.daltedor.sharepoint.sidebar.tabs;
 using com.daltedor.sharepoint.social.profile.sidebar;
 using com.daltedor.sharepoint.social.profile.sidebar.bizcard;
 using com.daltedor.utils;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -33,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.peopletab
 		public PeopleTab(SideBarViewPart sidebar, Composite parent, int style, object key)
 			: base(sidebar, parent, style, key)
 		{
-			_toolBarParent = new Composite(_container, 0);
+			_toolBarParent = new Composite(_container, SWT.NONE);
 			GridLayout layout = new GridLayout(1, false);
 			layout.marginWidth = 0;
 			layout.marginHeight = 0;
