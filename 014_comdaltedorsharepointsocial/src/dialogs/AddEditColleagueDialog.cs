@@ -12,6 +12,7 @@ namespace com.daltedor.sharepoint.social.dialogs {
     using java.util.function;
     using java.util.logging;
     using org.eclipse.jface.dialogs;
+    using org.eclipse.swt;
     using org.eclipse.swt.events;
     using org.eclipse.swt.graphics;
     using org.eclipse.swt.layout;
@@ -325,12 +326,12 @@ namespace com.daltedor.sharepoint.social.dialogs {
         }
 
         private void createShowToArea(Composite parent, MnemonicsManager mnemonicsManager) {
-            TightContainer tightContainer = new TightContainer(parent, 0, 2, false, 0, 0);
+            TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 2, false, 0, 0);
             tightContainer.setLayoutData(new GridData(4, 16777216, true, false));
             this.createCaption(tightContainer, Messages.CooleaguesDialogShowTo, mnemonicsManager);
-            TightContainer tightContainer2 = new TightContainer(tightContainer, 0, 1, 0, 10);
+            TightContainer tightContainer2 = new TightContainer(tightContainer, SWT.NONE, 1, 0, 10);
             tightContainer2.setLayoutData(new GridData(4, 16777216, true, false));
-            this._showToCombo = new Combo(tightContainer2, 8);
+            this._showToCombo = new Combo(tightContainer2, SWT.READ_ONLY);
             this._showToCombo.setLayoutData(new GridData(4, 16777216, true, false));
             // The item order defines the privacy values. The index of the chosen entry is stored
             // as the privacy (0 Everyone to 4 Only me), and a stored privacy is read back as an
@@ -346,7 +347,7 @@ namespace com.daltedor.sharepoint.social.dialogs {
                 this._showToCombo.select(0);
             }
             // The check box is placed in the dialog area itself, below the show-to row.
-            this._addToMyTeamButton = new Button(parent, 32);
+            this._addToMyTeamButton = new Button(parent, SWT.CHECK);
             this._addToMyTeamButton.setText(mnemonicsManager.assign((!this._is2010) ? Messages.CooleaguesDialogAddToMyWorkgroup : Messages.CooleaguesDialogAddToMyTeam));
             GridData data = new GridData();
             data.verticalIndent = 5;
@@ -357,7 +358,7 @@ namespace com.daltedor.sharepoint.social.dialogs {
         }
 
         private void createSeparator(Composite parent) {
-            Label label2 = new Label(parent, 258);
+            Label label2 = new Label(parent, SWT.SEPARATOR | SWT.HORIZONTAL);
             label2.setLayoutData(new GridData(4, 4, true, true));
         }
 
@@ -400,44 +401,44 @@ namespace com.daltedor.sharepoint.social.dialogs {
         }
 
         private void createCaption(Composite parent, string text, MnemonicsManager mnemonicsManager) {
-            Label label2 = new Label(parent, 0);
+            Label label2 = new Label(parent, SWT.NONE);
             label2.setText((mnemonicsManager != null) ? mnemonicsManager.assign(text) : text);
         }
 
         private void createAddToAGroupArea(Composite parent, MnemonicsManager mnemonicsManager) {
-            TightContainer composite = new TightContainer(parent, 0, 2, false, 0, 0);
+            TightContainer composite = new TightContainer(parent, SWT.NONE, 2, false, 0, 0);
             // A null manager gives this caption no mnemonic.
             this.createCaption(composite, Messages.CooleaguesDialogAddToGroup, null);
-            TightContainer parent2 = new TightContainer(composite, 0, 2, false, 0, 10);
+            TightContainer parent2 = new TightContainer(composite, SWT.NONE, 2, false, 0, 10);
             java.io.InputStream stream = com.daltedor.sharepoint.sidebar.Constants.getStream(ClassLiteral<SocialImages>.Value, "", "AjaxLoader.Animated", ".gif");
             FabricImages fabicIcon = FabricImages.__nb1d2d045160b0b7d9a8da4a9;
             AnimatedLabel animatedLabel = new AnimatedLabel(parent2, stream, fabicIcon);
             animatedLabel.setToolTipText(Messages.CooleaguesDialogLoadingGroups);
             animatedLabel.start();
-            TightContainer parent3 = new TightContainer(parent2, 0, 1, true, 0, 0, 2, 0);
-            Label label = new Label(parent3, 64);
+            TightContainer parent3 = new TightContainer(parent2, SWT.NONE, 1, true, 0, 0, 2, 0);
+            Label label = new Label(parent3, SWT.WRAP);
             label.setText(Messages.CooleaguesDialogLoadingGroups);
             label.setToolTipText(Messages.CooleaguesDialogLoadingGroups);
             label.setFont(JUIUtil.getItalicFont());
-            TightContainer composite3 = new TightContainer(parent, 0, 1, 0, 10);
+            TightContainer composite3 = new TightContainer(parent, SWT.NONE, 1, 0, 10);
             composite3.setLayoutData(new GridData(4, 16777216, true, false));
-            this._existingGroupButton = new Button(composite3, 16);
+            this._existingGroupButton = new Button(composite3, SWT.RADIO);
             this._existingGroupButton.setText(mnemonicsManager.assign(Messages.CooleaguesDialogEcistingGroups));
             // The existing-group radio and combo stay disabled until the groups have loaded.
             this._existingGroupButton.setEnabled(false);
-            this._groupsCombo = new Combo(composite3, 8);
+            this._groupsCombo = new Combo(composite3, SWT.READ_ONLY);
             this._groupsCombo.setEnabled(false);
             this._groupsCombo.setLayoutData(new GridData(4, 16777216, true, false));
             // The load starts before the new-group button and text below are created.
             // PopulateGroupsRunnable uses both, so it must not run until this method has finished.
             new AddEditColleagueDialog.LoadGroupsOperation(this, "", composite3, animatedLabel, label).start();
-            this._newGroupButton = new Button(composite3, 16);
+            this._newGroupButton = new Button(composite3, SWT.RADIO);
             GridData data = new GridData();
             data.verticalIndent = 5;
             this._newGroupButton.setLayoutData(data);
             this._newGroupButton.setText(mnemonicsManager.assign(Messages.CooleaguesDialogNewGroup));
             this._newGroupButton.setEnabled(false);
-            this._newGroup = new Text(composite3, 2048);
+            this._newGroup = new Text(composite3, SWT.BORDER);
             // New group names are limited to 50 characters.
             this._newGroup.setTextLimit(50);
             this._newGroup.setEnabled(false);

@@ -13,6 +13,7 @@ using IConfigurationProvider = com.daltedor.sharepoint.sidebar.extensions.IConfi
 namespace com.daltedor.sharepoint.social.profile.sidebar
 {
 
+	using SWT = org.eclipse.swt.SWT;
 	using Image = org.eclipse.swt.graphics.Image;
 	using ISelection = org.eclipse.jface.viewers.ISelection;
 	using MouseAdapter = org.eclipse.swt.events.MouseAdapter;
@@ -254,7 +255,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			// The title is created inside the content container, which must exist and be on top
 			// first; createTitleComposite is abstract and runs before the subclass constructor
 			// body.
-			this._fullviewWrap = new TightContainer(this, 0, 1, true, this.getFullViewTopMargin(), 0, 0, 0);
+			this._fullviewWrap = new TightContainer(this, SWT.NONE, 1, true, this.getFullViewTopMargin(), 0, 0, 0);
 			this._fullviewWrap.setVerticalSpacing(JUIUtil.scale(5));
 			this.sizeButtonListener = new SizeButtonMouseListener(this);
 			this.setTopControl(this._fullviewWrap, true);
@@ -281,7 +282,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 		protected internal virtual Label createImageButton(Composite parent, Image image, MouseListener handler)
 		{
-			Label label = new Label(parent, 8);
+			Label label = new Label(parent, SWT.SHADOW_OUT);
 			label.setImage(image);
 			this.setImageButtonUI(label, handler);
 			return label;

@@ -16,6 +16,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 	using HyperlinkEvent = org.eclipse.ui.forms.events.HyperlinkEvent;
 	using HyperlinkAdapter = org.eclipse.ui.forms.events.HyperlinkAdapter;
 	using FormToolkit = org.eclipse.ui.forms.widgets.FormToolkit;
+	using SWT = org.eclipse.swt.SWT;
 	using Composite = org.eclipse.swt.widgets.Composite;
 	using GridData = org.eclipse.swt.layout.GridData;
 	using MenuItem = org.eclipse.swt.widgets.MenuItem;
@@ -313,7 +314,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		protected internal override Composite createTitleComposite(Composite parent)
 		{
 			// creates UI composite for the sidebar's toolbar
-			Composite composite = new Composite(parent, 0);
+			Composite composite = new Composite(parent, SWT.NONE);
 			org.eclipse.swt.layout.GridLayout gl1 = new org.eclipse.swt.layout.GridLayout(3, false);
 			gl1.marginHeight = 0;
 			gl1.marginTop = 0;
@@ -578,7 +579,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 			private void fillOpenFormAction(string openFormUrl)
 			{
-				MenuItem openFormAction = new MenuItem(_actionsMenu, 0);
+				MenuItem openFormAction = new MenuItem(_actionsMenu, SWT.NONE);
 				// Each item carries its own URL, read back from the clicked item when it is
 				// selected.
 				openFormAction.setData(openFormUrl);
@@ -586,7 +587,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				openFormAction.setImage(FabricImages.Link16.getImage());
 				openFormAction.addSelectionListener(new OpenFormSelectionListener(this));
 				// Adding a separator.
-				new MenuItem(_actionsMenu, 2);
+				new MenuItem(_actionsMenu, SWT.SEPARATOR);
 			}
 
 			internal class OpenFormSelectionListener : SelectionAdapter
@@ -612,7 +613,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				while (iter.hasNext())
 				{
 					ICommand action = (ICommand)iter.next();
-					MenuItem item = new MenuItem(_actionsMenu, 0);
+					MenuItem item = new MenuItem(_actionsMenu, SWT.NONE);
 					// The command is read back from the item data when the item is selected.
 					item.setData(action);
 					item.setText(action.getDisplayName());
@@ -909,7 +910,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				setLayout(horizontalLayout);
 
 				// activity name
-				_activityName = new Label(this, 0);
+				_activityName = new Label(this, SWT.NONE);
 				_normalFont = JUIUtil.createFont(_activityName, true, false);
 				_overFont = JUIUtil.createFont(_activityName, true, true);
 				_activityName.setFont(_normalFont);

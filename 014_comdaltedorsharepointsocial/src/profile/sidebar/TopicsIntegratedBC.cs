@@ -1,6 +1,7 @@
 using java.lang;
 using java.util;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -137,11 +138,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
         protected internal override Composite createTitleComposite(Composite parent)
         {
-            TightContainer titleCompo = new TightContainer(parent, 0, 3, false, 0, 0);
+            TightContainer titleCompo = new TightContainer(parent, SWT.NONE, 3, false, 0, 0);
             GridData titleContainerLayoutData = new GridData(4, 16777216, true, false);
             titleContainerLayoutData.heightHint = JUIUtil.scaleRaw(50);
             titleCompo.setLayoutData(titleContainerLayoutData);
-            _icon = new Label(titleCompo, 0);
+            _icon = new Label(titleCompo, SWT.NONE);
             GridData iconLayoutData = new GridData(16384, 16777216, false, true);
             iconLayoutData.horizontalIndent = JUIUtil.scaleRaw(7);
             _icon.setLayoutData(iconLayoutData);
@@ -156,7 +157,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             JUIUtil.setBoldFont(_title);
             // Registered before any text is set, so every later title change gets restyled.
             _title.addModifyListener(new TopicsIntegratedBC_2(this, titleCompo));
-            TightContainer promatedContainer = new TightContainer(titleCompo, 0, 1, JUIUtil.scaleRaw(8), JUIUtil.scaleRaw(8));
+            TightContainer promatedContainer = new TightContainer(titleCompo, SWT.NONE, 1, JUIUtil.scaleRaw(8), JUIUtil.scaleRaw(8));
             promatedContainer.setLayoutData(new GridData(131072, 16777216, false, true));
             Image image = ((_currentViewStatus != 1) ? getMinimizeImage() : getRestoreImage());
             _btnSize = createImageButton(promatedContainer, image, _sizeButtonListener);

@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		public static StyledLabel createStatusLabel(java.util.Date date, org.eclipse.swt.widgets.Composite parent, string[] segments)
 		{
 			// The font is made smaller by 2 so the date reads as secondary text.
-			StyledLabel styledLabel = (StyledLabel)com.daltedor.common.JUIUtil.resizeFont((org.eclipse.swt.widgets.Control)new StyledLabel(parent, 0), -2);
+			StyledLabel styledLabel = (StyledLabel)com.daltedor.common.JUIUtil.resizeFont((org.eclipse.swt.widgets.Control)new StyledLabel(parent, SWT.NONE), -2);
 			((org.eclipse.swt.custom.StyledText)styledLabel).setForeground(JUIUtil.getSystemColor(16));
 			((org.eclipse.swt.widgets.Control)styledLabel).setLayoutData((object)new GridData(131072, 16777216, true, false, 1, 1));
 			string text = "";
@@ -62,9 +62,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				// container. The icon label goes in first, so the activity control built below
 				// lands beside it. Without an icon, the control goes straight into the caller's
 				// container.
-				container = new TightContainer(container, 0, 2, false, 0, 0);
+				container = new TightContainer(container, SWT.NONE, 2, false, 0, 0);
 				((org.eclipse.swt.widgets.Control)container).setLayoutData((object)new GridData(4, 16777216, true, false));
-				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)container, 0);
+				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)container, SWT.NONE);
 				((org.eclipse.swt.widgets.Control)label).setLayoutData((object)new GridData(16777216, 128, false, false));
 				label.setImage(SocialImages.getImageOrFabric(iconName));
 				string iconTooltip = SocialProvider.instance().getActivityParamsControlIconTooltip(iconName);

@@ -130,7 +130,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
             createTopContent(this);
             createContentWithContainer(this);
             // This two-column row puts the bottom detail lines and the actions side by side.
-            TightContainer container = new TightContainer(this, 0, 2, false, 0, 0);
+            TightContainer container = new TightContainer(this, SWT.NONE, 2, false, 0, 0);
             container.setLayoutData(new GridData(SWT.FILL, SWT.BOTTOM, true, false));
             int bottomContentCardinality = createBottomContent(container);
             GridData actionsGD = new GridData(SWT.FILL, SWT.BOTTOM, false, false);
@@ -180,7 +180,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                     cardinality++;
                     if (container == null)
                     {
-                        container = new TightContainer(c, 0, 1, false, 0, 0);
+                        container = new TightContainer(c, SWT.NONE, 1, false, 0, 0);
                         GridData data = new GridData(SWT.FILL, SWT.BOTTOM, true, false);
                         data.verticalIndent = 2;
                         container.setLayoutData(data);

@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 						this.dbc.setIsColleague();
 					}
 					
-					com.daltedor.common.controls.TightContainer container = new com.daltedor.common.controls.TightContainer(this.dbc.actionsContainer, 0);
+					com.daltedor.common.controls.TightContainer container = new com.daltedor.common.controls.TightContainer(this.dbc.actionsContainer, global::org.eclipse.swt.SWT.NONE);
 					container.setLayoutData(new org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL, global::org.eclipse.swt.SWT.FILL, true, true));
 					ProfileActionsManager existingActions = new ProfileActionsManager(this.dbc.getUserInfo());
 					existingActions.addProvider((com.daltedor.sharepoint.sidebar.social.actions.IProfileActionsProvider.IProfileActions) this.dbc._awareness);
@@ -188,7 +188,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			base.populateBottomPanel();
 			
 			// Fills the bottom panel's width but does not grab extra height.
-			this.actionsContainer = new com.daltedor.common.controls.TightContainer(this._bottomPanel, 0);
+			this.actionsContainer = new com.daltedor.common.controls.TightContainer(this._bottomPanel, global::org.eclipse.swt.SWT.NONE);
 			actionsContainer.setLayoutData(new org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL, global::org.eclipse.swt.SWT.CENTER, true, false));
 			this.createActions();
 		}

@@ -11,6 +11,7 @@ using com.daltedor.sharepoint.sidebar.social.cache;
 using com.daltedor.sharepoint.social.profile.sidebar.activities;
 using Obvaro.SDK.Social.Internal;
 using java.lang;
+using org.eclipse.swt;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
 
@@ -121,7 +122,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 
         protected internal override Control createContentControl(Composite parent)
         {
-            ContentContainer contentContainer = new ContentContainer(parent, 0);
+            ContentContainer contentContainer = new ContentContainer(parent, SWT.NONE);
             this.contentContainer = contentContainer;
             refreshContent();
             return contentContainer;
@@ -134,7 +135,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
         protected internal override bool createActions(Composite parent, GridData data)
         {
             // The container is created once and kept; each rebuild only replaces its content.
-            TightContainer tightContainer = new TightContainer(parent, 0);
+            TightContainer tightContainer = new TightContainer(parent, SWT.NONE);
             _actionsContainer = tightContainer;
             tightContainer.setLayoutData(data);
             createActions();

@@ -21,6 +21,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 	using global::java.util.function;
 	using global::java.util.logging;
 	using global::org.eclipse.core.runtime.jobs;
+	using global::org.eclipse.swt;
 	using global::org.eclipse.swt.events;
 	using global::org.eclipse.swt.graphics;
 	using global::org.eclipse.swt.layout;
@@ -40,14 +41,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			_activityManager = new ProfileActivityManager(profile);
 			// The activity manager lives as long as this control and is disposed together with it.
 			addDisposeListener((DisposeListener)new ActivityManagerDisposer(this));
-			_gridContainer = new Composite((Composite)this, 0);
+			_gridContainer = new Composite((Composite)this, SWT.NONE);
 			((Control)_gridContainer).setLayoutData((object)new GridData(4, 128, true, false));
 			_gridContainer.setLayout((Layout)new GridLayout());
 			((Widget)_gridContainer).setData("NO_INHERIT_BACKGROUND", (object)"NO_INHERIT_BACKGROUND");
 			((Control)_gridContainer).setBackground(Constants.STATUS_BACKGROUND);
 			((Control)_gridContainer).addControlListener((ControlListener)new GridContainerResizeListener(this));
 			JUIUtil.setHorizontalSeparators((Control)_gridContainer, Constants.STATUS_BORDER);
-			Label label = new Label(_gridContainer, 0);
+			Label label = new Label(_gridContainer, SWT.NONE);
 			((Control)label).setLayoutData((object)new GridData(16384, 16777216, true, true));
 			label.setText(BizcardMessages.RecentUpdates);
 			((Control)label).setForeground(BizcardColors.TITLE_TEXT);
@@ -96,7 +97,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		
 		private void createMessage(string msg)
 		{
-			Label label = new Label((Composite)this, 64);
+			Label label = new Label((Composite)this, SWT.WRAP);
 			GridData gridData = new GridData(4, 128, true, true);
 			gridData.verticalIndent = 5;
 			gridData.horizontalIndent = 5;
@@ -276,7 +277,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			
 			public virtual Composite createControl(Composite parent, ProfileActivitiesRepeaterItem item)
 			{
-				TightContainer tightContainer = new TightContainer(parent, 0, 1, 0, 2);
+				TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 1, 0, 2);
 				string[] status = null;
 				string commentsCount = (string)((IProperties)item.getActivity()).getProperty("numberOfComments");
 				// A count of "0" shows no status text. parseInt throws on text that is not a
@@ -295,7 +296,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 					}
 				}
 				bool supportsMoreDetails = ((IPropertiesBase)item.getActivity()).isTrue("ACTIVITY_SUPPORT_MORE_DETAILS");
-				TightContainer activityContainer = new TightContainer((Composite)tightContainer, 0, supportsMoreDetails ? 2 : 1, false, 0, 0);
+				TightContainer activityContainer = new TightContainer((Composite)tightContainer, SWT.NONE, supportsMoreDetails ? 2 : 1, false, 0, 0);
 				((Control)activityContainer).setLayoutData((object)new GridData(4, 4, true, true));
 				Integer minimumLines = (Integer)((IProperties)item.getActivity()).getProperty("MINIMUM_CONTENT_LINES_NUMBER");
 				// Uses two content lines when the activity does not set a minimum.

@@ -93,7 +93,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			}
 			Image actionImage = RecentBizCard.getActionImage(actionType);
 			// For a nonzero type outside 1 to 5 the label is still added, just without an image.
-			Label label = new Label(c, 0);
+			Label label = new Label(c, SWT.NONE);
 			label.setImage(actionImage);
 			label.setLayoutData(new GridData(16384, 16777216, false, false));
 		}
@@ -116,7 +116,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			base.createBottomPanel();
 			// Replaces _bottomPanel with a container nested inside the base panel, so later
 			// children go into the nested one.
-			this._bottomPanel = new TightContainer(this._bottomPanel, 0, 2, false, 0, 0);
+			this._bottomPanel = new TightContainer(this._bottomPanel, SWT.NONE, 2, false, 0, 0);
 			this._bottomPanel.setLayoutData(new GridData(4, 4, true, true));
 		}
 
