@@ -3,6 +3,7 @@ using com.daltedor.utils;
 using com.daltedor.common.win32;
 
 namespace com.daltedor.common {
+	using SWT = org.eclipse.swt.SWT;
 	using Browser = org.eclipse.swt.browser.Browser;
 	using LocationAdapter = org.eclipse.swt.browser.LocationAdapter;
 	using LocationEvent = org.eclipse.swt.browser.LocationEvent;
@@ -157,7 +158,7 @@ namespace com.daltedor.common {
 	  protected internal virtual void createBrowser(Composite area) {
 	    // The listener is attached before the first setUrl, so the very first navigation is
 	    // already watched.
-	    _browser = new Browser(area, 0);
+	    _browser = new Browser(area, SWT.NONE);
 	    _browser.setLayoutData(new GridData(GridData.FILL_BOTH));
 	    _locListener = new RedirectLocationListener(this);
 	    _browser.addLocationListener(_locListener);

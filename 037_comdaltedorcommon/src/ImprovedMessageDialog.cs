@@ -131,7 +131,7 @@ namespace com.daltedor.common
 				// text.
 				if (usePlaceHolder)
 				{
-					Label label = new Label(composite, 0);
+					Label label = new Label(composite, SWT.NONE);
 					label.setText("");
 					gridDataFactory.applyTo(label);
 				}
@@ -425,7 +425,7 @@ namespace com.daltedor.common
 			{
 				GridDataFactory gridDataFactory2 = GridDataFactory.fillDefaults();
 				// Empty label takes the image column so the link sits under the message.
-				Label label = new Label(composite, 0);
+				Label label = new Label(composite, SWT.NONE);
 				label.setText("");
 				gridDataFactory2.applyTo(label);
 				Hyperlink hyperlink = new Hyperlink(composite, 0);

@@ -10,6 +10,7 @@ using ikvm.@internal;
 using java.lang;
 using java.net;
 using java.util;
+using org.eclipse.swt;
 using org.eclipse.swt.browser;
 using org.eclipse.swt.layout;
 using org.eclipse.swt.widgets;
@@ -740,7 +741,7 @@ namespace com.daltedor.common
 
 			protected internal override void createBrowser(global::org.eclipse.swt.widgets.Composite area)
 			{
-				_browser = new Browser((Composite)area, 0);
+				_browser = new Browser((Composite)area, SWT.NONE);
 				((Control)_browser).setLayoutData(new GridData(4, 4, true, true));
 				_locListener = new TargetLocationListener(this);
 				_browser.addLocationListener((LocationListener)_locListener);

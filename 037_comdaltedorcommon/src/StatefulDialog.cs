@@ -56,7 +56,7 @@ namespace com.daltedor.common
 			// Only the button containers get a bottom margin of JUIUtil.scale(8), so the buttons
 			// keep their spacing under display scaling.
 			int bMargin = addMargin?1:0;
-			Composite c = new com.daltedor.common.controls.RedrawComposite(parent, 0);
+			Composite c = new com.daltedor.common.controls.RedrawComposite(parent, org.eclipse.swt.SWT.NONE);
 			GridLayout layout = new GridLayout();
 			if (bMargin != 0)
 			{
@@ -148,7 +148,7 @@ namespace com.daltedor.common
 		{
 			// FillLayout lets the stack container take the whole button bar.
 			parent.setLayout(new FillLayout());
-			_buttonsContainer = new com.daltedor.common.controls.StackLayoutContainer(parent, 0);
+			_buttonsContainer = new com.daltedor.common.controls.StackLayoutContainer(parent, org.eclipse.swt.SWT.NONE);
 			_activeButtons = createContainer(_buttonsContainer, true);
 			_loadingButtons = createContainer(_buttonsContainer, true);
 			_successButtons = createContainer(_buttonsContainer, true);
@@ -179,7 +179,7 @@ namespace com.daltedor.common
 			// gets returned.
 			Composite composite = (Composite) base.createDialogArea(parent);
 			composite.setLayout(new FillLayout());
-			_dialogContainer = new com.daltedor.common.controls.StackLayoutContainer(composite, 0);
+			_dialogContainer = new com.daltedor.common.controls.StackLayoutContainer(composite, org.eclipse.swt.SWT.NONE);
 			_active = this.createContainer(_dialogContainer);
 			_loading = this.createContainer(_dialogContainer);
 			_success = this.createContainer(_dialogContainer);

@@ -294,9 +294,9 @@ namespace com.daltedor.common
 			protected internal override Composite createToolTipContentArea(Event @event, Composite parent, object createState)
 			{
 				var customTooltipData = (CustomTooltipData) createState;
-				Composite composite = new Composite(parent, 0);
+				Composite composite = new Composite(parent, SWT.NONE);
 				composite.setLayout(new RowLayout {justify = true, fill = true, type = 512});
-				Label label = new Label(composite, 16448);
+				Label label = new Label(composite, SWT.LEFT | SWT.WRAP);
 				label.setText(JTextUtil.escapeUI(customTooltipData.text));
 				// Width is the natural text width, capped at the scaled MaxWidth (700). Longer
 				// text wraps.

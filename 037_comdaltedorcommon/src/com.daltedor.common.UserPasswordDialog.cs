@@ -66,7 +66,7 @@ namespace com.daltedor.common
         {
             // Layout is one column with the image above and a two-column grid of labels and fields
             // below it.
-            org.eclipse.swt.widgets.Composite area = new org.eclipse.swt.widgets.Composite(parent, 0);
+            org.eclipse.swt.widgets.Composite area = new org.eclipse.swt.widgets.Composite(parent, org.eclipse.swt.SWT.NONE);
 
             org.eclipse.swt.layout.GridLayout areaLayout = new org.eclipse.swt.layout.GridLayout();
             areaLayout.numColumns = 1;
@@ -75,11 +75,11 @@ namespace com.daltedor.common
             area.setLayout(areaLayout);
             org.eclipse.swt.graphics.Image image = com.daltedor.common.JUIUtil.loadImage(java.lang.Object.instancehelper_getClass(this), "/pwd-dialog.png");
 
-            org.eclipse.swt.widgets.Label imageLabel = new org.eclipse.swt.widgets.Label(area, 0);
+            org.eclipse.swt.widgets.Label imageLabel = new org.eclipse.swt.widgets.Label(area, org.eclipse.swt.SWT.NONE);
             org.eclipse.swt.layout.GridData imageData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
             imageLabel.setLayoutData(imageData);
             imageLabel.setImage(image);
-            org.eclipse.swt.widgets.Composite composite = new org.eclipse.swt.widgets.Composite(area, 0);
+            org.eclipse.swt.widgets.Composite composite = new org.eclipse.swt.widgets.Composite(area, org.eclipse.swt.SWT.NONE);
             org.eclipse.swt.layout.GridLayout gridLayout = new org.eclipse.swt.layout.GridLayout();
             gridLayout.numColumns = 2;
             // Margins, spacing and minimum widths go through JUIUtil.scale, so they grow with the
@@ -90,7 +90,7 @@ namespace com.daltedor.common
             gridLayout.makeColumnsEqualWidth = false;
             composite.setLayout(gridLayout);
             composite.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
-            org.eclipse.swt.widgets.Label messageLabel = new org.eclipse.swt.widgets.Label(composite, 0);
+            org.eclipse.swt.widgets.Label messageLabel = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
             messageLabel.setText(_dialogLabel);
             org.eclipse.swt.layout.GridData messageData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
             // The message spans both columns so that it sits above the label and field pairs.
@@ -100,13 +100,13 @@ namespace com.daltedor.common
             usernameLabelData.horizontalIndent = 0;
             org.eclipse.swt.layout.GridData passwordLabelData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
             passwordLabelData.horizontalIndent = 0;
-            org.eclipse.swt.widgets.Label usernameLabel = new org.eclipse.swt.widgets.Label(composite, 0);
+            org.eclipse.swt.widgets.Label usernameLabel = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
             usernameLabel.setText(com.daltedor.common.CommonMessages.UserPasswordDialogUsername);
             usernameLabel.setLayoutData(usernameLabelData);
 
             if (_usernameValue != null)
             {
-                org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(composite, 0);
+                org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
                 label.setText(_usernameValue);
                 label.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
             }
@@ -114,7 +114,7 @@ namespace com.daltedor.common
             {
                 // The username field is created only in this branch. Code that reads it has to
                 // check for null when the username is fixed.
-                _usernameText = new org.eclipse.swt.widgets.Text(composite, 2052);
+                _usernameText = new org.eclipse.swt.widgets.Text(composite, org.eclipse.swt.SWT.SINGLE | org.eclipse.swt.SWT.BORDER);
                 org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
                 gridData.minimumWidth = com.daltedor.common.JUIUtil.scale(140);
                 _usernameText.setLayoutData(gridData);
@@ -122,10 +122,10 @@ namespace com.daltedor.common
                 _usernameText.addModifyListener(new global::com.daltedor.common.UserPasswordDialog.UsernameModifyListener(this));
             }
 
-            org.eclipse.swt.widgets.Label passwordLabel = new org.eclipse.swt.widgets.Label(composite, 0);
+            org.eclipse.swt.widgets.Label passwordLabel = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
             passwordLabel.setText(com.daltedor.common.CommonMessages.UserPasswordDialogPassword);
             passwordLabel.setLayoutData(passwordLabelData);
-            _passwordText = new org.eclipse.swt.widgets.Text(composite, 4196356);
+            _passwordText = new org.eclipse.swt.widgets.Text(composite, org.eclipse.swt.SWT.SINGLE | org.eclipse.swt.SWT.PASSWORD | org.eclipse.swt.SWT.BORDER);
             org.eclipse.swt.layout.GridData passwordData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
             passwordData.minimumWidth = com.daltedor.common.JUIUtil.scale(140);
             _passwordText.setLayoutData(passwordData);

@@ -84,7 +84,7 @@ namespace com.daltedor.common.controls
 				if (table.getColumnCount() == 0)
 				{
 					// A table with no columns gets one so pack() can measure the item text.
-					new TableColumn(table, 0);
+					new TableColumn(table, SWT.NONE);
 				}
 				TableColumn[] columns = table.getColumns();
 				foreach (TableColumn tableColumn in columns)
@@ -246,7 +246,7 @@ namespace com.daltedor.common.controls
 		{
 			visibleItemsCount = 15;
 			// Presumably single-selection with full-row highlight; the value is a style bit mask.
-			table = new Table(this, 65540);
+			table = new Table(this, SWT.SINGLE | SWT.FULL_SELECTION);
 			tableListener = new TableEventListener(this);
 			table.setBackground(JUIUtil.getAppBackground());
 			// Mouse down, key down and focus out; the paint listener is added only when shown.

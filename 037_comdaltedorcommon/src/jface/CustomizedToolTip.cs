@@ -4,6 +4,7 @@ using com.daltedor.common.ui.widgets;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.resource;
 using org.eclipse.jface.util;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -46,7 +47,7 @@ namespace com.daltedor.common.jface
 		
 		protected internal virtual Composite createContentArea(Composite parent)
 		{
-			return new Composite(parent, 0);
+			return new Composite(parent, SWT.NONE);
 		}
 		
 		/// <summary>
@@ -55,13 +56,13 @@ namespace com.daltedor.common.jface
 		/// </summary>
 		protected internal override Composite createToolTipContentArea(Event event_, Composite parent, object createState)
 		{
-			Composite parent2 = new Composite(parent, 0);
+			Composite parent2 = new Composite(parent, SWT.NONE);
 			RowLayout rowLayout = new RowLayout();
 			rowLayout.justify = true;
 			rowLayout.fill = true;
 			rowLayout.type = 256;
 			parent2.setLayout(rowLayout);
-			CLabel cLabel = new CLabel(parent2, 16384);
+			CLabel cLabel = new CLabel(parent2, SWT.LEFT);
 			Image image;
 			if (_image != null)
 			{
@@ -76,14 +77,14 @@ namespace com.daltedor.common.jface
 			((Control)cLabel).setLayoutData(new RowData());
 			if (JTextUtil.notEmpty(_header))
 			{
-				cLabel = new CLabel(parent2, 16384);
+				cLabel = new CLabel(parent2, SWT.LEFT);
 				cLabel.setText(_header);
 				cLabel.setFont(JUIUtil.createBoldFont(JFaceResources.getFontRegistry().defaultFont()));
 				((Control)cLabel).setLayoutData(new RowData());
 			}
 			if (JTextUtil.notEmpty(_text))
 			{
-				cLabel = new CLabel(parent2, 16384);
+				cLabel = new CLabel(parent2, SWT.LEFT);
 				cLabel.setText(_text);
 				((Control)cLabel).setLayoutData(new RowData());
 				// The text label becomes a clickable link only when a URL is set; without a URL it
@@ -109,13 +110,13 @@ namespace com.daltedor.common.jface
 		/// </summary>
 		protected internal virtual Composite createWrapTextTooltip(Composite parent, com.daltedor.common.jface.CustomTooltipData dispData, int maxWidth)
 		{
-			Composite parent2 = new Composite(parent, 0);
+			Composite parent2 = new Composite(parent, SWT.NONE);
 			RowLayout rowLayout = new RowLayout();
 			rowLayout.justify = true;
 			rowLayout.fill = true;
 			rowLayout.type = 256;
 			parent2.setLayout(rowLayout);
-			Label label = new Label(parent2, 16448);
+			Label label = new Label(parent2, SWT.LEFT | SWT.WRAP);
 			label.setText(dispData.text);
 			RowData rowData = new RowData();
 			GC gC = new GC(label);

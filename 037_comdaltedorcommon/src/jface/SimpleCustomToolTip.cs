@@ -4,6 +4,7 @@ using com.daltedor.common.ui.widgets;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.resource;
 using org.eclipse.jface.util;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -91,7 +92,7 @@ namespace com.daltedor.common.jface
 		/// </summary>
 		protected internal override Composite createToolTipContentArea(Event event_, Composite parent, object createState)
 		{
-			Composite parent2 = new Composite(parent, 0);
+			Composite parent2 = new Composite(parent, SWT.NONE);
 			((Control)parent2).setBackground(JUIUtil.getAppBackground());
 			parent2.setBackgroundMode(2);
 			GridLayout gridLayout = new GridLayout();

@@ -176,7 +176,7 @@ namespace com.daltedor.common.ui.widgets {
 				var lblData = new GridData(GridData.GRAB_VERTICAL | GridData.VERTICAL_ALIGN_CENTER);
 				lblData.horizontalSpan = 1;
 				lblData.grabExcessHorizontalSpace = false;
-				_extLabel = new Label(composite,0);
+				_extLabel = new Label(composite,SWT.NONE);
 				_extLabel.setLayoutData(lblData);
 				_extLabel.setText(_editExt);
 				_extLabel.setFont(parent.getFont());

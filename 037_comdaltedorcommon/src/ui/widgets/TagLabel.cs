@@ -1,4 +1,5 @@
 using com.daltedor.utils.ui;
+using org.eclipse.swt;
 using org.eclipse.swt.accessibility;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -67,13 +68,13 @@ namespace com.daltedor.common.ui.widgets
 			gridLayout.marginWidth = 0;
 			gridLayout.marginRight = 3;
 			setLayout(gridLayout);
-			imageLabel = new Label(this, 0);
-			textLabel = new Label(this, 0);
+			imageLabel = new Label(this, SWT.NONE);
+			textLabel = new Label(this, SWT.NONE);
 			// The delete button always shows this fixed image; only the leading icon can be
 			// changed through setImage.
 			Image image = FabricImages.Cancel.getImage();
 			// Style 4 adds a border to the delete label.
-			deleteLabel = new Label(this, 4);
+			deleteLabel = new Label(this, SWT.SHADOW_IN);
 			deleteLabel.setImage(image);
 			((Control)deleteLabel).addPaintListener(new TagLabelPaintListener(this));
 			getAccessible().addAccessibleListener(new TagLabelAccessibleListener(this));
