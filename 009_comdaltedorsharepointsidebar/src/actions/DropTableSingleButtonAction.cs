@@ -281,8 +281,8 @@ namespace com.daltedor.sharepoint.sidebar.actions
         TypedListener typedListener = new TypedListener((SWTEventListener) listener);
         // The same typed listener is registered for events 14 and 13, so both kinds of event reach
         // it.
-        this.addListener(14, (Listener) typedListener);
-        this.addListener(13, (Listener) typedListener);
+        this.addListener(SWT.DefaultSelection, (Listener) typedListener);
+        this.addListener(SWT.Selection, (Listener) typedListener);
       }
     }
   }

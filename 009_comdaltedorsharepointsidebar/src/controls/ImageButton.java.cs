@@ -326,7 +326,7 @@ public class ImageButton : Canvas
 			{
                 Event e2 = new Event();
                 e2.button = e.button;
-                ((Widget)owner).notifyListeners(13, e2);
+                ((Widget)owner).notifyListeners(SWT.Selection, e2);
             }
         }
     }
@@ -359,7 +359,7 @@ public class ImageButton : Canvas
             if (e.keyCode != 13 && e.character != ' ')
                 return;
             Event e2 = new Event();
-            ((Widget)owner).notifyListeners(13, e2);
+            ((Widget)owner).notifyListeners(SWT.Selection, e2);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         /// </summary>
         public virtual void addSelectionListener(SelectionListener selectionListener)
         {
-            this.nextPageLabel.addListener(4, new NextPageListener(this, selectionListener));
+            this.nextPageLabel.addListener(SWT.MouseUp, new NextPageListener(this, selectionListener));
         }
  
         private void setPageInfo(string status, string nextPageText)

@@ -1,6 +1,7 @@
 namespace com.daltedor.sharepoint.sidebar.controls
 {
 	using JTextUtil = com.daltedor.common.JTextUtil;
+	using SWT = org.eclipse.swt.SWT;
 	using Composite = org.eclipse.swt.widgets.Composite;
 	using ControlAdapter = org.eclipse.swt.events.ControlAdapter;
 	using Event = org.eclipse.swt.widgets.Event;
@@ -143,7 +144,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			// The parameter order differs from addSelectionListener's (bottom before top), so
 			// arguments must be kept matched by name.
-			_sash.addListener(13, new SashSelectionListener(this, peopleUI, bottomMinimum, topMinimum, peopleData, summaryHeight));
+			_sash.addListener(SWT.Selection, new SashSelectionListener(this, peopleUI, bottomMinimum, topMinimum, peopleData, summaryHeight));
 		}
 		private void addPropertyChangeListener(IntegratedExpandableComponent peopleUI, FormData peopleData)
 		{

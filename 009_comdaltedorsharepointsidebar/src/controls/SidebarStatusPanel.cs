@@ -180,7 +180,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			num = OS.GetWindowLong(_statusPanel.handle, -16);
 			num |= 8388608;
 			OS.SetWindowLong(_statusPanel.handle, -16, num);
-			_statusPanel.addListener(11, new StatusPanelResizeListener(this));
+			_statusPanel.addListener(SWT.Resize, new StatusPanelResizeListener(this));
 			if (background != null)
 			{
 				_statusPanel.setBackground(background);
@@ -522,7 +522,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			button.setEnabled(enabled);
 			button.setText(showOlder);
 			button.setToolTipText(JTextUtil.format(SideBarMessages.ShowOlderToolTip, new object[1] { Integer.valueOf(viewPageSize) }));
-			button.addListener(13, new ShowMoreListener(this));
+			button.addListener(SWT.Selection, new ShowMoreListener(this));
 		}
 
 		private void createShowAllLink(string linkText, Composite parent)
@@ -530,7 +530,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			Log.log(Level.FINEST, JTextUtil.format("createShowAllLink: Creating show all crumb with text {0}", new object[1] { linkText }));
 			Link link = new Link(parent, SWT.WRAP);
 			link.setText(linkText);
-			link.addListener(13, new ShowAllListener(this));
+			link.addListener(SWT.Selection, new ShowAllListener(this));
 		}
 
 		/// <summary>

@@ -125,7 +125,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			SelectionListener selectionListener = new ContentTypeSelectionListener(this, dtcDescriptionText);
 			_combo.addSelectionListener(selectionListener);
 			_combo.select(_defaultContentTypeIndex);
-			_combo.notifyListeners(13, null);
+			_combo.notifyListeners(SWT.Selection, null);
 			return composite;
 		}
 

@@ -161,7 +161,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// The label is filled in only after the slider exists, because the text is read from
 			// the slider's current position.
 			label.setText(getSelectedStringValue());
-			_slider.addListener(13, (Listener)new SliderSelectionListener(this, label));
+			_slider.addListener(SWT.Selection, (Listener)new SliderSelectionListener(this, label));
 			Label label2 = new Label(composite, SWT.LEFT);
 			label2.setText(_minValueText);
 			GridData gridData3 = new GridData(32);

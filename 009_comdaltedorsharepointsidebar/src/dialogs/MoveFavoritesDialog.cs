@@ -100,7 +100,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// Any non-null input will do, since getElements does not read it. Providers must be
 			// set before this call.
 			_tree.setInput("root");
-			_tree.getTree().addListener(13, new SelectionListener(this));
+			_tree.getTree().addListener(SWT.Selection, new SelectionListener(this));
 			// Runs after the input is set, so all filtered folders are visible at once.
 			_tree.expandAll();
 			return composite;

@@ -728,7 +728,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			menuManager.setRemoveAllWhenShown(true);
 			menuManager.addMenuListener(new ContextMenuListener(this));
 			((org.eclipse.swt.widgets.Control)_explorer.getViewer().getTree()).setMenu(menuManager.createContextMenu((org.eclipse.swt.widgets.Control)_explorer.getViewer().getTree()));
-			((org.eclipse.swt.widgets.Widget)_explorer.getViewer().getTree()).addListener(35, new MenuDetectListener(this));
+			((org.eclipse.swt.widgets.Widget)_explorer.getViewer().getTree()).addListener(org.eclipse.swt.SWT.MenuDetect, new MenuDetectListener(this));
 		}
 
 		[LineNumberTable(302)]

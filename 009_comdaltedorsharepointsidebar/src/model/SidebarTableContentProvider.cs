@@ -24,6 +24,7 @@ using org.eclipse.core.runtime;
 using org.eclipse.core.runtime.jobs;
 using org.eclipse.jface.resource;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 using org.eclipse.ui.model;
@@ -802,7 +803,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 				_markedForRefresh = new ConcurrentHashMap();
 				this.navContent = navContent;
 				tree = viewer.getTree();
-				tree.addListener(11, new TreeResizeListener(this));
+				tree.addListener(SWT.Resize, new TreeResizeListener(this));
 				// The favorites listener registration is handed to forDisposal, so it is released
 				// when this provider is disposed.
 				forDisposal((Disposable)FavoriteTeamsAndChannelsHelper.addListener(this));

@@ -102,7 +102,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				this._halfHrCombo.addFocusListener(new DateTimeCellEditor.HalfHourFocusAdapter(this, this._halfHrCombo));
 				// Event type 11 is SWT.Resize. The listener clears text selections that a resize
 				// can leave behind.
-				this._container.addListener(11, new DateTimeCellEditor.ContainerResizeListener(this));
+				this._container.addListener(SWT.Resize, new DateTimeCellEditor.ContainerResizeListener(this));
 			}
 			// The foregrounds are read before the layout pass and set again after it, so the
 			// layout cannot leave them changed.

@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.common.jface;
 using com.daltedor.sharepoint.sidebar.properties.form;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.browser;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -53,12 +54,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
             TooltipMouseListener handler = new TooltipMouseListener(this, b, parent, shown);
             if (this._tooltip != null && JTextUtil.notEmpty(str))
             {
-                b.addListener(5, handler);
-                parent.addListener(5, handler);
-                parent.addListener(7, handler);
+                b.addListener(SWT.MouseMove, handler);
+                parent.addListener(SWT.MouseMove, handler);
+                parent.addListener(SWT.MouseExit, handler);
             }
             ResizeListener resize = new ResizeListener(this, parent, b, str);
-            parent.addListener(11, resize);
+            parent.addListener(SWT.Resize, resize);
             b.addDisposeListener(new TooltipDisposeListener(this));
             return b;
         }

@@ -195,7 +195,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 					((Control)scrollArea).setLayoutData((global::System.Object)new GridData(1808));
 					scrollArea.setLayout((Layout)new GridLayout(1, false));
 					scrollArea.setContent((Control)composite2);
-					((Widget)scrollArea).addListener(11, (Listener)new PropertyDialog.ScrollAreaResizeListener(this, scrollArea, vbar));
+					((Widget)scrollArea).addListener(SWT.Resize, (Listener)new PropertyDialog.ScrollAreaResizeListener(this, scrollArea, vbar));
 				}
 				else
 				{
@@ -203,9 +203,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 					// the content by changing the grid margins, and the resize listener resets the
 					// bar ranges.
 					var hbar = ((Scrollable)composite2).getHorizontalBar();
-					((Widget)hbar).addListener(13, (Listener)new PropertyDialog.HorizontalScrollListener(this, hbar, (Composite)composite2));
-					((Widget)vbar).addListener(13, (Listener)new PropertyDialog.VerticalScrollListener(this, vbar, (Composite)composite2));
-					((Widget)composite2).addListener(11, (Listener)new PropertyDialog.ContentResizeListener(this, (Composite)composite2, vbar, hbar));
+					((Widget)hbar).addListener(SWT.Selection, (Listener)new PropertyDialog.HorizontalScrollListener(this, hbar, (Composite)composite2));
+					((Widget)vbar).addListener(SWT.Selection, (Listener)new PropertyDialog.VerticalScrollListener(this, vbar, (Composite)composite2));
+					((Widget)composite2).addListener(SWT.Resize, (Listener)new PropertyDialog.ContentResizeListener(this, (Composite)composite2, vbar, hbar));
 				}
 			}
 			else

@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.utils;
 using ikvm.@internal;
 using global::java.lang;
+using global::org.eclipse.swt;
 using global::org.eclipse.swt.custom;
 using global::org.eclipse.swt.graphics;
 using global::org.eclipse.swt.widgets;
@@ -41,10 +42,10 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// text.
 			removeAutoEllipsis(control);
 			AutoEllipsisListener autoEllipsisListener = new AutoEllipsisListener(fullText, maxLines, tooltip);
-			control.addListener(11, autoEllipsisListener);
+			control.addListener(SWT.Resize, autoEllipsisListener);
 			control.setData(ClassLiteral<AutoEllipsisListener>.Value.getName(), autoEllipsisListener);
 			// Fires a resize at once so the text is fitted before any real resize arrives.
-			control.notifyListeners(11, null);
+			control.notifyListeners(SWT.Resize, null);
 		}
 
 		public static void removeAutoEllipsis(Control control)
@@ -52,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			object data = control.getData(ClassLiteral<AutoEllipsisListener>.Value.getName());
 			if (data != null)
 			{
-				control.removeListener(11, (Listener)data);
+				control.removeListener(SWT.Resize, (Listener)data);
 			}
 		}
 

@@ -76,9 +76,9 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			setBackground(iFancyPopupListTheme.getColor(IFancyPopupListTheme.Colors.EditorBackground));
 			_watermarkHelper = new WatermarkHelper(this, config.getWatermark());
 			
-			_textBox.addListener(24, new SearchEditor.ModifyForwarder(this));
-			_textBox.addListener(1, new SearchEditor.KeyDownForwarder(this));
-			_textBox.addListener(16, new SearchEditor.FocusOutForwarder(this));
+			_textBox.addListener(SWT.Modify, new SearchEditor.ModifyForwarder(this));
+			_textBox.addListener(SWT.KeyDown, new SearchEditor.KeyDownForwarder(this));
+			_textBox.addListener(SWT.FocusOut, new SearchEditor.FocusOutForwarder(this));
 			// Without fields there is no parser and no highlighting, and suggestions fall back to
 			// history only.
 			if (config.getSearchFieldsProvider().getFields() != null)
@@ -148,7 +148,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			{
 				if (searchEditor._textBox.getData("daltedor.IgnoreChanges") == null)
 				{
-					searchEditor.notifyListeners(24, evt);
+					searchEditor.notifyListeners(SWT.Modify, evt);
 				}
 			}
 		}
@@ -166,7 +166,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			{
 				if (searchEditor._textBox.getData("daltedor.IgnoreChanges") == null)
 				{
-					searchEditor.notifyListeners(1, evt);
+					searchEditor.notifyListeners(SWT.KeyDown, evt);
 				}
 			}
 		}
@@ -201,7 +201,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				// be disposed; both cases are skipped.
 				if (JUIUtil.notDisposed(searchEditor._textBox) && searchEditor._enableFocusOut && !searchEditor._textBox.isFocusControl())
 				{
-					searchEditor.notifyListeners(16, new Event());
+					searchEditor.notifyListeners(SWT.FocusOut, new Event());
 				}
 			}
 		}
@@ -243,15 +243,15 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				
 				searchEditor.addDisposeListener(new SearchEditor.AutoCompletionHelper.PopupDisposer(this));
 				SearchEditor.AutoCompletionHelper.ShellDeactivateListener shellDeactivateListener = new SearchEditor.AutoCompletionHelper.ShellDeactivateListener(this);
-				searchEditor.getShell().addListener(27, shellDeactivateListener);
+				searchEditor.getShell().addListener(SWT.Deactivate, shellDeactivateListener);
 				SearchEditor.AutoCompletionHelper.ShellMoveListener shellMoveListener = new SearchEditor.AutoCompletionHelper.ShellMoveListener(this);
-				searchEditor.getShell().addListener(10, shellMoveListener);
+				searchEditor.getShell().addListener(SWT.Move, shellMoveListener);
 				
 				searchEditor.addDisposeListener(new SearchEditor.AutoCompletionHelper.ShellListenersRemover(this, shellDeactivateListener, shellMoveListener));
-				searchEditor._textBox.addListener(11, new SearchEditor.AutoCompletionHelper.TextResizeListener(this));
-				_list.addListener(3, new SearchEditor.AutoCompletionHelper.ListMouseDownListener(this));
-				searchEditor._textBox.addListener(2, new SearchEditor.AutoCompletionHelper.KeyUpListener(this));
-				searchEditor._textBox.addListener(3, new SearchEditor.AutoCompletionHelper.MouseDownListener(this));
+				searchEditor._textBox.addListener(SWT.Resize, new SearchEditor.AutoCompletionHelper.TextResizeListener(this));
+				_list.addListener(SWT.MouseDown, new SearchEditor.AutoCompletionHelper.ListMouseDownListener(this));
+				searchEditor._textBox.addListener(SWT.KeyUp, new SearchEditor.AutoCompletionHelper.KeyUpListener(this));
+				searchEditor._textBox.addListener(SWT.MouseDown, new SearchEditor.AutoCompletionHelper.MouseDownListener(this));
 				
 				searchEditor._textBox.addFocusListener(new SearchEditor.AutoCompletionHelper.TextFocusListener(this));
 			}
@@ -664,8 +664,8 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				{
 					// The listeners were added to the shell, not to this editor, so they are
 					// removed on dispose and never call into a disposed editor.
-					helper.searchEditor.getShell().removeListener(27, _shellDeactivateListener);
-					helper.searchEditor.getShell().removeListener(10, _shellMoveListener);
+					helper.searchEditor.getShell().removeListener(SWT.Deactivate, _shellDeactivateListener);
+					helper.searchEditor.getShell().removeListener(SWT.Move, _shellMoveListener);
 				}
 			}
 
@@ -709,7 +709,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 					helper.hideList();
 					if (helper.insertItem(item))
 					{
-						helper.searchEditor.notifyListeners(13, new Event());
+						helper.searchEditor.notifyListeners(SWT.Selection, new Event());
 					}
 					if (!helper.searchEditor._textBox.isDisposed())
 					{
@@ -744,7 +744,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 						}
 						if (notify)
 						{
-							helper.searchEditor.notifyListeners(13, new Event());
+							helper.searchEditor.notifyListeners(SWT.Selection, new Event());
 						}
 						evt.doit = false;
 						break;
@@ -753,7 +753,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 						{
 							helper.hideList();
 						}
-						helper.searchEditor.notifyListeners(18, new Event());
+						helper.searchEditor.notifyListeners(SWT.Collapse, new Event());
 						break;
 					case 16777217:
 					case 16777218:
@@ -934,13 +934,13 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			{
 				this.searchEditor = searchEditor;
 				_text = JTextUtil.nullToEmpty(text);
-				searchEditor._textBox.addListener(9, new SearchEditor.WatermarkHelper.WatermarkPainter(this));
-				searchEditor._textBox.addListener(16, new SearchEditor.WatermarkHelper.FocusOutListener(this));
-				searchEditor._textBox.addListener(3, new SearchEditor.WatermarkHelper.MouseDownListener(this));
+				searchEditor._textBox.addListener(SWT.Paint, new SearchEditor.WatermarkHelper.WatermarkPainter(this));
+				searchEditor._textBox.addListener(SWT.FocusOut, new SearchEditor.WatermarkHelper.FocusOutListener(this));
+				searchEditor._textBox.addListener(SWT.MouseDown, new SearchEditor.WatermarkHelper.MouseDownListener(this));
 				SearchEditor.WatermarkHelper.RedrawListener redrawListener = new SearchEditor.WatermarkHelper.RedrawListener(this);
-				searchEditor._textBox.addListener(1, redrawListener);
-				searchEditor._textBox.addListener(16, redrawListener);
-				searchEditor._textBox.addListener(15, redrawListener);
+				searchEditor._textBox.addListener(SWT.KeyDown, redrawListener);
+				searchEditor._textBox.addListener(SWT.FocusOut, redrawListener);
+				searchEditor._textBox.addListener(SWT.FocusIn, redrawListener);
 			}
 
 			internal class WatermarkPainter : java.lang.Object, Listener

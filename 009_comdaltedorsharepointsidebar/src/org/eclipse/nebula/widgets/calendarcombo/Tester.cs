@@ -41,7 +41,7 @@ namespace org.eclipse.nebula.widgets.calendarcombo
 			// Style 8 is SWT.PUSH; event type 13 below is SWT.Selection.
 			Button button = new Button(composite, SWT.PUSH);
 			button.setText("Check date");
-			((Widget)button).addListener(13, new CheckDateListener(calendarCombo));
+			((Widget)button).addListener(SWT.Selection, new CheckDateListener(calendarCombo));
 			shell.open();
 			// Standard SWT loop: sleep only when no event was dispatched, so the thread never
 			// spins idle.
