@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			tableColumn2.setWidth(250);
 			tableColumn2.setResizable(true);
 			// Event type 11 is SWT.Resize.
-			_mappingTable.addListener(11, new MailHeadersMappingDialog.ColumnResizeListener(this, tableColumn2));
+			_mappingTable.addListener(SWT.Resize, new MailHeadersMappingDialog.ColumnResizeListener(this, tableColumn2));
 			Iterator iterator = _mapping.iterator();
 			while (iterator.hasNext())
 			{
