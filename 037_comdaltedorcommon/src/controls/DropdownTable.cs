@@ -68,8 +68,8 @@ namespace com.daltedor.common.controls
 				bool rightToLeft = (getStyle() & 0x4000000) != 0;
 				// Removed before adding so repeated showings never register the paint listener
 				// twice.
-				table.removeListener(42, tableListener);
-				table.addListener(42, tableListener);
+				table.removeListener(SWT.PaintItem, tableListener);
+				table.addListener(SWT.PaintItem, tableListener);
 				int rows = table.getItemCount();
 				// An empty table still reserves visibleItemsCount rows of height.
 				rows = ((rows != 0) ? Math.min(visibleItemsCount, rows) : visibleItemsCount);
@@ -159,7 +159,7 @@ namespace com.daltedor.common.controls
 				@event2.stateMask = @event.stateMask;
 				@event2.doit = @event.doit;
 				@event2.data = tableItem;
-				tableItem.notifyListeners(13, @event2);
+				tableItem.notifyListeners(SWT.Selection, @event2);
 				// Lets a listener veto the original key or mouse event through doit.
 				@event.doit = @event2.doit;
 				setVisible(false);

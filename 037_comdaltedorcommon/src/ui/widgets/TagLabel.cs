@@ -31,7 +31,7 @@ namespace com.daltedor.common.ui.widgets
 			Event @event = new Event();
 			@event.type = 13;
 			@event.widget = deleteLabel;
-			deleteLabel.notifyListeners(13, @event);
+			deleteLabel.notifyListeners(SWT.Selection, @event);
 		}
 
 		/// <summary>
@@ -113,8 +113,8 @@ namespace com.daltedor.common.ui.widgets
 		/// </summary>
 		public virtual void addDeleteClickListener(SelectionListener listener)
 		{
-			((Widget)deleteLabel).addListener(13, (Listener)new global::org.eclipse.swt.widgets.TypedListener((global::org.eclipse.swt.@internal.SWTEventListener)listener));
-			((Widget)deleteLabel).addListener(4, new TagLabelDeleteMouseListener(this, listener));
+			((Widget)deleteLabel).addListener(SWT.Selection, (Listener)new global::org.eclipse.swt.widgets.TypedListener((global::org.eclipse.swt.@internal.SWTEventListener)listener));
+			((Widget)deleteLabel).addListener(SWT.MouseUp, new TagLabelDeleteMouseListener(this, listener));
 		}
 
 		/// <summary>
