@@ -12,6 +12,7 @@ using java.lang;
 using java.util;
 using java.util.logging;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 using org.eclipse.ui.progress;
@@ -487,7 +488,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				}
 				switch (@event.type)
 				{
-				case 3:
+				case SWT.MouseDown:
 				{
 					Point val = new Point(@event.x, @event.y);
 					TreeItem item = ste.tree.getItem(val);
@@ -518,7 +519,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					_lastMouseDownTime = time;
 					break;
 				}
-				case 8:
+				case SWT.MouseDoubleClick:
 					if (!doubleClickToOpen)
 					{
 						doubleClick(@event);

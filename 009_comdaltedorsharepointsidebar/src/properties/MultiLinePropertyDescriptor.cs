@@ -114,7 +114,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                     this._descriptor._tooltip.show(new Point(-5, this._parent.getBounds().height - 20));
                     this._shown[0] = true;
                 }
-                else if (@event.type == 7)
+                else if (@event.type == SWT.MouseExit)
                 {
                     this._descriptor._tooltip.hide();
                     this._shown[0] = false;
