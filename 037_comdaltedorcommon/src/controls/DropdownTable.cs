@@ -204,7 +204,7 @@ namespace com.daltedor.common.controls
 		{
 			switch (@event.type)
 			{
-			case 1:
+			case SWT.KeyDown:
 				// Escape closes and cancels the key; Enter picks the selected item.
 				if (@event.character == '\u001b')
 				{
@@ -216,17 +216,17 @@ namespace com.daltedor.common.controls
 					fireItemSelectionEvent(@event);
 				}
 				break;
-			case 4:
+			case SWT.MouseUp:
 				if (@event.button == 1)
 				{
 					fireItemSelectionEvent(@event);
 				}
 				break;
-			case 16:
+			case SWT.FocusOut:
 				// Losing focus closes the pop-up.
 				setVisible(false);
 				break;
-			case 42:
+			case SWT.PaintItem:
 				if (@event.item != null && @event.item.getData("--separator--") != null)
 				{
 					paintSeparator(@event.item, @event);
