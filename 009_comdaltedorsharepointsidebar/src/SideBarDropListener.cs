@@ -199,9 +199,9 @@ namespace com.daltedor.sharepoint.sidebar
 
         public override void drop(DropTargetEvent @event)
         {
-            // SWT reports a move as 2 and a copy as 1. The move request is read before detail is
+            // The move request is read before detail is
             // cleared, because detail is then used as the answer returned to the drag source.
-            bool usePluginMove = @event.detail == 2;
+            bool usePluginMove = @event.detail == DND.DROP_MOVE;
             // Every early return below leaves detail at 0, so the source treats the drop as not
             // done and keeps its items.
             @event.detail = 0;

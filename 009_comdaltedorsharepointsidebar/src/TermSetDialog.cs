@@ -598,8 +598,8 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					switch (e.stateMask)
 					{
-					// 262144 is SWT.CTRL. Ctrl+Space clears the tree selection.
-					case 262144:
+					// Ctrl+Space clears the tree selection.
+					case SWT.CTRL:
 						switch (e.keyCode)
 						{
 						case 32:
@@ -612,7 +612,7 @@ namespace com.daltedor.sharepoint.sidebar
 						{
 						// Enter without modifiers adds the selected term. Any other key does
 						// nothing.
-						case 13:
+						case SWT.CR:
 							break;
 						default:
 							return;
@@ -798,9 +798,9 @@ namespace com.daltedor.sharepoint.sidebar
 				{
 					switch (e.detail)
 					{
-					// Detail 2 is SWT.TRAVERSE_ESCAPE. It cancels the edit as the Escape key does,
+					// TRAVERSE_ESCAPE cancels the edit as the Escape key does,
 					// so the dialog does not close on it.
-					case 2:
+					case SWT.TRAVERSE_ESCAPE:
 						this_0.stopEditing(term_, text_);
 						break;
 					}

@@ -356,7 +356,7 @@ public class ImageButton : Canvas
         public override void keyPressed(KeyEvent e)
         {
             // Enter or Space act like a click, but no mouse button is set on the event they send.
-            if (e.keyCode != 13 && e.character != ' ')
+            if (e.keyCode != SWT.CR && e.character != ' ')
                 return;
             Event e2 = new Event();
             ((Widget)owner).notifyListeners(SWT.Selection, e2);

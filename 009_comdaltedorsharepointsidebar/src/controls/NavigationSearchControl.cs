@@ -573,9 +573,9 @@ namespace com.daltedor.sharepoint.sidebar.controls {
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				// For traversal detail 8, focus goes to the first crumb. The default traversal is
+				// On Shift+Tab (TRAVERSE_TAB_PREVIOUS), focus goes to the first crumb. The default traversal is
 				// cancelled through doit.
-				if (e.detail == 8)
+				if (e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
 				{
 					_owner._breadcrumbs.getControl().setFocusToFirstCrumb();
 					e.doit = false;

@@ -995,19 +995,19 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				// SWT traverse details: 16 is tab next, 8 is tab previous, 64 is arrow next, 32 is
-				// arrow previous. Clearing doit stops the default focus move.
-				if (e.detail == 16)
+				// Tab and arrow traversals move the focus by hand. Clearing doit stops the
+				// default focus move.
+				if (e.detail == SWT.TRAVERSE_TAB_NEXT)
 				{
 					_dialog._txtBxOutlookFolderName.setFocus();
 					e.doit = false;
 				}
-				else if (e.detail == 8)
+				else if (e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
 				{
 					_dialog._btnOutlookRules.setFocus();
 					e.doit = false;
 				}
-				else if (e.detail == 64)
+				else if (e.detail == SWT.TRAVERSE_ARROW_NEXT)
 				{
 					// Arrow-next moves both focus and radio selection to "attach existing", as
 					// native radio groups do.
@@ -1030,7 +1030,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				if (e.detail == 8)
+				if (e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
 				{
 					_dialog._btnNewFolder.setFocus();
 					e.doit = false;
@@ -1049,22 +1049,22 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				if (e.detail == 16)
+				if (e.detail == SWT.TRAVERSE_TAB_NEXT)
 				{
 					_dialog._txtBxAttachOutlookFolderName.setFocus();
 					e.doit = false;
 				}
-				else if (e.detail == 8)
+				else if (e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
 				{
 					_dialog._btnOutlookRules.setFocus();
 					e.doit = false;
 				}
-				else if (e.detail == 64)
+				else if (e.detail == SWT.TRAVERSE_ARROW_NEXT)
 				{
 					// Attach is the last radio, so arrow-next stays on it.
 					e.doit = false;
 				}
-				else if (e.detail == 32)
+				else if (e.detail == SWT.TRAVERSE_ARROW_PREVIOUS)
 				{
 					_dialog._btnNewFolder.setFocus();
 					_dialog._btnAttachFolder.setSelection(false);
@@ -1085,7 +1085,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				if (e.detail == 8)
+				if (e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
 				{
 					_dialog._btnAttachFolder.setFocus();
 					e.doit = false;
@@ -1436,7 +1436,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				if (e.detail != 16)
+				if (e.detail != SWT.TRAVERSE_TAB_NEXT)
 				{
 					return;
 				}
@@ -1472,7 +1472,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 			public virtual void keyTraversed(TraverseEvent e)
 			{
-				if (e.detail == 16)
+				if (e.detail == SWT.TRAVERSE_TAB_NEXT)
 				{
 					// Tab enters the selected radio only while the link is on; otherwise default
 					// traversal skips the disabled options.
@@ -1489,7 +1489,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 						e.doit = false;
 					}
 				}
-				else if (e.detail == 8)
+				else if (e.detail == SWT.TRAVERSE_TAB_PREVIOUS)
 				{
 					((Control)JTextUtil.valOrDefault(_dialog._btnOffline, _dialog._favoriteTitle)).setFocus();
 					e.doit = false;

@@ -584,14 +584,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				Button button = null;
 				switch (e.keyCode)
 				{
-				case 16777217:
-				case 16777219:
+				case SWT.ARROW_UP:
+				case SWT.ARROW_LEFT:
 					// getButton has no button for ids -1 or 2, so the null check makes these keys
 					// do nothing on the outer buttons.
 					button = this._dialog.getButton(this.buttonIdDown);
 					break;
-				case 16777218:
-				case 16777220:
+				case SWT.ARROW_DOWN:
+				case SWT.ARROW_RIGHT:
 					button = this._dialog.getButton(this.buttonIdUp);
 					break;
 				}

@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		/// </summary>
 		public virtual void keyTraversed(org.eclipse.swt.events.TraverseEvent e)
 		{
-			if (e.detail == 2)
+			if (e.detail == org.eclipse.swt.SWT.TRAVERSE_ESCAPE)
 			{
 				e.doit = true;
 			}

@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		public virtual void keyTraversed(org.eclipse.swt.events.TraverseEvent e)
 		{
-			if (e.detail == 16 || e.detail == 8)
+			if (e.detail == org.eclipse.swt.SWT.TRAVERSE_TAB_NEXT || e.detail == org.eclipse.swt.SWT.TRAVERSE_TAB_PREVIOUS)
 			{
 				e.doit = true;
 			}

@@ -504,8 +504,8 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			
 			public override void keyReleased(KeyEvent e)
 			{
-				// Releasing key code 27 on the scope toolbar clears the search.
-				if (e.keyCode == 27)
+				// Releasing Escape on the scope toolbar clears the search.
+				if (e.keyCode == SWT.ESC)
 				{
 					this._panel._controller.onClear();
 				}

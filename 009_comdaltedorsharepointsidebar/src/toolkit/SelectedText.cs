@@ -188,9 +188,9 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public override void keyPressed(global::org.eclipse.swt.events.KeyEvent e)
 			{
-				// 127 is SWT.DEL. The control is read-only, so this only reports the item; the
+				// Delete key: the control is read-only, so this only reports the item; the
 				// listener decides whether it is removed.
-				if (e.keyCode == 127)
+				if (e.keyCode == global::org.eclipse.swt.SWT.DEL)
 				{
 					global::org.eclipse.swt.custom.StyleRange styleRange = _owner.GetCurrentStyleRange();
 					if (styleRange == null)

@@ -731,8 +731,8 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				{
 					switch (evt.keyCode)
 					{
-					case 13:
-					case 16777296:
+					case SWT.CR:
+					case SWT.KEYPAD_CR:
 						bool notify = true;
 						object selectedItem = helper._list.getSelectedItem();
 						if (selectedItem != null)
@@ -748,17 +748,17 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 						}
 						evt.doit = false;
 						break;
-					case 27:
+					case SWT.ESC:
 						if (helper.isListVisible())
 						{
 							helper.hideList();
 						}
 						helper.searchEditor.notifyListeners(SWT.Collapse, new Event());
 						break;
-					case 16777217:
-					case 16777218:
-					case 16777221:
-					case 16777222:
+					case SWT.ARROW_UP:
+					case SWT.ARROW_DOWN:
+					case SWT.PAGE_UP:
+					case SWT.PAGE_DOWN:
 						helper._list.handleArrowKey(evt.keyCode);
 						break;
 					default:
