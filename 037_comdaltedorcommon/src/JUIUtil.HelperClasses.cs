@@ -5,6 +5,7 @@ using com.daltedor.common.jface.viewers;
 using org.eclipse.core.runtime;
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.viewers;
+using org.eclipse.swt;
 using org.eclipse.swt.accessibility;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -38,7 +39,7 @@ namespace com.daltedor.common
                 // Fires only when none of the modifier bits in the mask are held. Space triggers
                 // only when the listener was built with activateOnSpace, so controls that need
                 // space for their own input can opt out.
-                if ((e.stateMask & 327680) == 0 && (e.keyCode == JUIUtil.SYS_COLOR_HIGHLIGHT || e.keyCode == 16777296 || _activateOnSpace && e.keyCode == 32))
+                if ((e.stateMask & (SWT.ALT | SWT.CTRL)) == 0 && (e.keyCode == SWT.CR || e.keyCode == SWT.KEYPAD_CR || _activateOnSpace && e.keyCode == 32))
                 {
                     _action.run();
                     // Clearing doit stops the key from also reaching the control's default

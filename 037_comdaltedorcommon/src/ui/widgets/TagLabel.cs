@@ -44,12 +44,12 @@ namespace com.daltedor.common.ui.widgets
 			Control[] children = getParent().getChildren();
 			Control control = children[0];
 			Control control2 = children[children.Length - 1];
-			// 16 is next-tab-item traversal and 8 is previous-tab-item traversal.
-			if (traversal == 16 && this == control2)
+			// Tab and Shift+Tab wrap around at the last and first tag.
+			if (traversal == SWT.TRAVERSE_TAB_NEXT && this == control2)
 			{
 				control.setFocus();
 			}
-			else if (traversal == 8 && this == control)
+			else if (traversal == SWT.TRAVERSE_TAB_PREVIOUS && this == control)
 			{
 				control2.setFocus();
 			}
@@ -60,7 +60,7 @@ namespace com.daltedor.common.ui.widgets
 		}
 
 		public TagLabel(Composite parent)
-			: base((Composite)parent, 2048)
+			: base((Composite)parent, SWT.BORDER)
 		{
 			isFocused = false;
 			GridLayout gridLayout = new GridLayout(3, false);

@@ -1,5 +1,6 @@
 using IKVM.Attributes;
 using System.Runtime.CompilerServices;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 
 namespace com.daltedor.common.ui.widgets
@@ -24,22 +25,22 @@ namespace com.daltedor.common.ui.widgets
 		{
 			switch (e.keyCode)
 			{
-			// Enter (13) and Delete (127) both act as a click on the delete button. doit is
+			// Enter and Delete both act as a click on the delete button. doit is
 			// cleared so the key is not handled again.
-			case 13:
-			case 127:
+			case SWT.CR:
+			case SWT.DEL:
 				TagLabel.fireDeleteClick(owner);
 				e.doit = false;
 				break;
 			// Arrow down and right go to the next tag; arrow up and left go to the previous one,
 			// wrapping at the ends.
-			case 16777218:
-			case 16777220:
-				TagLabel.moveFocusOf(owner, 16);
+			case SWT.ARROW_DOWN:
+			case SWT.ARROW_RIGHT:
+				TagLabel.moveFocusOf(owner, SWT.TRAVERSE_TAB_NEXT);
 				break;
-			case 16777217:
-			case 16777219:
-				TagLabel.moveFocusOf(owner, 8);
+			case SWT.ARROW_UP:
+			case SWT.ARROW_LEFT:
+				TagLabel.moveFocusOf(owner, SWT.TRAVERSE_TAB_PREVIOUS);
 				break;
 			}
 		}

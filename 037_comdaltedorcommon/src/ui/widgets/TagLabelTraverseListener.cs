@@ -1,6 +1,7 @@
 using IKVM.Attributes;
 using System;
 using System.Runtime.CompilerServices;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 
 namespace com.daltedor.common.ui.widgets
@@ -20,9 +21,9 @@ namespace com.daltedor.common.ui.widgets
 		public virtual void keyTraversed(TraverseEvent e)
 		{
 			int detail = e.detail;
-			// Lets through return, previous and next tab item, and page previous and next (2, 8,
-			// 16, 256, 512). Other traversal details are left as they are.
-			if (detail == 2 || detail == 8 || detail == 16 || detail == 256 || detail == 512)
+			// Lets through escape, previous and next tab item, and page previous and next.
+			// Other traversal details are left as they are.
+			if (detail == SWT.TRAVERSE_ESCAPE || detail == SWT.TRAVERSE_TAB_PREVIOUS || detail == SWT.TRAVERSE_TAB_NEXT || detail == SWT.TRAVERSE_PAGE_PREVIOUS || detail == SWT.TRAVERSE_PAGE_NEXT)
 			{
 				((KeyEvent)e).doit = true;
 			}
