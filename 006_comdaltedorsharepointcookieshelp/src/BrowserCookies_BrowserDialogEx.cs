@@ -62,7 +62,7 @@ namespace com.daltedor.sharepoint.cookieshelper
                 if (this.bc._liveBrowser == null || this.bc._liveBrowser.isDisposed())
                 {
                     this.bc._liveBrowser = new Browser(area, SWT.NONE);
-                    this.bc._liveBrowser.setLayoutData(new GridData(4, 4, true, true));
+                    this.bc._liveBrowser.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
                 }
                 else
                 {
