@@ -5,6 +5,7 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using System;
 using System.Runtime.CompilerServices;
+using org.eclipse.swt;
 
 namespace com.daltedor.sharepoint.sidebar
 {
@@ -40,12 +41,12 @@ namespace com.daltedor.sharepoint.sidebar
                 this._tabControl = new com.daltedor.sharepoint.sidebar.tabs.TabControl(_wrap, false, 0);
                 // Here 4 is SWT.FILL. The tab strip fills horizontally but does not grab extra
                 // vertical space, which is left to the tab container below.
-                _tabControl.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
+                _tabControl.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
                 com.daltedor.common.JUIUtil.setBackroundRecurse(_tabControl, Constants.getTabBackground());
                 _tabControl.addListener(_tabListener);
                 createSearchControl(_tabControl);
                 this._tabContainer = new com.daltedor.common.controls.StackLayoutContainer(_tabControl, org.eclipse.swt.SWT.NONE);
-                _tabContainer.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+                _tabContainer.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
                 // Tabs appear in the order they are added: documents first, then external tabs,
                 // the people tab, and the browser-hosted tabs.
                 this._documentsTab = new com.daltedor.sharepoint.sidebar.tabs.DocumentsTab(this, _servicesHelper.getKey(), _tabContainer, 0);

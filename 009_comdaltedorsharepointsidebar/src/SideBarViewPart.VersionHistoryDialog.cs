@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar
 				org.eclipse.swt.widgets.Composite composite = (org.eclipse.swt.widgets.Composite)base.createDialogArea(parent);
 				composite.setLayout((org.eclipse.swt.widgets.Layout)new org.eclipse.swt.layout.GridLayout());
 				TightContainer tightContainer = new TightContainer((org.eclipse.swt.widgets.Composite)(object)composite, SWT.NONE, 2, false, 0, 0);
-				((org.eclipse.swt.widgets.Control)tightContainer).setLayoutData((object)new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
+				((org.eclipse.swt.widgets.Control)tightContainer).setLayoutData((object)new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, false));
 				// The tight container's own layout is changed here, so it must be a GridLayout or
 				// the cast fails.
 				org.eclipse.swt.layout.GridLayout gridLayout = (org.eclipse.swt.layout.GridLayout)(object)((org.eclipse.swt.widgets.Composite)tightContainer).getLayout();
@@ -67,12 +67,12 @@ namespace com.daltedor.sharepoint.sidebar
 				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)(object)tightContainer, SWT.NONE);
 				label.setImage(_item.getImage(com.daltedor.common.ImgType.General));
 				org.eclipse.swt.widgets.Label label2 = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)(object)tightContainer, SWT.NONE);
-				((org.eclipse.swt.widgets.Control)label2).setLayoutData((object)new org.eclipse.swt.layout.GridData(4, 4, true, true));
+				((org.eclipse.swt.widgets.Control)label2).setLayoutData((object)new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
 				// The name is given to the ellipsis helper rather than set directly, so the helper
 				// can shorten it when the label is narrower than the text.
 				AutoEllipsisListener.addAutoEllipsis((org.eclipse.swt.widgets.Control)(object)label2, ((com.daltedor.sharepoint.view.ViewItem)_item).getName());
 				TightContainer tightContainer2 = new TightContainer((org.eclipse.swt.widgets.Composite)(object)composite, SWT.NONE);
-				((org.eclipse.swt.widgets.Control)tightContainer2).setLayoutData((object)new org.eclipse.swt.layout.GridData(4, 4, true, true));
+				((org.eclipse.swt.widgets.Control)tightContainer2).setLayoutData((object)new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
 				((org.eclipse.swt.widgets.Composite)tightContainer2).setLayout((org.eclipse.swt.widgets.Layout)new org.eclipse.swt.layout.FillLayout());
 				// The version list fills the lower container; updateVersions calls it, so it must
 				// be created before any refresh.

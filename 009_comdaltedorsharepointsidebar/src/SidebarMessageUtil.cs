@@ -1,5 +1,6 @@
 namespace com.daltedor.sharepoint.sidebar{
 using System;
+using org.eclipse.swt;
 public class SidebarMessageUtil : java.lang.Object
 {
 private const string Prefix = "sidebar.messages.";
@@ -28,16 +29,16 @@ cleanToolbarMessage(sidebar, (com.daltedor.common.controls.TightContainer)sideba
 org.eclipse.swt.widgets.Composite banner = sidebar.getBannerPanel();
 com.daltedor.common.controls.TightContainer tight = new com.daltedor.common.controls.TightContainer(banner, org.eclipse.swt.SWT.NONE, 2, false, com.daltedor.common.JUIUtil.scale(3), com.daltedor.common.JUIUtil.scale(5));
 tight.setLayoutData(new org.eclipse.swt.layout.GridData(
-4,
-4,
+SWT.FILL,
+SWT.FILL,
 true,
 true));
 // The new container is registered under the key before its children are added, so the next call,
 // or a close from this message, finds and removes it.
 sidebar.getProperties().setProperty(ToolbarMessageKey, tight);
 Constants.createWarningLabel(tight, message).setLayoutData(new org.eclipse.swt.layout.GridData(
-4,
-16777216,
+SWT.FILL,
+SWT.CENTER,
 true,
 true));
 org.eclipse.swt.layout.RowLayout row = new org.eclipse.swt.layout.RowLayout(256);
@@ -45,8 +46,8 @@ row.fill = true;
 row.justify = false;
 org.eclipse.swt.widgets.Composite manageOptions = new org.eclipse.swt.widgets.Composite(tight, org.eclipse.swt.SWT.NONE);
 manageOptions.setLayoutData(new org.eclipse.swt.layout.GridData(
-16777224,
-16777216,
+SWT.END,
+SWT.CENTER,
 false,
 true));
 manageOptions.setLayout(row);

@@ -44,19 +44,19 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				_createTermButton = new Button(parent, SWT.PUSH);
 				_createTermButton.setText(new java.lang.StringBuilder(" ").append(Messages.TermSetDialog_Create).append(" ").toString());
-				GridData layoutData = new GridData(16384, 4, false, false);
+				GridData layoutData = new GridData(SWT.LEFT, SWT.FILL, false, false);
 				_createTermButton.setLayoutData(layoutData);
 				_createTermButton.addSelectionListener(new TermSetDialog.SelectionAdapterAnonymousInnerClassHelper(this));
 				Label label = new Label(parent, SWT.NONE);
 				// The empty label fills the second column of the two-column grid, so the tree
 				// starts on a new row.
-				label.setLayoutData(new GridData(16384, 128, true, false));
+				label.setLayoutData(new GridData(SWT.LEFT, SWT.TOP, true, false));
 			}
 
 			private void createTermStoreTree(Composite termsParent)
 			{
 				_termsSetViewer = new TreeViewer(termsParent, SWT.BORDER);
-				GridData layoutData = new GridData(4, 4, true, true);
+				GridData layoutData = new GridData(SWT.FILL, SWT.FILL, true, true);
 				_termsSetViewer.getControl().setLayoutData(layoutData);
 				// The tree spans both grid columns, across from the button row.
 				layoutData.horizontalSpan = 2;
@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar
 
 			private void createSelectTextControl([In] Composite parent)
 			{
-				GridData selectButtonData = new GridData(4, 4, false, false);
+				GridData selectButtonData = new GridData(SWT.FILL, SWT.FILL, false, false);
 				_selectButton = new Button(parent, SWT.PUSH);
 				_selectButton.setLayoutData(selectButtonData);
 				_selectButton.setText(new java.lang.StringBuilder(" ").append(Messages.TermSetDialog_Select).append(" ").toString());
@@ -220,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				Composite composite = new Composite(parent, SWT.NONE);
 				composite.setLayout(new GridLayout(2, false));
-				GridData gridData = new GridData(4, 4, true, true);
+				GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 				composite.setLayoutData(gridData);
 				// The create button exists only for open term sets. Otherwise _createTermButton
 				// stays null and must not be touched.

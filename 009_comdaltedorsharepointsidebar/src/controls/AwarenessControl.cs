@@ -9,6 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 	using awareness;
 	using toolkit;
 	using StyledLabel = com.daltedor.common.controls.StyledLabel;
+	using SWT = org.eclipse.swt.SWT;
 	using DisposeEvent = org.eclipse.swt.events.DisposeEvent;
 	using DisposeListener = org.eclipse.swt.events.DisposeListener;
 	using MouseAdapter = org.eclipse.swt.events.MouseAdapter;
@@ -76,8 +77,8 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			// registration and the dispose listener, so disposing it tears down both children.
 			myAwarenessControl = parent;
 			linkControl = createBCLinkHelper(parent, displayName, useAccessibleControl, linkListener);
-			imageLabel.setLayoutData(new GridData(1, 16777216, false, false));
-			linkControl.setLayoutData(new GridData(4, 16777216, true, false));
+			imageLabel.setLayoutData(new GridData(SWT.BEGINNING, SWT.CENTER, false, false));
+			linkControl.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
 		}
 
 		var awareness = _awarenessControlFactory.createAwareness(userInfo);

@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using ikvm.@internal;
 using IKVM.Attributes;
 using java.lang;
+using org.eclipse.swt;
 
 namespace com.daltedor.sharepoint.sidebar.controls {
     
@@ -27,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             // panel, so they always sit below the offline actions and the separator.
             com.daltedor.common.controls.TightContainer container = new com.daltedor.common.controls.TightContainer(this, org.eclipse.swt.SWT.NONE);
             container.setVerticalSpacing(com.daltedor.common.JUIUtil.scale(20));
-            ((org.eclipse.swt.widgets.Control)container).setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, true));
+            ((org.eclipse.swt.widgets.Control)container).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, true));
             createOfflineErrorPanel(container);
             // When this branding flag is off, the credentials label and button are never created
             // and both fields stay null, so code that touches them must expect that.
@@ -35,8 +36,8 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 this._updateCredentialsLabel = new org.eclipse.swt.widgets.Label(container, 
                                                                                  org.eclipse.swt.SWT.CENTER | org.eclipse.swt.SWT.WRAP);
                 this._updateCredentialsLabel.setText(SideBarMessages.ConnectToTheSiteWithDifferentCredentials);
-                ((org.eclipse.swt.widgets.Control)_updateCredentialsLabel).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
-                                                                                                                              4, 
+                ((org.eclipse.swt.widgets.Control)_updateCredentialsLabel).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, 
+                                                                                                                              SWT.FILL, 
                                                                                                                               true, 
                                                                                                                               false));
 
@@ -44,8 +45,8 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                                                                                            0, 
                                                                                            SideBarMessages.UpdateCredentials, 
                                                                                            new InteractiveErrorPanel.UpdateCredentialsRunnable(this));
-                ((org.eclipse.swt.widgets.Control)_updateCredentialsButton).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
-                                                                                                                              4, 
+                ((org.eclipse.swt.widgets.Control)_updateCredentialsButton).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, 
+                                                                                                                              SWT.FILL, 
                                                                                                                               true, 
                                                                                                                               false));
             }
@@ -113,23 +114,23 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                                                                                      0, 
                                                                                      0);
             this._commOfflinePanel.setVerticalSpacing(com.daltedor.common.JUIUtil.scale(20));
-            ((org.eclipse.swt.widgets.Control)_commOfflinePanel).setLayoutData(new org.eclipse.swt.layout.GridData(4, 
-                                                                                                                   4, 
+            ((org.eclipse.swt.widgets.Control)_commOfflinePanel).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, 
+                                                                                                                   SWT.FILL, 
                                                                                                                    true, 
                                                                                                                    false));
             org.eclipse.swt.widgets.Label navigateToOfflineLabel = new org.eclipse.swt.widgets.Label(this._commOfflinePanel, 
                                                                                                      org.eclipse.swt.SWT.CENTER | org.eclipse.swt.SWT.WRAP);
             navigateToOfflineLabel.setText(SideBarMessages.NavigateToOfflineLabel);
-            ((org.eclipse.swt.widgets.Control)navigateToOfflineLabel).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
-                                                                                                                          4, 
+            ((org.eclipse.swt.widgets.Control)navigateToOfflineLabel).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, 
+                                                                                                                          SWT.FILL, 
                                                                                                                           true, 
                                                                                                                           false));
             InteractiveErrorPanel.ErrorPanelButton btnNavigateToOffline = new InteractiveErrorPanel.ErrorPanelButton(this._commOfflinePanel, 
                                                                                                                      0, 
                                                                                                                      SideBarMessages.NavigateToOffline, 
                                                                                                                      new InteractiveErrorPanel.NavigateToOfflineRunnable(this));
-            btnNavigateToOffline.setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
-                                                                                   4, 
+            btnNavigateToOffline.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, 
+                                                                                   SWT.FILL, 
                                                                                    true, 
                                                                                    false));
             java.io.InputStream anim = Constants.getStream(ClassLiteral<SidebarImages>.Value, 
@@ -139,8 +140,8 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             AnimatedLabel refreshLabel = new AnimatedLabel(this._commOfflinePanel, 
                                                            anim, 
                                                            com.daltedor.common.FabricImages.__n38780c2f037178e2563c7f52);
-            ((org.eclipse.swt.widgets.Control)refreshLabel).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 
-                                                                                                              4, 
+            ((org.eclipse.swt.widgets.Control)refreshLabel).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, 
+                                                                                                              SWT.FILL, 
                                                                                                               true, 
                                                                                                               false));
             ((org.eclipse.swt.widgets.Control)refreshLabel).setToolTipText(com.daltedor.sharepoint.sidebar.controls.Messages.NavigationPanel_RefreshTooltip);
@@ -149,8 +150,8 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             // credentials controls, so it appears only when those controls are visible.
             this._updateCredentialsSeparator = new org.eclipse.swt.widgets.Label(this._commOfflinePanel, 
                                                                                  org.eclipse.swt.SWT.SEPARATOR | org.eclipse.swt.SWT.HORIZONTAL);
-            ((org.eclipse.swt.widgets.Control)_updateCredentialsSeparator).setLayoutData(new org.eclipse.swt.layout.GridData(4, 
-                                                                                                                               4, 
+            ((org.eclipse.swt.widgets.Control)_updateCredentialsSeparator).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, 
+                                                                                                                               SWT.FILL, 
                                                                                                                                true, 
                                                                                                                                false));
         }
@@ -300,10 +301,10 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             public ErrorPanelButton(org.eclipse.swt.widgets.Composite parent, int style, string text, Runnable action) : 
                     base(parent, style, 1, 10, 10) {
                 this._action = action;
-                this.setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 16777216, false, false));
+                this.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, SWT.CENTER, false, false));
                 com.daltedor.common.controls.TightContainer mboxContainer = new com.daltedor.common.controls.TightContainer(this, 
                                                                                                                              org.eclipse.swt.SWT.NONE);
-                ((org.eclipse.swt.widgets.Control)mboxContainer).setLayoutData(new org.eclipse.swt.layout.GridData(16777216, 16777216, false, false));
+                ((org.eclipse.swt.widgets.Control)mboxContainer).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.CENTER, SWT.CENTER, false, false));
                 this._button = new org.eclipse.swt.widgets.Button(mboxContainer, org.eclipse.swt.SWT.NONE);
                 this._button.setText(text);
                 this._button.addSelectionListener(new InteractiveErrorPanel.ErrorPanelButton.ButtonSelectionListener(this));

@@ -25,7 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
             // Children fill the three grid columns in creation order: status, loader, then link,
             // so these calls must stay in this order.
             statusLabel = new Label(this, SWT.NONE);
-            GridData gridData = new GridData(4, 1024, true, false);
+            GridData gridData = new GridData(SWT.FILL, SWT.BOTTOM, true, false);
             statusLabel.setLayoutData(gridData);
             createAjaxLoader();
             createNextPageLabel();
@@ -80,7 +80,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         private void createNextPageLabel()
         {
             this.nextPageLabel = new Label(this, SWT.NONE);
-            GridData gridData = new GridData(4, 1024, false, false);
+            GridData gridData = new GridData(SWT.FILL, SWT.BOTTOM, false, false);
             gridData.horizontalIndent = 6;
             this.nextPageLabel.setLayoutData(gridData);
             this.nextPageLabel.setCursor(Constants.HAND_CURSOR);
@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
         private void createAjaxLoader()
         {
             this.ajaxLoader = AnimatedLabel.forAjax(this);
-            GridData gridData = new GridData(4, 1024, false, false);
+            GridData gridData = new GridData(SWT.FILL, SWT.BOTTOM, false, false);
             this.ajaxLoader.setLayoutData(gridData);
             JUIUtil.setVisibleAndExclude(ajaxLoader, false);
         }

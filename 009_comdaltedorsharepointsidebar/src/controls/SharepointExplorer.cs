@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		private readonly java.util.List _listeners = new java.util.ArrayList();
 		private readonly java.util.List _selectionListeners = new java.util.ArrayList();
 
-		protected SharepointExplorer(Composite parent) : base(parent, 0)
+		protected SharepointExplorer(Composite parent) : base(parent, SWT.NONE)
 		{
 			addDisposeListener(new ExplorerDisposeListener(this));
 		}

@@ -129,7 +129,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		public SidebarCoolBar(Composite parent, bool useToolTipText)
 		{
 			this._coolBar = new CoolBar(parent, SWT.FLAT);
-			this._coolBar.setLayoutData(new GridData(4, 16777216, true, true));
+			this._coolBar.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, true));
 			this._coolDropDown = new CoolItem(this._coolBar, SWT.DROP_DOWN);
 			this._coolBar.setLocked(true);
 			this._manager = new ToolBarManager(8388672);

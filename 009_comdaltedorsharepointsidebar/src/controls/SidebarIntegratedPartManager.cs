@@ -84,7 +84,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			_sidebar = sidebar;
 			_sashData = sashData;
 			_people = people;
-			setLayoutData(new GridData(1808));
+			setLayoutData(new GridData(GridData.FILL_BOTH));
 			_layout = new StackLayout();
 			_layout.marginHeight = 0;
 			_layout.marginWidth = 0;

@@ -185,7 +185,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				_statusPanel.setBackground(background);
 			}
-			_statusPanel.setLayoutData(new GridData(4, 4, true, true));
+			_statusPanel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			GridLayout layout = new GridLayout(2, false);
 			layout.marginWidth = layout.horizontalSpacing = 3;
 			layout.marginHeight = 0;
@@ -199,19 +199,19 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			layout.marginWidth = JUIUtil.scale(3);
 			layout.verticalSpacing = layout.horizontalSpacing = 0;
 			_statusIconPanel.setLayout(layout);
-			GridData iconData = new GridData(1, 4, false, true);
+			GridData iconData = new GridData(SWT.BEGINNING, SWT.FILL, false, true);
 			// The column width comes from the error icon plus both side margins, e.g. 16 + 2 * 3 =
 			// 22, whichever icon is shown.
 			iconData.widthHint = ICON_ERROR.getBounds().width + layout.marginWidth * 2;
 			_statusIconPanel.setLayoutData(iconData);
 			_textPanel = new Composite(_statusPanel, SWT.NONE);
-			_textPanel.setLayoutData(new GridData(4, 4, true, true));
+			_textPanel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			layout = new GridLayout(1, false);
 			layout.marginWidth = layout.horizontalSpacing = layout.verticalSpacing = 0;
 			layout.verticalSpacing = 4;
 			_textPanel.setLayout(layout);
 			_userPromptPanel = new Composite(_statusPanel, SWT.NONE);
-			_userPromptPanel.setLayoutData(new GridData(4, 4, true, true));
+			_userPromptPanel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			// The prompt panel stacks its children, and topControl picks the one shown. It starts
 			// hidden and excluded from the layout.
 			_userPromptLayout = new StackLayout();
@@ -247,7 +247,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 				JUIUtil.showFrameOnFocus(text);
 				text.setText(JTextUtil.nullToEmpty(msg));
 				text.setToolTipText(msg);
-				text.setLayoutData(new GridData(4, 4, true, true));
+				text.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 				resetPanelHeight();
 				JUIUtil.setCssClassName(_textPanel, "TightContainer", true);
 				relayout();
@@ -289,7 +289,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 			TightContainer labelsParent = createNearFavoriteParent(parent, 0, 5, 2);
 			Label viewLabel = new Label(labelsParent, SWT.LEFT);
-			viewLabel.setLayoutData(new GridData(4, 4, true, true));
+			viewLabel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			viewLabel.setText(viewText);
 			viewLabel.setToolTipText(viewText);
 			Label countLabel = (Label)JUIUtil.enableTabNavigation(new Label(labelsParent, SWT.RIGHT));
@@ -329,7 +329,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			Label countLabel = (Label)JUIUtil.enableTabNavigation(new Label(labelsParent, SWT.WRAP));
 			countLabel.setForeground(JUIUtil.getGrayTextColor());
 			JUIUtil.setCssClassName(countLabel, "Comment");
-			countLabel.setLayoutData(new GridData(4, 4, true, true));
+			countLabel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			string itemsIndiciator = getItemsIndiciator(newCtx, itemsContainer);
 			countLabel.setText(itemsIndiciator);
 			countLabel.setToolTipText(itemsIndiciator);
@@ -372,7 +372,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			link.setForeground(JUIUtil.getLinkColor());
 			JUIUtil.setCssClassName(link, "Link");
 			link.setFont(JUIUtil.createFont(link, false, true));
-			link.setLayoutData(new GridData(131072, 4, true, true));
+			link.setLayoutData(new GridData(SWT.RIGHT, SWT.FILL, true, true));
 			link.addSelectionListener(new ExtendSearchListener(this, controller, nextScope, newCtx));
 		}
 
@@ -436,7 +436,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			TightContainer container = new TightContainer(parent, SWT.NONE, 2, false, 0, 0, !JUIUtil.notDisposed(_toggleFavorite) ? 3 : 0, 3 + extraRightMargin);
 			container.setHorizontalSpacing(horizontalSpacing);
-			container.setLayoutData(new GridData((style != 0) ? style : 4, 4, true, true));
+			container.setLayoutData(new GridData((style != 0) ? style : 4, SWT.FILL, true, true));
 			return container;
 		}
 
@@ -552,7 +552,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			{
 				Label icon = new Label(_statusIconPanel, SWT.CENTER);
 				icon.setImage(ICON_ERROR);
-				icon.setLayoutData(new GridData(0, 16777216, false, true));
+				icon.setLayoutData(new GridData(0, SWT.CENTER, false, true));
 				setStatusIconPanelVisibility(true);
 			}
 		}

@@ -244,7 +244,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				}
 			}
 			_favoriteTitle.setText(text);
-			org.eclipse.swt.layout.GridData layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+			org.eclipse.swt.layout.GridData layoutData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
 			layoutData.widthHint = JUIUtil.scale(300);
 			_favoriteTitle.setLayoutData(layoutData);
 			_favoriteTitle.forceFocus();
@@ -258,7 +258,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			Text locationText = new Text(composite, SWT.SINGLE | SWT.BORDER);
 			locationText.setText(this._favorite.getFullUrl());
 			locationText.setEnabled(false);
-			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+			layoutData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
 			layoutData.widthHint = JUIUtil.scale(300);
 			locationText.setLayoutData(layoutData);
 			if (Favorite.followed(_favorite) || _mode == FavoriteDialogMode.Resolve)
@@ -302,9 +302,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_outlookRulesInitialState = rulesSelected;
 			TightContainer container = new TightContainer(composite, SWT.NONE);
 			container.setHorizontalSpacing(JUIUtil.scale(5));
-			container.setLayoutData(new GridData(4, 4, true, true, 3, 8));
+			container.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true, 3, 8));
 			_outlookRulesGroup = new Group(container, SWT.NONE);
-			GridData groupData = new GridData(4, 4, true, true, 3, 8);
+			GridData groupData = new GridData(SWT.FILL, SWT.FILL, true, true, 3, 8);
 			groupData.verticalIndent = JUIUtil.scale(10);
 			_outlookRulesGroup.setLayoutData(groupData);
 			GridLayout layout = new GridLayout(2, false);
@@ -313,7 +313,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_outlookRulesGroup.setText(DialogMessages.AddToFavoritesDialogOutlookRules);
 
 			_btnOutlookRules = new Button(_outlookRulesGroup, SWT.CHECK);
-			GridData layoutData = new GridData(4, 4, true, true, 2, 1);
+			GridData layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			_btnOutlookRules.setLayoutData(layoutData);
 			_btnOutlookRules.setText(DialogMessages.AddToFavoritesDialogOutlookRulesText);
 			_btnOutlookRules.setToolTipText(DialogMessages.AddToFavoritesDialogOutlookRulesCheckBoxCommentText);
@@ -321,7 +321,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			JUIUtil.setAccessibleRole(composite, 1);
 
 			_btnNewFolder = new Button(_outlookRulesGroup, SWT.RADIO);
-			layoutData = new GridData(4, 4, true, true, 2, 1);
+			layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(5);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
 			_btnNewFolder.setLayoutData(layoutData);
@@ -333,7 +333,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			JUIUtil.setAccessibleInfo(_btnNewFolder, null, null);
 
 			_txtBxOutlookFolderName = new Text(_outlookRulesGroup, SWT.SINGLE | SWT.BORDER);
-			layoutData = new GridData(4, 4, true, true, 2, 1);
+			layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.widthHint = JUIUtil.scale(300);
 			layoutData.horizontalIndent = JUIUtil.scale(10);
 			_txtBxOutlookFolderName.setLayoutData(layoutData);
@@ -349,7 +349,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			newFolderComment.setLayoutData(layoutData);
 
 			_btnAttachFolder = new Button(_outlookRulesGroup, SWT.RADIO);
-			layoutData = new GridData(4, 4, true, true, 2, 1);
+			layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(5);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
 			_btnAttachFolder.setLayoutData(layoutData);
@@ -361,13 +361,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			JUIUtil.setAccessibleInfo(_btnAttachFolder, null, null);
 
 			_txtBxAttachOutlookFolderName = new Text(_outlookRulesGroup, SWT.SINGLE | SWT.READ_ONLY | SWT.BORDER);
-			layoutData = new GridData(4, 4, true, true, 1, 1);
+			layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 1, 1);
 			layoutData.horizontalIndent = JUIUtil.scale(10);
 			_txtBxAttachOutlookFolderName.setLayoutData(layoutData);
 			_txtBxAttachOutlookFolderName.setEditable(false);
 
 			_btnBrowseForFolder = new Button(_outlookRulesGroup, SWT.PUSH);
-			layoutData = new GridData(4, 4, false, true, 1, 1);
+			layoutData = new GridData(SWT.FILL, SWT.FILL, false, true, 1, 1);
 			layoutData.widthHint = JUIUtil.scale(25);
 			_btnBrowseForFolder.setLayoutData(layoutData);
 			_btnBrowseForFolder.setText(DialogMessages.AddToFavoritesOutlookFoldersBrowse);
@@ -381,7 +381,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}));
 			attachComment.setForeground(JUIUtil.getGrayTextColor());
 			JUIUtil.setCssClassName(attachComment, "Comment");
-			layoutData = new GridData(4, 4, true, true, 2, 1);
+			layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.horizontalIndent = JUIUtil.scale(10);
 			attachComment.setLayoutData(layoutData);
 			attachComment.pack();
@@ -595,20 +595,20 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				return false;
 			}
 			Composite composite = new Composite(this._outlookRulesGroup, SWT.NONE);
-			org.eclipse.swt.layout.GridData layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 2, 2);
+			org.eclipse.swt.layout.GridData layoutData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true, 2, 2);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
 			composite.setLayoutData(layoutData);
 			composite.setLayout(new org.eclipse.swt.layout.GridLayout(2, false));
 			this._metadataHead = new Label(composite, SWT.NONE);
-			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 2, 1);
+			layoutData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(5);
 			this._metadataHead.setLayoutData(layoutData);
 			this._metadataFieldLabel = (Label)JUIUtil.setBoldFont(new Label(composite, SWT.NONE));
-			layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 1, 1);
+			layoutData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true, 1, 1);
 			layoutData.horizontalIndent = JUIUtil.scale(5);
 			this._metadataFieldLabel.setLayoutData(layoutData);
 			this._metadataValue = new DropDownCombo(composite, SWT.READ_ONLY | SWT.BORDER);
-			this._metadataValue.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true, 1, 1));
+			this._metadataValue.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true, 1, 1));
 			return true;
 		}
 
@@ -847,7 +847,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		private void addFollowing(Composite composite)
 		{
 			Group group = new Group(composite, SWT.NONE);
-			GridData layoutData = new org.eclipse.swt.layout.GridData(4, 4, true, true, 2, 1);
+			GridData layoutData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(10);
 			group.setLayoutData(layoutData);
 			GridLayout layout = new org.eclipse.swt.layout.GridLayout(2, false);
@@ -861,7 +861,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			button.setText(followTypeText);
 			button.addSelectionListener(new FollowSelectionListener(this, button));
 			this._followSubFoldersButton = new Button(group, SWT.CHECK);
-			GridData layoutData2 = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+			GridData layoutData2 = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
 			this._followSubFoldersButton.setLayoutData(layoutData2);
 			// The subfolder box is shown checked only while following is on, and stays disabled
 			// when following is off or subfolders are blocked by the caller.
@@ -878,7 +878,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		private void addOffline(Composite composite)
 		{
 			Group group = new Group(composite, SWT.NONE);
-			GridData layoutData = new GridData(4, 4, true, true, 2, 1);
+			GridData layoutData = new GridData(SWT.FILL, SWT.FILL, true, true, 2, 1);
 			layoutData.verticalIndent = JUIUtil.scale(10);
 			group.setLayoutData(layoutData);
 			GridLayout layout = new GridLayout(1, false);

@@ -72,12 +72,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             // Two nested containers share the app background, so the browser area matches the
             // sidebar colour.
             TightContainer a = new TightContainer(parent, SWT.BORDER);
-            ((Control)(object)a).setLayoutData((object)new GridData(4, 4, true, true));
+            ((Control)(object)a).setLayoutData((object)new GridData(SWT.FILL, SWT.FILL, true, true));
             ((Control)(object)a).setBackground(JUIUtil.getAppBackground());
             ((Composite)(object)a).setBackgroundMode(2);
 
             TightContainer b = new TightContainer((Composite)(object)a, SWT.NONE);
-            ((Control)(object)b).setLayoutData((object)new GridData(4, 4, true, true));
+            ((Control)(object)b).setLayoutData((object)new GridData(SWT.FILL, SWT.FILL, true, true));
             ((Control)(object)b).setBackground(JUIUtil.getAppBackground());
             ((Composite)(object)b).setBackgroundMode(2);
 
@@ -168,7 +168,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             Composite a = (Composite)(object)base.createDialogArea(parent);
             GridLayout b = new GridLayout(1, false);
             a.setLayout(b);
-            GridData c = new GridData(4, 4, true, true);
+            GridData c = new GridData(SWT.FILL, SWT.FILL, true, true);
             // Size in device pixels: at a scale factor of 1.5, 680 x 459 becomes 1020 x 688 (688.5
             // truncated).
             c.widthHint = (int)(680.0 * JUIUtil.getRealDPIScaleFactor());

@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             createCaption(parent, DialogMessages.CheckInDialogVersionType);
             Label hintLabel = new Label(parent, SWT.NONE);
             hintLabel.setText(DialogMessages.CheckInDialogVersionTypeDescription);
-            hintLabel.setLayoutData((new GridData(4, 4, true, true)));
+            hintLabel.setLayoutData((new GridData(SWT.FILL, SWT.FILL, true, true)));
             CheckInDialog.VersionSelectionListener listener = new VersionSelectionListener(this);
             _minorVersionButton = new Button(parent, SWT.RADIO);
             _minorVersionButton.addSelectionListener(listener);
@@ -101,7 +101,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         {
             createCaption(parent, mnemonisManager.assign(DialogMessages.CheckInDialogVersionComments));
             _versionCommentsText = new Text(parent, SWT.MULTI | SWT.WRAP | SWT.BORDER | SWT.V_SCROLL);
-            GridData data = new GridData(4, 4, true, true);
+            GridData data = new GridData(SWT.FILL, SWT.FILL, true, true);
             data.heightHint = JUIUtil.scale(100);
             data.widthHint = JUIUtil.scale(200);
             _versionCommentsText.setLayoutData(data);
@@ -129,7 +129,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
         {
             Label caption = (Label) JUIUtil.setBoldFont(new Label(parent, SWT.NONE));
             caption.setText(text);
-            caption.setLayoutData((new GridData(4, 4, true, true)));
+            caption.setLayoutData((new GridData(SWT.FILL, SWT.FILL, true, true)));
         }
         
         protected internal override void  configureShell(Shell newShell)

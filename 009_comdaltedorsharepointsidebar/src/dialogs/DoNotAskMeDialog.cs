@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			new Label(parent, SWT.SHADOW_IN);
 			Button button = new Button(parent, SWT.CHECK);
 			button.setText(PropertyMessages.PropertiesSessionDoNotAskMeAgain);
-			GridData gridData = new GridData(16384, 4, false, true);
+			GridData gridData = new GridData(SWT.LEFT, SWT.FILL, false, true);
 			gridData.horizontalIndent = imageLabel.getImage().getBounds().width + 9;
 			gridData.horizontalSpan = 2;
 			button.setLayoutData(gridData);

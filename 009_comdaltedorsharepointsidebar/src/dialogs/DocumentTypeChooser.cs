@@ -93,10 +93,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			label.setLayoutData(gridData);
 			Label label2 = (Label)JUIUtil.setBoldFont(new Label(composite, SWT.WRAP));
 			label2.setText(DialogMessages.DocumentTypeChooserDocumentType);
-			GridData gridData2 = new GridData(4, 4, true, true);
+			GridData gridData2 = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData2.verticalIndent = JUIUtil.scale(-7);
 			new Label(composite, SWT.SEPARATOR | SWT.HORIZONTAL).setLayoutData(gridData2);
-			GridData gridData3 = new GridData(4, 4, true, true);
+			GridData gridData3 = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData3.horizontalIndent = JUIUtil.scale(14);
 			gridData3.heightHint = JUIUtil.scale(39);
 			_combo = new Combo(composite, SWT.DROP_DOWN | SWT.READ_ONLY);

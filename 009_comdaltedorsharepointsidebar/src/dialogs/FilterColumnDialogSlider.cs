@@ -138,13 +138,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			gridLayout.horizontalSpacing = JUIUtil.scale(5);
 			gridLayout.verticalSpacing = JUIUtil.scale(5);
 			composite.setLayout(gridLayout);
-			GridData gridData = new GridData(768);
+			GridData gridData = new GridData(GridData.FILL_HORIZONTAL);
 			gridData.horizontalSpan = 2;
 			gridData.horizontalIndent = JUIUtil.scale(5);
 			gridData.widthHint = JUIUtil.scale(300);
 			Label label = new Label(composite, SWT.SHADOW_IN | SWT.CENTER);
 			label.setLayoutData(gridData);
-			GridData gridData2 = new GridData(768);
+			GridData gridData2 = new GridData(GridData.FILL_HORIZONTAL);
 			gridData2.horizontalSpan = 2;
 			gridData2.horizontalIndent = JUIUtil.scale(5);
 			// Each list index takes up 10 slider units. Index 3, for example, maps to position 30.
@@ -164,12 +164,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_slider.addListener(SWT.Selection, (Listener)new SliderSelectionListener(this, label));
 			Label label2 = new Label(composite, SWT.LEFT);
 			label2.setText(_minValueText);
-			GridData gridData3 = new GridData(32);
+			GridData gridData3 = new GridData(GridData.HORIZONTAL_ALIGN_BEGINNING);
 			gridData3.horizontalIndent = JUIUtil.scale(5);
 			label2.setLayoutData(gridData3);
 			Label label3 = new Label(composite, SWT.RIGHT);
 			label3.setText(_maxValueText);
-			GridData gridData4 = new GridData(128);
+			GridData gridData4 = new GridData(GridData.HORIZONTAL_ALIGN_END);
 			gridData4.horizontalIndent = JUIUtil.scale(5);
 			label3.setLayoutData(gridData4);
 			composite.pack();

@@ -90,8 +90,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			composite.setLayout(val);
 			_tree = new TreeViewer(composite, SWT.SINGLE | SWT.BORDER | SWT.V_SCROLL);
 			GridData val2 = new GridData();
-			val2.horizontalAlignment = 4;
-			val2.verticalAlignment = 4;
+			val2.horizontalAlignment = SWT.FILL;
+			val2.verticalAlignment = SWT.FILL;
 			val2.grabExcessHorizontalSpace = true;
 			val2.grabExcessVerticalSpace = true;
 			_tree.getTree().setLayoutData(val2);

@@ -52,7 +52,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			mainComposite.setLayout(layout);
 			this.createTable(mainComposite);
 			Composite buttons = new Composite(mainComposite, SWT.NONE);
-			GridData gridData = new GridData(4, 4, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData.verticalIndent = JUIUtil.scale(20);
 			buttons.setLayoutData(gridData);
 			GridLayout grid2 = new GridLayout();
@@ -84,7 +84,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			this._favoritesTable = new Table(composite, SWT.MULTI | SWT.FULL_SELECTION | SWT.BORDER | SWT.H_SCROLL | SWT.V_SCROLL);
 			this._favoritesTable.setHeaderVisible(true);
 			this._favoritesTable.setLinesVisible(false);
-			GridData gridData = new GridData(4, 4, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData.heightHint = JUIUtil.scale(180);
 			gridData.widthHint = JUIUtil.scale(500);
 			this._favoritesTable.setLayoutData(gridData);

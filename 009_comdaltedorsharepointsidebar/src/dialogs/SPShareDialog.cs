@@ -48,14 +48,14 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			canInviteExpandanle.addExpansionListener(new MoreOptionsExpansionListener(this));
 			TightContainer c = new TightContainer(canInviteExpandanle, SWT.NONE, 2, 0, 0);
 			c.setLayout(new GridLayout());
-			c.setLayoutData(new GridData(4, 4, true, true));
+			c.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			TightContainer c1Container = new TightContainer(c, SWT.NONE, 2, false, 0, 0);
 			sendInvite = new Button(c1Container, SWT.CHECK);
 			sendInvite.setText(ShareDialogMessages.SPShareDialog_SendInvite);
 			// Invite defaults to on, but the view model is only updated when the box is toggled or
 			// forced on for outside sharing.
 			sendInvite.setSelection(true);
-			sendInvite.setLayoutData(new GridData(1, 2, true, false));
+			sendInvite.setLayoutData(new GridData(SWT.BEGINNING, GridData.CENTER, true, false));
             lblShareExternalWarn = Constants.createWarningLabel(c1Container, ShareDialogMessages.SPShareDialog_External_Share_Warning);
             lblShareExternalWarn.setLayoutData(new GridData(GridData.BEGINNING, GridData.CENTER, true, false));
             lblShareExternalWarn.setVisible(false);

@@ -1,4 +1,5 @@
 using System;
+using org.eclipse.swt;
 
 namespace com.daltedor.sharepoint.sidebar.dialogs
 {
@@ -94,7 +95,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			org.eclipse.swt.widgets.Group group = new org.eclipse.swt.widgets.Group(composite, org.eclipse.swt.SWT.NONE);
 			group.setLayout(new org.eclipse.swt.layout.GridLayout());
-			group.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+			group.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
 			group.setText(((ShareDialogBaseViewModel)viewModel).getShareWithLabel());
 			java.util.ArrayList arrayList = new global::java.util.ArrayList();
 			if (((ShareDialogBaseViewModel)viewModel).isShareWithNoOneOptionVisible())
@@ -269,7 +270,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			gridLayout.marginWidth = 0;
 			gridLayout.marginHeight = 0;
 			sharingOptionControl.setLayout(gridLayout);
-			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(4, 128, true, false));
+			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.TOP, true, false));
 			global::org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, org.eclipse.swt.SWT.NONE);
 			label.setText(((ShareDialogBaseViewModel)viewModel).getPrivateSharingNote());
 		}
@@ -287,7 +288,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			gridLayout.marginWidth = 0;
 			gridLayout.marginHeight = 0;
 			sharingOptionControl.setLayout(gridLayout);
-			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(4, 128, true, false));
+			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.TOP, true, false));
 			org.eclipse.swt.widgets.Combo combo = createScopesCombo(sharingOptionControl);
 			if (null != combo)
 			{
@@ -311,7 +312,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			SearchSuggestedListOwner suggestedListOwner = new SearchSuggestedListOwner(this, combo2);
 			searchPeopleOrCommunityControl = new SearchTextWithSuggestedList(this, suggestedListOwner, suggestedLabelsProvider, sharingOptionControl, null, new SearchTextStyle(this));
-			searchPeopleOrCommunityControl.getText().setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
+			searchPeopleOrCommunityControl.getText().setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, false));
 			searchPeopleOrCommunityControl.getText().addTraverseListener(new SearchTextTraverseListener(this));
 			if (com.daltedor.sharepoint.sidebar.extensions.BrandingProvider.SHOW_RECENT_PEOPLE.isTrue(new object[0]))
 			{
@@ -322,7 +323,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// Width and height hints are scaled for the display. The tag list spans every column
 			// so it sits under the search row.
 			peopleOrCommunityToShareList = new com.daltedor.common.ui.widgets.ScrolledPanel(sharingOptionControl, org.eclipse.swt.SWT.BORDER | org.eclipse.swt.SWT.V_SCROLL);
-			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData(4, 16777216, true, false, numColumns, 1);
+			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, false, numColumns, 1);
 			gridData.heightHint = com.daltedor.common.JUIUtil.scale(80);
 			gridData.widthHint = com.daltedor.common.JUIUtil.scale(450);
 			peopleOrCommunityToShareList.setLayoutData(gridData);
@@ -332,7 +333,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			if (((ShareDialogBaseViewModel)viewModel).showAllowOthersToShareCheckbox())
 			{
 				org.eclipse.swt.widgets.Button button = new org.eclipse.swt.widgets.Button(sharingOptionControl, org.eclipse.swt.SWT.CHECK);
-				button.setLayoutData(new org.eclipse.swt.layout.GridData(16384, 16777216, false, false, 4, 1));
+				button.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.LEFT, SWT.CENTER, false, false, 4, 1));
 				button.setText(((ShareDialogBaseViewModel)viewModel).getAllowOthersToShareMessage());
 				button.setSelection(((ShareDialogBaseModel)getModel()).isAllowOthersToShare());
 				button.addSelectionListener(new AllowOthersToShareSelectionListener(this, button));
@@ -340,15 +341,15 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			((ShareDialogBaseModel)getModel()).setEveryoneCanContribute(false);
 			if (((ShareDialogBaseViewModel)viewModel).showEveryoneCanContributeChekbox())
 			{
-				createEveryoneCanContributeChekbox(sharingOptionControl, new org.eclipse.swt.layout.GridData(16384, 16777216, false, false, numColumns, 1));
+				createEveryoneCanContributeChekbox(sharingOptionControl, new org.eclipse.swt.layout.GridData(SWT.LEFT, SWT.CENTER, false, false, numColumns, 1));
 			}
 			if (((ShareDialogBaseViewModel)viewModel).showSharingNotesTextbox())
 			{
 				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(sharingOptionControl, org.eclipse.swt.SWT.NONE);
-				label.setLayoutData(new org.eclipse.swt.layout.GridData(16384, 16777216, false, false, numColumns, 1));
+				label.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.LEFT, SWT.CENTER, false, false, numColumns, 1));
 				label.setText(((ShareDialogBaseViewModel)viewModel).getSharingMessageLabel());
 				org.eclipse.swt.widgets.Text text = new org.eclipse.swt.widgets.Text(sharingOptionControl, org.eclipse.swt.SWT.MULTI | org.eclipse.swt.SWT.WRAP | org.eclipse.swt.SWT.BORDER | org.eclipse.swt.SWT.V_SCROLL);
-				org.eclipse.swt.layout.GridData gridData2 = new org.eclipse.swt.layout.GridData(4, 16777216, true, false, 4, 1);
+				org.eclipse.swt.layout.GridData gridData2 = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, false, 4, 1);
 				gridData2.heightHint = com.daltedor.common.JUIUtil.scale(50);
 				text.setLayoutData(gridData2);
 				if (null != ((ShareDialogBaseModel)getModel()).getSharingNotes())
@@ -374,7 +375,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			gridLayout.marginWidth = 0;
 			gridLayout.marginHeight = 0;
 			sharingOptionControl.setLayout(gridLayout);
-			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(4, 128, true, false));
+			sharingOptionControl.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.TOP, true, false));
 			((ShareDialogBaseModel)getModel()).setEveryoneCanContribute(false);
 			if (((ShareDialogBaseViewModel)viewModel).showEveryoneCanContributeChekboxWhenSharePublic())
 			{

@@ -258,7 +258,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			GridLayout l = new GridLayout(3, false);
 			comp.setLayout(l);
 			this._path = new Text(comp, SWT.READ_ONLY | SWT.BORDER);
-			GridData gd = new GridData(4, 4, true, true);
+			GridData gd = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gd.widthHint = JUIUtil.scale(300);
 			this._path.setLayoutData(gd);
 			if (SiteHelper.canAddSite())

@@ -4,6 +4,7 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using ikvm.@internal;
 using ikvm.runtime;
+using org.eclipse.swt;
 
 namespace com.daltedor.sharepoint.sidebar.dialogs
 {
@@ -633,7 +634,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			layout2.marginWidth = 0;
 			layout2.marginHeight = 0;
 			composite2.setLayout(layout2);
-			((org.eclipse.swt.widgets.Control)composite2).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+			((org.eclipse.swt.widgets.Control)composite2).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
 			_explorer = new com.daltedor.sharepoint.sidebar.controls.SharepointFolderExplorer(composite2, _providerField);
 			if (_controller.getSorter() != null)
 			{
@@ -649,8 +650,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData();
 			gridData.grabExcessVerticalSpace = true;
 			gridData.grabExcessHorizontalSpace = true;
-			gridData.horizontalAlignment = 4;
-			gridData.verticalAlignment = 4;
+			gridData.horizontalAlignment = SWT.FILL;
+			gridData.verticalAlignment = SWT.FILL;
 			((org.eclipse.swt.widgets.Control)_explorer).setLayoutData(gridData);
 			// The save-as-default checkbox is created only when asked for and not in an embedded
 			// window. _saveAsDefaultButton can therefore be null.
@@ -661,7 +662,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				((org.eclipse.swt.widgets.Control)_saveAsDefaultButton).addMouseListener(new SaveAsDefaultMouseListener(this));
 			}
 			_lblBottomHint = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
-			((org.eclipse.swt.widgets.Control)_lblBottomHint).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
+			((org.eclipse.swt.widgets.Control)_lblBottomHint).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
 			string bottomHintText = _controller.getBottomHintText();
 			setBottomHint(bottomHintText);
 			org.eclipse.swt.graphics.Color hintColor = new org.eclipse.swt.graphics.Color((org.eclipse.swt.graphics.Device)((org.eclipse.swt.widgets.Widget)_lblBottomHint).getDisplay(), 70, 70, 70);
@@ -698,9 +699,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			com.daltedor.common.controls.TightContainer tightContainer = new com.daltedor.common.controls.TightContainer(composite, org.eclipse.swt.SWT.NONE, 2, false, 0, 0);
 			tightContainer.setHorizontalSpacing(5);
 			com.daltedor.common.controls.TightContainer tightContainer2 = (com.daltedor.common.controls.TightContainer)(object)tightContainer;
-			((org.eclipse.swt.widgets.Control)tightContainer2).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
+			((org.eclipse.swt.widgets.Control)tightContainer2).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
 			com.daltedor.common.controls.TightContainer tightContainer3 = new com.daltedor.common.controls.TightContainer((org.eclipse.swt.widgets.Composite)tightContainer, org.eclipse.swt.SWT.NONE, 1, false, 1, 1, com.daltedor.common.JUIUtil.scale(3) + 1, 1);
-			((org.eclipse.swt.widgets.Control)tightContainer3).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
+			((org.eclipse.swt.widgets.Control)tightContainer3).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
 			((org.eclipse.swt.widgets.Control)tightContainer3).setBackground(com.daltedor.common.JUIUtil.getAppBackground());
 			_searchControl = new com.daltedor.sharepoint.sidebar.controls.NavigationSearchControl(SideBarViewPart.getActiveSideBarViewPart(), null, (org.eclipse.swt.widgets.Composite)tightContainer3, true, 0);
 			// The breadcrumb has no home crumb, and the controller supplies its items.
@@ -708,7 +709,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_searchControl.getBreadcrumbs().getControl().setOverrideProvider(_controller);
 			_searchControl.updateDocNavigationControl(getInitialConfig());
 			_controller.addActionSelectionListener(new DialogContextListener(this));
-			((org.eclipse.swt.widgets.Control)_searchControl).setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, false));
+			((org.eclipse.swt.widgets.Control)_searchControl).setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
 			_searchControl.setSearchScopes(_controller.getScopes(), 0);
 			_searchControl.setSearchMode(true);
 			// The new-folder icon exists only when BrandingProvider.ewj is false. Otherwise
@@ -762,7 +763,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			_newFolderLabel = new org.eclipse.swt.widgets.Label(top, org.eclipse.swt.SWT.SHADOW_OUT);
 			setNewFolderIconEnabled(false);
 			((org.eclipse.swt.widgets.Control)_newFolderLabel).setToolTipText(SideBarMessages.SitesNewFolder);
-			((org.eclipse.swt.widgets.Control)_newFolderLabel).setLayoutData(new org.eclipse.swt.layout.GridData(3, 2, false, false));
+			((org.eclipse.swt.widgets.Control)_newFolderLabel).setLayoutData(new org.eclipse.swt.layout.GridData(org.eclipse.swt.layout.GridData.END, org.eclipse.swt.layout.GridData.CENTER, false, false));
 			((org.eclipse.swt.widgets.Control)_newFolderLabel).addMouseListener(new NewFolderMouseListener(this));
 		}
 

@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		private void createFolioPart(Composite parent)
 		{
 			Composite composite = new Composite(parent, SWT.NONE);
-			composite.setLayoutData(new GridData(4, 4, true, true));
+			composite.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			GridLayout gridLayout = new GridLayout(2, false);
 			// All margins are zeroed so the label and text line up with the workflow list above
 			// them.
@@ -36,9 +36,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			composite.setLayout(gridLayout);
 			_lblFolio = new Label(composite, SWT.NONE);
 			_lblFolio.setText(SideBarMessages.K2StartWorkflowDialogFolioLabel);
-			_lblFolio.setLayoutData(new GridData(1, 4, false, false));
+			_lblFolio.setLayoutData(new GridData(SWT.BEGINNING, SWT.FILL, false, false));
 			_txtFolio = new Text(composite, SWT.BORDER);
-			_txtFolio.setLayoutData(new GridData(4, 4, true, true));
+			_txtFolio.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			_txtFolio.setText(_viewModel.getSuggestedFolio());
 			_txtFolio.addModifyListener(new StartWorkflowDialog.FolioModifyListener(this));
 		}

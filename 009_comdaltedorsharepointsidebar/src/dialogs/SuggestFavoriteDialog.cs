@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// checkbox stack in the second.
 			composite.setLayout(new global::org.eclipse.swt.layout.GridLayout(2, false));
 			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(composite, global::org.eclipse.swt.SWT.NONE);
-			label.setLayoutData(new global::org.eclipse.swt.layout.GridData(1, 1, false, true, 1, 2));
+			label.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.BEGINNING,global::org.eclipse.swt. SWT.BEGINNING, false, true, 1, 2));
 			if (_isOfflineLocation)
 			{
 				// The offline and online variants use different 32-pixel icons.

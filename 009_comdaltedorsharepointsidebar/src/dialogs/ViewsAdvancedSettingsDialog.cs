@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             layout.marginRight = JUIUtil.scale(30);
             layout.verticalSpacing = JUIUtil.scale(10);
             container.setLayout(layout);
-            GridData layoutData = new GridData(1808);
+            GridData layoutData = new GridData(GridData.FILL_BOTH);
             ((Control)container).setLayoutData(layoutData);
             MnemonicsManager mnemonicsManager = new MnemonicsManager(Log);
             ViewsAdvancedSettingsDialog _sth = this;

@@ -288,7 +288,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 					label.setImage(FabricImages.more.getImage());
 					label.setToolTipText(SideBarMessages.HomeTreeViewClickForMoreActions);
 					label.addSelectionListener(new AllFavoritesSidebarTableProvider.MoreActionsDecorator.MoreActionsSelection(this, parent, item));
-					editor.horizontalAlignment = 131072;
+					editor.horizontalAlignment = SWT.RIGHT;
 					editor.minimumWidth = JUIUtil.scale(20);
 					JUIUtil.ensureDisposed(item, label);
 					editor.setEditor(label, item);

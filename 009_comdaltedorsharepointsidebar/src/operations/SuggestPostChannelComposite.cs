@@ -50,7 +50,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// shade.
 			Color color = new Color(Display.getCurrent(), 87, 89, 166);
 			Color color2 = new Color(Display.getCurrent(), 98, 100, 177);
-			setLayoutData(new GridData(4, 4, true, true));
+			setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			// Three columns with every margin and spacing at zero, so the colored button cell
 			// fills its area edge to edge.
 			GridLayout gridLayout = new GridLayout(3, false);
@@ -59,12 +59,12 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			setLayout(gridLayout);
 			Composite composite = new Composite(this, 16777224);
 			((Control)composite).setBackground(color);
-			((Control)composite).setLayoutData(new GridData(4, 4, true, true));
+			((Control)composite).setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			GridLayout gridLayout10 = new GridLayout(1, true);
 			gridLayout10.marginHeight = gridLayout10.marginWidth = gridLayout10.marginTop = gridLayout10.marginBottom = gridLayout10.verticalSpacing = gridLayout10.horizontalSpacing = 0;
 			composite.setLayout(gridLayout10);
 			CLabel cLabel = new CLabel(composite, SWT.CENTER | SWT.SHADOW_OUT);
-			GridData gridData = new GridData(4, 4, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData.heightHint = JUIUtil.scale(50);
 			((Control)cLabel).setLayoutData(gridData);
 			cLabel.setBackground(color);
@@ -80,13 +80,13 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			((Control)cLabel).addMouseTrackListener(hoverListener);
 			((Control)composite).addMouseTrackListener(hoverListener);
 			Composite composite2 = new Composite(this, SWT.NONE);
-			((Control)composite2).setLayoutData(new GridData(4, 4, true, true));
+			((Control)composite2).setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			GridLayout gridLayout17 = new GridLayout(2, true);
 			gridLayout17.marginHeight = gridLayout17.marginWidth = gridLayout17.marginTop = gridLayout17.marginBottom = gridLayout17.verticalSpacing = gridLayout17.horizontalSpacing = 0;
 			composite2.setLayout(gridLayout17);
 			Label iconLabel = new Label(composite2, SWT.NONE);
 			iconLabel.setImage(FabricImages.TeamsLogo16.getImage());
-			GridData gridData2 = new GridData(131072, 16777216, false, true);
+			GridData gridData2 = new GridData(SWT.RIGHT, SWT.CENTER, false, true);
 			((Control)iconLabel).setLayoutData(gridData2);
 			Color color3 = new Color(Display.getCurrent(), 38, 185, 100);
 			((Control)iconLabel).setForeground(color3);
@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			JUIUtil.ensureDisposed(this, color2);
 			JUIUtil.ensureDisposed(this, color3);
 			CLabel cLabel2 = new CLabel(composite2, 8388608);
-			GridData gridData3 = new GridData(16384, 16777216, true, true);
+			GridData gridData3 = new GridData(SWT.LEFT, SWT.CENTER, true, true);
 			gridData3.heightHint = 50;
 			((Control)cLabel2).setLayoutData(gridData3);
 			cLabel2.setText(JTextUtil.nullToEmpty(SideBarMessages.SuggestSendTeamsPostText));

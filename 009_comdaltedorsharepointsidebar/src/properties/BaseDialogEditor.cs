@@ -80,7 +80,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			this._contents.setMaxHeight(this._maxHeight);
 			Control control = base.createContents(this._contents);
 			// Fills the cell horizontally and centers the inner control vertically.
-			control.setLayoutData(new GridData(4, 16777216, true, true));
+			control.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, true));
 			return this._contents;
 		}
 

@@ -170,7 +170,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		protected internal override void renderPanelContents(Composite parent)
 		{
 			_userFilter = new Text(parent, SWT.SINGLE | SWT.BORDER);
-			((Control)_userFilter).setLayoutData(new GridData(4, 4, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
+			((Control)_userFilter).setLayoutData(new GridData(SWT.FILL, SWT.FILL, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
 			_origFG = ((Control)_userFilter).getForeground();
 			_origFont = ((Control)_userFilter).getFont();
 			_watermarkFG = JUIUtil.getGrayTextColor();
@@ -188,14 +188,14 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// remove() both tests and consumes the match, so the set ends up holding only
 				// values that no button shows.
 				_buttons[i].setSelection(valuesAsHashSet.remove(text));
-				((Control)_buttons[i]).setLayoutData(new GridData(4, 4, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
+				((Control)_buttons[i]).setLayoutData(new GridData(SWT.FILL, SWT.FILL, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
 			}
 			if (_desc.getFillInChoice())
 			{
 				_userDefinedChoice = new Button(parent, getButtonStyle(_desc.getFormat()));
 				_userDefinedChoice.setText(PropertyMessages.ChoiceDialogSpecifyValues);
 				_userDefinedValue = new Text(parent, SWT.BORDER);
-				((Control)_userDefinedValue).setLayoutData(new GridData(4, 4, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
+				((Control)_userDefinedValue).setLayoutData(new GridData(SWT.FILL, SWT.FILL, grabExcessHorizontalSpace: true, grabExcessVerticalSpace: false));
 				((Control)_userDefinedValue).setBounds(100, 50, 70, 20);
 				// A single leftover value is taken as the custom value; with zero or several
 				// leftovers the custom choice stays unchecked and empty.

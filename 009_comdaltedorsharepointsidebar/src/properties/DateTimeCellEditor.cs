@@ -73,7 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			this._calendarCombo = new CalendarCombo(this._container, 0, this.createSettings(), themedColorManager);
 
 			this._calendarCombo.getCombo().setForeground(this._initialFGColor);
-			this._calendarCombo.setLayoutData(new GridData(4, 4, true, true));
+			this._calendarCombo.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			this._calendarCombo.addCalendarListener(new DateTimeCellEditor.CalendarDateListener(this));
 			this._calendarCombo.addFocusListener(new DateTimeCellEditor.CalendarFocusAdapter(this, this._calendarCombo));
 			// Only one of Combo and CCombo is used to carry the accessible listener. The Combo is
@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			{
 				// Style 2048 is SWT.BORDER.
 				this._halfHrCombo = (this.is24hours() ? (TimePartCombo)new HalfHour24Combo(this._container, 2048, 0) : new HalfHour12Combo(this._container, 2048, 0));
-				this._halfHrCombo.setLayoutData(new GridData(4, 4, true, true));
+				this._halfHrCombo.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 				this._halfHrCombo.setEditable(true);
 				this._halfHrCombo.setText("");
 				PropertiesForm.showFrameAndFocus(this._halfHrCombo);

@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			Composite composite = new Composite(panel, SWT.NONE);
 			GridLayout layout = new GridLayout(3, false);
 			composite.setLayout(layout);
-			composite.setLayoutData(new GridData(4, 4, true, false));
+			composite.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 			// The base date controls take the first of the three grid columns, followed by the
 			// hour and minute combos.
 			base.renderPanelContents(composite);

@@ -101,12 +101,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			this.createCaption(this._panel, PropertyMessages.ModerationStatusComments);
 			Label label = new Label(this._panel, SWT.NONE);
 			label.setText(PropertyMessages.ModerationStatusCommentsDesc);
-			GridData layoutData = new GridData(4, 4, true, false);
+			GridData layoutData = new GridData(SWT.FILL, SWT.FILL, true, false);
 			((Control)label).setLayoutData((object)layoutData);
 			// Comments field text comes from the constructor; it fills the remaining space with a
 			// preferred height of 100.
 			this._txtComments = new Text(this._panel, SWT.MULTI | SWT.WRAP | SWT.BORDER | SWT.V_SCROLL);
-			GridData layoutData2 = new GridData(4, 4, true, true);
+			GridData layoutData2 = new GridData(SWT.FILL, SWT.FILL, true, true);
 			layoutData2.heightHint = 100;
 			((Control)this._txtComments).setLayoutData((object) layoutData2);
 			this._txtComments.setText(this._comments);
@@ -127,7 +127,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			Label label = (Label)((object)JUIUtil.setBoldFont((Control)((object) new Label(parent, SWT.NONE))));
 			label.setText(text);
-			GridData layoutData = new GridData(4, 4, true, true);
+			GridData layoutData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			// Keeps captions at least 15 pixels tall.
 			layoutData.minimumHeight = 15;
 			((Control)label).setLayoutData((object)layoutData);
@@ -295,9 +295,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			gridLayout.marginRight = JUIUtil.scale(5);
 			this._panel.setLayout((Layout)gridLayout);
 			GridData gridData = new GridData();
-			gridData.horizontalAlignment = 4;
+			gridData.horizontalAlignment = SWT.FILL;
 			gridData.grabExcessHorizontalSpace = true;
-			gridData.verticalAlignment = 4;
+			gridData.verticalAlignment = SWT.FILL;
 			gridData.grabExcessVerticalSpace = true;
 			this._panel.setLayoutData((object)gridData);
 			// The status group is built before the comments group, which fixes their order in the

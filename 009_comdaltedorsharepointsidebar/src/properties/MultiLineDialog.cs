@@ -59,9 +59,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			this._text = new Text(panel, SWT.MULTI | SWT.BORDER | SWT.H_SCROLL | SWT.V_SCROLL);
 			GridData layoutData = new GridData();
-			layoutData.horizontalAlignment = 4;
+			layoutData.horizontalAlignment = SWT.FILL;
 			layoutData.grabExcessHorizontalSpace = true;
-			layoutData.verticalAlignment = 4;
+			layoutData.verticalAlignment = SWT.FILL;
 			layoutData.grabExcessVerticalSpace = true;
 			((Control)this._text).setLayoutData((object)layoutData);
 			// A null value leaves the text field empty.

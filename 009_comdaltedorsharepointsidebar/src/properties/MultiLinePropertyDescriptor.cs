@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 return this.createTextControl(parent, propVal, true);
             }
             Browser b = new Browser(parent, 64);
-            GridData gd = new GridData(4, 4, true, false);
+            GridData gd = new GridData(SWT.FILL, SWT.FILL, true, false);
             b.setLayoutData(gd);
             string str = propVal.ToString();
             Image icon = FabricImages.__ndeb585e8fef89b243af704e9.getImage();

@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(1, false);
 			composite2.setLayout(gridLayout);
-			GridData gridData = new GridData(4, 1, true, false);
+			GridData gridData = new GridData(SWT.FILL, SWT.BEGINNING, true, false);
 			composite2.setLayoutData(gridData);
 			Label label = new Label(composite2, SWT.NONE);
 			// The prompt depends on whether the field accepts only persons or also groups.
@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void AddSeparator(Composite parent)
 		{
 			Label control = new Label(parent, 259);
-			control.setLayoutData(new GridData(4, 1, true, false));
+			control.setLayoutData(new GridData(SWT.FILL, SWT.BEGINNING, true, false));
 		}
 
 		protected internal virtual void CreateSearchPanel(Composite composite)
@@ -62,13 +62,13 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(3, false);
 			composite2.setLayout(gridLayout);
-			GridData gridData = new GridData(4, 1, true, false);
+			GridData gridData = new GridData(SWT.FILL, SWT.BEGINNING, true, false);
 			composite2.setLayoutData(gridData);
 			Label label = new Label(composite2, SWT.CENTER);
 			label.setText(PropertyMessages.PersonOrGroupFind);
-			label.setLayoutData(new GridData(1, 2, false, false));
+			label.setLayoutData(new GridData(SWT.BEGINNING, GridData.CENTER, false, false));
 			this._text = new Text(composite2, SWT.BORDER);
-			this._text.setLayoutData(new GridData(4, 4, true, true));
+			this._text.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			this._text.setBounds(100, 50, 70, 20);
 			JUIUtil.addKeyboardActivation(this._text, false, new PersonOrGroupDialog.SearchKeyAction(this));
 			this._searchBtn = new Button(composite2, SWT.PUSH);
@@ -90,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			Composite composite = new Composite(parent, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(1, false);
 			composite.setLayout(gridLayout);
-			GridData gridData = new GridData(4, 4, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			composite.setLayoutData(gridData);
 			int bit = 68352;
 			bool flag = this.isMultiUser();
@@ -101,7 +101,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			this._table = new Table(composite, bit);
 			this._table.setHeaderVisible(true);
 			this._table.setLinesVisible(false);
-			GridData gridData2 = new GridData(4, 4, true, true);
+			GridData gridData2 = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData2.heightHint = JUIUtil.scale(180);
 			gridData2.widthHint = JUIUtil.scale(500);
 			this._table.setLayoutData(gridData2);
@@ -118,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout gridLayout = new GridLayout(2, false);
 			composite2.setLayout(gridLayout);
-			GridData gridData = new GridData(4, 3, true, false);
+			GridData gridData = new GridData(SWT.FILL, GridData.END, true, false);
 			composite2.setLayoutData(gridData);
 			Button button = new Button(composite2, SWT.NONE);
 			this.setButtonLayoutData(button);
@@ -126,7 +126,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			button.addSelectionListener(new PersonOrGroupDialog.AddButtonListener(this));
 			this._resultTxt = new SelectedText(composite2, 2624);
 			this._resultTxt.setBackground(JUIUtil.getAppBackground());
-			this._resultTxt.setLayoutData(new GridData(4, 4, true, true));
+			this._resultTxt.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			this._resultTxt.setRemoveItemListener(new PersonOrGroupDialog.ResultRemoveListener(this));
 			this.FillTxtResult();
 		}

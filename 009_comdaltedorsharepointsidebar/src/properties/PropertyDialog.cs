@@ -135,14 +135,14 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				marginLeft = JUIUtil.scale(5),
 				marginRight = JUIUtil.scale(5)
 			});
-			((Control)composite).setLayoutData((global::System.Object)new GridData(1808));
+			((Control)composite).setLayoutData((global::System.Object)new GridData(GridData.FILL_BOTH));
 			var group = new Group(composite, SWT.SHADOW_IN);
-			var gridData = new GridData(1808);
+			var gridData = new GridData(GridData.FILL_BOTH);
 			if (_dockedGroup)
 			{
-				gridData.horizontalAlignment = 4;
+				gridData.horizontalAlignment = SWT.FILL;
 				gridData.grabExcessHorizontalSpace = true;
-				gridData.verticalAlignment = 4;
+				gridData.verticalAlignment = SWT.FILL;
 				gridData.grabExcessVerticalSpace = true;
 			}
 			((Control)group).setLayoutData((global::System.Object)gridData);
@@ -160,12 +160,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				var parenBase = !_big ? (Composite)scrollArea : (Composite)group;
 				var groupLayoutFlags = !this._big ? 4 : 4 | 768;
 				var composite2 = new Composite(parenBase, groupLayoutFlags);
-				var gridData2 = new GridData(1808);
+				var gridData2 = new GridData(GridData.FILL_BOTH);
 				if (_dockedGroup)
 				{
-					gridData2.horizontalAlignment = 4;
+					gridData2.horizontalAlignment = SWT.FILL;
 					gridData2.grabExcessHorizontalSpace = true;
-					gridData2.verticalAlignment = 4;
+					gridData2.verticalAlignment = SWT.FILL;
 					gridData2.grabExcessVerticalSpace = true;
 				}
 				((Control)composite2).setLayoutData((global::System.Object)gridData2);
@@ -192,7 +192,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 					// the content below its rendered size.
 					scrollArea.setMinWidth((global::System.Int32)size2.x);
 					scrollArea.setMinHeight((global::System.Int32)size2.y);
-					((Control)scrollArea).setLayoutData((global::System.Object)new GridData(1808));
+					((Control)scrollArea).setLayoutData((global::System.Object)new GridData(GridData.FILL_BOTH));
 					scrollArea.setLayout((Layout)new GridLayout(1, false));
 					scrollArea.setContent((Control)composite2);
 					((Widget)scrollArea).addListener(SWT.Resize, (Listener)new PropertyDialog.ScrollAreaResizeListener(this, scrollArea, vbar));

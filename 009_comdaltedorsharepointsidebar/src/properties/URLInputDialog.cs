@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			urlLabel.setLayoutData(data);
 			urlLabel.setFont(composite.getFont());
 			_urlText = new Text(composite, SWT.SINGLE | SWT.BORDER);
-			GridData data2 = new GridData(768);
+			GridData data2 = new GridData(GridData.FILL_HORIZONTAL);
 			data2.widthHint = base.convertHorizontalDLUsToPixels(300);
 			_urlText.setLayoutData(data2);
 
@@ -88,7 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			urlDescLabel.setLayoutData(data3);
 			urlDescLabel.setFont(composite.getFont());
 			_urlDescriptionText = new Text(composite, SWT.SINGLE | SWT.BORDER);
-			GridData data4 = new GridData(768);
+			GridData data4 = new GridData(GridData.FILL_HORIZONTAL);
 			data4.widthHint = base.convertHorizontalDLUsToPixels(300);
 			_urlDescriptionText.setLayoutData(data4);
 

@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
             this._actionsBar = new com.daltedor.common.controls.TightContainer(parent, SWT.NONE, 2, false, 2, 2);
             // Fills the width without growing vertically, so the browser panel below takes the
             // rest of the height.
-            this._actionsBar.setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
+            this._actionsBar.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, false));
             this._actionsBar.setBackground(com.daltedor.sharepoint.sidebar.Constants.getTabBackground());
             this._actionsBar.setBackgroundMode(2);
         }
@@ -115,13 +115,13 @@ namespace com.daltedor.sharepoint.sidebar.tabs {
         protected internal virtual void createBrowserPanel(org.eclipse.swt.widgets.Composite parent) {
             com.daltedor.common.controls.TightContainer container;
             container = new com.daltedor.common.controls.TightContainer(parent, SWT.NONE);
-            container.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+            container.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
             container.setBackground(com.daltedor.common.JUIUtil.getAppBackground());
             container.setBackgroundMode(2);
             // The browser panel is nested in an extra container so the hosted page sits inside a
             // frame with the app background.
             this._browserPanel = new com.daltedor.common.controls.TightContainer(container, SWT.NONE);
-            this._browserPanel.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+            this._browserPanel.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
             this._browserPanel.setBackground(com.daltedor.common.JUIUtil.getAppBackground());
             this._browserPanel.setBackgroundMode(2);
             // The tab passes itself twice, as the listener for both asynchronous and synchronous

@@ -31,17 +31,17 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// Style 0 and the shared GridData mirror the idle panel so both stacked panels fill
 			// the same space.
 			_loadingControl = new LoadingLabel(this, 0, _loadingText, animatedGif, nonAnimationImage);
-			_loadingControl.setLayoutData(new GridData(4, 4, true, false));
+			_loadingControl.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 		}
 
 		private void createTextPanel()
 		{
 			_idleControl = new Composite(this, SWT.NONE);
-			_idleControl.setLayoutData(new GridData(4, 4, true, false));
+			_idleControl.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 			_idleControl.setLayout(new GridLayout());
 			_idleLabel = new Label(_idleControl, SWT.NONE);
 			_idleLabel.setText(_idleText);
-			_idleLabel.setLayoutData(new GridData(4, 4, true, false));
+			_idleLabel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 			// The idle panel starts on top, so the animation is built but not running until
 			// showLoading.
 			_layout.topControl = _idleControl;

@@ -71,10 +71,10 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			JUIUtil.setCssClassName(this, "NavigationPanel");
 			this._controller = controller;
 			this._searchScopeImage = new Label(this, SWT.NONE);
-			this._searchScopeImage.setLayoutData(new GridData(1, 16777216, false, true));
+			this._searchScopeImage.setLayoutData(new GridData(SWT.BEGINNING, SWT.CENTER, false, true));
 			JUIUtil.setVisibleAndExclude(this._searchScopeImage, true);
 			this._editorPlaceHolder = new RedrawComposite(this, SWT.NONE);
-			this._editorPlaceHolder.setLayoutData(new GridData(4, 16777216, true, true));
+			this._editorPlaceHolder.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, true));
 			((GridData)this._editorPlaceHolder.getLayoutData()).heightHint = JUIUtil.getTextHeight(this._editorPlaceHolder) + java.lang.Math.max(18, JUIUtil.scale(3) * 2);
 			this._editorPlaceHolder.setLayout(new FillLayout());
 			this.createScopeDropDown(false);
@@ -267,7 +267,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		{
 			this._execute = new ClickableLabel(this, SWT.CENTER);
 			this.notifyFocusLost(this._execute);
-			GridData gridData = new GridData(16777224, 16777216, false, true);
+			GridData gridData = new GridData(SWT.END, SWT.CENTER, false, true);
 			gridData.widthHint = JUIUtil.scale(22);
 			gridData.heightHint = ((GridData) this._editorPlaceHolder.getLayoutData()).heightHint;
 			this._execute.setLayoutData(gridData);
@@ -298,7 +298,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			this._searchScopeContainer = new TightContainer(this, SWT.NONE, 2, false, 1, 1, 1, 1);
 			this.createCloseButton();
 			this._searchScopeContainer.addPaintListener(new SearchPanel.ScopeContainerPainter(this));
-			this._searchScopeContainer.setLayoutData(new GridData(4, 16777216, false, false));
+			this._searchScopeContainer.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, false, false));
 			JUIUtil.setCssClassName(this._searchScopeContainer, "NavigationPanel");
 			this._scope = new ToolBarManager(8388608);
 			this._scopeMenuProvider = new DropMenuExtProviderAction(16, new SearchPanel.ScopesActionProvider(this));
@@ -312,7 +312,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			JUIUtil.safeDispose(this._scope.getControl());
 			JUIUtil.setCssClassName(this._scope.createControl(this._searchScopeContainer), "NavigationPanelToolbar");
 			this.notifyFocusLost(this._scope.getControl());
-			GridData gridData = new GridData(16777224, 16777216, true, false);
+			GridData gridData = new GridData(SWT.END, SWT.CENTER, true, false);
 			gridData.horizontalIndent = 2;
 			this._scope.getControl().setLayoutData(gridData);
 			this._scope.getControl().addKeyListener(new SearchPanel.ScopeKeyListener(this));
@@ -323,7 +323,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			this._close = new DisablingSupportedLabel(this._searchScopeContainer, FabricImages.__n6e8ee536338656e5b70bb81d);
 			JUIUtil.setCssClassName(this._close, "NavigationPanel");
 			this.notifyFocusLost(this._close);
-			this._close.setLayoutData(new GridData(4, 16777216, false, false));
+			this._close.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, false, false));
 			this._close.addSelectionListener(new SearchPanel.CloseSelectionListener(this));
 			this._close.setToolTipText(SideBarMessages.Clear);
 		}

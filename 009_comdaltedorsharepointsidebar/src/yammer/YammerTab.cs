@@ -8,6 +8,7 @@ using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.sharepoint.sidebar.tabs;
 using com.daltedor.sharepoint.sidebar.toolkit;
+using org.eclipse.swt;
 
 namespace com.daltedor.sharepoint.sidebar.yammer
 {
@@ -59,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 		private void createGroupFilter()
 		{
 			_coolBar = new SidebarCoolBar(_actionsBar, true);
-			_coolBar.setLayoutData(new org.eclipse.swt.layout.GridData(16384, 16777216, false, false));
+			_coolBar.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.LEFT, SWT.CENTER, false, false));
 			_groupSelectButton = new DropMenuSingleButtonAction(4, new GroupActionsProvider(this, new org.eclipse.jface.action.IAction[0]));
 			_groupSelectButton.setToolTipText(Messages.YammerTab_Groups);
 			_groupSelectButton.setImageDescriptor(FabricImages.Group.getDescriptor());
@@ -67,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 			_coolBar.getToolBarManager().add(new org.eclipse.jface.action.ActionContributionItem(_groupSelectButton));
 			_coolBar.update();
 			_selectedGroupLabel = new org.eclipse.swt.widgets.Label(_actionsBar, org.eclipse.swt.SWT.NONE);
-			_selectedGroupLabel.setLayoutData(new org.eclipse.swt.layout.GridData(4, 16777216, true, false));
+			_selectedGroupLabel.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.CENTER, true, false));
 		}
 
 		/// <summary>

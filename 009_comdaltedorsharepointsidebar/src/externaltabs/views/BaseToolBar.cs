@@ -99,7 +99,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 				return;
 			}
 			_toolBar = new ToolBar(_tabFolderComposite, 8388608 | _style);
-			GridData data = new GridData(4, 1, true, false);
+			GridData data = new GridData(SWT.FILL, SWT.BEGINNING, true, false);
 			_toolBar.setLayoutData(data);
 			_toolBar.moveAbove(null);
 			repaint(false);

@@ -91,7 +91,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			// scheduled delay and stops if the view is no longer active.
 			this._filterHelper = new FilterRefreshHelper(new BaseView.FilterTarget(this));
 			this._resultsContainer = new TightContainer(parent, SWT.NONE);
-			this._resultsContainer.setLayoutData(new GridData(4, 4, true, true));
+			this._resultsContainer.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			this._resultsContainer.setBackground(JUIUtil.getAppBackground());
 			this._resultsContainer.setBackgroundMode(2);
 			// Starts empty so the first compare in onFilterModified and onActivate has a non-null
@@ -146,7 +146,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			this._pagingControl = new PagingControl(this._resultsContainer, SWT.NONE);
 			this._pagingControl.setBackground(Constants.getTabBackground());
 			this._pagingControl.addPaintListener(new BaseView.PagerBorderPainter(this));
-			GridData gridData = new GridData(4, 1024, true, false);
+			GridData gridData = new GridData(SWT.FILL, SWT.BOTTOM, true, false);
 			this._pagingControl.setLayoutData(gridData);
 			this._pagingControl.addSelectionListener(new BaseView.ShowMoreListener(this));
 		}
@@ -525,11 +525,11 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			// The status panel starts hidden and excluded from layout, so it takes no space until
 			// a message is shown.
 			this._statusPanel = new TightContainer(parent, SWT.NONE, 1, 10, 10);
-			GridData gridData = new GridData(4, 128, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.TOP, true, true);
 			this._statusPanel.setLayoutData(gridData);
 			JUIUtil.setVisibleAndExclude(this._statusPanel, false);
 			this._statusLabel = new StyledLabel(this._statusPanel, SWT.WRAP);
-			this._statusLabel.setLayoutData(new GridData(4, 4, true, true));
+			this._statusLabel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			this.setStatusFont();
 		}
 

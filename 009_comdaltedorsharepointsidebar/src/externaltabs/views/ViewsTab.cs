@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.externaltabs.views
 			container.setBackground(com.daltedor.sharepoint.sidebar.Constants.getTabBackground());
 			_actionsManager = new com.daltedor.sharepoint.sidebar.externaltabs.actions.ActionsManager(container);
 			_viewsParent = new Composite(container, SWT.NONE);
-			_viewsParent.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+			_viewsParent.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
 			_viewsParent.setLayout(new StackLayout());
 			return container;
 		}

@@ -383,7 +383,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 Label nameLabel = new Label(container, SWT.NONE);
                 nameLabel.setText(SideBarMessages.CreateView_Name);
                 Text nameText = new Text(container, SWT.BORDER);
-                GridData gridData = new GridData(4, -1, true, false);
+                GridData gridData = new GridData(SWT.FILL, -1, true, false);
                 // The minimum width is scaled for the display.
                 gridData.minimumWidth = JUIUtil.scale(400);
                 Color defaultTextColor = nameText.getForeground();

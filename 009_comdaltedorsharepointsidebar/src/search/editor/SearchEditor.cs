@@ -71,7 +71,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			// The text box must exist before the helpers below, since each one attaches listeners
 			// to it.
 			_textBox = new StyledTextWithPopupMenu(this, SWT.SINGLE);
-			_textBox.setLayoutData(new GridData(4, 2, true, true));
+			_textBox.setLayoutData(new GridData(SWT.FILL, GridData.CENTER, true, true));
 			IFancyPopupListTheme iFancyPopupListTheme = _config.getTheme();
 			setBackground(iFancyPopupListTheme.getColor(IFancyPopupListTheme.Colors.EditorBackground));
 			_watermarkHelper = new WatermarkHelper(this, config.getWatermark());

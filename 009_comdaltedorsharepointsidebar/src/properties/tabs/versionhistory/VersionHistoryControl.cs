@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 			com.daltedor.common.JUIUtil.syncExec(new EnsureDisposedRunnable(this));
 		}
 
-		public VersionHistoryControl(org.eclipse.swt.widgets.Composite arg0, com.daltedor.sharepoint.view.DocumentItem viewItem, SideBarViewPart sidebar)  : base(arg0, 0)
+		public VersionHistoryControl(org.eclipse.swt.widgets.Composite arg0, com.daltedor.sharepoint.view.DocumentItem viewItem, SideBarViewPart sidebar)  : base(arg0, org.eclipse.swt.SWT.NONE)
 		{
 			_parent = new com.daltedor.common.controls.TightContainer(this, org.eclipse.swt.SWT.BORDER);
 			_parent.setLayoutData(new org.eclipse.swt.layout.GridData(org.eclipse.swt.layout.GridData.FILL, org.eclipse.swt.layout.GridData.FILL, true, true));
