@@ -67,7 +67,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 
 			_headerText = new global::org.eclipse.swt.widgets.Text(composite, global::org.eclipse.swt.SWT.SINGLE | global::org.eclipse.swt.SWT.BORDER);
 			_headerText.setText(_headerValue);
-			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(768);
+			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.layout.GridData.FILL_HORIZONTAL);
 			gridData.widthHint = global::com.daltedor.common.JUIUtil.scale(300);
 			_headerText.setLayoutData(gridData);
 			_headerText.setFont(font);
@@ -80,7 +80,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			_fieldsText.setText(_fieldsValue);
 			// SWT layout data must not be shared between controls, so the second text gets its own
 			// GridData.
-			gridData = new global::org.eclipse.swt.layout.GridData(768);
+			gridData = new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.layout.GridData.FILL_HORIZONTAL);
 			gridData.widthHint = global::com.daltedor.common.JUIUtil.scale(300);
 			_fieldsText.setLayoutData(gridData);
 			_fieldsText.setFont(font);

@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			layout.marginWidth = 0;
 			layout.marginHeight = 0;
 			folderPicker.setLayout(layout);
-			folderPicker.setLayoutData(new GridData(4, 4, true, true));
+			folderPicker.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			_explorer = new SharepointFolderExplorer(folderPicker, _provider);
 			_explorer.addListener((SharepointExplorerListener)this);
 			GridData gridData = new GridData();
@@ -116,8 +116,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			gridData.grabExcessHorizontalSpace = true;
 			gridData.minimumHeight = JUIUtil.scale(250);
 			gridData.minimumWidth = JUIUtil.scale(340);
-			gridData.horizontalAlignment = 4;
-			gridData.verticalAlignment = 4;
+			gridData.horizontalAlignment = SWT.FILL;
+			gridData.verticalAlignment = SWT.FILL;
 			_explorer.setLayoutData(gridData);
 			// When the checkbox is not created, _saveAsDefault is never updated by this dialog.
 			if (_showSaveAsDefault && !JUIUtil.EMBEDDED_WINDOW)

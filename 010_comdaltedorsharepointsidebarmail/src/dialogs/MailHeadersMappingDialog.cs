@@ -295,8 +295,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			layoutData.grabExcessHorizontalSpace = true;
 			layoutData.minimumHeight = JUIUtil.scale(177);
 			layoutData.minimumWidth = JUIUtil.scale(300);
-			layoutData.horizontalAlignment = 4;
-			layoutData.verticalAlignment = 4;
+			layoutData.horizontalAlignment = SWT.FILL;
+			layoutData.verticalAlignment = SWT.FILL;
 			_mappingTable.setLayoutData(layoutData);
 			Composite composite2 = new Composite(composite, SWT.NONE);
 			GridLayout layout2 = new GridLayout();
@@ -306,9 +306,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			layout2.marginRight = 0;
 			layout2.verticalSpacing = JUIUtil.scale(10);
 			composite2.setLayout(layout2);
-			GridData layoutData2 = new GridData(4, 128, true, true);
+			GridData layoutData2 = new GridData(SWT.FILL, SWT.TOP, true, true);
 			composite2.setLayoutData(layoutData2);
-			GridData layoutData3 = new GridData(4, 4, true, true);
+			GridData layoutData3 = new GridData(SWT.FILL, SWT.FILL, true, true);
 			layoutData3.widthHint = JUIUtil.scale(80);
 			// In an embedded window there are no Add or Remove buttons, so _btnRemove stays null;
 			// the selection listener checks for that.

@@ -152,7 +152,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
                 button4.addSelectionListener(selectionListener);
             }
             this._textDomains = new Text(composite, SWT.BORDER);
-            GridData gridData = new GridData(4, -1, true, false);
+            GridData gridData = new GridData(SWT.FILL, -1, true, false);
             gridData.minimumWidth = JUIUtil.scale(400);
             this._textDomains.setLayoutData(gridData);
             this._textDomains.addModifyListener(new SaveAttachmentsOptionsDialog.DomainsModifyListener(this));

@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		private void createSharingControls(Composite parent, MnemonicsManager mnemonicsManager)
 		{
 			TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 1, true, 5, 60);
-			tightContainer.setLayoutData(new GridData(4, 4, true, true));
+			tightContainer.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			tightContainer.setVerticalSpacing(5);
 			if (_showPublicOption)
 			{
@@ -48,14 +48,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				label.setText(ShareDialogMessages.ShareFilesDialog_ShareWith + ":");
 			}
 			TightContainer tightContainer2 = new TightContainer(tightContainer, SWT.NONE, 2, false, 0, 0);
-			tightContainer2.setLayoutData(new GridData(4, 4, true, true));
+			tightContainer2.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			tightContainer2.setHorizontalSpacing(5);
 			if (_showPublicOption)
 			{
 				_recipientsRadio = new Button(tightContainer2, SWT.RADIO);
 				_recipientsRadio.addSelectionListener(new RecipientsSelectionListener(this));
 				_recipientsRadio.setText(mnemonicsManager.assign(ShareDialogMessages.ShareFilesDialog_Recipients));
-				GridData gridData = new GridData(16384, 4, false, true);
+				GridData gridData = new GridData(SWT.LEFT, SWT.FILL, false, true);
 				gridData.verticalIndent = 1;
 				_recipientsRadio.setLayoutData(gridData);
 				_recipientsRadio.setSelection(true);
@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			if (_showPublicOption)
 			{
 				_publicVisibilityRadio = new Button(tightContainer2, SWT.RADIO);
-				GridData gridData2 = new GridData(16384, -1, false, false);
+				GridData gridData2 = new GridData(SWT.LEFT, -1, false, false);
 				// Spans both columns so it sits on its own row below the radio and combo.
 				gridData2.horizontalSpan = 2;
 				_publicVisibilityRadio.setLayoutData(gridData2);
@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		private void createRememberMyChoseCheckbox(Composite parent, MnemonicsManager mnemonicsManage)
 		{
 			TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 1, true, 5, 60);
-			tightContainer.setLayoutData(new GridData(4, 4, true, true));
+			tightContainer.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			Button button = new Button(tightContainer, SWT.CHECK);
 			button.setText(DialogMessages.DocumentPublishingDialogRememberMyChoice);
 			button.addSelectionListener(new RememberMyChoseSelectionListener(this, button));
@@ -147,7 +147,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			if (!JTextUtil.IsNullOrEmpty(_unresolvedNames))
 			{
 				CollapsibleWarning collapsibleWarning = new CollapsibleWarning(parent, 0, _model.getUnresolvedPeopleMessage(), _unresolvedNames, true);
-				GridData gridData = new GridData(4, 4, true, true);
+				GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 				// Scaled so the warning keeps the same apparent width on high-DPI displays.
 				gridData.widthHint = JUIUtil.scale(500);
 				collapsibleWarning.setLayoutData(gridData);

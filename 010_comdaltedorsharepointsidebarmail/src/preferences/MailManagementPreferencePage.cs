@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 				global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
 				gridLayout.numColumns = 1;
 				composite2.setLayout(gridLayout);
-				((Control)composite2).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 128, true, false));
+				((Control)composite2).setLayoutData(new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.TOP, true, false));
 				MnemonicsManager mnemonicsManager = new MnemonicsManager(Log);
 				bool locationsEnabled = _config.areLocationsEnabled();
 				// In an embedded window, only the attachment location and general groups are
@@ -234,7 +234,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			int enabled = ((enable ? 1 : 0) != 0) ? 1 : 0;
 			// Shared by the Edit and Clear buttons, so both get the same 90-pixel width hint,
 			// scaled.
-			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(4, 4, false, true);
+			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, false, true);
 			global::org.eclipse.swt.widgets.Group group = new global::org.eclipse.swt.widgets.Group(parent, SWT.NONE);
 			group.setText(MailPreferenceMessages.MailManagementMessagesPathTitle);
 			global::org.eclipse.swt.layout.GridLayout gridLayout = new global::org.eclipse.swt.layout.GridLayout();
@@ -244,11 +244,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			gridLayout.horizontalSpacing = JUIUtil.scale(5);
 			gridLayout.verticalSpacing = JUIUtil.scale(10);
 			group.setLayout(gridLayout);
-			((Control)group).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 4, true, false));
+			((Control)group).setLayoutData(new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
 			// Read-only text. The path can change only through the Edit and Clear buttons.
 			global::org.eclipse.swt.widgets.Text text = new global::org.eclipse.swt.widgets.Text(group, SWT.BORDER);
 			text.setEditable(false);
-			global::org.eclipse.swt.layout.GridData layoutData = new global::org.eclipse.swt.layout.GridData(4, 4, true, false);
+			global::org.eclipse.swt.layout.GridData layoutData = new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false);
 			layoutData.horizontalIndent = JUIUtil.scale(20);
 			layoutData.minimumWidth = JUIUtil.scale(340);
 			((Control)text).setLayoutData(layoutData);
@@ -259,7 +259,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			int editEnabled = ((enabled == 0 || _config.isDefaultMailPathReadOnly()) ? 0 : 1);
 			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			gridData.widthHint = JUIUtil.scale(90);
-			gridData.horizontalAlignment = 1;
+			gridData.horizontalAlignment = SWT.BEGINNING;
 			((Control)button).setLayoutData(gridData);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementMessagesPathEdit));
 			((Control)button).setEnabled(0 != editEnabled);
@@ -295,13 +295,13 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			gridLayout.horizontalSpacing = 5;
 			gridLayout.verticalSpacing = 10;
 			group.setLayout(gridLayout);
-			((Control)group).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 4, true, false));
+			((Control)group).setLayoutData(new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
 			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(group, SWT.NONE);
-			global::org.eclipse.swt.layout.GridData layoutData = new global::org.eclipse.swt.layout.GridData(4, 4, true, true);
+			global::org.eclipse.swt.layout.GridData layoutData = new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
 			layoutData.horizontalSpan = 3;
 			((Control)label).setLayoutData(layoutData);
 			label.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsDefaultAction));
-			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(4, 4, true, true);
+			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData.horizontalSpan = 3;
 			gridData.horizontalIndent = 20;
 			// Values 0, 1 and 2 match the three radio buttons below. Any other stored value leaves
@@ -330,7 +330,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			button3.addSelectionListener((SelectionListener)new ButtonSelectionListener(this, 2));
 			((Control)button3).setEnabled(0 != actionEnabled);
 			global::org.eclipse.swt.widgets.Label label2 = new global::org.eclipse.swt.widgets.Label(group, SWT.NONE);
-			global::org.eclipse.swt.layout.GridData gridData2 = new global::org.eclipse.swt.layout.GridData(4, 4, true, true);
+			global::org.eclipse.swt.layout.GridData gridData2 = new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData2.horizontalSpan = 3;
 			gridData2.verticalSpan = 3;
 			gridData2.verticalIndent = JUIUtil.scale(10);
@@ -338,7 +338,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			label2.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsPathText));
 			// Read-only text. The path can change only through the Edit and Clear buttons.
 			global::org.eclipse.swt.widgets.Text text = new global::org.eclipse.swt.widgets.Text(group, SWT.BORDER);
-			global::org.eclipse.swt.layout.GridData gridData3 = new global::org.eclipse.swt.layout.GridData(4, 4, true, false);
+			global::org.eclipse.swt.layout.GridData gridData3 = new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false);
 			gridData3.horizontalIndent = JUIUtil.scale(20);
 			gridData3.minimumWidth = JUIUtil.scale(340);
 			text.setEditable(false);
@@ -349,9 +349,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			// isn't read-only.
 			int editEnabled = ((enabled == 0 || _config.isDefaultAttachmentsPathReadOnly()) ? 0 : 1);
 			global::org.eclipse.swt.widgets.Button button4 = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
-			global::org.eclipse.swt.layout.GridData gridData4 = new global::org.eclipse.swt.layout.GridData(16384, 16777216, false, true);
+			global::org.eclipse.swt.layout.GridData gridData4 = new global::org.eclipse.swt.layout.GridData(SWT.LEFT, SWT.CENTER, false, true);
 			gridData4.widthHint = JUIUtil.scale(90);
-			gridData4.horizontalAlignment = 1;
+			gridData4.horizontalAlignment = SWT.BEGINNING;
 			((Control)button4).setLayoutData(gridData4);
 			button4.setText(mnemonicsManager.assign(MailPreferenceMessages.MailManagementAttachmentsPathEdit));
 			((Control)button4).setEnabled(0 != editEnabled);
@@ -375,12 +375,12 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			gridLayout.marginWidth = 10;
 			gridLayout.numColumns = 2;
 			((Composite)group).setLayout(gridLayout);
-			((Control)group).setLayoutData(new GridData(4, 4, true, false));
+			((Control)group).setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 			// Check-box style. It starts from the stored unique-name setting and is disabled when
 			// that setting is read-only.
 			_uniqeKey = new Button((Composite)group, SWT.CHECK);
 			_uniqeKey.setText(MailPreferenceMessages.GeneralPrefrencesCheckBoxUniqeEmailName);
-			GridData gridData = new GridData(4, 4, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			gridData.horizontalSpan = 2;
 			((Control)_uniqeKey).setLayoutData(gridData);
 			_uniqeKey.setSelection(EmailConfiguration2.UniqueEmailName.isTrue());
@@ -405,16 +405,16 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			gridLayout.marginWidth = JUIUtil.scale(10);
 			gridLayout.numColumns = 2;
 			((Composite)group).setLayout(gridLayout);
-			((Control)group).setLayoutData(new GridData(4, 4, true, false));
+			((Control)group).setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(group, SWT.NONE);
-			((Control)label).setLayoutData(new global::org.eclipse.swt.layout.GridData(4, 4, true, true));
+			((Control)label).setLayoutData(new global::org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
 			label.setText(MailPreferenceMessages.MailPrefrencesButtonText);
 			global::org.eclipse.swt.widgets.Button button = new global::org.eclipse.swt.widgets.Button(group, SWT.NONE);
 			button.setText(mnemonicsManager.assign(MailPreferenceMessages.MailPrefrencesButtonTitle));
-			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(16384, 1024, true, false);
+			global::org.eclipse.swt.layout.GridData gridData = new global::org.eclipse.swt.layout.GridData(SWT.LEFT, SWT.BOTTOM, true, false);
 			gridData.widthHint = JUIUtil.scale(90);
-			gridData.horizontalAlignment = 16777224;
-			gridData.verticalAlignment = 16777216;
+			gridData.horizontalAlignment = SWT.END;
+			gridData.verticalAlignment = SWT.CENTER;
 			((Control)button).setLayoutData(gridData);
 			button.addSelectionListener(new MailHeadersButtonListener(this));
 		}
