@@ -327,12 +327,12 @@ namespace com.daltedor.sharepoint.social.dialogs {
 
         private void createShowToArea(Composite parent, MnemonicsManager mnemonicsManager) {
             TightContainer tightContainer = new TightContainer(parent, SWT.NONE, 2, false, 0, 0);
-            tightContainer.setLayoutData(new GridData(4, 16777216, true, false));
+            tightContainer.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
             this.createCaption(tightContainer, Messages.CooleaguesDialogShowTo, mnemonicsManager);
             TightContainer tightContainer2 = new TightContainer(tightContainer, SWT.NONE, 1, 0, 10);
-            tightContainer2.setLayoutData(new GridData(4, 16777216, true, false));
+            tightContainer2.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
             this._showToCombo = new Combo(tightContainer2, SWT.READ_ONLY);
-            this._showToCombo.setLayoutData(new GridData(4, 16777216, true, false));
+            this._showToCombo.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
             // The item order defines the privacy values. The index of the chosen entry is stored
             // as the privacy (0 Everyone to 4 Only me), and a stored privacy is read back as an
             // index. Only the wording of the third entry changes between server types, not its
@@ -359,7 +359,7 @@ namespace com.daltedor.sharepoint.social.dialogs {
 
         private void createSeparator(Composite parent) {
             Label label2 = new Label(parent, SWT.SEPARATOR | SWT.HORIZONTAL);
-            label2.setLayoutData(new GridData(4, 4, true, true));
+            label2.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
         }
 
         internal class NewGroupKeyListener : KeyAdapter {
@@ -421,14 +421,14 @@ namespace com.daltedor.sharepoint.social.dialogs {
             label.setToolTipText(Messages.CooleaguesDialogLoadingGroups);
             label.setFont(JUIUtil.getItalicFont());
             TightContainer composite3 = new TightContainer(parent, SWT.NONE, 1, 0, 10);
-            composite3.setLayoutData(new GridData(4, 16777216, true, false));
+            composite3.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
             this._existingGroupButton = new Button(composite3, SWT.RADIO);
             this._existingGroupButton.setText(mnemonicsManager.assign(Messages.CooleaguesDialogEcistingGroups));
             // The existing-group radio and combo stay disabled until the groups have loaded.
             this._existingGroupButton.setEnabled(false);
             this._groupsCombo = new Combo(composite3, SWT.READ_ONLY);
             this._groupsCombo.setEnabled(false);
-            this._groupsCombo.setLayoutData(new GridData(4, 16777216, true, false));
+            this._groupsCombo.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
             // The load starts before the new-group button and text below are created.
             // PopulateGroupsRunnable uses both, so it must not run until this method has finished.
             new AddEditColleagueDialog.LoadGroupsOperation(this, "", composite3, animatedLabel, label).start();
@@ -442,7 +442,7 @@ namespace com.daltedor.sharepoint.social.dialogs {
             // New group names are limited to 50 characters.
             this._newGroup.setTextLimit(50);
             this._newGroup.setEnabled(false);
-            this._newGroup.setLayoutData(new GridData(4, 16777216, true, false));
+            this._newGroup.setLayoutData(new GridData(SWT.FILL, SWT.CENTER, true, false));
             this._newGroup.addKeyListener(new AddEditColleagueDialog.NewGroupKeyListener(this));
             this._existingGroupButton.addSelectionListener(new AddEditColleagueDialog.ExistingGroupSelectionListener(this));
         }

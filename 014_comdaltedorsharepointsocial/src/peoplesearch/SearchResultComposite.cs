@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.social.peoplesearch
 		/// </summary>
 		/// <param name="parent"> widget's parent. </param>
 		/// <param name="profile"> profile of the found person </param>
-		public SearchResultComposite(org.eclipse.swt.widgets.Composite parent, UserProfile2 profile) : base(parent, 0)
+		public SearchResultComposite(org.eclipse.swt.widgets.Composite parent, UserProfile2 profile) : base(parent, org.eclipse.swt.SWT.NONE)
 		{
 			BaseBizCard summary = PeopleSelectionProfileComposite.createSummaryComposite(this, new UserSelectionInfo(profile), true, null);
 			summary.setLayoutData(new org.eclipse.swt.layout.GridData(org.eclipse.swt.SWT.FILL, org.eclipse.swt.SWT.FILL, true, true));

@@ -262,7 +262,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			this._titleControl = this.createTitleComposite(this._fullviewWrap);
 			if (this.setTitleLayoutData())
 			{
-				this._titleControl.setLayoutData(new GridData(4, 1, true, false));
+				this._titleControl.setLayoutData(new GridData(SWT.FILL, SWT.BEGINNING, true, false));
 			}
 			// The loading indicator is a sibling of the content container in the stack, so
 			// setTopControl can switch between them.

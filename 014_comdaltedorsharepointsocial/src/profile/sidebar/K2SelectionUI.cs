@@ -323,15 +323,15 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			// create the K2 logo
 			Label k2logo = new Label(composite, 1);
 			k2logo.setImage(SocialImages.getImage("K2_icon"));
-			k2logo.setLayoutData(new GridData(1, 4, false, true));
+			k2logo.setLayoutData(new GridData(SWT.BEGINNING, SWT.FILL, false, true));
 
 			// create the toolbar title for the K2 task
 			_k2Title = new K2TitleComposite(this, composite, 0);
-			_k2Title.setLayoutData(new GridData(4, 4, true, true));
+			_k2Title.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 
 			// view-status button
 			_btnSize = createImageButton(composite, FabricImages.View30.getImage(), SIZE_ICON_FULL_HEIGHT);
-			_btnSize.setLayoutData(new GridData(3, 4, false, true));
+			_btnSize.setLayoutData(new GridData(GridData.END, SWT.FILL, false, true));
 			return composite;
 		}
 
@@ -387,17 +387,17 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 			internal K2SelectionUI _owner;
 
-			public K2FullComposite(K2SelectionUI ksui, Composite parent) : base(parent, 0)
+			public K2FullComposite(K2SelectionUI ksui, Composite parent) : base(parent, SWT.NONE)
 			{
 				_owner = ksui;
 
 				setLayout(new GridLayout());
-				setLayoutData(new GridData(4, 4, true, true));
+				setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 
 				toolkit = new FormToolkit(getDisplay());
 				form = toolkit.createForm(this);
 				toolkit.paintBordersFor(form.getBody());
-				form.setLayoutData(new GridData(4, 4, true, true));
+				form.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 
 				GridLayout gl_form = new GridLayout();
 				gl_form.marginTop = 5;
@@ -435,7 +435,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			private void createBody()
 			{
 				Label separator = toolkit.createSeparator(form.getBody(), 1);
-				GridData separatorData = new GridData(1040);
+				GridData separatorData = new GridData(GridData.FILL_VERTICAL);
 				separatorData.verticalSpan = 3;
 				separatorData.grabExcessHorizontalSpace = false;
 				separatorData.horizontalIndent = 0;
@@ -445,13 +445,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				_lblProccessName = new StyledLabel(form.getBody(), 524289);
 				_lblProccessName.setText(SideBarMessages.ProcessHeader);
 				_lblProccessName.setCursor(null);
-				_lblProccessName.setLayoutData(new GridData(768));
+				_lblProccessName.setLayoutData(new GridData(GridData.FILL_HORIZONTAL));
 				addFocusListener(_lblProccessName);
 
 				// start date
 				_lblTime = new StyledLabel(form.getBody(), 524289);
 				_lblTime.setText(SideBarMessages.StartDateHeader);
-				_lblTime.setLayoutData(new GridData(768));
+				_lblTime.setLayoutData(new GridData(GridData.FILL_HORIZONTAL));
 				addFocusListener(_lblTime);
 
 				// link to the workflow view
@@ -459,13 +459,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				// The default link color is captured before anything changes it, so
 				// setEnableHyperLink can restore it.
 				DefaultHyperlinkForground = _hlnkShowWorkflow.getForeground();
-				_hlnkShowWorkflow.setLayoutData(new GridData(1040));
+				_hlnkShowWorkflow.setLayoutData(new GridData(GridData.FILL_VERTICAL));
 				_hlnkShowWorkflow.addHyperlinkListener(new ShowWorkflowLinkListener(this));
 
 				// status
 				_lblStatus = new StyledLabel(form.getBody(), 524289);
 				_lblStatus.setText(SideBarMessages.StatusHeader);
-				_lblStatus.setLayoutData(new GridData(768));
+				_lblStatus.setLayoutData(new GridData(GridData.FILL_HORIZONTAL));
 				addFocusListener(_lblStatus);
 
 				createActionsPanel();
@@ -520,7 +520,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 			private void createActionsPanel()
 			{
 				Composite actionsPanel = toolkit.createComposite(form.getBody());
-				GridData actionsPanelData = new GridData(1, 2, true, false);
+				GridData actionsPanelData = new GridData(SWT.BEGINNING, GridData.CENTER, true, false);
 				actionsPanelData.horizontalIndent = 0;
 				actionsPanelData.horizontalSpan = 2;
 				actionsPanel.setLayoutData(actionsPanelData);

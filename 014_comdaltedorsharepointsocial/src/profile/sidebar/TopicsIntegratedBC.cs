@@ -63,7 +63,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             : base(parent, style, wrap, openMinimized)
         {
             _collage = new TopicsCollageTab(this, sidebar, _fullviewWrap, 0, ((BaseConfigurationElement)SocialConfiguration.TopicsCardUrl).getValue(), allowInitialNavigation);
-            _collage.getControl().setLayoutData(new GridData(4, 4, true, true));
+            _collage.getControl().setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
             addControlListener(new TopicsIntegratedBC_3(this));
             addDisposeListener(new TopicsIntegratedBC_4(this));
             setColors();
@@ -139,16 +139,16 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
         protected internal override Composite createTitleComposite(Composite parent)
         {
             TightContainer titleCompo = new TightContainer(parent, SWT.NONE, 3, false, 0, 0);
-            GridData titleContainerLayoutData = new GridData(4, 16777216, true, false);
+            GridData titleContainerLayoutData = new GridData(SWT.FILL, SWT.CENTER, true, false);
             titleContainerLayoutData.heightHint = JUIUtil.scaleRaw(50);
             titleCompo.setLayoutData(titleContainerLayoutData);
             _icon = new Label(titleCompo, SWT.NONE);
-            GridData iconLayoutData = new GridData(16384, 16777216, false, true);
+            GridData iconLayoutData = new GridData(SWT.LEFT, SWT.CENTER, false, true);
             iconLayoutData.horizontalIndent = JUIUtil.scaleRaw(7);
             _icon.setLayoutData(iconLayoutData);
             // 0x40 is SWT.WRAP, letting the title take the two lines given to the ellipsis.
             _title = new StyledText(titleCompo, 0 | 0x40);
-            GridData titleLayoutData = new GridData(4, 16777216, true, true);
+            GridData titleLayoutData = new GridData(SWT.FILL, SWT.CENTER, true, true);
             titleLayoutData.horizontalIndent = JUIUtil.scaleRaw(5);
             _title.setLayoutData(titleLayoutData);
             // Disabled so the text cannot be selected or edited; colors are reapplied afterwards
@@ -158,14 +158,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             // Registered before any text is set, so every later title change gets restyled.
             _title.addModifyListener(new TopicsIntegratedBC_2(this, titleCompo));
             TightContainer promatedContainer = new TightContainer(titleCompo, SWT.NONE, 1, JUIUtil.scaleRaw(8), JUIUtil.scaleRaw(8));
-            promatedContainer.setLayoutData(new GridData(131072, 16777216, false, true));
+            promatedContainer.setLayoutData(new GridData(SWT.RIGHT, SWT.CENTER, false, true));
             Image image = ((_currentViewStatus != 1) ? getMinimizeImage() : getRestoreImage());
             _btnSize = createImageButton(promatedContainer, image, _sizeButtonListener);
             setImageButtonUI(promatedContainer, _sizeButtonListener);
             // The button carries the status it switches to, not the current one.
             _btnSize.setData(Integer.valueOf(getNextStatus(_currentViewStatus)));
             promatedContainer.setData(_btnSize.getData());
-            _btnSize.setLayoutData(new GridData(4, 4, true, true));
+            _btnSize.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
             return titleCompo;
         }
 

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// The font is made smaller by 2 so the date reads as secondary text.
 			StyledLabel styledLabel = (StyledLabel)com.daltedor.common.JUIUtil.resizeFont((org.eclipse.swt.widgets.Control)new StyledLabel(parent, SWT.NONE), -2);
 			((org.eclipse.swt.custom.StyledText)styledLabel).setForeground(JUIUtil.getSystemColor(16));
-			((org.eclipse.swt.widgets.Control)styledLabel).setLayoutData((object)new GridData(131072, 16777216, true, false, 1, 1));
+			((org.eclipse.swt.widgets.Control)styledLabel).setLayoutData((object)new GridData(SWT.RIGHT, SWT.CENTER, true, false, 1, 1));
 			string text = "";
 			// Null or empty segments add no prefix, so the label holds only the date.
 			if (segments != null && segments.Length > 0)
@@ -63,9 +63,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 				// lands beside it. Without an icon, the control goes straight into the caller's
 				// container.
 				container = new TightContainer(container, SWT.NONE, 2, false, 0, 0);
-				((org.eclipse.swt.widgets.Control)container).setLayoutData((object)new GridData(4, 16777216, true, false));
+				((org.eclipse.swt.widgets.Control)container).setLayoutData((object)new GridData(SWT.FILL, SWT.CENTER, true, false));
 				org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label((org.eclipse.swt.widgets.Composite)container, SWT.NONE);
-				((org.eclipse.swt.widgets.Control)label).setLayoutData((object)new GridData(16777216, 128, false, false));
+				((org.eclipse.swt.widgets.Control)label).setLayoutData((object)new GridData(SWT.CENTER, SWT.TOP, false, false));
 				label.setImage(SocialImages.getImageOrFabric(iconName));
 				string iconTooltip = SocialProvider.instance().getActivityParamsControlIconTooltip(iconName);
 				// The label keeps no tooltip when the provider returns null for this icon.

@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
             // This calls the base implementation, not the override below, which would create
             // another ContentContainer and recurse back into this method.
             Control control2 = base.createContentControl(contentContainer);
-            control2.setLayoutData(new GridData(4, 128, true, false));
+            control2.setLayoutData(new GridData(SWT.FILL, SWT.TOP, true, false));
             contentContainer.layout(true);
         }
 
@@ -87,7 +87,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
         {
             // The base builds the real action controls inside the container created by the
             // override of createActions below.
-            bool hasActions = base.createActions(_actionsContainer, new GridData(4, 1024, false, false));
+            bool hasActions = base.createActions(_actionsContainer, new GridData(SWT.FILL, SWT.BOTTOM, false, false));
             GridData gridData = (GridData)_actionsContainer.getLayoutData();
             if (hasActions)
             {

@@ -42,14 +42,14 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			// The activity manager lives as long as this control and is disposed together with it.
 			addDisposeListener((DisposeListener)new ActivityManagerDisposer(this));
 			_gridContainer = new Composite((Composite)this, SWT.NONE);
-			((Control)_gridContainer).setLayoutData((object)new GridData(4, 128, true, false));
+			((Control)_gridContainer).setLayoutData((object)new GridData(SWT.FILL, SWT.TOP, true, false));
 			_gridContainer.setLayout((Layout)new GridLayout());
 			((Widget)_gridContainer).setData("NO_INHERIT_BACKGROUND", (object)"NO_INHERIT_BACKGROUND");
 			((Control)_gridContainer).setBackground(Constants.STATUS_BACKGROUND);
 			((Control)_gridContainer).addControlListener((ControlListener)new GridContainerResizeListener(this));
 			JUIUtil.setHorizontalSeparators((Control)_gridContainer, Constants.STATUS_BORDER);
 			Label label = new Label(_gridContainer, SWT.NONE);
-			((Control)label).setLayoutData((object)new GridData(16384, 16777216, true, true));
+			((Control)label).setLayoutData((object)new GridData(SWT.LEFT, SWT.CENTER, true, true));
 			label.setText(BizcardMessages.RecentUpdates);
 			((Control)label).setForeground(BizcardColors.TITLE_TEXT);
 			// Only profiles that come from the social site have an activity feed. Any other
@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			if (UserProfileHelper.fromSocialSite(profile))
 			{
 				LoadingLabel loadingLabel = new LoadingLabel((Composite)this, 0, BizcardMessages.ReceivingActivities, Constants.getStream(ClassLiteral<SocialImages>.Value, "", "AjaxLoader.Animated", ".gif"), SocialImages.getImage("AjaxLoader.Animated"));
-				((Control)loadingLabel).setLayoutData((object)new GridData(16777216, 128, false, false));
+				((Control)loadingLabel).setLayoutData((object)new GridData(SWT.CENTER, SWT.TOP, false, false));
 				loadingLabel.start();
 				_visibleControl = loadingLabel;
 				// The loading label must already be in _visibleControl before the fetch starts,
@@ -98,7 +98,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		private void createMessage(string msg)
 		{
 			Label label = new Label((Composite)this, SWT.WRAP);
-			GridData gridData = new GridData(4, 128, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.TOP, true, true);
 			gridData.verticalIndent = 5;
 			gridData.horizontalIndent = 5;
 			((Control)label).setLayoutData((object)gridData);
@@ -179,7 +179,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 					arrayList.add(new ProfileActivitiesRepeaterItem(this, userActivity));
 				}
 				profileActivitiesRepeater.setModel((RepeaterModel)new DefaultRepeaterModel((List)arrayList));
-				profileActivitiesRepeater.setLayoutData((object)new GridData(4, 4, true, true));
+				profileActivitiesRepeater.setLayoutData((object)new GridData(SWT.FILL, SWT.FILL, true, true));
 				profileActivitiesRepeater.setComparator((Comparator)new ActivityDateComparator(this));
 				profileActivitiesRepeater.addFilter((RepeaterFilter)new TopLevelActivityFilter(this));
 				getParent().layout(true, true);
@@ -297,7 +297,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 				}
 				bool supportsMoreDetails = ((IPropertiesBase)item.getActivity()).isTrue("ACTIVITY_SUPPORT_MORE_DETAILS");
 				TightContainer activityContainer = new TightContainer((Composite)tightContainer, SWT.NONE, supportsMoreDetails ? 2 : 1, false, 0, 0);
-				((Control)activityContainer).setLayoutData((object)new GridData(4, 4, true, true));
+				((Control)activityContainer).setLayoutData((object)new GridData(SWT.FILL, SWT.FILL, true, true));
 				Integer minimumLines = (Integer)((IProperties)item.getActivity()).getProperty("MINIMUM_CONTENT_LINES_NUMBER");
 				// Uses two content lines when the activity does not set a minimum.
 				int lineMin = (minimumLines == null) ? 2 : minimumLines.intValue();

@@ -95,7 +95,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			// For a nonzero type outside 1 to 5 the label is still added, just without an image.
 			Label label = new Label(c, SWT.NONE);
 			label.setImage(actionImage);
-			label.setLayoutData(new GridData(16384, 16777216, false, false));
+			label.setLayoutData(new GridData(SWT.LEFT, SWT.CENTER, false, false));
 		}
 
 		[LineNumberTable(new byte[]
@@ -117,7 +117,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			// Replaces _bottomPanel with a container nested inside the base panel, so later
 			// children go into the nested one.
 			this._bottomPanel = new TightContainer(this._bottomPanel, SWT.NONE, 2, false, 0, 0);
-			this._bottomPanel.setLayoutData(new GridData(4, 4, true, true));
+			this._bottomPanel.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 		}
 
 		[LineNumberTable(new byte[]

@@ -1,5 +1,6 @@
 using ikvm.@internal;
 using IKVM.Attributes;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.layout;
@@ -112,7 +113,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		private TightContainer createActionContainer(org.eclipse.swt.widgets.Composite parent)
 		{
 			TightContainer rateContainer = new TightContainer(parent, BaseProfileCard.STYLE, 2, false, 0, 0);
-			rateContainer.setLayoutData(new GridData(16384, 1024, false, true));
+			rateContainer.setLayoutData(new GridData(SWT.LEFT, SWT.BOTTOM, false, true));
 			return rateContainer;
 		}
 
@@ -262,7 +263,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		{
 			// Created before the ignore row so the rating comes first in the right panel.
 			this._starRating = new Label(rightPanel, BaseProfileCard.STYLE);
-			this._starRating.setLayoutData(new GridData(16777216, 128, false, true));
+			this._starRating.setLayoutData(new GridData(SWT.CENTER, SWT.TOP, false, true));
 			SuggestedBizCard.IgnoreRunnable ignoreRunnable = new SuggestedBizCard.IgnoreRunnable(this);
 			TightContainer ignoreContainer = this.createActionContainer(rightPanel);
 			// The ignore icon and the ignore link share one runnable, so both fire the same event
