@@ -742,7 +742,7 @@ namespace com.daltedor.common
 			protected internal override void createBrowser(global::org.eclipse.swt.widgets.Composite area)
 			{
 				_browser = new Browser((Composite)area, SWT.NONE);
-				((Control)_browser).setLayoutData(new GridData(4, 4, true, true));
+				((Control)_browser).setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 				_locListener = new TargetLocationListener(this);
 				_browser.addLocationListener((LocationListener)_locListener);
 				_browser.setUrl(_targetUrl);

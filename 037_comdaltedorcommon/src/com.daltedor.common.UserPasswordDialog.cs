@@ -1,4 +1,5 @@
 using System;
+using org.eclipse.swt;
 
 namespace com.daltedor.common
 {
@@ -76,7 +77,7 @@ namespace com.daltedor.common
             org.eclipse.swt.graphics.Image image = com.daltedor.common.JUIUtil.loadImage(java.lang.Object.instancehelper_getClass(this), "/pwd-dialog.png");
 
             org.eclipse.swt.widgets.Label imageLabel = new org.eclipse.swt.widgets.Label(area, org.eclipse.swt.SWT.NONE);
-            org.eclipse.swt.layout.GridData imageData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+            org.eclipse.swt.layout.GridData imageData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
             imageLabel.setLayoutData(imageData);
             imageLabel.setImage(image);
             org.eclipse.swt.widgets.Composite composite = new org.eclipse.swt.widgets.Composite(area, org.eclipse.swt.SWT.NONE);
@@ -89,16 +90,16 @@ namespace com.daltedor.common
             gridLayout.verticalSpacing = com.daltedor.common.JUIUtil.scale(10);
             gridLayout.makeColumnsEqualWidth = false;
             composite.setLayout(gridLayout);
-            composite.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+            composite.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
             org.eclipse.swt.widgets.Label messageLabel = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
             messageLabel.setText(_dialogLabel);
-            org.eclipse.swt.layout.GridData messageData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+            org.eclipse.swt.layout.GridData messageData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
             // The message spans both columns so that it sits above the label and field pairs.
             messageData.horizontalSpan = 2;
             messageLabel.setLayoutData(messageData);
-            org.eclipse.swt.layout.GridData usernameLabelData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+            org.eclipse.swt.layout.GridData usernameLabelData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
             usernameLabelData.horizontalIndent = 0;
-            org.eclipse.swt.layout.GridData passwordLabelData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+            org.eclipse.swt.layout.GridData passwordLabelData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
             passwordLabelData.horizontalIndent = 0;
             org.eclipse.swt.widgets.Label usernameLabel = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
             usernameLabel.setText(com.daltedor.common.CommonMessages.UserPasswordDialogUsername);
@@ -108,14 +109,14 @@ namespace com.daltedor.common
             {
                 org.eclipse.swt.widgets.Label label = new org.eclipse.swt.widgets.Label(composite, org.eclipse.swt.SWT.NONE);
                 label.setText(_usernameValue);
-                label.setLayoutData(new org.eclipse.swt.layout.GridData(4, 4, true, true));
+                label.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true));
             }
             else
             {
                 // The username field is created only in this branch. Code that reads it has to
                 // check for null when the username is fixed.
                 _usernameText = new org.eclipse.swt.widgets.Text(composite, org.eclipse.swt.SWT.SINGLE | org.eclipse.swt.SWT.BORDER);
-                org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+                org.eclipse.swt.layout.GridData gridData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
                 gridData.minimumWidth = com.daltedor.common.JUIUtil.scale(140);
                 _usernameText.setLayoutData(gridData);
                 // Each edit rechecks the fields so the OK button follows what the user types.
@@ -126,7 +127,7 @@ namespace com.daltedor.common
             passwordLabel.setText(com.daltedor.common.CommonMessages.UserPasswordDialogPassword);
             passwordLabel.setLayoutData(passwordLabelData);
             _passwordText = new org.eclipse.swt.widgets.Text(composite, org.eclipse.swt.SWT.SINGLE | org.eclipse.swt.SWT.PASSWORD | org.eclipse.swt.SWT.BORDER);
-            org.eclipse.swt.layout.GridData passwordData = new org.eclipse.swt.layout.GridData(4, 4, true, true);
+            org.eclipse.swt.layout.GridData passwordData = new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, true);
             passwordData.minimumWidth = com.daltedor.common.JUIUtil.scale(140);
             _passwordText.setLayoutData(passwordData);
             _passwordText.addModifyListener(new global::com.daltedor.common.UserPasswordDialog.PasswordModifyListener(this));

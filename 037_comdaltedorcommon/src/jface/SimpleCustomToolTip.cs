@@ -99,14 +99,14 @@ namespace com.daltedor.common.jface
 			gridLayout.horizontalSpacing = gridLayout.marginHeight = gridLayout.marginWidth = gridLayout.verticalSpacing = 0;
 			gridLayout.marginBottom = gridLayout.marginLeft = 3;
 			parent2.setLayout(gridLayout);
-			GridData gridData = new GridData(4, 4, true, true);
+			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			com.daltedor.common.ui.widgets.ScrolledPanel scrolledPanel = new com.daltedor.common.ui.widgets.ScrolledPanel(parent2, this.getBarsStyle(parent, gridData));
 			scrolledPanel.setLayoutData(gridData);
 			scrolledPanel.setLayout(new GridLayout());
 			com.daltedor.common.controls.StyledLabel styledLabel = new com.daltedor.common.controls.StyledLabel(scrolledPanel, this._textStyle);
 			((Control)styledLabel).setBackground(((Control)parent).getBackground());
 			styledLabel.setText(this._text);
-			((Control)styledLabel).setLayoutData(new GridData(4, 4, true, true));
+			((Control)styledLabel).setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 			((Control)scrolledPanel).moveAbove(null);
 			return parent2;
 		}

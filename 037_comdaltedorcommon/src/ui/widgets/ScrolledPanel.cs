@@ -23,7 +23,7 @@ namespace com.daltedor.common.ui.widgets {
 		/// <param name="parent">   The parent. </param>
 		/// <param name="style">    The style. </param>
 
-		public ScrolledPanel(Composite parent,int style):base(createScrolledComposite(parent,style),0) {
+		public ScrolledPanel(Composite parent,int style):base(createScrolledComposite(parent,style),SWT.NONE) {
 			// Scrolling is enabled per axis from the style bits that are also given to the
 			// ScrolledComposite.
 			vScroll = ((style & SWT.V_SCROLL) > 0);
