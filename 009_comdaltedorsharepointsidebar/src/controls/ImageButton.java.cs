@@ -253,7 +253,7 @@ public class ImageButton : Canvas
         {
             // Hover state is set before the redraw so the repaint picks the hover image.
             ImageButton.storeMouse(owner, 1);
-            ((Control)owner).setCursor(Display.getCurrent().getSystemCursor(21));
+            ((Control)owner).setCursor(Display.getCurrent().getSystemCursor(SWT.CURSOR_HAND));
             ((Control)owner).redraw();
         }
 
@@ -267,7 +267,7 @@ public class ImageButton : Canvas
             // Leaving resets both the look and the cursor, so neither stays on hover after the
             // pointer goes.
             ImageButton.storeMouse(owner, 0);
-            ((Control)owner).setCursor(Display.getCurrent().getSystemCursor(0));
+            ((Control)owner).setCursor(Display.getCurrent().getSystemCursor(SWT.CURSOR_ARROW));
             ((Control)owner).redraw();
         }
     }

@@ -334,10 +334,10 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                 // Enabled buttons get a fixed RGB(0,114,198) background unless high contrast is
                 // on, in which case system colours are used for both background and text.
                 org.eclipse.swt.graphics.Color backgroundColor = !enabled 
-                                                                 ? com.daltedor.common.JUIUtil.getSystemColor(34) 
+                                                                 ? com.daltedor.common.JUIUtil.getSystemColor(SWT.COLOR_TITLE_INACTIVE_BACKGROUND) 
                                                                  : (!com.daltedor.common.JUIUtil.isHighContrast() 
                                                                     ? this.getEnabledBackground() 
-                                                                    : com.daltedor.common.JUIUtil.getSystemColor(34));
+                                                                    : com.daltedor.common.JUIUtil.getSystemColor(SWT.COLOR_TITLE_INACTIVE_BACKGROUND));
                 ((org.eclipse.swt.widgets.Control)this._button).setBackground(backgroundColor);
                 ((org.eclipse.swt.widgets.Control)this._button).setForeground(com.daltedor.common.JUIUtil.getSystemColor(!enabled 
                                                                                                                           ? 33 

@@ -136,8 +136,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			defaultCursor = contentControl.getCursor();
 			defaultCancelButtonCursor = cancelButton.getCursor();
-			contentControl.setCursor(contentControl.getDisplay().getSystemCursor(1));
-			cancelButton.setCursor(contentControl.getDisplay().getSystemCursor(0));
+			contentControl.setCursor(contentControl.getDisplay().getSystemCursor(SWT.CURSOR_WAIT));
+			cancelButton.setCursor(contentControl.getDisplay().getSystemCursor(SWT.CURSOR_ARROW));
 			if (null != shareWithNoOneOption)
 			{
 				shareWithNoOneOption.setEnabled(false);

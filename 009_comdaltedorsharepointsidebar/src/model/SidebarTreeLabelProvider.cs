@@ -26,13 +26,13 @@ namespace com.daltedor.sharepoint.sidebar.model {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(24)]
         public override global::org.eclipse.swt.graphics.Color getToolTipBackgroundColor(global::System.Object element) {
-            return global::com.daltedor.common.JUIUtil.getSystemColor(25);
+            return global::com.daltedor.common.JUIUtil.getSystemColor(org.eclipse.swt.SWT.COLOR_LIST_BACKGROUND);
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(29)]
         public override global::org.eclipse.swt.graphics.Color getToolTipForegroundColor(global::System.Object element) {
-            return global::com.daltedor.common.JUIUtil.getSystemColor(24);
+            return global::com.daltedor.common.JUIUtil.getSystemColor(org.eclipse.swt.SWT.COLOR_LIST_FOREGROUND);
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -71,8 +71,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			((Control)cLabel).setForeground(JUIUtil.getAppBackground());
 			cLabel.setImage(FabricImages.PostUpdate.getImage());
 			cLabel.setText(JTextUtil.nullToEmpty(SideBarMessages.SuggestSendTeamsPostButton));
-			((Control)cLabel).setCursor(Display.getCurrent().getSystemCursor(21));
-			((Control)composite).setCursor(Display.getCurrent().getSystemCursor(21));
+			((Control)cLabel).setCursor(Display.getCurrent().getSystemCursor(SWT.CURSOR_HAND));
+			((Control)composite).setCursor(Display.getCurrent().getSystemCursor(SWT.CURSOR_HAND));
 			((Control)cLabel).addMouseListener(new SuggestPostChannelComposite.SendPostClickListener(this, cLabel, color, color2));
 			// One listener instance is registered on both the label and its container, so hovering
 			// over either recolors both together.

@@ -2,6 +2,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 {
 	using System;
 	using System.Runtime.CompilerServices;
+	using org.eclipse.swt;
 	
 	
 	/// <summary>
@@ -142,7 +143,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			this._desc = description;
 			// The cursor, link color and "Link" CSS id make the plain label look and behave like a
 			// hyperlink.
-			this.getDefaultLabel().setCursor(this.getDefaultLabel().getDisplay().getSystemCursor(21));
+			this.getDefaultLabel().setCursor(this.getDefaultLabel().getDisplay().getSystemCursor(SWT.CURSOR_HAND));
 			this.getDefaultLabel().setForeground(global::com.daltedor.common.JUIUtil.getLinkColor());
 			global::com.daltedor.common.JUIUtil.setCssID(this.getDefaultLabel(), "Link");
 			this.getDefaultLabel().addMouseListener(new global::com.daltedor.sharepoint.sidebar.properties.URLCellEditor.LinkMouseListener(this));

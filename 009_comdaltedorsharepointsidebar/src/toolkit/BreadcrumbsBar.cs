@@ -258,7 +258,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// precedence when one is defined.
 			Color c = JUIUtil.getCSSColor("breadcrumbs-hot-background", JUIUtil.getSystemColor(JUIUtil.isHighContrast() ? 26 : 22));
 			actCtl.setBackground(c);
-			if (JUIUtil.isHighContrast() && actCtl is Label) actCtl.setForeground(JUIUtil.getSystemColor(27));
+			if (JUIUtil.isHighContrast() && actCtl is Label) actCtl.setForeground(JUIUtil.getSystemColor(SWT.COLOR_LIST_SELECTION_TEXT));
 		}
 
 		private void clear()

@@ -5,6 +5,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 	using global::IKVM.Attributes;
 	using global::java.lang;
 	using global::java.util;
+	using global::org.eclipse.swt;
 	using global::org.eclipse.swt.graphics;
 	using global::org.eclipse.swt.widgets;
 
@@ -77,7 +78,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 			Display @default = Display.getDefault();
 			// The watermark falls back to a system colour of the current display rather than a
 			// fixed RGB, so it follows the platform palette.
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.EditorWaterMark, cSSColorManager.getColor("editor-watermark", @default.getSystemColor(16)));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.EditorWaterMark, cSSColorManager.getColor("editor-watermark", @default.getSystemColor(SWT.COLOR_DARK_GRAY)));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.EditorBackground, cSSColorManager.getColor("editor-background", global::com.daltedor.common.JUIUtil.getAppBackground()));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.PopupListBackground, cSSColorManager.getColor("popup-list-background", global::com.daltedor.common.JUIUtil.getAppBackground()));
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.SelectionGradientEdges, cSSColorManager.getColor("selection-gradient-edges", SelectionGradientEdges));
@@ -104,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.ValueInList, cSSColorManager.getColor("value-in-list", ValueInList));
 			// The editor value colour defaults to a system colour, unlike the list value colour,
 			// which uses a fixed RGB.
-			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.ValueInEditor, cSSColorManager.getColor("value-in-editor", @default.getSystemColor(28)));
+			hashMap.put(global::com.daltedor.sharepoint.sidebar.search.editor.IFancyPopupListTheme.Colors.ValueInEditor, cSSColorManager.getColor("value-in-editor", @default.getSystemColor(SWT.COLOR_INFO_FOREGROUND)));
 			return hashMap;
 		}
 
