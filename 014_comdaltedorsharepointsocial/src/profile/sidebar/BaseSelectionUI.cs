@@ -183,7 +183,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 		protected internal virtual void setImageButtonUI(Control control, MouseListener handler)
 		{
 			control.addMouseListener(handler);
-			control.setCursor(this.getDisplay().getSystemCursor(21));
+			control.setCursor(this.getDisplay().getSystemCursor(SWT.CURSOR_HAND));
 		}
 
 		protected internal virtual int getMinimizedViewHeight()

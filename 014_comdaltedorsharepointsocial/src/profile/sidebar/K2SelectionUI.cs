@@ -854,7 +854,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 					}
 					else
 					{
-						_hlnkShowWorkflow.setForeground(_hlnkShowWorkflow.getDisplay().getSystemColor(15));
+						_hlnkShowWorkflow.setForeground(_hlnkShowWorkflow.getDisplay().getSystemColor(SWT.COLOR_GRAY));
 					}
 					_hlnkShowWorkflow.setEnabled(active != 0);
 				}

@@ -216,13 +216,13 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
             {
                 _icon.setImage(FabricImages.__n58b245c11d86121b433c45b3.getImage());
                 _title.setForeground(FOREGROUND);
-                setBackground(Display.getCurrent().getSystemColor(1));
+                setBackground(Display.getCurrent().getSystemColor(SWT.COLOR_WHITE));
             }
             else
             {
                 _icon.setImage(FabricImages.__n58b245c11d86121b433c45b3.getImage());
                 _title.setForeground(FOREGROUND);
-                setBackground(Display.getCurrent().getSystemColor(1));
+                setBackground(Display.getCurrent().getSystemColor(SWT.COLOR_WHITE));
             }
         }
 

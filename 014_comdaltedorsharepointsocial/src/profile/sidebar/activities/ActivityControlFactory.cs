@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		{
 			// The font is made smaller by 2 so the date reads as secondary text.
 			StyledLabel styledLabel = (StyledLabel)com.daltedor.common.JUIUtil.resizeFont((org.eclipse.swt.widgets.Control)new StyledLabel(parent, SWT.NONE), -2);
-			((org.eclipse.swt.custom.StyledText)styledLabel).setForeground(JUIUtil.getSystemColor(16));
+			((org.eclipse.swt.custom.StyledText)styledLabel).setForeground(JUIUtil.getSystemColor(SWT.COLOR_DARK_GRAY));
 			((org.eclipse.swt.widgets.Control)styledLabel).setLayoutData((object)new GridData(SWT.RIGHT, SWT.CENTER, true, false, 1, 1));
 			string text = "";
 			// Null or empty segments add no prefix, so the label holds only the date.

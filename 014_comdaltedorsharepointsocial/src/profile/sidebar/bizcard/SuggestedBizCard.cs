@@ -175,7 +175,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		{
 			this._enableActions = false;
 			this._addColleagueAnimatedLabel.start();
-			this._addColleagueLabel.setForeground(JUIUtil.getSystemColor(24));
+			this._addColleagueLabel.setForeground(JUIUtil.getSystemColor(SWT.COLOR_LIST_FOREGROUND));
 			this._addColleagueLabel.setCursor(Constants.HAND_CURSOR);
 			this._addColleagueLabel.setFont(JUIUtil.getItalicFont());
 			this._addColleagueLabel.setText(((SocialOperation)op).getAttemptedMessage());
@@ -197,7 +197,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 		})]
 		public override void operationFailed(CardOperation op)
 		{
-			this._addColleagueLabel.setForeground(JUIUtil.getSystemColor(3));
+			this._addColleagueLabel.setForeground(JUIUtil.getSystemColor(SWT.COLOR_RED));
 			this._addColleagueLabel.setText(SiteHelper.isSocialSiteSupportFollowingPeople() ? com.daltedor.sharepoint.social.profile.Messages.FailedToFollow : com.daltedor.sharepoint.social.profile.Messages.FailedToAddColleague);
 			this._addColleagueLabel.setToolTipText(null);
 			this._addColleagueAnimatedLabel.stop(true);
