@@ -6,6 +6,7 @@ using java.io;
 using java.lang;
 using java.util;
 using java.util.logging;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.@internal.win32;
 using org.eclipse.swt.widgets;
@@ -53,7 +54,7 @@ namespace com.daltedor.common
             // On a miss both the enabled and the disabled image are built and stored together, so
             // one lookup fills both maps. A null result is stored too, so containsKey then hits
             // and a failed load is never retried for that key.
-            Image image2 = null == image ? null : !(JUIUtil.isHighContrast() || JUIUtil.IsDarkMode()) ? new Image(Display.getDefault(), image, 1) : changeImageColor(image, JUIUtil.getCSSColor("FabricIcons-" + type.name() + "-disabled-color", JUIUtil.getSystemColor(18)).getRGB());
+            Image image2 = null == image ? null : !(JUIUtil.isHighContrast() || JUIUtil.IsDarkMode()) ? new Image(Display.getDefault(), image, SWT.IMAGE_DISABLE) : changeImageColor(image, JUIUtil.getCSSColor("FabricIcons-" + type.name() + "-disabled-color", JUIUtil.getSystemColor(SWT.COLOR_WIDGET_NORMAL_SHADOW)).getRGB());
             _disabledHash.put(key, image2);
             return !isEnabled ? image2 : image;
         }
@@ -66,7 +67,7 @@ namespace com.daltedor.common
         {
             ImageData imageData = srcImage.getImageData();
             Rectangle bounds = srcImage.getBounds();
-            RGB[] data = new[] { JUIUtil.getSystemColor(2).getRGB(), newForeground };
+            RGB[] data = new[] { JUIUtil.getSystemColor(SWT.COLOR_BLACK).getRGB(), newForeground };
             // The source alpha and mask are copied, so edges keep their per-pixel transparency.
             // Alpha -1 means no global alpha.
             ImageData monoData = new ImageData(bounds.width, bounds.height, 1, new PaletteData(data))

@@ -439,7 +439,7 @@ namespace com.daltedor.common
 					linksText = new StringBuilder().append(linksText).append(link).append(JTextUtil.NewLine).toString();
 				}
 				hyperlink.setText(linksText);
-				hyperlink.setForeground(Display.getDefault().getSystemColor(9));
+				hyperlink.setForeground(Display.getDefault().getSystemColor(SWT.COLOR_BLUE));
 				gridDataFactory2.indent(ImprovedMessageDialog.INDENT_IN_PIXELS, 0);
 				gridDataFactory2.grab(true, false);
 				gridDataFactory2.applyTo(hyperlink);

@@ -2,6 +2,7 @@ namespace com.daltedor.common {
     
     using System.Runtime.CompilerServices;
     using global::System;
+    using org.eclipse.swt;
     
     
     public partial class JUIUtil : global::java.lang.Object {
@@ -451,7 +452,7 @@ namespace com.daltedor.common {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void setFrame(global::org.eclipse.swt.widgets.Control c) {
             // With no color given, SWT system color 18 is used.
-            global::com.daltedor.common.JUIUtil.setFrame(c, global::com.daltedor.common.JUIUtil.getSystemColor(18), 1, 1);
+            global::com.daltedor.common.JUIUtil.setFrame(c, global::com.daltedor.common.JUIUtil.getSystemColor(SWT.COLOR_WIDGET_NORMAL_SHADOW), 1, 1);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -301,7 +301,7 @@ namespace com.daltedor.common
 				// Width is the natural text width, capped at the scaled MaxWidth (700). Longer
 				// text wraps.
 				label.setLayoutData(new RowData(Math.min(label.computeSize(-1, -1).x, JUIUtil.scaleRaw(MaxWidth)), -1));
-				JUIUtil.setBackroundRecurse(composite, JUIUtil.getSystemColor(25), JUIUtil.getSystemColor(24));
+				JUIUtil.setBackroundRecurse(composite, JUIUtil.getSystemColor(SWT.COLOR_LIST_BACKGROUND), JUIUtil.getSystemColor(SWT.COLOR_LIST_FOREGROUND));
 				this.setHideOnMouseDown(true);
 				if (customTooltipData.tooltipLink != null)
 				{
@@ -309,7 +309,7 @@ namespace com.daltedor.common
 					// can be clicked.
 					this.setHideOnMouseDown(false);
 					Link link = new Link(composite, 16384);
-					link.setBackground(JUIUtil.getSystemColor(25));
+					link.setBackground(JUIUtil.getSystemColor(SWT.COLOR_LIST_BACKGROUND));
 					link.setText(" " + JTextUtil.buildHtmlLink("", customTooltipData.tooltipLink.getText(), false));
 					link.addListener(SWT.Selection, new LinkSelectionListener(this, customTooltipData));
 					var rowData = new RowData();

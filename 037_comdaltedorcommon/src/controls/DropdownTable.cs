@@ -183,7 +183,7 @@ namespace com.daltedor.common.controls
 				region.dispose();
 			}
 			gC.setLineStyle(1);
-			gC.setForeground(getDisplay().getSystemColor(19));
+			gC.setForeground(getDisplay().getSystemColor(SWT.COLOR_WIDGET_LIGHT_SHADOW));
 			int lineY = @event.y + @event.height - 1;
 			gC.drawLine(0, lineY, clientArea.width, lineY);
 		}

@@ -1,6 +1,7 @@
 using global::java.lang;
 using global::com.daltedor.common;
 using global::com.daltedor.common.controls;
+using global::org.eclipse.swt;
 using global::org.eclipse.swt.widgets;
 using global::org.eclipse.swt.graphics;
 
@@ -53,12 +54,12 @@ namespace com.daltedor.common.controls
 						cell.treeItem.setFont(cell.column, this.underlineFont);
 						this.lastCell = cell;
 						this.setCursorOwner();
-						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(21));
+						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(SWT.CURSOR_HAND));
 					}
 					else
 					{
 						this.lastCell = null;
-						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(0));
+						this.tree.setCursor(this.tree.getDisplay().getSystemCursor(SWT.CURSOR_ARROW));
 						this.clearCursorOwner();
 					}
 				}

@@ -93,7 +93,7 @@ namespace com.daltedor.common.jface
 				{
 					((Control)cLabel).setForeground(JUIUtil.getLinkColor());
 					JUIUtil.setCssClassName((Widget)cLabel, "Link");
-					((Control)cLabel).setCursor(((Widget)cLabel).getDisplay().getSystemCursor(21));
+					((Control)cLabel).setCursor(((Widget)cLabel).getDisplay().getSystemCursor(SWT.CURSOR_HAND));
 					((Control)cLabel).addMouseListener(new CustomizedToolTip.LinkMouseListener(this));
 				}
 
