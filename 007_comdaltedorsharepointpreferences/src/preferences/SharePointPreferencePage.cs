@@ -2,6 +2,7 @@ using System;
 
 using org.eclipse.jface.dialogs;
 using org.eclipse.jface.preference;
+using org.eclipse.jface.window;
 using org.eclipse.swt;
 using org.eclipse.swt.accessibility;
 using org.eclipse.swt.custom;
@@ -377,7 +378,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
         // A result of 0 means the dialog was confirmed. The new site is tagged with Source Manual
         // before it is added, and the table is rebuilt only if the provider accepted it.
-        if (dialog.open() == 0 && SharePointPreferencePage.accessConfigurationProvider(outer).addSiteConfiguration(
+        if (dialog.open() == Window.OK && SharePointPreferencePage.accessConfigurationProvider(outer).addSiteConfiguration(
             siteConfig.setProperty(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Properties.SiteSource,
               com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Manual.toString())))
         {
