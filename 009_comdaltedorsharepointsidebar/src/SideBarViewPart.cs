@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar
 			// The last flag tells the dialog whether the current listing holds more than 5000
 			// items. For example, 5001 items sets it and 5000 does not.
 			global::com.daltedor.sharepoint.sidebar.dialogs.AddToFavoritesDialog addToFavoritesDialog = new global::com.daltedor.sharepoint.sidebar.dialogs.AddToFavoritesDialog(this, fav, lv, data.getTagsFilter(), this.getDialogsShell(), mode, this.getSharepointExplorer().getItemsCount() > 5000);
-			if (addToFavoritesDialog.open() != 0)
+			if (addToFavoritesDialog.open() != org.eclipse.jface.window.Window.OK)
 			{
 				return null;
 			}

@@ -23,6 +23,7 @@ using com.daltedor.utils;
 using Obvaro.SDK;
 using ikvm.@internal;
 using org.eclipse.core.runtime.jobs;
+using org.eclipse.jface.window;
 
 namespace com.daltedor.sharepoint.sidebar
 {
@@ -111,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar
 			var dlg = sharingProvider.createSharingDetailsViewModel(item);
 			var txtDlg = new SharingDetailsDialog(this._sidebar, dlg);
 			// Zero is the dialog's OK result.
-			if (txtDlg.open() == 0)
+			if (txtDlg.open() == Window.OK)
             {
                 // When link permissions can be edited, modified shares are passed separately.
                 // Otherwise added and modified shares are merged into one added list with no

@@ -284,8 +284,8 @@ namespace com.daltedor.sharepoint.sidebar
 			{
 				// Neither button is made the default. Enter in the text field therefore does not
 				// press OK through the shell, and applyValue handles it instead.
-				createButton(parent, 0, IDialogConstants.OK_LABEL, false);
-				createButton(parent, 1, IDialogConstants.CANCEL_LABEL, false);
+				createButton(parent, IDialogConstants.OK_ID, IDialogConstants.OK_LABEL, false);
+				createButton(parent, IDialogConstants.CANCEL_ID, IDialogConstants.CANCEL_LABEL, false);
 			}
 
 			public virtual void applyValue(int reason)

@@ -9,6 +9,7 @@ using com.daltedor.sharepoint.sidebar.model;
 using com.daltedor.sharepoint.sidebar.operations;
 using com.daltedor.sharepoint.view;
 using org.eclipse.jface.viewers;
+using org.eclipse.jface.window;
 using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -410,7 +411,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 FilterColumnDialog dialog = FilterColumnDialogFactory.getDialog(this.ste.getShell(), _tc,
                     sortedSetWithCustomComparison, viewerFilter, selectData != 0);
                 // Only a dialog result of 0 applies the change.
-                if (dialog.open() == 0)
+                if (dialog.open() == Window.OK)
                 {
                     ColumnViewerFilter filter = dialog.getFilter();
                     // The viewer filter is changed when a filter existed before or a new one was

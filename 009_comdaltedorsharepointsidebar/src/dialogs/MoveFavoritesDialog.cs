@@ -108,8 +108,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal override void createButtonsForButtonBar(Composite parent)
 		{
-			_ok = createButton(parent, 0, _mnemonicsManager.assign(DialogMessages.NewFavoritesFolderDialogOK), true);
-			_cancel = createButton(parent, 1, _mnemonicsManager.assign(DialogMessages.NewFavoritesFolderDialogCancel), false);
+			_ok = createButton(parent, IDialogConstants.OK_ID, _mnemonicsManager.assign(DialogMessages.NewFavoritesFolderDialogOK), true);
+			_cancel = createButton(parent, IDialogConstants.CANCEL_ID, _mnemonicsManager.assign(DialogMessages.NewFavoritesFolderDialogCancel), false);
 			// _folder is still null here, so OK starts disabled until the user selects a folder.
 			refreshButtons();
 		}

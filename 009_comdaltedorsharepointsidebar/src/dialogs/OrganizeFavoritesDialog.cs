@@ -74,8 +74,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal override void createButtonsForButtonBar(Composite parent)
 		{
-			this._okButton = this.createButton(parent, 0, this._mnemonicsManager.assign(DialogMessages.OrganizeFavoritesDialogOK), false);
-			this._cacnelButton = this.createButton(parent, 1, this._mnemonicsManager.assign(DialogMessages.OrganizeFavoritesDialogCacnel), false);
+			this._okButton = this.createButton(parent, org.eclipse.jface.dialogs.IDialogConstants.OK_ID, this._mnemonicsManager.assign(DialogMessages.OrganizeFavoritesDialogOK), false);
+			this._cacnelButton = this.createButton(parent, org.eclipse.jface.dialogs.IDialogConstants.CANCEL_ID, this._mnemonicsManager.assign(DialogMessages.OrganizeFavoritesDialogCacnel), false);
 			this.refreshButtons();
 		}
 

@@ -280,7 +280,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					// The button is enabled before it is pressed because buttonPressed does not
 					// check its state.
 					outerInstance.getButton(0).setEnabled(true);
-					outerInstance.buttonPressed(0);
+					outerInstance.buttonPressed(IDialogConstants.OK_ID);
 				}
 			}
 		}

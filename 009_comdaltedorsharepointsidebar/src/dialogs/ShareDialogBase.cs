@@ -627,8 +627,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal override void createButtonsForButtonBar(org.eclipse.swt.widgets.Composite parent)
 		{
-			shareButton = createButton(parent, 0, ((ShareDialogBaseViewModel)viewModel).getShareButtonText(), true);
-			cancelButton = createButton(parent, 1, org.eclipse.jface.dialogs.IDialogConstants.__Fields.CANCEL_LABEL, false);
+			shareButton = createButton(parent, org.eclipse.jface.dialogs.IDialogConstants.OK_ID, ((ShareDialogBaseViewModel)viewModel).getShareButtonText(), true);
+			cancelButton = createButton(parent, org.eclipse.jface.dialogs.IDialogConstants.CANCEL_ID, org.eclipse.jface.dialogs.IDialogConstants.__Fields.CANCEL_LABEL, false);
 		}
 
 		/// <summary>

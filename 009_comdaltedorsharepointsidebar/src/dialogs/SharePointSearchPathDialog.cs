@@ -562,8 +562,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			// Neither button is the default, so Enter in the search field does not confirm the
 			// dialog.
-			createButton(parent, 0, org.eclipse.jface.dialogs.IDialogConstants.OK_LABEL, false);
-			createButton(parent, 1, org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL, false);
+			createButton(parent, org.eclipse.jface.dialogs.IDialogConstants.OK_ID, org.eclipse.jface.dialogs.IDialogConstants.OK_LABEL, false);
+			createButton(parent, org.eclipse.jface.dialogs.IDialogConstants.CANCEL_ID, org.eclipse.jface.dialogs.IDialogConstants.CANCEL_LABEL, false);
 		}
 
 		[LineNumberTable(453)]

@@ -6,6 +6,7 @@ using com.daltedor.common.collections;
 using com.daltedor.utils;
 using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.sidebar.operations;
+using org.eclipse.jface.window;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 using _Assembly = System.Reflection.Assembly;
@@ -174,7 +175,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			this.onShareViewModel(shareDialogBaseViewModel);
 			// Only a result of 0 records the chosen shares, the note and the email flag. Any other
 			// result leaves this model unchanged and returns false.
-			if (shareDialogBase.open() == 0)
+			if (shareDialogBase.open() == Window.OK)
 			{
 				ShareDialogBaseModel shareDialogBaseModel = (ShareDialogBaseModel)shareDialogBaseViewModel.getModel();
 				// addOrUpdateAll merges by item id, so people already in the list are updated, not

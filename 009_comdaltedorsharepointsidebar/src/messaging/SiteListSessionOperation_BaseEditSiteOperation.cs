@@ -5,6 +5,7 @@ using ISiteConfiguration = com.daltedor.sharepoint.sidebar.extensions.ISiteConfi
 using SideBarViewPart = com.daltedor.sharepoint.sidebar.SideBarViewPart;
 
 using Shell = org.eclipse.swt.widgets.Shell;
+using Window = org.eclipse.jface.window.Window;
 
 namespace com.daltedor.sharepoint.sidebar.messaging
 {
@@ -26,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.messaging
 					AddSiteDialog dialog = new AddSiteDialog(shell, config, (!this._isNewSite) ? AddSiteDialog.Mode.EDIT_SITE : AddSiteDialog.Mode.ADD_SITE, SiteListSessionOperation.getList(this._message));
 					// Any result other than 0 counts as cancelled: reply success with no site info
 					// and leave the list unchanged.
-					if (dialog.open() != 0)
+					if (dialog.open() != Window.OK)
 					{
 						this.replySuccess();
 						return;

@@ -15,6 +15,7 @@ using com.daltedor.utils;
 using IKVM.Attributes;
 using java.util;
 using List = java.util.List;
+using org.eclipse.jface.window;
 using org.eclipse.swt.widgets;
 
 namespace com.daltedor.sharepoint.sidebar.operations
@@ -215,7 +216,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			// A return of 0 means the user confirmed the dialog. Model and flag are captured only
 			// in that case, so run() must not be reached after a cancel unless the view model
 			// reports a missing file.
-			if (shareDialog.open() == 0)
+			if (shareDialog.open() == Window.OK)
 			{
 				this.model = (ShareDialogBaseModel)this.viewModel.getModel();
 				// The allow-others-to-share flag is written only when the dialog showed its

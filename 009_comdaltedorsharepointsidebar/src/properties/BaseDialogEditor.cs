@@ -2,6 +2,7 @@ using com.daltedor.common;
 using com.daltedor.common.controls;
 using java.util.logging;
 using org.eclipse.jface.viewers;
+using org.eclipse.jface.window;
 using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
@@ -34,9 +35,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		public virtual object getValue(PropertyDialog dialog, object defaultValue, bool deactivateOnCancel)
 		{
 			int num = deactivateOnCancel ? 1 : 0;
-			// Zero is the dialog's OK code. The editor deactivates first, then the chosen value is
+			// On OK the editor deactivates first, then the chosen value is
 			// encoded.
-			if (dialog.open() == 0)
+			if (dialog.open() == Window.OK)
 			{
 				this.deactivate();
 				return this._owner.encodeValueWithDeleted(dialog.getValue());

@@ -1,5 +1,6 @@
 using com.daltedor.common;
 using IKVM.Attributes;
+using org.eclipse.jface.window;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 
@@ -114,7 +115,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				{
 					// A return code of 0 means the user confirmed; any other code gives null,
 					// meaning no change.
-					text = ((ckEditorDialog.open() == 0) ? ckEditorDialog.getOutput() : null);
+					text = ((ckEditorDialog.open() == Window.OK) ? ckEditorDialog.getOutput() : null);
 					flag = 1;
 				}
 			}

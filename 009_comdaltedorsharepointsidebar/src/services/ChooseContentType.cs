@@ -16,6 +16,7 @@ using java.lang;
 using java.util.logging;
 using ikvm.@internal;
 using Obvaro.SDK;
+using org.eclipse.jface.window;
 
 namespace com.daltedor.sharepoint.sidebar.services
 {
@@ -126,7 +127,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 					.getShell(), folder);
 				// A return of 0 is taken as confirmation. Any other result means no type was
 				// chosen.
-				if (documentTypeChooser.open() == 0)
+				if (documentTypeChooser.open() == Window.OK)
 				{
 					owner._contentType = documentTypeChooser.getSelectedType();
 					return java.lang.Boolean.valueOf(true);

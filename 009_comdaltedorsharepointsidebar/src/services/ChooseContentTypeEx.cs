@@ -4,6 +4,7 @@ using com.daltedor.common;
 using com.daltedor.contentlibrary;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.extensions;
+using org.eclipse.jface.window;
 
 namespace com.daltedor.sharepoint.sidebar.services
 {
@@ -94,7 +95,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 
 				// A return code of 0 means the user confirmed; only then are the owner's type,
 				// name and comment fields replaced.
-				if (ch.open() == 0)
+				if (ch.open() == Window.OK)
 				{
 					_owner._contentType = ch.getSelectedType();
 					_owner._newName = ch.getAlternativeName();

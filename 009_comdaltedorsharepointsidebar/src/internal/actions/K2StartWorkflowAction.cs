@@ -2,6 +2,7 @@ using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.dialogs.viewmodels;
 using com.daltedor.sharepoint.sidebar.operations;
+using org.eclipse.jface.window;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
@@ -74,7 +75,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			K2StartWorkflowViewModel k2StartWorkflowViewModel = new K2StartWorkflowViewModel(getViewItems()[0]);
 			StartWorkflowDialog startWorkflowDialog = new StartWorkflowDialog(_sidebar.getDialogsShell(), k2StartWorkflowViewModel);
 			// Zero is the JFace OK return code, so a cancelled dialog starts nothing.
-			if (((global::org.eclipse.jface.window.Window)startWorkflowDialog).open() == 0)
+			if (((global::org.eclipse.jface.window.Window)startWorkflowDialog).open() == Window.OK)
 			{
 				this.startWorkflow(k2StartWorkflowViewModel);
 			}

@@ -12,6 +12,7 @@ using com.daltedor.sharepoint.sidebar.favorites;
 using com.daltedor.sharepoint.view;
 
 using ProvisionedFavoritesManager = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper;
+using Window = org.eclipse.jface.window.Window;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
@@ -89,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
             MoveFavoritesDialog moveFavoritesDialog = new MoveFavoritesDialog(this.sidebarPart, this.currentItems);
             // A return code of 0 is the JFace OK code. Cancelling or closing the dialog leaves
             // every favorite where it is.
-            if (moveFavoritesDialog.open() == 0)
+            if (moveFavoritesDialog.open() == Window.OK)
             {
                 ProvisionedFavoriteFolder selectedFolder = moveFavoritesDialog.selectedFolder();
                 

@@ -3,6 +3,7 @@ using com.daltedor.sharepoint.view;
 using com.daltedor.sharepoint.sidebar.actions;
 using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.contentlibrary.search;
+using org.eclipse.jface.window;
 
 namespace com.daltedor.sharepoint.sidebar.@internal.actions
 {
@@ -79,7 +80,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			global::org.eclipse.swt.widgets.Composite toolbarPanel = this._sidebar.getToolbarPanel();
 			global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.SelectBrowseLocationProvider provider = new global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.SelectBrowseLocationProvider(this._sidebar, searchSelectionUrl, currentLocationItem);
 			navigate2LocationDialog = new Navigate2LocationDialog(selectedUrl2, siteUrl, dialogsShell, toolbarPanel, provider);
-			if (((SharePointPathDialog)navigate2LocationDialog).open() == 0)
+			if (((SharePointPathDialog)navigate2LocationDialog).open() == Window.OK)
 			{
 				BaseViewItem selectedItem = navigate2LocationDialog.getSelectedItem();
 				// Opens the chosen item when no favorite is current or when it differs from the

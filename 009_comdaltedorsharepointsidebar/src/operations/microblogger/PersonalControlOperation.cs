@@ -126,7 +126,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			MicroBloggerDialog microBloggerDialog = new MicroBloggerDialog(sidebarForShell.getDialogsShell(), point, getOldStatus(), _microBloggerInfo);
 			// A return code of 0 means the dialog was confirmed; any other result cancels the
 			// operation.
-			if (microBloggerDialog.open() == 0)
+			if (microBloggerDialog.open() == Window.OK)
 			{
 				_message = microBloggerDialog.getText();
 				fireEvent(OperationEventType.ivp);

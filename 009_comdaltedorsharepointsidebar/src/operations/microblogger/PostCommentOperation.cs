@@ -77,7 +77,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			{
 				BrandingProvider.instance().customizeMicroBloggerDialog(microBloggerDialog);
 			}
-			if (microBloggerDialog.open() == 0)
+			if (microBloggerDialog.open() == Window.OK)
 			{
 				_comment = microBloggerDialog.getText();
 				fireEvent(OperationEventType.ivp);
