@@ -202,7 +202,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			}
 			EditMailHeaderMappingDialog editMailHeaderMappingDialog = new EditMailHeaderMappingDialog(this.getShell(), MailDialogsMessages.EditMailHeaderMappingDialogEditTitle, header, fields);
 			// 0 is Window.OK; on cancel the row is left unchanged.
-			if (editMailHeaderMappingDialog.open() == 0)
+			if (editMailHeaderMappingDialog.open() == Window.OK)
 			{
 				updateCurrentMapping(editMailHeaderMappingDialog.getHeader(), editMailHeaderMappingDialog.getFields());
 			}
@@ -464,7 +464,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			public override void widgetSelected(SelectionEvent e)
 			{
 				EditMailHeaderMappingDialog editMailHeaderMappingDialog = new EditMailHeaderMappingDialog(this.dialog.getShell(), MailDialogsMessages.EditMailHeaderMappingDialogAddNewTitle, "", "");
-				if (editMailHeaderMappingDialog.open() == 0)
+				if (editMailHeaderMappingDialog.open() == Window.OK)
 				{
 					MailHeadersMappingDialog.accessAddNewMapping(this.dialog, editMailHeaderMappingDialog.getHeader(), editMailHeaderMappingDialog.getFields());
 				}

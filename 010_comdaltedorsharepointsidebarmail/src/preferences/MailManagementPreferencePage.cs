@@ -9,6 +9,7 @@ using com.daltedor.sharepoint.sidebar.model;
 using ikvm.@internal;
 using java.util;
 using java.util.logging;
+using org.eclipse.jface.window;
 using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.layout;
@@ -175,7 +176,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 				sharePointPathDialogEx.showSaveAsDefault(showSave);
 				// A JFace dialog returns 0 (OK) on confirm. Cancel, and any exception logged
 				// below, both return null, so callers must treat null as "no selection".
-				if (sharePointPathDialogEx.open() == 0)
+				if (sharePointPathDialogEx.open() == Window.OK)
 				{
 					global::com.daltedor.sharepoint.sidebar.favorites.IFavorite favorite = sharePointPathDialogEx.getSelectedPath();
 					// A "save as default" tick takes effect only when the caller passed showSave,
@@ -440,7 +441,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 			public virtual void widgetSelected(SelectionEvent @event)
 			{
 				SharePointPathDialogEx dialog = new SharePointPathDialogEx(_favorite, null, _page.getShell(), new SidebarTreeContentProvider.SelectUploadLocationProvider(), false);
-				if (dialog.open() == 0)
+				if (dialog.open() == Window.OK)
 				{
 					// The pick is recorded as a pending change. The configuration is written only
 					// in savePreferences.
@@ -601,7 +602,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.preferences
 				// _changes, so savePreferences doesn't touch it; its OK tells the columns at once.
 				ProvisionedMailHeaderMappingList mappingList = getConfig(_page).getMailHeaderMappingList();
 				MailHeadersMappingDialog dialog = new MailHeadersMappingDialog(mappingList, _page.getShell());
-				if (dialog.open() == org.eclipse.jface.window.Window.OK) MailIntegrationConfiguration.saveMailIntegrationConfiguration(getConfig(_page));
+				if (dialog.open() == Window.OK) MailIntegrationConfiguration.saveMailIntegrationConfiguration(getConfig(_page));
 			}
 		}
 
