@@ -137,7 +137,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 		protected internal override void createButtonsForButtonBar(Composite parent)
 		{
 			this._btnYes = this.createButton(parent, 2, SideBarMessages.AutoEMHYesText, true);
-			this.createButton(parent, 1, SideBarMessages.AutoEMHNoText, false);
+			this.createButton(parent, IDialogConstants.CANCEL_ID, SideBarMessages.AutoEMHNoText, false);
 		}
 		
 		[LineNumberTable(new byte[] {159, 103, 66, 101, 133, 119, 104, 136})]
