@@ -114,9 +114,9 @@ namespace com.daltedor.sharepoint.social.dialogs {
             // Ids 0 and 1 are the OK and Cancel ids that JFace maps to okPressed and
             // cancelPressed. OK starts disabled until the groups load or a new group name is
             // typed.
-            this._okButton = base.createButton(parent, 0, IDialogConstants.OK_LABEL, true);
+            this._okButton = base.createButton(parent, IDialogConstants.OK_ID, IDialogConstants.OK_LABEL, true);
             this._okButton.setEnabled(false);
-            base.createButton(parent, 1, IDialogConstants.CANCEL_LABEL, false);
+            base.createButton(parent, IDialogConstants.CANCEL_ID, IDialogConstants.CANCEL_LABEL, false);
         }
 
         protected internal override void configureShell(Shell shell) {
