@@ -174,12 +174,12 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			_statusPanel = new Composite(panel, SWT.BORDER);
 			// The native style words are read, changed and written back after the composite
 			// exists, since they need its window handle.
-			int num = OS.GetWindowLong(_statusPanel.handle, -20);
+			int num = OS.GetWindowLong(_statusPanel.handle, OS.GWL_EXSTYLE);
 			num &= -513;
-			OS.SetWindowLong(_statusPanel.handle, -20, num);
-			num = OS.GetWindowLong(_statusPanel.handle, -16);
-			num |= 8388608;
-			OS.SetWindowLong(_statusPanel.handle, -16, num);
+			OS.SetWindowLong(_statusPanel.handle, OS.GWL_EXSTYLE, num);
+			num = OS.GetWindowLong(_statusPanel.handle, OS.GWL_STYLE);
+			num |= OS.WS_BORDER;
+			OS.SetWindowLong(_statusPanel.handle, OS.GWL_STYLE, num);
 			_statusPanel.addListener(SWT.Resize, new StatusPanelResizeListener(this));
 			if (background != null)
 			{
