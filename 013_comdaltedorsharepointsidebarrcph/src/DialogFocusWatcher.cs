@@ -56,10 +56,10 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
             global::org.eclipse.swt.@internal.win32.OS.ShowWindow(hwnd.handle, 5);
             if (global::org.eclipse.swt.@internal.win32.OS.IsIconic(hwnd.handle)) {
                 global::com.daltedor.common.win32.NativeWindowManager.bringWindowToTop(hwnd, false);
-                global::org.eclipse.swt.@internal.win32.OS.ShowWindow(hwnd.handle, 1);
+                global::org.eclipse.swt.@internal.win32.OS.ShowWindow(hwnd.handle, global::org.eclipse.swt.@internal.win32.OS.SW_SHOWNORMAL);
             }
             // SendMessage is synchronous, so the message is handled before this method returns.
-            global::org.eclipse.swt.@internal.win32.OS.SendMessage(hwnd.handle, 15, 0, 0);
+            global::org.eclipse.swt.@internal.win32.OS.SendMessage(hwnd.handle, global::org.eclipse.swt.@internal.win32.OS.WM_PAINT, 0, 0);
         }
         
         /// <summary>
