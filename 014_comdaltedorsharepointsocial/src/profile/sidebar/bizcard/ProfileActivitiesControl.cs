@@ -352,7 +352,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 					((Control)_owner._gridContainer).redraw();
 					// The parent window is repainted along with the grid container after a resize,
 					// so the separators and background around it are refreshed too.
-					global::org.eclipse.swt.@internal.win32.OS.RedrawWindow(((Control)((Control)_owner._gridContainer).getParent()).handle, (global::org.eclipse.swt.@internal.win32.RECT)null, 0L, 1157);
+					global::org.eclipse.swt.@internal.win32.OS.RedrawWindow(((Control)((Control)_owner._gridContainer).getParent()).handle, (global::org.eclipse.swt.@internal.win32.RECT)null, 0L, global::org.eclipse.swt.@internal.win32.OS.RDW_ERASE | global::org.eclipse.swt.@internal.win32.OS.RDW_FRAME | global::org.eclipse.swt.@internal.win32.OS.RDW_INVALIDATE | global::org.eclipse.swt.@internal.win32.OS.RDW_ALLCHILDREN);
 				}
 			}
 			
