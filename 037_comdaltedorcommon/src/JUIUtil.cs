@@ -397,11 +397,11 @@ namespace com.daltedor.common
 		{
 			if (!global::com.daltedor.configurations.SidebarConfiguration.UseCompositedExStyle.isFalse())
 			{
-				// Reads the extended window style (index -20), ORs in bit 33554432 and writes it
+				// Reads the extended window style, ORs in bit 33554432 and writes it
 				// back, leaving every other style bit as it was.
-				int windowLong = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(ctl.handle, -20);
+				int windowLong = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(ctl.handle, global::org.eclipse.swt.@internal.win32.OS.GWL_EXSTYLE);
 				windowLong |= 33554432;
-				global::org.eclipse.swt.@internal.win32.OS.SetWindowLong(ctl.handle, -20, windowLong);
+				global::org.eclipse.swt.@internal.win32.OS.SetWindowLong(ctl.handle, global::org.eclipse.swt.@internal.win32.OS.GWL_EXSTYLE, windowLong);
 			}
 		}
 

@@ -27,10 +27,10 @@ namespace com.daltedor.common
 					}
 				}
 			}
-			// Otherwise it counts only if its native style word (index -16) has 0x10000, the
-			// WS_TABSTOP bit, set.
-			int style = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(ctrl.handle, -16);
-			if ((style & 65536) != 0)
+			// Otherwise it counts only if its native style word has the
+			// WS_TABSTOP bit set.
+			int style = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(ctrl.handle, global::org.eclipse.swt.@internal.win32.OS.GWL_STYLE);
+			if ((style & global::org.eclipse.swt.@internal.win32.OS.WS_TABSTOP) != 0)
 			{
 				return true;
 			}
@@ -214,8 +214,8 @@ namespace com.daltedor.common
 			long hwnd = global::org.eclipse.swt.@internal.win32.OS.GetParent(ctrl.handle);
 			do
 			{
-				int style = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(hwnd, -16);
-				bool isChild = (style & 1073741824) != 0;
+				int style = global::org.eclipse.swt.@internal.win32.OS.GetWindowLong(hwnd, global::org.eclipse.swt.@internal.win32.OS.GWL_STYLE);
+				bool isChild = (style & global::org.eclipse.swt.@internal.win32.OS.WS_CHILD) != 0;
 				ctrl = controlFromHandle(hwnd);
 				if (ctrl != null && !isChild)
 				{

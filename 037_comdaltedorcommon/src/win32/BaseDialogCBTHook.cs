@@ -56,13 +56,13 @@ namespace com.daltedor.common.win32
 
         private bool isHandled(long wParam)
         {
-            int dwStyle = OS.GetWindowLong(wParam, -16);
-            // 12582912 is WS_CAPTION; windows without a caption are never reported.
-            if ((dwStyle & 12582912) == 0) return false;
+            int dwStyle = OS.GetWindowLong(wParam, OS.GWL_STYLE);
+            // Windows without a caption are never reported.
+            if ((dwStyle & OS.WS_CAPTION) == 0) return false;
             TCHAR lpszClassName = new TCHAR(0, 128);
             OS.GetClassName(wParam, lpszClassName, lpszClassName.length());
             string wClassName = lpszClassName.toString(0, lpszClassName.strlen());
-            int ExStyle = OS.GetWindowLong(wParam, -20);
+            int ExStyle = OS.GetWindowLong(wParam, OS.GWL_EXSTYLE);
             // Accepts WS_EX_DLGMODALFRAME windows or the standard dialog class "#32770".
             if ((ExStyle & 1) == 0 && !"#32770".Equals(wClassName)) 
                 return false;

@@ -292,7 +292,7 @@ namespace com.daltedor.common.win32
             byte[] bytes = byteArrayOutputStream.toByteArray();
             // The bytes go into global memory because the descriptor formats use medium 1. The
             // receiver owns the handle, since pUnkForRelease is 0.
-            long handle = OS.GlobalAlloc(66, bytes.Length);
+            long handle = OS.GlobalAlloc(OS.GHND, bytes.Length);
             long pointer = OS.GlobalLock(handle);
             OS.MoveMemory(pointer, bytes, bytes.Length);
             OS.GlobalUnlock(handle);

@@ -38,7 +38,7 @@ namespace com.daltedor.common.win32 {
             if ((handle.value == 0)) {
                 return false;
             }
-            global::org.eclipse.swt.@internal.win32.OS.SendMessage(handle.value, 274, 61728, 0);
+            global::org.eclipse.swt.@internal.win32.OS.SendMessage(handle.value, global::org.eclipse.swt.@internal.win32.OS.WM_SYSCOMMAND, global::org.eclipse.swt.@internal.win32.OS.SC_RESTORE, 0);
             global::org.eclipse.swt.@internal.win32.OS.SetForegroundWindow(handle.value);
             return true;
         }
