@@ -43,7 +43,6 @@ namespace com.daltedor.utils
     /// <summary>
     /// Standardized Today's Date
     /// 
-    /// SWAT-2298: Reformatted date range options
     /// Current date does not include the time at all so tomorrows date is today's date + 1
     /// </summary>
     private static DateTime TodayDate

@@ -1449,7 +1449,7 @@ namespace com.daltedor.contentlibrary.sharepoint
             // With no folder name, every content type is kept without filtering.
             var res = new List<ContentType>(cts).FindAll(ct => CultureUtils.isEmpty(folderName) || isFilteredCT(ct, folderParts));
 
-            // UA-3600 - look for new template: 
+            // Look for new template: 
             // default and new or just any new and use it as template for implicit templates.
             var templateDocumentCT = Array.Find(cts, ct => ct.isDefault() && ct.isNewDocument()) ??
                 Array.Find(cts, ct => ct.isNewDocument());
@@ -1476,7 +1476,7 @@ namespace com.daltedor.contentlibrary.sharepoint
         /// </summary>
         private static bool hasImplicitNewTemplates(List<ContentType> ctInfos)
         {
-            // UA-3727 - exclude documents from decision
+            // Exclude documents from decision
             bool? res = null;
             ctInfos.ForEach(delegate(ContentType ct)
             {

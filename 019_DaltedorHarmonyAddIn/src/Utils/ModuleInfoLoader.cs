@@ -116,7 +116,7 @@ namespace Daltedor.Harmony.AddIn.Utils
 
                             // A duplicate is dropped only when filtering is asked for and names
                             // are not mangled; equality is whatever ModuleInfo defines.
-                            if (!filterOutSamePlugins //BUG 13375- allow read twice the same plugin
+                            if (!filterOutSamePlugins //Allow reading the same plugin twice
                                 || mangaleNames
                                 || !moduleInfos.Contains(moduleInfo) //Eliminate duplicates.
                                 )

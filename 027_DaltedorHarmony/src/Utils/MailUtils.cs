@@ -811,7 +811,7 @@ namespace Daltedor.Harmony.Utils
 		    return SafeGetProperty(item, PR_INTERNET_MESSAGE_ID);
 		}
 
-		// TLPD-676 Convert Exchange address to SMTP address on upload.
+		// Convert Exchange address to SMTP address on upload.
 		private static List<RecipentInfo> ResolveRecipientsSMTPAddresses(RDOMail mail)
 		{
 		    var info = new List<RecipentInfo>();
