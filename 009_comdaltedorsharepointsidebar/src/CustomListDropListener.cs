@@ -201,9 +201,9 @@ namespace com.daltedor.sharepoint.sidebar
                                 }
                                 else
                                 {
-                                    // 0 is DND.DROP_NONE, so the cursor shows that attachments
+                                    // The cursor shows that attachments
                                     // cannot be dropped here.
-                                    @event.detail = 0;
+                                    @event.detail = DND.DROP_NONE;
                                     this._tooltip = (CustomizedToolTip)new CustomizedToolTip(((org.eclipse.swt.events.TypedEvent)@event).display.getCursorControl(), 1, true, SideBarMessages.AttachmentsFeatureIsDisabled, "", _imgNoAttachmentsEnabled);
                                 }
                                 ((com.daltedor.common.jface.window.ToolTip)this._tooltip).show(new Point(pt.x + 10, pt.y + 10));

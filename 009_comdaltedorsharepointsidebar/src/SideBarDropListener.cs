@@ -202,9 +202,9 @@ namespace com.daltedor.sharepoint.sidebar
             // The move request is read before detail is
             // cleared, because detail is then used as the answer returned to the drag source.
             bool usePluginMove = @event.detail == DND.DROP_MOVE;
-            // Every early return below leaves detail at 0, so the source treats the drop as not
+            // Every early return below leaves detail at DROP_NONE, so the source treats the drop as not
             // done and keeps its items.
-            @event.detail = 0;
+            @event.detail = DND.DROP_NONE;
             LogUtils.LogMethod(Log, Level.FINER, "drop", "starting", new object[0]);
             BaseViewItem targetItem = this.getTargetItem(@event);
             if (isTeamChannelTarget(targetItem))
@@ -251,7 +251,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     PasteFolderJob job = new PasteFolderJob(this, true, currLoc, dnDFolderNames, suppressNavigationOnDND);
                     job.schedule(50L);
-                    @event.detail = 1;
+                    @event.detail = DND.DROP_COPY;
                     return;
                 }
                 java.util.List folders = extensions.ExtensionsHelper.getSidebarPluginsChain().getEventsHandler().handleDropEvent(@event, currLoc, this.m_parent, false);
@@ -297,11 +297,11 @@ namespace com.daltedor.sharepoint.sidebar
                     // Move is reported only when the paste succeeded and no branch above turned
                     // the plugin move off. Otherwise it is reported as a copy, so the source never
                     // deletes items after a failed or redirected upload.
-                    @event.detail = 2;
+                    @event.detail = DND.DROP_MOVE;
                 }
                 else
                 {
-                    @event.detail = 1;
+                    @event.detail = DND.DROP_COPY;
                 }
             }
             catch (UnsupportedDropSourceException exception)

@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
       // Any earlier drop-down is disposed first so that repeated creation never leaves an orphaned
       // shell. Of the parent's style only the bits in 100663296 are carried over, together with
       // 16384.
-      this._dropdown = new DropTableSingleButtonAction.DropdownTableExt(parent.getShell(), 16384 | parent.getStyle() & 100663296);
+      this._dropdown = new DropTableSingleButtonAction.DropdownTableExt(parent.getShell(), SWT.ON_TOP | parent.getStyle() & (SWT.LEFT_TO_RIGHT | SWT.RIGHT_TO_LEFT));
       // A count of zero or less keeps the drop-down's own default row count.
       if (this._visibleItemsCount > 0)
         this._dropdown.setVisibleItemsCount(this._visibleItemsCount);

@@ -318,9 +318,9 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
             private bool isDialogOpened()
             {
                 global::org.eclipse.swt.widgets.Shell activeShell = getActiveShell();
-                // 65536 is SWT.APPLICATION_MODAL: a modal dialog inside the sidebar keeps its own
+                // A modal dialog inside the sidebar keeps its own
                 // keystrokes.
-                if (activeShell != null && activeShell.isVisible() && (activeShell.getStyle() & 65536) > 0 && childOfEmbedded(activeShell))
+                if (activeShell != null && activeShell.isVisible() && (activeShell.getStyle() & global::org.eclipse.swt.SWT.APPLICATION_MODAL) > 0 && childOfEmbedded(activeShell))
                     return true;
                 return false;
             }
