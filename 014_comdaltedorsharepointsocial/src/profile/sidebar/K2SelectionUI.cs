@@ -455,7 +455,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				addFocusListener(_lblTime);
 
 				// link to the workflow view
-				_hlnkShowWorkflow = toolkit.createHyperlink(form.getBody(), SideBarMessages.ViewFlow, 0);
+				_hlnkShowWorkflow = toolkit.createHyperlink(form.getBody(), SideBarMessages.ViewFlow, SWT.NONE);
 				// The default link color is captured before anything changes it, so
 				// setEnableHyperLink can restore it.
 				DefaultHyperlinkForground = _hlnkShowWorkflow.getForeground();
@@ -529,7 +529,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 				actionsPanelLayout.marginLeft = 0;
 				actionsPanel.setLayout(actionsPanelLayout);
 
-				_actionsButton = toolkit.createButton(actionsPanel, SideBarMessages.ActionsHeader, 8388608);
+				_actionsButton = toolkit.createButton(actionsPanel, SideBarMessages.ActionsHeader, SWT.FLAT);
 				_actionsButton.setText(SideBarMessages.ActionsHeader);
 
 				_actionsMenu = new Menu(_actionsButton);
