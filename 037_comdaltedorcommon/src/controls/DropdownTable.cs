@@ -65,7 +65,7 @@ namespace com.daltedor.common.controls
 					base.setVisible(show != 0);
 					return;
 				}
-				bool rightToLeft = (getStyle() & 0x4000000) != 0;
+				bool rightToLeft = (getStyle() & SWT.RIGHT_TO_LEFT) != 0;
 				// Removed before adding so repeated showings never register the paint listener
 				// twice.
 				table.removeListener(SWT.PaintItem, tableListener);
