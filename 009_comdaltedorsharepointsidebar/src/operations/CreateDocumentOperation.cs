@@ -477,7 +477,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
             {
                 String msg = JTextUtil.format(message, fileName);
                 // Button 0 is yes, so only an explicit yes counts as consent.
-                return 0 == JUIUtil.getYesNoMsgDialog(title, msg, 1, getDialogsShell(), 2).open();
+                return 0 == JUIUtil.getYesNoMsgDialog(title, msg, org.eclipse.jface.dialogs.MessageDialog.ERROR, getDialogsShell(), 2).open();
             }
 
             protected internal override Boolean onUIStart()

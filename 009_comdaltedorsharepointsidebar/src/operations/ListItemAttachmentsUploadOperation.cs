@@ -287,7 +287,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				// The result of open() is handed back unchanged. The caller uploads only when it
 				// is 0.
-				return global::java.lang.Integer.valueOf(global::com.daltedor.common.JUIUtil.getYesNoMsgDialog(global::com.daltedor.sharepoint.sidebar.SideBarMessages.UploadDocumentsTitle, this.msg, 1, this.outer._sidebar.getDialogsShell()).open());
+				return global::java.lang.Integer.valueOf(global::com.daltedor.common.JUIUtil.getYesNoMsgDialog(global::com.daltedor.sharepoint.sidebar.SideBarMessages.UploadDocumentsTitle, this.msg, org.eclipse.jface.dialogs.MessageDialog.ERROR, this.outer._sidebar.getDialogsShell()).open());
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

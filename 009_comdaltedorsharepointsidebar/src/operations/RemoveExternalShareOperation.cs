@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			}
 			// The operation proceeds only when the dialog returns 0; any other result, including
 			// closing the dialog, cancels it.
-			if (JUIUtil.getMsgDialog(IResourceProvider.ISharingProvider.Resources.DIALOG_TITLE.getString(this), message, 4, JUIUtil.OkCancelStrings, 0, getDialogsShell(), 1).open() == 0)
+			if (JUIUtil.getMsgDialog(IResourceProvider.ISharingProvider.Resources.DIALOG_TITLE.getString(this), message, org.eclipse.jface.dialogs.MessageDialog.WARNING, JUIUtil.OkCancelStrings, 0, getDialogsShell(), 1).open() == 0)
 			{
 				return true;
 			}

@@ -123,7 +123,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			string[] buttons = this.getOverwriteMsgButtons(versionedLib, multiFileUpload);
 			// Toggle 0 is overwrite/new version. On multi uploads toggle 1 is "apply to all",
 			// which is why two toggles are requested.
-			ImprovedMessageDialog dialog = JUIUtil.getMsgDialog(title, text, 4, buttons, 0, this.getUICtx().getShell(), multiFileUpload ? 2 : 1);
+			ImprovedMessageDialog dialog = JUIUtil.getMsgDialog(title, text, org.eclipse.jface.dialogs.MessageDialog.WARNING, buttons, 0, this.getUICtx().getShell(), multiFileUpload ? 2 : 1);
 			dialog.create();
 			dialog.setToggleState(0, overwriteValue);
 			// When adding a new version is read-only and on, the overwrite toggle is shown but

@@ -554,7 +554,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 		(object) ex.getUploadedFile(),
 		(object) str
 			});
-			ImprovedMessageDialog r = JUIUtil.getMsgDialog(SideBarMessages.UploadDocumentsTitle, error, 4, JUIUtil.YesAllYesNoStrings, 0, this._uiOperationCtx.getShell(), 2);
+			ImprovedMessageDialog r = JUIUtil.getMsgDialog(SideBarMessages.UploadDocumentsTitle, error, MessageDialog.WARNING, JUIUtil.YesAllYesNoStrings, 0, this._uiOperationCtx.getShell(), 2);
 			// Preset to 2, which stops the batch, in case the dialog leaves no result. The
 			// one-element array carries the result out of the runnable.
 			int[] retCode = new int[1]{ 2 };

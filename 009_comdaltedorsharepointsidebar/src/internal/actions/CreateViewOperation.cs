@@ -134,7 +134,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
 
         protected internal override bool onUIStart() {
             if (_unsupported != null) {
-                var unsupportedMessage = JUIUtil.getMsgDialog(SideBarMessages.SaveAsListViewToolTipCaption, JTextUtil.format(SideBarMessages.CreateView_FieldNotSupported, new object[]{_unsupported.getDisplayName()}), 4, JUIUtil.OkCancelStrings, 0, getDialogsShell(), 1);
+                var unsupportedMessage = JUIUtil.getMsgDialog(SideBarMessages.SaveAsListViewToolTipCaption, JTextUtil.format(SideBarMessages.CreateView_FieldNotSupported, new object[]{_unsupported.getDisplayName()}), MessageDialog.WARNING, JUIUtil.OkCancelStrings, 0, getDialogsShell(), 1);
                 // Cancelling the warning aborts the whole operation before the name dialog opens.
                 if (unsupportedMessage.open() == Dialog.CANCEL) {
                     return false;

@@ -49,7 +49,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
                 var title = SideBarMessages.DeleteSiteTitle;
                 // The 1 passed here sets the dialog's default button; open returning 0 means the
                 // first button, Yes, was chosen.
-                var msgDialog = JUIUtil.getYesNoMsgDialog(title, message, 1, _sidebar.getDialogsShell());
+                var msgDialog = JUIUtil.getYesNoMsgDialog(title, message, MessageDialog.ERROR, _sidebar.getDialogsShell());
                 return ((MessageDialog)msgDialog).open() == 0;
             }
 

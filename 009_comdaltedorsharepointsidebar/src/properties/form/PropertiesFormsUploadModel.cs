@@ -344,7 +344,7 @@ namespace com.daltedor.sharepoint.sidebar.properties.form
                     }
                     else
                     {
-                        openQuestion = (1 != com.daltedor.common.JUIUtil.getMsgDialog(getDialogTitle(), question, 4, com.daltedor.common.JUIUtil.OkCancelStrings, 1, getDialogShell()).open()) ? 1 : 0;
+                        openQuestion = (1 != com.daltedor.common.JUIUtil.getMsgDialog(getDialogTitle(), question, org.eclipse.jface.dialogs.MessageDialog.WARNING, com.daltedor.common.JUIUtil.OkCancelStrings, 1, getDialogShell()).open()) ? 1 : 0;
                     }
 
                     onAfterDialog();
