@@ -462,11 +462,11 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 								{
 									buttonsLabels = com.daltedor.common.JUIUtil.ATTACHMENT_RETRY_CANCEL_SKIP_BUTTONS;
 								}
-								dialog = com.daltedor.common.JUIUtil.getMsgDialog(titile, errorMessage2, 4, buttonsLabels, 0, this.getDialogsShell(), 1);
+								dialog = com.daltedor.common.JUIUtil.getMsgDialog(titile, errorMessage2, org.eclipse.jface.dialogs.MessageDialog.WARNING, buttonsLabels, 0, this.getDialogsShell(), 1);
 							}
 							else
 							{
-								dialog = com.daltedor.common.JUIUtil.getMsgDialog(titile, errorMessage2, 4, com.daltedor.common.JUIUtil.ATTACHMENT_RETRY_CANCEL_BUTTONS, 0, this.getDialogsShell(), 2);
+								dialog = com.daltedor.common.JUIUtil.getMsgDialog(titile, errorMessage2, org.eclipse.jface.dialogs.MessageDialog.WARNING, com.daltedor.common.JUIUtil.ATTACHMENT_RETRY_CANCEL_BUTTONS, 0, this.getDialogsShell(), 2);
 							}
 							int dialogResult = com.daltedor.sharepoint.sidebar.dialogs.DialogHelper.openReparentedDialog(dialog, true, this._message, this.getDialogsShell());
 							if (dialogResult == 0)
