@@ -167,7 +167,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 EmbeddedShell shell = new EmbeddedShell(Display.getCurrent(), ExtLONG.parseLONG(_owner._targetWindow));
                 try
                 {
-                    ImprovedMessageDialog dialog = JUIUtil.getMsgDialog(_owner._sidebar.getDocumentsDialogTitle(), _owner.getDialogMessage(msg, _fileName), 4, _owner.getMessageButtons(), 0, (Shell)shell);
+                    ImprovedMessageDialog dialog = JUIUtil.getMsgDialog(_owner._sidebar.getDocumentsDialogTitle(), _owner.getDialogMessage(msg, _fileName), org.eclipse.jface.dialogs.MessageDialog.WARNING, _owner.getMessageButtons(), 0, (Shell)shell);
                     dialog.open();
                     // Ticking the checkbox turns ShowAddAttachmentError off, so every later
                     // callback returns early.

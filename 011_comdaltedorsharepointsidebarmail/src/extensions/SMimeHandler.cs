@@ -126,7 +126,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(MailDialogsMessages.SMimeHandlerDialogTitle, JTextUtil.format(MailDialogsMessages.SMimeHandlerMessage, new object[]
 				{
 					name
-				}), 4, buttons, 0, this.getUICtx().getShell(), 2);
+				}), MessageDialog.WARNING, buttons, 0, this.getUICtx().getShell(), 2);
                 int choice = msgDialog.open();
                 SMimeHandler.DialogChoices dialogChoices;
                 // Index 0 is Encrypted and 1 is Unencrypted. Any other result, including Cancel at
@@ -160,7 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
                 ImprovedMessageDialog msgDialog = JUIUtil.getMsgDialog(MailDialogsMessages.SMimeHandlerDialogTitle, JTextUtil.format(msg.isSMimeEncrypted() ? MailDialogsMessages.SMimeHandlerMessageOnlyEncrypted : MailDialogsMessages.SMimeHandlerMessageOnlyDecrypted, new object[]
 				{
 					name
-				}), 4, JUIUtil.OkStrings, 1, this.getUICtx().getShell());
+				}), MessageDialog.WARNING, JUIUtil.OkStrings, 1, this.getUICtx().getShell());
                 int choice = msgDialog.open();
                 SMimeHandler.DialogChoices dialogChoices;
                 if (choice != 0)
