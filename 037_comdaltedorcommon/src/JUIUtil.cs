@@ -358,14 +358,14 @@ namespace com.daltedor.common
 
 		public static ImprovedMessageDialog getMsgDialog(string title, string text, string[] buttons, int defaultButton, global::org.eclipse.swt.widgets.Shell sh)
 		{
-			// These overloads use icon type 3 and no hyperlinks; when no close choice is given,
+			// These overloads use the question icon and no hyperlinks; when no close choice is given,
 			// closing counts as the default button.
-			return getMsgDialog(title, text, 3, buttons, null, defaultButton, sh, defaultButton);
+			return getMsgDialog(title, text, org.eclipse.jface.dialogs.MessageDialog.QUESTION, buttons, null, defaultButton, sh, defaultButton);
 		}
 
 		public static ImprovedMessageDialog getMsgDialog(string title, string text, string[] buttons, int defaultButton, global::org.eclipse.swt.widgets.Shell sh, int closeChoice)
 		{
-			return getMsgDialog(title, text, 3, buttons, null, defaultButton, sh, closeChoice);
+			return getMsgDialog(title, text, org.eclipse.jface.dialogs.MessageDialog.QUESTION, buttons, null, defaultButton, sh, closeChoice);
 		}
 
 		public static ImprovedMessageDialog getMsgDialog(string title, string text, int image, string[] buttons, int defaultButton, global::org.eclipse.swt.widgets.Shell sh)

@@ -231,7 +231,7 @@ namespace com.daltedor.common.patterns
                 // The default/cancel index differs between the two sets, 2 normally and 1 for the
                 // last item.
                 int buttonId = (!this._isLastItem) ? 2 : 1;
-                this._result[0] = JUIUtil.getMsgDialog(this._owner.getCaption(), this._message, 4, buttons, buttonId, this._owner.getDialogsShell(), buttonId).open();
+                this._result[0] = JUIUtil.getMsgDialog(this._owner.getCaption(), this._message, MessageDialog.WARNING, buttons, buttonId, this._owner.getDialogsShell(), buttonId).open();
                 if (this._isLastItem)
                 {
                     // Shift the last-item answer by one so it lines up with the full set: index 0
