@@ -277,7 +277,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
       {
         // A null listener raises SWT error 4 before anything is registered.
         if (listener == null)
-          SWT.error(4);
+          SWT.error(SWT.ERROR_NULL_ARGUMENT);
         TypedListener typedListener = new TypedListener((SWTEventListener) listener);
         // The same typed listener is registered for events 14 and 13, so both kinds of event reach
         // it.

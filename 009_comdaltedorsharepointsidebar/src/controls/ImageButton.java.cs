@@ -167,9 +167,9 @@ public class ImageButton : Canvas
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void paintControl(PaintEvent e)
         {
-            // With that style bit set, the image is centred vertically; a 30 pixel tall area and a
+            // With SWT.CENTER set, the image is centred vertically; a 30 pixel tall area and a
             // 20 pixel image give an offset of 5.
-            int num = ((style & 16777216) == 0 ? 0 : ((e.height - ImageButton.imageDataOf(owner).height) / 2));
+            int num = ((style & SWT.CENTER) == 0 ? 0 : ((e.height - ImageButton.imageDataOf(owner).height) / 2));
             switch (ImageButton.mouseOf(owner))
             {
                 case 0:

@@ -961,7 +961,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 					if (textBox.getText().Length == 0 && (!textBox.isFocusControl() || !helper._userClicked))
 					{
 						evt.gc.setForeground(helper.searchEditor._config.getTheme().getColor(IFancyPopupListTheme.Colors.EditorWaterMark));
-						evt.gc.drawText(helper._text, 0, 0, 1);
+						evt.gc.drawText(helper._text, 0, 0, SWT.DRAW_TRANSPARENT);
 						if (_italicFont != null && !textBox.getFont().equals(_italicFont))
 						{
 							textBox.setFont(_italicFont);
