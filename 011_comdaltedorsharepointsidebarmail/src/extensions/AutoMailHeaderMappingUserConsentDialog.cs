@@ -112,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.outlook.extensions
 					// Enlarge the question font by a fifth using integer arithmetic, so a height
 					// of 10 becomes 12. The font is also made bold.
 					fontData.setHeight(fontData.getHeight() * 12 / 10);
-					fontData.setStyle(fontData.getStyle() | 1);
+					fontData.setStyle(fontData.getStyle() | SWT.BOLD);
 					Font boldFont = new Font(font.getDevice(), fontData);
 					questionLabel.setFont(boldFont);
 					JUIUtil.ensureDisposed(questionLabel, (Resource)boldFont);
