@@ -213,7 +213,7 @@ namespace com.daltedor.common
             public override void changeFont(FontData fontData)
             {
                 // Sets the italic bit and keeps the existing style bits.
-                fontData.setStyle(fontData.getStyle() | 2);
+                fontData.setStyle(fontData.getStyle() | SWT.ITALIC);
             }
         }
 

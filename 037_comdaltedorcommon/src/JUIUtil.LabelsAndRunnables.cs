@@ -528,11 +528,11 @@ namespace com.daltedor.common
 				if (this.bold)
 				{
 					// Style bits are OR-ed in, so any existing style such as italic is kept.
-					fontData.setStyle(fontData.getStyle() | 1);
+					fontData.setStyle(fontData.getStyle() | SWT.BOLD);
 				}
 				if (this.italic)
 				{
-					fontData.setStyle(fontData.getStyle() | 2);
+					fontData.setStyle(fontData.getStyle() | SWT.ITALIC);
 				}
 			}
 		}

@@ -359,7 +359,7 @@ namespace com.daltedor.common
 			{
 				// Adds bold with a bitwise OR and keeps any italic already set; unlike the handler
 				// above, underline is left unchanged.
-				fontData.setStyle(fontData.getStyle() | 1);
+				fontData.setStyle(fontData.getStyle() | SWT.BOLD);
 			}
 		}
 

@@ -182,7 +182,7 @@ namespace com.daltedor.common.controls
 				gC.setClipping(region);
 				region.dispose();
 			}
-			gC.setLineStyle(1);
+			gC.setLineStyle(SWT.LINE_SOLID);
 			gC.setForeground(getDisplay().getSystemColor(SWT.COLOR_WIDGET_LIGHT_SHADOW));
 			int lineY = @event.y + @event.height - 1;
 			gC.drawLine(0, lineY, clientArea.width, lineY);

@@ -49,7 +49,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Cannot create drag source event");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Cannot create drag source event");
 			}
 			// SWT.error throws, so this line is reached only if it returns.
 			return null;
@@ -71,7 +71,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Unable to update DNDEvent from drag source event");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Unable to update DNDEvent from drag source event");
 			}
 		}
 
@@ -83,7 +83,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Cannot create drag source event");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Cannot create drag source event");
 			}
 			return null;
 		}
@@ -98,7 +98,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Unable to update DNDEvent from drop target event");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Unable to update DNDEvent from drop target event");
 			}
 		}
 
@@ -123,7 +123,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Cannot create SWT DND event");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Cannot create SWT DND event");
 			}
 			return null;
 		}
@@ -141,7 +141,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Cannot create SWT DND event");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Cannot create SWT DND event");
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Cannot get Java data from IKE DND data");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Cannot get Java data from IKE DND data");
 			}
 			return null;
 		}
@@ -243,7 +243,7 @@ namespace com.daltedor.common.dnd
 			}
 			catch (Exception ex)
 			{
-				SWT.error(46, ex, "Cannot get OLE DND data from Java data");
+				SWT.error(SWT.ERROR_FAILED_EXEC, ex, "Cannot get OLE DND data from Java data");
 			}
 		}
 	}

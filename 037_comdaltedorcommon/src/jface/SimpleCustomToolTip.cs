@@ -56,7 +56,7 @@ namespace com.daltedor.common.jface
 			{
 				// Wrapping text never gets a horizontal bar since it reflows within the width
 				// hint.
-				if ((this._textStyle & 64) == 0)
+				if ((this._textStyle & SWT.WRAP) == 0)
 				{
 					style |= 256;
 				}
@@ -69,13 +69,13 @@ namespace com.daltedor.common.jface
 		/// <summary>
 		/// Bit 64 is removed from the tooltip style and passed on to the text style instead.
 		/// </summary>
-		public SimpleCustomToolTip(Control control, int style, string text) : base(control, style & -65, false)
+		public SimpleCustomToolTip(Control control, int style, string text) : base(control, style & ~SWT.WRAP, false)
 		{
 			this._maxWidth = -1;
 			// Height is limited by default (scaled 400) while width is unlimited (-1) until
 			// setMaxWidth is called.
 			this._maxHeight = JUIUtil.scale(400);
-			this._textStyle = 16384 | (style & 64);
+			this._textStyle = SWT.LEFT | (style & SWT.WRAP);
 			this._control = control;
 			this._text = text;
 			((Widget)this._control).addDisposeListener(new SimpleCustomToolTip.ControlDisposeListener(this));
