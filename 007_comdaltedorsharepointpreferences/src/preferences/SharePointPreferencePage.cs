@@ -599,7 +599,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
     /// </summary>
     private FormData createButtonFormDataLayout(Button btn)
     {
-      Point defSz = btn.computeSize(-1, -1, true);
+      Point defSz = btn.computeSize(SWT.DEFAULT, SWT.DEFAULT, true);
       FormData btnLayout = new FormData();
 
       //width
@@ -1192,7 +1192,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         lbl_fd = new FormData();
         // Both arrow buttons are made square using the natural height of the Up button, so the
         // arrows line up.
-        Point buttonSize = _btnUp.computeSize(-1, -1, true);
+        Point buttonSize = _btnUp.computeSize(SWT.DEFAULT, SWT.DEFAULT, true);
 
 
         lbl_fd.width = buttonSize.y;
@@ -1371,7 +1371,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
         // This is measured before the upload button exists, so both settings buttons can be given
         // the wider of the two widths.
-        Point lastSettingSize = btnVisibleColumnsSettings.computeSize(-1, -1); // hack to fix the size of the buttons
+        Point lastSettingSize = btnVisibleColumnsSettings.computeSize(SWT.DEFAULT, SWT.DEFAULT); // hack to fix the size of the buttons
 
         Label lblAdvancedSettings = new Label(viewGroup, SWT.NONE);
 		lblAdvancedSettings.setText(PreferenceMessages.ViewsAdvancedSettingsText);
@@ -1406,7 +1406,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         btnUploadSettings.setText(PreferenceMessages.SharePointPreferencePageUploadButton);
         btnUploadSettings.addSelectionListener(new SharePointPreferencePage.UploadSettingsButtonListener(this));
 
-        Point btn2Size = btnUploadSettings.computeSize(-1, -1); // hack to fix the size of the buttons
+        Point btn2Size = btnUploadSettings.computeSize(SWT.DEFAULT, SWT.DEFAULT); // hack to fix the size of the buttons
         // The upload button gets at least the width of the columns button, so the two align.
         btnUploadSettingsLayout.widthHint = Math.Max(lastSettingSize.x, btn2Size.x);
 
@@ -1463,7 +1463,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 
         // The scrolled content size is set only after every group has been created. Setting it
         // earlier would clip the controls added afterwards.
-        comp.setSize(comp.computeSize(-1, -1));
+        comp.setSize(comp.computeSize(SWT.DEFAULT, SWT.DEFAULT));
 
         // The page registers for apply after all the SettingsButtons.
         _deferredApply.addListener(this);
