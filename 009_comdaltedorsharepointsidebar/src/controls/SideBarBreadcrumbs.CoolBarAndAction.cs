@@ -184,7 +184,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		{
 			this._manager.update(true);
 			this._coolBar.update();
-			Point point = this._toolBar.computeSize(-1, -1);
+			Point point = this._toolBar.computeSize(SWT.DEFAULT, SWT.DEFAULT);
 			this._toolBar.setSize(point);
 			Point point2 = this._coolDropDown.computeSize(point.x, point.y);
 			this._coolDropDown.setSize(point2);

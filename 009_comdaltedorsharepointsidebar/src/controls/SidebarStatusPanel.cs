@@ -395,7 +395,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 					{
 						width -= _statusIconPanel.getBounds().width + 3;
 					}
-					height = _textPanel.computeSize(width, -1).y;
+					height = _textPanel.computeSize(width, SWT.DEFAULT).y;
 				}
 				_parentData.top = new FormAttachment(100, 100, -(height + 8));
 			}

@@ -459,7 +459,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					continue;
 				}
 				// The vertical scroll step is one tag height plus the row spacing.
-				peopleOrCommunityToShareList.setVerticalIncrement(tagLabel.computeSize(-1, -1).y + ((org.eclipse.swt.layout.RowLayout)peopleOrCommunityToShareList.getLayout()).spacing);
+				peopleOrCommunityToShareList.setVerticalIncrement(tagLabel.computeSize(SWT.DEFAULT, SWT.DEFAULT).y + ((org.eclipse.swt.layout.RowLayout)peopleOrCommunityToShareList.getLayout()).spacing);
 				_isVerticalIncrementSet = true;
 			}
 			peopleOrCommunityToShareList.layout();

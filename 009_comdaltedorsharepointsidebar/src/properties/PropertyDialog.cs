@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			group.setText(groupName);
 			// This is measured before any content is added, so it gives the empty group's size. It
 			// is used only in the unscrolled branch.
-			global::org.eclipse.swt.graphics.Point size = ((Control)group).computeSize(-1, -1);
+			global::org.eclipse.swt.graphics.Point size = ((Control)group).computeSize(SWT.DEFAULT, SWT.DEFAULT);
 			if (_scrolled)
 			{
 				// When _big is false, a ScrolledComposite is placed between the group and the
@@ -173,7 +173,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// The contents must be rendered before the size is computed; otherwise size2 would
 				// measure an empty panel.
 				renderPanelContents((Composite)composite2);
-				global::org.eclipse.swt.graphics.Point size2 = ((Control)composite2).computeSize(-1, -1);
+				global::org.eclipse.swt.graphics.Point size2 = ((Control)composite2).computeSize(SWT.DEFAULT, SWT.DEFAULT);
 				var vbar = !this._big ? ((Scrollable)scrollArea).getVerticalBar() : ((Scrollable)composite2).getVerticalBar();
 				// The hints are content size plus 20, capped. For example, content 300x900 gives a
 				// height hint of min(920, scale(500)) and a width hint of 320. Past the cap, the
@@ -382,7 +382,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				var size = ((Scrollable)this.content).getClientArea();
 				size.width += this.verticalBar.getSize().x;
 				size.height += this.horizontalBar.getSize().y;
-				global::org.eclipse.swt.graphics.Point size2 = ((Control)this.content).computeSize(-1, -1);
+				global::org.eclipse.swt.graphics.Point size2 = ((Control)this.content).computeSize(SWT.DEFAULT, SWT.DEFAULT);
 				this.horizontalBar.setMaximum(size2.x);
 				// The thumb is capped at the content size, so a thumb that covers the whole track
 				// means nothing is hidden.

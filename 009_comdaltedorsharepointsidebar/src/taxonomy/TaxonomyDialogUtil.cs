@@ -7,6 +7,7 @@ using com.daltedor.sharepoint.sidebar.properties;
 using com.daltedor.sharepoint.view;
 using ikvm.@internal;
 using org.eclipse.jface.layout;
+using org.eclipse.swt;
 using org.eclipse.swt.events;
 using org.eclipse.swt.widgets;
 
@@ -629,7 +630,7 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
                     // The width hint starts from the label's natural one-line width and is clamped
                     // to the scaled 240-500 range. For example, a 900px message is capped at 500
                     // and wraps onto more lines, while a 100px message is widened to 240.
-                    int hint = ((Control)messageLabel).computeSize(-1, -1).x + H_INDENT_IN_PIXELS;
+                    int hint = ((Control)messageLabel).computeSize(SWT.DEFAULT, SWT.DEFAULT).x + H_INDENT_IN_PIXELS;
                     if (hint < MIN_DIALOG_WIDTH_IN_PIXELS)
                     {
                         hint = MIN_DIALOG_WIDTH_IN_PIXELS;

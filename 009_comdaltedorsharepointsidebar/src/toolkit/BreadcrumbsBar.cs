@@ -858,7 +858,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 			public virtual int computeWidth(int spacing)
 			{
-				return getImagesWidth(spacing) + label.computeSize(-1, -1).x;
+				return getImagesWidth(spacing) + label.computeSize(SWT.DEFAULT, SWT.DEFAULT).x;
 			}
 
 			/// <summary>
@@ -1030,7 +1030,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				public virtual void handleEvent(Event e)
 				{
 					// Keeps the crumb at the bar's text height whatever the label computes.
-					Point size = _label.computeSize(-1, _height, false);
+					Point size = _label.computeSize(SWT.DEFAULT, _height, false);
 					_label.setSize(size.x, _height);
 				}
 			}

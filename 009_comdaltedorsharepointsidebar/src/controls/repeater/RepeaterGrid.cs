@@ -11,6 +11,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 	using MethodImplOptions = global::System.Runtime.CompilerServices.MethodImplOptions;
 	using Implements = global::IKVM.Attributes.ImplementsAttribute;
 	using Signature = global::IKVM.Attributes.SignatureAttribute;
+	using SWT = org.eclipse.swt.SWT;
 
 	[Implements(new string[] { "com.daltedor.sharepoint.sidebar.controls.repeater.RepeaterControl" })]
 	public class RepeaterGrid : org.eclipse.nebula.widgets.grid.Grid, RepeaterControl, Disposable, org.eclipse.ui.services.IDisposable
@@ -370,7 +371,7 @@ namespace com.daltedor.sharepoint.sidebar.controls.repeater
 					{
 						// -1 leaves the height free, so the panel reports the height it needs at
 						// the fixed width. true flushes cached layout so the new width is honored.
-						org.eclipse.swt.graphics.Point point = composite.computeSize(width, -1, true);
+						org.eclipse.swt.graphics.Point point = composite.computeSize(width, SWT.DEFAULT, true);
 						gridItem.setHeight(point.y);
 					}
 				}

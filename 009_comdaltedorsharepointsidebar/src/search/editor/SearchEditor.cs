@@ -439,7 +439,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				// editor, as tall as the list wants at that width, and sits directly below,
 				// shifted left by _parentSpacing.
 				Rectangle rectangle = searchEditor.getDisplay().map(searchEditor.getParent(), null, searchEditor.getBounds());
-				int y = _list.computeSize(rectangle.width, -1).y;
+				int y = _list.computeSize(rectangle.width, SWT.DEFAULT).y;
 				_popup.setSize(rectangle.width, y);
 				_popup.setLocation(rectangle.x - searchEditor._parentSpacing, rectangle.y + rectangle.height);
 			}
