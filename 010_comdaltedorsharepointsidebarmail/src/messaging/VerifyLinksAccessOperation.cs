@@ -245,7 +245,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 						// The height is recomputed for the current client width, because wrapped
 						// titles grow taller as the width shrinks (-1 is SWT.DEFAULT). The minimum
 						// height is set only when it changes, to avoid needless relayouts.
-						var p = this.wrap . computeSize(area.width, -1);
+						var p = this.wrap . computeSize(area.width, SWT.DEFAULT);
 						if (this.scroll . getMinHeight() != p.y)
 						{
 							this.scroll . setMinHeight(p.y);
