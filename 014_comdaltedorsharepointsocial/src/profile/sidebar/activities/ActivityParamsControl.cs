@@ -123,10 +123,10 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
                 // Minimum and maximum rows are -1 here, so only maxHeight limits the tooltip text;
                 // createHover is false so the tooltip content never opens a tooltip of its own.
                 var pwl = new ToolTipParamsControl(this, tightContainer, SWT.WRAP, templateText, activityParams, -1, -1, maxHeight, null, false, this);
-                Point point = pwl.computeSize(-1, -1);
+                Point point = pwl.computeSize(SWT.DEFAULT, SWT.DEFAULT);
                 // The first pass measures the natural unwrapped width; the second caps the width
                 // at 400 pixels so long text wraps and the height is recomputed for that width.
-                point = pwl.computeSize(System.Math.Min(point.x, 400), -1);
+                point = pwl.computeSize(System.Math.Min(point.x, 400), SWT.DEFAULT);
                 GridData gridData = new GridData(SWT.BEGINNING, SWT.TOP, false, false);
                 // The 10 extra pixels of width hint leave slack so the wrapped text does not
                 // re-wrap at the exact measured width.
@@ -366,7 +366,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 			// ignoring the width hint.
 			if (this.minRowsNumber == this.maxRowsNumber && this.minRowsNumber == 1)
 			{
-				point.y = base.computeSize(-1, -1, changed).y;
+				point.y = base.computeSize(SWT.DEFAULT, SWT.DEFAULT, changed).y;
 			}
 			else
 			{

@@ -93,7 +93,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
             {
                 // When there are no actions, the height hint of -1 lets the container take its
                 // preferred size and 0 collapses it.
-                gridData.heightHint = -1;
+                gridData.heightHint = SWT.DEFAULT;
             }
             else
             {
