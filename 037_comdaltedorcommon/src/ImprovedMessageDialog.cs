@@ -391,7 +391,7 @@ namespace com.daltedor.common
 			if (this.messageLabel != null)
 			{
 				GridDataFactory gridDataFactory = GridDataFactory.fillDefaults();
-				int val = this.messageLabel.computeSize(-1, -1).x + ImprovedMessageDialog.INDENT_IN_PIXELS;
+				int val = this.messageLabel.computeSize(SWT.DEFAULT, SWT.DEFAULT).x + ImprovedMessageDialog.INDENT_IN_PIXELS;
 				// Natural width plus indent, raised to at least MIN and capped at MAX and
 				// messageLabelMaxWidth(). Unscaled example: 80+10=90 becomes 140; 600+10=610
 				// becomes 500.

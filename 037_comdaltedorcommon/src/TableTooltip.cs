@@ -300,7 +300,7 @@ namespace com.daltedor.common
 				label.setText(JTextUtil.escapeUI(customTooltipData.text));
 				// Width is the natural text width, capped at the scaled MaxWidth (700). Longer
 				// text wraps.
-				label.setLayoutData(new RowData(Math.min(label.computeSize(-1, -1).x, JUIUtil.scaleRaw(MaxWidth)), -1));
+				label.setLayoutData(new RowData(Math.min(label.computeSize(SWT.DEFAULT, SWT.DEFAULT).x, JUIUtil.scaleRaw(MaxWidth)), SWT.DEFAULT));
 				JUIUtil.setBackroundRecurse(composite, JUIUtil.getSystemColor(SWT.COLOR_LIST_BACKGROUND), JUIUtil.getSystemColor(SWT.COLOR_LIST_FOREGROUND));
 				this.setHideOnMouseDown(true);
 				if (customTooltipData.tooltipLink != null)

@@ -97,7 +97,7 @@ namespace com.daltedor.common.controls
 				}
 				getDisplay();
 				Rectangle clientArea = getParent().getMonitor().getClientArea();
-				Point point = table.computeSize(-1, tableHeight, false);
+				Point point = table.computeSize(SWT.DEFAULT, tableHeight, false);
 				if (point.x > clientArea.width)
 				{
 					// Narrowed to the screen, so room is added for the horizontal scroll bar that

@@ -45,7 +45,7 @@ namespace com.daltedor.common.jface
 			int style = 0;
 			com.daltedor.common.controls.StyledLabel styledLabel = new com.daltedor.common.controls.StyledLabel(parent, this._textStyle);
 			styledLabel.setText(this._text);
-			Point point = ((Control)styledLabel).computeSize(-1, -1);
+			Point point = ((Control)styledLabel).computeSize(SWT.DEFAULT, SWT.DEFAULT);
 			// The 6 and 10 px margins allow for panel padding; a limit of -1 disables that check.
 			if (this._maxHeight != -1 && point.y + 6 > this._maxHeight)
 			{
