@@ -175,7 +175,7 @@ namespace com.daltedor.sharepoint.sidebar
 			protected internal override OperationBase onGetNextOperation()
 			{
 				// After the first navigation, a sync with the social server always follows.
-				return new com.daltedor.sharepoint.sidebar.operations.SyncWithSocialServerOperation(200977, false);
+				return new com.daltedor.sharepoint.sidebar.operations.SyncWithSocialServerOperation(com.daltedor.sharepoint.sidebar.operations.SyncWithSocialServerOperation.All, false);
 			}
 
 			[EnclosingMethod(null, "navigateToFirstLocation", "()Z")]

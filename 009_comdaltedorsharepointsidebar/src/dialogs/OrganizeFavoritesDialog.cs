@@ -64,7 +64,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			this._sortFoldersFirst.setSelection(this._comperator.getFoldersFirst());
 			this._sortFoldersFirst.addSelectionListener(new OrganizeFavoritesDialog.FoldersFirstListener(this));
 			JUIUtil.ensureDisposed(mainComposite, this._favoriteFolder.addListener(ListenerInvoker.UISyncInvoke, new OrganizeFavoritesDialog.FolderChangeListener(this)));
-			SyncWithSocialServerOperation.SocialSyncManager.runSync(256, OperationBase.ExecuteMode.Background);
+			SyncWithSocialServerOperation.SocialSyncManager.runSync(SyncWithSocialServerOperation.SyncFavorites, OperationBase.ExecuteMode.Background);
 			// createTable already refreshed the table before the up and down buttons existed, so
 			// refreshButtons returned early then. This call sets their enabled state for the first
 			// time.

@@ -112,7 +112,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			if (this._refreshLevel == RefreshLevel.KEEP_SELECTION_WITH_DEFAULT_QUERY)
 			{
-				return new SyncWithSocialServerOperation(69904, true);
+				return new SyncWithSocialServerOperation(SyncWithSocialServerOperation.Refresh, true);
 			}
 			return base.onGetNextOperation();
 		}

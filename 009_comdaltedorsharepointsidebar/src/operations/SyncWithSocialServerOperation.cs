@@ -42,15 +42,15 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		/// </summary>
 		private const int LastBit = -2147483648;
 
-		private const int SyncClients = 16 | 256;
+		private const int SyncClients = SyncSitesConfiguration | SyncFavorites;
 
-		private const int EnterpriseOperations = 16 | 256 | 1;
+		private const int EnterpriseOperations = SyncSitesConfiguration | SyncFavorites | ProvideSites;
 
-		public const int Refresh = 16 | 256 | 4096 | 65536;
+		public const int Refresh = SyncSitesConfiguration | SyncFavorites | SyncSitesWithMyLinks | SyncFavoritesWithMyLinks;
 
-		public const int RequireSocialServer = 16 | 256 | 4096 | 65536;
+		public const int RequireSocialServer = SyncSitesConfiguration | SyncFavorites | SyncSitesWithMyLinks | SyncFavoritesWithMyLinks;
 
-		public const int All = 16 | 256 | 1 | 4096 | 65536 | 131072;
+		public const int All = SyncSitesConfiguration | SyncFavorites | ProvideSites | SyncSitesWithMyLinks | SyncFavoritesWithMyLinks | MigrateFavoritesAndSites;
 
 		private static int _operations = 0;
 
@@ -62,26 +62,22 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			: base(Messages.SyncWithSocialServerOperation, null, null)
 		{
 			// Each mask clears the steps that cannot run under the current settings. For example,
-			// All with no social server keeps only 1 | 131072 = 131073.
+			// All with no social server keeps only ProvideSites | MigrateFavoritesAndSites.
 			if (JTextUtil.IsNullOrEmpty(ProvisioningConfiguration.getProvisioningConfiguration().getSyncSitesWithMyLinks()))
 			{
-				// -4097 is ~SyncSitesWithMyLinks.
-				mode &= -4097;
+				mode &= ~SyncSitesWithMyLinks;
 			}
 			if (com.daltedor.configurations.SocialConfiguration.ShareLocations.isFalse())
 			{
-				// -273 is ~SyncClients.
-				mode &= -273;
+				mode &= ~SyncClients;
 			}
 			if (!JUIUtil.showEnterpriseContent())
 			{
-				// -274 is ~EnterpriseOperations.
-				mode &= -274;
+				mode &= ~EnterpriseOperations;
 			}
 			if (this.getSocialServer() == null)
 			{
-				// -69905 is ~RequireSocialServer.
-				mode &= -69905;
+				mode &= ~RequireSocialServer;
 			}
 			// LastBit is added after masking, so it is set even when every real step was cleared.
 			this._mode = (mode | LastBit);
@@ -101,17 +97,17 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			int num = SyncWithSocialServerOperation.getNext(this._runningOperation);
 			int num2 = num;
 			this._runningOperation = num;
-			if (num2 != 1)
+			if (num2 != ProvideSites)
 			{
-				if (num2 != 16)
+				if (num2 != SyncSitesConfiguration)
 				{
-					if (num2 != 256)
+					if (num2 != SyncFavorites)
 					{
-						if (num2 != 4096)
+						if (num2 != SyncSitesWithMyLinks)
 						{
-							if (num2 != 65536)
+							if (num2 != SyncFavoritesWithMyLinks)
 							{
-								if (num2 != 131072)
+								if (num2 != MigrateFavoritesAndSites)
 								{
 									// Reached for LastBit or an unknown bit, which ends the run.
 									return null;
@@ -151,23 +147,23 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			StringBuffer stringBuffer = new StringBuffer();
 			// LastBit is not listed here.
-			if ((1 & operations) > 0)
+			if ((ProvideSites & operations) > 0)
 			{
 				stringBuffer.append("ProvideSitesFromSocialServerOperation ");
 			}
-			if ((4096 & operations) > 0)
+			if ((SyncSitesWithMyLinks & operations) > 0)
 			{
 				stringBuffer.append("SyncSitesWithMyLinksOperation ");
 			}
-			if ((65536 & operations) > 0)
+			if ((SyncFavoritesWithMyLinks & operations) > 0)
 			{
 				stringBuffer.append("SyncFavoritesWithMyLinksOperation ");
 			}
-			if ((16 & operations) > 0)
+			if ((SyncSitesConfiguration & operations) > 0)
 			{
 				stringBuffer.append("SyncSitesOperation ");
 			}
-			if ((256 & operations) > 0)
+			if ((SyncFavorites & operations) > 0)
 			{
 				stringBuffer.append("SyncFavoritesOperation ");
 			}
@@ -317,7 +313,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// favorite that was modified and should be synced.
 				if (isLast && fav is ILocalSyncedItem && SyncHelper.wasModified((ILocalSyncedItem)((object)fav)) && SyncHelper.shouldBeSynced((ILocalSyncedItem)((object)fav)))
 				{
-					SyncWithSocialServerOperation.SocialSyncManager.runSync(256, OperationBase.ExecuteMode.Async);
+					SyncWithSocialServerOperation.SocialSyncManager.runSync(SyncWithSocialServerOperation.SyncFavorites, OperationBase.ExecuteMode.Async);
 				}
 			}
 
@@ -350,7 +346,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 				// server change runs All through onSocialServerChange instead.
 				if (allowSync && SocialServerTracker.sameSiteConfigs(this._lastSyncedServer, UserProfileHelper.getSocialServerConfiguration()))
 				{
-					SyncWithSocialServerOperation.SocialSyncManager.runSync(16, OperationBase.ExecuteMode.Async);
+					SyncWithSocialServerOperation.SocialSyncManager.runSync(SyncWithSocialServerOperation.SyncSitesConfiguration, OperationBase.ExecuteMode.Async);
 				}
 			}
 

@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 			// social server; other items refresh just themselves.
 			if (this.getBaseViewItems()[0] is AllSharePointSitesViewItem || this.getBaseViewItems()[0] is AllFavoritesRootItem)
 			{
-				SyncWithSocialServerOperation.SocialSyncManager.runSync(200977, OperationBase.ExecuteMode.FORCE);
+				SyncWithSocialServerOperation.SocialSyncManager.runSync(SyncWithSocialServerOperation.All, OperationBase.ExecuteMode.FORCE);
 			}
 			this._viewer.refresh(this.getBaseViewItems()[0], true);
 		}
