@@ -158,9 +158,9 @@ namespace com.daltedor.sharepoint.sidebar
             Calendar calendar = getCalendar();
             // Java Calendar months are zero-based, so month 3 (March) is stored as 2.
             calendar.set(array[0], array[1] - 1, array[2], array[3], array[4], array[5]);
-            // Field 14 is MILLISECOND. getInstance starts from the current time, so without this
+            // getInstance starts from the current time, so without this
             // reset its milliseconds would carry into the result.
-            calendar.set(14, 0);
+            calendar.set(Calendar.MILLISECOND, 0);
             return calendar;
         }
 
@@ -188,7 +188,7 @@ namespace com.daltedor.sharepoint.sidebar
         {
             // The fields read are YEAR (1), MONTH (2, zero-based so +1 is added), DAY_OF_MONTH
             // (5), HOUR_OF_DAY (11), MINUTE (12) and SECOND (13). Milliseconds are not passed on.
-            return Utils.getDateTime(calendar.get(1), calendar.get(2) + 1, calendar.get(5), calendar.get(11), calendar.get(12), calendar.get(13), utc);
+            return Utils.getDateTime(calendar.get(Calendar.YEAR), calendar.get(Calendar.MONTH) + 1, calendar.get(Calendar.DAY_OF_MONTH), calendar.get(Calendar.HOUR_OF_DAY), calendar.get(Calendar.MINUTE), calendar.get(Calendar.SECOND), utc);
         }
 
         [LineNumberTable(new byte[] { 159, 136, 98, 26 })]

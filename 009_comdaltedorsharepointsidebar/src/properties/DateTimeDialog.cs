@@ -69,13 +69,13 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			base.renderPanelContents(composite);
 			if (is24hours())
 			{
-				_hourCombo = new Hour24Combo(composite, 2048, _calendar.get(11));
+				_hourCombo = new Hour24Combo(composite, SWT.BORDER, _calendar.get(Calendar.HOUR_OF_DAY));
 			}
 			else
 			{
-				_hourCombo = new Hour12Combo(composite, 2048, _calendar.get(11));
+				_hourCombo = new Hour12Combo(composite, SWT.BORDER, _calendar.get(Calendar.HOUR_OF_DAY));
 			}
-			_minCombo = new MinuteCombo(composite, 2048, _calendar.get(12));
+			_minCombo = new MinuteCombo(composite, SWT.BORDER, _calendar.get(Calendar.MINUTE));
 		}
 
 		/// <summary>
@@ -90,8 +90,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			}
 			_calendar.setTime(dt);
 			// The combo was seeded from field 11, so the combo value is applied as field 11.
-			_calendar.set(11, _hourCombo.getValue().intValue());
-			_calendar.set(12, _minCombo.getValue().intValue());
+			_calendar.set(Calendar.HOUR_OF_DAY, _hourCombo.getValue().intValue());
+			_calendar.set(Calendar.MINUTE, _minCombo.getValue().intValue());
 			_value = GetFormatter().format(_calendar.getTime());
 		}
 	}

@@ -356,10 +356,10 @@ namespace com.daltedor.common.win32.mapi
 			MapiObject.Log = Logger.getLogger(ikvm.@internal.ClassLiteral<MapiObject>.Value.getName());
 			long tzOffset = Calendar.getInstance().get(Calendar.ZONE_OFFSET);
 			Calendar calendar = Calendar.getInstance(TimeZone.getTimeZone("GMT"));
-			calendar.set(1601, 0, 1, 0, 0, 0);
+			calendar.set(1601, Calendar.JANUARY, 1, 0, 0, 0);
 			calendar.set(Calendar.MILLISECOND, 0);
 			MapiObject.BASE_SYS_DATE = calendar.getTimeInMillis() - tzOffset;
-			calendar.set(1899, 11, 30, 0, 0, 0);
+			calendar.set(1899, Calendar.DECEMBER, 30, 0, 0, 0);
 			MapiObject.BASE_APP_TIME = calendar.getTimeInMillis() - tzOffset;
 		}
 

@@ -269,9 +269,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 				return;
 			}
 			Calendar instance = Calendar.getInstance();
-			// Field 5 is Calendar.DATE, so the period counts days. A period of 30 deletes items
+			// The period counts days. A period of 30 deletes items
 			// older than 30 days before now.
-			instance.add(5, -activitiesPersistencePeriod);
+			instance.add(Calendar.DATE, -activitiesPersistencePeriod);
 			this._newsFeedRepository.deleteOldFeedItems(instance);
 		
 		}
@@ -485,8 +485,8 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.sources
 			Date date = DateTimeConverter.convertToDate(parsedDate);
 			Calendar instance = Calendar.getInstance();
 			instance.setTime(date);
-			// Field 14 is Calendar.MILLISECOND. A time of 12:00:00.750 becomes 12:00:00.000.
-			instance.set(14, 0);
+			// A time of 12:00:00.750 becomes 12:00:00.000.
+			instance.set(Calendar.MILLISECOND, 0);
 			return instance.getTime();
 		}
 		
