@@ -321,7 +321,7 @@ namespace com.daltedor.sharepoint.sidebar
                 }
                 // Flag 2 is Pattern.CASE_INSENSITIVE. The appended trailing slash stops "site"
                 // from matching "site2".
-                this.urlPattern = java.util.regex.Pattern.compile(JFileUtil.appendTrailingSlash(pattern), 2);
+                this.urlPattern = java.util.regex.Pattern.compile(JFileUtil.appendTrailingSlash(pattern), java.util.regex.Pattern.CASE_INSENSITIVE);
             }
 
             /// <summary>

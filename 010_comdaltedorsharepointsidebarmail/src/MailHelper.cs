@@ -97,12 +97,12 @@ namespace com.daltedor.sharepoint.sidebar.mail
 			_lastLinkFile = null;
 			Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<MailHelper>.Value.getName(), getCallerID());
 			openFromObvaro = "OpenFromObvaro: true" + com.daltedor.common.JTextUtil.NewLine;
-			// Flag 10 is MULTILINE | CASE_INSENSITIVE, so ^ and $ match at each line and
+			// With MULTILINE and CASE_INSENSITIVE, ^ and $ match at each line and
 			// "Boundary=" also matches. The SPIN patterns use MULTILINE only, so their headers
 			// must fill a whole line in exact case.
-			boundaryPattern = global::java.util.regex.Pattern.compile(boundaryPatternStr, 10);
-			SPINHeaderPattern = global::java.util.regex.Pattern.compile(SPINHeader, 8);
-			SPINAttHeaderPattern = global::java.util.regex.Pattern.compile(SPINAttHeader, 8);
+			boundaryPattern = global::java.util.regex.Pattern.compile(boundaryPatternStr, global::java.util.regex.Pattern.CASE_INSENSITIVE | global::java.util.regex.Pattern.MULTILINE);
+			SPINHeaderPattern = global::java.util.regex.Pattern.compile(SPINHeader, global::java.util.regex.Pattern.MULTILINE);
+			SPINAttHeaderPattern = global::java.util.regex.Pattern.compile(SPINAttHeader, global::java.util.regex.Pattern.MULTILINE);
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -309,7 +309,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 				}
 				offset += matcher.end();
 				java.util.regex.Pattern relatedPartPattern = 
-					global::java.util.regex.Pattern.compile("^--" + boundary + "$\\s*^Content-Type: multipart/related;\\s*" + "boundary=\"?([^=]*=[^\"]+)\"?$", 10);
+					global::java.util.regex.Pattern.compile("^--" + boundary + "$\\s*^Content-Type: multipart/related;\\s*" + "boundary=\"?([^=]*=[^\"]+)\"?$", global::java.util.regex.Pattern.CASE_INSENSITIVE | global::java.util.regex.Pattern.MULTILINE);
 				// Each pass searches only the text after offset, so matcher positions are relative
 				// and must be shifted by offset. Offset moves past the multipart/related header
 				// before the inner checks, so a related part that fails them is skipped rather
@@ -320,7 +320,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 					int partStart = offset + matcher.start();
 					offset += matcher.end();
 					java.util.regex.Pattern partBoundaryPattern = 
-						global::java.util.regex.Pattern.compile("^--" + partBoundary + "$", 8);
+						global::java.util.regex.Pattern.compile("^--" + partBoundary + "$", global::java.util.regex.Pattern.MULTILINE);
 					if ((matcher = partBoundaryPattern.matcher(global::java.lang.CharSequence.Cast(content.substring(offset)))).find())
 					{
 						offset += matcher.end();
@@ -333,7 +333,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 							// within 300 characters, and the closing "--boundary--" line. The end
 							// offset lies just past that closing delimiter, before its line break.
 							if ((matcher = 
-								global::java.util.regex.Pattern.compile("^--" + partBoundary + "--$", 8).matcher(global::java.lang.CharSequence.Cast(
+								global::java.util.regex.Pattern.compile("^--" + partBoundary + "--$", global::java.util.regex.Pattern.MULTILINE).matcher(global::java.lang.CharSequence.Cast(
 								                                                                          content.substring(offset)))).find())
 							{
 								offset += matcher.end();

@@ -90,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				// and is taken literally, so regex characters are not special. Flag 2 makes it
 				// case-insensitive. For example, "doc" matches "My Documents" but not "Undocked".
 				return ((global::java.util.regex.Matcher)global::java.util.regex.Pattern.compile(new global::java.lang.StringBuilder("\\b(").append(global::java.util.regex.Pattern.quote(pattern)).append(")").toString()
-																								 , 2).matcher((global::java.lang.CharSequence)toMatch)).find();
+																								 , global::java.util.regex.Pattern.CASE_INSENSITIVE).matcher((global::java.lang.CharSequence)toMatch)).find();
 			}
 			
 			[LineNumberTable(new byte[] { 159, 129, 130, 104, 106 })]

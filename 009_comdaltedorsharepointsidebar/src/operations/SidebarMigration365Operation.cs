@@ -682,7 +682,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			{
 				string light = array[index];
 				if (JTextUtil.notEmpty(light))
-					this._migratedHostPatterns.add(Pattern.compile(Utils.WildcardToRegex(light), 2));
+					this._migratedHostPatterns.add(Pattern.compile(Utils.WildcardToRegex(light), Pattern.CASE_INSENSITIVE));
 			}
 		}
 		

@@ -271,8 +271,8 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		static SyncMyLinksOperation()
 		{
-			SyncMyLinksOperation._tailSlashPattern = Pattern.compile("/(?=\\?|$)", 2);
-			SyncMyLinksOperation._queryAndAmpersandPartPattern = Pattern.compile("\\?&", 2);
+			SyncMyLinksOperation._tailSlashPattern = Pattern.compile("/(?=\\?|$)", Pattern.CASE_INSENSITIVE);
+			SyncMyLinksOperation._queryAndAmpersandPartPattern = Pattern.compile("\\?&", Pattern.CASE_INSENSITIVE);
 			SyncMyLinksOperation.Log = Logger.getLogger(ikvm.@internal.ClassLiteral<SyncMyLinksOperation>.Value.getName(), SyncMyLinksOperation.getCallerId());
 		}
 

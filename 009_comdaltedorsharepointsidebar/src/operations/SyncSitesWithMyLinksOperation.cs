@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
         static SyncSitesWithMyLinksOperation()
         {
             Log = Logger.getLogger(ikvm.@internal.ClassLiteral<SyncSitesWithMyLinksOperation>.Value.getName());
-            portPattern = Pattern.compile(":(80|443)(?=[/?\\?]|/?$)", 2);
+            portPattern = Pattern.compile(":(80|443)(?=[/?\\?]|/?$)", Pattern.CASE_INSENSITIVE);
         }
 
         [LineNumberTable(new byte[] { 159, 133, 66, 121 })]

@@ -65,10 +65,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// Matches the wrapper the server puts around rich-text values, whose class name
 				// ends in hex digits.
 				string input = "<div class=\"ExternalClass[0-9A-F]+\">";
-				Pattern pattern = Pattern.compile(input, 2);
+				Pattern pattern = Pattern.compile(input, Pattern.CASE_INSENSITIVE);
 				// The closing tag is removed only after a wrapper start tag matched, so a value
 				// that merely ends in a div keeps it; flag 2 makes both patterns case-insensitive.
-				Pattern pattern2 = Pattern.compile("</div>$", 2);
+				Pattern pattern2 = Pattern.compile("</div>$", Pattern.CASE_INSENSITIVE);
 				Matcher matcher = pattern.matcher(CharSequence.Cast(text));
 				if (matcher.find())
 				{

@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.providers
             // Flag 2 is Pattern.CASE_INSENSITIVE; the search text is quoted so characters such as
             // "." or "(" match literally, and the leading \b limits matches to the start of a
             // word, so "mark" highlights "Marketing" but not "Bookmark".
-            java.util.regex.Pattern pattern = java.util.regex.Pattern.compile("\\b(" + java.util.regex.Pattern.quote(regex) + ")", 2);
+            java.util.regex.Pattern pattern = java.util.regex.Pattern.compile("\\b(" + java.util.regex.Pattern.quote(regex) + ")", java.util.regex.Pattern.CASE_INSENSITIVE);
             java.util.regex.Pattern pattern2 = pattern;
             object obj = text;
             java.lang.CharSequence charSequence = java.lang.CharSequence.Cast(obj);

@@ -213,7 +213,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		{
 			Log = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<WebAppsOpenDocumentHandler>.Value.getName());
 			sitePrefixPattern = global::java.util.regex.Pattern.compile("^http[s]?://[^/]+(.*)$");
-			webParamPattern = global::java.util.regex.Pattern.compile("Web=[^&]+", 2);
+			webParamPattern = global::java.util.regex.Pattern.compile("Web=[^&]+", global::java.util.regex.Pattern.CASE_INSENSITIVE);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
