@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar
                 _topmostContainer.setTopControl(_wrap, false);
                 _tabListener = new SideBarViewPart.TabListener(this);
                 this._tabControl = new com.daltedor.sharepoint.sidebar.tabs.TabControl(_wrap, false, 0);
-                // Here 4 is SWT.FILL. The tab strip fills horizontally but does not grab extra
+                // The tab strip fills horizontally but does not grab extra
                 // vertical space, which is left to the tab container below.
                 _tabControl.setLayoutData(new org.eclipse.swt.layout.GridData(SWT.FILL, SWT.FILL, true, false));
                 com.daltedor.common.JUIUtil.setBackroundRecurse(_tabControl, Constants.getTabBackground());

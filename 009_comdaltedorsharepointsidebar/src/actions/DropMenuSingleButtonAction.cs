@@ -63,9 +63,9 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		}
 		
 		/// <summary>
-		/// Menu style 32 is used for check items by default.
+		/// Menu items are check items (SWT.CHECK) by default.
 		/// </summary>
-		public DropMenuSingleButtonAction(int actionStyle, DropMenuSingleButtonActionBase.IActionsProvider actionsProvider) : this(actionStyle, 32, actionsProvider)
+		public DropMenuSingleButtonAction(int actionStyle, DropMenuSingleButtonActionBase.IActionsProvider actionsProvider) : this(actionStyle, org.eclipse.swt.SWT.CHECK, actionsProvider)
 		{
 		}
 		

@@ -63,13 +63,13 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			{
 				// A radio item also fires a selection event when it loses its check, so only the
 				// newly checked item runs its action.
-				if (owner.currentMenuStyle == 16 && !item.getSelection())
+				if (owner.currentMenuStyle == org.eclipse.swt.SWT.RADIO && !item.getSelection())
 				{
 					return ;
 				}
 				action.run();
 				// Check state is tracked only for check and radio menus; push items just run.
-				if (owner.currentMenuStyle != 16 && owner.currentMenuStyle != 32)
+				if (owner.currentMenuStyle != org.eclipse.swt.SWT.RADIO && owner.currentMenuStyle != org.eclipse.swt.SWT.CHECK)
 				{
 					return ;
 				}
@@ -327,7 +327,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			item.setText(action.getText());
 			menuItem.setSelection(action.isChecked());
 			// For push and radio menus the checked action also becomes the menu's default item.
-			if (currentMenuStyle == 0 || currentMenuStyle == 16)
+			if (currentMenuStyle == org.eclipse.swt.SWT.NONE || currentMenuStyle == org.eclipse.swt.SWT.RADIO)
 				if (action.isChecked())
 				{
 					extWidget.setDefaultItem(menuItem);

@@ -15,13 +15,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
         {
             global::com.daltedor.common.controls.TightContainer tightContainer = new global::com.daltedor.common.controls.TightContainer(this, global::org.eclipse.swt.SWT.NONE);
             tightContainer.setVerticalSpacing(global::com.daltedor.common.JUIUtil.scale(10));
-            tightContainer.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL,global::org.eclipse.swt. SWT.CENTER, true, true));
+            tightContainer.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL, global::org.eclipse.swt.SWT.CENTER, true, true));
             // The title is one font step larger than the message text and is then made bold.
             this._errorTitle = (global::org.eclipse.swt.widgets.Label)global::com.daltedor.common.JUIUtil.resizeFont(new global::org.eclipse.swt.widgets.Label(tightContainer, global::org.eclipse.swt.SWT.CENTER | global::org.eclipse.swt.SWT.WRAP), 2);
             this._errorTitle.setFont(global::com.daltedor.common.JUIUtil.createBoldFont(this._errorTitle.getFont()));
-            this._errorTitle.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL,global::org.eclipse.swt. SWT.FILL, true, false));
+            this._errorTitle.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL, global::org.eclipse.swt.SWT.FILL, true, false));
             this._errorText = (global::com.daltedor.common.controls.StyledLabel)global::com.daltedor.common.JUIUtil.resizeFont(new global::com.daltedor.common.controls.StyledLabel(tightContainer, global::org.eclipse.swt.SWT.WRAP | global::org.eclipse.swt.SWT.CENTER), 1);
-            this._errorText.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL,global::org.eclipse.swt. SWT.FILL, true, false));
+            this._errorText.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL, global::org.eclipse.swt.SWT.FILL, true, false));
         }
 
 

@@ -215,10 +215,10 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		protected internal override void setShellStyle(int style)
 		{
-			// The requested style is ignored; 67680 is SWT.APPLICATION_MODAL | SWT.BORDER |
-			// SWT.CLOSE | SWT.TITLE, so the dialog is modal, has no resize frame and has no
+			// The requested style is ignored; the dialog is APPLICATION_MODAL with DIALOG_TRIM
+			// (title, close box and border), so it is modal, has no resize frame and has no
 			// min/max buttons.
-			base.setShellStyle(67680);
+			base.setShellStyle(SWT.DIALOG_TRIM | SWT.APPLICATION_MODAL);
 		}
 
 		protected internal override Control createDialogArea(Composite parent)

@@ -38,7 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			if (this._isConnFailed)
 			{
-				// Style 0 is a plain label; the error colour comes from the display the shell
+				// A plain label; the error colour comes from the display the shell
 				// belongs to.
 				Label label = new Label(dialogArea, SWT.NONE);
 				label.setText(JTextUtil.format(DialogMessages.AuthenticationPromptDialogFailedToConnectTo, new object[1] { this._url }));

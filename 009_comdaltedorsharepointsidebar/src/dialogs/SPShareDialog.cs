@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		{
 			// Starts disabled, and only enableSendInvite turns it on when the view model allows
 			// inviting people.
-			canInviteExpandanle = new ExpandableComposite(composite, 0, 34);
+			canInviteExpandanle = new ExpandableComposite(composite, SWT.NONE, 34);
 			canInviteExpandanle.setEnabled(false);
 			canInviteExpandanle.setText(ShareDialogMessages.SPShareDialog_MoreOptions);
 			GridData g = new GridData(GridData.FILL_BOTH);

@@ -270,7 +270,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			}
 			if (BrandingProvider.ewj.isFalse(new object[0 ]))
 			{
-				this._newFolderLabel = new DisablingSupportedLabel(comp, 8, (ImageKey) (object) FabricImages.__n3f64397b9d9ea0c7df6870c2);
+				this._newFolderLabel = new DisablingSupportedLabel(comp, SWT.SHADOW_OUT, (ImageKey) (object) FabricImages.__n3f64397b9d9ea0c7df6870c2);
 				this._newFolderLabel.setEnabled(false);
 				this._newFolderLabel.setToolTipText(SideBarMessages.SitesNewFolder);
 				this._newFolderLabel.addSelectionListener(new SharePointPathDialog.NewFolderSelectionListener(this));

@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			// checkbox stack in the second.
 			composite.setLayout(new global::org.eclipse.swt.layout.GridLayout(2, false));
 			global::org.eclipse.swt.widgets.Label label = new global::org.eclipse.swt.widgets.Label(composite, global::org.eclipse.swt.SWT.NONE);
-			label.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.BEGINNING,global::org.eclipse.swt. SWT.BEGINNING, false, true, 1, 2));
+			label.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.BEGINNING, global::org.eclipse.swt.SWT.BEGINNING, false, true, 1, 2));
 			if (_isOfflineLocation)
 			{
 				// The offline and online variants use different 32-pixel icons.
@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			label2.setLayoutData(new global::org.eclipse.swt.layout.GridData());
 			// The checkbox is tied to a separate hide setting for each variant, so opting out of
 			// one does not hide the other.
-			_disableFeature = new com.daltedor.common.controls.SettingsButton(composite, 32, (com.daltedor.settings.ISettingsEnum)((!_isOfflineLocation) ? com.daltedor.configurations.NavigationConfiguration.HideSuggestedFavorites : com.daltedor.configurations.NavigationConfiguration.HideSuggestedOfflineFavorites));
+			_disableFeature = new com.daltedor.common.controls.SettingsButton(composite, global::org.eclipse.swt.SWT.CHECK, (com.daltedor.settings.ISettingsEnum)((!_isOfflineLocation) ? com.daltedor.configurations.NavigationConfiguration.HideSuggestedFavorites : com.daltedor.configurations.NavigationConfiguration.HideSuggestedOfflineFavorites));
 			_disableFeature.setText(_isOfflineLocation ? DialogMessages.SuggestOfflineFavoriteDialogCheckBox : DialogMessages.SuggestFavoriteDialogCheckBox);
 			_disableFeature.setLayoutData(new global::org.eclipse.swt.layout.GridData());
 			return composite;

@@ -7,6 +7,7 @@ using com.daltedor.sharepoint.sidebar.dialogs;
 using com.daltedor.sharepoint.sidebar.toolkit;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.social;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.widgets;
 
@@ -324,8 +325,8 @@ namespace com.daltedor.sharepoint.sidebar.mentions
 						range.start = mention.getStartIndex();
 						range.length = mention.getTitle().Length;
 						range.foreground = JUIUtil.getLinkColor();
-						// Bit 1 is SWT.BOLD, so mentions are drawn bold in the link color.
-						range.fontStyle |= 1;
+						// Mentions are drawn bold in the link color.
+						range.fontStyle |= SWT.BOLD;
 						ranges.add(range);
 					}
 					@event.styles = (StyleRange[])ranges.toArray(new StyleRange[0]);

@@ -70,7 +70,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			}
 			ThemedColorManager themedColorManager = new ThemedColorManager();
 			this._initialFGColor = themedColorManager.getTextColor();
-			this._calendarCombo = new CalendarCombo(this._container, 0, this.createSettings(), themedColorManager);
+			this._calendarCombo = new CalendarCombo(this._container, SWT.NONE, this.createSettings(), themedColorManager);
 
 			this._calendarCombo.getCombo().setForeground(this._initialFGColor);
 			this._calendarCombo.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
@@ -92,15 +92,14 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			}
 			if (!this._isDateOnly)
 			{
-				// Style 2048 is SWT.BORDER.
-				this._halfHrCombo = (this.is24hours() ? (TimePartCombo)new HalfHour24Combo(this._container, 2048, 0) : new HalfHour12Combo(this._container, 2048, 0));
+				this._halfHrCombo = (this.is24hours() ? (TimePartCombo)new HalfHour24Combo(this._container, SWT.BORDER, 0) : new HalfHour12Combo(this._container, SWT.BORDER, 0));
 				this._halfHrCombo.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, true));
 				this._halfHrCombo.setEditable(true);
 				this._halfHrCombo.setText("");
 				PropertiesForm.showFrameAndFocus(this._halfHrCombo);
 				this._halfHrCombo.addSelectionListener(new DateTimeCellEditor.HalfHourSelectionAdapter(this));
 				this._halfHrCombo.addFocusListener(new DateTimeCellEditor.HalfHourFocusAdapter(this, this._halfHrCombo));
-				// Event type 11 is SWT.Resize. The listener clears text selections that a resize
+				// The listener clears text selections that a resize
 				// can leave behind.
 				this._container.addListener(SWT.Resize, new DateTimeCellEditor.ContainerResizeListener(this));
 			}

@@ -3,6 +3,7 @@ using com.daltedor.common.patterns;
 using com.daltedor.sharepoint.sidebar.controls;
 using com.daltedor.sharepoint.sidebar.social;
 using com.daltedor.utils;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 
@@ -78,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			Composite parent = getPersonalControlParent();
 			if (parent != null)
 			{
-				_personalControl = new PersonalControl(parent, 0, this);
+				_personalControl = new PersonalControl(parent, SWT.NONE, this);
 			}
 		}
 

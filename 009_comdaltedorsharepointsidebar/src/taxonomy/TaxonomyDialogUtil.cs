@@ -641,10 +641,10 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
                     }
                     gridDataFactory.indent(H_INDENT_IN_PIXELS, V_INDENT_IN_PIXELS);
                     gridDataFactory.grab(true, false);
-                    // 16384 and 16777216 are SWT.LEFT and SWT.CENTER: the label is left-aligned
+                    // The label is left-aligned
                     // horizontally and centred vertically.
-                    gridDataFactory.align(16384, 16777216);
-                    gridDataFactory.hint(hint, -1);
+                    gridDataFactory.align(SWT.LEFT, SWT.CENTER);
+                    gridDataFactory.hint(hint, SWT.DEFAULT);
                     gridDataFactory.applyTo((Control)messageLabel);
                 }
                 return result;

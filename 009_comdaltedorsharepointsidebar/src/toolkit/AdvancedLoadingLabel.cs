@@ -30,7 +30,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		{
 			// Style 0 and the shared GridData mirror the idle panel so both stacked panels fill
 			// the same space.
-			_loadingControl = new LoadingLabel(this, 0, _loadingText, animatedGif, nonAnimationImage);
+			_loadingControl = new LoadingLabel(this, SWT.NONE, _loadingText, animatedGif, nonAnimationImage);
 			_loadingControl.setLayoutData(new GridData(SWT.FILL, SWT.FILL, true, false));
 		}
 

@@ -21,8 +21,8 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		{
 			_data = new global::java.util.Hashtable();
 			_text = new global::org.eclipse.swt.custom.StyledText(parent, style);
-			// 4 is SWT.FILL: the control fills its cell and takes extra space in both directions.
-			_text.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL,global::org.eclipse.swt. SWT.FILL, true, true));
+			// The control fills its cell and takes extra space in both directions.
+			_text.setLayoutData(new global::org.eclipse.swt.layout.GridData(global::org.eclipse.swt.SWT.FILL, global::org.eclipse.swt.SWT.FILL, true, true));
 			_text.setEditable(false);
 			_text.addMouseListener(new TextMouseListener(this));
 			_text.addKeyListener(new TextKeyListener(this));

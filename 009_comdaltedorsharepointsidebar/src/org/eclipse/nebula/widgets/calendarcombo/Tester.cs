@@ -35,10 +35,9 @@ namespace org.eclipse.nebula.widgets.calendarcombo
 			CalendarCombo.jwm();
 			// Only this first combo is read by the button; the second one only shows two instances
 			// side by side.
-			CalendarCombo calendarCombo = new CalendarCombo(composite, 0, (ISettings)new GermanSettings(), (IColorManager)null);
+			CalendarCombo calendarCombo = new CalendarCombo(composite, SWT.NONE, (ISettings)new GermanSettings(), (IColorManager)null);
 			CalendarCombo.jwm();
-			new CalendarCombo(composite, 0, (ISettings)new GermanSettings(), (IColorManager)null);
-			// Style 8 is SWT.PUSH; event type 13 below is SWT.Selection.
+			new CalendarCombo(composite, SWT.NONE, (ISettings)new GermanSettings(), (IColorManager)null);
 			Button button = new Button(composite, SWT.PUSH);
 			button.setText("Check date");
 			((Widget)button).addListener(SWT.Selection, new CheckDateListener(calendarCombo));
