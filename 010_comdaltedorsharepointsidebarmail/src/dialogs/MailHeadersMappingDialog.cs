@@ -70,7 +70,6 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			tableColumn2.setText(MailDialogsMessages.MailHeadersMappingDialogHeaderFields);
 			tableColumn2.setWidth(250);
 			tableColumn2.setResizable(true);
-			// Event type 11 is SWT.Resize.
 			_mappingTable.addListener(SWT.Resize, new MailHeadersMappingDialog.ColumnResizeListener(this, tableColumn2));
 			Iterator iterator = _mapping.iterator();
 			while (iterator.hasNext())
@@ -201,7 +200,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				return;
 			}
 			EditMailHeaderMappingDialog editMailHeaderMappingDialog = new EditMailHeaderMappingDialog(this.getShell(), MailDialogsMessages.EditMailHeaderMappingDialogEditTitle, header, fields);
-			// 0 is Window.OK; on cancel the row is left unchanged.
+			// On cancel the row is left unchanged.
 			if (editMailHeaderMappingDialog.open() == Window.OK)
 			{
 				updateCurrentMapping(editMailHeaderMappingDialog.getHeader(), editMailHeaderMappingDialog.getFields());

@@ -146,7 +146,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 			// The warning is added only when some recipients could not be resolved.
 			if (!JTextUtil.IsNullOrEmpty(_unresolvedNames))
 			{
-				CollapsibleWarning collapsibleWarning = new CollapsibleWarning(parent, 0, _model.getUnresolvedPeopleMessage(), _unresolvedNames, true);
+				CollapsibleWarning collapsibleWarning = new CollapsibleWarning(parent, SWT.NONE, _model.getUnresolvedPeopleMessage(), _unresolvedNames, true);
 				GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 				// Scaled so the warning keeps the same apparent width on high-DPI displays.
 				gridData.widthHint = JUIUtil.scale(500);

@@ -145,8 +145,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		{
 			base.onUIError(e);
 			var message = global::com.daltedor.common.JTextUtil.getMoreDetails(e, Messages.VerifyLinksErrorMessage);
-			// 64 is SWT.YES. Any other answer replies false, which stops the continue.
-			this.replySuccess(64 == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(Messages.VerifyAccessDialogTitle, message + Messages.VerifyLinksContinue, this._parentShell, true));
+			// Any answer but Yes replies false, which stops the continue.
+			this.replySuccess(SWT.YES == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(Messages.VerifyAccessDialogTitle, message + Messages.VerifyLinksContinue, this._parentShell, true));
 		}
 		
 		internal partial class LinksErrorDialog : VerifyMessageDialog
@@ -243,7 +243,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 					{
 						var area = this.scroll . getClientArea();
 						// The height is recomputed for the current client width, because wrapped
-						// titles grow taller as the width shrinks (-1 is SWT.DEFAULT). The minimum
+						// titles grow taller as the width shrinks. The minimum
 						// height is set only when it changes, to avoid needless relayouts.
 						var p = this.wrap . computeSize(area.width, SWT.DEFAULT);
 						if (this.scroll . getMinHeight() != p.y)

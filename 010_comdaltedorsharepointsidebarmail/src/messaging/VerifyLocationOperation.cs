@@ -72,8 +72,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		{
 			base.onUIError(e);
 			var message = global::com.daltedor.common.JTextUtil.getMoreDetails(e, global::com.daltedor.common.JTextUtil.format(Messages.VerifyLocationErrorMessage, new object[] {this._location . getShortBreadCrumbs()}));
-			// 64 is SWT.YES, the only answer that lets sending continue.
-			this.replySuccess(64 == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(Messages.VerifyAccessDialogTitle, message + Messages.VerifyLocationContinue, this._parentShell, true));
+			// Yes is the only answer that lets sending continue.
+			this.replySuccess(global::org.eclipse.swt.SWT.YES == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(Messages.VerifyAccessDialogTitle, message + Messages.VerifyLocationContinue, this._parentShell, true));
 		}
 		
 		protected internal override void onUIFinally()
