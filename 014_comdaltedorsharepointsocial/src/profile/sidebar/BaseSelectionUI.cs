@@ -116,7 +116,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
 
 		private LoadingLabel createLoadingControl(Composite parent)
 		{
-			return new LoadingLabel(parent, 0, this.getLoadingContolMessage(), Constants.getStream(ClassLiteral<SocialImages>.Value, "", "AjaxLoader.Animated", ".gif"), this.getLoadingControlImage());
+			return new LoadingLabel(parent, SWT.NONE, this.getLoadingContolMessage(), Constants.getStream(ClassLiteral<SocialImages>.Value, "", "AjaxLoader.Animated", ".gif"), this.getLoadingControlImage());
 		}
 
 		protected internal virtual void setBackroundColor()

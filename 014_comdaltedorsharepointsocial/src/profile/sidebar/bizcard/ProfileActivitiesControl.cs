@@ -56,7 +56,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.bizcard
 			// profile gets the not-found message, and no fetch is started.
 			if (UserProfileHelper.fromSocialSite(profile))
 			{
-				LoadingLabel loadingLabel = new LoadingLabel((Composite)this, 0, BizcardMessages.ReceivingActivities, Constants.getStream(ClassLiteral<SocialImages>.Value, "", "AjaxLoader.Animated", ".gif"), SocialImages.getImage("AjaxLoader.Animated"));
+				LoadingLabel loadingLabel = new LoadingLabel((Composite)this, SWT.NONE, BizcardMessages.ReceivingActivities, Constants.getStream(ClassLiteral<SocialImages>.Value, "", "AjaxLoader.Animated", ".gif"), SocialImages.getImage("AjaxLoader.Animated"));
 				((Control)loadingLabel).setLayoutData((object)new GridData(SWT.CENTER, SWT.TOP, false, false));
 				loadingLabel.start();
 				_visibleControl = loadingLabel;

@@ -24,9 +24,9 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
 			global::com.daltedor.sharepoint.social.profile.sidebar.activities.@params.LinkActivityParam linkActivityParam = (global::com.daltedor.sharepoint.social.profile.sidebar.activities.@params.LinkActivityParam)getParam();
 			if (linkActivityParam.isBold())
 			{
-				// 1 is SWT.BOLD. OR-ing keeps any other style bits. It is set before the base call
+				// OR-ing keeps any other style bits. It is set before the base call
 				// so that call runs with bold already in place.
-				fontStyle |= 1;
+				fontStyle |= org.eclipse.swt.SWT.BOLD;
 			}
 			base.setAppearance();
 		}

@@ -2,6 +2,7 @@ using com.daltedor.sharepoint.social.profile.sidebar.activities;
 using com.daltedor.sharepoint.social.profile.sidebar.activities.@params;
 using IKVM.Runtime;
 using com.daltedor.common;
+using org.eclipse.swt;
 using org.eclipse.swt.graphics;
 
 namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges{
@@ -20,11 +21,11 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges{
         
         protected internal override void setAppearance() {
             if (((TextActivityParam)(getParam())).isItalic() && JUIUtil.isItalicFontSupported()) {
-                // Bit 2 is italic and bit 1 is bold; ORing lets both apply together.
-                fontStyle = fontStyle | 2;
+                // ORing lets italic and bold apply together.
+                fontStyle = fontStyle | SWT.ITALIC;
             }
             if (((TextActivityParam)(getParam())).isBold()) {
-                fontStyle = fontStyle | 1;
+                fontStyle = fontStyle | SWT.BOLD;
             }
         }
     }
