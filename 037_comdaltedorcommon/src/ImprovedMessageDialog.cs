@@ -398,8 +398,8 @@ namespace com.daltedor.common
 				val = java.lang.Math.min(java.lang.Math.min(java.lang.Math.max(val, ImprovedMessageDialog.MIN_DIALOG_WIDTH_IN_PIXELS), ImprovedMessageDialog.MAX_DIALOG_WIDTH_IN_PIXELS), this.messageLabelMaxWidth());
 				gridDataFactory.indent(ImprovedMessageDialog.INDENT_IN_PIXELS, 0);
 				gridDataFactory.grab(true, false);
-				gridDataFactory.align(16384, 16777216);
-				gridDataFactory.hint(val, -1);
+				gridDataFactory.align(SWT.LEFT, SWT.CENTER);
+				gridDataFactory.hint(val, SWT.DEFAULT);
 				gridDataFactory.applyTo(this.messageLabel);
 			}
 			ArrayList arrayList = new ArrayList(this.getButtonLabels().Length);
@@ -428,7 +428,7 @@ namespace com.daltedor.common
 				Label label = new Label(composite, SWT.NONE);
 				label.setText("");
 				gridDataFactory2.applyTo(label);
-				Hyperlink hyperlink = new Hyperlink(composite, 0);
+				Hyperlink hyperlink = new Hyperlink(composite, SWT.NONE);
 				string linksText = "";
 				string[] hyperLinks = this._hyperLinks;
 				for (int j = 0; j < hyperLinks.Length; j++)

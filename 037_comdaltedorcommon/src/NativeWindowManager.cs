@@ -24,9 +24,8 @@ namespace com.daltedor.common
             public static void setAlwaysOnTop(long hwnd)
             {
 
-                // -1 is HWND_TOPMOST and 3 combines SWP_NOSIZE and SWP_NOMOVE, so only the z-order
-                // changes and the current bounds are kept.
-                OS.SetWindowPos(hwnd, -1L, 0, 0, 0, 0, 3);
+                // Only the z-order changes and the current bounds are kept.
+                OS.SetWindowPos(hwnd, OS.HWND_TOPMOST, 0, 0, 0, 0, OS.SWP_NOSIZE | OS.SWP_NOMOVE);
 
             }
 
@@ -269,8 +268,8 @@ namespace com.daltedor.common
             public static void removeAlwaysOnTop(org.eclipse.swt.@internal.LONG hwnd)
             {
 
-                // -2 is HWND_NOTOPMOST, and 3 again keeps position and size.
-                OS.SetWindowPos(hwnd.value, -2L, 0, 0, 0, 0, 3);
+                // Position and size are kept again.
+                OS.SetWindowPos(hwnd.value, OS.HWND_NOTOPMOST, 0, 0, 0, 0, OS.SWP_NOSIZE | OS.SWP_NOMOVE);
 
             }
 

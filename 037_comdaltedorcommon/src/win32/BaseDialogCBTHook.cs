@@ -40,9 +40,9 @@ namespace com.daltedor.common.win32
                 SWT.error(3);
             }
             int wThreadId = OS.GetCurrentThreadId();
-            // Hook type 5 is WH_CBT, scoped to the current thread, so only windows created on this
+            // The CBT hook is scoped to the current thread, so only windows created on this
             // UI thread are seen.
-            _windowsHook = OS.SetWindowsHookEx(5, _callback.getAddress(), 0, wThreadId);
+            _windowsHook = OS.SetWindowsHookEx(OS.WH_CBT, _callback.getAddress(), 0, wThreadId);
             if (_windowsHook == 0)
             {
                 _callback.dispose();
