@@ -278,7 +278,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 			}
 		}
 
-		// The menu style again; check (32) and radio (16) menus need the extra image column.
+		// The menu style again; check and radio menus need the extra image column.
 		protected internal int cns
 		{
 			get

@@ -17,7 +17,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 {
   /// <summary>
   /// Table-based drop-down for a single button: each choice is a table row, with an optional
-  /// check-mark column ahead of the text column when the menu style is 32 or 16.
+  /// check-mark column ahead of the text column when the menu style is SWT.CHECK or SWT.RADIO.
   /// </summary>
   public class DropTableSingleButtonAction : DropMenuSingleButtonActionBase
   {
@@ -27,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
     [MethodImpl(MethodImplOptions.NoInlining)]
     [LineNumberTable(new byte[] {159, 133, 162, 109})]
     public DropTableSingleButtonAction(int actionStyle, DropMenuSingleButtonActionBase.IActionsProvider actionsProvider)
-      : this(actionStyle, 32, actionsProvider)
+      : this(actionStyle, SWT.CHECK, actionsProvider)
     {
     }
 
@@ -55,17 +55,17 @@ namespace com.daltedor.sharepoint.sidebar.actions
     {
       JUIUtil.safeDispose((Widget) this._dropdown);
       // Any earlier drop-down is disposed first so that repeated creation never leaves an orphaned
-      // shell. Of the parent's style only the bits in 100663296 are carried over, together with
-      // 16384.
+      // shell. Of the parent's style only the orientation bits are carried over, together with
+      // ON_TOP.
       this._dropdown = new DropTableSingleButtonAction.DropdownTableExt(parent.getShell(), SWT.ON_TOP | parent.getStyle() & (SWT.LEFT_TO_RIGHT | SWT.RIGHT_TO_LEFT));
       // A count of zero or less keeps the drop-down's own default row count.
       if (this._visibleItemsCount > 0)
         this._dropdown.setVisibleItemsCount(this._visibleItemsCount);
       Table table = this._dropdown.getTable();
       TableColumn tableColumn = new TableColumn(table, SWT.NONE);
-      // Styles 32 and 16 need a second column: column 0 holds the check image and column 1 the
+      // Check and radio styles need a second column: column 0 holds the check image and column 1 the
       // text. TableItemExt.getDefaultIndex relies on this same layout.
-      if (this.cns == 32 || this.cns == 16)
+      if (this.cns == SWT.CHECK || this.cns == SWT.RADIO)
       {
         tableColumn = new TableColumn(this._dropdown.getTable(), SWT.NONE);
       }
@@ -180,9 +180,9 @@ namespace com.daltedor.sharepoint.sidebar.actions
       [LineNumberTable(125)]
       private bool isSelectable()
       {
-        // Only styles 32 and 16 can be checked, which matches the columns created in
+        // Only check and radio styles can be checked, which matches the columns created in
         // createDropdown.
-        if (this._menuStyle != 32 && this._menuStyle != 16)
+        if (this._menuStyle != SWT.CHECK && this._menuStyle != SWT.RADIO)
           return false;
         return true;
       }

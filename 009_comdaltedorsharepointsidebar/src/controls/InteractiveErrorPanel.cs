@@ -179,9 +179,9 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             int action = com.daltedor.common.JUIUtil.openQuestionMessageBox(SideBarMessages.UpdateSites, 
                                                                             SideBarMessages.UpdateAllSitesQuestion, 
                                                                             _sidebarField.getDialogsShell());
-            // The value 128 is taken as the answer for only this site; any other answer updates
+            // No is taken as the answer for only this site; any other answer updates
             // every matching site.
-            if (action == 128) {
+            if (action == SWT.NO) {
                 this.updateCredentialsForSite(newConfig);
                 return;
             }

@@ -739,8 +739,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					string message = new java.lang.StringBuilder(java.lang.String.valueOf(warning)).append("\n\n").append(DialogMessages.AddToFavoritesDialogAskContinue).toString();
 					Shell shell = this.getShell();
 					int answer = JUIUtil.openQuestionMessageBox(title, message, shell, !scheduled, false);
-					// Any answer other than SWT.YES (64) cancels OK.
-					if (answer != 64)
+					// Any answer other than Yes cancels OK.
+					if (answer != SWT.YES)
 					{
 						return false;
 					}
@@ -749,7 +749,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				{
 					string folderName = this._txtBxOutlookFolderName.getText();
 					// A name already linked to a different location is refused outright. A folder
-					// that merely exists with that name asks for confirmation, and SWT.NO (128)
+					// that merely exists with that name asks for confirmation, and No
 					// cancels.
 					if (ExtensionsHelper.getOutlookConnector().isOutlookFolderNameTaken(folderName, this._favorite.getFullUrl()))
 					{
@@ -765,7 +765,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 						{
 							JTextUtil.nullToEmpty(this._txtBxOutlookFolderName.getText())
 						}), this.getShell());
-						if (answer == 128)
+						if (answer == SWT.NO)
 						{
 							return false;
 						}
@@ -792,7 +792,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 					if (favorite != null && !this._favorite.isSameFavorite(favorite))
 					{
 						int answer = JUIUtil.openQuestionMessageBox(DialogMessages.AddToFavoritesOutlookFolderFollowStopTitle, DialogMessages.AddToFavoritesOutlookFolderFollowStopMessage, this.getShell());
-						if (answer == 128)
+						if (answer == SWT.NO)
 						{
 							return false;
 						}

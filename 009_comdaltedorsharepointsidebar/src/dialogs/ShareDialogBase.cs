@@ -602,7 +602,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				{
 					int hasPublicCommunity = (com.daltedor.common.collections.JColl.isAny(shareWithList, new PublicCommunityPredicate(this)) ? 1 : 0);
 					// 0x40 is the yes answer, so any other answer cancels sharing.
-					if (hasPublicCommunity != 0 && 0x40 != com.daltedor.common.JUIUtil.openQuestionMessageBox(getShell().getText(), ((ShareDialogBaseViewModel)viewModel).getShareWithPublicCommunityConfirmMessage(), getShell(), true))
+					if (hasPublicCommunity != 0 && SWT.YES != com.daltedor.common.JUIUtil.openQuestionMessageBox(getShell().getText(), ((ShareDialogBaseViewModel)viewModel).getShareWithPublicCommunityConfirmMessage(), getShell(), true))
 					{
 						return;
 					}
@@ -617,7 +617,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 			{
 				string sharePublicConfirmMessage = ((ShareDialogBaseViewModel)viewModel).getSharePublicConfirmMessage();
 				// If the confirmation message is empty, sharing goes ahead without a prompt.
-				if (com.daltedor.common.JTextUtil.notEmpty(sharePublicConfirmMessage) && 0x40 != com.daltedor.common.JUIUtil.openQuestionMessageBox(getShell().getText(), sharePublicConfirmMessage, getShell(), true))
+				if (com.daltedor.common.JTextUtil.notEmpty(sharePublicConfirmMessage) && SWT.YES != com.daltedor.common.JUIUtil.openQuestionMessageBox(getShell().getText(), sharePublicConfirmMessage, getShell(), true))
 				{
 					return;
 				}

@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
                 LogUtils.LogMethodInfo(Log, "delete", ViewItem.getItems4CopyPresentation(_items));
             }
             // Returning false stops the operation before run.
-            if (_askUser && JUIUtil.openQuestionMessageBox(getDocumentsDialogTitle(), getUserQuestion(), getDialogsShell()) != 64)
+            if (_askUser && JUIUtil.openQuestionMessageBox(getDocumentsDialogTitle(), getUserQuestion(), getDialogsShell()) != org.eclipse.swt.SWT.YES)
             {
                 return false;
             }

@@ -53,7 +53,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Proceeds only when the dialog returns 64 and the base start also succeeds; any other
 			// answer cancels before run is reached.
-			return (JUIUtil.openQuestionMessageBox(SideBarMessages.TitleDiscardCheckOut, SideBarMessages.AreYouSureDiscardCheckout, _sidebar.getDialogsShell(), false, false, 1) == 64 && base.onUIStart());
+			return (JUIUtil.openQuestionMessageBox(SideBarMessages.TitleDiscardCheckOut, SideBarMessages.AreYouSureDiscardCheckout, _sidebar.getDialogsShell(), false, false, 1) == org.eclipse.swt.SWT.YES && base.onUIStart());
 		}
 
 		protected internal override void run()

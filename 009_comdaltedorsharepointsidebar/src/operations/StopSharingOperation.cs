@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 			string stopSharingConfirmMessage = _resourceProvider.getSharingProvider().getStopSharingConfirmMessage(_items);
 			// The question box must return 64 before the base start runs; any other answer cancels
 			// the operation before run is ever reached.
-			return 64 == JUIUtil.openQuestionMessageBox(getName(), stopSharingConfirmMessage, getDialogsShell()) && base.onUIStart();
+			return org.eclipse.swt.SWT.YES == JUIUtil.openQuestionMessageBox(getName(), stopSharingConfirmMessage, getDialogsShell()) && base.onUIStart();
 		}
 
 		[LineNumberTable(new byte[]

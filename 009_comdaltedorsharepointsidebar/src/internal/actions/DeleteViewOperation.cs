@@ -88,7 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		{
 			// The question box opens only if base.onUIStart() succeeds. Only a return value of 64
 			// confirms. Any other value makes this return false.
-			if (base.onUIStart() && 64 == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewAreYouSure, new object[] {
+			if (base.onUIStart() && global::org.eclipse.swt.SWT.YES == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewAreYouSure, new object[] {
 				this._view.getDisplayName()
 			}), this.getDialogsShell()))
 				return true;

@@ -88,7 +88,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
         protected internal override void doRun()
         {
             MoveFavoritesDialog moveFavoritesDialog = new MoveFavoritesDialog(this.sidebarPart, this.currentItems);
-            // A return code of 0 is the JFace OK code. Cancelling or closing the dialog leaves
+            // Cancelling or closing the dialog leaves
             // every favorite where it is.
             if (moveFavoritesDialog.open() == Window.OK)
             {
