@@ -451,7 +451,7 @@ namespace com.daltedor.common {
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void setFrame(global::org.eclipse.swt.widgets.Control c) {
-            // With no color given, SWT system color 18 is used.
+            // With no color given, COLOR_WIDGET_NORMAL_SHADOW is used.
             global::com.daltedor.common.JUIUtil.setFrame(c, global::com.daltedor.common.JUIUtil.getSystemColor(SWT.COLOR_WIDGET_NORMAL_SHADOW), 1, 1);
         }
         

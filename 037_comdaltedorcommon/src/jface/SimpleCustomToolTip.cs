@@ -67,7 +67,7 @@ namespace com.daltedor.common.jface
 		}
 		
 		/// <summary>
-		/// Bit 64 is removed from the tooltip style and passed on to the text style instead.
+		/// SWT.WRAP is removed from the tooltip style and passed on to the text style instead.
 		/// </summary>
 		public SimpleCustomToolTip(Control control, int style, string text) : base(control, style & ~SWT.WRAP, false)
 		{
