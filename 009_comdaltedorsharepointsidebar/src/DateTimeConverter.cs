@@ -186,8 +186,8 @@ namespace com.daltedor.sharepoint.sidebar
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static object convertToDateTime(Calendar calendar, bool utc)
         {
-            // The fields read are YEAR (1), MONTH (2, zero-based so +1 is added), DAY_OF_MONTH
-            // (5), HOUR_OF_DAY (11), MINUTE (12) and SECOND (13). Milliseconds are not passed on.
+            // MONTH is zero-based, so +1 is added.
+            // Milliseconds are not passed on.
             return Utils.getDateTime(calendar.get(Calendar.YEAR), calendar.get(Calendar.MONTH) + 1, calendar.get(Calendar.DAY_OF_MONTH), calendar.get(Calendar.HOUR_OF_DAY), calendar.get(Calendar.MINUTE), calendar.get(Calendar.SECOND), utc);
         }
 

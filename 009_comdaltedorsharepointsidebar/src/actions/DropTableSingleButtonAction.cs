@@ -279,7 +279,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         if (listener == null)
           SWT.error(SWT.ERROR_NULL_ARGUMENT);
         TypedListener typedListener = new TypedListener((SWTEventListener) listener);
-        // The same typed listener is registered for events 14 and 13, so both kinds of event reach
+        // The same typed listener is registered for DefaultSelection and Selection, so both kinds of event reach
         // it.
         this.addListener(SWT.DefaultSelection, (Listener) typedListener);
         this.addListener(SWT.Selection, (Listener) typedListener);

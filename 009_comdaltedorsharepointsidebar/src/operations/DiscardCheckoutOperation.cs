@@ -51,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		protected internal override bool onUIStart()
 		{
-			// Proceeds only when the dialog returns 64 and the base start also succeeds; any other
+			// Proceeds only when the dialog answers Yes and the base start also succeeds; any other
 			// answer cancels before run is reached.
 			return (JUIUtil.openQuestionMessageBox(SideBarMessages.TitleDiscardCheckOut, SideBarMessages.AreYouSureDiscardCheckout, _sidebar.getDialogsShell(), false, false, 1) == org.eclipse.swt.SWT.YES && base.onUIStart());
 		}

@@ -92,7 +92,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		protected internal override bool onUIStart()
 		{
 			string stopSharingConfirmMessage = _resourceProvider.getSharingProvider().getStopSharingConfirmMessage(_items);
-			// The question box must return 64 before the base start runs; any other answer cancels
+			// The question box must answer Yes before the base start runs; any other answer cancels
 			// the operation before run is ever reached.
 			return org.eclipse.swt.SWT.YES == JUIUtil.openQuestionMessageBox(getName(), stopSharingConfirmMessage, getDialogsShell()) && base.onUIStart();
 		}

@@ -89,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				return;
 			}
 			_calendar.setTime(dt);
-			// The combo was seeded from field 11, so the combo value is applied as field 11.
+			// The combo was seeded from HOUR_OF_DAY, so the combo value is applied to HOUR_OF_DAY.
 			_calendar.set(Calendar.HOUR_OF_DAY, _hourCombo.getValue().intValue());
 			_calendar.set(Calendar.MINUTE, _minCombo.getValue().intValue());
 			_value = GetFormatter().format(_calendar.getTime());

@@ -284,7 +284,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                     bool handleTabKey = true;
                     // Despite the name, this is 1 when Shift is up, so it means "move forward".
                     int shiftState = global::org.eclipse.swt.@internal.win32.OS.GetKeyState(16) < 0 ? 0 : 1;
-                    // WM_GETDLGCODE (135): if the control claims Tab (bits 6), it keeps plain Tab;
+                    // WM_GETDLGCODE: if the control claims Tab (bits 6), it keeps plain Tab;
                     // with bit 8 also set, only Shift+Tab or Ctrl+Tab leave it.
                     long nextTab = global::org.eclipse.swt.@internal.win32.OS.SendMessage(msg.hwnd, global::org.eclipse.swt.@internal.win32.OS.WM_GETDLGCODE, 0L, 0L);
                     if ((nextTab & 6L) != 0L)

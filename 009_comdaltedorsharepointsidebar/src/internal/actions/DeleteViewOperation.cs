@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected internal override bool onUIStart()
 		{
-			// The question box opens only if base.onUIStart() succeeds. Only a return value of 64
+			// The question box opens only if base.onUIStart() succeeds. Only Yes
 			// confirms. Any other value makes this return false.
 			if (base.onUIStart() && global::org.eclipse.swt.SWT.YES == global::com.daltedor.common.JUIUtil.openQuestionMessageBox(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewCaption, global::com.daltedor.common.JTextUtil.format(global::com.daltedor.sharepoint.sidebar.operations.Messages.DeleteViewAreYouSure, new object[] {
 				this._view.getDisplayName()
