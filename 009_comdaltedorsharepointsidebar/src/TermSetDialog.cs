@@ -766,13 +766,13 @@ namespace com.daltedor.sharepoint.sidebar
 				public override void keyPressed(KeyEvent @event)
 				{
 					char c = @event.character;
-					// Enter commits the name and Escape (27) discards the edit without creating
+					// Enter commits the name and Escape discards the edit without creating
 					// anything.
 					if (c == '\r')
 					{
 						this_0.updateText(term_, item_, text_);
 					}
-					else if (c == 27)
+					else if (c == SWT.ESC)
 					{
 						this_0.stopEditing(term_, text_);
 					}

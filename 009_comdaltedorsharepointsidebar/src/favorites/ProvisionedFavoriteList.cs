@@ -29,18 +29,18 @@ namespace com.daltedor.sharepoint.sidebar.favorites
 
         public const string MySiteFavorites = "MySiteFavorites";
 
-        // These are bit flags: Persistent 1, Removed 16, MySite 256, Links 4096. The combined
-        // values below are their sums, e.g. Visible 4353 = 4096 + 256 + 1, and AllFavorites 4369
-        // adds Removed (16).
+        // These are bit flags: Persistent, Removed, MySite and Links. The combined values below
+        // are their unions, e.g. Visible is Links, MySite and Persistent, and AllFavorites
+        // adds Removed.
         public const int Persistent = 1;
         public const int Removed = 16;
         public const int MySite = 256;
         public const int Links = 4096;
-        public const int Visible = 4353;
-        public const int PersistentWithLinks = 4097;
-        public const int PersistentWithRemoved = 17;
-        public const int NotSynced = 4352;
-        public const int AllFavorites = 4369;
+        public const int Visible = Links | MySite | Persistent;
+        public const int PersistentWithLinks = Persistent | Links;
+        public const int PersistentWithRemoved = Persistent | Removed;
+        public const int NotSynced = Links | MySite;
+        public const int AllFavorites = Links | MySite | Removed | Persistent;
 
         [Signature("Lcom/daltedor/common/patterns/ListenerContainer$WithInvoker<Lcom/daltedor/sharepoint/sidebar/favorites/IFavoritesEventListener;>;")]
         private com.daltedor.common.patterns.ListenerContainer.WithInvoker _dispatcher;

@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		{
 			// Only favorites returned for this argument are reset. If a setter throws, the loop
 			// stops and earlier favorites stay changed.
-			Iterator iterator = _favoriteList.getFavorites(4353).iterator();
+			Iterator iterator = _favoriteList.getFavorites(com.daltedor.sharepoint.sidebar.favorites.ProvisionedFavoriteList.Visible).iterator();
 			while (iterator.hasNext())
 			{
 				com.daltedor.sharepoint.sidebar.favorites.IFavorite favorite = (com.daltedor.sharepoint.sidebar.favorites.IFavorite)iterator.next();

@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
         /// Turns a server link into a favorite by stripping its settings parameters one by one.
         /// Returns null when the link has no type parameter, has a list type that is still unknown
         /// after the known ones are stripped, has a type that is not synced, or matches a favorite
-        /// already in the list returned for filter 4352.
+        /// already in the list returned for filter NotSynced.
         /// </summary>
         protected internal override com.daltedor.sharepoint.sidebar.extensions.ISyncedItem createSyncedItem(com.daltedor.contentlibrary.ContentLink link) {
             java.util.regex.Matcher matcher = typePattern.matcher(java.lang.CharSequence.Cast(link.getUrl()));
@@ -110,7 +110,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
                 url = com.daltedor.utils.WebHelpers.unescapeSpecialCharacters(url);
             }
             com.daltedor.sharepoint.sidebar.favorites.IFavorite favorite = com.daltedor.sharepoint.sidebar.favorites.Favorite.createSyncedFavorite(link.getTitle(), url, getSyncOrigin(link), com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.fromName(typeName), com.daltedor.contentlibrary.ContentLibraryListType.parse(listTypeName), viewId, isDefaultView, tags, follow, followRecursive, link.getUrl(), offline, encoded, escapeSpecial);
-            return shouldBeSynced(favorite) && !_favoriteList.getFavorites(4352).contains(favorite) ? favorite : null;
+            return shouldBeSynced(favorite) && !_favoriteList.getFavorites(com.daltedor.sharepoint.sidebar.favorites.ProvisionedFavoriteList.NotSynced).contains(favorite) ? favorite : null;
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace com.daltedor.sharepoint.sidebar.operations {
         /// check are offered for upload.
         /// </summary>
         internal override java.util.List getLocalItems() {
-            java.util.List favorites = _favoriteList.getFavorites(17);
+            java.util.List favorites = _favoriteList.getFavorites(com.daltedor.sharepoint.sidebar.favorites.ProvisionedFavoriteList.PersistentWithRemoved);
             java.util.ArrayList result = new java.util.ArrayList();
             java.util.Iterator iterator = favorites.iterator();
             while (iterator.hasNext()) {

@@ -23,7 +23,7 @@ namespace com.daltedor.common.ui.widgets
 		private bool isFocused;
 
 		/// <summary>
-		/// Sends a synthetic Selection event (type 13) through the delete label, so listeners added
+		/// Sends a synthetic Selection event through the delete label, so listeners added
 		/// by addDeleteClickListener run just as for a mouse click.
 		/// </summary>
 		private void raiseDeleteClick()
