@@ -220,7 +220,7 @@ namespace com.daltedor.sharepoint.sidebar{
 		private bool shouldShowOnBoarding(){
 			// Only the first site configuration is requested; onboarding needs that list empty and
 			// OnBoardingPage to allow it.
-			return OnBoardingPage.canShowOnBoarding() && _configProvider.getSiteConfigurations(1).isEmpty();
+			return OnBoardingPage.canShowOnBoarding() && _configProvider.getSiteConfigurations(IConfigurationProvider.PersistentSites).isEmpty();
 		}
 
 		/// <remarks>Should be always call by UI thread.</remarks>
@@ -247,7 +247,7 @@ namespace com.daltedor.sharepoint.sidebar{
 				return new InitialOfflineRefreshOperation(this, this);
 			// Shows the not-configured page and returns null when onboarding applies or no site is
 			// configured at all, so callers must allow a null operation.
-			if(shouldShowOnBoarding() || _configProvider.getSiteConfigurations(1).isEmpty())
+			if(shouldShowOnBoarding() || _configProvider.getSiteConfigurations(IConfigurationProvider.PersistentSites).isEmpty())
 			{
 				showSiteIsNotConfiguredPage(resetAuthentication);
 				setInitialized();
@@ -310,7 +310,7 @@ namespace com.daltedor.sharepoint.sidebar{
 			}
 			// Person and my-site favorites resolve to the social server configuration; every other
 			// type is looked up among the registered sites by URL.
-			var config2 = ((fType == global::com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.PERSON) || (fType == global::com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.MY_SITE)) ? com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerConfiguration() : SiteHelper.findSiteConfiguration(url, 71);
+			var config2 = ((fType == global::com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.PERSON) || (fType == global::com.daltedor.sharepoint.sidebar.favorites.IFavorite.FavoriteType.MY_SITE)) ? com.daltedor.sharepoint.sidebar.social.UserProfileHelper.getSocialServerConfiguration() : SiteHelper.findSiteConfiguration(url, IConfigurationProvider.VisibleSites | IConfigurationProvider.DefaultToSocialServer);
 			// An unknown URL is added as a new site only when adding sites is allowed; otherwise a
 			// known site with missing credentials gets the host unblocked and a chance to edit its
 			// settings.

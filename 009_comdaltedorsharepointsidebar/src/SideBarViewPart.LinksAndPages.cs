@@ -235,7 +235,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			if (this.canOpenApplicationPage(new ViewItem[]
 			{
-				ViewItem.createViewItem((ContentNode)doc, SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)doc).getSite()).getUrl(), 1))
+				ViewItem.createViewItem((ContentNode)doc, SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)doc).getSite()).getUrl(), IConfigurationProvider.PersistentSites))
 			}))
 			{
 				string applicationPageFullUrl = this.getApplicationPageFullUrl(doc);
@@ -250,7 +250,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			// A site-level default page takes precedence; the global default is used only when the
 			// site has none or no site configuration is found.
-			ISiteConfiguration isiteConfiguration = SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)item).getSite()).getUrl(), 1);
+			ISiteConfiguration isiteConfiguration = SiteHelper.findSiteConfiguration(((ContentNode)((ContentNode)item).getSite()).getUrl(), IConfigurationProvider.PersistentSites);
 			string page = JTextUtil.valOrDefault((isiteConfiguration != null) ? isiteConfiguration.getDefaultApplicationPage() : "", com.daltedor.configurations.GlobalSitesConfiguration.DefaultApplicationPage.getValue());
 			if (JTextUtil.notEmpty(page))
 			{

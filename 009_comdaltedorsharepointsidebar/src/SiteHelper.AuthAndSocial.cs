@@ -73,7 +73,7 @@ namespace com.daltedor.sharepoint.sidebar
 		})]
 		public static void unregisterAuthentication(ISiteConfiguration cfg)
 		{
-			int unregisterAll = (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1, new SiteHelper.BrowserAuthenticationPredicate()).isEmpty() ? 1 : 0);
+			int unregisterAll = (ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites, new SiteHelper.BrowserAuthenticationPredicate()).isEmpty() ? 1 : 0);
 			ContentSiteCookieHandler[] cookieHandlers;
 			int count = (cookieHandlers = ContentSiteConnection.getCookieHandlers()).Length;
 			for (int i = 0; i < count; i++)
@@ -145,7 +145,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[global::IKVM.Attributes.LineNumberTable(986)]
 		public static bool allowSpecialCharactersInFileFolderNames(global::System.String url)
 		{
-			return ISiteConfiguration.Properties.fbb.isTrue(SiteHelper.findSiteConfiguration(url, 19));
+			return ISiteConfiguration.Properties.fbb.isTrue(SiteHelper.findSiteConfiguration(url, IConfigurationProvider.NavigableOnlineSitesWithoutDefault));
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -377,7 +377,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[global::IKVM.Attributes.LineNumberTable(1309)]
 		public static bool isCurrentUserOneDrive(ISiteConfiguration conf)
 		{
-			if (conf.isAnyOneDriveSite() && ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(2).contains(conf)) return true;
+			if (conf.isAnyOneDriveSite() && ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.WithMySite).contains(conf)) return true;
 			return false;
 		}
 		

@@ -80,7 +80,7 @@ namespace com.daltedor.sharepoint.sidebar
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static ISiteConfiguration resolveFullUrlConfiguration(string fullUrl, bool isSiteUrl, bool strictSiteCollectionCheck, string title)
 		{
-			var baseConfig = findSiteConfiguration(fullUrl, 87);
+			var baseConfig = findSiteConfiguration(fullUrl, IConfigurationProvider.NavigableOnlineSites | IConfigurationProvider.WithOfflineSite);
 			return resolveFullUrlConfiguration(fullUrl, baseConfig, isSiteUrl, strictSiteCollectionCheck, title);
 		}
 

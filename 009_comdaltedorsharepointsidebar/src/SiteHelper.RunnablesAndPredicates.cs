@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar
                 {
                     // The list is read from the global configuration provider. It is then handed
                     // to the provider this listener was created with.
-                    SiteHelper.accessUpdateSocialServers(configurationProvider, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1));
+                    SiteHelper.accessUpdateSocialServers(configurationProvider, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites));
                 }
             }
 
@@ -259,7 +259,7 @@ namespace com.daltedor.sharepoint.sidebar
             {
                 Log.fine("AbortConnectionIfAuthenticationFails: Authentication Failed (401) - reset site password and avoid further requests");
                 string url = (string)arg;
-                ISiteConfiguration siteConfiguration = findSiteConfiguration(url, 7);
+                ISiteConfiguration siteConfiguration = findSiteConfiguration(url, IConfigurationProvider.VisibleSites);
                 // If no configuration matches the URL, nothing is cleared and only a warning is
                 // logged.
                 if (siteConfiguration == null)

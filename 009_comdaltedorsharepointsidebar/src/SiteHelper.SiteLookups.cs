@@ -162,7 +162,7 @@ namespace com.daltedor.sharepoint.sidebar
 		public static ISiteConfiguration findSharepointOnlineSite(bool onlyBrowserAuth)
 		{
 			Predicate predicate = onlyBrowserAuth ? (Predicate)new BrowserAuthenticatedOfficeOnlinePredicate() : new OfficeOnlinePredicate();
-			return (ISiteConfiguration)JColl.firstOrDefault(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1, predicate));
+			return (ISiteConfiguration)JColl.firstOrDefault(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites, predicate));
 		}
 
 		public static bool isOfficeOnlineRegistered()

@@ -57,7 +57,7 @@ namespace com.daltedor.sharepoint.sidebar
 		
 		public static com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration findSiteConfiguration(System.String siteURL)
 		{
-			return com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(siteURL, 83);
+			return com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(siteURL, com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.NavigableOnlineSites);
 		}
 		
 		public static com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration resolveFullUrlConfiguration(System.String fullUrl, bool isSiteUrl)

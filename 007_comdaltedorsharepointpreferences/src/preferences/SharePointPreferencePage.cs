@@ -685,7 +685,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
         // profile, so the options reflect the pending choice.
         if (_changes.containsKey(SocialNetworksServerName))
         {
-          socialServerConfiguration = com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration((string)_changes.get(SocialNetworksServerName), 1);
+          socialServerConfiguration = com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration((string)_changes.get(SocialNetworksServerName), IConfigurationProvider.PersistentSites);
         }
         else
         {
@@ -761,7 +761,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
 		  string url = "";
           _sitesListView.removeAll();
 
-          java.util.Iterator it = _configurationProvider.getSiteConfigurations(1).iterator();
+          java.util.Iterator it = _configurationProvider.getSiteConfigurations(IConfigurationProvider.PersistentSites).iterator();
           while (it.hasNext())
           {
             ISiteConfiguration siteConfig = (ISiteConfiguration)it.next();
@@ -877,7 +877,7 @@ namespace com.daltedor.sharepoint.preferences.preferences
       // that null configuration.
       string key = new java.lang.StringBuilder("index").append(_cboSocial.getSelectionIndex() - 1).toString();
       string socialServerUrl = (string)_cboSocial.getData(key);
-      ISiteConfiguration siteConfig = com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(socialServerUrl, 1);
+      ISiteConfiguration siteConfig = com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(socialServerUrl, IConfigurationProvider.PersistentSites);
       _chkAddMySocialSite.setText(ISiteConfiguration.Properties.IsSkyDrive.isTrue(siteConfig) ? 
           JTextUtil.format(PreferenceMessages.MainPageSocialAddSkyDrive, _brandingConfiguration.getPersonalSite()) :
           PreferenceMessages.MainPageSocialAddMySite);

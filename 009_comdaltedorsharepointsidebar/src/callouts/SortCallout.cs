@@ -188,7 +188,7 @@ namespace com.daltedor.sharepoint.sidebar.callouts
 			// Listen only on the home location, and only when the configuration provider returns
 			// site configurations for type 1. Otherwise no listener is attached and no tip is ever
 			// shown for this viewer.
-			if ((paramSidebarModel.getNavigationContent().isTrue("IsHomeLocation")) && (JColl.hasElements(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1))))
+			if ((paramSidebarModel.getNavigationContent().isTrue("IsHomeLocation")) && (JColl.hasElements(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites))))
 			{
 				paramDocumentsViewer.addTreeListener(new SortCallout.TreeViewerListener(this, paramDocumentsViewer));
 			}
@@ -364,7 +364,7 @@ namespace com.daltedor.sharepoint.sidebar.callouts
 		{
 			// This uses the same home and site configuration check as SortCallout. Without it, the
 			// listener is never added.
-			if ((paramSidebarModel.getNavigationContent().isTrue("IsHomeLocation")) && (JColl.hasElements(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1))))
+			if ((paramSidebarModel.getNavigationContent().isTrue("IsHomeLocation")) && (JColl.hasElements(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites))))
 			{
 				paramDocumentsViewer.addTreeListener(new TeamsAutoMailHeaderMappingCallout.TreeViewerListener(this, paramDocumentsViewer));
 			}
@@ -663,7 +663,7 @@ namespace com.daltedor.sharepoint.sidebar.callouts
 		{
 			// This uses the same home and site configuration check as the other tips. Discovery
 			// can only start from a tip shown on the home view.
-			if ((paramSidebarModel.getNavigationContent().isTrue("IsHomeLocation")) && (JColl.hasElements(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1))))
+			if ((paramSidebarModel.getNavigationContent().isTrue("IsHomeLocation")) && (JColl.hasElements(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites))))
 			{
 				paramDocumentsViewer.addTreeListener(new TeamsNewCallout.TreeViewerListener(this, paramDocumentsViewer));
 			}

@@ -635,7 +635,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			private void startWithLabelsUI(string startsWith, Callback cb)
 			{
 				IConfigurationProvider configurationProvider = ExtensionsHelper.getConfigurationProvider();
-				List sites = configurationProvider.getSiteConfigurations(1);
+				List sites = configurationProvider.getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.PersistentSites);
 				ArrayList distinctUsernames = new ArrayList();
 				ArrayList distinctEntries = new ArrayList();
 				for (Iterator it = sites.iterator(); it.hasNext();)

@@ -170,7 +170,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
                                        com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration newConfig) {
             // When the list holds exactly one site, there is nothing to propagate, so the question
             // is skipped and only the edited site is saved.
-            java.util.List sitesUses = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(7);
+            java.util.List sitesUses = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.VisibleSites);
             if (sitesUses.size() == 1) {
                 this.updateCredentialsForSite(newConfig);
                 return;
@@ -421,7 +421,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             }
 
             /// <summary>
-            /// Opens the first configuration returned by getSiteConfigurations(4). If the current
+            /// Opens the first configuration returned by getSiteConfigurations(WithOfflineSite). If the current
             /// favorite is already offline, it stays at that location in the offline copy;
             /// otherwise it opens the offline root without the second navigation option.
             /// </summary>
@@ -430,7 +430,7 @@ namespace com.daltedor.sharepoint.sidebar.controls {
             })]
             [MethodImpl(MethodImplOptions.NoInlining)]
             public virtual void run() {
-                java.util.List configs = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(4);
+                java.util.List configs = com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.WithOfflineSite);
                 // When no matching configuration exists, the click does nothing.
                 if (com.daltedor.common.collections.JColl.hasElements(configs)) {
                     com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration cfg = (com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)configs.get(0);

@@ -405,13 +405,13 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 java.util.ArrayList additionalActions = new java.util.ArrayList();
                 java.util.ArrayList actionsComparator = new java.util.ArrayList();
 
-                // Drop-down order: the site configurations for 2 come first, then the
-                // configurations for 17 merged with the followed sites and sorted together, then
-                // those for 4, then content links. The add-site action comes last, and only when
+                // Drop-down order: the site configurations for WithMySite come first, then the
+                // configurations for NavigablePersistentSites merged with the followed sites and sorted together, then
+                // those for WithOfflineSite, then content links. The add-site action comes last, and only when
                 // toolbar links are shown.
-                addActionGroup(additionalActions, singleActionIndex, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(2));
+                addActionGroup(additionalActions, singleActionIndex, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.WithMySite));
 
-                addActionGroup(actionsComparator, null, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(17));
+                addActionGroup(actionsComparator, null, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.NavigablePersistentSites));
 
                 //Add sites favorites 
                 addActionGroup(actionsComparator, null, SiteHelper.getFilteredFollowedSites(false, false));
@@ -420,7 +420,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
                 Collections.sort(actionsComparator, comparator);
                 addActionGroup(additionalActions, singleActionIndex, actionsComparator);
 
-                addActionGroup(additionalActions, singleActionIndex, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(4));
+                addActionGroup(additionalActions, singleActionIndex, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.WithOfflineSite));
 
                 //Add site links
                 addActionGroup(additionalActions, singleActionIndex, SiteHelper.getFilteredContentLinks());

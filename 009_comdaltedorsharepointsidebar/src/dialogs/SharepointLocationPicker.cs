@@ -77,13 +77,13 @@ namespace com.daltedor.sharepoint.sidebar.dialogs {
             }
             var arrayList1 = new ArrayList();
             var arrayList2 = new ArrayList();
-            // Groups are added in a fixed order: configurations for 17, followed sites,
-            // configurations for 2, then the initial root location. The root location is read
+            // Groups are added in a fixed order: configurations for NavigablePersistentSites, followed sites,
+            // configurations for WithMySite, then the initial root location. The root location is read
             // before the third group but appended after it.
-            addActionGroup(arrayList2, arrayList1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(17));
+            addActionGroup(arrayList2, arrayList1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.NavigablePersistentSites));
             addActionGroup(arrayList2, arrayList1, SiteHelper.getFilteredFollowedSites());
             var item = (ISiteConfiguration)_contentProvider.getInitialRootLocation(true, false);
-            addActionGroup(arrayList2, arrayList1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(2));
+            addActionGroup(arrayList2, arrayList1, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.WithMySite));
             if (item != null)
             {
                 addActionGroup(arrayList2, arrayList1, JColl.collect(new ISiteConfiguration[]{item}));

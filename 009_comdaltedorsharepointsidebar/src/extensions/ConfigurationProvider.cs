@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             // Provisioned sites count only when enterprise content is shown. Otherwise the merge
             // just drops provisioned state.
             List provisionedSites = JUIUtil.showEnterpriseContent() ? _provisionedSites : new ArrayList();
-            // mergeProvisionedSites reads the current list through getSiteConfigurations(41),
+            // mergeProvisionedSites reads the current list through getSiteConfigurations(AllPersistentSitesWithRemoved),
             // which reads _sitesConfiguration, so the loaded sites must be installed first and the
             // merged result installed again here.
             _sitesConfiguration = createSitesConfiguration(mergeProvisionedSites(provisionedSites, null));
@@ -151,9 +151,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         protected internal virtual List mergeProvisionedSites(List provisionedSites, IProvisioningSource provSource) {
             Log.fine("Starting to merge sites with provisioned sites");
 
-            // 41 is 1 | 8 | 32 in SiteConfigurationFilter: stored sites, including removed ones
+            // Stored sites, including removed ones
             // and ones with no connection factory.
-            List sitesConfigurations = getSiteConfigurations(41);
+            List sitesConfigurations = getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved);
             foreach (ISiteConfiguration provConfig in provisionedSites) {
                 Log.fine("merging" + provConfig.getFriendlyName());
                 //find provSite in user sites
@@ -253,9 +253,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                 List provisionedSites = JUIUtil.showEnterpriseContent() ? _provisionedSites : new ArrayList();
                 _sitesConfiguration = createSitesConfiguration(loadSitesConfigurations());
                 _sitesConfiguration = createSitesConfiguration(mergeProvisionedSites(provisionedSites, null));
-                // The merged list is filtered again with 41 before hidden sites are removed and My
+                // The merged list is filtered again with AllPersistentSitesWithRemoved before hidden sites are removed and My
                 // Site and the offline site are rebuilt.
-                _sitesConfiguration = createSitesConfiguration(getSiteConfigurations(41));
+                _sitesConfiguration = createSitesConfiguration(getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved));
                 _sitesConfiguration.removeHiddenConfigurations();
                 _sitesConfiguration.resetSpecialSites(getSocialServer(), com.daltedor.configurations.SocialConfiguration.ShowMySite.isTrue());
             }
@@ -299,7 +299,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal virtual void internalInit() {
-            List siteConfigurations = getSiteConfigurations(41);
+            List siteConfigurations = getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved);
 
             Log.fine("ConfigurationProvider initSites with " + siteConfigurations.ToString());
             _sitesConfiguration = createSitesConfiguration(siteConfigurations);
@@ -315,9 +315,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         protected internal override List getSiteOrder() {
             object order = base.getSiteOrder();
             // With no stored order, the order falls back to the current order of the sites under
-            // flag 1 (not removed, with a connection factory).
+            // PersistentSites (not removed, with a connection factory).
             if (((List)order) == null) {
-                List siteConfigurations = getSiteConfigurations(1);
+                List siteConfigurations = getSiteConfigurations(IConfigurationProvider.PersistentSites);
                 order = new ArrayList(siteConfigurations.size());
                 foreach (ISiteConfiguration config in (List)siteConfigurations) {
                     ((List)order).add(config.getUniqueIdentifier());
@@ -339,7 +339,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                 }
             }
 
-            List configs = getSiteConfigurations(41);
+            List configs = getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved);
             ArrayList toSave = new ArrayList(configs.size());
             HashMap data = new HashMap(configs.size());
             foreach (ISiteConfiguration config in configs) {
@@ -381,7 +381,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
             string currentSocialServer = getSocialServer();
             if (hasSocialServer(currentSocialServer)) {
-                List configs = getSiteConfigurations(1);
+                List configs = getSiteConfigurations(IConfigurationProvider.PersistentSites);
                 List networkingServers = SiteHelper.getSocialNetworkingServers(configs);
                 // A server no site offers becomes "None", or "" when no site offers any server.
                 // Each call here goes through setSocialServer and can raise a change event.
@@ -717,11 +717,11 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         }
 
         /// <summary>
-        /// Returns the first site under flag 1 marked as default social server, or null.
+        /// Returns the first site under PersistentSites marked as default social server, or null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override ISiteConfiguration getProvisionedDefaultSocialServer() {
-            List configs = getSiteConfigurations(1);
+            List configs = getSiteConfigurations(IConfigurationProvider.PersistentSites);
             foreach (ISiteConfiguration config in configs) {
                 if (config.isDefaultSocialServer()) {
                     return config;
@@ -799,7 +799,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         public override bool addSiteConfiguration(ISiteConfiguration config) {
             // Usage is logged only for sites not already in the list, removed ones included.
             // AddCloud is used only for SharePoint Online with browser authentication.
-            if (!getSiteConfigurations(41).contains(config)) {
+            if (!getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved).contains(config)) {
                 // the site doesn't already exist, we need to log it.
                 UsageLogManager.logActivity(
                     (!config.isSharepointOnline() || !config.isBrowserAuthentication()) ? UsageInfo.AddNewSite : UsageInfo.AddCloud,
@@ -808,9 +808,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
             SiteHelper.updateSocialServer(config);
 
-            // 9 is 1 | 8, so removed sites are passed too, but canAddSite counts only visible
+            // Removed sites are passed too, but canAddSite counts only visible
             // sites with a connection factory.
-            if (!canAddSite(getSiteConfigurations(9))) {
+            if (!canAddSite(getSiteConfigurations(IConfigurationProvider.PersistentSitesWithRemoved))) {
                 Log.log(Level.SEVERE, JTextUtil.format("Only one site is allowed. The site '{0}' cannot be added.", config.getSiteUrl()));
                 return false;
             }
@@ -847,7 +847,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void updateSocialServerIfNeeded() {
-            List configs = getSiteConfigurations(1);
+            List configs = getSiteConfigurations(IConfigurationProvider.PersistentSites);
 
             foreach (ISiteConfiguration config in configs) {
                 // Stops at the first site whose server was applied.
@@ -946,13 +946,13 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
             ISiteConfiguration offline = _sitesConfiguration.getOfflineConfig();
 
-            // My Site (bit 2) and the offline site (bit 4) are appended after the filtered sites.
+            // My Site (WithMySite) and the offline site (WithOfflineSite) are appended after the filtered sites.
             // The predicate applies to them too.
-            if ((includeFlag & 2) > 0 && isMySiteDisplayed())
+            if ((includeFlag & IConfigurationProvider.WithMySite) > 0 && isMySiteDisplayed())
                 if (predicate == null || predicate.evaluate(getMySiteConfig()))
                     ret.add(getMySiteConfig());
 
-            if ((includeFlag & 4) > 0 && offline != null)
+            if ((includeFlag & IConfigurationProvider.WithOfflineSite) > 0 && offline != null)
                 if (predicate == null || predicate.evaluate(offline))
                     ret.add(offline);
 
@@ -976,7 +976,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             {
                 // A new set is built and reset before the one assignment, so _sitesConfiguration
                 // is replaced whole.
-                var oldSitesConfiguration = createSitesConfiguration(getSiteConfigurations(41));
+                var oldSitesConfiguration = createSitesConfiguration(getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved));
                 oldSitesConfiguration.resetSpecialSites(server, include);
                 _sitesConfiguration = oldSitesConfiguration;
                 _favoriteList.resetSpecialFavorites(_sitesConfiguration.getMySiteConfig());
@@ -995,7 +995,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override ISiteConfiguration getProvisionedDefaultSearchSite() {
-            List configs = getSiteConfigurations(1);
+            List configs = getSiteConfigurations(IConfigurationProvider.PersistentSites);
             foreach (ISiteConfiguration config in configs) {
                 if (config.isDefaultSearchSite()) {
                     return config;
@@ -1008,7 +1008,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void addProvisionedSites(List provisionedSites, IProvisioningSource provSource) {
             List mergedSites = mergeProvisionedSites(provisionedSites, provSource);
-            setSiteConfigurations(mergedSites, getSiteConfigurations(41));
+            setSiteConfigurations(mergedSites, getSiteConfigurations(IConfigurationProvider.AllPersistentSitesWithRemoved));
             SaveSPConfiguration();
         }
 
@@ -1062,9 +1062,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         public override ISiteConfiguration findSiteConfiguration(string siteURL, int includeFlags) {
             List configs = getSiteConfigurations(includeFlags);
             ISiteConfiguration config = SitesConfiguration.findSiteConfiguration(siteURL, configs);
-            // Bit 64 allows a temporary configuration on the selected social site when no stored
+            // DefaultToSocialServer allows a temporary configuration on the selected social site when no stored
             // site matches. It is not added to the list.
-            if (config == null && (includeFlags & 64) != 0 && NavigationConfiguration.AllowDefaultToSocialServer.isTrue()) {
+            if (config == null && (includeFlags & IConfigurationProvider.DefaultToSocialServer) != 0 && NavigationConfiguration.AllowDefaultToSocialServer.isTrue()) {
                 config = SiteConfiguration.createTempConfiguration(getSelectedSocialSite(true, false), siteURL);
             }
             return config;
@@ -1072,9 +1072,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void applySort(string sortColumnName, string sortColumnDirection) {
-            // Only sites under flag 1 are sorted. The resulting order is stored through
+            // Only sites under PersistentSites are sorted. The resulting order is stored through
             // setSiteOrder.
-            List sitesList = getSiteConfigurations(1);
+            List sitesList = getSiteConfigurations(IConfigurationProvider.PersistentSites);
             applySort(sitesList, sortColumnName, sortColumnDirection);
             setSiteOrder(JColl.collect(sitesList, new UniqueIdentifierTransformer()));
         }
@@ -1127,8 +1127,8 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         }
 
         /// <summary>
-        /// Include flag bits: 1 stored sites, 8 also removed, 32 also sites with no connection
-        /// factory, 16 drops the selected social site when it is hidden from navigation.
+        /// Include flag bits: PersistentSites stored sites, WithRemovedSites also removed, AllSiteFactories also sites with no connection
+        /// factory, NavigableSitesOnly drops the selected social site when it is hidden from navigation.
         /// </summary>
         private sealed class SiteConfigurationFilter : java.lang.Object, Predicate
         {
@@ -1151,22 +1151,22 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
                     return false;
                 }
 
-                if ((_includeFlag & 8) == 0 && item.isRemoved()) {
+                if ((_includeFlag & IConfigurationProvider.WithRemovedSites) == 0 && item.isRemoved()) {
                     return false;
                 }
 
-                if ((_includeFlag & 32) == 0 && ContentSiteConnection.getFactory(item.getServerType()) == null) {
+                if ((_includeFlag & IConfigurationProvider.AllSiteFactories) == 0 && ContentSiteConnection.getFactory(item.getServerType()) == null) {
                     return false;
                 }
 
-                if ((_includeFlag & 16) != 0 && com.daltedor.configurations.SocialConfiguration.HideSocialFromNavigation.isTrue()
+                if ((_includeFlag & IConfigurationProvider.NavigableSitesOnly) != 0 && com.daltedor.configurations.SocialConfiguration.HideSocialFromNavigation.isTrue()
                         && item.Equals(_provider.getSelectedSocialSite(true, false))) {
                     return false;
                 }
 
-                // Without bit 1 no stored site passes, so flags 2 or 4 alone give only My Site or
+                // Without PersistentSites no stored site passes, so WithMySite or WithOfflineSite alone give only My Site or
                 // the offline site.
-                return (_includeFlag & 1) > 0;
+                return (_includeFlag & IConfigurationProvider.PersistentSites) > 0;
             }
         }
 

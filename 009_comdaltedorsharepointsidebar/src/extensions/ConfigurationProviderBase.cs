@@ -522,7 +522,7 @@ namespace com.daltedor.sharepoint.sidebar.extensions
             if (hasSocialServer(socialServer))
             {
                 var st = new SocialSitePredicate(this);
-                ISiteConfiguration config = SitesConfiguration.findSiteConfiguration(socialServer, getSiteConfigurations(1, st), true);
+                ISiteConfiguration config = SitesConfiguration.findSiteConfiguration(socialServer, getSiteConfigurations(IConfigurationProvider.PersistentSites, st), true);
                 if (config != null)
                 {
                     return config;
@@ -575,9 +575,9 @@ namespace com.daltedor.sharepoint.sidebar.extensions
         {
             ISiteConfiguration config = null;
             var st = new SharepointOnlinePredicate(this);
-            java.util.List configs365 = getSiteConfigurations(1, st);
+            java.util.List configs365 = getSiteConfigurations(IConfigurationProvider.PersistentSites, st);
             var st1 = new SocialOnlineSitePredicate(this);
-            java.util.List socialConfigs365 = getSiteConfigurations(1, st1);
+            java.util.List socialConfigs365 = getSiteConfigurations(IConfigurationProvider.PersistentSites, st1);
             // A server is chosen only when at least one resolved, credentialed SharePoint Online
             // site has a social server and every SharePoint Online site shares one top-level URL.
             // The first matching site wins.

@@ -28,24 +28,23 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
         public const int DefaultToSocialServer = 64;
         public const int DefaultSearchSite = 128;
         public const int KnownSites = 256;
-        // This and the following constants are unions of the single flags above: 9 = 1|8,
+        // This and the following constants are unions of the single flags above:
         // persistent sites plus removed sites.
-        public const int PersistentSitesWithRemoved = 9;
-        // 6 = 2|4, the personal site and the offline site, without PersistentSites.
-        public const int NotSyncedSites = 6;
-        // 41 = 1|8|32, persistent, removed and all site factories.
-        public const int AllPersistentSitesWithRemoved = 41;
-        // 17 = 1|16, persistent sites restricted to navigable ones.
-        public const int NavigablePersistentSites = 17;
-        // 19 = 1|2|16, which is NavigableOnlineSites without the DefaultToSocialServer bit 64.
-        public const int NavigableOnlineSitesWithoutDefault = 19;
-        // 83 = 1|2|16|64. If a single flag value changes, every union that includes it must be
-        // recomputed.
-        public const int NavigableOnlineSites = 83;
-        // 7 = 1|2|4. AllSites below adds removed sites: 15 = 7|8. DefaultSearchSite 128 and
-        // KnownSites 256 appear in no union.
-        public const int VisibleSites = 7;
-        public const int AllSites = 15;
+        public const int PersistentSitesWithRemoved = PersistentSites | WithRemovedSites;
+        // The personal site and the offline site, without PersistentSites.
+        public const int NotSyncedSites = WithMySite | WithOfflineSite;
+        // Persistent, removed and all site factories.
+        public const int AllPersistentSitesWithRemoved = PersistentSites | WithRemovedSites | AllSiteFactories;
+        // Persistent sites restricted to navigable ones.
+        public const int NavigablePersistentSites = PersistentSites | NavigableSitesOnly;
+        // NavigableOnlineSites without the DefaultToSocialServer bit.
+        public const int NavigableOnlineSitesWithoutDefault = PersistentSites | WithMySite | NavigableSitesOnly;
+        // The navigable online sites, defaulting to the social server.
+        public const int NavigableOnlineSites = NavigableOnlineSitesWithoutDefault | DefaultToSocialServer;
+        // AllSites below adds removed sites. DefaultSearchSite and
+        // KnownSites appear in no union.
+        public const int VisibleSites = PersistentSites | WithMySite | WithOfflineSite;
+        public const int AllSites = VisibleSites | WithRemovedSites;
         // This is a copy of the interface constants for the .NET side, hidden from Java. Every
         // value here must match the matching constant above.
         [global::IKVM.Attributes.HideFromJavaAttribute]
@@ -65,14 +64,14 @@ namespace com.daltedor.sharepoint.sidebar.extensions {
             public const int DefaultToSocialServer = 64;
             public const int DefaultSearchSite = 128;
             public const int KnownSites = 256;
-            public const int PersistentSitesWithRemoved = 9;
-            public const int NotSyncedSites = 6;
-            public const int AllPersistentSitesWithRemoved = 41;
-            public const int NavigablePersistentSites = 17;
-            public const int NavigableOnlineSitesWithoutDefault = 19;
-            public const int NavigableOnlineSites = 83;
-            public const int VisibleSites = 7;
-            public const int AllSites = 15;
+            public const int PersistentSitesWithRemoved = PersistentSites | WithRemovedSites;
+            public const int NotSyncedSites = WithMySite | WithOfflineSite;
+            public const int AllPersistentSitesWithRemoved = PersistentSites | WithRemovedSites | AllSiteFactories;
+            public const int NavigablePersistentSites = PersistentSites | NavigableSitesOnly;
+            public const int NavigableOnlineSitesWithoutDefault = PersistentSites | WithMySite | NavigableSitesOnly;
+            public const int NavigableOnlineSites = NavigableOnlineSitesWithoutDefault | DefaultToSocialServer;
+            public const int VisibleSites = PersistentSites | WithMySite | WithOfflineSite;
+            public const int AllSites = VisibleSites | WithRemovedSites;
         }
         // The Signature attribute keeps the Java generic type List<ISiteConfiguration>. The int
         // argument is a combination of the flags above.

@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.sidebar.hooks
 		/// </summary>
 		private ISiteConfiguration findOffice365Configuration()
 		{
-			java.util.Iterator entries = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(83).iterator();
+			java.util.Iterator entries = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.NavigableOnlineSites).iterator();
 			while (entries.hasNext())
 			{
 				ISiteConfiguration ic = (ISiteConfiguration)entries.next();

@@ -508,7 +508,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			else if (element is AllSharePointSitesViewItem)
 			{
 				// Registered sites are listed at once. The deferred children come after them.
-				JColl.addAll((Collection)res, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(17), AllFavoritesSidebarTableProvider.siteConfigCreator);
+				JColl.addAll((Collection)res, ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.NavigablePersistentSites), AllFavoritesSidebarTableProvider.siteConfigCreator);
 				JColl.addAll((Collection)res, this.getDeferred().getChildren(element));
 			}
 			return res.toArray(new Object[0]);

@@ -596,7 +596,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			}
 			try
 			{
-				ISiteConfiguration config = SiteHelper.findSiteConfiguration(this._initialSiteUrl, 87);
+				ISiteConfiguration config = SiteHelper.findSiteConfiguration(this._initialSiteUrl, IConfigurationProvider.NavigableOnlineSites | IConfigurationProvider.WithOfflineSite);
 				// Without tempOnly, the found configuration is the fallback result.
 				ISiteConfiguration tempConfig = (!tempOnly) ? config : null;
 				global::com.daltedor.contentlibrary.ContentSite site = (config != null) ? SiteHelper.connect(config) : null;
@@ -655,7 +655,7 @@ namespace com.daltedor.sharepoint.sidebar.model
 			try
 			{
 				monitor.beginTask(null, 100);
-				java.util.List siteConfs = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(81);
+				java.util.List siteConfs = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.NavigablePersistentSites | IConfigurationProvider.DefaultToSocialServer);
 				if (siteConfs.size() > 0)
 				{
 					global::com.daltedor.sharepoint.sidebar.model.SidebarTreeContentProvider.Log.fine("fetchDeferredChildren (cfg): adding navigable site configs and followed sites to collector");

@@ -429,7 +429,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 					}
 				}
 			}
-			Iterator siteIterator = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1).iterator();
+			Iterator siteIterator = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites).iterator();
 			while (siteIterator.hasNext())
 			{
 				ISiteConfiguration iSiteConfiguration = (ISiteConfiguration) siteIterator.next();
@@ -554,7 +554,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void migrateSites(Map migratedSites)
 		{
-			List siteConfigurations = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1);
+			List siteConfigurations = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites);
 			// This is a snapshot of the list before the change, passed with the new list to
 			// setSiteConfigurations.
 			ArrayList arrayList = new ArrayList((Collection) siteConfigurations);

@@ -54,7 +54,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 
 		internal override List getLocalItems()
 		{
-			return getConfigurationProvider().getSiteConfigurations(9);
+			return getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSitesWithRemoved);
 		}
 
 		protected internal override void onError(global::System.Exception e)
@@ -164,7 +164,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		private bool shouldBeSynced(ISiteConfiguration config)
 		{
 			// A site is skipped when any local configuration already matches it.
-			List sameHosts = getConfigurationProvider().getSiteConfigurations(6, new SyncSitesOperation.SameSitePredicate(this, config));
+			List sameHosts = getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.NotSyncedSites, new SyncSitesOperation.SameSitePredicate(this, config));
 			if (sameHosts.size() == 0)
 				return true;
 			

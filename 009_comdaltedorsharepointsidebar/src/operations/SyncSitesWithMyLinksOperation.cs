@@ -34,7 +34,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
         })]
         protected internal virtual void removeSites(Map linksMap)
         {
-            List siteConfigurations = getConfigurationProvider().getSiteConfigurations(7);
+            List siteConfigurations = getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.VisibleSites);
             Iterator enumerator = siteConfigurations.iterator();
             while (enumerator.hasNext())
             {

@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.search
 			ISiteConfiguration config = UserProfileHelper.getSocialServerConfiguration();
 			if (config == null)
 			{
-				config = (ISiteConfiguration)JColl.firstOrDefault(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1));
+				config = (ISiteConfiguration)JColl.firstOrDefault(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites));
 			}
 			if (config != null)
 			{

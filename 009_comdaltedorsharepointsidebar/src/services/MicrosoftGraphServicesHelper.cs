@@ -434,7 +434,7 @@ namespace com.daltedor.sharepoint.sidebar.services
                         // A logout is forced when some other resolved site has a top-level URL
                         // that differs from the new social server's, so that the sign-in is not
                         // reused across top-level sites.
-                        bool shouldLogout = JColl.isAny(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1), new MicrosoftGraphServicesHelper.OtherTopLevelSitePredicate(siteConfiguration));
+                        bool shouldLogout = JColl.isAny(ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.PersistentSites), new MicrosoftGraphServicesHelper.OtherTopLevelSitePredicate(siteConfiguration));
                         MicrosoftGraphServicesHelper.getOAuthData(siteConfiguration.getSiteUrl(), false, shouldLogout, false, "", new ExtLONG(-1L));
                     }
                     // Runs after either authentication path, whether or not it succeeded, and

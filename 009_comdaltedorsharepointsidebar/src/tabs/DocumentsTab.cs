@@ -66,7 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			DocumentsTab.CustomScopesManager customManager = new DocumentsTab.CustomScopesManager();
 			com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration siteConfiguration = ctx.getSiteConfiguration();
 			com.daltedor.sharepoint.sidebar.toolkit.SearchScope o = null;
-			if (ctx.isTrue("IsVirtualLocation") && com.daltedor.common.collections.JColl.hasElements((java.util.Collection)com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(1)))
+			if (ctx.isTrue("IsVirtualLocation") && com.daltedor.common.collections.JColl.hasElements((java.util.Collection)com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.PersistentSites)))
 			{
 				if (ctx.isTrue("IsOffice365GroupsLocation") || (com.daltedor.sharepoint.view.Office365TeamChannelViewItem.canShowChannels() && ctx.isTrue("IsAllFavoritesGroupsLocation")))
 				{

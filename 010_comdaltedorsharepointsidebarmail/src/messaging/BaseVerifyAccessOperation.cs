@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 
             public virtual ISiteConfiguration transform(String url)
             {
-                ISiteConfiguration conf = SiteHelper.findSiteConfiguration(url, 7);
+                ISiteConfiguration conf = SiteHelper.findSiteConfiguration(url, IConfigurationProvider.VisibleSites);
                 // A URL with no matching site configuration, or whose site the filter rejects,
                 // maps to null.
                 if (conf == null || !_filter.evaluate(conf))

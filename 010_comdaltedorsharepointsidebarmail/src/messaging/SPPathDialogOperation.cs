@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 				{
 					bool hasSiteUrl = JTextUtil.notEmpty(startLocation.getSiteUrl());
 					string url = (!hasSiteUrl) ? startLocation.getFullUrl() : startLocation.getSiteUrl();
-					ISiteConfiguration iSiteConfiguration = SiteHelper.findSiteConfiguration(url, 87);
+					ISiteConfiguration iSiteConfiguration = SiteHelper.findSiteConfiguration(url, IConfigurationProvider.NavigableOnlineSites | IConfigurationProvider.WithOfflineSite);
 					ContentSite contentSite = (iSiteConfiguration != null) ? SiteHelper.connect(iSiteConfiguration, UserProfileHelper.CacheRefreshLevel.OnContentSiteLevel) : null;
 					string[] siteCollectionData = (contentSite != null) ? contentSite.getSiteCollectionData(url) : null;
 					// If array[0] starts with the configured site URL, that configuration is used

@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
 		protected internal override void run()
 		{
 			base.run();
-			var siteContext = global::com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(this._location.getSiteUrl(), 3);
+			var siteContext = global::com.daltedor.sharepoint.sidebar.SiteHelper.findSiteConfiguration(this._location.getSiteUrl(), global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.PersistentSites | global::com.daltedor.sharepoint.sidebar.extensions.IConfigurationProvider.WithMySite);
 			// A location with no matching site configuration is reported as unreachable before any
 			// access check runs.
 			if (siteContext == null)

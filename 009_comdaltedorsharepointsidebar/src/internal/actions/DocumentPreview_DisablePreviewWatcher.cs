@@ -28,7 +28,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
                     if (JTextUtil.notEmpty(value))
                     {
                         string[] array = value.Split(new string[] { "___argsDelimiter___" }, StringSplitOptions.None);
-                        ISiteConfiguration siteConfiguration = SiteHelper.findSiteConfiguration(array[0], 1);
+                        ISiteConfiguration siteConfiguration = SiteHelper.findSiteConfiguration(array[0], IConfigurationProvider.PersistentSites);
                         if (siteConfiguration != null)
                         {
                             // Updates a clone of the configuration through the provider rather

@@ -84,9 +84,9 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions {
             // than failing on a cast.
             global::com.daltedor.sharepoint.view.FavoriteViewItem favorite = (!(this._item is global::com.daltedor.sharepoint.view.FavoriteViewItem) ? ((com.daltedor.sharepoint.view.FavoriteViewItem)(null)) : ((com.daltedor.sharepoint.view.FavoriteViewItem)(this._item)));
             if ((favorite != null)) {
-                // If no configuration of kind 4 exists, the run ends silently with no navigation
+                // If no WithOfflineSite configuration exists, the run ends silently with no navigation
                 // and no error.
-                java.util.List configs = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(4);
+                java.util.List configs = global::com.daltedor.sharepoint.sidebar.extensions.ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.WithOfflineSite);
                 if (com.daltedor.common.collections.JColl.hasElements(configs)) {
                     // When several configurations are returned, only the first one is used.
                     com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config = ((com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration)(configs.get(0)));

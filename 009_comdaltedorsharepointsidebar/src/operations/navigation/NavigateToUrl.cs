@@ -161,7 +161,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.navigation
 				{
 					// Only configurations that are already resolved are candidates here; the
 					// general URL lookup below is the fallback.
-					java.util.List siteConfigurationsResolved = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(23, new ResolvedConfigurationFilter(this));
+					java.util.List siteConfigurationsResolved = ExtensionsHelper.getConfigurationProvider().getSiteConfigurations(IConfigurationProvider.NavigableOnlineSitesWithoutDefault | IConfigurationProvider.WithOfflineSite, new ResolvedConfigurationFilter(this));
 					_conf = SitesConfiguration.findSiteConfiguration(_url, siteConfigurationsResolved);
 				}
 				if (_conf == null)
