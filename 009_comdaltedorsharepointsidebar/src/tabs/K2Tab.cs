@@ -17,11 +17,6 @@ namespace com.daltedor.sharepoint.sidebar.tabs
     /// </summary>
     public class K2Tab : BrowserHostTab
     {
-        private SideBarViewPart ixx
-        {
-            get { return _sidebar; }
-        }
-
         [Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
         private static Logger Log;
         protected internal K2ClientAPI _k2Api;
@@ -37,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
             _k2Api = K2ClientAPI.Instance;
             // When this check is false, the list is not loaded here but on selection; see
             // onSelect.
-            if (ixx.isExplorer())
+            if (_sidebar.isExplorer())
             {
                 init();
             }
@@ -123,7 +118,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
         {
             // Reloads only when the browser process is not running, so reselecting a loaded tab
             // keeps its page.
-            if (!ixx.isExplorer() && !isRunning())
+            if (!_sidebar.isExplorer() && !isRunning())
             {
                 init();
             }
