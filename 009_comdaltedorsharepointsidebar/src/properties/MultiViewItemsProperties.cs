@@ -492,7 +492,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			Log.finest(new java.lang.StringBuilder("propertyChanged (single - fired by ViewItemProperties) ViewItemChange=").append(@event.getViewItemChanges().get(0)).toString());
 			// Changes are queued under the event key so they can be sent in bulk rather than one
 			// by one.
-			_eventQ.put(@event.hmw, @event.getViewItemChanges().get(0));
+			_eventQ.put(@event.key, @event.getViewItemChanges().get(0));
 		}
 
 		public virtual void addPropertyChangedListener(PropertyChangedListener l)

@@ -70,8 +70,6 @@ namespace com.daltedor.sharepoint.sidebar.properties {
             return keyField.newValue;
         }
         [IKVM.Attributes.ModifiersAttribute((IKVM.Attributes.Modifiers)17)]
-        public PropertyChangedEventKey hmw => keyField;
-        [IKVM.Attributes.ModifiersAttribute((IKVM.Attributes.Modifiers)17)]
         public PropertyChangedEventKey key {
             [IKVM.Attributes.HideFromJavaAttribute]
             get => keyField;
