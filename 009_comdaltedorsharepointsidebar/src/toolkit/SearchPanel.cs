@@ -221,7 +221,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		private void setEmptyEditor()
 		{
 			JUIUtil.safeDispose(this._searchEditor);
-			SearchEditorConfig searchEditorConfig = new SearchEditorConfig(new SearchMetadata[0], SearchEditorParser.ilk);
+			SearchEditorConfig searchEditorConfig = new SearchEditorConfig(new SearchMetadata[0], SearchEditorParser.OPERATORS);
 			searchEditorConfig.setWatermark((UserProfileHelper.getSocialServerConfiguration() != null) ? SideBarMessages.SitesInitializing : SideBarMessages.NoSocialServer);
 			this._searchEditor = new SearchEditor(this._editorPlaceHolder, SWT.NONE, searchEditorConfig, JUIUtil.scale(3) + 1);
 			this._searchEditor.setEnabled(false);

@@ -290,9 +290,6 @@ namespace com.daltedor.sharepoint.sidebar.search.editor
 		[global::IKVM.Attributes.Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
 		public static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchOperator[] OPERATORS { [global::IKVM.Attributes.HideFromJava] get { return global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser._operators; } }
 
-		[global::IKVM.Attributes.Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
-		internal static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchOperator[] ilk { [global::IKVM.Attributes.HideFromJava] get { return global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser._operators; } }
-
 		public static global::com.daltedor.sharepoint.sidebar.search.editor.ISearchOperator[] COLON_OPERATOR { [global::IKVM.Attributes.HideFromJava] get { return global::com.daltedor.sharepoint.sidebar.search.editor.SearchEditorParser._colonOperator; } }
 		
 		[global::System.Runtime.CompilerServices.SpecialName]
