@@ -22,7 +22,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[IKVM.Attributes.LineNumberTable(24)]
 		protected internal override FieldPropertyDescriptor createPropertyDescriptor()
 		{
-			URLPropertyDescriptor.hsg();
+			URLPropertyDescriptor.ensureInitialized();
 			return new URLPropertyDescriptor(this, (com.daltedor.contentlibrary.metadata.URLFieldDefinition) base._fieldDefinition);
 		}
 		

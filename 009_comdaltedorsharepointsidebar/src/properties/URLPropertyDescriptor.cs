@@ -12,11 +12,6 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	[global::IKVM.Attributes.SourceFile("URLPropertyDescriptor.java")]
 	public class URLPropertyDescriptor : global::com.daltedor.sharepoint.sidebar.properties.FieldPropertyDescriptor
 	{
-		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
-		internal static void hsg()
-		{
-		}
-
 		
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Final)]
 		private static readonly global::java.util.logging.Logger Log;
