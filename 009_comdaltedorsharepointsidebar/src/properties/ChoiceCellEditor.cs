@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 137, 130, 127, 28 })]
 		protected internal override object openDialogBox(global::org.eclipse.swt.widgets.Control cellEditorWindow)
 		{
-			global::com.daltedor.sharepoint.sidebar.properties.ChoiceDialog.hev();
+			global::com.daltedor.sharepoint.sidebar.properties.ChoiceDialog.ensureInitialized();
 			// The owner is cast to ChoicePropertyUIItem, so this editor works only under such an
 			// owner; any other owner throws here. The dialog starts from the cell's current value
 			// and uses the owner's validator.
@@ -39,6 +39,6 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		}
 		
 		[global::IKVM.Attributes.HideFromJava]
-		static ChoiceCellEditor() => global::com.daltedor.sharepoint.sidebar.properties.BaseDialogEditor.hek();
+		static ChoiceCellEditor() => global::com.daltedor.sharepoint.sidebar.properties.BaseDialogEditor.ensureInitialized();
 	}
 }

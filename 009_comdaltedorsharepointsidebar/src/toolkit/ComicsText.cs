@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void jfm()
+        public static void ensureInitialized()
         {
         }
 
@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
         }
 
         [HideFromJava]
-        static ComicsText() => ComicsLabel.jfe();
+        static ComicsText() => ComicsLabel.ensureInitialized();
 
         internal class TextActivationListener : MouseAdapter
         {

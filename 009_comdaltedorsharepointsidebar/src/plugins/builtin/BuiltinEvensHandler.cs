@@ -165,7 +165,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 
 		static BuiltinEvensHandler()
 		{
-			hbc();
+			ensureInitialized();
 		}
 
 		private sealed class CallerIdImpl : CallerID

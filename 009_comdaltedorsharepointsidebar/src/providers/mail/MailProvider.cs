@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail {
         private static CallerID callerId;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void iem() {
+        public static void ensureInitialized() {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -49,7 +49,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail {
             for (int index = 0; index < contacts.Length; ++index) {
                 UserProperties[] local = userPropertiesArray;
                 int idx = index;
-                MailUserProperties.ifg();
+                MailUserProperties.ensureInitialized();
                 MailUserProperties mailUserProperties = new MailUserProperties(contacts[index]);
                 local[idx] = (UserProperties)mailUserProperties;
             }
