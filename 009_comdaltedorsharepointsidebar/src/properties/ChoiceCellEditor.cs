@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	{
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public static void heu()
+		public static void ensureInitialized()
 		{
 		}
 		
