@@ -78,164 +78,164 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 			string[] subItems = _settings.getSubItems("Sites");
 			var arrayList = new global::java.util.ArrayList(subItems.Length);
 			string[] array = subItems;
-			foreach (string text6 in array)
+			foreach (string siteName in array)
 			{
-				string text = new global::java.lang.StringBuilder("Sites\\").append(text6).toString();
-				string text2 = _settings.getProperty(text, "url");
+				string siteKey = new global::java.lang.StringBuilder("Sites\\").append(siteName).toString();
+				string url = _settings.getProperty(siteKey, "url");
 				// The address comes from the "url" property, falling back to the key's own value.
-				if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text2))
+				if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(url))
 				{
-					text2 = _settings.getValue(text);
-					if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text2))
+					url = _settings.getValue(siteKey);
+					if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(url))
 					{
 						// An entry with no address is skipped. If its key is writable, the entry
 						// is also deleted, so reading the sites can change the settings.
-						if (_settings.isReadOnly(text))
+						if (_settings.isReadOnly(siteKey))
 						{
 							continue;
 						}
-						_settings.deleteValue(text, false);
+						_settings.deleteValue(siteKey, false);
 						continue;
 					}
 				}
-				string text3 = _settings.getProperty(text, "integratedSecurity");
+				string integratedSecurityValue = _settings.getProperty(siteKey, "integratedSecurity");
 				// Property flags: a missing or empty value, or exactly "0", means false. Any other
 				// text means true, so "false" gives 1 here.
-				var num = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text3)) ? (global::java.lang.String.instancehelper_equals(text3, "0") ? 0 : 1) : 0);
-				string property = _settings.getProperty(text, "subSitesHidden");
-				var num2 = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(property)) ? (global::java.lang.String.instancehelper_equals(property, "0") ? 0 : 1) : 0);
-				string text4 = _settings.getProperty(text, "defaultSocialServer");
-				var num3 = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text4)) ? (global::java.lang.String.instancehelper_equals(text4, "0") ? 0 : 1) : 0);
-				string property2 = _settings.getProperty(text, "GlobalSearchSite");
-				var num4 = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(property2)) ? (global::java.lang.String.instancehelper_equals(property2, "0") ? 0 : 1) : 0);
-				string text5 = _settings.getProperty(text, "useOWA");
-				var num5 = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text5)) ? (global::java.lang.String.instancehelper_equals(text5, "0") ? 0 : 1) : 0);
-				string supportsPreviewValue = _settings.getProperty(text, "SupportsPreview");
+				var integratedSecurity = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(integratedSecurityValue)) ? (global::java.lang.String.instancehelper_equals(integratedSecurityValue, "0") ? 0 : 1) : 0);
+				string subSitesHiddenValue = _settings.getProperty(siteKey, "subSitesHidden");
+				var subSitesHidden = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(subSitesHiddenValue)) ? (global::java.lang.String.instancehelper_equals(subSitesHiddenValue, "0") ? 0 : 1) : 0);
+				string defaultSocialServerValue = _settings.getProperty(siteKey, "defaultSocialServer");
+				var defaultSocialServer = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(defaultSocialServerValue)) ? (global::java.lang.String.instancehelper_equals(defaultSocialServerValue, "0") ? 0 : 1) : 0);
+				string globalSearchSiteValue = _settings.getProperty(siteKey, "GlobalSearchSite");
+				var globalSearchSite = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(globalSearchSiteValue)) ? (global::java.lang.String.instancehelper_equals(globalSearchSiteValue, "0") ? 0 : 1) : 0);
+				string useOwaValue = _settings.getProperty(siteKey, "useOWA");
+				var useOwa = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(useOwaValue)) ? (global::java.lang.String.instancehelper_equals(useOwaValue, "0") ? 0 : 1) : 0);
+				string supportsPreviewValue = _settings.getProperty(siteKey, "SupportsPreview");
 				// A missing preview value gives UNKNOWN, "0" gives NOT_SUPPORTED and anything else
 				// gives SUPPORTED.
 				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus supportsPreview = (!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(supportsPreviewValue)) ? ((global::java.lang.String.instancehelper_equals(supportsPreviewValue, "0") ? global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.NotSupported : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.UserEnabled)) : global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.ePreviewStatus.Default;
-				string text7 = _settings.getProperty(text, "BrowserAuthentication");
-				var num6 = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text7)) ? (global::java.lang.String.instancehelper_equals(text7, "0") ? 0 : 1) : 0);
-				string text8 = ((num != 0) ? _settings.getProperty(text, "ClientCertificateId") : null);
+				string browserAuthenticationValue = _settings.getProperty(siteKey, "BrowserAuthentication");
+				var browserAuthentication = ((!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(browserAuthenticationValue)) ? (global::java.lang.String.instancehelper_equals(browserAuthenticationValue, "0") ? 0 : 1) : 0);
+				string clientCertificateId = ((integratedSecurity != 0) ? _settings.getProperty(siteKey, "ClientCertificateId") : null);
 				// Integrated sign-in takes precedence over browser sign-in. With neither flag set,
 				// the site uses CUSTOM.
-				global::com.daltedor.contentlibrary.AuthenticationType authenticationType = (num != 0) ? com.daltedor.contentlibrary.AuthenticationType.INTEGRATED : ((num6 == 0) ? com.daltedor.contentlibrary.AuthenticationType.CUSTOM : com.daltedor.contentlibrary.AuthenticationType.BROWSER);
-				string property3 = _settings.getProperty(text, "force");
+				global::com.daltedor.contentlibrary.AuthenticationType authenticationType = (integratedSecurity != 0) ? com.daltedor.contentlibrary.AuthenticationType.INTEGRATED : ((browserAuthentication == 0) ? com.daltedor.contentlibrary.AuthenticationType.CUSTOM : com.daltedor.contentlibrary.AuthenticationType.BROWSER);
+				string forceValue = _settings.getProperty(siteKey, "force");
 				// "force" defaults to true when missing or empty. Otherwise only exactly "1" is
 				// true, so both "0" and "true" give false, unlike the other flags.
-				var num7 = (!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(property3) ? global::java.lang.String.instancehelper_equals(property3, "1") : true) ? 1 : 0;
-				string property4 = _settings.getProperty(text, "serverType");
-				if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(property4))
+				var force = (!global::com.daltedor.common.JTextUtil.IsNullOrEmpty(forceValue) ? global::java.lang.String.instancehelper_equals(forceValue, "1") : true) ? 1 : 0;
+				string serverType = _settings.getProperty(siteKey, "serverType");
+				if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(serverType))
 				{
 					// Falls back to the child value "ServerType", whose capitalisation differs
 					// from the "serverType" property.
-					property4 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text)).append("\\ServerType").toString());
+					serverType = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)siteKey)).append("\\ServerType").toString());
 				}
-				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration iSiteConfiguration = global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(text6, text2, num2 != 0, num3 != 0, num4 != 0, num5 != 0, supportsPreview, authenticationType, global::java.lang.Boolean.valueOf(num7 != 0), null, property4, null, false, this, text8, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
+				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration iSiteConfiguration = global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(siteName, url, subSitesHidden != 0, defaultSocialServer != 0, globalSearchSite != 0, useOwa != 0, supportsPreview, authenticationType, global::java.lang.Boolean.valueOf(force != 0), null, serverType, null, false, this, clientCertificateId, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
 				// An unknown server type drops the site after any deletion above has already
 				// happened.
 				if (global::com.daltedor.contentlibrary.ContentSiteConnection.getFactory(iSiteConfiguration.getServerType()) == null)
 				{
 					var logger = Log;
 					var level = global::java.util.logging.Level.SEVERE;
-					var o = global::com.daltedor.common.JTextUtil.format("ServerType '{0}' is empty or not supported. You must specify a correct server type for provisioning.", new object[] { property4 });
+					var o = global::com.daltedor.common.JTextUtil.format("ServerType '{0}' is empty or not supported. You must specify a correct server type for provisioning.", new object[] { serverType });
 					logger.log(level, (string)o);
 				}
 				else
 				{
 					// Prefix for the per-site child values, e.g. "Sites\Docs\".
-					string text9 = new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text)).append("\\").toString();
-					string value = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("IntegratedSecurity").toString());
+					string keyPrefix = new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)siteKey)).append("\\").toString();
+					string value = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString());
 					// Child values use Boolean.valueOf, which is true only for "true" in any case.
 					// A property of "1" means true, but a child value of "1" means false.
 					if ((object)value != null)
 					{
-						var num8 = (global::java.lang.Boolean.valueOf(value).booleanValue() ? 1 : 0) != 0;
-						iSiteConfiguration.setIntegratedSecurity(num8);
+						var provIntegratedSecurity = (global::java.lang.Boolean.valueOf(value).booleanValue() ? 1 : 0) != 0;
+						iSiteConfiguration.setIntegratedSecurity(provIntegratedSecurity);
 						// IntegratedSecurity, Hidden and DefaultSocialServer are locked only when
 						// the value is true and the key is read-only, so a read-only false stays
 						// editable.
-						iSiteConfiguration.setReadOnlyProvisionedIntegratedSecurity(((num8 && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("IntegratedSecurity").toString())) ? 1 : 0) != 0);
+						iSiteConfiguration.setReadOnlyProvisionedIntegratedSecurity(((provIntegratedSecurity && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString())) ? 1 : 0) != 0);
 					}
-					string value2 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("Hidden").toString());
+					string value2 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString());
 					if ((object)value2 != null)
 					{
-						var num9 = (global::java.lang.Boolean.valueOf(value2).booleanValue() ? 1 : 0) != 0;
-						iSiteConfiguration.setHidden(num9);
-						iSiteConfiguration.setReadOnlyProvisionedHidden(((num9 && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("Hidden").toString())) ? 1 : 0) != 0);
+						var provHidden = (global::java.lang.Boolean.valueOf(value2).booleanValue() ? 1 : 0) != 0;
+						iSiteConfiguration.setHidden(provHidden);
+						iSiteConfiguration.setReadOnlyProvisionedHidden(((provHidden && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString())) ? 1 : 0) != 0);
 					}
-					string value3 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("SubSitesHidden").toString());
+					string value3 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString());
 					if ((object)value3 != null)
 					{
 						iSiteConfiguration.setSubSitesHidden(global::java.lang.Boolean.valueOf(value3).booleanValue());
 						// SubSitesHidden, GlobalSearchSite, UseOWA, SupportsPreview and
 						// BrowserAuthentication are locked whenever their key is read-only,
 						// whatever the value.
-						iSiteConfiguration.setReadOnlyProvisionedSubSitesHidden(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("SubSitesHidden").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedSubSitesHidden(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString()));
 					}
-					string value4 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("DefaultSocialServer").toString());
-					Log.severe(new global::java.lang.StringBuilder("Reading provDefaultSocialServerValue from ").append(text9).append("DefaultSocialServer").toString());
+					string value4 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString());
+					Log.severe(new global::java.lang.StringBuilder("Reading provDefaultSocialServerValue from ").append(keyPrefix).append("DefaultSocialServer").toString());
 					if ((object)value4 != null)
 					{
 						Log.severe(new global::java.lang.StringBuilder("Value is ").append(value4).toString());
-						var num10 = (global::java.lang.Boolean.valueOf(value4).booleanValue() ? 1 : 0) != 0;
-						iSiteConfiguration.setDefaultSocialServer(num10);
-						var num11 = (_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("DefaultSocialServer").toString()) ? 1 : 0);
-						iSiteConfiguration.setReadOnlyProvisionedDefaultSocialServer(((num10 && num11 != 0) ? 1 : 0) != 0);
+						var provDefaultSocialServer = (global::java.lang.Boolean.valueOf(value4).booleanValue() ? 1 : 0) != 0;
+						iSiteConfiguration.setDefaultSocialServer(provDefaultSocialServer);
+						var provDefaultSocialServerReadOnly = (_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString()) ? 1 : 0);
+						iSiteConfiguration.setReadOnlyProvisionedDefaultSocialServer(((provDefaultSocialServer && provDefaultSocialServerReadOnly != 0) ? 1 : 0) != 0);
 					}
-					string value5 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("GlobalSearchSite").toString());
+					string value5 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString());
 					if ((object)value5 != null)
 					{
 						iSiteConfiguration.setDefaultSearchSite(global::java.lang.Boolean.valueOf(value5).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedDefaultSearchSite(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("GlobalSearchSite").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedDefaultSearchSite(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString()));
 					}
-					string value6 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("UseOWA").toString());
+					string value6 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString());
 					if ((object)value6 != null)
 					{
 						iSiteConfiguration.setOpenInWebApps(global::java.lang.Boolean.valueOf(value6).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedOpenInWebApps(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("UseOWA").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedOpenInWebApps(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString()));
 					}
-					string value7 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("SupportsPreview").toString());
+					string value7 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString());
 					if ((object)value7 != null)
 					{
 						iSiteConfiguration.setSupportsPreview(global::java.lang.Boolean.valueOf(value7).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedSupportsPreview(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("SupportsPreview").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedSupportsPreview(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString()));
 					}
-					string value8 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("BrowserAuthentication").toString());
+					string value8 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString());
 					if ((object)value8 != null)
 					{
 						iSiteConfiguration.setBrowserAuthentication(global::java.lang.Boolean.valueOf(value8).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedBrowserAuthentication(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("BrowserAuthentication").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedBrowserAuthentication(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString()));
 					}
-					string value9 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("SavePassword").toString());
+					string value9 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SavePassword").toString());
 					if ((object)value9 != null)
 					{
 						// SavePassword can be preset but is never locked.
 						iSiteConfiguration.setSavePassword(global::java.lang.Boolean.valueOf(value9).booleanValue());
 					}
-					string text10 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("DefaultApplicationPage").toString());
+					string defaultApplicationPage = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultApplicationPage").toString());
 					// Falls back to the top-level "DefaultApplicationPage" value. The lock is
 					// still checked only on the per-site key, so a fallback page is locked only if
 					// that per-site key is read-only.
-					if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text10))
+					if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(defaultApplicationPage))
 					{
-						text10 = _settings.getValue("DefaultApplicationPage");
+						defaultApplicationPage = _settings.getValue("DefaultApplicationPage");
 					}
-					if ((object)text10 != null)
+					if ((object)defaultApplicationPage != null)
 					{
-						iSiteConfiguration.setDefaultApplicationPage(text10);
-						iSiteConfiguration.setReadOnlyDefaultApplicationPage(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("DefaultApplicationPage").toString()));
+						iSiteConfiguration.setDefaultApplicationPage(defaultApplicationPage);
+						iSiteConfiguration.setReadOnlyDefaultApplicationPage(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultApplicationPage").toString()));
 					}
 					// Checked after the IntegratedSecurity override, so the certificate follows
 					// the final sign-in state. Its path is
 					// "Sites\name\IntegratedSecurity\ClientCertificateId".
 					if (iSiteConfiguration.isIntegratedSecurity())
 					{
-						string value10 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString());
+						string value10 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString());
 						if ((object)value10 != null)
 						{
 							iSiteConfiguration.setClientCertificateId(value10);
-							iSiteConfiguration.setReadOnlyProvisionedClientCertificateId(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)text9)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString()));
+							iSiteConfiguration.setReadOnlyProvisionedClientCertificateId(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString()));
 						}
 					}
 					((global::java.util.List)arrayList).add(iSiteConfiguration);

@@ -85,84 +85,84 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				item.getAccessUrl(false)
 			});
 			ViewItem owner = item.getOwner();
-			string @string = owner.getString("document.OpenDocumentUrl");
-			int num3 = owner.getSite().isTrue("site.AllowSpecialCharactersInFileFolderNames") ? 1 : 0;
-			DownloadData downloadData = getDownloadData(item.getAccessUrl(false), @string);
-			string text = downloadData.url;
-			string fileExtension = JFileUtil.getFileExtension(text);
+			string openDocUrl = owner.getString("document.OpenDocumentUrl");
+			int allowSpecialChars = owner.getSite().isTrue("site.AllowSpecialCharactersInFileFolderNames") ? 1 : 0;
+			DownloadData downloadData = getDownloadData(item.getAccessUrl(false), openDocUrl);
+			string docDownloadUrl = downloadData.url;
+			string fileExtension = JFileUtil.getFileExtension(docDownloadUrl);
 			if (!item.forceOpenLocally())
 			{
-				if (this.canOpenInWebApps(fileExtension, owner.getLibrary(), owner.getConfiguration(), (num != 0)) && this.openInWebApps(item, text))
+				if (this.canOpenInWebApps(fileExtension, owner.getLibrary(), owner.getConfiguration(), (num != 0)) && this.openInWebApps(item, docDownloadUrl))
 				{
 					return;
 				}
-				if (this.openByScript(item, text, uiCtx))
+				if (this.openByScript(item, docDownloadUrl, uiCtx))
 				{
 					return;
 				}
-				if (this.openWebDavUrl(item, text, owner.getConfiguration(), (num != 0)))
+				if (this.openWebDavUrl(item, docDownloadUrl, owner.getConfiguration(), (num != 0)))
 				{
 					return;
 				}
-				if (this.canOpenInBrowser(item, text))
+				if (this.canOpenInBrowser(item, docDownloadUrl))
 				{
-					this.openInBrowser(item, text, @string);
+					this.openInBrowser(item, docDownloadUrl, openDocUrl);
 					return;
 				}
 			}
-			if (JTextUtil.IsNullOrEmpty(@string) && num2 != 0)
+			if (JTextUtil.IsNullOrEmpty(openDocUrl) && num2 != 0)
 			{
 				string fullUrl = item.getFullUrl();
-				int num4 = fullUrl.IndexOf(':');
-				string text2 = fullUrl.Substring(num4 + 1).Replace('/', '\\');
+				int colonIndex = fullUrl.IndexOf(':');
+				string filePath = fullUrl.Substring(colonIndex + 1).Replace('/', '\\');
 				Shell32Wrapper instance = Shell32Wrapper.getInstance();
-				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute: filePath = " + text2);
-				long num5 = instance.ShellExecute(0L, null, text2, null, null, 5);
+				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute: filePath = " + filePath);
+				long editResult = instance.ShellExecute(0L, null, filePath, null, null, 5);
 				// ShellExecute reports success with values above 32. Zero is also returned from
 				// here without an error. 5 and 31 are the access-denied and no-association codes,
 				// mapped to user messages.
-				if (num5 > 32L || num5 == 0L)
+				if (editResult > 32L || editResult == 0L)
 				{
 					return;
 				}
-				switch (num5)
+				switch (editResult)
 				{
 				case 5:
 					throw new com.daltedor.sharepoint.sidebar.services.ServiceOperationFailedException(JTextUtil.format(SideBarMessages.FailedToEditAccessDeny, new object[1]
 					{
-						text2
+						filePath
 					}));
 				case 31:
 					throw new com.daltedor.sharepoint.sidebar.services.ServiceOperationFailedException(CommonMessages.OpenNoApplication);
 				default:
 				{
-					string message = "ShellExecute returned " + num5;
+					string message = "ShellExecute returned " + editResult;
 					throw new Throwable(message);
 				}
 				}
 			}
 			if (!downloadData.downloadLocally)
 			{
-				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute.executeUrl docDownloadUrl = " + text);
-				ShellExecute.executeUrl(text, null, null);
+				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute.executeUrl docDownloadUrl = " + docDownloadUrl);
+				ShellExecute.executeUrl(docDownloadUrl, null, null);
 				return;
 			}
 			// The URL is decoded before download. Sites that allow special characters in names get
 			// them re-escaped afterwards.
-			string text3 = JFileUtil.decodeUrl(text);
-			if (num3 != 0)
+			string decodedUrl = JFileUtil.decodeUrl(docDownloadUrl);
+			if (allowSpecialChars != 0)
 			{
-				text3 = WebHelpers.escapeSpecialCharacters(text3);
+				decodedUrl = WebHelpers.escapeSpecialCharacters(decodedUrl);
 			}
-			string text4 = SharepointServices.downloadDocument(item, text3, null, monitor);
-			int num6 = (com.daltedor.sharepoint.sidebar.extensions.ApplicationConfiguration.getApplicationConfiguration().getBooleanProperty("OpenMSGUsingObvaro", true) ? 1 : 0);
+			string localPath = SharepointServices.downloadDocument(item, decodedUrl, null, monitor);
+			int openMsgUsingObvaro = (com.daltedor.sharepoint.sidebar.extensions.ApplicationConfiguration.getApplicationConfiguration().getBooleanProperty("OpenMSGUsingObvaro", true) ? 1 : 0);
 			// Saved .msg files go to Outlook only inside the embedded window. The
 			// OpenMSGUsingObvaro setting defaults to on.
-			if (num6 != 0 && JUIUtil.EMBEDDED_WINDOW && text4.EndsWith(".msg", StringComparison.Ordinal))
+			if (openMsgUsingObvaro != 0 && JUIUtil.EMBEDDED_WINDOW && localPath.EndsWith(".msg", StringComparison.Ordinal))
 			{
 				WindowsMessageListener.sendMessageToOutlookApp("OpenFromSharePoint", new object[1]
 				{
-					text4
+					localPath
 				});
 			}
 			else
@@ -171,29 +171,29 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				// executed.
 				if (this.isDocumentLinkItem(item))
 				{
-					this.openInBrowser(item, text, @string);
+					this.openInBrowser(item, docDownloadUrl, openDocUrl);
 					return;
 				}
-				java.io.File file = new java.io.File(text4);
+				java.io.File file = new java.io.File(localPath);
 				Shell32Wrapper instance2 = Shell32Wrapper.getInstance();
-				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute: filePath = " + text4);
-				long num7 = instance2.ShellExecute(0L, null, text4, null, null, 5);
-				if (num7 > 32L || num7 == 0L)
+				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute: filePath = " + localPath);
+				long openResult = instance2.ShellExecute(0L, null, localPath, null, null, 5);
+				if (openResult > 32L || openResult == 0L)
 				{
 					return;
 				}
-				switch (num7)
+				switch (openResult)
 				{
 				case 5:
 					throw new com.daltedor.sharepoint.sidebar.services.ServiceOperationFailedException(JTextUtil.format(SideBarMessages.FailedToEditAccessDeny, new object[1]
 					{
-						text4
+						localPath
 					}));
 				case 31:
 					throw new com.daltedor.sharepoint.sidebar.services.ServiceOperationFailedException(CommonMessages.OpenNoApplication);
 				default:
 				{
-					string message2 = "ShellExecute returned " + num7;
+					string message2 = "ShellExecute returned " + openResult;
 					throw new Throwable(message2);
 				}
 				}
@@ -215,14 +215,14 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				{
 					BuiltinOpenDocumentHandler.Log.fine("openDocUrl=" + openDocUrl);
 					java.net.URI uRI = new java.net.URI(openDocUrl);
-					string @string = Preferences.getString("dontUseProtocolHandler_" + uRI.getScheme());
-					bool flag = true;
-					if (JTextUtil.notEmpty(@string))
+					string preference = Preferences.getString("dontUseProtocolHandler_" + uRI.getScheme());
+					bool useProtocolHandler = true;
+					if (JTextUtil.notEmpty(preference))
 					{
-						flag = !java.lang.Boolean.parseBoolean(@string);
+						useProtocolHandler = !java.lang.Boolean.parseBoolean(preference);
 					}
-					BuiltinOpenDocumentHandler.Log.fine("bUseProtolHandler=" + (flag ? "true" : "false"));
-					if (flag && JRegUtil.IsUrlProtocolRegistered(uRI.getScheme()))
+					BuiltinOpenDocumentHandler.Log.fine("bUseProtolHandler=" + (useProtocolHandler ? "true" : "false"));
+					if (useProtocolHandler && JRegUtil.IsUrlProtocolRegistered(uRI.getScheme()))
 					{
 						BuiltinOpenDocumentHandler.Log.fine("IsUrlProtocolRegistered true");
 						downloadLocally = false;
@@ -272,8 +272,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		private bool openByScript(IDownloadableItem item, string docDownloadUrl, UIOperationContext uiCtx)
 		{
 			string fileExtension = JFileUtil.getFileExtension(docDownloadUrl);
-			bool flag = SideBarViewPart.supportsExecuter(fileExtension, ShellExecuter.Script);
-			if (!flag || !item.getOwner().getSite().isTrue("site.SupportsWebdav"))
+			bool supportsScript = SideBarViewPart.supportsExecuter(fileExtension, ShellExecuter.Script);
+			if (!supportsScript || !item.getOwner().getSite().isTrue("site.SupportsWebdav"))
 			{
 				return false;
 			}
@@ -284,18 +284,18 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			}
 			try
 			{
-				string text = item.getFullUrl();
+				string url = item.getFullUrl();
 				if (item is DocumentItem && ((DocumentItem)item).isTrue("document.IsDocumentLink"))
 				{
 					if (JTextUtil.IsNullOrEmpty(docDownloadUrl))
 					{
 						return false;
 					}
-					text = docDownloadUrl;
+					url = docDownloadUrl;
 				}
 				// The temp file holds two lines in UTF-16: the associated executable, then the URL
 				// with its spaces encoded.
-				string text2 = text.Replace(" ", "%20");
+				string encodedUrl = url.Replace(" ", "%20");
 				if (_excelVBScriptFile == null)
 				{
 					_excelVBScriptFile = java.io.File.createTempFile("excel", ".vbs");
@@ -305,18 +305,18 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				java.io.File file = java.io.File.createTempFile("tempUrl", ".tmp");
 				JFileUtil.deleteOnExit(file);
 				// The file name is fixed, so the lookup depends only on the extension.
-				string text3 = Shell32Wrapper.getInstance().FindExecutable("test." + fileExtension, null);
+				string executable = Shell32Wrapper.getInstance().FindExecutable("test." + fileExtension, null);
 				OutputStreamWriter outputStreamWriter = new OutputStreamWriter(new FileOutputStream(file), "UTF-16");
-				outputStreamWriter.write(text3 + JTextUtil.NewLine + text2);
+				outputStreamWriter.write(executable + JTextUtil.NewLine + encodedUrl);
 				outputStreamWriter.close();
-				string text4 = JTextUtil.quote(_excelVBScriptFile.getPath());
-				string text5 = JTextUtil.quote(file.getPath());
-				string text6 = "wscript //E:vbscript " + text4 + " " + text5;
-				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "Runtime.exec cmdLine=" + text6 + "," + docDownloadUrl);
+				string scriptPath = JTextUtil.quote(_excelVBScriptFile.getPath());
+				string urlFilePath = JTextUtil.quote(file.getPath());
+				string cmdLine = "wscript //E:vbscript " + scriptPath + " " + urlFilePath;
+				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "Runtime.exec cmdLine=" + cmdLine + "," + docDownloadUrl);
 				// Widgets are re-enabled before the call blocks on wscript. Only exit code 0
 				// counts as opened.
 				uiCtx.getViewPart().enableUIWidgets(true);
-				Process process = Runtime.getRuntime().exec(text6);
+				Process process = Runtime.getRuntime().exec(cmdLine);
 				if (process.waitFor() == 0)
 				{
 					return true;
@@ -346,45 +346,45 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				return false;
 			}
 			OpenWebdavBehavior openWebdavBehavior = ExtensionsHelper.getConfigurationProvider().getOpenWebdavBehavior();
-			bool flag = fileExtension.Equals("pdf", StringComparison.OrdinalIgnoreCase);
-			if (flag && !openWebdavBehavior.openPDFWithWebDav())
+			bool isPdf = fileExtension.Equals("pdf", StringComparison.OrdinalIgnoreCase);
+			if (isPdf && !openWebdavBehavior.openPDFWithWebDav())
 			{
 				return false;
 			}
-			bool flag2 = openWebdavBehavior.downloadOfficeDocs();
-			if (flag2)
+			bool downloadOfficeDocs = openWebdavBehavior.downloadOfficeDocs();
+			if (downloadOfficeDocs)
 			{
 				return false;
 			}
-			string text = DocumentAssociations.FindExecutable(docDownloadUrl);
-			if (JTextUtil.IsNullOrEmpty(text))
+			string executable = DocumentAssociations.FindExecutable(docDownloadUrl);
+			if (JTextUtil.IsNullOrEmpty(executable))
 			{
 				return false;
 			}
 			new LaunchParams();
-			string text2 = item.getFullUrl();
+			string url = item.getFullUrl();
 			if (item is DocumentItem && ((DocumentItem)item).isTrue("document.IsDocumentLink"))
 			{
 				if (JTextUtil.IsNullOrEmpty(docDownloadUrl))
 				{
 					return false;
 				}
-				text2 = docDownloadUrl;
+				url = docDownloadUrl;
 			}
 			if (item.getOwner().getContentNode() != null && item.getOwner().getContentNode().getSite() != null && item.getOwner().getContentNode().getSite().isTrue("site.AllowSpecialCharactersInFileFolderNames"))
 			{
-				text2 = WebHelpers.escapeSpecialCharacters(text2);
+				url = WebHelpers.escapeSpecialCharacters(url);
 			}
 			// The URL is passed as a single quoted argument. Its quotes and spaces are
 			// percent-encoded so they cannot split it.
-			text2 = text2.Replace(" ", "%20").Replace("\"", "%22");
-			string text3 = JTextUtil.quote(text2);
+			url = url.Replace(" ", "%20").Replace("\"", "%22");
+			string quotedUrl = JTextUtil.quote(url);
 			BuiltinOpenDocumentHandler.Log.log(Level.FINE, JTextUtil.format("Executing command line '{0} {1}'", new object[2]
 			{
-				text,
-				text3
+				executable,
+				quotedUrl
 			}));
-			this.openDocument(text, text3);
+			this.openDocument(executable, quotedUrl);
 			return true;
 		}
 
@@ -416,31 +416,31 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			DocumentGroup extensionsGroup = LaunchParams.getExtensionsGroup(fileExtension);
 			if (extensionsGroup == DocumentGroup.Word && JTextUtil.containsIgnoreCase(cmdLine, "winword"))
 			{
-				string text = ((ContentNode)targetFolder).getAccessUrl().Replace(" ", "%20").Replace("&", "%26").Replace("\"", "%22");
+				string folderUrl = ((ContentNode)targetFolder).getAccessUrl().Replace(" ", "%20").Replace("&", "%26").Replace("\"", "%22");
 				return JTextUtil.format("/f \"defaultsavelocation=0_{0}={1}\" \"{2}\"", new object[3]
 				{
-					java.lang.Integer.valueOf(text.Length),
-					text,
+					java.lang.Integer.valueOf(folderUrl.Length),
+					folderUrl,
 					templateUrl
 				});
 			}
 			if (extensionsGroup == DocumentGroup.Excel && JTextUtil.containsIgnoreCase(cmdLine, "excel"))
 			{
-				string text2 = ((ContentNode)targetFolder).getAccessUrl().Replace(" ", "%20").Replace("&", "%26").Replace("\"", "%22");
+				string folderUrl = ((ContentNode)targetFolder).getAccessUrl().Replace(" ", "%20").Replace("&", "%26").Replace("\"", "%22");
 				return JTextUtil.format("/n \"defaultsavelocation=1_{0}={1}\" \"{2}\"", new object[3]
 				{
-					java.lang.Integer.valueOf(text2.Length),
-					text2,
+					java.lang.Integer.valueOf(folderUrl.Length),
+					folderUrl,
 					templateUrl
 				});
 			}
 			if (extensionsGroup == DocumentGroup.PowerPoint && JTextUtil.containsIgnoreCase(cmdLine, "powerpnt"))
 			{
-				string text3 = ((ContentNode)targetFolder).getAccessUrl().Replace(" ", "%20").Replace("&", "%26").Replace("\"", "%22");
+				string folderUrl = ((ContentNode)targetFolder).getAccessUrl().Replace(" ", "%20").Replace("&", "%26").Replace("\"", "%22");
 				return JTextUtil.format("/n \"defaultsavelocation=2_{0}={1}\" \"{2}\"", new object[3]
 				{
-					java.lang.Integer.valueOf(text3.Length),
-					text3,
+					java.lang.Integer.valueOf(folderUrl.Length),
+					folderUrl,
 					templateUrl
 				});
 			}
@@ -456,11 +456,11 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			long startupProcessInfo = -1L;
 			if (JTextUtil.endsWithIgnoreCase(cmdLine, "rmarouter.exe"))
 			{
-				string text = java.lang.String.format("<verb v=\"Open\"/> <file v=%s/> <alwaysie v=\"n\"/>", new object[1]
+				string routerArgs = java.lang.String.format("<verb v=\"Open\"/> <file v=%s/> <alwaysie v=\"n\"/>", new object[1]
 				{
 					webDavUrl.Trim()
 				});
-				startupProcessInfo = this.shellExecuteEx(cmdLine, text);
+				startupProcessInfo = this.shellExecuteEx(cmdLine, routerArgs);
 			}
 			else
 			{
@@ -483,14 +483,14 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			}
 			try
 			{
-				string text = DocumentAssociations.FindExecutable(templatePath);
-				if (JTextUtil.IsNullOrEmpty(text))
+				string cmdLine = DocumentAssociations.FindExecutable(templatePath);
+				if (JTextUtil.IsNullOrEmpty(cmdLine))
 				{
 					return false;
 				}
-				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute cmdLine=" + text + "," + templatePath);
-				string webDavUrl = this.getWebDavUrl(target, templatePath, text);
-				this.openDocument(text, webDavUrl);
+				BuiltinOpenDocumentHandler.Log.log(Level.FINE, "ShellExecute cmdLine=" + cmdLine + "," + templatePath);
+				string webDavUrl = this.getWebDavUrl(target, templatePath, cmdLine);
+				this.openDocument(cmdLine, webDavUrl);
 			}
 			catch (System.Exception)
 			{
@@ -519,12 +519,12 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		private long shellExecuteEx(string cmdLine, string webDavUrl)
 		{
 			Shell32Wrapper instance = Shell32Wrapper.getInstance();
-			long num = instance.ShellExecuteEx(0L, null, cmdLine, webDavUrl, null, 5, true);
-			if (num < 0L)
+			long processHandle = instance.ShellExecuteEx(0L, null, cmdLine, webDavUrl, null, 5, true);
+			if (processHandle < 0L)
 			{
 				throw new Throwable("ShellExecuteEx failed");
 			}
-			return num;
+			return processHandle;
 		}
 
 		/// <summary>
