@@ -103,45 +103,45 @@ namespace com.daltedor.sharepoint.sidebar.search {
                 }
             }
             if (i > 0) {
-                string str = java.lang.String.instancehelper_substring(compressedToken, 0, i);
-                compressedTokens.add(str);
+                string leadingSpaces = java.lang.String.instancehelper_substring(compressedToken, 0, i);
+                compressedTokens.add(leadingSpaces);
                 if (i == charArray.Length) {
                     return;
                 }
                 compressedToken = java.lang.String.instancehelper_substring(compressedToken, i);
                 charArray = java.lang.String.instancehelper_toCharArray(compressedToken);
             }
-            int i2 = charArray.Length - 1;
-            for (; i2 >= 0; i2 += -1) {
-                if (charArray[i2] != ' ') {
+            int lastNonSpace = charArray.Length - 1;
+            for (; lastNonSpace >= 0; lastNonSpace += -1) {
+                if (charArray[lastNonSpace] != ' ') {
                     break;
                 }
             }
-            string str2 = java.lang.String.instancehelper_substring(compressedToken, 0, i2 + 1);
-            compressedTokens.add(str2);
-            if (i2 < charArray.Length - 1) {
-                string str3 = java.lang.String.instancehelper_substring(compressedToken, i2 + 1);
-                compressedTokens.add(str3);
+            string trimmedToken = java.lang.String.instancehelper_substring(compressedToken, 0, lastNonSpace + 1);
+            compressedTokens.add(trimmedToken);
+            if (lastNonSpace < charArray.Length - 1) {
+                string trailingSpaces = java.lang.String.instancehelper_substring(compressedToken, lastNonSpace + 1);
+                compressedTokens.add(trailingSpaces);
             }
         }
 
         private string[] getCompressedTokens(string[] tokens) {
             java.util.ArrayList arrayList = new java.util.ArrayList(tokens.Length);
-            string str = "";
+            string freeText = "";
             for (int i = 0; i < tokens.Length; i++) {
-                string str2 = tokens[i];
-                if ((i >= tokens.Length - 1 || this.getField(str2) == null || this.getOperator(tokens[i + 1]) == null) && this.getOperator(str2) == null) {
-                    str = new java.lang.StringBuilder().append(str).append(str2).toString();
+                string token = tokens[i];
+                if ((i >= tokens.Length - 1 || this.getField(token) == null || this.getOperator(tokens[i + 1]) == null) && this.getOperator(token) == null) {
+                    freeText = new java.lang.StringBuilder().append(freeText).append(token).toString();
                 } else {
-                    if (!java.lang.String.instancehelper_equals("", str)) {
-                        this.organizeSpaces(str, arrayList);
-                        str = "";
+                    if (!java.lang.String.instancehelper_equals("", freeText)) {
+                        this.organizeSpaces(freeText, arrayList);
+                        freeText = "";
                     }
-                    ((java.util.List)arrayList).add(str2);
+                    ((java.util.List)arrayList).add(token);
                 }
             }
-            if (!java.lang.String.instancehelper_equals("", str)) {
-                this.organizeSpaces(str, arrayList);
+            if (!java.lang.String.instancehelper_equals("", freeText)) {
+                this.organizeSpaces(freeText, arrayList);
             }
             return (string[])((java.util.List)arrayList).toArray(new string[0]);
         }
@@ -174,43 +174,43 @@ namespace com.daltedor.sharepoint.sidebar.search {
         }
 
         private object parseValue(string type, string[] tokens, string rawValue, SearchTextParser.ParseEvents events) {
-            string str = rawValue;
-            if (java.lang.String.instancehelper_charAt(str, 0) == '"') {
-                if (java.lang.String.instancehelper_length(str) > 1 && java.lang.String.instancehelper_charAt(str, java.lang.String.instancehelper_length(str) - 1) == '"') {
-                    str = java.lang.String.instancehelper_substring(str, 1, java.lang.String.instancehelper_length(str) - 1);
+            string valueText = rawValue;
+            if (java.lang.String.instancehelper_charAt(valueText, 0) == '"') {
+                if (java.lang.String.instancehelper_length(valueText) > 1 && java.lang.String.instancehelper_charAt(valueText, java.lang.String.instancehelper_length(valueText) - 1) == '"') {
+                    valueText = java.lang.String.instancehelper_substring(valueText, 1, java.lang.String.instancehelper_length(valueText) - 1);
                 } else {
-                    str = java.lang.String.instancehelper_substring(str, 1, java.lang.String.instancehelper_length(str));
+                    valueText = java.lang.String.instancehelper_substring(valueText, 1, java.lang.String.instancehelper_length(valueText));
                 }
             }
             if ((object)type == (object)"System.Int64") {
                 try {
-                    return java.lang.Long.valueOf(java.lang.Long.parseLong(str));
+                    return java.lang.Long.valueOf(java.lang.Long.parseLong(valueText));
                 } catch (java.lang.NumberFormatException e) {
-                    events.onParseError(e, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidNumber, new object[]{ str }), tokens);
+                    events.onParseError(e, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidNumber, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
             if ((object)type == (object)"System.Double") {
                 try {
-                    return java.lang.Double.valueOf(com.daltedor.utils.Utils.parseDouble(str));
+                    return java.lang.Double.valueOf(com.daltedor.utils.Utils.parseDouble(valueText));
                 } catch (System.Exception e2) {
-                    events.onParseError(e2, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidNumber, new object[]{ str }), tokens);
+                    events.onParseError(e2, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidNumber, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
             if ((object)type == (object)"System.DateTime") {
                 try {
-                    return DateTimeConverter.parseDate(str);
+                    return DateTimeConverter.parseDate(valueText);
                 } catch (System.Exception e3) {
-                    events.onParseError(e3, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidDate, new object[]{ str }), tokens);
+                    events.onParseError(e3, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidDate, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
             if ((object)type == (object)"System.Boolean") {
                 try {
-                    return java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(str));
+                    return java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(valueText));
                 } catch (System.Exception e4) {
-                    events.onParseError(e4, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidBoolean, new object[]{ str }), tokens);
+                    events.onParseError(e4, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidBoolean, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
@@ -334,11 +334,11 @@ namespace com.daltedor.sharepoint.sidebar.search {
             }
 
             private bool addOperatorAndCurrentToken() {
-                for (int num = 0; num < parser._operators.Length; num++) {
-                    string text = parser._operators[num].@operator;
-                    if (java.lang.String.instancehelper_startsWith(searchText, text, i)) {
+                for (int index = 0; index < parser._operators.Length; index++) {
+                    string operatorText = parser._operators[index].@operator;
+                    if (java.lang.String.instancehelper_startsWith(searchText, operatorText, i)) {
                         this.addCurrentToken();
-                        i += java.lang.String.instancehelper_length(text);
+                        i += java.lang.String.instancehelper_length(operatorText);
                         this.addCurrentToken();
                         return true;
                     }

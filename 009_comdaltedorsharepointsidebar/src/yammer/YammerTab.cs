@@ -79,66 +79,66 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 		/// </summary>
 		public static string getYammerFeedUrl(string network, string user, string group, string token)
 		{
-			string text = ((BaseConfigurationElement)SocialConfiguration.YammerEmbedUrl).getValue();
-			string text2 = "";
+			string url = ((BaseConfigurationElement)SocialConfiguration.YammerEmbedUrl).getValue();
+			string query = "";
 			// Each parameter is URL-encoded and starts with '&'. The leading '&' is trimmed or
 			// kept further down, depending on whether the base already has a query.
 			if (JTextUtil.notEmpty(network))
 			{
-				object obj = text2;
+				object obj = query;
 				StringBuilder stringBuilder = new StringBuilder().append(obj).append("&network=");
-				string text3 = Utils.URLEncode(network);
-				text2 = stringBuilder.append(text3).toString();
+				string encodedNetwork = Utils.URLEncode(network);
+				query = stringBuilder.append(encodedNetwork).toString();
 			}
 			if (JTextUtil.notEmpty(token))
 			{
-				object obj2 = text2;
+				object obj2 = query;
 				StringBuilder stringBuilder2 = new StringBuilder().append(obj2).append("&token=");
-				string text4 = Utils.URLEncode(token);
-				text2 = stringBuilder2.append(text4).toString();
+				string encodedToken = Utils.URLEncode(token);
+				query = stringBuilder2.append(encodedToken).toString();
 			}
 			if (JTextUtil.notEmpty(user))
 			{
-				string text5 = ((BaseConfigurationElement)SocialConfiguration.YammerEmailDomainMapping).getValue();
-				if (JTextUtil.notEmpty(text5))
+				string emailDomain = ((BaseConfigurationElement)SocialConfiguration.YammerEmailDomainMapping).getValue();
+				if (JTextUtil.notEmpty(emailDomain))
 				{
 					StringBuilder stringBuilder3 = new StringBuilder();
 					string userName = JTextUtil.getUserName(user);
 					StringBuilder stringBuilder4 = stringBuilder3.append(userName).append("@");
-					user = stringBuilder4.append(text5).toString();
+					user = stringBuilder4.append(emailDomain).toString();
 				}
-				object obj5 = text2;
+				object obj5 = query;
 				StringBuilder stringBuilder5 = new StringBuilder().append(obj5).append("&user=");
-				string text6 = Utils.URLEncode(user);
-				text2 = stringBuilder5.append(text6).toString();
+				string encodedUser = Utils.URLEncode(user);
+				query = stringBuilder5.append(encodedUser).toString();
 			}
 			else if (JTextUtil.notEmpty(group))
 			{
-				object obj6 = text2;
+				object obj6 = query;
 				StringBuilder stringBuilder6 = new StringBuilder().append(obj6).append("&group=");
-				string text7 = Utils.URLEncode(group);
-				text2 = stringBuilder6.append(text7).toString();
+				string encodedGroup = Utils.URLEncode(group);
+				query = stringBuilder6.append(encodedGroup).toString();
 			}
-			if (String.instancehelper_length(text2) > 0)
+			if (String.instancehelper_length(query) > 0)
 			{
 				// If the base has no query yet, the string starts one with '?' and drops the first
 				// '&'. Otherwise it is appended as is, continuing the existing query.
-				if (String.instancehelper_indexOf(text, "?") == -1)
+				if (String.instancehelper_indexOf(url, "?") == -1)
 				{
-					object obj7 = text;
+					object obj7 = url;
 					StringBuilder stringBuilder7 = new StringBuilder().append(obj7).append("?");
-					string text8 = String.instancehelper_substring(text2, 1);
-					text = stringBuilder7.append(text8).toString();
+					string queryWithoutFirstAmp = String.instancehelper_substring(query, 1);
+					url = stringBuilder7.append(queryWithoutFirstAmp).toString();
 				}
 				else
 				{
-					object value = text;
+					object value = url;
 					StringBuilder stringBuilder8 = new StringBuilder().append(value);
-					string value2 = text2;
-					text = stringBuilder8.append(value2).toString();
+					string value2 = query;
+					url = stringBuilder8.append(value2).toString();
 				}
 			}
-			return text;
+			return url;
 		}
 
 		/// <summary>
@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 		{
 			if (_sidebar.getSelectedTab() == this && _searchAdapter != null)
 			{
-				int num = -1;
+				int selectedIndex = -1;
 				SearchScope[] array;
 				// With no networks there is a single placeholder scope. The saved network is
 				// cleared so a stale value is not reused.
@@ -159,7 +159,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 					SearchScope[] array2 = new SearchScope[1];
 					array2[0] = new YammerSearchScope(this);
 					array = array2;
-					num = 0;
+					selectedIndex = 0;
 					_selectedNetwork = null;
 					_selectedGroup = null;
 					((BaseConfigurationElement)SocialConfiguration.YammerNetwork).setValue(_selectedNetwork);
@@ -173,24 +173,24 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 						YammerSearchScope yammerSearchScope = new YammerSearchScope(this, selectOption);
 						if (yammerSearchScope.isSelected())
 						{
-							num = i;
+							selectedIndex = i;
 						}
 						arrayList.add(yammerSearchScope);
 					}
 					array = (SearchScope[])arrayList.toArray(new SearchScope[0]);
 					// When no scope matches the current or default network, the first scope is
 					// shown. The feed then navigates with no network and no group.
-					if (num == -1)
+					if (selectedIndex == -1)
 					{
-						num = 0;
+						selectedIndex = 0;
 						navigate(null, null);
 					}
 				}
-				_searchAdapter.setSearchScopes(array, num);
+				_searchAdapter.setSearchScopes(array, selectedIndex);
 				_searchAdapter.setSearchMode(true);
-				// num is always a valid index here: either a match, or 0 when no match, and array
+				// selectedIndex is always a valid index here: either a match, or 0 when no match, and array
 				// has at least one entry.
-				string queryText = array[num].getMenuEntry();
+				string queryText = array[selectedIndex].getMenuEntry();
 				_searchAdapter.setQueryText(queryText);
 			}
 		}
@@ -244,25 +244,25 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 		private ArrayList parseCommandArg(string commandArg, string icon)
 		{
 			ArrayList arrayList = new ArrayList();
-			string[] array = String.instancehelper_split(commandArg, "\n");
-			for (int i = 0; i < array.Length; i++)
+			string[] lines = String.instancehelper_split(commandArg, "\n");
+			for (int i = 0; i < lines.Length; i++)
 			{
-				string text = array[i];
-				if (JTextUtil.notEmpty(text))
+				string line = lines[i];
+				if (JTextUtil.notEmpty(line))
 				{
-					string[] array2 = String.instancehelper_split(text, "/");
-					if (array2.Length == 3)
+					string[] parts = String.instancehelper_split(line, "/");
+					if (parts.Length == 3)
 					{
-						arrayList.add(new SelectOption(this, array2[0], array2[1], array2[2], icon));
+						arrayList.add(new SelectOption(this, parts[0], parts[1], parts[2], icon));
 					}
-					if (array2.Length == 1)
+					if (parts.Length == 1)
 					{
-						string text2 = array2[0];
+						string defaultValue = parts[0];
 						Iterator iterator = arrayList.iterator();
 						while (iterator.hasNext())
 						{
 							SelectOption selectOption = (SelectOption)iterator.next();
-							if (String.instancehelper_equals(selectOption.getValue(), (object)text2))
+							if (String.instancehelper_equals(selectOption.getValue(), (object)defaultValue))
 							{
 								// Only the first matching option is marked default.
 								selectOption.setDefault(true);

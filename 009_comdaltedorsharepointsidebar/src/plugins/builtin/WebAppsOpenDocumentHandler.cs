@@ -40,16 +40,16 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		{
 			// When item is null, docDownloadUrl must be non-empty, or item.getAccessUrl is called
 			// on null.
-			string text = global::com.daltedor.common.JTextUtil.toLower(global::com.daltedor.common.JFileUtil.getFileExtension((!global::com.daltedor.common.JTextUtil.notEmpty(docDownloadUrl) ? item.getAccessUrl(false) : docDownloadUrl)));
-			global::com.daltedor.utils.DocumentType documentType = global::com.daltedor.utils.DocumentType.fromExtension(text);
+			string extension = global::com.daltedor.common.JTextUtil.toLower(global::com.daltedor.common.JFileUtil.getFileExtension((!global::com.daltedor.common.JTextUtil.notEmpty(docDownloadUrl) ? item.getAccessUrl(false) : docDownloadUrl)));
+			global::com.daltedor.utils.DocumentType documentType = global::com.daltedor.utils.DocumentType.fromExtension(extension);
 			// Editing is chosen only for a DocumentItem whose extension supports the EditWebApps
 			// executer and that the current user owns. Every other case, including a null item,
 			// gets the view URL.
-			int documentBehavior = ((!(item is global::com.daltedor.sharepoint.view.DocumentItem) || !global::com.daltedor.sharepoint.sidebar.SideBarViewPart.supportsExecuter(text, global::com.daltedor.utils.ShellExecuter.EditWebApps) || !((global::com.daltedor.sharepoint.view.DocumentItem)item).isOwnedByCurrentUser()) ? 0 : 1);
-			string text2 = ((documentBehavior == 0) ? documentType.ViewURL : documentType.EditURL);
+			int documentBehavior = ((!(item is global::com.daltedor.sharepoint.view.DocumentItem) || !global::com.daltedor.sharepoint.sidebar.SideBarViewPart.supportsExecuter(extension, global::com.daltedor.utils.ShellExecuter.EditWebApps) || !((global::com.daltedor.sharepoint.view.DocumentItem)item).isOwnedByCurrentUser()) ? 0 : 1);
+			string openUrl = ((documentBehavior == 0) ? documentType.ViewURL : documentType.EditURL);
 			// Null means this file type has no web-app URL. Callers read null as "cannot open in
 			// the browser".
-			if (text2 == null)
+			if (openUrl == null)
 			{
 				return null;
 			}
@@ -66,12 +66,12 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 					}
 					// The site URL goes in unencoded because it forms the start of the address.
 					// Every value after it is URL-encoded.
-					string text3 = text2.Replace("<site>", documentItem.getSiteUrlFromSP());
-					text2 = encodeAndreplace(text3, "<docUrl>", (new global::java.lang.StringBuilder()).append(getSitePrefix(documentItem)).append(documentItem.getPath()).toString());
-					text2 = encodeAndreplace(text2, "<location>", documentItem.getFolderPath());
-					text2 = encodeAndreplace(text2, "<showlocation>", documentItem.getParentUrl());
-					text2 = encodeAndreplace(text2, "<libraryId>", documentItem.getLibraryId());
-					text2 = encodeAndreplace(text2, "<documentId>", documentItem.getIdAsInt().ToString());
+					string withSite = openUrl.Replace("<site>", documentItem.getSiteUrlFromSP());
+					openUrl = encodeAndreplace(withSite, "<docUrl>", (new global::java.lang.StringBuilder()).append(getSitePrefix(documentItem)).append(documentItem.getPath()).toString());
+					openUrl = encodeAndreplace(openUrl, "<location>", documentItem.getFolderPath());
+					openUrl = encodeAndreplace(openUrl, "<showlocation>", documentItem.getParentUrl());
+					openUrl = encodeAndreplace(openUrl, "<libraryId>", documentItem.getLibraryId());
+					openUrl = encodeAndreplace(openUrl, "<documentId>", documentItem.getIdAsInt().ToString());
 				}
 				else
 				{
@@ -85,17 +85,17 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				// With no item, the caller's download URL and site URL stand in for the item's own
 				// values. None of these substitutions are URL-encoded.
 				string url = ((item == null) ? docDownloadUrl : item.getAccessUrl(true));
-				object obj = ((item == null) ? ((object)docItemSiteUrl) : ((global::com.daltedor.contentlibrary.ContentNode)item.getOwner().getSite()).getUrl());
-				string text4 = text2.Replace("<site>", obj.ToString());
+				object siteUrl = ((item == null) ? ((object)docItemSiteUrl) : ((global::com.daltedor.contentlibrary.ContentNode)item.getOwner().getSite()).getUrl());
+				string withSite = openUrl.Replace("<site>", siteUrl.ToString());
 				// The document path is taken relative to the top-level site, so the URL must start
 				// with that site URL.
-				object obj2 = url.Substring(global::com.daltedor.common.JWebUtil.getTopLevelSiteURL(url).Length);
-				text2 = text4.Replace("<docUrl>", obj2.ToString());
+				object docPath = url.Substring(global::com.daltedor.common.JWebUtil.getTopLevelSiteURL(url).Length);
+				openUrl = withSite.Replace("<docUrl>", docPath.ToString());
 				// The URL must contain '/'. Otherwise LastIndexOf returns -1 and Substring throws.
-				object obj3 = url.Substring(0, url.LastIndexOf('/'));
-				text2 = text2.Replace("<showlocation>", obj3.ToString());
+				object folderUrl = url.Substring(0, url.LastIndexOf('/'));
+				openUrl = openUrl.Replace("<showlocation>", folderUrl.ToString());
 			}
-			return text2;
+			return openUrl;
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -151,25 +151,25 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			// Office 365 sites use the fixed CreateNewDocument page, so the template's extension
 			// only matters elsewhere. Null can come only from the non-365 path.
 			int createBehavior = ((target.getSite() != null && ((global::com.daltedor.utils.IPropertiesBase)target.getSite()).isTrue("PropIsOffice365")) ? 1 : 0);
-			string text = global::com.daltedor.common.JTextUtil.toLower(global::com.daltedor.common.JFileUtil.getFileExtension(templateUrl));
-			string text2 = ((createBehavior == 0) ? global::com.daltedor.utils.DocumentType.fromExtension(text).CreateURL : "<site>/_layouts/CreateNewDocument.aspx?id=<docUrl>&SaveLocation=<location>&Source=<library>/Forms/AllItems.aspx&DefaultItemOpen=1");
-			if (text2 == null)
+			string extension = global::com.daltedor.common.JTextUtil.toLower(global::com.daltedor.common.JFileUtil.getFileExtension(templateUrl));
+			string createUrl = ((createBehavior == 0) ? global::com.daltedor.utils.DocumentType.fromExtension(extension).CreateURL : "<site>/_layouts/CreateNewDocument.aspx?id=<docUrl>&SaveLocation=<location>&Source=<library>/Forms/AllItems.aspx&DefaultItemOpen=1");
+			if (createUrl == null)
 			{
 				return null;
 			}
 			// Plain text replacement, in this order: site, template, target folder, library. None
 			// of the values are encoded.
-			object obj = ((global::com.daltedor.contentlibrary.ContentNode)target.getSite()).getAccessUrl();
-			object obj2 = text2.Replace("<site>", obj.ToString());
-			string text3 = obj2.ToString();
+			object siteUrl = ((global::com.daltedor.contentlibrary.ContentNode)target.getSite()).getAccessUrl();
+			object obj2 = createUrl.Replace("<site>", siteUrl.ToString());
+			string withSite = obj2.ToString();
 			object obj3 = templateUrl;
-			object obj4 = text3.Replace("<docUrl>", obj3.ToString());
-			string text4 = obj4.ToString();
-			object obj5 = ((global::com.daltedor.contentlibrary.ContentNode)target).getAccessUrl();
-			object obj6 = text4.Replace("<location>", obj5.ToString());
-			string text5 = obj6.ToString();
-			object obj7 = ((global::com.daltedor.contentlibrary.ContentNode)target.getLibrary()).getAccessUrl();
-			object obj8 = text5.Replace("<library>", obj7.ToString());
+			object obj4 = withSite.Replace("<docUrl>", obj3.ToString());
+			string withTemplate = obj4.ToString();
+			object folderUrl = ((global::com.daltedor.contentlibrary.ContentNode)target).getAccessUrl();
+			object obj6 = withTemplate.Replace("<location>", folderUrl.ToString());
+			string withLocation = obj6.ToString();
+			object libraryUrl = ((global::com.daltedor.contentlibrary.ContentNode)target.getLibrary()).getAccessUrl();
+			object obj8 = withLocation.Replace("<library>", libraryUrl.ToString());
 			return obj8.ToString();
 		}
 		
