@@ -184,20 +184,20 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void RemoveValue(int index)
 		{
 			UserInfo[] values = this.getValues();
-			UserInfo[] array = new UserInfo[values.Length - 1];
-			int num = 0;
+			UserInfo[] remaining = new UserInfo[values.Length - 1];
+			int count = 0;
 			for (int i = 0; i < values.Length; i++)
 			{
 				bool flag = i != index;
 				if (flag)
 				{
-					UserInfo[] array2 = array;
-					int num2 = num;
-					num++;
-					array2[num2] = values[i];
+					UserInfo[] array2 = remaining;
+					int slot = count;
+					count++;
+					array2[slot] = values[i];
 				}
 			}
-			this._values = array;
+			this._values = remaining;
 			// The result text is rebuilt from _values after every change, so it always reflects
 			// the current list.
 			this.FillTxtResult();
@@ -256,8 +256,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private bool Exists(UserInfo pr)
 		{
 			UserInfo[] array = this.getValues();
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			int length = array.Length;
+			for (int i = 0; i < length; i++)
 			{
 				UserInfo userInfo = array[i];
 				bool flag = pr.getUserLocalId().Equals(userInfo.getUserLocalId());
@@ -370,8 +370,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				bool flag3 = this._values != null && this._values.Length > 0;
 				if (flag3)
 				{
-					int num = JUIUtil.getMsgDialog(groupName, PropertyMessages.PersonOrGroupReplaceUser, JUIUtil.YesNoStrings, 0, this.getShell()).open();
-					bool flag4 = num != 0;
+					int answer = JUIUtil.getMsgDialog(groupName, PropertyMessages.PersonOrGroupReplaceUser, JUIUtil.YesNoStrings, 0, this.getShell()).open();
+					bool flag4 = answer != 0;
 					if (flag4)
 					{
 						return;
@@ -406,11 +406,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		private void Search()
 		{
-			string text = this._text.getText();
-			bool flag = text != null && text.Trim() != "";
+			string searchText = this._text.getText();
+			bool flag = searchText != null && searchText.Trim() != "";
 			if (flag)
 			{
-				new PersonOrGroupDialog.SearchJob(this, true, text).schedule();
+				new PersonOrGroupDialog.SearchJob(this, true, searchText).schedule();
 			}
 		}
 

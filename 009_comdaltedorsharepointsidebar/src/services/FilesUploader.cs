@@ -330,41 +330,41 @@ namespace com.daltedor.sharepoint.sidebar.services
 				if (UploadFilesAdapter.getDestinationFolder(uploadItemData) == null)
 					UploadFilesAdapter.setDestinationFolder(uploadItemData, this._folder);
 			}
-			bool flag1 = false;
-			int index1;
-			// Batch hooks stop at the first handler whose onBeforeUpload returns false. index1
+			bool stopped = false;
+			int calledCount;
+			// Batch hooks stop at the first handler whose onBeforeUpload returns false. calledCount
 			// ends one past the last handler called, so only those handlers get onAfterUpload.
-			for (index1 = 0; index1 < this._handlers.size() && !flag1; ++index1)
+			for (calledCount = 0; calledCount < this._handlers.size() && !stopped; ++calledCount)
 			{
 				int count = wrappedList.Count;
-				IUploadOperationHandler uploadOperationHandler = (IUploadOperationHandler)this._handlers.get(index1);
+				IUploadOperationHandler uploadOperationHandler = (IUploadOperationHandler)this._handlers.get(calledCount);
 				if (uploadOperationHandler is UploadFileData.UploadFilesHnadlerProgressMonitor)
 					((UploadFileData.UploadFilesHnadlerProgressMonitor)uploadOperationHandler).setProgressMonitor(progressMonitor);
 				bool flag2 = !uploadOperationHandler.onBeforeUpload((IWrappedList)wrappedList);
-				flag1 = flag2;
+				stopped = flag2;
 				Log.fine(JTextUtil.format("{0}.onBeforeUpload(wrappedList) = {1}", new object[2]
 				{
 					(object)Object.instancehelper_getClass(uploadOperationHandler).getName(),
-					(object)Boolean.valueOf(flag1)
+					(object)Boolean.valueOf(stopped)
 				}));
 				// A handler may add items to the list. _filesNum grows by the number added so the
 				// "n of total" progress text stays right; a shrinking list never lowers it.
-				int num = wrappedList.Count;
-				if (num > count)
-					this._filesNum += num - count;
+				int newCount = wrappedList.Count;
+				if (newCount > count)
+					this._filesNum += newCount - count;
 			}
 			// The list is iterated after the batch hooks, so items they added are uploaded too.
 			Iterator files = list.iterator();
 			while (files.hasNext())
 			{
 				IUploadItemData fileData = (IUploadItemData)files.next();
-				if (flag1)
+				if (stopped)
 					break;
 				try
 				{
 					// The batch stops when the file returns Cancel or the monitor was canceled. A
 					// null monitor never cancels.
-					flag1 = !(this.uploadNextDocument(fileData, progressMonitor) && (progressMonitor == null || !progressMonitor.isCanceled()));
+					stopped = !(this.uploadNextDocument(fileData, progressMonitor) && (progressMonitor == null || !progressMonitor.isCanceled()));
 				}
 				catch (UploadOperationFailedException ex)
 				{
@@ -372,22 +372,22 @@ namespace com.daltedor.sharepoint.sidebar.services
 					// renameAttempted is true when the file named in the failure no longer ends
 					// with the extension of DestinationName; for example "report.pdf" against a
 					// DestinationName of "report.docx". It is false when DestinationName is empty.
-					int num = 0;
+					int renameAttempted = 0;
 					string destinationName = fileData.DestinationName;
 					if (JTextUtil.notEmpty(destinationName))
 					{
 						string fileExtension = JFileUtil.getFileExtension(destinationName);
-						num = !operationFailedException.getUploadedFile().EndsWith(fileExtension, System.StringComparison.Ordinal) ? 1 : 0;
+						renameAttempted = !operationFailedException.getUploadedFile().EndsWith(fileExtension, System.StringComparison.Ordinal) ? 1 : 0;
 					}
 					// The answer to the failure dialog decides whether the rest of the batch is
 					// stopped.
-					flag1 = this.uploadFailureHandler(operationFailedException, num != 0);
+					stopped = this.uploadFailureHandler(operationFailedException, renameAttempted != 0);
 				}
 			}
 			// Batch onAfterUpload runs in reverse order, so the handler that ran first before the
 			// upload is the last to finish.
-			for (int index2 = index1 - 1; index2 >= 0; --index2)
-				((IUploadOperationHandler)this._handlers.get(index2)).onAfterUpload((IWrappedList)wrappedList, flag1);
+			for (int index = calledCount - 1; index >= 0; --index)
+				((IUploadOperationHandler)this._handlers.get(index)).onAfterUpload((IWrappedList)wrappedList, stopped);
 			// Every UploadFileData is disposed, whether it was uploaded or not. A failing dispose
 			// is logged and does not keep the others from being disposed.
 			Iterator disposables = list.iterator();
@@ -409,7 +409,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			}
 			// true means the batch was stopped early by a handler, a cancel or the failure dialog;
 			// false means every item was tried.
-			return flag1;
+			return stopped;
 		}
 
 		/// <exception cref="T:java.lang.Throwable"/>
@@ -546,13 +546,13 @@ namespace com.daltedor.sharepoint.sidebar.services
 			// Once the dialog has returned 0, later failures are passed over silently.
 			if (this._ignoreFutureFailures)
 				return false;
-			string str = ((Throwable)ex).getMessage();
-			if (str == null)
-				str = "";
+			string message = ((Throwable)ex).getMessage();
+			if (message == null)
+				message = "";
 			string error = JTextUtil.format(SideBarMessages.FileUploadFailureRecovery, new object[2]
 			{
 		(object) ex.getUploadedFile(),
-		(object) str
+		(object) message
 			});
 			ImprovedMessageDialog r = JUIUtil.getMsgDialog(SideBarMessages.UploadDocumentsTitle, error, MessageDialog.WARNING, JUIUtil.YesAllYesNoStrings, 0, this._uiOperationCtx.getShell(), 2);
 			// Preset to 2, which stops the batch, in case the dialog leaves no result. The
@@ -763,11 +763,11 @@ namespace com.daltedor.sharepoint.sidebar.services
 				// A size of -1 is reported as an incomplete upload before anything is sent.
 				if (((ContentInputStream)progressiveInputStream).getSize() == -1L)
 				{
-					string str = JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
+					string message = JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
 					{
 			(object) localPath.fileName
 					});
-					string local1 = str;
+					string local1 = message;
 					string local2 = localPath.fileName;
 					JContentLibraryUtils.closeInputStream((ContentInputStream)progressiveInputStream);
 					throw new UploadOperationFailedException(local1, local2);
