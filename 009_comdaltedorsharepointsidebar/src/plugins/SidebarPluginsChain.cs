@@ -212,7 +212,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 			/// </summary>
 			public virtual int getDraggedItemsCountAndExtension(DropTargetEvent @event, ViewItem target, SideBarViewPart targetView, string[] itemExtensionResult)
 			{
-				int num = 0;
+				int count = 0;
 				java.util.Iterator iterator = JColl.reverse(this.background.getPlugins()).iterator();
 				while (iterator.hasNext())
 				{
@@ -220,10 +220,10 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 					SidebarPluginEventsHandler dropHandler = sidebarPlugin.getEventsHandler();
 					if (dropHandler != null)
 					{
-						num = dropHandler.getDraggedItemsCountAndExtension(@event, target, targetView, itemExtensionResult);
-						if (num != 0)
+						count = dropHandler.getDraggedItemsCountAndExtension(@event, target, targetView, itemExtensionResult);
+						if (count != 0)
 						{
-							return num;
+							return count;
 						}
 					}
 				}
@@ -354,8 +354,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 				// Every extender provider is updated for this cell before any image is asked for,
 				// so providers can rely on that state in the next pass.
 				ITableLabelProvider[] labelProviders = this._labelProviders;
-				int num = labelProviders.Length;
-				for (int i = 0; i < num; i++)
+				int count = labelProviders.Length;
+				for (int i = 0; i < count; i++)
 				{
 					ITableLabelProvider iTableLabelProvider = labelProviders[i];
 					if (iTableLabelProvider is IExtenderLabelProvider)
@@ -371,10 +371,10 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 					}
 				}
 				labelProviders = this._labelProviders;
-				num = labelProviders.Length;
+				count = labelProviders.Length;
 				// Providers are stored in reverse plugin order, so the latest plugin's non-null
 				// image wins. A provider that throws is logged and the next one is tried.
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < count; i++)
 				{
 					ITableLabelProvider iTableLabelProvider = labelProviders[i];
 					try
@@ -426,8 +426,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 					index--;
 				}
 				ITableLabelProvider[] labelProviders = this._labelProviders;
-				int num = labelProviders.Length;
-				for (int i = 0; i < num; i++)
+				int count = labelProviders.Length;
+				for (int i = 0; i < count; i++)
 				{
 					ITableLabelProvider iTableLabelProvider = labelProviders[i];
 					try
@@ -457,8 +457,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 					return null;
 				}
 				ITableLabelProvider[] labelProviders;
-				int num = (labelProviders = this._labelProviders).Length;
-				for (int i = 0; i < num; i++)
+				int count = (labelProviders = this._labelProviders).Length;
+				for (int i = 0; i < count; i++)
 				{
 					ITableLabelProvider iTableLabelProvider = labelProviders[i];
 					if (iTableLabelProvider is IColorProvider)
@@ -480,8 +480,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 					return null;
 				}
 				ITableLabelProvider[] labelProviders;
-				int num = (labelProviders = this._labelProviders).Length;
-				for (int i = 0; i < num; i++)
+				int count = (labelProviders = this._labelProviders).Length;
+				for (int i = 0; i < count; i++)
 				{
 					ITableLabelProvider iTableLabelProvider = labelProviders[i];
 					if (iTableLabelProvider is IColorProvider)
@@ -548,8 +548,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 					this._decorator = null;
 				}
 				ITableLabelProvider[] labelProviders;
-				int num = (labelProviders = this._labelProviders).Length;
-				for (int i = 0; i < num; i++)
+				int count = (labelProviders = this._labelProviders).Length;
+				for (int i = 0; i < count; i++)
 				{
 					ITableLabelProvider iTableLabelProvider = labelProviders[i];
 					iTableLabelProvider.dispose();

@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             {
                 return num;
             }
-            string text = "";
+            string trailing = "";
             while (JTextUtil.notEmpty(num) && !num.EndsWith(currensyDecimalSeparator, StringComparison.Ordinal))
             {
                 char last = num[num.Length - 1];
@@ -69,12 +69,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 {
                     break;
                 }
-                text = last + text;
+                trailing = last + trailing;
                 num = num.Substring(0, num.Length - 1);
             }
             if (num[num.Length - 1] != '0')
             {
-                return num + text;
+                return num + trailing;
             }
             int i;
             for (i = num.Length - 1; num[i] == '0'; i--)
@@ -85,7 +85,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             {
                 num = num.Substring(0, num.Length - currensyDecimalSeparator.Length);
             }
-            return num + text;
+            return num + trailing;
         }
 
         /// <summary>
@@ -118,10 +118,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 ((NumberValue)this._fieldInfo.getValue()).clearValue();
                 return;
             }
-            double num = 0d;
+            double number = 0d;
             try
             {
-                num = this.parseValue(value.ToString());
+                number = this.parseValue(value.ToString());
             }
             catch (Exception)
             {
@@ -133,7 +133,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             }
             // Reached only after a successful parse, so a rejected entry leaves the stored value
             // unchanged.
-            this.setValueInternally(num);
+            this.setValueInternally(number);
         }
 
         public override string getDisplayName(ValueFormatter formatter)

@@ -64,34 +64,34 @@ namespace com.daltedor.sharepoint.sidebar.services
 			item2 = (global::com.daltedor.sharepoint.sidebar.plugins.UploadFileData)item;
 			folder = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2);
 			global::com.daltedor.contentlibrary.Folder folder2 = null;
-			string text = null;
+			string dragFolderName = null;
 			try
 			{
-				// A provider failure leaves text null, so the item goes to the original
+				// A provider failure leaves dragFolderName null, so the item goes to the original
 				// destination unchanged.
-				text = item2.getFileProvider(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary()).getDragFolderName();
+				dragFolderName = item2.getFileProvider(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary()).getDragFolderName();
 			}
 			catch (global::com.daltedor.sharepoint.sidebar.plugins.FileProviderFailedException)
 			{
 				CreateFoldersChain.Log.log(global::java.util.logging.Level.SEVERE, new global::java.lang.StringBuilder().append("Getting file provider for item '").append(item.DestinationName).append("' failed.").toString());
 			}
-			if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(text))
+			if (global::com.daltedor.common.JTextUtil.IsNullOrEmpty(dragFolderName))
 			{
 				return global::Obvaro.SDK.UploadAction.Continue;
 			}
 			// The pattern matches one literal backslash. For example, "Docs\Sub" under "/Lib"
 			// resolves "/Lib/Docs", then "/Lib/Docs/Sub".
-			string[] strArray = global::java.lang.String.instancehelper_split(global::java.lang.String.instancehelper_trim(text), "\\\\");
+			string[] strArray = global::java.lang.String.instancehelper_split(global::java.lang.String.instancehelper_trim(dragFolderName), "\\\\");
 			for (int i = 0; i < strArray.Length; i++)
 			{
-				string text2 = strArray[i];
-				text2 = global::java.lang.String.instancehelper_trim(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary().createLegalFolderName(text2));
+				string legalName = strArray[i];
+				legalName = global::java.lang.String.instancehelper_trim(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary().createLegalFolderName(legalName));
 				// The cache key keeps the unadjusted segment, while lookup and creation use the
 				// legalized name. Two raw names that legalize alike get separate keys but reach
 				// the same folder.
-				string text3 = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getPath() + "/" + strArray[i];
-				string text4 = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getPath() + "/" + text2;
-				folder2 = (global::com.daltedor.contentlibrary.Folder)this._folders.get(text3);
+				string rawPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getPath() + "/" + strArray[i];
+				string legalPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getPath() + "/" + legalName;
+				folder2 = (global::com.daltedor.contentlibrary.Folder)this._folders.get(rawPath);
 				if (folder2 != null)
 				{
 					// Each resolved level becomes the destination, so the next segment is resolved
@@ -100,11 +100,11 @@ namespace com.daltedor.sharepoint.sidebar.services
 					continue;
 				}
 				global::com.daltedor.contentlibrary.ContentLibrary library = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary();
-				folder2 = library.getFolder(text4);
+				folder2 = library.getFolder(legalPath);
 				if (folder2 != null)
 				{
 					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder2);
-					this._folders.put(text3, folder2);
+					this._folders.put(rawPath, folder2);
 					continue;
 				}
 				try
@@ -121,10 +121,10 @@ namespace com.daltedor.sharepoint.sidebar.services
 					else
 					{
 						global::com.daltedor.contentlibrary.ContentType[] contentTypes = folder3.getLibrary().getContentTypes(null);
-						int num = contentTypes.Length;
+						int count = contentTypes.Length;
 						int i2;
 						global::com.daltedor.contentlibrary.ContentType contentType2;
-						for (i2 = 0; i2 < num; i2++)
+						for (i2 = 0; i2 < count; i2++)
 						{
 							contentType2 = contentTypes[i2];
 							if (contentType2.isFolder())
@@ -141,14 +141,14 @@ namespace com.daltedor.sharepoint.sidebar.services
 							}
 						}
 					}
-					folder2 = folder3.createFolder(text2, contentType, null);
+					folder2 = folder3.createFolder(legalName, contentType, null);
 					if (folder2 != null)
 					{
 						global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder2);
-						this._folders.put(text3, folder2);
+						this._folders.put(rawPath, folder2);
 						continue;
 					}
-					CreateFoldersChain.Log.log(global::java.util.logging.Level.SEVERE, new global::java.lang.StringBuilder().append("Folder ").append(text4).append(" was not created!").toString());
+					CreateFoldersChain.Log.log(global::java.util.logging.Level.SEVERE, new global::java.lang.StringBuilder().append("Folder ").append(legalPath).append(" was not created!").toString());
 					// Put back the original destination so the cancelled item does not point into
 					// a partly built path.
 					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder);
@@ -156,14 +156,14 @@ namespace com.daltedor.sharepoint.sidebar.services
 				}
 				catch (global::System.Exception exception)
 				{
-					CreateFoldersChain.Log.log(global::java.util.logging.Level.SEVERE, new global::java.lang.StringBuilder().append("Caught exception while creating folder ").append(text4).toString(), exception);
+					CreateFoldersChain.Log.log(global::java.util.logging.Level.SEVERE, new global::java.lang.StringBuilder().append("Caught exception while creating folder ").append(legalPath).toString(), exception);
 					if (global::com.daltedor.utils.ExceptionUtils.isApplicationException(exception))
 					{
 						// Use the exception message when it is present, else the formatted
 						// incomplete-upload message naming the folder.
-						string text5 = (!global::com.daltedor.common.JTextUtil.notEmpty(global::java.lang.Throwable.instancehelper_getMessage(exception))) ? global::com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.FolderUploadIncomplete, text2) : global::java.lang.Throwable.instancehelper_getMessage(exception);
-						string message = text5;
-						string folderName = text2;
+						string errorMessage = (!global::com.daltedor.common.JTextUtil.notEmpty(global::java.lang.Throwable.instancehelper_getMessage(exception))) ? global::com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.FolderUploadIncomplete, legalName) : global::java.lang.Throwable.instancehelper_getMessage(exception);
+						string message = errorMessage;
+						string folderName = legalName;
 						throw new global::com.daltedor.sharepoint.sidebar.services.UploadOperationFailedException(message, folderName);
 					}
 					// Exceptions that are not application exceptions propagate as they are.

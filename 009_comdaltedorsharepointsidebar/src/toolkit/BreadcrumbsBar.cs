@@ -340,20 +340,20 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			IActionsProvider[] setProvider = getAdditionalActions();
 			foreach (IActionsProvider p in setProvider)
 			{
-				int num2 = p.provideActions().Length;
+				int actionCount = p.provideActions().Length;
 				// A separator goes at the last action of the previous group, so only when
 				// something comes before it. For example, with 2 unseen crumbs and a provider of 3
 				// actions whose own separator is 1, the result is 1 and 3, and the next group
 				// starts at 5.
-				if ((num2 > 0) && (startPoint > 0))
+				if ((actionCount > 0) && (startPoint > 0))
 				{
 					list.add(Integer.valueOf(startPoint - 1));
 				}
-				foreach (Integer num3 in p.getSeparatorIndexes())
+				foreach (Integer separatorIndex in p.getSeparatorIndexes())
 				{
-					list.add(Integer.valueOf(num3.intValue() + startPoint));
+					list.add(Integer.valueOf(separatorIndex.intValue() + startPoint));
 				}
-				startPoint += num2;
+				startPoint += actionCount;
 			}
 			return (Integer[])list.toArray(new Integer[list.size()]);
 		}
@@ -879,8 +879,8 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				IAction action = actionInfo.action;
 				// Children are created in the order image, text, arrow, and RowLayout shows them
 				// in that order.
-				int num = ((actionInfo.image == null)? 0 : 1);
-				if (num != 0)
+				int hasImage = ((actionInfo.image == null)? 0 : 1);
+				if (hasImage != 0)
 				{
 					_image = createImage(parent, actionInfo.image);
 					if (JTextUtil.hasText(actionInfo.imageAltText)) _image.setToolTipText(actionInfo.imageAltText);
@@ -888,9 +888,9 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				Color bg = parent.getBackground();
 				if (!actionInfo.crumbStyle.equals(CrumbStyle.CrumbNone))
 				{
-					ClickableLabel cl = new HoverLabel(this, parent, SWT.CENTER | SWT.VERTICAL, 0, false, bg, num != 0);
+					ClickableLabel cl = new HoverLabel(this, parent, SWT.CENTER | SWT.VERTICAL, 0, false, bg, hasImage != 0);
 					cl.addListener(SWT.Resize, new CrumbResizeListener(this, cl, height));
-					cl.addDisposeListener(new CrumbDisposeListener(this, cl, bg, num != 0));
+					cl.addDisposeListener(new CrumbDisposeListener(this, cl, bg, hasImage != 0));
 					setLabelFont(cl, actionInfo, false);
 					if (BrandingProvider.DontHaveSiteHomeSite.isFalse()) cl.setForeground(parent.getForeground());
 					cl.addSelectionListener(new CrumbSelectionListener(this, action));
@@ -950,12 +950,12 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			private int getImagesWidth(int spacing)
 			{
 				// Each image adds its width plus one spacing.
-				int num = (_arrow == null)? 0 : _arrow.getImage().getBounds().width + spacing;
+				int width = (_arrow == null)? 0 : _arrow.getImage().getBounds().width + spacing;
 				if (_image != null)
 				{
-					num += spacing + _image.getImage().getBounds().width;
+					width += spacing + _image.getImage().getBounds().width;
 				}
-				return num;
+				return width;
 			}
 
 			public virtual Accessible getAccessible()

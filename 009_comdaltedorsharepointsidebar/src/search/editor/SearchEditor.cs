@@ -332,26 +332,26 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				{
 					return null;
 				}
-				int num = index - 1;
+				int start = index - 1;
 				// The loop stops at 0 without testing text[0], and the check below moves start
 				// past a space found there or past the -1 left by index 0.
-				while (num > 0 && text[num] != ' ')
+				while (start > 0 && text[start] != ' ')
 				{
-					num--;
+					start--;
 				}
-				if (num == -1 || text[num] == ' ')
+				if (start == -1 || text[start] == ' ')
 				{
-					num++;
+					start++;
 				}
-				int num2 = index;
-				while (num2 < text.Length && text[num2] != ' ')
+				int end = index;
+				while (end < text.Length && text[end] != ' ')
 				{
-					num2++;
+					end++;
 				}
 				return new SearchEditor.AutoCompletionHelper.TextToken
 				{
-					start = num,
-					end = num2
+					start = start,
+					end = end
 				};
 			}
 
@@ -359,7 +359,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 			{
 				java.util.List list = searchEditor._parser.parse(fullText);
 				Token token = null;
-				int num = 0;
+				int tokenIndex = 0;
 				Iterator iterator = list.iterator();
 				while (iterator.hasNext())
 				{
@@ -371,7 +371,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 						token = token2;
 						break;
 					}
-					num++;
+					tokenIndex++;
 				}
 				// With no token at the caret, or in free text, fields are offered only when the
 				// last token closes a term: none, a value or free text. A trailing field or
@@ -389,7 +389,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				{
 					// Takes the field from the token just before the operator, so an operator is
 					// expected never to be the first token.
-					SearchMetadata data = (SearchMetadata)((Token)list.get(num - 1)).data;
+					SearchMetadata data = (SearchMetadata)((Token)list.get(tokenIndex - 1)).data;
 					ISearchPossibleValues possibleValues = searchEditor._config.getPossibleValues(data);
 					if (possibleValues != null)
 					{
@@ -461,35 +461,35 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 
 			private void insertField(SearchMetadata _field)
 			{
-				string str = searchEditor._config.getSearchFieldsProvider().getDisplayKeyName(_field) + SideBarMessages.SearchOperator;
-				string text = searchEditor._textBox.getText();
+				string fieldText = searchEditor._config.getSearchFieldsProvider().getDisplayKeyName(_field) + SideBarMessages.SearchOperator;
+				string currentText = searchEditor._textBox.getText();
 				int caretOffset = searchEditor._textBox.getCaretOffset();
 				if (caretOffset == 0 && searchEditor._textBox.getText().Length == 0)
 				{
-					searchEditor._textBox.insert(str);
-					searchEditor._textBox.setCaretOffset(str.Length);
+					searchEditor._textBox.insert(fieldText);
+					searchEditor._textBox.setCaretOffset(fieldText.Length);
 				}
 				else
 				{
 					int num = caretOffset;
-					SearchEditor.AutoCompletionHelper.TextToken textToken = getTokenAt(text, num);
-					int num2 = textToken.start;
+					SearchEditor.AutoCompletionHelper.TextToken textToken = getTokenAt(currentText, num);
+					int replaceStart = textToken.start;
 					int end = textToken.end;
 					// The substring always runs to the caret word's end, so each step tests the
 					// whole span from an earlier word to the caret. The walk keeps going left
 					// while that span still fits inside the inserted text, so typed fragments get
 					// replaced. Example: with display name "Title", typing "ti" and picking the
 					// field replaces "ti" rather than appending.
-					while (textToken != null && JTextUtil.containsIgnoreCase(str, text.Substring(textToken.start, end - textToken.start)))
+					while (textToken != null && JTextUtil.containsIgnoreCase(fieldText, currentText.Substring(textToken.start, end - textToken.start)))
 					{
-						num2 = textToken.start;
-						textToken = getTokenAt(text, num2 - 1);
+						replaceStart = textToken.start;
+						textToken = getTokenAt(currentText, replaceStart - 1);
 					}
-					// num2 is the start of the leftmost word that matched; if none matched, the
+					// replaceStart is the start of the leftmost word that matched; if none matched, the
 					// caret's own word is replaced.
-					searchEditor._textBox.replaceTextRange(num2, end - num2, str);
-					searchEditor._textBox.setCaretOffset(num2 + str.Length);
-					searchEditor._textBox.setHorizontalIndex(num2 + str.Length);
+					searchEditor._textBox.replaceTextRange(replaceStart, end - replaceStart, fieldText);
+					searchEditor._textBox.setCaretOffset(replaceStart + fieldText.Length);
+					searchEditor._textBox.setHorizontalIndex(replaceStart + fieldText.Length);
 				}
 				updateItems();
 			}
