@@ -229,8 +229,8 @@ namespace com.daltedor.sharepoint.sidebar.social
 					{
 						clearCache();
 						string[] keys = ExtJson.getKeys(obj);
-						int num = keys.Length;
-						for (int i = 0; i < num; i++)
+						int count = keys.Length;
+						for (int i = 0; i < count; i++)
 						{
 							string key = keys[i];
 							addToCache(key, ExtJson.getArrayValue(obj, key), false);
@@ -312,17 +312,17 @@ namespace com.daltedor.sharepoint.sidebar.social
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.append("{");
-				int num = 0;
+				int nextIndex = 0;
 				Iterator iterator = getCache().keySet().iterator();
 				while (iterator.hasNext())
 				{
-					string text = (string)iterator.next();
+					string key = (string)iterator.next();
 					stringBuilder.append("\"");
-					stringBuilder.append(text);
+					stringBuilder.append(key);
 					stringBuilder.append("\"");
 					stringBuilder.append(":");
 					stringBuilder.append("[");
-					string[] arr = getFromCache(text);
+					string[] arr = getFromCache(key);
 					for (int i = 0; i < arr.Length; i++)
 					{
 						string item = arr[i];
@@ -335,9 +335,9 @@ namespace com.daltedor.sharepoint.sidebar.social
 						}
 					}
 					stringBuilder.append("]");
-					// num2 is the index of this entry; no comma follows the last one.
-					int num2 = num++;
-					if (num2 < getCache().size() - 1)
+					// entryIndex is the index of this entry; no comma follows the last one.
+					int entryIndex = nextIndex++;
+					if (entryIndex < getCache().size() - 1)
 					{
 						stringBuilder.append(",");
 					}

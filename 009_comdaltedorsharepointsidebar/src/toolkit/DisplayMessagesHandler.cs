@@ -192,13 +192,13 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                     // result leaves the field unset and registration is tried again next call.
                     WM_TAKEFOCUS = global::org.eclipse.swt.@internal.win32.OS.RegisterWindowMessage(new global::org.eclipse.swt.@internal.win32.TCHAR(0, "_WM_TAKEFOCUS_", true));
                 }
-                int num2 = 0;
+                int found = 0;
                 do
                 {
                     global::org.eclipse.swt.widgets.Control control = global::com.daltedor.common.TabOrder.controlFromHandle(hwnd.value);
                     if (control == null)
                     {
-                        num2 = 1;
+                        found = 1;
                         // The WM_TAKEFOCUS target is the parent of the first handle TabOrder does
                         // not recognise, not that handle itself.
                         hwnd = new global::org.eclipse.swt.@internal.LONG(global::org.eclipse.swt.@internal.win32.OS.GetParent(hwnd.value));
@@ -207,10 +207,10 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                     {
                         hwnd = new global::org.eclipse.swt.@internal.LONG(global::org.eclipse.swt.@internal.win32.OS.GetParent(hwnd.value));
                     }
-                } while (num2 == 0 && hwnd.value != 0L);
+                } while (found == 0 && hwnd.value != 0L);
                 // The walk reached the root while every handle was a sidebar control, so nothing
                 // is sent.
-                if (num2 == 0)
+                if (found == 0)
                 {
                     return false;
                 }
@@ -252,14 +252,14 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                 _lastMessage = cloneMsg(msg);
                 // A negative GetKeyState means the key is down; 17, 18 and 16 feed the ctrl, alt
                 // and shift arguments.
-                int num = (global::org.eclipse.swt.@internal.win32.OS.GetKeyState(17) < 0) ? 1 : 0;
-                int num2 = (global::org.eclipse.swt.@internal.win32.OS.GetKeyState(18) < 0) ? 1 : 0;
-                int num3 = (global::org.eclipse.swt.@internal.win32.OS.GetKeyState(16) < 0) ? 1 : 0;
+                int ctrl = (global::org.eclipse.swt.@internal.win32.OS.GetKeyState(17) < 0) ? 1 : 0;
+                int alt = (global::org.eclipse.swt.@internal.win32.OS.GetKeyState(18) < 0) ? 1 : 0;
+                int shift = (global::org.eclipse.swt.@internal.win32.OS.GetKeyState(16) < 0) ? 1 : 0;
                 // While the host window shows a tracked popup, every keystroke goes to the host;
                 // Escape also gives the host's top-level window focus.
                 if (parentHasVisiblePopup(_lastMessage))
                 {
-                    postKeyStrokeToParent(_lastMessage, num != 0, num2 != 0, num3 != 0);
+                    postKeyStrokeToParent(_lastMessage, ctrl != 0, alt != 0, shift != 0);
                     if (_lastMessage.wParam == 27L)
                     {
                         global::org.eclipse.swt.@internal.win32.OS.SetFocus(global::com.daltedor.common.JUIUtil.getTopLevelWindow(_lastMessage).value);
@@ -268,11 +268,11 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                 }
                 // Registered shortcuts stay with the sidebar; all other keystrokes are posted to
                 // the host and swallowed here.
-                if (ShortcutsMap.contains((int)_lastMessage.wParam, num != 0, num2 != 0, num3 != 0))
+                if (ShortcutsMap.contains((int)_lastMessage.wParam, ctrl != 0, alt != 0, shift != 0))
                 {
                     return true;
                 }
-                postKeyStrokeToParent(_lastMessage, num != 0, num2 != 0, num3 != 0);
+                postKeyStrokeToParent(_lastMessage, ctrl != 0, alt != 0, shift != 0);
                 return false;
             }
 

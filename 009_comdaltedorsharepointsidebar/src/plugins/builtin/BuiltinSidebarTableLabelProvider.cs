@@ -83,18 +83,18 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		private void registerOwnerDrawColumns()
 		{
 			this.setOwnerDrawEnabled(-1, true);
-			int num = 0;
+			int index = 0;
 			TableVisibleColumn[] visibleColumns;
-			int num2 = (visibleColumns = this._model.getVisibleColumns()).Length;
-			while (num < num2)
+			int count = (visibleColumns = this._model.getVisibleColumns()).Length;
+			while (index < count)
 			{
-				TableVisibleColumn tableVisibleColumn = visibleColumns[num];
-				int num3 = this._documentsViewer.getTreeColumnIndex(tableVisibleColumn.getName(true));
-				if (num3 == this._groupByColIdx || isBuiltinIconColumn(tableVisibleColumn.getName(true)))
+				TableVisibleColumn tableVisibleColumn = visibleColumns[index];
+				int treeColumnIndex = this._documentsViewer.getTreeColumnIndex(tableVisibleColumn.getName(true));
+				if (treeColumnIndex == this._groupByColIdx || isBuiltinIconColumn(tableVisibleColumn.getName(true)))
 				{
-					this.setOwnerDrawEnabled(num3, true);
+					this.setOwnerDrawEnabled(treeColumnIndex, true);
 				}
-				num++;
+				index++;
 			}
 		}
 
@@ -151,20 +151,20 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				{
 					TreePath path = this._documentsViewer.getPath(baseViewItem);
 					TreeItem treeItem2 = this._documentsViewer.findControlItem(element);
-					int num = CHILD_IMAGE_OFFSET_VALUE;
+					int imageOffset = CHILD_IMAGE_OFFSET_VALUE;
 					if (baseViewItem is Office365GroupViewItem)
 					{
-						num = 0;
+						imageOffset = 0;
 					}
 					else if (baseViewItem is Office365TeamChannelViewItem)
 					{
-						num = CHANNEL_IMAGE_OFFSET_VALUE;
+						imageOffset = CHANNEL_IMAGE_OFFSET_VALUE;
 					}
 					else if (baseViewItem is BrowseUpItem || (path != null && path.getSegmentCount() == 1))
 					{
-						num = TOPLEVEL_IMAGE_OFFSET_VALUE;
+						imageOffset = TOPLEVEL_IMAGE_OFFSET_VALUE;
 					}
-					JFaceHelpers.setImageOffset(treeItem2, value, Integer.valueOf(num));
+					JFaceHelpers.setImageOffset(treeItem2, value, Integer.valueOf(imageOffset));
 				}
 				else if ("Rating".Equals(visibleColumn.getName(true)))
 				{
@@ -235,7 +235,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			TableVisibleColumn[] visibleColumns = this._model.getVisibleColumns();
 			TableVisibleColumn visibleColumn = this.getVisibleColumn(visibleColumnIndex);
 			BaseViewItem baseViewItem = (BaseViewItem)element;
-			int num = DocumentsViewer.getTreeColumnIndexFromVisibleColumnIndex(visibleColumnIndex, this._hrrView);
+			int treeColumnIndex = DocumentsViewer.getTreeColumnIndexFromVisibleColumnIndex(visibleColumnIndex, this._hrrView);
 			if (visibleColumn == null)
 			{
 				return "";
@@ -249,30 +249,30 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				}
 				try
 				{
-					string text = baseViewItem.getValueForColumn(visibleColumns[visibleColumnIndex]);
+					string label = baseViewItem.getValueForColumn(visibleColumns[visibleColumnIndex]);
 					StyleRange[] styleRanges = baseViewItem.getStyleRanges(name);
-					if (num == this._groupByColIdx && !this._allFavoritesView)
+					if (treeColumnIndex == this._groupByColIdx && !this._allFavoritesView)
 					{
 						TreePath path = this._documentsViewer.getPath(baseViewItem);
 						if (path != null && path.getSegmentCount() > 1)
 						{
-							int num2 = NOT_TOP_LEVEL_IDENT * (path.getSegmentCount() - 1);
-							StringBuffer stringBuffer = new StringBuffer(num2 + text.Length);
-							for (int i = 0; i < num2; i++)
+							int indent = NOT_TOP_LEVEL_IDENT * (path.getSegmentCount() - 1);
+							StringBuffer stringBuffer = new StringBuffer(indent + label.Length);
+							for (int i = 0; i < indent; i++)
 							{
 								stringBuffer.append(" ");
 							}
-							stringBuffer.append(text);
-							text = stringBuffer.ToString();
-							styleRanges = getStyleRangesPushedBy(baseViewItem, name, num2);
+							stringBuffer.append(label);
+							label = stringBuffer.ToString();
+							styleRanges = getStyleRangesPushedBy(baseViewItem, name, indent);
 						}
 					}
 					TreeItem treeItem = this._documentsViewer.findControlItem(element);
 					if (treeItem != null && !treeItem.isDisposed())
 					{
-						JFaceHelpers.setStyleRanges(treeItem, num, styleRanges);
+						JFaceHelpers.setStyleRanges(treeItem, treeColumnIndex, styleRanges);
 					}
-					return (!"Name".Equals(name)) ? text : JTextUtil.useLeftToRightEmbedding(text);
+					return (!"Name".Equals(name)) ? label : JTextUtil.useLeftToRightEmbedding(label);
 				}
 				catch (System.Exception ex)
 				{
