@@ -98,48 +98,48 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		protected internal override object openDialogBox(Control cellEditorWindow)
 		{
-			int flag = 0;
-			string text = null;
-			string text2 = (string)((object)this.getValue());
-			text2 = JTextUtil.nullToEmpty(text2);
+			int editorShown = 0;
+			string result = null;
+			string currentValue = (string)((object)this.getValue());
+			currentValue = JTextUtil.nullToEmpty(currentValue);
 			// Image paths in the current value are resolved against the root site access URL,
 			// without its trailing slash, before the rich text editor sees them.
-			string path = JWebUtil.fixImagePath(text2, JFileUtil.removeTrailingSlash(this.getOwner().getItem().getSite().getRootSite().getAccessUrl()));
+			string path = JWebUtil.fixImagePath(currentValue, JFileUtil.removeTrailingSlash(this.getOwner().getItem().getSite().getRootSite().getAccessUrl()));
 			if (this._isRichText)
 			{
 				// Append mode opens the editor empty so the user types only the text to add.
 				CkEditorDialog ckEditorDialog = new CkEditorDialog(this._owner.getSideBarViewPart(), this._owner.getSideBarViewPart().getDialogsShell(), this._propertyName, (!this._isAppendMode) ? path : "", this._isEnhancedRichText, this.getOwner().getItem().getSite());
-				// If the rich text editor is not supported, flag stays 0 and the plain text dialog
+				// If the rich text editor is not supported, editorShown stays 0 and the plain text dialog
 				// below is used instead.
 				if (ckEditorDialog.isSupported())
 				{
 					// A return code of 0 means the user confirmed; any other code gives null,
 					// meaning no change.
-					text = ((ckEditorDialog.open() == Window.OK) ? ckEditorDialog.getOutput() : null);
-					flag = 1;
+					result = ((ckEditorDialog.open() == Window.OK) ? ckEditorDialog.getOutput() : null);
+					editorShown = 1;
 				}
 			}
-			if (flag == 0)
+			if (editorShown == 0)
 			{
-				MultiLineDialog multiLineDialog = new MultiLineDialog(this.getShellForEditorDialog(cellEditorWindow), this._propertyName, (!this._isAppendMode) ? text2 : "", this.getOwner().getValidator());
-				text = (string)base.getValue(multiLineDialog, null);
+				MultiLineDialog multiLineDialog = new MultiLineDialog(this.getShellForEditorDialog(cellEditorWindow), this._propertyName, (!this._isAppendMode) ? currentValue : "", this.getOwner().getValidator());
+				result = (string)base.getValue(multiLineDialog, null);
 			}
-			if (text != null)
+			if (result != null)
 			{
 				// In append mode an empty entry means nothing to add, so null is returned and no
 				// change is made.
-				if (this._isAppendMode && java.lang.String.instancehelper_isEmpty(text))
+				if (this._isAppendMode && java.lang.String.instancehelper_isEmpty(result))
 				{
 					return null;
 				}
 				// Output equal to the text the editor opened with counts as unchanged and returns
 				// null.
-				if (java.lang.String.instancehelper_equals(JTextUtil.nullToEmpty(path), text))
+				if (java.lang.String.instancehelper_equals(JTextUtil.nullToEmpty(path), result))
 				{
 					return null;
 				}
 			}
-			return text;
+			return result;
 		}
 	}
 }

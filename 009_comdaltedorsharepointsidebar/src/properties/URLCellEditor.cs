@@ -47,15 +47,15 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			{
 				return "";
 			}
-			string text = global::java.lang.Object.instancehelper_toString(value);
+			string valueText = global::java.lang.Object.instancehelper_toString(value);
 			// Everything after the first ", " is the title, so a title that itself holds ", " is
 			// shown whole.
-			string[] text2 = global::java.lang.String.instancehelper_split(text, ", ", 2);
-			if (text2.Length < 2 || text2[1].Equals(""))
+			string[] parts = global::java.lang.String.instancehelper_split(valueText, ", ", 2);
+			if (parts.Length < 2 || parts[1].Equals(""))
 			{
-				return text2[0];
+				return parts[0];
 			}
-			return text2[1];
+			return parts[1];
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -68,13 +68,13 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			{
 				return "";
 			}
-			string text = global::java.lang.Object.instancehelper_toString(value);
-			string[] text2 = global::java.lang.String.instancehelper_split(text, ", ");
-			if (text2.Length == 0)
+			string valueText = global::java.lang.Object.instancehelper_toString(value);
+			string[] parts = global::java.lang.String.instancehelper_split(valueText, ", ");
+			if (parts.Length == 0)
 			{
 				return "";
 			}
-			return text2[0];
+			return parts[0];
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

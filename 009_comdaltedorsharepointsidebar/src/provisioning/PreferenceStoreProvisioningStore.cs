@@ -33,20 +33,20 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 108, 49, 163, 105, 110, 9 })]
 		private global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration parseTextToSite(string line) 
 		{
-			var num = global::java.lang.String.instancehelper_indexOf(line, 61);
-			if (num == -1)
+			var equalsIndex = global::java.lang.String.instancehelper_indexOf(line, 61);
+			if (equalsIndex == -1)
 			{
 				return null;
 			}
-			var text = global::java.lang.String.instancehelper_substring(line, 0, num);
-			var text2 = global::java.lang.String.instancehelper_substring(line, num + 1);
+			var name = global::java.lang.String.instancehelper_substring(line, 0, equalsIndex);
+			var address = global::java.lang.String.instancehelper_substring(line, equalsIndex + 1);
 			// split takes a regular expression, so '?' is escaped. The query is read only when
 			// exactly two parts come out, so an address containing a second '?' leaves every flag
 			// at its default.
-			var array = global::java.lang.String.instancehelper_split(text2, "\\?");
-			var text3 = array[0];
-			string text4 = ((array.Length == 2) ? array[1] : null);
-			var map = ParseQuery(text4);
+			var array = global::java.lang.String.instancehelper_split(address, "\\?");
+			var url = array[0];
+			string query = ((array.Length == 2) ? array[1] : null);
+			var map = ParseQuery(query);
 			// parseBoolean returns true only for "true" in any case, so a missing key or any other
 			// text means false.
 			var hideSubSites = (global::java.lang.Boolean.parseBoolean((string)map.get("hideSubSites")) ? 1 : 0) != 0;
@@ -65,7 +65,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 			// Windows sign-in takes precedence over browser sign-in. With neither flag set, the
 			// site uses CUSTOM.
 			global::com.daltedor.contentlibrary.AuthenticationType authenticationType = (useWindowsAuth ? com.daltedor.contentlibrary.AuthenticationType.INTEGRATED : ((browserAuthentication ? 1 : 0) == 0) ? com.daltedor.contentlibrary.AuthenticationType.CUSTOM : com.daltedor.contentlibrary.AuthenticationType.BROWSER);
-			return global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(text, text3, hideSubSites, defaultSocialServer, false, useOwa, supportsPreview, authenticationType, null, null, serverType, defaultApplicationPage, true, this, clientCertificateId, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
+			return global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(name, url, hideSubSites, defaultSocialServer, false, useOwa, supportsPreview, authenticationType, null, null, serverType, defaultApplicationPage, true, this, clientCertificateId, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
 		}
 
 		// Returns 1 for "true" and 0 for "false", in any case. Any other text, including null or
@@ -103,14 +103,14 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				return hashMap;
 			}
 			var array = global::java.lang.String.instancehelper_split(query, "&");
-			foreach (string text in array)
+			foreach (string pair in array)
 			{
-				var array2 = global::java.lang.String.instancehelper_split(text, "=");
+				var array2 = global::java.lang.String.instancehelper_split(pair, "=");
 				try
 				{
-					var text2 = global::java.net.URLDecoder.decode(array2[0], "UTF-8");
-					var text3 = global::java.net.URLDecoder.decode(array2[1], "UTF-8");
-					((global::java.util.Map)hashMap).put(text2, text3);
+					var key = global::java.net.URLDecoder.decode(array2[0], "UTF-8");
+					var value = global::java.net.URLDecoder.decode(array2[1], "UTF-8");
+					((global::java.util.Map)hashMap).put(key, value);
 				}
 				catch (global::java.io.UnsupportedEncodingException ex)
 				{
@@ -143,11 +143,11 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 			Log.fine("Reading sites from PreferenceStore");
 			var arrayList = new global::java.util.ArrayList();
 			var array = global::java.lang.String.instancehelper_split(_preferenceStore.getString("Sites"), ",");
-			foreach (string text in array)
+			foreach (string line in array)
 			{
 				try
 				{
-					var iSiteConfiguration = parseTextToSite(text);
+					var iSiteConfiguration = parseTextToSite(line);
 					if (iSiteConfiguration != null)
 					{
 						((global::java.util.List)arrayList).add(iSiteConfiguration);
@@ -157,7 +157,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				{
 					var logger = Log;
 					var level = global::java.util.logging.Level.WARNING;
-					var o = new global::java.lang.StringBuilder("Failed parsing line ").append(text).toString();
+					var o = new global::java.lang.StringBuilder("Failed parsing line ").append(line).toString();
 					global::System.Exception value2 = value;
 					logger.log(level, o, (global::System.Exception)value2);
 				}
@@ -172,16 +172,16 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 		[global::IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 128, 130, 114, 124, 163, 124, 163, 124, 163 })]
 		public virtual int getAskForCheckin() 
 		{
-			var text = _preferenceStore.getString("Sidebar.AskForCheckinKey");
-			if (global::java.lang.String.instancehelper_equalsIgnoreCase(text, "ask") || global::java.lang.String.instancehelper_equals(text, global::java.lang.String.valueOf(0)))
+			var askForCheckin = _preferenceStore.getString("Sidebar.AskForCheckinKey");
+			if (global::java.lang.String.instancehelper_equalsIgnoreCase(askForCheckin, "ask") || global::java.lang.String.instancehelper_equals(askForCheckin, global::java.lang.String.valueOf(0)))
 			{
 				return 0;
 			}
-			if (global::java.lang.String.instancehelper_equalsIgnoreCase(text, "never") || global::java.lang.String.instancehelper_equals(text, global::java.lang.String.valueOf(2)))
+			if (global::java.lang.String.instancehelper_equalsIgnoreCase(askForCheckin, "never") || global::java.lang.String.instancehelper_equals(askForCheckin, global::java.lang.String.valueOf(2)))
 			{
 				return 2;
 			}
-			if (global::java.lang.String.instancehelper_equalsIgnoreCase(text, "always") || global::java.lang.String.instancehelper_equals(text, global::java.lang.String.valueOf(1)))
+			if (global::java.lang.String.instancehelper_equalsIgnoreCase(askForCheckin, "always") || global::java.lang.String.instancehelper_equals(askForCheckin, global::java.lang.String.valueOf(1)))
 			{
 				return 1;
 			}

@@ -87,11 +87,11 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// wrapped tooltip.
 			string result = _fullText;
 			string[] array = placeHolders;
-			int num = 0;
-			while (num < array.Length)
+			int i = 0;
+			while (i < array.Length)
 			{
-				result = global::System.Text.RegularExpressions.Regex.Replace(result, array[num], " ");
-				num++;
+				result = global::System.Text.RegularExpressions.Regex.Replace(result, array[i], " ");
+				i++;
 			}
 			setFullText(result);
 			if (toolTipText == null)
@@ -120,17 +120,17 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 				global::java.lang.StringBuilder @string2 = new global::java.lang.StringBuilder("");
 				for (;;)
 				{
-					int val = @string.Length;
-					if (val <= 0)
+					int remaining = @string.Length;
+					if (remaining <= 0)
 					{
 						break;
 					}
 					// Breaks the text into lines of at most 55 chars, each ending in a newline;
 					// 120 chars gives lines of 55, 55 and 10. An empty string yields an empty
 					// tooltip.
-					int val2 = Math.Min(55, val);
-					@string2.append(@string.Substring(0, val2)).append("\n");
-					@string = @string.Substring(val2);
+					int lineLength = Math.Min(55, remaining);
+					@string2.append(@string.Substring(0, lineLength)).append("\n");
+					@string = @string.Substring(lineLength);
 				}
 				base.setToolTipText(@string2.toString());
 			}
@@ -175,19 +175,19 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 		private void drawText(global::org.eclipse.swt.graphics.GC gc, global::org.eclipse.swt.graphics.Rectangle bounds)
 		{
-			string text = _text;
-			int num = _text.IndexOf("\n");
-			int num2 = _text.IndexOf("\t");
-			if (num >= 0 || num2 >= 0)
+			string drawnText = _text;
+			int newlineIndex = _text.IndexOf("\n");
+			int tabIndex = _text.IndexOf("\t");
+			if (newlineIndex >= 0 || tabIndex >= 0)
 			{
-				text = getFlattenedText(new string[2] { "\n", "\t" });
+				drawnText = getFlattenedText(new string[2] { "\n", "\t" });
 			}
-			int num3 = 5;
-			global::org.eclipse.swt.graphics.Point point = gc.textExtent(text);
+			int x = 5;
+			global::org.eclipse.swt.graphics.Point point = gc.textExtent(drawnText);
 			// Vertically centres the text in the shrunk bounds, plus 3 pixels.
-			int num4 = 3 + (bounds.height - point.y) / 2;
+			int y = 3 + (bounds.height - point.y) / 2;
 			gc.setForeground(_textColor);
-			gc.drawText(text, num3, num4);
+			gc.drawText(drawnText, x, y);
 		}
 
 		static ComicsLabel()
