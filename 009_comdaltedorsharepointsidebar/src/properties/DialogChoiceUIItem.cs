@@ -42,7 +42,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		public override object getPropertyValue()
 		{
 			com.daltedor.contentlibrary.metadata.ChoiceValue value = (com.daltedor.contentlibrary.metadata.ChoiceValue)_fieldInfo.getValue();
-			String text = "";
+			String joined = "";
 			String[] wrapperValue = getWrapperValue(value);
 			if (wrapperValue == null)
 			{
@@ -56,15 +56,15 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				}
 				return "";
 			}
-			for (int num = 0; num < wrapperValue.Length; num++)
+			for (int i = 0; i < wrapperValue.Length; i++)
 			{
-				if (num != 0)
+				if (i != 0)
 				{
-					text = text + ";";
+					joined = joined + ";";
 				}
-				text = text + wrapperValue[num];
+				joined = joined + wrapperValue[i];
 			}
-			return text;
+			return joined;
 		}
 
 		/// <summary>
@@ -73,16 +73,16 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		public override object decodeValueWithoutDeleted(object val)
 		{
-			object obj = base.decodeValueWithoutDeleted(val);
-			if (obj == null)
+			object decoded = base.decodeValueWithoutDeleted(val);
+			if (decoded == null)
 			{
 				return null;
 			}
-			if (obj is ChoiceDialog.IndexValueWrapper)
+			if (decoded is ChoiceDialog.IndexValueWrapper)
 			{
-				return ((ChoiceDialog.IndexValueWrapper)obj).getIndexes();
+				return ((ChoiceDialog.IndexValueWrapper)decoded).getIndexes();
 			}
-			return java.lang.String.instancehelper_split(obj.ToString(), ";");
+			return java.lang.String.instancehelper_split(decoded.ToString(), ";");
 		}
 
 		/// <summary>

@@ -408,10 +408,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
                         return null;
                     }
 
-                    String str = (String)value;
+                    String name = (String)value;
                     // With no original extension, a name without an extension passes; a name that
                     // has one is rejected, so an extension cannot be added.
-                    if (JTextUtil.IsNullOrEmpty(JFileUtil.getFileExtension(str)))
+                    if (JTextUtil.IsNullOrEmpty(JFileUtil.getFileExtension(name)))
                     {
                         return null;
                     }

@@ -188,34 +188,34 @@ namespace com.daltedor.sharepoint.sidebar.services
                     {
                         MicrosoftGraphServicesHelper.SharePointSiteData siteData = new MicrosoftGraphServicesHelper.SharePointSiteData();
                         string[] keys = ExtJson.getKeys(current);
-                        int num = keys.Length;
-                        for (int i = 0; i < num; i++)
+                        int count = keys.Length;
+                        for (int i = 0; i < count; i++)
                         {
-                            string text = keys[i];
+                            string key = keys[i];
                             // Keys are matched without regard to case. Keys that are absent leave
                             // their field null, and unknown keys are ignored.
-                            if (string.Equals(text, "weburl", StringComparison.OrdinalIgnoreCase))
+                            if (string.Equals(key, "weburl", StringComparison.OrdinalIgnoreCase))
                             {
-                                string value = ExtJson.getValue(current, text);
+                                string value = ExtJson.getValue(current, key);
                                 siteData.WebUrl = ((JTextUtil.notEmpty(value) && isOneDrive) ? value.Substring(0, value.LastIndexOf("/")) : value);
                             }
                             else
                             {
-                                if (string.Equals(text, "name", StringComparison.OrdinalIgnoreCase))
+                                if (string.Equals(key, "name", StringComparison.OrdinalIgnoreCase))
                                 {
-                                    siteData.Name = ExtJson.getValue(current, text);
+                                    siteData.Name = ExtJson.getValue(current, key);
                                 }
                                 else
                                 {
-                                    if (string.Equals(text, "displayname", StringComparison.OrdinalIgnoreCase))
+                                    if (string.Equals(key, "displayname", StringComparison.OrdinalIgnoreCase))
                                     {
-                                        siteData.DisplayName = ExtJson.getValue(current, text);
+                                        siteData.DisplayName = ExtJson.getValue(current, key);
                                     }
                                     else
                                     {
-                                        if (string.Equals(text, "description", StringComparison.OrdinalIgnoreCase))
+                                        if (string.Equals(key, "description", StringComparison.OrdinalIgnoreCase))
                                         {
-                                            siteData.Description = ExtJson.getValue(current, text);
+                                            siteData.Description = ExtJson.getValue(current, key);
                                         }
                                     }
                                 }
@@ -246,19 +246,19 @@ namespace com.daltedor.sharepoint.sidebar.services
             {
                 try
                 {
-                    object obj = ExtJson.readJsonObject(data);
-                    if (obj != null)
+                    object json = ExtJson.readJsonObject(data);
+                    if (json != null)
                     {
-                        string[] keys = ExtJson.getKeys(obj);
-                        int num = keys.Length;
-                        for (int i = 0; i < num; i++)
+                        string[] keys = ExtJson.getKeys(json);
+                        int count = keys.Length;
+                        for (int i = 0; i < count; i++)
                         {
-                            string text = keys[i];
+                            string key = keys[i];
                             // Returns the first key that matches "value" without regard to case.
                             // If there is no such key, the result is the empty string below.
-                            if (string.Equals(text, "value", StringComparison.OrdinalIgnoreCase))
+                            if (string.Equals(key, "value", StringComparison.OrdinalIgnoreCase))
                             {
-                                string value = ExtJson.getValue(obj, text);
+                                string value = ExtJson.getValue(json, key);
                                 return value;
                             }
                         }

@@ -103,8 +103,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 				if ((object)location != null && com.daltedor.common.JTextUtil.isFalse((com.daltedor.utils.IPropertiesBase)location.getLibrary(), "library.IsVirtualLibrary"))
 				{
 					com.daltedor.contentlibrary.ContentNode[] locations = com.daltedor.sharepoint.sidebar.extensions.ResourceProvider.searchInstance(location).getLocations(ctx);
-					int num = locations.Length;
-					for (int i = 0; i < num; i++)
+					int count = locations.Length;
+					for (int i = 0; i < count; i++)
 					{
 						com.daltedor.contentlibrary.ContentNode contentNode = locations[i];
 						// A ContentLibrary is excluded here so that it reaches the library branch,
@@ -127,10 +127,10 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 								}
 								else
 								{
-									string text = com.daltedor.common.JTextUtil.format("Type of search node is not supported: {0}, {1}", contentNode.getUrl(), java.lang.Object.instancehelper_getClass(contentNode).getName());
+									string message = com.daltedor.common.JTextUtil.format("Type of search node is not supported: {0}, {1}", contentNode.getUrl(), java.lang.Object.instancehelper_getClass(contentNode).getName());
 									// A node of any other type aborts the whole scope build, not
 									// just this entry.
-									throw new java.lang.UnsupportedOperationException(text);
+									throw new java.lang.UnsupportedOperationException(message);
 								}
 							}
 						}
@@ -153,10 +153,10 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 						// user made before for this URL; otherwise enterprise only for a top-level
 						// SiteItem. For example, a sub-site with no stored choice preselects its
 						// innermost scope.
-						int num2 = ((!((object)location is com.daltedor.sharepoint.view.SiteItem) || !com.daltedor.common.JWebUtil.isTopLevelSiteURL(location.getFullUrl())) ? 0 : 1);
+						int preselectEnterprise = ((!((object)location is com.daltedor.sharepoint.view.SiteItem) || !com.daltedor.common.JWebUtil.isTopLevelSiteURL(location.getFullUrl())) ? 0 : 1);
 						if (siteConfiguration != null && this._enterpriseScopesChoice.containsKey(siteConfiguration.getSiteUrl()))
 						{
-							num2 = (((java.lang.Boolean)this._enterpriseScopesChoice.get(siteConfiguration.getSiteUrl())).booleanValue() ? 1 : 0);
+							preselectEnterprise = (((java.lang.Boolean)this._enterpriseScopesChoice.get(siteConfiguration.getSiteUrl())).booleanValue() ? 1 : 0);
 						}
 						// _lastSiteScope is set only by SidebarSiteSearchScope.onEnter. It is
 						// cleared when a folder or library scope is activated and on every
@@ -165,9 +165,9 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 						// makes the enterprise scope just added the preselected one.
 						if (ctx.isQuery() && this._lastSiteScope != null)
 						{
-							num2 = (this._lastSiteScope.isEnterprise() ? 1 : 0);
+							preselectEnterprise = (this._lastSiteScope.isEnterprise() ? 1 : 0);
 						}
-						if (num2 != 0)
+						if (preselectEnterprise != 0)
 						{
 							o = (com.daltedor.sharepoint.sidebar.toolkit.SearchScope)arrayList.get(arrayList.size() - 1);
 						}
@@ -199,7 +199,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		private void updateSearchPanel(com.daltedor.sharepoint.sidebar.model.INavigationData newCtx)
 		{
 			this._scopes = this.createSearchScopes(newCtx);
-			int num = ((!newCtx.isQuery()) ? 0 : 1);
+			int isQuery = ((!newCtx.isQuery()) ? 0 : 1);
 			if ((object)newCtx.getQuery() != null)
 			{
 				newCtx.getQuery().getQueryContext();
@@ -211,8 +211,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			{
 				// The panel opens in search mode only for query contexts, and only when branding
 				// does not keep it closed.
-				this._searchServiceAdapter.setSearchMode(num != 0 && com.daltedor.sharepoint.sidebar.extensions.BrandingProvider.keepSearchPanelClosed.isFalse(new object[0]));
-				if (num != 0)
+				this._searchServiceAdapter.setSearchMode(isQuery != 0 && com.daltedor.sharepoint.sidebar.extensions.BrandingProvider.keepSearchPanelClosed.isFalse(new object[0]));
+				if (isQuery != 0)
 				{
 					this._searchServiceAdapter.setQueryText(newCtx.getQuery().getQueryContext());
 				}
@@ -258,10 +258,10 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createLibrarySearchScope(com.daltedor.contentlibrary.ContentLibrary library, com.daltedor.sharepoint.sidebar.model.INavigationData ctx, DocumentsTab.CustomScopesManager customManager)
 		{
-			bool flag = (object)ctx.getOffice365Group() != null && ctx.getOffice365Group().isTeam();
+			bool isTeam = (object)ctx.getOffice365Group() != null && ctx.getOffice365Group().isTeam();
 			// For a shared channel of a team, the library scope becomes a scope on the channel's
 			// folder. Without that folder, the plain library scope is used.
-			if (flag && (object)ctx.getTeamChannel() != null && (object)ctx.getTeamChannel().getMembershipType() == (object)com.daltedor.configurations.MembershipType.Shared)
+			if (isTeam && (object)ctx.getTeamChannel() != null && (object)ctx.getTeamChannel().getMembershipType() == (object)com.daltedor.configurations.MembershipType.Shared)
 			{
 				com.daltedor.contentlibrary.Folder channelFolder = ctx.getChannelFolder();
 				if ((object)channelFolder != null)
@@ -270,7 +270,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 				}
 			}
 			// The TeamSearch type is given only for team groups; otherwise the type is null.
-			return new DocumentsTab.TabLibrarySearchScope(this, library, ctx.getSiteConfiguration(), (!flag) ? null : com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.TeamSearch, customManager, library);
+			return new DocumentsTab.TabLibrarySearchScope(this, library, ctx.getSiteConfiguration(), (!isTeam) ? null : com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type.TeamSearch, customManager, library);
 		}
 		
 		private com.daltedor.sharepoint.sidebar.toolkit.SearchScope createSiteSearchScope(com.daltedor.contentlibrary.ContentSite site, com.daltedor.sharepoint.sidebar.model.INavigationData ctx, DocumentsTab.CustomScopesManager customManager)

@@ -325,30 +325,30 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			}
 			// Words are added until the text grows wider than the width, so the word that crossed
 			// the limit is still in the text.
-			string[] array = String.instancehelper_split(s, " ");
-			string text = array[0];
-			for (int i = 1; i < array.Length; i++)
+			string[] words = String.instancehelper_split(s, " ");
+			string label = words[0];
+			for (int i = 1; i < words.Length; i++)
 			{
-				text = new StringBuilder(String.valueOf((object)text)).append(" ").append(array[i]).toString();
-				if (gc.textExtent(text).x > width)
+				label = new StringBuilder(String.valueOf((object)label)).append(" ").append(words[i]).toString();
+				if (gc.textExtent(label).x > width)
 				{
 					break;
 				}
 			}
 			// The full label is kept only if no word was dropped and it fits with 2 pixels to
 			// spare.
-			if (gc.textExtent(text).x + 2 <= width && String.instancehelper_equals(text, (object)s))
+			if (gc.textExtent(label).x + 2 <= width && String.instancehelper_equals(label, (object)s))
 			{
-				return text;
+				return label;
 			}
 			// Each try drops at least one more character before adding "...", and the first result
 			// narrower than the width wins; "..." is the fallback when none fits.
-			for (int num = String.instancehelper_length(text); num > 0; num--)
+			for (int length = String.instancehelper_length(label); length > 0; length--)
 			{
-				string text2 = new StringBuilder(String.valueOf((object)String.instancehelper_substring(text, 0, num - 1))).append("...").toString();
-				if (gc.textExtent(text2).x < width)
+				string shortened = new StringBuilder(String.valueOf((object)String.instancehelper_substring(label, 0, length - 1))).append("...").toString();
+				if (gc.textExtent(shortened).x < width)
 				{
-					return text2;
+					return shortened;
 				}
 			}
 			return "...";

@@ -127,12 +127,12 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			}
 			// The old editor's text is carried into the new one, so switching scope keeps the
 			// query. A disposed editor gives an empty string.
-			string text = (!JUIUtil.notDisposed(this._searchEditor)) ? "" : this._searchEditor.getText();
+			string currentText = (!JUIUtil.notDisposed(this._searchEditor)) ? "" : this._searchEditor.getText();
 			JUIUtil.safeDispose(this._searchEditor);
 			// The editor is rebuilt on each scope change because its configuration (metadata,
 			// history, parser) depends on the scope. Every listener is attached again below.
 			this._searchEditor = new SearchEditor(this._editorPlaceHolder, SWT.NONE, this.createEditorConfig(scope), JUIUtil.scale(3) + 1);
-			this._searchEditor.setText(text);
+			this._searchEditor.setText(currentText);
 			if (user)
 			{
 				this._searchEditor.setFocus();
@@ -438,18 +438,18 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			
 			public void handleEvent(Event ev)
 			{
-				bool flag = JTextUtil.IsNullOrEmpty(this._panel._searchEditor.getText());
+				bool isEmpty = JTextUtil.IsNullOrEmpty(this._panel._searchEditor.getText());
 				if (this._panel._mode == ISearchServiceAdapter.Mode.cpk)
 				{
 					// The buttons are rebuilt only when the text goes from empty to non-empty or
 					// back, not on every keystroke.
-					if (flag != this._wasEmpty[0])
+					if (isEmpty != this._wasEmpty[0])
 					{
 						this._panel.createButtons();
 					}
 					this._panel._controller.onTextModify(this._panel._searchEditor.getText());
 				}
-				this._wasEmpty[0] = flag;
+				this._wasEmpty[0] = isEmpty;
 			}
 			
 			internal SearchPanel _panel;

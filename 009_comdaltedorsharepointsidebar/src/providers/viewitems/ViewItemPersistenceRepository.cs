@@ -186,11 +186,11 @@ namespace com.daltedor.sharepoint.sidebar.providers.viewitems
       // in array order.
       Statement statement = connection.createStatement();
       string[] array;
-      int num = (array = getRemoveTermSetTablesStatements()).Length;
-      for (int i = 0; i < num; i++)
+      int count = (array = getRemoveTermSetTablesStatements()).Length;
+      for (int i = 0; i < count; i++)
       {
-        string str = array[i];
-        statement.addBatch(JTextUtil.format(str, new Object[] {
+        string sql = array[i];
+        statement.addBatch(JTextUtil.format(sql, new Object[] {
           termSetId
         }));
       }
@@ -376,11 +376,11 @@ namespace com.daltedor.sharepoint.sidebar.providers.viewitems
     {
       Statement statement = connection.createStatement();
       string[] array;
-      int num = (array = getCreateTermSetTablesStatements()).Length;
-      for (int i = 0; i < num; i++)
+      int count = (array = getCreateTermSetTablesStatements()).Length;
+      for (int i = 0; i < count; i++)
       {
-        string str = array[i];
-        statement.addBatch(JTextUtil.format(str, new Object[] {
+        string sql = array[i];
+        statement.addBatch(JTextUtil.format(sql, new Object[] {
           termSetId
         }));
       }
@@ -398,11 +398,11 @@ namespace com.daltedor.sharepoint.sidebar.providers.viewitems
     {
       Statement statement = connection.createStatement();
       string[] array;
-      int num = (array = getCleanTermSetStatements()).Length;
-      for (int i = 0; i < num; i++)
+      int count = (array = getCleanTermSetStatements()).Length;
+      for (int i = 0; i < count; i++)
       {
-        string str = array[i];
-        statement.addBatch(JTextUtil.format(str, new Object[] {
+        string sql = array[i];
+        statement.addBatch(JTextUtil.format(sql, new Object[] {
           termSetId
         }));
       }
