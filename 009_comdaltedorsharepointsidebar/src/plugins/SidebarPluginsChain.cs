@@ -38,8 +38,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 		
 		public virtual ITableLabelProvider createLabelProvider(SidebarModel model, bool hrrView, DocumentsViewer viewer)
 		{
-			bool flag = hrrView;
-			return new SidebarPluginsChain.ChainedPluginLabelProvider(this, model, flag, viewer);
+			return new SidebarPluginsChain.ChainedPluginLabelProvider(this, model, hrrView, viewer);
 		}
 		
 		
@@ -560,11 +559,10 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 			
 			public ChainedPluginLabelProvider(SidebarPluginsChain spc, SidebarModel model, bool hrrView, DocumentsViewer viewer)
 			{
-				bool flag = hrrView;
 				this.background = spc;
 				this._listener = new SidebarPluginsChain.ChainedPluginLabelProvider.DecoratorListener(this);
 				this._model = model;
-				this._hrrView = flag;
+				this._hrrView = hrrView;
 				java.util.List list = new java.util.ArrayList();
 				// Plugins that return no provider are skipped. The array keeps the reversed order,
 				// which the getters rely on to give later plugins priority.
@@ -572,7 +570,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 				while (iterator.hasNext())
 				{
 					SidebarPlugin sidebarPlugin = (SidebarPlugin)iterator.next();
-					ITableLabelProvider iTableLabelProvider = sidebarPlugin.createLabelProvider(model, flag, viewer);
+					ITableLabelProvider iTableLabelProvider = sidebarPlugin.createLabelProvider(model, hrrView, viewer);
 					if (iTableLabelProvider != null)
 					{
 						list.add(iTableLabelProvider);

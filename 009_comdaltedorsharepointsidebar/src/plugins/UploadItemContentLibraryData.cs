@@ -138,9 +138,8 @@ namespace com.daltedor.sharepoint.@sidebar.plugins
 		[LineNumberTable(new byte[] { 159, 135, 97, 67, 116, 130, 104, 125, 157, 127, 10 })]
 		private void fetchItem(bool refresh)
 		{
-			int num = refresh ? 1 : 0;
 			// Without a folder there is nothing to look up, and the cache stays as it is.
-			if ((_itemInitailized && num == 0) || _folder == null)
+			if ((_itemInitailized && !refresh) || _folder == null)
 			{
 				return;
 			}

@@ -73,8 +73,7 @@ namespace com.daltedor.sharepoint.sidebar.preferences
             _store.setValue(key, Utils.toBase64(array));
             // Only a persistent store can be flushed. It is written out only when it reports
             // unsaved changes, and a failed flush is just logged.
-            bool flag = _store != null && _store.needsSaving() && _store is IPersistentPreferenceStore;
-            if (flag)
+            if (_store != null && _store.needsSaving() && _store is IPersistentPreferenceStore)
             {
                 try
                 {

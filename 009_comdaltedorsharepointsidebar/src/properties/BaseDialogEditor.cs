@@ -23,10 +23,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		protected internal BaseDialogEditor(BasePropertyUIItem owner, Composite parent, int style, bool addAccessible) : base(parent, style)
 		{
-			int num = addAccessible ? 1 : 0;
 			this._maxHeight = int.MaxValue;
 			this._owner = owner;
-			if (num != 0)
+			if (addAccessible)
 			{
 				this._button.getAccessible().addAccessibleListener(this._owner.getPropertyDescriptor());
 			}
@@ -34,7 +33,6 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		public virtual object getValue(PropertyDialog dialog, object defaultValue, bool deactivateOnCancel)
 		{
-			int num = deactivateOnCancel ? 1 : 0;
 			// On OK the editor deactivates first, then the chosen value is
 			// encoded.
 			if (dialog.open() == Window.OK)
@@ -42,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				this.deactivate();
 				return this._owner.encodeValueWithDeleted(dialog.getValue());
 			}
-			if (num != 0)
+			if (deactivateOnCancel)
 			{
 				this.deactivate();
 			}

@@ -34,13 +34,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		})]
 		public MultiLineCellEditor(BasePropertyUIItem owner, Composite parent, int style, string displayName, bool isRichText, bool isEnhancedRichText, bool isAppendMode) : base(owner, parent, style)
 		{
-			bool flag = isRichText;
-			bool flag2 = isEnhancedRichText;
-			bool flag3 = isAppendMode;
 			this._propertyName = displayName;
-			this._isRichText = flag;
-			this._isEnhancedRichText = flag2;
-			this._isAppendMode = flag3;
+			this._isRichText = isRichText;
+			this._isEnhancedRichText = isEnhancedRichText;
+			this._isAppendMode = isAppendMode;
 		}
 
 		[LineNumberTable(new byte[]

@@ -40,8 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			composite2.setLayoutData(gridData);
 			Label label = new Label(composite2, SWT.NONE);
 			// The prompt depends on whether the field accepts only persons or also groups.
-			bool flag = ((PersonOrGroupFieldDefinition)this._fieldInfo.getDefinition()).isPersonOnly();
-			if (flag)
+			if (((PersonOrGroupFieldDefinition)this._fieldInfo.getDefinition()).isPersonOnly())
 			{
 				label.setText(PropertyMessages.PersonOrGroupSelectPersonMsg);
 			}
@@ -93,8 +92,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			GridData gridData = new GridData(SWT.FILL, SWT.FILL, true, true);
 			composite.setLayoutData(gridData);
 			int bit = 68352;
-			bool flag = this.isMultiUser();
-			if (flag)
+			if (this.isMultiUser())
 			{
 				bit |= 2;
 			}
@@ -159,11 +157,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		public virtual UserInfo[] getValues()
 		{
-			bool flag = this._values == null;
-			if (flag)
+			if (this._values == null)
 			{
-				bool flag2 = !this._owner.isMultiValue();
-				if (flag2)
+				if (!this._owner.isMultiValue())
 				{
 					this._values = ((PersonOrGroupValue)this._fieldInfo.getValue()).getPrincipals();
 				}
@@ -188,8 +184,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			int count = 0;
 			for (int i = 0; i < values.Length; i++)
 			{
-				bool flag = i != index;
-				if (flag)
+				if (i != index)
 				{
 					UserInfo[] array2 = remaining;
 					int slot = count;
@@ -228,8 +223,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				{
 					TableItem tableItem = selection[i];
 					object data = tableItem.getData();
-					bool flag2 = data != null;
-					if (flag2)
+					if (data != null)
 					{
 						arrayList.add((UserInfo)data);
 					}
@@ -260,8 +254,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			for (int i = 0; i < length; i++)
 			{
 				UserInfo userInfo = array[i];
-				bool flag = pr.getUserLocalId().Equals(userInfo.getUserLocalId());
-				if (flag)
+				if (pr.getUserLocalId().Equals(userInfo.getUserLocalId()))
 				{
 					return true;
 				}
@@ -340,8 +333,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void AddSelectedItems()
 		{
 			UserInfo[] selectedItems = this.getSelectedItems();
-			bool flag = this.isMultiUser();
-			if (flag)
+			if (this.isMultiUser())
 			{
 				ArrayList arrayList = new ArrayList();
 				UserInfo[] values = this.getValues();
@@ -351,8 +343,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				}
 				for (int j = 0; j < selectedItems.Length; j++)
 				{
-					bool flag2 = !this.Exists(selectedItems[j]);
-					if (flag2)
+					if (!this.Exists(selectedItems[j]))
 					{
 						arrayList.add(selectedItems[j]);
 					}
@@ -367,12 +358,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// Asks before overwriting an existing single value. Any answer other than the
 				// first button cancels and keeps the current value. An empty selection here still
 				// replaces the value with an empty array.
-				bool flag3 = this._values != null && this._values.Length > 0;
-				if (flag3)
+				if (this._values != null && this._values.Length > 0)
 				{
 					int answer = JUIUtil.getMsgDialog(groupName, PropertyMessages.PersonOrGroupReplaceUser, JUIUtil.YesNoStrings, 0, this.getShell()).open();
-					bool flag4 = answer != 0;
-					if (flag4)
+					if (answer != 0)
 					{
 						return;
 					}
@@ -391,8 +380,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			UserInfo[] values = this.getValues();
 			for (int i = 0; i < values.Length; i++)
 			{
-				bool flag = pr.getUserLocalId().Equals(values[i].getUserLocalId());
-				if (flag)
+				if (pr.getUserLocalId().Equals(values[i].getUserLocalId()))
 				{
 					this.RemoveValue(i);
 					break;
@@ -407,8 +395,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void Search()
 		{
 			string searchText = this._text.getText();
-			bool flag = searchText != null && searchText.Trim() != "";
-			if (flag)
+			if (searchText != null && searchText.Trim() != "")
 			{
 				new PersonOrGroupDialog.SearchJob(this, true, searchText).schedule();
 			}
@@ -662,8 +649,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			public override void mouseDown(MouseEvent @event)
 			{
 				TableItem item = PersonOrGroupDialog.GetTable(this._dialog).getItem(new Point(@event.x, @event.y));
-				bool flag = item == null;
-				if (flag)
+				if (item == null)
 				{
 					PersonOrGroupDialog.GetTable(this._dialog).setSelection(new int[0]);
 				}
@@ -676,8 +662,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			public override void mouseDoubleClick(MouseEvent @event)
 			{
 				TableItem item = PersonOrGroupDialog.GetTable(this._dialog).getItem(new Point(@event.x, @event.y));
-				bool flag = item == null;
-				if (flag)
+				if (item == null)
 				{
 					PersonOrGroupDialog.GetTable(this._dialog).setSelection(new int[0]);
 				}

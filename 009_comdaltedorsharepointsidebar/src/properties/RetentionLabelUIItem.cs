@@ -160,8 +160,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		internal static void setApplied(RetentionLabelUIItem uiItem, bool applied)
 		{
-			int num = applied ? 1 : 0;
-			uiItem._isApplied = (num != 0);
+			uiItem._isApplied = applied;
 		}
 
 		protected internal override FieldPropertyDescriptor createPropertyDescriptor()

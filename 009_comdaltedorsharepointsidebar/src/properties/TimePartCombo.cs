@@ -128,14 +128,13 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected internal override void dropDown(bool drop)
 		{
-			int num = (drop ? 1 : 0);
 			// Closing an open drop-down while the combo has focus moves focus back to the text
 			// field.
-			if (!this.isDisposed() && this.isFocusControl() && num == 0 && this.isDropped())
+			if (!this.isDisposed() && this.isFocusControl() && !drop && this.isDropped())
 			{
 				((Control)getTextControl()).setFocus();
 			}
-			base.dropDown(num != 0);
+			base.dropDown(drop);
 		}
 		
 	}

@@ -96,14 +96,13 @@ namespace com.daltedor.sharepoint.sidebar.services
 			int filesNum,
 			bool recover)
 		{
-			int num = recover ? 1 : 0;
 			this._uiOperationCtx = ctx;
 			this._folder = (Folder)folder.getContentNode();
 			this._folderItem = folder;
 			// Capacity is at least 1, even when filesNum is zero or negative.
 			this._uploadedItemsData = (List)new ArrayList(Math.max(1, filesNum));
 			this._filesNum = filesNum;
-			this._tryToRecoverFromFailures = num != 0;
+			this._tryToRecoverFromFailures = recover;
 			this._handlers = (List)new ArrayList();
 			this.registerHandlers(filesNum > 1);
 			Log.fine(JTextUtil.format("Created file uploader for folder", new object[1]
@@ -151,8 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			ContentInputStream input,
 			bool createNewName)
 		{
-			int num = createNewName ? 1 : 0;
-			return ((ContentNode)folder).getLibrary().uploadDocument(folder, name, ct, input, num != 0);
+			return ((ContentNode)folder).getLibrary().uploadDocument(folder, name, ct, input, createNewName);
 		}
 
 		[LineNumberTable(new byte[]
@@ -180,7 +178,6 @@ namespace com.daltedor.sharepoint.sidebar.services
 		})]
 		private void registerHandlers(bool isMulti)
 		{
-			int num = isMulti ? 1 : 0;
 			// This is only the registration order. registerHandler re-sorts by priority, and equal
 			// priorities keep this order.
 			Iterator adapters = JColl.collect((object[])new UploadFilesAdapter[8]
@@ -197,13 +194,13 @@ namespace com.daltedor.sharepoint.sidebar.services
 			while (adapters.hasNext())
 			{
 				IUploadOperationHandler uploadFilesAdapter2 = (IUploadOperationHandler)adapters.next();
-				this.registerHandler(uploadFilesAdapter2, num != 0);
+				this.registerHandler(uploadFilesAdapter2, isMulti);
 			}
 			Iterator extensionHandlers = ExtensionsHelper.createUploadOperationHandlers().iterator();
 			while (extensionHandlers.hasNext())
 			{
 				IUploadOperationHandler uploadOperationHandler = (IUploadOperationHandler)extensionHandlers.next();
-				this.registerHandler(uploadOperationHandler, num != 0);
+				this.registerHandler(uploadOperationHandler, isMulti);
 			}
 		}
 
@@ -229,7 +226,6 @@ namespace com.daltedor.sharepoint.sidebar.services
 		})]
 		public virtual void registerHandler(IUploadOperationHandler handler, bool isMulti)
 		{
-			int num1 = isMulti ? 1 : 0;
 			int index;
 			// Finds the insertion point after every handler whose priority is lower or equal, so
 			// handlers stay in ascending priority and equal priorities keep registration order.
@@ -250,7 +246,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			// A handler is inited only after it is inserted, and a handler that is left out is
 			// never inited.
 			this._handlers.add(index, (object)handler);
-			handler.init(this._uiOperationCtx.getViewPart().getISidebarImpl(), num1 != 0);
+			handler.init(this._uiOperationCtx.getViewPart().getISidebarImpl(), isMulti);
 		}
 
 		[LineNumberTable(new byte[]
@@ -532,12 +528,11 @@ namespace com.daltedor.sharepoint.sidebar.services
 		})]
 		private bool uploadFailureHandler(UploadOperationFailedException ex, bool renameAttempted)
 		{
-			int num = renameAttempted ? 1 : 0;
 			// A file held for approval is not a failure. No dialog is shown, and false keeps the
 			// batch going.
 			if ((object)ContentLibraryException.getErrorCode((Exception)ex) == (object)ContentLibraryError.PendingForApproval)
 			{
-				this._pendingForApproval = Boolean.valueOf(num != 0);
+				this._pendingForApproval = Boolean.valueOf(renameAttempted);
 				return false;
 			}
 			// Without recovery, every other failure propagates out of the upload.

@@ -44,10 +44,9 @@ namespace com.daltedor.sharepoint.sidebar.social
 		{
 			// The refresh flag is kept as 0 or 1 and read back with a bit mask; only the low bit
 			// matters, so this is the same as passing refresh straight through.
-			int num = (refresh ? 1 : 0);
 			// Only this factory passes refresh to the cache lookup; the search and colleagues
 			// factories ask for the cache without it.
-			UserProfilesCache socialServerCache = UserProfileHelper.getSocialServerCache(((uint)num & 1u) != 0);
+			UserProfilesCache socialServerCache = UserProfileHelper.getSocialServerCache(refresh);
 			// With no cache or no query manager this returns a query that adds nothing instead of
 			// throwing, unlike the search and colleagues factories.
 			if (socialServerCache == null || socialServerCache.getSite().getQueryManager() == null)
@@ -57,7 +56,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 			ContentSite site = socialServerCache.getSite();
 			// The site is read once here and kept by the query, so later runs use this site even
 			// if the cache's site changes.
-			return new ProfileResolveQuery(this, site, level, ((uint)num & 1u) != 0, socialServerCache);
+			return new ProfileResolveQuery(this, site, level, refresh, socialServerCache);
 		}
 
 		[LineNumberTable(new byte[] { 159, 137, 98, 11 })]
@@ -73,7 +72,6 @@ namespace com.daltedor.sharepoint.sidebar.social
 		public virtual UserProfileQuery createPeopleSearchQuery(bool refresh, ContentQuery query,
 			PageArguments pageArgs)
 		{
-			int num = (refresh ? 1 : 0);
 			// A missing cache or query manager throws QueryException here, so callers must handle
 			// it rather than get an empty result.
 			UserProfilesCache socialServerCache = UserProfileHelper.getSocialServerCache();
@@ -81,21 +79,20 @@ namespace com.daltedor.sharepoint.sidebar.social
 			{
 				throw new QueryException();
 			}
-			return new PeopleSearchQuery(this, socialServerCache, query, pageArgs, ((uint)num & 1u) != 0);
+			return new PeopleSearchQuery(this, socialServerCache, query, pageArgs, refresh);
 		}
 
 		[Throws(new string[] { "com.daltedor.sharepoint.sidebar.social.QueryException" })]
 		[LineNumberTable(new byte[] { 159, 129, 65, 67, 103, 108, 140 })]
 		public virtual UserProfileQuery createGetColleaguesQuery(bool refresh, long interval)
 		{
-			int num = (refresh ? 1 : 0);
 			UserProfilesCache socialServerCache = UserProfileHelper.getSocialServerCache();
 			// The colleagues query needs only the colleagues manager, not the query manager.
 			if (socialServerCache == null || socialServerCache.getColleaguesManager() == null)
 			{
 				throw new QueryException();
 			}
-			return new ColleaguesQuery(this, socialServerCache, ((uint)num & 1u) != 0, interval);
+			return new ColleaguesQuery(this, socialServerCache, refresh, interval);
 		}
 
 		[Throws(new string[] { "com.daltedor.sharepoint.sidebar.social.QueryException" })]
@@ -127,12 +124,11 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[LineNumberTable(new byte[] { 159, 142, 97, 68, 255, 6, 101 })]
 			internal PeopleSearchQuery(SocialSiteUserQueryProvider ssuqp, UserProfilesCache upc, ContentQuery cq, PageArguments pa, bool b)
 			{
-				int num = (b ? 1 : 0);
 				this.provider = ssuqp;
 				cache = upc;
 				query = cq;
 				pageArgs = pa;
-				refresh = ((uint)num & 1u) != 0;
+				refresh = b;
 			}
 			
 			/// <summary>
@@ -178,10 +174,9 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[LineNumberTable(new byte[] { 159, 142, 97, 67, 254, 119 })]
 			internal ColleaguesQuery(SocialSiteUserQueryProvider ssuqp, UserProfilesCache upc, bool b, long l)
 			{
-				int num = (b ? 1 : 0);
 				this.provider = ssuqp;
 				cache = upc;
-				refresh = ((uint)num & 1u) != 0;
+				refresh = b;
 				interval = l;
 			}
 
@@ -293,11 +288,10 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[LineNumberTable(new byte[] { 159, 142, 97, 68, 255, 6, 160, 98 })]
 			internal ProfileResolveQuery(SocialSiteUserQueryProvider ssuqp, ContentSite cs, UserProfilesCache.ProfileResolveLevel upcprl, bool b, UserProfilesCache upc)
 			{
-				int num = (b ? 1 : 0);
 				this.provider = ssuqp;
 				site = cs;
 				level = upcprl;
-				refresh = ((uint)num & 1u) != 0;
+				refresh = b;
 				cache = upc;
 			}
 

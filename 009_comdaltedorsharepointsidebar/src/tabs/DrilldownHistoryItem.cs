@@ -94,22 +94,18 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			{
 				DrilldownHistoryItem drilldownHistoryItem = (DrilldownHistoryItem)that;
 				// Team IDs are compared ignoring case, so "AbC" and "abc" name the same team.
-				bool flag2 = java.lang.String.instancehelper_equalsIgnoreCase(((IOData)this.team).getId(), ((IOData)drilldownHistoryItem.team).getId());
-				if (flag2)
+				if (java.lang.String.instancehelper_equalsIgnoreCase(((IOData)this.team).getId(), ((IOData)drilldownHistoryItem.team).getId()))
 				{
 					// Two team-level entries (no channel on either side) are equal once their team
 					// IDs match.
-					bool flag3 = this.channel == null && drilldownHistoryItem.channel == null;
-					if (flag3)
+					if (this.channel == null && drilldownHistoryItem.channel == null)
 					{
 						return true;
 					}
 					// A null channel on the other side is compared as "", so a channel entry never
 					// equals a team-only entry. A team-only entry compared with a channel entry
 					// falls through to false.
-					bool flag4 = this.channel != null && java.lang.String.instancehelper_equalsIgnoreCase(this.channel.getId(), (drilldownHistoryItem.channel != null) ? drilldownHistoryItem.channel.getId() : "");
-					bool flag5 = flag4;
-					if (flag5)
+					if (this.channel != null && java.lang.String.instancehelper_equalsIgnoreCase(this.channel.getId(), (drilldownHistoryItem.channel != null) ? drilldownHistoryItem.channel.getId() : ""))
 					{
 						return true;
 					}
@@ -136,8 +132,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			{
 				// A null channel means this entry stands for the team itself, so the team is
 				// selected rather than a channel.
-				bool flag = DrilldownHistoryItem.accessChannel(this.owner) == null;
-				if (flag)
+				if (DrilldownHistoryItem.accessChannel(this.owner) == null)
 				{
 					DrilldownHistoryItem.accessDrillDownTab(this.owner).selectTeam(DrilldownHistoryItem.accessTeam(this.owner));
 				}

@@ -66,8 +66,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		[LineNumberTable(map: new byte[] { 159, 102, 129, 67, 100, 123, 125, 3, 235, 69, 124, 127, 0, 4, 233, 70 })]
 		public virtual ITab getTab(string tabName, bool persisted)
 		{
-			int num = (persisted ? 1 : 0);
-			if (num != 0)
+			if (persisted)
 			{
 				Iterator iterator = _persistentTabs.iterator();
 				while (iterator.hasNext())
@@ -130,12 +129,11 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		public TabControl(Composite parent, bool useEqualWidth, int style)
 			: base(parent, style)
 		{
-			int num = (useEqualWidth ? 1 : 0);
 			JUIUtil.setCssClassName((Widget)this, "TabControl");
 			_listeners = new ListenerContainer(ClassLiteral<TabControlEvent>.Value);
 			// The branding flag is read once, so later changes need a new control.
 			_useMenuStyle = BrandingProvider.UseMenuStyleTabs.isTrue();
-			_useEqualWidth = num != 0;
+			_useEqualWidth = useEqualWidth;
 			_style = style;
 			_tabList = new TabList();
 			_disabledTabs = (Set)new HashSet();
@@ -210,7 +208,6 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		[LineNumberTable(new byte[] { 159, 93, 129, 67, 115, 130, 118, 110, 162, 232, 69, 114, 118, 101, 100, 135, 231, 59, 233, 72, 121 })]
 		public virtual void selectTab(ITab tab, bool callOnSelect)
 		{
-			int num = (callOnSelect ? 1 : 0);
 			// Selecting the current tab or a disabled tab does nothing.
 			if (_selectedTab == tab || !isEnabled(tab))
 			{
@@ -232,7 +229,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 				if (tab2 == tab)
 				{
 					// Listeners below are told even when onSelect is skipped.
-					if (num != 0)
+					if (callOnSelect)
 					{
 						tab2.onSelect();
 					}

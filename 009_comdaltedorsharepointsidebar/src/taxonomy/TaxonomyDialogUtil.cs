@@ -532,8 +532,7 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 
             public virtual void setValue(bool value)
             {
-                int num = value ? 1 : 0;
-                UploadConfiguration.getUploadConfiguration().setWarnAboutFailingValidationRules(num != 0);
+                UploadConfiguration.getUploadConfiguration().setWarnAboutFailingValidationRules(value);
             }
 
             public virtual TaxonomyDialogUtil.TaxonomyField.ShowMode showMode()
@@ -557,8 +556,7 @@ namespace com.daltedor.sharepoint.sidebar.taxonomy
 
             public virtual void setValue(bool value)
             {
-                int num = value ? 1 : 0;
-                UploadConfiguration.getUploadConfiguration().setWarnAboutMissingRequiredFields(num != 0);
+                UploadConfiguration.getUploadConfiguration().setWarnAboutMissingRequiredFields(value);
             }
 
             public virtual TaxonomyDialogUtil.TaxonomyField.ShowMode showMode()

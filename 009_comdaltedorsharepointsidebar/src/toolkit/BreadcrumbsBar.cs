@@ -867,10 +867,9 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			/// </summary>
 			public virtual void setVisible(bool visible)
 			{
-				int num = visible ? 1 : 0;
-				if (_image != null) JUIUtil.setVisibleAndExclude(_image, num != 0);
-				if (_arrow != null) JUIUtil.setVisibleAndExclude(_arrow, num != 0);
-				JUIUtil.setVisibleAndExclude(label, num != 0);
+				if (_image != null) JUIUtil.setVisibleAndExclude(_image, visible);
+				if (_arrow != null) JUIUtil.setVisibleAndExclude(_arrow, visible);
+				JUIUtil.setVisibleAndExclude(label, visible);
 			}
 
 			public CrumbPiece(Composite parent, CrumbActionInfo actInfo, Image arrowImage, int height)
@@ -1048,11 +1047,10 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
 				internal CrumbDisposeListener(CrumbPiece bbcp, ClickableLabel cl, Color c, bool b)
 				{
-					int num = b ? 1 : 0;
 					_piece = bbcp;
 					_label = cl;
 					_background = c;
-					_withImage = num != 0;
+					_withImage = b;
 				}
 
 				public virtual void widgetDisposed(DisposeEvent e)

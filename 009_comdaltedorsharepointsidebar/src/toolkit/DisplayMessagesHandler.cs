@@ -184,7 +184,6 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
             [MethodImpl(MethodImplOptions.NoInlining)]
             public virtual bool setFocusToHost(global::org.eclipse.swt.@internal.LONG hwnd, bool fwd)
             {
-                int num = fwd ? 1 : 0;
                 if (WM_TAKEFOCUS == 0)
                 {
                     // RegisterWindowMessage returns the same id for the same string in every
@@ -215,7 +214,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                     return false;
                 }
                 // Synchronous; wParam is 1 for forward traversal and 0 for backward.
-                global::org.eclipse.swt.@internal.win32.OS.SendMessage(hwnd.value, WM_TAKEFOCUS, (long)((num == 0) ? 0 : 1), 0L);
+                global::org.eclipse.swt.@internal.win32.OS.SendMessage(hwnd.value, WM_TAKEFOCUS, (long)((!fwd) ? 0 : 1), 0L);
 
                 return true;
             }

@@ -48,8 +48,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		/// </summary>
 		public void setFocus2Search(bool disableAutocomplete)
 		{
-			bool flag = disableAutocomplete;
-			if (flag)
+			if (disableAutocomplete)
 			{
 				_searchEditor.enableAutocomplete(false);
 			}
@@ -59,7 +58,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			}
 			finally
 			{
-				if (flag)
+				if (disableAutocomplete)
 				{
 					_searchEditor.enableAutocomplete(true);
 				}

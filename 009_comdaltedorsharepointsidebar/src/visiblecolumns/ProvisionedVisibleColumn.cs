@@ -235,8 +235,7 @@ public class ProvisionedVisibleColumn : ProvisionedListItem
 
     public virtual void setVisible(bool value)
     {
-        int num = (value ? 1 : 0);
-        setValue(_visible, global::java.lang.Boolean.toString(num != 0));
+        setValue(_visible, global::java.lang.Boolean.toString(value));
     }
 
     public virtual bool getDialogHidden()
@@ -246,8 +245,7 @@ public class ProvisionedVisibleColumn : ProvisionedListItem
 
     public virtual void setDialogHidden(bool value)
     {
-        int num = (value ? 1 : 0);
-        setValue(_dialogHidden, global::java.lang.Boolean.toString(num != 0));
+        setValue(_dialogHidden, global::java.lang.Boolean.toString(value));
     }
 
     public virtual int getWidth()
@@ -274,8 +272,7 @@ public class ProvisionedVisibleColumn : ProvisionedListItem
 
     public virtual void setCustom(bool value)
     {
-        int num = (value ? 1 : 0);
-        setValue(_custom, global::java.lang.Boolean.toString(num != 0));
+        setValue(_custom, global::java.lang.Boolean.toString(value));
     }
 
     public virtual bool isOptional()

@@ -270,14 +270,13 @@ namespace com.daltedor.sharepoint.sidebar.visiblecolumns
 		[LineNumberTable(new byte[] { 159, 111, 161, 67, 105, 120, 105, 104 }), MethodImpl(MethodImplOptions.NoInlining)]
 		public override void removeItem(ProvisionedListItem item, bool force)
 		{
-			int num = force ? 1 : 0;
 			if (item is ProvisionedVisibleColumn)
 			{
 				// Evicted before removal so a later column with the same name gets a fresh
 				// ListColumn.
 				this._cachedColumns.remove(((ProvisionedVisibleColumn)(object)item).getColumnName());
 			}
-			base.removeItem(item, num != 0);
+			base.removeItem(item, force);
 			this._columns = null;
 		}
 		

@@ -78,8 +78,6 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		/// </summary>
 		private void openDocument(IDownloadableItem item, bool edit, bool newDoc, UIOperationContext uiCtx, IProgressMonitor monitor)
 		{
-			int num = newDoc ? 1 : 0;
-			int num2 = edit ? 1 : 0;
 			LogUtils.LogMethodInfo(BuiltinOpenDocumentHandler.Log, "openDocument", new object[1]
 			{
 				item.getAccessUrl(false)
@@ -92,7 +90,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 			string fileExtension = JFileUtil.getFileExtension(docDownloadUrl);
 			if (!item.forceOpenLocally())
 			{
-				if (this.canOpenInWebApps(fileExtension, owner.getLibrary(), owner.getConfiguration(), (num != 0)) && this.openInWebApps(item, docDownloadUrl))
+				if (this.canOpenInWebApps(fileExtension, owner.getLibrary(), owner.getConfiguration(), newDoc) && this.openInWebApps(item, docDownloadUrl))
 				{
 					return;
 				}
@@ -100,7 +98,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				{
 					return;
 				}
-				if (this.openWebDavUrl(item, docDownloadUrl, owner.getConfiguration(), (num != 0)))
+				if (this.openWebDavUrl(item, docDownloadUrl, owner.getConfiguration(), newDoc))
 				{
 					return;
 				}
@@ -110,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 					return;
 				}
 			}
-			if (JTextUtil.IsNullOrEmpty(openDocUrl) && num2 != 0)
+			if (JTextUtil.IsNullOrEmpty(openDocUrl) && edit)
 			{
 				string fullUrl = item.getFullUrl();
 				int colonIndex = fullUrl.IndexOf(':');
@@ -244,10 +242,9 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		/// </summary>
 		private bool canOpenInWebApps(string fileExtension, ContentLibrary contentLibrary, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, bool newDoc)
 		{
-			int num = newDoc ? 1 : 0;
 			if (JUIUtil.showEnterpriseContent() && this.isWebAppsEnabled(contentLibrary, config))
 			{
-				ShellExecuter shellExecuter = ((num == 0) ? ShellExecuter.WebApps : ShellExecuter.EditWebApps);
+				ShellExecuter shellExecuter = ((!newDoc) ? ShellExecuter.WebApps : ShellExecuter.EditWebApps);
 				if (SideBarViewPart.supportsExecuter(fileExtension, shellExecuter))
 				{
 					return true;
@@ -532,8 +529,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		/// </summary>
 		public virtual void openDocument(IDownloadableItem item, bool edit, UIOperationContext uiCtx, IProgressMonitor monitor)
 		{
-			int num = edit ? 1 : 0;
-			this.openDocument(item, num != 0, false, uiCtx, monitor);
+			this.openDocument(item, edit, false, uiCtx, monitor);
 		}
 	}
 }
