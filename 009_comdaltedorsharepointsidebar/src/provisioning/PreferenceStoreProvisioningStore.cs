@@ -114,12 +114,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				}
 				catch (global::java.io.UnsupportedEncodingException ex)
 				{
-					global::java.io.UnsupportedEncodingException ex2 = ex;
-					var logger = Log;
-					var level = global::java.util.logging.Level.SEVERE;
-					var o = "";
-					global::java.io.UnsupportedEncodingException value = ex2;
-					logger.log(level, (string)o, (global::System.Exception)value);
+					Log.log(global::java.util.logging.Level.SEVERE, "", ex);
 				}
 			}
 			return hashMap;
@@ -155,11 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				}
 				catch (global::System.Exception value)
 				{
-					var logger = Log;
-					var level = global::java.util.logging.Level.WARNING;
-					var o = new global::java.lang.StringBuilder("Failed parsing line ").append(line).toString();
-					global::System.Exception value2 = value;
-					logger.log(level, o, (global::System.Exception)value2);
+					Log.log(global::java.util.logging.Level.WARNING, new global::java.lang.StringBuilder("Failed parsing line ").append(line).toString(), value);
 				}
 			}
 			return arrayList;

@@ -136,10 +136,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				// happened.
 				if (global::com.daltedor.contentlibrary.ContentSiteConnection.getFactory(iSiteConfiguration.getServerType()) == null)
 				{
-					var logger = Log;
-					var level = global::java.util.logging.Level.SEVERE;
-					var o = global::com.daltedor.common.JTextUtil.format("ServerType '{0}' is empty or not supported. You must specify a correct server type for provisioning.", new object[] { serverType });
-					logger.log(level, (string)o);
+					Log.log(global::java.util.logging.Level.SEVERE, global::com.daltedor.common.JTextUtil.format("ServerType '{0}' is empty or not supported. You must specify a correct server type for provisioning.", new object[] { serverType }));
 				}
 				else
 				{

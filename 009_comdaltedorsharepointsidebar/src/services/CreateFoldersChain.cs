@@ -162,9 +162,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 						// Use the exception message when it is present, else the formatted
 						// incomplete-upload message naming the folder.
 						string errorMessage = (!global::com.daltedor.common.JTextUtil.notEmpty(global::java.lang.Throwable.instancehelper_getMessage(exception))) ? global::com.daltedor.common.JTextUtil.format(com.daltedor.sharepoint.sidebar.SideBarMessages.FolderUploadIncomplete, legalName) : global::java.lang.Throwable.instancehelper_getMessage(exception);
-						string message = errorMessage;
-						string folderName = legalName;
-						throw new global::com.daltedor.sharepoint.sidebar.services.UploadOperationFailedException(message, folderName);
+						throw new global::com.daltedor.sharepoint.sidebar.services.UploadOperationFailedException(errorMessage, legalName);
 					}
 					// Exceptions that are not application exceptions propagate as they are.
 					global::com.daltedor.utils.Utils.rethrow(exception);

@@ -107,7 +107,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			this.registerHandlers(filesNum > 1);
 			Log.fine(JTextUtil.format("Created file uploader for folder", new object[1]
 			{
-				(object)folder.getFullUrl()
+				folder.getFullUrl()
 			}));
 		}
 
@@ -340,8 +340,8 @@ namespace com.daltedor.sharepoint.sidebar.services
 				stopped = flag2;
 				Log.fine(JTextUtil.format("{0}.onBeforeUpload(wrappedList) = {1}", new object[2]
 				{
-					(object)Object.instancehelper_getClass(uploadOperationHandler).getName(),
-					(object)Boolean.valueOf(stopped)
+					Object.instancehelper_getClass(uploadOperationHandler).getName(),
+					Boolean.valueOf(stopped)
 				}));
 				// A handler may add items to the list. _filesNum grows by the number added so the
 				// "n of total" progress text stays right; a shrinking list never lowers it.
@@ -459,8 +459,8 @@ namespace com.daltedor.sharepoint.sidebar.services
 				uploadAction = uploadOperationHandler.onBeforeUpload(fileData);
 				Log.fine(JTextUtil.format("{0}.onBeforeUpload(fileData) = {1}", new object[2]
 				{
-					(object)Object.instancehelper_getClass(uploadOperationHandler).getName(),
-					(object)uploadAction
+					Object.instancehelper_getClass(uploadOperationHandler).getName(),
+					uploadAction
 				}));
 			}
 			if (uploadAction == UploadAction.Continue)
@@ -482,7 +482,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				}
 				Log.fine(JTextUtil.format("After file upload. res = ", new object[1]
 				{
-					(object)uploadAction
+					uploadAction
 				}));
 			}
 			// Only handlers whose onBeforeUpload ran get onAfterUpload, in reverse order. They see
@@ -493,7 +493,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				uploadOperationHandler.onAfterUpload(fileData, uploadAction);
 				Log.fine(JTextUtil.format("{0}.onAfterUpload(fileData)", new object[1]
 				{
-					(object)Object.instancehelper_getClass(uploadOperationHandler).getName()
+					Object.instancehelper_getClass(uploadOperationHandler).getName()
 				}));
 			}
 			// Any action other than Cancel lets the batch go on, even when the file was not
@@ -546,8 +546,8 @@ namespace com.daltedor.sharepoint.sidebar.services
 				message = "";
 			string error = JTextUtil.format(SideBarMessages.FileUploadFailureRecovery, new object[2]
 			{
-		(object) ex.getUploadedFile(),
-		(object) message
+		ex.getUploadedFile(),
+		message
 			});
 			ImprovedMessageDialog r = JUIUtil.getMsgDialog(SideBarMessages.UploadDocumentsTitle, error, MessageDialog.WARNING, JUIUtil.YesAllYesNoStrings, 0, this._uiOperationCtx.getShell(), 2);
 			// Preset to 2, which stops the batch, in case the dialog leaves no result. The
@@ -633,30 +633,30 @@ namespace com.daltedor.sharepoint.sidebar.services
 			{
 				taskName = JTextUtil.format(SideBarMessages.FileUpload, new object[4]
 				{
-					(object)legalName,
-					(object)((ContentNode)destination).getName(),
-					(object)Integer.valueOf(fileNumber + 1),
-					(object)Integer.valueOf(totalFiles)
+					legalName,
+					((ContentNode)destination).getName(),
+					Integer.valueOf(fileNumber + 1),
+					Integer.valueOf(totalFiles)
 				});
 				LogUtils.LogMethodInfo(Log, "library.uploadFile", new object[4]
 				{
-					(object)legalName,
-					(object)((ContentNode)destination).getName(),
-					(object)Integer.valueOf(fileNumber + 1),
-					(object)Integer.valueOf(totalFiles)
+					legalName,
+					((ContentNode)destination).getName(),
+					Integer.valueOf(fileNumber + 1),
+					Integer.valueOf(totalFiles)
 				});
 			}
 			else
 			{
 				taskName = JTextUtil.format(SideBarMessages.FileSingleUpload, new object[2]
 				{
-					(object)legalName,
-					(object)((ContentNode)destination).getName()
+					legalName,
+					((ContentNode)destination).getName()
 				});
 				LogUtils.LogMethodInfo(Log, "library.uploadFile", new object[2]
 				{
-					(object)legalName,
-					(object)((ContentNode)destination).getName()
+					legalName,
+					((ContentNode)destination).getName()
 				});
 			}
 			// An existing document is updated in place only when overwriting was chosen. Files
@@ -687,7 +687,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				// name.
 				string message = !JTextUtil.notEmpty(Throwable.instancehelper_getMessage(ex)) ? JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
 				{
-					(object)fileProvider.fileName
+					fileProvider.fileName
 				}) : Throwable.instancehelper_getMessage(ex);
 				string fileName = fileProvider.fileName;
 				throw new UploadOperationFailedException(message, fileName, ex);
@@ -716,7 +716,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 			{
 				string message = JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
 				{
-					(object)fileProvider.fileName
+					fileProvider.fileName
 				});
 				string fileName = fileProvider.fileName;
 				throw new UploadOperationFailedException(message, fileName);
@@ -760,7 +760,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				{
 					string message = JTextUtil.format(SideBarMessages.FileUploadIncomplete, new object[1]
 					{
-			(object) localPath.fileName
+			localPath.fileName
 					});
 					string local1 = message;
 					string local2 = localPath.fileName;
@@ -782,7 +782,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				ContentIOException ioException = ex;
 				string local1 = JTextUtil.format(SideBarMessages.UploadIOError, new object[1]
 				{
-			(object) localPath.fileName
+			localPath.fileName
 				});
 				string fileName = localPath.fileName;
 				ContentIOException cause = ioException;

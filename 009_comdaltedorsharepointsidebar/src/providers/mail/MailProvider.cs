@@ -47,11 +47,9 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail {
             }
             UserProperties[] userPropertiesArray = new UserProperties[contacts.Length];
             for (int index = 0; index < contacts.Length; ++index) {
-                UserProperties[] local = userPropertiesArray;
-                int idx = index;
                 MailUserProperties.ensureInitialized();
                 MailUserProperties mailUserProperties = new MailUserProperties(contacts[index]);
-                local[idx] = (UserProperties)mailUserProperties;
+                userPropertiesArray[index] = mailUserProperties;
             }
             return new UserProfile2(userPropertiesArray);
         }
