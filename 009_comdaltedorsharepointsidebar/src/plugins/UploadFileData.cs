@@ -115,8 +115,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 			if (uploadDataProviders != null)
 			{
 				com.daltedor.sharepoint.sidebar.extensions.IFileUploadDataProvider[] array = uploadDataProviders;
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					com.daltedor.sharepoint.sidebar.extensions.IFileUploadDataProvider iFileUploadDataProvider = array[i];
 					try
@@ -167,8 +167,8 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 			}
 			ArrayList arrayList = new ArrayList();
 			com.daltedor.common.DnDFileProvider[] array = dndProviders;
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			int count = array.Length;
+			for (int i = 0; i < count; i++)
 			{
 				com.daltedor.common.DnDFileProvider dndProvider = array[i];
 				Obvaro.SDK.OverwriteAction overwriteAction = Obvaro.SDK.OverwriteAction.Choose;

@@ -49,15 +49,15 @@ namespace com.daltedor.sharepoint.sidebar.properties
             HashMap hashMap = new HashMap();
             // A new map is made on every filtering pass, replacing the one from an earlier pass.
             _mapUiIndexesToRealIndexes = new HashMap();
-            int num = 0;
+            int index = 0;
             Iterator iterator = filteredVals.iterator();
             while (iterator.hasNext())
             {
                 object current = iterator.next();
-                hashMap.put(current, java.lang.Integer.valueOf(num));
-                num++;
+                hashMap.put(current, java.lang.Integer.valueOf(index));
+                index++;
             }
-            num = 0;
+            index = 0;
             if (ExtensionsHelper.getConfigurationProvider().getUploadConfiguration().getOrderContentTypesAlphabetically())
             {
                 JColl.sort(filteredVals);
@@ -75,12 +75,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
                     {
                         iterator2.remove();
                     }
-                    else if (num < filteredVals.size())
+                    else if (index < filteredVals.size())
                     {
                         // For example with [A, B, C] sorted and B removed, shown 0 maps to A's
                         // original 0 and shown 1 maps to C's original 2.
-                        _mapUiIndexesToRealIndexes.put(java.lang.Integer.valueOf(num), (java.lang.Integer)hashMap.get(current2));
-                        num++;
+                        _mapUiIndexesToRealIndexes.put(java.lang.Integer.valueOf(index), (java.lang.Integer)hashMap.get(current2));
+                        index++;
                     }
                 }
             }

@@ -140,10 +140,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 				// the value as the date alone.
 				if (JTextUtil.notEmpty(text) && !this._isDateOnly)
 				{
-					string text2 = java.lang.String.instancehelper_trim(this._halfHrCombo.getText());
-					if (!java.lang.String.instancehelper_equalsIgnoreCase(text2, this._timeWatermark))
+					string timeText = java.lang.String.instancehelper_trim(this._halfHrCombo.getText());
+					if (!java.lang.String.instancehelper_equalsIgnoreCase(timeText, this._timeWatermark))
 					{
-						text = text + " " + text2;
+						text = text + " " + timeText;
 					}
 				}
 			}
@@ -193,11 +193,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		private void setHalfHrComboTime(object dateTime)
 		{
 			int[] dateValues = DateTimeConverter.getDateValues(dateTime, false);
-			int num = dateValues[4];
+			int minutes = dateValues[4];
 			// Turns the time into a half-hour slot: slot = hour * 2, plus 1 when minutes >= 30.
 			// Index 3 is read as hours and index 4 as minutes, so 14 and 45 give slot 29.
-			int num2 = dateValues[3] * 2 + ((num >= 30) ? 1 : 0);
-			this._lastValidValueHalfHr = java.lang.String.instancehelper_trim(this._halfHrCombo.getPresentation(java.lang.Integer.valueOf(num2)));
+			int slot = dateValues[3] * 2 + ((minutes >= 30) ? 1 : 0);
+			this._lastValidValueHalfHr = java.lang.String.instancehelper_trim(this._halfHrCombo.getPresentation(java.lang.Integer.valueOf(slot)));
 			// An empty slot presentation shows the watermark rather than a blank field.
 			if (JTextUtil.notEmpty(this._lastValidValueHalfHr))
 			{
@@ -209,7 +209,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 					string text = java.lang.String.format("%s%02d", new object[]
 					{
 						DateTimeConverter.getTimeSeparator(),
-						java.lang.Integer.valueOf(num)
+						java.lang.Integer.valueOf(minutes)
 					});
 					this._lastValidValueHalfHr = this._lastValidValueHalfHr.Replace(matcher.group(1), text);
 				}

@@ -60,7 +60,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 		/// </summary>
 		public void showCallout(string title, string text, string buttonText, string hyperlinkText, string hyperlinkUrl, Point whereToShow, string tipLocation, Boolean slick)
 		{
-			string text2 = String.format(pointFormat, new object[]
+			string point = String.format(pointFormat, new object[]
 			{
 				Integer.valueOf(whereToShow.x),
 				Integer.valueOf(whereToShow.y)
@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				{
 					title,
 					text,
-					text2,
+					point,
 					tipLocation,
 					hyperlinkText,
 					hyperlinkUrl,
@@ -89,7 +89,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 
 		public void showCalloutWithCallback(BridgeVoidCallback action, string title, string text, string buttonText, string hyperlinkText, string hyperlinkUrl, Point whereToShow, string tipLocation, bool slick)
 		{
-			string text2 = String.format(pointFormat, new object[]
+			string point = String.format(pointFormat, new object[]
 			{
 				Integer.valueOf(whereToShow.x),
 				Integer.valueOf(whereToShow.y)
@@ -102,7 +102,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				{
 					title,
 					text,
-					text2,
+					point,
 					tipLocation,
 					hyperlinkText,
 					hyperlinkUrl,
@@ -199,7 +199,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 		{
 			if (((BaseConfigurationElement)SidebarConfiguration.CalloutMoreThanOnce).getLong() < 10L && !object.ReferenceEquals(NotificationsFactory._infoTipManager, null))
 			{
-				string text2 = String.format(pointFormat, new object[]
+				string point = String.format(pointFormat, new object[]
 				{
 					Integer.valueOf(whereToShow.x),
 					Integer.valueOf(whereToShow.y)
@@ -208,7 +208,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				{
 					title,
 					text,
-					text2,
+					point,
 					"Top",
 					hyperlinkText,
 					hyperlinkUrl,

@@ -140,8 +140,8 @@ namespace com.daltedor.sharepoint.sidebar.social
 			{
 				UserProfile[] array2;
 				UserProfile[] array = (array2 = cache.getSite().getQueryManager().peopleSearch(query, pageArgs));
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					UserProfile userProfile = array2[i];
 					UserProfile2 userProfile2 = cache.addUserProfile(userProfile, UserProfilesCache.ProfileResolveLevel.Search);
@@ -189,8 +189,8 @@ namespace com.daltedor.sharepoint.sidebar.social
 			{
 				UserProperties[] array2;
 				UserProperties[] array = (array2 = cache.getColleaguesManager().getColleagues(refresh, interval));
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					UserProperties userProperties = array2[i];
 					@operator.addProfile(userProperties);
@@ -225,8 +225,8 @@ namespace com.daltedor.sharepoint.sidebar.social
 				}
 				UserProfile2[] array2;
 				UserProfile2[] array = (array2 = profiles);
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					UserProfile2 userProfile = array2[i];
 					UserProfile2 userProfile2 = null;
@@ -306,8 +306,8 @@ namespace com.daltedor.sharepoint.sidebar.social
 				global::java.util.ArrayList arrayList2 = new global::java.util.ArrayList(profiles.Length);
 				UserProfile2[] array2;
 				UserProfile2[] array = (array2 = profiles);
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					UserProfile2 userProfile = array2[i];
 					if (UserProfileHelper.fromSite(site, userProfile))

@@ -73,8 +73,8 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		{
 			// d2i truncates, so the value is whole only when truncation leaves it unchanged (3.0
 			// is whole, 3.5 is not).
-			int num = ByteCodeHelper.d2i(pos);
-			return (double)num == pos;
+			int whole = ByteCodeHelper.d2i(pos);
+			return (double)whole == pos;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -163,12 +163,12 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			// zero average starts at W; a whole average n starts at 3W - n*S; a fractional one
 			// starts at 5W - 2S - trunc(pos)*S. Examples: 3.0 gives 3W - 3S, and 2.5 gives 5W -
 			// 4S.
-			int num = this._currentPos != 0.0 ? (this.isWhole(this._currentPos) ? (JUIUtil.scale(80) * 3) : (JUIUtil.scale(80) * 5 - JUIUtil.scale(16) * 2)) : JUIUtil.scale(80);
+			int baseOffset = this._currentPos != 0.0 ? (this.isWhole(this._currentPos) ? (JUIUtil.scale(80) * 3) : (JUIUtil.scale(80) * 5 - JUIUtil.scale(16) * 2)) : JUIUtil.scale(80);
 			// d2i truncates toward zero, so 2.5 and 2.9 step back by the same two star widths. The
 			// fractional base covers the part-star.
-			int num2 = num - JUIUtil.scale(16) * ByteCodeHelper.d2i(this._currentPos);
+			int offset = baseOffset - JUIUtil.scale(16) * ByteCodeHelper.d2i(this._currentPos);
 			// The offset is built from scaled sizes, so it is returned as it is.
-			return num2;
+			return offset;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

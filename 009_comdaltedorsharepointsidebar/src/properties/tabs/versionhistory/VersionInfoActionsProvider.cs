@@ -36,17 +36,17 @@ namespace com.daltedor.sharepoint.sidebar.properties.tabs.versionhistory
 					// its features allow restoring.
 					actions.add(new VersionInfoActionsProvider.RestoreVersionAction(this, null, Messages.VersionInfoActionsProvider_RestoreDocument, ""));
 				}
-				int num = (!this._documentItem.isTrue("document.DeleteSingeVersionNotSupported")) ? 1 : 0;
-				int num2 = this._documentItem.isTrue("document.DeleteAllEarlierVersionsSupported") ? 1 : 0;
+				int deleteSingleSupported = (!this._documentItem.isTrue("document.DeleteSingeVersionNotSupported")) ? 1 : 0;
+				int deleteEarlierSupported = this._documentItem.isTrue("document.DeleteAllEarlierVersionsSupported") ? 1 : 0;
 				// The single-delete action also covers the first version when only deleting all
 				// earlier versions is supported, because nothing precedes the first version. In
 				// that case it is built with deleteSingleVersion false, so it runs in the
 				// delete-all-earlier mode.
-				if (num != 0 || (num2 != 0 && this._card.getVersionInfo().isFirstVersion()))
+				if (deleteSingleSupported != 0 || (deleteEarlierSupported != 0 && this._card.getVersionInfo().isFirstVersion()))
 				{
-					actions.add(new VersionInfoActionsProvider.DeleteVersionAction(this, null, Messages.VersionInfoActionsProvider_DeleteDocument, "", num != 0));
+					actions.add(new VersionInfoActionsProvider.DeleteVersionAction(this, null, Messages.VersionInfoActionsProvider_DeleteDocument, "", deleteSingleSupported != 0));
 				}
-				if (num2 != 0 && !this._card.getVersionInfo().isFirstVersion())
+				if (deleteEarlierSupported != 0 && !this._card.getVersionInfo().isFirstVersion())
 				{
 					actions.add(new VersionInfoActionsProvider.DeleteAllEarlierVersionsAction(this, null, Messages.VersionInfoActionsProvider_DeleteAllEarlierVersions, ""));
 				}
