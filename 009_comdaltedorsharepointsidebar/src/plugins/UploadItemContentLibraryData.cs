@@ -89,12 +89,12 @@ namespace com.daltedor.sharepoint.@sidebar.plugins
 					// One means the cached conflict is dropped; it survives only when its URL lies
 					// under the new folder with no further slash past the folder URL, so a
 					// document in a subfolder still counts as moved.
-					int num = 1;
+					int dropConflict = 1;
 					if (WebHelpers.urlStartsWith(_existingItems[0].getUrl(), f.getUrl()))
 					{
-						num = ((String.instancehelper_lastIndexOf(get_Document().getUrl(), 47) > String.instancehelper_length(f.getUrl())) ? 1 : 0);
+						dropConflict = ((String.instancehelper_lastIndexOf(get_Document().getUrl(), 47) > String.instancehelper_length(f.getUrl())) ? 1 : 0);
 					}
-					if (num != 0)
+					if (dropConflict != 0)
 					{
 						_existingItems = null;
 						_itemInitailized = false;

@@ -109,18 +109,18 @@ namespace com.daltedor.sharepoint.sidebar.properties {
 		[MethodImpl(MethodImplOptions.NoInlining)/*sourceLine=85*/]
 		public override object decodeValueWithoutDeleted(object val)
 		{
-			object val1 = base.decodeValueWithoutDeleted(val);
-			if (val1 == null)
+			object decoded = base.decodeValueWithoutDeleted(val);
+			if (decoded == null)
 			{
 				return null;
 			}
-			if (!s_assertionsDisabled && (!(val1
+			if (!s_assertionsDisabled && (!(decoded
 				 is SidebarComboBoxCellEditor.DropDownValue)))
 			{
 				throw new java.lang.AssertionError();
 			}
 			SidebarComboBoxCellEditor.DropDownValue dd = (SidebarComboBoxCellEditor.DropDownValue
-				)val1;
+				)decoded;
 			int index = dd.selection;
 			// A non-negative selection decodes to int[] real indexes, and a negative one to
 			// string[] custom text. setValue and isValueChanged rely on these two shapes.

@@ -60,8 +60,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
         {
             // The base call may return null, which is passed through rather than turned into an
             // empty term array.
-            ArrayWrapper val2 = (ArrayWrapper) base.decodeValueWithoutDeleted(val);
-            return (val2 == null) ? null : (ITerm[])(object[])val2.arr;
+            ArrayWrapper wrapper = (ArrayWrapper) base.decodeValueWithoutDeleted(val);
+            return (wrapper == null) ? null : (ITerm[])(object[])wrapper.arr;
         }
 
         protected internal override FieldPropertyDescriptor createPropertyDescriptor()

@@ -31,7 +31,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
             string text = "";
             // The field definition is cast to TaxonomyFieldDefinition, so this item assumes a
             // taxonomy field and the cast fails for any other kind.
-            bool flag = ((TaxonomyFieldDefinition)(object)_fieldDefinition).isPathRendered();
+            bool pathRendered = ((TaxonomyFieldDefinition)(object)_fieldDefinition).isPathRendered();
             for (int i = 0; (i < array.Length); i++) {
                 if ((i != 0)) {
                     text = new StringBuilder(java.lang.String.valueOf(((object)(text)))).append("; ").toString();
@@ -39,7 +39,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 // Each term shows as its full path when the field definition asks for path
                 // rendering, else as its label; two terms give "A; B", and an empty array gives
                 // "".
-                text = new StringBuilder(java.lang.String.valueOf(((object)(text)))).append(flag ? array[i].getPath() : array[i].getLabel()).toString();
+                text = new StringBuilder(java.lang.String.valueOf(((object)(text)))).append(pathRendered ? array[i].getPath() : array[i].getLabel()).toString();
             }
             return text;
         }

@@ -173,7 +173,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			this._buttons[2] = this.createButton(panel, ApprovalStatus.Pending, PropertyMessages.ModerationStatusPending, PropertyMessages.ModerationStatusPendingDesc);
 			// When no button matches the incoming status, index 2 (Pending) is selected so the
 			// dialog never opens with no choice made.
-			int num = 2;
+			int defaultIndex = 2;
 			int i = 0;
 			for (; i < this._buttons.Length; i++)
 			{
@@ -185,7 +185,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			if (i == this._buttons.Length)
 			{
 				// Only reached when the loop ran to the end without a selected button.
-				this._buttons[num].setSelection(true);
+				this._buttons[defaultIndex].setSelection(true);
 			}
 		}
 

@@ -100,18 +100,18 @@ namespace com.daltedor.sharepoint.sidebar.services
 				{
 					this._file.DestinationName
 				}), this._owner.IsMultiUpload ? JUIUtil.YesAllYesNoStrings : JUIUtil.YesNoStrings, 1, this._owner.getUICtx().getShell(), this._owner.IsMultiUpload ? 2 : 1);
-				int num = ((MessageDialog)msgDialog).open();
+				int answer = ((MessageDialog)msgDialog).open();
 				// A single-item dialog has one button fewer, so its index is shifted by one to
 				// line up with the multi-upload indices: 0 = yes to all, 2 = cancel.
 				if (!this._owner.IsMultiUpload)
 				{
-					num++;
+					answer++;
 				}
-				if (num == 0)
+				if (answer == 0)
 				{
 					this._owner._yesToAll = true;
 				}
-				this._cancelled[0] = (num == 2);
+				this._cancelled[0] = (answer == 2);
 			}
 		}
 	}

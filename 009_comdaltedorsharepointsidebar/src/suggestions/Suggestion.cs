@@ -84,9 +84,9 @@ namespace com.daltedor.sharepoint.sidebar.suggestions
 		{
 			// Only the location is hashed, to match equals. The name and count are left out, so a
 			// suggestion's hash never changes as its count grows. A null location hashes to 31.
-			int num = 1;
-			num = 31 * num + ((_location != null) ? global::java.lang.String.instancehelper_hashCode(_location) : 0);
-			return num;
+			int hash = 1;
+			hash = 31 * hash + ((_location != null) ? global::java.lang.String.instancehelper_hashCode(_location) : 0);
+			return hash;
 		}
 
 		[LineNumberTable(new byte[]

@@ -165,26 +165,26 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		/// </summary>
 		private int getBoundsLength(StyledText styledText, int pos, int offset, int width, int height)
 		{
-			bool flag = false;
+			bool outOfBounds = false;
 			while (true)
 			{
 				if (pos + offset >= _fullText.Length)
 				{
-					flag = true;
+					outOfBounds = true;
 				}
 				else
 				{
 					Point locationAtOffset = styledText.getLocationAtOffset(pos + offset);
 					if (locationAtOffset.x > width || locationAtOffset.y > height)
 					{
-						flag = true;
+						outOfBounds = true;
 					}
 					else
 					{
 						pos += offset;
 					}
 				}
-				if (flag)
+				if (outOfBounds)
 				{
 					if (offset == 1)
 					{

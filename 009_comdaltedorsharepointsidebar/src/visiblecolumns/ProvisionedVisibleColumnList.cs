@@ -63,8 +63,8 @@ namespace com.daltedor.sharepoint.sidebar.visiblecolumns
 				// items carry them. base.upgrade runs even when listColumns is null.
 				this.applyUpgradeDefaultValues(listColumns);
 				ListColumn[] array = listColumns;
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				int count = array.Length;
+				for (int i = 0; i < count; i++)
 				{
 					ListColumn listColumn = array[i];
 					this.addNewListColumn(listColumn);
@@ -147,8 +147,8 @@ namespace com.daltedor.sharepoint.sidebar.visiblecolumns
 		private void applyUpgradeDefaultValues(ListColumn[] listColumns)
 		{
 			ListColumn[] array = listColumns;
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			int count = array.Length;
+			for (int i = 0; i < count; i++)
 			{
 				ListColumn listColumn = array[i];
 				// Stops at the first hidden Type or Name, or the first other visible column, since

@@ -32,13 +32,13 @@ namespace com.daltedor.sharepoint.sidebar.social.actions
 			while (iterator.hasNext())
 			{
 				IProfileActionsProvider.IProfileActions iProfileActions = (IProfileActionsProvider.IProfileActions)iterator.next();
-				int num = actions.size();
+				int countBefore = actions.size();
 				iProfileActions.provideActions(actionsControl, actions, actionType, userInfo, shell, profileCard);
-				int num2 = actions.size();
+				int countAfter = actions.size();
 				// A separator closes each menu group, but only when that provider added at least
 				// one action, so providers that add nothing never produce empty groups or doubled
 				// separators.
-				if ((object)actionType == IProfileActionsProvider.ActionType.Menu && num < num2)
+				if ((object)actionType == IProfileActionsProvider.ActionType.Menu && countBefore < countAfter)
 				{
 					actions.add(new IProfileAction.Separator());
 				}
