@@ -37,9 +37,8 @@ namespace com.daltedor.sharepoint.sidebar.preferences
         {
             // A missing or empty setting is returned as null, never as an empty string.
             string value = _store.getString(SERVER_TYPE);
-            bool flag = JTextUtil.IsNullOrEmpty(value);
             string result;
-            if (flag)
+            if (JTextUtil.IsNullOrEmpty(value))
             {
                 result = null;
             }
@@ -89,9 +88,8 @@ namespace com.daltedor.sharepoint.sidebar.preferences
         public static object load(string key)
         {
             string value = _store.getString(key);
-            bool flag = JTextUtil.IsNullOrEmpty(value);
             object result;
-            if (flag)
+            if (JTextUtil.IsNullOrEmpty(value))
             {
                 result = null;
             }

@@ -209,9 +209,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		private UserInfo[] getSelectedItems()
 		{
-			bool flag = this._table.getSelectionCount() == 0;
 			UserInfo[] result;
-			if (flag)
+			if (this._table.getSelectionCount() == 0)
 			{
 				result = new UserInfo[0];
 			}

@@ -165,8 +165,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 
 		protected internal override FieldPropertyDescriptor createPropertyDescriptor()
 		{
-			ChoiceFieldDefinition obj0 = (ChoiceFieldDefinition) this._fieldDefinition;
-			return new RetentionLabelPropertyDescriptor(this, this, obj0, this._fieldValue);
+			return new RetentionLabelPropertyDescriptor(this, this, (ChoiceFieldDefinition) this._fieldDefinition, this._fieldValue);
 		}
 
 		public override bool isUIModified()

@@ -306,10 +306,9 @@ namespace com.daltedor.sharepoint.sidebar.search {
             }
 
             private void skipQuotedText(char endQuote) {
-                int num = endQuote;
                 i++;
                 for (; i < java.lang.String.instancehelper_length(searchText); i++) {
-                    if (java.lang.String.instancehelper_charAt(searchText, i) == num) {
+                    if (java.lang.String.instancehelper_charAt(searchText, i) == endQuote) {
                         i++;
                         break;
                     }

@@ -122,8 +122,7 @@ namespace com.daltedor.sharepoint.sidebar.services
             authenticationContext.Title = SideBarMessages.MSGraphDialogTitle;
             // A logout always counts as a refresh, so the token request is never served from
             // cached access.
-            bool flag = refresh || shouldLogout;
-            bool result = OAuthHelper.refreshAccess(authenticationContext, flag);
+            bool result = OAuthHelper.refreshAccess(authenticationContext, refresh || shouldLogout);
             // Outside the add-cloud flow, if the site still needs an authentication refresh after
             // this token request, the SSO features are switched off. The add-cloud flow leaves
             // them as they are.

@@ -68,9 +68,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		/// </summary>
 		public override string getTitle()
 		{
-			bool flag = this.channel == null;
 			string result;
-			if (flag)
+			if (this.channel == null)
 			{
 				result = this.team.getDisplayName();
 			}
@@ -88,9 +87,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 
 		public override bool equals(object that)
 		{
-			bool flag = that is DrilldownHistoryItem;
 			bool result;
-			if (flag)
+			if (that is DrilldownHistoryItem)
 			{
 				DrilldownHistoryItem drilldownHistoryItem = (DrilldownHistoryItem)that;
 				// Team IDs are compared ignoring case, so "AbC" and "abc" name the same team.

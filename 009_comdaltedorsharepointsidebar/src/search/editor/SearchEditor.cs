@@ -471,8 +471,7 @@ namespace com.daltedor.sharepoint.sidebar.search.editor{
 				}
 				else
 				{
-					int num = caretOffset;
-					SearchEditor.AutoCompletionHelper.TextToken textToken = getTokenAt(currentText, num);
+					SearchEditor.AutoCompletionHelper.TextToken textToken = getTokenAt(currentText, caretOffset);
 					int replaceStart = textToken.start;
 					int end = textToken.end;
 					// The substring always runs to the caret word's end, so each step tests the
