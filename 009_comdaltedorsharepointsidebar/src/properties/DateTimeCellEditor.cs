@@ -327,7 +327,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			private readonly DateTimeCellEditor _editor;
 
-			internal CalendarFocusAdapter(DateTimeCellEditor dtce, Control a) : base(a)
+			internal CalendarFocusAdapter(DateTimeCellEditor dtce, Control control) : base(control)
 			{
 				this._editor = dtce;
 			}
@@ -415,7 +415,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			private readonly DateTimeCellEditor _editor;
 
-			internal HalfHourFocusAdapter(DateTimeCellEditor dtce, Control a) : base(a)
+			internal HalfHourFocusAdapter(DateTimeCellEditor dtce, Control control) : base(control)
 			{
 				this._editor = dtce;
 			}

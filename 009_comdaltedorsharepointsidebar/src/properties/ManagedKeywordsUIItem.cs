@@ -128,9 +128,9 @@ namespace com.daltedor.sharepoint.sidebar.properties
         {
             internal ManagedKeywordsUIItem _item;
             
-            internal KeywordsPropertyDescriptor(ManagedKeywordsUIItem mkuii, BasePropertyUIItem a)
+            internal KeywordsPropertyDescriptor(ManagedKeywordsUIItem mkuii, BasePropertyUIItem owner)
                 :
-                    base(a)
+                    base(owner)
             {
                 this._item=mkuii;
             }

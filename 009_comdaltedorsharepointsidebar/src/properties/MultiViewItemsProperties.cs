@@ -568,10 +568,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			internal MultiViewItemsProperties _MultiViewItemsProperties;
 			private object _name;
 
-			internal HasValuePredicate(MultiViewItemsProperties mvip, object obj)
+			internal HasValuePredicate(MultiViewItemsProperties mvip, object name)
 			{
 				_MultiViewItemsProperties = mvip;
-				_name = obj;
+				_name = name;
 			}
 
 			public virtual bool evaluate(object obj)
@@ -596,10 +596,10 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			internal MultiViewItemsProperties _MultiViewItemsProperties;
 			private string _name;
 
-			internal HasFieldPredicate(MultiViewItemsProperties mvip, string str)
+			internal HasFieldPredicate(MultiViewItemsProperties mvip, string name)
 			{
 				_MultiViewItemsProperties = mvip;
-				_name = str;
+				_name = name;
 			}
 
 			public virtual bool evaluate(object obj)
@@ -624,11 +624,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			private string _name;
 			private object _value;
 
-			internal ValidatePredicate(MultiViewItemsProperties mvip, string str, object obj)
+			internal ValidatePredicate(MultiViewItemsProperties mvip, string name, object value)
 			{
 				_MultiViewItemsProperties = mvip;
-				_name = str;
-				_value = obj;
+				_name = name;
+				_value = value;
 			}
 
 			public virtual bool evaluate(object obj)
@@ -656,11 +656,11 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			private string _name;
 			private object _value;
 
-			internal SetValueAskContinueOnError(MultiViewItemsProperties mvip, string a, string b, string str, object obj) : base(a, b)
+			internal SetValueAskContinueOnError(MultiViewItemsProperties mvip, string caption, string continueQuestion, string name, object value) : base(caption, continueQuestion)
 			{
 				_MultiViewItemsProperties = mvip;
-				_name = str;
-				_value = obj;
+				_name = name;
+				_value = value;
 			}
 
 			/* Used as a (Visitor -> double) dispatch pattern */

@@ -177,8 +177,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
         {
             internal StringPropertyUIItem _item;
 
-            internal StringFieldPropertyDescriptor(StringPropertyUIItem spuii, BasePropertyUIItem a)
-                : base(a) 
+            internal StringFieldPropertyDescriptor(StringPropertyUIItem spuii, BasePropertyUIItem owner)
+                : base(owner) 
             {
                 _item = spuii;
             }
@@ -265,8 +265,8 @@ namespace com.daltedor.sharepoint.sidebar.properties
                     }
                 }
 
-                internal ExtensionTextCellEditor(StringPropertyUIItem.StringFieldPropertyDescriptor spuii, Composite a, FieldPropertyDescriptor fpd) 
-                    : base(a)
+                internal ExtensionTextCellEditor(StringPropertyUIItem.StringFieldPropertyDescriptor spuii, Composite parent, FieldPropertyDescriptor fpd) 
+                    : base(parent)
                 {
                     _descriptor = spuii;
                     _fieldDescriptor = fpd;
@@ -431,12 +431,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
                     private String _title;
                     private String _errorMessage;
 
-                    internal ErrorMessageRunnable(StringPropertyUIItem.StringFieldPropertyDescriptor.NameValidator spuii, Control c, String str1, String str2)
+                    internal ErrorMessageRunnable(StringPropertyUIItem.StringFieldPropertyDescriptor.NameValidator spuii, Control c, String title, String errorMessage)
                     {
                         _validator = spuii;
                         _control = c;
-                        _title = str1;
-                        _errorMessage = str2;
+                        _title = title;
+                        _errorMessage = errorMessage;
                     }
 
                     public virtual void run()

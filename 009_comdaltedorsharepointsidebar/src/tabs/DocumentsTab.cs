@@ -705,8 +705,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		
 		internal class AllTeamsSearchScope : DocumentsTab.SidebarSiteSearchScope
 		{
-			internal AllTeamsSearchScope(DocumentsTab dt, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration a, com.daltedor.contentlibrary.ContentSite b, DocumentsTab.CustomScopesManager c, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type d)
-				: base(dt, a, b, c, d)
+			internal AllTeamsSearchScope(DocumentsTab dt, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, com.daltedor.contentlibrary.ContentSite site, DocumentsTab.CustomScopesManager customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type type)
+				: base(dt, config, site, customManager, type)
 			{
 			}
 			
@@ -728,8 +728,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		
 		internal class EnterpriseSearchScope : DocumentsTab.SidebarSiteSearchScope
 		{
-			internal EnterpriseSearchScope(DocumentsTab dt, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration a, com.daltedor.contentlibrary.ContentSite b, DocumentsTab.CustomScopesManager c, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type d)
-				: base(dt, a, b, c, d)
+			internal EnterpriseSearchScope(DocumentsTab dt, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, com.daltedor.contentlibrary.ContentSite site, DocumentsTab.CustomScopesManager customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type type)
+				: base(dt, config, site, customManager, type)
 			{
 			}
 			
@@ -748,8 +748,8 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 		{
 			private readonly com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration _configuration;
 			
-			internal DefaultSiteSearchScope(DocumentsTab dt, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration a, com.daltedor.contentlibrary.ContentSite b, DocumentsTab.CustomScopesManager c, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type d, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration isc)
-				: base(dt, a, b, c, d)
+			internal DefaultSiteSearchScope(DocumentsTab dt, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, com.daltedor.contentlibrary.ContentSite site, DocumentsTab.CustomScopesManager customManager, com.daltedor.sharepoint.sidebar.toolkit.SearchScope.Type type, com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration isc)
+				: base(dt, config, site, customManager, type)
 			{
 				this._configuration = isc;
 			}

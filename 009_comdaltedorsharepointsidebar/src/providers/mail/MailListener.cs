@@ -38,12 +38,12 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail{
 
             private int messageSourceType;
 
-            internal MessageProcessor(MailListener ml, Logger a, IContact[] icarr, int i)
-            : base(a)
+            internal MessageProcessor(MailListener ml, Logger logger, IContact[] icarr, int sourceType)
+            : base(logger)
             {
                 listener = ml;
                 contacts = icarr;
-                messageSourceType = i;
+                messageSourceType = sourceType;
             }
 
             protected internal override void doRun()
