@@ -49,23 +49,23 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 			// Only the part after the last backslash is kept. If there is no backslash the length
 			// is unchanged, so the last forward slash is tried instead. For example,
 			// "C:\docs\a.txt" gives "a.txt" and "dir/b.doc" gives "b.doc".
-			string text = fullUrl.Substring(fullUrl.LastIndexOf('\\') + 1);
-			if (text.Length == fullUrl.Length)
+			string fileName = fullUrl.Substring(fullUrl.LastIndexOf('\\') + 1);
+			if (fileName.Length == fullUrl.Length)
 			{
-				text = fullUrl.Substring(fullUrl.LastIndexOf('/') + 1);
+				fileName = fullUrl.Substring(fullUrl.LastIndexOf('/') + 1);
 			}
 			StringBuilder stringBuilder = new StringBuilder();
 			// Control characters below a space, such as tab or newline, become spaces, so
 			// "a\tb.txt" becomes "a b.txt".
-			for (int i = 0; i < text.Length; i++)
+			for (int i = 0; i < fileName.Length; i++)
 			{
-				if (text[i] < ' ')
+				if (fileName[i] < ' ')
 				{
 					stringBuilder.append(' ');
 				}
 				else
 				{
-					stringBuilder.append(text[i]);
+					stringBuilder.append(fileName[i]);
 				}
 			}
 			return stringBuilder.toString();

@@ -177,27 +177,27 @@ public class ProvisionedVisibleColumn : ProvisionedListItem
 
     public virtual String getServerType()
     {
-        String text = getValue(_serverType);
+        String serverType = getValue(_serverType);
         // Reading a missing server type also writes "SharePoint" back, so this getter changes
         // stored settings.
-        if(null == text)
+        if(null == serverType)
         {
             setServerType("SharePoint");
-            text = "SharePoint";
+            serverType = "SharePoint";
         }
-        return text;
+        return serverType;
     }
 
     public virtual String[] getServerNames()
     {
-        String text = getValue(_serverNames);
-        if(null == text)
+        String serverNames = getValue(_serverNames);
+        if(null == serverNames)
         {
             // Null means no server names were stored; an empty stored string splits into a single
             // empty element.
             return null;
         }
-        return global::java.lang.String.instancehelper_split(text, ";");
+        return global::java.lang.String.instancehelper_split(serverNames, ";");
     }
 
     public virtual void setServerNames(String[] value)

@@ -92,12 +92,12 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				// Only leaf directories are recorded, as paths relative to rootPath with
 				// rootPath's last segment in front. For example, rootPath "C:\a\docs" and path
 				// "C:\a\docs\x\y" give "docs\x\y".
-				string text = java.lang.String.instancehelper_substring(path, java.lang.String.instancehelper_length(rootPath));
-				text = JTextUtil.trim(text, "\\");
+				string relativePath = java.lang.String.instancehelper_substring(path, java.lang.String.instancehelper_length(rootPath));
+				relativePath = JTextUtil.trim(relativePath, "\\");
 				// The root itself is never added, because its relative text is empty.
-				if (JTextUtil.notEmpty(text))
+				if (JTextUtil.notEmpty(relativePath))
 				{
-					dirs.add(new java.lang.StringBuilder().append(java.lang.String.instancehelper_substring(rootPath, java.lang.String.instancehelper_lastIndexOf(rootPath, "\\") + 1)).append("\\").append(text).toString());
+					dirs.add(new java.lang.StringBuilder().append(java.lang.String.instancehelper_substring(rootPath, java.lang.String.instancehelper_lastIndexOf(rootPath, "\\") + 1)).append("\\").append(relativePath).toString());
 				}
 			}
 		}

@@ -205,7 +205,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 		/// </summary>
 		private DownloadData getDownloadData(string downloadUrl, string openDocUrl)
 		{
-			string text = downloadUrl;
+			string url = downloadUrl;
 			bool downloadLocally = true;
 			if (JTextUtil.notEmpty(openDocUrl))
 			{
@@ -224,7 +224,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 					{
 						BuiltinOpenDocumentHandler.Log.fine("IsUrlProtocolRegistered true");
 						downloadLocally = false;
-						text = openDocUrl;
+						url = openDocUrl;
 					}
 				}
 				catch (java.net.URISyntaxException ex)
@@ -232,7 +232,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 					BuiltinOpenDocumentHandler.Log.log(Level.SEVERE, "", ex);
 				}
 			}
-			return new DownloadData(text, downloadLocally);
+			return new DownloadData(url, downloadLocally);
 		}
 
 		/// <summary>
