@@ -51,41 +51,41 @@ namespace com.daltedor.sharepoint.sidebar.properties
         {
         }
 
-        private static string trimZeros(string num, string currensyDecimalSeparator)
+        private static string trimZeros(string number, string currensyDecimalSeparator)
         {
-            if (JTextUtil.IsNullOrEmpty(num))
+            if (JTextUtil.IsNullOrEmpty(number))
             {
-                return num;
+                return number;
             }
-            if (num.IndexOf(currensyDecimalSeparator, StringComparison.Ordinal) == -1)
+            if (number.IndexOf(currensyDecimalSeparator, StringComparison.Ordinal) == -1)
             {
-                return num;
+                return number;
             }
             string trailing = "";
-            while (JTextUtil.notEmpty(num) && !num.EndsWith(currensyDecimalSeparator, StringComparison.Ordinal))
+            while (JTextUtil.notEmpty(number) && !number.EndsWith(currensyDecimalSeparator, StringComparison.Ordinal))
             {
-                char last = num[num.Length - 1];
+                char last = number[number.Length - 1];
                 if (last >= 48 && last <= 57)
                 {
                     break;
                 }
                 trailing = last + trailing;
-                num = num.Substring(0, num.Length - 1);
+                number = number.Substring(0, number.Length - 1);
             }
-            if (num[num.Length - 1] != '0')
+            if (number[number.Length - 1] != '0')
             {
-                return num + trailing;
+                return number + trailing;
             }
             int i;
-            for (i = num.Length - 1; num[i] == '0'; i--)
+            for (i = number.Length - 1; number[i] == '0'; i--)
             {
             }
-            num = num.Substring(0, i + 1);
-            if (num.EndsWith(currensyDecimalSeparator, StringComparison.Ordinal))
+            number = number.Substring(0, i + 1);
+            if (number.EndsWith(currensyDecimalSeparator, StringComparison.Ordinal))
             {
-                num = num.Substring(0, num.Length - currensyDecimalSeparator.Length);
+                number = number.Substring(0, number.Length - currensyDecimalSeparator.Length);
             }
-            return num + trailing;
+            return number + trailing;
         }
 
         /// <summary>

@@ -117,7 +117,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 			}
 			else if (_updateTooltip)
 			{
-				global::java.lang.StringBuilder @string2 = new global::java.lang.StringBuilder("");
+				global::java.lang.StringBuilder wrapped = new global::java.lang.StringBuilder("");
 				for (;;)
 				{
 					int remaining = @string.Length;
@@ -129,10 +129,10 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 					// 120 chars gives lines of 55, 55 and 10. An empty string yields an empty
 					// tooltip.
 					int lineLength = Math.Min(55, remaining);
-					@string2.append(@string.Substring(0, lineLength)).append("\n");
+					wrapped.append(@string.Substring(0, lineLength)).append("\n");
 					@string = @string.Substring(lineLength);
 				}
-				base.setToolTipText(@string2.toString());
+				base.setToolTipText(wrapped.toString());
 			}
 		}
 
