@@ -142,73 +142,73 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				{
 					// Prefix for the per-site child values, e.g. "Sites\Docs\".
 					string keyPrefix = new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)siteKey)).append("\\").toString();
-					string value = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString());
+					string provIntegratedSecurityValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString());
 					// Child values use Boolean.valueOf, which is true only for "true" in any case.
 					// A property of "1" means true, but a child value of "1" means false.
-					if ((object)value != null)
+					if ((object)provIntegratedSecurityValue != null)
 					{
-						var provIntegratedSecurity = (global::java.lang.Boolean.valueOf(value).booleanValue() ? 1 : 0) != 0;
+						var provIntegratedSecurity = (global::java.lang.Boolean.valueOf(provIntegratedSecurityValue).booleanValue() ? 1 : 0) != 0;
 						iSiteConfiguration.setIntegratedSecurity(provIntegratedSecurity);
 						// IntegratedSecurity, Hidden and DefaultSocialServer are locked only when
 						// the value is true and the key is read-only, so a read-only false stays
 						// editable.
 						iSiteConfiguration.setReadOnlyProvisionedIntegratedSecurity(((provIntegratedSecurity && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString())) ? 1 : 0) != 0);
 					}
-					string value2 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString());
-					if ((object)value2 != null)
+					string provHiddenValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString());
+					if ((object)provHiddenValue != null)
 					{
-						var provHidden = (global::java.lang.Boolean.valueOf(value2).booleanValue() ? 1 : 0) != 0;
+						var provHidden = (global::java.lang.Boolean.valueOf(provHiddenValue).booleanValue() ? 1 : 0) != 0;
 						iSiteConfiguration.setHidden(provHidden);
 						iSiteConfiguration.setReadOnlyProvisionedHidden(((provHidden && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString())) ? 1 : 0) != 0);
 					}
-					string value3 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString());
-					if ((object)value3 != null)
+					string provSubSitesHiddenValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString());
+					if ((object)provSubSitesHiddenValue != null)
 					{
-						iSiteConfiguration.setSubSitesHidden(global::java.lang.Boolean.valueOf(value3).booleanValue());
+						iSiteConfiguration.setSubSitesHidden(global::java.lang.Boolean.valueOf(provSubSitesHiddenValue).booleanValue());
 						// SubSitesHidden, GlobalSearchSite, UseOWA, SupportsPreview and
 						// BrowserAuthentication are locked whenever their key is read-only,
 						// whatever the value.
 						iSiteConfiguration.setReadOnlyProvisionedSubSitesHidden(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString()));
 					}
-					string value4 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString());
+					string provDefaultSocialServerValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString());
 					Log.severe(new global::java.lang.StringBuilder("Reading provDefaultSocialServerValue from ").append(keyPrefix).append("DefaultSocialServer").toString());
-					if ((object)value4 != null)
+					if ((object)provDefaultSocialServerValue != null)
 					{
-						Log.severe(new global::java.lang.StringBuilder("Value is ").append(value4).toString());
-						var provDefaultSocialServer = (global::java.lang.Boolean.valueOf(value4).booleanValue() ? 1 : 0) != 0;
+						Log.severe(new global::java.lang.StringBuilder("Value is ").append(provDefaultSocialServerValue).toString());
+						var provDefaultSocialServer = (global::java.lang.Boolean.valueOf(provDefaultSocialServerValue).booleanValue() ? 1 : 0) != 0;
 						iSiteConfiguration.setDefaultSocialServer(provDefaultSocialServer);
 						var provDefaultSocialServerReadOnly = (_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString()) ? 1 : 0);
 						iSiteConfiguration.setReadOnlyProvisionedDefaultSocialServer(((provDefaultSocialServer && provDefaultSocialServerReadOnly != 0) ? 1 : 0) != 0);
 					}
-					string value5 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString());
-					if ((object)value5 != null)
+					string provGlobalSearchSiteValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString());
+					if ((object)provGlobalSearchSiteValue != null)
 					{
-						iSiteConfiguration.setDefaultSearchSite(global::java.lang.Boolean.valueOf(value5).booleanValue());
+						iSiteConfiguration.setDefaultSearchSite(global::java.lang.Boolean.valueOf(provGlobalSearchSiteValue).booleanValue());
 						iSiteConfiguration.setReadOnlyProvisionedDefaultSearchSite(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString()));
 					}
-					string value6 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString());
-					if ((object)value6 != null)
+					string provUseOwaValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString());
+					if ((object)provUseOwaValue != null)
 					{
-						iSiteConfiguration.setOpenInWebApps(global::java.lang.Boolean.valueOf(value6).booleanValue());
+						iSiteConfiguration.setOpenInWebApps(global::java.lang.Boolean.valueOf(provUseOwaValue).booleanValue());
 						iSiteConfiguration.setReadOnlyProvisionedOpenInWebApps(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString()));
 					}
-					string value7 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString());
-					if ((object)value7 != null)
+					string provSupportsPreviewValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString());
+					if ((object)provSupportsPreviewValue != null)
 					{
-						iSiteConfiguration.setSupportsPreview(global::java.lang.Boolean.valueOf(value7).booleanValue());
+						iSiteConfiguration.setSupportsPreview(global::java.lang.Boolean.valueOf(provSupportsPreviewValue).booleanValue());
 						iSiteConfiguration.setReadOnlyProvisionedSupportsPreview(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString()));
 					}
-					string value8 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString());
-					if ((object)value8 != null)
+					string provBrowserAuthenticationValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString());
+					if ((object)provBrowserAuthenticationValue != null)
 					{
-						iSiteConfiguration.setBrowserAuthentication(global::java.lang.Boolean.valueOf(value8).booleanValue());
+						iSiteConfiguration.setBrowserAuthentication(global::java.lang.Boolean.valueOf(provBrowserAuthenticationValue).booleanValue());
 						iSiteConfiguration.setReadOnlyProvisionedBrowserAuthentication(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString()));
 					}
-					string value9 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SavePassword").toString());
-					if ((object)value9 != null)
+					string provSavePasswordValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SavePassword").toString());
+					if ((object)provSavePasswordValue != null)
 					{
 						// SavePassword can be preset but is never locked.
-						iSiteConfiguration.setSavePassword(global::java.lang.Boolean.valueOf(value9).booleanValue());
+						iSiteConfiguration.setSavePassword(global::java.lang.Boolean.valueOf(provSavePasswordValue).booleanValue());
 					}
 					string defaultApplicationPage = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultApplicationPage").toString());
 					// Falls back to the top-level "DefaultApplicationPage" value. The lock is
@@ -228,10 +228,10 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 					// "Sites\name\IntegratedSecurity\ClientCertificateId".
 					if (iSiteConfiguration.isIntegratedSecurity())
 					{
-						string value10 = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString());
-						if ((object)value10 != null)
+						string provClientCertificateIdValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString());
+						if ((object)provClientCertificateIdValue != null)
 						{
-							iSiteConfiguration.setClientCertificateId(value10);
+							iSiteConfiguration.setClientCertificateId(provClientCertificateIdValue);
 							iSiteConfiguration.setReadOnlyProvisionedClientCertificateId(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString()));
 						}
 					}
