@@ -762,10 +762,9 @@ namespace com.daltedor.sharepoint.sidebar.services
 					{
 			localPath.fileName
 					});
-					string local1 = message;
-					string local2 = localPath.fileName;
+					string fileName = localPath.fileName;
 					JContentLibraryUtils.closeInputStream((ContentInputStream)progressiveInputStream);
-					throw new UploadOperationFailedException(local1, local2);
+					throw new UploadOperationFailedException(message, fileName);
 				}
 				return (ContentInputStream)progressiveInputStream;
 			}
@@ -780,13 +779,13 @@ namespace com.daltedor.sharepoint.sidebar.services
 			catch (ContentIOException ex)
 			{
 				ContentIOException ioException = ex;
-				string local1 = JTextUtil.format(SideBarMessages.UploadIOError, new object[1]
+				string message = JTextUtil.format(SideBarMessages.UploadIOError, new object[1]
 				{
 			localPath.fileName
 				});
 				string fileName = localPath.fileName;
 				ContentIOException cause = ioException;
-				throw new UploadOperationFailedException(local1, fileName, cause);
+				throw new UploadOperationFailedException(message, fileName, cause);
 			}
 			catch (DnDFileProviderException ex)
 			{

@@ -159,12 +159,8 @@ public class ProvisionedVisibleColumn : ProvisionedListItem
 
     public virtual void setResizable(bool value)
     {
-        int @int = value ? 1 : 0;
-        ProvisionedVisibleColumn provisionedVisibleColumn = this;
-        String path = _constWidth;
         // Inverts the flag before storing, so setResizable(true) writes "false" to ConstWidth.
-        int num = (@int != 0 ? 0 : 1);
-        provisionedVisibleColumn.setValue(path, global::java.lang.Boolean.toString(num != 0));
+        setValue(_constWidth, global::java.lang.Boolean.toString(!value));
     }
 
     public virtual void setColumnName(String value)
