@@ -74,7 +74,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 					ITab tab = (ITab)iterator.next();
 					// A tab matches on either its name or its id; the first match in list order is
 					// returned.
-					if (!String.instancehelper_equals(tab.getTabName(), (object)tabName) && !String.instancehelper_equals(tab.getTabId(), (object)tabName))
+					if (!String.instancehelper_equals(tab.getTabName(), tabName) && !String.instancehelper_equals(tab.getTabId(), tabName))
 					{
 						continue;
 					}
@@ -87,7 +87,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 				while (iterator2.hasNext())
 				{
 					ITab tab2 = (ITab)iterator2.next();
-					if (!String.instancehelper_equals(tab2.getTabName(), (object)tabName) && !String.instancehelper_equals(tab2.getTabId(), (object)tabName))
+					if (!String.instancehelper_equals(tab2.getTabName(), tabName) && !String.instancehelper_equals(tab2.getTabId(), tabName))
 					{
 						continue;
 					}
@@ -334,7 +334,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			}
 			// The full label is kept only if no word was dropped and it fits with 2 pixels to
 			// spare.
-			if (gc.textExtent(label).x + 2 <= width && String.instancehelper_equals(label, (object)s))
+			if (gc.textExtent(label).x + 2 <= width && String.instancehelper_equals(label, s))
 			{
 				return label;
 			}

@@ -32,7 +32,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 
 		public override void command(string commandName, string[] commandArg)
 		{
-			if (String.instancehelper_equals("YammerNetworks", (object)commandName))
+			if (String.instancehelper_equals("YammerNetworks", commandName))
 			{
 				ArrayList arrayList = parseCommandArg(commandArg[0], ((java.lang.Enum)FabricImages.YammerLogo).toString());
 				Collections.sort(arrayList, new SelectOptionComparator(this));
@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 				// reflects the new options.
 				setupNavigationToolbar();
 			}
-			else if (String.instancehelper_equals("YammerGroups", (object)commandName))
+			else if (String.instancehelper_equals("YammerGroups", commandName))
 			{
 				ArrayList arrayList = parseCommandArg(commandArg[0], ((java.lang.Enum)FabricImages.PostUpdate).toString());
 				Collections.sort(arrayList, new SelectOptionComparator(this));
@@ -226,7 +226,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 				for (int i = 0; i < _availableNetworks.Length; i++)
 				{
 					SelectOption selectOption = _availableNetworks[i];
-					if (String.instancehelper_equals(selectOption.getValue(), (object)network))
+					if (String.instancehelper_equals(selectOption.getValue(), network))
 					{
 						return selectOption.getToken();
 					}
@@ -262,7 +262,7 @@ namespace com.daltedor.sharepoint.sidebar.yammer
 						while (iterator.hasNext())
 						{
 							SelectOption selectOption = (SelectOption)iterator.next();
-							if (String.instancehelper_equals(selectOption.getValue(), (object)defaultValue))
+							if (String.instancehelper_equals(selectOption.getValue(), defaultValue))
 							{
 								// Only the first matching option is marked default.
 								selectOption.setDefault(true);

@@ -552,7 +552,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 					string userId = PredefinedUserProperties.getUserId(idxup);
 					// Writes a status only when the persisted text is missing or differs; a status
 					// that is only newer in date but has the same text is not rewritten.
-					if (oldstats == null || (oldstats != null && !JString.instancehelper_equals(oldstats.getStatus(), (object) status)))
+					if (oldstats == null || (oldstats != null && !JString.instancehelper_equals(oldstats.getStatus(), status)))
 					{
 						var newStatus = new PersistedColleagueStatus(userId, idxAccountName, status,
 							(object) updatedStatus.getCreationTime());
