@@ -106,7 +106,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			global::System.String place = term.getPlace();
 			// With withPath and a non-empty place, the result is "label [place]". Otherwise it is
 			// the label, with synonyms if any were added.
-			return new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object) label)).append(withPath && global::com.daltedor.common.JTextUtil.notEmpty(place) ? new global::java.lang.StringBuilder(" [").append(place).append("]").toString() : "").toString();
+			return new global::java.lang.StringBuilder(global::java.lang.String.valueOf(label)).append(withPath && global::com.daltedor.common.JTextUtil.notEmpty(place) ? new global::java.lang.StringBuilder(" [").append(place).append("]").toString() : "").toString();
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -129,7 +129,7 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				{
 					// Falls back to the child value "ServerType", whose capitalisation differs
 					// from the "serverType" property.
-					serverType = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)siteKey)).append("\\ServerType").toString());
+					serverType = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(siteKey)).append("\\ServerType").toString());
 				}
 				global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration iSiteConfiguration = global::com.daltedor.sharepoint.sidebar.extensions.SiteConfiguration.createProvisionedSiteConfiguration(siteName, url, subSitesHidden != 0, defaultSocialServer != 0, globalSearchSite != 0, useOwa != 0, supportsPreview, authenticationType, global::java.lang.Boolean.valueOf(force != 0), null, serverType, null, false, this, clientCertificateId, global::com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration.Source.Provisioned);
 				// An unknown server type drops the site after any deletion above has already
@@ -141,8 +141,8 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 				else
 				{
 					// Prefix for the per-site child values, e.g. "Sites\Docs\".
-					string keyPrefix = new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)siteKey)).append("\\").toString();
-					string provIntegratedSecurityValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString());
+					string keyPrefix = new global::java.lang.StringBuilder(global::java.lang.String.valueOf(siteKey)).append("\\").toString();
+					string provIntegratedSecurityValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("IntegratedSecurity").toString());
 					// Child values use Boolean.valueOf, which is true only for "true" in any case.
 					// A property of "1" means true, but a child value of "1" means false.
 					if ((object)provIntegratedSecurityValue != null)
@@ -152,65 +152,65 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 						// IntegratedSecurity, Hidden and DefaultSocialServer are locked only when
 						// the value is true and the key is read-only, so a read-only false stays
 						// editable.
-						iSiteConfiguration.setReadOnlyProvisionedIntegratedSecurity(((provIntegratedSecurity && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").toString())) ? 1 : 0) != 0);
+						iSiteConfiguration.setReadOnlyProvisionedIntegratedSecurity(((provIntegratedSecurity && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("IntegratedSecurity").toString())) ? 1 : 0) != 0);
 					}
-					string provHiddenValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString());
+					string provHiddenValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("Hidden").toString());
 					if ((object)provHiddenValue != null)
 					{
 						var provHidden = (global::java.lang.Boolean.valueOf(provHiddenValue).booleanValue() ? 1 : 0) != 0;
 						iSiteConfiguration.setHidden(provHidden);
-						iSiteConfiguration.setReadOnlyProvisionedHidden(((provHidden && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("Hidden").toString())) ? 1 : 0) != 0);
+						iSiteConfiguration.setReadOnlyProvisionedHidden(((provHidden && _settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("Hidden").toString())) ? 1 : 0) != 0);
 					}
-					string provSubSitesHiddenValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString());
+					string provSubSitesHiddenValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("SubSitesHidden").toString());
 					if ((object)provSubSitesHiddenValue != null)
 					{
 						iSiteConfiguration.setSubSitesHidden(global::java.lang.Boolean.valueOf(provSubSitesHiddenValue).booleanValue());
 						// SubSitesHidden, GlobalSearchSite, UseOWA, SupportsPreview and
 						// BrowserAuthentication are locked whenever their key is read-only,
 						// whatever the value.
-						iSiteConfiguration.setReadOnlyProvisionedSubSitesHidden(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SubSitesHidden").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedSubSitesHidden(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("SubSitesHidden").toString()));
 					}
-					string provDefaultSocialServerValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString());
+					string provDefaultSocialServerValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("DefaultSocialServer").toString());
 					Log.severe(new global::java.lang.StringBuilder("Reading provDefaultSocialServerValue from ").append(keyPrefix).append("DefaultSocialServer").toString());
 					if ((object)provDefaultSocialServerValue != null)
 					{
 						Log.severe(new global::java.lang.StringBuilder("Value is ").append(provDefaultSocialServerValue).toString());
 						var provDefaultSocialServer = (global::java.lang.Boolean.valueOf(provDefaultSocialServerValue).booleanValue() ? 1 : 0) != 0;
 						iSiteConfiguration.setDefaultSocialServer(provDefaultSocialServer);
-						var provDefaultSocialServerReadOnly = (_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultSocialServer").toString()) ? 1 : 0);
+						var provDefaultSocialServerReadOnly = (_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("DefaultSocialServer").toString()) ? 1 : 0);
 						iSiteConfiguration.setReadOnlyProvisionedDefaultSocialServer(((provDefaultSocialServer && provDefaultSocialServerReadOnly != 0) ? 1 : 0) != 0);
 					}
-					string provGlobalSearchSiteValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString());
+					string provGlobalSearchSiteValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("GlobalSearchSite").toString());
 					if ((object)provGlobalSearchSiteValue != null)
 					{
 						iSiteConfiguration.setDefaultSearchSite(global::java.lang.Boolean.valueOf(provGlobalSearchSiteValue).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedDefaultSearchSite(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("GlobalSearchSite").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedDefaultSearchSite(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("GlobalSearchSite").toString()));
 					}
-					string provUseOwaValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString());
+					string provUseOwaValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("UseOWA").toString());
 					if ((object)provUseOwaValue != null)
 					{
 						iSiteConfiguration.setOpenInWebApps(global::java.lang.Boolean.valueOf(provUseOwaValue).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedOpenInWebApps(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("UseOWA").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedOpenInWebApps(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("UseOWA").toString()));
 					}
-					string provSupportsPreviewValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString());
+					string provSupportsPreviewValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("SupportsPreview").toString());
 					if ((object)provSupportsPreviewValue != null)
 					{
 						iSiteConfiguration.setSupportsPreview(global::java.lang.Boolean.valueOf(provSupportsPreviewValue).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedSupportsPreview(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SupportsPreview").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedSupportsPreview(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("SupportsPreview").toString()));
 					}
-					string provBrowserAuthenticationValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString());
+					string provBrowserAuthenticationValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("BrowserAuthentication").toString());
 					if ((object)provBrowserAuthenticationValue != null)
 					{
 						iSiteConfiguration.setBrowserAuthentication(global::java.lang.Boolean.valueOf(provBrowserAuthenticationValue).booleanValue());
-						iSiteConfiguration.setReadOnlyProvisionedBrowserAuthentication(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("BrowserAuthentication").toString()));
+						iSiteConfiguration.setReadOnlyProvisionedBrowserAuthentication(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("BrowserAuthentication").toString()));
 					}
-					string provSavePasswordValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("SavePassword").toString());
+					string provSavePasswordValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("SavePassword").toString());
 					if ((object)provSavePasswordValue != null)
 					{
 						// SavePassword can be preset but is never locked.
 						iSiteConfiguration.setSavePassword(global::java.lang.Boolean.valueOf(provSavePasswordValue).booleanValue());
 					}
-					string defaultApplicationPage = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultApplicationPage").toString());
+					string defaultApplicationPage = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("DefaultApplicationPage").toString());
 					// Falls back to the top-level "DefaultApplicationPage" value. The lock is
 					// still checked only on the per-site key, so a fallback page is locked only if
 					// that per-site key is read-only.
@@ -221,18 +221,18 @@ namespace com.daltedor.sharepoint.sidebar.provisioning
 					if ((object)defaultApplicationPage != null)
 					{
 						iSiteConfiguration.setDefaultApplicationPage(defaultApplicationPage);
-						iSiteConfiguration.setReadOnlyDefaultApplicationPage(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("DefaultApplicationPage").toString()));
+						iSiteConfiguration.setReadOnlyDefaultApplicationPage(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("DefaultApplicationPage").toString()));
 					}
 					// Checked after the IntegratedSecurity override, so the certificate follows
 					// the final sign-in state. Its path is
 					// "Sites\name\IntegratedSecurity\ClientCertificateId".
 					if (iSiteConfiguration.isIntegratedSecurity())
 					{
-						string provClientCertificateIdValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString());
+						string provClientCertificateIdValue = _settings.getValue(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString());
 						if ((object)provClientCertificateIdValue != null)
 						{
 							iSiteConfiguration.setClientCertificateId(provClientCertificateIdValue);
-							iSiteConfiguration.setReadOnlyProvisionedClientCertificateId(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString()));
+							iSiteConfiguration.setReadOnlyProvisionedClientCertificateId(_settings.isReadOnly(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(keyPrefix)).append("IntegratedSecurity").append("\\").append("ClientCertificateId").toString()));
 						}
 					}
 					((global::java.util.List)arrayList).add(iSiteConfiguration);

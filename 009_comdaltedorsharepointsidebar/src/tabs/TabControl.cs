@@ -326,7 +326,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			string label = words[0];
 			for (int i = 1; i < words.Length; i++)
 			{
-				label = new StringBuilder(String.valueOf((object)label)).append(" ").append(words[i]).toString();
+				label = new StringBuilder(String.valueOf(label)).append(" ").append(words[i]).toString();
 				if (gc.textExtent(label).x > width)
 				{
 					break;
