@@ -60,16 +60,16 @@ namespace com.daltedor.sharepoint.sidebar.services
 				return global::Obvaro.SDK.UploadAction.Continue;
 			}
 			global::com.daltedor.contentlibrary.Folder folder = null;
-			global::com.daltedor.sharepoint.sidebar.plugins.UploadFileData item2 = null;
-			item2 = (global::com.daltedor.sharepoint.sidebar.plugins.UploadFileData)item;
-			folder = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2);
-			global::com.daltedor.contentlibrary.Folder folder2 = null;
+			global::com.daltedor.sharepoint.sidebar.plugins.UploadFileData fileData = null;
+			fileData = (global::com.daltedor.sharepoint.sidebar.plugins.UploadFileData)item;
+			folder = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData);
+			global::com.daltedor.contentlibrary.Folder subFolder = null;
 			string dragFolderName = null;
 			try
 			{
 				// A provider failure leaves dragFolderName null, so the item goes to the original
 				// destination unchanged.
-				dragFolderName = item2.getFileProvider(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary()).getDragFolderName();
+				dragFolderName = fileData.getFileProvider(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getLibrary()).getDragFolderName();
 			}
 			catch (global::com.daltedor.sharepoint.sidebar.plugins.FileProviderFailedException)
 			{
@@ -85,42 +85,42 @@ namespace com.daltedor.sharepoint.sidebar.services
 			for (int i = 0; i < strArray.Length; i++)
 			{
 				string legalName = strArray[i];
-				legalName = global::java.lang.String.instancehelper_trim(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary().createLegalFolderName(legalName));
+				legalName = global::java.lang.String.instancehelper_trim(global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getLibrary().createLegalFolderName(legalName));
 				// The cache key keeps the unadjusted segment, while lookup and creation use the
 				// legalized name. Two raw names that legalize alike get separate keys but reach
 				// the same folder.
-				string rawPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getPath() + "/" + strArray[i];
-				string legalPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getPath() + "/" + legalName;
-				folder2 = (global::com.daltedor.contentlibrary.Folder)this._folders.get(rawPath);
-				if (folder2 != null)
+				string rawPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getPath() + "/" + strArray[i];
+				string legalPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getPath() + "/" + legalName;
+				subFolder = (global::com.daltedor.contentlibrary.Folder)this._folders.get(rawPath);
+				if (subFolder != null)
 				{
 					// Each resolved level becomes the destination, so the next segment is resolved
 					// beneath it.
-					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder2);
+					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(fileData, subFolder);
 					continue;
 				}
-				global::com.daltedor.contentlibrary.ContentLibrary library = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2).getLibrary();
-				folder2 = library.getFolder(legalPath);
-				if (folder2 != null)
+				global::com.daltedor.contentlibrary.ContentLibrary library = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getLibrary();
+				subFolder = library.getFolder(legalPath);
+				if (subFolder != null)
 				{
-					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder2);
-					this._folders.put(rawPath, folder2);
+					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(fileData, subFolder);
+					this._folders.put(rawPath, subFolder);
 					continue;
 				}
 				try
 				{
-					global::com.daltedor.contentlibrary.Folder folder3 = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(item2);
+					global::com.daltedor.contentlibrary.Folder parentFolder = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData);
 					global::com.daltedor.contentlibrary.ContentType contentType = null;
 					// Prefer the parent's content type. Otherwise take the default folder content
 					// type, or the first folder one when none is default; it stays null if the
 					// library lists no folder type.
-					if (folder3.getMetadata() != null)
+					if (parentFolder.getMetadata() != null)
 					{
-						contentType = folder3.getMetadata().getContentType();
+						contentType = parentFolder.getMetadata().getContentType();
 					}
 					else
 					{
-						global::com.daltedor.contentlibrary.ContentType[] contentTypes = folder3.getLibrary().getContentTypes(null);
+						global::com.daltedor.contentlibrary.ContentType[] contentTypes = parentFolder.getLibrary().getContentTypes(null);
 						int count = contentTypes.Length;
 						int i2;
 						global::com.daltedor.contentlibrary.ContentType contentType2;
@@ -141,17 +141,17 @@ namespace com.daltedor.sharepoint.sidebar.services
 							}
 						}
 					}
-					folder2 = folder3.createFolder(legalName, contentType, null);
-					if (folder2 != null)
+					subFolder = parentFolder.createFolder(legalName, contentType, null);
+					if (subFolder != null)
 					{
-						global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder2);
-						this._folders.put(rawPath, folder2);
+						global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(fileData, subFolder);
+						this._folders.put(rawPath, subFolder);
 						continue;
 					}
 					CreateFoldersChain.Log.log(global::java.util.logging.Level.SEVERE, new global::java.lang.StringBuilder().append("Folder ").append(legalPath).append(" was not created!").toString());
 					// Put back the original destination so the cancelled item does not point into
 					// a partly built path.
-					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(item2, folder);
+					global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.setDestinationFolder(fileData, folder);
 					return global::Obvaro.SDK.UploadAction.Cancel;
 				}
 				catch (global::System.Exception exception)

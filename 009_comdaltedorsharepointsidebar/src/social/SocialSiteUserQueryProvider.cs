@@ -302,8 +302,8 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[LineNumberTable(new byte[] { 159, 117, 98, 110, 110, 113, 112, 113, 111, 239, 60, 236, 70, 116, 148, 110, 118, 159, 1, 158, 110, 122, 41, 138 })]
 			public virtual void runQuery(UserProfile2[] profiles, QueryOperator @operator)
 			{
-				global::java.util.ArrayList arrayList = new global::java.util.ArrayList(profiles.Length);
-				global::java.util.ArrayList arrayList2 = new global::java.util.ArrayList(profiles.Length);
+				global::java.util.ArrayList accountNameList = new global::java.util.ArrayList(profiles.Length);
+				global::java.util.ArrayList emailList = new global::java.util.ArrayList(profiles.Length);
 				UserProfile2[] array2;
 				UserProfile2[] array = (array2 = profiles);
 				int count = array.Length;
@@ -312,26 +312,26 @@ namespace com.daltedor.sharepoint.sidebar.social
 					UserProfile2 userProfile = array2[i];
 					if (UserProfileHelper.fromSite(site, userProfile))
 					{
-						arrayList.add(userProfile.getAccountName());
+						accountNameList.add(userProfile.getAccountName());
 					}
 					else if (!JTextUtil.IsNullOrEmpty(userProfile.getEMail()))
 					{
-						arrayList2.add(userProfile.getEMail());
+						emailList.add(userProfile.getEMail());
 					}
 				}
-				string[] array3 = (string[])(object)arrayList.toArray(new string[0]);
-				string[] array4 = (string[])(object)arrayList2.toArray(new string[0]);
+				string[] accountNames = (string[])(object)accountNameList.toArray(new string[0]);
+				string[] emails = (string[])(object)emailList.toArray(new string[0]);
 				global::java.util.Collection collection;
 				// Full always takes the full path. Status takes it only when refreshing; every
 				// other case uses the lighter search resolve. For example, Status with refresh
 				// false goes to searchResolve.
 				if (level == UserProfilesCache.ProfileResolveLevel.Full || (level == UserProfilesCache.ProfileResolveLevel.Status && refresh))
 				{
-					collection = cache.fullResolve(array3, array4, level, refresh);
+					collection = cache.fullResolve(accountNames, emails, level, refresh);
 				}
 				else
 				{
-					collection = cache.searchResolve(array3, array4, level, refresh);
+					collection = cache.searchResolve(accountNames, emails, level, refresh);
 				}
 				// The operator gets whatever the cache returns, which may differ in count and
 				// order from the input profiles.
