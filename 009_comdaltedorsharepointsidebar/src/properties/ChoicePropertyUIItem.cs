@@ -63,23 +63,23 @@ namespace com.daltedor.sharepoint.sidebar.properties
                 JColl.sort(filteredVals);
             }
             Set allowedContentTypeNames = getAllowedContentTypeNames(_owner);
-            Iterator iterator2 = filteredVals.iterator();
-            while (iterator2.hasNext())
+            Iterator filterIterator = filteredVals.iterator();
+            while (filterIterator.hasNext())
             {
-                object current2 = iterator2.next();
-                if (current2 != null)
+                object choice = filterIterator.next();
+                if (choice != null)
                 {
                     // The current value is always kept even if the folder does not allow it, so
                     // the existing choice stays selectable.
-                    if (JTextUtil.notEquals(curChoiceVal, current2) && !allowedContentTypeNames.contains(current2))
+                    if (JTextUtil.notEquals(curChoiceVal, choice) && !allowedContentTypeNames.contains(choice))
                     {
-                        iterator2.remove();
+                        filterIterator.remove();
                     }
                     else if (index < filteredVals.size())
                     {
                         // For example with [A, B, C] sorted and B removed, shown 0 maps to A's
                         // original 0 and shown 1 maps to C's original 2.
-                        _mapUiIndexesToRealIndexes.put(java.lang.Integer.valueOf(index), (java.lang.Integer)hashMap.get(current2));
+                        _mapUiIndexesToRealIndexes.put(java.lang.Integer.valueOf(index), (java.lang.Integer)hashMap.get(choice));
                         index++;
                     }
                 }

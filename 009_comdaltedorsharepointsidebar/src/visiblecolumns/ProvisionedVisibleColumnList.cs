@@ -90,57 +90,57 @@ namespace com.daltedor.sharepoint.sidebar.visiblecolumns
 		[Signature("()Ljava/util/List<Lcom/daltedor/sharepoint/sidebar/visiblecolumns/ProvisionedVisibleColumn;>;")]
 		private List getProvisionedVisibleColumns()
 		{
-			ArrayList arrayList = new ArrayList();
-			ArrayList arrayList2 = new ArrayList();
-			ArrayList arrayList3 = new ArrayList();
+			ArrayList columns = new ArrayList();
+			ArrayList customColumns = new ArrayList();
+			ArrayList builtinColumns = new ArrayList();
 			IProvisionedListIterator iterator = base.getIterator();
 			while (iterator.moveNext())
 			{
 				// Items keep their stored order in the result; only custom duplicates are dropped
 				// below.
 				ProvisionedVisibleColumn provisionedVisibleColumn = (ProvisionedVisibleColumn)(object)iterator.getCurrent();
-				arrayList.add(provisionedVisibleColumn);
+				columns.add(provisionedVisibleColumn);
 				if (provisionedVisibleColumn.isCustom())
 				{
-					arrayList2.add(provisionedVisibleColumn);
+					customColumns.add(provisionedVisibleColumn);
 				}
 				else
 				{
-					arrayList3.add(provisionedVisibleColumn);
+					builtinColumns.add(provisionedVisibleColumn);
 				}
 			}
-			java.util.Iterator enumerator = arrayList2.iterator();
-			while (((java.util.Iterator)enumerator).hasNext())
+			java.util.Iterator customIterator = customColumns.iterator();
+			while (((java.util.Iterator)customIterator).hasNext())
 			{
-				ProvisionedVisibleColumn provisionedVisibleColumn2 = (ProvisionedVisibleColumn)((java.util.Iterator)enumerator).next();
-				java.util.Iterator enumerator2 = arrayList3.iterator();
-				while (((java.util.Iterator)enumerator2).hasNext())
+				ProvisionedVisibleColumn customColumn = (ProvisionedVisibleColumn)((java.util.Iterator)customIterator).next();
+				java.util.Iterator builtinIterator = builtinColumns.iterator();
+				while (((java.util.Iterator)builtinIterator).hasNext())
 				{
-					ProvisionedVisibleColumn provisionedVisibleColumn3 = (ProvisionedVisibleColumn)((java.util.Iterator)enumerator2).next();
+					ProvisionedVisibleColumn builtinColumn = (ProvisionedVisibleColumn)((java.util.Iterator)builtinIterator).next();
 					// A custom column named like a built-in one (case-insensitive) is merged into
 					// the first such built-in and removed from the result. A read-only custom
 					// makes the built-in read-only; otherwise the built-in is shown unless it
 					// already has an override.
-					if (java.lang.String.instancehelper_equalsIgnoreCase(provisionedVisibleColumn2.getDisplayName(), provisionedVisibleColumn3.getDisplayName()))
+					if (java.lang.String.instancehelper_equalsIgnoreCase(customColumn.getDisplayName(), builtinColumn.getDisplayName()))
 					{
-						if (provisionedVisibleColumn2.isReadOnly())
+						if (customColumn.isReadOnly())
 						{
-							provisionedVisibleColumn3.setReadOnly();
+							builtinColumn.setReadOnly();
 						}
 						else
 						{
-							if ((object)provisionedVisibleColumn3.getOverrideVisible() == null)
+							if ((object)builtinColumn.getOverrideVisible() == null)
 							{
-								provisionedVisibleColumn3.setVisible(true);
-								provisionedVisibleColumn3.setOverrideVisible();
+								builtinColumn.setVisible(true);
+								builtinColumn.setOverrideVisible();
 							}
 						}
-						arrayList.remove(provisionedVisibleColumn2);
+						columns.remove(customColumn);
 						break;
 					}
 				}
 			}
-			return arrayList;
+			return columns;
 		}
 		
 		[LineNumberTable(new byte[] { 159, 115, 162, 113, 127, 6, 105, 162, 105, 130, 127, 6, 232, 54, 236, 76 }), MethodImpl(MethodImplOptions.NoInlining)]
