@@ -195,7 +195,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
                 // The theme background is registered under the progress dark-colour key before the
                 // item picks its colour mode.
                 JFaceResources.getColorRegistry()
-                    .put("org.eclipse.ui.internal.progress.PROGRESS_DARK_COLOR", ((Color)bg).getRGB());
+                    .put("org.eclipse.ui.internal.progress.PROGRESS_DARK_COLOR", bg.getRGB());
                 ((ProgressInfoItem)ctl).setColor(JUIUtil.IsDarkMode() ? 0 : 1);
             }
 

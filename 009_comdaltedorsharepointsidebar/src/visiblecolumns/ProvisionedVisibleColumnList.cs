@@ -110,13 +110,13 @@ namespace com.daltedor.sharepoint.sidebar.visiblecolumns
 				}
 			}
 			java.util.Iterator customIterator = customColumns.iterator();
-			while (((java.util.Iterator)customIterator).hasNext())
+			while (customIterator.hasNext())
 			{
-				ProvisionedVisibleColumn customColumn = (ProvisionedVisibleColumn)((java.util.Iterator)customIterator).next();
+				ProvisionedVisibleColumn customColumn = (ProvisionedVisibleColumn)customIterator.next();
 				java.util.Iterator builtinIterator = builtinColumns.iterator();
-				while (((java.util.Iterator)builtinIterator).hasNext())
+				while (builtinIterator.hasNext())
 				{
-					ProvisionedVisibleColumn builtinColumn = (ProvisionedVisibleColumn)((java.util.Iterator)builtinIterator).next();
+					ProvisionedVisibleColumn builtinColumn = (ProvisionedVisibleColumn)builtinIterator.next();
 					// A custom column named like a built-in one (case-insensitive) is merged into
 					// the first such built-in and removed from the result. A read-only custom
 					// makes the built-in read-only; otherwise the built-in is shown unless it
@@ -235,9 +235,9 @@ namespace com.daltedor.sharepoint.sidebar.visiblecolumns
 				java.util.List provisionedVisibleColumns = this.getProvisionedVisibleColumns();
 				java.util.ArrayList arrayList = new java.util.ArrayList(provisionedVisibleColumns.size());
 				java.util.Iterator enumerator = provisionedVisibleColumns.iterator();
-				while (((java.util.Iterator)enumerator).hasNext())
+				while (enumerator.hasNext())
 				{
-					ProvisionedVisibleColumn provisionedVisibleColumn = (ProvisionedVisibleColumn)((java.util.Iterator)enumerator).next();
+					ProvisionedVisibleColumn provisionedVisibleColumn = (ProvisionedVisibleColumn)enumerator.next();
 					// Columns whose server type has no site-connection factory are left out of the
 					// result.
 					if (ContentSiteConnection.getFactory(provisionedVisibleColumn.getServerType()) != null)
