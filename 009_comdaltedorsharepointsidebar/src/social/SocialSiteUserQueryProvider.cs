@@ -42,8 +42,6 @@ namespace com.daltedor.sharepoint.sidebar.social
 		[LineNumberTable(new byte[] { 159, 119, 97, 67, 104, 113, 170, 104 })]
 		public virtual UserProfileQuery createProfileResolver(UserProfilesCache.ProfileResolveLevel level, bool refresh)
 		{
-			// The refresh flag is kept as 0 or 1 and read back with a bit mask; only the low bit
-			// matters, so this is the same as passing refresh straight through.
 			// Only this factory passes refresh to the cache lookup; the search and colleagues
 			// factories ask for the cache without it.
 			UserProfilesCache socialServerCache = UserProfileHelper.getSocialServerCache(refresh);
