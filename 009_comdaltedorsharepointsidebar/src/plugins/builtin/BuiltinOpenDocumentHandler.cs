@@ -212,15 +212,15 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 				try
 				{
 					BuiltinOpenDocumentHandler.Log.fine("openDocUrl=" + openDocUrl);
-					java.net.URI uRI = new java.net.URI(openDocUrl);
-					string preference = Preferences.getString("dontUseProtocolHandler_" + uRI.getScheme());
+					java.net.URI uri = new java.net.URI(openDocUrl);
+					string preference = Preferences.getString("dontUseProtocolHandler_" + uri.getScheme());
 					bool useProtocolHandler = true;
 					if (JTextUtil.notEmpty(preference))
 					{
 						useProtocolHandler = !java.lang.Boolean.parseBoolean(preference);
 					}
 					BuiltinOpenDocumentHandler.Log.fine("bUseProtolHandler=" + (useProtocolHandler ? "true" : "false"));
-					if (useProtocolHandler && JRegUtil.IsUrlProtocolRegistered(uRI.getScheme()))
+					if (useProtocolHandler && JRegUtil.IsUrlProtocolRegistered(uri.getScheme()))
 					{
 						BuiltinOpenDocumentHandler.Log.fine("IsUrlProtocolRegistered true");
 						downloadLocally = false;
