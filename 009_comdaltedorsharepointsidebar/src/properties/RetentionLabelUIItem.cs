@@ -150,7 +150,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			_labels = JColl.collect((object[]) _owner.getItem().getSite().GetComplianceLabels());
 			// The entry at index 0 is added ahead of the site's labels, so list indices are
 			// shifted by one against the site's array, and a null selection maps to it.
-			_labels.add(0, (object) SetLabelOperation.EmptyRetentionLabel);
+			_labels.add(0, SetLabelOperation.EmptyRetentionLabel);
 		}
 
 		internal static ILabel getModifiedValue(RetentionLabelUIItem uiItem)

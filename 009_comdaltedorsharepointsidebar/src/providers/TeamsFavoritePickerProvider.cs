@@ -152,7 +152,7 @@ namespace com.daltedor.sharepoint.sidebar.providers
         {
             // The title embeds the friendly name of the social server configured for the current
             // user.
-            return JTextUtil.format(SideBarMessages.DiscoverTeamsTitle, new Object[1]{(object) UserProfileHelper.getSocialServerConfiguration().getFriendlyName()});
+            return JTextUtil.format(SideBarMessages.DiscoverTeamsTitle, new Object[1]{UserProfileHelper.getSocialServerConfiguration().getFriendlyName()});
         }
 
         [EnclosingMethod(null, "getStyledText", "(Ljava.lang.Object;)Lorg.eclipse.jface.viewers.StyledString;")]

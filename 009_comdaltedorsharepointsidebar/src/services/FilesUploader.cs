@@ -245,7 +245,7 @@ namespace com.daltedor.sharepoint.sidebar.services
 				return;
 			// A handler is inited only after it is inserted, and a handler that is left out is
 			// never inited.
-			this._handlers.add(index, (object)handler);
+			this._handlers.add(index, handler);
 			handler.init(this._uiOperationCtx.getViewPart().getISidebarImpl(), isMulti);
 		}
 

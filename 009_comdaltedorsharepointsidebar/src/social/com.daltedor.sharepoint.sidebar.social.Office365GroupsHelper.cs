@@ -299,7 +299,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			object RunnableWithResult.run()
 			{
-				return (object)this.run();
+				return this.run();
 			}
 		}
 
@@ -325,7 +325,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			object RunnableWithResult.run()
 			{
-				return (object)this.run();
+				return this.run();
 			}
 		}
 
@@ -399,7 +399,7 @@ namespace com.daltedor.sharepoint.sidebar.social
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			object RunnableWithResult.run()
 			{
-				return (object)this.run();
+				return this.run();
 			}
 		}
 	}

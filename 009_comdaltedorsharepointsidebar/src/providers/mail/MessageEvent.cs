@@ -36,7 +36,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail
 			112
 		})]
 		public MessageEvent(int messageSourceType, com.daltedor.obvaro.data.IContact[] contacts) : 
-			base(java.lang.Integer.valueOf(messageSourceType), (object)contacts)
+			base(java.lang.Integer.valueOf(messageSourceType), contacts)
 		{
 		}
 	}

@@ -359,7 +359,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 				var us = ColleaguesManager.accessParent(owner).getUserStatusManager().getStatus(accountName);
 				// Only a status dated strictly later than the stored one replaces it, matching the
 				// rule used for feed items.
-				if (us != null && Utils.compareDates(status.getCreationTime(), (object) us.getCreationTime()) <= 0)
+				if (us != null && Utils.compareDates(status.getCreationTime(), us.getCreationTime()) <= 0)
 				{
 					return;
 				}
@@ -447,7 +447,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 				var colStatus = userStatusManager.getStatus(coll.getAccountName());
 				// Returns false and leaves everything unchanged when the new status is not newer
 				// than the stored one.
-				if (colStatus != null && Utils.compareDates(coll.getDate(), (object) colStatus.getCreationTime()) <= 0)
+				if (colStatus != null && Utils.compareDates(coll.getDate(), colStatus.getCreationTime()) <= 0)
 				{
 					return false;
 				}
@@ -555,7 +555,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
 					if (oldstats == null || (oldstats != null && !JString.instancehelper_equals(oldstats.getStatus(), status)))
 					{
 						var newStatus = new PersistedColleagueStatus(userId, idxAccountName, status,
-							(object) updatedStatus.getCreationTime());
+							updatedStatus.getCreationTime());
 						rep.saveColleagueStatus(newStatus);
 					}
 				}

@@ -43,7 +43,7 @@ namespace com.daltedor.sharepoint.sidebar.social.cache
             global::com.daltedor.sharepoint.sidebar.social.cache.UserProfileCacheKey userProfileCacheKey = (global::com.daltedor.sharepoint.sidebar.social.cache.UserProfileCacheKey) o;
             // The site URL comparison is exact and case-sensitive. A null _siteUrl here is not
             // handled the way the null-tolerant credential checks are.
-            return this.sameCredentials(userProfileCacheKey) && java.lang.String.instancehelper_equals(_siteUrl, (object) userProfileCacheKey._siteUrl);
+            return this.sameCredentials(userProfileCacheKey) && java.lang.String.instancehelper_equals(_siteUrl, userProfileCacheKey._siteUrl);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
