@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		{
 			// Adds a trailing colon to the base presentation text, so hour 9 shows as the base
 			// text followed by ":".
-			return new java.lang.StringBuilder(java.lang.String.valueOf((object) base.getPresentation(data)))
+			return new java.lang.StringBuilder(java.lang.String.valueOf(base.getPresentation(data)))
 				.append(":").toString();
 		}
 		static Hour24Combo()

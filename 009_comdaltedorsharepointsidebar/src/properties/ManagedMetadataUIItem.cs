@@ -34,12 +34,12 @@ namespace com.daltedor.sharepoint.sidebar.properties
             bool pathRendered = ((TaxonomyFieldDefinition)(object)_fieldDefinition).isPathRendered();
             for (int i = 0; (i < array.Length); i++) {
                 if ((i != 0)) {
-                    text = new StringBuilder(java.lang.String.valueOf(((object)(text)))).append("; ").toString();
+                    text = new StringBuilder(java.lang.String.valueOf(text)).append("; ").toString();
                 }
                 // Each term shows as its full path when the field definition asks for path
                 // rendering, else as its label; two terms give "A; B", and an empty array gives
                 // "".
-                text = new StringBuilder(java.lang.String.valueOf(((object)(text)))).append(pathRendered ? array[i].getPath() : array[i].getLabel()).toString();
+                text = new StringBuilder(java.lang.String.valueOf(text)).append(pathRendered ? array[i].getPath() : array[i].getLabel()).toString();
             }
             return text;
         }

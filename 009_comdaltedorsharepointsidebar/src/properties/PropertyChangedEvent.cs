@@ -99,7 +99,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
             public override string toString() {
                 // Assumes every ViewItem is a BaseViewItem; any other kind fails the cast. Output
                 // looks like "item,ItemChanged".
-                return new java.lang.StringBuilder(java.lang.String.valueOf((object)((com.daltedor.sharepoint.view.BaseViewItem)viewItem).toString())).append(",").append((object)changeType).toString();
+                return new java.lang.StringBuilder(java.lang.String.valueOf(((com.daltedor.sharepoint.view.BaseViewItem)viewItem).toString())).append(",").append((object)changeType).toString();
             }
         }
     }

@@ -89,8 +89,8 @@ namespace com.daltedor.sharepoint.sidebar.services
 				// The cache key keeps the unadjusted segment, while lookup and creation use the
 				// legalized name. Two raw names that legalize alike get separate keys but reach
 				// the same folder.
-				string rawPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getPath() + "/" + strArray[i];
-				string legalPath = (object)global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getPath() + "/" + legalName;
+				string rawPath = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getPath() + "/" + strArray[i];
+				string legalPath = global::com.daltedor.sharepoint.sidebar.services.UploadFilesAdapter.getDestinationFolder(fileData).getPath() + "/" + legalName;
 				subFolder = (global::com.daltedor.contentlibrary.Folder)this._folders.get(rawPath);
 				if (subFolder != null)
 				{

@@ -342,7 +342,7 @@ namespace com.daltedor.sharepoint.sidebar.tabs
 			// narrower than the width wins; "..." is the fallback when none fits.
 			for (int length = String.instancehelper_length(label); length > 0; length--)
 			{
-				string shortened = new StringBuilder(String.valueOf((object)String.instancehelper_substring(label, 0, length - 1))).append("...").toString();
+				string shortened = new StringBuilder(String.valueOf(String.instancehelper_substring(label, 0, length - 1))).append("...").toString();
 				if (gc.textExtent(shortened).x < width)
 				{
 					return shortened;

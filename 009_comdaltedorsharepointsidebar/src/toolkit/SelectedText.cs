@@ -113,7 +113,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void Add(string text)
 		{
-			_text.setText(new global::java.lang.StringBuilder(global::java.lang.String.valueOf((object)_text.getText())).append(text).toString());
+			_text.setText(new global::java.lang.StringBuilder(global::java.lang.String.valueOf(_text.getText())).append(text).toString());
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
