@@ -193,24 +193,24 @@ namespace com.daltedor.sharepoint.sidebar.search {
             if ((object)type == (object)"System.Double") {
                 try {
                     return java.lang.Double.valueOf(com.daltedor.utils.Utils.parseDouble(valueText));
-                } catch (System.Exception e2) {
-                    events.onParseError(e2, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidNumber, new object[]{ valueText }), tokens);
+                } catch (System.Exception e) {
+                    events.onParseError(e, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidNumber, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
             if ((object)type == (object)"System.DateTime") {
                 try {
                     return DateTimeConverter.parseDate(valueText);
-                } catch (System.Exception e3) {
-                    events.onParseError(e3, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidDate, new object[]{ valueText }), tokens);
+                } catch (System.Exception e) {
+                    events.onParseError(e, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidDate, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
             if ((object)type == (object)"System.Boolean") {
                 try {
                     return java.lang.Boolean.valueOf(java.lang.Boolean.parseBoolean(valueText));
-                } catch (System.Exception e4) {
-                    events.onParseError(e4, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidBoolean, new object[]{ valueText }), tokens);
+                } catch (System.Exception e) {
+                    events.onParseError(e, com.daltedor.common.JTextUtil.format(SearchMessages.InvalidBoolean, new object[]{ valueText }), tokens);
                     return null;
                 }
             }
