@@ -547,7 +547,7 @@ return evaluate((global::System.String) obj);
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::System.Runtime.CompilerServices.SpecialName]
-			public static void ensureClassInitialized()
+			public static void ClassInit()
 {
 			}
 			

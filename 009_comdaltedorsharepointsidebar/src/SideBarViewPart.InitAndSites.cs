@@ -289,7 +289,7 @@ namespace com.daltedor.sharepoint.sidebar {
 		}
 
 		public static bool addNewSite(com.daltedor.sharepoint.sidebar.extensions.ISiteConfiguration config, string url, org.eclipse.swt.widgets.Shell shell) {
-			com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog.ensureClassInitialized();
+			com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog.ClassInit();
 			var dialog = new com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog(shell, config, com.daltedor.sharepoint.sidebar.dialogs.AddSiteDialog.Mode.dts, url, SiteHelper.getSitesConfigurationList());
 			int result = dialog.open();
 			Log.finest("closed addSiteDialog, result: " + result);

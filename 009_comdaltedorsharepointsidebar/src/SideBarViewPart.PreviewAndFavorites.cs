@@ -142,7 +142,7 @@ namespace com.daltedor.sharepoint.sidebar
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[SpecialName]
-			public static void ensureClassInitialized()
+			public static void ClassInit()
 			{
 			}
 
@@ -711,7 +711,7 @@ namespace com.daltedor.sharepoint.sidebar
 						if (!SideBarViewPart.accessModel(_owner).getNavigationContent().isNavigationFailed() && !SideBarViewPart.accessModel(_owner).isOfflineCurrent())
 						{
 							ArrayList arrayList2 = arrayList;
-							EditFavoriteAction.Create.ensureClassInitialized();
+							EditFavoriteAction.Create.ClassInit();
 							arrayList2.@add(new EditFavoriteAction.Create(_owner, currentLocationFavorite));
 						}
 					}
@@ -723,7 +723,7 @@ namespace com.daltedor.sharepoint.sidebar
 						if (SideBarViewPart.accessFavoriteList(_owner).canEdit(favorite))
 						{
 							ArrayList arrayList3 = arrayList;
-							EditFavoriteAction.ensureClassInitialized();
+							EditFavoriteAction.ClassInit();
 							arrayList3.@add(new EditFavoriteAction(_owner, favorite));
 							if (Favorite.followed(favorite))
 							{

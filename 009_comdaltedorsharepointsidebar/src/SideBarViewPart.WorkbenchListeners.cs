@@ -139,8 +139,8 @@ namespace com.daltedor.sharepoint.sidebar
                 // declined suggestion leaves the favorite untouched.
                 if (this.sideBar.getSuggestionManager().addOfflineSuggestion(this.viewItem, this.sideBar.getDialogsShell()))
                 {
-                    // ensureClassInitialized() is called before a Create action is built and run.
-                    EditFavoriteAction.Create.ensureClassInitialized();
+                    // ClassInit() is called before a Create action is built and run.
+                    EditFavoriteAction.Create.ClassInit();
                     new EditFavoriteAction.Create(this.sideBar, this.favorite, true).run();
                 }
             }

@@ -126,7 +126,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
         }
 
         /// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
-        internal static void triggerClassInit()
+        internal static void ClassInit()
         {
         }
 

@@ -48,7 +48,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public static void triggerClassInit()
+		public static void ClassInit()
 		{
 		}
 		

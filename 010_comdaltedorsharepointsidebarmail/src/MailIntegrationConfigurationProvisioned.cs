@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
         private static ikvm.@internal.CallerID callerID;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        public static void triggerClassInit()
+        public static void ClassInit()
         {
         }
         internal static ikvm.@internal.CallerID getCallerID()

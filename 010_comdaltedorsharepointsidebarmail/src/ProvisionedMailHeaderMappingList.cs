@@ -105,7 +105,7 @@ namespace com.daltedor.sharepoint.sidebar.mail
             while (iterator2.hasNext())
             {
                 string header = (string)iterator2.next();
-                DefaultMailHeaderMapping.triggerClassInit();
+                DefaultMailHeaderMapping.ClassInit();
                 DefaultMailHeaderMapping defaultMapping = new DefaultMailHeaderMapping(header, MailHeadersDefaultMapping.getMappedFieldForColumn(header));
                 IMailHeaderMapping mailHeaderMapping = (IMailHeaderMapping) JColl.find((Iterable)arrayList, (Predicate)new HeaderMatchPredicate(this, header));
                 if (mailHeaderMapping != null && !mailHeaderMapping.isReadOnly())

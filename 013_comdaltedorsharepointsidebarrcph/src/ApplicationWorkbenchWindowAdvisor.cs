@@ -68,7 +68,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost
 			// happen once per process, even if several windows are created.
 			if (!_embeddedOptionsInitialized && global::com.daltedor.common.JUIUtil.EMBEDDED_WINDOW)
 			{
-				global::com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher.triggerClassInit();
+				global::com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher.ClassInit();
 				_dlgFocusWatcher = new global::com.daltedor.sharepoint.sidebar.rcphost.DialogFocusWatcher(global::org.eclipse.swt.widgets.Display.getDefault());
 				//Removing the 'Languages' option from Preferences.
 				global::org.eclipse.ui.PlatformUI.getWorkbench().getPreferenceManager().remove("com.daltedor.sharepoint.sidebar.rcphost.Languages");

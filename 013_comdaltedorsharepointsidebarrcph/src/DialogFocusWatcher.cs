@@ -94,7 +94,7 @@ namespace com.daltedor.sharepoint.sidebar.rcphost {
         /// Called before the first watcher is made: the call alone runs the static initializer, so
         /// both window-property atoms exist before the hook is installed.
         /// </summary>
-        internal static void triggerClassInit() {
+        internal static void ClassInit() {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

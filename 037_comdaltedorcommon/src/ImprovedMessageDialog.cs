@@ -26,7 +26,7 @@ namespace com.daltedor.common
 		private static IDialogMessageHook dialogHook;
 
 		/// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
-		public static void staticInit()
+		public static void ClassInit()
 		{
 		}
 

@@ -440,7 +440,7 @@ namespace com.daltedor.common
 				java.lang.Integer result;
 				try
 				{
-					ImprovedMessageDialog.staticInit();
+					ImprovedMessageDialog.ClassInit();
 					ImprovedMessageDialog improvedMessageDialog = new ImprovedMessageDialog(shell, this.title, this.image, this.message, this.kind, this.buttonLabels, null, this.secondaryLabels, this.defaultIndex, this.flags);
 					result = java.lang.Integer.valueOf(improvedMessageDialog.open());
 				}

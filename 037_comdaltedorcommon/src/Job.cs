@@ -28,7 +28,7 @@ namespace com.daltedor.common
         /// <summary>Only makes sure the class is initialized (IKVM emits the call from subclasses' initializers).</summary>
         public static void __n3f1040d18b54b1c2cd1e4b5e() { }
 
-        public static void staticInit() { }
+        public static void ClassInit() { }
 
         public virtual System.Exception getException()
         {

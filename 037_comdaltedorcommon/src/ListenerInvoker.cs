@@ -306,7 +306,7 @@ namespace com.daltedor.common
 					[HideFromJava]
 					static AsyncCallJob()
 					{
-						SecondJob.staticInit();
+						SecondJob.ClassInit();
 					}
 
 					internal AsyncCallJob(global::com.daltedor.common.patterns.ListenerInvoker.AsyncInvoker owner, bool noThrow, global::com.daltedor.common.patterns.ListenerInvoker next, global::java.util.logging.Logger logger, object listener, global::java.lang.reflect.Method method, object[] args)

@@ -43,7 +43,7 @@ namespace com.daltedor.common
             var registryPreferences = useProvisioned == 0 ? null : new ProvisionedRegistrySettings();
             var mergedSettings = new MergedSettings(new UserRegistrySettings(), registryPreferences);
             Activator.setSettingsProvider(mergedSettings, useProvisioned != 0);
-            com.daltedor.common.settings.RegistrySettings.staticInit();
+            com.daltedor.common.settings.RegistrySettings.ClassInit();
             Activator.setRegistryHKLM(new com.daltedor.common.settings.RegistrySettings(RootKey.__n342a65885e25447c31c7b416, ""));
             JUIUtil.LCID = CultureUtils.getCurrentThreadLCID();
             var lcid = JUIUtil.LCID;

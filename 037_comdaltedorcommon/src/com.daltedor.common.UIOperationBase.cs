@@ -8,7 +8,7 @@ namespace com.daltedor.common
     public abstract class UIOperationBase : com.daltedor.common.OperationBase
     {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::System.Runtime.CompilerServices.SpecialName]
-        protected internal new static void staticInit()
+        protected internal new static void ClassInit()
         {
         }
 
@@ -70,7 +70,7 @@ namespace com.daltedor.common
         [global::IKVM.Attributes.HideFromJava]
         static UIOperationBase()
         {
-            global::com.daltedor.common.OperationBase.staticInit();
+            global::com.daltedor.common.OperationBase.ClassInit();
         }
 
         [global::System.Runtime.CompilerServices.SpecialName, global::IKVM.Attributes.EnclosingMethod(null, "onStart", "()Z")]

@@ -16,7 +16,7 @@ namespace com.daltedor.common
         private org.eclipse.swt.widgets.Text _passwordText;
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::System.Runtime.CompilerServices.SpecialName]
-        public new static void staticInit()
+        public new static void ClassInit()
         {
         }
 

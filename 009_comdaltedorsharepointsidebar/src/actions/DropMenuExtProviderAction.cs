@@ -51,7 +51,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
 		/// <summary>
 		/// Makes sure the class is initialized.
 		/// </summary>
-		internal static void ensureClassInitialized()
+		internal static void ClassInit()
 		{
 		}
 	}

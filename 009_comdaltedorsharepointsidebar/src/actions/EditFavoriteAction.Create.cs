@@ -9,7 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         /// <summary>
         /// Makes sure the class is initialised before an action is built.
         /// </summary>
-        public static void ensureClassInitialized()
+        public static void ClassInit()
         {
         }
 
@@ -18,7 +18,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
             /// <summary>
             /// Makes sure the class is initialised before an action is built.
             /// </summary>
-            public static void ensureClassInitialized()
+            public static void ClassInit()
             {
             }
 

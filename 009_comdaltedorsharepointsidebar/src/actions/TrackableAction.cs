@@ -25,7 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.actions
         /// <summary>
         /// Makes sure the class is initialised before a subclass is.
         /// </summary>
-        public static void ensureClassInitialized()
+        public static void ClassInit()
         {
         }
 

@@ -85,7 +85,7 @@ namespace com
 					/// <summary>
 					/// Makes sure the class is initialized.
 					/// </summary>
-					internal static void ensureClassInitialized()
+					internal static void ClassInit()
 					{
 					}
 

@@ -27,7 +27,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 		}
 
 		/// <summary>Class initialisation hook called by subclasses' static constructors.</summary>
-		public static void ensureClassInitialized()
+		public static void ClassInit()
 		{
 		}
 

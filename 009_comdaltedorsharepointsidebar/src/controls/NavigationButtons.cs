@@ -218,7 +218,7 @@ namespace com.daltedor.sharepoint.sidebar.controls
 			}
 			
 			[global::IKVM.Attributes.HideFromJava]
-			static NavigationButtonLabel() => global::com.daltedor.sharepoint.sidebar.controls.DisablingSupportedLabel.ensureClassInitialized();
+			static NavigationButtonLabel() => global::com.daltedor.sharepoint.sidebar.controls.DisablingSupportedLabel.ClassInit();
 		}
 		[Serializable]
 		[global::IKVM.Attributes.HideFromJava]

@@ -33,7 +33,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         /// <summary>
         /// Makes sure the class is initialised before a dialog is built.
         /// </summary>
-        public static void ensureClassInitialized()
+        public static void ClassInit()
         {
         }
 

@@ -5,7 +5,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         /// <summary>
         /// Makes sure the class is initialised before a subclass is.
         /// </summary>
-        public static void ensureClassInitialized()
+        public static void ClassInit()
         {
         }
     }

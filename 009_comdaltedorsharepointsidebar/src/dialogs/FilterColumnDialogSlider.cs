@@ -35,7 +35,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void ensureClassInitialized()
+		public static void ClassInit()
 		{
 		}
 
@@ -207,7 +207,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 		[HideFromJava]
 		static FilterColumnDialogSlider()
 		{
-			dialogs.FilterColumnDialog.ensureClassInitialized();
+			dialogs.FilterColumnDialog.ClassInit();
 		}
 
 		[SpecialName]

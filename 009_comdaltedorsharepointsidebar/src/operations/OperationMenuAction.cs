@@ -201,7 +201,7 @@ namespace com.daltedor.sharepoint.sidebar.operations
 		static OperationMenuAction()
 		{
 			// Runs TrackableAction's static setup before this type is first used.
-			TrackableAction.ensureClassInitialized();
+			TrackableAction.ClassInit();
 		}
 		
 		// Explicit IAction members forward to the inherited implementations so the interface

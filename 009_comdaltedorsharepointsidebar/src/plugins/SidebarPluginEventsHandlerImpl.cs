@@ -9,7 +9,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins
 		private static global::java.util.logging.Logger Log;
 
 		/// <summary>Loads the class (its static state) before a subclass is used.</summary>
-		protected internal static void ensureInitialized()
+		protected internal static void ClassInit()
 		{
 		}
 

@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	{
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public static void ensureInitialized()
+		public static void ClassInit()
 		{
 		}
 		
@@ -29,7 +29,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 137, 130, 127, 28 })]
 		protected internal override object openDialogBox(global::org.eclipse.swt.widgets.Control cellEditorWindow)
 		{
-			global::com.daltedor.sharepoint.sidebar.properties.ChoiceDialog.ensureInitialized();
+			global::com.daltedor.sharepoint.sidebar.properties.ChoiceDialog.ClassInit();
 			// The owner is cast to ChoicePropertyUIItem, so this editor works only under such an
 			// owner; any other owner throws here. The dialog starts from the cell's current value
 			// and uses the owner's validator.
@@ -39,6 +39,6 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		}
 		
 		[global::IKVM.Attributes.HideFromJava]
-		static ChoiceCellEditor() => global::com.daltedor.sharepoint.sidebar.properties.BaseDialogEditor.ensureInitialized();
+		static ChoiceCellEditor() => global::com.daltedor.sharepoint.sidebar.properties.BaseDialogEditor.ClassInit();
 	}
 }

@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	public class DialogChoiceUIItem : ChoicePropertyUIItem
 	{
 		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
-		internal static void ensureInitialized()
+		internal static void ClassInit()
 		{
 		}
 

@@ -13,7 +13,7 @@ namespace com.daltedor.sharepoint.sidebar.properties {
 	/// </summary>
 	public class DropDownPropertyUIItem : ChoicePropertyUIItem {
 		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
-		internal static void ensureInitialized()
+		internal static void ClassInit()
 		{
 		}
 

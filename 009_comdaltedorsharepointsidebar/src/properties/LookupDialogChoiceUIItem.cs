@@ -8,7 +8,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void ensureInitialized()
+		public static void ClassInit()
 		{
 		}
 		
@@ -40,7 +40,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		static LookupDialogChoiceUIItem()
 		{
-			DialogChoiceUIItem.ensureInitialized();
+			DialogChoiceUIItem.ClassInit();
 		}
 	}
 }

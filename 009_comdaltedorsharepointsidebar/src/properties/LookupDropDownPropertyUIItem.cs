@@ -8,7 +8,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void ensureInitialized()
+		public static void ClassInit()
 		{
 		}
 		
@@ -41,7 +41,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		/// </summary>
 		static LookupDropDownPropertyUIItem()
 		{
-			DropDownPropertyUIItem.ensureInitialized();
+			DropDownPropertyUIItem.ClassInit();
 		}
 	}
 }

@@ -86,7 +86,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 			// The site setting is read on every open, so a change to it applies from the next
 			// edit.
 			bool hyperlinkLengthLimited = ((global::com.daltedor.utils.IPropertiesBase)this._owner.getItem().getSite()).isTrue("site.IsHyperlinkPropertyLengthLimited");
-			global::com.daltedor.sharepoint.sidebar.properties.URLInputDialog.ensureInitialized();
+			global::com.daltedor.sharepoint.sidebar.properties.URLInputDialog.ClassInit();
 			// The cast requires the current value to be a string or null.
 			global::com.daltedor.sharepoint.sidebar.properties.URLInputDialog uRLInputDialog = new global::com.daltedor.sharepoint.sidebar.properties.URLInputDialog(this.getShellForEditorDialog(cellEditorWindow), (string)base.getValue(), this._propertyName, this._desc, null, this.getOwner().getValidator(), hyperlinkLengthLimited);
 			return this.getValue((PropertyDialog) uRLInputDialog, null);
@@ -171,7 +171,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 		static URLCellEditor()
 		{
 			// Runs once, before the first use of this class.
-			global::com.daltedor.sharepoint.sidebar.properties.BaseDialogEditor.ensureInitialized();
+			global::com.daltedor.sharepoint.sidebar.properties.BaseDialogEditor.ClassInit();
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]

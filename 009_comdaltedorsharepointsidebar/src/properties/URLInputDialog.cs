@@ -25,7 +25,7 @@ namespace com.daltedor.sharepoint.sidebar.properties
 	public class URLInputDialog : PropertyDialog
 	{
 		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
-		internal static void ensureInitialized()
+		internal static void ClassInit()
 		{
 		}
 

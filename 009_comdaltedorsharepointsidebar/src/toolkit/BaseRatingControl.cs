@@ -6,7 +6,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 	public abstract class BaseRatingControl : Canvas
 	{
 		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
-		internal static void ensureInitialized()
+		internal static void ClassInit()
 		{
 		}
 

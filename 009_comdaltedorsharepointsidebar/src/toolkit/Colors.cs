@@ -42,7 +42,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void ensureInitialized()
+        public static void ClassInit()
         {
         }
 

@@ -5,7 +5,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 	public class ComicsLabel : global::com.daltedor.common.controls.TightContainer
 	{
 		/// <summary>Class initialisation hook called by dependent classes' static constructors.</summary>
-		internal static void ensureInitialized()
+		internal static void ClassInit()
 		{
 		}
 

@@ -59,7 +59,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void ensureInitialized()
+        public static void ClassInit()
         {
         }
 
@@ -79,7 +79,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
         }
 
         [HideFromJava]
-        static ComicsText() => ComicsLabel.ensureInitialized();
+        static ComicsText() => ComicsLabel.ClassInit();
 
         internal class TextActivationListener : MouseAdapter
         {

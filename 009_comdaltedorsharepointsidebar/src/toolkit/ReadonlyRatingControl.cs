@@ -137,7 +137,7 @@ namespace com.daltedor.sharepoint.sidebar.toolkit
 		})]
 		static ReadonlyRatingControl()
 		{
-			BaseRatingControl.ensureInitialized();
+			BaseRatingControl.ClassInit();
 			// The star strip is loaded once for the class, and every instance draws from it.
 			ReadonlyRatingControl._image = FabricImages.__n64ca3857a79359336b205977.getImage();
 		}

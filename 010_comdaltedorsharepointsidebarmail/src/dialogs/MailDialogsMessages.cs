@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		{
 			NLS.initializeMessages(BUNDLE_NAME, ikvm.@internal.ClassLiteral<MailDialogsMessages>.Value);
 		}
-		public new static void triggerClassInit()
+		public new static void ClassInit()
 		{
 		}
 		/// <summary>

@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.social.bizcard
 	public partial class DefaultPeopleSelectionProvider
 	{
 		/// <summary>Makes sure the class is initialized (called from subclasses' static initializers).</summary>
-		internal static void triggerClassInit()
+		internal static void ClassInit()
 		{
 		}
 

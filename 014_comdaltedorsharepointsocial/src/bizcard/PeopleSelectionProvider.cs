@@ -18,7 +18,7 @@ namespace com.daltedor.sharepoint.social.bizcard
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void triggerClassInit()
+		public static void ClassInit()
 		{
 		}
 
@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.social.bizcard
 		}
 
 		[HideFromJava]
-		static PeopleSelectionProvider() => DefaultPeopleSelectionProvider.triggerClassInit();
+		static PeopleSelectionProvider() => DefaultPeopleSelectionProvider.ClassInit();
 
 		internal PeopleSelectionEvent _lastEvent;
 	}

@@ -293,7 +293,7 @@ namespace com.daltedor.common.patterns
             public virtual void run()
             {
                 int flags = 0;
-                ImprovedMessageDialog.staticInit();
+                ImprovedMessageDialog.ClassInit();
                 // The last button id is passed as the value returned when the dialog is closed
                 // without a button.
                 this._result[0] = new ImprovedMessageDialog(this._shell, this._caption, null, this._message, 4, this._buttonsInfo.buttons, this._buttonsInfo.buttonIds, null, flags, this._buttonsInfo.buttonIds[this._buttonsInfo.buttonIds.Length - 1]).open();

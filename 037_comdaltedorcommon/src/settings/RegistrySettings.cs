@@ -12,7 +12,7 @@ namespace com.daltedor.common.settings
 		  ISettingsProvider
 	{
 		/// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
-		public static void staticInit()
+		public static void ClassInit()
 		{
 		}
 

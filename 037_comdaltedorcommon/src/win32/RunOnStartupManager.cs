@@ -36,7 +36,7 @@ namespace com.daltedor.common.win32
         private static ikvm.@internal.CallerID callerID;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        public static void staticInit() {
+        public static void ClassInit() {
         }
         
         /// <summary>

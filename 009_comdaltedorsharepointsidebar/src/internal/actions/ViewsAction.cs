@@ -108,7 +108,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 		[HideFromJava]
 		static ViewsAction()
 		{
-			DropMenuExtProviderAction.ensureClassInitialized();
+			DropMenuExtProviderAction.ClassInit();
 		}
 	}
 }

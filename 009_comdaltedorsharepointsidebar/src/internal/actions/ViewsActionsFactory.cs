@@ -473,7 +473,7 @@ namespace com.daltedor.sharepoint.sidebar.@internal.actions
 				[HideFromJava]
 				static ChangeViewAction()
 				{
-					TrackableAction.ensureClassInitialized();
+					TrackableAction.ClassInit();
 				}
 			}
 		}

@@ -122,7 +122,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			Point point = parent.toDisplay(0, 0);
 			// Places the dialog 25 pixels below the parent's on-screen position.
 			point.y += 25;
-			MicroBloggerDialog.ensureClassInitialized();
+			MicroBloggerDialog.ClassInit();
 			MicroBloggerDialog microBloggerDialog = new MicroBloggerDialog(sidebarForShell.getDialogsShell(), point, getOldStatus(), _microBloggerInfo);
 			// A return code of 0 means the dialog was confirmed; any other result cancels the
 			// operation.

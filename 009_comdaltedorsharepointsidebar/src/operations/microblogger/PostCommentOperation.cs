@@ -69,7 +69,7 @@ namespace com.daltedor.sharepoint.sidebar.operations.microblogger
 			Control parent = _parent;
 			Point point = parent.toDisplay(0, 0);
 			point.y += 25;
-			MicroBloggerDialog.ensureClassInitialized();
+			MicroBloggerDialog.ClassInit();
 			MicroBloggerDialog microBloggerDialog = new MicroBloggerDialog(sidebarForShell.getDialogsShell(), point, null, _microBloggerInfo);
 			// Branding changes are applied before open() so they take effect when the dialog is
 			// shown.

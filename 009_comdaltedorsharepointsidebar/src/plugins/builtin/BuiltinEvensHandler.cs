@@ -165,7 +165,7 @@ namespace com.daltedor.sharepoint.sidebar.plugins.builtin
 
 		static BuiltinEvensHandler()
 		{
-			ensureInitialized();
+			ClassInit();
 		}
 
 		private sealed class CallerIdImpl : CallerID

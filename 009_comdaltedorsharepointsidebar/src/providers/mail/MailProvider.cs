@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail {
         private static CallerID callerId;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ensureInitialized() {
+        public static void ClassInit() {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -47,7 +47,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail {
             }
             UserProperties[] userPropertiesArray = new UserProperties[contacts.Length];
             for (int index = 0; index < contacts.Length; ++index) {
-                MailUserProperties.ensureInitialized();
+                MailUserProperties.ClassInit();
                 MailUserProperties mailUserProperties = new MailUserProperties(contacts[index]);
                 userPropertiesArray[index] = mailUserProperties;
             }

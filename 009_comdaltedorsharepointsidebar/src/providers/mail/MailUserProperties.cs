@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.sidebar.providers.mail
 		private readonly object _creationTime;
 
 		/// <summary>Loads the class (its static state) before the first profile is built.</summary>
-		public static void ensureInitialized()
+		public static void ClassInit()
 		{
 		}
 

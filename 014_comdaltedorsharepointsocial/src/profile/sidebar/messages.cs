@@ -16,7 +16,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName]
-        public static void triggerClassInit()
+        public static void ClassInit()
         {
         }
         static Messages()

@@ -23,7 +23,7 @@ namespace com.daltedor.common.ui.widgets
         }
 
         /// <summary>Only makes sure the class is initialized (IKVM emits the call before first use).</summary>
-        public static void staticInit()
+        public static void ClassInit()
         {
         }
 

@@ -16,7 +16,7 @@ namespace com.daltedor.common.ui.widgets
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public new static void staticInit()
+		public new static void ClassInit()
 		{
 		}
 
@@ -45,7 +45,7 @@ namespace com.daltedor.common.ui.widgets
 		[HideFromJava]
 		static DialogWithModel()
 		{
-			Dialog.staticInit();
+			Dialog.ClassInit();
 		}
 	}
 }

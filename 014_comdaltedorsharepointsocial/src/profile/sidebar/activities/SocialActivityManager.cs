@@ -14,7 +14,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 		private ISettingChangeListener _settingsListener;
 
 		/// <summary>Makes sure the class is initialized (called from subclasses' static initializers).</summary>
-		internal static void triggerClassInit()
+		internal static void ClassInit()
 		{
 		}
 

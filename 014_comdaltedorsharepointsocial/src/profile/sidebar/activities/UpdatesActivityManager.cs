@@ -20,7 +20,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities
 
 		static UpdatesActivityManager()
 		{
-			SocialActivityManager.triggerClassInit();
+			SocialActivityManager.ClassInit();
 			Log = java.util.logging.Logger.getLogger(ClassLiteral<UpdatesActivityManager>.Value.getName(), getCallerId());
 		}
 

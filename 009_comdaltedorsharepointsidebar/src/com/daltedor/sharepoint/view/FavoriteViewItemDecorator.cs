@@ -15,7 +15,7 @@ namespace com.daltedor.sharepoint.view
 	public class FavoriteViewItemDecorator : LabelDecoratorAdapter
 	{
 		[SpecialName]
-		public static void ensureClassInitialized()
+		public static void ClassInit()
 		{
 		}
 		[LineNumberTable(new byte[]
@@ -76,7 +76,7 @@ namespace com.daltedor.sharepoint.view
 		[HideFromJava]
 		static FavoriteViewItemDecorator()
 		{
-			LabelDecoratorAdapter.ensureClassInitialized();
+			LabelDecoratorAdapter.ClassInit();
 		}
 		internal class OverlayImageRunnable : SafeRunnable
 		{

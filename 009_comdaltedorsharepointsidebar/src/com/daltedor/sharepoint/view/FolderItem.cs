@@ -21,7 +21,7 @@ namespace com.daltedor.sharepoint.view
 		/// </summary>
 		private static UserInfo NullUserInfo;
 		[SpecialName]
-		public static void ensureClassInitialized()
+		public static void ClassInit()
 		{
 		}
 		[LineNumberTable(51)]
@@ -230,7 +230,7 @@ namespace com.daltedor.sharepoint.view
 		})]
 		static FolderItem()
 		{
-			ViewItem.ensureClassInitialized();
+			ViewItem.ClassInit();
 			// Built once here and compared by reference, so it must stay a single shared instance.
 			FolderItem.NullUserInfo = new UserInfoAdapter(null);
 		}

@@ -7,7 +7,7 @@ namespace com.daltedor.sharepoint.view
 	public class FolderItemDecorator : LabelDecoratorAdapter
 	{
 		[SpecialName]
-		public static void ensureClassInitialized()
+		public static void ClassInit()
 		{
 		}
 		[LineNumberTable(7)]
@@ -42,7 +42,7 @@ namespace com.daltedor.sharepoint.view
 		[HideFromJava]
 		static FolderItemDecorator()
 		{
-			LabelDecoratorAdapter.ensureClassInitialized();
+			LabelDecoratorAdapter.ClassInit();
 		}
 	}
 }

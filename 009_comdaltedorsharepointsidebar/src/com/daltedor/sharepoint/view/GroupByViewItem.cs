@@ -163,7 +163,7 @@ namespace com.daltedor.sharepoint.view
 		})]
 		static GroupByViewItem()
 		{
-			ContainerViewItem.ensureClassInitialized();
+			ContainerViewItem.ClassInit();
 			GroupByViewItem.assertionsDisabled = !ClassLiteral<GroupByViewItem>.Value.desiredAssertionStatus();
 			GroupByViewItem.Log = java.util.logging.Logger.getLogger(ClassLiteral<GroupByViewItem>.Value.getName(), GroupByViewItem.getCallerID());
 		}

@@ -19,7 +19,7 @@ namespace com.daltedor.sharepoint.view
 		/// <summary>
 		/// Makes sure the class is initialized.
 		/// </summary>
-		internal static void ensureClassInitialized()
+		internal static void ClassInit()
 		{
 		}
 

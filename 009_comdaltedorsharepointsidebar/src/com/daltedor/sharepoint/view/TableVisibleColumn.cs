@@ -240,7 +240,7 @@ namespace com.daltedor.sharepoint.view
 			_name = JTextUtil.valOrDefault(ListColumnMapper.getReversedPredefinedField(definition), definition.getName());
 			_library = library;
 			_fieldDefinition = definition;
-			ListColumnMapper.ensureClassInitialized();
+			ListColumnMapper.ClassInit();
 			_userColumn = new ListColumnMapper(_library).map(_fieldDefinition);
 			// The user column's label is used only when asked for and when mapping found a column.
 			_displayName = a != 0 && _userColumn != null ? _userColumn.getDisplayName() : definition.getDisplayName();

@@ -5,7 +5,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
 		private static global::java.util.logging.Logger _log;
 
 		/// <summary>Makes sure the class is initialized (called before the first range is built).</summary>
-		internal static void triggerClassInit()
+		internal static void ClassInit()
 		{
 		}
 

@@ -61,7 +61,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
             }
             if (param is DocumentActivityParam)
             {
-                DocumentRange.triggerClassInit();
+                DocumentRange.ClassInit();
                 DocumentRange documentRange = new DocumentRange(start, (DocumentActivityParam)param);
                 ranges.add(documentRange);
             }
@@ -72,7 +72,7 @@ namespace com.daltedor.sharepoint.social.profile.sidebar.activities.ranges
             }
             if (param is LinkActivityParam)
             {
-                LinkRange.triggerClassInit();
+                LinkRange.ClassInit();
                 LinkRange linkRange = new LinkRange(start, (LinkActivityParam)param);
                 ranges.add(linkRange);
             }
