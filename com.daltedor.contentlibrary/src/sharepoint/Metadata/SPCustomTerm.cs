@@ -63,13 +63,13 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 
 		public void AddChild (ICustomTerm term)
 		{
-			_sortedArray = null;
 			lock (this)
 			{
+				_sortedArray = null;
 				if (_children == null)
 					_children = new List<ICustomTerm> (1);
+				_children.Add (term);
 			}
-			_children.Add (term);
 		}
 
 		public ICustomTerm getParent ()
