@@ -40,8 +40,8 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata
 						_sortedArray = _children.ToArray();
 						Array.Sort (_sortedArray, Compare);
 					}
+					return _sortedArray;
 				}
-				return _sortedArray;
 			}
 		}
 
