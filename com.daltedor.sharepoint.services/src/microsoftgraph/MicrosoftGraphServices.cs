@@ -49,11 +49,7 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
         private const string OneDriveRootSiteUrl = OneDriveRootSite + "/root/sharepointIds/siteUrl";
 
         private const string TeamSendMessageToChannel = "/teams/{0}/channels/{1}/messages";
-        /// <summary>
-        /// "$teamId" is literal text, not a format placeholder. getMyTeamChannels sends it
-        /// unchanged.
-        /// </summary>
-        private const string MyTeams = "/teams/$teamId/channels";
+        private const string MyTeams = "/teams/{0}/channels";
 
         public const string GroupSharePointUrl = "/groups/{0}/drive";
         public const string ChannelSharePointUrl = "/teams/{0}/channels/{1}/filesFolder";
@@ -279,10 +275,10 @@ namespace com.daltedor.sharepoint.services.microsoftgraph
                 null);
         }
         #endregion
-        public static string getMyTeamChannels(object clientId)
+        public static string getMyTeamChannels(string teamId, object clientId)
             => Connectivity.getRequest(
                 getGraphv1_0_Url(clientId),
-                MyTeams,
+                string.Format(MyTeams, teamId),
                 Connectivity.RequestMetadataType.None);
 
 		#region Microsoft Graph JSON Helper Classes
