@@ -265,7 +265,7 @@ internal class SPFieldInfoLookup : SPFieldInfoChoiceBase, LookupFieldDefinition
 
     protected override string getValueType()
     {
-        return "Looup";
+        return "Lookup";
     }
 
     protected override string getValueAsString(object value)
