@@ -76,8 +76,8 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
                     //special sql-functions expressions:
                     {CamlOperator.Between, "({0} BETWEEN {1})"},
                     {CamlOperator.NotBetween, "({0} NOT BETWEEN {1} OR {0} IS NULL)"},
-                    {CamlOperator.RegexpEq, "(UPPER({0}) REGEXP '(.*;#)?{1}(;#.*)?$')"},
-                    {CamlOperator.RegexpNeq, "(UPPER({0}) NOT REGEXP '(.*;#)?{1}(;#.*)?$' OR {0} IS NULL)"},
+                    {CamlOperator.RegexpEq, "(UPPER({0}) REGEXP '^(.*;#)?{1}(;#.*)?$')"},
+                    {CamlOperator.RegexpNeq, "(UPPER({0}) NOT REGEXP '^(.*;#)?{1}(;#.*)?$' OR {0} IS NULL)"},
                     {CamlOperator.TaxonomyEq, "(UPPER({0}) REGEXP '(.*;)?{1}(;$)?')"},
                     {CamlOperator.TaxonomyNeq, "(UPPER({0}) NOT REGEXP '(.*;)?{1}(;$)?' OR {0} IS NULL)"},
                     {CamlOperator.TaxonomyCompare, "(COMPARE_TAXONOMY({0}, '{1}', '{2}') = TRUE)"},
