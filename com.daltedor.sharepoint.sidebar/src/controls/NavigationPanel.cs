@@ -207,7 +207,9 @@ namespace com.daltedor.sharepoint.sidebar.controls
             this._historyLabel.addSelectionListener(new SelectionAdapterAnonymousInnerClassHelper3(this, enabled));
             this._historyLabel.setLayoutData(new GridData());
 
-            new ListenerAnonymousInnerClassHelper(this, enabled);
+            ListenerAnonymousInnerClassHelper historyListener = new ListenerAnonymousInnerClassHelper(this, enabled);
+            this._backLabel.addListener(SWT.DragDetect, historyListener);
+            this._forwardLabel.addListener(SWT.DragDetect, historyListener);
 
             if (areHistoryButtonsInOutlook())
             {                
@@ -374,9 +376,10 @@ namespace com.daltedor.sharepoint.sidebar.controls
         /// <summary>
         /// Shows the history popup for the widget that raised the event, if that widget is enabled.
         /// It then flags that widget's button so the selection that follows does not also navigate.
-        /// Any source other than the back label sets the forward flag.
+        /// Any source other than the back label sets the forward flag. It hears a drag started on
+        /// the back or forward button; the menu then takes the release.
         /// </summary>
-        public class ListenerAnonymousInnerClassHelper : SelectionAdapter
+        public class ListenerAnonymousInnerClassHelper : SelectionAdapter, Listener
         {
             private readonly NavigationPanel outerInstance;
 
@@ -386,6 +389,11 @@ namespace com.daltedor.sharepoint.sidebar.controls
             {
                 this.outerInstance = outerInstance;
                 this.enabled = enabled;
+            }
+
+            public virtual void handleEvent(Event e)
+            {
+                widgetSelected(new SelectionEvent(e));
             }
 
             public override void widgetSelected(SelectionEvent selectionEvent)

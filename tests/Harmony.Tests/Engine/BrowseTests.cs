@@ -90,6 +90,44 @@ namespace Harmony.Tests.Engine
             StandaloneSidebar.Until(() => StandaloneSidebar.Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
         });
 
+        // The back button of the navigation panel dragged (pressed, then moved with the button down, as SWT reports a
+        // drag): the popup of the places visited shows, and the place before the library, chosen there, takes the window
+        // back to the site.
+        [Fact]
+        public void DraggingTheBackButtonShowsTheHistoryToGoBackTo() => StandaloneSidebar.Run(() =>
+        {
+            StandaloneSidebar.InLibrary();
+            com.daltedor.sharepoint.sidebar.controls.ClickableLabel back = null;
+            StandaloneSidebar.Until(() =>
+            {
+                StandaloneSidebar.OnUi(() => back = StandaloneSidebar.Find<com.daltedor.sharepoint.sidebar.controls.ClickableLabel>(StandaloneSidebar.View.getNavigationPanel(),
+                    l => l.getToolTipText() == com.daltedor.sharepoint.sidebar.controls.Messages.NavigationPanel_BackTooltip && l.isEnabled()));
+                return back != null;
+            });
+            StandaloneSidebar.OnUi(() =>
+            {
+                var shown = new Shown();
+                back.getDisplay().addFilter(org.eclipse.swt.SWT.Show, shown);
+                back.notifyListeners(org.eclipse.swt.SWT.MouseDown, new org.eclipse.swt.widgets.Event { button = 1 });
+                back.notifyListeners(org.eclipse.swt.SWT.DragDetect, new org.eclipse.swt.widgets.Event { button = 1 });
+                back.getDisplay().removeFilter(org.eclipse.swt.SWT.Show, shown);
+                var menu = shown.Menu;
+                Assert.NotNull(menu);
+                var items = menu.getItems();
+                org.eclipse.swt.widgets.MenuItem site = items[Array.FindIndex(items, i => i.getSelection()) + 1];
+                site.notifyListeners(org.eclipse.swt.SWT.Selection, new org.eclipse.swt.widgets.Event());
+                menu.setVisible(false);
+            });
+            StandaloneSidebar.Until(() => StandaloneSidebar.Rows().OrderBy(n => n).SequenceEqual(new[] { "Documents", "Shared Documents" }));
+        });
+
+        // The menu the display's filter hears shown.
+        private sealed class Shown : java.lang.Object, org.eclipse.swt.widgets.Listener
+        {
+            internal org.eclipse.swt.widgets.Menu Menu;
+            public void handleEvent(org.eclipse.swt.widgets.Event e) => Menu = e.widget as org.eclipse.swt.widgets.Menu ?? Menu;
+        }
+
         // A library over SharePoint's list view threshold, opened in the sidebar window of Outlook's main window as the
         // add-in opens a link there: the server refuses to list it (a SOAP fault, which the stand-in never gives), the
         // navigation fails and the window shows the server's message. The fault marks that library to be read as a stream

@@ -8,7 +8,7 @@ namespace org.eclipse.swt
             MouseExit = 7, MouseDoubleClick = 8, Paint = 9, Move = 10, Resize = 11, Dispose = 12, Selection = 13,
             DefaultSelection = 14, FocusIn = 15, FocusOut = 16, Expand = 17, Collapse = 18, Iconify = 19, Deiconify = 20,
             Close = 21, Show = 22, Hide = 23, Modify = 24, Verify = 25, Activate = 26, Deactivate = 27, Help = 28,
-            Arm = 30, Traverse = 31, MouseHover = 32, MenuDetect = 35, MouseWheel = 37,
+            DragDetect = 29, Arm = 30, Traverse = 31, MouseHover = 32, MenuDetect = 35, MouseWheel = 37,
             Settings = 39, EraseItem = 40, PaintItem = 42;
         // styles
         public const int NONE = 0, NULL = 0, DEFAULT = -1, BAR = 1 << 1, DROP_DOWN = 1 << 2, POP_UP = 1 << 3,
