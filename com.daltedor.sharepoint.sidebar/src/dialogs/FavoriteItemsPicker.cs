@@ -237,6 +237,16 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 				// The cache is cleared before the filter is reapplied, so the list is filled again
 				// for the newly chosen site instead of showing results already cached.
 				_picker._config = _site;
+				// A site-collection picker lists, labels, filters and adds the chosen site's
+				// collections: its provider and list filter are made again for that site, as the
+				// constructor makes them, and the title names it.
+				if (_picker._provider is SiteCollectionFavoritePickerProvider)
+				{
+					_picker._provider = _picker.getProvider(FavoriteType.SharePoint);
+					_picker.getShell().setText(_picker._provider.getTitle());
+					_picker.setListLabelProvider(_picker._provider);
+					_picker.addListFilter(_picker._provider.getListFilter(_site));
+				}
 				_picker.clearCache();
 				_picker.applyFilter();
 			}
