@@ -232,6 +232,8 @@ namespace com.daltedor.contentlibrary.syncOffline.storage {
                 if (lhs == null) lhs = subExpr;
                 else rhs = subExpr;
             }
+            // An operand that translates to nothing is dropped and the other is returned alone.
+            if (CultureUtils.isEmpty(lhs) || CultureUtils.isEmpty(rhs)) return CultureUtils.NotEmpty(lhs) ? lhs : rhs ?? string.Empty;
             // The XML element name, upper-cased, becomes the SQL keyword, e.g. <Or> gives "OR".
             return "({0} {1} {2})".format(lhs, operatorNode.LocalName.ToUpperInvariant(), rhs);
         }
