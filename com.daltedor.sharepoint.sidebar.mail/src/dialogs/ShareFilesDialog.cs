@@ -27,6 +27,8 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		private AccessLevel _selectedPermission = AccessLevel.Unknown;
 		private readonly ShareFilesDialogModel _model;
 		internal AccessLevel[] _availablePermissions;
+		// The levels of the permissions combo's items, in the order the combo lists them.
+		private static readonly AccessLevel[] ComboPermissions = { AccessLevel.Read, AccessLevel.Edit };
 		private bool _rememberMyChose;
 
 		/// <summary>
@@ -101,14 +103,14 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		}
 
 		/// <summary>
-		/// Position of the model's default permission in the available list, or 0 (first item) when
-		/// it isn't there.
+		/// Position of the model's default permission among the combo's items, or 0 (first item)
+		/// when it isn't there.
 		/// </summary>
 		private int getDefaultIndex()
 		{
-			for (int i = 0; i < _availablePermissions.Length; i++)
+			for (int i = 0; i < ComboPermissions.Length; i++)
 			{
-				if (_selectedPermission == _availablePermissions[i])
+				if (_selectedPermission == ComboPermissions[i])
 				{
 					return i;
 				}
@@ -170,9 +172,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 				}
 				else
 				{
-					// Combo index maps straight into _availablePermissions, so the combo items
+					// Combo index maps straight into ComboPermissions, so the combo items
 					// (reader, editor) must stay in the same order as that array.
-					_selectedPermission = _availablePermissions[_permissionsCombo.getSelectionIndex()];
+					_selectedPermission = ComboPermissions[_permissionsCombo.getSelectionIndex()];
 				}
 			}
 			else if (buttonId == Buttons.NO.ordinal())

@@ -75,6 +75,42 @@ namespace Harmony.Tests.Engine
             Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Edit" }, shares());
         }
 
+        // With the policy on Prompt and edit as its default access, the send brings up the share dialog, whose access combo
+        // shows the editor access (held there: the user may grant edit); Yes gives Cy that access.
+        [Fact]
+        public void APromptedShareShowsTheDefaultAccessItGives()
+        {
+            AdHocShareEnum.Prompt.ToSettings();
+            AdHocShareDefaultAccess.Edit.ToSettings();
+            _mail.To = "bob@corp.test; cy@corp.test";
+            _mail.HTMLBody = "<p>See <a href=\"" + _sp.Site + "/Docs/a.docx\">a.docx</a></p>";
+            Outlook.Run(() => _mail.Display());
+            string shown = null;
+            using (var user = new SharingFromTheMenuTests.AtTheDialog())
+            {
+                JUIUtil.asyncExec(user);
+                Outlook.Run(() => _mail.Send());
+                for (int i = 0; i < 300 && shown == null; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    JUIUtil.syncExec(new StandaloneSidebar.Runner(() =>
+                    {
+                        Shell dialog = Display.getDefault().getShells().FirstOrDefault(s => s.getData() is com.daltedor.sharepoint.sidebar.mail.dialogs.ShareFilesDialog);
+                        if (dialog == null) return;
+                        shown = StandaloneSidebar.Find<Combo>(dialog).getText();
+                        StandaloneSidebar.Find<Button>(dialog, b => b.getText() == JUIUtil.YesNoCancelStrings[0]).notifyListeners(SWT.Selection, new Event());
+                    }));
+                }
+            }
+            for (int i = 0; i < 300 && !_mail.Sent; i++) System.Threading.Thread.Sleep(100);
+
+            Assert.Equal(ShareDialogMessages.ShareFilesDialog_AsEditor, shown);
+            Assert.True(_mail.Sent);
+            Func<string[]> shares = () => _sp.Kept("/Docs/a.docx").Elements("share").Select(s => (string)s.Attribute("with") + ":" + (string)s.Attribute("role")).ToArray();
+            for (int i = 0; i < 300 && shares().Length < 2; i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(new[] { "corp\\bob:Read", "corp\\cy:Edit" }, shares());
+        }
+
         // Cy's access to a.docx goes again, through the site's file share manager.
         internal static void removeCysShare()
         {
