@@ -1501,7 +1501,10 @@ namespace com.daltedor.sharepoint.sidebar.peopletab.views
 					_tab.setModel(model);
 					if (_view._selectedTab == _tab)
 					{
-						_view.setRepeaterModel(model);
+						JUIUtil.syncExec(new RunnableAction(() =>
+						{
+							_view.setRepeaterModel(model);
+						}));
 						if (_view.isActive())
 						{
 							JUIUtil.syncExec(new RunnableAction(() =>
