@@ -89,9 +89,9 @@ namespace com.daltedor.sharepoint.sidebar.mail.messaging
             // The parent is raised first so the dialog opens above it.
             NativeWindowManager.bringShellToTop(parentShell, false);
 
-            dialog.open();
-
-            if (!JUIUtil.EMBEDDED_WINDOW)
+            if (JUIUtil.EMBEDDED_WINDOW)
+                dialog.open();
+            else
                 DialogHelper.openReparentedDialog(dialog, false, _message, getDialogsShell());
         }
 	}
