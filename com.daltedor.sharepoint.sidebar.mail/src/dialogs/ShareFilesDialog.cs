@@ -165,10 +165,10 @@ namespace com.daltedor.sharepoint.sidebar.mail.dialogs
 		{
 			if (buttonId == Buttons.YES.ordinal())
 			{
-				// Public visibility always resolves to Read, whatever the combo shows.
+				// Public visibility always resolves to Public, whatever the combo shows.
 				if (_showPublicOption && _publicVisibilityRadio.getSelection())
 				{
-					_selectedPermission = AccessLevel.Read;
+					_selectedPermission = AccessLevel.Public;
 				}
 				else
 				{
