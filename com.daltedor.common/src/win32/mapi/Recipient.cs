@@ -77,7 +77,7 @@ namespace com.daltedor.common.win32.mapi
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual global::com.daltedor.common.win32.mapi.RecipientType getRecipientType()
 		{
-			// 1, 2 and 3 match MAPI_TO, MAPI_CC and MAPI_BCC; anything else yields UNKNOWN.
+			// 1, 2 and 3 match MAPI_TO, MAPI_CC and MAPI_BCC; anything else yields None.
 			switch (getMapiPropertyInt32(PR_RECIPIENT_TYPE)) {
 			case 1:
 				{
