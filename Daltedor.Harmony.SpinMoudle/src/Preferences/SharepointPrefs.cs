@@ -355,7 +355,7 @@ namespace Daltedor.Harmony.SpinMoudle.Preferences {
 			if (_sortColumn == -1 && String.IsNullOrEmpty(_sitesConfiguration.SitesSortColumnName)) return;
 
 			sitesUIList.SetSortIcon(_sortColumn, _sortDirection);
-			if (_sortColumn != -1) ApplySort();
+			if (_sortColumn != -1) sitesUIList.ListViewItemSorter = new SitesComparer(_sortDirection);
 		}
 
 		private void SortColumn(int col) {
@@ -609,6 +609,8 @@ namespace Daltedor.Harmony.SpinMoudle.Preferences {
 			if (null == sitesSessionInfo)
 				return;
 			_sitesSession = sitesSessionInfo[0];
+			// The session is sorted as the list is, before its sites are read.
+			if (_sortColumn != -1) MSGWrapper.SortSitesInSitesList(_sitesSession, sitesUIList.Columns[_sortColumn].Tag.ToString(), _sortDirection.ToString());
 			int siteCount = sitesSessionInfo[1];
 			for (int i = 0; i < siteCount; i++) {
 				CreateSiteItem(MSGWrapper.GetSite(_sitesSession, i));

@@ -104,5 +104,31 @@ namespace Harmony.Tests.AddIn
                 SidebarConfiguration.OpenDocumentsMode.setValue(stored);
             }
         }
+
+        // With the sites' stored sort order (ascending), the SharePoint page sorts the session it lists the sites from,
+        // which Cancel ends: the dialog, opened there and cancelled twice (the engine's first session is number 0), leaves
+        // the engine no session.
+        [Fact]
+        public void TheSitesPageSortsItsOwnSession_NoneIsLeftOnceCancelled()
+        {
+            string stored = ViewConfiguration.SharePointSitesViewOrder.getSettingsValue();
+            ViewConfiguration.SharePointSitesViewOrder.setValue(1L);
+            java.util.Map sessions = com.daltedor.sharepoint.sidebar.messaging.SiteListSessionOperation.getSessions();
+            Func<int> count = () => { lock (sessions) return sessions.size(); };
+            try
+            {
+                int before = count();
+                for (int i = 0; i < 2; i++)
+                {
+                    InTheDialog(find => Outlook.Run(() => OpenTabOf(find("sitesUIList"))));
+                    Programs.Wait.Until(() => Outlook.Run(() => !Application.OpenForms.OfType<HarmonyPreferncesForm>().Any()));
+                }
+                Assert.Equal(before, count());
+            }
+            finally
+            {
+                ViewConfiguration.SharePointSitesViewOrder.setValue(stored);
+            }
+        }
     }
 }
