@@ -250,7 +250,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata {
         /// <summary>
         /// Finds the name that follows the given id in the raw value, e.g. id 9 in "7;#Ann;#9;#Bob"
         /// gives "Bob". A single-part value has no names, so a separate display key is read
-        /// instead.
+        /// instead; a bare id list such as "7;#9" has none either and gives an empty name.
         /// </summary>
         private string GetDisplayName(string id) {
             string userString = _impl.getStringValue(_name);
@@ -258,6 +258,7 @@ namespace com.daltedor.contentlibrary.sharepoint.Metadata {
 
             string[] parts = userString.Split(new string[] { Separator }, StringSplitOptions.None);
             if (parts.Length == 1) return _impl.getStringValue(":Display:" + _name) ?? string.Empty;
+            if (OnlyIdsRegex.IsMatch(userString) && !IdIdsRegex.IsMatch(userString)) return string.Empty;
 
             // The id goes into the pattern unescaped; the ids used here are digits only.
             Match mname = Regex.Match(userString, string.Format(@"(?:^|{0})(?:{1}{0})(.*?)(?:{0}|$)", Separator, id));
