@@ -153,9 +153,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
         void refresh(int newSelection, ContentSite selectedSite)
         {
-            // Setting the input again fires inputChanged, which clears the provider's cache, so
-            // every refresh fetches the site collections from the portal anew and rebuilds the
-            // rows.
+            // The provider keeps the rows it fetched from the portal while the input stays the
+            // same, so setting it again rebuilds the table in the order the arrows gave them.
             _collectionsViewer.setInput(_config);
 
             if (selectedSite != null)
@@ -350,8 +349,9 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
                     return;
                 }
 
-                // Only the selection index is passed on; refresh reloads the rows from the portal
-                // in provider order.
+                // The row is moved in the provider's rows, then selected at its new place.
+                object[] rows = ((IStructuredContentProvider)_dialog._collectionsViewer.getContentProvider()).getElements(_dialog._config);
+                java.util.Collections.swap(java.util.Arrays.asList(rows), currentIndex, newIndex);
                 _dialog.refresh(newIndex, null);
             }
         }
@@ -477,7 +477,7 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
             public virtual object[] getElements(object configuration)
             {
-                // The result is cached until inputChanged clears it, so repeated getElements calls
+                // The result is cached until the input changes, so repeated getElements calls
                 // within one input do not query the portal again.
                 if (m_elements == null)
                 {
@@ -492,7 +492,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
 
             public virtual void inputChanged(Viewer viewer, object oldInput, object newInput)
             {
-                m_elements = null;
+                if (newInput != oldInput)
+                    m_elements = null;
             }
         }
     }
