@@ -154,7 +154,8 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
         void refresh(int newSelection, ContentSite selectedSite)
         {
             // The provider keeps the rows it fetched from the portal while the input stays the
-            // same, so setting it again rebuilds the table in the order the arrows gave them.
+            // same, so setting it again rebuilds the table in the order the arrows or the name
+            // column gave them.
             _collectionsViewer.setInput(_config);
 
             if (selectedSite != null)
@@ -269,6 +270,12 @@ namespace com.daltedor.sharepoint.sidebar.dialogs
             {
                 selectedSite = (ContentSite)selected[0].getData();
             }
+
+            // The provider's rows are sorted by the column's property in the shown direction.
+            object[] rows = ((IStructuredContentProvider)_collectionsViewer.getContentProvider()).getElements(_config);
+            int direction = table.getSortDirection() == SWT.UP ? 1 : -1;
+            Func<object, string> text = site => "Url".Equals(column.getData()) ? ((ContentSite)site).getUrl() : ((ContentSite)site).getName();
+            Array.Sort(rows, (a, b) => direction * String.Compare(text(a), text(b), StringComparison.CurrentCultureIgnoreCase));
 
             refresh(-1, selectedSite);
         }
