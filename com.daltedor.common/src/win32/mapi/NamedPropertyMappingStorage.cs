@@ -66,12 +66,12 @@ namespace com.daltedor.common.win32.mapi
 							}
 							else
 							{
-								// The result of the substring call below is not used; the map key
-								// comes from the parsed entry's id, so two streams with the same
-								// id keep only the later one.
+								// The map key is the property id the stream's name carries, in hex
+								// ("8001" in "__substg1.0_80010102"): a string-named entry's parsed
+								// id is 0, so that id would not tell its entries apart.
 								global::com.daltedor.common.win32.mapi.PropertyName propertyName = new global::com.daltedor.common.win32.mapi.PropertyName(content);
 								elementName = global::java.lang.String.instancehelper_substring(elementName, 12, 16);
-								this.putPropertyName(global::java.lang.Integer.valueOf(((global::com.daltedor.common.win32.mapi.IPropertyName)propertyName).getLid()), propertyName);
+								this.putPropertyName(global::java.lang.Integer.valueOf(global::java.lang.Integer.parseInt(elementName, 16)), propertyName);
 							}
 						}
 					}
