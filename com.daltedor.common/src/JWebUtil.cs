@@ -395,11 +395,13 @@ namespace com.daltedor.common
             for (int i = 0; i < pairs.Length; i++)
             {
                 string pair = pairs[i];
+                // The single empty pair of an empty query (or one between "&&") adds nothing, and a
+                // key without '=' takes an empty value, as "a=" does.
+                if (global::java.lang.String.instancehelper_length(pair) == 0) continue;
+                if (global::java.lang.String.instancehelper_indexOf(pair, "=") == -1) pair = pair + "=";
                 int separatorIndex = global::java.lang.String.instancehelper_indexOf(pair, "=");
-                // Every pair must contain '=', or substring(0, -1) throws. This includes the
-                // single empty pair produced by an empty query. A repeated key keeps its first
-                // position but takes the last value. For example, "a=1&b=x%20y" gives {a=1, b="x
-                // y"} in that order.
+                // A repeated key keeps its first position but takes the last value. For example,
+                // "a=1&b=x%20y" gives {a=1, b="x y"} in that order.
                 linkedHashMap.put(global::java.net.URLDecoder.decode(global::java.lang.String.instancehelper_substring(pair, 0, separatorIndex), "UTF-8"), global::java.net.URLDecoder.decode(global::java.lang.String.instancehelper_substring(pair, separatorIndex + 1), "UTF-8"));
             }
             return linkedHashMap;
